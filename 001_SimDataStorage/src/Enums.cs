@@ -1,0 +1,99 @@
+using System;
+
+namespace SimDataStorage
+{
+    /// <summary>
+    /// None is -1, so it stays distinct from Prepare, which is 0.
+    /// </summary>
+    public enum MobilizeEnum
+    {
+        None = -1,
+        Prepare = 0,
+        DrillsiteMobilization = 1,
+        Demobilization = 2
+    }
+
+    public enum TypeEnum
+    {
+        All = 0,
+        Section = 1,
+        Object = 2
+    }
+
+    /// <summary>
+    /// Only one trigger point exists: when the object is done.
+    /// </summary>
+    public enum TriggerOnEnum
+    {
+        ObjectDone
+    }
+
+    public enum TriggerTypeEnum
+    {
+        None,
+        EnableObject,
+        DisableObject,
+        DisableTransport
+    }
+
+    /// <summary>
+    /// Values are explicit, which suggests they are stored or compared as numbers; renumbering
+    /// would change their meaning.
+    /// </summary>
+    public enum LocationEnum
+    {
+        Development = 0,
+        Recipient = 1,
+        HP = 2,
+        WorkShop = 3,
+        TTP = 4,
+        BTP = 5,
+        LoadingBay1 = 6,
+        LoadingBay2 = 7,
+        Tent = 8,
+        BackfillRecipient = 9,
+        CementStation = 10,
+        BackfillPlant = 11,
+        ProductionEasy = 12,
+        ProductionAdvanced = 13,
+        ProcessLocation = 14,
+        SpecialPass = 15,
+        MeetingLocation = 16,
+        Master = 17,
+        Slave = 18,
+        Silo = 19,
+        Conveyor = 20
+    }
+
+    /// <summary>
+    /// Coarser than LocationEnum. For example, both loading bays map to the single LoadingBay type,
+    /// and Any matches every kind.
+    /// </summary>
+    public enum LocationTypeEnum
+    {
+        Any,
+        Stope,
+        Development,
+        Recipient,
+        HP,
+        WorkShop,
+        TTP,
+        BTP,
+        LoadingBay,
+        CementStation,
+        Production,
+        ProcessLocation,
+        MeetingLocation,
+        Conveyor
+    }
+
+    /// <summary>
+    /// Numbering starts at 1, so 0 is not a valid production type.
+    /// </summary>
+    public enum ProductionTypeEnum
+    {
+        VCR = 1,
+        Backfill = 2
+    }
+
+}

@@ -1,0 +1,12 @@
+namespace SimDataStorage
+{
+    /// <summary>
+    /// Exposes sequence statistics; check DoesSequenceStatisticExist before reading
+    /// StatisticsSequence.
+    /// </summary>
+    public interface ISequenceStatistics
+    {
+        SyvoLia.SequenceStatistic StatisticsSequence { get; }
+        bool DoesSequenceStatisticExist { get; }
+    }
+}

@@ -1,0 +1,404 @@
+using System;
+using System.Drawing;
+using System.ComponentModel;
+using System.Windows.Forms;
+using SyvoLia;
+using C1.Win.C1Input;
+using SimCore;
+namespace SimDataStorage.PropertyBoxes
+{
+    /// <summary>
+    /// Summary description for PropertyAllOther.
+    /// </summary>
+    public class PropertyAllOther : System.Windows.Forms.UserControl
+    {
+        private DirtyDelegate DirtyCallback;
+        private GraphicVehicle.NameChangeDelegate NameChangeCallback;
+        private System.Windows.Forms.Panel panelLabels;
+        private System.Windows.Forms.Label labelDeceleration;
+        private System.Windows.Forms.Label labelType;
+        private System.Windows.Forms.Label labelMake;
+        private System.Windows.Forms.Panel panelTextbox;
+        public System.Windows.Forms.Button buttonEditAvailability;
+        private C1.Win.C1Input.C1NumericEdit textBoxDeceleration;
+        private System.Windows.Forms.TextBox textBoxMake;
+        private System.Windows.Forms.Label labelVehicleType;
+        private Label labelAcc;
+        private C1NumericEdit textBoxAcceleration;
+        private Label labelSpeedFlatAndDown;
+        private Label labelSpeedUp;
+        private C1NumericEdit textBoxSpeedUp;
+        private C1NumericEdit textBoxSpeedFlatAndDown;
+        private Label labelAvail;
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.Container components;
+
+
+
+        #region Constructor, Destructor
+
+        /// <summary>
+        /// Init runs before LoadData so the unit labels match the units LoadData converts into.
+        /// </summary>
+        public PropertyAllOther(GraphicOtherVehicle veh
+                    , DirtyDelegate dirtyCallback
+                    , ToolTip toolTip
+                    , GraphicVehicle.NameChangeDelegate nameChangeCallback)
+        {
+            // This call is required by the Windows Form Designer.
+            InitializeComponent();
+            DirtyCallback = dirtyCallback;
+            NameChangeCallback = nameChangeCallback;
+            Init(toolTip);
+            LoadData(veh);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                if (components != null)
+                {
+                    components.Dispose();
+                }
+            }
+            base.Dispose(disposing);
+        }
+
+        #endregion
+        
+
+        #region Other Methods
+
+        private void Init(ToolTip toolTip)
+        {
+            // Tooltips are set only when this control has none yet, so a shared ToolTip is not
+            // overwritten on every construction.
+            if (toolTip !=null && toolTip.GetToolTip(this) == "")
+            {
+                toolTip.SetToolTip(this, "Properties for other vehicle type");
+                toolTip.SetToolTip(this.textBoxMake, "The make or model for the vehicle");
+                toolTip.SetToolTip(this.textBoxAcceleration, "Acceleration");
+                toolTip.SetToolTip(this.textBoxDeceleration, "Deceleration");
+                toolTip.SetToolTip(this.textBoxSpeedUp, "Maximum speed uphill");
+                toolTip.SetToolTip(this.textBoxSpeedFlatAndDown, "Maximum speed downhill or flat");
+            }
+            // Labels are rebuilt from the current unit settings each time, since the shown values
+            // depend on those units.
+            labelSpeedFlatAndDown.Text  = String.Format(DataStorageResource.Label_SpeedFlatAndDown_Text, DataStorage.Instance.Settings.SpeedUnitString);
+            labelSpeedUp.Text           = String.Format(DataStorageResource.Label_SpeedUp_Text, DataStorage.Instance.Settings.SpeedUnitString);
+            labelAcc.Text               = String.Format(DataStorageResource.Label_Acceleration_Text, DataStorage.Instance.Settings.AccelerationString);
+            labelDeceleration.Text      = String.Format(DataStorageResource.Label_Deceleration_Text, DataStorage.Instance.Settings.AccelerationString);
+        }
+
+        /// <summary>
+        /// Save data to object
+        /// </summary>
+        /// <param name="veh"></param>
+        public void SaveData(GraphicOtherVehicle veh)
+        {
+            veh.Name = textBoxMake.Text;
+            // Values typed in display units are converted back to SI here; all four numeric fields
+            // go through the same settings object that LoadData used.
+            veh.SpeedUp = DataStorage.Instance.Settings.Convert2MetersPerSecond(Convert.ToDouble(textBoxSpeedUp.Value));
+            veh.SpeedFlatAndDown = DataStorage.Instance.Settings.Convert2MetersPerSecond(Convert.ToDouble(textBoxSpeedFlatAndDown.Value));
+            veh.Acceleration = DataStorage.Instance.Settings.Convert2MeterPerSecond2FromDistancePerSecond2(Convert.ToDouble(textBoxAcceleration.Value));
+            veh.Deceleration = DataStorage.Instance.Settings.Convert2MeterPerSecond2FromDistancePerSecond2(Convert.ToDouble(textBoxDeceleration.Value));
+        }
+
+        public bool Verify(out string Error)
+        {
+            Error = "";
+            // Only the make is checked; the numeric fields rely on the editors' own lower bound of
+            // zero.
+            if (!CHelper.Instance.CheckString(this.textBoxMake.Text))
+                Error += "Make/model of other vehicle type isn't valid!";
+
+            if (Error != "")
+                return false;
+
+            return true;
+        }
+        #endregion
+
+        #region Load/Save methods
+
+        /// <summary>
+        /// Loads the other vehicle settings from the object into the dialog
+        /// </summary>
+        private void LoadData(GraphicOtherVehicle veh)
+        {
+            // Setting these values raises TextChanged, so loading calls DirtyCallback and, for a
+            // non-empty make, NameChangeCallback, right from the constructor.
+            textBoxMake.Text = veh.Name;
+            labelVehicleType.Text = MineVehicle.GetTypeName(veh.Type);
+            textBoxAcceleration.Value = DataStorage.Instance.Settings.Convert2DistancePerSecond2FromMeterPerSecond2(veh.Acceleration);
+            textBoxDeceleration.Value = DataStorage.Instance.Settings.Convert2DistancePerSecond2FromMeterPerSecond2(veh.Deceleration);
+            // Speeds are rounded to whole display units, so saving unchanged data can alter the
+            // stored speed: 4.17 m/s shows as 15 km/h and saves back as about 4.1667 m/s.
+            textBoxSpeedUp.Value = Math.Round(DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp), 0);
+            textBoxSpeedFlatAndDown.Value = Math.Round(DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedFlatAndDown), 0);
+        }
+        #endregion
+
+
+        /// <summary>
+        /// Control value has changed, update status and call for a dirty refresh
+        /// </summary>
+        private void ControlValueChanged(object sender, System.EventArgs e)
+        {
+            // The name callback fires only for a non-empty make, so clearing the field leaves the
+            // last shown name in place while still marking the data unsaved.
+            if (sender == textBoxMake && textBoxMake.Text.Length > 0)
+                NameChangeCallback(null, textBoxMake.Text);
+            DirtyCallback();
+        }
+
+
+
+        #region Windows.Forms generated part
+
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.panelLabels = new System.Windows.Forms.Panel();
+            this.labelAvail = new System.Windows.Forms.Label();
+            this.labelSpeedFlatAndDown = new System.Windows.Forms.Label();
+            this.labelSpeedUp = new System.Windows.Forms.Label();
+            this.labelDeceleration = new System.Windows.Forms.Label();
+            this.labelAcc = new System.Windows.Forms.Label();
+            this.labelType = new System.Windows.Forms.Label();
+            this.labelMake = new System.Windows.Forms.Label();
+            this.panelTextbox = new System.Windows.Forms.Panel();
+            this.textBoxSpeedUp = new C1.Win.C1Input.C1NumericEdit();
+            this.textBoxSpeedFlatAndDown = new C1.Win.C1Input.C1NumericEdit();
+            this.labelVehicleType = new System.Windows.Forms.Label();
+            this.buttonEditAvailability = new System.Windows.Forms.Button();
+            this.textBoxDeceleration = new C1.Win.C1Input.C1NumericEdit();
+            this.textBoxAcceleration = new C1.Win.C1Input.C1NumericEdit();
+            this.textBoxMake = new System.Windows.Forms.TextBox();
+            this.panelLabels.SuspendLayout();
+            this.panelTextbox.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.textBoxSpeedUp)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.textBoxSpeedFlatAndDown)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.textBoxDeceleration)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.textBoxAcceleration)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // panelLabels
+            // 
+            this.panelLabels.Controls.Add(this.labelAvail);
+            this.panelLabels.Controls.Add(this.labelSpeedFlatAndDown);
+            this.panelLabels.Controls.Add(this.labelSpeedUp);
+            this.panelLabels.Controls.Add(this.labelDeceleration);
+            this.panelLabels.Controls.Add(this.labelAcc);
+            this.panelLabels.Controls.Add(this.labelType);
+            this.panelLabels.Controls.Add(this.labelMake);
+            this.panelLabels.Location = new System.Drawing.Point(0, 0);
+            this.panelLabels.Name = "panelLabels";
+            this.panelLabels.Padding = new System.Windows.Forms.Padding(0, 21, 0, 0);
+            this.panelLabels.Size = new System.Drawing.Size(178, 298);
+            this.panelLabels.TabIndex = 3;
+            // 
+            // labelAvail
+            // 
+            this.labelAvail.Dock = System.Windows.Forms.DockStyle.Top;
+            this.labelAvail.Location = new System.Drawing.Point(0, 176);
+            this.labelAvail.Name = "labelAvail";
+            this.labelAvail.Size = new System.Drawing.Size(178, 26);
+            this.labelAvail.TabIndex = 15;
+            this.labelAvail.Text = "Availibility";
+            this.labelAvail.Visible = false;
+            // 
+            // labelSpeedFlatAndDown
+            // 
+            this.labelSpeedFlatAndDown.Dock = System.Windows.Forms.DockStyle.Top;
+            this.labelSpeedFlatAndDown.Location = new System.Drawing.Point(0, 150);
+            this.labelSpeedFlatAndDown.Name = "labelSpeedFlatAndDown";
+            this.labelSpeedFlatAndDown.Size = new System.Drawing.Size(178, 26);
+            this.labelSpeedFlatAndDown.TabIndex = 14;
+            this.labelSpeedFlatAndDown.Text = "Speed Down and flat (km/h)";
+            // 
+            // labelSpeedUp
+            // 
+            this.labelSpeedUp.Dock = System.Windows.Forms.DockStyle.Top;
+            this.labelSpeedUp.Location = new System.Drawing.Point(0, 124);
+            this.labelSpeedUp.Name = "labelSpeedUp";
+            this.labelSpeedUp.Size = new System.Drawing.Size(178, 26);
+            this.labelSpeedUp.TabIndex = 13;
+            this.labelSpeedUp.Text = "Speed Up (km/h)";
+            // 
+            // labelDeceleration
+            // 
+            this.labelDeceleration.Dock = System.Windows.Forms.DockStyle.Top;
+            this.labelDeceleration.Location = new System.Drawing.Point(0, 98);
+            this.labelDeceleration.Name = "labelDeceleration";
+            this.labelDeceleration.Size = new System.Drawing.Size(178, 26);
+            this.labelDeceleration.TabIndex = 7;
+            this.labelDeceleration.Text = "Deceleration (m/s²)";
+            // 
+            // labelAcc
+            // 
+            this.labelAcc.Dock = System.Windows.Forms.DockStyle.Top;
+            this.labelAcc.Location = new System.Drawing.Point(0, 72);
+            this.labelAcc.Name = "labelAcc";
+            this.labelAcc.Size = new System.Drawing.Size(178, 26);
+            this.labelAcc.TabIndex = 5;
+            this.labelAcc.Text = "Acceleration (m/s²)";
+            // 
+            // labelType
+            // 
+            this.labelType.Dock = System.Windows.Forms.DockStyle.Top;
+            this.labelType.Location = new System.Drawing.Point(0, 46);
+            this.labelType.Name = "labelType";
+            this.labelType.Size = new System.Drawing.Size(178, 26);
+            this.labelType.TabIndex = 2;
+            this.labelType.Text = "Type";
+            // 
+            // labelMake
+            // 
+            this.labelMake.Dock = System.Windows.Forms.DockStyle.Top;
+            this.labelMake.Location = new System.Drawing.Point(0, 21);
+            this.labelMake.Name = "labelMake";
+            this.labelMake.Size = new System.Drawing.Size(178, 25);
+            this.labelMake.TabIndex = 0;
+            this.labelMake.Text = "Make";
+            // 
+            // panelTextbox
+            // 
+            this.panelTextbox.Controls.Add(this.textBoxSpeedUp);
+            this.panelTextbox.Controls.Add(this.textBoxSpeedFlatAndDown);
+            this.panelTextbox.Controls.Add(this.labelVehicleType);
+            this.panelTextbox.Controls.Add(this.buttonEditAvailability);
+            this.panelTextbox.Controls.Add(this.textBoxDeceleration);
+            this.panelTextbox.Controls.Add(this.textBoxAcceleration);
+            this.panelTextbox.Controls.Add(this.textBoxMake);
+            this.panelTextbox.Location = new System.Drawing.Point(176, 0);
+            this.panelTextbox.Name = "panelTextbox";
+            this.panelTextbox.Padding = new System.Windows.Forms.Padding(0, 21, 0, 0);
+            this.panelTextbox.Size = new System.Drawing.Size(125, 298);
+            this.panelTextbox.TabIndex = 4;
+            // 
+            // textBoxSpeedUp
+            // 
+            this.textBoxSpeedUp.FormatType = ((C1.Win.C1Input.FormatTypeEnum)(3));
+            this.textBoxSpeedUp.Location = new System.Drawing.Point(0, 120);
+            this.textBoxSpeedUp.Name = "textBoxSpeedUp";
+            this.textBoxSpeedUp.PostValidation.Intervals.AddRange(new C1.Win.C1Input.ValueInterval[] {
+            new C1.Win.C1Input.ValueInterval(((object)(new decimal(new int[] {
+                            0,
+                            0,
+                            0,
+                            0}))), ((object)(null)), false, true)});
+            this.textBoxSpeedUp.Size = new System.Drawing.Size(77, 20);
+            this.textBoxSpeedUp.TabIndex = 3;
+            this.textBoxSpeedUp.Tag = null;
+            this.textBoxSpeedUp.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.textBoxSpeedUp.VisibleButtons = ((C1.Win.C1Input.DropDownControlButtonFlags)(0));
+            this.textBoxSpeedUp.TextChanged += new System.EventHandler(this.ControlValueChanged);
+            // 
+            // textBoxSpeedFlatAndDown
+            // 
+            this.textBoxSpeedFlatAndDown.FormatType = ((C1.Win.C1Input.FormatTypeEnum)(3));
+            this.textBoxSpeedFlatAndDown.Location = new System.Drawing.Point(0, 144);
+            this.textBoxSpeedFlatAndDown.Name = "textBoxSpeedFlatAndDown";
+            this.textBoxSpeedFlatAndDown.PostValidation.Intervals.AddRange(new C1.Win.C1Input.ValueInterval[] {
+            new C1.Win.C1Input.ValueInterval(((object)(new decimal(new int[] {
+                            0,
+                            0,
+                            0,
+                            0}))), ((object)(null)), false, true)});
+            this.textBoxSpeedFlatAndDown.Size = new System.Drawing.Size(77, 20);
+            this.textBoxSpeedFlatAndDown.TabIndex = 4;
+            this.textBoxSpeedFlatAndDown.Tag = null;
+            this.textBoxSpeedFlatAndDown.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.textBoxSpeedFlatAndDown.VisibleButtons = ((C1.Win.C1Input.DropDownControlButtonFlags)(0));
+            this.textBoxSpeedFlatAndDown.TextChanged += new System.EventHandler(this.ControlValueChanged);
+            // 
+            // labelVehicleType
+            // 
+            this.labelVehicleType.Location = new System.Drawing.Point(0, 48);
+            this.labelVehicleType.Name = "labelVehicleType";
+            this.labelVehicleType.Size = new System.Drawing.Size(125, 19);
+            this.labelVehicleType.TabIndex = 12;
+            this.labelVehicleType.Text = "Type";
+            // 
+            // buttonEditAvailability
+            // 
+            this.buttonEditAvailability.Location = new System.Drawing.Point(0, 168);
+            this.buttonEditAvailability.Name = "buttonEditAvailability";
+            this.buttonEditAvailability.Size = new System.Drawing.Size(77, 26);
+            this.buttonEditAvailability.TabIndex = 5;
+            this.buttonEditAvailability.Text = "Edit...";
+            this.buttonEditAvailability.Visible = false;
+            // 
+            // textBoxDeceleration
+            // 
+            this.textBoxDeceleration.FormatType = ((C1.Win.C1Input.FormatTypeEnum)(5));
+            this.textBoxDeceleration.Location = new System.Drawing.Point(0, 96);
+            this.textBoxDeceleration.Name = "textBoxDeceleration";
+            this.textBoxDeceleration.PostValidation.Intervals.AddRange(new C1.Win.C1Input.ValueInterval[] {
+            new C1.Win.C1Input.ValueInterval(((object)(new decimal(new int[] {
+                            0,
+                            0,
+                            0,
+                            0}))), ((object)(null)), false, true)});
+            this.textBoxDeceleration.Size = new System.Drawing.Size(77, 20);
+            this.textBoxDeceleration.TabIndex = 2;
+            this.textBoxDeceleration.Tag = null;
+            this.textBoxDeceleration.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.textBoxDeceleration.VisibleButtons = ((C1.Win.C1Input.DropDownControlButtonFlags)(0));
+            this.textBoxDeceleration.TextChanged += new System.EventHandler(this.ControlValueChanged);
+            // 
+            // textBoxAcceleration
+            // 
+            this.textBoxAcceleration.FormatType = ((C1.Win.C1Input.FormatTypeEnum)(5));
+            this.textBoxAcceleration.Location = new System.Drawing.Point(0, 72);
+            this.textBoxAcceleration.Name = "textBoxAcceleration";
+            this.textBoxAcceleration.PostValidation.Intervals.AddRange(new C1.Win.C1Input.ValueInterval[] {
+            new C1.Win.C1Input.ValueInterval(((object)(new decimal(new int[] {
+                            0,
+                            0,
+                            0,
+                            0}))), ((object)(null)), false, true)});
+            this.textBoxAcceleration.Size = new System.Drawing.Size(77, 20);
+            this.textBoxAcceleration.TabIndex = 1;
+            this.textBoxAcceleration.Tag = null;
+            this.textBoxAcceleration.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.textBoxAcceleration.VisibleButtons = ((C1.Win.C1Input.DropDownControlButtonFlags)(0));
+            this.textBoxAcceleration.TextChanged += new System.EventHandler(this.ControlValueChanged);
+            // 
+            // textBoxMake
+            // 
+            this.textBoxMake.Location = new System.Drawing.Point(0, 22);
+            this.textBoxMake.Name = "textBoxMake";
+            this.textBoxMake.Size = new System.Drawing.Size(115, 20);
+            this.textBoxMake.TabIndex = 0;
+            this.textBoxMake.TextChanged += new System.EventHandler(this.ControlValueChanged);
+            // 
+            // PropertyAllOther
+            // 
+            this.Controls.Add(this.panelTextbox);
+            this.Controls.Add(this.panelLabels);
+            this.Name = "PropertyAllOther";
+            this.Size = new System.Drawing.Size(408, 312);
+            this.panelLabels.ResumeLayout(false);
+            this.panelTextbox.ResumeLayout(false);
+            this.panelTextbox.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.textBoxSpeedUp)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.textBoxSpeedFlatAndDown)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.textBoxDeceleration)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.textBoxAcceleration)).EndInit();
+            this.ResumeLayout(false);
+
+        }
+        #endregion
+
+    }
+}

@@ -1,0 +1,8 @@
+namespace SimBasics
+{
+    public enum SimulationStateEnum
+    {
+        OK,
+        Error
+    }
+}

@@ -1,0 +1,234 @@
+using System;
+namespace SyvoLia
+{
+    [Serializable]
+    public class LoadingTransportInfoList : Framework.Serialization.IOwnedDataSerializableAndRecreatable
+    {
+        LoadingTransportInfo[,] LTInfo = new LoadingTransportInfo[2, 2];
+
+        bool transportDestinationMustExist = true;
+
+        public LoadingTransportInfoList()
+        {
+            LTInfo[0, 0] = new LoadingTransportInfo();
+            LTInfo[0, 1] = new LoadingTransportInfo();
+            LTInfo[1, 0] = new LoadingTransportInfo();
+            LTInfo[1, 1] = new LoadingTransportInfo();
+        }
+
+        public virtual bool Verify(out string Error)
+        {
+            Error = "";
+
+            // Should not apply for stockpiling ones
+            if (transportDestinationMustExist)
+            {
+                string er;
+
+                if (!LTInfo[0, 0].Verify(out er))
+                    Error += er;
+            }
+
+            // An empty message means success, so a nested Verify that fails must add text to Error
+            // for the failure to show.
+            if (Error == "")
+                return true;
+
+            return false;
+        }
+
+        public int GetLength(int dimension)
+        {
+            return LTInfo.GetLength(dimension);
+        }
+
+
+        public LoadingTransportInfo this[int i, int j]
+        {
+            get
+            {
+                // Reading column 2 grows the 2x2 grid to 2x3 in place, keeping the four existing
+                // entries and adding fresh third-kind entries; after this JustOreWaste is false
+                // and GetLength(1) returns 3. Indexes other than column 2 never resize.
+                if (j == 2 && LTInfo.GetLength(1) == 2)
+                {
+                    LoadingTransportInfo[,] temp = new LoadingTransportInfo[2, 3];
+                    temp[0, 0] = LTInfo[0, 0];
+                    temp[1, 0] = LTInfo[1, 0];
+                    temp[0, 1] = LTInfo[0, 1];
+                    temp[1, 1] = LTInfo[1, 1];
+                    temp[0, 2] = new LoadingTransportInfo();
+                    temp[1, 2] = new LoadingTransportInfo();
+                    LTInfo = temp;
+                }
+
+                return LTInfo[i, j];
+            }
+        }
+        public bool TransportDestinationMustExist
+        {
+            get { return transportDestinationMustExist; }
+            set { transportDestinationMustExist = value; }
+        }
+        public bool JustOreWaste
+        {
+            get
+            {
+                return LTInfo.GetLength(1) == 2;
+            }
+        }
+
+        #region IOwnedDataSerializableAndRecreatable Members
+
+        public void SerializeOwnedData(Framework.Serialization.SerializationWriter writer, object context)
+        {
+            Serialize(writer, context);
+        }
+
+        public void DeserializeOwnedData(Framework.Serialization.SerializationReader reader, object context)
+        {
+            Deserialize(reader, context);
+        }
+
+        #endregion
+
+        private void Serialize(Framework.Serialization.SerializationWriter writer, object context)
+        {
+
+            writer.WriteOptimized((short)2); // Version
+            writer.Write(TransportDestinationMustExist);
+
+            // A length of 2 or 3 is written so the reader knows whether the third kind exists.
+            int len = LTInfo.GetLength(1);
+            writer.WriteOptimized(len);
+
+            // Entries are written column by column, context 0 then context 1 for each kind;
+            // Deserialize reads them back in that same order.
+            for (int i = 0; i < len; i++)
+            {
+                this[0, i].SerializeOwnedData(writer, context);
+                this[1, i].SerializeOwnedData(writer, context);
+            }
+        }
+
+        private void Deserialize(Framework.Serialization.SerializationReader reader, object context)
+        {
+
+            short version = reader.ReadOptimizedInt16();
+            int len, i;
+            // An unknown version reads nothing further and leaves the current values untouched.
+            switch (version)
+            {
+                // Version 1 always holds exactly four entries in a fixed order with no length, so
+                // it restores only a 2x2 grid.
+                case 1:
+                    TransportDestinationMustExist = reader.ReadBoolean();
+                    this[0, 0].DeserializeOwnedData(reader, context);
+                    this[0, 1].DeserializeOwnedData(reader, context);
+                    this[1, 0].DeserializeOwnedData(reader, context);
+                    this[1, 1].DeserializeOwnedData(reader, context);
+                    break;
+                case 2:
+                    TransportDestinationMustExist = reader.ReadBoolean();
+
+                    len = reader.ReadOptimizedInt32();
+                    for (i = 0; i < len; i++)
+                    {
+                        // Reading through the indexer lets a stored length of 3 grow the grid
+                        // before column 2 is filled, so a saved 2x3 grid restores as 2x3.
+                        this[0, i].DeserializeOwnedData(reader, context);
+                        this[1, i].DeserializeOwnedData(reader, context);
+                    }
+                    break;
+            }
+        }
+    }
+
+    [Serializable]
+    public class LoadingTransportInfo : Framework.Serialization.IOwnedDataSerializable
+    {
+        public int TransportDestinationID = NOT_SET;
+        public bool OnlyWithinSameArea;
+        public Activity.TransportMethodEnum TransportMethod;
+        public byte MaximumNumberOfLocationsToCheck;
+
+        const int NOT_SET = -6;
+
+        public LoadingTransportInfo(Activity.TransportMethodEnum method, int destID, bool withinSameArea)
+        {
+            TransportDestinationID = destID;
+            TransportMethod = method;
+            OnlyWithinSameArea = withinSameArea;
+        }
+
+        public LoadingTransportInfo()
+        {
+        }
+
+        public virtual bool Verify(out string Error)
+        {
+            Error = "";
+
+            // NOT_SET (-6) is not caught here, so a default-constructed entry passes verification;
+            // only -1 and 0 count as unset.
+            if (TransportDestinationID == -1 || TransportDestinationID == 0)
+            {
+                Error += "The transport destination isn't set!";
+            }
+
+            if (Error == "")
+                return true;
+
+            return false;
+        }
+
+        #region IOwnedDataSerializableAndRecreatable Members
+
+        public void SerializeOwnedData(Framework.Serialization.SerializationWriter writer, object context)
+        {
+            Serialize(writer, context);
+        }
+
+        public void DeserializeOwnedData(Framework.Serialization.SerializationReader reader, object context)
+        {
+            Deserialize(reader, context);
+        }
+
+        #endregion
+
+        private void Serialize(Framework.Serialization.SerializationWriter writer, object context)
+        {
+
+            writer.WriteOptimized((short)2); // Version
+            writer.Write(OnlyWithinSameArea);
+            writer.Write(TransportDestinationID);
+            // The enum is stored as its integer value, so renumbering TransportMethodEnum changes
+            // the meaning of saved data.
+            writer.WriteOptimized((int)TransportMethod);
+            writer.Write(MaximumNumberOfLocationsToCheck);
+        }
+
+        private void Deserialize(Framework.Serialization.SerializationReader reader, object context)
+        {
+
+            short version = reader.ReadOptimizedInt16();
+
+            switch (version)
+            {
+                // Version 1 has no MaximumNumberOfLocationsToCheck, so that field keeps whatever
+                // value it had before.
+                case 1:
+                    OnlyWithinSameArea = reader.ReadBoolean();
+                    TransportDestinationID = reader.ReadInt32();
+                    TransportMethod = (Activity.TransportMethodEnum)reader.ReadOptimizedInt32();
+                    break;
+                case 2:
+                    OnlyWithinSameArea = reader.ReadBoolean();
+                    TransportDestinationID = reader.ReadInt32();
+                    TransportMethod = (Activity.TransportMethodEnum)reader.ReadOptimizedInt32();
+                    MaximumNumberOfLocationsToCheck = reader.ReadByte();
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+namespace SyvoLia {
+	[Serializable]
+	public struct AmountInfo {
+		public int Period;
+		public long[] Amount;
+
+		public AmountInfo(int period, long[] amountInKilos) {
+			Period = period;
+			Amount = amountInKilos;
+		}
+	}
+}

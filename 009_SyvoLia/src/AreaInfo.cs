@@ -1,0 +1,12 @@
+namespace SyvoLia {
+	public class AreaInfo {
+		public int MineArea;
+		public int Info;
+		public int Current;
+
+		public AreaInfo(int area, int info) {
+			MineArea = area;
+			Info = info;
+		}
+	}
+}

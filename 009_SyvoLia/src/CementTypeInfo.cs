@@ -1,0 +1,15 @@
+using System;
+namespace SyvoLia {
+	[Serializable]
+	public class CementTypeInfo {
+		public int CementID = -1;
+		public double FillSpeed = 1.0;
+		public int Chans2Use;
+		public int LitresPerMeter;
+
+		public CementTypeInfo(int cementID, double fillSpeed) {
+			CementID = cementID;
+			FillSpeed = fillSpeed;
+		}
+	}
+}

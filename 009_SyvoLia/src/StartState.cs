@@ -1,0 +1,56 @@
+using Framework.Serialization;
+
+namespace SyvoLia {
+	/// <summary>
+	/// Position to resume a simulation from. All-zero fields count as no start point.
+	/// </summary>
+	public class StartState : IOwnedDataSerializable {
+		public int ActivityCycleIndex;
+		public int Round;
+		public int ActivityIndex;
+		public short ActivityProgress;
+		public double LastDrilledLength;
+
+		public bool IsEmpty {
+			get {
+				return this.ActivityCycleIndex == 0 && this.Round == 0 && this.ActivityIndex == 0 && this.ActivityProgress == 0 && this.LastDrilledLength == 0;
+			}
+		}
+
+		#region IOwnedDataSerializable Members
+
+		public void SerializeOwnedData(SerializationWriter writer, object context) {
+			this.Serialize(writer, context);
+		}
+
+		public void DeserializeOwnedData(SerializationReader reader, object context) {
+			this.Deserialize(reader, context);
+		}
+
+		void Serialize(SerializationWriter writer, object context) {
+			// The write order must match case 1 of Deserialize. An unknown version leaves every
+			// field unchanged.
+			writer.WriteOptimized((short)1);
+
+			writer.WriteOptimized(this.ActivityCycleIndex);
+			writer.WriteOptimized(this.Round);
+			writer.WriteOptimized(this.ActivityIndex);
+			writer.WriteOptimized(this.ActivityProgress);
+			writer.Write(this.LastDrilledLength);
+		}
+
+		void Deserialize(SerializationReader reader, object context) {
+			short version = reader.ReadOptimizedInt16();
+			switch (version) {
+				case 1:
+					this.ActivityCycleIndex = reader.ReadOptimizedInt32();
+					this.Round = reader.ReadOptimizedInt32();
+					this.ActivityIndex = reader.ReadOptimizedInt32();
+					this.ActivityProgress = reader.ReadOptimizedInt16();
+					this.LastDrilledLength = reader.ReadDouble();
+					break;
+			}
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,17 @@
+using SyvoLia.Core.Configuration.Baseclasses;
+
+namespace SyvoLia
+{
+    /// <summary>
+    /// Members after EnableObject take consecutive implicit values 2 to 5.
+    /// </summary>
+    public enum TriggerTypeEnum
+    {
+        None = 0,
+        EnableObject = 1,
+        DisableObject,
+        CheckLoading,
+        UseMaster,
+        DisableTransportInSection,
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace SyvoLia {
+	[Serializable]
+	public struct ValueInfo {
+		public int Period;
+		public double Value;
+
+		public ValueInfo(int period, double val) {
+			Period = period;
+			Value = val;
+		}
+	}
+}

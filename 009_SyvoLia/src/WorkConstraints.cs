@@ -1,0 +1,16 @@
+using System;
+
+namespace SyvoLia
+{
+	[Serializable]
+	public class WorkConstraints
+	{
+		public bool Enabled;
+		public int MinimumWorkTimeBeforeBreak;
+		public int MinimumWorkTimeBeforeShiftEnd;
+		
+		public WorkConstraints()
+		{
+		}
+	}
+}

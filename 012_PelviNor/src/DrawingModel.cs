@@ -1,0 +1,13 @@
+namespace PelviNor
+{
+	/// <summary>
+	/// Layout models for drawing sections. The enum keeps the spelling Parallell as written.
+	/// </summary>
+	public enum DrawingModel
+	{
+		Standard,
+		Fork,
+		TripleFork,
+		Parallell
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Drawing.Printing;
+using System.Drawing.Imaging;
+
+using Oy.BaseLib;
+using Oy.Interop.DWGdirectX;
+
+namespace PelviNor {
+	/// <summary>
+	/// Marked serializable so it can be stored with the rest of the scene.
+	/// </summary>
+	[Serializable]
+	public class ExtrusionX : DrawingGraphics {
+		public ExtrusionX() {}
+	}
+}

@@ -1,0 +1,22 @@
+namespace PelviNor
+{
+	/// <summary>
+	/// Individual view and selection actions. Values are implicit, so reordering renumbers them.
+	/// </summary>
+	public enum Instruction
+	{
+		ObjectSizeIncrease,
+		ObjectSizeDecrease,
+		ShowAll,
+		Select,
+		SelectPart,
+		SelectLine,
+		Pan,
+		Rotate3D,
+		Rotate2D,
+		ZoomStep,
+		ZoomFloat,
+		ZoomWindow,
+		ShowAxis		
+	}
+}

@@ -1,0 +1,12 @@
+namespace PelviNor
+{
+    /// <summary>
+    /// Defined in ObjectCategory.cs, but the type is named ObjectPosition. Stationary is the
+    /// default value.
+    /// </summary>
+    public enum ObjectPosition
+    {
+        Stationary,
+        Movable
+    }
+}

@@ -1,0 +1,34 @@
+namespace PelviNor
+{
+ 	/// <summary>
+ 	/// Projection and ProjectionEnum list the same views in the same order, so their numeric values
+ 	/// match.
+ 	/// </summary>
+ 	public enum Projection
+	{
+		Modified,
+		Front,
+		Right,
+		Top,
+		Perspective,
+		Back,
+		Left,
+		Bottom
+	}
+
+    /// <summary>
+    /// Its values line up with Projection, so casting between the two by number keeps the same
+    /// view.
+    /// </summary>
+    public enum ProjectionEnum
+    {
+        MODIFIED,
+        FRONT,
+        RIGHT,
+        TOP,
+        PERSPECTIVE,
+        BACK,
+        LEFT,
+        BOTTOM
+    }
+}

@@ -1,0 +1,1771 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using ScanPointCloud.Code;
+using Framework.Serialization;
+using System.Windows.Forms;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+
+namespace PelviNor 
+{
+   [System.Serializable()]
+	public class SceneGraph : SceneManager, ISerializable, IOwnedDataSerializable
+	{
+
+		protected ElementList scene = new ElementList();
+		public System.Collections.Generic.List<LayerInfo> LayerInfoFromFileList;
+               
+        private GraphIterator iter    = new GraphIterator();
+
+		protected ArrayList sections;
+		protected ArrayList stations;
+		protected List<MovingObject> vehicles = null;
+		public ReaderWriterLock threadlock = new ReaderWriterLock();
+        private SceneGraph selection  = null;
+        private ArrayList  image_objects;
+        public ArrayList layers;
+		//our approach was to make the objects defaults inside sceneGraph,
+		//and not to access the drawing defaults which we might have
+		//wanted to enfoce afterwards (to keep the drawing error free)
+        //drawing defaults would then have to be moved to this class.
+		private SceneGraph defaults  = null;
+        //distance from you at which to draw buildings when on ground level
+
+        public double near_field = 0;
+        private bool modified;
+
+        private SceneGraph(bool initialise) {
+            scene       = new ElementList();
+            sections    = new ArrayList();
+            stations    = new ArrayList();
+            image_objects     = new ArrayList();
+            layers      = new ArrayList();
+            manager     = this;
+
+			if(initialise)
+				initCollections();
+        }
+
+		public int sectionCount {
+			get { return getSectionCount(); }
+		}
+
+		public int ObjectCount {
+			get { return stations.Count; }
+		}
+
+		public SceneGraph() : this(true) {
+			
+		}
+
+		public void initCollections() {
+			iter = new GraphIterator();
+			defaults  = new SceneGraph(false);
+			selection = new SceneGraph(false);
+			defaults.defaults  = new SceneGraph(false);
+			defaults.selection = new SceneGraph(false);
+		}
+
+		public bool initialised() {
+			return selection != null;
+		}
+
+		//section(s) handling
+
+		public virtual void addSection(SceneElement section) {
+			sections.Add(section);
+			log(new SceneEvent(SectionAdd, section));
+		}
+
+		public bool containsSection() {
+			return sections.Count > 0;
+		}
+
+		public Section getSection(int index) {
+			return (Section)sections[index];
+		}
+
+		//finds the section of an edge in a graph
+		public Section getSectionAt(Graph[] elements) {
+			for(int i=0, count = elements.Length; i<count; i++)
+				if(elements[i] is Edge && elements[i].section != null)
+					return elements[i].section;
+			return null;
+		}
+
+		//returns a section that has the segment contained,
+		//null if not found
+		public Section getSectionAt(Section segment) {
+			 for(int i=0, count = getSectionCount(); i<count; i++) {
+				 Section section = getSection(i);
+				if(section is SegmentedSection && ((SegmentedSection)section).contains(segment))
+					return section;
+			 }
+			 return null;
+		}
+
+		public int getSectionCount() {
+			return sections.Count;
+		}
+
+		public ArrayList getSections() {
+			return sections;
+		}
+
+
+		public ArrayList getSegmentsAt(Vertex intersection) {
+			ArrayList result = new ArrayList();
+			for(int i=0, count = intersection.connections.Count; i<count; i++) {
+				Edge   segment = (Edge)intersection.connections[i];
+				Section section = segment.section;
+				if(section != null) {
+					if(section is SegmentedSection)
+						result.Add(((SegmentedSection)section).getSegmentAt(segment));
+					else result.Add(section);
+				}
+			}
+			return result;
+		}
+
+
+		public ArrayList getThoroughfare(Vertex intersection, ArrayList connected_Segments) {
+			ArrayList result = new ArrayList();
+			int size = connected_Segments.Count;
+			switch(size) {
+				case 2:{
+					result.Add(
+						new Section[] {
+							(Section)connected_Segments[0],
+							(Section)connected_Segments[1]
+						}
+					);
+				}
+				break;
+				case 1: break;
+				case 0:break;
+				default: {
+					double[][] points = new double[size][];
+					VectorTransforms space = VectorSpace.linearAlgebra();
+					double smallest    = -1;
+					Logging.writeLine("intersection: " + intersection.handle);
+					for(int i=0, count = intersection.connections.Count; i<count; i++) {
+						Graph  connection	= (Graph)intersection.connections[i];
+						Logging.writeLine("    evaluating: " + connection.handle);
+						int foundID = -1;
+						for(int j=0; j < size && foundID < 0; j++) {
+							if(((Section)connected_Segments[j]).contains(connection))
+								foundID = j;
+						}
+						if(foundID < 0) {
+							Logging.writeLine("        no comparison");
+							continue;
+						} else Logging.writeLine("        comparing angles");
+						double[] other     = iter.nextVertex(intersection, (Edge)connection).coord;
+						points[foundID]	   = other;
+						double[]   axis	   = space.sub(intersection.coord, other);
+						Logging.writeLine("        length: " + space.abs(axis));
+						for(int j=0; j<size; j++) {
+							if(j==foundID) continue;
+							if(points[j] == null) continue;
+							double[]   line = space.sub(points[j], intersection.coord);
+							double    angle = space.angle(axis, line);
+							Logging.writeLine("        angle: " + space.degree(angle) + " degrees");
+							if(smallest < 0.0 || angle <= smallest) {
+								if(smallest < 0.0 || angle <  smallest) {
+									Logging.writeLine("            smallest angle found");
+									if(angle < smallest) {
+										Logging.writeLine("            clearing previous thoroughfare");
+										result.Clear();
+									}
+									smallest = angle;
+								}
+								Section[] thoroughfare =
+									new Section[] {
+											(Section)connected_Segments[j],
+											(Section)connected_Segments[foundID]
+									};
+								result.Add(thoroughfare);
+								Logging.writeLine("            new thoroughfare: " + thoroughfare[0].description + ", " + thoroughfare[1].description);
+							}
+						}
+					}
+					break;
+				}
+			}
+			return result;
+		}
+
+		public void invalidateSectionAt(Vertex v) {
+			if(v.connections.Count == 2) {
+				Edge a = ((Edge)v.connections[0]);
+				Edge b = ((Edge)v.connections[1]);
+				if(a.section == b.section)
+					a.section.invalidate();
+			}
+		}
+
+		public void invalidateSections() {
+			for(int i=0, count = getSectionCount(); i<count; i++)
+				getSection(i).invalidate();
+		}
+
+		public virtual void removeSection(int section) {
+			SceneElement removed = (SceneElement)sections[section];
+			sections.RemoveAt(section);
+			log(new SceneEvent(SectionRemove, removed));
+		}
+
+		public virtual void removeSection(SceneElement section) {
+			sections.Remove(section);
+			log(new SceneEvent(SectionRemove, section));
+		}
+                
+		public void reset() {
+		}
+
+        #region copied
+        public void segment(bool subdivide, bool all_new_segments) {
+			//if all_new_segments are true the old
+			//segments are ignored and new segments
+			//are created with higher resolution
+			if(all_new_segments) {
+				if(subdivide) {
+					//ensure marker vertices are not part
+					//of any segment.
+					for(int i=0, count=getObjects().Count; i<count; i++) {
+						Vertex v = getObject(i).getSpace().getPosition();
+						if(v != null && !v.isEndpoint() && !v.isIntersection() && !v.isSectionBoundary())
+							v.open();
+						}
+				}
+				ArrayList updates = new ArrayList();
+				for(int i=0, count=getSectionCount(); i<count; i++) {
+					Section section = getSection(i);
+					if(section is SegmentedSection) {
+						ArrayList segmented = ((SegmentedSection)section).resetSegments();
+						updates.AddRange(segmented);
+					} else updates.Add(section);
+				}
+				setSections(updates);
+				return;
+			} else
+			//the algorithms uses the marker vertices to subdivide
+			//the sections in the layout. markers not in any section
+			//are ignored
+			if(subdivide) {
+				ArrayList updates  = new ArrayList();
+				ArrayList vertices = new ArrayList();
+				for(int i=0, count=getObjects().Count; i<count; i++) {
+					Vertex position = getObject(i).getSpace().getPosition();
+					if(position != null) {
+						SegmentedSection  section = (SegmentedSection)position.section;
+						Section           segment = section.segmentOf(position);
+						if(segment != null) {
+							ArrayList positions;
+							int index = updates.IndexOf(segment);
+							if(index < 0) {
+								updates.Add(segment);
+								positions = new ArrayList();
+								vertices.Add(positions);
+							} else positions = (ArrayList)vertices[index];
+							positions.Add(position);
+						}
+					}
+				}
+				for(int i=0, count=updates.Count; i<count; i++) {
+					Section section     = (Section)updates[i];
+					ArrayList positions = (ArrayList)vertices[i];
+					SegmentedSection parent = (SegmentedSection)getSectionAt(section);
+					ArrayList replaced  = parent.segmentAt(section, positions);
+					for(int j=0; j<replaced.Count; j++)
+						((Section)replaced[j]).CreatedFromID = section.ID;
+				}
+			}
+			//now reinforce the coloring!
+			for(int i=0, count=getSectionCount(); i<count; i++) {
+				Section section = getSection(i);
+				if(section is SegmentedSection && ((SegmentedSection) section).isSegmented()) {
+					float[]   colour = ((SectionGraphics)section.getDrawingGraphics()).getColour();
+					ArrayList segment = ((SegmentedSection)section).getSegments();
+					for(int j=0, size=segment.Count; j<size; j++) {
+						((SectionGraphics)((Section)segment[j]).getDrawingGraphics()).setColour(colour);
+						((Section)segment[j]).Type   = section.Type;
+					}
+				}
+			}
+		}
+
+		public void setSection(int index, SceneElement section) {
+			this.sections[index] = section;
+		}
+
+		public void setSections(ArrayList sections) {
+			this.sections = sections;
+		}
+
+		public void validateSectionContent() {
+			int count = getSectionCount();
+			for(int i=0; i<count; i++)
+				getSection(i).validateSectionContent(getGraph());
+
+			//we remove scene elements that are not contained in a section
+			ArrayList remove = (ArrayList)getGraph().Clone();
+			count = remove.Count;
+			for(int i=0; i<count; i++) {
+				Graph element = (Graph)remove[i];
+				if(element.section == null)
+					removeGraph(element);
+			}
+			validateSections();
+		}
+
+		public void validateSections() {
+			for(int i= getSectionCount() - 1; i>= 0; i--) {
+				Section section = getSection(i);
+				if(section.isEmpty()) {
+					Console.WriteLine("    " + section.description + " is removed.");
+					int elements = section.getElementCount();
+					if(elements > 0)
+						Console.WriteLine("        With " + elements + " vertices still there!");
+					removeSection(i);
+					continue;
+				} else if(section.validate()) {
+					log(new SceneEvent(SectionUpdate, section));
+				}
+			}
+		}
+    #endregion
+
+        #region mining operation specific
+
+		//station(s) handling
+
+		public virtual void addObject(SceneElement station) {
+			stations.Add(station);
+			log(new SceneEvent(ObjectAdd, station));
+		}
+
+		public bool containsObject() {
+			return stations.Count > 0;
+		}
+
+		public MovingObject getObject(int index) {
+			return (MovingObject)stations[index];
+		}
+
+		public MovingObject getObjectAt(Vertex v) {
+			for(int i=0, count = stations.Count; i<count; i++)
+				if(getObject(i).isPositionedAt(v))
+					return getObject(i);
+			return null;
+		}
+
+		public ArrayList getObjects() {
+			return stations;
+		}
+
+		public System.Collections.Generic.List<MovingObject> getObjectsAt(Section section) {
+			System.Collections.Generic.List<MovingObject> objects = new System.Collections.Generic.List<MovingObject>();
+			for(int i=0, count = stations.Count; i<count; i++)
+				if(section.contains(getObject(i).getSpace().getPosition()))
+					objects.Add(getObject(i));
+			return objects;
+		}
+
+		public virtual void removeObject(int station) {
+			SceneElement removed = (SceneElement)stations[station];
+			stations.RemoveAt(station);
+			log(new SceneEvent(ObjectRemove, removed));
+		}
+
+		public virtual void removeObject(SceneElement station) {
+			int index = stations.IndexOf(station);
+			if(index >= 0) {
+				stations.RemoveAt(index);
+				log(new SceneEvent(ObjectRemove, station));
+			}
+		}
+
+		public void setObjects(ArrayList stations) {
+			this.stations = stations;
+		}
+
+		public void validateObjects() {
+			for(int i=stations.Count - 1; i >= 0; i--) {
+				MovingObject station = getObject(i);
+				if(!scene.Contains(station.getSpace().getPosition()))
+					removeObject(i);
+			}
+		}
+
+		public List<MovingObject> getVehicles() {
+			if(vehicles == null)
+				vehicles = new List<MovingObject>();
+			return vehicles;
+		}
+
+		//image(s) handling
+        public void addImage(SceneElement floating_object) {
+            image_objects.Add(floating_object);
+        }
+
+        public void clearImages() {
+            image_objects.Clear();
+        }
+
+        public bool containsImage() {
+            return image_objects.Count > 0;
+        }
+
+        public MovingObject getImageAt(int index) {
+            return (MovingObject)image_objects[index];
+        }
+
+        public ArrayList getImages() {
+            return image_objects;
+        }
+
+        public void removeImage(SceneElement floating_object) {
+            image_objects.Remove(floating_object);
+        }
+
+        public MovingObject removeImageAt(int index) {
+            MovingObject result = getImageAt(index);
+            image_objects.RemoveAt(index);
+            return result;
+        }
+                
+        //Layer(s) handling
+        public void addLayer(Layer layer)
+        {
+            layers.Add(layer);
+        }
+
+        public Layer getLayerAt(int index)
+        {
+            return (Layer)layers[index];
+        }
+
+        public int getLayerCount()
+        {
+            if (layers == null)
+                return -1;
+            return layers.Count;
+        }
+
+        public ArrayList getLayers()
+        {
+            return layers;
+        }
+
+        public void removeLayer(Layer layer)
+        {
+            layers.Remove(layer);
+        }
+
+        //graph handling
+        public void addGraph(ArrayList graph)
+        {
+            int count = graph.Count;
+			for (int i = 0; i < count; i++) {
+                if (graph[i] is Vertex) {
+                    Vertex v = (Vertex)graph[i];
+                    v.predecessor = new Vertex(v.coord[0], v.coord[1], v.coord[2]);
+                    v.predecessor.handle = v.handle;
+                    v.predecessor.layerID = v.layerID;
+                    scene.Add(v);
+                }
+            }
+
+            for (int i = 0; i < count; i++)
+            {
+                if (graph[i] is Edge)
+                {
+                    Edge e = (Edge)graph[i];
+                    Vertex v1 = e.begin;
+                    Vertex v2 = e.end;
+                    e.predecessor = new Edge((Vertex)v1.predecessor, (Vertex)v2.predecessor);
+                    e.predecessor.handle = e.handle;
+                    e.predecessor.layerID = e.layerID;
+                    ((Vertex)v1.predecessor).connections.Add(e.predecessor);
+                    ((Vertex)v2.predecessor).connections.Add(e.predecessor);
+                    scene.Add(e);
+                } 
+            }
+        }    
+
+		public void addGraph(Graph[] graph) {
+			for(int i=0, count = graph.Length; i<count; i++)
+				scene.Add(graph[i]);
+		}
+
+        public void addGraph(Graph graph)
+        {
+            scene.Add(graph);
+        }
+
+		public void addGraphElement(Edge e) {
+			if(!scene.Contains(e.begin))
+				scene.Add(e.begin);
+			scene.Add(e);
+			if(!scene.Contains(e.end))
+				scene.Add(e.end);
+		}
+
+		private bool equals(Graph[] section1, Graph[] section2) {
+			if(section1.Length != section2.Length) return false;
+			for(int i=0, count = section1.Length; i<count; i++)
+				if(section1[i] != section2[i]) return false;
+			return true;
+		}
+
+		public ArrayList getBoundary() {
+			ArrayList all = getGraph();
+			ArrayList boundary = new ArrayList();
+
+			for(int i=0, count = all.Count; i<count; i++) {
+				Graph o = (Graph)all[i];
+				if(o is Vertex) {
+					Vertex v = (Vertex)o;
+					int connections = v.connections.Count;
+					if(connections > 1) {
+						bool add = true;
+						for(int j=0; j<connections && add != false; j++) {
+							if(!v.section.contains((Edge)v.connections[j])) {
+								add = false;
+								boundary.Add(v);
+							}
+						}
+					} else boundary.Add(v);
+					
+				}
+			}
+			return boundary;
+		}
+
+        public ElementList getGraph()
+        {
+            return scene;
+        }
+        
+        public Graph getGraph(int index) {
+            return scene[index];
+        }
+        
+        public Graph[] getGraph(int[] index) {
+			int count = index.Length;
+            Graph[] graph = new Graph[count];
+            for (int i = 0; i < count; i++)
+                graph[i] = scene[index[i]];
+            return graph;
+        }
+
+        public Graph[] getGraphElements(ArrayList sections) {
+            List<Graph> graph = new List<Graph>();
+            int count = sections.Count;
+            for (int i =0; i < count; i++) {
+                Section section = (Section)sections[i];
+                int elements = section.getElementCount();
+                for (int j = 0; j < elements; j++) {
+                    Graph   element = section.getElementAt(j);
+                    if(element.open()) 
+                        graph.Add(element);
+                }
+            }
+            int position = graph.Count;
+            Graph[] result = new Graph[position];
+            for (int i = 0; i < position; i++) {
+                Graph element = graph[i];
+                element.close();
+                result[i]    = element;
+            }
+            return result;
+        }
+
+        public ArrayList getHandle(string id) {
+           int count = getGraph().Count;
+            ArrayList handles = new ArrayList();
+            if (id == null) {
+                for (int i = 0; i < count; i++) {
+                    if (getGraph(i).handle == null)
+                        handles.Add(getGraph(i));
+                }
+            } else { 
+                for (int i = 0; i < count; i++) {
+                    if (id.Equals(((Graph)getGraph(i)).handle))
+                        handles.Add(getGraph(i));
+                }
+            }
+            return handles;
+        }
+
+        public ArrayList getIntersections() {
+            ArrayList intersections = new ArrayList();
+            for(int i=0, size = getGraph().Count; i<size; i++) {
+                Graph v = getGraph(i);
+                if(v is Vertex && ((Vertex)v).isIntersection())
+					intersections.Add(v);
+            }
+            return intersections;
+        }
+
+		public ArrayList getIntersections(Section section) {
+			return section.getIntersections();
+		}
+
+		public ArrayList mergeGraph(ArrayList graph) {
+              ElementList mergedGraph = new ElementList();
+              for (int i = 0; i < graph.Count; i++) {
+                if (graph[i] is Edge)
+                {
+                    Edge e = (Edge)graph[i];
+                    int index = scene.IndexOfCoordinate(e);
+                    if (index < 0) {
+                        index = scene.IndexOfCoordinate(e.begin);
+                        if (index < 0)
+                        {
+                            scene.Add(e.begin);
+                            mergedGraph.Add(e.begin);
+                        }
+                        else if (e.begin != scene[index])
+                            e.replace(e.begin, (Vertex)scene[index]);
+
+                        scene.Add(e);
+                        mergedGraph.Add(e);
+
+                        index = scene.IndexOfCoordinate(e.end);
+                        if (index < 0)
+                        {
+                            scene.Add(e.end);
+                            mergedGraph.Add(e.end);
+                        }
+                        else if (e.end != scene[index])
+                            e.replace(e.end, (Vertex)scene[index]);
+                    } else {
+                        e.begin.connections.Remove(e);
+                        e.end.connections.Remove(e);
+                    }
+                } 
+            }
+            return mergedGraph;
+        }
+        
+        public void normaliseGraph(float unit_length)
+        {
+            for (int i = 0; i < scene.Count; i++)
+            {
+                if (scene[i] is Vertex)
+                {
+                    double[] p = ((Vertex) scene[i]).coord;
+                    p[0] = p[0] * unit_length;
+                    p[1] = p[1] * unit_length;
+                    p[2] = p[2] * unit_length;
+                }
+            }
+        }
+        
+        private Vertex originalMatch(Vertex v) {
+        	return null;
+        }
+        
+        public void removeGraph(ArrayList graph) {
+            int count = graph.Count;
+            for (int i = 0; i < count; i++)
+                removeGraph((Graph)graph[i]);
+        }
+        
+        public void removeGraph(Graph[] graph) {
+            int count = graph.Length;
+            for (int i = 0; i < count; i++) 
+                removeGraph(graph[i]);
+        }
+        
+        public void removeGraph(int graph) {
+            scene.RemoveAt(graph);
+        }
+
+        public void removeGraph(Graph u) {
+            if (u is Edge)
+            {
+                scene.Remove(u);
+                Edge e = (Edge) u;
+                Vertex v1 = e.begin;
+                if (v1 != null)
+                {
+                    if (v1.connections.Count > 1)
+                        v1.connections.Remove(e);
+                    else
+                        scene.Remove(v1);
+                }
+                Vertex v2 = e.end;
+                if (v2 != null)
+                {
+                    if (v2.connections.Count > 1)
+                        v2.connections.Remove(e);
+                    else
+                        scene.Remove(v2);
+                }
+            }
+        }
+
+        public void setGraph(ArrayList graph)
+        {
+            clear();
+            addGraph(graph);
+        }
+        
+        private void validateDrawingContent()
+        {
+            int count = scene.Count;
+            for (int i = 0; i < count; i++)
+            {
+                Graph g = scene[i];
+                for (int j = i + 1; j < count; j++)
+                {
+                    if (scene[j] == g)
+                    {
+                    	Graph e = g;
+                    	string section = null;
+                    	if(e.section == null)
+                    		section = "unknown Section";
+                    	else
+                    		section = "Section " + e.section.description;
+                        if (g is Vertex)
+                            Console.WriteLine("Removed multiple occurrences of the Vertex \"" + e.handle + "\" at " + section + ".");
+                        else
+                            Console.WriteLine("Removed multiple occurrences of the Edge \"" + e.handle + "\" at " + section + ".");
+                        scene.RemoveAt(j);
+                        j--;
+                        count--;
+                    }
+                }
+            }
+            
+            ArrayList graph = (ArrayList) scene.Clone();
+            count = graph.Count;
+            for (int i = 0; i < count; i++)
+            {
+                if (graph[i] is Edge) {
+                    Edge e = (Edge) graph[i];
+                    Section section = e.section;
+                    string sectionName = null;
+                    if(section == null)
+                    	sectionName = "unknown Section";
+                    else
+                    	sectionName = "Section " + section.description;
+                    bool   remove  = false;
+                    if(e.begin == null || e.end == null) {
+                        Console.WriteLine("Removed the invalid Edge \"" + e.handle + "\" at " + sectionName + ".");
+                        remove = true;
+                    }
+                    else if(e.begin == e.end) {
+					    Console.WriteLine("Removed the circular Edge \"" + e.handle + "\" at " + sectionName + ".");
+						remove = true;
+                    } else
+					if(!e.isVisible() && (e.begin.isEndpoint() || e.end.isEndpoint())) {
+                        Console.WriteLine("Removed the Edge \"" + e.handle + "\" at " + sectionName + ".");
+                        remove = true;
+                    } else
+					if(section == null) {
+						Console.WriteLine("Removed the Edge \"" + e.handle + "\" with a missing link to Section");
+						remove = true;
+					}
+                    if(remove) {
+                        if(section != null)
+                            section.removeGraphElement(e);
+                        removeGraph(e);
+                    }
+                } 
+            }
+			
+            for (int i = 0; i < count; i++) {
+                if (graph[i] is Vertex && scene.Contains(graph[i])) {
+                    Vertex v = (Vertex)graph[i];
+                    Section section = v.section;
+                    string sectionName = null;
+                    if(section == null)
+                    	sectionName = "unknown Section";
+                    else
+                    	sectionName = "Section " + section.description;
+                    for (int j = v.connections.Count - 1; j >= 0; j--) {
+                        Edge e = (Edge) v.connections[j];
+                        if (e == null) {
+                            Console.WriteLine("Removed an invalid edge pointer at the Vertex \"" + v.handle + "\" at " + sectionName + ".");
+                            v.connections.RemoveAt(j);
+                            continue;
+                        } else if (e.begin == null || e.end == null) {
+                            if(e.section == null)
+                                Console.WriteLine("Removed the invalid Edge \"" + e.handle + "\" at unknown Section.");
+                            else {
+                                Console.WriteLine("Removed the invalid Edge \"" + e.handle + "\" at Section " + e.section.description + ".");
+                                e.section.removeGraphElement(e);
+                            }
+                            removeGraph(e);
+                            if(j > v.connections.Count)
+                                j = v.connections.Count;
+                            continue;
+                        } else if (e.begin == e.end) {
+                            if(e.section == null)
+                                Console.WriteLine("Removed the circular Edge \"" + e.handle + "\" at unknown Section.");
+                            else {
+                                Console.WriteLine("Removed the circular Edge \"" + e.handle + "\" at Section " + e.section.description + ".");
+                                if(e.section.getGraph() != null)
+                                    e.section.removeGraphElement(e);
+                            }
+                            removeGraph(e);
+                            if(j > v.connections.Count)
+                                j = v.connections.Count;
+                            continue;
+                        }
+						
+                        Vertex v2 = e.opposite(v);
+                        for (int k = j - 1; k >= 0; k--) {
+                        	Edge v1 = (Edge)v.connections[k];
+                            if (v1.endsWith(v2)) {
+                                Edge tobeRemoved = null;
+                                if (!e.isVisible() || v1.isVisible()) {
+                                    tobeRemoved = e;
+                                    k = 0;
+                                } else {
+                                    tobeRemoved = v1;
+                                    j--;
+                                }
+                                if(tobeRemoved.section == null)
+                                    Console.WriteLine("Removed the duplicate Edge \"" + tobeRemoved.handle + "\" at unknown Section.");
+                                else {
+                                    Console.WriteLine("Removed the duplicate Edge \"" + tobeRemoved.handle + "\" at Section " + tobeRemoved.section.description + ".");
+                                    tobeRemoved.section.removeGraphElement(tobeRemoved);
+                                }
+                                removeGraph(tobeRemoved);
+                            }
+                        }
+                    }
+
+                    if (v.connections.Count == 0) {
+                        Console.WriteLine("Removed the Vertex \"" + v.handle + "\" at " + sectionName + ".");
+                        scene.Remove(v);
+                    } else {
+                        Edge connection = (Edge)v.connections[0];
+                        if (v.isEndpoint() && !connection.isVisible()) {
+                            Console.WriteLine("Removed the Vertex \"" + v.handle + "\" at " + sectionName + ".");
+                            if(connection.section == null)
+                                Console.WriteLine("Removed the Edge \"" + connection.handle + "\" at unknown Section.");
+                            else {
+                                Console.WriteLine("Removed the Edge \"" + connection.handle + "\" at Section " + connection.section.description + ".");
+                                connection.section.removeGraphElement(connection);
+                            }
+                            removeGraph(connection);
+                        } else
+						if(section == null) {
+							if(connection.section == null) 
+                                Console.WriteLine("Found a missing link to Section at Vertex: \"" + v.handle + "\"");
+							else {
+								v.section = connection.section;
+                                Console.WriteLine("Replaced a missing link to Section " + connection.section.description + " at Vertex: \"" + v.handle + "\" (" + v.ID + ").");
+							}
+						}
+                    }
+                } 
+            }
+        }
+
+		public GraphIterator iterator() { 
+			return iter;
+		}
+		
+        public SceneGraph getSelection() {
+            return selection;
+        }
+
+        public SceneGraph getDefaults() {
+            return defaults;
+        }
+
+        public void setDefaults(SceneGraph defaults) {
+            this.defaults = defaults;
+        }
+        public void clear()
+        {
+			scene.Clear();
+            sections.Clear();
+            stations.Clear();
+			if(vehicles != null)
+				vehicles.Clear();
+            image_objects.Clear();
+            if (selection != null)
+                selection.clear();
+            LayerInfoFromFileList = null;
+            log(new SceneEvent(DrawingReset, null));
+        }
+
+        public bool contentChanged()
+        {
+            return modified;
+        }
+
+        public void contentChanged(bool changed)
+        {
+            modified = changed;
+        }
+
+        public double[][] getBounds()
+        {
+			Section section = new Section(null, null);
+			section.setGraph(scene);
+			return section.getBounds();
+        }
+
+        public int getTotalCount()
+        {
+			return scene.Count + sections.Count + stations.Count + image_objects.Count; 
+        }
+
+        public bool isEmpty() {
+            return sections.Count == 0 && stations.Count == 0;
+        }
+        
+        public SceneElement nearObject(Vertex position) {
+            MovingObject sensor = null;
+            VectorTransforms space = VectorSpace.linearAlgebra();
+            int count = stations.Count;
+            if (count > 0) {
+                sensor      = (MovingObject)stations[0];
+                Vertex p    = sensor.getSpace().getPosition();
+                double diff = space.diff(position.coord, p.coord);
+                for (int i = 1; i < count; i++) {
+                    MovingObject o = (MovingObject)stations[i];
+                    p   = o.getSpace().getPosition();
+                    double d    = space.diff(position.coord, p.coord);
+                    if (d < diff) {
+                        sensor  = o;
+                        diff    = d;
+                    }
+                }
+            }
+            return sensor;
+        }
+
+        public SceneElement nearSection(Vertex position) {
+            Section section = null;
+            VectorTransforms space = VectorSpace.linearAlgebra();
+            double diff = -1.0;
+            int count = scene.Count;
+            for (int i = 0; i < count; i++)
+            {
+                if (scene[i] is Vertex)
+                {
+                    Vertex xz = (Vertex)scene[i];
+                    double d = space.diff(position.coord, xz.coord);
+                    if (d < diff || diff < 0)
+                    {
+                        section = xz.section;
+                        diff = d;
+                    }
+                }
+            }
+            return section;
+        }
+
+        private double DistanceBetweenPointAndLine(double[] p0, double[] p1, double[] p2) {
+            VectorTransforms space = VectorSpace.linearAlgebra();
+            double distance = 0;
+            double[] line = space.sub(p2, p1);
+            double[] offset = space.sub(p1, p0);
+            double lineLength = space.abs(line);
+            double pointDistance = space.abs(offset);
+            offset = space.crossProduct(line, offset);
+            if (lineLength == 0)
+                distance = pointDistance;
+            else
+                distance = space.abs(offset) / lineLength;
+            return distance;
+        }
+
+        private double DistanceBetweenPointAndPoint(double[] p1, double[] p2) {
+            VectorTransforms space = VectorSpace.linearAlgebra();
+            double[] difference = space.sub(p2, p1);
+            double distance = space.abs(difference);
+            return distance;
+        }
+
+        public SceneElement GetNearestSceneElement(double[] coord, double radius) {
+            SceneElement nearest = null;
+            ArrayList sectionList = getSections();
+            double distance = 0;
+            double smallest = radius;
+            ArrayList objects = getObjects();
+            for (int i = 0; i < objects.Count; i++) {
+                MovingObject o = (MovingObject)objects[i];
+                Vertex position = o.getSpace().getPosition();
+                distance = DistanceBetweenPointAndPoint(coord, position.coord);
+                if (distance <= smallest) {
+                    smallest = distance;
+                    nearest = o;
+                }
+            }
+            if (nearest != null)
+                return nearest;
+
+            for (int i = 0; i < sectionList.Count; i++) {
+                if (!(sectionList[i] is Vertex) && !(sectionList[i] is Edge)) {
+                    Section section = (Section)sectionList[i];
+                    ArrayList elements = section.getGraph();
+                    for (int j = 0; j < elements.Count; j++) {
+                        if (elements[j] is Edge) {
+                            Edge e = (Edge)elements[j];
+                            distance = DistanceBetweenPointAndLine(coord, e.begin.coord, e.end.coord);
+                            if (distance <= smallest) {
+                                smallest = distance;
+                                nearest = section;
+                            }
+                        }
+                    }
+                }
+            }
+            return nearest;
+        }
+        #endregion
+        
+
+		// logging updates in the statement
+		private const int SectionAdd = 0;
+		private const int SectionRemove = 1;
+		private const int SectionUpdate = 2;
+		private const int ObjectAdd = 3;
+		private const int ObjectRemove = 4;
+		private const int ObjectUpdate = 5;
+		private const int DrawingReset = 6;
+       
+		private void log (SceneEvent action) {
+			contentChanged(true);
+			action.setSender(this);
+			((SceneManager)manager).notify(action);
+		}
+
+		public void backlog(SceneEvent action) {
+			switch(action.actionPerformed()) {
+			case SectionAdd:
+				addSection(action.getObject()); break;
+			case SectionRemove:
+				removeSection(action.getObject()); break;
+			case ObjectAdd:
+				addObject(action.getObject()); break;
+			case ObjectRemove:
+				removeObject(action.getObject()); break;
+			case DrawingReset:
+				clear(); break;
+			}
+		}
+
+		//SceneManager
+		public delegate void modifiedDelegate(SceneEvent action);
+
+		private modifiedDelegate sectionAddedDelegate;
+		public event modifiedDelegate sectionAdded {
+			add {
+				sectionAddedDelegate += value;
+				
+			}
+			remove {
+				sectionAddedDelegate -= value;
+				
+			}
+		
+		}
+		private modifiedDelegate sectionRemovedDelegate;
+		public event modifiedDelegate sectionRemoved {
+			add {
+				sectionRemovedDelegate += value;
+				
+			}
+			remove {
+				sectionRemovedDelegate -= value;
+				
+			}
+		}
+		
+		
+		private modifiedDelegate sectionModifiedDelegate ;
+		public event modifiedDelegate sectionModified
+		{
+			add
+			{
+				sectionModifiedDelegate += value;
+			}
+			remove
+			{
+				sectionModifiedDelegate -= value;
+			}
+		}
+
+		private modifiedDelegate objectAddedDelegate;
+		public event modifiedDelegate objectAdded {
+			add {
+				objectAddedDelegate += value;
+				
+			}
+			remove {
+				objectAddedDelegate -= value;
+				
+			}
+		}
+
+		private modifiedDelegate objectRemovedDelegate;
+		public event modifiedDelegate objectRemoved {
+			add {
+				objectRemovedDelegate += value;
+				
+			}
+			remove {
+				objectRemovedDelegate -= value;
+				
+			}
+		}
+
+		private modifiedDelegate objectModifiedDelegate;
+		public event modifiedDelegate objectModified {
+			add {
+				objectModifiedDelegate += value;
+				
+			}
+			remove {
+				objectModifiedDelegate -= value;
+				
+			}
+		}
+
+		private modifiedDelegate clearedDelegate;
+		public event modifiedDelegate cleared {
+			add {
+				clearedDelegate += value;
+				
+			}
+			remove {
+				clearedDelegate -= value;
+				
+			}
+		}
+
+		public override void notify(SceneEvent action)
+		{
+                    switch (action.actionPerformed())
+                    {
+                        case SectionAdd:
+                            if (sectionAddedDelegate != null)
+                                sectionAddedDelegate(action);
+                            break;
+                        case SectionRemove:
+                            if (sectionRemovedDelegate != null)
+                                sectionRemovedDelegate(action);
+                            break;
+                        case SectionUpdate:
+                            if (sectionModifiedDelegate != null)
+                                sectionModifiedDelegate(action);
+                            break;
+                        case ObjectAdd:
+                            if (objectAddedDelegate != null)
+                                objectAddedDelegate(action);
+                            break;
+                        case ObjectRemove:
+                            if (objectRemovedDelegate != null)
+                                objectRemovedDelegate(action);
+                            break;
+                        case ObjectUpdate:
+                            if (objectModifiedDelegate != null)
+                                objectModifiedDelegate(action);
+                            break;
+                        case DrawingReset:
+                            if (clearedDelegate != null)
+                                clearedDelegate(action);
+                            break;
+                    }
+		}
+
+       #region deserialization
+
+
+		protected SceneGraph(SerializationInfo info, StreamingContext context) {
+            int version = info.GetInt32("sgVersion");
+
+            if(version < 4) {
+                ArrayList oldlyDrawn = (ArrayList)info.GetValue("scene", typeof(ArrayList));
+                scene.SortAtOnce = true;
+                for(int i=0; i<oldlyDrawn.Count; i++)
+                    scene.Add(oldlyDrawn[i]);
+                ArrayList drawing   = (ArrayList)info.GetValue("drawing", typeof(ArrayList));
+            }
+
+			SetObjectData(version, info, context);
+            //version 5 of the scene broke up the LOAD/SAVE
+            switch (version)
+            {
+                case 1:
+				{
+                    modified = false;
+                    image_objects = new ArrayList();
+                    layers = new ArrayList();
+                    goto case 7;
+                }
+                case 2:
+                {
+                    modified = false;
+                    image_objects = new ArrayList();
+                    layers = new ArrayList();
+                    goto case 7;
+                }
+                case 3:
+                {
+                    image_objects = new ArrayList();
+                    layers = new ArrayList();
+                    goto case 7;
+                }
+                case 4:
+				{
+                    image_objects = new ArrayList();
+                    layers = new ArrayList();
+                    goto case 7;
+                }
+                case 5:
+                {
+                    layers = new ArrayList();
+                    goto case 7;
+                }
+                case 6:
+                {
+                    layers = new ArrayList();
+                    goto case 7;
+                }
+                    
+                case 7:
+                case 8:
+                case 9:
+                {
+                    manager = this;
+                    break;
+                }
+                default:
+                    throw new Exception("Not supported version for scenegraph class!");
+            }
+        }
+
+        public SaveInfo.SaveTypeEnum SaveType = SaveInfo.SaveTypeEnum.All;
+
+        private void ReadLayout(SerializationInfo info, StreamingContext context)
+        {
+            SaveInfo.SaveTypeEnum SaveType = SaveInfo.SaveTypeEnum.All;
+
+            try
+            {
+                SaveType = (SaveInfo.SaveTypeEnum)info.GetValue("SI", typeof(SaveInfo.SaveTypeEnum));
+            }
+            catch
+            {
+                //for backwards compatibility
+                if (SerializeInfo != null)
+                    SaveType = SerializeInfo.SaveType;
+                else
+                    SaveType = SaveInfo.SaveTypeEnum.All;
+            }
+            
+            if (SaveType == SaveInfo.SaveTypeEnum.All)
+            {
+                sections = (ArrayList)info.GetValue("sections", typeof(ArrayList));
+                stations = (ArrayList)info.GetValue("stations", typeof(ArrayList));
+            }
+            defaults = (SceneGraph)info.GetValue("defaults", typeof(SceneGraph));
+        }
+	    
+        private void SetObjectData(int version, SerializationInfo info, StreamingContext context)
+        {
+            switch (version)
+            {
+                case 1:
+                case 2:
+				{
+                    ReadLayout(info, context);
+                    break;
+                }
+                case 3:
+				{
+                    ReadLayout(info, context);
+                    modified = info.GetBoolean("modified");
+                    break;
+                }
+                case 4:
+				{
+                    ReadLayout(info, context);
+                    modified = info.GetBoolean("modified");
+                    scene = (ElementList)info.GetValue("scene", typeof(ElementList));
+                    break;
+                }
+                case 5:
+				{
+                    ReadLayout(info, context);
+                    scene = (ElementList)info.GetValue("scene", typeof(ElementList));
+                    modified = info.GetBoolean("modified");
+                    image_objects = (ArrayList)info.GetValue("images", typeof(ArrayList));
+                    break;
+                }
+                case 6:
+                {
+                    ReadLayout(info, context);
+                    scene = (ElementList)info.GetValue("scene", typeof(ElementList));
+                    modified = info.GetBoolean("modified");
+                    image_objects = (ArrayList)info.GetValue("images", typeof(ArrayList));
+                    break;
+                }
+                    
+                case 7:
+                {
+                    ReadLayout(info, context);
+                    modified = info.GetBoolean("modified");
+                    scene = (ElementList)info.GetValue("scene", typeof(ElementList));
+                    image_objects = (ArrayList)info.GetValue("images", typeof(ArrayList));
+                    layers = (ArrayList)info.GetValue("layers", typeof(ArrayList));
+                    break;
+                }
+
+                case 8:
+                {
+                    ReadLayout(info, context);
+                    modified = info.GetBoolean("modified");
+                    scene = (ElementList)info.GetValue("scene", typeof(ElementList));
+                    image_objects = (ArrayList)info.GetValue("images", typeof(ArrayList));
+                    layers = (ArrayList)info.GetValue("layers", typeof(ArrayList));
+                    vehicles = (List<MovingObject>)info.GetValue("vehicles", typeof(List<MovingObject>));
+                    break;
+                }
+
+                case 9:
+                {
+                    modified = info.GetBoolean("modified");
+                    image_objects = (ArrayList)info.GetValue("images", typeof(ArrayList));
+                    layers = (ArrayList)info.GetValue("layers", typeof(ArrayList));
+                    vehicles = (List<MovingObject>)info.GetValue("vehicles", typeof(List<MovingObject>));
+                    byte[] data = (byte[]) info.GetValue("data", typeof(byte[]));
+                    SerializationReader reader = new SerializationReader(data);
+                    Deserialize(reader, null);
+                    reader.Close();
+                    break;
+                }  
+
+            }
+                
+        }
+       #endregion
+
+       #region serialization
+       public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            info.AddValue("sgVersion", 8);
+
+			if(temp) {
+		        info.AddValue("scene", scene);
+			}
+			
+            info.AddValue("SI", SaveType);
+			if(temp) {
+		        if (SaveType == SaveInfo.SaveTypeEnum.All)
+				{
+		            info.AddValue("sections", sections);
+		            info.AddValue("stations", stations);
+		        }
+		        if (defaults != null) 
+				{
+		            //set this immediately to make sure the defaults are saved
+		            defaults.SaveType = SaveInfo.SaveTypeEnum.All;
+		        }
+	        
+		        info.AddValue("defaults", defaults);
+			}
+	        
+            info.AddValue("modified", modified);
+
+			if(temp) {
+	            info.AddValue("images", image_objects);
+                info.AddValue("layers", layers);
+                info.AddValue("vehicles", vehicles);
+			}
+        }
+
+       public virtual void SetReferences(bool validateContent)
+        {
+            scene.SortAtOnce = true;
+            for (int i = 0; i < scene.Count; i++) {
+				 if(scene[i] is Vertex)
+                 	((Vertex)scene[i]).SetReferences(sections, scene);
+				else 
+                 	((Edge)scene[i]).SetReferences(sections, scene);
+			}
+
+            //we used to require getting rid of elements defined in two sections.
+            //we now instead use the last definition. This enables manual connection
+            //of sections in the analytical workshop.
+            if (validateContent)
+                validateDrawingContent();
+            
+            for (int i = 0; i < sections.Count; i++) {
+				try {
+	    		    ((Section)sections[i]).SetReferences(scene);
+				}catch(Exception e) {
+                    Console.WriteLine("Section references error at \"" + ((Section)sections[i]).description + "\": " + e.Message);
+				}
+			}
+
+            for (int i = 0; i < stations.Count; i++)
+                ((Section)stations[i]).SetReferences(scene);
+
+			if(vehicles != null)
+				for(int i=0, count = vehicles.Count; i<count; i++) 
+					vehicles[i].SetReferences(scene);
+            
+            if (defaults != null)
+                defaults.SetReferences(validateContent);
+            
+
+           if (layers != null)
+               for (int i = 0; i < layers.Count; i++)
+                   ((Layer)layers[i]).SetReferences(scene);
+
+        }
+
+		public void ResetBeforeSave() {
+			for(int i=0; i<scene.Count; i++) {
+				if(scene[i] is Edge) { //only one save of both sides of each edge
+					((Edge)scene[i]).DataSaved = true;
+				}
+			}
+			
+			for(int i=0; i<sections.Count; i++)
+				((Section)sections[i]).ResetBeforeSave();
+			
+			for(int i=0; i<stations.Count; i++)
+				((Section)stations[i]).ResetBeforeSave();
+			
+			if(vehicles != null)
+				for(int i=0; i<vehicles.Count; i++)
+					vehicles[i].ResetBeforeSave();
+			
+			if(image_objects != null)
+				for(int i = 0; i < image_objects.Count; i++)
+					((Section)image_objects[i]).ResetBeforeSave();
+			
+			if(defaults != null)
+				defaults.ResetBeforeSave();
+		}
+		
+		public Vertex FindVector(int id) {
+			for(int i = 0; i < scene.Count; i++) {
+            	if(scene[i].ID == id)
+					return (Vertex)scene[i];
+			}
+			return null;
+		}
+        public byte[] Save(SaveInfo saveInfo, out long dataLength)
+        {
+            dataLength = 0;
+
+            MemoryStream stream = new MemoryStream();
+            BinaryFormatter formatter = new BinaryFormatter();
+            byte[] data = null;
+            try
+            {
+                switch (saveInfo.SaveType)
+                {
+                    case SaveInfo.SaveTypeEnum.All:
+                        {
+                            formatter.Serialize(stream, this);
+                            break;
+                        }
+                    case SaveInfo.SaveTypeEnum.Locations:
+                        {
+                            for (int i = saveInfo.LowerIndex; i <= saveInfo.HighIndex; i++)
+                            {
+                                formatter.Serialize(stream, stations[i]);
+                            }
+                            break;
+                        }
+                    case SaveInfo.SaveTypeEnum.Sections:
+                        {
+                            for (int i = saveInfo.LowerIndex; i <= saveInfo.HighIndex; i++)
+                            {
+                                formatter.Serialize(stream, sections[i]);
+                            }
+                            break;
+                        }
+                    case SaveInfo.SaveTypeEnum.Settings:
+                        {
+                            SerializeInfo = saveInfo;
+                            formatter.Serialize(stream, this);
+                            SerializeInfo = null;
+                            break;
+                        }
+                }
+
+                dataLength = stream.Length;
+                data = stream.ToArray();
+                stream.Close();
+                stream.Dispose();
+                stream = null;
+            }
+            catch (Exception)
+            {
+                if (stream != null && stream.CanRead)
+                {
+                    stream.Close();
+                }
+                throw;
+
+            }
+            return data;
+        }
+	    
+		public static bool temp = true;
+        public static SaveInfo SerializeInfo = null;
+	    
+        public virtual void SerializeOwnedData(SerializationWriter writer, object context)
+        {
+            this.Serialize(writer, context);
+        }
+        public virtual void DeserializeOwnedData(SerializationReader reader, object context)
+        {
+            this.Deserialize(reader, context);
+        }
+
+        private void Serialize(SerializationWriter writer, object context)
+        {
+            //version 2
+            writer.WriteOptimized((short)2);
+            writer.Write(scene != null);
+            writer.Write((IOwnedDataSerializable)scene, null);
+
+            writer.WriteOptimized((int)SaveType);
+            if (SaveType == SaveInfo.SaveTypeEnum.All)
+            {
+                writer.Write(sections);
+                writer.Write(stations);
+            }
+            writer.Write(defaults != null);
+            if (defaults != null)
+            {
+                //set this immediately to make sure the defaults are saved
+                defaults.SaveType = SaveInfo.SaveTypeEnum.All;
+                writer.Write((IOwnedDataSerializable)defaults, null);
+            }
+
+            writer.Write(modified);
+            writer.Write(image_objects);
+            writer.Write(layers);
+            writer.Write<MovingObject>(vehicles);
+            writer.Write(LayerInfoFromFileList == null);
+            if (LayerInfoFromFileList != null)
+            {
+                writer.Write<LayerInfo>(LayerInfoFromFileList);
+            }
+        }
+        private void Deserialize(SerializationReader reader, object context)
+        {
+            int version = reader.ReadOptimizedInt16();
+            switch (version)
+            {
+                case 1:
+                {
+                    bool temp = reader.ReadBoolean();
+                    if (temp)
+                        scene = (ElementList)reader.ReadObject();
+
+                    SaveType = (SaveInfo.SaveTypeEnum)reader.ReadOptimizedInt32();
+                    if (SaveType == SaveInfo.SaveTypeEnum.All)
+                    {
+                        sections = (ArrayList)reader.ReadObject();
+                        stations = (ArrayList)reader.ReadObject();
+                    }
+                    temp = reader.ReadBoolean();
+                    if (temp)
+                    {
+                        defaults = (SceneGraph)reader.ReadObject();
+                    }
+
+                    modified = reader.ReadBoolean();
+                    image_objects = (ArrayList)reader.ReadObject();
+                    layers = (ArrayList)reader.ReadObject();
+                    vehicles = (List<MovingObject>)reader.ReadObject();
+                    break;
+                }
+                case 2:
+					{
+                    bool temp = reader.ReadBoolean();
+                    if (temp)
+                        scene = (ElementList)reader.ReadObject();
+
+                    SaveType = (SaveInfo.SaveTypeEnum)reader.ReadOptimizedInt32();
+                    if (SaveType == SaveInfo.SaveTypeEnum.All)
+                    {
+                        sections = (ArrayList)reader.ReadObject();
+                        stations = (ArrayList)reader.ReadObject();
+                    }
+                    temp = reader.ReadBoolean();
+                    if (temp)
+                    {
+                        defaults = (SceneGraph) reader.ReadObject();
+                    }
+
+                        
+                    modified = reader.ReadBoolean();
+                    image_objects = (ArrayList)reader.ReadObject();
+                    layers = (ArrayList)reader.ReadObject();
+                    vehicles = (List<MovingObject>)reader.ReadObject();
+						
+                    temp = reader.ReadBoolean();
+                    if (temp)
+                    {
+                        LayerInfoFromFileList = reader.ReadList<LayerInfo>();
+                    }
+                    break;
+                }
+            }
+        }
+        #endregion
+
+        public Vertex GetVertexAtPoint(double[] point)
+        {
+            return scene.GetVertexAtPoint(point);
+        }
+
+		/// <summary>
+		/// Automatically create keypoints at even intervals along the provided section.
+		/// </summary>
+		public void CreateStationsAtEvenIntervals(SegmentedSection sec, Vertex startPoint,double scale, MovingObject loc, double meterInterval) {
+			System.Collections.Generic.List<Vertex> vstack = new System.Collections.Generic.List<Vertex>();
+			System.Collections.Generic.List<Vertex> visited = new System.Collections.Generic.List<Vertex>();
+			//First create keypoints around the section in even increments
+
+			Vertex u = startPoint;
+			meterInterval = meterInterval * scale;
+
+			u.open();
+			u.weight = 0.0;
+			u.predecessor = null;
+			vstack.Add(u);
+			ArrayList graph = sec.getGraph();
+			string prefix = "AutoLoc";
+			int locationNumber = 1;
+
+			while (vstack.Count > 0) {
+				u = vstack[0];
+				vstack.RemoveAt(0);
+				visited.Add(u);
+
+				int size = u.connections.Count;
+				if (size > 2) {
+					u.weight = 0.0;
+				}
+
+				for (int j = 0; j < size; j++) {
+					Edge uConnected = (Edge)(u.connections[j]);
+					if (!graph.Contains(uConnected))
+						continue;
+					if (Route.invisible_blocked && !uConnected.isEnabled())
+						continue;
+
+					Vertex v = uConnected.opposite(u);
+					if (!v.open())
+						continue;
+					if (v == u.predecessor)
+						continue;
+
+					// Create station at "meterInterval" meter interval from start
+					double remaining = u.weight + uConnected.length();
+					Vertex curr = u;
+					while (remaining > meterInterval) {
+						/* Make sure any existing positions are detached here or pairs will get added to locations.
+						 * If this happens in a group, the changes will not be visible since they will be part of 
+						 * the elements shared between the many of these locations
+						 */
+						loc.ResetBeforeSave();
+
+						//Create a post-processing location
+						loc = (MovingObject)loc.instanceOf();
+						loc.description = string.Format("{0}_{1}{2}", sec.description, prefix, locationNumber++);
+
+						//Add to the scene graph and set up links
+						curr = new Vertex(curr.coord);
+						loc.setPosition(curr, v, meterInterval - u.weight);
+						u.weight = 0.0;
+
+						curr = loc.getSpace().getPosition();
+						curr.open();
+						visited.Add(curr);
+						curr.connections.Add(uConnected);
+						positionStation(loc);
+						addObject(loc);
+
+						//Switch edge counter to next edge using length of new station
+						remaining = remaining - meterInterval;
+
+						int counter = 0;
+						while (counter < curr.connections.Count && ((Edge)curr.connections[counter]) == uConnected)
+							counter++;
+
+						uConnected = (Edge)(curr.connections[counter]);
+					}
+
+					v.weight = remaining;
+					v.predecessor = u;
+					visited.Add(v);
+					vstack.Add(v);
+				}
+			}
+
+			for (int i = 0; i < visited.Count; i++)
+				((Vertex)visited[i]).close();
+
+			//regenerate control points where necessary
+			validateSections();
+		}//End CreateStationsAtEvenIntervals
+
+	    /// <summary>
+	    /// Positions the specified station at the specified coordinates.
+	    /// Also handles the issue of adding position to a vertex in the scenegraph that's mid-section.
+	    /// </summary>
+	    /// <param name="station">Station.</param>
+	    public bool positionStation(MovingObject station)
+	    {
+	        Vertex stationPos = station.getSpace().getPosition();
+	        
+	        //Try and improve the visual appearance of the vertex, to do so we split the mid-section path and add them to graph/section
+                breakLineAt(stationPos);
+
+	        //Fire event that analysis data has changed
+	        contentChanged(true);
+	        
+	        return true;
+	    }
+
+		/**
+	     * Splits the first edge connected to the vertex at the vertex and
+	     * adds the vertex and the new edge to the graph and to the section
+	     * of the split edge.
+	     */
+        private void breakLineAt(Vertex v)
+        {
+            Edge firstE = (Edge)v.connections[0];
+            Edge secondE = firstE.splitAt(v);
+            ArrayList elements = getGraph();
+            elements.Add(v);
+            elements.Add(secondE);
+
+            //Add the vertices to the ss
+            Section ss = firstE.section;
+            int position = ss.getGraph().IndexOf(firstE);
+            ss.insertElementAt(position + 1, v);
+            ss.insertElementAt(position + 2, secondE);
+            v.handle = firstE.handle;
+            v.layerID = firstE.layerID;
+        }
+    }
+
+}

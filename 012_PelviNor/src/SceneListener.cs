@@ -1,0 +1,13 @@
+using System.Windows.Forms;
+using Common;
+
+namespace PelviNor
+{
+	/// <summary>
+	/// Implementers are handed each scene change as a SceneEvent through notify.
+	/// </summary>
+	public interface SceneListener
+	{
+		void notify(SceneEvent action);
+	}
+}

@@ -1,0 +1,12 @@
+namespace PelviNor
+{
+	/// <summary>
+	/// Physical kinds of section. Drift is value 0 and so the default.
+	/// </summary>
+	public enum SectionType
+	{
+		Drift,
+		Shaft,
+		Chamber
+	}
+}

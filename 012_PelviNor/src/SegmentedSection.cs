@@ -1,0 +1,607 @@
+using System;
+using System.Runtime.Serialization;
+using System.Collections;
+using Oy.BaseLib;
+using Oy.Interop.DWGdirectX;
+
+namespace PelviNor {
+	// Version 0 is reserved for previous classes
+	// this class was introduced in v1 in order to support segmentation
+	[Serializable]
+	public class SegmentedSection : Section, ISerializable {
+
+		private string subsection_name_divider = " - ";
+
+		private string subsection_pre_specifier = " (";
+		private string subsection_post_specifier = ")";
+
+		private ArrayList segments;
+
+		internal SegmentedSection mainsection;
+
+		private bool validated_subsections  = true;
+
+		// constructors
+		protected SegmentedSection() {}
+		public SegmentedSection(Graphics graphics, string desc) : base(graphics,desc) {}
+
+		// deserialization constructor
+		protected SegmentedSection(SerializationInfo info, StreamingContext context) : base(info, context) {
+			int version = 0;
+			try {
+				version = info.GetInt32("segsecVersion");
+			} catch {
+			}
+			// A missing "segsecVersion" entry lands here as version 0, so older data leaves the
+			// section unsegmented.
+			if (version == 0) {
+				// nullify segments, this is done and will be done
+				// for segmented section readings
+				segments=null;
+				return;
+			} 
+			else if (version == 1) {
+				SetObjectData(version, info, context);
+				updateDescription();
+				if (!isSegmented())
+					mainsection = this;
+			}
+			else if (version == 2) {
+				SetObjectData(version, info, context);
+				if (!isSegmented())
+					mainsection = this;
+			}
+			else if (version == 3) {
+				SetObjectData(version, info, context);
+			}
+			else
+				throw new Exception("Not supported version for segmented section class!");
+		}
+	
+		private void SetObjectData(int version, SerializationInfo info, StreamingContext context) {
+			// Each version first applies every older version's fields, so version 3 reads the
+			// segment list (version 1) before the subsection flag.
+			if (version > 1)
+				SetObjectData(version -1, info, context);
+	
+			switch(version) {
+				case 1:
+					segments =(ArrayList)info.GetValue("segsecSegments", typeof(ArrayList));
+					// An empty saved list is stored as null, because a non-null segment list is
+					// what marks a section as segmented.
+					if (isSegmented() && segments.Count == 0)
+						segments = null;
+					break;
+				case 3:
+					// The saved flag is true for subsections, yet this sets mainsection to itself;
+					// SetReferences later reassigns mainsection on each child and clears it on the
+					// parent.
+					bool subsection = info.GetBoolean("segsecSubsection");
+					if (subsection)
+						mainsection = this;
+					break;
+			}
+		}
+
+		public override void GetObjectData(SerializationInfo info, StreamingContext context) {
+			base.GetObjectData(info, context);
+
+			info.AddValue("segsecVersion", 3);
+
+			// Shallow copies write a null segment list, so a reader treats them as unsegmented.
+			if (shallow_copy) {
+				info.AddValue("segsecSegments", null);
+			} else {
+				if (isSegmented()) {
+					int sz = segments.Count;
+					// The scan stops once up_to_date turns false, so one dangling edge is enough
+					// to trigger revalidation.
+					for (int i = 0; i < sz && up_to_date; i++) {
+						ArrayList subsection_graph = ((Section)segments[i]).getGraph();
+						for (int j = 0; j < subsection_graph.Count; j++) {
+							if (subsection_graph[j] is Edge) {
+								Edge e = (Edge) subsection_graph[j];
+								if (e.begin == null || e.end == null)
+									invalidate();
+							}
+						}
+					}
+					// Validation runs before the list is written, so the saved segments reflect
+					// any reset it makes.
+					if (validate())
+						System.Console.WriteLine("Warning: Section \"" + description + "\" invalid, attempting to reset.");
+				}		
+				info.AddValue("segsecSegments", segments);
+			}
+
+			info.AddValue("segsecSubsection", SubSection);
+		}
+
+		public override void SetReferences(ElementList list) {
+			base.SetReferences(list);
+
+			if (isSegmented()) {
+				// Parent links are rebuilt first because deserialized children do not point back
+				// to this section.
+				updateParentChild();
+				int sz = segments.Count;
+				for (int i = 0; i < sz; i++) {
+					((Section)segments[i]).SetReferences(list);
+					ArrayList graph = ((Section)segments[i]).getGraph();
+					for (int j = 0; j < graph.Count; j++) {
+						Graph g = (Graph) graph[j];
+						if (g is Edge) {
+							Edge e = (Edge) g;
+							if (e.begin == null || e.end == null)
+								invalidate();
+						}
+						// A graph element with no owning section is reclaimed only if this
+						// section's own graph holds it; the section is invalidated either way.
+						if (g.section == null) {
+							if (getGraph().Contains(g))
+								g.section = this;
+							invalidate();
+						}
+					}
+				}
+				validateSectionContent(list);
+				if (validate())
+					System.Console.WriteLine("Warning: Section \"" + description + "\" invalid, attempting to reset.");
+			}
+		}
+
+		public override string description {
+			get {
+				return base.description;
+			}
+			set {
+				base.description = value;
+				updateDescription();
+			}
+		}
+
+		public SegmentedSection Parent {
+			get {
+				return mainsection;
+			}
+		}
+
+		public int SegmentCount {
+			get {
+				if (isSegmented())
+					return segments.Count;
+				
+				return 0;
+			}
+		}
+
+		public bool SubSection {
+			get {
+				return mainsection != null;
+			}
+		}
+
+		public Section getSegmentAt(Edge e) {
+			if (isSegmented()) {
+				ArrayList segments = getSegments();
+				int sz = segments.Count;
+				for (int i = 0; i < sz; i++) {
+					Section segment = (Section) segments[i];
+					if (segment.getGraph().Contains(e))
+						return segment;
+				}
+			}
+			return null;
+		}
+
+		public ArrayList getSegments() {
+			if (!isSegmented()) {
+				// Segments are computed lazily on first request; an empty result is stored back as
+				// null so the section stays unsegmented.
+				segments = segment();
+				if (segments.Count > 0) {
+					updateDescription();
+					updateLength();
+				} else
+					segments = null;
+			}
+			return segments;
+		}
+
+		public ArrayList getSegments(bool update) {
+			ArrayList s = getSegments();
+			if (update)
+				updateSegments();
+			return s;
+		}
+
+
+		public virtual ArrayList resetSegments() {
+			segments = segment();
+
+			updateDescription();
+			updateLength();
+
+			return segments;
+		}
+
+		protected virtual ArrayList segment() {
+			return segment(false);
+		}
+
+		/// <summary>
+		/// With light set, each segment is a raw list of graph elements, not a Section, which is
+		/// cheaper for comparing in updateSegments.
+		/// </summary>
+		private ArrayList segment(bool light) {
+			ArrayList edges = getGraph();
+			ArrayList segments = new ArrayList();
+			if (edges == null || edges.Count == 0)
+				return segments;
+
+			// Boundary and intersection vertices are the places where segments start and end.
+			ArrayList vertices = getBoundary();
+			vertices.AddRange(getIntersections());
+
+			GraphIterator dfs = GraphIterator.depthFirstSearch();
+			dfs.confineToLine();
+			dfs.confineTo(this);
+
+			int sz = vertices.Count;
+			for (int i = 0; i < sz; i++)
+				((Vertex)vertices[i]).open();
+		
+			// Walks begin at each junction or endpoint; every open edge leaving it is followed to
+			// the next stop, and each walk becomes one segment.
+			while (vertices.Count > 0) {
+				Vertex first = (Vertex) vertices[0];
+				vertices.RemoveAt(0);
+				sz = first.connections.Count;
+				for (int i = 0; i < sz; i++) {
+					Edge conn = (Edge) first.connections[i];
+					if (base.contains(conn) && conn.open()) {
+						dfs.open(conn);
+						ArrayList hort = new ArrayList();
+						hort.Add(first);
+						Graph last = null;
+						while (dfs.hasNext()) {
+							last = dfs.next();
+							hort.Add(last);
+						}
+						if (last is Edge) {
+							Edge lastEdge = (Edge) last;
+							Vertex otherEnd = lastEdge.opposite((Vertex)hort[hort.Count-2]);
+							hort.Add(otherEnd);
+							int index = vertices.IndexOf(otherEnd);
+							if (index < 0)
+								vertices.Insert(0, otherEnd);
+							else if (index > 0) {
+								for (int j = index; j > 0; j--)
+									vertices[j] = vertices[j-1];
+								vertices[0] = otherEnd;
+							}
+							// change so that intersection vertices at 0-position
+						} else {
+							// A walk that ends on a vertex leaves that vertex out of the start
+							// list, so it does not begin another walk.
+							vertices.Remove(last);
+						}
+						if (light)
+							segments.Add(hort);
+						else {
+							Section section = createSegment(hort);
+							segments.Add(section);
+						}
+					}
+				}
+				first.close();
+			}
+
+			// Edges still open after the vertex pass belong to parts with no junction or endpoint,
+			// such as closed loops; each one gives a single segment starting from its begin
+			// vertex.
+			sz = getElementCount();
+			for (int i = 0; i < sz; i++) {
+				if (getElementAt(i) is Edge && getElementAt(i).open()) {
+					Edge edge = (Edge)getElementAt(i);
+					Vertex begin = edge.begin;
+					ArrayList hort = new ArrayList();
+					begin.open();
+					hort.Add(begin);
+					dfs.open(edge);
+					Graph last = null;
+					while (dfs.hasNext()) {
+						last = dfs.next();
+						hort.Add(last);
+					}							
+					if (last != null) {
+						if (last is Edge) {
+							Edge lastEdge = (Edge) last;
+							Vertex otherEnd = lastEdge.opposite((Vertex)hort[hort.Count-2]);
+							hort.Add(otherEnd);
+						}
+						if (light)
+							segments.Add(hort);
+						else {
+							Section section = createSegment(hort);
+							segments.Add(section);
+						}
+					}
+					begin.close();
+				}
+			}
+			dfs.close();
+
+			return segments;
+		}
+
+		public virtual ArrayList segmentAt(Section subsection, ArrayList segmentation_points) {
+			ArrayList additions = new ArrayList();
+			if (isSegmented()) {
+				int index = segments.IndexOf(subsection);
+				if (index >= 0) {
+					ArrayList graph = subsection.getGraph();
+					int gcount = graph.Count;
+					if (subsection.align()) {
+						ArrayList subset = new ArrayList();
+						for (int j = 0; j < gcount; j++) {
+							Graph g = (Graph)graph[j];
+							subset.Add(g);
+							// A cut point ends one piece and also starts the next, so adjacent
+							// pieces share that element.
+							if (segmentation_points.Contains(g)) {
+								additions.Add(createSegment(subset));
+								subset = new ArrayList();
+								subset.Add(g);
+							}
+						}
+						additions.Add(createSegment(subset));
+						segments.RemoveAt(index);
+						int acount = additions.Count;
+						for (int j = 0; j < acount; j++) {
+							Section addition = (Section)additions[j];
+							addition.description = subsection.description +subsection_pre_specifier
+								+ (j+1) + subsection_post_specifier;
+							if (isFixedLength())
+								addition.setLength(subsection.getLength() * addition.getAbsoluteLength() / subsection.getAbsoluteLength());
+							segments.Insert(index+j, addition);
+						}
+					}
+				}
+			}
+			return additions;
+		}
+
+		public void segmentAt(Vertex v) {
+			Section s = segmentOf(v);
+			if (s == null) return;
+
+			if (s.align()) {
+				int index = segments.IndexOf(s);
+				ArrayList graph = s.getGraph();
+				int j = graph.IndexOf(v);
+
+				int gcount = graph.Count;
+
+				ArrayList subset = new ArrayList();
+				// The split vertex goes into both halves, ending the first and starting the
+				// second.
+				for (int i = 0; i <= j; i++)
+					subset.Add(graph[i]);
+				Section side = createSegment(subset);
+				side.description = s.description + subsection_pre_specifier + 1 + subsection_post_specifier;
+				segments[index] = side;
+				
+				subset = new ArrayList();
+				for (int i = j; i < gcount; i++)
+					subset.Add(graph[i]);
+				side = createSegment(subset);
+				side.description = s.description + subsection_pre_specifier + 2 + subsection_post_specifier;
+				segments.Insert(index+1, side);
+			}
+		}
+
+		public Section segmentOf(Graph u) {
+			if (isSegmented()) {
+				if (u is Vertex) {
+					Vertex v = (Vertex) u;
+					// Endpoints, junctions and vertices that are not enclosed are already segment
+					// boundaries, so there is nothing to cut there.
+					if (v.isEndpoint() || v.isIntersection() || !enclosed(v))
+						return null;
+				}
+				int sz = segments.Count;
+				for (int i = 0; i < sz; i++) {
+					Section segment = (Section) segments[i];
+					if (segment.getGraph().Contains(u))
+						return segment;
+				}
+			}
+			return null;
+		}
+
+		protected virtual Section createSegment(ArrayList graph) {
+			SegmentedSection segment = (SegmentedSection)instanceOf();
+			segment.setGraph(graph);
+			segment.validate();
+			segment.mainsection = this;
+
+			return segment;
+		}
+
+		public override void setLength(double length) {
+			base.setLength(length);
+			updateLength();
+		}
+
+		public override void setLength(bool fixed_length) {
+			base.setLength(fixed_length);
+			if (fixed_length)
+				updateLength();
+			else {
+				if (isSegmented()) {
+					int sz = segments.Count;
+					for (int i = 0; i < sz; i++) {
+						Section s = (Section)segments[i];
+						s.setLength(fixed_length);
+					}
+				}
+			}
+		}
+
+		public bool contains(Section segment) {
+			if (isSegmented()) {
+				int sz = segments.Count;
+				for (int i = 0; i < sz; i++)
+					if (segments[i] == segment)
+						return true;
+			}
+			return false;
+		}
+		
+		public bool isSegmented() {
+			return segments != null;
+		}
+		
+		private bool isSubsection() {
+			return segments == null;
+		}
+
+		private void updateDescription() {
+			if (isSegmented()) {
+				int sz = segments.Count;
+				for (int i = 0; i < sz; i++) {
+					Section s = (Section) segments[i];
+					s.description = description + subsection_name_divider + (i+1);
+				}
+			}
+		}
+
+		private void updateLength() {
+			if (isSegmented()) {
+				int segsize = segments.Count;
+				if (isFixedLength()) {
+					double old_length = getAbsoluteLength();
+					// Every segment is scaled by the same factor: a parent length of 120 over
+					// absolute 100 gives 1.2, so a segment of absolute 30 gets 36.
+					double scale = getLength()/old_length;
+					for (int i = 0; i < segsize; i++) {
+						Section s = (Section)segments[i];
+						old_length = s.getAbsoluteLength();
+						s.setLength(old_length*scale);
+					}
+				} else {
+					for (int i = 0; i < segsize; i++) {
+						Section s = (Section)segments[i];
+						s.setLength(false);
+					}
+				}
+			}
+		}
+		
+		private void updateParentChild() {
+			if (isSegmented()) {
+				int sz = segments.Count;
+				for (int i = 0; i < sz; i++) {
+					SegmentedSection ss = (SegmentedSection)segments[i];
+					ss.mainsection = this;
+				}
+				// Only a leaf keeps a parent link; a section that has segments is treated as a
+				// top-level section.
+				mainsection = null;
+			}
+		}
+
+		// Attempts to update graphs segments to be current
+		private void updateSegments() {
+			// Validation for subsections is a more complicated affair
+			if (validated_subsections) {
+				// the algorithm has three steps:
+				// Step 1: Calculate subsections without validated_subsections
+				// Step 2: Remove extra sections and participate in identity of ones in both
+				// Step 3: Normalize difference
+
+				ArrayList new_order = segment(true);
+				// Segments still matched by the new walk keep their object identity and their
+				// custom names and lengths; unmatched ones are dropped, and any leftover walks are
+				// appended as new segments.
+				for (int i = 0; i < segments.Count; ) {
+					SegmentedSection segment = (SegmentedSection)segments[i];
+					bool identity = false;
+					int j;
+					for (j = 0; j < new_order.Count && !identity; ) {
+						ArrayList sec = (ArrayList)new_order[j];
+						if (segment.equals(sec))
+							identity = true;
+						else
+							j++;
+					}
+					if (identity) {
+						new_order.RemoveAt(j);
+						i++;
+					} else
+						segments.RemoveAt(i);
+				}
+				int nsz = new_order.Count;
+				for (int i = 0; i < nsz; i++)
+					segments.Add(createSegment((ArrayList)new_order[i]));
+			} else {
+				 // Don't have to be that obsessive..
+				ArrayList new_sections = segment();
+				for (int i = 0; i < segments.Count; ) {
+					SegmentedSection segment = (SegmentedSection)segments[i];
+					bool identity = false;
+					int j;
+					for (j = 0; j < new_sections.Count && !identity; ) {
+						SegmentedSection sec = (SegmentedSection)new_sections[j];
+						if (sec.equals((Section)segment))
+							identity = true;
+						else
+							j++;
+					}
+					if (identity) {
+						new_sections.RemoveAt(j);
+						i++;
+					} else
+						segments.RemoveAt(i);
+				}
+				int nsz = new_sections.Count;
+				for (int i = 0; i < nsz; i++)
+					segments.Add(new_sections[i]);
+			}
+		}
+
+		public override bool validate() {
+			bool changed = base.validate();
+	
+			// If things change after validation, we'll have to update
+			if (changed && isSegmented()) {
+				updateSegments();
+				updateDescription();
+				updateLength();
+			}
+			return changed;
+		}
+
+		public override SceneElement copyTo(SceneElement element) {
+			base.copyTo(element);
+			SegmentedSection sec = (SegmentedSection) element;
+			// Copies start unsegmented and compute their segments again when first requested.
+			sec.segments = null;
+			return element;
+		}
+
+		public override SceneElement instanceOf() {
+			if (copySaveLoad())
+				return base.instanceOf();
+			return this.copyTo(new SegmentedSection());
+		}
+
+		protected void AddSegment(Section segment) {
+			if (segments == null)
+				segments = new ArrayList();
+			segments.Add(segment);
+			((SegmentedSection)segment).mainsection = this;
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace PelviNor
+{
+	/// <summary>
+	/// Selection granularity from coarse to fine. CompleteObjects is the default value.
+	/// </summary>
+	public enum SelectionLevel
+	{
+		CompleteObjects,
+		PartialObjects,	
+		KeyPoints
+	}
+}

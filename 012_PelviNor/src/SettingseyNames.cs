@@ -1,0 +1,12 @@
+namespace PelviNor
+{
+    /// <summary>
+    /// Key names used to store each settings group.
+    /// </summary>
+    public static class SettingseyNames
+    {
+
+        public static string GraphicSettings = "3DEngine";
+        public static string AnimationSettings = "AnimationForm";
+    }
+}

@@ -1,0 +1,88 @@
+using System;
+
+namespace PelviNor
+{
+	/// <summary>
+	/// This class is the base for all viewport overlaying images.
+	/// </summary>
+	[Serializable]
+	public abstract class ViewGraphics
+	{
+		#region Variables
+		/// <summary>
+		/// CENTRE and LOWER_LEFT are values for anchor; SCALE is a separate constant.
+		/// </summary>
+		public const int CENTRE = 10, LOWER_LEFT=11, SCALE=2;
+
+		/// <summary>
+		/// Description of the object.
+		/// </summary>		
+		public string description;
+
+		/// <summary>
+		/// The position of the graphics.
+		/// </summary>
+		protected int anchor;
+
+		/// <summary>
+		/// The visibility of the image.
+		/// </summary>
+		protected bool visible;
+
+		/// <summary>
+		/// The LCS of the image.
+		/// </summary>
+		protected double[] lcs;
+
+		/// <summary>
+		/// The coordinate system used.
+		/// </summary>
+		protected VectorTransforms math;
+		#endregion
+
+		#region constructors
+		/// <summary>
+		/// The constructor.
+		/// </summary>
+		public ViewGraphics() {
+			// Overlays start hidden until a caller turns them on.
+			setVisible(false);
+			// All overlays share one transforms instance from VectorSpace.
+			math = VectorSpace.linearAlgebra();
+		}
+		#endregion
+		
+		#region drawing
+		/// <summary>
+		/// Method to be overriden by subclasses to display 
+		/// the graphics object.
+		/// </summary>
+		/// <param name="view">The parent of the image.</param>
+		public abstract void display(ViewPanel view);
+		#endregion
+		
+		/// <summary>
+		/// Determines whether this instance is visible.
+		/// </summary>
+		/// <returns>Whether the image is visible or not.</returns>
+		public bool isVisible() {
+			return visible;
+		}
+
+		/// <summary>
+		/// Sets the anchor.
+		/// </summary>
+		/// <param name="anchor">The anchor.</param>
+		protected void setAnchor(int anchor) {
+			this.anchor = anchor;
+		}
+
+		/// <summary>
+		/// Sets the visible.
+		/// </summary>
+		/// <param name="activate">if set to <c>true</c> [activate].</param>
+		public virtual void setVisible(bool activate) {
+			visible = activate;
+		}
+	}
+}
