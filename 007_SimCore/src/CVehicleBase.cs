@@ -1,5 +1,4 @@
 using System;
-using Troschuetz.Random;
 using System.Collections;
 using System.Runtime.Serialization;
 using System.ComponentModel;

@@ -1,4 +1,3 @@
-using Troschuetz.Random;
 
 namespace SimCore
 {
