@@ -7,7 +7,7 @@ using System.Collections.Specialized;
 using Framework.Serialization;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
   /// <summary>
   /// A work activity for a vehicle or function.

@@ -5,7 +5,7 @@ using SimCore;
 
 using Framework.Serialization;
 
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
 	[Serializable]
 	public class ActivityCycle : ISerializable, IOwnedDataSerializableAndRecreatable {
 		public ArrayList Activities = new ArrayList();

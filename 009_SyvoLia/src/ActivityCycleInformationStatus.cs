@@ -1,7 +1,7 @@
 using System;
 using SimCore;
 using SyvoLia.Baseclasses;
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Pairs cycle data with its resolved rock profile.

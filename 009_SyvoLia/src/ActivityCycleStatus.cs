@@ -5,7 +5,7 @@ using SyvoLia.Baseclasses;
 using Framework.Serialization;
 using System.Collections.Specialized;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Contains information about the order, the current status and information about

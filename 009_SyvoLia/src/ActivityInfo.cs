@@ -1,6 +1,6 @@
 using System;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     ///This is a class for defining Activity types. When defning activity info with activity type Withdraw, there must also be an id 

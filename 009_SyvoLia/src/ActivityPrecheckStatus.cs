@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using SyvoLia.Baseclasses;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// This is a class containing status that is not needed by all ActivityCycles.

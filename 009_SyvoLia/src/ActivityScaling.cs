@@ -2,7 +2,7 @@ using System;
 using SimCore;
 using System.Runtime.Serialization;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     [Serializable()]
     public class FunctionInfoScaling : FunctionInfo

@@ -6,7 +6,7 @@ using System.Collections.Specialized;
 using System.Diagnostics;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     public class ActivityStatus
     {

@@ -1,7 +1,7 @@
 using System;
 using SimBasics;
 
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
 
 	[Serializable]
 	public struct ActivityTypeInfo : IComparable {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Value type: copies share the same WaitList, so waits added through one copy appear in every

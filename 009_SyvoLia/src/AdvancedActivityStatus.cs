@@ -2,7 +2,7 @@ using System;
 using SyvoLia.Baseclasses;
 
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Advanced version of the activity status. This class should contain special handling for complicated activities,

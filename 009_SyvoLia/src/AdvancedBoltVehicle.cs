@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 
 using SimCore;
 using SimBasics;
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	[Serializable()]
 	public class AdvancedBoltVehicle : MineVehicle, ISerializable

@@ -4,10 +4,9 @@ using System.Runtime.Serialization;
 using SimCore;
 using SyvoLia.Baseclasses;
 using SyvoLia;
-using SyvoLia.Exceptions;
 using log4net;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Class that handles a bolt vehicle process.

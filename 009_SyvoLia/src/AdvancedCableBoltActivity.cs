@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.Serialization;
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     #region normal cablebolting
     [Serializable]

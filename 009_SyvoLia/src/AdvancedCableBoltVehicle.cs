@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	[Serializable] public class AdvancedCableBoltVehicle : MineVehicle, System.Runtime.Serialization.ISerializable
 	{

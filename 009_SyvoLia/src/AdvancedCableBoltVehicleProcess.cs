@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	[Serializable]
 	public class AdvancedCableBoltVehicleProcess : MineVehicleProcess, ISerializable

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
   /// <summary>
   /// Development location that uses advanced bolting activity.

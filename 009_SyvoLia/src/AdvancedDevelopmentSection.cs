@@ -4,7 +4,7 @@ using SimCore;
 using SimBasics;
 using System.Runtime.Serialization;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
   /// <summary>
   /// A "development" section without recursive sections, but with activities.

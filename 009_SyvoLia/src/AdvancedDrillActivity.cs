@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Advanced face drilling activity.

@@ -3,9 +3,8 @@ using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using SimCore;
 using SimBasics;
-using FastSer;
 
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
 	/// <summary>
 	/// The advanced drillrig is attached to a location
 	/// It then runs with the work declared at this point with some

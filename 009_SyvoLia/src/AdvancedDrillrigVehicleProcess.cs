@@ -4,7 +4,7 @@ using SyvoLia.Baseclasses;
 using SimCore;
 using log4net;
 using log4net.Config;
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Drill rig whose booms run as separate processes; the vehicle waits in olWait until every

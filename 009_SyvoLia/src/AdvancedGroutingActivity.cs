@@ -2,7 +2,7 @@ using System;
 using SimCore;
 using Framework.Serialization;
 
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
 	/// <summary>
 	/// Grouting activity that tracks holes started but not finished. TotalHoles grows by
 	/// HolesPerSetup each time TotalRounds rises, and HolesDone counts holes removed by HoleDone.

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     [Serializable]
     public class AdvancedLongHoleVehicleProcess: MineVehicleProcess

@@ -2,10 +2,9 @@ using System;
 using System.Runtime.Serialization;
 
 using SimCore;
-using FastSer;
 using SimBasics;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	[Serializable]
 	public class AdvancedLongHoleVehicle : MineVehicle, ISerializable

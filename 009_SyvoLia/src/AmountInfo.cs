@@ -1,5 +1,5 @@
 using System;
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
 	[Serializable]
 	public struct AmountInfo {
 		public int Period;

@@ -1,4 +1,4 @@
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	[System.Serializable]
 	public class AreaAvailability

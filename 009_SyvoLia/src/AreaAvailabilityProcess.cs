@@ -4,7 +4,7 @@ using System.Linq;
 using SimCore;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Takes groups of mine areas out of service and returns them, alternating random MTBF and MTTR

@@ -1,4 +1,4 @@
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
 	public class AreaInfo {
 		public int MineArea;
 		public int Info;

@@ -4,7 +4,7 @@ using SimCore;
 using System.Timers;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// The class that holds and runs all availability-events. This class is added to the simulator and is run in its own

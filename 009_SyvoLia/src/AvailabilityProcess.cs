@@ -4,7 +4,7 @@ using Troschuetz.Random;
 using SyvoLia.Baseclasses;
 using SyvoLia;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	[Serializable]
     public class AvailabilityProcess

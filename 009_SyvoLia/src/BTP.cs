@@ -2,9 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SyvoLia.Baseclasses;
-using SyvoLia.Core;
 
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
     /// <summary>
     /// Transfer-pass station whose passes fill in Index order from 0 upward; when one is over
     /// capacity its top location is closed and the next pass above takes over.

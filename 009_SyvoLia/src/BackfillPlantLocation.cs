@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using SimCore;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Plant that produces backfill for recipient locations, either by handing out rock to manual

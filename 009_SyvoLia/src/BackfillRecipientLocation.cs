@@ -4,11 +4,10 @@ using System.Collections.Generic;
 using SimCore;
 using SyvoLia.Baseclasses;
 
-using Troschuetz.Random.Distributions;
 using Troschuetz.Random;
 
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// A location that takes backfill until each configured method has received its share of the

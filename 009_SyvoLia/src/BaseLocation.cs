@@ -6,9 +6,8 @@ using SimCore;
 using System.Collections.Concurrent;
 using SyvoLia.Baseclasses;
 using log4net;
-using SyvoLia.Core;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Base for every place vehicles drive to. It keeps the connected sections, the vehicles

@@ -4,7 +4,7 @@ using System.Linq;
 using SyvoLia.Baseclasses;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Records one intersection decision: which faces are held back and which may go on working,

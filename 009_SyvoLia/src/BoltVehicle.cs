@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Rig for bolting and meshing faces. Bolting runs in two modes, 1 for drilling and 2 for

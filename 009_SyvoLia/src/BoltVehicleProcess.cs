@@ -4,7 +4,7 @@ using SyvoLia.Baseclasses;
 using System.Runtime.Serialization;
 
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// The process class of a bolt vehicle.

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using SimCore;
 using SyvoLia.Baseclasses;
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Tracks when a loading location gets a boulder and how long fixing it takes, either by mined

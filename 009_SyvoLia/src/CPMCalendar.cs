@@ -6,7 +6,7 @@ using System.Globalization;
 using log4net;
 using log4net.Config;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Calendar-based preventive maintenance process: sleeps until the nearest calendar PM, fires

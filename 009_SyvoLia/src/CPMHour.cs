@@ -5,7 +5,7 @@ using SyvoLia.Baseclasses;
 using log4net;
 using log4net.Config;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Operating-hour PM process: time advances only while PMResource is up, so Hold-like waits via

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Rig for cable bolting only. It works in drilling mode 1 and refuses every other mode.

@@ -3,7 +3,7 @@ using SimCore;
 using SyvoLia.Baseclasses;
 
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// The process class of a cable bolt vehicle.

@@ -1,6 +1,6 @@
 using System;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Work data for one cable bolter job, shared with its boom processes.

@@ -2,7 +2,7 @@ using SimBasics;
 using SimCore;
 using System;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Simulation process for one boom of a cable bolter. Body loops forever: it works holes until

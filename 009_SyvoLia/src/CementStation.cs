@@ -1,10 +1,9 @@
 using SyvoLia.Baseclasses;
-using SyvoLia.Core;
 using System;
 using System.Collections.Generic;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 
 

@@ -1,5 +1,5 @@
 using System;
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
 	[Serializable]
 	public class CementTypeInfo {
 		public int CementID = -1;

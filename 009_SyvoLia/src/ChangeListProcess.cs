@@ -3,7 +3,7 @@ using System;
 using System.Linq;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// The process that precess a change list

@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using SimCore;
 using SimBasics;
-using SyvoLia.MineLocations;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	#region ConcreteVehicle
 	/// <summary>

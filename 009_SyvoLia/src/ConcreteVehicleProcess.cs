@@ -5,9 +5,8 @@ using SimCore;
 using System.Runtime.Serialization;
 using SyvoLia.Baseclasses;
 using SyvoLia;
-using SyvoLia.Core;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// The process class of a concrete vehicle.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     public class ContinuousMinerVehicleProcess : MineVehicleProcess, ILoaderVehicle
     {

@@ -1,6 +1,6 @@
 using System;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
   /// <summary>
   /// Class to define conveyor connection between conveyors.

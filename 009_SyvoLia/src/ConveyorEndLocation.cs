@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using SimCore;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Simulated end of a conveyor. Rock travels from connected start locations for a time set by

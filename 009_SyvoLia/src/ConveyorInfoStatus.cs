@@ -1,4 +1,4 @@
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// This class is used to pass more complicated structure to SQL providers...

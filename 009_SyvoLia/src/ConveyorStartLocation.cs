@@ -5,7 +5,7 @@ using SyvoLia.Baseclasses;
 using Troschuetz.Random;
 
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     #region ConveyorStartLocation 
 

@@ -1,6 +1,6 @@
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
   public class ConveyorTransportInfo
   {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SimCore;
 using SyvoLia.Baseclasses;
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// A holder to check if all trigger events fired

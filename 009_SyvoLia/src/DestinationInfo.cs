@@ -2,7 +2,7 @@ using System;
 using SyvoLia;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     public class DestinationInfo
     {

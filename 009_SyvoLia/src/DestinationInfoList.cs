@@ -2,11 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     using SyvoLia.Baseclasses;
     using SimCore;
-    using SimCore.Delegates;
 
     /// <summary>
     /// Keeps destinations in a list sorted by ascending distance plus a dictionary keyed by

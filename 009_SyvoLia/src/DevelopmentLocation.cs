@@ -4,7 +4,7 @@ using log4net;
 using SimCore;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
     [Serializable]
     public class DevelopmentLocation:MineLocation {
         protected DevelopmentSectionData mThisSection;

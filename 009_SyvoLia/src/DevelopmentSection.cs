@@ -6,7 +6,7 @@ using SimBasics;
 using SimCore;
 using System.Runtime.Serialization;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Development section that advances a working face by one drilling length per completed

@@ -1,10 +1,9 @@
 using SyvoLia.Baseclasses;
-using SyvoLia.Core;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Descibes the development information for a development section

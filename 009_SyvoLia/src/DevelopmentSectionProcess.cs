@@ -4,7 +4,7 @@ using SyvoLia;
 using SyvoLia.Baseclasses;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     public class DevelopmentSectionProcess : CProcess
     {

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using Framework.Serialization;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Holds a distribution type and its parameters in ValueList, and draws samples from one random

@@ -2,7 +2,7 @@ using System;
 using SyvoLia.Baseclasses;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Shared entry point for drawing random durations; every draw goes through the single static

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 { 
     /// <summary>
     /// Only read by the version-0 path of DistributionInfo deserialization.

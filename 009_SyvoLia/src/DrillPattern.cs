@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// A pattern of holes that either share one length (easy pattern) or carry a length each.

@@ -1,7 +1,7 @@
 using System;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// This class simulates the work of one boom of a drill rig.

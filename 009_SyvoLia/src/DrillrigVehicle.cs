@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using SimCore;
 using SimBasics;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// This class describes a drill rig vehicle.

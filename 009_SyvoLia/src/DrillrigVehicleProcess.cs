@@ -2,9 +2,8 @@ using System;
 
 using SimCore;
 using SyvoLia.Baseclasses;
-using Troschuetz.Random.Distributions.Discrete;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     public class DrillrigVehicleProcess : MineVehicleProcess
     {

@@ -1,6 +1,6 @@
 using System;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Work data for one drill rig job, with separate counts for big and small holes.

@@ -1,6 +1,6 @@
 using System.Linq;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Used when recieving a stock change message in StationController

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Desc: A class that defines a shift exception on from date till date.

@@ -7,7 +7,7 @@ using System.IO;
 
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
   /// <summary>
   /// FaceProfile defines a class holding information of front related properties.

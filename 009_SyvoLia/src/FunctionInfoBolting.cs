@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Bolting function settings; the sub type decides whether this vehicle handles mode 1 work,

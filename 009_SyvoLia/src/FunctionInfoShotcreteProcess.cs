@@ -5,7 +5,7 @@ using System.Linq;
 using SimCore;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Work function for shotcrete-related vehicles. SHOTCRETE keeps its own limited tank (litres,

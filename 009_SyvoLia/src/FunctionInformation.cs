@@ -6,7 +6,7 @@ using SyvoLia.Baseclasses;
 using SimCore;
 
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// ID List that is used for delaying items. This is a self-organizing list, i.e. everyone checks when the list empties 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// This is a generic list class that maintains a lists of FunctionInfo-objects (only for MineVehicle).

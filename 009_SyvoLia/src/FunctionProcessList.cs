@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Provides a stronly typed list of FunctionInfoProcess.

@@ -1,7 +1,7 @@
 using System;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 
     /// <summary>

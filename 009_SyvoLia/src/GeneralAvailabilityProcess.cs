@@ -1,7 +1,7 @@
 using SyvoLia;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Turns an availability percentage into failure and repair events through an MTBFProcess, with

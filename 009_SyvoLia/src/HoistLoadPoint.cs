@@ -6,7 +6,7 @@ using SimCore;
 using SyvoLia;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// A hoist loading point that gathers rock from its feeder locations until a requested amount

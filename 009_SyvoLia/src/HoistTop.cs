@@ -4,7 +4,7 @@ using System.Linq;
 using SyvoLia.Baseclasses;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Hoist top station: lifts a basket of rock from a load point and passes it on by pipe or by

@@ -2,7 +2,7 @@ using System;
 
 using Framework.Serialization;
 
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
 	[Serializable]
 	public class Info : IOwnedDataSerializableAndRecreatable {
 		public int Category;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using Framework.Serialization;
 
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
 	[Serializable]
 	public class InfoList : IOwnedDataSerializableAndRecreatable {
 		List<Info> List = new List<Info>();

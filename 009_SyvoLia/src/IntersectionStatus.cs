@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Tracks the faces that share one intersection and locks faces there, either for loading and

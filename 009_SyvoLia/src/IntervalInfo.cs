@@ -1,5 +1,5 @@
 using System;
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Summary description for IntervalInfo.

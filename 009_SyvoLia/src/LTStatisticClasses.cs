@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     [Serializable]
     public class LTStatisticSettings

@@ -3,7 +3,7 @@ using SimCore;
 using SimBasics;
 using System.Runtime.Serialization;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// This class describes a vehicle that charges blast holes.

@@ -3,7 +3,7 @@ using SimCore;
 
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	public class Load4BlastVehicleProcess : MineVehicleProcess
 	{

@@ -6,7 +6,7 @@ using System.Runtime.Serialization;
 using System.Text;
 using System.Timers;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
   /// <summary>
   /// Controls base loading amount limit

@@ -2,9 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SimCore;
-using SyvoLia.Core;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
   [Serializable]
   public class LoadAmountControlObjectProcess : CProcess, IControlObjectProcess

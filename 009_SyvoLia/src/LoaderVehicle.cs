@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 using SimCore;
 using SimBasics;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     [Serializable]//LoaderVehicle
     public class LoaderVehicle : MineVehicle, ILoaderVehicle, ILoadingTransportStatisticsPeriod, ISerializable

@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
 using SimCore;
-using Troschuetz.Random.Generators;
 using System.Diagnostics;
 
-using SyvoLia.Core;
-using SyvoLia.Core.SimEvent;
 using Troschuetz.Random;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// LoaderVehicleProcess 

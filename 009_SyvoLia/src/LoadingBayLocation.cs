@@ -2,9 +2,8 @@ using System;
 using System.Linq;
 using SimCore;
 using SyvoLia.Baseclasses;
-using SyvoLia.OrderList;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Class implementing the functionality of a loading bay.
@@ -88,7 +87,7 @@ namespace SyvoLia
                               LocationData.MaximumCapacityKilo;
                 // The fill ratio is sent only for limited capacity; with unlimited capacity
                 // MaximumCapacityKilo carries no meaning for the ratio.
-                Add3DEvent(SyvoLia.Core.SimEvent.SimEventEnum.FillRatioChanged, fill, 0);
+                Add3DEvent(SimEvent.SimEventEnum.FillRatioChanged, fill, 0);
             }
         }
         /// <summary>
@@ -156,7 +155,7 @@ namespace SyvoLia
                 //calc value between 0-1, 0 = empty, 1 = full
                 double fill = (LocationData.MaximumCapacityKilo - FreeAmount) /
                               LocationData.MaximumCapacityKilo;
-                Add3DEvent(SyvoLia.Core.SimEvent.SimEventEnum.FillRatioChanged, fill, 0);
+                Add3DEvent(SimEvent.SimEventEnum.FillRatioChanged, fill, 0);
             }
 
             return rockFetched;

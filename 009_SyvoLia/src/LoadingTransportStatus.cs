@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using SimCore;
 using SyvoLia.Baseclasses;
-using SyvoLia.Logging;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Class containing a loading/transport alternatives status for a LHD/truck. Will hold information about which alternative is used, destinations and possibly

@@ -1,7 +1,7 @@
 using System;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Holds the destination, alternative, method and loader checkpoint chosen for a vehicle's

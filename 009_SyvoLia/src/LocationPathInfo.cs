@@ -1,5 +1,5 @@
 using System;
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
 	public class LocationPathInfo {
 		public MineLocation TheLocation;
 		public double Distance;

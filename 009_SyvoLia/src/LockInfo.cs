@@ -1,7 +1,7 @@
 using System;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Records which vehicle holds which work, for which round and activity, and when the lock was

@@ -6,7 +6,7 @@ using SimCore;
 using System.Diagnostics;
 
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Class that holds the lock information for locations and vehicles.

@@ -5,9 +5,8 @@ using log4net.Config;
 
 using SimCore;
 using SyvoLia.Baseclasses;
-using SyvoLia.Core;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
          /// <summary>
          /// Verhalten eines Langlochbohrfahrzeugs

@@ -3,7 +3,7 @@ using Troschuetz.Random;
 using System;
 using log4net;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 
     /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization.Formatters.Binary;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Summary description for MaterialInfoBolt.cs.

@@ -4,7 +4,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Runtime.Serialization;
 using System.IO;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Summary description for MaterialInfo.cs.

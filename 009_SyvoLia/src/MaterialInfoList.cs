@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Runtime.Serialization.Formatters.Binary;
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	[Serializable]
 	public class MaterialInfoList : ArrayList

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
 
 	[Serializable]
 	public class MaterialStatisticsList : ArrayList

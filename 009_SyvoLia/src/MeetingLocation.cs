@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using SyvoLia.Baseclasses;
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Location type for meeting locations

@@ -2,14 +2,13 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using SyvoLia.Core;
 using SimCore;
 using SyvoLia.Baseclasses;
 using System.IO;
 using System.Linq;
 
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// This class holds information about the mine layout

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using SyvoLia.Baseclasses;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     ///  Class MineLocation is basis for creating all locations in layout, except entry and

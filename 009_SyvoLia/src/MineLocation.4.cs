@@ -2,7 +2,7 @@ using System;
 using SimCore;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Passive entity that has a state and contains rock to be loaded or transported to if truck.

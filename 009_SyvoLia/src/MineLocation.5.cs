@@ -8,7 +8,7 @@ using SyvoLia.Baseclasses;
 
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	public partial class MineLocation : BaseLocation, IDependentSlave, IDependentMaster, IDependentObject, ISimulationLocationForPlugin
 	{

@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using SyvoLia.Baseclasses;
 using SimCore;
-using Troschuetz.Random.Distributions;
 using Troschuetz.Random;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     public partial class MineLocation : BaseLocation, IDependentSlave, IDependentMaster, SyvoLia.Baseclasses.ISimulationLocationForPlugin
     {

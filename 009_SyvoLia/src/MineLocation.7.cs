@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using SimCore;
 using SyvoLia.Baseclasses;
-using SyvoLia.Core;
 using System.Linq;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// structure used to pass driven distance and time from one method to another

@@ -4,12 +4,10 @@ using System.Linq;
 using Troschuetz.Random;
 using SimCore;
 using SyvoLia.Baseclasses;
-using SyvoLia.Core;
 using System.Threading;
 
-using SyvoLia.Core.BlockInteraction;
 using SyvoLia.WorkManagement;
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     public partial class MineLocation : BaseLocation, IDependentSlave, IDependentMaster, IDependentObject, SyvoLia.Baseclasses.ISimulationLocationForPlugin
     {

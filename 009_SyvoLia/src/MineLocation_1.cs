@@ -1,8 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using SyvoLia.Core;
-using SyvoLia.Meshstuff;
-using SyvoLia.Queues;
 using SyvoLia.Baseclasses;
 using log4net;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -10,10 +7,8 @@ using System.Linq;
 using SyvoLia;
 using SimCore;
 using Troschuetz.Random;
-using Troschuetz.Random.Distributions.Continuous;
-using Troschuetz.Random.Distributions.Discrete;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	public partial class MineLocation : BaseLocation, IDependentSlave, IDependentMaster, IDependentObject, SyvoLia.Baseclasses.ISimulationLocationForPlugin
 	{
@@ -764,7 +759,7 @@ ActivityCycleStatus.LoadingAndTransportActivity != null &&
 						}
 						if ((SyvoLia.Baseclasses.Simulator.Instance.Does3DEngineExist && RecipientType == LocationRecipientTypeEnum.None))
 						{
-							Add3DEvent(SyvoLia.Core.SimEvent.SimEventEnum.StartWork, 0, 0);
+							Add3DEvent(SimEvent.SimEventEnum.StartWork, 0, 0);
 						}
 					}
 					break;

@@ -5,7 +5,7 @@ using SimCore;
 
 
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	public class MineSection : IDependentMaster, IDependentSlave, IDependentObject
 	{

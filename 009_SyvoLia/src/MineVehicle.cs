@@ -7,7 +7,7 @@ using System.Security.Permissions;
 using SimBasics;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// MineVehicle is the base for all mine vehicles. It contains all basic functionality of a vehicle.

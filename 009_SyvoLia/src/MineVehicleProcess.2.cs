@@ -2,9 +2,8 @@ using System;
 using System.Collections.Generic;
 using SimCore;
 using SyvoLia.Baseclasses;
-using SyvoLia.Core;
 
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
     public partial class MineVehicleProcess : CProcess, I3DObject, IResourceUser {
 
         #region vehicle movement...

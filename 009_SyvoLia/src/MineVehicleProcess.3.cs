@@ -4,16 +4,11 @@ using System.Collections.Generic;
 using System.Security;
 
 using SyvoLia.Baseclasses;
-using SyvoLia.Core;
-using SyvoLia.Trucks;
-using SyvoLia.Drills;
-using SyvoLia.Loaders;
-using SyvoLia.Generic;
 using SimCore;
 
 #endregion // Using Directives
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     ///<summary>
     /// Process class for mining vehicle that handles

@@ -1,5 +1,4 @@
 using System;
-using SyvoLia.Core;
 using SimCore;
 using SyvoLia.Baseclasses;
 using Troschuetz.Random;
@@ -9,7 +8,7 @@ using System.Collections.Specialized;
 using Framework.Serialization;
 using System.Linq;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	public partial class MineVehicleProcess : CProcess, I3DObject, IResourceUser
 	{
@@ -453,10 +452,10 @@ namespace SyvoLia
 							if (nextState == ObjectStateEnum.Initializing)
 							{
 								if (Simulator.Instance.Does3DEngineExist)
-									Add3DEvent(SyvoLia.Core.SimEvent.SimEventEnum.Idle, 0.0, Guid.Empty, Guid.Empty);
+									Add3DEvent(SimEvent.SimEventEnum.Idle, 0.0, Guid.Empty, Guid.Empty);
 								IdleOL.Wait(this);
 								if (Simulator.Instance.Does3DEngineExist)
-									Add3DEvent(SyvoLia.Core.SimEvent.SimEventEnum.Idle, 1, Guid.Empty, Guid.Empty);
+									Add3DEvent(SimEvent.SimEventEnum.Idle, 1, Guid.Empty, Guid.Empty);
 							}
 							else
 							{
@@ -476,10 +475,10 @@ namespace SyvoLia
 					else // Vehicle is locked, can't work now
 					{
 						if (Simulator.Instance.Does3DEngineExist)
-							Add3DEvent(SyvoLia.Core.SimEvent.SimEventEnum.Idle, 0.0, Guid.Empty, Guid.Empty);
+							Add3DEvent(SimEvent.SimEventEnum.Idle, 0.0, Guid.Empty, Guid.Empty);
 						IdleOL.Wait(this);
 						if (Simulator.Instance.Does3DEngineExist)
-							Add3DEvent(SyvoLia.Core.SimEvent.SimEventEnum.Idle, 1, Guid.Empty, Guid.Empty);
+							Add3DEvent(SimEvent.SimEventEnum.Idle, 1, Guid.Empty, Guid.Empty);
 					}
 				}
 			}

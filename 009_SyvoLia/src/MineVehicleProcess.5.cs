@@ -1,10 +1,10 @@
 using System;
 using System.Diagnostics;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     #region Class MineVehicleProcess
-    public partial class MineVehicleProcess : SimCore.CProcess, SyvoLia.Core.I3DObject, IResourceUser
+    public partial class MineVehicleProcess : SimCore.CProcess, SimBasics.I3DObject, IResourceUser
     {
         #region Broken
 

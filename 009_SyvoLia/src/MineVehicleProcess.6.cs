@@ -1,13 +1,12 @@
 #pragma warning disable 219
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	using System;
 	using System.Collections.Generic;
     using System.Linq;
 	using SimCore;
 	using SyvoLia.Baseclasses;
-	using SyvoLia.Core;
 	using Troschuetz.Random;
     using log4net;
     using System.Diagnostics;

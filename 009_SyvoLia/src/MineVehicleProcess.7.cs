@@ -4,14 +4,12 @@ using System.Linq;
 using SimCore;
 using SyvoLia.Baseclasses;
 using System.Diagnostics;
-using SyvoLia.Core;
-using Troschuetz.Random.Distributions.Continuous;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     // The base class for all mining vehicles
 
-    public partial class MineVehicleProcess : CProcess, SyvoLia.Core.I3DObject, IResourceUser
+    public partial class MineVehicleProcess : CProcess, SimBasics.I3DObject, IResourceUser
     {
         protected virtual bool Init()
         {

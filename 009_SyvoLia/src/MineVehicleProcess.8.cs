@@ -3,14 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using SyvoLia.Baseclasses;
 using SimCore;
-using SyvoLia.Core;
 using Troschuetz.Random;
 using log4net;
 
 
 using System.IO;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Main simulation logic of vehicles. Only one MineVehicleProcess object will exist per vehicle in the simulator.

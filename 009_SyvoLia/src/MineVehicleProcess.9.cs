@@ -4,12 +4,11 @@ using System.Collections.Specialized;
 using System.Linq;
 using SimCore;
 using SyvoLia;
-using SyvoLia.Core;
 using SyvoLia.Baseclasses;
 using Troschuetz.Random;
 using System.Diagnostics;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
   public partial class MineVehicleProcess : CProcess, I3DObject, IResourceUser
   {

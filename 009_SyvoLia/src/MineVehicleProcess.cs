@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using Alg;
 using log4net;
 using SyvoLia;
 using SyvoLia.Baseclasses;
-using SyvoLia.Core;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     public partial class MineVehicleProcess : CProcess, I3DObject, IResourceUser
     {

@@ -1,9 +1,8 @@
 using System;
 using Troschuetz.Random;
-using Troschuetz.Random.Distributions.Continuous;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Holds the failure and repair parameters for one availability phase, either from a percentage

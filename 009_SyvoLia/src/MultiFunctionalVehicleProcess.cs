@@ -2,7 +2,7 @@ using System;
 using SyvoLia.Baseclasses;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 
     #region MultiFunctionalVehicleProcess

@@ -1,7 +1,7 @@
 using SimCore;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Passes order calls from the simulation core to the location's station controller instead of

@@ -2,7 +2,7 @@ using System;
 using SimCore;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Process for general-purpose vehicles; support installation and "Other" activities are timed

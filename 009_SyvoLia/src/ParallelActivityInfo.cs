@@ -1,9 +1,7 @@
 using SyvoLia.Baseclasses;
 using SimCore;
-using SyvoLia.Baseclasses.Geometry;
-using SyvoLia.Logging;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {    
     /// <summary>
     /// Parallell activity information. Used to keep track of who is currently doing what.

@@ -2,7 +2,7 @@ using SimCore;
 using System;
 using System.Collections.Generic;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// This process will call event handlers when pauses, pausing and continueing occur

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
     /// <summary>
     /// Schedules preventive maintenance by operating hours. The resource starts down, so simulated
     /// time only counts toward PM while Continue has brought it up.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
     /// <summary>
     /// Schedules calendar-based preventive maintenance. One next-due date is kept per PM entry, and
     /// the process sleeps until the earliest one. NextPMDate holds four slots, so PMDataList must

@@ -4,7 +4,7 @@ using System.Linq;
 using SyvoLia.Baseclasses;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     public class PreventiveMaintenanceScheduleProcess
     {

@@ -2,9 +2,8 @@ using System;
 using System.Linq;
 using SimCore;
 using SyvoLia.Baseclasses;
-using SyvoLia.OrderList;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Class implementing the functionality of a production site.

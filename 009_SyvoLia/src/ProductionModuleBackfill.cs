@@ -4,7 +4,7 @@ using System.Linq;
 using SimCore;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Walks backfill cycles the same way the production module does.

@@ -4,7 +4,7 @@ using System.Linq;
 using SimCore;
 using SyvoLia.Baseclasses;
 using Troschuetz.Random;
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Walks production cycles in order and counts rounds within the current cycle.

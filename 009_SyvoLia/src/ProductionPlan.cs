@@ -6,7 +6,7 @@ using SimCore;
 using SimBasics;
 
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	#region ProdPlanClass
 	/// <summary>

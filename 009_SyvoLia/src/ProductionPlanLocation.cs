@@ -2,9 +2,8 @@ using System;
 using System.Linq;
 using SyvoLia.Baseclasses;
 using Troschuetz.Random;
-using SyvoLia.Core;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Production site whose rock comes either from a production plan process or from a fixed

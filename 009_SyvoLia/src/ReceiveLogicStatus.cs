@@ -5,7 +5,7 @@ using SyvoLia.Baseclasses;
 
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Tracks which receive configuration, Unload or Load, a location is using. In Random mode it

@@ -8,7 +8,7 @@ using SyvoLia.Baseclasses;
 
 #endregion
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Recipient location that limits intake by allow mode, can screen oversize, and can buffer

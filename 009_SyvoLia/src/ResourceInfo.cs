@@ -4,7 +4,7 @@ using System.Collections;
 using System.Text;
 using System.Runtime.Serialization;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// A ResourceInfo defines a resource in the system. Use this class instead of resource objects to minimize memory usage.

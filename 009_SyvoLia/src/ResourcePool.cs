@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 using System.Collections;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     ///<summary>
     /// Grupo de recursos que presta sus servicios a diferentes clientes, bajo el mismo planning

@@ -1,7 +1,7 @@
 using System;
 
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Untyped list expected to hold only ResourcePool items; the indexer casts and throws

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using SimCore;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
 	/// <summary>
 	/// Simulation process for one pool. It sleeps until the nearest unit event, applies it and
 	/// notifies waiting users.

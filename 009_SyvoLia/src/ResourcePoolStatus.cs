@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Status of every resource in one pool, in the same order as pool.Resources.

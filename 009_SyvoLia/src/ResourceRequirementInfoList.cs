@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
 	public class ResourceRequirementInfoList : List<ResourceRequirementInfo> {
 
 		/// <summary>

@@ -5,11 +5,10 @@ using System.Linq;
 using SimCore;
 using SyvoLia.Baseclasses;
 
-using Troschuetz.Random.Distributions.Continuous;
 
 
 
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
 	/// <summary>
 	/// Tracks one pool unit's availability, shift and break state, and times spent per state.
 	/// Negative time fields mean "nothing pending"; -1.0 is the usual marker.

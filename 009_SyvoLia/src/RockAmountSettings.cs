@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
 	[Serializable]
 	public class RockAmountSettings : ISerializable {
 

@@ -1,7 +1,7 @@
 using SimCore;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Process that passes queued rock to a callback at a limited rate of kilos per hour. Each

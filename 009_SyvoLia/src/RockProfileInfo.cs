@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 
 
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
 	[Serializable]
 	public class RockProfileInfo : ISerializable {
 		public RockProfile Rock;

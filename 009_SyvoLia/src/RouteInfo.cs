@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// An ordered route kept as two parallel lists, IDs and locations, that must stay the same

@@ -1,7 +1,7 @@
 using System;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Implement the process for a scaler vehicle

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using SimBasics;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     [Serializable()]
 	public class Section:CBaseConnection, ISerializable, IDependentMaster, IDependentSlave, IDependentObject

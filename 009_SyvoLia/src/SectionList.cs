@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
 	public class SectionList : List<MineSection> {
 
 		/// <summary>

@@ -3,7 +3,7 @@ using Framework.Serialization;
 using System.Collections.Generic;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     [Serializable]
     public class Shift : System.Runtime.Serialization.ISerializable

@@ -4,7 +4,7 @@ using System.Linq;
 using SyvoLia.Baseclasses;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Keeps track of shifts and raises their events as simulation time advances.

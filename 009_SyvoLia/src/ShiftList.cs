@@ -2,7 +2,7 @@ using System;
 using Framework.Serialization;
 using System.Collections.Generic;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// A list which can only hold shift items

@@ -3,7 +3,7 @@ using Framework.Serialization;
 using System.Collections;
 using System.Runtime.Serialization.Formatters.Binary;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// A list which can only hold ShiftSchedule items

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     public class ShiftStatus
     {

@@ -1,6 +1,6 @@
 using System;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Summary description for ShiftTimeInfo.cs.

@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using SimCore;
 using SimBasics;
-using SyvoLia.MineLocations;
 
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	#region ShotcreteVehicle
 	/// <summary>

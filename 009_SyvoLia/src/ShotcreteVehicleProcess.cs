@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
 
-using Troschuetz.Random.Distributions.Discrete;
 using SimCore;
 using SyvoLia.Baseclasses;
 using System.Runtime.Serialization;
 
 
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     public class ShotcreteVehicleProcess : MineVehicleProcess, ISerializable, IShotcreteVehicle
     {

@@ -1,9 +1,8 @@
 using SimCore;
 using SyvoLia.Baseclasses;
-using SyvoLia.Core;
 using System;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Location type for silo:s

@@ -1,12 +1,11 @@
 using System;
 using System.Collections;
 
-using SimBasics.Enums;
 
 using SimCore;
 using System.Collections.Generic;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
   /// <summary>
   /// The start location is looked up by id on first access and cached, so the current layout must

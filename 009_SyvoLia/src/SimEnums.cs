@@ -1,4 +1,4 @@
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Rules for picking the next work location.

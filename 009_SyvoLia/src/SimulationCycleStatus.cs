@@ -3,9 +3,8 @@
  using SimBasics;
  using SimCore;
  using System.Runtime.Serialization;
- using FastSerialization;
 
- namespace SyvoLia
+ namespace SyvoLia.Baseclasses
  {
      #region ChangeList
 

@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using FastSerialization;
 using SimBasics;
 using SimCore;
 using System.Runtime.Serialization;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// To be able to support different types of vehicles SyvoLia has a concept called function classes.

@@ -5,7 +5,7 @@ using System.Linq;
 using SimCore;
 
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// 

@@ -1,4 +1,4 @@
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     #region Using Directives
     using Baseclasses;

@@ -1,4 +1,4 @@
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Contains some calculated simulation time related data.

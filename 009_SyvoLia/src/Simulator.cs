@@ -10,12 +10,11 @@ using System.Globalization;
 
 using SimCore;
 using SyvoLia.WorkManagement;
-using SyvoLia.Core;
 using SyvoLia.Baseclasses;
 
 using Troschuetz.Random;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// This is the simulator class. The simulator would be created once.

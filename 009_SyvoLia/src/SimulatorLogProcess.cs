@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// NextTime is in simulation seconds and is moved on by Interval after each callback.

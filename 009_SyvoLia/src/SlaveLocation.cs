@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using SimCore;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Secondary work face that follows the cycle of the MasterLocation named by its data. It runs

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
   /// <summary>
   /// List of destinations, sorted by the distance of the section leading to them.

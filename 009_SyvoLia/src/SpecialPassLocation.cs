@@ -4,7 +4,7 @@ using System.Linq;
 using SimCore;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     public class SpecialPassLocation : MineLocation, ILoadingTransportStatisticsCollector
     {

@@ -1,6 +1,6 @@
 using Framework.Serialization;
 
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
 	/// <summary>
 	/// Position to resume a simulation from. All-zero fields count as no start point.
 	/// </summary>

@@ -4,7 +4,7 @@ using System.Linq;
 using SimCore;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Process that takes locations from a queue in FIFO order and moves each one through its

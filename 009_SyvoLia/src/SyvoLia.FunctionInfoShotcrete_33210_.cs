@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using SimCore;
 using SimBasics;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     [Serializable]
     public class FunctionInfoShotcrete : FunctionInfo

@@ -8,7 +8,7 @@ using SimCore;
 using SimBasics;
 using Framework.Serialization;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	#region CLASS AVAILABILITY
 	

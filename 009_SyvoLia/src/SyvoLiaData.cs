@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Framework.Serialization;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	[Serializable()]
 	public class MaterialStatistics

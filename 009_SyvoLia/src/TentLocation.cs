@@ -3,7 +3,7 @@ using SimCore;
 using SyvoLia.Baseclasses;
 using System.Collections.Generic;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	public class TentLocation : LoadingBayLocation, ILoadingTransportStatisticsCollector
 	{

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Runtime.Serialization;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Summary description for TimeSchedule.

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Runtime.Serialization;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Summary description for TimeSchedulePeriod.

@@ -2,7 +2,7 @@ using System;
 
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Describes a pending maintenance job: its PM type, repair duration, and the time it was

@@ -3,7 +3,7 @@ using SimCore;
 using SyvoLia.Baseclasses;
 using System.Diagnostics.CodeAnalysis;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     public class TopTransferPass : MineLocation
     {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     public class TrafficStatus
     {

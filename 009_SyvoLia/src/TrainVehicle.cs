@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 
-using SyvoLia.Activity;
 using SimCore;
-using FastSer.Serialization;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// A train is a vehicle with wagons.

@@ -4,11 +4,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SyvoLia.Baseclasses;
-using SyvoLia.Baseclasses.Debug;
 
 #endregion Using Directives
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     public class TrainVehicleProcess : MineVehicleProcess, ILoadingTransportStatisticsCollector, ITruckVehicle
     {

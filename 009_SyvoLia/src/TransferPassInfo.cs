@@ -1,7 +1,7 @@
 using System;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Refers to a top transfer pass by ID and resolves it from the layout on first access.

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// This object is used to store driving times dependent by rock types. Since

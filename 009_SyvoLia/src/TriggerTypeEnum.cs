@@ -1,6 +1,5 @@
-using SyvoLia.Core.Configuration.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Members after EnableObject take consecutive implicit values 2 to 5.

@@ -1,10 +1,9 @@
 using System;
 using System.Collections;
 
-using Serialization;
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// This is the representation of a truck.

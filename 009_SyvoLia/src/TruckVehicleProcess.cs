@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using SimCore;
-using SyvoLia.Core;
-using SyvoLia.Core.SimEvent;
 using SyvoLia.Baseclasses;
 using System.Runtime.Serialization;
 using log4net;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     public class TruckVehicleProcess : MineVehicleProcess, ILoadingTransportStatisticsCollector, ITruckVehicle
     {

@@ -2,7 +2,7 @@ using System;
 using SimCore;
 using SimBasics;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
     //----------------
     // Global typedefs

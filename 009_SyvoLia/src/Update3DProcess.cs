@@ -3,10 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using log4net;
 using SimCore;
-using SyvoLia.Core;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// The process that categorizes all the updates that shall be sent to

@@ -4,7 +4,7 @@ using SimCore;
 using System.Collections;
 using System.Collections.Generic;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Fleet of mine vehicles kept in insertion order; every element must be a MineVehicle, since

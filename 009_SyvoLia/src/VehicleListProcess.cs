@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// All vehicle processes in the simulation, with lookups by location, section, type and work

@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 using SimCore;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 
     #region WaterVehicleProcess

@@ -5,7 +5,7 @@ using log4net;
 using SimCore;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia {
+namespace SyvoLia.Baseclasses {
   public class WorkList : CProcess {
     #region Private data
     private WorkLocationInfoList WorkLocations = new WorkLocationInfoList();

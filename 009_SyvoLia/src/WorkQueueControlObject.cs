@@ -3,7 +3,7 @@ using System.Collections;
 
 using SimCore;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
   /// <summary>
   /// Limits how many controlled objects may hold this work queue at once; the process itself does

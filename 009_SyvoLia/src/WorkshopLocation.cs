@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using SyvoLia.Baseclasses;
 
-namespace SyvoLia
+namespace SyvoLia.Baseclasses
 {
 	public class WorkshopLocation : MineLocation
 	{
