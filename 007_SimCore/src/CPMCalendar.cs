@@ -147,7 +147,7 @@ namespace SimCore
             }
 
 			// A pending hold is interrupted so that Body recalculates with the new dates.
-			double seconds = this.wakeuptime;
+			double seconds = this.WakeupTime;
 			if( seconds != CProcess.Never )
 			{
 				seconds -= Scheduler.scheduler().CurrentTime();

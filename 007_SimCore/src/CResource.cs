@@ -93,7 +93,7 @@ namespace SimCore
                 rs = m_UsingResource[i];
                 // Saves the remaining hold time so that BringUp can resume it. For example, a
                 // process that wakes at 500 and is cancelled at 320 keeps 180.
-                rs.TimeUntilActive = rs.p.wakeuptime - Now;
+                rs.TimeUntilActive = rs.p.WakeupTime - Now;
                 // Cancelling stops the hold clock; the entry stays in m_UsingResource so that it
                 // still holds its slot while the resource is down.
                 rs.p.Cancel();
@@ -121,7 +121,7 @@ namespace SimCore
                 rs = m_UsingResource[i];
                 // Resumes each suspended user with the time it had left when the resource went
                 // down.
-                rs.p.ActivateDelay(rs.TimeUntilActive, false);
+                rs.p.ActivateDelay(rs.TimeUntilActive);
                 rs.TimeUntilActive = 0;
             }
             // Gives any free slots to waiting processes before the state goes back to Up.
@@ -278,7 +278,7 @@ namespace SimCore
                 {   
                     rs.TimeUntilActive = newTime;
                     // Reschedules the process so that it wakes newTime from now.
-                    rs.p.ReActivateDelay(newTime, true);
+                    rs.p.ReActivateDelay(newTime);
 
                     return;
                 }
@@ -314,7 +314,7 @@ namespace SimCore
                 rs = m_UsingResource[i];
                 if (rs.p == p)
                 {
-                    return rs.p.wakeuptime - Now;
+                    return rs.p.WakeupTime - Now;
                 }
             }
             for (int i = 0; i < m_Waiting4Resource.Count; i++)
@@ -322,7 +322,7 @@ namespace SimCore
                 rs = m_Waiting4Resource[i];
                 if (rs.p == p)
                 {
-                    return rs.p.wakeuptime - Now;
+                    return rs.p.WakeupTime - Now;
                 }
             }
             return 0;

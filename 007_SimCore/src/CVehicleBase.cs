@@ -248,22 +248,22 @@ namespace SimCore
             {
                 // Whether the MTBF object is new or reused, its callback is pointed at this
                 // instance's MTBFHandling.
-                MTBF = new CMTBF(new CMTBF.MTBFDelegate(MTBFHandling));
+                MTBF = new CMTBF(new CMTBF.MTBFDelegate(MTBFHandling), true);
             }
             else
             {
                 MTBF.SetCallback(new CMTBF.MTBFDelegate(MTBFHandling));
             }
             // A name is given only to an MTBF with an empty name, so a name that is already set is
-            // kept. Both SetName and m_sName are set to the same value.
-            if (MTBF.m_sName == "")
+            // kept. Both SetName and ThreadName are set to the same value.
+            if (MTBF.ThreadName == "")
             {
-                MTBF.SetName(string.Format("MTBF-{0}", m_sName));
-                MTBF.m_sName = string.Format("MTBF-{0}", m_sName);
+                MTBF.SetName(string.Format("MTBF-{0}", ThreadName));
+                MTBF.ThreadName = string.Format("MTBF-{0}", ThreadName);
             }
             // A terminated MTBF, for example after DisableMTBF on a previous object, must be
             // un-terminated before it can be activated again.
-            if (MTBF.terminated())
+            if (MTBF.Terminated)
             {
                 MTBF.UnTerminate();
             }
@@ -295,19 +295,19 @@ namespace SimCore
             //initialize MTBF if it is null
             if (MTBF == null)
             {
-                MTBF = new CMTBF(new CMTBF.MTBFDelegate(MTBFHandling));
+                MTBF = new CMTBF(new CMTBF.MTBFDelegate(MTBFHandling), true);
             }
             else
             {
                 MTBF.SetCallback(new CMTBF.MTBFDelegate(MTBFHandling));
             }
             //ukoliko nije inicijalizovan naziv...
-            if (MTBF.m_sName == "")
+            if (MTBF.ThreadName == "")
             {
-                MTBF.SetName(string.Format("MTBF-{0}", m_sName));
-                MTBF.m_sName = string.Format("MTBF-{0}", m_sName);
+                MTBF.SetName(string.Format("MTBF-{0}", ThreadName));
+                MTBF.ThreadName = string.Format("MTBF-{0}", ThreadName);
             }
-            if (MTBF.terminated())
+            if (MTBF.Terminated)
             {
                 MTBF.UnTerminate();
             }
@@ -398,7 +398,7 @@ namespace SimCore
             //ukoliko je MTBF vec instanciran, onda ga treba resetovati.
             if (MTBF != null)
             {
-                MTBF.reset();
+                MTBF.Reset();
             }
             if (PM != null)
             {
@@ -723,7 +723,7 @@ namespace SimCore
         /// </summary>
         /// <param name="failure">True if failure has occured,
         ///                       false if repair is done</param>
-        protected virtual void MTBFHandling(bool failure)
+        protected virtual void MTBFHandling(bool failure, AvailabilitySourceEnum source)
         {
             return;
         }
@@ -1205,7 +1205,7 @@ namespace SimCore
                     throw new Exception("Name can only contain characters a..z, A..Z, 0..9, -, ., _ and ' '");
                 }
                 m_Name = value;
-                m_sName = value;
+                ThreadName = value;
             }
         }
 

@@ -10,9 +10,23 @@ namespace Troschuetz.Random
     [Serializable]
     public class StandardGenerator
     {
-        private readonly System.Random random;
+        private System.Random random;
+
+        /// <summary>
+        /// The seed that Reset starts the sequence from.
+        /// </summary>
+        public int seed;
 
         public StandardGenerator(int seed)
+        {
+            this.seed = seed;
+            Reset();
+        }
+
+        /// <summary>
+        /// Starts the sequence again from the seed.
+        /// </summary>
+        public void Reset()
         {
             random = new System.Random(seed);
         }
