@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Runtime.Serialization;
 using System.ComponentModel;
+using SyvoLia.Baseclasses;
 
 namespace SimCore
 {

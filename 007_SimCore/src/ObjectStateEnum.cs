@@ -1,5 +1,5 @@
 
-namespace SimCore
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// States explanation:

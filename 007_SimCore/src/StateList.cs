@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using SyvoLia.Baseclasses;
 
 namespace SimCore
 {

@@ -9,28 +9,6 @@ using SimCore;
 
 namespace SyvoLia.Baseclasses
 {
-  /// <summary>
-  /// A work activity for a vehicle or function.
-  /// </summary>
-  [Serializable]
-  public class Activity : System.Runtime.Serialization.ISerializable, IOwnedDataSerializableAndRecreatable
-  {
-    #region Fields (50) 
-
-    // Allowing interrupted loading and shotcreting.  
-    static public Hashtable AllowInteruptionInformation = null;
-
-    /// <summary>
-    /// Activity time types, so the time for the activity can be based upon 
-    /// a per meter or cubic meter distance or time as set.
-    /// </summary>
-    public enum ActivityTimeTypeEnum
-    {
-      AsSet,
-      PerMeter,
-      PerCubicMeter
-    };
-
     /// <summary>
     /// Activity types is a basic set of ready defined functionalities in the simulation of an mine. 
     /// Note that all these are simulated within the limits of the simple round concept, so not all
@@ -95,6 +73,45 @@ namespace SyvoLia.Baseclasses
     }
 
     /// <summary>
+    /// If an activity is master/slave, these types tell how it is performed.
+    /// </summary>
+    public enum TransportMethodEnum
+    {
+      /// <summary>Loads and transport the round without truck. 
+      /// It means the loader has to travel back and forth.</summary>
+      Loader,
+      /// <summary>The loader loads directly into a truck.</summary>
+      Loader2Truck,
+      /// <summary>A truck transports the loade round away. It 
+      /// means someone else must have loaded the round.</summary>
+      Truck,
+      /// <summary>The master/slave activity is not used.</summary>
+      None
+    }
+
+  /// <summary>
+  /// A work activity for a vehicle or function.
+  /// </summary>
+  [Serializable]
+  public class Activity : System.Runtime.Serialization.ISerializable, IOwnedDataSerializableAndRecreatable
+  {
+    #region Fields (50) 
+
+    // Allowing interrupted loading and shotcreting.  
+    static public Hashtable AllowInteruptionInformation = null;
+
+    /// <summary>
+    /// Activity time types, so the time for the activity can be based upon 
+    /// a per meter or cubic meter distance or time as set.
+    /// </summary>
+    public enum ActivityTimeTypeEnum
+    {
+      AsSet,
+      PerMeter,
+      PerCubicMeter
+    };
+
+    /// <summary>
     /// Enumeration describing the rounding interval of an activity.
     /// </summary>
     public enum IntervalTypeEnum
@@ -124,23 +141,6 @@ namespace SyvoLia.Baseclasses
       Slave,
       /// <summary>Needs both master and slaves to perform</summary>
       MasterSlave
-    }
-
-    /// <summary>
-    /// If an activity is master/slave, these types tell how it is performed.
-    /// </summary>
-    public enum TransportMethodEnum
-    {
-      /// <summary>Loads and transport the round without truck. 
-      /// It means the loader has to travel back and forth.</summary>
-      Loader,
-      /// <summary>The loader loads directly into a truck.</summary>
-      Loader2Truck,
-      /// <summary>A truck transports the loade round away. It 
-      /// means someone else must have loaded the round.</summary>
-      Truck,
-      /// <summary>The master/slave activity is not used.</summary>
-      None
     }
 
     /// <summary>

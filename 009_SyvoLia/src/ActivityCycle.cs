@@ -97,8 +97,8 @@ namespace SyvoLia.Baseclasses {
 			act = (Activity)Activities[currentIndex++];
 			return act;
 		}
-		public Activity FindActivity(Activity.ActivityTypeEnum type) {
-			if (type == Activity.ActivityTypeEnum.User) {
+		public Activity FindActivity(ActivityTypeEnum type) {
+			if (type == ActivityTypeEnum.User) {
 				throw new Exception("Use the other FIND function for user defined activities!");
 			}
 
@@ -109,9 +109,9 @@ namespace SyvoLia.Baseclasses {
 			}
 			return null;
 		}
-		public Activity FindActivity(Activity.ActivityTypeEnum type, out int index) {
+		public Activity FindActivity(ActivityTypeEnum type, out int index) {
 			index = -1;
-			if (type == Activity.ActivityTypeEnum.User) {
+			if (type == ActivityTypeEnum.User) {
 				throw new Exception("Use the other FIND function for user defined activities!");
 			}
 
@@ -127,9 +127,9 @@ namespace SyvoLia.Baseclasses {
 		/// For User activities both type and ActivityTypeID must match. For other types the first
 		/// match by type is returned.
 		/// </summary>
-		public Activity FindActivity(Activity.ActivityTypeEnum type, int activityTypeID) {
+		public Activity FindActivity(ActivityTypeEnum type, int activityTypeID) {
 			for (int i = 0; i < Activities.Count; i++) {
-				if (type == Activity.ActivityTypeEnum.User) {
+				if (type == ActivityTypeEnum.User) {
 					if ((((Activity)Activities[i]).Type == type) && (((Activity)Activities[i]).ActivityTypeID == activityTypeID)) {
 						return (Activity)Activities[i];
 					}
@@ -144,7 +144,7 @@ namespace SyvoLia.Baseclasses {
 		public int IndexOf(Activity act) {
 			return Activities.IndexOf(act);
 		}
-		public int FirstIndexOf(Activity.ActivityTypeEnum actType) {
+		public int FirstIndexOf(ActivityTypeEnum actType) {
 			int pos = 0;
 			while ((pos < Activities.Count) && (((Activity)Activities[pos]).Type != actType)) {
 				pos++;

@@ -9,7 +9,7 @@ namespace SyvoLia.Baseclasses
     [Serializable]
     public class ActivityInfo
     {
-        public Activity.ActivityTypeEnum Type;
+        public ActivityTypeEnum Type;
         public int TypeID;
         /// <summary>
         /// TypeID is kept only for User activities; other types leave it at 0, so they compare by
@@ -18,15 +18,15 @@ namespace SyvoLia.Baseclasses
         public ActivityInfo(Activity act)
         {
             Type = act.Type;
-            if (act.Type == Activity.ActivityTypeEnum.User)
+            if (act.Type == ActivityTypeEnum.User)
             {
                 TypeID = act.ActivityTypeID;
             }
         }
-        public ActivityInfo(Activity.ActivityTypeEnum actType, int activityTypeID)
+        public ActivityInfo(ActivityTypeEnum actType, int activityTypeID)
         {
             this.Type = actType;
-            if (actType == Activity.ActivityTypeEnum.User)
+            if (actType == ActivityTypeEnum.User)
             {
                 this.TypeID = activityTypeID;
             }

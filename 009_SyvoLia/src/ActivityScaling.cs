@@ -8,7 +8,7 @@ namespace SyvoLia.Baseclasses
     public class FunctionInfoScaling : FunctionInfo
     {
         public FunctionInfoScaling()
-            : base(Activity.ActivityTypeEnum.Scaling, FunctionInfo.SubTypeEnum.Both)
+            : base(ActivityTypeEnum.Scaling, FunctionInfo.SubTypeEnum.Both)
         {
         }
 
@@ -68,7 +68,7 @@ namespace SyvoLia.Baseclasses
     public class FunctionInfoFaceScaling : FunctionInfo
     {
         public FunctionInfoFaceScaling()
-            : base(Activity.ActivityTypeEnum.FaceScaling, FunctionInfo.SubTypeEnum.Both)
+            : base(ActivityTypeEnum.FaceScaling, FunctionInfo.SubTypeEnum.Both)
         {
         }
 

@@ -5,14 +5,14 @@ namespace SyvoLia.Baseclasses {
 
 	[Serializable]
 	public struct ActivityTypeInfo : IComparable {
-		public Activity.ActivityTypeEnum ActivityType;
+		public ActivityTypeEnum ActivityType;
 		public int ActivityTypeID;
 		public string ActivityName;
 
-		public ActivityTypeInfo(Activity.ActivityTypeEnum type, int activityTypeID, string name) {
+		public ActivityTypeInfo(ActivityTypeEnum type, int activityTypeID, string name) {
 			ActivityType = type;
 			ActivityTypeID = activityTypeID;
-			if (type == Activity.ActivityTypeEnum.User) {
+			if (type == ActivityTypeEnum.User) {
 				ActivityName = name;
 			}
 			else {

@@ -149,12 +149,12 @@ namespace SyvoLia.Baseclasses
     {
         public int TransportDestinationID = NOT_SET;
         public bool OnlyWithinSameArea;
-        public Activity.TransportMethodEnum TransportMethod;
+        public TransportMethodEnum TransportMethod;
         public byte MaximumNumberOfLocationsToCheck;
 
         const int NOT_SET = -6;
 
-        public LoadingTransportInfo(Activity.TransportMethodEnum method, int destID, bool withinSameArea)
+        public LoadingTransportInfo(TransportMethodEnum method, int destID, bool withinSameArea)
         {
             TransportDestinationID = destID;
             TransportMethod = method;
@@ -220,12 +220,12 @@ namespace SyvoLia.Baseclasses
                 case 1:
                     OnlyWithinSameArea = reader.ReadBoolean();
                     TransportDestinationID = reader.ReadInt32();
-                    TransportMethod = (Activity.TransportMethodEnum)reader.ReadOptimizedInt32();
+                    TransportMethod = (TransportMethodEnum)reader.ReadOptimizedInt32();
                     break;
                 case 2:
                     OnlyWithinSameArea = reader.ReadBoolean();
                     TransportDestinationID = reader.ReadInt32();
-                    TransportMethod = (Activity.TransportMethodEnum)reader.ReadOptimizedInt32();
+                    TransportMethod = (TransportMethodEnum)reader.ReadOptimizedInt32();
                     MaximumNumberOfLocationsToCheck = reader.ReadByte();
                     break;
             }

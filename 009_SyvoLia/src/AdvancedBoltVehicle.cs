@@ -70,7 +70,7 @@ namespace SyvoLia.Baseclasses
         public AdvancedBoltVehicle(bool CreateSimThread, int id) :
 			base(CreateSimThread, id)
 		{
-            PossibleActivities = new Activity.ActivityTypeEnum[] { Activity.ActivityTypeEnum.Bolting };
+            PossibleActivities = new ActivityTypeEnum[] { ActivityTypeEnum.Bolting };
 			MustHaveActivityTimes = false;
             ChansToRepairInWorkShop = 0;
 		}
@@ -202,7 +202,7 @@ namespace SyvoLia.Baseclasses
                     // Searches for the Bolting entry. The index is used right after the loop, so
                     // the profile is expected to contain one.
                     for (i = 0; i < theProfile.DrillAffection.Length &&
-						theProfile.DrillAffection[i].ActivityType != Activity.ActivityTypeEnum.Bolting; i++);
+						theProfile.DrillAffection[i].ActivityType != ActivityTypeEnum.Bolting; i++);
 					timeAffection = theProfile.DrillAffection[i].AffectionValue;
                 }
                 theBolt = (AdvancedBoltActivity)WorkLocation.CurrentActivityStatus.TheActivity;
@@ -545,7 +545,7 @@ namespace SyvoLia.Baseclasses
 		/// <param name="actType">The specific activity type</param>
 		/// <param name="force">True if I should ignore condition checks and do it anyway, otherweise false</param>
 		/// <returns>True if this vehicle can work on the specified location with the specified activity type, otherwise false</returns>
-		public override bool CheckWork(MineLocation loc, Activity.ActivityTypeEnum actType, bool force)
+		public override bool CheckWork(MineLocation loc, ActivityTypeEnum actType, bool force)
 		{
 			bool res;
 			res = base.CheckWork(loc, actType, force);

@@ -123,7 +123,7 @@ namespace SyvoLia.Baseclasses
                     // This loop has an empty body. It stops at the first DrillAffection entry for
                     // Drilling, and i is used as the index right after it.
                     for ( i = 0; ((i < Adloc.RockProperty.DrillAffection.Count) &&
-                                  (Adloc.RockProperty.DrillAffection[i].ActivityType != (Activity.ActivityTypeEnum)Activity.ActivityTypeEnum.Drilling)); i++ ) ;
+                                  (Adloc.RockProperty.DrillAffection[i].ActivityType != (ActivityTypeEnum)ActivityTypeEnum.Drilling)); i++ ) ;
                     RockHardnessAffection = Adloc.RockProperty.DrillAffection[i].AffectionValue;
                 }
                 // The activity is read again, because preparation may have changed the current
@@ -485,7 +485,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="force">If <i>true</i> then force the work even if there is none at the activity status</param>
         /// <param name="checkIfVehicleCanWorkAlreadyDone">If <i>true</i> then check if the vehicle already can do work then don't do anything</param>
         /// <returns>Amount of work to do</returns>
-        public override double CheckWork( MineLocation loc, ActivityStatus actStat, Activity.ActivityTypeEnum actType, bool force, bool checkIfVehicleCanWorkAlreadyDone)
+        public override double CheckWork( MineLocation loc, ActivityStatus actStat, ActivityTypeEnum actType, bool force, bool checkIfVehicleCanWorkAlreadyDone)
         {
             double WorkToDo = base.CheckWork( loc, actStat, actType, force, checkIfVehicleCanWorkAlreadyDone );
             return WorkToDo;

@@ -52,7 +52,7 @@ namespace SyvoLia.Baseclasses
 
 		public AdvancedCableBoltVehicle(bool CreateSimThread, int id) : base (CreateSimThread, id)
 		{
-			PossibleActivities = new Activity.ActivityTypeEnum[] {Activity.ActivityTypeEnum.Cablebolting};
+			PossibleActivities = new ActivityTypeEnum[] {ActivityTypeEnum.Cablebolting};
 			MustHaveActivityTimes = false;
 			this.ChansToRepairInWorkShop = 0;
 		}
@@ -322,7 +322,7 @@ namespace SyvoLia.Baseclasses
 				return true;
 			}
 		}
-		public override bool CheckWork(MineLocation loc, Activity.ActivityTypeEnum actType, bool force)
+		public override bool CheckWork(MineLocation loc, ActivityTypeEnum actType, bool force)
 		{
 			bool ret = base.CheckWork (loc, actType, force);
 			return ret;

@@ -247,7 +247,7 @@ namespace SyvoLia.Baseclasses
 
 		}
 
-		public override double CheckWork(MineLocation loc, ActivityStatus actStat, SyvoLia.Baseclasses.Activity.ActivityTypeEnum actType, bool force, bool checkIfVehicleCanWorkAlreadyDone)
+		public override double CheckWork(MineLocation loc, ActivityStatus actStat, ActivityTypeEnum actType, bool force, bool checkIfVehicleCanWorkAlreadyDone)
 		{
 			double value = base.CheckWork(loc, actStat, actType, force, checkIfVehicleCanWorkAlreadyDone);
 

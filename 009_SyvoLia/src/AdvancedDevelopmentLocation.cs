@@ -126,19 +126,19 @@ namespace SyvoLia.Baseclasses
       // while one of the five advanced activities is current.
       switch (this.currentActivityStatus.TheActivity.Type)
       {
-        case Activity.ActivityTypeEnum.Bolting:
+        case ActivityTypeEnum.Bolting:
           ((AdvancedBoltActivity)this.currentActivityStatus.TheActivity).ReserveHole(holeNumber, phase);
           break;
-        case Activity.ActivityTypeEnum.Cablebolting:
+        case ActivityTypeEnum.Cablebolting:
           ((AdvancedCableBoltActivity)this.currentActivityStatus.TheActivity).ReserveHole(holeNumber, phase);
           break;
-        case Activity.ActivityTypeEnum.Drilling:
+        case ActivityTypeEnum.Drilling:
           ((AdvancedDrillActivity)this.currentActivityStatus.TheActivity).ReserveHole(holeNumber, phase);
           break;
-        case Activity.ActivityTypeEnum.LongHoleDrilling:
+        case ActivityTypeEnum.LongHoleDrilling:
           ((AdvancedLongHoleActivity)this.currentActivityStatus.TheActivity).ReserveHole(holeNumber, phase);
           break;
-        case Activity.ActivityTypeEnum.Grouting:
+        case ActivityTypeEnum.Grouting:
           ((AdvancedGroutingActivity)this.currentActivityStatus.TheActivity).ReserveHole(holeNumber, phase);
           break;
         default:
@@ -156,19 +156,19 @@ namespace SyvoLia.Baseclasses
     {
       switch (this.currentActivityStatus.TheActivity.Type)
       {
-        case Activity.ActivityTypeEnum.Bolting:
+        case ActivityTypeEnum.Bolting:
           ((AdvancedBoltActivity)this.currentActivityStatus.TheActivity).UpdateHole(holeNumber, phase, lengthDone);
           break;
-        case Activity.ActivityTypeEnum.Cablebolting:
+        case ActivityTypeEnum.Cablebolting:
           ((AdvancedCableBoltActivity)this.currentActivityStatus.TheActivity).UpdateHole(holeNumber, phase, lengthDone);
           break;
-        case Activity.ActivityTypeEnum.Drilling:
+        case ActivityTypeEnum.Drilling:
           ((AdvancedDrillActivity)this.currentActivityStatus.TheActivity).UpdateHole(holeNumber, phase, lengthDone);
           break;
-        case Activity.ActivityTypeEnum.LongHoleDrilling:
+        case ActivityTypeEnum.LongHoleDrilling:
           ((AdvancedLongHoleActivity)this.currentActivityStatus.TheActivity).UpdateHole(holeNumber, phase, lengthDone);
           break;
-        case Activity.ActivityTypeEnum.Grouting:
+        case ActivityTypeEnum.Grouting:
           ((AdvancedGroutingActivity)this.currentActivityStatus.TheActivity).UpdateHole(holeNumber, phase, lengthDone);
           break;
         default:
@@ -188,19 +188,19 @@ namespace SyvoLia.Baseclasses
       // throws before any count is made.
       switch (this.currentActivityStatus.TheActivity.Type)
       {
-        case Activity.ActivityTypeEnum.Bolting:
+        case ActivityTypeEnum.Bolting:
           ((AdvancedBoltActivity)this.currentActivityStatus.TheActivity).HoleDone(holeNumber);
           break;
-        case Activity.ActivityTypeEnum.Cablebolting:
+        case ActivityTypeEnum.Cablebolting:
           ((AdvancedCableBoltActivity)this.currentActivityStatus.TheActivity).HoleDone(holeNumber);
           break;
-        case Activity.ActivityTypeEnum.Drilling:
+        case ActivityTypeEnum.Drilling:
           ((AdvancedDrillActivity)this.currentActivityStatus.TheActivity).HoleDone(holeNumber);
           break;
-        case Activity.ActivityTypeEnum.LongHoleDrilling:
+        case ActivityTypeEnum.LongHoleDrilling:
           ((AdvancedLongHoleActivity)this.currentActivityStatus.TheActivity).HoleDone(holeNumber);
           break;
-        case Activity.ActivityTypeEnum.Grouting:
+        case ActivityTypeEnum.Grouting:
           ((AdvancedGroutingActivity)this.currentActivityStatus.TheActivity).HoleDone(holeNumber);
           break;
         default:
@@ -220,11 +220,11 @@ namespace SyvoLia.Baseclasses
     {
       switch (this.currentActivityStatus.TheActivity.Type)
       {
-        case Activity.ActivityTypeEnum.Bolting:
+        case ActivityTypeEnum.Bolting:
           return ((AdvancedBoltActivity)this.currentActivityStatus.TheActivity).GetHoleLength(holeNumber);
-        case Activity.ActivityTypeEnum.Cablebolting:
+        case ActivityTypeEnum.Cablebolting:
           return ((AdvancedCableBoltActivity)this.currentActivityStatus.TheActivity).GetHoleLength(holeNumber);
-        case Activity.ActivityTypeEnum.Drilling:
+        case ActivityTypeEnum.Drilling:
           // Face drilling is capped by what remains of the section. Example: a hole of 4.0 with
           // 98.5 done out of 100 returns 1.5.
           double length = ((AdvancedDrillActivity)this.currentActivityStatus.TheActivity).GetHoleLength(holeNumber);
@@ -233,9 +233,9 @@ namespace SyvoLia.Baseclasses
           if (length > this.mThisSection.ProductionDistance - this.mThisSection.ProductionLengthDone)
             length = this.mThisSection.ProductionDistance - this.mThisSection.ProductionLengthDone;
           return length;
-        case Activity.ActivityTypeEnum.LongHoleDrilling:
+        case ActivityTypeEnum.LongHoleDrilling:
           return ((AdvancedLongHoleActivity)this.currentActivityStatus.TheActivity).GetHoleLength(holeNumber);
-        case Activity.ActivityTypeEnum.Grouting:
+        case ActivityTypeEnum.Grouting:
           return ((AdvancedGroutingActivity)this.currentActivityStatus.TheActivity).GetHoleLength(holeNumber);
         default:
           throw new Exception("The activity isn't supported at an advanced development location to work with!");
@@ -251,19 +251,19 @@ namespace SyvoLia.Baseclasses
     {
       switch (this.currentActivityStatus.TheActivity.Type)
       {
-        case Activity.ActivityTypeEnum.Bolting:
+        case ActivityTypeEnum.Bolting:
           ((AdvancedBoltActivity)this.currentActivityStatus.TheActivity).ReleaseHole(holeNumber);
           break;
-        case Activity.ActivityTypeEnum.Cablebolting:
+        case ActivityTypeEnum.Cablebolting:
           ((AdvancedCableBoltActivity)this.currentActivityStatus.TheActivity).ReleaseHole(holeNumber);
           break;
-        case Activity.ActivityTypeEnum.Drilling:
+        case ActivityTypeEnum.Drilling:
           ((AdvancedDrillActivity)this.currentActivityStatus.TheActivity).ReleaseHole(holeNumber);
           break;
-        case Activity.ActivityTypeEnum.LongHoleDrilling:
+        case ActivityTypeEnum.LongHoleDrilling:
           ((AdvancedLongHoleActivity)this.currentActivityStatus.TheActivity).ReleaseHole(holeNumber);
           break;
-        case Activity.ActivityTypeEnum.Grouting:
+        case ActivityTypeEnum.Grouting:
           ((AdvancedGroutingActivity)this.currentActivityStatus.TheActivity).ReleaseHole(holeNumber);
           break;
         default:
@@ -275,16 +275,16 @@ namespace SyvoLia.Baseclasses
     {
       switch (this.currentActivityStatus.TheActivity.Type)
       {
-        case Activity.ActivityTypeEnum.Bolting:
+        case ActivityTypeEnum.Bolting:
           // Bolting does not track partial hole length, so 0 is reported.
           return 0;
-        case Activity.ActivityTypeEnum.Cablebolting:
+        case ActivityTypeEnum.Cablebolting:
           return ((AdvancedCableBoltActivity)this.currentActivityStatus.TheActivity).GetHoleLengthDone(holeNumber);
-        case Activity.ActivityTypeEnum.Drilling:
+        case ActivityTypeEnum.Drilling:
           return ((AdvancedDrillActivity)this.currentActivityStatus.TheActivity).GetHoleLengthDone(holeNumber);
-        case Activity.ActivityTypeEnum.LongHoleDrilling:
+        case ActivityTypeEnum.LongHoleDrilling:
           return ((AdvancedLongHoleActivity)this.currentActivityStatus.TheActivity).GetHoleLengthDone(holeNumber);
-        case Activity.ActivityTypeEnum.Grouting:
+        case ActivityTypeEnum.Grouting:
           return ((AdvancedGroutingActivity)this.currentActivityStatus.TheActivity).GetHoleLengthDone(holeNumber);
         default:
           throw new Exception("The activity isn't supported at an advanced development location to work with!");
@@ -296,11 +296,11 @@ namespace SyvoLia.Baseclasses
     {
       switch (this.currentActivityStatus.TheActivity.Type)
       {
-        case Activity.ActivityTypeEnum.Bolting:
+        case ActivityTypeEnum.Bolting:
           return ((AdvancedBoltActivity)this.currentActivityStatus.TheActivity).DrillbitID;
-        case Activity.ActivityTypeEnum.Cablebolting:
+        case ActivityTypeEnum.Cablebolting:
           return ((AdvancedCableBoltActivity)this.currentActivityStatus.TheActivity).DrillbitID;
-        case Activity.ActivityTypeEnum.Drilling:
+        case ActivityTypeEnum.Drilling:
           // For face drilling the bit depends on the hole size. A Normal hole gets -1, meaning no
           // bit.
           if (holeType == AdvancedDevelopmentLocation.HoleTypeEnum.Small)
@@ -308,9 +308,9 @@ namespace SyvoLia.Baseclasses
           if (holeType == AdvancedDevelopmentLocation.HoleTypeEnum.Big)
             return ((AdvancedDrillActivity)this.currentActivityStatus.TheActivity).BigDrillbitID;
           return -1;
-        case Activity.ActivityTypeEnum.LongHoleDrilling:
+        case ActivityTypeEnum.LongHoleDrilling:
           return ((AdvancedLongHoleActivity)this.currentActivityStatus.TheActivity).DrillbitID;
-        case Activity.ActivityTypeEnum.Grouting:
+        case ActivityTypeEnum.Grouting:
           return ((AdvancedGroutingActivity)this.currentActivityStatus.TheActivity).DrillbitID;
         default:
           throw new Exception("The activity isn't supported at an advanced development location to work with!");
@@ -331,11 +331,11 @@ namespace SyvoLia.Baseclasses
 
       switch (this.currentActivityStatus.TheActivity.Type)
       {
-        case Activity.ActivityTypeEnum.Bolting:
+        case ActivityTypeEnum.Bolting:
           return ((AdvancedBoltActivity)this.currentActivityStatus.TheActivity).GetNextHoleNumber(out phase);
-        case Activity.ActivityTypeEnum.Cablebolting:
+        case ActivityTypeEnum.Cablebolting:
           return ((AdvancedCableBoltActivity)this.currentActivityStatus.TheActivity).GetNextHoleNumber(allowedPhases, maxPatterns, out phase);
-        case Activity.ActivityTypeEnum.Drilling:
+        case ActivityTypeEnum.Drilling:
           bool isBigBitHole = false;
           int holenum = 0;
 
@@ -352,9 +352,9 @@ namespace SyvoLia.Baseclasses
           else
             type = HoleTypeEnum.Small;
           return holenum;
-        case Activity.ActivityTypeEnum.LongHoleDrilling:
+        case ActivityTypeEnum.LongHoleDrilling:
           return ((AdvancedLongHoleActivity)this.currentActivityStatus.TheActivity).GetNextHoleNumber(maxPatterns,out phase);
-        case Activity.ActivityTypeEnum.Grouting:
+        case ActivityTypeEnum.Grouting:
           return ((AdvancedGroutingActivity)this.currentActivityStatus.TheActivity).GetNextHoleNumber(out phase);
         default:
           throw new Exception("The activity isn't supported at an advanced development location to work with!");
@@ -368,19 +368,19 @@ namespace SyvoLia.Baseclasses
       length = Math.Round(length, 2);
       switch (this.currentActivityStatus.TheActivity.Type)
       {
-        case Activity.ActivityTypeEnum.Bolting:
+        case ActivityTypeEnum.Bolting:
           // Bolting holes are finished only through HoleDone.
           throw new Exception("Cannot set the hole length done for bolting!\nThe hole should be marked done instead!");
-        case Activity.ActivityTypeEnum.Cablebolting:
+        case ActivityTypeEnum.Cablebolting:
           ((AdvancedCableBoltActivity)this.currentActivityStatus.TheActivity).SetHoleLengthDone(holeNumber, length);
           break;
-        case Activity.ActivityTypeEnum.Drilling:
+        case ActivityTypeEnum.Drilling:
           ((AdvancedDrillActivity)this.currentActivityStatus.TheActivity).SetHoleLengthDone(holeNumber, length);
           break;
-        case Activity.ActivityTypeEnum.LongHoleDrilling:
+        case ActivityTypeEnum.LongHoleDrilling:
           ((AdvancedLongHoleActivity)this.currentActivityStatus.TheActivity).SetHoleLengthDone(holeNumber, length);
           break;
-        case Activity.ActivityTypeEnum.Grouting:
+        case ActivityTypeEnum.Grouting:
           ((AdvancedGroutingActivity)this.currentActivityStatus.TheActivity).SetHoleLengthDone(holeNumber, length);
           break;
         default:
@@ -418,17 +418,17 @@ namespace SyvoLia.Baseclasses
     {
         switch (this.currentActivityStatus.TheActivity.Type)
         {
-            case Activity.ActivityTypeEnum.Bolting:
+            case ActivityTypeEnum.Bolting:
                 // Only cable bolting and long-hole drilling have a drill pattern. Bolting,
                 // drilling and grouting return null.
                 return null;
-            case Activity.ActivityTypeEnum.Cablebolting:
+            case ActivityTypeEnum.Cablebolting:
                 return ((AdvancedCableBoltActivity)this.currentActivityStatus.TheActivity).DrillPattern;
-            case Activity.ActivityTypeEnum.Drilling:
+            case ActivityTypeEnum.Drilling:
                 return null;
-            case Activity.ActivityTypeEnum.LongHoleDrilling:
+            case ActivityTypeEnum.LongHoleDrilling:
                 return ((AdvancedLongHoleActivity)this.currentActivityStatus.TheActivity).DrillPattern;
-            case Activity.ActivityTypeEnum.Grouting:
+            case ActivityTypeEnum.Grouting:
                 return null;
             default:
                 throw new Exception("The activity isn't supported at an advanced development location to work with!");
@@ -480,11 +480,11 @@ namespace SyvoLia.Baseclasses
         // its fallback when that length is 0.
         switch (value.TheActivity.Type)
         {
-          case Activity.ActivityTypeEnum.Bolting:
+          case ActivityTypeEnum.Bolting:
             // bolter changes when preceded by drill
             if (!((AdvancedBoltActivity)CurrentActivityStatus.TheActivity).UseEasySettings)
             {
-              status = this.ActivityCycleStatus.FindActivity(Activity.ActivityTypeEnum.Drilling);
+              status = this.ActivityCycleStatus.FindActivity(ActivityTypeEnum.Drilling);
 
               if (status != null)
                 advance = status.CurrentDrillLengthWithoutVehicle;
@@ -506,10 +506,10 @@ namespace SyvoLia.Baseclasses
             }
             break;
             // cablebolter changes when preceded by drill
-          case Activity.ActivityTypeEnum.Cablebolting:
+          case ActivityTypeEnum.Cablebolting:
             if (!((AdvancedCableBoltActivity)CurrentActivityStatus.TheActivity).UseEasySettings)
             {
-              status = this.ActivityCycleStatus.FindActivity(Activity.ActivityTypeEnum.Drilling);
+              status = this.ActivityCycleStatus.FindActivity(ActivityTypeEnum.Drilling);
 
               if (status != null)
                 advance = status.CurrentDrillLengthWithoutVehicle;
@@ -526,7 +526,7 @@ namespace SyvoLia.Baseclasses
             }
             break;
           // Long hole drilling changes when preceded by transfer 
-          case Activity.ActivityTypeEnum.LongHoleDrilling:
+          case ActivityTypeEnum.LongHoleDrilling:
             if (!((AdvancedLongHoleActivity)CurrentActivityStatus.TheActivity).UseEasySettings)
             {
               if (((AdvancedLongHoleActivity)currentActivityStatus.TheActivity).LengthPerDrillsite > 0.0)
@@ -539,10 +539,10 @@ namespace SyvoLia.Baseclasses
             }
             break;
             // Grouting changes when preceded by drill
-          case Activity.ActivityTypeEnum.Grouting:
+          case ActivityTypeEnum.Grouting:
             if (!((AdvancedGroutingActivity)CurrentActivityStatus.TheActivity).UseEasySettings)
             {
-              status = this.ActivityCycleStatus.FindActivity(Activity.ActivityTypeEnum.Drilling);
+              status = this.ActivityCycleStatus.FindActivity(ActivityTypeEnum.Drilling);
 
               if (status != null) 
                 advance = status.CurrentDrillLengthWithoutVehicle;
@@ -561,11 +561,11 @@ namespace SyvoLia.Baseclasses
               }
             }
             break;
-          case Activity.ActivityTypeEnum.Drilling:
+          case ActivityTypeEnum.Drilling:
             //advance remains zero
             break;
           // This is not a primary development activity.
-          case Activity.ActivityTypeEnum.FaceScaling:
+          case ActivityTypeEnum.FaceScaling:
             //advance remains zero
             break;
         }
@@ -585,18 +585,18 @@ namespace SyvoLia.Baseclasses
           switch (value.TheActivity.Type)
           {
             // The drilling activity doesn't have the total distance.
-            case Activity.ActivityTypeEnum.Drilling:
+            case ActivityTypeEnum.Drilling:
               break;
-            case Activity.ActivityTypeEnum.Bolting:
+            case ActivityTypeEnum.Bolting:
               ((AdvancedBoltActivity)currentActivityStatus.TheActivity).TotalLength = current_length + advance;
               break;
-            case Activity.ActivityTypeEnum.Cablebolting:
+            case ActivityTypeEnum.Cablebolting:
               ((AdvancedCableBoltActivity)currentActivityStatus.TheActivity).TotalLength = current_length + advance;
               break;
-            case Activity.ActivityTypeEnum.LongHoleDrilling:
+            case ActivityTypeEnum.LongHoleDrilling:
               ((AdvancedLongHoleActivity)currentActivityStatus.TheActivity).TotalLength = current_length + advance;
               break;
-            case Activity.ActivityTypeEnum.Grouting:
+            case ActivityTypeEnum.Grouting:
               ((AdvancedGroutingActivity)currentActivityStatus.TheActivity).TotalRounds += 1;
               break;
             default:

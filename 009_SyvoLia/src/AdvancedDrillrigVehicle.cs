@@ -73,7 +73,7 @@ namespace SyvoLia.Baseclasses {
 		public AdvancedDrillrigVehicle(bool CreateSimThread, int id)
 			: base(CreateSimThread, id) {
 				// By default, both advanced drilling and grouting activities can be performed
-				this.PossibleActivities = new Activity.ActivityTypeEnum[] {Activity.ActivityTypeEnum.Drilling, Activity.ActivityTypeEnum.Grouting};
+				this.PossibleActivities = new ActivityTypeEnum[] {ActivityTypeEnum.Drilling, ActivityTypeEnum.Grouting};
 			this.MustHaveActivityTimes = false;
 
 			ChansToRepairInWorkShop = 0;
@@ -94,7 +94,7 @@ namespace SyvoLia.Baseclasses {
 			this.booms = info.GetInt32("Booms");
 			this.timeData = (double[])info.GetValue("adTimeData", typeof(double[]));
 			// By default, both advanced drilling and grouting activities can be performed
-			this.PossibleActivities = new Activity.ActivityTypeEnum[] { Activity.ActivityTypeEnum.Drilling, Activity.ActivityTypeEnum.Grouting };
+			this.PossibleActivities = new ActivityTypeEnum[] { ActivityTypeEnum.Drilling, ActivityTypeEnum.Grouting };
 			// A stored three-entry time array is replaced by a fresh four-entry array of zeros, so
 			// its stored values are dropped and index 3 always exists.
 			if(this.timeData.Length == 3) {
@@ -146,7 +146,7 @@ namespace SyvoLia.Baseclasses {
 			if(HasStillWork() && PreparationTimeLeft == 0) {
 				double ttt = Simulator.Instance.CurrentSimulationTime;
 
-				if(WorkLocation.CurrentActivityStatus.TheActivity.Type == Activity.ActivityTypeEnum.Drilling) {
+				if(WorkLocation.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.Drilling) {
 					// Find minimum of boom length and drill length:
 					WorkLocation.CurrentActivityStatus.Information = m_BoomLength - drillSlack;
 					if(((AdvancedDrillActivity)WorkLocation.CurrentActivityStatus.TheActivity).HoleLength
@@ -169,10 +169,10 @@ namespace SyvoLia.Baseclasses {
 					AdvancedDevelopmentSection des = (AdvancedDevelopmentSection)adl.ThisSection;
 				
 					// Create the new work info
-					if(WorkLocation.CurrentActivityStatus.TheActivity.Type == Activity.ActivityTypeEnum.Drilling) {
+					if(WorkLocation.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.Drilling) {
 						AdvancedDrillActivity ada = (AdvancedDrillActivity)WorkLocation.CurrentActivityStatus.TheActivity;
 						WorkInfo = new DrillrigWorkInfo(ada.BigHoles, ada.SmallHoles, this, this.WorkLocation, ada, new DrillrigWorkInfo.HasWorkDelegate(this.HasStillWork));
-					} else if(WorkLocation.CurrentActivityStatus.TheActivity.Type == Activity.ActivityTypeEnum.Grouting) {
+					} else if(WorkLocation.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.Grouting) {
 						AdvancedGroutingActivity aga = (AdvancedGroutingActivity)WorkLocation.CurrentActivityStatus.TheActivity;
 						WorkInfo = new DrillrigWorkInfo(0, aga.HolesPerSetup, this, this.WorkLocation, aga, new DrillrigWorkInfo.HasWorkDelegate(this.HasStillWork));
 					}
@@ -280,7 +280,7 @@ namespace SyvoLia.Baseclasses {
 		
 
 
-		public override bool CheckWork(MineLocation loc, Activity.ActivityTypeEnum actType, bool force) {
+		public override bool CheckWork(MineLocation loc, ActivityTypeEnum actType, bool force) {
 			bool retVal = base.CheckWork(loc,actType,force);
 			if(retVal) {
 				// A null allowedActivities list allows every activity type. The location's current

@@ -51,7 +51,7 @@ namespace SyvoLia.Baseclasses
 			{
 				double startTime = Simulator.Instance.CurrentSimulationTime;
 
-				if(WorkLocation.Loc.CurrentActivityStatus.TheActivity.Type == SyvoLia.Baseclasses.Activity.ActivityTypeEnum.AdvancedDrilling)
+				if(WorkLocation.Loc.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.AdvancedDrilling)
 				{
 					// Hole depth per round is the boom length minus slack, capped at the
 					// activity's hole length.
@@ -77,14 +77,14 @@ namespace SyvoLia.Baseclasses
 				{
 					AdvancedDevelopmentSection section = (AdvancedDevelopmentSection)advdevLoc.ThisSection;
 
-					if (WorkLocation.Loc.CurrentActivityStatus.TheActivity.Type == SyvoLia.Baseclasses.Activity.ActivityTypeEnum.AdvancedDrilling)
+					if (WorkLocation.Loc.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.AdvancedDrilling)
 					{
 						//The drill process must be given the infor about bighole and smallhole pattern when drilling advanced..
 						AdvancedDrillActivity acty = (AdvancedDrillActivity)WorkLocation.Loc.CurrentActivityStatus.TheActivity;
 						WorkInfo = new DrillrigWorkInfo(acty.BigHoles, acty.SmallHoles, this, WorkLocation.Loc, acty, HasStillWork);
 					}
 					else
-						if (WorkLocation.Loc.CurrentActivityStatus.TheActivity.Type == SyvoLia.Baseclasses.Activity.ActivityTypeEnum.AdvancedGrouting)
+						if (WorkLocation.Loc.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.AdvancedGrouting)
 						{
 							//The drill process must be given the infor about bighole and smallhole pattern when drilling advanced..
 							AdvancedGroutingActivity acty = (AdvancedGroutingActivity)WorkLocation.Loc.CurrentActivityStatus.TheActivity;
@@ -163,7 +163,7 @@ namespace SyvoLia.Baseclasses
 		/// <param name="actStat">The activity status to check. If null, the current activity status of the location is used</param>
 		/// <param name="actType">The type of the next activity that should be used.</param>
 		/// <param name="checkIfVehicleCanWorkAlreadyDone">If false checks if vehicle can work before allowing drilling</param>
-		public override double CheckWork(MineLocation loc, ActivityStatus actStat, SyvoLia.Baseclasses.Activity.ActivityTypeEnum actType, bool force, bool checkIfVehicleCanWorkAlreadyDone)
+		public override double CheckWork(MineLocation loc, ActivityStatus actStat, ActivityTypeEnum actType, bool force, bool checkIfVehicleCanWorkAlreadyDone)
 		{
 			double retVal =  base.CheckWork(loc, actStat, actType, force, checkIfVehicleCanWorkAlreadyDone);
 			if (retVal >= 0)

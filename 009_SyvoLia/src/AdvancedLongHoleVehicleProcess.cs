@@ -98,7 +98,7 @@ namespace SyvoLia.Baseclasses
                 if (loc.RockProperty != null)
                 {
                     int i = 0;
-                    while ((i < loc.RockProperty.DrillAffection.Count) && (loc.RockProperty.DrillAffection[i].ActivityType != Activity.ActivityTypeEnum.DrillingLongHole))
+                    while ((i < loc.RockProperty.DrillAffection.Count) && (loc.RockProperty.DrillAffection[i].ActivityType != ActivityTypeEnum.DrillingLongHole))
                         i++;
                     if (i < loc.RockProperty.DrillAffection.Count)
                         FactorFragmentation = loc.RockProperty.DrillAffection[i].AffectionValue;
@@ -378,7 +378,7 @@ namespace SyvoLia.Baseclasses
             ReleaseLocationLock = false; //Nulstiller igen til normal
         }
 
-        public override double CheckWork(MineLocation loc, ActivityStatus actStat, Activity.ActivityTypeEnum actType, bool force, bool checkIfVehicleCanWorkAlreadyDone)
+        public override double CheckWork(MineLocation loc, ActivityStatus actStat, ActivityTypeEnum actType, bool force, bool checkIfVehicleCanWorkAlreadyDone)
         {
             double RetVal = base.CheckWork(loc, actStat, actType, force, checkIfVehicleCanWorkAlreadyDone);
             return RetVal;

@@ -18,7 +18,7 @@ namespace SyvoLia.Baseclasses
 		
 		public AdvancedLongHoleVehicle(bool CreateSimThread, int id) : base(CreateSimThread, id)
 		{
-			PossibleActivities = new Activity.ActivityTypeEnum[]{Activity.ActivityTypeEnum.LongHoleDrilling};
+			PossibleActivities = new ActivityTypeEnum[]{ActivityTypeEnum.LongHoleDrilling};
 			MustHaveActivityTimes=false;
 			ChansToRepairInWorkShop = 0;
 		}
@@ -155,7 +155,7 @@ namespace SyvoLia.Baseclasses
 				{					
 					// Finds the long-hole entry of the rock profile; its value scales the
 					// penetration rate below.
-					for (rockprofilenr=0; rockprofilenr<rockProfile.DrillAffection.Length && rockProfile.DrillAffection[rockprofilenr].ActivityType != Activity.ActivityTypeEnum.LongHoleDrilling; rockprofilenr++);
+					for (rockprofilenr=0; rockprofilenr<rockProfile.DrillAffection.Length && rockProfile.DrillAffection[rockprofilenr].ActivityType != ActivityTypeEnum.LongHoleDrilling; rockprofilenr++);
 					affection=rockProfile.DrillAffection[rockprofilenr].AffectionValue;
 				}			
 				
@@ -481,7 +481,7 @@ namespace SyvoLia.Baseclasses
 			return true;
 		}
 
-		public override bool CheckWork( MineLocation loc, Activity.ActivityTypeEnum actType, bool force)
+		public override bool CheckWork( MineLocation loc, ActivityTypeEnum actType, bool force)
 		{
 			bool haswork = base.CheckWork(loc, actType,force);
 

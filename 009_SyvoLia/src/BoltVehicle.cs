@@ -17,12 +17,12 @@ namespace SyvoLia.Baseclasses
         private enum ActivityFeaturesEnum { Bolting, DrillingAndBolting, All };
         public DistributionInfoList BoltActivityTimes;
         public DistributionInfoList MeshActivityTimes;
-        public SyvoLia.ActivityFeaturesEnum ActivityFeatures = SyvoLia.ActivityFeaturesEnum.All;
+        public SyvoLia.Baseclasses.ActivityFeaturesEnum ActivityFeatures = SyvoLia.Baseclasses.ActivityFeaturesEnum.All;
 
         public BoltVehicle(bool CreateSimThread, int id)
             : base(CreateSimThread, id)
         {
-            PossibleActivities = new Activity.ActivityTypeEnum[2] { Activity.ActivityTypeEnum.Bolting, Activity.ActivityTypeEnum.Meshing };
+            PossibleActivities = new ActivityTypeEnum[2] { ActivityTypeEnum.Bolting, ActivityTypeEnum.Meshing };
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace SyvoLia.Baseclasses
             }
             catch { }
 
-            this.PossibleActivities = new Activity.ActivityTypeEnum[2] { Activity.ActivityTypeEnum.Bolting, Activity.ActivityTypeEnum.Meshing };
+            this.PossibleActivities = new ActivityTypeEnum[2] { ActivityTypeEnum.Bolting, ActivityTypeEnum.Meshing };
 
             switch (loaderVer)
             {
@@ -50,20 +50,20 @@ namespace SyvoLia.Baseclasses
                         object o = info.GetValue("ActivityFeatures", typeof(ActivityFeaturesEnum));
                         // Casts the nested enum to the public one by its number, so the order of
                         // members in both enums must line up.
-                        ActivityFeatures = (SyvoLia.ActivityFeaturesEnum)(ActivityFeaturesEnum)o;
+                        ActivityFeatures = (SyvoLia.Baseclasses.ActivityFeaturesEnum)(ActivityFeaturesEnum)o;
 
                         // Numbers that no longer name a member fall back to All, so old saves keep
                         // a usable rig.
-                        if (!Enum.IsDefined(typeof(SyvoLia.ActivityFeaturesEnum), ActivityFeatures))
+                        if (!Enum.IsDefined(typeof(SyvoLia.Baseclasses.ActivityFeaturesEnum), ActivityFeatures))
                         {
-                            ActivityFeatures = SyvoLia.ActivityFeaturesEnum.All;
+                            ActivityFeatures = SyvoLia.Baseclasses.ActivityFeaturesEnum.All;
                         }
 
                         BoltActivityTimes = (DistributionInfoList)info.GetValue("BoltActivityTimes", typeof(DistributionInfoList));
 
                     // Version 0 saves could hold Cablebolting as the first allowed activity.
                     // Clearing the list drops that entry from this rig.
-                    if (allowedActivities != null && this.allowedActivities[0] == Activity.ActivityTypeEnum.Cablebolting) //remove old stuff
+                    if (allowedActivities != null && this.allowedActivities[0] == ActivityTypeEnum.Cablebolting) //remove old stuff
                         {
                             allowedActivities = null;
                         }
@@ -73,11 +73,11 @@ namespace SyvoLia.Baseclasses
                 case 1:
                     {
                         object o = info.GetValue("ActivityFeatures", typeof(ActivityFeaturesEnum));
-                        ActivityFeatures = (SyvoLia.ActivityFeaturesEnum)(ActivityFeaturesEnum)o;
+                        ActivityFeatures = (SyvoLia.Baseclasses.ActivityFeaturesEnum)(ActivityFeaturesEnum)o;
 
-                        if (!Enum.IsDefined(typeof(SyvoLia.ActivityFeaturesEnum), ActivityFeatures))
+                        if (!Enum.IsDefined(typeof(SyvoLia.Baseclasses.ActivityFeaturesEnum), ActivityFeatures))
                         {
-                            ActivityFeatures = SyvoLia.ActivityFeaturesEnum.All;
+                            ActivityFeatures = SyvoLia.Baseclasses.ActivityFeaturesEnum.All;
                         }
 
                         BoltActivityTimes = (DistributionInfoList)info.GetValue("BoltActivityTimes", typeof(DistributionInfoList));
@@ -85,21 +85,21 @@ namespace SyvoLia.Baseclasses
                     }
                 case 2:
                     // Version 2 and later store the public enum directly.
-                    ActivityFeatures = (SyvoLia.ActivityFeaturesEnum)info.GetValue("ActivityFeatures", typeof(SyvoLia.ActivityFeaturesEnum));
+                    ActivityFeatures = (SyvoLia.Baseclasses.ActivityFeaturesEnum)info.GetValue("ActivityFeatures", typeof(SyvoLia.Baseclasses.ActivityFeaturesEnum));
 
-                    if (!Enum.IsDefined(typeof(SyvoLia.ActivityFeaturesEnum), ActivityFeatures))
+                    if (!Enum.IsDefined(typeof(SyvoLia.Baseclasses.ActivityFeaturesEnum), ActivityFeatures))
                     {
-                        ActivityFeatures = SyvoLia.ActivityFeaturesEnum.All;
+                        ActivityFeatures = SyvoLia.Baseclasses.ActivityFeaturesEnum.All;
                     }
 
                     BoltActivityTimes = (DistributionInfoList)info.GetValue("BoltActivityTimes", typeof(DistributionInfoList));
                     break;
                 case 3:
-                    ActivityFeatures = (SyvoLia.ActivityFeaturesEnum)info.GetValue("ActivityFeatures", typeof(SyvoLia.ActivityFeaturesEnum));
+                    ActivityFeatures = (SyvoLia.Baseclasses.ActivityFeaturesEnum)info.GetValue("ActivityFeatures", typeof(SyvoLia.Baseclasses.ActivityFeaturesEnum));
 
-                    if (!Enum.IsDefined(typeof(SyvoLia.ActivityFeaturesEnum), ActivityFeatures))
+                    if (!Enum.IsDefined(typeof(SyvoLia.Baseclasses.ActivityFeaturesEnum), ActivityFeatures))
                     {
-                        ActivityFeatures = SyvoLia.ActivityFeaturesEnum.All;
+                        ActivityFeatures = SyvoLia.Baseclasses.ActivityFeaturesEnum.All;
                     }
 
                     BoltActivityTimes = (DistributionInfoList)info.GetValue("BoltActivityTimes", typeof(DistributionInfoList));
@@ -161,7 +161,7 @@ namespace SyvoLia.Baseclasses
 
                     switch (status.TheActivity.Type)
                     {
-                        case Activity.ActivityTypeEnum.Bolting:
+                        case ActivityTypeEnum.Bolting:
 
                             switch (status.CurrentMode)
                             {
@@ -195,7 +195,7 @@ namespace SyvoLia.Baseclasses
                             }
 
                             break;
-                        case Activity.ActivityTypeEnum.Meshing:
+                        case ActivityTypeEnum.Meshing:
                             //nothing to carry out here since nothing is connected to the activity
                             break;
                     }
@@ -242,7 +242,7 @@ namespace SyvoLia.Baseclasses
         /// DrillingAndBolting takes drilling and bolting. Bolting takes only mode 2. Wiring takes
         /// only meshing. actType Any passes wherever a specific type would pass.
         /// </summary>
-        public override bool CheckWork(MineLocation loc, Activity.ActivityTypeEnum actType, bool force)
+        public override bool CheckWork(MineLocation loc, ActivityTypeEnum actType, bool force)
         {
             bool vehicleFit = base.CheckWork(loc, actType, force);
 
@@ -250,23 +250,23 @@ namespace SyvoLia.Baseclasses
             {
                 switch (loc.CurrentActivityStatus.TheActivity.Type)
                 {
-                    case Activity.ActivityTypeEnum.Bolting:
+                    case ActivityTypeEnum.Bolting:
                         {
                             int curMode = loc.CurrentActivityStatus.CurrentMode;
 
                             switch (curMode)
                             {
                                 case 1: //drilling
-                                    if (ActivityFeatures == SyvoLia.ActivityFeaturesEnum.All || ((actType == Activity.ActivityTypeEnum.Any ||
-                                        actType == Activity.ActivityTypeEnum.Bolting) && ActivityFeatures == SyvoLia.ActivityFeaturesEnum.DrillingAndBolting))
+                                    if (ActivityFeatures == SyvoLia.Baseclasses.ActivityFeaturesEnum.All || ((actType == ActivityTypeEnum.Any ||
+                                        actType == ActivityTypeEnum.Bolting) && ActivityFeatures == SyvoLia.Baseclasses.ActivityFeaturesEnum.DrillingAndBolting))
                                     {
                                         return true;
                                     }
                                     break;
                                 case 2: //bolting
-                                    if (ActivityFeatures == SyvoLia.ActivityFeaturesEnum.All || ((actType == Activity.ActivityTypeEnum.Any ||
-                                        actType == Activity.ActivityTypeEnum.Bolting) && (ActivityFeatures == SyvoLia.ActivityFeaturesEnum.Bolting ||
-                                        ActivityFeatures == SyvoLia.ActivityFeaturesEnum.DrillingAndBolting)))
+                                    if (ActivityFeatures == SyvoLia.Baseclasses.ActivityFeaturesEnum.All || ((actType == ActivityTypeEnum.Any ||
+                                        actType == ActivityTypeEnum.Bolting) && (ActivityFeatures == SyvoLia.Baseclasses.ActivityFeaturesEnum.Bolting ||
+                                        ActivityFeatures == SyvoLia.Baseclasses.ActivityFeaturesEnum.DrillingAndBolting)))
                                     {
                                         return true;
                                     }
@@ -275,9 +275,9 @@ namespace SyvoLia.Baseclasses
 
                             break;
                         }
-                    case Activity.ActivityTypeEnum.Meshing:
-                        if (ActivityFeatures == SyvoLia.ActivityFeaturesEnum.All || ((actType == Activity.ActivityTypeEnum.Any ||
-                            actType == Activity.ActivityTypeEnum.Meshing) && ActivityFeatures == SyvoLia.ActivityFeaturesEnum.Wiring))
+                    case ActivityTypeEnum.Meshing:
+                        if (ActivityFeatures == SyvoLia.Baseclasses.ActivityFeaturesEnum.All || ((actType == ActivityTypeEnum.Any ||
+                            actType == ActivityTypeEnum.Meshing) && ActivityFeatures == SyvoLia.Baseclasses.ActivityFeaturesEnum.Wiring))
                         {
                             return true;
                         }
@@ -311,11 +311,11 @@ namespace SyvoLia.Baseclasses
             
             if (process)
             {
-                if (ActivityFeatures == SyvoLia.ActivityFeaturesEnum.All)
+                if (ActivityFeatures == SyvoLia.Baseclasses.ActivityFeaturesEnum.All)
                 {
                     return true;
                 }
-                else if (ActivityFeatures == SyvoLia.ActivityFeaturesEnum.DrillingAndBolting)
+                else if (ActivityFeatures == SyvoLia.Baseclasses.ActivityFeaturesEnum.DrillingAndBolting)
                 {
                     if (ActivityPhase == 0)
                     {
@@ -323,7 +323,7 @@ namespace SyvoLia.Baseclasses
                     }
                 }
 
-                if (ActivityFeatures == SyvoLia.ActivityFeaturesEnum.Bolting || ActivityFeatures == SyvoLia.ActivityFeaturesEnum.DrillingAndBolting)
+                if (ActivityFeatures == SyvoLia.Baseclasses.ActivityFeaturesEnum.Bolting || ActivityFeatures == SyvoLia.Baseclasses.ActivityFeaturesEnum.DrillingAndBolting)
                 {
                     if (ActivityPhase == 1)
                     {
@@ -349,7 +349,7 @@ namespace SyvoLia.Baseclasses
 
             switch (status.TheActivity.Type)
             {
-                case Activity.ActivityTypeEnum.Bolting:
+                case ActivityTypeEnum.Bolting:
                     {
                         switch (status.CurrentMode)
                         {
@@ -370,7 +370,7 @@ namespace SyvoLia.Baseclasses
 
                         break;
                     }
-                case Activity.ActivityTypeEnum.Meshing:
+                case ActivityTypeEnum.Meshing:
                     {
                         workTime = CalculateWorkTimeAtFace(loc, this.MeshActivityTimes, metersDrilled, false, loc.CurrentActivityStatus.TheActivity.ActivityTimePerDistance);
                         break;

@@ -12,7 +12,7 @@ namespace SyvoLia.Baseclasses
         public CableBoltVehicle(bool CreateSimThread, int id)
             : base(CreateSimThread, id)
         {
-            PossibleActivities = new Activity.ActivityTypeEnum[1] { Activity.ActivityTypeEnum.Cablebolting };
+            PossibleActivities = new ActivityTypeEnum[1] { ActivityTypeEnum.Cablebolting };
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace SyvoLia.Baseclasses
             }
         }
 
-        public override bool CheckWork(MineLocation loc, Activity.ActivityTypeEnum actType, bool force)
+        public override bool CheckWork(MineLocation loc, ActivityTypeEnum actType, bool force)
         {
             bool vehicleFit = base.CheckWork(loc, actType, force);
 

@@ -102,7 +102,7 @@ namespace SyvoLia.Baseclasses
             {
                 for (Int32 i = 0; i < rProf.DrillAffection.Length; i++)
                 {
-                    if (rProf.DrillAffection[i].ActivityType == Activity.ActivityTypeEnum.Cablebolting)
+                    if (rProf.DrillAffection[i].ActivityType == ActivityTypeEnum.Cablebolting)
                     { rockProfileAffection = rProf.DrillAffection[i].AffectionValue; break; }
                 }
             }
@@ -502,7 +502,7 @@ namespace SyvoLia.Baseclasses
                     {
                         for (Int32 i = 0; i < rProf.DrillAffection.Length; i++)
                         {
-                            if(rProf.DrillAffection[i].ActivityType == Activity.ActivityTypeEnum.Cablebolting)
+                            if(rProf.DrillAffection[i].ActivityType == ActivityTypeEnum.Cablebolting)
                             { rockProfileAffection = rProf.DrillAffection[i].AffectionValue; break; }
                         }
                     }

@@ -55,7 +55,7 @@ namespace SyvoLia.Baseclasses
 		public ConcreteVehicle( bool CreateSimThread, int id )
 			: base( CreateSimThread, id )
 		{
-			PossibleActivities = new Activity.ActivityTypeEnum[] { Activity.ActivityTypeEnum.Shotcreting };
+			PossibleActivities = new ActivityTypeEnum[] { ActivityTypeEnum.Shotcreting };
 			MasterVehicle = ObjectTypeEnum.Slave;
 		}
 		#region ISerializable Members
@@ -206,7 +206,7 @@ namespace SyvoLia.Baseclasses
 		/// <param name="actType">What kind of activity that shall be performed</param> 
 		/// <param name="force">Set this to true if it is sure that the vehicle can work.</param>
 		/// <returns>If the vehicle can work or not.</returns>
-		public override bool CheckWork( MineLocation loc, Activity.ActivityTypeEnum actType, bool force )
+		public override bool CheckWork( MineLocation loc, ActivityTypeEnum actType, bool force )
 		{
 			// Cement that has sat too long is discarded before the truck is checked for new work.
 			if ( MustCleanCement == true )
@@ -231,7 +231,7 @@ namespace SyvoLia.Baseclasses
 						{
 							// Another truck that can work here is left to take the location,
 							// rather than this one going off to refill.
-							AtLoc = Simulator.Instance.Vehicles.CanOtherVehicleWorkAtLocation( Activity.ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave, loc, this );
+							AtLoc = Simulator.Instance.Vehicles.CanOtherVehicleWorkAtLocation( ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave, loc, this );
 							if ( AtLoc )
 								return false;
 							// Cement that another location still needs is kept in the truck, so it
@@ -255,7 +255,7 @@ namespace SyvoLia.Baseclasses
 					{
 						List<MineVehicle> nextCand = new List<MineVehicle>();
 						// A sprayer is reserved unless one is already working at the location.
-						int ant = Simulator.Instance.Vehicles.ReserveVehicle( Activity.ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Master, loc, true, 1, false, false, ref force, ref nextCand );
+						int ant = Simulator.Instance.Vehicles.ReserveVehicle( ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Master, loc, true, 1, false, false, ref force, ref nextCand );
 						if ( ant > 0 )
 							return true;
 					}
@@ -413,7 +413,7 @@ namespace SyvoLia.Baseclasses
 							WorkLocation.WaitList.Wait( this );
 							ChangeSubState( VehicleSubStateEnum.Idle );
 						}
-						else if ( ( (MineVehicle)WorkLocation.WaitList.First() ).CanPerformActivityNow( Activity.ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Master ) == true )
+						else if ( ( (MineVehicle)WorkLocation.WaitList.First() ).CanPerformActivityNow( ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Master ) == true )
 						{
 							LockVehicle( (MineVehicle)WorkLocation.WaitList.First() );
 							WorkLocation.WaitList.Order();
@@ -434,7 +434,7 @@ namespace SyvoLia.Baseclasses
 							// sprayer is stopped too, because it cannot spray without the truck.
 							if ( ShallBreak() == false && LastActivityDone.VehiclesWorking > 1 && LastActivityDone.Done == false )
 							{
-								List<MineVehicle> vList = Simulator.Instance.Works.GetVehicleListWorkAtLocation( WorkLocation, Activity.ActivityTypeEnum.Shotcreting,
+								List<MineVehicle> vList = Simulator.Instance.Works.GetVehicleListWorkAtLocation( WorkLocation, ActivityTypeEnum.Shotcreting,
 									ObjectTypeEnum.Master );
 								if ( vList != null && vList.Count > 0 )
 									vList[ 0 ].StopActivity( true );

@@ -46,11 +46,11 @@ namespace SyvoLia.Baseclasses
         public ContinuousMinerVehicle(bool CreateSimThread, int id)
             : base(CreateSimThread, id)
         {
-            PossibleActivities = new Activity.ActivityTypeEnum[]
-                { Activity.ActivityTypeEnum.ContinuousMining,
-                Activity.ActivityTypeEnum.LoadingTransport,
-                Activity.ActivityTypeEnum.Bolting, Activity.ActivityTypeEnum.Meshing,
-                Activity.ActivityTypeEnum.Shotcreting};
+            PossibleActivities = new ActivityTypeEnum[]
+                { ActivityTypeEnum.ContinuousMining,
+                ActivityTypeEnum.LoadingTransport,
+                ActivityTypeEnum.Bolting, ActivityTypeEnum.Meshing,
+                ActivityTypeEnum.Shotcreting};
         }
 
         #region ISerializable Members
@@ -60,7 +60,7 @@ namespace SyvoLia.Baseclasses
         protected ContinuousMinerVehicle(System.Runtime.Serialization.SerializationInfo info,
            System.Runtime.Serialization.StreamingContext context) : base(info, context)
         {
-            PossibleActivities = new Activity.ActivityTypeEnum[] { Activity.ActivityTypeEnum.ContinuousMining, Activity.ActivityTypeEnum.LoadingTransport, Activity.ActivityTypeEnum.Bolting, Activity.ActivityTypeEnum.Meshing, Activity.ActivityTypeEnum.Shotcreting };
+            PossibleActivities = new ActivityTypeEnum[] { ActivityTypeEnum.ContinuousMining, ActivityTypeEnum.LoadingTransport, ActivityTypeEnum.Bolting, ActivityTypeEnum.Meshing, ActivityTypeEnum.Shotcreting };
             // Streams that lack "cmVer" are read as version 0. Versions 0 and 1 swallow read
             // errors so that old saves keep their defaults, while version 2 requires every field.
             int cmVer = 0;
@@ -133,7 +133,7 @@ namespace SyvoLia.Baseclasses
         {
             ActivityStatus act = WorkLocation.CurrentActivityStatus;
 
-            if (act.TheActivity.Type == Activity.ActivityTypeEnum.LoadingTransport)
+            if (act.TheActivity.Type == ActivityTypeEnum.LoadingTransport)
             {
                 if (InitLoadingTransportOperation(null))
                 {
@@ -152,7 +152,7 @@ namespace SyvoLia.Baseclasses
             }
             else
             {
-                if (act.TheActivity.Type != Activity.ActivityTypeEnum.LoadingTransport)
+                if (act.TheActivity.Type != ActivityTypeEnum.LoadingTransport)
                 {
                     WorkLocation.ActivityCycleStatus.CanAbortAtThisTime = Simulator.Instance.CurrentSimulationTime;
 
@@ -188,10 +188,10 @@ namespace SyvoLia.Baseclasses
 
                     DistributionInfo d = null;
 
-                    if (act.TheActivity.Type == Activity.ActivityTypeEnum.ContinuousMining)
+                    if (act.TheActivity.Type == ActivityTypeEnum.ContinuousMining)
                         d = ActivityTimes.GetDistribution(dl.FaceID);
                     else
-                        if (act.TheActivity.Type == Activity.ActivityTypeEnum.Bolting)
+                        if (act.TheActivity.Type == ActivityTypeEnum.Bolting)
                         {
                             // Bolting is only timed in mode 1. In any other mode d stays null and
                             // the activity time is zero.
@@ -199,13 +199,13 @@ namespace SyvoLia.Baseclasses
                                 d = BoltActivityTimes.GetDistribution(dl.FaceID);
                         }
                         else
-                            if (act.TheActivity.Type == Activity.ActivityTypeEnum.Meshing)
+                            if (act.TheActivity.Type == ActivityTypeEnum.Meshing)
                             {
                                 d = MeshActivityTimes.GetDistribution(dl.FaceID);
 
                             }
                             else
-                                if (act.TheActivity.Type == Activity.ActivityTypeEnum.Shotcreting)
+                                if (act.TheActivity.Type == ActivityTypeEnum.Shotcreting)
                                 {
                                     d = ShotcreteActivityTimes.GetDistribution(dl.FaceID);
                                 }
@@ -217,19 +217,19 @@ namespace SyvoLia.Baseclasses
 
                     double DrilledLength;
 
-                    if ((WorkLocation.CurrentActivityStatus.TheActivity.Type == Activity.ActivityTypeEnum.Bolting))
+                    if ((WorkLocation.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.Bolting))
                     {
                         DrilledLength = ((DevelopmentLocation)WorkLocation).DrilledLengthNotWorkedAt;
                         activityTime *= DrilledLength;
                     }
                     else
-                        if ((WorkLocation.CurrentActivityStatus.TheActivity.Type == Activity.ActivityTypeEnum.Meshing))
+                        if ((WorkLocation.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.Meshing))
                         {
                             DrilledLength = ((DevelopmentLocation)WorkLocation).DrilledLengthNotWorkedAt;
                             activityTime *= DrilledLength;
                         }
                         else
-                            if (WorkLocation.CurrentActivityStatus.TheActivity.Type == Activity.ActivityTypeEnum.Shotcreting)
+                            if (WorkLocation.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.Shotcreting)
                             {
                                 if (!ShallBreak())
                                 {
@@ -264,7 +264,7 @@ namespace SyvoLia.Baseclasses
                                             DrilledLength = ((DevelopmentLocation)WorkLocation).DrilledLengthNotWorkedAt;
                                             double shotcreteneeded = ((DevelopmentLocation)WorkLocation).ThisSection.CementAmountPerMeterForCurrentCement * DrilledLength;
                                             List<MineVehicle> concreteUnitList = Simulator.Instance.Works.GetVehicleListWorkAtLocation(WorkLocation,
-                                          Activity.ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave);
+                                          ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave);
                                             if (concreteUnitList != null)
                                             {
                                                 double workTime = WorkLocation.ActivityCycleStatus.TimeLeft4CurrentActivity;
@@ -370,7 +370,7 @@ namespace SyvoLia.Baseclasses
                                 return;
                             }
                             else
-                                if (WorkLocation.CurrentActivityStatus.TheActivity.Type == Activity.ActivityTypeEnum.LoadingTransport)
+                                if (WorkLocation.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.LoadingTransport)
                                 {
                                     if (HasStillWork())
                                     {
@@ -408,7 +408,7 @@ namespace SyvoLia.Baseclasses
                                         LastActivityDone.LTStatus.LoadersWorking.Remove(this);
                                 }
                                 else
-                                    if (WorkLocation.CurrentActivityStatus.TheActivity.Type == Activity.ActivityTypeEnum.ContinuousMining)
+                                    if (WorkLocation.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.ContinuousMining)
                                     {
                                         if (HasStillWork())
                                         {
@@ -562,12 +562,12 @@ namespace SyvoLia.Baseclasses
                 }
                 // Loading/transport time comes from Dump2VehicleAndRelease's Hold, so
                 // PerformActivity is only used for the face activities.
-                if (act.TheActivity.Type != Activity.ActivityTypeEnum.LoadingTransport)
+                if (act.TheActivity.Type != ActivityTypeEnum.LoadingTransport)
                 {
                     WorkLocation.PerformActivity(this, activityTime, ID);
                 }
 
-                if (LastActivityDone.Done && (LastActivityDone.TheActivity.Type == Activity.ActivityTypeEnum.ContinuousMining))
+                if (LastActivityDone.Done && (LastActivityDone.TheActivity.Type == ActivityTypeEnum.ContinuousMining))
                 {
                     StatisticsMetersDeveloped += LastActivityDone.Information;
                 }
@@ -599,7 +599,7 @@ namespace SyvoLia.Baseclasses
         /// Accepts only development locations. Shotcreting and loader-to-truck loading also need
         /// slave vehicles that can be reserved.
         /// </summary>
-        public override bool CheckWork(MineLocation loc, Activity.ActivityTypeEnum actType, bool force)
+        public override bool CheckWork(MineLocation loc, ActivityTypeEnum actType, bool force)
         {
             bool ok = base.CheckWork(loc, actType, force);
 
@@ -607,16 +607,16 @@ namespace SyvoLia.Baseclasses
             {
                 if (loc.Type == BaseLocation.LocationTypeEnum.Development)
                 {
-                    if ((loc.CurrentActivityStatus.TheActivity.Type == Activity.ActivityTypeEnum.FaceCleaning) ||
-                        (loc.CurrentActivityStatus.TheActivity.Type == Activity.ActivityTypeEnum.Scaling) ||
-                        (loc.CurrentActivityStatus.TheActivity.Type == Activity.ActivityTypeEnum.Bolting) ||
-                        (loc.CurrentActivityStatus.TheActivity.Type == Activity.ActivityTypeEnum.Meshing) ||
-                        (loc.CurrentActivityStatus.TheActivity.Type == Activity.ActivityTypeEnum.ContinuousMining))
+                    if ((loc.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.FaceCleaning) ||
+                        (loc.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.Scaling) ||
+                        (loc.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.Bolting) ||
+                        (loc.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.Meshing) ||
+                        (loc.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.ContinuousMining))
                     {
                         // No check performed here anymore...
                     }
                     else
-                        if (loc.CurrentActivityStatus.TheActivity.Type == Activity.ActivityTypeEnum.Shotcreting)
+                        if (loc.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.Shotcreting)
                     {
                         // Check that the shotcrete unit can be made available...
                         if (loc.CurrentActivityStatus.MasterVehiclesWorking == 0)
@@ -624,7 +624,7 @@ namespace SyvoLia.Baseclasses
                             if (loc.CurrentActivityStatus.SlaveVehiclesWorking == 0)
                             {
                                 List<MineVehicle> slaveList = new List<MineVehicle>();
-                                if (Simulator.Instance.Vehicles.ReserveVehicle(Activity.ActivityTypeEnum.Shotcreting,
+                                if (Simulator.Instance.Vehicles.ReserveVehicle(ActivityTypeEnum.Shotcreting,
                                     ObjectTypeEnum.Slave, loc, true, 1, false, false, ref force, ref slaveList) <= 0)
                                     ok = false;
                             }
@@ -633,10 +633,10 @@ namespace SyvoLia.Baseclasses
                             ok = false;
                     }
                     else
-                            if (loc.CurrentActivityStatus.TheActivity.Type == Activity.ActivityTypeEnum.LoadingTransport)
+                            if (loc.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.LoadingTransport)
                         {
                             // Loading is only accepted for the loader-to-truck transport method.
-                            if (loc.CurrentActivityStatus.CurrentTransportMethod != Activity.TransportMethodEnum.Loader2Truck)
+                            if (loc.CurrentActivityStatus.CurrentTransportMethod != TransportMethodEnum.Loader2Truck)
                                 return false;
 
                             int couldBeReserved = 0;
@@ -679,7 +679,7 @@ namespace SyvoLia.Baseclasses
                                                     reserveVehicles = 1;
 
                                                 if ((couldBeReserved = Simulator.Instance.Vehicles.ReserveVehicle(
-                                                    Activity.ActivityTypeEnum.LoadingTransport, ObjectTypeEnum.Slave, loc, true,
+                                                    ActivityTypeEnum.LoadingTransport, ObjectTypeEnum.Slave, loc, true,
                                                      reserveVehicles, true, true, ref unreservedFoundAtPutOrFetch, ref slaveList)) > 0)
                                                     ok = true;
                                             }
@@ -707,7 +707,7 @@ namespace SyvoLia.Baseclasses
                                                     if ((truckList == null) || (c >= truckList.Count))
                                                     {
                                                         if ((couldBeReserved = Simulator.Instance.Vehicles.ReserveVehicle(
-                                                             Activity.ActivityTypeEnum.LoadingTransport, ObjectTypeEnum.Slave, loc, true,
+                                                             ActivityTypeEnum.LoadingTransport, ObjectTypeEnum.Slave, loc, true,
                                                              1, true, true, ref unreservedFoundAtPutOrFetch, ref slaveList)) > 0)
                                                             ok = true;
                                                     }
@@ -815,7 +815,7 @@ namespace SyvoLia.Baseclasses
                             {
                                 // Try if there are some reserved vehicles blocking this activity...
                                 Simulator.Instance.Vehicles.ReserveVehicle(
-                                      Activity.ActivityTypeEnum.LoadingTransport, ObjectTypeEnum.Slave, loc, true,
+                                      ActivityTypeEnum.LoadingTransport, ObjectTypeEnum.Slave, loc, true,
                                       couldBeReserved, true, false, ref unreservedFoundAtPutOrFetch, ref slaveList);
 
                             }
@@ -1052,7 +1052,7 @@ namespace SyvoLia.Baseclasses
 
         protected override double CalculateWorkTime(MineLocation loc)
         {
-            if (loc.CurrentActivityStatus.TheActivity.Type == Activity.ActivityTypeEnum.Shotcreting)
+            if (loc.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.Shotcreting)
             {
                 double drilledLength = ((DevelopmentLocation)loc).DrilledLengthNotWorkedAt;
                 double shotcreteneeded;

@@ -20,7 +20,7 @@ namespace SyvoLia.Baseclasses
 
         private enum TransferLocationStatusEnum { ShallBeChecked, CannotReceiveRock };
         
-        public List<ConveyorConnectionInfo> ConveyorConfiguration=new List<SyvoLia.ConveyorConnectionInfo>();
+        public List<ConveyorConnectionInfo> ConveyorConfiguration=new List<SyvoLia.Baseclasses.ConveyorConnectionInfo>();
 
         
         /// <summary>

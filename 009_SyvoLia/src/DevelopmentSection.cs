@@ -450,10 +450,10 @@ namespace SyvoLia.Baseclasses
             // Drilling is looked up first and continuous mining second. The advance comes from its
             // Information value, and falls back to the section default and then the activity
             // status default when that value is zero.
-            ActivityStatus drill = this.ActivityStatus.FindActivity(Activity.ActivityTypeEnum.Drilling);
+            ActivityStatus drill = this.ActivityStatus.FindActivity(ActivityTypeEnum.Drilling);
             if (drill == null)
             {
-                drill = this.ActivityStatus.FindActivity(Activity.ActivityTypeEnum.ContinuousMining);
+                drill = this.ActivityStatus.FindActivity(ActivityTypeEnum.ContinuousMining);
             }
 
             if (drill == null || drill.Information == 0)
@@ -1283,24 +1283,24 @@ namespace SyvoLia.Baseclasses
                     this.ActivityStatus = CreateActivityStatus();
                 }
 
-                ActivityStatus lt = this.ActivityStatus.FindActivity(Activity.ActivityTypeEnum.LoadingTransport);
+                ActivityStatus lt = this.ActivityStatus.FindActivity(ActivityTypeEnum.LoadingTransport);
                 if (lt != null)
                 {
                     // LTInfo is indexed [direction, rock]. Each truck-transported combination
                     // needs one slave vehicle.
-                    if (lt.TheActivity.LTInfo[0, 0].TransportMethod == Activity.TransportMethodEnum.Truck)
+                    if (lt.TheActivity.LTInfo[0, 0].TransportMethod == TransportMethodEnum.Truck)
                     {
                         lt.SetSlaveVehiclesNeeded(0, 1, RockTypeEnum.Ore);
                     }
-                    if (lt.TheActivity.LTInfo[0, 1].TransportMethod == Activity.TransportMethodEnum.Truck)
+                    if (lt.TheActivity.LTInfo[0, 1].TransportMethod == TransportMethodEnum.Truck)
                     {
                         lt.SetSlaveVehiclesNeeded(0, 1, RockTypeEnum.Waste);
                     }
-                    if (lt.TheActivity.LTInfo[1, 0].TransportMethod == Activity.TransportMethodEnum.Truck)
+                    if (lt.TheActivity.LTInfo[1, 0].TransportMethod == TransportMethodEnum.Truck)
                     {
                         lt.SetSlaveVehiclesNeeded(1, 1, RockTypeEnum.Ore);
                     }
-                    if (lt.TheActivity.LTInfo[1, 1].TransportMethod == Activity.TransportMethodEnum.Truck)
+                    if (lt.TheActivity.LTInfo[1, 1].TransportMethod == TransportMethodEnum.Truck)
                     {
                         lt.SetSlaveVehiclesNeeded(1, 1, RockTypeEnum.Waste);
                     }
@@ -1327,7 +1327,7 @@ namespace SyvoLia.Baseclasses
                 sec.DoubleLanes = this.DoubleLanes;
                 sec.RollingResistance = this.RollingResistance;
                 dl.CalculatePriority();
-                dl.CurrentActivityStatus = dl.ActivityCycleStatus.FindActivity(Activity.ActivityTypeEnum.LoadingTransport);
+                dl.CurrentActivityStatus = dl.ActivityCycleStatus.FindActivity(ActivityTypeEnum.LoadingTransport);
                 dl.CurrentActivityStatus = null;
                 if (this.StartInfo != null)
                 {

@@ -68,9 +68,9 @@ namespace SyvoLia.Baseclasses
             if (rp != null)
             {
                 // Any activity other than drilling uses the grouting rock affection.
-                Activity.ActivityTypeEnum affectionType = Activity.ActivityTypeEnum.Grouting;
-                if (loc.CurrentActivityStatus.TheActivity.Type == Activity.ActivityTypeEnum.Drilling)
-                    affectionType = Activity.ActivityTypeEnum.Drilling;
+                ActivityTypeEnum affectionType = ActivityTypeEnum.Grouting;
+                if (loc.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.Drilling)
+                    affectionType = ActivityTypeEnum.Drilling;
 
                 int index = 0;
                 while (index < rp.DrillAffection.Length && rp.DrillAffection[index].ActivityType != affectionType)
@@ -326,7 +326,7 @@ namespace SyvoLia.Baseclasses
                         int index = 0;
                         // After a move only the drilling affection is used, even for non-drilling
                         // activities.
-                        while (index < rp.DrillAffection.Length && rp.DrillAffection[index].ActivityType != Activity.ActivityTypeEnum.Drilling)
+                        while (index < rp.DrillAffection.Length && rp.DrillAffection[index].ActivityType != ActivityTypeEnum.Drilling)
                             index++;
                         rockAffection = rp.DrillAffection[index].AffectionValue;
                     }

@@ -38,7 +38,7 @@ namespace SyvoLia.Baseclasses
         {
             // Drilling, Bolting and Grouting are the only activities this rig accepts when no
             // allowed list is set.
-            PossibleActivities = new Activity.ActivityTypeEnum[] { Activity.ActivityTypeEnum.Drilling, Activity.ActivityTypeEnum.Bolting, Activity.ActivityTypeEnum.Grouting };
+            PossibleActivities = new ActivityTypeEnum[] { ActivityTypeEnum.Drilling, ActivityTypeEnum.Bolting, ActivityTypeEnum.Grouting };
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace SyvoLia.Baseclasses
         protected DrillrigVehicle(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
-            PossibleActivities = new Activity.ActivityTypeEnum[] { Activity.ActivityTypeEnum.Drilling, Activity.ActivityTypeEnum.Bolting, Activity.ActivityTypeEnum.Grouting };
+            PossibleActivities = new ActivityTypeEnum[] { ActivityTypeEnum.Drilling, ActivityTypeEnum.Bolting, ActivityTypeEnum.Grouting };
 
             // When the version field is absent the data is read as version 0, which stored a
             // single allowed activity instead of grouting times.
@@ -66,14 +66,14 @@ namespace SyvoLia.Baseclasses
                 case 0:
                     m_BoomLength = info.GetDouble("BoomLength");
                     BoltActivityTimes = (DistributionInfoList)info.GetValue("BoltActivityTimes", typeof(DistributionInfoList));
-                    Activity.ActivityTypeEnum at = (Activity.ActivityTypeEnum)info.GetValue("AllowedActivity", typeof(Activity.ActivityTypeEnum));
+                    ActivityTypeEnum at = (ActivityTypeEnum)info.GetValue("AllowedActivity", typeof(ActivityTypeEnum));
                     // Any maps to a null list, which the checks below treat as no restriction
                     // beyond PossibleActivities.
-                    if (at == Activity.ActivityTypeEnum.Any)
+                    if (at == ActivityTypeEnum.Any)
                         allowedActivities = null;
                     else
                     {
-                        allowedActivities = new List<Activity.ActivityTypeEnum>();
+                        allowedActivities = new List<ActivityTypeEnum>();
                         allowedActivities.Add(at);
                     }
                     break;
@@ -144,10 +144,10 @@ namespace SyvoLia.Baseclasses
                             worktime > TimeUntilShiftEnd)                                 // Not enough time before shift end
                             WorkLocation.AllowInteruption = false;                        // Don't stop.
 
-                    Activity.ActivityTypeEnum type = WorkLocation.CurrentActivityStatus.TheActivity.Type;
+                    ActivityTypeEnum type = WorkLocation.CurrentActivityStatus.TheActivity.Type;
 
                     // A location that reports zero done rounds still counts as one round.
-                    if (type == Activity.ActivityTypeEnum.Drilling)
+                    if (type == ActivityTypeEnum.Drilling)
                         // Rounds drilled at location
                         if (WorkLocation.CurrentActivityStatus.DoneRounds == 0)
                             StatisticsNumberOfRounds++;
@@ -165,7 +165,7 @@ namespace SyvoLia.Baseclasses
 
                 // Metres drilled are taken from the Information value that CalculateWorkTime
                 // stored for the drilling activity.
-                if (LastActivityDone.Done && LastActivityDone.TheActivity.Type == Activity.ActivityTypeEnum.Drilling)
+                if (LastActivityDone.Done && LastActivityDone.TheActivity.Type == ActivityTypeEnum.Drilling)
                     StatisticsMetersDeveloped += LastActivityDone.Information;
 
                 // Electrical time covers only the time spent at the face, from TimeCountStarted up
@@ -200,7 +200,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="actType">Activity type to do.</param>
         /// <param name="force">If force is true the work location will be forced to do work if possible.</param>
         /// <returns>Whether it can continue to work at the work location.</returns>
-        public override bool CheckWork(MineLocation loc, Activity.ActivityTypeEnum actType, bool force)
+        public override bool CheckWork(MineLocation loc, ActivityTypeEnum actType, bool force)
         {
             bool b = base.CheckWork(loc, actType, force);
             if (b)
@@ -268,7 +268,7 @@ namespace SyvoLia.Baseclasses
                     return false;
 
                 // Bolting is only done in the first phase.
-                if (act.Type == Activity.ActivityTypeEnum.Bolting && ActivityPhase != 0)
+                if (act.Type == ActivityTypeEnum.Bolting && ActivityPhase != 0)
                     return false;
             }
             return true;
@@ -296,13 +296,13 @@ namespace SyvoLia.Baseclasses
             DistributionInfo dist = null;
             switch (AS.TheActivity.Type)
             {
-                case Activity.ActivityTypeEnum.Drilling:
+                case ActivityTypeEnum.Drilling:
                     dist = ActivityTimes.GetDistribution(dl.FaceID);
                     break;
-                case Activity.ActivityTypeEnum.Bolting:
+                case ActivityTypeEnum.Bolting:
                     dist = BoltActivityTimes.GetDistribution(dl.FaceID);
                     break;
-                case Activity.ActivityTypeEnum.Grouting:
+                case ActivityTypeEnum.Grouting:
                     dist = GroutingActivityTimes.GetDistribution(dl.FaceID);
                     break;
             }
@@ -320,7 +320,7 @@ namespace SyvoLia.Baseclasses
 
             switch (loc.CurrentActivityStatus.TheActivity.Type)
             {
-                case Activity.ActivityTypeEnum.Drilling:
+                case ActivityTypeEnum.Drilling:
                     // Depth is the remaining section length, capped first by the section's maximum
                     // drill length and then by the boom length.
                     new_depth = ((DevelopmentLocation)loc).ThisSection.ProductionDistance - ((DevelopmentLocation)loc).ThisSection.ProductionLengthDone;
@@ -364,14 +364,14 @@ namespace SyvoLia.Baseclasses
                     if (new_depth < m_BoomLength)
                         ret_val *= new_depth / m_BoomLength;
                     break;
-                case Activity.ActivityTypeEnum.Bolting:
+                case ActivityTypeEnum.Bolting:
                     // Bolting and grouting time is per metre, so the sample is multiplied by the
                     // drilled length not yet worked.
                     new_depth = ((DevelopmentLocation)loc).DrilledLengthNotWorkedAt;
                     ret_val *= new_depth;
                     break;
 
-                case Activity.ActivityTypeEnum.Grouting:
+                case ActivityTypeEnum.Grouting:
                     new_depth = ((DevelopmentLocation)loc).DrilledLengthNotWorkedAt;
                     ret_val *= new_depth;
                     break;

@@ -231,22 +231,22 @@ namespace SyvoLia.Baseclasses
       fillFactors[0] = fillFactors[1] = 100; // this can be customized if wanted
       // Affection gets one slot per enum value except Any and User, so its length is two less than
       // the enum count. This relies on both values being members of the enum.
-      Activity.ActivityTypeEnum[] usedTypes = (Activity.ActivityTypeEnum[])Enum.GetValues(typeof(Activity.ActivityTypeEnum));
+      ActivityTypeEnum[] usedTypes = (ActivityTypeEnum[])Enum.GetValues(typeof(ActivityTypeEnum));
       Affection = new AffectionInfo[usedTypes.Length - 2];
       int count = 0;
       for (int i=0; i<usedTypes.Length; i++)
       {
-        if (usedTypes[i] == Activity.ActivityTypeEnum.Any || usedTypes[i] == Activity.ActivityTypeEnum.User)
+        if (usedTypes[i] == ActivityTypeEnum.Any || usedTypes[i] == ActivityTypeEnum.User)
           continue;
         Affection[count] = new AffectionInfo(usedTypes[i], (int) usedTypes[i], 0);
         count++;
       }
       // Drilling also wants any saved values
-      usedTypes = new Activity.ActivityTypeEnum[]{Activity.ActivityTypeEnum.Drilling,
-                         Activity.ActivityTypeEnum.Bolting,
-                         Activity.ActivityTypeEnum.Cablebolting,
-                         Activity.ActivityTypeEnum.LongHoleDrilling,
-                         Activity.ActivityTypeEnum.Grouting};
+      usedTypes = new ActivityTypeEnum[]{ActivityTypeEnum.Drilling,
+                         ActivityTypeEnum.Bolting,
+                         ActivityTypeEnum.Cablebolting,
+                         ActivityTypeEnum.LongHoleDrilling,
+                         ActivityTypeEnum.Grouting};
       for (int i = 0; i < drillAffection.Length; i++)
       {
         // Drill affections start at value 1, while general affections start at 0. The id -1 is
@@ -322,7 +322,7 @@ namespace SyvoLia.Baseclasses
     /// Looks for an exact match on type and id. Non-User entries always store id -1, so built-in
     /// types must be queried with -1. Returns 0 when there is no entry.
     /// </summary>
-    public double GetAffectionValue(Activity.ActivityTypeEnum type, int actTypeID)
+    public double GetAffectionValue(ActivityTypeEnum type, int actTypeID)
     {
       if (Affection == null)
         return 0;
@@ -368,7 +368,7 @@ namespace SyvoLia.Baseclasses
     /// </summary>
     /// <param name="actType">Type of the act.</param>
     /// <param name="actTypeID">The act type ID.</param>
-    protected void AddAffection(Activity.ActivityTypeEnum actType, int actTypeID)
+    protected void AddAffection(ActivityTypeEnum actType, int actTypeID)
     {
       // Adds only when GetAffection finds nothing. The array grows by one and the new entry is
       // appended at the end with value 0.
@@ -392,7 +392,7 @@ namespace SyvoLia.Baseclasses
     /// </summary>
     /// <param name="type">Activity type</param>
     /// <param name="actTypeID">Activity type ID (-1 means without a specific type)</param>
-    protected AffectionInfo GetAffection(Activity.ActivityTypeEnum type, int actTypeID)
+    protected AffectionInfo GetAffection(ActivityTypeEnum type, int actTypeID)
     {
       if (Affection == null)
         return null;
@@ -431,7 +431,7 @@ namespace SyvoLia.Baseclasses
     /// </summary>
     /// <param name="actType">Type of the act.</param>
     /// <param name="actTypeID">The act type ID.</param>
-    protected void RemoveAffection(Activity.ActivityTypeEnum actType, int actTypeID)
+    protected void RemoveAffection(ActivityTypeEnum actType, int actTypeID)
     {
       // Removes only the first match. Removing the last remaining entry sets Affection to null
       // rather than to an empty array.
@@ -481,7 +481,7 @@ namespace SyvoLia.Baseclasses
     {
       // The loading-transport affection is scaled to a percentage and truncated; for example 0.456
       // becomes 45.
-      get {return (int)(GetAffectionValue(Activity.ActivityTypeEnum.LoadingTransport, -1)*100.0);
+      get {return (int)(GetAffectionValue(ActivityTypeEnum.LoadingTransport, -1)*100.0);
       }    // fragmentation, 0-100 %
     }
     /// <summary>
@@ -547,20 +547,20 @@ namespace SyvoLia.Baseclasses
   [Serializable]
   public class AffectionInfo
   {
-    private Activity.ActivityTypeEnum mActivityType;
+    private ActivityTypeEnum mActivityType;
     private double mAffectionValue;
     private int mActivityTypeID = -1;  // this is set up only for actTypeEnum.User, othwerise -1
-    public AffectionInfo(Activity.ActivityTypeEnum actType, int actTypeID, double affectionValue)
+    public AffectionInfo(ActivityTypeEnum actType, int actTypeID, double affectionValue)
     {
       mActivityType = actType;
-      if (actType == Activity.ActivityTypeEnum.User)
+      if (actType == ActivityTypeEnum.User)
         mActivityTypeID = actTypeID;
 			mAffectionValue = affectionValue;
     }
     /// <summary>
     /// Activity type
     /// </summary>
-    public Activity.ActivityTypeEnum ActivityType
+    public ActivityTypeEnum ActivityType
     {
       get { return mActivityType;}
     }

@@ -16,7 +16,7 @@ namespace SyvoLia.Baseclasses
         public ActivityFeaturesEnum ActivityFeatures = ActivityFeaturesEnum.All;
 
         public FunctionInfoBolting(FunctionInfo.SubTypeEnum subType)
-            : base(Activity.ActivityTypeEnum.Bolting, subType)
+            : base(ActivityTypeEnum.Bolting, subType)
         {
         }
 
@@ -75,7 +75,7 @@ namespace SyvoLia.Baseclasses
                     switch (loc.CurrentActivityStatus.CurrentMode)
                     {
                         case 1:
-                            if (loc.CurrentActivityStatus.TheActivity.Type == Activity.ActivityTypeEnum.Bolting)
+                            if (loc.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.Bolting)
                             {
                                 // Mode 1 uses the first activity time and mode 2 the second, so
                                 // ActivityTimes needs at least two entries.
@@ -83,7 +83,7 @@ namespace SyvoLia.Baseclasses
                             }
                             break;
                         case 2:
-                            if (loc.CurrentActivityStatus.TheActivity.Type == Activity.ActivityTypeEnum.Bolting)
+                            if (loc.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.Bolting)
                             {
                                 processTime = veh.CalculateWorkTimeAtFace(loc, this.ActivityTimes[1], lenToPerform, true, this.ActivityTimeType);
                             }

@@ -8,7 +8,7 @@ namespace SyvoLia.Baseclasses
     public class FunctionInfoCableBolting: FunctionInfo
     {
         public FunctionInfoCableBolting()
-            : base(Activity.ActivityTypeEnum.Cablebolting, FunctionInfo.SubTypeEnum.Both)
+            : base(ActivityTypeEnum.Cablebolting, FunctionInfo.SubTypeEnum.Both)
         {
         }
 

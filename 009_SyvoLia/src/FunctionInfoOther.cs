@@ -7,13 +7,13 @@ namespace SyvoLia.Baseclasses
     {
         #region construction
         public FunctionInfoOther(int typeID, string name)
-            : base(Activity.ActivityTypeEnum.User, SubTypeEnum.Both)
+            : base(ActivityTypeEnum.User, SubTypeEnum.Both)
         {
             this.TypeID = typeID;
             // A function without a name is filed as Other instead of User.
             if (name == null)
             {
-                this.FunctionType = Activity.ActivityTypeEnum.Other;
+                this.FunctionType = ActivityTypeEnum.Other;
             }
             this.Name = name;
         }

@@ -25,13 +25,13 @@ namespace SyvoLia.Baseclasses
         /// <param name="actType">Activity type the function must perform.</param>
         /// <param name="typeID">Function type id.</param>
         /// <returns>True if it exists otherwise false.</returns>
-        public bool CanPerformActivity(Activity.ActivityTypeEnum actType, int typeID)
+        public bool CanPerformActivity(ActivityTypeEnum actType, int typeID)
         {
             for (int i = 0; i < this.Count; i++)
             {
                 // User functions are told apart by TypeID; any other type matches on the activity
                 // type alone, whatever typeID is given.
-                if (actType == Activity.ActivityTypeEnum.User)
+                if (actType == ActivityTypeEnum.User)
                 {
                     if ((this[i].FunctionType == actType) && (this[i].TypeID == typeID))
                     {
@@ -53,10 +53,10 @@ namespace SyvoLia.Baseclasses
         /// <param name="actType">The activity type for the function.</param>
         /// <param name="typeID">Function type id.</param>
         /// <returns>Found function otherwise null.</returns>
-        public FunctionInfo GetFunction(Activity.ActivityTypeEnum actType, int typeID)
+        public FunctionInfo GetFunction(ActivityTypeEnum actType, int typeID)
         {
             // Returns the first match only; for non-User types, typeID is ignored.
-            if (actType != Activity.ActivityTypeEnum.User)
+            if (actType != ActivityTypeEnum.User)
             {
                 for (int i = 0; i < this.Count; i++)
                 {
@@ -90,7 +90,7 @@ namespace SyvoLia.Baseclasses
             List<FunctionInfo> list = new List<FunctionInfo>();
             for (int i = 0; i < this.Count; i++)
             {
-                if (this[i].FunctionType == Activity.ActivityTypeEnum.User)
+                if (this[i].FunctionType == ActivityTypeEnum.User)
                 {
                     list.Add(this[i]);
                 }
@@ -101,13 +101,13 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// Removes at most one entry, the first match, using the same matching rule as GetFunction.
         /// </summary>
-        public bool RemoveFunction(Activity.ActivityTypeEnum type, int typeID)
+        public bool RemoveFunction(ActivityTypeEnum type, int typeID)
         {
             for (int i = 0; i < this.Count; i++)
             {
                 if (this[i].FunctionType == type)
                 {
-                    if (type == Activity.ActivityTypeEnum.User)
+                    if (type == ActivityTypeEnum.User)
                     {
                         if (this[i].TypeID == typeID)
                         {

@@ -26,7 +26,7 @@ namespace SyvoLia.Baseclasses
         public Load4BlastVehicle(bool CreateSimThread, int id)
             : base(CreateSimThread, id)
         {
-            PossibleActivities = new Activity.ActivityTypeEnum[] { Activity.ActivityTypeEnum.LoadingBlast };
+            PossibleActivities = new ActivityTypeEnum[] { ActivityTypeEnum.LoadingBlast };
             CanHaveActivityTimesForProductionDrilling = true;
         }
 
@@ -203,7 +203,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="force">If force is true the work location will be forced
         /// to do work if possible.</param>
         /// <returns>Whether it can continue to work at the work location.</returns>
-        public override bool CheckWork(MineLocation loc, Activity.ActivityTypeEnum actType, bool force)
+        public override bool CheckWork(MineLocation loc, ActivityTypeEnum actType, bool force)
         {
             bool b = base.CheckWork(loc, actType, force);
             // Is there some place with enough charges...

@@ -48,10 +48,10 @@ namespace SyvoLia.Baseclasses
         public LoaderVehicle(bool CreateSimThread, int id)
         :base(CreateSimThread, id)
         {
-            PossibleActivities = new Activity.ActivityTypeEnum[3] { 
-                Activity.ActivityTypeEnum.LoadingTransport, 
-                Activity.ActivityTypeEnum.FaceCleaning, 
-                Activity.ActivityTypeEnum.Cleaning };
+            PossibleActivities = new ActivityTypeEnum[3] { 
+                ActivityTypeEnum.LoadingTransport, 
+                ActivityTypeEnum.FaceCleaning, 
+                ActivityTypeEnum.Cleaning };
             // Default speeds for every grade: 5.5 empty and 4.8 loaded.
             for (int i = 0; i < Speeds.GetLength(0); i++)
             {
@@ -76,10 +76,10 @@ namespace SyvoLia.Baseclasses
             {
             }
 
-            this.PossibleActivities = new Activity.ActivityTypeEnum[3] { 
-                Activity.ActivityTypeEnum.LoadingTransport, 
-                Activity.ActivityTypeEnum.FaceCleaning, 
-                Activity.ActivityTypeEnum.Cleaning };
+            this.PossibleActivities = new ActivityTypeEnum[3] { 
+                ActivityTypeEnum.LoadingTransport, 
+                ActivityTypeEnum.FaceCleaning, 
+                ActivityTypeEnum.Cleaning };
 
             switch (v)
             {
@@ -183,21 +183,21 @@ namespace SyvoLia.Baseclasses
                             this.allowedActivities = null;
                             break;
                         case FeatureEnum.Cleaning:
-                            this.allowedActivities = new List<Activity.ActivityTypeEnum>();
-                            this.allowedActivities.Add(Activity.ActivityTypeEnum.Cleaning);
+                            this.allowedActivities = new List<ActivityTypeEnum>();
+                            this.allowedActivities.Add(ActivityTypeEnum.Cleaning);
                             break;
                         case FeatureEnum.FaceAndCleaning:
-                            this.allowedActivities = new List<Activity.ActivityTypeEnum>();
-                            this.allowedActivities.Add(Activity.ActivityTypeEnum.Cleaning); 
-                            this.allowedActivities.Add(Activity.ActivityTypeEnum.FaceCleaning);
+                            this.allowedActivities = new List<ActivityTypeEnum>();
+                            this.allowedActivities.Add(ActivityTypeEnum.Cleaning); 
+                            this.allowedActivities.Add(ActivityTypeEnum.FaceCleaning);
                             break;
                         case FeatureEnum.FaceCleaning:
-                            this.allowedActivities = new List<Activity.ActivityTypeEnum>();
-                            this.allowedActivities.Add(Activity.ActivityTypeEnum.FaceCleaning);
+                            this.allowedActivities = new List<ActivityTypeEnum>();
+                            this.allowedActivities.Add(ActivityTypeEnum.FaceCleaning);
                             break;
                         case FeatureEnum.Loading:
-                            this.allowedActivities = new List<Activity.ActivityTypeEnum>();
-                            this.allowedActivities.Add(Activity.ActivityTypeEnum.LoadingTransport);
+                            this.allowedActivities = new List<ActivityTypeEnum>();
+                            this.allowedActivities.Add(ActivityTypeEnum.LoadingTransport);
                             break;
                     }
 
@@ -306,7 +306,7 @@ namespace SyvoLia.Baseclasses
             double workTime = 0;
             switch (this.WorkLocation.CurrentActivityStatus.TheActivity.Type)
             {
-                case Activity.ActivityTypeEnum.FaceCleaning:
+                case ActivityTypeEnum.FaceCleaning:
                     this.WorkLocation.BeginActivity(false, this.ID);
                     // Aborting is allowed only from now until travel to the site ends; -1 closes
                     // the window.
@@ -330,7 +330,7 @@ namespace SyvoLia.Baseclasses
                         this.WorkLocation.PerformActivity(this, workTime, this.ID);
                     }
                     break;
-                case Activity.ActivityTypeEnum.Cleaning:
+                case ActivityTypeEnum.Cleaning:
                     this.WorkLocation.BeginActivity(false, this.ID);
                     this.WorkLocation.ActivityCycleStatus.CanAbortAtThisTime = Simulator.Instance.CurrentSimulationTime;
 
@@ -352,7 +352,7 @@ namespace SyvoLia.Baseclasses
                         this.WorkLocation.PerformActivity(this, workTime, this.ID);
                     }
                     break;
-                case Activity.ActivityTypeEnum.LoadingTransport:
+                case ActivityTypeEnum.LoadingTransport:
                     WorkLocation.CurrentActivityStatus.LTStatus.LoadersWorking.Add(this);
                     
                     if (this.WorkLocation.VehicleDecidesDestination)
@@ -493,7 +493,7 @@ namespace SyvoLia.Baseclasses
                     else
                         this.LastActivityDone.LTStatus.LoadersWorking.Remove(this);
                     break;
-                case Activity.ActivityTypeEnum.Shotcreting:
+                case ActivityTypeEnum.Shotcreting:
                     //not supported
                     break;
             }
@@ -510,7 +510,7 @@ namespace SyvoLia.Baseclasses
             return true;
         }
 
-        public override bool CheckWork(MineLocation loc, Activity.ActivityTypeEnum actType, bool force)
+        public override bool CheckWork(MineLocation loc, ActivityTypeEnum actType, bool force)
         {
             bool ok1 = base.CheckWork(loc, actType, force);
             int numReserved = 0;
@@ -525,13 +525,13 @@ namespace SyvoLia.Baseclasses
 
                 switch (astat.TheActivity.Type)
                 {
-                    case Activity.ActivityTypeEnum.Shotcreting:
+                    case ActivityTypeEnum.Shotcreting:
                         break;
-                    case Activity.ActivityTypeEnum.FaceCleaning:
+                    case ActivityTypeEnum.FaceCleaning:
                         return true;
-                    case Activity.ActivityTypeEnum.Cleaning:
+                    case ActivityTypeEnum.Cleaning:
                         return true;
-                    case Activity.ActivityTypeEnum.LoadingTransport:
+                    case ActivityTypeEnum.LoadingTransport:
                         //assumes that we work at same spot as we are right now
                         //See if we need someone to haul away the stuff we load!
                         if (loc.State == BaseLocation.LocationStateEnum.Broken
@@ -565,7 +565,7 @@ namespace SyvoLia.Baseclasses
                                             if (loc.CheckForNewWorkWhenDone)
                                                 v = 1;
 
-                                            numReserved = Simulator.Instance.Vehicles.ReserveVehicle(Activity.ActivityTypeEnum.LoadingTransport, ObjectTypeEnum.Slave, loc, true, v, true, true, ref alreadyServed, ref reservedVehs);
+                                            numReserved = Simulator.Instance.Vehicles.ReserveVehicle(ActivityTypeEnum.LoadingTransport, ObjectTypeEnum.Slave, loc, true, v, true, true, ref alreadyServed, ref reservedVehs);
 
                                             if (numReserved > 0)
                                             {
@@ -594,7 +594,7 @@ namespace SyvoLia.Baseclasses
                                             // heading to or at the site.
                                             if (workingVehs == null || j >= workingVehs.Count)
                                             {
-                                                numReserved = Simulator.Instance.Vehicles.ReserveVehicle(Activity.ActivityTypeEnum.LoadingTransport, ObjectTypeEnum.Slave, loc, true, 1, true, true, ref alreadyServed, ref reservedVehs);
+                                                numReserved = Simulator.Instance.Vehicles.ReserveVehicle(ActivityTypeEnum.LoadingTransport, ObjectTypeEnum.Slave, loc, true, 1, true, true, ref alreadyServed, ref reservedVehs);
                                                 if (numReserved > 0)
                                                 {
                                                     truck = (ITruckVehicle)reservedVehs[0];
@@ -804,11 +804,11 @@ namespace SyvoLia.Baseclasses
                 // Only the first rock entry of the location is used to choose the transport method
                 // here.
                 RockInfo ri = loc.RockInfoList[0];//for now, no multiloc effectivelly supported
-                Activity.TransportMethodEnum transMethod = loc.CurrentActivityStatus.GetTransportMethod(ri.RockType, loc);
+                TransportMethodEnum transMethod = loc.CurrentActivityStatus.GetTransportMethod(ri.RockType, loc);
                 
                 if (this.WorkRules != null && this.WorkRules.Enabled && this.ShiftSchedule != null)
                 {
-                    if (transMethod == Activity.TransportMethodEnum.Loader2Truck)
+                    if (transMethod == TransportMethodEnum.Loader2Truck)
                     {//are we sure that we finish in time
                         WorkTimePartInfo wtpi = null;
                         int i = 0;
@@ -858,7 +858,7 @@ namespace SyvoLia.Baseclasses
 
                 }
 
-                Simulator.Instance.Vehicles.ReserveVehicle(Activity.ActivityTypeEnum.LoadingTransport, ObjectTypeEnum.Slave, loc, true, numReserved, true, false, ref alreadyServed, ref reservedVehs);
+                Simulator.Instance.Vehicles.ReserveVehicle(ActivityTypeEnum.LoadingTransport, ObjectTypeEnum.Slave, loc, true, numReserved, true, false, ref alreadyServed, ref reservedVehs);
             }
             // DestinationTransportLoc is only needed while this check runs.
             this.DestinationTransportLoc = null;
@@ -1469,7 +1469,7 @@ namespace SyvoLia.Baseclasses
                         // the choices below are used instead.
                         if (LoadFromRemuck || this.WorkLocation.RemuckSize == 0 || this.WorkLocation.RemuckSize - this.WorkLocation.RemuckCurrent.Amount < this.CurrentLoad.Amount)
                         {
-                            List<MineVehicle> workingVehs = Simulator.Instance.Works.GetVehicleListWorkAtLocation(this.WorkLocation, Activity.ActivityTypeEnum.LoadingTransport, ObjectTypeEnum.Slave);
+                            List<MineVehicle> workingVehs = Simulator.Instance.Works.GetVehicleListWorkAtLocation(this.WorkLocation, ActivityTypeEnum.LoadingTransport, ObjectTypeEnum.Slave);
                         
                             if (workingVehs != null)
                             {
@@ -1480,17 +1480,17 @@ namespace SyvoLia.Baseclasses
                             this.WorkPhase = WorkPhaseEnum.Dumping;
 
                             //type of transportation between location to do
-                            Activity.TransportMethodEnum transMethod = this.WorkLocation.CurrentActivityStatus.GetTransportMethod(CurrentLoad.RockType, null);
+                            TransportMethodEnum transMethod = this.WorkLocation.CurrentActivityStatus.GetTransportMethod(CurrentLoad.RockType, null);
 
                             switch (transMethod)
                             {
-                                case Activity.TransportMethodEnum.Loader:
+                                case TransportMethodEnum.Loader:
                                     CurrentlyLoadingOntoATruck = null;
                                     // Recursive call. It ends only if the transport method or the
                                     // lock changes between calls.
                                     this.DumpLogic(LoadFromRemuck);
                                     break;
-                                case Activity.TransportMethodEnum.None:
+                                case TransportMethodEnum.None:
                                     CurrentlyLoadingOntoATruck = null;
                                     //return rock to remuck
                                     this.WorkLocation.ReturnRock(this.CurrentLoad, this.TransportAlternative);
@@ -1863,14 +1863,14 @@ namespace SyvoLia.Baseclasses
             {
                 switch (loc.CurrentActivityStatus.TheActivity.Type)
                 {
-                    case Activity.ActivityTypeEnum.FaceCleaning:
+                    case ActivityTypeEnum.FaceCleaning:
                         ret = this.CalculateWorkTimeAtFace(loc, this.ActivityTimes, 1.0, false, loc.CurrentActivityStatus.TheActivity.ActivityTimePerDistance);
                         return ret;
-                    case Activity.ActivityTypeEnum.Cleaning:
+                    case ActivityTypeEnum.Cleaning:
                         double len = ((DevelopmentLocation)loc).DrilledLengthNotWorkedAt;
                         ret = this.CalculateWorkTimeAtFace(loc, this.CleaningActivityTimes, len, false, loc.CurrentActivityStatus.TheActivity.ActivityTimePerDistance);
                         return ret;
-                    case Activity.ActivityTypeEnum.LoadingTransport:
+                    case ActivityTypeEnum.LoadingTransport:
                         // Drops any earlier entry for this location so workInfoList holds at most
                         // one entry per location ID.
                         for (i = 0; i < workInfoList.Count && workInfoList[i].WorkLocationID != loc.ID; i++) ;
@@ -1895,10 +1895,10 @@ namespace SyvoLia.Baseclasses
                             else
                                 wtpi.WorkPartTimes.Add(this.GeneralSettings.TurnAroundTime);
 
-                            Activity.TransportMethodEnum transMethod = loc.CurrentActivityStatus.GetTransportMethod(rock.RockType, loc);
+                            TransportMethodEnum transMethod = loc.CurrentActivityStatus.GetTransportMethod(rock.RockType, loc);
                             DistributionInfo di = null;
 
-                            if (transMethod == Activity.TransportMethodEnum.Loader2Truck)
+                            if (transMethod == TransportMethodEnum.Loader2Truck)
                             {
                                 di = this.DumpTimes2Truck.GetDistribution(-1);
                             }
@@ -1923,7 +1923,7 @@ namespace SyvoLia.Baseclasses
                             ret = wtpi.TotalTime - wtpi.WorkPartTimes[TRAVELTOLOADSPOT];
                         }
                         return ret;
-                    case Activity.ActivityTypeEnum.Shotcreting:
+                    case ActivityTypeEnum.Shotcreting:
                     default:
                         throw new Exception("Not supported activity for loader: " + loc.CurrentActivityStatus.TheActivity.Type.ToString());
                 }
@@ -2030,7 +2030,7 @@ namespace SyvoLia.Baseclasses
                 {
                     // A vehicle-chosen destination is kept only for loading and transport of
                     // backfill where the vehicle decides the destination.
-                    if (value == null || value.CurrentActivityStatus.TheActivity.Type != Activity.ActivityTypeEnum.LoadingTransport
+                    if (value == null || value.CurrentActivityStatus.TheActivity.Type != ActivityTypeEnum.LoadingTransport
                         || value.RockInfoList[0].RockType != RockTypeEnum.BackFill || !value.VehicleDecidesDestination)
                     {
                         this.VehicleDecidedDestination = null;
@@ -2075,7 +2075,7 @@ namespace SyvoLia.Baseclasses
                         {
                             bool temp = false;
                             List<MineVehicle> reservedVehs = new List<MineVehicle>();
-                            Simulator.Instance.Vehicles.ReserveVehicle(Activity.ActivityTypeEnum.LoadingTransport, ObjectTypeEnum.Slave, value, true, needed - value.CurrentActivityStatus.SlaveVehiclesWorking, true, false, ref temp, ref reservedVehs);
+                            Simulator.Instance.Vehicles.ReserveVehicle(ActivityTypeEnum.LoadingTransport, ObjectTypeEnum.Slave, value, true, needed - value.CurrentActivityStatus.SlaveVehiclesWorking, true, false, ref temp, ref reservedVehs);
                         }
                     }
                 }

@@ -25,7 +25,7 @@ namespace SyvoLia.Baseclasses
             : base(CreateSimThread, id)
         {
             // Default setting, defines the activities the vehicle can perform.
-            this.PossibleActivities = new Activity.ActivityTypeEnum[] { Activity.ActivityTypeEnum.LongHoleDrilling, Activity.ActivityTypeEnum.Redrill };
+            this.PossibleActivities = new ActivityTypeEnum[] { ActivityTypeEnum.LongHoleDrilling, ActivityTypeEnum.Redrill };
 
             // Lets this vehicle hold time tables for production drilling, which Work reads as
             // ActivityTimesForProduction.
@@ -50,7 +50,7 @@ namespace SyvoLia.Baseclasses
             : base(info, context)
         {
             // Default setting, defines the activities the vehicle can perform.
-            this.PossibleActivities = new Activity.ActivityTypeEnum[] { Activity.ActivityTypeEnum.LongHoleDrilling, Activity.ActivityTypeEnum.Redrill };
+            this.PossibleActivities = new ActivityTypeEnum[] { ActivityTypeEnum.LongHoleDrilling, ActivityTypeEnum.Redrill };
 
             // Set again on load so that loaded vehicles have the same abilities as newly built
             // ones.
@@ -116,7 +116,7 @@ namespace SyvoLia.Baseclasses
 
                 switch (this.WorkLocation.CurrentActivityStatus.TheActivity.Type)
                 {
-                    case Activity.ActivityTypeEnum.LongHoleDrilling:
+                    case ActivityTypeEnum.LongHoleDrilling:
                         // Meters left are counted from the point of the last finished round, e.g.
                         // 450 total and 200 last done gives 250.
                         MetersToBeDone = ((MasterLocation)this.WorkLocation).TotalDrilledMetersWithCurrentRound - this.WorkLocation.CurrentActivityStatus.LastDoneAtAccumulatedLength;
@@ -188,7 +188,7 @@ namespace SyvoLia.Baseclasses
                             }
                         }
                         break;
-                    case Activity.ActivityTypeEnum.Redrill:
+                    case ActivityTypeEnum.Redrill:
                         TimeToWork = 0.0;
                         MetersToBeDone = ((MasterLocation)this.WorkLocation).TotalDrilledMetersWithCurrentRound - this.WorkLocation.CurrentActivityStatus.LastDoneAtAccumulatedLength;
 

@@ -27,12 +27,12 @@ namespace SyvoLia.Baseclasses
 			// CementBolt leaves it false.
 			switch(type)
 			{
-				case SyvoLia.MaterialInfo.MaterialType.Bolt:
+				case SyvoLia.Baseclasses.MaterialInfo.MaterialType.Bolt:
 				break;
-				case SyvoLia.MaterialInfo.MaterialType.BoltWithCement:
+				case SyvoLia.Baseclasses.MaterialInfo.MaterialType.BoltWithCement:
 					this.UsedWithCement = true;
 					break;
-				case SyvoLia.MaterialInfo.MaterialType.CementBolt:
+				case SyvoLia.Baseclasses.MaterialInfo.MaterialType.CementBolt:
 				break;
 				default:
 					throw new Exception("Invalid type for new bolt!");

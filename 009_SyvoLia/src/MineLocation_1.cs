@@ -296,7 +296,7 @@ namespace SyvoLia.Baseclasses
 				}
 				else if (((RockData.RockInfoList[0].RockType != localRockType && this.ActivityCycleStatus != null)))
 				{
-					if ((SyvoLia.ActivityCycleStatus.TransportDestinationNeeded && SetTransportDestination(this.currentActivityStatus, RockData.RockInfoList[0], null) && InternalMode == InternalModeEnum.LoadingHalted))
+					if ((SyvoLia.Baseclasses.ActivityCycleStatus.TransportDestinationNeeded && SetTransportDestination(this.currentActivityStatus, RockData.RockInfoList[0], null) && InternalMode == InternalModeEnum.LoadingHalted))
 					{
 						olLogic.Order();
 					}

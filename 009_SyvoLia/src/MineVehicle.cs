@@ -201,7 +201,7 @@ namespace SyvoLia.Baseclasses
 		/// <summary>
 		/// The <see cref="PossibleActivities"/>.
 		/// </summary>
-		public Activity.ActivityTypeEnum[] PossibleActivities;
+		public ActivityTypeEnum[] PossibleActivities;
 		/// <summary>
 		/// The <see cref="m_Type"/>.
 		/// </summary>
@@ -460,11 +460,11 @@ namespace SyvoLia.Baseclasses
 		/// Preferred activities for this vehicle. It can then wait and see if something happen before it
 		/// starts its activity. Or use other times.
 		/// </summary>
-		private Activity.ActivityTypeEnum m_PreferredActivity = Activity.ActivityTypeEnum.Any;
+		private ActivityTypeEnum m_PreferredActivity = ActivityTypeEnum.Any;
 		/// <summary>
 		/// List of allowed activities.
 		/// </summary>
-		protected List<Activity.ActivityTypeEnum> allowedActivities = null;
+		protected List<ActivityTypeEnum> allowedActivities = null;
 		/// <summary>
 		/// The <see cref="SimEvents"/>.
 		/// </summary>
@@ -639,7 +639,7 @@ namespace SyvoLia.Baseclasses
 		/// <param name="id">Must be initialized with an unique id.</param>
 		public MineVehicle(bool CreateSimThread, int id) : base(CreateSimThread, id)
 		{
-			PossibleActivities = new Activity.ActivityTypeEnum[]{Activity.ActivityTypeEnum.Other, Activity.ActivityTypeEnum.User};
+			PossibleActivities = new ActivityTypeEnum[]{ActivityTypeEnum.Other, ActivityTypeEnum.User};
 		}
 
 		#region Serialization
@@ -672,7 +672,7 @@ namespace SyvoLia.Baseclasses
 					{
                         m_Type = (VehicleTypeEnum)info.GetValue("Type", typeof(VehicleTypeEnum));
 						this.m_PMschedule = (PMSchedule) info.GetValue("PMschedule", typeof(PMSchedule));
-						this.PossibleActivities = (Activity.ActivityTypeEnum[]) info.GetValue("AllowedActivities", typeof(Activity.ActivityTypeEnum[]));
+						this.PossibleActivities = (ActivityTypeEnum[]) info.GetValue("AllowedActivities", typeof(ActivityTypeEnum[]));
                         AllowedMineAreas = (int[])info.GetValue("AllowedMineAreas", typeof(int[]));
 						this.currentShift = (ShiftSchedule) info.GetValue("ShiftSchedule", typeof(ShiftSchedule));
 						this.m_MTBFCollection = (Availability) info.GetValue("MTBFCollection", typeof(Availability));
@@ -691,16 +691,16 @@ namespace SyvoLia.Baseclasses
 							MasterVehicle = ObjectTypeEnum.Slave;
 						m_SpeedFlatAndDown = info.GetDouble("Speed1");
 						m_SpeedUp = info.GetDouble("Speed2");
-						m_PreferredActivity = (Activity.ActivityTypeEnum) info.GetValue("PreferredAct", typeof(Activity.ActivityTypeEnum));
+						m_PreferredActivity = (ActivityTypeEnum) info.GetValue("PreferredAct", typeof(ActivityTypeEnum));
 						// Before version 5 only one allowed activity was stored; Any means no
 						// restriction and is kept as a null list, which is how the rest of the
 						// class tests for "any activity".
-						Activity.ActivityTypeEnum allow1 = (Activity.ActivityTypeEnum) info.GetValue("AllowedAct", typeof(Activity.ActivityTypeEnum));
-						if (allow1 == Activity.ActivityTypeEnum.Any)
+						ActivityTypeEnum allow1 = (ActivityTypeEnum) info.GetValue("AllowedAct", typeof(ActivityTypeEnum));
+						if (allow1 == ActivityTypeEnum.Any)
 							allowedActivities = null;
 						else
 						{
-							allowedActivities = new System.Collections.Generic.List<Activity.ActivityTypeEnum>();
+							allowedActivities = new System.Collections.Generic.List<ActivityTypeEnum>();
 							allowedActivities.Add(allow1);
 						}
 						this.TimeAffectionInfo = (TimeAffection) info.GetValue("TimeAffection", typeof(TimeAffection));
@@ -739,7 +739,7 @@ namespace SyvoLia.Baseclasses
 					{
                         m_Type = (VehicleTypeEnum)info.GetValue("Type", typeof(VehicleTypeEnum));
                         this.m_PMschedule = (PMSchedule)info.GetValue("PMschedule", typeof(PMSchedule));
-						this.PossibleActivities = (Activity.ActivityTypeEnum[]) info.GetValue("AllowedActivities", typeof(Activity.ActivityTypeEnum[]));
+						this.PossibleActivities = (ActivityTypeEnum[]) info.GetValue("AllowedActivities", typeof(ActivityTypeEnum[]));
                         AllowedMineAreas = (int[])info.GetValue("AllowedMineAreas", typeof(int[]));
 						this.currentShift = (ShiftSchedule) info.GetValue("ShiftSchedule", typeof(ShiftSchedule));
 						this.m_MTBFCollection = (Availability) info.GetValue("MTBFCollection", typeof(Availability));
@@ -762,13 +762,13 @@ namespace SyvoLia.Baseclasses
 							MasterVehicle = ObjectTypeEnum.Slave;
 						m_SpeedFlatAndDown = info.GetDouble("Speed1");
 						m_SpeedUp = info.GetDouble("Speed2");
-						m_PreferredActivity = (Activity.ActivityTypeEnum) info.GetValue("PreferredAct", typeof(Activity.ActivityTypeEnum));
-						Activity.ActivityTypeEnum allow1 = (Activity.ActivityTypeEnum) info.GetValue("AllowedAct", typeof(Activity.ActivityTypeEnum));
-						if (allow1 == Activity.ActivityTypeEnum.Any)
+						m_PreferredActivity = (ActivityTypeEnum) info.GetValue("PreferredAct", typeof(ActivityTypeEnum));
+						ActivityTypeEnum allow1 = (ActivityTypeEnum) info.GetValue("AllowedAct", typeof(ActivityTypeEnum));
+						if (allow1 == ActivityTypeEnum.Any)
 							allowedActivities = null;
 						else
 						{
-							allowedActivities = new System.Collections.Generic.List<Activity.ActivityTypeEnum>();
+							allowedActivities = new System.Collections.Generic.List<ActivityTypeEnum>();
 							allowedActivities.Add(allow1);
 						}
 						this.TimeAffectionInfo = (TimeAffection) info.GetValue("TimeAffection", typeof(TimeAffection));
@@ -813,7 +813,7 @@ namespace SyvoLia.Baseclasses
 					{
                         m_Type = (VehicleTypeEnum)info.GetValue("Type", typeof(VehicleTypeEnum));
                         this.m_PMschedule = (PMSchedule)info.GetValue("PMschedule", typeof(PMSchedule));
-						this.PossibleActivities = (Activity.ActivityTypeEnum[]) info.GetValue("AllowedActivities", typeof(Activity.ActivityTypeEnum[]));
+						this.PossibleActivities = (ActivityTypeEnum[]) info.GetValue("AllowedActivities", typeof(ActivityTypeEnum[]));
                         AllowedMineAreas = (int[])info.GetValue("AllowedMineAreas", typeof(int[]));
 						this.currentShift = (ShiftSchedule) info.GetValue("ShiftSchedule", typeof(ShiftSchedule));
 						this.m_MTBFCollection = (Availability) info.GetValue("MTBFCollection", typeof(Availability));
@@ -829,13 +829,13 @@ namespace SyvoLia.Baseclasses
 						this.MasterVehicle = (ObjectTypeEnum) info.GetValue("MasterVehicle", typeof(ObjectTypeEnum));
 						this.m_SpeedFlatAndDown = info.GetDouble("Speed1");
 						this.m_SpeedUp = info.GetDouble("Speed2");
-						this.m_PreferredActivity = (Activity.ActivityTypeEnum) info.GetValue("PreferredAct", typeof(Activity.ActivityTypeEnum));
-						Activity.ActivityTypeEnum allow1 = (Activity.ActivityTypeEnum) info.GetValue("AllowedAct", typeof(Activity.ActivityTypeEnum));
-						if (allow1 == Activity.ActivityTypeEnum.Any)
+						this.m_PreferredActivity = (ActivityTypeEnum) info.GetValue("PreferredAct", typeof(ActivityTypeEnum));
+						ActivityTypeEnum allow1 = (ActivityTypeEnum) info.GetValue("AllowedAct", typeof(ActivityTypeEnum));
+						if (allow1 == ActivityTypeEnum.Any)
 							allowedActivities = null;
 						else
 						{
-							allowedActivities = new System.Collections.Generic.List<Activity.ActivityTypeEnum>();
+							allowedActivities = new System.Collections.Generic.List<ActivityTypeEnum>();
 							allowedActivities.Add(allow1);
 						}
 						this.TimeAffectionInfo = (TimeAffection) info.GetValue("TimeAffection", typeof(TimeAffection));
@@ -888,7 +888,7 @@ namespace SyvoLia.Baseclasses
 					{
                         m_Type = (VehicleTypeEnum)info.GetValue("Type", typeof(VehicleTypeEnum));
                         this.m_PMschedule = (PMSchedule)info.GetValue("PMschedule", typeof(PMSchedule));
-						this.PossibleActivities = (Activity.ActivityTypeEnum[]) info.GetValue("AllowedActivities", typeof(Activity.ActivityTypeEnum[]));
+						this.PossibleActivities = (ActivityTypeEnum[]) info.GetValue("AllowedActivities", typeof(ActivityTypeEnum[]));
                         AllowedMineAreas = (int[])info.GetValue("AllowedMineAreas", typeof(int[]));
 						this.currentShift = (ShiftSchedule) info.GetValue("ShiftSchedule", typeof(ShiftSchedule));
 						this.m_MTBFCollection = (Availability) info.GetValue("MTBFCollection", typeof(Availability));
@@ -898,13 +898,13 @@ namespace SyvoLia.Baseclasses
 						this.MasterVehicle = (ObjectTypeEnum) info.GetValue("MasterVehicle", typeof(ObjectTypeEnum));
 						this.m_SpeedFlatAndDown = info.GetDouble("Speed1");
 						this.m_SpeedUp = info.GetDouble("Speed2");
-						this.m_PreferredActivity = (Activity.ActivityTypeEnum) info.GetValue("PreferredAct", typeof(Activity.ActivityTypeEnum));
-						Activity.ActivityTypeEnum allow1 = (Activity.ActivityTypeEnum) info.GetValue("AllowedAct", typeof(Activity.ActivityTypeEnum));
-						if (allow1 == Activity.ActivityTypeEnum.Any)
+						this.m_PreferredActivity = (ActivityTypeEnum) info.GetValue("PreferredAct", typeof(ActivityTypeEnum));
+						ActivityTypeEnum allow1 = (ActivityTypeEnum) info.GetValue("AllowedAct", typeof(ActivityTypeEnum));
+						if (allow1 == ActivityTypeEnum.Any)
 							allowedActivities = null;
 						else
 						{
-							allowedActivities = new System.Collections.Generic.List<Activity.ActivityTypeEnum>();
+							allowedActivities = new System.Collections.Generic.List<ActivityTypeEnum>();
 							allowedActivities.Add(allow1);
 						}
 						this.TimeAffectionInfo = (TimeAffection) info.GetValue("TimeAffection", typeof(TimeAffection));
@@ -966,7 +966,7 @@ namespace SyvoLia.Baseclasses
 					{
                         m_Type = (VehicleTypeEnum)info.GetValue("Type", typeof(VehicleTypeEnum));
                         this.m_PMschedule = (PMSchedule)info.GetValue("PMschedule", typeof(PMSchedule));
-						this.PossibleActivities = (Activity.ActivityTypeEnum[]) info.GetValue("AllowedActivities", typeof(Activity.ActivityTypeEnum[]));
+						this.PossibleActivities = (ActivityTypeEnum[]) info.GetValue("AllowedActivities", typeof(ActivityTypeEnum[]));
                         AllowedMineAreas = (int[])info.GetValue("AllowedMineAreas", typeof(int[]));
 						this.currentShift = (ShiftSchedule) info.GetValue("ShiftSchedule", typeof(ShiftSchedule));
 						this.m_MTBFCollection = (Availability) info.GetValue("MTBFCollection", typeof(Availability));
@@ -976,8 +976,8 @@ namespace SyvoLia.Baseclasses
 						this.MasterVehicle = (ObjectTypeEnum) info.GetValue("MasterVehicle", typeof(ObjectTypeEnum));
 						this.m_SpeedFlatAndDown = info.GetDouble("Speed1");
 						this.m_SpeedUp = info.GetDouble("Speed2");
-						this.m_PreferredActivity = (Activity.ActivityTypeEnum) info.GetValue("PreferredAct", typeof(Activity.ActivityTypeEnum));
-						allowedActivities = (System.Collections.Generic.List<Activity.ActivityTypeEnum>) info.GetValue("bvAA", typeof(System.Collections.Generic.List<Activity.ActivityTypeEnum>));
+						this.m_PreferredActivity = (ActivityTypeEnum) info.GetValue("PreferredAct", typeof(ActivityTypeEnum));
+						allowedActivities = (System.Collections.Generic.List<ActivityTypeEnum>) info.GetValue("bvAA", typeof(System.Collections.Generic.List<ActivityTypeEnum>));
 						this.TimeAffectionInfo = (TimeAffection) info.GetValue("TimeAffection", typeof(TimeAffection));
 						this.vehicleHours = info.GetInt32("VehHours");
 						generalAvailability = info.GetInt32("GenAvailability");
@@ -2006,7 +2006,7 @@ namespace SyvoLia.Baseclasses
 							SequenceObject seqObject = null;
 							if (Simulator.StatisticCollectLevel >= StatisticsLevelEnum.PartialDetails)
 							{
-								seqObject = new SequenceObject(Simulator.Instance.CurrentSimulationTime, 0, -1, -1, Activity.ActivityTypeEnum.Any, newState == ObjectStateEnum.Break ? -1: -2, null);
+								seqObject = new SequenceObject(Simulator.Instance.CurrentSimulationTime, 0, -1, -1, ActivityTypeEnum.Any, newState == ObjectStateEnum.Break ? -1: -2, null);
 							}
 							if (BreakStart == -1)
 							{
@@ -2384,7 +2384,7 @@ namespace SyvoLia.Baseclasses
 										Reservations.Remove(m_WorkLocation.ID);
 									}
 									//Sprutfordonet kan ibland behöva göra miner om borrning eller lastning...
-									if (CanPerformActivityNow(Activity.ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave))
+									if (CanPerformActivityNow(ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave))
 									{
 										HasJustGotWork = false;
 									}
@@ -2465,7 +2465,7 @@ namespace SyvoLia.Baseclasses
 		/// <param name="actType">The activity in question.</param>
 		/// <param name="force">If we shall force the vehicle to work at the location.</param>
 		/// <returns>True if possible otherwise false.</returns>
-		public virtual bool CheckWork(MineLocation loc, Activity.ActivityTypeEnum actType, bool force)
+		public virtual bool CheckWork(MineLocation loc, ActivityTypeEnum actType, bool force)
 		{
 			// A vehicle that is the current performer at its own work location does not take on
 			// more work.
@@ -3151,7 +3151,7 @@ namespace SyvoLia.Baseclasses
 		/// <param name="currentAct">The current activity at the location.</param>
 		/// <param name="calculateOnly">True only wanting to calculate WorkTime and Distance only.</param>
 		/// <returns>True if vehicle can work at given location otherwise false.</returns>
-		public bool CanVehicleWorkAtLocation(MineLocation loc, Activity.ActivityTypeEnum actType, ActivityStatus currentAct, bool calculateOnly)
+		public bool CanVehicleWorkAtLocation(MineLocation loc, ActivityTypeEnum actType, ActivityStatus currentAct, bool calculateOnly)
 		{
 			try
 			{
@@ -3178,14 +3178,14 @@ namespace SyvoLia.Baseclasses
 							(PossibleActivities[i] != currentAct.TheActivity.Type); i++);
 					if (i >= PossibleActivities.Length)
 						return false;
-					if (actType != Activity.ActivityTypeEnum.Any && actType != PossibleActivities[i])
+					if (actType != ActivityTypeEnum.Any && actType != PossibleActivities[i])
 						return false;
 				}
 				else
 				{
 					if (!allowedActivities.Contains(currentAct.TheActivity.Type))
 						return false;
-					if (actType != Activity.ActivityTypeEnum.Any && !allowedActivities.Contains(actType))
+					if (actType != ActivityTypeEnum.Any && !allowedActivities.Contains(actType))
 						return false;
 				}
 				if (calculateOnly == false)
@@ -3335,7 +3335,7 @@ namespace SyvoLia.Baseclasses
 						if (WorkLocation != loc)
 							return false;
 					}
-					if (CanVehicleWorkAtLocation(loc, Activity.ActivityTypeEnum.Any, null, false))
+					if (CanVehicleWorkAtLocation(loc, ActivityTypeEnum.Any, null, false))
 						return true;
 				}
 			}
@@ -3386,7 +3386,7 @@ namespace SyvoLia.Baseclasses
 		/// <param name="type">The activity type.</param>
 		/// <param name="master">The master type.</param>
 		/// <returns>True if the vehicle can perform the activity now, otherwise false.</returns>
-		public virtual bool CanPerformActivityNow(Activity.ActivityTypeEnum type, ObjectTypeEnum master)
+		public virtual bool CanPerformActivityNow(ActivityTypeEnum type, ObjectTypeEnum master)
 		{
 			if ((allowedActivities == null && Array.IndexOf(PossibleActivities, type) >= 0) || 
 				(allowedActivities != null && allowedActivities.Contains(type)))
@@ -3797,7 +3797,7 @@ namespace SyvoLia.Baseclasses
 		/// preferred activity not as ANY and not as one of the allowed activities.
 		/// </summary>
 		/// <exception cref="Exception" > Type have to be ANY or one of the allowed types for a vehicle.</exception>
-		public Activity.ActivityTypeEnum PreferredActivity
+		public ActivityTypeEnum PreferredActivity
 		{
 			get
 			{
@@ -3805,7 +3805,7 @@ namespace SyvoLia.Baseclasses
 			}
 			set
 			{
-				if (value != Activity.ActivityTypeEnum.Any)
+				if (value != ActivityTypeEnum.Any)
 				{
 					int i = 0;
 
@@ -3820,7 +3820,7 @@ namespace SyvoLia.Baseclasses
 		/// <summary>
 		/// Gets/Sets the <see cref="allowedActivities"/>. Sets it to ANY if you try to set it to null.
 		/// </summary>
-		public System.Collections.Generic.List<Activity.ActivityTypeEnum> AllowedActivities
+		public System.Collections.Generic.List<ActivityTypeEnum> AllowedActivities
 		{
 			get
 			{
@@ -3828,15 +3828,15 @@ namespace SyvoLia.Baseclasses
 			}
 			set
 			{
-				System.Collections.Generic.List<Activity.ActivityTypeEnum> tempAct = value;
+				System.Collections.Generic.List<ActivityTypeEnum> tempAct = value;
 
 				if (tempAct != null)
 				{
-					foreach (Activity.ActivityTypeEnum actType in tempAct)
+					foreach (ActivityTypeEnum actType in tempAct)
 					{
 						// The result of the search is not used, so activities outside the possible
 						// ones are still accepted.
-						Array.Find<Activity.ActivityTypeEnum>(PossibleActivities, delegate(Activity.ActivityTypeEnum act0) {return actType == act0 ;}); 
+						Array.Find<ActivityTypeEnum>(PossibleActivities, delegate(ActivityTypeEnum act0) {return actType == act0 ;}); 
 					}
 				}
 				// An empty list is ignored so that "any activity" is always expressed as null and

@@ -941,7 +941,7 @@ namespace SyvoLia.Baseclasses
             if (actStat.ParallelInfo != null)
             {
                 if (abortAll)
-                    actStat.ParallelInfo.RunMode = SyvoLia.ParallelModeEnum.Abort;
+                    actStat.ParallelInfo.RunMode = SyvoLia.Baseclasses.ParallelModeEnum.Abort;
             }
         }
         public virtual void ContinueParallelActivity(ActivityStatus actStat)

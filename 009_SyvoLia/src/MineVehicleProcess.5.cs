@@ -357,7 +357,7 @@ namespace SyvoLia.Baseclasses
                                         // A vehicle that still holds the location for the same
                                         // activity and needs pool resources waits there for them,
                                         // unless the end date is reached.
-                                        LockList.AddLock(this, workLocation, SyvoLia.LockInfo.LockTypeEnum.LockedWaiting4Resource, SyvoLia.LockInfo.LockSubTypeEnum.Any, false);
+                                        LockList.AddLock(this, workLocation, SyvoLia.Baseclasses.LockInfo.LockTypeEnum.LockedWaiting4Resource, SyvoLia.Baseclasses.LockInfo.LockSubTypeEnum.Any, false);
                                     }
                                 }
                             }

@@ -170,26 +170,26 @@ namespace SyvoLia.Baseclasses
 
         /// <summary>
         /// Set the allowed activities for the vehicle.
-        /// NOTE: Avoid (if possible) using Activity.ActivityTypeEnum.User to add any
+        /// NOTE: Avoid (if possible) using ActivityTypeEnum.User to add any
         /// specific user defined activity type for this class. Instead state it 
         /// explicitly on design time by code if possible.
         /// </summary>
         /// <param name="actList">Allowed activity list</param>
-        [MineActivityTypeFilter(Activity.ActivityTypeEnum.EquipmentMaintenance)]
-        [MineActivityTypeFilter(Activity.ActivityTypeEnum.MeshInst)]
-        [MineActivityTypeFilter(Activity.ActivityTypeEnum.Mucking)]
-        [MineActivityTypeFilter(Activity.ActivityTypeEnum.Refueling)]
-        [MineActivityTypeFilter(Activity.ActivityTypeEnum.Setup)]
-        [MineActivityTypeFilter(Activity.ActivityTypeEnum.Service)]
-        [MineActivityTypeFilter(Activity.ActivityTypeEnum.Watering)]
-        [MineActivityTypeFilter(Activity.ActivityTypeEnum.Travel)]
-        [MineActivityTypeFilter(Activity.ActivityTypeEnum.User)]
-        [MineActivityTypeFilter(Activity.ActivityTypeEnum.Rehab)]
+        [MineActivityTypeFilter(ActivityTypeEnum.EquipmentMaintenance)]
+        [MineActivityTypeFilter(ActivityTypeEnum.MeshInst)]
+        [MineActivityTypeFilter(ActivityTypeEnum.Mucking)]
+        [MineActivityTypeFilter(ActivityTypeEnum.Refueling)]
+        [MineActivityTypeFilter(ActivityTypeEnum.Setup)]
+        [MineActivityTypeFilter(ActivityTypeEnum.Service)]
+        [MineActivityTypeFilter(ActivityTypeEnum.Watering)]
+        [MineActivityTypeFilter(ActivityTypeEnum.Travel)]
+        [MineActivityTypeFilter(ActivityTypeEnum.User)]
+        [MineActivityTypeFilter(ActivityTypeEnum.Rehab)]
         public void SetAllowedActivities(ArrayList actList)
         {
             // Should pick all the possible activities defined for the funtions defined for this object.
-            this.PossibleActivities = new Activity.ActivityTypeEnum[actList.Count];
-            // Every element of actList must be an Activity.ActivityTypeEnum, or CopyTo throws.
+            this.PossibleActivities = new ActivityTypeEnum[actList.Count];
+            // Every element of actList must be an ActivityTypeEnum, or CopyTo throws.
             actList.CopyTo(this.PossibleActivities);
         }
 
@@ -200,7 +200,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="actType">The activity to be checked.</param>
         /// <param name="force">If to force the work check.</param>
         /// <returns>If can work the location.</returns>
-        override public bool CheckWork(MineLocation loc, Activity.ActivityTypeEnum actType, bool force)
+        override public bool CheckWork(MineLocation loc, ActivityTypeEnum actType, bool force)
         {
             FunctionInfo Function = this.Functions.GetFunction(loc.CurrentActivityStatus.TheActivity.Type, loc.CurrentActivityStatus.TheActivity.ActivityTypeID);
 
@@ -316,7 +316,7 @@ namespace SyvoLia.Baseclasses
             {
                 // Only the shotcrete function with activity type ID 0 is checked; with none,
                 // capacity is reported as unlimited.
-                FunctionInfo func = this.Functions.GetFunction(Activity.ActivityTypeEnum.Shotcreting, 0);
+                FunctionInfo func = this.Functions.GetFunction(ActivityTypeEnum.Shotcreting, 0);
                 if (func == null)
                 {
                     return true;
@@ -326,7 +326,7 @@ namespace SyvoLia.Baseclasses
             }
             set
             {
-                FunctionInfo func = this.Functions.GetFunction(Activity.ActivityTypeEnum.Shotcreting, 0);
+                FunctionInfo func = this.Functions.GetFunction(ActivityTypeEnum.Shotcreting, 0);
                 if (func != null)
                 {
                     ((FunctionInfoShotcrete)func).UnlimitedCapacity = value;
@@ -337,7 +337,7 @@ namespace SyvoLia.Baseclasses
         {
             get
             {
-                FunctionInfo func = this.Functions.GetFunction(Activity.ActivityTypeEnum.Shotcreting, 0);
+                FunctionInfo func = this.Functions.GetFunction(ActivityTypeEnum.Shotcreting, 0);
                 if (func != null)
                 {
                     return ((FunctionInfoShotcrete)func).CurrentLitres;

@@ -32,8 +32,8 @@ namespace SyvoLia.Baseclasses
         {
             // Default setting, defines the activities the vehicle can perform.
 
-            this.PossibleActivities = new Activity.ActivityTypeEnum[] { Activity.ActivityTypeEnum.Other, 
-                Activity.ActivityTypeEnum.Blasting, Activity.ActivityTypeEnum.User};
+            this.PossibleActivities = new ActivityTypeEnum[] { ActivityTypeEnum.Other, 
+                ActivityTypeEnum.Blasting, ActivityTypeEnum.User};
         }
 
         #endregion // INITIALIZATION & DE-INITIALIZATION
@@ -161,7 +161,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="actType">The activity to be checked.</param>
         /// <param name="force">If to force the work check.</param>
         /// <returns>If can work the location.</returns>
-        override public bool CheckWork(MineLocation loc, Activity.ActivityTypeEnum actType, bool force)
+        override public bool CheckWork(MineLocation loc, ActivityTypeEnum actType, bool force)
         {
             bool WorkApproved = base.CheckWork(loc, actType, force);
 
@@ -205,11 +205,11 @@ namespace SyvoLia.Baseclasses
                         Length = ((DevelopmentLocation)loc).DrilledLengthNotWorkedAt;
 
                         // Get the activity type depending if it is optional or required activity
-                        Activity.ActivityTypeEnum CurrentActivityType = loc.CurrentActivityStatus.TheActivity.Type;
+                        ActivityTypeEnum CurrentActivityType = loc.CurrentActivityStatus.TheActivity.Type;
 
                         // Both branches make the same call, so Blasting and other types are timed
                         // alike with this vehicle's ActivityTimes.
-                        if (CurrentActivityType == Activity.ActivityTypeEnum.Blasting)
+                        if (CurrentActivityType == ActivityTypeEnum.Blasting)
                         {
                             BlastingTime = this.CalculateWorkTimeAtFace(loc, this.ActivityTimes, Length, false, loc.CurrentActivityStatus.TheActivity.ActivityTimePerDistance);
                         }

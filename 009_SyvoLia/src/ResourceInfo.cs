@@ -510,11 +510,11 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// Adds the activity that the resource can perform.
         /// </summary>
-        public void AddPossibleActivity(Activity.ActivityTypeEnum actType, int activityTypeID)
+        public void AddPossibleActivity(ActivityTypeEnum actType, int activityTypeID)
         {
             int i = -1;
             // Any is never matched against existing entries, so repeated Any entries can be added.
-            if (PossibleActivities != null && actType != Activity.ActivityTypeEnum.Any)
+            if (PossibleActivities != null && actType != ActivityTypeEnum.Any)
             {
                 for (i = 0; i < PossibleActivities.Length; i++)
                 {
@@ -555,7 +555,7 @@ namespace SyvoLia.Baseclasses
             AddPossibleActivity(act.Type, act.ActivityTypeID);
         }
 
-        public void RemovePossibleAct(Activity.ActivityTypeEnum actType, int activityTypeID)
+        public void RemovePossibleAct(ActivityTypeEnum actType, int activityTypeID)
         {
             if (PossibleActivities != null)
             {

@@ -153,7 +153,7 @@ namespace SyvoLia.Baseclasses
                     {
                         // A resource with no activity list, a null activity or an Any activity is
                         // matched without filtering.
-                        if (act != null && act.Type != Activity.ActivityTypeEnum.Any && Resources[i].PossibleActivities != null)
+                        if (act != null && act.Type != ActivityTypeEnum.Any && Resources[i].PossibleActivities != null)
                         {
                             int actInx = 0;
                             // Stops at the first entry of the same activity type whose TypeID is
@@ -301,7 +301,7 @@ namespace SyvoLia.Baseclasses
         public void SetShift(int shiftUtil, double hoursPerShift, int shiftsPerWeek)
         {
             UseEasyShifts = true;
-            SyvoLia.ShiftSchedule shift1 = new ShiftSchedule(-1, shiftUtil, hoursPerShift, shiftsPerWeek, new ShiftCallbackDelegate(ShiftScheduleCallback));
+            SyvoLia.Baseclasses.ShiftSchedule shift1 = new ShiftSchedule(-1, shiftUtil, hoursPerShift, shiftsPerWeek, new ShiftCallbackDelegate(ShiftScheduleCallback));
 
             if (shift1.m_sName == "")
             {

@@ -14,7 +14,7 @@ namespace SyvoLia.Baseclasses
         public ScalerVehicle(bool CreateSimThread, int id)
             : base(CreateSimThread, id)
         {
-            PossibleActivities = new Activity.ActivityTypeEnum[2] { Activity.ActivityTypeEnum.Scaling, Activity.ActivityTypeEnum.FaceScaling};
+            PossibleActivities = new ActivityTypeEnum[2] { ActivityTypeEnum.Scaling, ActivityTypeEnum.FaceScaling};
         }
 
         protected ScalerVehicle(SerializationInfo info, StreamingContext context)
@@ -121,7 +121,7 @@ namespace SyvoLia.Baseclasses
             // when this is called.
             switch (WorkLocation.CurrentActivityStatus.TheActivity.Type)
             {
-                case Activity.ActivityTypeEnum.Scaling:
+                case ActivityTypeEnum.Scaling:
                     {
                         if (!WorkLocation.CurrentActivityStatus.TheActivity.ExtraSetting)
                         {
@@ -139,7 +139,7 @@ namespace SyvoLia.Baseclasses
 
                         break;
                     }
-                case Activity.ActivityTypeEnum.FaceScaling:
+                case ActivityTypeEnum.FaceScaling:
                     {
                         // A fixed distance of 1 makes face scaling time independent of how far the
                         // face has been drilled. With version 0 data the list is null.

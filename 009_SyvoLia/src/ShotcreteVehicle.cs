@@ -21,7 +21,7 @@ namespace SyvoLia.Baseclasses
 		public ShotcreteVehicle( bool CreateSimThread, int id )
 			: base( CreateSimThread, id )
 		{
-			PossibleActivities = new Activity.ActivityTypeEnum[] { Activity.ActivityTypeEnum.Shotcreting };
+			PossibleActivities = new ActivityTypeEnum[] { ActivityTypeEnum.Shotcreting };
 		}
 		#region ISerializable Members
 
@@ -59,7 +59,7 @@ namespace SyvoLia.Baseclasses
 		/// <param name="actType">What kind of activity that shall be performed</param> 
 		/// <param name="force">Set this to true if it is sure that the vehicle can work.</param>
 		/// <returns>If the vehicle can work or not.</returns>
-		public override bool CheckWork( MineLocation loc, Activity.ActivityTypeEnum actType, bool force )
+		public override bool CheckWork( MineLocation loc, ActivityTypeEnum actType, bool force )
 		{
 			// The sprayer is the master of the pair. It only accepts the location if a master is
 			// already there, a truck is already there, or one truck can be reserved now.
@@ -73,7 +73,7 @@ namespace SyvoLia.Baseclasses
 					if ( vehicles == 0 )
 					{
 						List<MineVehicle> nextCand = new List<MineVehicle>();
-						int ant = Simulator.Instance.Vehicles.ReserveVehicle( Activity.ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave, loc, true, 1, false, false, ref force, ref nextCand );
+						int ant = Simulator.Instance.Vehicles.ReserveVehicle( ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave, loc, true, 1, false, false, ref force, ref nextCand );
 						if ( ant > 0 )
 							return true;
 					}
@@ -144,7 +144,7 @@ namespace SyvoLia.Baseclasses
 						// The cement needed is the litres per metre for the current cement times
 						// the drilled length not yet sprayed.
 						double _amountCement2Use = ( (DevelopmentLocation)WorkLocation ).ThisSection.CementAmountPerMeterForCurrentCement * _drillLengthAtFace;
-						List<MineVehicle> vList = Simulator.Instance.Works.GetVehicleListWorkAtLocation(WorkLocation, Activity.ActivityTypeEnum.Shotcreting,
+						List<MineVehicle> vList = Simulator.Instance.Works.GetVehicleListWorkAtLocation(WorkLocation, ActivityTypeEnum.Shotcreting,
 							ObjectTypeEnum.Slave);
 						if (vList != null)
 						{

@@ -43,7 +43,7 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// Constructor
         /// </summary>
-        public FunctionInfo(Activity.ActivityTypeEnum functionType, SubTypeEnum subType)
+        public FunctionInfo(ActivityTypeEnum functionType, SubTypeEnum subType)
         {
             FunctionType = functionType;
 
@@ -73,27 +73,27 @@ namespace SyvoLia.Baseclasses
             // not listed keep the per-meter defaults.
             switch (functionType)
             {
-                case Activity.ActivityTypeEnum.Drilling:
-                case Activity.ActivityTypeEnum.LoadingBlast:
-                case Activity.ActivityTypeEnum.FaceCleaning:
-                case Activity.ActivityTypeEnum.FaceScaling:
-                case Activity.ActivityTypeEnum.Washing:
-                case Activity.ActivityTypeEnum.WaterCleaning:
+                case ActivityTypeEnum.Drilling:
+                case ActivityTypeEnum.LoadingBlast:
+                case ActivityTypeEnum.FaceCleaning:
+                case ActivityTypeEnum.FaceScaling:
+                case ActivityTypeEnum.Washing:
+                case ActivityTypeEnum.WaterCleaning:
                     ActivityTimeType = Activity.ActivityTimeTypeEnum.AsSet;
                     ProductionActivityTimeType = Activity.ActivityTimeTypeEnum.PerMeter;
                     break;
 
-                case Activity.ActivityTypeEnum.Shotcreting:
+                case ActivityTypeEnum.Shotcreting:
                     ActivityTimeType = Activity.ActivityTimeTypeEnum.PerCubicMeter;
                     break;
 
-                case Activity.ActivityTypeEnum.Blasting:
+                case ActivityTypeEnum.Blasting:
                     ProductionActivityTimeType = Activity.ActivityTimeTypeEnum.AsSet;
                     break;
 
-                case Activity.ActivityTypeEnum.LoadingTransport:
-                case Activity.ActivityTypeEnum.LongHoleDrilling:
-                case Activity.ActivityTypeEnum.Grouting:
+                case ActivityTypeEnum.LoadingTransport:
+                case ActivityTypeEnum.LongHoleDrilling:
+                case ActivityTypeEnum.Grouting:
                     break;
 
                 default:
@@ -101,7 +101,7 @@ namespace SyvoLia.Baseclasses
             }
         }
 
-        public Activity.ActivityTypeEnum FunctionType = Activity.ActivityTypeEnum.Any;
+        public ActivityTypeEnum FunctionType = ActivityTypeEnum.Any;
         public SubTypeEnum SubFunctions = SubTypeEnum.Both;
 
         /// <summary>
@@ -144,8 +144,8 @@ namespace SyvoLia.Baseclasses
                 case 0:
                 // Version 1 has no production times, so ProductionActivityTimes stays null.
                 case 1:
-                    FunctionType = (Activity.ActivityTypeEnum)info.GetValue("FunctionType",
-                        typeof(Activity.ActivityTypeEnum));
+                    FunctionType = (ActivityTypeEnum)info.GetValue("FunctionType",
+                        typeof(ActivityTypeEnum));
 
                     SubFunctions = (SubTypeEnum)info.GetValue("SubFunctions",
                         typeof(SubTypeEnum));
@@ -165,8 +165,8 @@ namespace SyvoLia.Baseclasses
 
                     break;
                 case 2:
-                    FunctionType = (Activity.ActivityTypeEnum)info.GetValue("FunctionType",
-                        typeof(Activity.ActivityTypeEnum));
+                    FunctionType = (ActivityTypeEnum)info.GetValue("FunctionType",
+                        typeof(ActivityTypeEnum));
 
                     SubFunctions = (SubTypeEnum)info.GetValue("SubFunctions",
                         typeof(SubTypeEnum));
@@ -432,7 +432,7 @@ namespace SyvoLia.Baseclasses
         public double StatisticsMetersDeveloped = 0;
 
         public FunctionInfoDrilling()
-            : base(Activity.ActivityTypeEnum.Drilling, SubTypeEnum.Both)
+            : base(ActivityTypeEnum.Drilling, SubTypeEnum.Both)
         {
         }
 
@@ -596,7 +596,7 @@ namespace SyvoLia.Baseclasses
 
                 if (veh.LastActivityDone.Done)
                 {
-                    if (veh.LastActivityDone.TheActivity.Type == Activity.ActivityTypeEnum.Drilling)
+                    if (veh.LastActivityDone.TheActivity.Type == ActivityTypeEnum.Drilling)
                     {
                         StatisticsMetersDeveloped += veh.LastActivityDone.Information;
                         veh.StatisticsMetersDeveloped += veh.LastActivityDone.Information;
@@ -635,7 +635,7 @@ namespace SyvoLia.Baseclasses
         private int capacity = -1;
 
         public FunctionInfoCharging()
-            : base(Activity.ActivityTypeEnum.LoadingBlast, SubTypeEnum.Both)
+            : base(ActivityTypeEnum.LoadingBlast, SubTypeEnum.Both)
         {
         }
 

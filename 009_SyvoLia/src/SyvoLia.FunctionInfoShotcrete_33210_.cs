@@ -86,7 +86,7 @@ namespace SyvoLia.Baseclasses
         /// Constructor method.
         /// </summary>
         public FunctionInfoShotcrete(FunctionInfo.SubTypeEnum subType)
-            : base(Activity.ActivityTypeEnum.Shotcreting, subType)
+            : base(ActivityTypeEnum.Shotcreting, subType)
         {
         }
 
@@ -231,7 +231,7 @@ namespace SyvoLia.Baseclasses
                             loc.WaitList.Wait(veh);
                             veh.ChangeSubState(CVehicleBase.VehicleSubStateEnum.Normal);
                         }
-                        else if (((MineVehicle)loc.WaitList.First()).CanPerformActivityNow(Activity.ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave))
+                        else if (((MineVehicle)loc.WaitList.First()).CanPerformActivityNow(ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave))
                         {
                             loc.WaitList.Order();
                         }
@@ -250,7 +250,7 @@ namespace SyvoLia.Baseclasses
                         // Litres needed for the whole unworked length; for example 4 m at 250
                         // litres per metre gives 1000 litres.
                         double amountToWork = ((DevelopmentLocation)loc).ThisSection.CementAmountPerMeterForCurrentCement * lengthToWork;
-                        List<MineVehicle> slaves = Simulator.Instance.Works.GetVehicleListWorkAtLocation(loc, Activity.ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave);
+                        List<MineVehicle> slaves = Simulator.Instance.Works.GetVehicleListWorkAtLocation(loc, ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave);
                         // With no slave at the location there is nothing to spray from, so the
                         // activity is ended.
                         if (slaves == null)
@@ -308,7 +308,7 @@ namespace SyvoLia.Baseclasses
                         // round so that the work can continue later.
                         if (veh.HasStillWork() && (((DevelopmentLocation)loc).DrilledLengthNotWorkedAt > 0))
                         {
-                            if ((loc.WaitList.Current > 0) && ((MineVehicle)loc.WaitList.First()).CanPerformActivityNow(Activity.ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave))
+                            if ((loc.WaitList.Current > 0) && ((MineVehicle)loc.WaitList.First()).CanPerformActivityNow(ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave))
                             {
                                 loc.WaitList.Order(false);
                             }
@@ -320,7 +320,7 @@ namespace SyvoLia.Baseclasses
                             return;
                         }
 
-                        if ((loc.WaitList.Current > 0) && ((MineVehicle)loc.WaitList.First()).CanPerformActivityNow(Activity.ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave))
+                        if ((loc.WaitList.Current > 0) && ((MineVehicle)loc.WaitList.First()).CanPerformActivityNow(ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave))
                         {
                             loc.WaitList.Order(false);
                         }
@@ -400,7 +400,7 @@ namespace SyvoLia.Baseclasses
                                 // spray without cement.
                                 if (!veh.ShallBreak() && (veh.LastActivityDone.VehiclesWorking > 1) && !veh.LastActivityDone.Done)
                                 {
-                                    List<MineVehicle> masters = Simulator.Instance.Works.GetVehicleListWorkAtLocation(loc, Activity.ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Master);
+                                    List<MineVehicle> masters = Simulator.Instance.Works.GetVehicleListWorkAtLocation(loc, ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Master);
                                     if ((masters != null) && (masters.Count > 0))
                                     {
                                         masters[0].StopActivity(true);
@@ -541,7 +541,7 @@ namespace SyvoLia.Baseclasses
 
                                 bool masterDummy = false;
                                 List<MineVehicle> masterDummyVehs = new List<MineVehicle>();
-                                if (Simulator.Instance.Vehicles.ReserveVehicle(Activity.ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave, loc, true,
+                                if (Simulator.Instance.Vehicles.ReserveVehicle(ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave, loc, true,
                                     1, false, false, ref masterDummy, ref masterDummyVehs) > 0)
                                 {
                                     return true;
@@ -576,7 +576,7 @@ namespace SyvoLia.Baseclasses
                                         (this.CementIDInTruck != loc.CurrentCementTypeID))
                                     {
                                         // let another vehicle take the work if possible
-                                        res = Simulator.Instance.Vehicles.CanOtherVehicleWorkAtLocation(Activity.ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave, loc, veh);
+                                        res = Simulator.Instance.Vehicles.CanOtherVehicleWorkAtLocation(ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave, loc, veh);
                                         // A better stocked slave can take this face, so this
                                         // vehicle declines.
                                         if (res)
@@ -617,7 +617,7 @@ namespace SyvoLia.Baseclasses
 
                                 bool slaveDummy = false;
                                 List<MineVehicle> slaveDummyVehs = new List<MineVehicle>();
-                                if (Simulator.Instance.Vehicles.ReserveVehicle(Activity.ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Master, loc, true,
+                                if (Simulator.Instance.Vehicles.ReserveVehicle(ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Master, loc, true,
                                     1, false, false, ref slaveDummy, ref slaveDummyVehs) > 0)
                                 {
                                     return true;
@@ -646,7 +646,7 @@ namespace SyvoLia.Baseclasses
 
                                 bool dummy = false;
                                 List<MineVehicle> dummyVehs = new List<MineVehicle>();
-                                int currVehsWorking = Simulator.Instance.Vehicles.ReserveVehicle(Activity.ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave, loc, true,
+                                int currVehsWorking = Simulator.Instance.Vehicles.ReserveVehicle(ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave, loc, true,
                                     1, false, false, ref dummy, ref dummyVehs);
                                 if (currVehsWorking > 0)
                                 {

@@ -823,7 +823,7 @@ namespace SyvoLia.Baseclasses
 				so = (SequenceObject)Sequence[i];
 				// User activities are grouped by name, while all others are grouped by type name;
 				// an empty result gives null, not an empty list.
-				if (so.Type == Activity.ActivityTypeEnum.User) 
+				if (so.Type == ActivityTypeEnum.User) 
 				{
 					if (!retVal.Contains(so.ActivityName)) 
 					{
@@ -844,7 +844,7 @@ namespace SyvoLia.Baseclasses
 				return retVal;
 		} //GetUniqueTypes()
 
-		public SequenceObject LastIndexOf(Activity.ActivityTypeEnum type) 
+		public SequenceObject LastIndexOf(ActivityTypeEnum type) 
 		{
 
 			int LastIndex;
@@ -982,7 +982,7 @@ namespace SyvoLia.Baseclasses
 		/// <summary>
 		/// Type of activity - see separate ENUM
 		/// </summary>
-		private Activity.ActivityTypeEnum m_Type;
+		private ActivityTypeEnum m_Type;
 		/// <summary>
 		/// For user defined a unique activitytype ID.
 		/// </summary>
@@ -1037,7 +1037,7 @@ namespace SyvoLia.Baseclasses
 		/// <param name="typeID"></param>
 		/// <param name="performedByID"></param>
 		public SequenceObject() {}
-		public SequenceObject(double start,double end, int activityListIndex,int activityIndex,Activity.ActivityTypeEnum type, int typeID,int[] performedByID)
+		public SequenceObject(double start,double end, int activityListIndex,int activityIndex,ActivityTypeEnum type, int typeID,int[] performedByID)
 		{		
 			StartTime = start;
 			EndTime = end;		
@@ -1079,7 +1079,7 @@ namespace SyvoLia.Baseclasses
 		/// <summary>
 		/// Type of activity
 		/// </summary>
-		public Activity.ActivityTypeEnum Type
+		public ActivityTypeEnum Type
 		{
 			get {return m_Type;}
 		}
@@ -1123,7 +1123,7 @@ namespace SyvoLia.Baseclasses
 			writer.Write(EndTime);
 			writer.WriteOptimized((int)m_Type);
 			//Version 2
-			if(m_Type == Activity.ActivityTypeEnum.User)
+			if(m_Type == ActivityTypeEnum.User)
 				writer.WriteOptimized(TypeID);
 			writer.Write(m_PerformedBy);
 			//Version 3
@@ -1146,8 +1146,8 @@ namespace SyvoLia.Baseclasses
 						BitVector32 existsOption = reader.ReadBitVector32();
 						StartTime = reader.ReadDouble();
 						EndTime = reader.ReadDouble();
-						m_Type = (Activity.ActivityTypeEnum) reader.ReadOptimizedInt32();
-						if(m_Type == Activity.ActivityTypeEnum.User)
+						m_Type = (ActivityTypeEnum) reader.ReadOptimizedInt32();
+						if(m_Type == ActivityTypeEnum.User)
 							TypeID = reader.ReadOptimizedInt32();
 						m_PerformedBy = reader.ReadInt32Array();
 						if(existsOption[IsMetaData])
@@ -1163,8 +1163,8 @@ namespace SyvoLia.Baseclasses
 					//Version 2 Skip metadata and version id
 					StartTime = reader.ReadDouble();
 					EndTime = reader.ReadDouble();
-					m_Type = (Activity.ActivityTypeEnum) reader.ReadOptimizedInt32();
-					if(m_Type == Activity.ActivityTypeEnum.User)
+					m_Type = (ActivityTypeEnum) reader.ReadOptimizedInt32();
+					if(m_Type == ActivityTypeEnum.User)
 						TypeID = reader.ReadOptimizedInt32();
 					m_PerformedBy = reader.ReadInt32Array();
 					break;
@@ -1174,7 +1174,7 @@ namespace SyvoLia.Baseclasses
 					//Version 1 Skip metadata and version id
 					StartTime = reader.ReadDouble();
 					EndTime = reader.ReadDouble();
-					m_Type = (Activity.ActivityTypeEnum) reader.ReadOptimizedInt32();
+					m_Type = (ActivityTypeEnum) reader.ReadOptimizedInt32();
 					m_PerformedBy = reader.ReadInt32Array();
 					break;
 				}//version1

@@ -29,7 +29,7 @@ namespace SyvoLia.Baseclasses
         {
             TheVehicle.MasterVehicle = ObjectTypeEnum.VehicleProcess;
 
-            VehicleLocks = new LockedVehicleAndCapacityInfoList(); //VehicleLocks => SyvoLia.LockedVehicleAndCapacityInfoList ; weil MineVehicleProcess.LocktedVehicles von Typ LockedVehicleAndCapacityInfoList ist.
+            VehicleLocks = new LockedVehicleAndCapacityInfoList(); //VehicleLocks => SyvoLia.Baseclasses.LockedVehicleAndCapacityInfoList ; weil MineVehicleProcess.LocktedVehicles von Typ LockedVehicleAndCapacityInfoList ist.
             
             LoadingTransportStatus = new LoadingTransportStatusForVehicle();
         }

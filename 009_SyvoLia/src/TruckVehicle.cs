@@ -86,8 +86,8 @@ namespace SyvoLia.Baseclasses
 		{
 			// Both activities are set again after deserialization, since the constructor chain
 			// does not run the other constructor.
-			this.PossibleActivities = new Activity.ActivityTypeEnum[]{Activity.ActivityTypeEnum.LoadingTransport,
-																  Activity.ActivityTypeEnum.Backfill};
+			this.PossibleActivities = new ActivityTypeEnum[]{ActivityTypeEnum.LoadingTransport,
+																  ActivityTypeEnum.Backfill};
 
 			this.MasterVehicle = ObjectTypeEnum.Slave;
       
@@ -106,8 +106,8 @@ namespace SyvoLia.Baseclasses
 		protected TruckVehicle(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : 
 			base(info,context)
 		{			
-			this.PossibleActivities = new Activity.ActivityTypeEnum[]{Activity.ActivityTypeEnum.LoadingTransport,
-																	Activity.ActivityTypeEnum.Backfill};
+			this.PossibleActivities = new ActivityTypeEnum[]{ActivityTypeEnum.LoadingTransport,
+																	ActivityTypeEnum.Backfill};
                                     
       int v = 0;                              
 			try
@@ -270,7 +270,7 @@ namespace SyvoLia.Baseclasses
 			// A negative transport alternative or a method of None means no transport is defined
 			// for this rock, so the truck leaves before BeginActivity and reserves nothing.
 			if(this.LastActivityDone.CurrentTransportAlternative < 0 || this.LastActivityDone.TheActivity.LTInfo[this.LastActivityDone.CurrentTransportAlternative, 
-				(int)this.LastActivityDone.TransportRock.RockType].TransportMethod == Activity.TransportMethodEnum.None)
+				(int)this.LastActivityDone.TransportRock.RockType].TransportMethod == TransportMethodEnum.None)
 			{
 				// If we do not have a transport descritption for this transport - it is not PROPERLY defined, we can not drive to the location.
 				return;
@@ -293,7 +293,7 @@ namespace SyvoLia.Baseclasses
       this.ReservedRockType = this.WorkLocation.GetRockAtLoc(false, -1, out FB);
       if(this.ReservedRockType == null)
       {        
-        System.Collections.Generic.List<MineVehicle> ls = Simulator.Instance.Works.GetVehicleListWorkAtLocation(this.WorkLocation, Activity.ActivityTypeEnum.LoadingTransport, ObjectTypeEnum.Master);
+        System.Collections.Generic.List<MineVehicle> ls = Simulator.Instance.Works.GetVehicleListWorkAtLocation(this.WorkLocation, ActivityTypeEnum.LoadingTransport, ObjectTypeEnum.Master);
         if(ls != null)
         {
           LoaderVehicle loader = null;
@@ -347,7 +347,7 @@ namespace SyvoLia.Baseclasses
               ri = this.WorkLocation.GetRockAtLoc(false, -1, out FB);
               if(ri == null)
               {          
-                System.Collections.Generic.List<MineVehicle> ls = Simulator.Instance.Works.GetVehicleListWorkAtLocation(this.WorkLocation, Activity.ActivityTypeEnum.LoadingTransport, ObjectTypeEnum.Master);
+                System.Collections.Generic.List<MineVehicle> ls = Simulator.Instance.Works.GetVehicleListWorkAtLocation(this.WorkLocation, ActivityTypeEnum.LoadingTransport, ObjectTypeEnum.Master);
                 if(ls != null)
                 {
                   for(int i = 0; i < ls.Count; i++)
@@ -420,7 +420,7 @@ namespace SyvoLia.Baseclasses
                     this.WorkLocation.WaitList.Order();
                   }
                   else if(ri == null || this.LastActivityDone.TheActivity.LTInfo[this.LastActivityDone.CurrentTransportAlternative, 
-                    (int)this.LastActivityDone.TransportRock.RockType].TransportMethod == Activity.TransportMethodEnum.None)                  
+                    (int)this.LastActivityDone.TransportRock.RockType].TransportMethod == TransportMethodEnum.None)                  
                   {
                     // This (any) loader could have caused an emergency... make sure non-loaders get here...
                     for(int loaderi = 0; loaderi < this.WorkLocation.WaitList.Current; loaderi++)
@@ -499,7 +499,7 @@ namespace SyvoLia.Baseclasses
                 {              
                   if(((MineVehicle)this.WorkLocation.WaitList[loaderi]).LockedBy == null && ((MineVehicle)this.WorkLocation.WaitList[loaderi]).Type == this.Type ||
                     (this.LastActivityDone.CurrentTransportAlternative < 0 || this.LastActivityDone.TheActivity.LTInfo[this.LastActivityDone.CurrentTransportAlternative, 
-                    (int)this.LastActivityDone.TransportRock.RockType].TransportMethod == Activity.TransportMethodEnum.None))
+                    (int)this.LastActivityDone.TransportRock.RockType].TransportMethod == TransportMethodEnum.None))
                   {
                     this.WorkLocation.WaitList.Order(this.WorkLocation.WaitList[loaderi]);
                   }
@@ -546,7 +546,7 @@ namespace SyvoLia.Baseclasses
 			return true;
 		}
 
-		public override bool CheckWork(MineLocation loc, Activity.ActivityTypeEnum actType, bool force)
+		public override bool CheckWork(MineLocation loc, ActivityTypeEnum actType, bool force)
 		{
       bool c = base.CheckWork (loc, actType, force);      
       int LoadersToBeReserved = 0;
@@ -763,7 +763,7 @@ namespace SyvoLia.Baseclasses
                       {
                         // The first call only tests whether a loader could be reserved. The real
                         // reservation happens at the end, once the truck has been accepted.
-                        if((LoadersToBeReserved = Simulator.Instance.Vehicles.ReserveVehicle(Activity.ActivityTypeEnum.LoadingTransport, 
+                        if((LoadersToBeReserved = Simulator.Instance.Vehicles.ReserveVehicle(ActivityTypeEnum.LoadingTransport, 
                           ObjectTypeEnum.Master, loc, true, 1, false, true, ref illegal, ref ReservedVehicles)) > 0)
                         {
                           if(SlaveVehiclesWorking < (LocationActivityStatus.SlaveVehiclesNeeded + LoadersToBeReserved))
@@ -804,7 +804,7 @@ namespace SyvoLia.Baseclasses
 		  // loaders.
 		  if(c && LoadersToBeReserved > 0)
       {
-        Simulator.Instance.Vehicles.ReserveVehicle(Activity.ActivityTypeEnum.LoadingTransport, ObjectTypeEnum.Master, loc, true, LoadersToBeReserved, false, false, ref illegal, ref ReservedVehicles);
+        Simulator.Instance.Vehicles.ReserveVehicle(ActivityTypeEnum.LoadingTransport, ObjectTypeEnum.Master, loc, true, LoadersToBeReserved, false, false, ref illegal, ref ReservedVehicles);
       }
       return c;
 		}
@@ -1232,7 +1232,7 @@ namespace SyvoLia.Baseclasses
 						if(ri == null)
             {
                 System.Collections.Generic.List<MineVehicle> ls = null;
-                ls = Simulator.Instance.Works.GetVehicleListWorkAtLocation(value, Activity.ActivityTypeEnum.LoadingTransport, 
+                ls = Simulator.Instance.Works.GetVehicleListWorkAtLocation(value, ActivityTypeEnum.LoadingTransport, 
                   ObjectTypeEnum.Master);
     
                 if(ls != null)
@@ -1328,11 +1328,11 @@ namespace SyvoLia.Baseclasses
         
         if(loc != null && loc != this.destLoc)
         {          
-          Activity.TransportMethodEnum tm = a.GetTransportMethod(this.CurrentLoad.RockType, this.CurrentLocation);
+          TransportMethodEnum tm = a.GetTransportMethod(this.CurrentLoad.RockType, this.CurrentLocation);
           // The destination changes when the rock type differs from the reservation or the
           // transport is by truck. The old reservation is released before a new one is made for
           // the actual load.
-          if(tm == Activity.TransportMethodEnum.Truck || tm == Activity.TransportMethodEnum.Loader2Truck || !this.ReservedRockType.Equals(this.CurrentLoad))
+          if(tm == TransportMethodEnum.Truck || tm == TransportMethodEnum.Loader2Truck || !this.ReservedRockType.Equals(this.CurrentLoad))
           {
             this.ReservedAmountAtDest -= this.destLoc.DecreaseReserved2Recieve(this.ReservedRockType, this.ReservedAmountAtDest);
             this.destLoc = loc;

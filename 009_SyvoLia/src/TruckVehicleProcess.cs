@@ -1008,7 +1008,7 @@ namespace SyvoLia.Baseclasses
                 switch (WorkLocation.Loc.LastMasterVehicleWorkingAtLoc.TheVehicle.Type)
                 {
                     case MineVehicle.VehicleTypeEnum.Loader:
-                        totalTime += ((SyvoLia.LoaderVehicleProcess)WorkLocation.Loc.LastMasterVehicleWorkingAtLoc).GetTotalLoadingTimeToSlave(TrammingCapacity, WorkLocation.Loc); // the time the shoveler itself needs to push enough ore onto the bench
+                        totalTime += ((SyvoLia.Baseclasses.LoaderVehicleProcess)WorkLocation.Loc.LastMasterVehicleWorkingAtLoc).GetTotalLoadingTimeToSlave(TrammingCapacity, WorkLocation.Loc); // the time the shoveler itself needs to push enough ore onto the bench
                         break;
                     case MineVehicle.VehicleTypeEnum.ShovelContinuous:
                         totalTime += ((ContinuousMinerVehicleProcess)WorkLocation.Loc.LastMasterVehicleWorkingAtLoc).GetTotalLoadingTimeToSlave(TrammingCapacity, WorkLocation.Loc);

@@ -192,7 +192,7 @@ namespace SyvoLia.Baseclasses
         public static Hashtable VehiclesPerActivityType = new Hashtable();
 
         /// <returns>Number of reserved vehicles</returns>
-        public int ReserveVehicle(Activity.ActivityTypeEnum type, ObjectTypeEnum master, MineLocation loc, bool MustBeFree, int count, bool forceIfPossible, bool checkOnly, ref bool force, ref List<MineVehicle> reservedVehicles)
+        public int ReserveVehicle(ActivityTypeEnum type, ObjectTypeEnum master, MineLocation loc, bool MustBeFree, int count, bool forceIfPossible, bool checkOnly, ref bool force, ref List<MineVehicle> reservedVehicles)
         {
 
             int i, p;
@@ -358,7 +358,7 @@ namespace SyvoLia.Baseclasses
             return totAmount;
         }
 
-        public bool CanOtherVehicleWorkAtLocation(Activity.ActivityTypeEnum type, ObjectTypeEnum master, MineLocation loc, MineVehicle notThis)
+        public bool CanOtherVehicleWorkAtLocation(ActivityTypeEnum type, ObjectTypeEnum master, MineLocation loc, MineVehicle notThis)
         {
             for (int i = 0; i < Count; i++)
             {
@@ -408,7 +408,7 @@ namespace SyvoLia.Baseclasses
 
                 for (; j < LoadersWithPrioritizedHeaders.Count; j++)
                 {
-                    if (LoadersWithPrioritizedHeaders[j].CanVehicleWorkAtLocation(loc, Activity.ActivityTypeEnum.Any, null, false))
+                    if (LoadersWithPrioritizedHeaders[j].CanVehicleWorkAtLocation(loc, ActivityTypeEnum.Any, null, false))
                     {
                         // The first free loader able to work at loc is flagged and its idle order
                         // list rearranged, and the loop stops there.
@@ -424,7 +424,7 @@ namespace SyvoLia.Baseclasses
                             // when several qualify, the last one seen is kept.
                             if (LoadersWithPrioritizedHeaders[j].WorkLocation != null &&
                                 !LoadersWithPrioritizedHeaders[j].WorkLocation.PrioritizedLocation &&
-                                LoadersWithPrioritizedHeaders[j].CanVehicleWorkAtLocation(loc, Activity.ActivityTypeEnum.Any, null, false) &&
+                                LoadersWithPrioritizedHeaders[j].CanVehicleWorkAtLocation(loc, ActivityTypeEnum.Any, null, false) &&
                                 LoadersWithPrioritizedHeaders[j].State == ObjectStateEnum.Closing)
                             {
                                 loaderWithPrioritizedTask = LoadersWithPrioritizedHeaders[j];

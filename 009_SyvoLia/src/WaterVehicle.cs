@@ -68,7 +68,7 @@ namespace SyvoLia.Baseclasses
         {
             // Default setting, defines the activities the vehicle can perform.
 
-            this.PossibleActivities = new Activity.ActivityTypeEnum[] { Activity.ActivityTypeEnum.Washing, Activity.ActivityTypeEnum.WaterCleaning };
+            this.PossibleActivities = new ActivityTypeEnum[] { ActivityTypeEnum.Washing, ActivityTypeEnum.WaterCleaning };
         }
 
         #endregion // DE-INITIALIZATION & INITIALIZATION
@@ -263,15 +263,15 @@ namespace SyvoLia.Baseclasses
             double WorkTime = 0.0;
 
             // Get the activity type depending if it is optional or required activity
-            Activity.ActivityTypeEnum CurrentActivityType = loc.CurrentActivityStatus.TheActivity.Type;
+            ActivityTypeEnum CurrentActivityType = loc.CurrentActivityStatus.TheActivity.Type;
 
             switch (CurrentActivityType)
             {
-                case Activity.ActivityTypeEnum.Washing:
+                case ActivityTypeEnum.Washing:
                     // A length of 1 is passed, so distance does not scale the washing time.
                     WorkTime = this.CalculateWorkTimeAtFace(loc, this.ActivityTimes, 1, false, loc.CurrentActivityStatus.TheActivity.ActivityTimePerDistance);
                     break;
-                case Activity.ActivityTypeEnum.WaterCleaning:
+                case ActivityTypeEnum.WaterCleaning:
                     // Water cleaning uses its own table; if WaterCleaningActivityTimes is unset,
                     // the result depends on how CalculateWorkTimeAtFace treats null.
                     WorkTime = this.CalculateWorkTimeAtFace(loc, this.WaterCleaningActivityTimes, 1, false, loc.CurrentActivityStatus.TheActivity.ActivityTimePerDistance);

@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using SyvoLia.Baseclasses;
+
+namespace SyvoLia.WorkManagement
+{
+    /// <summary>
+    /// State of the connection between a work manager plug-in and its server.
+    /// </summary>
+    public enum CommunicationStateEnum
+    {
+        None,
+        NotInitialized,
+        CommunicationPossible,
+        Connected,
+        Failure
+    }
+
+    /// <summary>
+    /// Kind of extra time a vehicle reports on an assigned task.
+    /// </summary>
+    public enum AdditionalTimeTypeEnum
+    {
+        ReportAdditionalBreakTime,
+        ReportAdditionalWorkTime,
+        ExtraTimeRequested
+    }
+
+    /// <summary>
+    /// Called when a time event that a plug-in added to the simulation is due.
+    /// </summary>
+    public delegate void TimeEventCallbackDelegate(object userData);
+
+    /// <summary>
+    /// The application that hosts a work manager plug-in.
+    /// </summary>
+    public interface IWorkManagerHost
+    {
+        void SaveSettings(string moduleId, string settingId, byte[] data);
+    }
+
+    /// <summary>
+    /// The services the simulation offers a work manager plug-in during a run.
+    /// </summary>
+    public interface ISimulator
+    {
+        DateTime CurrentSimulationDate { get; }
+        void AddTimeEvent(Guid callerId, uint identifyer, object userData, TimeEventCallbackDelegate callback, double timeToWait);
+        void RemoveTimeEvent(Guid callerId, uint identifyer);
+        void CheckDispatchedTasksFromPlugin();
+        ISimulationLocationForPlugin GetLocation(Guid locId);
+    }
+
+    /// <summary>
+    /// A plug-in that plans the work of the vehicles and locations in a simulation.
+    /// </summary>
+    public interface IWorkManager
+    {
+        string Name { get; }
+        string StatusDescription { get; }
+        CommunicationStateEnum CommunicationState { get; }
+        void InitializePlugin(IWorkManagerHost host, ModelDataHolder modelData);
+        bool Verify(out string error);
+        void Close();
+        bool SetSimulationModel(ISimulator simulator, DateTime startDate);
+        void InitializeLocation(ISimulationLocationForPlugin loc, List<Guid> dependencyTo);
+        void ProcessLostDependencies();
+        void ChangeLocationID(Guid originalId, Guid newId);
+        bool CheckAndProcessPendingRequests();
+        void StartTask(Guid vehID, ISimulationLocationForPlugin loc);
+        bool FinishTask(Guid vehID, ISimulationLocationForPlugin loc);
+        void UpdateProgress(Guid vehID, AssignedWorkInformation taskInfo, double additionTime, AdditionalTimeTypeEnum timeType, object delayCause);
+        DateTime[] GetPlannedDates(AssignedWorkInformation awi);
+        AssignedWorkInformation GetWorkInformationForVehicle(Guid vehID);
+        AssignedWorkInformation GetWorkLocationForVehicle(Guid vehID);
+        void ResetWorkInformationForVehicle(Guid vehID);
+        AssignedWorkInformation VehicleStateChanged(Guid vehID, ObjectStateEnum newState, double duration);
+    }
+}
