@@ -69,7 +69,17 @@ namespace SyvoLia.Baseclasses
       Redrill,
 
       /// <summary>Continuous mining of the face</summary>
-      ContinuousMining
+      ContinuousMining,
+
+      EquipmentMaintenance,
+      MeshInst,
+      Mucking,
+      Refueling,
+      Setup,
+      Service,
+      Watering,
+      Travel,
+      Rehab
     }
 
     /// <summary>

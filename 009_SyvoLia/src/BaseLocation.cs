@@ -5,6 +5,7 @@ using System.Threading;
 using SimCore;
 using System.Collections.Concurrent;
 using SyvoLia.Baseclasses;
+using SimBasics;
 using log4net;
 
 namespace SyvoLia.Baseclasses

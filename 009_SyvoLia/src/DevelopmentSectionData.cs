@@ -2,6 +2,7 @@ using SyvoLia.Baseclasses;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using SimBasics;
 
 namespace SyvoLia.Baseclasses
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using SimCore;
 using SyvoLia.Baseclasses;
+using SimBasics;
 
 namespace SyvoLia.Baseclasses {
     public partial class MineVehicleProcess : CProcess, I3DObject, IResourceUser {

@@ -5,6 +5,7 @@ using System.Security;
 
 using SyvoLia.Baseclasses;
 using SimCore;
+using SimBasics;
 
 #endregion // Using Directives
 

@@ -10,6 +10,7 @@ namespace SyvoLia.Baseclasses
 	using Troschuetz.Random;
     using log4net;
     using System.Diagnostics;
+    using SimBasics;
  
     public partial class MineVehicleProcess : CProcess, I3DObject, IResourceUser
     {

@@ -8,6 +8,7 @@ using log4net;
 
 
 using System.IO;
+using SimBasics;
 
 namespace SyvoLia.Baseclasses
 {

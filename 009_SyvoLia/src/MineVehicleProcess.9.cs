@@ -7,6 +7,7 @@ using SyvoLia;
 using SyvoLia.Baseclasses;
 using Troschuetz.Random;
 using System.Diagnostics;
+using SimBasics;
 
 namespace SyvoLia.Baseclasses
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Runtime.Serialization;
 
-namespace SimDataStorage
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// The blasting-mining module: an ordered list of activity cycles with no extra settings.
@@ -11,7 +11,7 @@ namespace SimDataStorage
     [Serializable]
     public class ProductionVCR : IProduction, ISerializable
     {
-        List<GrActivityCycleInformation> cycles = new List<GrActivityCycleInformation>();
+        List<ActivityCycleInformation> cycles = new List<ActivityCycleInformation>();
 
         //Special constructor for serialization...
         protected ProductionVCR(SerializationInfo info, StreamingContext context)
@@ -23,7 +23,7 @@ namespace SimDataStorage
             switch (version)
             {
                 case 1:
-                    cycles = (List<GrActivityCycleInformation>)info.GetValue("pvcrC", typeof(List<GrActivityCycleInformation>));
+                    cycles = (List<ActivityCycleInformation>)info.GetValue("pvcrC", typeof(List<ActivityCycleInformation>));
                     break;
                 default:
                     throw new Exception("Not supported version for graphic VCR production module class!");
@@ -54,33 +54,13 @@ namespace SimDataStorage
             return false;
         }
 
-        public SyvoLia.IProductionModule CreateSimProduction()
+        public IProductionModule CreateSimProduction()
         {
-            SyvoLia.ProductionModuleVCR simProduction = new SyvoLia.ProductionModuleVCR();
-            for (int i = 0; i < this.Cycles.Count; i++)
-            {
-                simProduction.Cycles.Add(this.Cycles[i].CreateSimCycleInformation());
-            }
-            return simProduction;
+            return new ProductionModuleVCR(this);
         }
 
-        public bool Verify(ref ActivityCycleList checkedCycles, ref List<LocationRequirementInfo> LocationRequirements, out string error)
-        {
-            string tmpErr;
-            error = "";
-
-            for (int p = 0; p < this.cycles.Count; p++)
-            {
-                if (!this.cycles[p].Verify(ref checkedCycles, this.ProductionType, out tmpErr))
-                    error = error + string.Format("For VCR: At cycle {0}: {1}", p + 1, tmpErr);
-            }
-
-            if (error.Length != 0)
-                return false;
-            return true;
-        }
 
         public ProductionTypeEnum ProductionType{get{return ProductionTypeEnum.VCR;}}
-        public List<GrActivityCycleInformation> Cycles { get { return this.cycles; } }
+        public List<ActivityCycleInformation> Cycles { get { return this.cycles; } }
     }
 }

@@ -13,6 +13,7 @@ using SyvoLia.WorkManagement;
 using SyvoLia.Baseclasses;
 
 using Troschuetz.Random;
+using SimBasics;
 
 namespace SyvoLia.Baseclasses
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using SimCore;
+using System.Runtime.Serialization;
 
 namespace SyvoLia.Baseclasses
 {

@@ -40,6 +40,9 @@ namespace SyvoLia.Baseclasses
         None,
         Waste,
         PasteFill,
+        Continuous,
+        Continious,
+        Pressured,
     }
     /// <summary>
     /// The special targets are negative so they can share the value space of real station IDs,

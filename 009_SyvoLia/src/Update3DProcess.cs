@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using log4net;
 using SimCore;
 using SyvoLia.Baseclasses;
+using SimBasics;
 
 namespace SyvoLia.Baseclasses
 {
