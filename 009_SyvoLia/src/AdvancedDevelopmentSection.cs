@@ -19,7 +19,7 @@ namespace SyvoLia.Baseclasses
   /// </summary>
   /// 
   [Serializable]
-  public class AdvancedDevelopmentSection : DevelopmentSection, I3DObject, ISerializable
+  public class AdvancedDevelopmentSection : DevelopmentSection, SimBasics.I3DObject, ISerializable
   {
     /// <summary>
     /// Per-material amounts used at this section. Bolts are looked up by material type when a

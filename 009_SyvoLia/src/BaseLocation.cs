@@ -5,7 +5,6 @@ using System.Threading;
 using SimCore;
 using System.Collections.Concurrent;
 using SyvoLia.Baseclasses;
-using SimBasics;
 using log4net;
 
 namespace SyvoLia.Baseclasses

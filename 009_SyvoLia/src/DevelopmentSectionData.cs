@@ -2,7 +2,6 @@ using SyvoLia.Baseclasses;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using SimBasics;
 
 namespace SyvoLia.Baseclasses
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using SimCore;
 using SyvoLia.Baseclasses;
-using SimBasics;
 
 namespace SyvoLia.Baseclasses {
     public partial class MineVehicleProcess : CProcess, I3DObject, IResourceUser {

@@ -5,7 +5,6 @@ using System.Security;
 
 using SyvoLia.Baseclasses;
 using SimCore;
-using SimBasics;
 
 #endregion // Using Directives
 

@@ -7,7 +7,6 @@ using System.Diagnostics;
 using System.Collections.Specialized;
 using Framework.Serialization;
 using System.Linq;
-using SimBasics;
 
 namespace SyvoLia.Baseclasses
 {

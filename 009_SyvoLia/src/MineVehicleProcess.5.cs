@@ -1,11 +1,10 @@
 using System;
 using System.Diagnostics;
-using SimBasics;
 
 namespace SyvoLia.Baseclasses
 {
     #region Class MineVehicleProcess
-    public partial class MineVehicleProcess : SimCore.CProcess, SimBasics.I3DObject, IResourceUser
+    public partial class MineVehicleProcess : SimCore.CProcess, I3DObject, IResourceUser
     {
         #region Broken
 

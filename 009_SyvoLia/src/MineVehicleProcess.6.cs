@@ -10,7 +10,6 @@ namespace SyvoLia.Baseclasses
 	using Troschuetz.Random;
     using log4net;
     using System.Diagnostics;
-    using SimBasics;
  
     public partial class MineVehicleProcess : CProcess, I3DObject, IResourceUser
     {

@@ -9,7 +9,7 @@ namespace SyvoLia.Baseclasses
 {
     // The base class for all mining vehicles
 
-    public partial class MineVehicleProcess : CProcess, SimBasics.I3DObject, IResourceUser
+    public partial class MineVehicleProcess : CProcess, I3DObject, IResourceUser
     {
         protected virtual bool Init()
         {

@@ -8,7 +8,6 @@ using log4net;
 
 
 using System.IO;
-using SimBasics;
 
 namespace SyvoLia.Baseclasses
 {

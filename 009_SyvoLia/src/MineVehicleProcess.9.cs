@@ -7,7 +7,6 @@ using SyvoLia;
 using SyvoLia.Baseclasses;
 using Troschuetz.Random;
 using System.Diagnostics;
-using SimBasics;
 
 namespace SyvoLia.Baseclasses
 {

@@ -6,7 +6,6 @@ using log4net;
 using SyvoLia;
 using SyvoLia.Baseclasses;
 using SimCore;
-using SimBasics;
 
 namespace SyvoLia.Baseclasses
 {

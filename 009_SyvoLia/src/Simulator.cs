@@ -13,7 +13,6 @@ using SyvoLia.WorkManagement;
 using SyvoLia.Baseclasses;
 
 using Troschuetz.Random;
-using SimBasics;
 
 namespace SyvoLia.Baseclasses
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using log4net;
 using SimCore;
 using SyvoLia.Baseclasses;
-using SimBasics;
 
 namespace SyvoLia.Baseclasses
 {
