@@ -1,5 +1,5 @@
-// Stand-in for the Dotnetrix.Controls tab control: a TabControl that draws its own tabs in its
-// BackColor, with the text turned for tabs on the left or right, and its tab page.
+// Stand-in for the Dotnetrix.Controls tab control: a TabControl that keeps a BackColor of its own
+// and draws its tabs in it, with the text turned for tabs on the left or right, and its tab page.
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -11,24 +11,41 @@ namespace Dotnetrix.Controls
 	/// </summary>
 	public class TabControlEX : TabControl
 	{
+		private Color backColor = SystemColors.Control;
+
 		public TabControlEX()
 		{
 			DrawMode = TabDrawMode.OwnerDrawFixed;
 		}
 
+		/// <summary>
+		/// Kept here: TabControl itself answers SystemColors.Control and drops what is set.
+		/// </summary>
+		public override Color BackColor
+		{
+			get { return backColor; }
+			set { backColor = value; Invalidate(); }
+		}
+
 		protected override void OnDrawItem(DrawItemEventArgs e)
 		{
 			TabPage page = TabPages[e.Index];
-			using (Brush back = new SolidBrush(e.Index == SelectedIndex ? ControlPaint.Light(BackColor) : BackColor))
+			Rectangle r = e.Bounds;
+			bool vertical = Alignment == TabAlignment.Left || Alignment == TabAlignment.Right;
+			using (Brush back = new SolidBrush(e.Index == SelectedIndex ? ControlPaint.Light(backColor) : backColor))
 			using (Brush fore = new SolidBrush(page.ForeColor))
 			using (StringFormat format = new StringFormat())
 			{
 				format.Alignment = StringAlignment.Center;
 				format.LineAlignment = StringAlignment.Center;
-				if (Alignment == TabAlignment.Left || Alignment == TabAlignment.Right)
-					format.FormatFlags = StringFormatFlags.DirectionVertical;
-				e.Graphics.FillRectangle(back, e.Bounds);
-				e.Graphics.DrawString(page.Text, Font, fore, e.Bounds, format);
+				e.Graphics.FillRectangle(back, r);
+				System.Drawing.Drawing2D.GraphicsState state = e.Graphics.Save();
+				e.Graphics.TranslateTransform(r.Left + r.Width / 2f, r.Top + r.Height / 2f);
+				if (vertical)
+					e.Graphics.RotateTransform(Alignment == TabAlignment.Left ? -90 : 90);
+				SizeF size = vertical ? new SizeF(r.Height, r.Width) : r.Size;
+				e.Graphics.DrawString(page.Text, Font, fore, new RectangleF(-size.Width / 2, -size.Height / 2, size.Width, size.Height), format);
+				e.Graphics.Restore(state);
 			}
 			base.OnDrawItem(e);
 		}
