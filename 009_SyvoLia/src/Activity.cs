@@ -154,6 +154,20 @@ namespace SyvoLia.Baseclasses
     }
 
     /// <summary>
+    /// In which rounds of its cycle the activity runs.
+    /// </summary>
+    public enum RunTypeEnum
+    {
+      Always,
+      FirstCycle,
+      LastCycle,
+      Once,
+      Skip
+    }
+
+    public RunTypeEnum RunType = RunTypeEnum.Always;
+
+    /// <summary>
     /// Default drill length if not specified otherwise is 3 meter.
     /// </summary>
     static public int DefaultFaceDrillLength = 3;

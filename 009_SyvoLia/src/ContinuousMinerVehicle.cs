@@ -9,7 +9,7 @@ namespace SyvoLia.Baseclasses
     using SimBasics;
 
     [Serializable()]
-    public class ContinuousMinerVehicle : MineVehicle, ILoaderVehicle, ISerializable
+    public class ContinuousMinerVehicle : MineVehicle, ISerializable
     {
         /// <summary>Definition of production performed
         /// </summary>

@@ -14,7 +14,7 @@ namespace SyvoLia.Baseclasses
     /// finished, and rewires transport routes when done.
     /// </summary>
     [Serializable()]
-    public class DevelopmentSection : Section, SimBasics.I3DObject, ISerializable, ITransferActivity
+    public class DevelopmentSection : Section, SimBasics.I3DObject, ISerializable
     {
         private bool m_Available = true;
         private DateTime m_StartDate = System.DateTime.Now;

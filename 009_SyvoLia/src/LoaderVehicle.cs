@@ -7,7 +7,7 @@ using SimBasics;
 namespace SyvoLia.Baseclasses
 {
     [Serializable]//LoaderVehicle
-    public class LoaderVehicle : MineVehicle, ILoaderVehicle, ILoadingTransportStatisticsPeriod, ISerializable
+    public class LoaderVehicle : MineVehicle, ILoadingTransportStatisticsPeriod, ISerializable
     {
         #region public variables
         /// <summary>

@@ -13,7 +13,7 @@ namespace SyvoLia.Baseclasses
 	/// MineVehicle is the base for all mine vehicles. It contains all basic functionality of a vehicle.
 	/// </summary>
 	[Serializable]
-	public class MineVehicle : CVehicleBase, ISerializable, SimBasics.I3DObject, IResourceUser
+	public class MineVehicle : CVehicleBase, ISerializable, SimBasics.I3DObject
 	{
 		/// <summary>
 		/// Enum defining the type of vehicle. Not to be confused with ObjectTypeEnum which is used in the layout.
@@ -3996,16 +3996,6 @@ namespace SyvoLia.Baseclasses
 			}
 		}
 
-		/// <summary>
-		/// Gets the id of the vehicle as a resource user.
-		/// </summary>
-		int IResourceUser.ID
-		{
-			get
-			{
-				return ID;
-			}
-		}
 		#endregion
 
 		#region Temp Properties
@@ -4490,9 +4480,9 @@ namespace SyvoLia.Baseclasses
 		/// Specifies the <see cref="MTBFHandling"/> class what shall be done when a failure or repair have occured for a vehicle.
 		/// </summary>
 		/// <param name="failure">True if a failure has occured, false if a repair has occured.</param>
-		protected override void MTBFHandling(bool failure)
+		protected override void MTBFHandling(bool failure, AvailabilitySourceEnum source)
 		{
-			base.MTBFHandling(failure);
+			base.MTBFHandling(failure, source);
 			if (failure)
 			{
 				// The message is printed only for the one vehicle with this exact name.

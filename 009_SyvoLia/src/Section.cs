@@ -10,7 +10,7 @@ using SimCore;
 namespace SyvoLia.Baseclasses
 {
     [Serializable()]
-	public class Section:CBaseConnection, ISerializable, IDependentMaster, IDependentSlave, IDependentObject
+	public class Section:CBaseConnection, ISerializable
 	{
         #region public variables
         public enum SectionTypeEnum
@@ -990,24 +990,11 @@ namespace SyvoLia.Baseclasses
 
         #region IDependentSlave & IDependentMaster members
 
-        int IDependentMaster.ID
-        {
-            get { return base.ID; }
-        }
-
-        int IDependentSlave.ID
-        {
-            get { return base.ID; }
-        }
 
         #endregion
 
         #region IDependentObject Members
 
-        int IDependentObject.ID
-        {
-            get { return base.ID; }
-        }
 
         #endregion
         #region custom debugg info

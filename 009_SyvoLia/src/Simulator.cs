@@ -1535,6 +1535,30 @@ namespace SyvoLia.Baseclasses
             return (int)(wi1.WaitTime - wi2.WaitTime);
         }
 
+        /// <summary>
+        /// The simulator's own process: starts all processes, hands the headings to the work
+        /// manager plug-in and waits until the end date or, when simulating until finished, until
+        /// all work is done (checked at each midnight). The callback thread reports the result
+        /// once this thread has ended.
+        /// </summary>
+        public override void Body()
+        {
+            List<BaseLocation> locList;
+            List<MineSection> secList;
+            ThisThread = Thread.CurrentThread;
+            new Thread(CallbackThread).Start();
+            StartAllSimulationProcesses(out locList, out secList);
+            InitializeAllLocationsToPlugin();
+            if (simulationSettings.SimulateUntilFinished)
+            {
+                while (!(AllDone = CheckIfFinished()))
+                    Hold(86400.0 - CurrentSimulationDate.TimeOfDay.TotalSeconds);
+            }
+            else
+                Hold((SimulationEndDate - SimulationStartDate).TotalSeconds - CurrentSimulationTime);
+            ExitSimulation();
+        }
+
         private bool WaitForSimulation2Finish()
         {
             int count = 0;

@@ -9,7 +9,7 @@ namespace SyvoLia.Baseclasses
 	/// This is the representation of a truck.
 	/// </summary>
 	[Serializable]
-	public class TruckVehicle : MineVehicle, System.Runtime.Serialization.ISerializable, ILoadingTransportStatisticsPeriod, ITruckVehicle
+	public class TruckVehicle : MineVehicle, System.Runtime.Serialization.ISerializable, ILoadingTransportStatisticsPeriod
 	{
 		private long tot = 0;
     public int CheckBackfillAfterDumpPercentage = 0;

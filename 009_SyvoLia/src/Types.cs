@@ -84,10 +84,11 @@ namespace SyvoLia.Baseclasses
         ThreeMonth,
         OneYear
     } 
-    public enum SimulationStateEnum
+    public enum SimulationFinishStateEnum
     {
         OK,
-        Error
+        Error,
+        Ok = OK, ERROR = Error
     }
     public enum ShiftTypeEnum
     {
@@ -127,7 +128,7 @@ namespace SyvoLia.Baseclasses
     /// <summary>
     /// Error holds the message text that goes with an Error state.
     /// </summary>
-    public delegate void SimulationDelegate(SimulationStateEnum simState, string Error);
+    public delegate void SimulationDelegate(SimulationFinishStateEnum simState, Guid simulationID, string Error);
 
     public interface IControlObject
     {

@@ -2,6 +2,19 @@ using System;
 
 namespace SyvoLia.Baseclasses
 {
+    /// <summary>
+    /// State of the simulator: armed (Run), running, paused, stopped or ready for a new run.
+    /// </summary>
+    public enum SimulationStateEnum
+    {
+        ReadyForRestart,
+        Run,
+        Running,
+        Paused,
+        Stopped,
+        FINISHED
+    }
+
     public enum LinkActionTypeEnum
     {
     }

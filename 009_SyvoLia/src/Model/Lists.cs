@@ -138,21 +138,6 @@ namespace SyvoLia.Baseclasses
     {
     }
 
-    [Serializable]
-    public class PMScheduleMulti
-    {
-    }
-
-    [Serializable]
-    public class PreventiveMaintenanceBase
-    {
-    }
-
-    [Serializable]
-    public class PreventiveMaintenanceSchedule
-    {
-    }
-
     public interface IShotcreteVehicle
     {
     }
