@@ -17,58 +17,268 @@ namespace SyvoLia.Baseclasses
 
     public enum LinkActionTypeEnum
     {
+        Location,
+        Start,
+        WorkDependent,
+        HaultUntil,
+        FetchRock,
+        ContinueOn,
+        Triggered,
+        Blocked,
+        LinksPreventingRoute,
+        Initializing,
+        SimulationStart,
+        StartUp,
+        FullLoad,
+        AutoCommenceCycle,
+        Place,
+        Work,
+        SignalActivate,
+        Wait,
+        Move,
+        AvailableLater,
+        SendRock
     }
 
     public enum WorkAreaTypeEnum
     {
+        NotArea,
+        LoadPoint,
+        MixingStation,
+        Face
     }
 
     public enum TransportDestinationStatus
     {
+        NotAvailableToRecieveRock,
+        LocationIsNotAvailableDueToMineAreaRule,
+        RouteNotFound,
+        OK,
+        MineAreaForSourceIsInvalid,
+        NoAvailableForThisTransport,
+        WithConfiguration,
+        FullyBlocked,
+        Available,
+        AvailableForOperation,
+        BusyNow,
+        AvailableLater,
+        CanRecieveRock,
+        CanNotRecieveRockNow,
+        NoAnsawer,
+        Usable,
+        NotValidBecauseOfRockPriorityRules,
+        NewDestination,
+        Success,
+        TransportWithWrongTypeOfRock,
+        TransportFromWrongWorkArea,
+        TransportFromWrongWorkAreaType,
+        TransportCanBeRecieved,
+        No,
+        Yes,
+        WillBeAvailableForRock,
+        AvailableForRock,
+        ManuallyUnavailable,
+        Filled,
+        ReachedMaxAmountAssigned,
+        NotEnough,
+        LocationNonAvailableDueToNonFunctional,
+        LocationNonAvailableDueToRockType,
+        Ok,
+        LocationNonAvailableDueToNoRockType,
+        Error,
+        Template,
+        NoDestinationAvailable
     }
 
     public enum TransportDestinationFoundStatusEnum
     {
+        FoundWithOtherLocation,
+        FoundAndAssigned,
+        NotFound,
+        Found,
+        FoundButNotUsable
     }
 
     public enum LocationStateEnum
     {
+        Working,
+        Open,
+        DoubleClosed,
+        Started,
+        Waiting,
+        Ended,
+        NotAvail,
+        OK,
+        Broken,
+        Released,
+        Depleted,
+        Stopped,
+        IdleAndNoRockAtLocation,
+        Free,
+        Idle,
+        Inactive,
+        Empty,
+        WorkFinished,
+        WaitingForWork,
+        Ready,
+        HighPriorityPrepared,
+        TransportingFrom,
+        Dumping,
+        Blocked,
+        InUse,
+        Full,
+        Unloading,
+        Loading,
+        Finished,
+        Deactivated,
+        ReadyForWork,
+        Used,
+        Input,
+        Output,
+        Reserved,
+        OutOfOrder,
+        Busy,
+        Unassigned,
+        NotAvailable,
+        OutOfService,
+        Done,
+        Work,
+        End,
+        ForcedWait,
+        Initializing,
+        WorkingDone,
+        Cancelled,
+        Closed,
+        Loading2,
+        Repairing
     }
 
     public enum LocationStateEnum2
     {
+        Available,
+        Active,
+        NotAvail,
+        Break,
+        Empty,
+        Failed,
+        Idle,
+        Work,
+        MAntenance,
+        FixTonnage,
+        Fix,
+        Open,
+        Ready,
+        Blocked,
+        Broken,
+        Maintenance
     }
 
     public enum VehicleSubStateEnum
     {
+        None,
+        WaitingForCement,
+        ManualWaiting,
+        LockedWaiting,
+        IdleAtWorkLocation,
+        BeginWork,
+        NoWorkTodayWaitForBetterAvailability,
+        Waiting,
+        WaitForLocation,
+        OperationsRelated,
+        DumpRelated,
+        StoppedAtLocation,
+        Traveling,
+        Undefined,
+        MovingLoaded,
+        WaitAtBusyArea,
+        WaitAtDestination,
+        Break,
+        NonLocationSpecificWorkActivity,
+        not_in_trafficmode,
+        travelling,
+        not_active,
+        OnBreakAutomation,
+        ForwardState,
+        BackwardsState,
+        Blocked,
+        ExecutingWork,
+        WaitingInQueue,
+        WaitAtLoc,
+        Wait,
+        Working,
+        TryingToReArriveBehind,
+        Vanilla,
+        Queing,
+        WaitingOnLoaderForTruck
     }
 
     public enum PeriodicStatisticTypeEnum
     {
+        ConcreteProcessWorking,
+        IncreasingValue,
+        MovingLoadWaitingAtBusyArea,
+        MovingLoadTravelTime,
+        Travel,
+        None,
+        Loading,
+        ShootingFixing,
+        Mobilize,
+        WorkTime
     }
 
     public enum MessageTypeEnum
     {
+        Error,
+        Normal
     }
 
     public enum TransportEventLocationStateEnum
     {
+        NotAllLocationsRepaired,
+        NotInWorkShift,
+        Unavailable,
+        Available,
+        WrongRockType
     }
 
     public enum MeetingModeEnum
     {
+        MergeWithTrafficLight,
+        WaitAtLockedSection,
+        WaitJust,
+        WaitAtA_Location,
+        Precedence
     }
 
     public enum LoadAmountModeEnum
     {
+        FullLoad,
+        none,
+        SimulteniousLoading,
+        Once,
+        Normal,
+        UseDefault,
+        LoadUntilEmpty,
+        LoadToCapacity,
+        Load2Capacity,
+        LOAD_1CCMODE,
+        AmountByTruckBased
     }
 
     public enum DebugLevelEnum
     {
+        None = 0,
+        BasicInfo = 2
     }
 
     public enum ActivityCategoryEnum
     {
+        ALLActivities,
+        Set,
+        Any,
+        Drilling,
+        Production,
+        Development
     }
 
     /// <summary>
