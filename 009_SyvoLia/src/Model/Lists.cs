@@ -142,11 +142,6 @@ namespace SyvoLia.Baseclasses
     {
     }
 
-    [Serializable]
-    public class SectionData : Section
-    {
-    }
-
     public class ModelDataHolder
     {
     }

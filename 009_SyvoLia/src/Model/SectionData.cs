@@ -1,0 +1,9 @@
+using System;
+
+namespace SyvoLia.Baseclasses
+{
+    [Serializable]
+    public class SectionData : Section
+    {
+    }
+}
