@@ -97,4 +97,23 @@ namespace SimCore.Tests
             terminate();
         }
     }
+
+    /// <summary>
+    /// A process that runs the given action as its body.
+    /// </summary>
+    public class Step : CProcess
+    {
+        private readonly Action<CProcess> action;
+
+        public Step(Action<CProcess> action)
+        {
+            this.action = action;
+        }
+
+        public override void Body()
+        {
+            action(this);
+            terminate();
+        }
+    }
 }

@@ -1,0 +1,43 @@
+using System;
+using SimCore;
+using Xunit;
+
+namespace SimCore.Tests
+{
+    public class ResourceTests
+    {
+        /// <summary>
+        /// a uses the resource for 10 from time 0, b asks at 2 for 5; the resource is down from 4 to 20.
+        /// </summary>
+        private static string[] SeizeWithBreakdown(Action<CProcess, double> use, Action takeDown, Action bringUp)
+        {
+            return SimulationRun.Execute(r =>
+            {
+                new Step(p => { use(p, 10); r.Record("a"); }).Activate();
+                r.Hold(2);
+                new Step(p => { use(p, 5); r.Record("b"); }).Activate();
+                r.Hold(2);
+                takeDown();
+                r.Hold(16);
+                bringUp();
+                r.Hold(100);
+            }).Log.ToArray();
+        }
+
+        [Fact]
+        public void SecondUserWaitsForReleaseAndTakeDownFreezesTheHold()
+        {
+            Resource res = new Resource(1);
+            Assert.Equal(new[] { "a@26", "b@31" }, SeizeWithBreakdown(res.Use, res.TakeDown, res.BringUp));
+            // Up from 0 to 4 and from 20 to the end of the run at 120.
+            Assert.Equal(104, res.TimeRunningSinceLastReset);
+        }
+
+        [Fact]
+        public void CResourceSeizesAndResumesLikeResource()
+        {
+            CResource res = new CResource();
+            Assert.Equal(new[] { "a@26", "b@31" }, SeizeWithBreakdown(res.Use, res.TakeDown, res.BringUp));
+        }
+    }
+}
