@@ -175,10 +175,13 @@ namespace SimCore
             // them.
             while  ((Capacity < 0 || m_UsingResource.Count < this.m_Capacity )  &&  total > 0)
             {
-                m_UsingResource.Add(m_Waiting4Resource[i]);
                 // Activation only schedules the waiter; it removes its own entry from
-                // m_Waiting4Resource when it resumes in HoldEntity.
-                m_Waiting4Resource[i].p.Activate();
+                // m_Waiting4Resource when it resumes in HoldEntity, so an admitted one is skipped.
+                if (!m_UsingResource.Contains(m_Waiting4Resource[i]))
+                {
+                    m_UsingResource.Add(m_Waiting4Resource[i]);
+                    m_Waiting4Resource[i].p.Activate();
+                }
                 total--;
                 i++;
             }

@@ -158,13 +158,16 @@ namespace SimCore
 
 			int notActive = waiting4Resource.Count;
 			int i = 0;
-			// Entries stay in waiting4Resource after activation, so i walks forward and the same
-			// entry is not picked again in this pass.
+			// Entries stay in waiting4Resource until they resume, so one already admitted by an
+			// earlier release is skipped instead of being admitted twice.
 			while ((capacity <= 0 || usingResource.Count < capacity) && notActive > 0)
 			{
-				usingResource.Add(waiting4Resource[i]);
+				if (!usingResource.Contains(waiting4Resource[i]))
+				{
+					usingResource.Add(waiting4Resource[i]);
 
-				waiting4Resource[i].p.Activate();
+					waiting4Resource[i].p.Activate();
+				}
 				notActive -= 1;
 				i++;
 			}

@@ -39,5 +39,21 @@ namespace SimCore.Tests
             CResource res = new CResource();
             Assert.Equal(new[] { "a@26", "b@31" }, SeizeWithBreakdown(res.Use, res.TakeDown, res.BringUp));
         }
+    
+
+        [Fact]
+        public void ReleasesAtTheSameTimeAdmitEachWaiterOnce()
+        {
+            Resource res = new Resource(2);
+            string[] log = SimulationRun.Execute(r =>
+            {
+                foreach (string name in new[] { "a", "b", "c", "d" })
+                {
+                    new Step(p => { res.Use(p, 10); r.Record(name); }).Activate();
+                }
+                r.Hold(100);
+            }).Log.ToArray();
+            Assert.Equal(new[] { "a@10", "b@10", "c@20", "d@20" }, log);
+        }
     }
 }
