@@ -6,8 +6,6 @@ using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 
 using SyvoLia.Baseclasses;
-using SyvoLia.Baseclasses.General_Classes;
-using SyvoLia.Baseclasses.Collections;
 
 namespace PelviNor
 {

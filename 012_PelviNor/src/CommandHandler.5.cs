@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using log4net;
 using SyvoLia.Baseclasses;
-using SyvoLia.DirectX;
 
 
 

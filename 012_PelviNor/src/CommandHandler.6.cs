@@ -1,7 +1,6 @@
 using log4net;
 using PelviNor;
 using SyvoLia.Baseclasses;
-using SyvoLia.Baseclasses.Collections;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.IO;
 
 using SyvoLia.Baseclasses;
-using SyvoLia.Baseclasses.Collections;
 
 using log4net;
 using log4net.Config;
@@ -15,15 +14,6 @@ namespace PelviNor
 {
   public partial class CommandHandler
   {
-    public static bool CheckHierarchy;
-
-    private SceneGraph sceneGraph;
-
-    private GraphList vertices;
-    private bool connectDrawing;
-    private bool mergeDrawing;
-    private bool detailedSectioning;
-
     private static ILog logger;
 
     static private Semaphore pool;

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq; //For OfType
 using SyvoLia.Baseclasses;
-using SyvoLia.DirectX.Core;
 
 namespace PelviNor
 {

@@ -1,4 +1,3 @@
-using UnitConvertorNamespace;
 using SyvoLia.Baseclasses;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using System.Collections;
-using Framework;
 using Framework.Serialization;
 
 namespace PelviNor

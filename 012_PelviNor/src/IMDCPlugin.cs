@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SyvoLia.Baseclasses;
-using SyvoLia.Baseclasses.GeoManagement;
 using log4net;
 
 using System.Windows.Forms;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Runtime.Serialization;
 using Framework.Serialization;
-using Framework;
 using System.Security.Permissions;
 
 namespace PelviNor {

@@ -2,8 +2,6 @@ using System;
 using System.Drawing.Printing;
 using System.Drawing.Imaging;
 
-using Oy.BaseLib;
-using Oy.Interop.DWGdirectX;
 
 namespace PelviNor {
 	public class SceneEvent {

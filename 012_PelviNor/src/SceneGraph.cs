@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
-using ScanPointCloud.Code;
 using Framework.Serialization;
 using System.Windows.Forms;
 using System.Runtime.Serialization;

@@ -1,8 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using System.Collections;
-using Oy.BaseLib;
-using Oy.Interop.DWGdirectX;
 
 namespace PelviNor {
 	// Version 0 is reserved for previous classes

@@ -7,7 +7,6 @@ using System.Runtime.Serialization;
 using log4net;
 using SyvoLia.Baseclasses;
 
-using SyvoLia.DirectX;
 
 namespace PelviNor
 {
