@@ -57,9 +57,9 @@ namespace DriveDevelopment
 		}
 
 
-		public override ArrayList segmentAt(Section subsection, ArrayList segmentation_points) {
+		public override ArrayList SegmentAt(Section subsection, ArrayList segmentation_points) {
 			ArrayList segments =
-				base.segmentAt(subsection, segmentation_points);
+				base.SegmentAt(subsection, segmentation_points);
 			// Segments inherit the reversed flag of the subsection being split.
 			if (subsection is DevelopmentSection) {
 				for (int i = 0; i < segments.Count; i++) {
@@ -94,7 +94,7 @@ namespace DriveDevelopment
 
 			// The first entry of the planned graph is taken as the entry vertex, so the planned
 			// graph must not be empty.
-			Vertex entering = (Vertex)planned.getGraph()[0];
+			Vertex entering = (Vertex)planned.GetGraph()[0];
 			plan(entering);
 		}
 
@@ -181,26 +181,26 @@ namespace DriveDevelopment
 		}
 
 		/// <summary>
-		/// Overridden method which align invoke base.align(starting_point) instead
-		/// of base.align() if starting_point is predefined.
+		/// Overridden method which align invoke base.Align(starting_point) instead
+		/// of base.Align() if starting_point is predefined.
 		/// </summary>
 		/// <returns>True if graph can be aligned into a single (directed) path, false otherwise</returns>
-		public override bool align() {
+		public override bool Align() {
 			if ( starting_point == null )
-				return base.align();
+				return base.Align();
 			else
-				return base.align(starting_point);
+				return base.Align(starting_point);
 		}
 
 		/**
 		  @Override
-		  Creates a segment using base.createSegment() method. Then sets starting point of
+		  Creates a segment using base.CreateSegment() method. Then sets starting point of
 		  the segment to the first vertex of graph segment.
-		  @see PelviNor.SegmentedSection#createSegment()
+		  @see PelviNor.SegmentedSection#CreateSegment()
 		*/
-		protected override Section createSegment(ArrayList graph) {
-			DevelopmentSection section = (DevelopmentSection)base.createSegment(graph);
-			section.setStartpoint((Vertex)graph[0]);
+		protected override Section CreateSegment(ArrayList graph) {
+			DevelopmentSection section = (DevelopmentSection)base.CreateSegment(graph);
+			section.SetStartpoint((Vertex)graph[0]);
 			return section;
 		}
 
@@ -208,10 +208,10 @@ namespace DriveDevelopment
 		  @Override
 		  Get boundary of section. Fixes the starting point to the begining the boundary-
 		  vector if starting point is set to this section.
-		  @see PelviNor.Section#getBoundary()
+		  @see PelviNor.Section#GetBoundary()
 		*/
-		public override ArrayList getBoundary() {
-			ArrayList boundary = base.getBoundary();
+		public override ArrayList GetBoundary() {
+			ArrayList boundary = base.GetBoundary();
 			if ( starting_point != null ) {
 				int start_position = boundary.IndexOf(starting_point);
 				if ( start_position > 0 ) {
@@ -232,7 +232,7 @@ namespace DriveDevelopment
 		/// graphics for the development section.
 		/// </summary>
 		/// <returns>The completed section</returns>
-		public Section getCompleted() {
+		public Section GetCompleted() {
 			return completed;
 		}
 
@@ -241,7 +241,7 @@ namespace DriveDevelopment
 		/// backbone for the drive development and all the starting points.
 		/// </summary>
 		/// <returns>The planned section</returns>
-		public Section getPlanned() {
+		public Section GetPlanned() {
 			return planned;
 		}
 
@@ -251,10 +251,10 @@ namespace DriveDevelopment
 		/// </summary>
 		/// <returns>The vertex of the current starting point, null if no
 		/// starting point has been determined</returns>
-		public Vertex getStartpoint() {
-			if (getElementCount() > 0) {
+		public Vertex GetStartpoint() {
+			if (GetElementCount() > 0) {
 				if (starting_point == null) {
-					ArrayList boundary = getBoundary();
+					ArrayList boundary = GetBoundary();
 					if (boundary.Count > 0)
 						return (Vertex)boundary[0];
 					return null;
@@ -272,7 +272,7 @@ namespace DriveDevelopment
 		/// false if the end point for the development has be decided.
 		/// </summary>
 		/// <returns>True if the development section has not yet been complete</returns>
-		public bool isDevelopment() {
+		public bool IsDevelopment() {
 			return development;
 		}
 
@@ -280,7 +280,7 @@ namespace DriveDevelopment
 		/// Returns true if the development section is available for development.
 		/// </summary>
 		/// <returns>True if the development section is available for development</returns>
-		public bool isAvailable() {
+		public bool IsAvailable() {
 			return available;
 		}
 
@@ -290,7 +290,7 @@ namespace DriveDevelopment
 		/// or a ramp section used to connect road with another level.
 		/// </summary>
 		/// <returns>True if the section is directed</returns>
-		public bool isDirected() {
+		public bool IsDirected() {
 			return directed;
 		}
 
@@ -299,28 +299,28 @@ namespace DriveDevelopment
 		/// been reversed in connection to subsections or floor level.
 		/// </summary>
 		/// <returns>True if the section is reversed</returns>
-		public bool isReversed() {
+		public bool IsReversed() {
 			return reversed;
 		}
 
 		/**
 		  @Override
 		*/
-		public override void relocateGraphElements(Graph[] elements) {
+		public override void RelocateGraphElements(Graph[] elements) {
 			// Segments of other development sections touching the moved edges are collected before
 			// the move, so directions of segments created by it can be taken from them afterwards.
-			if ( getElementCount() > 0 ) {
+			if ( GetElementCount() > 0 ) {
 				// Mark sections that have a relative conncection to the sections
 				ArrayList old = new ArrayList();
-				if ( isSegmented() ) {
-					old.AddRange(getSegments());
+				if ( IsSegmented() ) {
+					old.AddRange(GetSegments());
 				}
 				for (int i = elements.Length, j = 0; j < i; j++) {
 					if ( elements[j] is Edge ) {
 						Edge connection = (Edge)elements[j];
 						Section boundary = connection.section;
 						if ( boundary != null &&  boundary != this && boundary is DevelopmentSection ) {
-							Section overlap = ((DevelopmentSection)boundary).getSegmentAt(connection);
+							Section overlap = ((DevelopmentSection)boundary).GetSegmentAt(connection);
 							if ( overlap != null && !old.Contains(overlap) ) {
 								old.Add(overlap);
 							}
@@ -329,16 +329,16 @@ namespace DriveDevelopment
 				}
 
 				// Move graph elements
-				base.relocateGraphElements(elements);
+				base.RelocateGraphElements(elements);
 
-				getSegments(true);
+				GetSegments(true);
 				updateDirections(old);
 			}
 			else {
 				// Do what the base class does
-				base.relocateGraphElements(elements);
-				if ( isReversed() ) {
-					reverseDirection(false);
+				base.RelocateGraphElements(elements);
+				if ( IsReversed() ) {
+					ReverseDirection(false);
 				}
 			}
 		}
@@ -347,13 +347,13 @@ namespace DriveDevelopment
 		/// Reverse section direction, i.e. towards, or from, vertex one.
 		/// </summary>
 		/// <param name="reverse">True to reverse direction</param>
-		public void reverseDirection(bool reverse) {
+		public void ReverseDirection(bool reverse) {
 			reversed = reverse;
-			if ( isSegmented() ) {
-				ArrayList segments = getSegments();
+			if ( IsSegmented() ) {
+				ArrayList segments = GetSegments();
 				for (int i = segments.Count, j = 0; j < i; j++) {
 					DevelopmentSection subsection = (DevelopmentSection)segments[j];
-					subsection.reverseDirection(reverse);
+					subsection.ReverseDirection(reverse);
 				}
 			}
 		}
@@ -362,7 +362,7 @@ namespace DriveDevelopment
 		/// Sets the current completed section.
 		/// </summary>
 		/// <param name="completed">The new complete section for this development section</param>
-		public void setCompleted(Section completed) {
+		public void SetCompleted(Section completed) {
 			this.completed = completed;
 		}
 
@@ -374,7 +374,7 @@ namespace DriveDevelopment
 		/// advancing to further blocks within the same section.
 		/// </summary>
 		/// <param name="development">True if the section is still unfinished</param>
-		public void setDevelopment(bool development) {
+		public void SetDevelopment(bool development) {
 			this.development = development;
 		}
 
@@ -382,13 +382,13 @@ namespace DriveDevelopment
 		/// Defines if the section has been "directed" or not.
 		/// </summary>
 		/// <param name="directed">True to specify that section should be treated at "directed"</param>
-		public void setDirection(bool directed) {
+		public void SetDirection(bool directed) {
 			this.directed = directed;
-			if ( isSegmented() ) {
-				ArrayList segments = getSegments();
+			if ( IsSegmented() ) {
+				ArrayList segments = GetSegments();
 				for (int i = segments.Count, j = 0; j < i; j++) {
 					DevelopmentSection subsection = (DevelopmentSection)segments[j];
-					subsection.setDirection(directed);
+					subsection.SetDirection(directed);
 				}
 			}
 		}
@@ -397,7 +397,7 @@ namespace DriveDevelopment
 		/// Sets the current planned section to use as default for isDevelopment.
 		/// </summary>
 		/// <param name="planned">The new planned section for this development section</param>
-		public void setPlanned(Section planned) {
+		public void SetPlanned(Section planned) {
 			this.planned = planned;
 		}
 
@@ -405,19 +405,19 @@ namespace DriveDevelopment
 		/// Sets the entering position for the development section.
 		/// </summary>
 		/// <param name="starting_point">The new entering position of the section, must be part of the section graph</param>
-		public void setStartpoint(Vertex starting_point) {
-			if (contains(starting_point)) {
+		public void SetStartpoint(Vertex starting_point) {
+			if (Contains(starting_point)) {
 				this.starting_point = starting_point;
 			}
 		}
 
-		public void setAvailability(bool available) {
+		public void SetAvailability(bool available) {
 			this.available = available;
 		}
 
 		private void updateDirections(ArrayList old_subsections) {
-			if ( isSegmented() ) {
-				ArrayList new_subsections = getSegments();
+			if ( IsSegmented() ) {
+				ArrayList new_subsections = GetSegments();
 				for (int j = new_subsections.Count, i = 0; i < j; i++) {
 					DevelopmentSection subsection = (DevelopmentSection)new_subsections[i];
 					// Subsections that already existed keep their own direction; only newly
@@ -429,27 +429,27 @@ namespace DriveDevelopment
 						// search stops once one is found.
 						for (int k = 0; k < old_subsections.Count && directed != false; k++) {
 							DevelopmentSection old_subsection = (DevelopmentSection)old_subsections[k];
-							Edge overlap = subsection.overlap(old_subsection);
+							Edge overlap = subsection.Overlap(old_subsection);
 							if ( overlap != null ) {
 								directed = false;
 								// Get old directions
-								subsection.setDirection(old_subsection.isDirected());
+								subsection.SetDirection(old_subsection.IsDirected());
 								// Get new directions
 								// Are the directions the same for both sections
-								bool old_dir = old_subsection.indexOf(overlap.begin) < old_subsection.indexOf(overlap.end);
+								bool old_dir = old_subsection.IndexOf(overlap.begin) < old_subsection.IndexOf(overlap.end);
 								// True when the old subsection's effective travel runs from its
 								// first index, taking both the starting point position and the
 								// reversed flag into account.
-								bool old_rev = (old_subsection.indexOf(old_subsection.getStartpoint()) == 0) == old_subsection.isReversed();
-								bool new_dir = subsection.indexOf(overlap.begin) < subsection.indexOf(overlap.end);
+								bool old_rev = (old_subsection.IndexOf(old_subsection.GetStartpoint()) == 0) == old_subsection.IsReversed();
+								bool new_dir = subsection.IndexOf(overlap.begin) < subsection.IndexOf(overlap.end);
 									
 								// When the overlapping edge runs the same way in both graphs, the
 								// new subsection takes the old effective direction; otherwise it
 								// takes the opposite one.
 								if ( old_dir == new_dir ) {
-									subsection.reverseDirection(old_rev);
+									subsection.ReverseDirection(old_rev);
 								} else {
-									subsection.reverseDirection(!old_rev);
+									subsection.ReverseDirection(!old_rev);
 								}
 							}
 						}
@@ -465,18 +465,18 @@ namespace DriveDevelopment
 		/// still part of the area and not an internal vertex.
 		/// </summary>
 		/// <returns>True if the section could be validated, false otherwise</returns>
-		public override bool validate() {
+		public override bool Validate() {
 			ArrayList old_subsections = null;
-			if ( isSegmented() ) {
+			if ( IsSegmented() ) {
 				// Copied before base.validate may replace the segment list, so new segments can
 				// inherit direction from the old ones.
-				old_subsections = (ArrayList)getSegments().Clone();
+				old_subsections = (ArrayList)GetSegments().Clone();
 			}
-			bool valid = base.validate();
+			bool valid = base.Validate();
 			if (valid) {
 				// A starting point that left the graph or became an inner vertex is dropped, and
 				// getStartpoint falls back to the first boundary vertex.
-				if ( starting_point != null && (!contains(starting_point) || enclosed(starting_point)) ) {
+				if ( starting_point != null && (!Contains(starting_point) || Enclosed(starting_point)) ) {
 					starting_point = null;
 				}
 				if ( old_subsections != null ) updateDirections(old_subsections);
@@ -497,8 +497,8 @@ namespace DriveDevelopment
 		/// Initiates the completed development section. Adds the starting
 		/// point to the completed section.
 		/// </summary>
-		public void init() {
-			ArrayList completed_mine = completed.getGraph();
+		public void Init() {
+			ArrayList completed_mine = completed.GetGraph();
 			completed_mine.Add(starting_point);
 		}
 
@@ -507,17 +507,17 @@ namespace DriveDevelopment
 		/// </summary>
 		/// <param name="advance">The distance to advance</param>
 		/// <returns>True if more to excavate  else otherwise</returns>
-		public bool excavate(double advance) {
+		public bool Excavate(double advance) {
 			// Excavate more.
-			ArrayList compl_mine = completed.getGraph();
-			ArrayList plann_mine = planned.getGraph();
+			ArrayList compl_mine = completed.GetGraph();
+			ArrayList plann_mine = planned.GetGraph();
 			// Remove current block, if such.
 			if (ongoing == null) {
 				// The planned graph alternates vertex, edge, vertex, so more than one entry means
 				// at least one edge is still left to take.
 				if (plann_mine.Count > 1) {
 					ongoing = popFirst(plann_mine);
-					block_length = math.diff(ongoing.begin.coord, ongoing.end.coord);
+					block_length = math.Diff(ongoing.begin.coord, ongoing.end.coord);
 					remaining = block_length;
 				}
 				else {
@@ -536,7 +536,7 @@ namespace DriveDevelopment
 				double prop = (block_length-remaining)/block_length;
 				// Example: a 10 m block with 6 m still remaining gives prop = (10-6)/10 = 0.4, so
 				// the temporary vertex sits 40% of the way from begin to end.
-				double[] b = math.centrePoint(ongoing.begin.coord, ongoing.end.coord, prop);
+				double[] b = math.CentrePoint(ongoing.begin.coord, ongoing.end.coord, prop);
 				Vertex v = new Vertex(b);
 				insertVirtual(v);
 			}
@@ -547,7 +547,7 @@ namespace DriveDevelopment
 				if (advance > remaining) {
 					// Example: remaining 3 m and advance 5 m closes this block and recurses with 2
 					// m into the next planned block.
-					return excavate(advance - remaining);
+					return Excavate(advance - remaining);
 				}
 			}
 			return true;
@@ -556,10 +556,10 @@ namespace DriveDevelopment
 		/// <summary>
 		/// Completes the opened tunnel.
 		/// </summary>
-		public void complete() {
+		public void Complete() {
 			// Move rest of the graph in plann to the completed section
-			ArrayList compl_mine = completed.getGraph();
-			ArrayList plann_mine = planned.getGraph();
+			ArrayList compl_mine = completed.GetGraph();
+			ArrayList plann_mine = planned.GetGraph();
 			if (ongoing != null) {
 				removeVirtual();
 				pushLast(compl_mine, ongoing);
@@ -590,8 +590,8 @@ namespace DriveDevelopment
 			ongoing.begin.connections.Add(p1);
 			ongoing.end.connections.Remove(ongoing);
 			ongoing.end.connections.Add(p2);
-			pushLast(completed.getGraph(), p1);
-			pushFirst(planned.getGraph(), p2);
+			pushLast(completed.GetGraph(), p1);
+			pushFirst(planned.GetGraph(), p2);
 		}
 
 		/// <summary>
@@ -599,8 +599,8 @@ namespace DriveDevelopment
 		/// is in place, otherwise it pops real edges.
 		/// </summary>
 		private void removeVirtual() {
-			Edge p1 = popLast(completed.getGraph());
-			Edge p2 = popFirst(planned.getGraph());
+			Edge p1 = popLast(completed.GetGraph());
+			Edge p2 = popFirst(planned.GetGraph());
 			ongoing.begin.connections.Remove(p1);
 			ongoing.begin.connections.Add(ongoing);
 			ongoing.end.connections.Remove(p2);
@@ -649,8 +649,8 @@ namespace DriveDevelopment
 		/// </summary>
 		/// <param name="element">The object to copy properties to, if possible</param>
 		/// <returns>The original object with updated properties</returns>
-		public override SceneElement copyTo(SceneElement element) {
-			base.copyTo(element);
+		public override SceneElement CopyTo(SceneElement element) {
+			base.CopyTo(element);
 			DevelopmentSection mine = (DevelopmentSection)element;
 			// Copy mine
 			mine.planned = null;
@@ -668,12 +668,12 @@ namespace DriveDevelopment
 		/// for this class, as defined by the implementing class.
 		/// </summary>
 		/// <returns>The next instance of development section class</returns>
-		public override SceneElement instanceOf() {
-			if (this.copySaveLoad())
-				return base.instanceOf();
+		public override SceneElement InstanceOf() {
+			if (this.CopySaveLoad())
+				return base.InstanceOf();
 			else {
 				// Get instance of this, so we can call function copyTo
-				return this.copyTo(new DevelopmentSection());
+				return this.CopyTo(new DevelopmentSection());
 			}
 		}
 

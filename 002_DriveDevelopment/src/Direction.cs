@@ -56,18 +56,18 @@ namespace DriveDevelopment
 		/// the view port GL context.
 		/// </summary>
 		/// <param name="view">View port context to display on</param>
-		public override void display(ViewPanel view) {	
+		public override void Display(ViewPanel view) {	
 
 			ArrayList sections;
 			if (this.Selected) {
-				sections = view.getGraph().getSelection().getSections();
+				sections = view.GetGraph().GetSelection().GetSections();
 			}
 			else {
-				sections = view.getGraph().getSections();
+				sections = view.GetGraph().GetSections();
 			}
 
-			GraphIterator iter = GraphIterator.depthFirstSearch();
-			if ( isRelative() ) {
+			GraphIterator iter = GraphIterator.DepthFirstSearch();
+			if ( IsRelative() ) {
 				// In relative mode the size follows the view factor, so markers keep the same
 				// screen size when zooming; e.g. 0.02 with a view factor of 0.5 gives scalar 0.04.
 				scalar = relative_size / view.getViewFactor();
@@ -77,39 +77,39 @@ namespace DriveDevelopment
 				Section section = (Section)sections[j];
 				if (section.Visible && section is DevelopmentSection) {
 				    DevelopmentSection development = (DevelopmentSection)section;
-				    lines.init();
-				    if ( show_on_subsections && development.isSegmented() ) {
-					    ArrayList sub_sections = development.getSegments();
+				    lines.Init();
+				    if ( show_on_subsections && development.IsSegmented() ) {
+					    ArrayList sub_sections = development.GetSegments();
 					    for (int k = sub_sections.Count, l = 0; l < k; l++) {
 						    // Mark open ends only
 						    DevelopmentSection sub_section = (DevelopmentSection)sub_sections[l];
 						    // A marker is drawn for every edge at the start vertex that belongs to
 						    // this section and is on no layer or a visible layer.
-						    Vertex position = sub_section.getStartpoint();
+						    Vertex position = sub_section.GetStartpoint();
 						    ArrayList graph = position.connections;
 						    for (int m = 0; m < graph.Count; m++) {
 							    Edge e = (Edge)graph[m];
-							    if ( sub_section.getGraph().Contains(e) && (e.getLayer() == null || e.getLayer().isVisible() ) ) {
-								    Vertex heading = iter.nextVertex(position, e);
+							    if ( sub_section.GetGraph().Contains(e) && (e.getLayer() == null || e.getLayer().IsVisible() ) ) {
+								    Vertex heading = iter.NextVertex(position, e);
 								    paintMarker(sub_section, position, heading);
 							    }
 						    }
 					    }
 				    }
 				    else {
-					    Vertex position = development.getStartpoint();
+					    Vertex position = development.GetStartpoint();
 					    ArrayList graph = position.connections;
 					    for (int m = 0; m < graph.Count; m++) {
 						    Edge e = (Edge)graph[m];
 						    if (!this.Selected) {
-							    if (section.contains(e) && (e.getLayer() == null || e.getLayer().isVisible()) ) {
-								    Vertex heading = iter.nextVertex(position, e);
+							    if (section.Contains(e) && (e.getLayer() == null || e.getLayer().IsVisible()) ) {
+								    Vertex heading = iter.NextVertex(position, e);
 								    paintMarker(development, position, heading);
 							    }
 						    }
 						    else {
-							    if ( section.getGraph().Contains(e) && (e.getLayer() == null || e.getLayer().isVisible() ) ) {
-								    Vertex heading = iter.nextVertex(position, e);
+							    if ( section.GetGraph().Contains(e) && (e.getLayer() == null || e.getLayer().IsVisible() ) ) {
+								    Vertex heading = iter.NextVertex(position, e);
 								    paintMarker(development, position, heading);
 							    }
 						    }
@@ -122,10 +122,10 @@ namespace DriveDevelopment
 		private void paintMarker(DevelopmentSection section, Vertex position, Vertex heading) {
 			// Undirected sections get markers both ways; directed ones get one marker, pointing
 			// back toward the start when reversed.
-			if ( !section.isDirected() || !section.isReversed() ) {
+			if ( !section.IsDirected() || !section.IsReversed() ) {
 				paintMarker(position, heading);
 			}
-			if ( !section.isDirected() || section.isReversed() ) {
+			if ( !section.IsDirected() || section.IsReversed() ) {
 				paintMarker(heading, position);
 			}
 		}
@@ -134,30 +134,30 @@ namespace DriveDevelopment
 
 			// Transform matrix for line strip
 			GL.glPushMatrix();
-			setPosition(p1, p2); // define current transformation
+			SetPosition(p1, p2); // define current transformation
 			GL.glScaled(scalar, scalar, scalar);
-			lines.drawLineStrip(def);
+			lines.DrawLineStrip(def);
 			// Pop the transformation to default state
 			GL.glPopMatrix();
 		}
 
-		private void setPosition(Vertex base_pos, Vertex direction) {
+		private void SetPosition(Vertex base_pos, Vertex direction) {
 			// The marker is placed at the midpoint of the edge, not at the start vertex.
-			double[] translation = math.centrePoint(base_pos.coord, direction.coord);
+			double[] translation = math.CentrePoint(base_pos.coord, direction.coord);
 			double[] z_axis = VectorSpace.z_axis;
-			double[] y_axis = math.neg(VectorSpace.y_axis);
-			double[] vector = math.sub(direction.coord, base_pos.coord);
-			double[] vector2D = math.project(vector, 2);
+			double[] y_axis = math.Neg(VectorSpace.y_axis);
+			double[] vector = math.Sub(direction.coord, base_pos.coord);
+			double[] vector2D = math.Project(vector, 2);
 			// The angle to the x axis is only 0 to 180 degrees, so a negative y component turns it
 			// into 360 minus that angle, covering the full turn.
-			double rotate = math.degree(math.angle(vector2D, VectorSpace.x_axis));
+			double rotate = math.Degree(math.Angle(vector2D, VectorSpace.x_axis));
 			if (vector[1] < 0) {
 				rotate = 360-rotate;
 			}
 
 			// Elevation above the horizontal plane: 90 minus the angle to the z axis, e.g. 0 for a
 			// level edge and 90 for a vertical one.
-			double tilt = 90-math.degree(math.angle(vector, z_axis));
+			double tilt = 90-math.Degree(math.Angle(vector, z_axis));
 			// Order matters: translate, then yaw about z, then tilt about negative y, so the tilt
 			// is applied in the marker's own frame.
 			GL.glTranslated(translation[0], translation[1], translation[2]);
@@ -170,7 +170,7 @@ namespace DriveDevelopment
 		/// subsections, even if main section has subsections of its own.
 		/// </summary>
 		/// <returns>True if on subsections</returns>
-		public bool displayOnSubsections() {
+		public bool DisplayOnSubsections() {
 			return show_on_subsections;
 		}
 
@@ -179,7 +179,7 @@ namespace DriveDevelopment
 		/// subsections, even if main section has subsections of its own.
 		/// </summary>
 		/// <param name="subsections">True to show on subsections</param>
-		public void displayOnSubsections(bool subsections) {
+		public void DisplayOnSubsections(bool subsections) {
 			this.show_on_subsections = subsections;
 		}
 
@@ -187,17 +187,17 @@ namespace DriveDevelopment
 		/// Returns the current colour of the direction markers.
 		/// </summary>
 		/// <returns>The current colour of the direction makers</returns>
-		public float[] getColour() {
-			return lines.getColour();
+		public float[] GetColour() {
+			return lines.GetColour();
 		}
 
 		/// <summary>
 		/// Gets the "width" of the direction marker in some views.
 		/// </summary>
 		/// <returns>The width</returns>
-		public double getSize() {
+		public double GetSize() {
 			// Fixed width is stored halved in scalar, so it is doubled back here.
-			if ( isRelative() )
+			if ( IsRelative() )
 				return this.relative_size;
 			else
 				return scalar*2;
@@ -207,7 +207,7 @@ namespace DriveDevelopment
 		/// Tells if direction marker is relative to view factor.
 		/// </summary>
 		/// <returns>True if relative</returns>
-		public bool isRelative() {
+		public bool IsRelative() {
 			// A relative size of zero or less switches to fixed size, which is how setFixedSize
 			// turns relative mode off.
 			return this.relative_size > 0;
@@ -217,16 +217,16 @@ namespace DriveDevelopment
 		/// Sets the colour of the direction markers.
 		/// </summary>
 		/// <param name="colour">An original colour</param>
-		public void setColour(float[] colour) {
-			lines.setColour(colour);
+		public void SetColour(float[] colour) {
+			lines.SetColour(colour);
 		}
 
-		public void setFixedSize(double width) {
+		public void SetFixedSize(double width) {
 			this.scalar = width/2;
 			this.relative_size = 0;
 		}
 
-		public void setRelativeSize(double width) {
+		public void SetRelativeSize(double width) {
 			this.relative_size = width;
 		}
 		

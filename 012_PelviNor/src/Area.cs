@@ -25,7 +25,7 @@ namespace PelviNor
 		/// specified coordinates sent from the parameter view.
 		/// </summary>
         /// <param name="view">ViewPanel instance where this area is to be displayed.</param>
-		public override void display(ViewPanel view)	{
+		public override void Display(ViewPanel view)	{
 			// The area is drawn only in the view where it was placed. active becomes null when the
 			// area is hidden.
 			if(view == active) {
@@ -38,12 +38,12 @@ namespace PelviNor
 				GL.glLoadIdentity();
 	
 					Line line = new Line();
-					line.setColour(this.colour);
-					line.init();
-					line.drawLine(def[0], def[1]);
-					line.drawLine(def[1], def[2]);
-					line.drawLine(def[2], def[3]);
-					line.drawLine(def[3], def[0]);
+					line.SetColour(this.colour);
+					line.Init();
+					line.DrawLine(def[0], def[1]);
+					line.DrawLine(def[1], def[2]);
+					line.DrawLine(def[2], def[3]);
+					line.DrawLine(def[3], def[0]);
 
 				GL.glPopMatrix();
 
@@ -54,7 +54,7 @@ namespace PelviNor
 		/// Method for setting bounded area line colour.
 		/// </summary>
 		/// <param name="colour">New colour vector.</param>
-		public void setColour(float[] colour) {
+		public void SetColour(float[] colour) {
 			this.colour = colour;
 		}
 		/// <summary>
@@ -63,7 +63,7 @@ namespace PelviNor
 		/// <param name="win_x">Horizontal position in window coordinates.</param>
 		/// <param name="win_y">Vertical position in window coordinates.</param>
 		/// <param name="view">ViewPanel instance this area is to be displayed in.</param>
-		public void setExtent(int win_x, int win_y, ViewPanel view) {
+		public void SetExtent(int win_x, int win_y, ViewPanel view) {
 			// dist is the offset from the anchor. With anchor (2,3) and dist (4,-1), the corners
 			// become def[1] (6,3), def[2] (6,2) and def[3] (2,2). def[1] keeps the anchor's y and
 			// def[3] keeps the anchor's x from setPosition.
@@ -84,7 +84,7 @@ namespace PelviNor
 		/// <param name="win_x">Horizontal position of the area in window coordinates.</param>
 		/// <param name="win_y">Vertical position of the area in window coordinates.</param>
 		/// <param name="view">ViewPanel instance where this area is to be displayed in.</param>
-		public void setPosition(int win_x, int win_y, ViewPanel view) {
+		public void SetPosition(int win_x, int win_y, ViewPanel view) {
 			double[] p = view.toOgl(win_x, win_y);
 		    // All four corners start at the pressed point with z 0, so the rectangle has zero size
 		    // until setExtent is called.
@@ -93,17 +93,17 @@ namespace PelviNor
 										new double[3]{p[0], p[1], 0},
 										new double[3]{p[0], p[1], 0}};
 			active = view;
-			setVisible(true);
+			SetVisible(true);
 		}
 		/// <summary>
         /// Makes this area visible and calls for the base method setting the boolean visible.
         /// </summary>
         /// <param name="activate">New visible value.</param>
-		public override void setVisible(bool activate) {
-			base.setVisible(activate);
-			// Hiding the area drops the view, so display() draws nothing until setPosition is
+		public override void SetVisible(bool activate) {
+			base.SetVisible(activate);
+			// Hiding the area drops the view, so Display() draws nothing until setPosition is
 			// called again.
-			if(!this.isVisible())
+			if(!this.IsVisible())
 				active = null;
 		}
 	}

@@ -31,7 +31,7 @@ namespace PelviNor {
 		public Bounds(double padding) {
 			this.padding = padding;
 			// Only the 2D form turns lighting off.
-			setLight(false);
+			SetLight(false);
 		}
 		
 		/// <summary>
@@ -79,10 +79,10 @@ namespace PelviNor {
 		/// <summary>
 		/// Draw the bounds of a whole graph.
 		/// </summary>
-		public override void display(ArrayList edges) {
+		public override void Display(ArrayList edges) {
 			Section parse = new Section(null, null);
-			parse.setGraph(edges);
-			double[][] mark = parse.getBounds();
+			parse.SetGraph(edges);
+			double[][] mark = parse.GetBounds();
 			double[] anchor = null;
 			double[] apex = null;
 			// An empty graph yields a padded box around the origin.
@@ -99,13 +99,13 @@ namespace PelviNor {
 				anchor[a] -= padding;
 				apex[a] += padding;
 			}
-			drawBounds(anchor, apex);
+			DrawBounds(anchor, apex);
 		}
 		
 		/// <summary>
 		/// Draw the bounds of an edge path.
 		/// </summary>
-		public override void display(Edge path) {
+		public override void Display(Edge path) {
 			double[] anchor = new double[]{0, 0, 0};
 			double[] apex = new double[]{0, 0, 0};
 			double[] begin = path.begin.coord;
@@ -125,13 +125,13 @@ namespace PelviNor {
 					apex[a] = begin[a] + padding;
 				}
 			}
-			drawBounds(anchor, apex);
+			DrawBounds(anchor, apex);
 		}
 		
 		/// <summary>
 		/// Draw the bounds of a junction.
 		/// </summary>
-		public override void display(Vertex gate) {
+		public override void Display(Vertex gate) {
 			// Eight corners, three values each; the index bits choose x, y and z in that order,
 			// low or high.
 			double[] bounds = new double[]{
@@ -149,17 +149,17 @@ namespace PelviNor {
 				gate.coord[1] + padding, gate.coord[2] + padding
 			};
 			
-			drawBounds(bounds);
+			DrawBounds(bounds);
 		}
 		
 		/// <summary>
 		/// Draw a list of vertices
 		/// </summary>
-		public override void drawList(ArrayList list) {
+		public override void DrawList(ArrayList list) {
 			// List should have two objects in it - anchor and apex.
 			double[] anchor = ((Vertex) list[0]).coord;
 			double[] apex = ((Vertex) list[1]).coord;
-			drawBounds(anchor, apex);
+			DrawBounds(anchor, apex);
 		}
 		
 		
@@ -180,13 +180,13 @@ namespace PelviNor {
 		/// will be stored and re-drawn periodically until something else
 		/// happens.
 		/// </summary>
-		public override ArrayList generateList(ArrayList edges) {
+		public override ArrayList GenerateList(ArrayList edges) {
 			ArrayList control = new ArrayList();
 			
 			// Reuses the section calculation class, for ease
 			Section parse = new Section(null, null);
-			parse.setGraph(edges);
-			double[][] mark = parse.getBounds();
+			parse.SetGraph(edges);
+			double[][] mark = parse.GetBounds();
 			// Unlike display, this has no guard for a graph with no bounds.
 			double[] anchor = mark[0];
 			double[] apex = mark[1];
@@ -209,14 +209,14 @@ namespace PelviNor {
 		/// <summary>
 		/// Given the eight corner vertices of a cuboid, draw the bounds object.
 		/// </summary>
-		protected void drawBounds(double[] vertices) {
+		protected void DrawBounds(double[] vertices) {
 			// Corner index n starts at value n * 3 in the flat array.
-			drawFace(vertices, new int[]{0, 1, 3, 2});
-			drawFace(vertices, new int[]{1, 5, 7, 3});
-			drawFace(vertices, new int[]{4, 6, 7, 5});
-			drawFace(vertices, new int[]{0, 2, 6, 4});
-			drawFace(vertices, new int[]{0, 4, 5, 1});
-			drawFace(vertices, new int[]{2, 3, 7, 6});
+			DrawFace(vertices, new int[]{0, 1, 3, 2});
+			DrawFace(vertices, new int[]{1, 5, 7, 3});
+			DrawFace(vertices, new int[]{4, 6, 7, 5});
+			DrawFace(vertices, new int[]{0, 2, 6, 4});
+			DrawFace(vertices, new int[]{0, 4, 5, 1});
+			DrawFace(vertices, new int[]{2, 3, 7, 6});
 			
 			GL.glBegin(GL.GL_LINES);
 			// These four lines join each corner to the one diagonally opposite.
@@ -234,7 +234,7 @@ namespace PelviNor {
 		/// <summary>
 		/// Draw a single preset face from a cuboid.
 		/// </summary>
-		protected void drawFace(double[] vertices, int[] face) {
+		protected void DrawFace(double[] vertices, int[] face) {
 			GL.glBegin(GL.GL_LINE_LOOP);
 			for (int f = 0; f < face.Length; f++) {
 				int v = face[f] * 3;
@@ -246,7 +246,7 @@ namespace PelviNor {
 		/// <summary>
 		/// Given two sets of coordinates, draw the bounds of a cuboid.
 		/// </summary>
-		protected void drawBounds(double[] anchor, double[] extent) {
+		protected void DrawBounds(double[] anchor, double[] extent) {
 			// Pairs of vertices make twelve separate segments, one per cuboid edge.
 			GL.glBegin(GL.GL_LINES);
 			GL.glVertex3d(anchor[0], anchor[1], anchor[2]);

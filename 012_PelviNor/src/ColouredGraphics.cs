@@ -88,7 +88,7 @@ namespace PelviNor
 		/// <summary>
 		/// Initialises OpenGL with properties relevant to this object.
 		/// </summary>
-		public virtual void init() {
+		public virtual void Init() {
 			// Lights:
 			if(lighting) GL.glEnable(GL.GL_LIGHTING);
 			else GL.glDisable(GL.GL_LIGHTING);
@@ -106,7 +106,7 @@ namespace PelviNor
 			}				
 
 			// Colour:
-			if(colour != null) display(colour);
+			if(colour != null) Display(colour);
 		}
 
 		/// <summary>
@@ -114,7 +114,7 @@ namespace PelviNor
 		/// blending or regular drawing.
 		/// </summary>
 		/// <param name="colour">The colour.</param>
-		public void display(float[] colour) {
+		public void Display(float[] colour) {
 			// Blending forces alpha to 0.5 and ignores the stored alpha, so colour needs only
 			// three entries here but four otherwise.
 			if(blending) 
@@ -126,7 +126,7 @@ namespace PelviNor
 		/// Determines whether or not blending is enabled.
 		/// </summary>
 		/// <returns>True if blending is enabled, false otherwise.</returns>
-		public bool blend() {
+		public bool Blend() {
 			return blending;
 		}
 
@@ -134,18 +134,18 @@ namespace PelviNor
 		/// Returns the colour of this object.
 		/// </summary>
 		/// <returns>The colour RGBA.</returns>
-		public virtual float[] getColour() {
+		public virtual float[] GetColour() {
 			return colour;
 		}
 
 		/// <summary>
 		/// Returns the colour of this object, which may be different from the
-		/// getColour() value if this object has a semi-transparent colour (i.e.
+		/// GetColour() value if this object has a semi-transparent colour (i.e.
 		/// alpha not equal to 1).
 		/// </summary>
 		/// <returns>The colour RGBA.</returns>
-		public float[] getCurrentColour() {
-			// Reads back the colour OpenGL holds now, which after display() with blending on has
+		public float[] GetCurrentColour() {
+			// Reads back the colour OpenGL holds now, which after Display() with blending on has
 			// alpha 0.5 rather than the stored one.
 			float[] colour = new float[4];
 			GL.glGetFloatv(GL.GL_CURRENT_COLOR, colour);
@@ -158,7 +158,7 @@ namespace PelviNor
 		/// <param name="base_colour">The base colour.</param>
 		/// <param name="adjustment">The amount to lighten by.</param>
 		/// <returns>The lightened colour.</returns>
-		public float[] lightenBy(float[] base_colour, float adjustment) {
+		public float[] LightenBy(float[] base_colour, float adjustment) {
 			// Only RGB is shifted and clamped to 0..1, e.g. (0.8, 0.2, 0.5) lightened by 0.3 gives
 			// (1.0, 0.5, 0.8); alpha is copied unchanged, so base_colour needs four entries.
 			int dims = 3;  // colour dimensions
@@ -179,7 +179,7 @@ namespace PelviNor
 		/// Determines whether or not lights should affect this object.
 		/// </summary>
 		/// <returns>True if lights are used in drawing this object.</returns>
-		public bool lights() {
+		public bool Lights() {
 			return lighting;
 		}
 
@@ -187,7 +187,7 @@ namespace PelviNor
 		/// Sets whether or not colour blending is used. 
 		/// </summary>
 		/// <param name="blending">True if blending is to be employed.</param>
-		public virtual void setBlend(bool blending) {
+		public virtual void SetBlend(bool blending) {
 			this.blending = blending;
 		}
 
@@ -195,7 +195,7 @@ namespace PelviNor
 		/// Sets the colour to use when drawing this object.
 		/// </summary>
 		/// <param name="colour">The RGBA colour.</param>
-		public virtual void setColour(float[] colour) {
+		public virtual void SetColour(float[] colour) {
 			this.colour = colour;
 		}
 
@@ -204,7 +204,7 @@ namespace PelviNor
 		/// </summary>
 		/// <param name="lighting">True if light should be used when drawing
 		/// this object.</param>
-		public virtual void setLight(bool lighting) {
+		public virtual void SetLight(bool lighting) {
 			this.lighting = lighting;
 		}
 

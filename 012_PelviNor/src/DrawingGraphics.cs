@@ -21,7 +21,7 @@ namespace PelviNor
 		/// <summary>
 		/// The coordinate system used for drawing.
 		/// </summary>
-		protected VectorTransforms math = VectorSpace.linearAlgebra();
+		protected VectorTransforms math = VectorSpace.LinearAlgebra();
 		#endregion
 
 		#region Constructors
@@ -82,14 +82,14 @@ namespace PelviNor
 		/// in a face, or the lower resolution triangle coordinates.
 		/// </summary>
 		/// <param name="vertices">The coordinates in the face.</param>
-		public void drawFace(double[][] vertices) {
+		public void DrawFace(double[][] vertices) {
 			int no = vertices.Length;
 			if(no < 3) return;
 			// Only the first three vertices give the normal, so the face is taken as flat and its
 			// winding sets the normal's direction.
-			if(lights()) {
+			if(Lights()) {
 				// Calculate normal if this object uses lights:
-				double[] normal = math.normal(
+				double[] normal = math.Normal(
 					vertices[0], vertices[1], vertices[2]);
 
 				// Draw the triangle:
@@ -102,16 +102,16 @@ namespace PelviNor
 				if(visible_normals) {
 					// Saves the current colour so that the red normal line does not tint the faces
 					// drawn after it.
-					float[] colours = getCurrentColour();
-					display(ViewPanel.red);
+					float[] colours = GetCurrentColour();
+					Display(ViewPanel.red);
 					// The normal is drawn from the second vertex with a length of 15 times the
 					// vector returned by math.normal.
-					drawLine(vertices[1], 
-						math.add(vertices[1], math.mul(normal, 15.0)));
-					display(colours);
+					DrawLine(vertices[1], 
+						math.Add(vertices[1], math.Mul(normal, 15.0)));
+					Display(colours);
 				}
 			} else {
-				// Draw without normal (if this type is not affected
+				// Draw without Normal (if this type is not affected
 				// by light):
 				GL.glBegin(GL.GL_TRIANGLE_FAN);
 				loopVertices(vertices);
@@ -124,7 +124,7 @@ namespace PelviNor
 		/// </summary>
 		/// <param name="from">Starting point.</param>
 		/// <param name="to">End point.</param>
-		public void drawLine(double[] from, double[] to) {
+		public void DrawLine(double[] from, double[] to) {
 			GL.glBegin(GL.GL_LINES);
 			GL.glVertex3dv(from);
 			GL.glVertex3dv(to);
@@ -135,7 +135,7 @@ namespace PelviNor
 		/// Draws a line strip between the specified points.
 		/// </summary>
 		/// <param name="vertices">The vertices.</param>
-		public void drawLineStrip(double[][] vertices) {
+		public void DrawLineStrip(double[][] vertices) {
 			GL.glBegin(GL.GL_LINE_STRIP);
 			loopVertices(vertices);
 			GL.glEnd();
@@ -145,7 +145,7 @@ namespace PelviNor
 		/// Draws a line strip between the specified points.
 		/// </summary>
 		/// <param name="vertices">The vertices.</param>
-		public void drawLineStrip(double[] vertices) {
+		public void DrawLineStrip(double[] vertices) {
 			GL.glBegin(GL.GL_LINE_STRIP);
 			// Reads a flat x,y,z array; any trailing one or two values that do not form a full
 			// point are skipped.
@@ -161,7 +161,7 @@ namespace PelviNor
 		/// Draws all objects in the list.
 		/// </summary>
 		/// <param name="list">An arraylist of objects.</param>
-		public virtual void drawList(ArrayList list) {
+		public virtual void DrawList(ArrayList list) {
 			int num = list.Count;
 			for(int i=0; i<num; i++) {
 				// Every entry must be a Graph or the cast throws; entries that are neither an Edge
@@ -169,11 +169,11 @@ namespace PelviNor
 				Graph g = (Graph)list[i];
 				if(g is Edge) {
 					Edge e = (Edge)g;
-					drawLine(e.begin.coord, e.end.coord);
+					DrawLine(e.begin.coord, e.end.coord);
 				}
 				else if (g is Face) {
 					Face f = (Face)g;
-					drawFace(f.getCoordinates());
+					DrawFace(f.getCoordinates());
 				}
 			}
 		}
@@ -195,7 +195,7 @@ namespace PelviNor
 		/// Sets whether normals are drawn or not.
 		/// </summary>
 		/// <param name="visible">if set to <c>true</c> [visible].</param>
-		public void showNormals(bool visible) {
+		public void ShowNormals(bool visible) {
 			visible_normals = visible;
 		}
 
@@ -203,7 +203,7 @@ namespace PelviNor
 		/// Returns whether normals are drawn or not.
 		/// </summary>
 		/// <returns>True if normals drawn, false otherwise.</returns>
-		public bool showingNormals() {
+		public bool ShowingNormals() {
 			return visible_normals;
 		}
 		#endregion

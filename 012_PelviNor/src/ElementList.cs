@@ -321,7 +321,7 @@ namespace PelviNor
 		{
 			for (int i=0; i < Count; ++i) 
 			{
-				if (this[i] is Vertex && ((Vertex)this[i]).isPositionedAt(point))
+				if (this[i] is Vertex && ((Vertex)this[i]).IsPositionedAt(point))
 					return (Vertex)this[i];
 			}
 			return null;

@@ -61,14 +61,14 @@ namespace PelviNor {
 		/// <summary>
 		/// Copy constructor.
 		/// </summary>
-		protected Extrusion(Extrusion extr) : this(extr.getCrossSection()) {
-			// Translucency is restored first because setOpacity(true) already turns fill on; only
+		protected Extrusion(Extrusion extr) : this(extr.GetCrossSection()) {
+			// Translucency is restored first because SetOpacity(true) already turns fill on; only
 			// an opaque source needs setFill.
-			setColour(extr.getColour());
-			if (extr.blend()) {
-				setOpacity(true);
+			SetColour(extr.GetColour());
+			if (extr.Blend()) {
+				SetOpacity(true);
 			} else if (extr.polygon) {
-				setFill(true);
+				SetFill(true);
 			}
 		}
 		
@@ -120,36 +120,36 @@ namespace PelviNor {
 		/// <summary>
 		/// Draw an edge between two vertices.
 		/// </summary>
-		public override void display(Edge e) {
+		public override void Display(Edge e) {
 			// Hidden edges are still drawn when longer than one unit.
-			if (e.isVisible() || e.longerThan(1.0, true)) {
+			if (e.IsVisible() || e.longerThan(1.0, true)) {
 				double[] prec = preceding(e);
 				double[] b = e.begin.coord;
 				double[] prev = null;
 				// A reference comparison: preceding returns the begin coordinate itself when no
 				// edge comes before, which marks an open start.
 				if (b != prec) {
-					prev = math.sub(b, prec);
+					prev = math.Sub(b, prec);
 					// Direction vectors are projected to two dimensions so the join turns only
 					// about the vertical axis.
-					prev = math.project(prev, 2);
-					prev = math.normalise(prev);
+					prev = math.Project(prev, 2);
+					prev = math.Normalise(prev);
 				}
 				
 				double[] e1 = e.end.coord;
 				double[] next = subsequent(e);
 				double[] nxt = null;
 				if (e1 != next) {
-					nxt = math.sub(next, e1);
-					nxt = math.project(nxt, 2);
-					nxt = math.normalise(nxt);
+					nxt = math.Sub(next, e1);
+					nxt = math.Project(nxt, 2);
+					nxt = math.Normalise(nxt);
 				}
 				
-				double[] curr = math.sub(e1, b);
+				double[] curr = math.Sub(e1, b);
 				// An edge with no neighbours keeps its full 3D direction unnormalised.
 				if ((prev != null) || (nxt != null)) {
-					curr = math.project(curr, 2);
-					curr = math.normalise(curr);
+					curr = math.Project(curr, 2);
+					curr = math.Normalise(curr);
 				}
 				
 				double[] turnL = orthogonalVector(prev, curr);
@@ -158,19 +158,19 @@ namespace PelviNor {
 				double[][] area2 = crossSection(e1, turnR);
 				// An open end is capped; the start cap is reversed so both caps face outward.
 				if (prev == null) {
-					drawProfile(invert(area1));
+					DrawProfile(Invert(area1));
 				}
 				if (nxt == null) {
-					drawProfile(area2);
+					DrawProfile(area2);
 				}
-				drawIntermediate(area1, area2);
+				DrawIntermediate(area1, area2);
 			}
 		}
 		
 		/// <summary>
 		/// Draw a junction between three edges.
 		/// </summary>
-		public override void display(Vertex v) {
+		public override void Display(Vertex v) {
 			// Exactly two connections form a bend drawn as one mitred profile; any other count
 			// draws one upright profile per visible edge.
 			int ccount = v.connections.Count;
@@ -180,29 +180,29 @@ namespace PelviNor {
 				double[] end = connecting(v, 1);
 				double[] prev = null;
 				if (begin != join) {
-					prev = math.normalise(math.sub(join, begin));
+					prev = math.Normalise(math.Sub(join, begin));
 				}
 				double[] next = null;
 				if (end != join) {
-					next = math.normalise(math.sub(end, join));
+					next = math.Normalise(math.Sub(end, join));
 				}
 				double[] turn = orthogonalVector(prev, next);
 				double[][] area = crossSection(join, turn);
-				drawProfile(area);
+				DrawProfile(area);
 				
 			} else {
 				for (int n = 0; n < ccount; n++) {
 					Edge e = (Edge) v.connections[n];
-					if (e.isVisible()) {
+					if (e.IsVisible()) {
 						double[] a1 = connecting(v, n);
 						double[] a2 = v.coord;
 						// Every profile is placed at the junction itself, oriented by that edge's
 						// direction.
 						double[] align = v.coord;
 						double[] turn = orthogonalVector(
-									math.sub(a2, a1), null);
+									math.Sub(a2, a1), null);
 						double[][] area = crossSection(align, turn);
-						drawProfile(area);
+						DrawProfile(area);
 					}
 				}
 			}
@@ -212,7 +212,7 @@ namespace PelviNor {
 		/// Draw a composite object, consisting of an extrusion per edge, and
 		/// a vertical join between each edge, composed of minimal face pairs.
 		/// </summary>
-		public override void drawList(ArrayList list) {
+		public override void DrawList(ArrayList list) {
 			int lcount = list.Count;
 			// The list holds faces in start/end pairs as built by generateList, so its length must
 			// be even.
@@ -220,13 +220,13 @@ namespace PelviNor {
 				Face faceL = (Face) list[n];
 				// A predecessor on a face marks an end cap to draw before the side walls.
 				if (faceL.predecessor != null) {
-					drawProfile(((Face) faceL.predecessor).getCoordinates());
+					DrawProfile(((Face) faceL.predecessor).getCoordinates());
 				}
 				Face faceR = (Face) list[n + 1];
 				if (faceR.predecessor != null) {
-					drawProfile(((Face) faceR.predecessor).getCoordinates());
+					DrawProfile(((Face) faceR.predecessor).getCoordinates());
 				}
-				drawIntermediate(faceL.getCoordinates(),
+				DrawIntermediate(faceL.getCoordinates(),
 							faceR.getCoordinates());
 			}
 		}
@@ -246,7 +246,7 @@ namespace PelviNor {
 			Extrusion extr = (Extrusion) profile;
 			int align = enclosure.Length;
 			// Comparison covers fill, blend and every cross-section vertex, but not colour.
-			if ((extr.polygon != polygon) || (extr.blend() != blend()) ||
+			if ((extr.polygon != polygon) || (extr.Blend() != Blend()) ||
 						(extr.enclosure.Length != align)) {
 				return false;
 			}
@@ -263,35 +263,35 @@ namespace PelviNor {
 		/// Split an edge graphic into a vertically connected series of
 		/// joint edges, each comprising two faces of minimal edges.
 		/// </summary>
-		public override ArrayList generateList(ArrayList edges) {
+		public override ArrayList GenerateList(ArrayList edges) {
 			ArrayList list = new ArrayList();
 			int ecount = edges.Count;
 			for (int n = 0; n < ecount; n++) {
 				if (edges[n] is Edge) {
 					Edge e = (Edge) edges[n];
-					if (e.isVisible()) {
+					if (e.IsVisible()) {
 						double[] prec = preceding(e);
 						double[] b = e.begin.coord;
 						double[] prev = null;
 						if (b != prec) {
-							prev = math.sub(b, prec);
-							prev = math.project(prev, 2);
-							prev = math.normalise(prev);
+							prev = math.Sub(b, prec);
+							prev = math.Project(prev, 2);
+							prev = math.Normalise(prev);
 						}
 						
 						double[] e1 = e.end.coord;
 						double[] next = subsequent(e);
 						double[] nxt = null;
 						if (e1 != next) {
-							nxt = math.sub(next, e1);
-							nxt = math.project(nxt, 2);
-							nxt = math.normalise(nxt);
+							nxt = math.Sub(next, e1);
+							nxt = math.Project(nxt, 2);
+							nxt = math.Normalise(nxt);
 						}
 						
-						double[] curr = math.sub(e1, b);
+						double[] curr = math.Sub(e1, b);
 						if ((prev != null) || (nxt != null)) {
-							curr = math.project(curr, 2);
-							curr = math.normalise(curr);
+							curr = math.Project(curr, 2);
+							curr = math.Normalise(curr);
 						}
 						
 						double[] turnL = orthogonalVector(prev, curr);
@@ -303,7 +303,7 @@ namespace PelviNor {
 						list.Add(face);
 						if (prev == null) {
 							face.predecessor = Face.createFromCoordinates(
-										invert(area1));
+										Invert(area1));
 						}
 						face = Face.createFromCoordinates(area2);
 						list.Add(face);
@@ -321,7 +321,7 @@ namespace PelviNor {
 		/// <summary>
 		/// Get the cross-section of the extrusion.
 		/// </summary>
-		public Vertex[] getCrossSection() {
+		public Vertex[] GetCrossSection() {
 			return enclosure;
 		}
 		
@@ -332,22 +332,22 @@ namespace PelviNor {
 		/// <summary>
 		/// Set the polygon filling of the extrusion.
 		/// </summary>
-		public void setFill(bool solid_polygon) {
+		public void SetFill(bool solid_polygon) {
 			polygon = solid_polygon;
 			// Lighting follows fill, and setting fill always clears blending.
-			setLight(solid_polygon);
-			setBlend(false);
+			SetLight(solid_polygon);
+			SetBlend(false);
 		}
 		
 		/// <summary>
 		/// Set the opacity of the extrusion.  False by default
 		/// any translucent setting will include polygon filling.
 		/// </summary>
-		public void setOpacity(bool translucent) {
+		public void SetOpacity(bool translucent) {
 			if (translucent) {
-				setFill(translucent);
+				SetFill(translucent);
 			}
-			setBlend(translucent);
+			SetBlend(translucent);
 		}
 		
 	//----------------------------------------------------
@@ -359,25 +359,25 @@ namespace PelviNor {
 		/// </summary>
 		private double[] orthogonalVector(double[] v1, double[] v2) {
 			if (v1 == null) {
-				return math.orthogonal(VectorSpace.z_axis, v2);
+				return math.Orthogonal(VectorSpace.z_axis, v2);
 			} else if (v2 == null) {
-				return math.orthogonal(VectorSpace.z_axis, v1);
+				return math.Orthogonal(VectorSpace.z_axis, v1);
 			}
-			double[] v = math.add(v1, v2);
+			double[] v = math.Add(v1, v2);
 			// Nearly opposite directions sum to almost zero, so the mitre cannot be found and the
 			// first direction is used.
-			if (math.abs(v) < 0.1) {
-				return math.orthogonal(VectorSpace.z_axis, v1);
+			if (math.Abs(v) < 0.1) {
+				return math.Orthogonal(VectorSpace.z_axis, v1);
 			}
-			v = math.normalise(v);
+			v = math.Normalise(v);
 			
 			// same angle between both vectors...
-			double angle = math.angle(v1, v);
+			double angle = math.Angle(v1, v);
 			// the scale required for the other vectors...
 			double scale = 1.0 / Math.Cos(angle);
 			
-			v = math.orthogonal(VectorSpace.z_axis, v);
-			v = math.mul(v, scale);
+			v = math.Orthogonal(VectorSpace.z_axis, v);
+			v = math.Mul(v, scale);
 			return v;
 		}
 		
@@ -390,7 +390,7 @@ namespace PelviNor {
 			for (int n = 0; n < ecount; n++) {
 				// Each cross-section vertex is mapped from profile space onto the plane given by
 				// ortho and the up vector, placed at point.
-				area[n] = math.unproject(enclosure[n].coord,
+				area[n] = math.Unproject(enclosure[n].coord,
 							ortho, upvector, point);
 			}
 			return area;
@@ -400,7 +400,7 @@ namespace PelviNor {
 		/// Invert a set of vertex coordinates by swapping the first for the
 		/// last, the second for the last but one, etc.
 		/// </summary>
-		protected double[][] invert(double[][] vertices) {
+		protected double[][] Invert(double[][] vertices) {
 			int vcount = vertices.Length;
 			double[][] areai = new double[vcount][];
 			for (int n = 0; n < vcount; n++) {
@@ -416,11 +416,11 @@ namespace PelviNor {
 		/// Draw an extrusion given an cross-section area of vertices in the
 		/// X/Z plane.
 		/// </summary>
-		protected void drawProfile(double[][] vertices) {
+		protected void DrawProfile(double[][] vertices) {
 			if (polygon) {
-				drawFace(vertices);
+				DrawFace(vertices);
 			} else {
-				drawLineStrip(vertices);
+				DrawLineStrip(vertices);
 			}
 		}
 		
@@ -429,30 +429,30 @@ namespace PelviNor {
 		/// X/Z plane.  Square off the profile by connecting each corresponding
 		/// vertex.
 		/// </summary>
-		protected void drawIntermediate(double[][] area1, double[][] area2) {
+		protected void DrawIntermediate(double[][] area1, double[][] area2) {
 			int vcount = area1.Length;
 			if (polygon) {
 				// peng trails n by one and starts at the last vertex, so the final quad closes the
 				// loop back to the first vertex.
 				int peng = vcount - 1;
 				for (int n = 0; n < vcount; n++) {
-					drawFace(new double[][]{
+					DrawFace(new double[][]{
 						area1[peng], area1[n], area2[n], area2[peng]});
 					peng = n;
 				}
 				// Save the colour at the moment, shade edges slightly lighter
-				float[] save = getCurrentColour();
+				float[] save = GetCurrentColour();
 				// Outlines are drawn ten percent lighter so they stand out against the filled
 				// faces, then the saved colour is restored.
-				float[] edges = lightenBy(save, 10f / 100);
-				display(edges);
-				drawLineStrip(area1);
-				drawLineStrip(area2);
-				display(save);
+				float[] edges = LightenBy(save, 10f / 100);
+				Display(edges);
+				DrawLineStrip(area1);
+				DrawLineStrip(area2);
+				Display(save);
 				
 			} else {
 				for (int c = 0; c < vcount; c++) {
-					drawLine(area1[c], area2[c]);
+					DrawLine(area1[c], area2[c]);
 				}
 			}
 		}
@@ -462,10 +462,10 @@ namespace PelviNor {
 		/// </summary>
 		private void drawSolid(double[][] area1, double[][] area2) {
 			int len = area1.Length;
-			drawLineStrip(area1);
-			drawLineStrip(area2);
+			DrawLineStrip(area1);
+			DrawLineStrip(area2);
 			for (int c = 0; c < len; c++) {
-				drawLine(area1[c], area2[c]);
+				DrawLine(area1[c], area2[c]);
 			}
 		}
 	}

@@ -43,7 +43,7 @@ namespace PelviNor
 		/// <summary>
 		/// math is created per instance and is not part of the written data.
 		/// </summary>
-		protected VectorTransforms math = VectorSpace.linearAlgebra();
+		protected VectorTransforms math = VectorSpace.LinearAlgebra();
 		
 		public Graph() 
 		{
@@ -55,7 +55,7 @@ namespace PelviNor
 		/**************************************************************
 		 * visiting
 		 **************************************************************/
-		public bool open() 
+		public bool Open() 
 		{
 			// Returns true only on the first visit; searches must call close afterwards, or the
 			// element stays marked and later searches skip it.
@@ -64,26 +64,26 @@ namespace PelviNor
 			return is_open;
 		}
 
-		public void close() { this.traversed = false; }
+		public void Close() { this.traversed = false; }
 
 		/**
 		 * Returns true if this item and it's layer should be visible.
 		 */
-		public virtual bool isEnabled() 
+		public virtual bool IsEnabled() 
 		{
 			return ((section == null || section.Visible)
-				&& (layerObj == null || layerObj.isVisible()));
+				&& (layerObj == null || layerObj.IsVisible()));
 		}
 
 		/**
 		 * Returns true if this item is visible. True by default.
 		 */
-		public bool isVisible() { return !unreal; }
+		public bool IsVisible() { return !unreal; }
 
 		/**
 		 * Sets if this item should be visible.
 		 */
-		public void setVisible(bool visible) { this.unreal = !visible; }
+		public void SetVisible(bool visible) { this.unreal = !visible; }
 
 		public virtual bool equals(Graph element) 
 		{
@@ -215,7 +215,7 @@ namespace PelviNor
 				writer.Write(this.traversed);
 				writer.Write(this.unreal);
 				// Writing also registers this element with its layer object.
-				if (this.layerObj != null) this.layerObj.addElementID(this);
+				if (this.layerObj != null) this.layerObj.AddElementID(this);
 			
 		}
 		private void Deserialize(SerializationReader reader, object context)
@@ -259,7 +259,7 @@ namespace PelviNor
 		 * because objects could exist without layers and layers could
 		 * be present in layers not in use by the model database.
 		 ***************************************************/
-		public virtual bool isDisabled() 
+		public virtual bool IsDisabled() 
 		{
 			// Only the section decides; the layer is ignored here, unlike isEnabled.
 			return (section != null && section.Disabled);

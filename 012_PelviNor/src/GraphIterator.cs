@@ -18,7 +18,7 @@ namespace PelviNor
         /// </summary>
 		public const int BREADTH_FIRST_SEARCH = 1;
 		/// <summary>
-		/// Holds the graph last given to open().
+		/// Holds the graph last given to Open().
 		/// </summary>
 		private Graph graph;
 		private ArrayList visited;
@@ -36,18 +36,18 @@ namespace PelviNor
             /// Abstract method to enqueue the specified graph to the graph state.
             /// </summary>
             /// <param name="graph">Graph to enqueue.</param>
-			public abstract void enqueue(Graph graph);
+			public abstract void Enqueue(Graph graph);
 		    /// <summary>
             /// Abstract method to dequeue first element of graph state.
             /// </summary>
             /// <returns>Fisr element of graph state.</returns>
-			public abstract Graph dequeue();
+			public abstract Graph Dequeue();
 			/// <summary>
 			/// Checks whether the element of the traversal state
 			/// are empty
 			/// </summary>
 			/// <returns>True if the state is empty</returns>
-			public abstract bool isEmpty();
+			public abstract bool IsEmpty();
 		}
 		/// <summary>
         /// Breadth-first search algorithm implementation.
@@ -64,21 +64,21 @@ namespace PelviNor
             /// Enqueue the specified graph to the graph state (queue).
             /// </summary>
             /// <param name="graph">Graph element to enqueue.</param>
-			public override void enqueue(Graph graph) {
+			public override void Enqueue(Graph graph) {
 				q.Enqueue(graph);
 			}
 		    /// <summary>
             /// Dequeues a graph from queue (status).
             /// </summary>
             /// <returns>Graph object.</returns>
-			public override Graph dequeue() {
+			public override Graph Dequeue() {
 				return (Graph)q.Dequeue();
 			}
 			/// <summary>
 			/// Checks whether the state is empty
 			/// </summary>
 			/// <returns>True if the state is empty</returns>
-			public override bool isEmpty() {
+			public override bool IsEmpty() {
 				return (q.Count == 0);
 			}
 		}
@@ -98,21 +98,21 @@ namespace PelviNor
             /// Enqueues a graph into a stack of graphs.
             /// </summary>
             /// <param name="graph"></param>
-			public override void enqueue(Graph graph) {
+			public override void Enqueue(Graph graph) {
 				q.Push(graph);
 			}
 		    /// <summary>
             /// Pops a graph from a stack of graphs.
             /// </summary>
             /// <returns>First element of stack.</returns>
-			public override Graph dequeue() {
+			public override Graph Dequeue() {
 				return (Graph)q.Pop();
 			}
 			/// <summary>
 			/// Checks whether the state is empty
 			/// </summary>
 			/// <returns>True if the state is empty</returns>
-			public override bool isEmpty() {
+			public override bool IsEmpty() {
 				return (q.Count == 0);
 			}
 		}
@@ -139,22 +139,22 @@ namespace PelviNor
             /// Prohibits enqueueing by not qriting inside the function.
             /// </summary>
             /// <param name="graph">Graph to enqueue.</param>
-			public override void enqueue(Graph graph) {
+			public override void Enqueue(Graph graph) {
 				// prohibit
 			}
 		    /// <summary>
             /// Dequeues the first element.
             /// </summary>
             /// <returns>Fisr element.</returns>
-			public override Graph dequeue() {
-				return q.dequeue();
+			public override Graph Dequeue() {
+				return q.Dequeue();
 			}
 			/// <summary>
 			/// Checks whether the state is empty
 			/// </summary>
 			/// <returns>True if the state is empty</returns>
-			public override bool isEmpty() {
-				return q.isEmpty();
+			public override bool IsEmpty() {
+				return q.IsEmpty();
 			}
 		}
 
@@ -169,13 +169,13 @@ namespace PelviNor
             /// <param name="method"></param>
             /// <param name="condition"></param>
 			public SectionFilter(Traversal method, Section condition): base(method) {
-				setCondition(condition);
+				SetCondition(condition);
 			}
 		    /// <summary>
             /// Enqueues a graph allowing only sections copped from the main sectin.
             /// </summary>
             /// <param name="graph"></param>
-			public override void enqueue(Graph graph) {
+			public override void Enqueue(Graph graph) {
 				// Vertices always pass. Edges pass only when they have no section or belong to
 				// main_section. A rejected element is closed rather than left open.
 				if( graph is Vertex
@@ -183,16 +183,16 @@ namespace PelviNor
 						  || graph.section == main_section
 					)
 				) {
-					q.enqueue(graph);
+					q.Enqueue(graph);
 				} else {
-					graph.close();
+					graph.Close();
 				}
 			}
 		    /// <summary>
             /// Sets a condition to filter.
             /// </summary>
             /// <param name="condition"></param>
-			public void setCondition(Section condition) {
+			public void SetCondition(Section condition) {
 				main_section = condition;
 			}
 		}
@@ -211,13 +211,13 @@ namespace PelviNor
             /// Enqueues the graph if it is under conditions filtered.
             /// </summary>
             /// <param name="graph"></param>
-			public override void enqueue(Graph graph) {
+			public override void Enqueue(Graph graph) {
 				if( graph is Edge
 				    || ((Vertex)graph).connections.Count <= 2
 					) {
-					q.enqueue(graph);
+					q.Enqueue(graph);
 				} else {
-					graph.close();
+					graph.Close();
 				}
 			}
 		}
@@ -250,7 +250,7 @@ namespace PelviNor
         /// <summary>
         /// Confines the pahts of graph to line.
         /// </summary>
-		public void confineToLine() {
+		public void ConfineToLine() {
 			// Each call wraps the current traversal once more. For example, confineToLine followed
 			// by confineTo gives a SectionFilter around a ForkFilter.
 			q = new ForkFilter(q);
@@ -259,11 +259,11 @@ namespace PelviNor
         /// Cinfines paths of graph to section.
         /// </summary>
         /// <param name="section"></param>
-		public void confineTo(Section section) {
+		public void ConfineTo(Section section) {
 			// When the outermost layer is already a SectionFilter, only its section is replaced
 			// and no second filter is stacked.
 			if(q is SectionFilter)
-				((SectionFilter)q).setCondition(section);
+				((SectionFilter)q).SetCondition(section);
 			else
 				q = new SectionFilter(q, section);
 		}
@@ -273,30 +273,30 @@ namespace PelviNor
 		/// traversal state
 		/// </summary>
 		/// <param name="graph">process graph</param>
-		public void open(Graph graph) {
+		public void Open(Graph graph) {
             this.graph = graph;
-			// Successors are queued only when their open() returns true, which keeps an element
+			// Successors are queued only when their Open() returns true, which keeps an element
 			// from being queued twice. The start graph is opened here for the same reason. It also
 			// goes through the filters, so a rejected start is closed and the walk is empty.
-			graph.open();
-			q.enqueue(graph);
+			graph.Open();
+			q.Enqueue(graph);
 		}
 		/// <summary>
 		/// Closes all visited elements, all elements
 		/// already but not yet visited, and the
 		/// underlined graph.
 		/// </summary>
-		public void close() {
+		public void Close() {
 			// Both processed and still-queued elements are closed, so nothing opened during the
 			// walk stays open.
 			int i, n = visited.Count;
 			for(i = 0; i < n; i++) {		// Closed visited
-				((Graph)visited[i]).close();
+				((Graph)visited[i]).Close();
 			}
 			visited.Clear();
 
-			while(!q.isEmpty()) {			// Closed the stack
-				q.dequeue().close();
+			while(!q.IsEmpty()) {			// Closed the stack
+				q.Dequeue().Close();
 			}
 		}
 		/// <summary>
@@ -305,10 +305,10 @@ namespace PelviNor
 		/// state queue.
 		/// </summary>
 		/// <returns>next graph</returns>
-		public Graph next() {
+		public Graph Next() {
 			Graph u = null;
-			if(!q.isEmpty()) {
-				u = q.dequeue();
+			if(!q.IsEmpty()) {
+				u = q.Dequeue();
 				// Successors are queued before u is recorded as visited. A stack or a queue then
 				// gives depth-first or breadth-first order.
 				enqueueSuccessor(u);
@@ -320,18 +320,18 @@ namespace PelviNor
 		/// Whether there are still more graph elements
 		/// </summary>
 		/// <returns>true if more graph elements</returns>
-		public bool hasNext() {
-			return !q.isEmpty();
+		public bool HasNext() {
+			return !q.IsEmpty();
 		}
 		/// <summary>
 		/// Run the graph iterator up to the last element.
 		/// </summary>
 		/// <returns>array of elements</returns>
-		public ArrayList run() {
+		public ArrayList Run() {
 			ArrayList elements = new ArrayList();
-			// Stops at the first null from next(), when the state is empty. The result is in visit
-			// order, and close() is still left to the caller.
-			for(Graph e = next(); e != null; e = next()) {
+			// Stops at the first null from Next(), when the state is empty. The result is in visit
+			// order, and Close() is still left to the caller.
+			for(Graph e = Next(); e != null; e = Next()) {
 				elements.Add(e);
 			}
 			return elements;
@@ -340,8 +340,8 @@ namespace PelviNor
 		/// Run graph iterator to last element
 		/// without storing the elements.
 		/// </summary>
-		public void runQuiet() {
-			for(Graph e = next(); e != null; e = next())
+		public void RunQuiet() {
+			for(Graph e = Next(); e != null; e = Next())
 				{}
 		}
 		/// <summary>
@@ -352,7 +352,7 @@ namespace PelviNor
 		/// <param name="position">background graph element</param>
 		/// <param name="direction">graph element</param>
 		/// <returns>Vertex next to direction</returns>
-		public Vertex nextVertex(Edge position, Vertex direction) {
+		public Vertex NextVertex(Edge position, Vertex direction) {
 			Vertex element = null;
 			int n = direction.connections.Count;
 			
@@ -373,7 +373,7 @@ namespace PelviNor
 					    || position.section == null
 						|| nextEdge.section.Type == position.section.Type
 					) {
-						element = nextVertex(direction, nextEdge);
+						element = NextVertex(direction, nextEdge);
 					} else {
 						element = direction;
 					}
@@ -393,14 +393,14 @@ namespace PelviNor
 		/// <param name="position">vertex</param>
 		/// <param name="direction">edge of vertex</param>
 		/// <returns>vertex</returns>
-		public Vertex nextVertex(Vertex position, Edge direction) {
+		public Vertex NextVertex(Vertex position, Edge direction) {
 			Vertex oppositeVertex = direction.opposite(position);
 			// A visible edge leads straight to its opposite vertex.
-			if(direction.isVisible())		// Directon Enabled
+			if(direction.IsVisible())		// Directon Enabled
 				return oppositeVertex;
 
 			// Direction diabled
-			Vertex adjacentVertex = nextVertex(direction, oppositeVertex);	// Direction next to end
+			Vertex adjacentVertex = NextVertex(direction, oppositeVertex);	// Direction next to end
 			if(adjacentVertex == oppositeVertex)
 				return position;		// no direction left
 			else
@@ -411,7 +411,7 @@ namespace PelviNor
 		/// is unknown because it depends on the algorithm state
 		/// </summary>
 		/// <returns>-1</returns>
-		public int size() {
+		public int Size() {
 			// Always -1, because the number of elements depends on the traversal and the filters.
 			return -1;
 		}
@@ -422,10 +422,10 @@ namespace PelviNor
 		private void enqueueSuccessor(Graph u) {
 			if(u is Edge) {
 				Edge edge = (Edge)u;
-				if(edge.begin.open())
-					q.enqueue(edge.begin);
-				if(edge.end.open())
-					q.enqueue(edge.end);
+				if(edge.begin.Open())
+					q.Enqueue(edge.begin);
+				if(edge.end.Open())
+					q.Enqueue(edge.end);
 			} else {
 				Vertex vertex = (Vertex)u;
 				// Connections that are not Edge objects are ignored.
@@ -433,8 +433,8 @@ namespace PelviNor
 					object obj = vertex.connections[i];
 					if(obj is Edge) {
 						Edge edge = (Edge)obj;
-						if(edge.open())
-							q.enqueue(edge);
+						if(edge.Open())
+							q.Enqueue(edge);
 					}
 				}
 			}
@@ -448,7 +448,7 @@ namespace PelviNor
 		/// depth-first.
         /// </summary>
         /// <returns></returns>
-		public static GraphIterator depthFirstSearch() {
+		public static GraphIterator DepthFirstSearch() {
 		    return new GraphIterator(DEPTH_FIRST_SEARCH);
 		}
         /// <summary>
@@ -459,7 +459,7 @@ namespace PelviNor
         /// breadth-first.
         /// </summary>
         /// <returns></returns>
-		public static GraphIterator breadthFirstSearch() {
+		public static GraphIterator BreadthFirstSearch() {
 		    return new GraphIterator(BREADTH_FIRST_SEARCH);
 		}
 	}

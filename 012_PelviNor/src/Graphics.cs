@@ -58,12 +58,12 @@ namespace PelviNor
 		/// Visualizes the specified scene element.
 		/// </summary>
 		/// <param name="element">The element to draw.</param>
-		public abstract void display(SceneElement element);
+		public abstract void Display(SceneElement element);
 
 		/// <summary>
 		/// Turning the cache off discards it, and turning it on always starts an empty list.
 		/// </summary>
-		public void activateCache(bool activate) {
+		public void ActivateCache(bool activate) {
 			drawing_cache = (activate ? new ArrayList() : null );
 		}
 
@@ -74,7 +74,7 @@ namespace PelviNor
 		/// method, whereafter it is initialised.
 		/// </summary>
 		/// <returns>An initialised instance of the current type.</returns>
-		public virtual Graphics instanceOf()
+		public virtual Graphics InstanceOf()
 		{
 			// The copy is shallow, so drawing_cache and any array fields are shared with the
 			// original until a subclass replaces them.
@@ -84,7 +84,7 @@ namespace PelviNor
 		/// <summary>
 		/// Invalidates the current grahics (force redraw in next display).
 		/// </summary>
-		public virtual void invalidate() { }
+		public virtual void Invalidate() { }
 
 		public virtual void SerializeOwnedData(SerializationWriter writer, 
 			object context) 

@@ -115,10 +115,10 @@ namespace PelviNor
       /// with positions of elements as we zoom in and out.
       /// </summary>
       /// <param name="view">The view panel object that we are reading information from.</param>
-      override public void display(ViewPanel view) {
+      override public void Display(ViewPanel view) {
 			Line line = new Line();
-			line.setColour(this.colour);
-			line.init();
+			line.SetColour(this.colour);
+			line.Init();
 			// The default axes are X horizontal, Y vertical and Z as depth. Each case remaps the
 			// axes so that the grid lies in the plane facing the chosen view.
 			int horisontal_axis = 0, vertical_axis = 1, depth_axis = 2;
@@ -147,7 +147,7 @@ namespace PelviNor
 					if (this.absolute_size) {
 						OpenGL.GL.glLoadIdentity();
 						view.applyZoom();
-						OpenGL.GL.glMultMatrixd(view.getView().getRotation());
+						OpenGL.GL.glMultMatrixd(view.getView().GetRotation());
 						this.rotateGridPlane((ProjectionEnum) g, horisontal_axis, vertical_axis, depth_axis, direction);
 						float[] level = new float[]{0f,0f,0f};
 						level[depth_axis] = -1*direction[depth_axis];
@@ -203,7 +203,7 @@ namespace PelviNor
 		/// Access the point around which the grid is centred.
 		/// </summary>
 		/// <returns>The point representing the grid's centre.</returns>
-		public double[] getCentre() {
+		public double[] GetCentre() {
 			return grid_centre;
 		}
 
@@ -211,7 +211,7 @@ namespace PelviNor
       /// Access the colour of this grid.
       /// </summary>
       /// <returns>The current colour of this grid.</returns>
-      public float[] getColour() {
+      public float[] GetColour() {
          return this.colour;
       }
 
@@ -219,7 +219,7 @@ namespace PelviNor
 		/// Access the ground level of grid.
 		/// </summary>
 		/// <returns>The level at which the centre of the grid is drawn.</returns>
-		public double getGround() {
+		public double GetGround() {
 			return ground_level;
 		}
 
@@ -227,7 +227,7 @@ namespace PelviNor
 		/// Access the distance between the lines in the grid.
 		/// </summary>
 		/// <returns>The distance between grid lines.</returns>
-		public int getLineInterval() {
+		public int GetLineInterval() {
 			return grid_line_interval;
 		}
 
@@ -235,13 +235,13 @@ namespace PelviNor
 		/// Access the size of the grid.
 		/// </summary>
 		/// <returns>The size of the grid.</returns>
-		public int getSize() {
+		public int GetSize() {
 			return grid_size;
 		}
 
 		/// <summary>Determine whether the grid resizes automatically.</summary>
 		/// <returns>Whether the grid has auto resizing on.</returns>
-		public bool isAutoSize() {
+		public bool IsAutoSize() {
 			return auto_size;
 		}
 
@@ -250,7 +250,7 @@ namespace PelviNor
 		/// </summary>
 		/// <param name="background">The background in question.</param>
 		/// <returns>true if there this grid to be displayed with the given background.</returns>
-		public bool isVisible(ProjectionEnum background) {
+		public bool IsVisible(ProjectionEnum background) {
 			return visible_grid[(int) background];
 		}
 
@@ -258,7 +258,7 @@ namespace PelviNor
 		/// Define the point about which the centre of the grid is drawn.
 		/// </summary>
 		/// <param name="grid_centre">The point representing the grid's centre.</param>
-		public void setCentre(double[] grid_centre) {
+		public void SetCentre(double[] grid_centre) {
 			this.grid_centre = grid_centre;
 		}
 
@@ -266,7 +266,7 @@ namespace PelviNor
 		/// Set the colour of this grid.
 		/// </summary>
 		/// <param name="colour">The new colour of this grid.</param>
-		public void setColour(float[] colour) {
+		public void SetColour(float[] colour) {
 			this.colour = colour;
 		}
 
@@ -276,7 +276,7 @@ namespace PelviNor
 		/// </summary>
 		/// <param name="drawing_extent">The bounds to the drawing.</param>
 		/// <param name="drawing_centre">The centre of the drawing.</param>
-		public void setGridPlane(double drawing_extent, double[] drawing_centre)
+		public void SetGridPlane(double drawing_extent, double[] drawing_centre)
 		{
 			// The grid is 25% larger than the drawing, and the interval gives about 20 lines
 			// across it. Example: an extent of 400 gives a size of 500, an interval of 25 and a
@@ -297,7 +297,7 @@ namespace PelviNor
 		/// Define the depth of the grid in orthogonal views.
 		/// </summary>
 		/// <param name="ground_level">The irrelevant depth for orthogonal views.</param>
-		public void setGround(double ground_level) {
+		public void SetGround(double ground_level) {
 			this.ground_level = ground_level;
 		}
 
@@ -306,7 +306,7 @@ namespace PelviNor
 		/// </summary>
 		/// <param name="grid_size">The size of the grid.</param>
 		/// <param name="grid_line_interval">The distance between grid lines.</param>
-		public void setSize(int grid_size, int grid_line_interval) {
+		public void SetSize(int grid_size, int grid_line_interval) {
 			this.grid_size = grid_size;
 			this.grid_line_interval = grid_line_interval; 
 		}
@@ -315,7 +315,7 @@ namespace PelviNor
 		/// Turn automatic resizing on or off.
 		/// </summary>
 		/// <param name="auto_size">Whether the grid should resize with zooming changes.</param>
-		public void setSize(bool auto_size) {
+		public void SetSize(bool auto_size) {
 			this.auto_size = auto_size;
 		}
 
@@ -325,7 +325,7 @@ namespace PelviNor
 		/// </summary>
 		/// <param name="background">The background in question.</param>
 		/// <param name="visible">true if the background is to contain this grid, false if not.</param>
-		public void setVisible(ProjectionEnum background, bool visible) {
+		public void SetVisible(ProjectionEnum background, bool visible) {
 			// background must be below visible_grid.Length, which is 8 unless the grid was loaded
 			// from saved data; otherwise this line throws.
 			visible_grid[(int) background] = visible;

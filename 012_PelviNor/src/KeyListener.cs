@@ -9,8 +9,8 @@ namespace PelviNor
 	/// </summary>
 	public interface KeyListener
 	{
-        void keyPressed(object sender, KeyEventArgs e);
-        void keyPressed(object sender, KeyPressEventArgs e);
-        void setActiveKeys(CommandKeySet active_keys);
+        void KeyPressed(object sender, KeyEventArgs e);
+        void KeyPressed(object sender, KeyPressEventArgs e);
+        void SetActiveKeys(CommandKeySet active_keys);
 	}
 }

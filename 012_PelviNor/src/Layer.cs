@@ -14,8 +14,8 @@ namespace PelviNor
 
 		public Layer() 
 		{
-			setName("New layer");
-			setVisible(true);
+			SetName("New layer");
+			SetVisible(true);
 		}
 
 		#region ISerializable members 
@@ -122,7 +122,7 @@ namespace PelviNor
 
 		#endregion
 
-		public void addElementID(Graph element) 
+		public void AddElementID(Graph element) 
 		{
 			// The list is created on first use.
 			if (elements == null) 
@@ -134,22 +134,22 @@ namespace PelviNor
 		}
 	
 
-		public string getName() 
+		public string GetName() 
 		{
 			return name;
 		}
 
-		public bool isVisible()
+		public bool IsVisible()
 		{
 			return visible; 
 		}
 
-		public void setName(string name) 
+		public void SetName(string name) 
 		{
 			this.name = name;
 		}
 
-		public void setVisible(bool visible)
+		public void SetVisible(bool visible)
 		{
 			this.visible = visible;
 		}

@@ -15,7 +15,7 @@ namespace PelviNor {
 		/// </summary>
 		public Line() {
             // Lighting is turned off so the lines are drawn in their flat colour.
-            this.setLight(false);
+            this.SetLight(false);
 		}
 
 		/// <summary>
@@ -68,17 +68,17 @@ namespace PelviNor {
 		/// Plot a line between the end points of the given edge.
 		/// </summary>
 		/// <param name="graph">The graph element then becomes the destination plane for the element.</param>
-		override public void display(Edge graph) {
-			this.drawLine(graph.begin.coord, graph.end.coord);
+		override public void Display(Edge graph) {
+			this.DrawLine(graph.begin.coord, graph.end.coord);
 		}
 
 		/// <summary>
 		/// Plot a line at the position of the given vertex.
 		/// </summary>
 		/// <param name="graph">The graph element then becomes the destination plane for the element.</param>
-		override public void display(Vertex graph) {
+		override public void Display(Vertex graph) {
 			// A vertex is drawn as a line of zero length from the point to itself.
-			this.drawLine(graph.coord, graph.coord);
+			this.DrawLine(graph.coord, graph.coord);
 		}
 
 		/// <summary>
@@ -98,7 +98,7 @@ namespace PelviNor {
 		/// </summary>
 		/// <param name="edges">A set of edges to choose from.</param>
 		/// <returns>A subset of the edges appropriate for this view type.</returns>
-		override public ArrayList generateList(ArrayList edges) {
+		override public ArrayList GenerateList(ArrayList edges) {
 			ArrayList list = new ArrayList();
 			for (int i = 0, count = edges.Count; i < count; i++) {
 				// Only Edge items are kept; vertices and other kinds of item are dropped, and the

@@ -78,28 +78,28 @@ namespace PelviNor
 		/// <summary>
 		/// This method visualizes the block.
 		/// </summary>
-		public override void display(SceneElement element) 
+		public override void Display(SceneElement element) 
 		{
 			// The element must be a LoadingObject or the cast throws.
 			LoadingObject loading_block = (LoadingObject)element;
-			DrawingGraphics graphics = getGraphics();
+			DrawingGraphics graphics = GetGraphics();
 
 			// Unlike in the base class, a cast from DisplayGraphics to DrawingGraphics is assumed
 			// here.
-			graphics.init();
-			graphics.display(getColour());
+			graphics.Init();
+			graphics.Display(GetColour());
 			// The triangle outline is drawn at full size before the scale is applied.
-			graphics.drawLineStrip(foundation);
-			if (loading_block.getLoad() > 0) 
+			graphics.DrawLineStrip(foundation);
+			if (loading_block.GetLoad() > 0) 
 			{
-				double fill = loading_block.getFillLevel();
+				double fill = loading_block.GetFillLevel();
 				// The scale multiplies the current matrix, which is not pushed or popped, so it
 				// stays in effect for whatever is drawn after this.
 				GL.glScaled(fill, fill, fill);
 				// Draws one edge from each corner of the triangle to the apex, all scaled by the
 				// fill level.
 				for(int i=foundation.Length, j=0; j<i; j++) {
-					graphics.drawLine(foundation[j], build[0]);
+					graphics.DrawLine(foundation[j], build[0]);
 				}
 			}
 		}

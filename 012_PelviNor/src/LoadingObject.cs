@@ -79,7 +79,7 @@ namespace PelviNor
 
 		/// <summary>Add a tonnage to this objects current load.</summary>
 		/// <param name="tonnage">The amount to add to the element.</param>
-		public void add(int tonnage) {
+		public void Add(int tonnage) {
 			// The tonnage is not checked against the capacity or for sign, so the load can go
 			// above the capacity or below zero.
 			this.load += tonnage;
@@ -89,7 +89,7 @@ namespace PelviNor
 		/// Empties the load from this Loading Object.
 		/// </summary>
 		/// <returns>The amount of load that has been removed.</returns>
-		public int empty() {
+		public int Empty() {
 			int result = this.load;
 			this.load = 0;
 			return result;
@@ -97,7 +97,7 @@ namespace PelviNor
 
 		/// <summary>Find the maximum load that this Loading Object can hold.</summary>
 		/// <returns>The amount of load that this Loading Object can hold.</returns>
-		public int getCapacity()
+		public int GetCapacity()
 		{
 			return this.capacity;
 		}
@@ -106,15 +106,15 @@ namespace PelviNor
 		/// Get the fill level between 0.0 and 1.0 which represents how full this element is.
 		/// </summary>
 		/// <returns>A value between 0.0 and 1.0 representing how full this element is.</returns>
-		public double getFillLevel() {
+		public double GetFillLevel() {
 			// The result is only between 0.0 and 1.0 while the load stays within 0 and the
 			// capacity. Example: a load of 150 with capacity 100 gives 1.5.
-			return (double) this.getLoad() / this.getCapacity();
+			return (double) this.GetLoad() / this.GetCapacity();
 		}
 
 		/// <summary>Find the current load that this Loading Object holds.</summary>
 		/// <returns>The current amount of load this Loading Object holds.</returns>
-		public int getLoad()
+		public int GetLoad()
 		{
 			return this.load;
 		}
@@ -124,15 +124,15 @@ namespace PelviNor
 		/// </summary>
 		/// <param name="tonnage">The amount to remove from the element.</param>
 		/// <returns>The tonnes successfully removed from the load.</returns>
-		public int remove(int tonnage) {
+		public int Remove(int tonnage) {
 			int result;
 			// If the request is equal to or larger than the load, everything is removed. Example:
-			// a load of 30 and remove(50) returns 30 and leaves 0.
+			// a load of 30 and Remove(50) returns 30 and leaves 0.
 			if (tonnage < this.load) {
 				result = tonnage;
 				this.load -= tonnage;
 			} else {
-				result = this.empty();
+				result = this.Empty();
 			}
 			return result;
 		}
@@ -143,9 +143,9 @@ namespace PelviNor
         /// </summary>
         /// <param name="element">The element to fill with a copy of this element.</param>
         /// <returns>The element after copying is completed.</returns>
-        public override SceneElement copyTo(SceneElement element) {
+        public override SceneElement CopyTo(SceneElement element) {
             // Only the base class state is copied; load and capacity are not copied here.
-            base.copyTo(element);
+            base.CopyTo(element);
             return element;
         }
 
@@ -154,13 +154,13 @@ namespace PelviNor
         /// If it is in reuse mode, then make an effort to use the reuse and copyFrom.
         /// </summary>
         /// <returns>A new object configured the same as this loading object.</returns>
-        public override SceneElement instanceOf() {
-            // Which path runs depends on copySaveLoad(); otherwise a fresh instance is made
+        public override SceneElement InstanceOf() {
+            // Which path runs depends on CopySaveLoad(); otherwise a fresh instance is made
             // through the protected constructor, with load 0 and capacity 100.
-            if (this.copySaveLoad()) {
-                return base.instanceOf();
+            if (this.CopySaveLoad()) {
+                return base.InstanceOf();
             } else {
-                return this.copyTo(new LoadingObject());
+                return this.CopyTo(new LoadingObject());
             }
         }
 	}

@@ -13,15 +13,15 @@ namespace PelviNor
 		private static bool console_enabled, file_enabled;
 		static public string myLog = null;
 
-		public static void enableConsole(bool enable) {
+		public static void EnableConsole(bool enable) {
 			console_enabled = enable;
 		}
 
-		public static void enableFile(bool enable) {
+		public static void EnableFile(bool enable) {
 			file_enabled = enable;
 		}
 
-		public static void writeLine(string message) {
+		public static void WriteLine(string message) {
 			if(console_enabled)
 				Console.WriteLine(message);
 		}
@@ -29,7 +29,7 @@ namespace PelviNor
 		/// <summary>
 		/// The event type is accepted but not written to the log.
 		/// </summary>
-		public static void writeLog(string message, 
+		public static void WriteLog(string message, 
 			EventLogEntryType type) 
 		{
 			if(file_enabled) {

@@ -16,22 +16,22 @@ namespace PelviNor
 		}
 
 		/// Called when mouse enters viewport if the particular listener has been registered.
-		public virtual void mouseEntered(object sender, EventArgs e) {}
+		public virtual void MouseEntered(object sender, EventArgs e) {}
 
 		/// Called when mouse leaves viewport if the particular listener has been registered.
-		public virtual void mouseExited(object sender, EventArgs e) {}
+		public virtual void MouseExited(object sender, EventArgs e) {}
 
 		/// Called when a mouse button is pressed on the viewport if the particular listener has been registered.
-		public virtual void mousePressed(object sender, MouseEventArgs e) {}
+		public virtual void MousePressed(object sender, MouseEventArgs e) {}
 
 		/// Called when a mouse button is released on the viewport if the particular listener has been registered.
-		public virtual void mouseReleased(object sender, MouseEventArgs e) {}
+		public virtual void MouseReleased(object sender, MouseEventArgs e) {}
 
 		/// Called when the mouse changes position on the viewport if the particular listener has been registered.
-		public virtual void mouseMoved(object sender, MouseEventArgs e) {}
+		public virtual void MouseMoved(object sender, MouseEventArgs e) {}
 
 		/// Called when a mouse button is clicked on the viewport if the particular listener has been registered.
-		public virtual void mouseClicked(object sender, EventArgs e) {}
+		public virtual void MouseClicked(object sender, EventArgs e) {}
 
 		/// Called when the mouse wheel is being rotated over the area and
 		/// the particular listener has been registered.

@@ -110,8 +110,8 @@ namespace PelviNor
 
 			// The position vertex and edges in the graph are flagged unsaved so they are written
 			// again with this object.
-			if (isPositioned()) {
-				space.getPosition().DataSaved = false;
+			if (IsPositioned()) {
+				space.GetPosition().DataSaved = false;
 			}
 
 			if (graph != null) 
@@ -132,9 +132,9 @@ namespace PelviNor
 
 			// Level follows the z coordinate of the resolved position unless it was fixed; this
 			// runs after references are resolved because the position vertex is only known then.
-			if (getSpace().getPosition() != null) 
+			if (getSpace().GetPosition() != null) 
             {
-                level = getSpace().getPosition().coord[2];
+                level = getSpace().GetPosition().coord[2];
             }
 
 			// If the first stored face cannot report its vertex count, the face list is dropped
@@ -153,31 +153,31 @@ namespace PelviNor
 		}
 
 		public ArrayList getFaces() { return faces; }
-		public double getLevel() 
+		public double GetLevel() 
 		{	
             // A fixed level wins over the position; an object with no position reports level 0.
             if (fixed_position) 
                 return level;
-            else if (isPositioned()) 
-                return getSpace().getPosition().coord[2];
+            else if (IsPositioned()) 
+                return getSpace().GetPosition().coord[2];
             else
                 return 0L;
 		}
 
-		public ArrayList getPosition() { return position_list; }
+		public ArrayList GetPosition() { return position_list; }
 		public VectorSpace getSpace() { return space; }
 		/// <summary>
 		/// Always false, so isPositionedAt only compares against the single position in the space.
 		/// </summary>
 		public bool isMultiplePositionObject() { return false; }
 		
-		public bool isPositioned() 
+		public bool IsPositioned() 
         {
-            return (!(getSpace().getPosition() == null));
+            return (!(getSpace().GetPosition() == null));
         }	
 		
 		
-		public bool isPositionedAt(Vertex pos) 
+		public bool IsPositionedAt(Vertex pos) 
 		{
 			// not a true check
 			if (isMultiplePositionObject()) 
@@ -190,21 +190,21 @@ namespace PelviNor
 				}
 				return false;
 			}
-			return (getSpace().getPosition()==pos);
+			return (getSpace().GetPosition()==pos);
 		}
 
-		public override void setDrawingGraphics (Graphics graphics) 
+		public override void SetDrawingGraphics (Graphics graphics) 
 		{
 			// Non-null graphics are always wrapped in ObjectGraphics unless they already are one.
 			if (graphics == null) 
 				this.graphics = null;
 			else if (!(graphics is ObjectGraphics))
 			{
-				base.setDrawingGraphics(new ObjectGraphics(graphics));
+				base.SetDrawingGraphics(new ObjectGraphics(graphics));
 			}
 			else
 			{
-				base.setDrawingGraphics(graphics);
+				base.SetDrawingGraphics(graphics);
 			}
 		}
 
@@ -212,7 +212,7 @@ namespace PelviNor
 		 * Sets a set of faces representing the surface of this object.
 		 */
 		public void setFaces(ArrayList faces) { this.faces = faces; }
-		public void setLevel(double level) 
+		public void SetLevel(double level) 
 		{ 
 			// Setting an explicit level also fixes it, so later position changes no longer move
 			// getLevel.
@@ -224,19 +224,19 @@ namespace PelviNor
 		 * fix the current level of the object (might be called after
 		 * the position has been set
 		 */
-		public void setLevel(bool fixed_position) 
+		public void SetLevel(bool fixed_position) 
 		{ 
 			this.fixed_position = fixed_position;
 			// Throws if no position is set, since the z coordinate is read from the position
 			// vertex.
-			level = getSpace().getPosition().coord[2];
+			level = getSpace().GetPosition().coord[2];
 		}
 
 		/**
 		 *	Illustrates a multiple position object. The list of positions should not
 		 *	include the first position.
 		 */
-		public void setPosition(ArrayList pos) 
+		public void SetPosition(ArrayList pos) 
 		{
 			position_list = new ArrayList();
 			// Insertion sort by z, ascending; equal z values keep input order because the loop
@@ -254,19 +254,19 @@ namespace PelviNor
 
 			// The lowest vertex becomes the object's position, and the graph holds offsets from
 			// it, e.g. z values 2 and 5 give relative z 0 and 3.
-			getSpace().setPosition((Vertex)position_list[0]);
-			setGraph(toRelative(position_list));
+			getSpace().SetPosition((Vertex)position_list[0]);
+			SetGraph(toRelative(position_list));
 		}
 
 		private ArrayList toRelative(ArrayList absolute) 
 		{
 			ArrayList rel_pos = new ArrayList();
-			double[] orig_pos = getSpace().getPosition().coord;
+			double[] orig_pos = getSpace().GetPosition().coord;
 			int len = absolute.Count;
 			for (int i=0; i<len; i++) 
 			{
 				double[] pos = ((Vertex)absolute[i]).coord;
-				double[] new_pos = math.sub(pos, orig_pos);
+				double[] new_pos = math.Sub(pos, orig_pos);
 				rel_pos.Add(new Vertex(new_pos));
 			}
 			return rel_pos;
@@ -274,21 +274,21 @@ namespace PelviNor
 
 		public void Set3DModel(ArrayList graph, ArrayList faces, bool wireframeOnly) 
 		{
-			setDrawingGraphics(new SectionGraphics(new Line()));
-			setGraph(graph);			
+			SetDrawingGraphics(new SectionGraphics(new Line()));
+			SetGraph(graph);			
 			if (!wireframeOnly) 
 			{
 				setFaces(faces);
 			}
 		}
 
-		public override SceneElement copyTo(SceneElement element) 
+		public override SceneElement CopyTo(SceneElement element) 
 		{
-			base.copyTo(element);
+			base.CopyTo(element);
 			MovingObject mo = (MovingObject)element;
 			// Graph and faces are deep-copied through binary cloning so the copy does not share
 			// vertices with this object.
-			mo.setGraph((ArrayList)Cloning.binaryClone(getGraph()));
+			mo.SetGraph((ArrayList)Cloning.binaryClone(GetGraph()));
 			if (faces != null) 
 			{
 				mo.setFaces((ArrayList)Cloning.binaryClone(getFaces()));
@@ -300,30 +300,30 @@ namespace PelviNor
 		 * standard implementation of copying for a moving object, might be overidden 
          * would be nice to extend DrawingGraphic to accept dynamic transformations
 		 *******************************************************/
-		public override SceneElement instanceOf () 
+		public override SceneElement InstanceOf () 
 		{
-			if (copySaveLoad())
-				return base.instanceOf();
+			if (CopySaveLoad())
+				return base.InstanceOf();
 			else
-				return (MovingObject)copyTo(new MovingObject());
+				return (MovingObject)CopyTo(new MovingObject());
 		}
 		
 		/*************************************************************
 		 * Set the current position where the moving object is located.
 		 * The direction characterizes where the moving object is facing
 		 **************************************************************/
-		public void setPosition (Vertex base_pos, 
+		public void SetPosition (Vertex base_pos, 
         Vertex direction, double distance) 
 		{
 			// Resets the space position, then moves base_pos along the line to direction by
 			// distance; e.g. base (0,0,0), direction (10,0,0), distance 2 would give (2,0,0) if
 			// centrePoint scales from base. A zero-length direction divides by zero.
 			VectorSpace space = getSpace();
-			space.setPosition(base_pos);
-			double[] from_to = math.sub(direction.coord,base_pos.coord);
-			double scale_to_distance = distance / math.abs(from_to);
+			space.SetPosition(base_pos);
+			double[] from_to = math.Sub(direction.coord,base_pos.coord);
+			double scale_to_distance = distance / math.Abs(from_to);
 			double[] edge_1_centre_point =
-			math.centrePoint(base_pos.coord,
+			math.CentrePoint(base_pos.coord,
 				direction.coord,
 				scale_to_distance);
 			base_pos.coord = new double[3]

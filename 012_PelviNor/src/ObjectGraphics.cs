@@ -64,39 +64,39 @@ namespace PelviNor
 		/// Then checks if the moving object has vertices and can be displayed.
 		/// </summary>
 		/// <param name="element">Element (graph) to display.</param>
-		public override void display(SceneElement element) {
+		public override void Display(SceneElement element) {
             if(element.Visible) {
 				// Every element passed here must be a MovingObject. Any other SceneElement type
 				// makes this cast throw.
 				MovingObject m = (MovingObject)element;
 			    // An object that is not positioned, or whose position is disabled, is skipped
 			    // before the matrix stack is touched.
-			    if(m.isPositioned() && m.getSpace().getPosition().isEnabled()) {
+			    if(m.IsPositioned() && m.getSpace().GetPosition().IsEnabled()) {
 				    // The push here and the pop below wrap the local transform, so the caller's
 				    // model-view matrix comes back unchanged. Both calls must stay inside this
 				    // branch.
 				    GL.glPushMatrix();
-				    applyLocalCoordinates(m.getSpace());	// Translate and rotate
+				    ApplyLocalCoordinates(m.getSpace());	// Translate and rotate
 					if(m.getFaces() == null || m.getFaces().Count == 0)	// Checks if has something to show
-						graphics.display(m);
+						graphics.Display(m);
 					else {
 						Solid face = new Solid();
 						// When the object has faces, graphics must be a SectionGraphics, or this
 						// cast throws.
-						ColouredGraphics cg = ((SectionGraphics)graphics).getGraphics();
-						float[] col = cg.getColour();
+						ColouredGraphics cg = ((SectionGraphics)graphics).GetGraphics();
+						float[] col = cg.GetColour();
 						// The faces are drawn in the base colour and the lines in a colour
 						// lightened by 0.1, so the outline stands out against the faces.
-						float[] light_col = cg.lightenBy(col, 0.1f);
-						face.setColour(col);
-						face.init();
-						face.display(m.getFaces());
+						float[] light_col = cg.LightenBy(col, 0.1f);
+						face.SetColour(col);
+						face.Init();
+						face.Display(m.getFaces());
 						// cg is shared with the graphics that draws the lines, so its colour is
 						// switched only for that call. It is set back to col afterwards so later
 						// draws see the base colour.
-						cg.setColour(light_col);
-						graphics.display(m);
-						cg.setColour(col);
+						cg.SetColour(light_col);
+						graphics.Display(m);
+						cg.SetColour(col);
 					}
 				    GL.glPopMatrix();
 				}
@@ -106,11 +106,11 @@ namespace PelviNor
         /// Applies given local coordinates.
         /// </summary>
         /// <param name="space">VectorSpace object which holds information about position and orientation for MovingObject.</param>
-		protected void applyLocalCoordinates(VectorSpace space) {
+		protected void ApplyLocalCoordinates(VectorSpace space) {
 			// trns[0] is the rotation about Y (applied negated), trns[1] the rotation about Z,
 			// trns[2] a uniform scale and trns[3] a shift along X.
-			double[] trns = space.getTransform();
-			double[] p = space.getPosition().coord;
+			double[] trns = space.GetTransform();
+			double[] p = space.GetPosition().coord;
 
 			// OpenGL applies the last of these calls to a vertex first. A vertex is therefore
 			// scaled, shifted along X, rotated about Y, then about Z, and finally moved to the
@@ -125,15 +125,15 @@ namespace PelviNor
         /// Sets the colour of this object graphics.
         /// </summary>
         /// <param name="colour"></param>
-		public virtual void setColour(float[] colour) {
+		public virtual void SetColour(float[] colour) {
 			// Only SectionGraphics carries a colour, so for any other graphics type this call does
 			// nothing. The colour is set on both the section and its inner ColouredGraphics so the
 			// two stay equal.
 			if(graphics is SectionGraphics) {
-				((SectionGraphics)graphics).setColour(colour);
+				((SectionGraphics)graphics).SetColour(colour);
 
-                ColouredGraphics cg = ((SectionGraphics)graphics).getGraphics();
-				cg.setColour(colour);
+                ColouredGraphics cg = ((SectionGraphics)graphics).GetGraphics();
+				cg.SetColour(colour);
 			}
 			
 		}
@@ -141,10 +141,10 @@ namespace PelviNor
         /// Obtains the colour of this ObjectGraphics.
         /// </summary>
         /// <returns></returns>
-		public virtual float[] getColour() {
+		public virtual float[] GetColour() {
 			// Returns null when the wrapped graphics is not a SectionGraphics.
 			if(graphics is SectionGraphics) {
-				return ((SectionGraphics)graphics).getColour();
+				return ((SectionGraphics)graphics).GetColour();
 			}
 			return null;
 		}
@@ -152,25 +152,25 @@ namespace PelviNor
         /// Gets the graphics of this ObjectGraphics.
         /// </summary>
         /// <returns>Graphics used in this instance.</returns>
-		public virtual Graphics getGraphics() {
+		public virtual Graphics GetGraphics() {
 			return graphics;
 		}
 		/// <summary>
         /// Gets an instance of this ObjectGraphics.
         /// </summary>
         /// <returns>Instance of this ObjectGraphics.</returns>
-		public override Graphics instanceOf() {
-            ObjectGraphics copy = (ObjectGraphics)base.instanceOf();
-			// The copy gets the result of graphics.instanceOf() rather than this instance's
+		public override Graphics InstanceOf() {
+            ObjectGraphics copy = (ObjectGraphics)base.InstanceOf();
+			// The copy gets the result of graphics.InstanceOf() rather than this instance's
 			// graphics field.
-			copy.graphics = graphics.instanceOf();
+			copy.graphics = graphics.InstanceOf();
 			return copy;
 		}
 		/// <summary>
-        /// Invalidates this Object graphics by calling an invalidate() function on an a stored graphics.
+        /// Invalidates this Object graphics by calling an Invalidate() function on an a stored graphics.
         /// </summary>
-		public override void invalidate() {
-			graphics.invalidate();
+		public override void Invalidate() {
+			graphics.Invalidate();
 		}
 		/// <summary>
 		/// Serializes this ObjectGraphics to a stream of bytes.

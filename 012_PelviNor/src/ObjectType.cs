@@ -13,7 +13,7 @@ namespace PelviNor
 		/// </summary>
 		public ObjectType(Graphics graphics, string desc, bool fixed_position) : base(graphics, desc)
 		{
-			loadSampleGraph(fixed_position);
+			LoadSampleGraph(fixed_position);
 		}
 		#region ISerializable members 
 
@@ -50,7 +50,7 @@ namespace PelviNor
 		/// at z = 0. Otherwise the four edges form the square's outline. Each edge is added to the
 		/// connections of both its end vertices. Vertices are listed before edges.
 		/// </summary>
-		public void loadSampleGraph(bool fixed_position)
+		public void LoadSampleGraph(bool fixed_position)
 		{
 			ArrayList allElements = new ArrayList();
 		
@@ -115,7 +115,7 @@ namespace PelviNor
 				allElements.Add(v15);
 			}									
 
-			this.setGraph(allElements);
+			this.SetGraph(allElements);
 		}
 	}
 }

@@ -53,39 +53,39 @@ namespace PelviNor
 		/// Displays a list of sections, vertices and edges on the display graphic.
 		/// </summary>
 		/// <param name="section">List of elements to display.</param>
-		public override void display(ArrayList section) {
+		public override void Display(ArrayList section) {
 			int n = section.Count;
 			// Every element must be a Graph, or the cast throws.
 			for(int i = 0; i < n; i++)
-				this.display((Graph)section[i]);
+				this.Display((Graph)section[i]);
 		}
 		/// <summary>
         /// Displays an Edge class.
         /// </summary>
         /// <param name="section"></param>
-		public override void display(Edge section) {
+		public override void Display(Edge section) {
 			if(layer1 != null) {
 				// An edge whose layer is hidden is skipped. An edge with no layer is always drawn.
 				if(section.getLayer() != null)
-					if(!section.getLayer().isVisible())
+					if(!section.getLayer().IsVisible())
 						return;
-				layer1.display(section);
+				layer1.Display(section);
 			}
 		}
 		/// <summary>
         /// Displays a Vertex class.
         /// </summary>
         /// <param name="section"></param>
-		public override void display(Vertex section) {
+		public override void Display(Vertex section) {
 			if(layer2 != null)
-				layer2.display(section);
+				layer2.Display(section);
 		}
         /// <summary>
         /// Displays special profile vertex and edges list for PolygraphicsProfile.
         /// </summary>
         /// <param name="list"></param>
-		public override void drawList(ArrayList list) {
-			this.display(list);
+		public override void DrawList(ArrayList list) {
+			this.Display(list);
 		}
         /// <summary>
         /// Determines if specified display graphic is equal to this display graphic.
@@ -107,7 +107,7 @@ namespace PelviNor
 		/// </summary>
 		/// <param name="section"></param>
 		/// <returns></returns>
-		public override ArrayList generateList(ArrayList section) {
+		public override ArrayList GenerateList(ArrayList section) {
 			// Shallow copy: the new list holds the same element objects.
 			return (ArrayList)section.Clone();
 		}

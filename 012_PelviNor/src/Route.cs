@@ -45,16 +45,16 @@ namespace PelviNor
 			this.begin = path[0];
 			this.end = path[size - 1];
 			this.length = 0;
-			VectorTransforms math = VectorSpace.linearAlgebra();
+			VectorTransforms math = VectorSpace.LinearAlgebra();
 
 			for (int i=0; i<size; i++) 
 			{
 				if (path[i] is Edge) 
 				{
 					Edge e = (Edge)path[i];
-					if (e.isVisible()) 
+					if (e.IsVisible()) 
 					{
-						length += math.diff(e.begin.coord, e.end.coord);
+						length += math.Diff(e.begin.coord, e.end.coord);
 					}
 				}
 			}
@@ -66,7 +66,7 @@ namespace PelviNor
 		 */
 		public Route(Section path) 
 		{
-			ArrayList section_path = path.getGraph();
+			ArrayList section_path = path.GetGraph();
 			int size = section_path.Count;
 			this.path = new Graph[size];
 			for (int i=0; i<size; i++) 
@@ -75,7 +75,7 @@ namespace PelviNor
 			}
 			this.begin = this.path[0];
 			this.end = this.path[size - 1];
-			this.length = path.getLength();
+			this.length = path.GetLength();
 		}
 
 		// <-------- QUEUE/SET METHODS -------->
@@ -83,7 +83,7 @@ namespace PelviNor
 		 * Inserts the given node to the queing list in growing order depending on the
 		 * weight.
 		 */
-		private void enqueue(Vertex v) 
+		private void Enqueue(Vertex v) 
 		{
 			int i = 0;
 			// Linear insertion keeps the queue sorted; equal weights go behind existing ones, so
@@ -98,7 +98,7 @@ namespace PelviNor
 		/**
 		 * Returns the head of the queing list.
 		 */
-		private Vertex dequeue() 
+		private Vertex Dequeue() 
 		{
 			Vertex temp = (Vertex)queue[0];
 			queue.RemoveAt(0);
@@ -123,7 +123,7 @@ namespace PelviNor
 				queue[j] = v;
 		}
 
-		private bool empty() { return ((queue == null) || (queue.Count==0)); }
+		private bool Empty() { return ((queue == null) || (queue.Count==0)); }
 
 		/**
 		 * Finalises the route.
@@ -142,7 +142,7 @@ namespace PelviNor
 			while (u.predecessor != null) 
 			{
 				v = (Vertex)u.predecessor;
-				l = u.connectionTo(v);
+				l = u.ConnectionTo(v);
 				queue.Add(l);
 				queue.Add(v);
 				u = v;
@@ -166,12 +166,12 @@ namespace PelviNor
 		/**
 		 * Close all nodes.
 		 */
-		private void close() 
+		private void Close() 
 		{
 			int len = s.Count;
 			for (int i=0; i<len; i++) 
 			{
-				((Graph)s[i]).close();
+				((Graph)s[i]).Close();
 			}
 			s = null;
 		}
@@ -180,21 +180,21 @@ namespace PelviNor
 		 * Returns shortest path between two points in the region provided that the surrounding
 		 * region outside the start point is treated as "unvisited" and unreachable
 		 */
-		public static Route shortestPath (Vertex point1, Vertex point2) {
+		public static Route ShortestPath (Vertex point1, Vertex point2) {
 			Route route = new Route();
 			Vertex u;
 			u = point1;
 			// Dijkstra search: the start is opened so it is not re-entered, and every vertex
 			// opened is recorded in s and closed again on both exits.
-			u.open();
+			u.Open();
 			u.weight = 0;
 			u.predecessor = null;
-			route.enqueue(u);
+			route.Enqueue(u);
 
-			while (!route.empty()) {
-				u = route.dequeue();
+			while (!route.Empty()) {
+				u = route.Dequeue();
 				if (u == point2) {
-					route.close();
+					route.Close();
 					route.finalise(u);
 					return route;
 				}
@@ -204,7 +204,7 @@ namespace PelviNor
 					Edge l = (Edge)u.connections[i];
 					// With invisible_blocked set, edges that are not enabled are skipped;
 					// otherwise every edge is followed.
-					if (!invisible_blocked || l.isEnabled()) 
+					if (!invisible_blocked || l.IsEnabled()) 
 					{
 						Vertex v = l.opposite(u);
 						// Skipping the predecessor avoids relaxing straight back along the edge
@@ -214,11 +214,11 @@ namespace PelviNor
 							double d = u.weight + l.length();
 							// The first visit sets the tentative weight; later visits only replace
 							// it with a shorter distance and re-sort the queue.
-							if (v.open()) 
+							if (v.Open()) 
 							{
 								v.weight = d;
 								v.predecessor = u;
-								route.enqueue(v);
+								route.Enqueue(v);
 							}	
 							else if (d < v.weight) 
 							{
@@ -230,7 +230,7 @@ namespace PelviNor
 					}
 				}
 			}
-			route.close();
+			route.Close();
 			return null;
 		}
 
@@ -242,41 +242,41 @@ namespace PelviNor
 		 * @param area of points to check if point can be reached by
 		 * @return a route to one of the points in area, or null if no route exists
 		 */
-		public static Route shortestPath (Vertex point1, ArrayList area2) {
+		public static Route ShortestPath (Vertex point1, ArrayList area2) {
 			// An empty area returns null without opening the start vertex.
 			if (area2.Count > 0)
 			{
 				Route route = new Route();
 				Vertex u;
 				u = point1;
-				u.open();
+				u.Open();
 				u.weight = 0;
 				u.predecessor = null;
-				route.enqueue(u);
+				route.Enqueue(u);
 
-				while (!route.empty()) {
-					u = route.dequeue();
+				while (!route.Empty()) {
+					u = route.Dequeue();
 					// The first area vertex taken from the queue is the nearest one, since the
 					// queue is in weight order.
 					if (area2.Contains(u)) {
-						route.close();
+						route.Close();
 						route.finalise(u);
 						return route;
 					}
 					for (int i=0, j=u.connections.Count; i<j; i++) 
 					{  // <---- For each connecting edge
 						Edge l = (Edge)u.connections[i];
-						if (!invisible_blocked || l.isEnabled()) 
+						if (!invisible_blocked || l.IsEnabled()) 
 						{
 							Vertex v = l.opposite(u);
 							if (v != u.predecessor) 
 							{
 								double d = u.weight + l.length();
-								if (v.open()) 
+								if (v.Open()) 
 								{
 									v.weight = d;
 									v.predecessor = u;
-									route.enqueue(v);
+									route.Enqueue(v);
 								}	
 								else if (d < v.weight) 
 								{
@@ -288,7 +288,7 @@ namespace PelviNor
 						}
 					}
 				}
-				route.close();
+				route.Close();
 			}
 			return null;
 		}
@@ -297,18 +297,18 @@ namespace PelviNor
 		 * Returns all paths between two points in the region provided that the surrounding
 		 * region outside the start point is treated as "unvisited" and unreachable
 		 */
-		public static Route[] allPath (Vertex point1, Vertex point2) 
+		public static Route[] AllPath (Vertex point1, Vertex point2) 
 		{
 			// The start is opened here and stays marked; the recursive search does not reopen it.
 			Vertex v = point1;
 			v.weight = 0;
 			v.predecessor = null;
-			v.open();
+			v.Open();
 			ArrayList routes = new ArrayList();
 			// Memory is sampled during the recursive search so it can stop before exhausting
 			// memory.
 			attachMonitor(true);
-			allPath(point1, new TargetPoint(point2), routes);
+			AllPath(point1, new TargetPoint(point2), routes);
 			attachMonitor(false);
 			int len = routes.Count;
 			if (len > 0) 
@@ -323,15 +323,15 @@ namespace PelviNor
 			return null;
 		}
 
-		public static Route[] allPath (Vertex point1, ArrayList area2) 
+		public static Route[] AllPath (Vertex point1, ArrayList area2) 
 		{
 			Vertex v = point1;
 			v.weight = 0;
 			v.predecessor = null;
-			v.open();
+			v.Open();
 			ArrayList routes = new ArrayList();
 			attachMonitor(true);
-			allPath(point1, new TargetArea(area2), routes);
+			AllPath(point1, new TargetArea(area2), routes);
 			attachMonitor(false);
 			int len = routes.Count;
 			if (len > 0) 
@@ -346,7 +346,7 @@ namespace PelviNor
 			return null;
 		}
 
-		private static void allPath (Vertex point1, Target target2, ArrayList routes) 
+		private static void AllPath (Vertex point1, Target target2, ArrayList routes) 
 		{
 			if (monitor != null) 
 			{
@@ -361,7 +361,7 @@ namespace PelviNor
 						Graph[] path = ((Route)routes[i]).path;
 						foreach (Graph item in path) 
 						{
-							item.close();
+							item.Close();
 						}
 					}
 					attachMonitor(false);
@@ -376,14 +376,14 @@ namespace PelviNor
 			bool found = false;
 			Vertex u;
 			u = point1;
-			route.enqueue(u);
-			while (!route.empty()) 
+			route.Enqueue(u);
+			while (!route.Empty()) 
 			{
-				u = route.dequeue();
-				if (target2.targetReached(u)) 
+				u = route.Dequeue();
+				if (target2.TargetReached(u)) 
 				{
 					found = true;
-					route.close();
+					route.Close();
 					route.finalise(u);
 					routes.Add(route);
 				}
@@ -393,17 +393,17 @@ namespace PelviNor
 					for (int i=0; i<connectionCount; i++) 
 					{	// <---- For each connecting edge
 						Edge l = (Edge)u.connections[i];
-						if (!invisible_blocked || l.isEnabled()) 
+						if (!invisible_blocked || l.IsEnabled()) 
 						{
 							Vertex v = l.opposite(u);
 							if (v != u.predecessor) 
 							{
 								double d = u.weight + l.length();
-								if (v.open()) 
+								if (v.Open()) 
 								{
 									v.weight = d;
 									v.predecessor = u;
-									route.enqueue(v);
+									route.Enqueue(v);
 								}	
 								else if (d < v.weight) 
 								{
@@ -422,15 +422,15 @@ namespace PelviNor
 			if (found) 
 			{
 				u = (Vertex)route.end;
-				u.open();
+				u.Open();
 				while (u != point1) 
 				{
 					u = (Vertex)u.predecessor;
-					u.open();
+					u.Open();
 				}
 				//--------------- Closing the final route (but leaving the last vertex closed)
 				u = (Vertex)route.end;
-				u.close();
+				u.Close();
 				while (u != point1) 
 				{
 					Vertex prev = u;
@@ -443,25 +443,25 @@ namespace PelviNor
 						{
 							Edge l = (Edge)u.connections[i];
 							//------ If invisible are blocked and the edge is invisible then skip
-							if (!invisible_blocked || l.isEnabled()) 
+							if (!invisible_blocked || l.IsEnabled()) 
 							{
 								//------ Find vertex at other end of current edge from the "route"
 								Vertex v = l.opposite(u);
 								//------ Reset route with new destination or start route if open
-								if (v!=prev && v.open()) 
+								if (v!=prev && v.Open()) 
 								{
 									v.predecessor = u;
-									Route.allPath(v, target2, routes);
+									Route.AllPath(v, target2, routes);
 								}
 							}
 						}
 					}
-					u.close();
+					u.Close();
 				}
 			}
 			else 
 			{
-				route.close();
+				route.Close();
 			}
 		}
 
@@ -503,7 +503,7 @@ namespace PelviNor
 		/**
 		 *	@param path List of all vertices that has been affected before in this sequance
 		 */
-		public static ArrayList floodPath (ArrayList path, ArrayList border) 
+		public static ArrayList FloodPath (ArrayList path, ArrayList border) 
 		{
 			// Path elements are opened first so the fills stop at them; each unvisited, usable
 			// edge leaving a non-border path vertex starts a depth-first fill that gives one
@@ -512,7 +512,7 @@ namespace PelviNor
 			int path_size = path.Count;
 			for (int i=0; i<path_size; i++) 
 			{
-				((Graph)path[i]).open();
+				((Graph)path[i]).Open();
 			}
 			for (int i=0; i<path_size; i++) 
 			{
@@ -526,19 +526,19 @@ namespace PelviNor
 						for (int j=0; j<connection; j++) 
 						{
 							Edge l = (Edge)v.connections[j];
-							if (l.open()) 
+							if (l.Open()) 
 							{
-								if (!invisible_blocked || l.isEnabled()) 
+								if (!invisible_blocked || l.IsEnabled()) 
 								{
 
-									GraphIterator route = GraphIterator.depthFirstSearch();
-									route.open(l);
-									ArrayList sec = route.run();
+									GraphIterator route = GraphIterator.DepthFirstSearch();
+									route.Open(l);
+									ArrayList sec = route.Run();
 									sections.Add(sec);
 								}
 								else 
 								{
-									l.close();
+									l.Close();
 								}
 							}
 						}
@@ -548,7 +548,7 @@ namespace PelviNor
 			// All flags set here are cleared before returning, so the graph is unvisited again.
 			for (int i=0; i<path_size; i++) 
 			{
-				((Graph)path[i]).close();
+				((Graph)path[i]).Close();
 			}
 			path_size = sections.Count;
 			for (int i=0; i<path_size; i++) 
@@ -556,7 +556,7 @@ namespace PelviNor
 				ArrayList sec = (ArrayList)sections[i];
 				for (int j=0; j<sec.Count; j++) 
 				{
-					((Graph)sec[j]).close();
+					((Graph)sec[j]).Close();
 				}
 			}
 			return sections;
@@ -566,7 +566,7 @@ namespace PelviNor
 		 * The user can specify a number of different search criterias
 		 */
 		private interface Target {
-			bool targetReached(Vertex target);
+			bool TargetReached(Vertex target);
 		}
 
 		/**
@@ -580,7 +580,7 @@ namespace PelviNor
 				target = point;
 			}
 
-			public bool targetReached(Vertex point) 
+			public bool TargetReached(Vertex point) 
 			{
 				return (target == point);
 			}
@@ -597,7 +597,7 @@ namespace PelviNor
 				target = area;
 			}
 
-			public bool targetReached(Vertex point) {
+			public bool TargetReached(Vertex point) {
 				return (target.Contains(point));
 			}
 		}

@@ -30,7 +30,7 @@ namespace PelviNor
 		private static readonly int UpToDateFlag = BitVector32.CreateMask(GraphicsExistFlag);
 		private static readonly int VisibleFlag = BitVector32.CreateMask(UpToDateFlag);
 
-		protected VectorTransforms math = VectorSpace.linearAlgebra();
+		protected VectorTransforms math = VectorSpace.LinearAlgebra();
 
 		protected SceneElement()
 		{
@@ -42,7 +42,7 @@ namespace PelviNor
 
 		protected SceneElement(Graphics graphics, string desc):this()
 		{
-			setDrawingGraphics(graphics);
+			SetDrawingGraphics(graphics);
 			description = desc;
 		}
 
@@ -54,7 +54,7 @@ namespace PelviNor
 			}
 		}
 
-		public void resetID(int id)
+		public void ResetID(int id)
 		{
 			m_ID = id;
 		}
@@ -170,17 +170,17 @@ namespace PelviNor
 			}
 		}
 
-		public Graphics getDrawingGraphics()
+		public Graphics GetDrawingGraphics()
 		{
 			return graphics;
 		}
 
-		public virtual void setDrawingGraphics(Graphics graphics)
+		public virtual void SetDrawingGraphics(Graphics graphics)
 		{
 			this.graphics = graphics;
 		}
 
-		public virtual bool validate()
+		public virtual bool Validate()
 		{
 			// Returns true only when the element was stale. A stale element must have graphics
 			// set, because they are invalidated here.
@@ -188,48 +188,48 @@ namespace PelviNor
 			if(!up_to_date)
 			{
 				up_to_date = true;
-				graphics.invalidate();
+				graphics.Invalidate();
 			}
 
 			return changed;
 		}
 
-		public virtual void invalidate()
+		public virtual void Invalidate()
 		{
 			up_to_date = false;
 		}
 
-		public virtual SceneElement copyTo(SceneElement element)
+		public virtual SceneElement CopyTo(SceneElement element)
 		{
 			// Appends the source's counter and then increments it. A source "Drift" with count 3
 			// gives a copy named "Drift 3" and leaves the source at 4. The copy gets its own
 			// graphics instance and a new ID.
 			element.description = description + " " + count++;
-			element.setDrawingGraphics(graphics.instanceOf());
+			element.SetDrawingGraphics(graphics.InstanceOf());
 
 			element.m_ID = UniqueID.Instance.GetID();
 
 			return element;
 		}
 
-		public virtual void copyValues(SceneElement element)
+		public virtual void CopyValues(SceneElement element)
 		{
 			element.description = description;
 			// Unlike copyTo, the description and the graphics instance are shared, not duplicated.
-			element.setDrawingGraphics(graphics);
+			element.SetDrawingGraphics(graphics);
 		}
 
-		public virtual SceneElement instanceOf()
+		public virtual SceneElement InstanceOf()
 		{
 
 			// copySaveLoad always returns true, so copies are always made by binary cloning.
-			if(copySaveLoad())
+			if(CopySaveLoad())
 			{
 				SceneElement element = (SceneElement) Cloning.binaryClone(this);
-				return copyTo(element);
+				return CopyTo(element);
 			}
 
-			return copyTo(new SceneElement());
+			return CopyTo(new SceneElement());
 		}
 
 		public object Clone()
@@ -242,7 +242,7 @@ namespace PelviNor
 			return base.MemberwiseClone();
 		}
 
-		protected bool copySaveLoad()
+		protected bool CopySaveLoad()
 		{
 			return true;
 		}

@@ -46,22 +46,22 @@ namespace PelviNor {
 			this.subject = subject;
 		}
 
-		public int actionPerformed() {
+		public int ActionPerformed() {
 			return action;
 		}
 		
-		public SceneElement getObject() {
+		public SceneElement GetObject() {
 			return subject;
 		}
 
 		/// <summary>
 		/// Null until setSender is called; the constructors never set it.
 		/// </summary>
-		public SceneGraph getSender() {
+		public SceneGraph GetSender() {
 			return sender;
 		}
 		
-		public void setSender(SceneGraph sender) {
+		public void SetSender(SceneGraph sender) {
 			this.sender = sender;
 		}
 	}

@@ -45,11 +45,11 @@ namespace PelviNor
             manager     = this;
 
 			if(initialise)
-				initCollections();
+				InitCollections();
         }
 
 		public int sectionCount {
-			get { return getSectionCount(); }
+			get { return GetSectionCount(); }
 		}
 
 		public int ObjectCount {
@@ -60,7 +60,7 @@ namespace PelviNor
 			
 		}
 
-		public void initCollections() {
+		public void InitCollections() {
 			iter = new GraphIterator();
 			defaults  = new SceneGraph(false);
 			selection = new SceneGraph(false);
@@ -68,27 +68,27 @@ namespace PelviNor
 			defaults.selection = new SceneGraph(false);
 		}
 
-		public bool initialised() {
+		public bool Initialised() {
 			return selection != null;
 		}
 
 		//section(s) handling
 
-		public virtual void addSection(SceneElement section) {
+		public virtual void AddSection(SceneElement section) {
 			sections.Add(section);
 			log(new SceneEvent(SectionAdd, section));
 		}
 
-		public bool containsSection() {
+		public bool ContainsSection() {
 			return sections.Count > 0;
 		}
 
-		public Section getSection(int index) {
+		public Section GetSection(int index) {
 			return (Section)sections[index];
 		}
 
 		//finds the section of an edge in a graph
-		public Section getSectionAt(Graph[] elements) {
+		public Section GetSectionAt(Graph[] elements) {
 			for(int i=0, count = elements.Length; i<count; i++)
 				if(elements[i] is Edge && elements[i].section != null)
 					return elements[i].section;
@@ -97,32 +97,32 @@ namespace PelviNor
 
 		//returns a section that has the segment contained,
 		//null if not found
-		public Section getSectionAt(Section segment) {
-			 for(int i=0, count = getSectionCount(); i<count; i++) {
-				 Section section = getSection(i);
-				if(section is SegmentedSection && ((SegmentedSection)section).contains(segment))
+		public Section GetSectionAt(Section segment) {
+			 for(int i=0, count = GetSectionCount(); i<count; i++) {
+				 Section section = GetSection(i);
+				if(section is SegmentedSection && ((SegmentedSection)section).Contains(segment))
 					return section;
 			 }
 			 return null;
 		}
 
-		public int getSectionCount() {
+		public int GetSectionCount() {
 			return sections.Count;
 		}
 
-		public ArrayList getSections() {
+		public ArrayList GetSections() {
 			return sections;
 		}
 
 
-		public ArrayList getSegmentsAt(Vertex intersection) {
+		public ArrayList GetSegmentsAt(Vertex intersection) {
 			ArrayList result = new ArrayList();
 			for(int i=0, count = intersection.connections.Count; i<count; i++) {
 				Edge   segment = (Edge)intersection.connections[i];
 				Section section = segment.section;
 				if(section != null) {
 					if(section is SegmentedSection)
-						result.Add(((SegmentedSection)section).getSegmentAt(segment));
+						result.Add(((SegmentedSection)section).GetSegmentAt(segment));
 					else result.Add(section);
 				}
 			}
@@ -130,7 +130,7 @@ namespace PelviNor
 		}
 
 
-		public ArrayList getThoroughfare(Vertex intersection, ArrayList connected_Segments) {
+		public ArrayList GetThoroughfare(Vertex intersection, ArrayList connected_Segments) {
 			ArrayList result = new ArrayList();
 			int size = connected_Segments.Count;
 			switch(size) {
@@ -147,36 +147,36 @@ namespace PelviNor
 				case 0:break;
 				default: {
 					double[][] points = new double[size][];
-					VectorTransforms space = VectorSpace.linearAlgebra();
+					VectorTransforms space = VectorSpace.LinearAlgebra();
 					double smallest    = -1;
-					Logging.writeLine("intersection: " + intersection.handle);
+					Logging.WriteLine("intersection: " + intersection.handle);
 					for(int i=0, count = intersection.connections.Count; i<count; i++) {
 						Graph  connection	= (Graph)intersection.connections[i];
-						Logging.writeLine("    evaluating: " + connection.handle);
+						Logging.WriteLine("    evaluating: " + connection.handle);
 						int foundID = -1;
 						for(int j=0; j < size && foundID < 0; j++) {
-							if(((Section)connected_Segments[j]).contains(connection))
+							if(((Section)connected_Segments[j]).Contains(connection))
 								foundID = j;
 						}
 						if(foundID < 0) {
-							Logging.writeLine("        no comparison");
+							Logging.WriteLine("        no comparison");
 							continue;
-						} else Logging.writeLine("        comparing angles");
-						double[] other     = iter.nextVertex(intersection, (Edge)connection).coord;
+						} else Logging.WriteLine("        comparing angles");
+						double[] other     = iter.NextVertex(intersection, (Edge)connection).coord;
 						points[foundID]	   = other;
-						double[]   axis	   = space.sub(intersection.coord, other);
-						Logging.writeLine("        length: " + space.abs(axis));
+						double[]   axis	   = space.Sub(intersection.coord, other);
+						Logging.WriteLine("        length: " + space.Abs(axis));
 						for(int j=0; j<size; j++) {
 							if(j==foundID) continue;
 							if(points[j] == null) continue;
-							double[]   line = space.sub(points[j], intersection.coord);
-							double    angle = space.angle(axis, line);
-							Logging.writeLine("        angle: " + space.degree(angle) + " degrees");
+							double[]   line = space.Sub(points[j], intersection.coord);
+							double    angle = space.Angle(axis, line);
+							Logging.WriteLine("        angle: " + space.Degree(angle) + " degrees");
 							if(smallest < 0.0 || angle <= smallest) {
 								if(smallest < 0.0 || angle <  smallest) {
-									Logging.writeLine("            smallest angle found");
+									Logging.WriteLine("            smallest angle found");
 									if(angle < smallest) {
-										Logging.writeLine("            clearing previous thoroughfare");
+										Logging.WriteLine("            clearing previous thoroughfare");
 										result.Clear();
 									}
 									smallest = angle;
@@ -187,7 +187,7 @@ namespace PelviNor
 											(Section)connected_Segments[foundID]
 									};
 								result.Add(thoroughfare);
-								Logging.writeLine("            new thoroughfare: " + thoroughfare[0].description + ", " + thoroughfare[1].description);
+								Logging.WriteLine("            new thoroughfare: " + thoroughfare[0].description + ", " + thoroughfare[1].description);
 							}
 						}
 					}
@@ -197,36 +197,36 @@ namespace PelviNor
 			return result;
 		}
 
-		public void invalidateSectionAt(Vertex v) {
+		public void InvalidateSectionAt(Vertex v) {
 			if(v.connections.Count == 2) {
 				Edge a = ((Edge)v.connections[0]);
 				Edge b = ((Edge)v.connections[1]);
 				if(a.section == b.section)
-					a.section.invalidate();
+					a.section.Invalidate();
 			}
 		}
 
-		public void invalidateSections() {
-			for(int i=0, count = getSectionCount(); i<count; i++)
-				getSection(i).invalidate();
+		public void InvalidateSections() {
+			for(int i=0, count = GetSectionCount(); i<count; i++)
+				GetSection(i).Invalidate();
 		}
 
-		public virtual void removeSection(int section) {
+		public virtual void RemoveSection(int section) {
 			SceneElement removed = (SceneElement)sections[section];
 			sections.RemoveAt(section);
 			log(new SceneEvent(SectionRemove, removed));
 		}
 
-		public virtual void removeSection(SceneElement section) {
+		public virtual void RemoveSection(SceneElement section) {
 			sections.Remove(section);
 			log(new SceneEvent(SectionRemove, section));
 		}
                 
-		public void reset() {
+		public void Reset() {
 		}
 
         #region copied
-        public void segment(bool subdivide, bool all_new_segments) {
+        public void Segment(bool subdivide, bool all_new_segments) {
 			//if all_new_segments are true the old
 			//segments are ignored and new segments
 			//are created with higher resolution
@@ -234,21 +234,21 @@ namespace PelviNor
 				if(subdivide) {
 					//ensure marker vertices are not part
 					//of any segment.
-					for(int i=0, count=getObjects().Count; i<count; i++) {
-						Vertex v = getObject(i).getSpace().getPosition();
-						if(v != null && !v.isEndpoint() && !v.isIntersection() && !v.isSectionBoundary())
-							v.open();
+					for(int i=0, count=GetObjects().Count; i<count; i++) {
+						Vertex v = GetObject(i).getSpace().GetPosition();
+						if(v != null && !v.isEndpoint() && !v.isIntersection() && !v.IsSectionBoundary())
+							v.Open();
 						}
 				}
 				ArrayList updates = new ArrayList();
-				for(int i=0, count=getSectionCount(); i<count; i++) {
-					Section section = getSection(i);
+				for(int i=0, count=GetSectionCount(); i<count; i++) {
+					Section section = GetSection(i);
 					if(section is SegmentedSection) {
-						ArrayList segmented = ((SegmentedSection)section).resetSegments();
+						ArrayList segmented = ((SegmentedSection)section).ResetSegments();
 						updates.AddRange(segmented);
 					} else updates.Add(section);
 				}
-				setSections(updates);
+				SetSections(updates);
 				return;
 			} else
 			//the algorithms uses the marker vertices to subdivide
@@ -257,11 +257,11 @@ namespace PelviNor
 			if(subdivide) {
 				ArrayList updates  = new ArrayList();
 				ArrayList vertices = new ArrayList();
-				for(int i=0, count=getObjects().Count; i<count; i++) {
-					Vertex position = getObject(i).getSpace().getPosition();
+				for(int i=0, count=GetObjects().Count; i<count; i++) {
+					Vertex position = GetObject(i).getSpace().GetPosition();
 					if(position != null) {
 						SegmentedSection  section = (SegmentedSection)position.section;
-						Section           segment = section.segmentOf(position);
+						Section           segment = section.SegmentOf(position);
 						if(segment != null) {
 							ArrayList positions;
 							int index = updates.IndexOf(segment);
@@ -277,61 +277,61 @@ namespace PelviNor
 				for(int i=0, count=updates.Count; i<count; i++) {
 					Section section     = (Section)updates[i];
 					ArrayList positions = (ArrayList)vertices[i];
-					SegmentedSection parent = (SegmentedSection)getSectionAt(section);
-					ArrayList replaced  = parent.segmentAt(section, positions);
+					SegmentedSection parent = (SegmentedSection)GetSectionAt(section);
+					ArrayList replaced  = parent.SegmentAt(section, positions);
 					for(int j=0; j<replaced.Count; j++)
 						((Section)replaced[j]).CreatedFromID = section.ID;
 				}
 			}
 			//now reinforce the coloring!
-			for(int i=0, count=getSectionCount(); i<count; i++) {
-				Section section = getSection(i);
-				if(section is SegmentedSection && ((SegmentedSection) section).isSegmented()) {
-					float[]   colour = ((SectionGraphics)section.getDrawingGraphics()).getColour();
-					ArrayList segment = ((SegmentedSection)section).getSegments();
+			for(int i=0, count=GetSectionCount(); i<count; i++) {
+				Section section = GetSection(i);
+				if(section is SegmentedSection && ((SegmentedSection) section).IsSegmented()) {
+					float[]   colour = ((SectionGraphics)section.GetDrawingGraphics()).GetColour();
+					ArrayList segment = ((SegmentedSection)section).GetSegments();
 					for(int j=0, size=segment.Count; j<size; j++) {
-						((SectionGraphics)((Section)segment[j]).getDrawingGraphics()).setColour(colour);
+						((SectionGraphics)((Section)segment[j]).GetDrawingGraphics()).SetColour(colour);
 						((Section)segment[j]).Type   = section.Type;
 					}
 				}
 			}
 		}
 
-		public void setSection(int index, SceneElement section) {
+		public void SetSection(int index, SceneElement section) {
 			this.sections[index] = section;
 		}
 
-		public void setSections(ArrayList sections) {
+		public void SetSections(ArrayList sections) {
 			this.sections = sections;
 		}
 
-		public void validateSectionContent() {
-			int count = getSectionCount();
+		public void ValidateSectionContent() {
+			int count = GetSectionCount();
 			for(int i=0; i<count; i++)
-				getSection(i).validateSectionContent(getGraph());
+				GetSection(i).ValidateSectionContent(GetGraph());
 
 			//we remove scene elements that are not contained in a section
-			ArrayList remove = (ArrayList)getGraph().Clone();
+			ArrayList remove = (ArrayList)GetGraph().Clone();
 			count = remove.Count;
 			for(int i=0; i<count; i++) {
 				Graph element = (Graph)remove[i];
 				if(element.section == null)
-					removeGraph(element);
+					RemoveGraph(element);
 			}
-			validateSections();
+			ValidateSections();
 		}
 
-		public void validateSections() {
-			for(int i= getSectionCount() - 1; i>= 0; i--) {
-				Section section = getSection(i);
-				if(section.isEmpty()) {
+		public void ValidateSections() {
+			for(int i= GetSectionCount() - 1; i>= 0; i--) {
+				Section section = GetSection(i);
+				if(section.IsEmpty()) {
 					Console.WriteLine("    " + section.description + " is removed.");
-					int elements = section.getElementCount();
+					int elements = section.GetElementCount();
 					if(elements > 0)
 						Console.WriteLine("        With " + elements + " vertices still there!");
-					removeSection(i);
+					RemoveSection(i);
 					continue;
-				} else if(section.validate()) {
+				} else if(section.Validate()) {
 					log(new SceneEvent(SectionUpdate, section));
 				}
 			}
@@ -342,45 +342,45 @@ namespace PelviNor
 
 		//station(s) handling
 
-		public virtual void addObject(SceneElement station) {
+		public virtual void AddObject(SceneElement station) {
 			stations.Add(station);
 			log(new SceneEvent(ObjectAdd, station));
 		}
 
-		public bool containsObject() {
+		public bool ContainsObject() {
 			return stations.Count > 0;
 		}
 
-		public MovingObject getObject(int index) {
+		public MovingObject GetObject(int index) {
 			return (MovingObject)stations[index];
 		}
 
-		public MovingObject getObjectAt(Vertex v) {
+		public MovingObject GetObjectAt(Vertex v) {
 			for(int i=0, count = stations.Count; i<count; i++)
-				if(getObject(i).isPositionedAt(v))
-					return getObject(i);
+				if(GetObject(i).IsPositionedAt(v))
+					return GetObject(i);
 			return null;
 		}
 
-		public ArrayList getObjects() {
+		public ArrayList GetObjects() {
 			return stations;
 		}
 
-		public System.Collections.Generic.List<MovingObject> getObjectsAt(Section section) {
+		public System.Collections.Generic.List<MovingObject> GetObjectsAt(Section section) {
 			System.Collections.Generic.List<MovingObject> objects = new System.Collections.Generic.List<MovingObject>();
 			for(int i=0, count = stations.Count; i<count; i++)
-				if(section.contains(getObject(i).getSpace().getPosition()))
-					objects.Add(getObject(i));
+				if(section.Contains(GetObject(i).getSpace().GetPosition()))
+					objects.Add(GetObject(i));
 			return objects;
 		}
 
-		public virtual void removeObject(int station) {
+		public virtual void RemoveObject(int station) {
 			SceneElement removed = (SceneElement)stations[station];
 			stations.RemoveAt(station);
 			log(new SceneEvent(ObjectRemove, removed));
 		}
 
-		public virtual void removeObject(SceneElement station) {
+		public virtual void RemoveObject(SceneElement station) {
 			int index = stations.IndexOf(station);
 			if(index >= 0) {
 				stations.RemoveAt(index);
@@ -388,85 +388,85 @@ namespace PelviNor
 			}
 		}
 
-		public void setObjects(ArrayList stations) {
+		public void SetObjects(ArrayList stations) {
 			this.stations = stations;
 		}
 
-		public void validateObjects() {
+		public void ValidateObjects() {
 			for(int i=stations.Count - 1; i >= 0; i--) {
-				MovingObject station = getObject(i);
-				if(!scene.Contains(station.getSpace().getPosition()))
-					removeObject(i);
+				MovingObject station = GetObject(i);
+				if(!scene.Contains(station.getSpace().GetPosition()))
+					RemoveObject(i);
 			}
 		}
 
-		public List<MovingObject> getVehicles() {
+		public List<MovingObject> GetVehicles() {
 			if(vehicles == null)
 				vehicles = new List<MovingObject>();
 			return vehicles;
 		}
 
 		//image(s) handling
-        public void addImage(SceneElement floating_object) {
+        public void AddImage(SceneElement floating_object) {
             image_objects.Add(floating_object);
         }
 
-        public void clearImages() {
+        public void ClearImages() {
             image_objects.Clear();
         }
 
-        public bool containsImage() {
+        public bool ContainsImage() {
             return image_objects.Count > 0;
         }
 
-        public MovingObject getImageAt(int index) {
+        public MovingObject GetImageAt(int index) {
             return (MovingObject)image_objects[index];
         }
 
-        public ArrayList getImages() {
+        public ArrayList GetImages() {
             return image_objects;
         }
 
-        public void removeImage(SceneElement floating_object) {
+        public void RemoveImage(SceneElement floating_object) {
             image_objects.Remove(floating_object);
         }
 
-        public MovingObject removeImageAt(int index) {
-            MovingObject result = getImageAt(index);
+        public MovingObject RemoveImageAt(int index) {
+            MovingObject result = GetImageAt(index);
             image_objects.RemoveAt(index);
             return result;
         }
                 
         //Layer(s) handling
-        public void addLayer(Layer layer)
+        public void AddLayer(Layer layer)
         {
             layers.Add(layer);
         }
 
-        public Layer getLayerAt(int index)
+        public Layer GetLayerAt(int index)
         {
             return (Layer)layers[index];
         }
 
-        public int getLayerCount()
+        public int GetLayerCount()
         {
             if (layers == null)
                 return -1;
             return layers.Count;
         }
 
-        public ArrayList getLayers()
+        public ArrayList GetLayers()
         {
             return layers;
         }
 
-        public void removeLayer(Layer layer)
+        public void RemoveLayer(Layer layer)
         {
             layers.Remove(layer);
         }
 
         //graph handling
-        public void addGraph(ArrayList graph)
+        public void AddGraph(ArrayList graph)
         {
             int count = graph.Count;
 			for (int i = 0; i < count; i++) {
@@ -496,17 +496,17 @@ namespace PelviNor
             }
         }    
 
-		public void addGraph(Graph[] graph) {
+		public void AddGraph(Graph[] graph) {
 			for(int i=0, count = graph.Length; i<count; i++)
 				scene.Add(graph[i]);
 		}
 
-        public void addGraph(Graph graph)
+        public void AddGraph(Graph graph)
         {
             scene.Add(graph);
         }
 
-		public void addGraphElement(Edge e) {
+		public void AddGraphElement(Edge e) {
 			if(!scene.Contains(e.begin))
 				scene.Add(e.begin);
 			scene.Add(e);
@@ -521,8 +521,8 @@ namespace PelviNor
 			return true;
 		}
 
-		public ArrayList getBoundary() {
-			ArrayList all = getGraph();
+		public ArrayList GetBoundary() {
+			ArrayList all = GetGraph();
 			ArrayList boundary = new ArrayList();
 
 			for(int i=0, count = all.Count; i<count; i++) {
@@ -533,7 +533,7 @@ namespace PelviNor
 					if(connections > 1) {
 						bool add = true;
 						for(int j=0; j<connections && add != false; j++) {
-							if(!v.section.contains((Edge)v.connections[j])) {
+							if(!v.section.Contains((Edge)v.connections[j])) {
 								add = false;
 								boundary.Add(v);
 							}
@@ -545,16 +545,16 @@ namespace PelviNor
 			return boundary;
 		}
 
-        public ElementList getGraph()
+        public ElementList GetGraph()
         {
             return scene;
         }
         
-        public Graph getGraph(int index) {
+        public Graph GetGraph(int index) {
             return scene[index];
         }
         
-        public Graph[] getGraph(int[] index) {
+        public Graph[] GetGraph(int[] index) {
 			int count = index.Length;
             Graph[] graph = new Graph[count];
             for (int i = 0; i < count; i++)
@@ -562,15 +562,15 @@ namespace PelviNor
             return graph;
         }
 
-        public Graph[] getGraphElements(ArrayList sections) {
+        public Graph[] GetGraphElements(ArrayList sections) {
             List<Graph> graph = new List<Graph>();
             int count = sections.Count;
             for (int i =0; i < count; i++) {
                 Section section = (Section)sections[i];
-                int elements = section.getElementCount();
+                int elements = section.GetElementCount();
                 for (int j = 0; j < elements; j++) {
-                    Graph   element = section.getElementAt(j);
-                    if(element.open()) 
+                    Graph   element = section.GetElementAt(j);
+                    if(element.Open()) 
                         graph.Add(element);
                 }
             }
@@ -578,44 +578,44 @@ namespace PelviNor
             Graph[] result = new Graph[position];
             for (int i = 0; i < position; i++) {
                 Graph element = graph[i];
-                element.close();
+                element.Close();
                 result[i]    = element;
             }
             return result;
         }
 
-        public ArrayList getHandle(string id) {
-           int count = getGraph().Count;
+        public ArrayList GetHandle(string id) {
+           int count = GetGraph().Count;
             ArrayList handles = new ArrayList();
             if (id == null) {
                 for (int i = 0; i < count; i++) {
-                    if (getGraph(i).handle == null)
-                        handles.Add(getGraph(i));
+                    if (GetGraph(i).handle == null)
+                        handles.Add(GetGraph(i));
                 }
             } else { 
                 for (int i = 0; i < count; i++) {
-                    if (id.Equals(((Graph)getGraph(i)).handle))
-                        handles.Add(getGraph(i));
+                    if (id.Equals(((Graph)GetGraph(i)).handle))
+                        handles.Add(GetGraph(i));
                 }
             }
             return handles;
         }
 
-        public ArrayList getIntersections() {
+        public ArrayList GetIntersections() {
             ArrayList intersections = new ArrayList();
-            for(int i=0, size = getGraph().Count; i<size; i++) {
-                Graph v = getGraph(i);
+            for(int i=0, size = GetGraph().Count; i<size; i++) {
+                Graph v = GetGraph(i);
                 if(v is Vertex && ((Vertex)v).isIntersection())
 					intersections.Add(v);
             }
             return intersections;
         }
 
-		public ArrayList getIntersections(Section section) {
-			return section.getIntersections();
+		public ArrayList GetIntersections(Section section) {
+			return section.GetIntersections();
 		}
 
-		public ArrayList mergeGraph(ArrayList graph) {
+		public ArrayList MergeGraph(ArrayList graph) {
               ElementList mergedGraph = new ElementList();
               for (int i = 0; i < graph.Count; i++) {
                 if (graph[i] is Edge)
@@ -630,7 +630,7 @@ namespace PelviNor
                             mergedGraph.Add(e.begin);
                         }
                         else if (e.begin != scene[index])
-                            e.replace(e.begin, (Vertex)scene[index]);
+                            e.Replace(e.begin, (Vertex)scene[index]);
 
                         scene.Add(e);
                         mergedGraph.Add(e);
@@ -642,7 +642,7 @@ namespace PelviNor
                             mergedGraph.Add(e.end);
                         }
                         else if (e.end != scene[index])
-                            e.replace(e.end, (Vertex)scene[index]);
+                            e.Replace(e.end, (Vertex)scene[index]);
                     } else {
                         e.begin.connections.Remove(e);
                         e.end.connections.Remove(e);
@@ -652,7 +652,7 @@ namespace PelviNor
             return mergedGraph;
         }
         
-        public void normaliseGraph(float unit_length)
+        public void NormaliseGraph(float unit_length)
         {
             for (int i = 0; i < scene.Count; i++)
             {
@@ -670,23 +670,23 @@ namespace PelviNor
         	return null;
         }
         
-        public void removeGraph(ArrayList graph) {
+        public void RemoveGraph(ArrayList graph) {
             int count = graph.Count;
             for (int i = 0; i < count; i++)
-                removeGraph((Graph)graph[i]);
+                RemoveGraph((Graph)graph[i]);
         }
         
-        public void removeGraph(Graph[] graph) {
+        public void RemoveGraph(Graph[] graph) {
             int count = graph.Length;
             for (int i = 0; i < count; i++) 
-                removeGraph(graph[i]);
+                RemoveGraph(graph[i]);
         }
         
-        public void removeGraph(int graph) {
+        public void RemoveGraph(int graph) {
             scene.RemoveAt(graph);
         }
 
-        public void removeGraph(Graph u) {
+        public void RemoveGraph(Graph u) {
             if (u is Edge)
             {
                 scene.Remove(u);
@@ -710,10 +710,10 @@ namespace PelviNor
             }
         }
 
-        public void setGraph(ArrayList graph)
+        public void SetGraph(ArrayList graph)
         {
-            clear();
-            addGraph(graph);
+            Clear();
+            AddGraph(graph);
         }
         
         private void validateDrawingContent()
@@ -764,7 +764,7 @@ namespace PelviNor
 					    Console.WriteLine("Removed the circular Edge \"" + e.handle + "\" at " + sectionName + ".");
 						remove = true;
                     } else
-					if(!e.isVisible() && (e.begin.isEndpoint() || e.end.isEndpoint())) {
+					if(!e.IsVisible() && (e.begin.isEndpoint() || e.end.isEndpoint())) {
                         Console.WriteLine("Removed the Edge \"" + e.handle + "\" at " + sectionName + ".");
                         remove = true;
                     } else
@@ -774,8 +774,8 @@ namespace PelviNor
 					}
                     if(remove) {
                         if(section != null)
-                            section.removeGraphElement(e);
-                        removeGraph(e);
+                            section.RemoveGraphElement(e);
+                        RemoveGraph(e);
                     }
                 } 
             }
@@ -800,9 +800,9 @@ namespace PelviNor
                                 Console.WriteLine("Removed the invalid Edge \"" + e.handle + "\" at unknown Section.");
                             else {
                                 Console.WriteLine("Removed the invalid Edge \"" + e.handle + "\" at Section " + e.section.description + ".");
-                                e.section.removeGraphElement(e);
+                                e.section.RemoveGraphElement(e);
                             }
-                            removeGraph(e);
+                            RemoveGraph(e);
                             if(j > v.connections.Count)
                                 j = v.connections.Count;
                             continue;
@@ -811,10 +811,10 @@ namespace PelviNor
                                 Console.WriteLine("Removed the circular Edge \"" + e.handle + "\" at unknown Section.");
                             else {
                                 Console.WriteLine("Removed the circular Edge \"" + e.handle + "\" at Section " + e.section.description + ".");
-                                if(e.section.getGraph() != null)
-                                    e.section.removeGraphElement(e);
+                                if(e.section.GetGraph() != null)
+                                    e.section.RemoveGraphElement(e);
                             }
-                            removeGraph(e);
+                            RemoveGraph(e);
                             if(j > v.connections.Count)
                                 j = v.connections.Count;
                             continue;
@@ -825,7 +825,7 @@ namespace PelviNor
                         	Edge v1 = (Edge)v.connections[k];
                             if (v1.endsWith(v2)) {
                                 Edge tobeRemoved = null;
-                                if (!e.isVisible() || v1.isVisible()) {
+                                if (!e.IsVisible() || v1.IsVisible()) {
                                     tobeRemoved = e;
                                     k = 0;
                                 } else {
@@ -836,9 +836,9 @@ namespace PelviNor
                                     Console.WriteLine("Removed the duplicate Edge \"" + tobeRemoved.handle + "\" at unknown Section.");
                                 else {
                                     Console.WriteLine("Removed the duplicate Edge \"" + tobeRemoved.handle + "\" at Section " + tobeRemoved.section.description + ".");
-                                    tobeRemoved.section.removeGraphElement(tobeRemoved);
+                                    tobeRemoved.section.RemoveGraphElement(tobeRemoved);
                                 }
-                                removeGraph(tobeRemoved);
+                                RemoveGraph(tobeRemoved);
                             }
                         }
                     }
@@ -848,15 +848,15 @@ namespace PelviNor
                         scene.Remove(v);
                     } else {
                         Edge connection = (Edge)v.connections[0];
-                        if (v.isEndpoint() && !connection.isVisible()) {
+                        if (v.isEndpoint() && !connection.IsVisible()) {
                             Console.WriteLine("Removed the Vertex \"" + v.handle + "\" at " + sectionName + ".");
                             if(connection.section == null)
                                 Console.WriteLine("Removed the Edge \"" + connection.handle + "\" at unknown Section.");
                             else {
                                 Console.WriteLine("Removed the Edge \"" + connection.handle + "\" at Section " + connection.section.description + ".");
-                                connection.section.removeGraphElement(connection);
+                                connection.section.RemoveGraphElement(connection);
                             }
-                            removeGraph(connection);
+                            RemoveGraph(connection);
                         } else
 						if(section == null) {
 							if(connection.section == null) 
@@ -871,22 +871,22 @@ namespace PelviNor
             }
         }
 
-		public GraphIterator iterator() { 
+		public GraphIterator Iterator() { 
 			return iter;
 		}
 		
-        public SceneGraph getSelection() {
+        public SceneGraph GetSelection() {
             return selection;
         }
 
-        public SceneGraph getDefaults() {
+        public SceneGraph GetDefaults() {
             return defaults;
         }
 
-        public void setDefaults(SceneGraph defaults) {
+        public void SetDefaults(SceneGraph defaults) {
             this.defaults = defaults;
         }
-        public void clear()
+        public void Clear()
         {
 			scene.Clear();
             sections.Clear();
@@ -895,49 +895,49 @@ namespace PelviNor
 				vehicles.Clear();
             image_objects.Clear();
             if (selection != null)
-                selection.clear();
+                selection.Clear();
             LayerInfoFromFileList = null;
             log(new SceneEvent(DrawingReset, null));
         }
 
-        public bool contentChanged()
+        public bool ContentChanged()
         {
             return modified;
         }
 
-        public void contentChanged(bool changed)
+        public void ContentChanged(bool changed)
         {
             modified = changed;
         }
 
-        public double[][] getBounds()
+        public double[][] GetBounds()
         {
 			Section section = new Section(null, null);
-			section.setGraph(scene);
-			return section.getBounds();
+			section.SetGraph(scene);
+			return section.GetBounds();
         }
 
-        public int getTotalCount()
+        public int GetTotalCount()
         {
 			return scene.Count + sections.Count + stations.Count + image_objects.Count; 
         }
 
-        public bool isEmpty() {
+        public bool IsEmpty() {
             return sections.Count == 0 && stations.Count == 0;
         }
         
-        public SceneElement nearObject(Vertex position) {
+        public SceneElement NearObject(Vertex position) {
             MovingObject sensor = null;
-            VectorTransforms space = VectorSpace.linearAlgebra();
+            VectorTransforms space = VectorSpace.LinearAlgebra();
             int count = stations.Count;
             if (count > 0) {
                 sensor      = (MovingObject)stations[0];
-                Vertex p    = sensor.getSpace().getPosition();
-                double diff = space.diff(position.coord, p.coord);
+                Vertex p    = sensor.getSpace().GetPosition();
+                double diff = space.Diff(position.coord, p.coord);
                 for (int i = 1; i < count; i++) {
                     MovingObject o = (MovingObject)stations[i];
-                    p   = o.getSpace().getPosition();
-                    double d    = space.diff(position.coord, p.coord);
+                    p   = o.getSpace().GetPosition();
+                    double d    = space.Diff(position.coord, p.coord);
                     if (d < diff) {
                         sensor  = o;
                         diff    = d;
@@ -947,9 +947,9 @@ namespace PelviNor
             return sensor;
         }
 
-        public SceneElement nearSection(Vertex position) {
+        public SceneElement NearSection(Vertex position) {
             Section section = null;
-            VectorTransforms space = VectorSpace.linearAlgebra();
+            VectorTransforms space = VectorSpace.LinearAlgebra();
             double diff = -1.0;
             int count = scene.Count;
             for (int i = 0; i < count; i++)
@@ -957,7 +957,7 @@ namespace PelviNor
                 if (scene[i] is Vertex)
                 {
                     Vertex xz = (Vertex)scene[i];
-                    double d = space.diff(position.coord, xz.coord);
+                    double d = space.Diff(position.coord, xz.coord);
                     if (d < diff || diff < 0)
                     {
                         section = xz.section;
@@ -969,36 +969,36 @@ namespace PelviNor
         }
 
         private double DistanceBetweenPointAndLine(double[] p0, double[] p1, double[] p2) {
-            VectorTransforms space = VectorSpace.linearAlgebra();
+            VectorTransforms space = VectorSpace.LinearAlgebra();
             double distance = 0;
-            double[] line = space.sub(p2, p1);
-            double[] offset = space.sub(p1, p0);
-            double lineLength = space.abs(line);
-            double pointDistance = space.abs(offset);
-            offset = space.crossProduct(line, offset);
+            double[] line = space.Sub(p2, p1);
+            double[] offset = space.Sub(p1, p0);
+            double lineLength = space.Abs(line);
+            double pointDistance = space.Abs(offset);
+            offset = space.CrossProduct(line, offset);
             if (lineLength == 0)
                 distance = pointDistance;
             else
-                distance = space.abs(offset) / lineLength;
+                distance = space.Abs(offset) / lineLength;
             return distance;
         }
 
         private double DistanceBetweenPointAndPoint(double[] p1, double[] p2) {
-            VectorTransforms space = VectorSpace.linearAlgebra();
-            double[] difference = space.sub(p2, p1);
-            double distance = space.abs(difference);
+            VectorTransforms space = VectorSpace.LinearAlgebra();
+            double[] difference = space.Sub(p2, p1);
+            double distance = space.Abs(difference);
             return distance;
         }
 
         public SceneElement GetNearestSceneElement(double[] coord, double radius) {
             SceneElement nearest = null;
-            ArrayList sectionList = getSections();
+            ArrayList sectionList = GetSections();
             double distance = 0;
             double smallest = radius;
-            ArrayList objects = getObjects();
+            ArrayList objects = GetObjects();
             for (int i = 0; i < objects.Count; i++) {
                 MovingObject o = (MovingObject)objects[i];
-                Vertex position = o.getSpace().getPosition();
+                Vertex position = o.getSpace().GetPosition();
                 distance = DistanceBetweenPointAndPoint(coord, position.coord);
                 if (distance <= smallest) {
                     smallest = distance;
@@ -1011,7 +1011,7 @@ namespace PelviNor
             for (int i = 0; i < sectionList.Count; i++) {
                 if (!(sectionList[i] is Vertex) && !(sectionList[i] is Edge)) {
                     Section section = (Section)sectionList[i];
-                    ArrayList elements = section.getGraph();
+                    ArrayList elements = section.GetGraph();
                     for (int j = 0; j < elements.Count; j++) {
                         if (elements[j] is Edge) {
                             Edge e = (Edge)elements[j];
@@ -1039,23 +1039,23 @@ namespace PelviNor
 		private const int DrawingReset = 6;
        
 		private void log (SceneEvent action) {
-			contentChanged(true);
-			action.setSender(this);
-			((SceneManager)manager).notify(action);
+			ContentChanged(true);
+			action.SetSender(this);
+			((SceneManager)manager).Notify(action);
 		}
 
-		public void backlog(SceneEvent action) {
-			switch(action.actionPerformed()) {
+		public void Backlog(SceneEvent action) {
+			switch(action.ActionPerformed()) {
 			case SectionAdd:
-				addSection(action.getObject()); break;
+				AddSection(action.GetObject()); break;
 			case SectionRemove:
-				removeSection(action.getObject()); break;
+				RemoveSection(action.GetObject()); break;
 			case ObjectAdd:
-				addObject(action.getObject()); break;
+				AddObject(action.GetObject()); break;
 			case ObjectRemove:
-				removeObject(action.getObject()); break;
+				RemoveObject(action.GetObject()); break;
 			case DrawingReset:
-				clear(); break;
+				Clear(); break;
 			}
 		}
 
@@ -1148,9 +1148,9 @@ namespace PelviNor
 			}
 		}
 
-		public override void notify(SceneEvent action)
+		public override void Notify(SceneEvent action)
 		{
-                    switch (action.actionPerformed())
+                    switch (action.ActionPerformed())
                     {
                         case SectionAdd:
                             if (sectionAddedDelegate != null)
@@ -1645,11 +1645,11 @@ namespace PelviNor
 			Vertex u = startPoint;
 			meterInterval = meterInterval * scale;
 
-			u.open();
+			u.Open();
 			u.weight = 0.0;
 			u.predecessor = null;
 			vstack.Add(u);
-			ArrayList graph = sec.getGraph();
+			ArrayList graph = sec.GetGraph();
 			string prefix = "AutoLoc";
 			int locationNumber = 1;
 
@@ -1667,11 +1667,11 @@ namespace PelviNor
 					Edge uConnected = (Edge)(u.connections[j]);
 					if (!graph.Contains(uConnected))
 						continue;
-					if (Route.invisible_blocked && !uConnected.isEnabled())
+					if (Route.invisible_blocked && !uConnected.IsEnabled())
 						continue;
 
 					Vertex v = uConnected.opposite(u);
-					if (!v.open())
+					if (!v.Open())
 						continue;
 					if (v == u.predecessor)
 						continue;
@@ -1687,20 +1687,20 @@ namespace PelviNor
 						loc.ResetBeforeSave();
 
 						//Create a post-processing location
-						loc = (MovingObject)loc.instanceOf();
+						loc = (MovingObject)loc.InstanceOf();
 						loc.description = string.Format("{0}_{1}{2}", sec.description, prefix, locationNumber++);
 
 						//Add to the scene graph and set up links
 						curr = new Vertex(curr.coord);
-						loc.setPosition(curr, v, meterInterval - u.weight);
+						loc.SetPosition(curr, v, meterInterval - u.weight);
 						u.weight = 0.0;
 
-						curr = loc.getSpace().getPosition();
-						curr.open();
+						curr = loc.getSpace().GetPosition();
+						curr.Open();
 						visited.Add(curr);
 						curr.connections.Add(uConnected);
-						positionStation(loc);
-						addObject(loc);
+						PositionStation(loc);
+						AddObject(loc);
 
 						//Switch edge counter to next edge using length of new station
 						remaining = remaining - meterInterval;
@@ -1720,10 +1720,10 @@ namespace PelviNor
 			}
 
 			for (int i = 0; i < visited.Count; i++)
-				((Vertex)visited[i]).close();
+				((Vertex)visited[i]).Close();
 
 			//regenerate control points where necessary
-			validateSections();
+			ValidateSections();
 		}//End CreateStationsAtEvenIntervals
 
 	    /// <summary>
@@ -1731,15 +1731,15 @@ namespace PelviNor
 	    /// Also handles the issue of adding position to a vertex in the scenegraph that's mid-section.
 	    /// </summary>
 	    /// <param name="station">Station.</param>
-	    public bool positionStation(MovingObject station)
+	    public bool PositionStation(MovingObject station)
 	    {
-	        Vertex stationPos = station.getSpace().getPosition();
+	        Vertex stationPos = station.getSpace().GetPosition();
 	        
 	        //Try and improve the visual appearance of the vertex, to do so we split the mid-section path and add them to graph/section
                 breakLineAt(stationPos);
 
 	        //Fire event that analysis data has changed
-	        contentChanged(true);
+	        ContentChanged(true);
 	        
 	        return true;
 	    }
@@ -1753,15 +1753,15 @@ namespace PelviNor
         {
             Edge firstE = (Edge)v.connections[0];
             Edge secondE = firstE.splitAt(v);
-            ArrayList elements = getGraph();
+            ArrayList elements = GetGraph();
             elements.Add(v);
             elements.Add(secondE);
 
             //Add the vertices to the ss
             Section ss = firstE.section;
-            int position = ss.getGraph().IndexOf(firstE);
-            ss.insertElementAt(position + 1, v);
-            ss.insertElementAt(position + 2, secondE);
+            int position = ss.GetGraph().IndexOf(firstE);
+            ss.InsertElementAt(position + 1, v);
+            ss.InsertElementAt(position + 2, secondE);
             v.handle = firstE.handle;
             v.layerID = firstE.layerID;
         }

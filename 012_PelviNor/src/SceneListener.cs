@@ -7,6 +7,6 @@ namespace PelviNor
 	/// </summary>
 	public interface SceneListener
 	{
-		void notify(SceneEvent action);
+		void Notify(SceneEvent action);
 	}
 }

@@ -28,7 +28,7 @@ namespace PelviNor {
 		/// <summary>
 		/// Add a new listener to this scene manager.
 		/// </summary>
-		public void addSceneListener(SceneListener listener) {
+		public void AddSceneListener(SceneListener listener) {
 			// The new node nests the old chain, so earlier listeners are notified before later
 			// ones.
 			manager = new SceneManager(manager, listener);
@@ -38,20 +38,20 @@ namespace PelviNor {
 		/// Remove a listener from this scene manager.  Not supported; this
 		/// has no effect.
 		/// </summary>
-		public void removeSceneListener(SceneListener listener) {
+		public void RemoveSceneListener(SceneListener listener) {
 			
 		}
 		
 		/// <summary>
 		/// Notify that a scene action has been triggered.
 		/// </summary>
-		public virtual void notify(SceneEvent action) {
+		public virtual void Notify(SceneEvent action) {
 			// The older chain is notified before this node's own listener.
 			if (manager != null) {
-				manager.notify(action);
+				manager.Notify(action);
 			}
 			if (event_listener != null) {
-				event_listener.notify(action);
+				event_listener.Notify(action);
 			}
 		}
 	}

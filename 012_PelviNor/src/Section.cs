@@ -216,7 +216,7 @@ namespace PelviNor
 		/// <summary>
 		/// Only visible edges count toward the length.
 		/// </summary>
-		public double getAbsoluteLength()
+		public double GetAbsoluteLength()
 		{
 			double length = 0;
 			if(graph != null)
@@ -227,7 +227,7 @@ namespace PelviNor
 					if(graph[i] is Edge)
 					{
 						Edge edge = (Edge) graph[i];
-						if(edge.isVisible())
+						if(edge.IsVisible())
 							length += edge.length();
 					}
 				}
@@ -241,7 +241,7 @@ namespace PelviNor
 		/// least one edge belongs to another section. Vertices with no connections are removed from
 		/// the graph as a side effect.
 		/// </summary>
-		public virtual ArrayList getBoundary()
+		public virtual ArrayList GetBoundary()
 		{
 			ArrayList nodes = new ArrayList();
 			if(graph != null)
@@ -258,7 +258,7 @@ namespace PelviNor
 							nodes.Add(vertex);
 						else if(m>1)
 						{
-							if(!enclosed(vertex))
+							if(!Enclosed(vertex))
 								nodes.Add(vertex);
 						}
 						else
@@ -279,7 +279,7 @@ namespace PelviNor
 		/// </summary>
 		/// <returns>First array contains minimum x,y and z-coordinate and second array contains maximum x,y,z coordinate:
 		/// 1st: minx, miny, minz, 2nd: maxx, maxy, maxz</returns>
-		public double [][] getBounds() {
+		public double [][] GetBounds() {
 				double [] minx = new double[3];
 				double [] maxx = new double[3];
 				Vertex start = getFirstVertex();
@@ -313,17 +313,17 @@ namespace PelviNor
 				return ret;
 		}
 		
-		public DisplayGraphics getDriftProfile()
+		public DisplayGraphics GetDriftProfile()
 		{
-			return ((SectionGraphics) getDrawingGraphics()).getGraphics();
+			return ((SectionGraphics) GetDrawingGraphics()).GetGraphics();
 		}
 
-		public Graph getElementAt(int index)
+		public Graph GetElementAt(int index)
 		{
 			return (Graph) graph[index];
 		}
 
-		public int getElementCount()
+		public int GetElementCount()
 		{
 			if(graph == null)
 				return 0;
@@ -361,12 +361,12 @@ namespace PelviNor
 			return null;
 		}
 		
-		public ArrayList getGraph()
+		public ArrayList GetGraph()
 		{
 			return graph;
 		}
 
-		public ArrayList getIntersections()
+		public ArrayList GetIntersections()
 		{
 			ArrayList nodes = new ArrayList();
 			if(graph != null)
@@ -401,7 +401,7 @@ namespace PelviNor
 			return null;
 		}
 
-		public Vertex getLastVertex()
+		public Vertex GetLastVertex()
 		{
 			if(graph != null)
             {
@@ -420,14 +420,14 @@ namespace PelviNor
 		/// A negative distance means the length has not been computed yet, so it is calculated on
 		/// first use.
 		/// </summary>
-		public double getLength()
+		public double GetLength()
 		{
 			if(distance < 0)
 				updateLength();
 			return distance;
 		}
 
-		public int indexOf(Graph u)
+		public int IndexOf(Graph u)
 		{
 			if(graph != null)
 				return graph.IndexOf(u);
@@ -438,38 +438,38 @@ namespace PelviNor
 		/// <summary>
 		/// Requires the graph to exist. The added elements' section field is not changed here.
 		/// </summary>
-		public void addGraph(ArrayList graph)
+		public void AddGraph(ArrayList graph)
 		{
 			ArrayList list = this.graph;
 			int n = graph.Count;
 			for(int i=0; i<n; i++)
 				list.Add(graph[i]);
-			invalidate();
+			Invalidate();
 		}
 
-		public void addGraph(Graph[] graph)
+		public void AddGraph(Graph[] graph)
 		{
 			ArrayList list = this.graph;
 			int n = graph.Length;
 			for(int i=0; i<n; i++)
 				list.Add(graph[i]);
-			invalidate();
+			Invalidate();
 		}
 		
-		public virtual void addGraphElement(Graph u)
+		public virtual void AddGraphElement(Graph u)
 		{
 			graph.Add(u);
 			u.section = this;
-			invalidate();
+			Invalidate();
 		}
 		
 		/// <summary>
 		/// Keeps the order begin, edge, end, and adds each endpoint only if it is not already
 		/// present.
 		/// </summary>
-		public virtual void addGraphElement(Edge e)
+		public virtual void AddGraphElement(Edge e)
 		{
-			if(!contains(e.begin))
+			if(!Contains(e.begin))
 			{
 				graph.Add(e.begin);
 				e.begin.section = this;
@@ -478,56 +478,56 @@ namespace PelviNor
 			graph.Add(e);
 			e.section = this;
 
-			if(!contains(e.end))
+			if(!Contains(e.end))
 			{
 				graph.Add(e.end);
 				e.end.section = this;
 			}
 
-			invalidate();
+			Invalidate();
 		}
 		
-		public void clearElements()
+		public void ClearElements()
 		{
 			graph.Clear();
 		}
 
-		public void insertElementAt(int index, Graph u)
+		public void InsertElementAt(int index, Graph u)
 		{
 			graph.Insert(index, u);
 			u.section = this;
-			invalidate();
+			Invalidate();
 		}
 
 		/// <summary>
-		/// First marks this section's own elements. open() returns true only for an element that
+		/// First marks this section's own elements. Open() returns true only for an element that
 		/// was not marked yet, so new elements are added and an edge is taken out of its old
 		/// section. Already marked elements only have their owner reset. All marks are cleared at
 		/// the end, including those on the added elements.
 		/// </summary>
-		public virtual void relocateGraphElements(Graph[] elements)
+		public virtual void RelocateGraphElements(Graph[] elements)
 		{
-			int n = getElementCount();
+			int n = GetElementCount();
 			for(int i=0; i<n; i++)
-				getElementAt(i).open();
+				GetElementAt(i).Open();
 
 			n = elements.Length;
 			for(int i=0; i<n; i++)
 			{
 				Graph u = elements[i];
-				if(u.open())
+				if(u.Open())
 				{
 					if(u is Edge && u.section != null)
-						u.section.removeGraphElement((Edge) u);
-					addGraphElement(u);
+						u.section.RemoveGraphElement((Edge) u);
+					AddGraphElement(u);
 				}
 				else if(u.section != this)
 					u.section = this;
 			}
 
-			n = getElementCount();
+			n = GetElementCount();
 			for(int i=0; i<n; i++)
-				getElementAt(i).close();
+				GetElementAt(i).Close();
 		}
 
 		private void removeElementAt(int index)
@@ -535,7 +535,7 @@ namespace PelviNor
 			graph.RemoveAt(index);
 		}
 		
-		public virtual void removeGraphElement(Edge e)
+		public virtual void RemoveGraphElement(Edge e)
 		{
 			if(graph != null && e != null)
 			{
@@ -545,20 +545,20 @@ namespace PelviNor
 				// An endpoint is dropped once no remaining edge of this section uses it.
 				Vertex vertex = e.begin;
 				if(vertex != null && isOrphaned(vertex))
-					removeGraphElement(vertex);
+					RemoveGraphElement(vertex);
 
 				vertex = e.end;
 				if(vertex != null && isOrphaned(vertex))
-					removeGraphElement(vertex);
+					RemoveGraphElement(vertex);
 			}
-			invalidate();
+			Invalidate();
 		}
 
 		/// <summary>
 		/// The vertex is handed to the section of the first connected edge that has one, so a
 		/// shared vertex keeps an owner.
 		/// </summary>
-		protected virtual void removeGraphElement(Vertex v)
+		protected virtual void RemoveGraphElement(Vertex v)
 		{
 			graph.Remove(v);
 			if(v.section == this)
@@ -569,33 +569,33 @@ namespace PelviNor
 			}
 		}
 		
-		public void setDriftProfile(DisplayGraphics profile)
+		public void SetDriftProfile(DisplayGraphics profile)
 		{
-			((SectionGraphics) getDrawingGraphics()).setGraphics(profile);
+			((SectionGraphics) GetDrawingGraphics()).SetGraphics(profile);
 		}
 		
-		public void setGraph(ArrayList graph)
+		public void SetGraph(ArrayList graph)
 		{
 			this.graph = graph;
-			invalidate();
+			Invalidate();
 		}
 		
-		public void setGraph(Graph[] graph)
+		public void SetGraph(Graph[] graph)
 		{
-			setGraph(new ArrayList());
-			addGraph(graph);
+			SetGraph(new ArrayList());
+			AddGraph(graph);
 		}
 
 		/// <summary>
 		/// Fixes the length. Later updates keep this value.
 		/// </summary>
-		public virtual void setLength(double length)
+		public virtual void SetLength(double length)
 		{
 			fixed_length = true;
 			distance = length;
 		}
 
-		public virtual void setLength(bool fixed_length)
+		public virtual void SetLength(bool fixed_length)
 		{
 			this.fixed_length = fixed_length;
 			updateLength();
@@ -605,11 +605,11 @@ namespace PelviNor
 		{
 			get
 			{
-				return getLength();
+				return GetLength();
 			}
 			set
 			{
-				setLength(value);
+				SetLength(value);
 			}
 		}
 
@@ -625,7 +625,7 @@ namespace PelviNor
 			}
 		}
 	
-		public bool contains(Graph u)
+		public bool Contains(Graph u)
 		{
 			return graph.Contains(u);
 		}
@@ -633,12 +633,12 @@ namespace PelviNor
 		/// <summary>
 		/// Checks ownership through the edge's section field, not membership in the list.
 		/// </summary>
-		public bool contains(Edge e)
+		public bool Contains(Edge e)
 		{
 			return e.section == this;
 		}
 
-		protected bool enclosed(Vertex v)
+		protected bool Enclosed(Vertex v)
 		{
 			int n = v.connections.Count;
 			for(int i=0; i<n; i++)
@@ -652,12 +652,12 @@ namespace PelviNor
 
 		public bool equals(Section section)
 		{
-			return equals(getGraph(), section.getGraph());
+			return equals(GetGraph(), section.GetGraph());
 		}
 
 		protected bool equals(ArrayList section)
 		{
-			return equals(getGraph(), section);
+			return equals(GetGraph(), section);
 		}
 
 		/// <summary>
@@ -676,7 +676,7 @@ namespace PelviNor
 			{
 				Graph u = (Graph) section1[i];
 				if(section2.Contains(u))
-					u.open();
+					u.Open();
 				else
 					mismatch = i;
 			}
@@ -686,9 +686,9 @@ namespace PelviNor
 				for(int i=0; i<m && mismatch<0; i++)
 				{
 					Graph v = (Graph) section2[i];
-					if(v.open())
+					if(v.Open())
 					{
-						v.close();
+						v.Close();
 						mismatch = i;
 					}
 				}
@@ -696,7 +696,7 @@ namespace PelviNor
 				for(int i=0; i<n; i++)
 				{
 					Graph u = (Graph) section1[i];
-					u.close();
+					u.Close();
 				}
 			}
 			else
@@ -704,7 +704,7 @@ namespace PelviNor
 				for(int i=0; i<mismatch; i++)
 				{
 					Graph u = (Graph) section1[i];
-					u.close();
+					u.Close();
 				}
 			}
 
@@ -716,26 +716,26 @@ namespace PelviNor
 		/// still be newly opened was not reached, so the graph is disconnected. An empty graph
 		/// counts as connected.
 		/// </summary>
-		public bool isConnected(GraphIterator iter)
+		public bool IsConnected(GraphIterator iter)
 		{
 			int n = graph.Count;
 			if(n > 0)
 			{
-				iter.open((Graph) graph[0]);
-				iter.runQuiet();
+				iter.Open((Graph) graph[0]);
+				iter.RunQuiet();
 				
 				for(int i=0; i<n; i++)
 				{
 					Graph u = (Graph) graph[i];
-					if(u.open())
+					if(u.Open())
 					{
-						u.close();
-						iter.close();
+						u.Close();
+						iter.Close();
 						return false;
 					}
 				}
 				
-				iter.close();
+				iter.Close();
 				return true;
 			}
 			
@@ -745,12 +745,12 @@ namespace PelviNor
 		/// <summary>
 		/// A section with vertices but no edges is reported as empty.
 		/// </summary>
-		public bool isEmpty()
+		public bool IsEmpty()
 		{
 			return getFirstEdge() == null;
 		}
 
-		public bool isFixedLength()
+		public bool IsFixedLength()
 		{
 			return fixed_length;
 		}
@@ -771,13 +771,13 @@ namespace PelviNor
 		/// Returns the first edge that the other section contains together with both of its
 		/// endpoints.
 		/// </summary>
-		public Edge overlap(Section section)
+		public Edge Overlap(Section section)
 		{
-			int n = getElementCount();
-			ArrayList list = section.getGraph();
+			int n = GetElementCount();
+			ArrayList list = section.GetGraph();
 			for(int i=0; i<n; i++)
 			{
-				Graph u = getElementAt(i);
+				Graph u = GetElementAt(i);
 				if(u is Edge && list.Contains(u))
 				{
 					Edge e = (Edge) u;
@@ -788,16 +788,16 @@ namespace PelviNor
 			return null;
 		}
 
-		public bool overlaps(Section section)
+		public bool Overlaps(Section section)
 		{
-			return overlap(section) != null;
+			return Overlap(section) != null;
 		}
 
-		public virtual bool align()
+		public virtual bool Align()
 		{
 			Vertex v = getFirstVertex();
 			if(v != null)
-				return align(v);
+				return Align(v);
 			return false;
 		}
 
@@ -806,14 +806,14 @@ namespace PelviNor
 		/// only if the walk reaches every element; otherwise it is left unchanged and false is
 		/// returned.
 		/// </summary>
-		public bool align(Vertex starting_point)
+		public bool Align(Vertex starting_point)
 		{
-			starting_point.open();
+			starting_point.Open();
 
 			ArrayList ordered = new ArrayList();
 			ordered.Add(starting_point);
 
-			GraphIterator iter = GraphIterator.depthFirstSearch();
+			GraphIterator iter = GraphIterator.DepthFirstSearch();
 
 			for(int i=0; i<starting_point.connections.Count; i++)
 			{
@@ -822,18 +822,18 @@ namespace PelviNor
 					ordered.Add(starting_point);
 				else if(graph.Contains(e))
 				{
-					iter.open(e);
-					Graph u = iter.next();
+					iter.Open(e);
+					Graph u = iter.Next();
 					while(u != null && graph.Contains(u))
 					{
 						ordered.Add(u);
-						u = iter.next();
+						u = iter.Next();
 					}
-					iter.close();
+					iter.Close();
 				}
 			}
 
-			starting_point.close();
+			starting_point.Close();
 
 			if(ordered.Count == graph.Count)
 			{
@@ -849,26 +849,26 @@ namespace PelviNor
 		/// Walks backwards so removals don't shift the indices still to be visited. An empty list
 		/// removes everything. No invalidation is done here.
 		/// </summary>
-		public void filterLayers(List<int> accepted_layers)
+		public void FilterLayers(List<int> accepted_layers)
 		{
 			int n = accepted_layers.Count;
 
 			switch(n)
 			{
 				case 0:
-					clearElements();
+					ClearElements();
 					return;
 				case 1:
-					for(int i=getElementCount()-1; i>=0; i--)
+					for(int i=GetElementCount()-1; i>=0; i--)
 					{
-						if(getElementAt(i).layerID != accepted_layers[0])
+						if(GetElementAt(i).layerID != accepted_layers[0])
 							removeElementAt(i);
 					}
 					break;
 				default:
-					for(int i=getElementCount()-1; i>=0; i--)
+					for(int i=GetElementCount()-1; i>=0; i--)
 					{
-						Graph u = getElementAt(i);
+						Graph u = GetElementAt(i);
 						if(!accepted_layers.Contains(u.layerID))
 							removeElementAt(i);
 					}
@@ -879,7 +879,7 @@ namespace PelviNor
 		/// <summary>
 		/// Scales about the origin. For example, a factor of 2 moves (1,2,3) to (2,4,6).
 		/// </summary>
-		public void scale(double factor)
+		public void Scale(double factor)
 		{
 			int n = graph.Count;
 			for(int i=0; i<n; i++)
@@ -895,7 +895,7 @@ namespace PelviNor
 			
 		}
 
-		public void shift(double[] factor)
+		public void Shift(double[] factor)
 		{
 			int n = graph.Count;
 			for(int i=0; i<n; i++)
@@ -910,7 +910,7 @@ namespace PelviNor
 			}
 		}
 
-		public Graph[] toArray()
+		public Graph[] ToArray()
 		{
 			return (Graph[]) graph.ToArray(typeof(Graph));
 		}
@@ -921,18 +921,18 @@ namespace PelviNor
 		/// </summary>
 		private void updateLength()
 		{
-			if(isFixedLength())
+			if(IsFixedLength())
 			{
 				if(distance < 0)
 					distance = 0.01;
 			}
 			else
-				distance = getAbsoluteLength();
+				distance = GetAbsoluteLength();
 		}
 
-		public override bool validate()
+		public override bool Validate()
 		{
-			bool changed = base.validate();
+			bool changed = base.Validate();
 			// Recomputes only a length that was already computed once. An uncomputed length stays
 			// lazy.
 			if(changed && distance>= 0)
@@ -946,7 +946,7 @@ namespace PelviNor
 		/// each one as it goes. Any list element left unmarked does not belong and is removed.
 		/// Unowned kept elements are adopted.
 		/// </summary>
-		public void validateSectionContent(ArrayList elements)
+		public void ValidateSectionContent(ArrayList elements)
 		{
 			int n = elements.Count;
 			for(int i=0; i<n; i++)
@@ -956,17 +956,17 @@ namespace PelviNor
 					Edge e = (Edge) elements[i];
 					if(e.section == this)
 					{
-						e.begin.open();
+						e.begin.Open();
 						if(!graph.Contains(e.begin))
-							addGraphElement(e.begin);
+							AddGraphElement(e.begin);
 				
-						e.open();
+						e.Open();
 						if(!graph.Contains(e))
-							addGraphElement((Graph) e);
+							AddGraphElement((Graph) e);
 
-						e.end.open();
+						e.end.Open();
 						if(!graph.Contains(e.end))
-							addGraphElement(e.end);
+							AddGraphElement(e.end);
 					}
 				}
 			}
@@ -975,17 +975,17 @@ namespace PelviNor
 			for(int i=0; i<n; i++)
 			{
 				Graph u = (Graph) graph[i];
-				if(u.open())
+				if(u.Open())
 				{
 					removeElementAt(i);
-					invalidate();
+					Invalidate();
 					i--;
 					n--;
 				}
 				else if(u.section == null)
 					u.section = this;
 
-				u.close();
+				u.Close();
 			}
 		}
 		
@@ -995,16 +995,16 @@ namespace PelviNor
 		/// overridden to add additional invalidation so that all the
 		/// things that contain given vertex are invalidated.
 		/// </summary>
-		public virtual void invalidateAt(Vertex v)
+		public virtual void InvalidateAt(Vertex v)
 		{
-			invalidate();
+			Invalidate();
 		}
 
 		/// <summary>
 		/// Another section is notified only when exactly two of the vertex's other edges belong to
 		/// the same foreign section. A third foreign edge, or a different section, cancels it.
 		/// </summary>
-		public void invalidateBoundary()
+		public void InvalidateBoundary()
 		{
 			int n = graph.Count;
 			for(int i=0; i<n; i++)
@@ -1038,15 +1038,15 @@ namespace PelviNor
 						}
 
 						if(isBoundary)
-							section.invalidateAt(v);
+							section.InvalidateAt(v);
 					}
 				}
 			}
 		}
 
-		public override SceneElement instanceOf()
+		public override SceneElement InstanceOf()
 		{
-			if(copySaveLoad())
+			if(CopySaveLoad())
 			{
 				// While this is set, Serialize writes no graph data or length, so the clone starts
 				// with an empty graph and an uncomputed length. A failure is printed and null is
@@ -1055,7 +1055,7 @@ namespace PelviNor
 				SceneElement ret = null;
 				try 
 				{
-					ret = base.instanceOf();
+					ret = base.InstanceOf();
 				} 
 				catch(Exception ex) 
 				{
@@ -1066,7 +1066,7 @@ namespace PelviNor
 				return ret;
 			}
 			
-			return copyTo(new Section());
+			return CopyTo(new Section());
 		}
 
 		public void Dispose()

@@ -39,12 +39,12 @@ namespace PelviNor
 
 		public SectionGraphics(DisplayGraphics graphics) 
 		{
-			setGraphics(graphics);
+			SetGraphics(graphics);
 		}
 		public SectionGraphics(DisplayGraphics graphics, float[] colour) 
 			: this(graphics) 
 		{
-			setColour(colour);
+			SetColour(colour);
 		}
 		/// <summary>
 		/// With random colouring no fixed colour is kept, and getColour makes a new one on each
@@ -53,7 +53,7 @@ namespace PelviNor
 		public SectionGraphics(DisplayGraphics graphics, bool random_colour) 
 			: this(graphics)
 		{
-			setColour(random_colour);
+			SetColour(random_colour);
 		}
 
 		/// <summary>
@@ -100,14 +100,14 @@ namespace PelviNor
 		#endregion
 
 		#region Getters and setters
-		public DrawingGraphics createGraphics(bool solid_faces) {
+		public DrawingGraphics CreateGraphics(bool solid_faces) {
 			DrawingGraphics graphics = null;
 			if(solid_faces) graphics = new FaceX();
 			else graphics = new LineX();
 
 			// Under random colouring every new graphics object gets its own colour.
-			graphics.setColour(getColour());
-			graphics.init();
+			graphics.SetColour(GetColour());
+			graphics.Init();
 
 			return graphics;
 		}
@@ -115,16 +115,16 @@ namespace PelviNor
 		/// <summary>
 		/// This method visualizes the block.
 		/// </summary>
-		public override void display(SceneElement element) 
+		public override void Display(SceneElement element) 
 		{
 			if(element.Visible) {
-				drawing_object.init();
+				drawing_object.Init();
 				// A fixed colour overrides the one set by init; with random colouring, colour is
 				// null and the object's own colour stays.
 				if(colour != null) 
-					((ColouredGraphics)drawing_object).display(colour);
-				ArrayList graph = ((Section)element).getGraph();
-				drawing_object.display(graph);
+					((ColouredGraphics)drawing_object).Display(colour);
+				ArrayList graph = ((Section)element).GetGraph();
+				drawing_object.Display(graph);
 			}
 		}
 
@@ -132,7 +132,7 @@ namespace PelviNor
 		/// Get the colour of the section.
 		/// </summary>
 		/// <returns>The section's colour.</returns>
-		public virtual float[] getColour(){
+		public virtual float[] GetColour(){
 			if(random_colour) {
 				// A fresh time-seeded Random on each call means that calls made close together may
 				// return the same colour.
@@ -181,7 +181,7 @@ namespace PelviNor
 		/// Get drawing object.
 		/// </summary>
 		/// <returns>Drawing object.</returns>
-		public DisplayGraphics getGraphics() {
+		public DisplayGraphics GetGraphics() {
 			return drawing_object;
 		}
 
@@ -189,7 +189,7 @@ namespace PelviNor
 		/// Sets the colour.
 		/// </summary>
 		/// <param name="colour">The display colour.</param> 
-		public virtual void setColour(float[] colour) {
+		public virtual void SetColour(float[] colour) {
 			// A fixed colour switches random colouring off; the two settings rule each other out.
 			this.colour = colour;
 			random_colour = false;
@@ -199,7 +199,7 @@ namespace PelviNor
 		/// Sets the colour.
 		/// </summary>
 		/// <param name="random_colour">Random colouring on/off.</param> 
-		public virtual void setColour(bool random_colour) {
+		public virtual void SetColour(bool random_colour) {
 			this.random_colour = random_colour;
 			colour = null;
 		}
@@ -208,27 +208,27 @@ namespace PelviNor
 		/// Sets the drawing object.
 		/// </summary>
 		/// <param name="graphics">The new drawing object.</param>
-		public void setGraphics(DisplayGraphics graphics) {
+		public void SetGraphics(DisplayGraphics graphics) {
 			drawing_object = graphics;
-			invalidate();
+			Invalidate();
 		}
 
 		/// <summary>
 		/// The clone is given a fixed colour, so a random scheme yields one set colour per
 		/// instance.
 		/// </summary>
-		public override Graphics instanceOf() {
+		public override Graphics InstanceOf() {
 			SectionGraphics section = 
-				(SectionGraphics)base.instanceOf();
-			section.setColour(getColour());
+				(SectionGraphics)base.InstanceOf();
+			section.SetColour(GetColour());
 			return section;
 		}
 
 		/// <summary>
 		/// Invalidates the current grahics (force redraw in next display).
 		/// </summary>
-		public override void invalidate() {
-			base.invalidate();
+		public override void Invalidate() {
+			base.Invalidate();
 		}
 		#endregion
 

@@ -41,12 +41,12 @@ namespace PelviNor {
 			else if (version == 1) {
 				SetObjectData(version, info, context);
 				updateDescription();
-				if (!isSegmented())
+				if (!IsSegmented())
 					mainsection = this;
 			}
 			else if (version == 2) {
 				SetObjectData(version, info, context);
-				if (!isSegmented())
+				if (!IsSegmented())
 					mainsection = this;
 			}
 			else if (version == 3) {
@@ -67,7 +67,7 @@ namespace PelviNor {
 					segments =(ArrayList)info.GetValue("segsecSegments", typeof(ArrayList));
 					// An empty saved list is stored as null, because a non-null segment list is
 					// what marks a section as segmented.
-					if (isSegmented() && segments.Count == 0)
+					if (IsSegmented() && segments.Count == 0)
 						segments = null;
 					break;
 				case 3:
@@ -90,23 +90,23 @@ namespace PelviNor {
 			if (shallow_copy) {
 				info.AddValue("segsecSegments", null);
 			} else {
-				if (isSegmented()) {
+				if (IsSegmented()) {
 					int sz = segments.Count;
 					// The scan stops once up_to_date turns false, so one dangling edge is enough
 					// to trigger revalidation.
 					for (int i = 0; i < sz && up_to_date; i++) {
-						ArrayList subsection_graph = ((Section)segments[i]).getGraph();
+						ArrayList subsection_graph = ((Section)segments[i]).GetGraph();
 						for (int j = 0; j < subsection_graph.Count; j++) {
 							if (subsection_graph[j] is Edge) {
 								Edge e = (Edge) subsection_graph[j];
 								if (e.begin == null || e.end == null)
-									invalidate();
+									Invalidate();
 							}
 						}
 					}
 					// Validation runs before the list is written, so the saved segments reflect
 					// any reset it makes.
-					if (validate())
+					if (Validate())
 						System.Console.WriteLine("Warning: Section \"" + description + "\" invalid, attempting to reset.");
 				}		
 				info.AddValue("segsecSegments", segments);
@@ -118,32 +118,32 @@ namespace PelviNor {
 		public override void SetReferences(ElementList list) {
 			base.SetReferences(list);
 
-			if (isSegmented()) {
+			if (IsSegmented()) {
 				// Parent links are rebuilt first because deserialized children do not point back
 				// to this section.
 				updateParentChild();
 				int sz = segments.Count;
 				for (int i = 0; i < sz; i++) {
 					((Section)segments[i]).SetReferences(list);
-					ArrayList graph = ((Section)segments[i]).getGraph();
+					ArrayList graph = ((Section)segments[i]).GetGraph();
 					for (int j = 0; j < graph.Count; j++) {
 						Graph g = (Graph) graph[j];
 						if (g is Edge) {
 							Edge e = (Edge) g;
 							if (e.begin == null || e.end == null)
-								invalidate();
+								Invalidate();
 						}
 						// A graph element with no owning section is reclaimed only if this
 						// section's own graph holds it; the section is invalidated either way.
 						if (g.section == null) {
-							if (getGraph().Contains(g))
+							if (GetGraph().Contains(g))
 								g.section = this;
-							invalidate();
+							Invalidate();
 						}
 					}
 				}
-				validateSectionContent(list);
-				if (validate())
+				ValidateSectionContent(list);
+				if (Validate())
 					System.Console.WriteLine("Warning: Section \"" + description + "\" invalid, attempting to reset.");
 			}
 		}
@@ -166,7 +166,7 @@ namespace PelviNor {
 
 		public int SegmentCount {
 			get {
-				if (isSegmented())
+				if (IsSegmented())
 					return segments.Count;
 				
 				return 0;
@@ -179,24 +179,24 @@ namespace PelviNor {
 			}
 		}
 
-		public Section getSegmentAt(Edge e) {
-			if (isSegmented()) {
-				ArrayList segments = getSegments();
+		public Section GetSegmentAt(Edge e) {
+			if (IsSegmented()) {
+				ArrayList segments = GetSegments();
 				int sz = segments.Count;
 				for (int i = 0; i < sz; i++) {
 					Section segment = (Section) segments[i];
-					if (segment.getGraph().Contains(e))
+					if (segment.GetGraph().Contains(e))
 						return segment;
 				}
 			}
 			return null;
 		}
 
-		public ArrayList getSegments() {
-			if (!isSegmented()) {
+		public ArrayList GetSegments() {
+			if (!IsSegmented()) {
 				// Segments are computed lazily on first request; an empty result is stored back as
 				// null so the section stays unsegmented.
-				segments = segment();
+				segments = Segment();
 				if (segments.Count > 0) {
 					updateDescription();
 					updateLength();
@@ -206,16 +206,16 @@ namespace PelviNor {
 			return segments;
 		}
 
-		public ArrayList getSegments(bool update) {
-			ArrayList s = getSegments();
+		public ArrayList GetSegments(bool update) {
+			ArrayList s = GetSegments();
 			if (update)
 				updateSegments();
 			return s;
 		}
 
 
-		public virtual ArrayList resetSegments() {
-			segments = segment();
+		public virtual ArrayList ResetSegments() {
+			segments = Segment();
 
 			updateDescription();
 			updateLength();
@@ -223,31 +223,31 @@ namespace PelviNor {
 			return segments;
 		}
 
-		protected virtual ArrayList segment() {
-			return segment(false);
+		protected virtual ArrayList Segment() {
+			return Segment(false);
 		}
 
 		/// <summary>
 		/// With light set, each segment is a raw list of graph elements, not a Section, which is
 		/// cheaper for comparing in updateSegments.
 		/// </summary>
-		private ArrayList segment(bool light) {
-			ArrayList edges = getGraph();
+		private ArrayList Segment(bool light) {
+			ArrayList edges = GetGraph();
 			ArrayList segments = new ArrayList();
 			if (edges == null || edges.Count == 0)
 				return segments;
 
 			// Boundary and intersection vertices are the places where segments start and end.
-			ArrayList vertices = getBoundary();
-			vertices.AddRange(getIntersections());
+			ArrayList vertices = GetBoundary();
+			vertices.AddRange(GetIntersections());
 
-			GraphIterator dfs = GraphIterator.depthFirstSearch();
-			dfs.confineToLine();
-			dfs.confineTo(this);
+			GraphIterator dfs = GraphIterator.DepthFirstSearch();
+			dfs.ConfineToLine();
+			dfs.ConfineTo(this);
 
 			int sz = vertices.Count;
 			for (int i = 0; i < sz; i++)
-				((Vertex)vertices[i]).open();
+				((Vertex)vertices[i]).Open();
 		
 			// Walks begin at each junction or endpoint; every open edge leaving it is followed to
 			// the next stop, and each walk becomes one segment.
@@ -257,13 +257,13 @@ namespace PelviNor {
 				sz = first.connections.Count;
 				for (int i = 0; i < sz; i++) {
 					Edge conn = (Edge) first.connections[i];
-					if (base.contains(conn) && conn.open()) {
-						dfs.open(conn);
+					if (base.Contains(conn) && conn.Open()) {
+						dfs.Open(conn);
 						ArrayList hort = new ArrayList();
 						hort.Add(first);
 						Graph last = null;
-						while (dfs.hasNext()) {
-							last = dfs.next();
+						while (dfs.HasNext()) {
+							last = dfs.Next();
 							hort.Add(last);
 						}
 						if (last is Edge) {
@@ -287,29 +287,29 @@ namespace PelviNor {
 						if (light)
 							segments.Add(hort);
 						else {
-							Section section = createSegment(hort);
+							Section section = CreateSegment(hort);
 							segments.Add(section);
 						}
 					}
 				}
-				first.close();
+				first.Close();
 			}
 
 			// Edges still open after the vertex pass belong to parts with no junction or endpoint,
 			// such as closed loops; each one gives a single segment starting from its begin
 			// vertex.
-			sz = getElementCount();
+			sz = GetElementCount();
 			for (int i = 0; i < sz; i++) {
-				if (getElementAt(i) is Edge && getElementAt(i).open()) {
-					Edge edge = (Edge)getElementAt(i);
+				if (GetElementAt(i) is Edge && GetElementAt(i).Open()) {
+					Edge edge = (Edge)GetElementAt(i);
 					Vertex begin = edge.begin;
 					ArrayList hort = new ArrayList();
-					begin.open();
+					begin.Open();
 					hort.Add(begin);
-					dfs.open(edge);
+					dfs.Open(edge);
 					Graph last = null;
-					while (dfs.hasNext()) {
-						last = dfs.next();
+					while (dfs.HasNext()) {
+						last = dfs.Next();
 						hort.Add(last);
 					}							
 					if (last != null) {
@@ -321,26 +321,26 @@ namespace PelviNor {
 						if (light)
 							segments.Add(hort);
 						else {
-							Section section = createSegment(hort);
+							Section section = CreateSegment(hort);
 							segments.Add(section);
 						}
 					}
-					begin.close();
+					begin.Close();
 				}
 			}
-			dfs.close();
+			dfs.Close();
 
 			return segments;
 		}
 
-		public virtual ArrayList segmentAt(Section subsection, ArrayList segmentation_points) {
+		public virtual ArrayList SegmentAt(Section subsection, ArrayList segmentation_points) {
 			ArrayList additions = new ArrayList();
-			if (isSegmented()) {
+			if (IsSegmented()) {
 				int index = segments.IndexOf(subsection);
 				if (index >= 0) {
-					ArrayList graph = subsection.getGraph();
+					ArrayList graph = subsection.GetGraph();
 					int gcount = graph.Count;
-					if (subsection.align()) {
+					if (subsection.Align()) {
 						ArrayList subset = new ArrayList();
 						for (int j = 0; j < gcount; j++) {
 							Graph g = (Graph)graph[j];
@@ -348,20 +348,20 @@ namespace PelviNor {
 							// A cut point ends one piece and also starts the next, so adjacent
 							// pieces share that element.
 							if (segmentation_points.Contains(g)) {
-								additions.Add(createSegment(subset));
+								additions.Add(CreateSegment(subset));
 								subset = new ArrayList();
 								subset.Add(g);
 							}
 						}
-						additions.Add(createSegment(subset));
+						additions.Add(CreateSegment(subset));
 						segments.RemoveAt(index);
 						int acount = additions.Count;
 						for (int j = 0; j < acount; j++) {
 							Section addition = (Section)additions[j];
 							addition.description = subsection.description +subsection_pre_specifier
 								+ (j+1) + subsection_post_specifier;
-							if (isFixedLength())
-								addition.setLength(subsection.getLength() * addition.getAbsoluteLength() / subsection.getAbsoluteLength());
+							if (IsFixedLength())
+								addition.SetLength(subsection.GetLength() * addition.GetAbsoluteLength() / subsection.GetAbsoluteLength());
 							segments.Insert(index+j, addition);
 						}
 					}
@@ -370,13 +370,13 @@ namespace PelviNor {
 			return additions;
 		}
 
-		public void segmentAt(Vertex v) {
-			Section s = segmentOf(v);
+		public void SegmentAt(Vertex v) {
+			Section s = SegmentOf(v);
 			if (s == null) return;
 
-			if (s.align()) {
+			if (s.Align()) {
 				int index = segments.IndexOf(s);
-				ArrayList graph = s.getGraph();
+				ArrayList graph = s.GetGraph();
 				int j = graph.IndexOf(v);
 
 				int gcount = graph.Count;
@@ -386,69 +386,69 @@ namespace PelviNor {
 				// second.
 				for (int i = 0; i <= j; i++)
 					subset.Add(graph[i]);
-				Section side = createSegment(subset);
+				Section side = CreateSegment(subset);
 				side.description = s.description + subsection_pre_specifier + 1 + subsection_post_specifier;
 				segments[index] = side;
 				
 				subset = new ArrayList();
 				for (int i = j; i < gcount; i++)
 					subset.Add(graph[i]);
-				side = createSegment(subset);
+				side = CreateSegment(subset);
 				side.description = s.description + subsection_pre_specifier + 2 + subsection_post_specifier;
 				segments.Insert(index+1, side);
 			}
 		}
 
-		public Section segmentOf(Graph u) {
-			if (isSegmented()) {
+		public Section SegmentOf(Graph u) {
+			if (IsSegmented()) {
 				if (u is Vertex) {
 					Vertex v = (Vertex) u;
 					// Endpoints, junctions and vertices that are not enclosed are already segment
 					// boundaries, so there is nothing to cut there.
-					if (v.isEndpoint() || v.isIntersection() || !enclosed(v))
+					if (v.isEndpoint() || v.isIntersection() || !Enclosed(v))
 						return null;
 				}
 				int sz = segments.Count;
 				for (int i = 0; i < sz; i++) {
 					Section segment = (Section) segments[i];
-					if (segment.getGraph().Contains(u))
+					if (segment.GetGraph().Contains(u))
 						return segment;
 				}
 			}
 			return null;
 		}
 
-		protected virtual Section createSegment(ArrayList graph) {
-			SegmentedSection segment = (SegmentedSection)instanceOf();
-			segment.setGraph(graph);
-			segment.validate();
+		protected virtual Section CreateSegment(ArrayList graph) {
+			SegmentedSection segment = (SegmentedSection)InstanceOf();
+			segment.SetGraph(graph);
+			segment.Validate();
 			segment.mainsection = this;
 
 			return segment;
 		}
 
-		public override void setLength(double length) {
-			base.setLength(length);
+		public override void SetLength(double length) {
+			base.SetLength(length);
 			updateLength();
 		}
 
-		public override void setLength(bool fixed_length) {
-			base.setLength(fixed_length);
+		public override void SetLength(bool fixed_length) {
+			base.SetLength(fixed_length);
 			if (fixed_length)
 				updateLength();
 			else {
-				if (isSegmented()) {
+				if (IsSegmented()) {
 					int sz = segments.Count;
 					for (int i = 0; i < sz; i++) {
 						Section s = (Section)segments[i];
-						s.setLength(fixed_length);
+						s.SetLength(fixed_length);
 					}
 				}
 			}
 		}
 
-		public bool contains(Section segment) {
-			if (isSegmented()) {
+		public bool Contains(Section segment) {
+			if (IsSegmented()) {
 				int sz = segments.Count;
 				for (int i = 0; i < sz; i++)
 					if (segments[i] == segment)
@@ -457,7 +457,7 @@ namespace PelviNor {
 			return false;
 		}
 		
-		public bool isSegmented() {
+		public bool IsSegmented() {
 			return segments != null;
 		}
 		
@@ -466,7 +466,7 @@ namespace PelviNor {
 		}
 
 		private void updateDescription() {
-			if (isSegmented()) {
+			if (IsSegmented()) {
 				int sz = segments.Count;
 				for (int i = 0; i < sz; i++) {
 					Section s = (Section) segments[i];
@@ -476,29 +476,29 @@ namespace PelviNor {
 		}
 
 		private void updateLength() {
-			if (isSegmented()) {
+			if (IsSegmented()) {
 				int segsize = segments.Count;
-				if (isFixedLength()) {
-					double old_length = getAbsoluteLength();
+				if (IsFixedLength()) {
+					double old_length = GetAbsoluteLength();
 					// Every segment is scaled by the same factor: a parent length of 120 over
 					// absolute 100 gives 1.2, so a segment of absolute 30 gets 36.
-					double scale = getLength()/old_length;
+					double scale = GetLength()/old_length;
 					for (int i = 0; i < segsize; i++) {
 						Section s = (Section)segments[i];
-						old_length = s.getAbsoluteLength();
-						s.setLength(old_length*scale);
+						old_length = s.GetAbsoluteLength();
+						s.SetLength(old_length*scale);
 					}
 				} else {
 					for (int i = 0; i < segsize; i++) {
 						Section s = (Section)segments[i];
-						s.setLength(false);
+						s.SetLength(false);
 					}
 				}
 			}
 		}
 		
 		private void updateParentChild() {
-			if (isSegmented()) {
+			if (IsSegmented()) {
 				int sz = segments.Count;
 				for (int i = 0; i < sz; i++) {
 					SegmentedSection ss = (SegmentedSection)segments[i];
@@ -519,7 +519,7 @@ namespace PelviNor {
 				// Step 2: Remove extra sections and participate in identity of ones in both
 				// Step 3: Normalize difference
 
-				ArrayList new_order = segment(true);
+				ArrayList new_order = Segment(true);
 				// Segments still matched by the new walk keep their object identity and their
 				// custom names and lengths; unmatched ones are dropped, and any leftover walks are
 				// appended as new segments.
@@ -542,10 +542,10 @@ namespace PelviNor {
 				}
 				int nsz = new_order.Count;
 				for (int i = 0; i < nsz; i++)
-					segments.Add(createSegment((ArrayList)new_order[i]));
+					segments.Add(CreateSegment((ArrayList)new_order[i]));
 			} else {
 				 // Don't have to be that obsessive..
-				ArrayList new_sections = segment();
+				ArrayList new_sections = Segment();
 				for (int i = 0; i < segments.Count; ) {
 					SegmentedSection segment = (SegmentedSection)segments[i];
 					bool identity = false;
@@ -569,11 +569,11 @@ namespace PelviNor {
 			}
 		}
 
-		public override bool validate() {
-			bool changed = base.validate();
+		public override bool Validate() {
+			bool changed = base.Validate();
 	
 			// If things change after validation, we'll have to update
-			if (changed && isSegmented()) {
+			if (changed && IsSegmented()) {
 				updateSegments();
 				updateDescription();
 				updateLength();
@@ -581,18 +581,18 @@ namespace PelviNor {
 			return changed;
 		}
 
-		public override SceneElement copyTo(SceneElement element) {
-			base.copyTo(element);
+		public override SceneElement CopyTo(SceneElement element) {
+			base.CopyTo(element);
 			SegmentedSection sec = (SegmentedSection) element;
 			// Copies start unsegmented and compute their segments again when first requested.
 			sec.segments = null;
 			return element;
 		}
 
-		public override SceneElement instanceOf() {
-			if (copySaveLoad())
-				return base.instanceOf();
-			return this.copyTo(new SegmentedSection());
+		public override SceneElement InstanceOf() {
+			if (CopySaveLoad())
+				return base.InstanceOf();
+			return this.CopyTo(new SegmentedSection());
 		}
 
 		protected void AddSegment(Section segment) {

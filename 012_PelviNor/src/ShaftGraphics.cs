@@ -94,14 +94,14 @@ namespace PelviNor
 		/// situated along a line that is defined by the element's vertices.
 		/// </summary>
 		/// <param name="element">The element to graph.</param>
-		public override void display(SceneElement element) {
+		public override void Display(SceneElement element) {
 			// The element must be a MovingObject, and its positions must be Vertex objects;
 			// otherwise the casts throw.
-			ArrayList points = ((MovingObject) ((SceneElement) element)).getPosition();
-			DrawingGraphics graph = this.getGraphics();
+			ArrayList points = ((MovingObject) ((SceneElement) element)).GetPosition();
+			DrawingGraphics graph = this.GetGraphics();
 			// Initialise the graphics.
-			graph.init();
-			graph.display(this.getColour());
+			graph.Init();
+			graph.Display(this.GetColour());
 			int top = this.foundation.Length;
 			double[][] point1 = new double[top][];
 			double[][] point2 = new double[top][];
@@ -113,7 +113,7 @@ namespace PelviNor
 			}
 			// drawLineStrip does not join the last corner back to the first, so each square
 			// outline is drawn with one side missing.
-			graph.drawLineStrip(point1);
+			graph.DrawLineStrip(point1);
 
          // Each step moves the outline by the offset between neighbouring positions, so the
          // outline follows the path relative to the first position. With fewer than two positions
@@ -121,20 +121,20 @@ namespace PelviNor
          for (int i=1; i < points.Count; i++) {
 				double[] end = ((Vertex) points[i]).coord;
 				double[] start = ((Vertex) points[i-1]).coord;
-				double[] move = this.math.sub(end, start);
+				double[] move = this.math.Sub(end, start);
 				// Copy last line of points.
 				for (int row=0; row<top; row++) {
 					// Row by row, the old outline is kept in point2 before it is replaced, so the
 					// corner links below can join the old and new corners.
 					point2[row] = point1[row];
 					// Apply the travel movement to the last line of points to get new line of points.
-					point1[row] = this.math.add(point2[row], move);
+					point1[row] = this.math.Add(point2[row], move);
 				}
 				// Join up each successive line with the other polygons perameter.
-				graph.drawLineStrip(point1);
+				graph.DrawLineStrip(point1);
 				// Connect the corners of the previous outline to the new outline.
 				for (int row=0; row<top; row++) {
-					graph.drawLine(point2[row], point1[row]);
+					graph.DrawLine(point2[row], point1[row]);
 				}
 			}
       }

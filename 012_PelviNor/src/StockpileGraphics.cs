@@ -95,31 +95,31 @@ namespace PelviNor
 		/// <summary>
 		/// This method visualizes the block.
 		/// </summary>
-		public override void display(SceneElement element) 
+		public override void Display(SceneElement element) 
 		{
 			LoadingObject loading_block = (LoadingObject)element;
-			DrawingGraphics graphics = getGraphics();
+			DrawingGraphics graphics = GetGraphics();
 
-			graphics.init();
-			graphics.display(getColour());
-			graphics.drawLineStrip(foundation);
-			if (loading_block.getLoad() > 0) 
+			graphics.Init();
+			graphics.Display(GetColour());
+			graphics.DrawLineStrip(foundation);
+			if (loading_block.GetLoad() > 0) 
 			{
 				// The top is set at 100 times the fill level, e.g. a fill level of 0.4 puts it at
 				// z = 40.
 				double fulness = 100;
-				double level = fulness * loading_block.getFillLevel();
+				double level = fulness * loading_block.GetFillLevel();
 				int no = foundation.Length;
 				// The stored build array is overwritten on each draw, and build must hold at least
 				// as many points as foundation.
 				for(int i=0; i< no; i++) 
 					build[i][VectorSpace.Z] = level;
 
-				graphics.drawLineStrip(build);
+				graphics.DrawLineStrip(build);
 				// The vertical edges join each ground corner to the raised corner with the same
 				// index.
 				for(int i=0; i<no; i++) 
-					graphics.drawLine(foundation[i], build[i]);
+					graphics.DrawLine(foundation[i], build[i]);
 			}
 		}
 		#endregion

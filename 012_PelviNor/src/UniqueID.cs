@@ -51,7 +51,7 @@ namespace PelviNor
 		/// <summary>
 		/// Numbering restarts at 0, so any existing element with an ID may get a duplicate.
 		/// </summary>
-		public void reset() 
+		public void Reset() 
 		{
 			NextID = 0;
 		}

@@ -99,18 +99,18 @@ namespace PelviNor
 		#endregion
 
 		#region Queries
-		public Vertex getPosition() {
+		public Vertex GetPosition() {
 			return position;
 		}
-		public void setPosition(Vertex base_pos) {
+		public void SetPosition(Vertex base_pos) {
 			position = base_pos;	
 		}
 		//* {distance} on the lcs.
-		public void setPosition(double distance) {
+		public void SetPosition(double distance) {
 			lcs[DISPLACEMENT] = distance;
 		}
 		//* get the transformation on the lcs.
-		public double[] getTransform() {
+		public double[] GetTransform() {
 			return lcs;
 		}
 		/// <summary>
@@ -121,14 +121,14 @@ namespace PelviNor
 			lcs = transform;
 		}
 		//* set the {zoom} on the lcs.
-		public void setScale(double zoom) {
+		public void SetScale(double zoom) {
 			lcs[SCALE] = zoom;
 		}
 		#endregion
 
 		#region Linear algebra
 		/// Returns the linear algebra object used.
-		public static VectorTransforms linearAlgebra() {
+		public static VectorTransforms LinearAlgebra() {
 			return transforms;
 		}
 		#endregion

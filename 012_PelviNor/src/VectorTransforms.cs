@@ -38,7 +38,7 @@ namespace PelviNor
 		/// <param name="v1">The first addend.</param>
 		/// <param name="v2">The second addend.</param>
 		/// <returns>v1+v2.</returns>
-		public double[] add(double[] v1, double[] v2) {
+		public double[] Add(double[] v1, double[] v2) {
 			// Every vector helper reads only indices 0 to 2 and returns a new 3-element array,
 			// leaving its inputs unchanged.
 			double[] result = new double[3];
@@ -53,7 +53,7 @@ namespace PelviNor
 		/// <param name="v1">The minuend.</param>
 		/// <param name="v2">The sub trahend</param>
 		/// <returns>v1-v2.</returns>
-		public double[] sub(double[] v1, double[] v2) {
+		public double[] Sub(double[] v1, double[] v2) {
 			double[] result = new double[3];
 			result[0] = v1[0] - v2[0];
 			result[1] = v1[1] - v2[1];
@@ -67,7 +67,7 @@ namespace PelviNor
       /// <param name="v">A vector.</param>
       /// <param name="c">A constant.</param>
       /// <returns>v/c.</returns>
-      public double[] div(double[] v, double c) {
+      public double[] Div(double[] v, double c) {
 			// No check is made for c being zero, so the result follows IEEE rules: infinity, or
 			// NaN for a zero component.
 			double[] result = new double[3];
@@ -82,7 +82,7 @@ namespace PelviNor
 		/// <param name="v">A vector.</param>
       /// <param name="c">A constant.</param>
 		/// <returns>v*c.</returns>
-		public double[] mul(double[] v, double c) {
+		public double[] Mul(double[] v, double c) {
 			double[] result = new double[3];
 			result[0] = v[0] * c;
 			result[1] = v[1] * c;
@@ -95,16 +95,16 @@ namespace PelviNor
       /// </summary>
       /// <param name="v">The vector</param>
       /// <returns>The absolute distance.</returns>
-      public double abs(double[] v) {
+      public double Abs(double[] v) {
 			// This is the Euclidean length. Example: (3, 4, 0) gives 5.
-			return this.sqrt(this.pow(v[0])+this.pow(v[1])+this.pow(v[2]));
+			return this.Sqrt(this.Pow(v[0])+this.Pow(v[1])+this.Pow(v[2]));
       }
       /// <summary>
       /// Finds the absolute value of a constant.
       /// </summary>
       /// <param name="c">The constant to be converted to an absolute value.</param>
       /// <returns>The absolute value of c.</returns>
-      public double abs(double c) {
+      public double Abs(double c) {
 			if (c >= 0) {
 				return c;
 			} else {
@@ -117,7 +117,7 @@ namespace PelviNor
 		/// </summary>
 		/// <param name="c">The value to be raised to a power.</param>
 		/// <returns>c**2.</returns>
-		public double pow(double c) {
+		public double Pow(double c) {
 			return c*c;
 		}
 
@@ -126,7 +126,7 @@ namespace PelviNor
 		/// </summary>
 		/// <param name="c">The value to find the square root for.</param>
 		/// <returns>The square root of c.</returns>
-		public double sqrt(double c) {
+		public double Sqrt(double c) {
 			return System.Math.Sqrt(c);
 		}
 
@@ -136,7 +136,7 @@ namespace PelviNor
 		/// <param name="c">The value to round.</param>
 		/// <param name="decimals">The number of decimal places to round to.</param>
 		/// <returns>c rounded to decimals.</returns>
-		public double round(double c, int decimals) {
+		public double Round(double c, int decimals) {
 			try {
 				// The cast to decimal throws for NaN, infinity and values out of decimal range;
 				// the catch then returns c unrounded. decimal.Round uses banker's rounding, so 2.5
@@ -151,7 +151,7 @@ namespace PelviNor
       /// </summary>
       /// <param name="v">A vector.</param>
       /// <returns>-v.</returns>
-      public double[] neg(double[] v) {
+      public double[] Neg(double[] v) {
 			double[] result = new double[3];
 			result[0] = -v[0];
 			result[1] = -v[1];
@@ -163,7 +163,7 @@ namespace PelviNor
       /// </summary>
       /// <param name="degree">A degree measure of an angle.</param>
       /// <returns>degree converted to a radian measure.</returns>
-      public double radian(double degree) {
+      public double Radian(double degree) {
 			return degree/180*System.Math.PI;
       }
 
@@ -172,7 +172,7 @@ namespace PelviNor
       /// </summary>
       /// <param name="radian">A radian measure of an angle.</param>
       /// <returns>radian converted to a degree measure.</returns>
-      public double degree(double radian) {
+      public double Degree(double radian) {
 			return radian*180/System.Math.PI;
       }
 
@@ -181,7 +181,7 @@ namespace PelviNor
       /// </summary>
       /// <param name="v">A vector.</param>
       /// <returns>true if v is the zero vectr, false otherwise.</returns>
-      public bool zeroVector(double[] v) {
+      public bool ZeroVector(double[] v) {
 			return v[0]==0 && v[1]==0 && v[2]==0;
       }
 
@@ -202,10 +202,10 @@ namespace PelviNor
 		/// <param name="p1">One point.</param>
 		/// <param name="p2">Another point.</param>
 		/// <returns>true if p1 and p2 have components that differ by more than c.</returns>
-		public bool greaterThan(double[] p1, double[] p2, double c) {
+		public bool GreaterThan(double[] p1, double[] p2, double c) {
 			// This checks each axis on its own rather than the straight-line distance. Example:
 			// (0,0,0) and (3,3,0) with c = 4 give false even though the distance is about 4.24.
-			return this.diff(p1[0], p2[0]) > c || this.diff(p1[1], p2[1]) > c || this.diff(p1[2], p2[2]) > c;
+			return this.Diff(p1[0], p2[0]) > c || this.Diff(p1[1], p2[1]) > c || this.Diff(p1[2], p2[2]) > c;
 		}
 
 		/// <summary>
@@ -215,9 +215,9 @@ namespace PelviNor
 		/// <param name="c1">One value.</param>
 		/// <param name="c2">Another value.</param>
 		/// <returns>The absolute difference between c1 and c2.</returns>
-		public double diff(double c1, double c2)
+		public double Diff(double c1, double c2)
 		{
-			return this.abs(c2 - c1);
+			return this.Abs(c2 - c1);
 		}
 
 		/// <summary>
@@ -226,12 +226,12 @@ namespace PelviNor
 		/// <param name="p1">One point.</param>
 		/// <param name="p2">Another point.</param>
 		/// <returns>Abs difference between the two points.</returns>
-		public double diff(double[] p1, double[] p2) {
+		public double Diff(double[] p1, double[] p2) {
 			// Equal points return 0 straight away, without doing the subtraction and square root.
 			if (this.equals(p1, p2)) {
 				return 0;
 			}
-			return this.abs(this.sub(p2, p1));
+			return this.Abs(this.Sub(p2, p1));
 		}
 
 		/// <summary>
@@ -244,17 +244,17 @@ namespace PelviNor
 		/// <returns>The absolute distance between a point and a line, which is the
 		/// same as the absolute distance from p1 to the line formed from p2 to p3.
 		/// </returns>
-		public double diff(double[] p1, double[] p2, double[] p3) {
+		public double Diff(double[] p1, double[] p2, double[] p3) {
 			// When p2 equals p3 there is no line, so the distance from p1 to that single point is
 			// returned.
 			if (this.equals(p2, p3)) {
-				return this.diff(p1, p2);
+				return this.Diff(p1, p2);
 			} else {
 				// u is made unit length so that |u x w| equals the perpendicular distance. This
 				// measures the distance to the infinite line, not to the segment.
-				double[] u = this.normalise(this.sub(p3, p2));
-				double[] w = this.sub(p1, p2);
-				return this.abs(this.crossProduct(u, w));
+				double[] u = this.Normalise(this.Sub(p3, p2));
+				double[] w = this.Sub(p1, p2);
+				return this.Abs(this.CrossProduct(u, w));
 			}
 		}
 
@@ -263,15 +263,15 @@ namespace PelviNor
 		/// <param name="p2">A point given as an x, y, z array.</param>
 		/// <param name="p3">A point given as an x, y, z array.</param>
 		/// <returns>The projected point, or null if the projection is out of bounds.</returns>
-		public double[] project(double[] p1, double[] p2, double[] p3) {
-			double[] u = this.sub(p3, p2);
-			double[] w = this.sub(p1, p2);
-			double c1 = this.dotProduct(w, u);
+		public double[] Project(double[] p1, double[] p2, double[] p3) {
+			double[] u = this.Sub(p3, p2);
+			double[] w = this.Sub(p1, p2);
+			double c1 = this.DotProduct(w, u);
 			// c1 <= 0 means p1 projects at or before p2.
 			if (c1 <= 0) {
 				return null;
 			}
-			double c2 = this.dotProduct(u,u);
+			double c2 = this.DotProduct(u,u);
 			// c2 <= c1 means p1 projects at or past p3, so only projections strictly inside the
 			// segment are returned. A zero-length segment always returns null here.
 			if (c2 <= c1) {
@@ -280,7 +280,7 @@ namespace PelviNor
 			// b is the fraction along the segment, between 0 and 1. Example: p2 = (0,0,0), p3 =
 			// (10,0,0) and p1 = (4,5,0) give b = 0.4 and the point (4,0,0).
 			double b = c1 / c2;
-			double[] Pb = this.add(p2, this.mul(u, b));
+			double[] Pb = this.Add(p2, this.Mul(u, b));
 			return Pb;
 		}
 
@@ -293,9 +293,9 @@ namespace PelviNor
 		/// p2 is 1.00, 0.5 is the centre of the line between them.</param>
 		/// <returns>A new point centred at the mid point between p1 and p2.
 		/// p1 + distance  * (p2 - p1).</returns>
-		public double[] centrePoint(double[] p1, double[] p2, double distance)
+		public double[] CentrePoint(double[] p1, double[] p2, double distance)
 		{
-			return this.add(p1, this.mul(this.sub(p2,p1), distance));
+			return this.Add(p1, this.Mul(this.Sub(p2,p1), distance));
 		}
 
 		/// <summary>
@@ -305,8 +305,8 @@ namespace PelviNor
 		/// <param name="p2">Another point.</param>
 		/// <returns>A new point centred at the mid point between p1 and p2.
 		/// (p1 + p2)/2.</returns>
-		public double[] centrePoint(double[] p1, double[] p2) {
-			return this.div(this.add(p1, p2), 2);
+		public double[] CentrePoint(double[] p1, double[] p2) {
+			return this.Div(this.Add(p1, p2), 2);
 		}
 
 		/// <summary>
@@ -314,13 +314,13 @@ namespace PelviNor
 		/// </summary>
 		/// <param name="v">A given vector.</param>
       /// <returns>A normalised vector.</returns>
-		public double[] normalise(double[] v) {
-			double distance = this.abs(v);
+		public double[] Normalise(double[] v) {
+			double distance = this.Abs(v);
 			// A zero vector is returned unchanged rather than divided by zero, so callers can get
 			// a zero result that is not unit length. A vector already of length 1 is returned as
 			// the same array, not a copy.
 			if (distance != 1 && distance != 0) {
-				return this.div(v, distance);
+				return this.Div(v, distance);
 			}
 			return v;
 		}
@@ -332,11 +332,11 @@ namespace PelviNor
       /// <param name="v1">A vector.</param>
       /// <param name="v2">A vector.</param>
       /// <returns>The angle between v1 and v2.</returns>
-      public double angle(double[] v1, double[] v2) {
+      public double Angle(double[] v1, double[] v2) {
 			// If either vector is zero the angle is reported as 0.
-			double denom = this.abs(v1) * this.abs(v2);
+			double denom = this.Abs(v1) * this.Abs(v2);
 			if (denom > 0) {
-            double arccos = this.dotProduct(v1, v2) / denom;
+            double arccos = this.DotProduct(v1, v2) / denom;
 				// Clamp the value to the range accepted by Acos.
             if (arccos > 1) {
                arccos = 1;
@@ -355,8 +355,8 @@ namespace PelviNor
 		/// <param name="v1">A vector.</param>
 		/// <param name="v2">A vector.</param>
 		/// <returns>The angle of grade between v1 and v2.</returns>
-		public double gradeAngle(double[] v1, double[] v2) {
-			double[] vec = this.sub(v2, v1);
+		public double GradeAngle(double[] v1, double[] v2) {
+			double[] vec = this.Sub(v2, v1);
 			// The angle is zero if there is no gradient.
 			if (vec[2] == 0) {
 				return 0;
@@ -368,9 +368,9 @@ namespace PelviNor
 				arcsin = System.Math.PI/2;
 			} else {
 				double[] h = {vec[0], vec[1], 0};
-				arcsin = this.angle(vec, h);
+				arcsin = this.Angle(vec, h);
 			}
-			// angle() always returns a value from 0 to π, so the sign of the rise is applied here:
+			// Angle() always returns a value from 0 to π, so the sign of the rise is applied here:
 			// a falling section gives a negative angle.
 			if (vec[2] > 0) {
 				return arcsin;
@@ -385,8 +385,8 @@ namespace PelviNor
       /// <param name="v1">A vector.</param>
       /// <param name="v2">A vector.</param>
       /// <returns>The grade between v1 and v2.</returns>
-      public double gradeRatio(double[] v1, double[] v2) {
-			double[] vec = this.sub(v2, v1);
+      public double GradeRatio(double[] v1, double[] v2) {
+			double[] vec = this.Sub(v2, v1);
 			// The angle is zero if there is no gradient.
 			if (vec[2] == 0) {
 				return 0;
@@ -400,7 +400,7 @@ namespace PelviNor
 				double[] h = {vec[0], vec[1], 0};
 				// This is rise over horizontal run. Example: a change of (3, 4, 1) gives 1/5 =
 				// 0.2.
-				slope = vec[2] / this.abs(h);
+				slope = vec[2] / this.Abs(h);
 			}
 			return slope;
       }
@@ -415,7 +415,7 @@ namespace PelviNor
 	  /// <param name="P">A vector.</param>
 	  /// <param name="Q">Another vector.</param>
 	  /// <returns>P x Q</returns>
-	  public double[] crossProduct(double[] P, double[] Q) {
+	  public double[] CrossProduct(double[] P, double[] Q) {
 		double[] R = new double[3];
 		R[0] = P[1]*Q[2]-P[2]*Q[1];
 		R[1] = P[2]*Q[0]-P[0]*Q[2];
@@ -431,7 +431,7 @@ namespace PelviNor
 	  /// <param name="P">A vector.</param>
 	  /// <param name="Q">Another vector.</param>
 	  /// <returns>P . Q</returns>
-	  public double dotProduct(double[] P, double[] Q)
+	  public double DotProduct(double[] P, double[] Q)
 	  {
 		return P[0]*Q[0] + P[1]*Q[1] + P[2]*Q[2];
 	  }
@@ -441,7 +441,7 @@ namespace PelviNor
       /// </summary>
       /// <param name="m">A matrix.</param>
       /// <returns>A determinant of one solution for a matrix.</returns>
-      public double determinant(double[][] m) {
+      public double Determinant(double[][] m) {
 			// This is the rule of Sarrus, so m must be at least 3x3; only the top-left 3x3 block
 			// is used.
 			return m[0][0]*m[1][1]*m[2][2]+m[0][1]*m[1][2]*m[2][0]+m[0][2]*m[1][0]*m[2][1]-
@@ -455,7 +455,7 @@ namespace PelviNor
 		/// <param name="v">A vector to project to a two dimensional approximation.</param>
 		/// <param name="plane">The new depth, 2 for a flat plane.</param>
 		/// <returns>A flattened vector.</returns>
-		public double[] project(double[] v, int plane) {
+		public double[] Project(double[] v, int plane) {
 			double[] flatten;
 			double[] R = new double[3];
 			R[0]= v[0];
@@ -476,7 +476,7 @@ namespace PelviNor
 		/// <param name="Ay">The new y axis that it was mapped onto.</param>
 		/// <param name="origin">The new origin.</param>
 		/// <returns>A set of 3D points that correspond to a free 2D object.</returns>
-		public double[] unproject(double[] object2D, double[] Ax, double[] Ay, double[] origin) {
+		public double[] Unproject(double[] object2D, double[] Ax, double[] Ay, double[] origin) {
 			double[] R = new double[3];
 			// object2D gives coordinates along Ax and Ay, offset by origin. Ax and Ay are not
 			// normalised here, so their lengths scale the result.
@@ -494,8 +494,8 @@ namespace PelviNor
 		/// <param name="p1">First reference point.</param>
 		/// <param name="p2">Second reference point.</param>
 		/// <returns>The orthogonal vector.</returns>
-		public double[] orthogonal(double[] v, double[] p1, double[] p2) {
-			return this.normalise(this.crossProduct(v, this.sub(p2, p1)));
+		public double[] Orthogonal(double[] v, double[] p1, double[] p2) {
+			return this.Normalise(this.CrossProduct(v, this.Sub(p2, p1)));
 		}
 
       /// <summary>
@@ -504,8 +504,8 @@ namespace PelviNor
 		/// <param name="v1">One vector.</param>
 		/// <param name="v2">Another vector.</param>
 		/// <returns>The orthogonal vector.</returns>
-		public double[] orthogonal(double[] v1, double[] v2) {
-			return this.normalise(this.crossProduct(v1, v2));
+		public double[] Orthogonal(double[] v1, double[] v2) {
+			return this.Normalise(this.CrossProduct(v1, v2));
 		}
 
       /// <summary>
@@ -515,10 +515,10 @@ namespace PelviNor
       /// <param name="p2">Another point.</param>
       /// <param name="p3">Another point.</param>
       /// <returns>The normal to the two vectors defined by p1, p2, p3.</returns>
-      public double[] normal(double[] p1, double[] p2, double[] p3) {
+      public double[] Normal(double[] p1, double[] p2, double[] p3) {
 			// The normal follows the turn p1→p2→p3 by the right-hand rule. Collinear points give a
 			// zero vector, which normalise returns unchanged.
-			return this.normalise(this.crossProduct(this.sub(p2, p1), this.sub(p3, p2)));
+			return this.Normalise(this.CrossProduct(this.Sub(p2, p1), this.Sub(p3, p2)));
       }
 
       /// <summary>
@@ -527,10 +527,10 @@ namespace PelviNor
       /// <param name="v1">The relative vector at one point.</param>
       /// <param name="v2">The relative vector at another point.</param>
       /// <returns>The tangent of the passed in vectors.</returns>
-      public double[] tangent(double[] v1, double[] v2) {
+      public double[] Tangent(double[] v1, double[] v2) {
 			// Each input is made unit length first, so the longer vector does not dominate.
 			// Opposite vectors add to zero and give a zero tangent.
-			return this.normalise(this.add(this.normalise(v1), this.normalise(v2)));
+			return this.Normalise(this.Add(this.Normalise(v1), this.Normalise(v2)));
       }
    }
 }

@@ -51,7 +51,7 @@ namespace PelviNor
 		 * Returns true if the distance between the given Vertex and this Vertex
 		 * is less than the given distance.
 		 */
-		public bool closerThan(double distance, Vertex v, bool approx) 
+		public bool CloserThan(double distance, Vertex v, bool approx) 
 		{
 			// Zero or negative distance means exact coordinate equality; approx compares each axis
 			// separately, a box rather than a sphere.
@@ -60,11 +60,11 @@ namespace PelviNor
                 double[] coords = v.coord;
 				if (approx) 
 				{
-					return ((math.diff(this.coord[0], coords[0]) <= distance)
-						&& (math.diff(this.coord[1], coords[1]) <= distance)
-						&& (math.diff(this.coord[2], coords[2]) <= distance));
+					return ((math.Diff(this.coord[0], coords[0]) <= distance)
+						&& (math.Diff(this.coord[1], coords[1]) <= distance)
+						&& (math.Diff(this.coord[2], coords[2]) <= distance));
 				}
-				double diff = math.diff(this.coord, coords);
+				double diff = math.Diff(this.coord, coords);
 				return (diff <= distance);
 			}
 			return math.equals(this.coord, v.coord);
@@ -74,25 +74,25 @@ namespace PelviNor
 		 * Returns true if the distance between the given Vertex and this Vertex
 		 * is less than the given distances in both directions.
 		 */
-		public bool closerThan(double horisontal_distance, double vertical_distance, Vertex v) 
+		public bool CloserThan(double horisontal_distance, double vertical_distance, Vertex v) 
 		{
 			double[] coords = v.coord;
-			return ((math.abs(coords[0] - this.coord[0]) <= horisontal_distance)
-				&& (math.abs(coords[1] - this.coord[1]) <= horisontal_distance)
-				&& (math.abs(coords[2] - this.coord[2]) <= vertical_distance));
+			return ((math.Abs(coords[0] - this.coord[0]) <= horisontal_distance)
+				&& (math.Abs(coords[1] - this.coord[1]) <= horisontal_distance)
+				&& (math.Abs(coords[2] - this.coord[2]) <= vertical_distance));
 		}
 		
 		/**
 		 * Returns true if the distance between the given Edge and this Vertex
 		 * is less than the given distance.
 		 */
-		public bool closerThan(double distance, Edge e) 
+		public bool CloserThan(double distance, Edge e) 
 		{
-			double diff = math.diff(this.coord, e.begin.coord, e.end.coord);
+			double diff = math.Diff(this.coord, e.begin.coord, e.end.coord);
 			return (diff <= distance);
 		}
 		
-		public Edge connectionTo (Vertex v) {
+		public Edge ConnectionTo (Vertex v) {
 			for (int i=connections.Count, j=0; j<i; j++) {
 				Edge con = (Edge)connections[j];
 				if ((con.begin == this && con.end == v) 
@@ -103,7 +103,7 @@ namespace PelviNor
 			return null;
 		}
 		
-		public bool connectsTo(Vertex v) {
+		public bool ConnectsTo(Vertex v) {
 			for (int i=connections.Count, j=0; j<i; j++) {
 				if (((Edge)connections[j]).endsWith(v))
 					return true;
@@ -111,7 +111,7 @@ namespace PelviNor
 			return false;
 		}
 		
-		public bool connectsTo (Edge e) {
+		public bool ConnectsTo (Edge e) {
 			for (int i=connections.Count, j=0; j<i; j++) {
 				Edge con = (Edge)connections[j];
 				if (con.endsWith(e.begin) || con.endsWith(e.end))
@@ -143,7 +143,7 @@ namespace PelviNor
 			return false;
 		}
 
-		public override bool isEnabled() 
+		public override bool IsEnabled() 
 		{
 			// A vertex with connections is enabled if any connected edge is; only an unconnected
 			// vertex uses its own section and layer.
@@ -151,13 +151,13 @@ namespace PelviNor
 			{
 				for (int i=0; i<connections.Count; i++) 
 				{
-					if (((Edge)connections[i]).isEnabled())
+					if (((Edge)connections[i]).IsEnabled())
 						return true;
 				}
 				return false;
 			}
 			else
-				return base.isEnabled();
+				return base.IsEnabled();
 		}
 		
 		/**
@@ -175,7 +175,7 @@ namespace PelviNor
 		 * Returns true if this vertex's connections is in a number
 		 * of different sections.
 		 */
-		public bool isSectionBoundary() 
+		public bool IsSectionBoundary() 
 		{
 			int size = connections.Count;
 			switch (size) 
@@ -197,10 +197,10 @@ namespace PelviNor
 			}
 		}
 		
-		public void replace (Edge current_connection, Edge new_connection) {
+		public void Replace (Edge current_connection, Edge new_connection) {
 			int index = connections.IndexOf(current_connection);
 			if (index < 0) {
-				Logging.writeLine("Trying to replace an edge that is not connected.");
+				Logging.WriteLine("Trying to replace an edge that is not connected.");
 			} else {
 				connections.RemoveAt(index);
 				connections.Insert(index, new_connection);
@@ -386,7 +386,7 @@ namespace PelviNor
 		/*************************************************************
 		 * Return true if position is same
 		 ************************************************************/
-		public bool isPositionedAt(double [] pos)
+		public bool IsPositionedAt(double [] pos)
 		{
 			if (this.coord[0] == pos[0] 
 			&& this.coord[1] == pos[1]
@@ -406,20 +406,20 @@ namespace PelviNor
 		 * because objects could exist without layers and layers could
 		 * be present in layers not in use by the model database.
 		 ***************************************************/
-		public override bool isDisabled() 
+		public override bool IsDisabled() 
 		{
 			// A connected vertex is disabled only if every connected edge is disabled.
 			if (connections.Count > 0) 
 			{
 				for (int i=0; i<connections.Count; i++) 
 				{
-					if (!((Edge)connections[i]).isDisabled())
+					if (!((Edge)connections[i]).IsDisabled())
 						return false;
 				}
 				return true;
 			}
 			else
-				return base.isDisabled();
+				return base.IsDisabled();
 		}
 	}
 }

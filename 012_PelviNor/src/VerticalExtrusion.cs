@@ -64,31 +64,31 @@ namespace PelviNor {
 		/// <summary>
 		/// Draw an edge between two vertices.
 		/// </summary>
-		public override void display(Edge e) {
+		public override void Display(Edge e) {
 			double[] b = e.begin.coord;
 			double[] e1 = e.end.coord;
 			// Unlike Extrusion, hidden edges are drawn here and the profile never turns with the
 			// path.
-			double[] curr = math.sub(e1, b);
+			double[] curr = math.Sub(e1, b);
 			double[][] area1 = crossSection(b);
 			double[][] area2 = crossSection(e1);
 			// A reference match means no neighbouring edge, so that end is capped.
 			if (b == preceding(e)) {
-				drawProfile(invert(area1));
+				DrawProfile(Invert(area1));
 			}
 			if (e1 == subsequent(e)) {
-				drawProfile(area2);
+				DrawProfile(area2);
 			}
-			drawIntermediate(area1, area2);
+			DrawIntermediate(area1, area2);
 		}
 		
 		/// <summary>
 		/// Draw a vertex connecting three edges.
 		/// </summary>
-		public override void display(Vertex v) {
+		public override void Display(Vertex v) {
 			double[] loc = v.coord;
 			double[][] area = crossSection(loc);
-			drawProfile(area);
+			DrawProfile(area);
 		}
 		
 		
@@ -109,13 +109,13 @@ namespace PelviNor {
 		/// Generate the cross-section from this profile at a given location.
 		/// </summary>
 		private double[][] crossSection(double[] point) {
-			Vertex[] cross = getCrossSection();
+			Vertex[] cross = GetCrossSection();
 			int profile_len = cross.Length;
 			double[][] area = new double[profile_len][];
 			for (int h = 0; h < profile_len; h++) {
 				// The profile is only translated to point, never rotated, so passages stay upright
 				// whatever their direction.
-				area[h] = math.add(point, cross[h].coord);
+				area[h] = math.Add(point, cross[h].coord);
 			}
 			return area;
 		}

@@ -89,35 +89,35 @@ namespace PelviNor
         /// Gets the type of projection used.
         /// </summary>
         /// <returns></returns>
-		public ProjectionEnum getProjection() {
+		public ProjectionEnum GetProjection() {
 			return projection;
 		}
 		/// <summary>
         /// Gets the matrix of projection translation.
         /// </summary>
         /// <returns></returns>
-		public double[] getMatrix() {
+		public double[] GetMatrix() {
 			return proj_matrix;
 		}
 		/// <summary>
         /// Gets the matrix of projection rotation.
         /// </summary>
         /// <returns></returns>
-		public double[] getRotation() {
+		public double[] GetRotation() {
 			return rot_matrix;
 		}
 		/// <summary>
         /// Gets the value of the projection zoom.
         /// </summary>
         /// <returns></returns>
-		public double getZoom() {
+		public double GetZoom() {
 			return zoom_value;
 		}
 		/// <summary>
         /// Gets the statement if the projection has 3D perspective.
         /// </summary>
         /// <returns></returns>
-		public bool getPerspective() {
+		public bool GetPerspective() {
 			return perspective;
 		}
 	}

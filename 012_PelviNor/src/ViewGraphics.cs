@@ -46,9 +46,9 @@ namespace PelviNor
 		/// </summary>
 		public ViewGraphics() {
 			// Overlays start hidden until a caller turns them on.
-			setVisible(false);
+			SetVisible(false);
 			// All overlays share one transforms instance from VectorSpace.
-			math = VectorSpace.linearAlgebra();
+			math = VectorSpace.LinearAlgebra();
 		}
 		#endregion
 		
@@ -58,14 +58,14 @@ namespace PelviNor
 		/// the graphics object.
 		/// </summary>
 		/// <param name="view">The parent of the image.</param>
-		public abstract void display(ViewPanel view);
+		public abstract void Display(ViewPanel view);
 		#endregion
 		
 		/// <summary>
 		/// Determines whether this instance is visible.
 		/// </summary>
 		/// <returns>Whether the image is visible or not.</returns>
-		public bool isVisible() {
+		public bool IsVisible() {
 			return visible;
 		}
 
@@ -73,7 +73,7 @@ namespace PelviNor
 		/// Sets the anchor.
 		/// </summary>
 		/// <param name="anchor">The anchor.</param>
-		protected void setAnchor(int anchor) {
+		protected void SetAnchor(int anchor) {
 			this.anchor = anchor;
 		}
 
@@ -81,7 +81,7 @@ namespace PelviNor
 		/// Sets the visible.
 		/// </summary>
 		/// <param name="activate">if set to <c>true</c> [activate].</param>
-		public virtual void setVisible(bool activate) {
+		public virtual void SetVisible(bool activate) {
 			visible = activate;
 		}
 	}

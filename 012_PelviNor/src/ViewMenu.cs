@@ -42,7 +42,7 @@ namespace PelviNor
 		/// </summary>
 		/// <param name="text">The label for this context menu.</param>
 		public ViewMenu(String text) : this() {
-			this.setText(text);
+			this.SetText(text);
 		}
 
 		/// <summary>
@@ -60,8 +60,8 @@ namespace PelviNor
 			this.view_panel = view_panel;
 			// The title starts with the panel's current projection, found through
 			// view_description, so view_description must be set first.
-			this.setText(view_panel.getProjection());
-			this.setBackground(view_panel.getBackground());
+			this.SetText(view_panel.GetProjection());
+			this.SetBackground(view_panel.getBackground());
 			// Make a new menu.
 			this.view_menu = new ContextMenu();
 			// Menu item i maps to view_command[i]; buttonPressed relies on this order to map an
@@ -85,7 +85,7 @@ namespace PelviNor
 		/// Enable the disable the Context Menu.
 		/// </summary>
 		/// <param name="visible"><code>true</code> if the Context Menu is shown, <code>false</code> otherwise.</param>
-		public void enable(bool visible) {
+		public void Enable(bool visible) {
 			// Both branches check the current state first, so calling enable twice with the same
 			// value does nothing.
 			if (visible && this.title.ContextMenu == null) {
@@ -99,7 +99,7 @@ namespace PelviNor
 		/// Get the Label that has this view menu attached.
 		/// </summary>
 		/// <returns>The label that has this view menu attached.</returns>
-		public Label getLabel() {
+		public Label GetLabel() {
 			return this.title;
 		}
 
@@ -107,7 +107,7 @@ namespace PelviNor
 		/// Set the background colour of the title bar.
 		/// </summary>
 		/// <param name="colour">The new background colour of the title bar.</param>
-		public void setBackground(Color colour) {
+		public void SetBackground(Color colour) {
 			this.title.BackColor = colour;
 			// Only the RGB parts are compared, so a white of any alpha still gets black text;
 			// every other background gets white text.
@@ -124,18 +124,18 @@ namespace PelviNor
 		/// otherwise do not bother.
 		/// </summary>
 		/// <param name="projection">The view projection used to select the title.</param>
-		public void setText(ProjectionEnum projection) {
+		public void SetText(ProjectionEnum projection) {
 			// With the parameterless constructors view_description is null, so the title keeps
 			// whatever text it already has.
 			if (this.view_description != null)
-				this.setText(this.view_description[(int) projection]);
+				this.SetText(this.view_description[(int) projection]);
 		}
 
 		/// <summary>
 		/// Sets the label that is attached to this view menu.
 		/// </summary>
 		/// <param name="text"> The new name for the title of this view window.</param>
-		public void setText(String text) {
+		public void SetText(String text) {
 			this.title.Text = text;
 		}
 
@@ -145,7 +145,7 @@ namespace PelviNor
 		/// </summary>
 		/// <param name="sender">The menu item that was pressed.</param>
 		/// <param name="e">No parameters.</param>
-		public void buttonPressed(Object sender, System.EventArgs e) {
+		public void ButtonPressed(Object sender, System.EventArgs e) {
 			// Work out which of the title buttons was pressed.
 			ProjectionEnum SELECTED_INDEX = this.view_command[((MenuItem) sender).Index];
 			// The sender must be one of this menu's items; any other sender fails the cast.
