@@ -89,7 +89,7 @@ namespace DriveDevelopment
 						    ArrayList graph = position.connections;
 						    for (int m = 0; m < graph.Count; m++) {
 							    Edge e = (Edge)graph[m];
-							    if ( sub_section.GetGraph().Contains(e) && (e.getLayer() == null || e.getLayer().IsVisible() ) ) {
+							    if ( sub_section.GetGraph().Contains(e) && (e.GetLayer() == null || e.GetLayer().IsVisible() ) ) {
 								    Vertex heading = iter.NextVertex(position, e);
 								    paintMarker(sub_section, position, heading);
 							    }
@@ -102,13 +102,13 @@ namespace DriveDevelopment
 					    for (int m = 0; m < graph.Count; m++) {
 						    Edge e = (Edge)graph[m];
 						    if (!this.Selected) {
-							    if (section.Contains(e) && (e.getLayer() == null || e.getLayer().IsVisible()) ) {
+							    if (section.Contains(e) && (e.GetLayer() == null || e.GetLayer().IsVisible()) ) {
 								    Vertex heading = iter.NextVertex(position, e);
 								    paintMarker(development, position, heading);
 							    }
 						    }
 						    else {
-							    if ( section.GetGraph().Contains(e) && (e.getLayer() == null || e.getLayer().IsVisible() ) ) {
+							    if ( section.GetGraph().Contains(e) && (e.GetLayer() == null || e.GetLayer().IsVisible() ) ) {
 								    Vertex heading = iter.NextVertex(position, e);
 								    paintMarker(development, position, heading);
 							    }

@@ -91,9 +91,9 @@ namespace PelviNor
 			return (handle == null || element.handle == null || handle.Equals(element.handle));
 		}
 
-		public Layer getLayer() { return layerObj; }
+		public Layer GetLayer() { return layerObj; }
 
-		public void setLayer(Layer layer) { this.layerObj = layer; }
+		public void SetLayer(Layer layer) { this.layerObj = layer; }
 
 		/*************************************************************
 		 * serialize will be handled on this level

@@ -114,7 +114,7 @@ namespace PelviNor
 					g = (Graph) list.FindElement((int) elementIDs[i]);
 					if (g != null) 
 					{
-						g.setLayer(this);
+						g.SetLayer(this);
 					}
 				}
 			}

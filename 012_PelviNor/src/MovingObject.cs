@@ -132,9 +132,9 @@ namespace PelviNor
 
 			// Level follows the z coordinate of the resolved position unless it was fixed; this
 			// runs after references are resolved because the position vertex is only known then.
-			if (getSpace().GetPosition() != null) 
+			if (GetSpace().GetPosition() != null) 
             {
-                level = getSpace().GetPosition().coord[2];
+                level = GetSpace().GetPosition().coord[2];
             }
 
 			// If the first stored face cannot report its vertex count, the face list is dropped
@@ -147,40 +147,40 @@ namespace PelviNor
 				}
 				catch 
 				{
-					setFaces(null);
+					SetFaces(null);
 				}
 			}
 		}
 
-		public ArrayList getFaces() { return faces; }
+		public ArrayList GetFaces() { return faces; }
 		public double GetLevel() 
 		{	
             // A fixed level wins over the position; an object with no position reports level 0.
             if (fixed_position) 
                 return level;
             else if (IsPositioned()) 
-                return getSpace().GetPosition().coord[2];
+                return GetSpace().GetPosition().coord[2];
             else
                 return 0L;
 		}
 
 		public ArrayList GetPosition() { return position_list; }
-		public VectorSpace getSpace() { return space; }
+		public VectorSpace GetSpace() { return space; }
 		/// <summary>
 		/// Always false, so isPositionedAt only compares against the single position in the space.
 		/// </summary>
-		public bool isMultiplePositionObject() { return false; }
+		public bool IsMultiplePositionObject() { return false; }
 		
 		public bool IsPositioned() 
         {
-            return (!(getSpace().GetPosition() == null));
+            return (!(GetSpace().GetPosition() == null));
         }	
 		
 		
 		public bool IsPositionedAt(Vertex pos) 
 		{
 			// not a true check
-			if (isMultiplePositionObject()) 
+			if (IsMultiplePositionObject()) 
 			{
 				int len = position_list.Count;
 				for (int i=0; i<len; i++) 
@@ -190,7 +190,7 @@ namespace PelviNor
 				}
 				return false;
 			}
-			return (getSpace().GetPosition()==pos);
+			return (GetSpace().GetPosition()==pos);
 		}
 
 		public override void SetDrawingGraphics (Graphics graphics) 
@@ -211,7 +211,7 @@ namespace PelviNor
 		/**
 		 * Sets a set of faces representing the surface of this object.
 		 */
-		public void setFaces(ArrayList faces) { this.faces = faces; }
+		public void SetFaces(ArrayList faces) { this.faces = faces; }
 		public void SetLevel(double level) 
 		{ 
 			// Setting an explicit level also fixes it, so later position changes no longer move
@@ -229,7 +229,7 @@ namespace PelviNor
 			this.fixed_position = fixed_position;
 			// Throws if no position is set, since the z coordinate is read from the position
 			// vertex.
-			level = getSpace().GetPosition().coord[2];
+			level = GetSpace().GetPosition().coord[2];
 		}
 
 		/**
@@ -254,14 +254,14 @@ namespace PelviNor
 
 			// The lowest vertex becomes the object's position, and the graph holds offsets from
 			// it, e.g. z values 2 and 5 give relative z 0 and 3.
-			getSpace().SetPosition((Vertex)position_list[0]);
+			GetSpace().SetPosition((Vertex)position_list[0]);
 			SetGraph(toRelative(position_list));
 		}
 
 		private ArrayList toRelative(ArrayList absolute) 
 		{
 			ArrayList rel_pos = new ArrayList();
-			double[] orig_pos = getSpace().GetPosition().coord;
+			double[] orig_pos = GetSpace().GetPosition().coord;
 			int len = absolute.Count;
 			for (int i=0; i<len; i++) 
 			{
@@ -278,7 +278,7 @@ namespace PelviNor
 			SetGraph(graph);			
 			if (!wireframeOnly) 
 			{
-				setFaces(faces);
+				SetFaces(faces);
 			}
 		}
 
@@ -291,7 +291,7 @@ namespace PelviNor
 			mo.SetGraph((ArrayList)Cloning.binaryClone(GetGraph()));
 			if (faces != null) 
 			{
-				mo.setFaces((ArrayList)Cloning.binaryClone(getFaces()));
+				mo.SetFaces((ArrayList)Cloning.binaryClone(GetFaces()));
 			}
 			return element;
 		}
@@ -318,7 +318,7 @@ namespace PelviNor
 			// Resets the space position, then moves base_pos along the line to direction by
 			// distance; e.g. base (0,0,0), direction (10,0,0), distance 2 would give (2,0,0) if
 			// centrePoint scales from base. A zero-length direction divides by zero.
-			VectorSpace space = getSpace();
+			VectorSpace space = GetSpace();
 			space.SetPosition(base_pos);
 			double[] from_to = math.Sub(direction.coord,base_pos.coord);
 			double scale_to_distance = distance / math.Abs(from_to);

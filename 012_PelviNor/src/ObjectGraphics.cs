@@ -71,13 +71,13 @@ namespace PelviNor
 				MovingObject m = (MovingObject)element;
 			    // An object that is not positioned, or whose position is disabled, is skipped
 			    // before the matrix stack is touched.
-			    if(m.IsPositioned() && m.getSpace().GetPosition().IsEnabled()) {
+			    if(m.IsPositioned() && m.GetSpace().GetPosition().IsEnabled()) {
 				    // The push here and the pop below wrap the local transform, so the caller's
 				    // model-view matrix comes back unchanged. Both calls must stay inside this
 				    // branch.
 				    GL.glPushMatrix();
-				    ApplyLocalCoordinates(m.getSpace());	// Translate and rotate
-					if(m.getFaces() == null || m.getFaces().Count == 0)	// Checks if has something to show
+				    ApplyLocalCoordinates(m.GetSpace());	// Translate and rotate
+					if(m.GetFaces() == null || m.GetFaces().Count == 0)	// Checks if has something to show
 						graphics.Display(m);
 					else {
 						Solid face = new Solid();
@@ -90,7 +90,7 @@ namespace PelviNor
 						float[] light_col = cg.LightenBy(col, 0.1f);
 						face.SetColour(col);
 						face.Init();
-						face.Display(m.getFaces());
+						face.Display(m.GetFaces());
 						// cg is shared with the graphics that draws the lines, so its colour is
 						// switched only for that call. It is set back to col afterwards so later
 						// draws see the base colour.

@@ -66,8 +66,8 @@ namespace PelviNor
 		public override void Display(Edge section) {
 			if(layer1 != null) {
 				// An edge whose layer is hidden is skipped. An edge with no layer is always drawn.
-				if(section.getLayer() != null)
-					if(!section.getLayer().IsVisible())
+				if(section.GetLayer() != null)
+					if(!section.GetLayer().IsVisible())
 						return;
 				layer1.Display(section);
 			}

@@ -235,8 +235,8 @@ namespace PelviNor
 					//ensure marker vertices are not part
 					//of any segment.
 					for(int i=0, count=GetObjects().Count; i<count; i++) {
-						Vertex v = GetObject(i).getSpace().GetPosition();
-						if(v != null && !v.isEndpoint() && !v.isIntersection() && !v.IsSectionBoundary())
+						Vertex v = GetObject(i).GetSpace().GetPosition();
+						if(v != null && !v.IsEndpoint() && !v.IsIntersection() && !v.IsSectionBoundary())
 							v.Open();
 						}
 				}
@@ -258,7 +258,7 @@ namespace PelviNor
 				ArrayList updates  = new ArrayList();
 				ArrayList vertices = new ArrayList();
 				for(int i=0, count=GetObjects().Count; i<count; i++) {
-					Vertex position = GetObject(i).getSpace().GetPosition();
+					Vertex position = GetObject(i).GetSpace().GetPosition();
 					if(position != null) {
 						SegmentedSection  section = (SegmentedSection)position.section;
 						Section           segment = section.SegmentOf(position);
@@ -369,7 +369,7 @@ namespace PelviNor
 		public System.Collections.Generic.List<MovingObject> GetObjectsAt(Section section) {
 			System.Collections.Generic.List<MovingObject> objects = new System.Collections.Generic.List<MovingObject>();
 			for(int i=0, count = stations.Count; i<count; i++)
-				if(section.Contains(GetObject(i).getSpace().GetPosition()))
+				if(section.Contains(GetObject(i).GetSpace().GetPosition()))
 					objects.Add(GetObject(i));
 			return objects;
 		}
@@ -395,7 +395,7 @@ namespace PelviNor
 		public void ValidateObjects() {
 			for(int i=stations.Count - 1; i >= 0; i--) {
 				MovingObject station = GetObject(i);
-				if(!scene.Contains(station.getSpace().GetPosition()))
+				if(!scene.Contains(station.GetSpace().GetPosition()))
 					RemoveObject(i);
 			}
 		}
@@ -605,7 +605,7 @@ namespace PelviNor
             ArrayList intersections = new ArrayList();
             for(int i=0, size = GetGraph().Count; i<size; i++) {
                 Graph v = GetGraph(i);
-                if(v is Vertex && ((Vertex)v).isIntersection())
+                if(v is Vertex && ((Vertex)v).IsIntersection())
 					intersections.Add(v);
             }
             return intersections;
@@ -764,7 +764,7 @@ namespace PelviNor
 					    Console.WriteLine("Removed the circular Edge \"" + e.handle + "\" at " + sectionName + ".");
 						remove = true;
                     } else
-					if(!e.IsVisible() && (e.begin.isEndpoint() || e.end.isEndpoint())) {
+					if(!e.IsVisible() && (e.begin.IsEndpoint() || e.end.IsEndpoint())) {
                         Console.WriteLine("Removed the Edge \"" + e.handle + "\" at " + sectionName + ".");
                         remove = true;
                     } else
@@ -848,7 +848,7 @@ namespace PelviNor
                         scene.Remove(v);
                     } else {
                         Edge connection = (Edge)v.connections[0];
-                        if (v.isEndpoint() && !connection.IsVisible()) {
+                        if (v.IsEndpoint() && !connection.IsVisible()) {
                             Console.WriteLine("Removed the Vertex \"" + v.handle + "\" at " + sectionName + ".");
                             if(connection.section == null)
                                 Console.WriteLine("Removed the Edge \"" + connection.handle + "\" at unknown Section.");
@@ -932,11 +932,11 @@ namespace PelviNor
             int count = stations.Count;
             if (count > 0) {
                 sensor      = (MovingObject)stations[0];
-                Vertex p    = sensor.getSpace().GetPosition();
+                Vertex p    = sensor.GetSpace().GetPosition();
                 double diff = space.Diff(position.coord, p.coord);
                 for (int i = 1; i < count; i++) {
                     MovingObject o = (MovingObject)stations[i];
-                    p   = o.getSpace().GetPosition();
+                    p   = o.GetSpace().GetPosition();
                     double d    = space.Diff(position.coord, p.coord);
                     if (d < diff) {
                         sensor  = o;
@@ -998,7 +998,7 @@ namespace PelviNor
             ArrayList objects = GetObjects();
             for (int i = 0; i < objects.Count; i++) {
                 MovingObject o = (MovingObject)objects[i];
-                Vertex position = o.getSpace().GetPosition();
+                Vertex position = o.GetSpace().GetPosition();
                 distance = DistanceBetweenPointAndPoint(coord, position.coord);
                 if (distance <= smallest) {
                     smallest = distance;
@@ -1695,7 +1695,7 @@ namespace PelviNor
 						loc.SetPosition(curr, v, meterInterval - u.weight);
 						u.weight = 0.0;
 
-						curr = loc.getSpace().GetPosition();
+						curr = loc.GetSpace().GetPosition();
 						curr.Open();
 						visited.Add(curr);
 						curr.connections.Add(uConnected);
@@ -1733,7 +1733,7 @@ namespace PelviNor
 	    /// <param name="station">Station.</param>
 	    public bool PositionStation(MovingObject station)
 	    {
-	        Vertex stationPos = station.getSpace().GetPosition();
+	        Vertex stationPos = station.GetSpace().GetPosition();
 	        
 	        //Try and improve the visual appearance of the vertex, to do so we split the mid-section path and add them to graph/section
                 breakLineAt(stationPos);

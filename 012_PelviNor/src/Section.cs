@@ -377,7 +377,7 @@ namespace PelviNor
 					if(graph[i] is Vertex)
 					{
 						Vertex vertex = (Vertex) graph[i];
-						if(vertex.isIntersection())
+						if(vertex.IsIntersection())
 							nodes.Add(vertex);
 					}
 				}
@@ -1015,7 +1015,7 @@ namespace PelviNor
 				if(graph[i] is Vertex)
 				{
 					Vertex v = (Vertex) graph[i];
-					if(v.isIntersection())
+					if(v.IsIntersection())
 					{
 						int m = v.connections.Count;
 						Section section = null;

@@ -405,7 +405,7 @@ namespace PelviNor {
 					Vertex v = (Vertex) u;
 					// Endpoints, junctions and vertices that are not enclosed are already segment
 					// boundaries, so there is nothing to cut there.
-					if (v.isEndpoint() || v.isIntersection() || !Enclosed(v))
+					if (v.IsEndpoint() || v.IsIntersection() || !Enclosed(v))
 						return null;
 				}
 				int sz = segments.Count;

@@ -163,13 +163,13 @@ namespace PelviNor
 		/**
 		 * Returns true if this vertex is an endpoint in the model.
 		 */
-		public bool isEndpoint() { return (connections.Count == 1); }
+		public bool IsEndpoint() { return (connections.Count == 1); }
 
 		/**
 		 * Returns true if this vertex describes an intersection for
 		 * three or more edges.
 		 */
-		public bool isIntersection() { return (connections.Count > 2); }
+		public bool IsIntersection() { return (connections.Count > 2); }
 		
 		/**
 		 * Returns true if this vertex's connections is in a number
