@@ -1,0 +1,123 @@
+using System;
+using System.Collections;
+using System.Runtime.Serialization;
+using Framework.Serialization;
+
+namespace PelviNor
+{
+	/// <summary>
+	/// The line concept: connects a begin and an end vertex.
+	/// </summary>
+	[Serializable()]
+	public class Edge : Graph, IOwnedDataSerializableAndRecreatable
+	{
+		public Vertex begin;
+		public Vertex end;
+		// Vertex ids held between loading and SetReferences.
+		private int beginID = -1;
+		private int endID = -1;
+
+		public Edge()
+		{
+		}
+
+		public Edge(Vertex begin, Vertex end)
+		{
+			this.begin = begin;
+			this.end = end;
+		}
+
+		public Vertex Begin
+		{
+			get { return begin; }
+			set { begin = value; }
+		}
+
+		public Vertex End
+		{
+			get { return end; }
+			set { end = value; }
+		}
+
+		/// <summary>
+		/// Straight length between the end points.
+		/// </summary>
+		public double Length
+		{
+			get { return math.Diff(begin.coord, end.coord); }
+		}
+
+		/// <summary>
+		/// Returns the other end of this edge, or null if v is not an end.
+		/// </summary>
+		public Vertex Opposite(Vertex v)
+		{
+			if (v == begin) return end;
+			if (v == end) return begin;
+			return null;
+		}
+
+		public bool EndsWith(Vertex v)
+		{
+			return (v == begin || v == end);
+		}
+
+		/// <summary>
+		/// Returns true if this edge is longer than distance; approx compares each axis separately.
+		/// </summary>
+		public bool LongerThan(double distance, bool approx)
+		{
+			if (approx)
+			{
+				return ((math.Diff(begin.coord[0], end.coord[0]) > distance)
+					|| (math.Diff(begin.coord[1], end.coord[1]) > distance)
+					|| (math.Diff(begin.coord[2], end.coord[2]) > distance));
+			}
+			return (Length > distance);
+		}
+
+		public override bool equals(Graph element)
+		{
+			if (element == this) return true;
+			Edge e = element as Edge;
+			return (e != null && base.equals(element)
+				&& ((begin.equals(e.begin) && end.equals(e.end)) || (begin.equals(e.end) && end.equals(e.begin))));
+		}
+
+		protected Edge(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+			beginID = info.GetInt32("edgeBegin");
+			endID = info.GetInt32("edgeEnd");
+		}
+
+		public override void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			base.GetObjectData(info, context);
+			info.AddValue("edgeBegin", begin == null ? -1 : begin.ID);
+			info.AddValue("edgeEnd", end == null ? -1 : end.ID);
+		}
+
+		public override void SetReferences(ArrayList sections, ElementList graphObjects)
+		{
+			if (beginID >= 0) begin = (Vertex)graphObjects.FindElement(beginID);
+			if (endID >= 0) end = (Vertex)graphObjects.FindElement(endID);
+			beginID = endID = -1;
+			base.SetReferences(sections, graphObjects);
+		}
+
+		public override void SerializeOwnedData(SerializationWriter writer, object context)
+		{
+			base.SerializeOwnedData(writer, context);
+			writer.Write(begin == null ? -1 : begin.ID);
+			writer.Write(end == null ? -1 : end.ID);
+		}
+
+		public override void DeserializeOwnedData(SerializationReader reader, object context)
+		{
+			base.DeserializeOwnedData(reader, context);
+			beginID = reader.ReadInt32();
+			endID = reader.ReadInt32();
+		}
+	}
+}
