@@ -10,6 +10,11 @@ namespace PelviNor
 	[Serializable()]
 	public abstract class DisplayGraphics : DrawingGraphics
 	{
+		/// <summary>
+		/// The vertical, the up direction of profiles.
+		/// </summary>
+		protected double[] upvector = new double[] {0, 0, 1};
+
 		public DisplayGraphics() {}
 
 		protected DisplayGraphics(SerializationInfo info, StreamingContext context)
@@ -31,6 +36,36 @@ namespace PelviNor
 		public abstract void Display(Edge edge);
 
 		public abstract void Display(Vertex vertex);
+
+		/// <summary>
+		/// The far end of the edge before e, or e's begin coordinate itself when no single edge
+		/// continues there.
+		/// </summary>
+		protected double[] preceding(Edge e) {
+			return continuing(e, e.begin);
+		}
+
+		/// <summary>
+		/// The far end of the edge after e, or e's end coordinate itself when none.
+		/// </summary>
+		protected double[] subsequent(Edge e) {
+			return continuing(e, e.end);
+		}
+
+		/// <summary>
+		/// The far end of connection n of v.
+		/// </summary>
+		protected double[] connecting(Vertex v, int n) {
+			return ((Edge)v.connections[n]).Opposite(v).coord;
+		}
+
+		private double[] continuing(Edge e, Vertex v) {
+			if (v.connections.Count != 2) {
+				return v.coord;
+			}
+			Edge other = (Edge)v.connections[v.connections[0] == e ? 1 : 0];
+			return other.Opposite(v).coord;
+		}
 
 		public virtual bool equals(DisplayGraphics profile) {
 			return (profile != null && profile.GetType() == GetType());

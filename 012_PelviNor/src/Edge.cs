@@ -57,6 +57,35 @@ namespace PelviNor
 			return null;
 		}
 
+		/// <summary>
+		/// Moves the end current to replacement; false if current is not an end of this edge.
+		/// </summary>
+		public bool Replace(Vertex current, Vertex replacement)
+		{
+			if (current == begin) begin = replacement;
+			else if (current == end) end = replacement;
+			else return false;
+			current.connections.Remove(this);
+			if (!replacement.connections.Contains(this)) replacement.connections.Add(this);
+			return true;
+		}
+
+		/// <summary>
+		/// Splits this edge at v: this edge ends at v and the returned edge runs from v to the old end.
+		/// </summary>
+		public Edge SplitAt(Vertex v)
+		{
+			Edge second = new Edge(v, end);
+			second.handle = handle;
+			second.layerID = layerID;
+			second.section = section;
+			end.Replace(this, second);
+			end = v;
+			v.connections.Add(this);
+			v.connections.Add(second);
+			return second;
+		}
+
 		public bool EndsWith(Vertex v)
 		{
 			return (v == begin || v == end);

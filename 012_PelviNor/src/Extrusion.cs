@@ -122,7 +122,7 @@ namespace PelviNor {
 		/// </summary>
 		public override void Display(Edge e) {
 			// Hidden edges are still drawn when longer than one unit.
-			if (e.IsVisible() || e.longerThan(1.0, true)) {
+			if (e.IsVisible() || e.LongerThan(1.0, true)) {
 				double[] prec = preceding(e);
 				double[] b = e.begin.coord;
 				double[] prev = null;

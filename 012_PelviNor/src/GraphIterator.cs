@@ -394,7 +394,7 @@ namespace PelviNor
 		/// <param name="direction">edge of vertex</param>
 		/// <returns>vertex</returns>
 		public Vertex NextVertex(Vertex position, Edge direction) {
-			Vertex oppositeVertex = direction.opposite(position);
+			Vertex oppositeVertex = direction.Opposite(position);
 			// A visible edge leads straight to its opposite vertex.
 			if(direction.IsVisible())		// Directon Enabled
 				return oppositeVertex;

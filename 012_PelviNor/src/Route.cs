@@ -206,12 +206,12 @@ namespace PelviNor
 					// otherwise every edge is followed.
 					if (!invisible_blocked || l.IsEnabled()) 
 					{
-						Vertex v = l.opposite(u);
+						Vertex v = l.Opposite(u);
 						// Skipping the predecessor avoids relaxing straight back along the edge
 						// just used.
 						if (v != u.predecessor) 
 						{
-							double d = u.weight + l.length();
+							double d = u.weight + l.Length;
 							// The first visit sets the tentative weight; later visits only replace
 							// it with a shorter distance and re-sort the queue.
 							if (v.Open()) 
@@ -268,10 +268,10 @@ namespace PelviNor
 						Edge l = (Edge)u.connections[i];
 						if (!invisible_blocked || l.IsEnabled()) 
 						{
-							Vertex v = l.opposite(u);
+							Vertex v = l.Opposite(u);
 							if (v != u.predecessor) 
 							{
-								double d = u.weight + l.length();
+								double d = u.weight + l.Length;
 								if (v.Open()) 
 								{
 									v.weight = d;
@@ -395,10 +395,10 @@ namespace PelviNor
 						Edge l = (Edge)u.connections[i];
 						if (!invisible_blocked || l.IsEnabled()) 
 						{
-							Vertex v = l.opposite(u);
+							Vertex v = l.Opposite(u);
 							if (v != u.predecessor) 
 							{
-								double d = u.weight + l.length();
+								double d = u.weight + l.Length;
 								if (v.Open()) 
 								{
 									v.weight = d;
@@ -446,7 +446,7 @@ namespace PelviNor
 							if (!invisible_blocked || l.IsEnabled()) 
 							{
 								//------ Find vertex at other end of current edge from the "route"
-								Vertex v = l.opposite(u);
+								Vertex v = l.Opposite(u);
 								//------ Reset route with new destination or start route if open
 								if (v!=prev && v.Open()) 
 								{

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using Framework.Serialization;
+using SyvoLia.Baseclasses;
 using System.Windows.Forms;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -820,10 +821,10 @@ namespace PelviNor
                             continue;
                         }
 						
-                        Vertex v2 = e.opposite(v);
+                        Vertex v2 = e.Opposite(v);
                         for (int k = j - 1; k >= 0; k--) {
                         	Edge v1 = (Edge)v.connections[k];
-                            if (v1.endsWith(v2)) {
+                            if (v1.EndsWith(v2)) {
                                 Edge tobeRemoved = null;
                                 if (!e.IsVisible() || v1.IsVisible()) {
                                     tobeRemoved = e;
@@ -1670,14 +1671,14 @@ namespace PelviNor
 					if (Route.invisible_blocked && !uConnected.IsEnabled())
 						continue;
 
-					Vertex v = uConnected.opposite(u);
+					Vertex v = uConnected.Opposite(u);
 					if (!v.Open())
 						continue;
 					if (v == u.predecessor)
 						continue;
 
 					// Create station at "meterInterval" meter interval from start
-					double remaining = u.weight + uConnected.length();
+					double remaining = u.weight + uConnected.Length;
 					Vertex curr = u;
 					while (remaining > meterInterval) {
 						/* Make sure any existing positions are detached here or pairs will get added to locations.
@@ -1752,7 +1753,7 @@ namespace PelviNor
         private void breakLineAt(Vertex v)
         {
             Edge firstE = (Edge)v.connections[0];
-            Edge secondE = firstE.splitAt(v);
+            Edge secondE = firstE.SplitAt(v);
             ArrayList elements = GetGraph();
             elements.Add(v);
             elements.Add(secondE);

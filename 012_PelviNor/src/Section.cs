@@ -228,7 +228,7 @@ namespace PelviNor
 					{
 						Edge edge = (Edge) graph[i];
 						if(edge.IsVisible())
-							length += edge.length();
+							length += edge.Length;
 					}
 				}
 			}

@@ -268,7 +268,7 @@ namespace PelviNor {
 						}
 						if (last is Edge) {
 							Edge lastEdge = (Edge) last;
-							Vertex otherEnd = lastEdge.opposite((Vertex)hort[hort.Count-2]);
+							Vertex otherEnd = lastEdge.Opposite((Vertex)hort[hort.Count-2]);
 							hort.Add(otherEnd);
 							int index = vertices.IndexOf(otherEnd);
 							if (index < 0)
@@ -315,7 +315,7 @@ namespace PelviNor {
 					if (last != null) {
 						if (last is Edge) {
 							Edge lastEdge = (Edge) last;
-							Vertex otherEnd = lastEdge.opposite((Vertex)hort[hort.Count-2]);
+							Vertex otherEnd = lastEdge.Opposite((Vertex)hort[hort.Count-2]);
 							hort.Add(otherEnd);
 						}
 						if (light)

@@ -105,7 +105,7 @@ namespace PelviNor
 		
 		public bool ConnectsTo(Vertex v) {
 			for (int i=connections.Count, j=0; j<i; j++) {
-				if (((Edge)connections[j]).endsWith(v))
+				if (((Edge)connections[j]).EndsWith(v))
 					return true;
 			}
 			return false;
@@ -114,7 +114,7 @@ namespace PelviNor
 		public bool ConnectsTo (Edge e) {
 			for (int i=connections.Count, j=0; j<i; j++) {
 				Edge con = (Edge)connections[j];
-				if (con.endsWith(e.begin) || con.endsWith(e.end))
+				if (con.EndsWith(e.begin) || con.EndsWith(e.end))
 					return true;
 			}
 			return false;

@@ -72,7 +72,7 @@ namespace PelviNor
 				// view_description is indexed by the enum's integer value, not by i, so it must
 				// have an entry for every projection value used in view_command.
 				mi.Text = view_description[(int) view_command[i]];
-				mi.Click += new System.EventHandler(this.buttonPressed);
+				mi.Click += new System.EventHandler(this.ButtonPressed);
 				// Add the menu item to the menu.
 				this.view_menu.MenuItems.Add(mi);
 			}
