@@ -11,6 +11,7 @@ namespace PelviNor
 	{
         void KeyPressed(object sender, KeyEventArgs e);
         void KeyPressed(object sender, KeyPressEventArgs e);
+        void KeyReleased(object sender, KeyEventArgs e);
         void SetActiveKeys(CommandKeySet active_keys);
 	}
 }

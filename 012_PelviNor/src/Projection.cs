@@ -13,7 +13,26 @@ namespace PelviNor
 		Perspective,
 		Back,
 		Left,
-		Bottom
+		Bottom,
+		Isometric,
+		NotFixed,
+		PERSP_SIM,
+		YX,
+		ZY,
+		XZ,
+		XY = Top,
+		ZX = Front,
+		YZ = Right,
+		XYFlipY = Bottom,
+		ZXFlipX = Back,
+		YZFlipZ = Left,
+		ORTHO_FRONT = Front,
+		ORTHO_RIGHT = Right,
+		ORTHO_PLAN = Top,
+		PERSPECTIVE = Perspective,
+		ORTHO_BACK = Back,
+		ORTHO_LEFT = Left,
+		ORTHO_BOTTOM = Bottom
 	}
 
     /// <summary>

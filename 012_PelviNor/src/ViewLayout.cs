@@ -6,6 +6,10 @@ namespace PelviNor
     public enum ViewLayout
     {
         SingleView,
-        QuadView
+        QuadView,
+        TWOPANELS,
+        FitHorizontal,
+        ONEPANEL = SingleView,
+        FOURPANELS = QuadView
     }
 }
