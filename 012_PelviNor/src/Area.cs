@@ -31,7 +31,7 @@ namespace PelviNor
 			if(view == active) {
 				// The corners are in 2D surface coordinates, so they are drawn with an identity
 				// matrix on that surface. load3DWorld must follow to restore the 3D setup.
-				view.load2DSurface();
+				view.Load2DSurface();
 
 				// draw area
 				GL.glPushMatrix();
@@ -47,7 +47,7 @@ namespace PelviNor
 
 				GL.glPopMatrix();
 
-				view.load3DWorld();
+				view.Load3DWorld();
 			}
 		}
 		/// <summary>
@@ -67,7 +67,7 @@ namespace PelviNor
 			// dist is the offset from the anchor. With anchor (2,3) and dist (4,-1), the corners
 			// become def[1] (6,3), def[2] (6,2) and def[3] (2,2). def[1] keeps the anchor's y and
 			// def[3] keeps the anchor's x from setPosition.
-			double[] dist = view.toOglDistance(win_x, win_y);
+			double[] dist = view.ToOglDistance(win_x, win_y);
 
 			double x = def[0][0] + dist[0];
 			double y = def[0][1] + dist[1];
@@ -85,7 +85,7 @@ namespace PelviNor
 		/// <param name="win_y">Vertical position of the area in window coordinates.</param>
 		/// <param name="view">ViewPanel instance where this area is to be displayed in.</param>
 		public void SetPosition(int win_x, int win_y, ViewPanel view) {
-			double[] p = view.toOgl(win_x, win_y);
+			double[] p = view.ToOgl(win_x, win_y).ToArray();
 		    // All four corners start at the pressed point with z 0, so the rectangle has zero size
 		    // until setExtent is called.
 		    this.def = new double[4][]{	new double[3]{p[0], p[1], 0},

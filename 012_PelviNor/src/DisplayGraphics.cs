@@ -25,11 +25,18 @@ namespace PelviNor
 		/// </summary>
 		public virtual void Display(ArrayList list) {
 			for (int i = 0, count = list.Count; i < count; i++) {
-				if (list[i] is Edge) {
-					Display((Edge)list[i]);
-				} else if (list[i] is Vertex) {
-					Display((Vertex)list[i]);
-				}
+				Display((Graph)list[i]);
+			}
+		}
+
+		/// <summary>
+		/// Display an edge or a vertex; other elements are not drawn.
+		/// </summary>
+		public void Display(Graph element) {
+			if (element is Edge) {
+				Display((Edge)element);
+			} else if (element is Vertex) {
+				Display((Vertex)element);
 			}
 		}
 

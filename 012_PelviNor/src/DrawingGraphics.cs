@@ -173,7 +173,7 @@ namespace PelviNor
 				}
 				else if (g is Face) {
 					Face f = (Face)g;
-					DrawFace(f.getCoordinates());
+					DrawFace(f.GetCoordinates());
 				}
 			}
 		}

@@ -220,14 +220,14 @@ namespace PelviNor {
 				Face faceL = (Face) list[n];
 				// A predecessor on a face marks an end cap to draw before the side walls.
 				if (faceL.predecessor != null) {
-					DrawProfile(((Face) faceL.predecessor).getCoordinates());
+					DrawProfile(((Face) faceL.predecessor).GetCoordinates());
 				}
 				Face faceR = (Face) list[n + 1];
 				if (faceR.predecessor != null) {
-					DrawProfile(((Face) faceR.predecessor).getCoordinates());
+					DrawProfile(((Face) faceR.predecessor).GetCoordinates());
 				}
-				DrawIntermediate(faceL.getCoordinates(),
-							faceR.getCoordinates());
+				DrawIntermediate(faceL.GetCoordinates(),
+							faceR.GetCoordinates());
 			}
 		}
 		
@@ -299,13 +299,13 @@ namespace PelviNor {
 						double[][] area1 = crossSection(b, turnL);
 						double[][] area2 = crossSection(e1, turnR);
 						
-						Face face = Face.createFromCoordinates(area1);
+						Face face = Face.CreateFromCoordinates(area1);
 						list.Add(face);
 						if (prev == null) {
-							face.predecessor = Face.createFromCoordinates(
+							face.predecessor = Face.CreateFromCoordinates(
 										Invert(area1));
 						}
-						face = Face.createFromCoordinates(area2);
+						face = Face.CreateFromCoordinates(area2);
 						list.Add(face);
 						if (nxt == null) {
 							// A face that is its own predecessor marks an end cap drawn

@@ -123,7 +123,7 @@ namespace PelviNor
 			// axes so that the grid lies in the plane facing the chosen view.
 			int horisontal_axis = 0, vertical_axis = 1, depth_axis = 2;
 			float[] direction = {1,1,1};
-			switch(view.absolute_projection) {
+			switch(view.AbsoluteProjection) {
 				case ProjectionEnum.PERSPECTIVE:
 				case ProjectionEnum.FRONT: 
 					vertical_axis = 2; depth_axis = 1; direction[depth_axis] = -1; break;
@@ -146,8 +146,8 @@ namespace PelviNor
 					// one unit along the depth axis.
 					if (this.absolute_size) {
 						OpenGL.GL.glLoadIdentity();
-						view.applyZoom();
-						OpenGL.GL.glMultMatrixd(view.getView().GetRotation());
+						view.ApplyZoom();
+						OpenGL.GL.glMultMatrixd(view.GetView().GetRotation());
 						this.rotateGridPlane((ProjectionEnum) g, horisontal_axis, vertical_axis, depth_axis, direction);
 						float[] level = new float[]{0f,0f,0f};
 						level[depth_axis] = -1*direction[depth_axis];

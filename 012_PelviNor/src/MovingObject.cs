@@ -143,7 +143,7 @@ namespace PelviNor
 			{
 				try 
 				{
-					((Face)faces[0]).getVertexCount();
+					((Face)faces[0]).GetVertexCount();
 				}
 				catch 
 				{
@@ -288,10 +288,10 @@ namespace PelviNor
 			MovingObject mo = (MovingObject)element;
 			// Graph and faces are deep-copied through binary cloning so the copy does not share
 			// vertices with this object.
-			mo.SetGraph((ArrayList)Cloning.binaryClone(GetGraph()));
+			mo.SetGraph((ArrayList)Cloning.BinaryClone(GetGraph()));
 			if (faces != null) 
 			{
-				mo.SetFaces((ArrayList)Cloning.binaryClone(GetFaces()));
+				mo.SetFaces((ArrayList)Cloning.BinaryClone(GetFaces()));
 			}
 			return element;
 		}

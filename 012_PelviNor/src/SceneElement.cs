@@ -225,7 +225,7 @@ namespace PelviNor
 			// copySaveLoad always returns true, so copies are always made by binary cloning.
 			if(CopySaveLoad())
 			{
-				SceneElement element = (SceneElement) Cloning.binaryClone(this);
+				SceneElement element = (SceneElement) Cloning.BinaryClone(this);
 				return CopyTo(element);
 			}
 
@@ -234,7 +234,7 @@ namespace PelviNor
 
 		public object Clone()
 		{
-			return Cloning.binaryClone(this);
+			return Cloning.BinaryClone(this);
 		}
 
 		public object MemberwiseClone()

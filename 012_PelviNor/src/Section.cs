@@ -91,7 +91,7 @@ namespace PelviNor
 							{
 								((Graph) graph[i]).DataSaved = false;
 							}
-							graph = (ArrayList) Cloning.binaryClone(graph);
+							graph = (ArrayList) Cloning.BinaryClone(graph);
 						}
 					}
 

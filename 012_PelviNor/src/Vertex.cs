@@ -22,6 +22,12 @@ namespace PelviNor
 		/// </summary>
 		public double[] coord;
 
+		public double[] Coord
+		{
+			get { return coord; }
+			set { coord = value; }
+		}
+
 		/*********************************
 		 * Serialization
 		 *********************************/

@@ -10,6 +10,11 @@ namespace PelviNor
 	{
 		#region Variables
 		/// <summary>
+		/// The view feature this overlay shows.
+		/// </summary>
+		public ViewFeatures ID;
+
+		/// <summary>
 		/// CENTRE and LOWER_LEFT are values for anchor; SCALE is a separate constant.
 		/// </summary>
 		public const int CENTRE = 10, LOWER_LEFT=11, SCALE=2;

@@ -60,8 +60,8 @@ namespace PelviNor
 			this.view_panel = view_panel;
 			// The title starts with the panel's current projection, found through
 			// view_description, so view_description must be set first.
-			this.SetText(view_panel.GetProjection());
-			this.SetBackground(view_panel.getBackground());
+			this.SetText(view_panel.AbsoluteProjection);
+			this.SetBackground(view_panel.GetBackground());
 			// Make a new menu.
 			this.view_menu = new ContextMenu();
 			// Menu item i maps to view_command[i]; buttonPressed relies on this order to map an
@@ -149,7 +149,7 @@ namespace PelviNor
 			// Work out which of the title buttons was pressed.
 			ProjectionEnum SELECTED_INDEX = this.view_command[((MenuItem) sender).Index];
 			// The sender must be one of this menu's items; any other sender fails the cast.
-			this.view_panel.setProjection(SELECTED_INDEX);
+			this.view_panel.SetProjection(SELECTED_INDEX);
 		}
 	}
 }
