@@ -175,6 +175,42 @@ namespace PelviNor
 			get { return m_ID; }
 		}
 
+		public string Handle
+		{
+			get { return handle; }
+			set { handle = value; }
+		}
+
+		public int LayerID
+		{
+			get { return layerID; }
+			set { layerID = value; }
+		}
+
+		public Section Section
+		{
+			get { return section; }
+			set { section = value; }
+		}
+
+		public Layer Layer
+		{
+			get { return layerObj; }
+			set { layerObj = value; }
+		}
+
+		public Graph Predecessor
+		{
+			get { return predecessor; }
+			set { predecessor = value; }
+		}
+
+		public double Weight
+		{
+			get { return weight; }
+			set { weight = value; }
+		}
+
 		/// <summary>
 		/// Generate a new ID for graph, only use if we are certain that
 		/// there are now pointers to the old one

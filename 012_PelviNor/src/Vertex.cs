@@ -37,6 +37,11 @@ namespace PelviNor
 		/// into connections and then clears them.
 		/// </summary>
 		public ArrayList connections = new ArrayList();
+
+		public ArrayList Connections
+		{
+			get { return connections; }
+		}
 		public Vertex (double x, double y, double z) {
 			coord = new double[3] {x, y, z};
 		}
