@@ -13,7 +13,26 @@ namespace PelviNor
 		Perspective,
 		Back,
 		Left,
-		Bottom
+		Bottom,
+		Isometric,
+		NotFixed,
+		PERSP_SIM,
+		YX,
+		ZY,
+		ZX,
+		ZXFlipX,
+		YZFlipZ,
+		XY = Top,
+		XZ = Front,
+		YZ = Right,
+		XYFlipY = Bottom,
+		ORTHO_FRONT = Front,
+		ORTHO_RIGHT = Right,
+		ORTHO_PLAN = Top,
+		PERSPECTIVE = Perspective,
+		ORTHO_BACK = Back,
+		ORTHO_LEFT = Left,
+		ORTHO_BOTTOM = Bottom
 	}
 
     /// <summary>

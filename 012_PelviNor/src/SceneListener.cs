@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Common;
 
 namespace PelviNor
 {
@@ -8,6 +7,6 @@ namespace PelviNor
 	/// </summary>
 	public interface SceneListener
 	{
-		void notify(SceneEvent action);
+		void Notify(SceneEvent action);
 	}
 }

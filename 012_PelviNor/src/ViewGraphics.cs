@@ -10,6 +10,11 @@ namespace PelviNor
 	{
 		#region Variables
 		/// <summary>
+		/// The view feature this overlay shows.
+		/// </summary>
+		public ViewFeatures ID;
+
+		/// <summary>
 		/// CENTRE and LOWER_LEFT are values for anchor; SCALE is a separate constant.
 		/// </summary>
 		public const int CENTRE = 10, LOWER_LEFT=11, SCALE=2;
@@ -46,9 +51,9 @@ namespace PelviNor
 		/// </summary>
 		public ViewGraphics() {
 			// Overlays start hidden until a caller turns them on.
-			setVisible(false);
+			SetVisible(false);
 			// All overlays share one transforms instance from VectorSpace.
-			math = VectorSpace.linearAlgebra();
+			math = VectorSpace.LinearAlgebra();
 		}
 		#endregion
 		
@@ -58,14 +63,14 @@ namespace PelviNor
 		/// the graphics object.
 		/// </summary>
 		/// <param name="view">The parent of the image.</param>
-		public abstract void display(ViewPanel view);
+		public abstract void Display(ViewPanel view);
 		#endregion
 		
 		/// <summary>
 		/// Determines whether this instance is visible.
 		/// </summary>
 		/// <returns>Whether the image is visible or not.</returns>
-		public bool isVisible() {
+		public bool IsVisible() {
 			return visible;
 		}
 
@@ -73,7 +78,7 @@ namespace PelviNor
 		/// Sets the anchor.
 		/// </summary>
 		/// <param name="anchor">The anchor.</param>
-		protected void setAnchor(int anchor) {
+		protected void SetAnchor(int anchor) {
 			this.anchor = anchor;
 		}
 
@@ -81,7 +86,7 @@ namespace PelviNor
 		/// Sets the visible.
 		/// </summary>
 		/// <param name="activate">if set to <c>true</c> [activate].</param>
-		public virtual void setVisible(bool activate) {
+		public virtual void SetVisible(bool activate) {
 			visible = activate;
 		}
 	}
