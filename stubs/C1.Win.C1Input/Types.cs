@@ -64,25 +64,27 @@ namespace C1.Win.C1Input
     /// </summary>
     public class ValueInterval
     {
-        private readonly object min, max;
+        private readonly object max;
         private readonly bool includeMin, includeMax;
 
         public ValueInterval(object min, object max, bool includeMin, bool includeMax)
         {
-            this.min = min;
+            MinValue = min;
             this.max = max;
             this.includeMin = includeMin;
             this.includeMax = includeMax;
         }
+
+        public object MinValue { get; set; }
 
         internal bool Contains(object value)
         {
             if (value == null || value is DBNull)
                 return false;
             Type t = value.GetType();
-            if (min != null)
+            if (MinValue != null)
             {
-                int c = Comparer.Default.Compare(value, Convert.ChangeType(min, t));
+                int c = Comparer.Default.Compare(value, Convert.ChangeType(MinValue, t));
                 if (c < 0 || (c == 0 && !includeMin))
                     return false;
             }
