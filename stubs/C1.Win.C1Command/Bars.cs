@@ -1,0 +1,227 @@
+// Stand-in for ComponentOne C1Command: toolbars and the main menu on ToolStrip, the command dock
+// on Panel and the docking tab on TabControl, with only the members the program calls.
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace C1.Win.C1Command
+{
+    public enum TabStyleEnum { Default, Office2007, VisualStudio2005 }
+
+    public enum TabSizeModeEnum { Normal }
+
+    public enum DockingStyle { Default, Extended }
+
+    /// <summary>
+    /// A toolbar showing its command links as buttons.
+    /// </summary>
+    public class C1ToolBar : ToolStrip
+    {
+        private bool horizontal = true;
+        private int minButtonSize;
+        private ButtonLayoutEnum layoutHorz;
+
+        public C1ToolBar()
+        {
+            CommandLinks = new C1CommandLinks(Rebuild);
+            GripStyle = ToolStripGripStyle.Hidden;
+        }
+
+        public C1CommandLinks CommandLinks { get; }
+        public C1CommandHolder CommandHolder { get; set; }
+        public VisualStyle VisualStyle { get; set; }
+        public VisualStyle VisualStyleBase { get; set; }
+        public CustomizeOptionsFlags CustomizeOptions { get; set; }
+        public bool Movable { get; set; }
+        public StringAlignment ButtonAlign { get; set; }
+        public ButtonLookFlags ButtonLookVert { get; set; }
+        public ButtonLayoutEnum ButtonLayoutVert { get; set; }
+        public bool DropDownArrows { get; set; } = true;
+        public bool ShowToolTips { get { return ShowItemToolTips; } set { ShowItemToolTips = value; } }
+
+        public ButtonLayoutEnum ButtonLayoutHorz
+        {
+            get { return layoutHorz; }
+            set { layoutHorz = value; Rebuild(); }
+        }
+
+        public bool Horizontal
+        {
+            get { return horizontal; }
+            set { horizontal = value; LayoutStyle = value ? ToolStripLayoutStyle.HorizontalStackWithOverflow : ToolStripLayoutStyle.VerticalStackWithOverflow; Rebuild(); }
+        }
+
+        public int MinButtonSize
+        {
+            get { return minButtonSize; }
+            set { minButtonSize = value; Rebuild(); }
+        }
+
+        private void Rebuild()
+        {
+            CommandLinks.Fill(Items, false, horizontal ? ButtonLookFlags.Default : ButtonLookVert, true);
+            ButtonLayoutEnum layout = horizontal ? layoutHorz : ButtonLayoutVert;
+            foreach (ToolStripItem item in Items)
+            {
+                item.TextImageRelation = layout == ButtonLayoutEnum.TextBelowImage ? TextImageRelation.ImageAboveText : TextImageRelation.ImageBeforeText;
+                if (!(item is ToolStripSeparator) && item.Width < minButtonSize)
+                {
+                    item.AutoSize = false;
+                    item.Width = minButtonSize;
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// A menu bar showing its command links as menu items.
+    /// </summary>
+    public class C1MainMenu : MenuStrip
+    {
+        public C1MainMenu()
+        {
+            CommandLinks = new C1CommandLinks(() => CommandLinks.Fill(Items, true, ButtonLookFlags.Default, true));
+        }
+
+        public C1CommandLinks CommandLinks { get; }
+        public C1CommandHolder CommandHolder { get; set; }
+        public VisualStyle VisualStyleBase { get; set; }
+    }
+
+    /// <summary>
+    /// An area docked to a side of the form that holds toolbars and docking tabs.
+    /// </summary>
+    public class C1CommandDock : Panel, ISupportInitialize
+    {
+        public int Id { get; set; }
+        public DockingStyle DockingStyle { get; set; }
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
+    }
+
+    public class C1DockingTabPage : TabPage
+    {
+        public bool CaptionVisible { get; set; }
+        public Image Image { get; set; }
+    }
+
+    public class TabPageEventArgs : EventArgs
+    {
+        public TabPageEventArgs(C1DockingTabPage page)
+        {
+            TabPage = page;
+        }
+
+        public C1DockingTabPage TabPage { get; }
+    }
+
+    public delegate void TabPageEventHandler(object sender, TabPageEventArgs e);
+
+    public class SelectedIndexChangingEventArgs : CancelEventArgs
+    {
+        public SelectedIndexChangingEventArgs(int newIndex)
+        {
+            NewIndex = newIndex;
+        }
+
+        public int NewIndex { get; }
+    }
+
+    public delegate void SelectedIndexChangingEventHandler(object sender, SelectedIndexChangingEventArgs e);
+
+    /// <summary>
+    /// The pages of a docking tab, typed as docking tab pages.
+    /// </summary>
+    public class C1DockingTabPages : IEnumerable
+    {
+        private readonly TabControl.TabPageCollection pages;
+
+        internal C1DockingTabPages(TabControl.TabPageCollection pages)
+        {
+            this.pages = pages;
+        }
+
+        public C1DockingTabPage this[int index] => (C1DockingTabPage)pages[index];
+        public int Count => pages.Count;
+        public void Add(C1DockingTabPage page) => pages.Add(page);
+        public void Insert(int index, C1DockingTabPage page) => pages.Insert(index, page);
+        public void Remove(C1DockingTabPage page) => pages.Remove(page);
+        public void RemoveAt(int index) => pages.RemoveAt(index);
+        public void Clear() => pages.Clear();
+        public IEnumerator GetEnumerator() => pages.GetEnumerator();
+    }
+
+    /// <summary>
+    /// Tab control of docking tab pages; with CanCloseTabs a middle click closes a tab.
+    /// </summary>
+    public class C1DockingTab : TabControl, ISupportInitialize
+    {
+        public C1DockingTab()
+        {
+            TabPages = new C1DockingTabPages(base.TabPages);
+        }
+
+        public event EventHandler SelectedTabChanged;
+        public event TabPageEventHandler TabPageClosed;
+        public event SelectedIndexChangingEventHandler SelectedIndexChanging;
+
+        public new C1DockingTabPages TabPages { get; }
+        public new C1DockingTabPage SelectedTab => (C1DockingTabPage)base.SelectedTab;
+        public bool MultiLine { get { return Multiline; } set { Multiline = value; } }
+        public TabSizeModeEnum TabSizeMode { get; set; }
+        public BorderStyle BorderStyle { get; set; }
+        public bool CanMoveTabs { get; set; }
+        public bool CanCloseTabs { get; set; }
+        public bool CanAutoHide { get; set; }
+        public bool ShowCaption { get; set; }
+        public bool ShowTabList { get; set; }
+        public int TabsSpacing { get; set; }
+        public TabStyleEnum TabStyle { get; set; }
+        public VisualStyle VisualStyle { get; set; }
+        public VisualStyle VisualStyleBase { get; set; }
+
+        protected override void OnSelecting(TabControlCancelEventArgs e)
+        {
+            SelectedIndexChangingEventArgs args = new SelectedIndexChangingEventArgs(e.TabPageIndex);
+            SelectedIndexChanging?.Invoke(this, args);
+            e.Cancel = args.Cancel;
+            base.OnSelecting(e);
+        }
+
+        protected override void OnSelectedIndexChanged(EventArgs e)
+        {
+            base.OnSelectedIndexChanged(e);
+            SelectedTabChanged?.Invoke(this, e);
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            for (int i = 0; CanCloseTabs && e.Button == MouseButtons.Middle && i < TabCount; i++)
+            {
+                if (GetTabRect(i).Contains(e.Location))
+                {
+                    C1DockingTabPage page = TabPages[i];
+                    TabPages.RemoveAt(i);
+                    TabPageClosed?.Invoke(this, new TabPageEventArgs(page));
+                }
+            }
+        }
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
+    }
+}
