@@ -76,17 +76,27 @@ namespace C1.Win.C1Chart
             return result;
         }
 
-        private static void Range(Axis axis, IEnumerable<double> values, bool withZero, out double min, out double max)
+        /// <summary>
+        /// The axis range: set bounds are kept, automatic ones take the data (and zero when all
+        /// values are positive) rounded out to a 1, 2 or 5 step.
+        /// </summary>
+        private static void Range(Axis axis, IEnumerable<double> values, bool round, out double min, out double max)
         {
             List<double> v = values.Where(d => !double.IsNaN(d) && !double.IsInfinity(d)).ToList();
-            if (withZero)
+            if (round && v.Count > 0 && v.Min() > 0)
                 v.Add(0);
             min = axis.AutoMin ? (v.Count > 0 ? v.Min() : 0) : axis.Min;
             max = axis.AutoMax ? (v.Count > 0 ? v.Max() : 1) : axis.Max;
             if (max <= min)
                 max = min + 1;
+            if (!round)
+                return;
+            double step = Math.Pow(10, Math.Floor(Math.Log10((max - min) / 5)));
+            step *= (max - min) / 5 / step > 5 ? 10 : (max - min) / 5 / step > 2 ? 5 : (max - min) / 5 / step > 1 ? 2 : 1;
+            if (axis.AutoMin)
+                min = Math.Floor(min / step) * step;
             if (axis.AutoMax)
-                max += (max - min) * 0.05;
+                max = Math.Ceiling(max / step) * step;
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -154,9 +164,9 @@ namespace C1.Win.C1Chart
                     bool bar = group.ChartType == Chart2DTypeEnum.Bar;
                     List<double[]> starts = Bottoms(series[gi], bar && group.Stacked);
                     double ymin, ymax;
-                    Range(axis, series[gi].SelectMany((s, k) => s.Y.Values.Take(starts[k].Length).Select((y, i) => y + starts[k][i])), bar, out ymin, out ymax);
+                    Range(axis, series[gi].SelectMany((s, k) => s.Y.Values.Take(starts[k].Length).Select((y, i) => y + starts[k][i])), true, out ymin, out ymax);
                     Func<double, float> py = y => plot.Bottom - (float)((Math.Min(Math.Max(y, ymin), ymax) - ymin) / (ymax - ymin) * plot.Height);
-                    if (axis.Visible && (gi == 0 || y2))
+                    if (gi == 0 ? axis.Visible : y2)
                     {
                         float ax = gi == 0 ? plot.Left : plot.Right;
                         for (int i = 0; i <= 5; i++)

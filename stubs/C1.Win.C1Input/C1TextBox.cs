@@ -101,7 +101,12 @@ namespace C1.Win.C1Input
 
         private void ShowValue()
         {
-            FormatInfo fi = Focused ? EditFormat : DisplayFormat;
+            ShowValue(Focused);
+        }
+
+        private void ShowValue(bool editing)
+        {
+            FormatInfo fi = editing ? EditFormat : DisplayFormat;
             bool inherit = (fi.Inherit & FormatInfoInheritFlags.Format) != 0;
             string text = FormatInfo.Format(value, inherit ? FormatType : fi.FormatType, inherit ? CustomFormat : fi.CustomFormat);
             if (text != Text)
@@ -149,7 +154,7 @@ namespace C1.Win.C1Input
 
         protected override void OnEnter(EventArgs e)
         {
-            ShowValue();
+            ShowValue(true);
             base.OnEnter(e);
         }
 
@@ -170,10 +175,10 @@ namespace C1.Win.C1Input
             base.OnValidating(e);
         }
 
-        protected override void OnLeave(EventArgs e)
+        protected override void OnValidated(EventArgs e)
         {
-            base.OnLeave(e);
-            ShowValue();
+            base.OnValidated(e);
+            ShowValue(false);
         }
 
         protected override void OnKeyDown(KeyEventArgs e)
