@@ -294,7 +294,7 @@ namespace C1.Win.C1FlexGrid
             if (mode == AllowMergingEnum.Spill || (mode == AllowMergingEnum.Nodes && rw.isNode))
             {
                 for (; m1 > 0 && this[r, m1] == null && (m1 > cols.Fixed || fixedCell); m1--) ;
-                if (this[r, m1] == null || this[r, m1] is bool) { m1 = c; return false; }
+                if (!(this[r, m1] is string)) { m1 = c; return false; }
                 while (m2 + 1 < cols.Count && this[r, m2 + 1] == null) m2++;
                 return m1 != m2;
             }
@@ -387,11 +387,20 @@ namespace C1.Win.C1FlexGrid
             using (StringFormat sf = new StringFormat(StringFormatFlags.NoWrap))
             using (SolidBrush b = new SolidBrush(fore))
             {
-                sf.Alignment = an.StartsWith("Left") ? StringAlignment.Near : an.StartsWith("Center") ? StringAlignment.Center : an.StartsWith("Right") || IsNumber(v) ? StringAlignment.Far : StringAlignment.Near;
+                sf.Alignment = an.StartsWith("Left") ? StringAlignment.Near : an.StartsWith("Center") ? StringAlignment.Center : an.StartsWith("Right") || (IsNumber(v) && Look(first, r, c, s => s.dataMap) == null) ? StringAlignment.Far : StringAlignment.Near;
                 sf.LineAlignment = an.EndsWith("Top") ? StringAlignment.Near : an.EndsWith("Bottom") ? StringAlignment.Far : StringAlignment.Center;
                 sf.Trimming = (StringTrimming)(Look(first, r, c, s => s.trimming) ?? StringTrimming.EllipsisCharacter);
-                if ((TextDirectionEnum)(Look(first, r, c, s => s.textDirection) ?? TextDirectionEnum.Normal) == TextDirectionEnum.Down) sf.FormatFlags |= StringFormatFlags.DirectionVertical;
-                g.DrawString(text, (Font)Look(first, r, c, s => s.font) ?? Font, b, tr, sf);
+                Font font = (Font)Look(first, r, c, s => s.font) ?? Font;
+                if ((TextDirectionEnum)(Look(first, r, c, s => s.textDirection) ?? TextDirectionEnum.Normal) != TextDirectionEnum.Down)
+                {
+                    g.DrawString(text, font, b, tr, sf);
+                    return;
+                }
+                System.Drawing.Drawing2D.GraphicsState state = g.Save();
+                g.TranslateTransform(tr.Right, tr.Top);
+                g.RotateTransform(90);
+                g.DrawString(text, font, b, new RectangleF(0, 0, tr.Height, tr.Width), sf);
+                g.Restore(state);
             }
         }
 

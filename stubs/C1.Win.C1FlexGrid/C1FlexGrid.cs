@@ -24,10 +24,11 @@ namespace C1.Win.C1FlexGrid
         public C1FlexGridBase()
         {
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint | ControlStyles.Selectable | ControlStyles.ResizeRedraw, true);
-            rows = new RowCollection(this) { DefaultSize = 17 };
-            cols = new ColumnCollection(this) { DefaultSize = 75 };
+            rows = new RowCollection(this);
+            cols = new ColumnCollection(this);
             tree = new GridTree(this);
             InitView();
+            rows.DefaultSize = 17; cols.DefaultSize = 75;
             rows.Count = 50; cols.Count = 10;
             rows.Fixed = cols.Fixed = 1;
         }
