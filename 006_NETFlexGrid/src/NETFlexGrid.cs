@@ -43,7 +43,18 @@ namespace NETFlexGrid
         private const int SIF_ALL = SIF_RANGE + SIF_PAGE + SIF_POS + SIF_TRACKPOS;
 
         [DllImport("user32.dll", EntryPoint = "GetScrollInfo", SetLastError = true)]
-        private static extern int GetScrollInfo(IntPtr hWnd, int n, ref ScrollInfoStruct lpScrollInfo);
+        private static extern int GetScrollInfoWin32(IntPtr hWnd, int n, ref ScrollInfoStruct lpScrollInfo);
+
+        // Where user32 has no GetScrollInfo (Mono), the position comes from the grid's ScrollPosition.
+        private int GetScrollInfo(IntPtr hWnd, int n, ref ScrollInfoStruct lpScrollInfo)
+        {
+            try { return GetScrollInfoWin32(hWnd, n, ref lpScrollInfo); }
+            catch (Exception ex) when (ex is EntryPointNotFoundException || ex is DllNotFoundException)
+            {
+                lpScrollInfo.nPos = n == 1 ? -ScrollPosition.Y : -ScrollPosition.X;
+                return 1;
+            }
+        }
         #endregion
 
         public NETFlexGrid()
@@ -369,6 +380,22 @@ namespace NETFlexGrid
         public int CutCopyPasteAffectedCols
         {
             get { return cutCopyPasteAffectedCols; }
+        }
+
+        /// <summary>
+        /// When set, Paste records the size of the pasted block in CutCopyPasteAffectedRows and CutCopyPasteAffectedCols
+        /// </summary>
+        public bool ListenCopyEvents { get; set; }
+
+        public override void Paste()
+        {
+            base.Paste();
+            if (ListenCopyEvents)
+            {
+                CellRange cr = Selection;
+                cutCopyPasteAffectedRows = cr.BottomRow - cr.TopRow + 1;
+                cutCopyPasteAffectedCols = cr.RightCol - cr.LeftCol + 1;
+            }
         }
 
         protected override void WndProc(ref Message msg)
