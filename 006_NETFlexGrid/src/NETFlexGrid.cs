@@ -45,15 +45,15 @@ namespace NETFlexGrid
         [DllImport("user32.dll", EntryPoint = "GetScrollInfo", SetLastError = true)]
         private static extern int GetScrollInfoWin32(IntPtr hWnd, int n, ref ScrollInfoStruct lpScrollInfo);
 
+        private static bool noGetScrollInfo;
+
         // Where user32 has no GetScrollInfo (Mono), the position comes from the grid's ScrollPosition.
         private int GetScrollInfo(IntPtr hWnd, int n, ref ScrollInfoStruct lpScrollInfo)
         {
-            try { return GetScrollInfoWin32(hWnd, n, ref lpScrollInfo); }
-            catch (Exception ex) when (ex is EntryPointNotFoundException || ex is DllNotFoundException)
-            {
-                lpScrollInfo.nPos = n == 1 ? -ScrollPosition.Y : -ScrollPosition.X;
-                return 1;
-            }
+            try { if (!noGetScrollInfo) return GetScrollInfoWin32(hWnd, n, ref lpScrollInfo); }
+            catch (Exception ex) when (ex is EntryPointNotFoundException || ex is DllNotFoundException) { noGetScrollInfo = true; }
+            lpScrollInfo.nPos = n == 1 ? -ScrollPosition.Y : -ScrollPosition.X;
+            return 1;
         }
         #endregion
 

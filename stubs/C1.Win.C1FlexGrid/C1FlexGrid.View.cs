@@ -27,6 +27,15 @@ namespace C1.Win.C1FlexGrid
             hbar.Visible = vbar.Visible = false;
             hbar.ValueChanged += Scrolled;
             vbar.ValueChanged += Scrolled;
+            // As with native scroll bars, the end of a scroll reaches WndProc as WM_HSCROLL/WM_VSCROLL with SB_ENDSCROLL.
+            ScrollEventHandler end = (s, e) =>
+            {
+                if (e.Type != ScrollEventType.EndScroll || !IsHandleCreated) return;
+                Message m = Message.Create(Handle, s == vbar ? 0x115 : 0x114, (IntPtr)8, IntPtr.Zero);
+                WndProc(ref m);
+            };
+            hbar.Scroll += end;
+            vbar.Scroll += end;
             Controls.Add(hbar);
             Controls.Add(vbar);
         }
@@ -716,7 +725,7 @@ namespace C1.Win.C1FlexGrid
                     IDictionary map = (IDictionary)Look(null, editRow, editCol, s => s.dataMap);
                     if (map != null) value = map.Keys.Cast<object>().FirstOrDefault(k => Equals(map[k], value)) ?? value;
                     Type t = DataTypeOf(editRow, editCol);
-                    if (value is string s && s.Length > 0 && t != null && t != typeof(string) && !t.IsInstanceOfType(Coerce(value, editRow, editCol))) { System.Media.SystemSounds.Beep.Play(); return false; }
+                    if (value is string s && s.Length > 0 && t != null && t != typeof(string) && !t.IsInstanceOfType(Coerce(value, editRow, editCol))) return false;
                 }
                 ValidateEditEventArgs ve = new ValidateEditEventArgs(editRow, editCol, CheckEnum.None);
                 OnValidateEdit(ve);

@@ -166,12 +166,8 @@ namespace C1.Win.C1FlexGrid
 
         public void Clear(ClearFlags flags)
         {
-            foreach (Row r in rows) r.Clear(flags);
-            foreach (Column c in cols)
-            {
-                if ((flags & ClearFlags.Style) != 0) c.style = null;
-                if ((flags & ClearFlags.UserData) != 0) c.UserData = null;
-            }
+            foreach (Row r in rows) r.ClearCells(flags);
+            Invalidate();
         }
 
         #region Selection

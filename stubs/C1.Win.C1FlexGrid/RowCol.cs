@@ -64,6 +64,11 @@ namespace C1.Win.C1FlexGrid
             if ((flags & ClearFlags.Style) != 0) ci.Style = null;
         }
 
+        internal void ClearCells(ClearFlags flags)
+        {
+            foreach (Column c in cells.Keys.ToList()) ClearCell(c, flags);
+        }
+
         public object this[int col] { get => grid[index, col]; set => grid[index, col] = value; }
         public object this[string colName] { get => grid[index, colName]; set => grid[index, colName] = value; }
         public override string Caption { get => Convert.ToString(grid.Cols.Count > 0 ? grid[index, 0] : null); set => grid[index, 0] = value; }
@@ -83,8 +88,7 @@ namespace C1.Win.C1FlexGrid
 
         public void Clear(ClearFlags flags)
         {
-            foreach (Column c in cells.Keys.ToList()) ClearCell(c, flags);
-            if ((flags & ClearFlags.Style) != 0) style = null;
+            ClearCells(flags);
             if ((flags & ClearFlags.UserData) != 0) UserData = null;
             grid?.Invalidate();
         }
