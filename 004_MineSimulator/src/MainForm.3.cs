@@ -52,7 +52,6 @@ using DriveDevelopment.Preferences;
 using log4net;
 using SyvoLia.DriveDevelopmentExport;
 using MineSimulator.DriveDevelopmentExport;
-using MoreLinq;
 using CoreSimulator.Eventlog;
 
 namespace MineSimulator

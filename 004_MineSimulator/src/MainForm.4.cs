@@ -7,7 +7,6 @@ using SimDataStorage;
 using SyvoLia;
 using SyvoLia.Baseclasses;
 using PluginSupport;
-using AeroWizard;
 using SyvoLia.Baseclasses.Interfaces;
 using System.Collections.Generic;
 using System.Diagnostics;

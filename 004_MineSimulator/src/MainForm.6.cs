@@ -7,7 +7,6 @@ using MineSimulator.Controls;
 using MineSimulator.Dialog_boxes;
 using MineSimulator.Forms;
 using MultiThreadControl;
-using NETChart3D;
 using SimCore;
 using SimDataStorage;
 using SyvoLia;

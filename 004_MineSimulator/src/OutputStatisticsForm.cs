@@ -11,7 +11,6 @@ using System.Diagnostics;
 
 using C1.Win.C1FlexGrid;
 
-using VisualCompany.Windows.Forms;
 using SyvoLia.Baseclasses;
 
 using C1.C1Excel;

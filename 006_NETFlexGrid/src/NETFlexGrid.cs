@@ -637,9 +637,7 @@ namespace NETFlexGrid
                     ScrollInfoStruct si = new ScrollInfoStruct();
                     si.fMask = SIF_ALL;
                     si.cbSize = Marshal.SizeOf(si);
-                    // Bar 0 is SB_HORZ, so after a row or column change this stores the horizontal
-                    // bar's position in mVscrollPos, unlike WndProc and Resize which read bar 1.
-                    GetScrollInfo(this.Handle, 0, ref si);
+                    GetScrollInfo(this.Handle, 1, ref si);
                     mVscrollPos = si.nPos;
                 }
                 else

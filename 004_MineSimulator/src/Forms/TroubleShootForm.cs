@@ -16,7 +16,6 @@ using SyvoLia.Utilities;
 using Colors = SyvoLia.Utilities.Colors;
 using SyvoLia.Baseclasses;
 using ExtendedPanel;
-using ExtendedTabControl;
 
 #endregion
 

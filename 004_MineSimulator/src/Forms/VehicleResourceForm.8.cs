@@ -10,7 +10,6 @@ using NETChart.ChartObjects;
 using NETChart;	// Series, DataSeriesValue
 
 
-using AeroWizard;
 
 
 using MineSimulator.Forms.ExtendedComponents;

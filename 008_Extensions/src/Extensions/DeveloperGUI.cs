@@ -12,7 +12,6 @@ using C1.Win.C1Ribbon;
 
 using PelviNor;
 
-using AeroWizard;
 
 using Action = SyvoLia.Baseclasses.Action;
 
