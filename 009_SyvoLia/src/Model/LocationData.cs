@@ -3,24 +3,165 @@ using System.Collections.Generic;
 
 namespace SyvoLia.Baseclasses
 {
+    public enum ReceiveSettingEnum
+    {
+        Default,
+        FirstHalfLoadsFromOtherPlacesAnyRemainingFromOneArea,
+        AllRocksFromOneArea,
+        NotAllRocksFromOtherPlacesFirstFromOneArea,
+        AllowAndDig,
+        AllowAndNoDig,
+        FreeAccess,
+        BenchForStockpile,
+        AreaForDomino,
+        AreaStockpile
+    }
+
+    public enum ReceiveModeEnum
+    {
+        none,
+        Always,
+        Random,
+        bunkers,
+        ReceiveConfigurations,
+        EasyRequest,
+        RequestSchedule
+    }
+
+    public enum FailureModeEnum
+    {
+        TimeBeforeFailure,
+        KilosBeforeFailure
+    }
+
+    /// <summary>
+    /// Failures of a location: mean time (or kilos) between failures and mean time to repair, in seconds.
+    /// </summary>
+    [Serializable]
+    public class AvailabilityDataForLocation
+    {
+        public FailureModeEnum FailureMode;
+        public double MeanValueBetweenFailure;
+        public int MeanTimeToRepair;
+
+        public bool IsEqual(AvailabilityDataForLocation other)
+        {
+            return other != null && FailureMode == other.FailureMode && MeanValueBetweenFailure == other.MeanValueBetweenFailure && MeanTimeToRepair == other.MeanTimeToRepair;
+        }
+    }
+
+    /// <summary>
+    /// Extra time per load and load speed at a location; null distributions use the vehicle's own.
+    /// </summary>
+    [Serializable]
+    public class LocationLoadingParametersInfo
+    {
+        public DistributionInfo ExtraLoadTime;
+        public DistributionInfo LoadSpeed;
+    }
+
+    /// <summary>
+    /// How a location chooses among its receive configurations.
+    /// </summary>
+    [Serializable]
+    public class ReceiveSettings
+    {
+        public ReceiveModeEnum ReceiveMode = ReceiveModeEnum.none;
+        public List<ReceiveConfiguration> ReceiveConfigurations;
+    }
+
+    /// <summary>
+    /// One rule for the rock a location receives: type, area, source area type and how long it is active.
+    /// </summary>
+    [Serializable]
+    public class ReceiveConfiguration
+    {
+        public enum ConfigurationTypeEnum { Receive, Unload }
+
+        public Guid ID = Guid.NewGuid();
+        public ConfigurationTypeEnum ConfigurationType;
+        public RockTypeEnum RockType = RockTypeEnum.Unknown;
+        public int AllowedArea;
+        public WorkAreaTypeEnum AllowedFromWorkAreaType = WorkAreaTypeEnum.NotArea;
+        public DistributionInfoList ActiveTime;
+
+        public bool IsEqualForReceive(ReceiveConfiguration other)
+        {
+            return other != null && ConfigurationType == other.ConfigurationType && RockType == other.RockType && AllowedArea == other.AllowedArea && AllowedFromWorkAreaType == other.AllowedFromWorkAreaType;
+        }
+    }
+
+    /// <summary>
+    /// The settings of a location, kept in the model and read by its simulation process.
+    /// </summary>
     [Serializable]
     public class LocationData
     {
+        public static readonly int NumberOfTimeStatisticTypes = Enum.GetValues(typeof(ObjectStateEnum)).Length;
+
+        public Guid ID = Guid.NewGuid();
+        public string Name = "";
+        public BaseLocation.LocationTypeEnum Type;
+        public int Area;
+        public Guid ConnectedLocationId = Guid.Empty;
+        public bool AllowLoadingFromThis = true;
+        public int AllowRockOnlyFromArea = -1;
+        public bool AllowUntouchedRockToBeCleared;
+        public double TimeBetweenCheckToClearRock;
+        public short NumberOfFetchesBetweenCheckToAllowHalfLoads = 5;
+        public int DumpLocations = 1;
+        public bool UnlimitedCapacity = true;
+        public double MaximumCapacityKilo;
+        public ReceiveSettingEnum ReceiveMode = ReceiveSettingEnum.Default;
+        public ReceiveSettings ReceiveSettings = new ReceiveSettings();
+        public LocationLoadingParametersInfo LocationLoadingParameters;
+        public AvailabilityDataForLocation AvailabilityDataTime;
+        public AvailabilityDataForLocation AvailabilityDataTonnes;
+        public LTStatisticSettings LTSettings = new LTStatisticSettings();
+        public TimeStatisticsInfoList StatisticsTimePerTimeTypePerPeriod;
+
+        public bool IsTimeAvailabilityActiveWithValidNumbers
+        {
+            get { return AvailabilityDataTime != null && AvailabilityDataTime.MeanValueBetweenFailure > 0 && AvailabilityDataTime.MeanTimeToRepair > 0; }
+        }
+
+        public bool IsTonnageAvailabilityActiveWithValidNumbers
+        {
+            get { return AvailabilityDataTonnes != null && AvailabilityDataTonnes.MeanValueBetweenFailure > 0 && AvailabilityDataTonnes.MeanTimeToRepair > 0; }
+        }
     }
 
     [Serializable]
     public class MasterLocationData : LocationData
     {
+        public Guid SlaveLocationID = Guid.Empty;
     }
 
     [Serializable]
     public class SlaveLocationData : LocationData
     {
+        public Guid MasterLocationID = Guid.Empty;
     }
 
     [Serializable]
     public class RecipientLocationData : LocationData
     {
+        public enum AllowEnum { UnlimitedAmount, EasyRequest, RequestSchedule, ProductionPlan, FixedAmountPeriod }
+
+        public AllowEnum AllowAmountMode;
+        public ProductionPlanData RequestSchedule;
+        public DistributionInfoList AllowedAmountPerPeriod;
+        public double AllowedAmountTimePeriod = 86400.0;
+        public double TimeUntilOperational;
+        public Guid ShiftScheduleGUID = Guid.Empty;
+        public bool UnlimitedCrusherSpeed = true;
+        public double CrusherSpeedPerHour;
+        public bool ProcessAndSendIncomingRockFurther;
+        public bool UnlimitedOutputBuffer = true;
+        public long OutputBufferCapacity;
+        public double OutputBufferEmptySpeedPerHoud;
+        public ScreenProperty Screen;
+        public List<AmountInfo> StatatisticsPeriodicOversizeAmounts;
     }
 
     [Serializable]
@@ -31,21 +172,62 @@ namespace SyvoLia.Baseclasses
     [Serializable]
     public class BackfillRecipientLocationData : LocationData
     {
+        public double AmountToRecieve;
     }
 
     [Serializable]
     public class ConveyorLocationData : LocationData
     {
+        public double SpeedInMetersPerSecond = 10.0;
+        public double EmptySpeedInKilosPerHour = 1000;
+        public Guid EndLocationID = Guid.Empty;
+        public Guid TransferToLocationID = Guid.Empty;
+        public Guid ShiftScheduleGUID = Guid.Empty;
+        public bool UseCapacityMethod2;
+        public bool UnlimitedCapacityMethod1 = true;
+        public double CapacityInKilosMethod1;
+        public bool UnlimitedCapacityMethod2 = true;
+        public double CapacityKilosPerSecond;
     }
 
     [Serializable]
     public class SiloLocationData : LocationData
     {
+        public long AmountAtStart;
+        public RockProfile RockTypeAtStart;
+        public bool LimitedEmptySpeed = true;
+        public long EmptySpeedKilosPerHour = 1000;
+        public bool ConnectDirectlyToEndLocation;
+    }
+
+    /// <summary>
+    /// The shaft top of a hoist: basket, speed and the loading activity at the top.
+    /// </summary>
+    [Serializable]
+    public class HoistTopConfiguration
+    {
+        public long HoistBasketCapacity = 10000;
+        public double HoistSpeed = 10.0;
+        public double AllowOverfillWithXPercentageOfHoist = 100;
+        public Activity LoadingAndTransportActivity;
+    }
+
+    /// <summary>
+    /// A hoist load point: the top it feeds and how far below it lies.
+    /// </summary>
+    [Serializable]
+    public class HoistLoadConfiguration
+    {
+        public Guid HoistTopLocationId = Guid.Empty;
+        public double DistanceToTopLocation;
     }
 
     [Serializable]
     public class HoistLocationData : LocationData
     {
+        public RockTypeEnum MainRockType;
+        public HoistTopConfiguration HoistTopConfig;
+        public HoistLoadConfiguration HoistLoadConfig;
     }
 
     [Serializable]
@@ -61,35 +243,95 @@ namespace SyvoLia.Baseclasses
     [Serializable]
     public class ProcessLocationData : LocationData
     {
+        public RockAmountSettings InputRock = new RockAmountSettings();
+        public RockAmountSettings OutputRock = new RockAmountSettings();
+        public double InOutFactor = 1.0;
+        public Guid[] OutputLocationIDs;
     }
 
     [Serializable]
     public class ProductionLocationData : LocationData
     {
+        public Guid RockToProduceGUID = Guid.Empty;
+        public bool UnlimitedProduction = true;
+        public double AmountPerTimeInKilos = 1000;
+        public int TimeBetweenAmountInSeconds = 3600;
+    }
+
+    /// <summary>
+    /// When a production plan location produces without a plan: a fixed time between or the blast schedule.
+    /// </summary>
+    [Serializable]
+    public class ProductionAmountSettings
+    {
+        public bool UseBlastSchedule;
+        public double TimeBetweenProduction = 86400.0;
     }
 
     [Serializable]
     public class ProductionPlanLocationData : LocationData
     {
+        public enum ProductionModeEnum { UseProductionPlan, FillLocationDirect }
+
+        public ProductionModeEnum ProductionMode;
+        public ProductionPlanData ProdPlan;
+        public ProductionAmountSettings ProductionAmountSettings = new ProductionAmountSettings();
+        public Activity LoadingAndTransportActivity;
     }
 
     [Serializable]
     public class SpecialPassLocationData : LocationData
     {
+        public bool MustCompleteAutomaticEmpty;
+        public int TopFillrate;
+        public int TopFillRateDurationSeconds;
+        public List<AutomaticEmptyObject> AutomaticEmptyList;
+        public long AmountAtStartInKilos;
+        public DistributionInfoList FillRateInKilosPerHour;
+        public int[] FillOrder = new int[1];
+        public bool MaintainAverageProduction = true;
+        public bool AlwaysProduce = true;
+        public DateTime[] ProduceDates = new DateTime[2];
+        public bool AlwaysTransport = true;
+        public DateTime[] TransportDates = new DateTime[2];
+        public Guid ExtraBufferLocationID = Guid.Empty;
+        public int MaxDatePriority = 100;
+        public int MaxPriority = 100;
+        public int NumberOfPasses = 1;
+        public int Availability = 100;
+        public double AverageTimeBetweenTopFill = 604800.0;
+        public int ProductionIntervalInSeconds = 300;
     }
 
     [Serializable]
     public class TentLocationData : LocationData
     {
+        public long StartAmountInKilos;
+        public double TriggerFillLevel = 100;
+        public int MaxPriority = 100;
+        public bool AlwaysTransport = true;
+        public DateTime[] TransportDates = new DateTime[2];
+        public int MTBFInSeconds;
+        public int MTTRInSeconds;
+        public int MTTRDeviation;
     }
 
     [Serializable]
     public class TopTransferPassData : LocationData
     {
+        public Guid EndLocationID = Guid.Empty;
+        public double TimeUntilOperational;
     }
 
     [Serializable]
     public class CementStationData : LocationData
     {
+        private const int SECONDSINHOUR = 3600;
+
+        public CementInfo[] CementInfo;
+        public bool WorkAlways = true;
+        public bool UseUnlimitedFillSpeed = true;
+        public double StartTime = 6 * SECONDSINHOUR;
+        public double EndTime = 18 * SECONDSINHOUR;
     }
 }
