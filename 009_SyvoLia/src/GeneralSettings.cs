@@ -35,6 +35,24 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         private static int mGeneralLength = 0;//In mintues, if 0 - simulation will end when all activities are complete.
         public static bool SearchForBestVehicle = false;
+        public static double MinimumLTSectionLengthInIntersection = 20.0;
+
+        public enum LocationLockModeEnum { NoLock, OnlyWhenNotOnBreak, AllActivitiesButLastUnlocked }
+
+        public DateTime SimStartDate = DateTime.Today;
+        public WorkModeInformation WorkModeInfo = new WorkModeInformation();
+        public TruckSettingsInfo TruckSettings = new TruckSettingsInfo();
+        public LocationLockModeEnum LocationLockMode = LocationLockModeEnum.NoLock;
+        public bool EnableActivitySwitchTimes;
+        public DistributionInfoList ActivitySwitchTimeForVehicles;
+        public Guid ShiftForNonVehicleActivties = Guid.Empty;
+        public bool CollectTransportAnalyzeInformation;
+        public bool CollectVehicleSequenceStatistics;
+        public bool CollectSpentTimeStatisticsPerSection;
+        public bool FindWorkWithShortestDistanceWithinSamePriority;
+        public bool PerformIdleAtCurrentLocation = true;
+        public double PrecheckIntervalChecks = 3600;
+        public double timeBetweenEmpty = 60;
 
         public GeneralSettings()
         {
@@ -286,4 +304,29 @@ namespace SyvoLia.Baseclasses
         }
 
     }//GeneralSettings
+
+    /// <summary>
+    /// How work is chosen: one of the built-in work modes or a work-manager plug-in.
+    /// </summary>
+    [Serializable]
+    public class WorkModeInformation
+    {
+        public int WorkMode;
+        public bool IsFromPlugin;
+        public Guid PluginID = Guid.Empty;
+    }
+
+    /// <summary>
+    /// How loaders share and switch trucks.
+    /// </summary>
+    [Serializable]
+    public class TruckSettingsInfo
+    {
+        public bool AllowUnlimitedTrucksPerLocation = true;
+        public int MaximumTrucksToAssign = 1;
+        public bool AllowInstantTruckSwitching;
+        public double TimeToSwitchTrucksInSeconds;
+        public double TimePeneltyWhenMultipleLoadersDumpIntoSameTruck;
+        public int TruckNeedsAdjustment;
+    }
 }

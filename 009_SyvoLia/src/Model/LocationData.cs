@@ -58,6 +58,9 @@ namespace SyvoLia.Baseclasses
     {
         public DistributionInfo ExtraLoadTime;
         public DistributionInfo LoadSpeed;
+        public bool UnlimitedLoadSpots = true;
+        public int LoadSpots = 1;
+        public List<Availability> AvailabilityPerLoadSpot;
     }
 
     /// <summary>
@@ -83,6 +86,7 @@ namespace SyvoLia.Baseclasses
         public RockTypeEnum RockType = RockTypeEnum.Unknown;
         public int AllowedArea;
         public WorkAreaTypeEnum AllowedFromWorkAreaType = WorkAreaTypeEnum.NotArea;
+        public int Probability = 100;
         public DistributionInfoList ActiveTime;
 
         public bool IsEqualForReceive(ReceiveConfiguration other)
@@ -146,7 +150,7 @@ namespace SyvoLia.Baseclasses
     [Serializable]
     public class RecipientLocationData : LocationData
     {
-        public enum AllowEnum { UnlimitedAmount, EasyRequest, RequestSchedule, ProductionPlan, FixedAmountPeriod }
+        public enum AllowEnum { UnlimitedAmount, EasyRequest, RequestSchedule, ProductionPlan, FixedAmountPeriod, ActiveConfiguration, Consumer }
 
         public AllowEnum AllowAmountMode;
         public ProductionPlanData RequestSchedule;
