@@ -270,6 +270,8 @@ namespace SyvoLia.Baseclasses
     {
         public bool UseBlastSchedule;
         public double TimeBetweenProduction = 86400.0;
+        public int NumberOfProductionTurns = -1;
+        public long AmountToProducePerTurnInKilos = 1000;
     }
 
     [Serializable]
