@@ -43,9 +43,13 @@ namespace SyvoLia.Baseclasses
     {
     }
 
+    /// <summary>
+    /// What a vehicle resumes with when a run starts from a saved state.
+    /// </summary>
     [Serializable]
     public class VehicleStartSettings
     {
+        public double TimeForRepair;
     }
 
     [Serializable]
@@ -58,9 +62,14 @@ namespace SyvoLia.Baseclasses
     {
     }
 
+    /// <summary>
+    /// Rock lying at a location when the run starts.
+    /// </summary>
     [Serializable]
     public class RockAtStartInfo
     {
+        public long AmountAtStartInKilos;
+        public RockProfile RockType;
     }
 
     [Serializable]
@@ -88,9 +97,14 @@ namespace SyvoLia.Baseclasses
     {
     }
 
+    /// <summary>
+    /// A blast at a location that overrides the blast schedule: whether it happens and when the area may be entered again.
+    /// </summary>
     [Serializable]
     public class BlastOverrideSettings
     {
+        public bool BlastShallHappen = true;
+        public double ReentryTime;
     }
 
     [Serializable]
