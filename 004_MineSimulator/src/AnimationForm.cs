@@ -677,7 +677,7 @@ namespace MineSimulator {
                     // Both buttons are disabled before anything starts.
                     this.c1CommandStartAll.Enabled = this.cStartSimulation.Enabled = false;
                     // Models are started only with the Academic or Evaluation feature.
-                    if(CodeUtil.HasFeature(Feature.Academic) || CodeUtil.HasFeature(Feature.Evaluation)) {
+                    if(CodeSupport.CodeUtil.HasFeature(CodeSupport.Feature.FeatureEnum.Academic) || CodeSupport.CodeUtil.HasFeature(CodeSupport.Feature.FeatureEnum.Evaluation)) {
                         for(i = 0; i < AnimationModels.Count; i++) {
                             try {
                                 state = SimulationModelManager.GetSimulationState(AnimationModels[i].ModelInfo.ModelData.ModelID);

@@ -269,7 +269,7 @@ namespace MineSimulator
             {
                 // Only Data sub-screens are saved. The screen's Dirty flag is copied to the model
                 // before SaveData runs.
-                if( simInfo.SubScreensForSimulation[ i ].SubScreenType == SubScreenBase.SubScreenTypeEnum.Data )
+                if( simInfo.SubScreensForSimulation[ i ].SubScreenType == SubScreenBase.SubScreenTypeEnum.In )
                 {
                     if( simInfo.SubScreensForSimulation[ i ].Dirty )
                     {
@@ -293,7 +293,7 @@ namespace MineSimulator
                 simInfo.CheckFormsForDirtyFlag();
                 for( int i = 0; i < simInfo.SubScreensForSimulation.Count; i++ )
                 {
-                    if( simInfo.SubScreensForSimulation[ i ].SubScreenType == SubScreenBase.SubScreenTypeEnum.Data )
+                    if( simInfo.SubScreensForSimulation[ i ].SubScreenType == SubScreenBase.SubScreenTypeEnum.In )
                     {
                         if( simInfo.SubScreensForSimulation[ i ].Dirty )
                         {
@@ -384,10 +384,10 @@ namespace MineSimulator
                         ribbonButtonStartAllSimulations.Enabled = ribbonButtonStartSimulation.Enabled = false;
                         // Either the Simulation feature or the SimulationDemo feature is enough to
                         // run.
-                        res = CodeUtil.HasFeature( Product.Simulation );
+                        res = CodeUtil.HasFeature( Feature.FeatureEnum.Simulation );
                         if( !res )
                         {
-                            res = CodeUtil.HasFeature( Product.SimulationDemo );
+                            res = CodeUtil.HasFeature( Feature.FeatureEnum.SimulationDemo );
                         }
                         if( res )
                         {
@@ -548,10 +548,10 @@ namespace MineSimulator
                     case SimulationStateEnum.Finished:
                     case SimulationStateEnum.Paused:
                         ribbonButtonStartAllSimulations.Enabled = ribbonButtonStartSimulation.Enabled = false;
-                        res = CodeUtil.HasFeature( Product.Simulation );
+                        res = CodeUtil.HasFeature( Feature.FeatureEnum.Simulation );
                         if( !res )
                         {
-                            res = CodeUtil.HasFeature( Product.SimulationDemo );
+                            res = CodeUtil.HasFeature( Feature.FeatureEnum.SimulationDemo );
                         }
                         if( res )
                         {

@@ -41,7 +41,6 @@ namespace MineSimulator
     private bool InitOK = false;
     private Forms.LayoutViewForm layoutViewForm = null;
 
-    private bool Animation { get; set; }
     public static System.Resources.ResourceManager rm;
     private SimulationModelInfo CurrentModel;
     private AnimationForm AnimationWindow;
@@ -60,14 +59,6 @@ namespace MineSimulator
     private List<SimulationModelInfo> SimulationModelInfoList;
     private string message;
 
-    //The logger that the application will be using while it is running
-    public static ILog _logger;
-    public static SyvoLiaConfig Settings;
-    public static C1.Win.C1Command.VisualStyle VisualStyleToUse;
-    public static C1.Win.C1Ribbon.VisualStyle VisualStyleRibbon;
-
-    //WorkManagementPlugin retrived in the initialization
-    internal static List<IWorkManager> WorkManagerPlugins;
     #endregion
 
     #region MainForm Closing
@@ -92,7 +83,7 @@ namespace MineSimulator
         {
           // A model counts as dirty only through a dirty Contents sub-screen; break makes sure
           // each model is listed once.
-          if (SimulationModelInfoList[iCounter].SubScreensForSimulation[instanceCounter].SubScreenType == DockControls.SubScreenDockAreaControl.SubScreenTypeEnum.Contents &&
+          if (SimulationModelInfoList[iCounter].SubScreensForSimulation[instanceCounter].SubScreenType == Forms.SubScreenBase.SubScreenTypeEnum.In &&
               SimulationModelInfoList[iCounter].SubScreensForSimulation[instanceCounter].Dirty)
           {
             DirtySimulationModelInfoList.Add(SimulationModelInfoList[iCounter]);

@@ -327,7 +327,7 @@ namespace MineSimulator
                     _logger.InfoFormat("Animation form closed. Simulation index:{0}; state:{1}", i, status);
                     if (status == SimulationStateEnum.Done || status == SimulationStateEnum.Finishing)
                     {
-                        if (SimulationModelInfoList[i].InterfaceLocked != Access.GUIControlTypeEnum.NothingLocked)
+                        if (SimulationModelInfoList[i].InterfaceLocked != LockTypeEnum.None)
                             UnlockInterface(SimulationModelInfoList[i]);
                     }
                 }
@@ -762,6 +762,7 @@ namespace MineSimulator
             StopAll,                    //3. Stop all simulations
             StartAllWithoutAnimation,   //4.Start all simulations without doing animation
             StopSelectedSimulations,    //5. Stop all selected simulations
+            StartAllWithAnimation,      //6. Start all simulations with animation
         }
 
         private void ribbonButtonNew_Click(object sender, EventArgs e)
@@ -853,7 +854,7 @@ namespace MineSimulator
             ImportExportFormat importExportFormat;
             // The general import format is offered only when the Mesh feature is not licensed. It
             // is tagged with LevelA.
-            if (!CodeUtil.HasFeature((int)Feature.Mesh))
+            if (!CodeUtil.HasFeature((int)Feature.FeatureEnum.Mesh))
             {
                 // import format for layout and general settings
                 string SimNDGeneral = "Import simulations and global data";
@@ -861,7 +862,7 @@ namespace MineSimulator
                 byte SimNDGeneralComplexity = (byte)ImportExportFormat.ComplexityEnum.Intermediate;
                 byte SimNDGeneralUseCount = (byte)ImportExportFormat.PopularityEnum.Many;
                 List<int> SimNDGeneralTechnologies = new List<int>();
-                SimNDGeneralTechnologies.Add((int)Feature.LevelA);
+                SimNDGeneralTechnologies.Add((int)Feature.FeatureEnum.LevelA);
                 importExportFormat = new ImportExportFormat(SimNDGeneral, SimNDGeneralDescription, SimNDGeneralComplexity, SimNDGeneralUseCount, SimNDGeneralTechnologies, CreateImportStepGui, PerformImport);
                 importWizardControl.AddImportFormat(importExportFormat);
             }
@@ -911,7 +912,7 @@ namespace MineSimulator
             ImportExportFormat importExportFormat;
             // LevelC adds the input and result exports, and LevelA adds the general and sequence
             // exports. The formats are listed in the order they are added.
-            if (CodeUtil.HasFeature((int)Feature.LevelC))
+            if (CodeUtil.HasFeature((int)Feature.FeatureEnum.LevelC))
             {
                 // export format for inputs only
                 string NIOnly = "Export inputs";
@@ -919,11 +920,11 @@ namespace MineSimulator
                 byte NIOnlyComplexity = (byte)ImportExportFormat.ComplexityEnum.Easy;
                 byte NIOnlyUseCount = (byte)ImportExportFormat.PopularityEnum.Rare;
                 List<int> NIOnlyTechnologies = new List<int>();
-                NIOnlyTechnologies.Add((int)Feature.LevelC);
+                NIOnlyTechnologies.Add((int)Feature.FeatureEnum.LevelC);
                 importExportFormat = new ImportExportFormat(NIOnly, NIOnlyDescription, NIOnlyComplexity, NIOnlyUseCount, NIOnlyTechnologies, CreateExportStepGui, PerformExport);
                 exportWizardControl.AddExportFormat(importExportFormat);
             }
-            if (CodeUtil.HasFeature((int)Feature.LevelA))
+            if (CodeUtil.HasFeature((int)Feature.FeatureEnum.LevelA))
             {
                 // export format for layout and general settings
                 string SimNDGeneral = "Export simulations and global data";
@@ -931,7 +932,7 @@ namespace MineSimulator
                 byte SimNDGeneralComplexity = (byte)ImportExportFormat.ComplexityEnum.Intermediate;
                 byte SimNDGeneralUseCount = (byte)ImportExportFormat.PopularityEnum.Many;
                 List<int> SimNDGeneralTechnologies = new List<int>();
-                SimNDGeneralTechnologies.Add((int)Feature.LevelA);
+                SimNDGeneralTechnologies.Add((int)Feature.FeatureEnum.LevelA);
                 importExportFormat = new ImportExportFormat(SimNDGeneral, SimNDGeneralDescription, SimNDGeneralComplexity, SimNDGeneralUseCount, SimNDGeneralTechnologies, CreateExportStepGui, PerformExport);
                 exportWizardControl.AddExportFormat(importExportFormat);
 
@@ -941,13 +942,13 @@ namespace MineSimulator
                 byte SqcComplexity = (byte)ImportExportFormat.ComplexityEnum.Easy;
                 byte SqcUseCount = (byte)ImportExportFormat.PopularityEnum.Few;
                 List<int> SqcTechnologies = new List<int>();
-                SqcTechnologies.Add((int)Feature.LevelA);
+                SqcTechnologies.Add((int)Feature.FeatureEnum.LevelA);
                 importExportFormat = new ImportExportFormat(Sqc, SqcDescription, SqcComplexity, SqcUseCount, SqcTechnologies, CreateExportStepGui, PerformExport);
                 exportWizardControl.AddExportFormat(importExportFormat);
             }
 
 
-            if (CodeUtil.HasFeature((int)Feature.LevelC))
+            if (CodeUtil.HasFeature((int)Feature.FeatureEnum.LevelC))
             {
                 // export format for results
                 string NRO = "Export the results";
@@ -955,7 +956,7 @@ namespace MineSimulator
                 byte NROComplexity = (byte)ImportExportFormat.ComplexityEnum.Easy;
                 byte NROUseCount = (byte)ImportExportFormat.PopularityEnum.Medium;
                 List<int> NROTechnologies = new List<int>();
-                NROTechnologies.Add((int)Feature.LevelB);
+                NROTechnologies.Add((int)Feature.FeatureEnum.LevelB);
                 importExportFormat = new ImportExportFormat(NRO, NRODescription, NROComplexity, NROUseCount, NROTechnologies, CreateExportStepGui, PerformExport);
                 exportWizardControl.AddExportFormat(importExportFormat);
             }

@@ -109,7 +109,7 @@ namespace MineSimulator
           // Only Input sub-screens have their Dirty flag cleared. Other screen types keep theirs.
           for (int index = 0; index < this.CurrentModel.SubScreensForSimulation.Count; ++index)
           {
-            if (this.CurrentModel.SubScreensForSimulation[index].SubScreenType == SubScreenBase.SubScreenTypeEnum.Input)
+            if (this.CurrentModel.SubScreensForSimulation[index].SubScreenType == SubScreenBase.SubScreenTypeEnum.In)
               this.CurrentModel.SubScreensForSimulation[index].Dirty = false;
           }
         }
@@ -377,15 +377,6 @@ namespace MineSimulator
       Basic,
       TabsSingleSimulation,
       TabsMultipleSimulations,
-    }
-
-    private enum OngoingFunctionEnum
-    {
-      None,
-      StartAllWithAnimation,
-      StartAllWithoutAnimation,
-      PauseAll,
-      StopAll,
     }
 
     private delegate void LoadDelegate();

@@ -118,7 +118,7 @@ namespace MineSimulator
         {
             // In read-only mode the editing controls are hidden or disabled, and RunTime makes
             // every edit handler return without changes.
-            if (CodeUtil.HasFeature(CodeUtil.CodeFeature.AA_ReadOnly))
+            if (CodeUtil.HasFeature(Feature.FeatureEnum.AA_ReadOnly))
             {
                 buttonNew.Visible = buttonRemove.Visible = buttonRename.Visible = false;
                 buttonAddRollingShift.Visible = buttonEditException.Visible = buttonNewDefinedException.Visible = false;

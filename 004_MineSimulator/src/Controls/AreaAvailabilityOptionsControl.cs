@@ -464,7 +464,7 @@ namespace MineSimulator.Controls
           {
             // With this feature set, no remove button is created, so rows cannot be deleted from
             // the grid.
-            if (!CodeSupport.CodeUtil.HasFeature(CodeSupport.Feature.HideUnusedComponents))
+            if (!CodeSupport.CodeUtil.HasFeature(CodeSupport.Feature.FeatureEnum.HideUnusedComponents))
             {
               info.RemoveButton = new Button();
               info.RemoveButton.Text = "";

@@ -119,7 +119,7 @@ namespace MineSimulator.Forms
 
             // In the run-time feature, the controls for editing cycles are hidden, and the
             // handlers also check RunTime before changing anything.
-            if (CodeUtil.HasFeature(CodeUtil.Features.RunTime))
+            if (CodeUtil.HasFeature(Feature.FeatureEnum.RunTime))
             {
                 buttonNew.Visible = buttonRemove.Visible = buttonRename.Visible = checkBoxUpdateLocalCycles.Visible = false;
                 buttonUseAsDefault.Visible = false;
@@ -130,7 +130,7 @@ namespace MineSimulator.Forms
 
             // Without the production feature, the production tab is removed, so the form stays in
             // development mode.
-            if (!CodeUtil.HasFeature(CodeUtil.Features.ProductionMode))
+            if (!CodeUtil.HasFeature(Feature.FeatureEnum.ProductionMode))
                 tabControlMode.TabPages.Remove(tabPageProduction);
 
             formName = MainForm.rm.GetString("ActivityForm_MainCaption_Text");

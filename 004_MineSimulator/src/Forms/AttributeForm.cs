@@ -41,7 +41,7 @@ namespace MineSimulator.Forms
 
 		void Init()
 		{
-			if(CodeSupport.CodeUtil.HasFeature(CodeSupport.CodeUtil.CodeFeature.RunTime))
+			if(CodeSupport.CodeUtil.HasFeature(CodeSupport.Feature.FeatureEnum.RunTime))
 			{
 				buttonNew.Visible = buttonRemove.Visible = buttonRename.Visible = false;
 				RunTime = true;

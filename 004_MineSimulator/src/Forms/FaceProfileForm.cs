@@ -110,7 +110,7 @@ namespace MineSimulator.Forms
     {
       // With this feature on, profiles can't be added, renamed, removed or made default, and area
       // and width are read-only.
-      if (MineSimulator.CodeSupport.CodeUtil.HasFeature(10))
+      if (CodeSupport.CodeUtil.HasFeature(10))
       {
         this.buttonNew.Visible = this.buttonRemove.Visible = this.buttonRename.Visible = false;
         this.textBoxArea.Enabled = this.textBoxWidth.Enabled = false;
@@ -890,7 +890,7 @@ namespace MineSimulator.Forms
     private void FaceProfileForm_Load(object sender, EventArgs e)
     {
       // Height controls stay hidden unless this feature is on.
-      if (MineSimulator.CodeSupport.CodeUtil.HasFeature(23))
+      if (CodeSupport.CodeUtil.HasFeature(23))
       {
         this.labelHeight.Visible = this.textBoxHeight.Visible = true;
       }

@@ -204,7 +204,7 @@ namespace MineSimulator.Forms
             this.panelVehicles.BackColor = DataStorage.Instance.FrameBackgroundColor;
             this.groupBoxVehicleProperties.BackColor = DataStorage.Instance.FrameBackgroundColor;
 
-            if (CodeSupport.CodeUtil.HasFeature(CodeSupport.BaseCodes.PMType.VIEW_ONLY))
+            if (CodeSupport.CodeUtil.HasFeature(CodeSupport.Feature.FeatureEnum.VIEW_ONLY))
             {
                 buttonAdd.Visible = buttonRemove.Visible = false;
             }
@@ -2076,7 +2076,7 @@ namespace MineSimulator.Forms
         {
             if (e.Button == MouseButtons.Right)
             {
-                if (!CodeSupport.CodeUtil.HasFeature(CodeSupport.BaseCodes.PMType.VIEW_ONLY))
+                if (!CodeSupport.CodeUtil.HasFeature(CodeSupport.Feature.FeatureEnum.VIEW_ONLY))
                 {
                     // The menu only opens on data rows, and never in view-only mode.
                     ClickedRow = machineTable.GetRowAtPoint(e.Location);

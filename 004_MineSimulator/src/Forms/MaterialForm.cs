@@ -287,7 +287,7 @@ namespace MineSimulator.Forms
         private void Init()
         {
             // Runtime mode: materials can only be viewed.
-            if (CodeUtil.HasFeature(CodeUtil.HardCodedFeatures.CementRuntime))
+            if (CodeUtil.HasFeature(Feature.FeatureEnum.CementRuntime))
             {
                 buttonNew.Visible = false;
                 buttonRemove.Visible = false;

@@ -80,7 +80,7 @@ namespace MineSimulator.Forms
         {
             // With this feature on, the grid is read-only, and PrintMineralInfo also adds no
             // remove buttons.
-            if (CodeUtil.HasFeature(CodeUtil.FeatureEnum.AlraRa) == true)
+            if (CodeUtil.HasFeature(Feature.FeatureEnum.AlraRa) == true)
             {
                 netFlexGridMinerals.AllowEditing = false;
             }
@@ -254,7 +254,7 @@ namespace MineSimulator.Forms
                 RowInfo rowInfo         = new RowInfo(mineral);
 
                 // create an X button control            
-                if (CodeUtil.HasFeature(CodeUtil.FeatureEnum.AlraRa) == false)
+                if (CodeUtil.HasFeature(Feature.FeatureEnum.AlraRa) == false)
                 {
                     rowInfo.RemoveButton = new Button();
                     rowInfo.RemoveButton.Text = "";

@@ -91,7 +91,7 @@ namespace MineSimulator.Forms
 
 		private void Init()
 		{
-			if (CodeUtil.HasFeature(CodeUtil.Feature.CG))
+			if (CodeSupport.CodeUtil.HasFeature(CodeSupport.Feature.FeatureEnum.CG))
 			{
 				this.buttonNew.Visible = (this.buttonRemove.Visible = (this.buttonRename.Visible = false));
 				this.netFlexGridCosts.AllowEditing = false;

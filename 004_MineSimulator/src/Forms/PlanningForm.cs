@@ -361,7 +361,7 @@ namespace MineSimulator.Forms
             embeddedObjects.Add(btp);
 
             // Main and secondary templates exist only with the DriveDevMain license.
-            if (CodeUtil.HasFeature((int)ProdLicenseEnum.DriveDevMain))
+            if (CodeUtil.HasFeature((int)Feature.FeatureEnum.DriveDevMain))
             {
                 MasterLocationData masterLocationData = new MasterLocationData();
                 masterLocationData.Name = "Prod.main";
@@ -550,7 +550,7 @@ namespace MineSimulator.Forms
 
             // The DriveDevMine license disables all layout editing tools. This runs even when the
             // setup above failed.
-            if (CodeUtil.HasFeature((int)ProdLicenseEnum.DriveDevMine))
+            if (CodeUtil.HasFeature((int)Feature.FeatureEnum.DriveDevMine))
             {
                 DesignControl.EnableDelete = false;
                 DesignControl.EnableDrawing = false;
@@ -990,7 +990,7 @@ namespace MineSimulator.Forms
 		public override void LockInterface(LockTypeEnum lockType)
 		{
 			this.LockType = lockType;
-			if (!CodeSupport.CodeUtil.HasFeature((int)ProdLicenseEnum.DriveDevMine))
+			if (!CodeSupport.CodeUtil.HasFeature((int)Feature.FeatureEnum.DriveDevMine))
 			{
 				switch (lockType)
 				{
@@ -2043,7 +2043,7 @@ namespace MineSimulator.Forms
 				tabList.Add(tabMining);
 
 				// The minerals page appears only with the DriveDevMain license.
-				if (CodeUtil.HasFeature((int)ProdLicenseEnum.DriveDevMain))
+				if (CodeUtil.HasFeature((int)Feature.FeatureEnum.DriveDevMain))
 				{
 					SectionMinerals tabMinerals = new SectionMinerals(secList, ModelData);
 					tabList.Add(tabMinerals);

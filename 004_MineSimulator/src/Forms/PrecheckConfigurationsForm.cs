@@ -59,7 +59,7 @@ namespace MineSimulator.Forms
 
             // With BaseModel, existing configurations can be edited but not created, renamed or
             // removed.
-            if (CodeUtil.HasFeature(Feature.BaseModel))
+            if (CodeUtil.HasFeature(Feature.FeatureEnum.BaseModel))
             {
                 this.buttonNew.Visible = this.buttonRemove.Visible = this.buttonRename.Visible = false;
             }
@@ -175,7 +175,7 @@ namespace MineSimulator.Forms
                 // WashBay, OperatorPause and OperatorRest are offered only with the
                 // ActivityPrecheckWashBay feature. Types missing from both arrays are never
                 // offered.
-                ActivityTypeEnum[] allowedActivities = (CodeUtil.HasFeature(Feature.ActivityPrecheckWashBay)) ? new ActivityTypeEnum[] {
+                ActivityTypeEnum[] allowedActivities = (CodeUtil.HasFeature(Feature.FeatureEnum.ActivityPrecheckWashBay)) ? new ActivityTypeEnum[] {
                     ActivityTypeEnum.Breakdown,
                     ActivityTypeEnum.Charging,
                     ActivityTypeEnum.Connect,

@@ -507,7 +507,7 @@ namespace MineSimulator.Forms
         {
             // With this feature on, the screen is view-only: profiles can't be created, renamed or
             // removed, and every editor is disabled.
-            if (CodeUtil.HasFeature(CodeUtil.Feature.ExcellOnReport))
+            if (CodeUtil.HasFeature(Feature.FeatureEnum.ExcellOnReport))
             {
                 this.buttonNew.Visible = this.buttonRemove.Visible = this.buttonRename.Visible = false;
                 this.comboBoxRocktype.Enabled = this.comboBoxSubType.Enabled = false;

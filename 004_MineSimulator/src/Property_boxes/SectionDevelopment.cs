@@ -90,7 +90,7 @@ namespace MineSimulator.Property_boxes
 
 			// With this feature the profile, cycle and precheck choices are shown but cannot be
 			// edited.
-			if (CodeUtil.HasFeature(F.NoAC))
+			if (CodeUtil.HasFeature(Feature.FeatureEnum.NoAC))
 				comboBoxActivityCycle.Enabled = comboBoxFaceProfiles.Enabled = comboBoxRockProfile.Enabled = comboBoxPrecheck.Enabled = false;
 
 			checkBoxLoadingIsDoneAtFace.Text = MineSim.LoadingIsDoneAtFace_Text;

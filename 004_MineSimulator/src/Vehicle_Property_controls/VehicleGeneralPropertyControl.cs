@@ -267,7 +267,7 @@ namespace MineSimulator.Vehicle_Property_controls
                 }
 
                 // Production activities
-                if (CodeSupport.CodeUtil.HasFeature(CodeSupport.FeatureNameEnum.ProductionActivities))
+                if (CodeSupport.CodeUtil.HasFeature(CodeSupport.Feature.FeatureEnum.ProductionActivities))
                 {
                     // The production panel is shown only when the feature is on and the first
                     // vehicle has production activities. Even then, Hopper, Sinkingshaft and
