@@ -17,6 +17,15 @@ namespace MineSimulator
       Guid simulationID;
       if (args.Length == 4 && Guid.TryParse(args[0], out simulationID))
       {
+        try
+        {
+          CodeSupport.CodeUtil.Login();
+        }
+        catch (CodeSupport.SecurityException ex)
+        {
+          Console.Error.WriteLine(ex.Message);
+          ex.executeCommand();
+        }
         new SilentMode(simulationID, args[1], args[2], args[3]).Start();
         return;
       }

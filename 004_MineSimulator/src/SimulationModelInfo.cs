@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using MineSimulator.Forms;
+using SyvoLia.Baseclasses;
+
+namespace MineSimulator
+{
+  /// <summary>
+  /// One simulation model open in the main window: its data, its sub-screens and how it was saved.
+  /// </summary>
+  public class SimulationModelInfo
+  {
+    /// <summary>
+    /// Name the model was saved under and whether its output was saved with it.
+    /// </summary>
+    public class SaveInformation
+    {
+      public string Savename = "";
+      public bool SavedOutput;
+    }
+
+    public ModelDataHolder ModelData;
+    public List<SubScreenBase> SubScreensForSimulation;
+    public string ModelName;
+    public SaveInformation SaveInfo = new SaveInformation();
+    public bool Dirty;
+    public LockTypeEnum InterfaceLocked = LockTypeEnum.None;
+    public PlanningItemInfoList VisibleItemsLists = new PlanningItemInfoList();
+    public DateTime SimulationStartedAt;
+
+    public SimulationModelInfo(ModelDataHolder modelData, string modelName)
+    {
+      ModelData = modelData;
+      ModelName = modelName;
+      SaveInfo.Savename = modelName;
+    }
+
+    /// <summary>
+    /// A deep copy of the model data under a new model id; sub-screens are not copied.
+    /// </summary>
+    public SimulationModelInfo CloneAsNewModel()
+    {
+      BinaryFormatter formatter = new BinaryFormatter();
+      using (MemoryStream stream = new MemoryStream())
+      {
+        formatter.Serialize(stream, ModelData);
+        stream.Position = 0;
+        ModelDataHolder copy = (ModelDataHolder)formatter.Deserialize(stream);
+        copy.ModelID = Guid.NewGuid();
+        return new SimulationModelInfo(copy, ModelName);
+      }
+    }
+
+    /// <summary>
+    /// Marks the model dirty when any of its sub-screens is.
+    /// </summary>
+    public void CheckFormsForDirtyFlag()
+    {
+      if (SubScreensForSimulation != null && SubScreensForSimulation.Exists(s => s.Dirty))
+      {
+        Dirty = true;
+      }
+    }
+
+    public override string ToString()
+    {
+      return SaveInfo.Savename;
+    }
+  }
+}
