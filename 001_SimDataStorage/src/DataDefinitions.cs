@@ -4,7 +4,6 @@ using System.Data.Common;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using SyvoLia.Baseclasses;
-using SyvoLia.Utilities;
 
 namespace SimDataStorage
 {

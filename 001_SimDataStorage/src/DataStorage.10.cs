@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Collections;
 using System.IO;
 using SyvoLia.Baseclasses;
-using SyvoLia.Core;
 using System.Diagnostics;
 using System.Runtime.Serialization.Formatters.Binary;
 using log4net;

@@ -15,12 +15,7 @@ namespace SimDataStorage
     using System.ServiceModel.Channels;
     using Microsoft.Win32;
     using SyvoLia.Baseclasses;
-    using SyvoLia.Core;
-    using SyvoLia.Core.Controllers;
-    using SyvoLia.Core.DataStorageInterface;
-    using Framework.Serialization.ModelSerialization.FastLoad;
-    using SyvoLia.Core.DataStorageObjects;
-    using Measure;
+    using SimBasics;
 
 
     /// <summary>
@@ -646,7 +641,7 @@ namespace SimDataStorage
                 if (!Initialized)
                     return null;
 
-                if (DBSettings.DatabaseType != DatabaseSettings.DBType.None)
+                if (DBSettings.DatabaseType != DatabaseSettings.DatabaseTypeEnum.None)
                     return DBSettings;
                 else
                     return null;

@@ -8,16 +8,8 @@ using System.Linq.Expressions;
 using System.Resources;
 using System.ServiceModel;
 using SyvoLia;
-using SyvoLia.AbstractMineObjects;
 using SyvoLia.Baseclasses;
-using SyvoLia.Baseclasses.Activities;
-using SyvoLia.Baseclasses.MineObjects;
-using SyvoLia.Baseclasses.Reporting;
-using SyvoLia.Baseclasses.Restrictions;
-using SyvoLia.Core;
-using SyvoLia.Core.Exceptions;
-using SyvoLia.VehicleController;
-using SyvoLia.VehicleController.Scheduling;
+using SimBasics;
 using GeneralSettings = SyvoLia.Baseclasses.GeneralSettings;
 using Type = System.Type;
 

@@ -4,18 +4,10 @@ using System.Data.OleDb;
 using System.Drawing;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
-using DAL.AC01;
-using DAL.AC02;
 using log4net;
 using SimCore;
 using SyvoLia;
 using SyvoLia.Baseclasses;
-using SyvoLia.Baseclasses.Triggers;
-using SyvoLia.Exceptions;
-using SimDataStorage.HelpClasses;
-using SyvoLia.OperationInformation;
-using SyvoLia.Settings;
-using SyvoLia.Utilities;
 
 namespace SimDataStorage
 {

@@ -10,7 +10,6 @@ using System.Xml.Serialization;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using SyvoLia;
-using ViewPort;
 
 namespace SimDataStorage
 {

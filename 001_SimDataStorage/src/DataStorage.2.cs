@@ -6,10 +6,8 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 
 using SimCore;
-using SimCore.Helpers;
 using SyvoLia;
 using SyvoLia.Baseclasses;
-using SyvoLia.Commands;
 
 
 namespace SimDataStorage

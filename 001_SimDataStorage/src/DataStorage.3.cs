@@ -7,7 +7,7 @@ using log4net;
 using SimCore;
 using SyvoLia;
 using SyvoLia.Baseclasses;
-using SyvoLia.Core;
+using SimBasics;
 
 namespace SimDataStorage
 {

@@ -8,14 +8,13 @@ using Microsoft.Win32;
 using System.Security.Cryptography;
 using SyvoLia.Baseclasses;
 using System.Runtime.Serialization.Formatters.Binary;
-using SyvoLia.Core;
+using SimBasics;
 using System.Diagnostics;
 using log4net;
 using log4net.Config;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Security;
-using CoreUtilities;
 
 namespace SimDataStorage
 {

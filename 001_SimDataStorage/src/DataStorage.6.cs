@@ -8,7 +8,7 @@ using System.Text;
 using System.Windows.Forms;
 using log4net;
 using SyvoLia.Baseclasses;
-using SyvoLia.Core;
+using SimBasics;
 using Environment = System.Environment;
 
 namespace SimDataStorage

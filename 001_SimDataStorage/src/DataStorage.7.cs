@@ -8,7 +8,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using log4net;
 using Microsoft.Win32;
 using SyvoLia.Baseclasses;
-using SyvoLia.Core;
 
 namespace SimDataStorage
 {

@@ -3,7 +3,6 @@ namespace SimDataStorage
     using log4net;
     using SyvoLia;
     using SyvoLia.Baseclasses;
-    using SyvoLia.Core;
     using System;
     using System.Collections.Generic;
     using System.Data;

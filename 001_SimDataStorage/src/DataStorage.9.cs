@@ -5,8 +5,6 @@ using System.Data;
 using System.Data.Common;
 using System.Diagnostics;
 using SyvoLia.Baseclasses;
-using SyvoLia.Core.Baseclasses.Kernel;
-using SyvoLia.Core.Baseclasses.Datastorage;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using log4net;

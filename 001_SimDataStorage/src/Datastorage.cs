@@ -8,7 +8,7 @@ using System.Reflection;
 using System.Security.Permissions;
 using Microsoft.Win32;
 using SyvoLia;
-using SyvoLia.Core;
+using SimBasics;
 using SyvoLia.Baseclasses;
 using System.ServiceModel.Configuration;
 using System.Data.Common;
@@ -103,7 +103,7 @@ namespace SimDataStorage
                 DBSettings = LoadDatabaseSettings(RegistryRoot);
                 // With no database configured, the instance is left uninitialized without raising
                 // an error. A later SetDatabase call can supply the settings.
-                if (DBSettings.DatabaseType == DatabaseType.None)    //no database configured
+                if (DBSettings.DatabaseType == DatabaseSettings.DatabaseTypeEnum.None)    //no database configured
                 {
                     return;
                 }

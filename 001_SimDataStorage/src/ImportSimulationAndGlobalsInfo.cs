@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using SimCore;
 using SyvoLia.Baseclasses;
-using SyvoLia.Core;
+using SimBasics;
 
 namespace SimDataStorage
 {

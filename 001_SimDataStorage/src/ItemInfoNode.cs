@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using SyvoLia.Baseclasses;
-using SyvoLia.Core;
 
 namespace SimDataStorage
 {

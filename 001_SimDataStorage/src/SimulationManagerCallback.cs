@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ServiceModel;
 using System.Threading;
 using log4net;
-using SyvoLia.Core;
 
 namespace SimDataStorage
 {

@@ -8,7 +8,6 @@ using System.Threading;
 using log4net;
 using SyvoLia;
 using SyvoLia.Baseclasses;
-using SyvoLia.Core;
 
 namespace SimDataStorage
 {

@@ -5,7 +5,6 @@ using System.Data.OleDb;
 using System.ServiceModel;
 using log4net;
 using SyvoLia.Baseclasses;
-using SyvoLia.Core;
 using SyvoLia;
 
 namespace SimDataStorage

@@ -2,7 +2,7 @@ using System;
 using SimCore;
 using SyvoLia;
 using SyvoLia.Baseclasses;
-using SyvoLia.Core;
+using SimBasics;
 
 namespace SimDataStorage
 {
