@@ -29,7 +29,7 @@ namespace SimDataStorage
     /// 
     /// Implements ISimStat :: This class can be statistically monitored by a statcollector
     /// </summary>
-    public partial class DataStorage : SyvoLia.Baseclasses.ISimStat, IDisposable
+    public partial class DataStorage : ISimStat, IDisposable
     {
         #region Save data methods
 

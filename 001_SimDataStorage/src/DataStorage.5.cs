@@ -30,7 +30,7 @@ using System.Runtime.Serialization;
 
 namespace SimDataStorage
 {
-    public partial class DataStorage : SyvoLia.Baseclasses.ISimStat, IDisposable
+    public partial class DataStorage : ISimStat, IDisposable
     {
         // Give a string with database type and a path to a database, and try a connection
         public DbConnection ConnectWithErrorReport(DatabaseSettings db, bool test, out string error)

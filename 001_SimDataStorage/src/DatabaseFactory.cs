@@ -18,7 +18,7 @@ namespace SimDataStorage
         private static DbConnection DC;
 
         /// <summary>
-        /// Only the two provider names listed are accepted; any other name throws before the stored
+        /// Only the provider names listed are accepted; any other name throws before the stored
         /// factory changes.
         /// </summary>
         public static DbProviderFactory CreateDatabase(String databaseName)
@@ -31,6 +31,9 @@ namespace SimDataStorage
                     break;
                 case "System.Data.SqlClient":
                     f = DbProviderFactories.GetFactory("System.Data.SqlClient");
+                    break;
+                case "MySql.Data.MySqlClient":
+                    f = MySql.Data.MySqlClient.MySqlClientFactory.Instance;
                     break;
                 default:
                     throw new ApplicationException("Unknown provider");
@@ -67,7 +70,10 @@ namespace SimDataStorage
         {
             EventProcess = eventProcess;
             DC = dc;
-            ((OleDbDataAdapter)adapter).RowUpdated += new System.Data.OleDb.OleDbRowUpdatedEventHandler(OleDbRowUpdated);
+            if (adapter is MySql.Data.MySqlClient.MySqlDataAdapter)
+                ((MySql.Data.MySqlClient.MySqlDataAdapter)adapter).RowUpdated += (sender, e) => EventProcess(sender, e, DC);
+            else
+                ((OleDbDataAdapter)adapter).RowUpdated += new System.Data.OleDb.OleDbRowUpdatedEventHandler(OleDbRowUpdated);
         }
 
         private static void OleDbRowUpdated(object sender, OleDbRowUpdatedEventArgs e)

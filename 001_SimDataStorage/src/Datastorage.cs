@@ -78,14 +78,15 @@ namespace SimDataStorage
         /// </summary>
         private void Init()
         {
-            string dbProvider = GetAccessDatabaseInfo();
-            if (dbProvider == null)
+            string dbProvider = null;
+            try { dbProvider = GetAccessDatabaseInfo(); } catch (NotImplementedException) { } // Mono has no OleDbEnumerator
+            if (dbProvider == null && LoadDatabaseSettings(RegistryRoot).DatabaseType == DatabaseSettings.DatabaseTypeEnum.Access)
             {
                 // The required engine bitness follows the process: IntPtr.Size 4 means a 32-bit
                 // process, so a 32-bit engine is needed. Otherwise a 64-bit engine is needed.
                 throw new Exception(string.Format("No database provider is found. This instance requires a {0} bit version of the Access Database Engine installed.", IntPtr.Size == 4 ? 32 : 64));
             }
-            else
+            else if (dbProvider != null)
             {
                 if (Logger != null && DebugLevel != DebugLevelEnum.NoDebug)
                 {
@@ -561,7 +562,7 @@ namespace SimDataStorage
                     try
                     {
                         tableName = (string)row["TABLE_NAME"];
-                        cmdText = string.Format("DELETE * FROM {0} WHERE SaveID = {1}", tableName, hist.SaveID);
+                        cmdText = string.Format("DELETE FROM {0} WHERE SaveID = {1}", tableName, hist.SaveID);
                         command = connection.CreateCommand();
                         command.CommandText = cmdText;
                         command.ExecuteNonQuery();
@@ -572,7 +573,7 @@ namespace SimDataStorage
                     }
                 }
                 // The History row itself is removed last, after all dependent data.
-                cmdText = string.Format("DELETE * FROM History WHERE ID = {0}", hist.SaveID);
+                cmdText = string.Format("DELETE FROM History WHERE ID = {0}", hist.SaveID);
                 command.CommandText = cmdText;
                 command.ExecuteNonQuery();
                 CloseDatabaseConnection(connection);

@@ -1,5 +1,6 @@
 using System;
 using System.ServiceModel;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage
 {

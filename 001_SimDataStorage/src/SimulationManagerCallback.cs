@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ServiceModel;
 using System.Threading;
 using log4net;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage
 {
