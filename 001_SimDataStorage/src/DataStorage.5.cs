@@ -759,7 +759,7 @@ namespace SimDataStorage
                 String thisExePath = Path.GetDirectoryName(myAssembly.Location);
                 // Scripts are looked up in a folder per database type next to the executing
                 // assembly, for example sqlfiles\Access.
-                thisExePath += @"\sqlfiles\" + DBSettings.DatabaseType;
+                thisExePath = Path.Combine(thisExePath, "sqlfiles", DBSettings.DatabaseType.ToString());
                 
                 bool existed = dt.Rows.Count > 0;
                 dt = null;
@@ -782,7 +782,7 @@ namespace SimDataStorage
 
                     // An empty database is built with UPD_000.sql. Every statement in it must
                     // succeed.
-                    if (ExecuteFile(conn, thisExePath + @"\UPD_000.sql", true, out error))
+                    if (ExecuteFile(conn, Path.Combine(thisExePath, "UPD_000.sql"), true, out error))
                     {
                         OpenDatabaseConnection(conn);
                         // The version row starts at 0, so the upgrade loop below runs every script
