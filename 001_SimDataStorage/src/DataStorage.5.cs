@@ -30,7 +30,7 @@ using System.Runtime.Serialization;
 
 namespace SimDataStorage
 {
-    public partial class DataStorage : SyvoLia.Baseclasses.ISimStat, IDisposable
+    public partial class DataStorage : ISimStat, IDisposable
     {
         // Give a string with database type and a path to a database, and try a connection
         public DbConnection ConnectWithErrorReport(DatabaseSettings db, bool test, out string error)
@@ -759,7 +759,7 @@ namespace SimDataStorage
                 String thisExePath = Path.GetDirectoryName(myAssembly.Location);
                 // Scripts are looked up in a folder per database type next to the executing
                 // assembly, for example sqlfiles\Access.
-                thisExePath += @"\sqlfiles\" + DBSettings.DatabaseType;
+                thisExePath = Path.Combine(thisExePath, "sqlfiles", DBSettings.DatabaseType.ToString());
                 
                 bool existed = dt.Rows.Count > 0;
                 dt = null;
@@ -782,7 +782,7 @@ namespace SimDataStorage
 
                     // An empty database is built with UPD_000.sql. Every statement in it must
                     // succeed.
-                    if (ExecuteFile(conn, thisExePath + @"\UPD_000.sql", true, out error))
+                    if (ExecuteFile(conn, Path.Combine(thisExePath, "UPD_000.sql"), true, out error))
                     {
                         OpenDatabaseConnection(conn);
                         // The version row starts at 0, so the upgrade loop below runs every script

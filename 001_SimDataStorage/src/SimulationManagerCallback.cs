@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ServiceModel;
 using System.Threading;
 using log4net;
-using SyvoLia.Core;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage
 {
