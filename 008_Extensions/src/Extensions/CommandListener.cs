@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using C1.Win.C1Command;
-using DeveloperGUI;
+using static Extensions.DeveloperGUI;
 using DriveDevelopment;
 using log4net;
 using PelviNor;

@@ -9,14 +9,16 @@ using System.IO;
 using System.Text;
 
 using DriveDevelopment;
+using DevelopmentSection = DriveDevelopment.DevelopmentSection;
 using SyvoLia.Baseclasses;
 using SyvoLia.Baseclasses.Collections;
 using PelviNor;
+using Section = PelviNor.Section;
 using System.Windows.Forms;
 
 using log4net;
 using Settings = SyvoLia.Core.Settings;
-using SimList =  SyvoLia.Baseclasses.Collections.OrderedDictionary<System.Guid, SyvoLia.Baseclasses.Graph>;
+using SimList =  SyvoLia.Baseclasses.Collections.OrderedDictionary<System.Guid, PelviNor.Graph>;
 
 namespace Extensions
 {

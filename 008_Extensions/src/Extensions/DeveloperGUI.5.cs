@@ -5,14 +5,10 @@ using System.Windows.Forms;
 using C1.Win.C1Command;
 using C1.Win.C1Ribbon;
 using C1.Win.C1Input;
-using ProjectUtilities;
-using SyvoLia.Graphics.Base;
-using SyvoLia.Portal;
 using SyvoLia.Baseclasses;
 using log4net;
 using Animation;
 using SyvoLia.Core;
-using Language.Lookup;
 
 
 namespace Extensions
@@ -40,7 +36,7 @@ namespace Extensions
 		public event NotifyDelegate Cleared;
 		public event NotifyDelegate SelectionCleared;
 		public event DisplayDelegate ShowModelProperties;
-		public event SyvoLia.Baseclasses.DirtyDelegate DirtyChanged;
+		public event SimDataStorage.DirtyDelegate DirtyChanged;
 		public event VisibleFilterDelegate SectionVisible;
 		public event LayoutImportedFromExternalSourceDelegate LayoutImportedFromExternalSourceEvent;
 		public event LogDelegate LogEvent;

@@ -4,14 +4,13 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using PelviNor;
+using Section = PelviNor.Section;
 using C1.Win.C1Command;
 using C1.Win.C1Ribbon;
 using SyvoLia.Baseclasses;
 using System.Diagnostics;
 using System.Collections.Generic;
 using log4net;
-using UserInterfaceExtensions;
-using SyvoLia.collections;
 
 namespace Extensions
 {

@@ -12,9 +12,7 @@ using C1.Win.C1Ribbon;
 
 using PelviNor;
 
-using AeroWizard;
 
-using Action = SyvoLia.Baseclasses.Action;
 
 namespace Extensions
 {
@@ -74,7 +72,7 @@ namespace Extensions
 		NotifyDelegate notifyHandler14;
 		NotifyDelegate notifyHandler15;
 		DisplayDelegate displayHandler;
-		DirtyDelegate dirtyHandler;
+		SimDataStorage.DirtyDelegate dirtyHandler;
 		VisibleFilterDelegate visibleFilterHandler;
 		LayoutImportedFromExternalSourceDelegate layoutImportedHandler;
 		LogDelegate logHandler;

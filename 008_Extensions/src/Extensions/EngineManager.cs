@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-using DeveloperGUI;
+using static Extensions.DeveloperGUI;
 
 using SyvoLia.Baseclasses;
 

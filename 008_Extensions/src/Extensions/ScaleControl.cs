@@ -21,8 +21,8 @@ namespace Extensions
 		private System.Windows.Forms.Label labelUnitTitle;
 		private System.Windows.Forms.Label labelLayerTitle;
 		private System.Windows.Forms.CheckBox checkBoxAllLayers;
-		private ExtendedPanel.ExtendedPanel extendedPanelUnits;
-		private ExtendedPanel.ExtendedPanel extendedPanelLayers;
+		private global::ExtendedPanel.ExtendedPanel extendedPanelUnits;
+		private global::ExtendedPanel.ExtendedPanel extendedPanelLayers;
 		private System.Windows.Forms.ListView listViewLayers;
 		private System.Windows.Forms.Label labelUnitDescription;		
 		private ActionListener manager;
@@ -176,9 +176,9 @@ namespace Extensions
 			this.labelUnit = new System.Windows.Forms.Label();
 			this.textBoxUnit = new C1.Win.C1Input.C1NumericEdit();
 			this.labelUnitDescription = new System.Windows.Forms.Label();
-			this.extendedPanelUnits = new ExtendedPanel.ExtendedPanel();
+			this.extendedPanelUnits = new global::ExtendedPanel.ExtendedPanel();
 			this.labelUnitTitle = new System.Windows.Forms.Label();
-			this.extendedPanelLayers = new ExtendedPanel.ExtendedPanel();
+			this.extendedPanelLayers = new global::ExtendedPanel.ExtendedPanel();
 			this.listViewLayers = new System.Windows.Forms.ListView();
 			this.checkBoxAllLayers = new System.Windows.Forms.CheckBox();
 			this.labelLayerTitle = new System.Windows.Forms.Label();

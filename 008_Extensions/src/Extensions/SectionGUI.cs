@@ -18,7 +18,7 @@ namespace Extensions
 		private System.Windows.Forms.Button buttonCancel;
 		private System.Windows.Forms.Button buttonAccept;
 		private StatusBar statusBar;
-		private ExtendedPanel.ExtendedPanel extendedPanelAlternatePath;
+		private global::ExtendedPanel.ExtendedPanel extendedPanelAlternatePath;
 		private System.Windows.Forms.Label labelAlternatePath;
 		private ActionListener manager;
 
@@ -173,7 +173,7 @@ namespace Extensions
 			this.statusBar = new System.Windows.Forms.StatusBar();
 			this.checkBoxEndpoints = new System.Windows.Forms.CheckBox();
 			this.checkBoxAllPath = new System.Windows.Forms.CheckBox();
-			this.extendedPanelAlternatePath = new ExtendedPanel.ExtendedPanel();
+			this.extendedPanelAlternatePath = new global::ExtendedPanel.ExtendedPanel();
 			this.labelAlternatePath = new System.Windows.Forms.Label();
 			this.extendedPanelAlternatePath.SuspendLayout();
 			this.SuspendLayout();

@@ -1,5 +1,6 @@
 using C1.Win.C1Input;
 using PelviNor;
+using Section = PelviNor.Section;
 using SyvoLia.Baseclasses;
 using System;
 using System.Collections.Generic;

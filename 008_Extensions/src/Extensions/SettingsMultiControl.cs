@@ -11,7 +11,7 @@ namespace Extensions
     /// Grouped settings dialog. The tree on the left picks which child panel fills the right-hand
     /// area, and OK or Cancel is passed to every child.
     /// </summary>
-    public class SettingsMultiControl : SettingsControl, PelviNor.DualBackgroundControl
+    public class SettingsMultiControl : SettingsControl, DualBackgroundControl
     {
         /// <summary>
         /// The list of settings controls this panel contains.

@@ -1,6 +1,7 @@
 using Animation;
 using DriveDevelopment;
 using PelviNor;
+using Section = PelviNor.Section;
 using SyvoLia.Baseclasses;
 using SyvoLia.Core;
 using System;

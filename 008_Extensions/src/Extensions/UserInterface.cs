@@ -4,7 +4,7 @@ using SyvoLia.Baseclasses;
 
 using PelviNor;
 
-using DeveloperGUI;
+using static Extensions.DeveloperGUI;
 
 namespace Extensions
 {

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 
 using PelviNor;
-using DeveloperGUI;
+using static Extensions.DeveloperGUI;
 
 namespace Extensions
 {

@@ -6,7 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.Serialization.Formatters.Binary;
 using SyvoLia.Baseclasses;
-using PelviNor.Extensions;
+using Extensions;
 
 namespace PelviNor
 {
