@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using static Extensions.DeveloperGUI;
 
 using SyvoLia.Baseclasses;
+using PelviNor;
+using Section = PelviNor.Section;
 
 namespace Extensions
 {

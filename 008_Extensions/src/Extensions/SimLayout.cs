@@ -16,11 +16,11 @@ namespace Extensions
 	public class SimLayout
 	{
 		// represents SyvoLia MineLayout
-		public SyvoLia.MineLayout c_layout;
+		public SyvoLia.Baseclasses.MineLayout c_layout;
 		private ArrayList loc_list;//SimLocations(key_point, stat)
 		private ArrayList sec_list;//SimSections(routes)
 
-		public SimLayout(SyvoLia.MineLayout c_layout)
+		public SimLayout(SyvoLia.Baseclasses.MineLayout c_layout)
 		{
 			this.c_layout = c_layout;
 			this.loc_list = new ArrayList();
@@ -67,12 +67,12 @@ namespace Extensions
 			return this.loc_list;
 		}
 
-		public SyvoLia.BaseLocation getLocationAt(PelviNor.Vertex v)
+		public SyvoLia.Baseclasses.BaseLocation getLocationAt(PelviNor.Vertex v)
 		{
 			int index = this.indexOf(v);
 			if(index < 0) {
 				//create new for generic points
-				SyvoLia.BaseLocation loc = new SyvoLia.BaseLocation(false);
+				SyvoLia.Baseclasses.BaseLocation loc = new SyvoLia.Baseclasses.BaseLocation(false);
 				this.setLocationAt(v, loc);
 				return loc;
 			}
@@ -97,20 +97,20 @@ namespace Extensions
 			return -1;
 		}
 
-		public void setLocationAt(PelviNor.Vertex v, SyvoLia.BaseLocation c_loc)
+		public void setLocationAt(PelviNor.Vertex v, SyvoLia.Baseclasses.BaseLocation c_loc)
 		{
 			// Without a level, the vertex's Z coordinate is used as the station elevation.
 			this.setLocationAt(v, c_loc, v.coord[2]);
 		}
 
-		public void setLocationAt(PelviNor.Vertex v, SyvoLia.BaseLocation c_loc, double level)
+		public void setLocationAt(PelviNor.Vertex v, SyvoLia.Baseclasses.BaseLocation c_loc, double level)
 		{
 			// The level is truncated toward zero; 12.9 gives 12 and -3.7 gives -3.
 			c_loc.Zelevation = (int)level;
 			this.c_layout.AddStation(c_loc);
 			int i = this.loc_list.Count;
 			loc_list.Add(
-				new SimLocation(v, (SyvoLia.BaseLocation)c_loc, "Location "+(i+1)+": "+v.handle));
+				new SimLocation(v, (SyvoLia.Baseclasses.BaseLocation)c_loc, "Location "+(i+1)+": "+v.handle));
 		}
 
 		private void setSectionAt(
@@ -128,12 +128,12 @@ namespace Extensions
 
 	public class SimLocation
 	{
-		private SyvoLia.BaseLocation c_stat;
+		private SyvoLia.Baseclasses.BaseLocation c_stat;
 		private PelviNor.Vertex anchor;
 		private string name;
 		private ArrayList routes;
 
-		public SimLocation(PelviNor.Vertex anchor, SyvoLia.BaseLocation c_stat, string name)
+		public SimLocation(PelviNor.Vertex anchor, SyvoLia.Baseclasses.BaseLocation c_stat, string name)
 		{
 			this.anchor = anchor;
 			this.c_stat = c_stat;
@@ -151,7 +151,7 @@ namespace Extensions
 			return this.anchor.coord[2];
 		}
 
-		public SyvoLia.BaseLocation getLocation()
+		public SyvoLia.Baseclasses.BaseLocation getLocation()
 		{
 			return this.c_stat;
 		}
@@ -174,7 +174,7 @@ namespace Extensions
 
 	public class SimSection
 	{
-		public SyvoLia.Section c_conn;
+		public SyvoLia.Baseclasses.Section c_conn;
 		public ArrayList route;
 		public double distance;
 		

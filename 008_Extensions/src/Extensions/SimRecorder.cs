@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using SyvoLia.Core;
 using SyvoLia.Baseclasses;
+using PelviNor;
 
 namespace Extensions
 {

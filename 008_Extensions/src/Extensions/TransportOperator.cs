@@ -4,7 +4,6 @@ using Animation;
 using Transport;
 using PelviNor;
 using SyvoLia.Baseclasses;
-using SyvoLia.Graphics;
 
 namespace Extensions
 {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using PelviNor;
 using SyvoLia.Core;
 using SyvoLia.Core.Settings;
-using SyvoLia.Core.Settings.Storage;
 
 namespace PelviNor
 {
