@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using SyvoLia.Baseclasses;
-using PelviNor;
 
 namespace Extensions
 {

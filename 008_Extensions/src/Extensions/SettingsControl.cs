@@ -70,7 +70,7 @@ namespace Extensions
 		public void Resume(object sender, EventArgs e)
 		{
 			if (eventManager != null)
-				eventManager.ActionPerformed(CommandsAndStates.RESUMESCENE);
+				eventManager.ActionPerformed(CommandsAndStates.ResumeCommand);
 		}
 
 		/// <summary>

@@ -4,7 +4,6 @@ using System.Windows;
 using SimCore;
 using Transport;
 using SyvoLia;
-using UtilityLibrary;
 using DriveDevelopment;
 using PelviNor;
 

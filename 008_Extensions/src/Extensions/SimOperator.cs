@@ -1,5 +1,6 @@
 using Animation;
 using DriveDevelopment;
+using DevelopmentSection = DriveDevelopment.DevelopmentSection;
 using PelviNor;
 using Section = PelviNor.Section;
 using SyvoLia.Baseclasses;
