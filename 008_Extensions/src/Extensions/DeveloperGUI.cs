@@ -13,7 +13,6 @@ using C1.Win.C1Ribbon;
 using PelviNor;
 
 
-using Action = SyvoLia.Baseclasses.Action;
 
 namespace Extensions
 {
@@ -73,7 +72,7 @@ namespace Extensions
 		NotifyDelegate notifyHandler14;
 		NotifyDelegate notifyHandler15;
 		DisplayDelegate displayHandler;
-		DirtyDelegate dirtyHandler;
+		SimDataStorage.DirtyDelegate dirtyHandler;
 		VisibleFilterDelegate visibleFilterHandler;
 		LayoutImportedFromExternalSourceDelegate layoutImportedHandler;
 		LogDelegate logHandler;
