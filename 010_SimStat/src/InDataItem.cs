@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Runtime.Serialization;
-using SyvoLia.Core;
+using SimBasics;
 using System.Collections.Generic;
 
 /// <summary>
@@ -97,7 +97,7 @@ public class InDataItem : ISerializable
 				int s3 = info.GetInt32("idSC");
 				// Array and Random items keep one "idS_i" entry per step. Other items keep the
 				// whole list under "idS". This must match the same test in GetObjectData.
-				if(IsArray() || InfoType == InfoEnum.Random)
+				if(IsArray() || InfoType == InfoEnum.CombiArray)
 				{
 					for(int i=0;i<s3;i++)
 					{
@@ -143,7 +143,7 @@ public class InDataItem : ISerializable
 		// The step count is written even when the steps go out as one list, because version 3
 		// reading always reads "idSC".
 		info.AddValue("idSC", steps.Count);
-		if(IsArray() || InfoType == InfoEnum.Random)
+		if(IsArray() || InfoType == InfoEnum.CombiArray)
 		{
 			for(int i=0;i<steps.Count;i++)
 			{
@@ -188,8 +188,8 @@ public class InDataItem : ISerializable
 	public bool IsInt()
 	{
 		// Random counts as integer here, together with Intnum and IntArray.
-		if(InfoType == InfoEnum.Intnum || InfoType == InfoEnum.IntArray
-			|| InfoType == InfoEnum.Random)
+		if(InfoType == InfoEnum.BasicInt || InfoType == InfoEnum.ArrayInt
+			|| InfoType == InfoEnum.CombiArray)
 			return true;
 		return false;
 	}
@@ -197,7 +197,7 @@ public class InDataItem : ISerializable
 	// Is input value one of the Arrays?
 	public bool IsArray()
 	{
-		if(InfoType == InfoEnum.IntArray || InfoType == InfoEnum.DecArray)
+		if(InfoType == InfoEnum.ArrayInt || InfoType == InfoEnum.ArrayDouble)
 			return true;
 		return false;
 	}
@@ -215,7 +215,7 @@ public class InDataItem : ISerializable
 		}
 		if(!IsArray())
 		{
-			if(InfoType == InfoEnum.Random)
+			if(InfoType == InfoEnum.CombiArray)
 			{
 				cnt = ((ArrayList)list[1]).Count;
 			}

@@ -21,7 +21,7 @@ public class InDataList : ArrayList
 			{
 				gs += this[i].list.Count;
 			}
-			else if(this[i].InfoType == SyvoLia.Core.InfoEnum.Random)
+			else if(this[i].InfoType == SimBasics.InfoEnum.CombiArray)
 			{
 				ArrayList l = (ArrayList)this[i].list[1];
 				if(l.Count>0)

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.Serialization;
-using SyvoLia.Core;
+using SimBasics;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -98,8 +98,8 @@ public class OutDataItem : ISerializable
 	// Is value integer, or not?
 	public bool IsInt()
 	{
-		if(InfoType == InfoEnum.Intnum || InfoType == InfoEnum.IntArray
-			|| InfoType == InfoEnum.Random)
+		if(InfoType == InfoEnum.BasicInt || InfoType == InfoEnum.ArrayInt
+			|| InfoType == InfoEnum.CombiArray)
 			return true;
 		return false;
 	}
@@ -113,7 +113,7 @@ public class OutDataItem : ISerializable
 		double v = 0;
 		int i=0;
 		object o = steps[step];
-		if(InfoType == InfoEnum.Intnum)
+		if(InfoType == InfoEnum.BasicInt)
 		{
 			i = (int)o;
 			v = i;

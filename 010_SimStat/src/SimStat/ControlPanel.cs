@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Windows.Forms;
 using System.Drawing;
-using SyvoLia.Core;
+using SimBasics;
 using SyvoLia.Baseclasses;
 using System.IO;
 using System.Reflection;
@@ -12,6 +12,8 @@ using C1.Win.C1Command;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
+using SimDataStorage;
+using DirectionEnum = SimBasics.DirectionEnum;
 
 namespace SimStat
 {
@@ -130,9 +132,9 @@ namespace SimStat
 		public bool Modified;
 		protected SyvoLia.Baseclasses.ModelDataHolder ModelData;
 		private int cornerRadie = 5;
-		private SyvoLia.Core.ReportType OptimizationType;
+		private SimBasics.ReportType OptimizationType;
 		public int CurrentRootTreeItem = 0;
-		private SyvoLia.Core.CommonInfoList FullStructure = new SyvoLia.Core.CommonInfoList();
+		private SimBasics.CommonInfoList FullStructure = new SimBasics.CommonInfoList();
 		public object myResult = null;
 		public string LastReport = "";
 		private bool AutoCombine = true;
@@ -176,6 +178,7 @@ namespace SimStat
 
 		private bool Initialized;
 		private bool RunAllMode;
+		private bool StopRequested;
 		private string ErrorLog;
 		private C1ToolBar c1ToolBar1;
 		private C1.Win.C1Command.C1CommandHolder c1CommandHolder1;
@@ -200,7 +203,7 @@ namespace SimStat
 			SimID = -1;
 			ThreadIsRunning = false;
 			Modified = false;
-			OptimizationType = ReportType.Auto;
+			OptimizationType = ReportType.CompleteOptimization;
 			Mode = ControlMode.Autonome;
 			SimToSave = new List<int>();
 			ConfigurationList = new SimStatConfigurationList();
@@ -269,10 +272,10 @@ namespace SimStat
 			};
 			switch (state)
 			{
-				case SimulationFinishStateEnum.sfsFinished:
+				case SimulationFinishStateEnum.OK:
 					tState.status = 2;
 					break;
-				case SimulationFinishStateEnum.sfsWrongFinal:
+				case SimulationFinishStateEnum.Error:
 					break;
 				default:
 					break;
@@ -284,10 +287,10 @@ namespace SimStat
 		{
 			switch (state)
 			{
-				case SimulationFinishStateEnum.sfsFinished:
+				case SimulationFinishStateEnum.OK:
 					tState.status = 2;
 					break;
-				case SimulationFinishStateEnum.sfsWrongFinal:
+				case SimulationFinishStateEnum.Error:
 					break;
 				default:
 					break;
@@ -298,13 +301,13 @@ namespace SimStat
 		public void OnSelectConfiguration(SimStatConfiguration config)
 		{
 			if (config == null) return;
-			if ((config.AutoCombine && OptimizationType == ReportType.List) ||
-				(!config.AutoCombine && OptimizationType == ReportType.Auto))
+			if ((config.AutoCombine && OptimizationType == ReportType.CurrentOptimization) ||
+				(!config.AutoCombine && OptimizationType == ReportType.CompleteOptimization))
 			{
 				if (config.AutoCombine)
-					OptimizationType = ReportType.Auto;
+					OptimizationType = ReportType.CompleteOptimization;
 				else
-					OptimizationType = ReportType.List;
+					OptimizationType = ReportType.CurrentOptimization;
 				FullStructure = GetFullStructure(new List<CommonInfo>(), -1);
 				FillInOutLists();
 			};
@@ -312,9 +315,9 @@ namespace SimStat
 		public void OnSelectConfiguration(SimStatConfiguration config, bool bAuto)
 		{
 			if (bAuto)
-				OptimizationType = ReportType.Auto;
+				OptimizationType = ReportType.CompleteOptimization;
 			else
-				OptimizationType = ReportType.List;
+				OptimizationType = ReportType.CurrentOptimization;
 			FullStructure = GetFullStructure(new List<CommonInfo>(), -1);
 		}
 		public int GetConfigCount()
@@ -380,7 +383,7 @@ namespace SimStat
 					for (num = 0; num < i1; num++)
 					{
 						param = (InDataItem)bf1.Deserialize(str);
-						if (param.IsArray() || param.InfoType == InfoEnum.ieSqPattern)
+						if (param.IsArray() || param.InfoType == InfoEnum.CombiArray)
 						{
 							if (!model.AutoCombine)
 							{
@@ -472,7 +475,7 @@ namespace SimStat
 						for (int i = 0; i < model.Steps[num].Count; i++)
 						{
 							dataItem = model.Steps[num][i];
-							if (dataItem.IsArray() || dataItem.InfoType == InfoEnum.ieSqPattern)
+							if (dataItem.IsArray() || dataItem.InfoType == InfoEnum.CombiArray)
 							{
 								if (!model.AutoCombine)
 								{
@@ -597,7 +600,7 @@ namespace SimStat
 							else
 								param.steps.Add(list);
 						}
-						else if (param.InfoType == InfoEnum.ieSqPattern)
+						else if (param.InfoType == InfoEnum.CombiArray)
 						{
 							list = new ArrayList();
 							list3 = (ArrayList)param.list[1];
@@ -739,9 +742,54 @@ namespace SimStat
 			thread.Start();
 			ThreadIsRunning = true;
 		}
+		/// <summary>
+		/// Starts the runs of the selected configuration on a thread. Returns their number, or
+		/// -2 no outputs, -4 no input values, -5 too many runs, -6 no model (RunAll's messages).
+		/// </summary>
 		public int StartSimul()
 		{
-			return 0;
+			if (ThreadIsRunning)
+			{
+				StopRequested = true;
+				return 0;
+			}
+			if (ModelData == null || SelectedConfiguration == null) return -6;
+			if (!SelectedConfiguration.HasResults()) return -2;
+			int n = GetTotalNumberOfSteps(SelectedConfiguration);
+			if (n == 0 || !SelectedConfiguration.HasParams()) return -4;
+			if (n > SelectedConfiguration.MaxStep) return -5;
+			StopRequested = false;
+			OnStartUpdate();
+			thread = new Thread(new ThreadStart(ThreadProc));
+			thread.Start();
+			return n;
+		}
+
+		/// <summary>
+		/// Value of input j in run k: the k-th combination of all inputs (the first input
+		/// changes fastest), or in steps mode the value of the input in step k.
+		/// </summary>
+		private object GetRunValue(SimStatConfiguration model, InDataList pars, int j, int k)
+		{
+			InDataItem param = pars[j];
+			if (!model.AutoCombine)
+			{
+				ArrayList values = param.steps.Count > 0 ? param.steps : param.list;
+				return values.Count > 0 ? values[0] : null;
+			}
+			for (int i = 0; i < j; i++)
+				k /= pars[i].GetCount();
+			int p = k % param.GetCount();
+			if (param.IsArray())
+			{
+				ArrayList list = new ArrayList();
+				for (int i = 0; i < param.list.Count; i++)
+					list.Add(((ArrayList)param.list[i])[p]);
+				return list;
+			}
+			if (param.InfoType == InfoEnum.CombiArray)
+				return ((ArrayList)param.list[1])[p];
+			return param.list[p];
 		}
 
 		public DialogResult ShowProperties(bool bNew)
@@ -905,7 +953,7 @@ namespace SimStat
 			for (int i = 0; i < FullStructure.Count; i++)
 			{
 				info = FullStructure[i];
-				if (info.InfoType == InfoEnum.ieCluster)
+				if (info.InfoType == InfoEnum.Sub)
 				{
 					coord.Add(info);
 					if (prev != "") s = prev + "-->";
@@ -991,7 +1039,7 @@ namespace SimStat
 		{
 		}
 
-		private SyvoLia.Core.History GetHistoryByID(int id)
+		private SimBasics.History GetHistoryByID(int id)
 		{
 			History result = null;
 			return result;
@@ -1034,7 +1082,7 @@ namespace SimStat
 			int i, j, k, l, number;
 			ArrayList arl;
 			ArrayList arl2 = new ArrayList();
-			if (param.InfoType == InfoEnum.ieSqPattern)
+			if (param.InfoType == InfoEnum.CombiArray)
 			{
 				ArrayList al = (ArrayList)param.list[2];
 				pos = new int[al.Count];
@@ -1104,7 +1152,7 @@ namespace SimStat
 					}
 				}
 			}
-			else if (data.InfoType == InfoEnum.ieSqPattern)
+			else if (data.InfoType == InfoEnum.CombiArray)
 			{
 				for (int j = 0; j < ((ArrayList)data.list[0]).Count; j++)
 				{
@@ -1120,12 +1168,11 @@ namespace SimStat
 					if (i == 0) sum = 1;
 					switch (data.InfoType)
 					{
-						case InfoEnum.ieInt:
-						case InfoEnum.ieCombine:
-						case InfoEnum.ieSqPattern:
+						case InfoEnum.BasicInt:
+						case InfoEnum.CombiArray:
 							sum *= (int)data.list[i];
 							break;
-						case InfoEnum.ieString:
+						case InfoEnum.BasicEnum:
 							sum *= data.list.Count;
 							i = data.list.Count;
 							break;
@@ -1190,8 +1237,53 @@ namespace SimStat
 			ThreadIsRunning = false;
 		}
 
+		/// <summary>
+		/// Runs each combination as a simulation of the model: sets the inputs, starts it through
+		/// the SimulationModelManager, waits for its end or the timeout, and collects the outputs.
+		/// A failed run adds 0 to each output and its index to ErrorList.
+		/// </summary>
 		private void ThreadProc()
 		{
+			SimStatConfiguration model = SelectedConfiguration;
+			SimStatStructureHandler hand = new SimStatStructureHandler(ModelData, StructureTypeEnum.ManualCombinations);
+			int n = GetTotalNumberOfSteps(model);
+			int failed = 0;
+			string msg;
+			model.RemoveResults();
+			for (int k = 0; k < n && !StopRequested && failed <= model.Fails; k++)
+			{
+				InDataList pars = model.Steps != null ? model.Steps[k] : model.ParamList;
+				for (int j = 0; j < pars.Count; j++)
+					hand.SetValue(pars[j].coord, GetRunValue(model, pars, j, k));
+				tState.status = 0;
+				mre.Reset();
+				timer = new System.Threading.Timer(timerDelegate, tState, model.timeLimit * 1000, -1);
+				tState.tmr = timer;
+				Guid id = SimulationModelManager.StartSimulation(ModelData, null,
+					(state, simulationID, remote, error) => SimFinished(state, simulationID, error),
+					new SimulationStartInfo(true, false, Guid.Empty, true), out msg);
+				if (!id.Equals(Guid.Empty))
+					mre.WaitOne();
+				if (tState.status != 2)
+				{
+					if (tState.status == 1)
+						SimulationModelManager.StopSimulation(ModelData.ModelID, Guid.Empty);
+					failed++;
+					model.ErrorList.Add(k);
+				}
+				for (int j = 0; j < model.ResultList.Count; j++)
+				{
+					OutDataItem o = model.ResultList[j];
+					object v = tState.status == 2 ? hand.GetValue(o.coord) : 0;
+					o.steps.Add(o.InfoType == InfoEnum.BasicInt ? (object)Convert.ToInt32(v) : Convert.ToDouble(v));
+				}
+				OnProgressChanged(new ProgressArgs(1, k + 1, n));
+			}
+			if (InvokeRequired)
+				Invoke(new DelegateStopAll(OnStopUpdate));
+			else
+				OnStopUpdate();
+			mre2.Set();
 		}
 		private void ThreadProc2()
 		{
@@ -1268,17 +1360,17 @@ namespace SimStat
 				for (int i = 0; i < items.Count; i++)
 				{
 					tmpInfo = items[i];
-					if (tmpInfo.InfoType == InfoEnum.ieCluster)
+					if (tmpInfo.InfoType == InfoEnum.Sub)
 						nodeType = 6;
 					else switch (tmpInfo.InData)
 					{
-						case DirectionEnum.deIn:
+						case DirectionEnum.In:
 							nodeType = 1;
 							break;
-						case DirectionEnum.deOut:
+						case DirectionEnum.Out:
 							nodeType = 2;
 							break;
-						case DirectionEnum.deIn2:
+						case DirectionEnum.InOut:
 							nodeType = 3;
 							break;
 						default:
@@ -1286,13 +1378,13 @@ namespace SimStat
 					};
 					if (!(inout && (nodeType == 1 || nodeType == 3)))
 					{
-						if ((inout || nodeType != 2) && tmpInfo.InfoType != InfoEnum.ieCluster)
+						if ((inout || nodeType != 2) && tmpInfo.InfoType != InfoEnum.Sub)
 							continue;
 					};
 					res = true;
 					TreeNode node = new TreeNode(tmpInfo.Name, nodeType, nodeType);
 					node.Tag = tmpInfo;
-					if (tmpInfo.InfoType == InfoEnum.ieCluster)
+					if (tmpInfo.InfoType == InfoEnum.Sub)
 					{
 						bool inData = inout == true && (nodeType == 1 || nodeType == 3 || nodeType == 6 || nodeType == 0);
 						res = FillTree(inData, node.Nodes, tmpInfo.SubItems);
@@ -1351,7 +1443,7 @@ namespace SimStat
 						input = model.ParamList[0];
 						if (!model.AutoCombine)
 							num = model.ParamList.Count;
-						else if (input.InfoType == InfoEnum.ieSqPattern)
+						else if (input.InfoType == InfoEnum.CombiArray)
 						{
 							num = GetTotalNumberOfSteps(model);
 						}
@@ -1398,7 +1490,7 @@ namespace SimStat
 						s = " {" + input.steps[0].ToString() + "}";
 					};
 					if (model.AutoCombine && input.InfoType == 
-						InfoEnum.ieSqPattern && input.list.Count > 0 && 
+						InfoEnum.CombiArray && input.list.Count > 0 && 
 						((ArrayList)input.list[0]).Count > 0)
 					{
 						s = " {" + ((ArrayList)input.list[0]).Count.ToString() + "}";
@@ -1412,7 +1504,7 @@ namespace SimStat
 						nType = 5; // Error
 					else switch (input.InfoType)
 					{
-						case InfoEnum.ieString:
+						case InfoEnum.BasicEnum:
 							if (input.list.Count > 0)
 								nType = 4;
 							break;
@@ -1468,6 +1560,24 @@ namespace SimStat
 		}
 		private void Input_Edit(InDataItem param)
 		{
+			if (treeSelClasses.SelectedNode != null)
+			{
+				ValForm = new SetInForm(param);
+				ValForm.Text = "Set Input: " + param.name;
+				ValForm.FrameColor = FrameColor;
+				ValForm.BackColor = ParentColor;
+				ValForm.CornerRadie = CornerRadie;
+				if (ValForm.ShowDialog() == DialogResult.OK)
+				{
+					if (param.InfoType == InfoEnum.CombiArray)
+						CreateCombination(param);
+					SetNodeHeader(treeSelClasses.SelectedNode, true);
+					SelectedConfiguration.RemoveResults();
+					PrintNode(SelectedConfiguration, null, NodeType.Results, false);
+					bnStart.Enabled = bnRunAll.Enabled = SelectedConfiguration.HasParams();
+					Modified = true;
+				}
+			}
 		}
 
 		private void Output_Edit(OutDataItem outdata)
@@ -1667,6 +1777,17 @@ namespace SimStat
 
 		private void bnRunAll_Click(object sender, EventArgs e)
 		{
+			if (RunAllMode)
+			{
+				CurrentRootTreeItem = treeSelClasses.Nodes.Count;
+				StopRequested = true;
+				return;
+			}
+			ErrorLog = "";
+			CurrentRootTreeItem = 0;
+			OnRunAllUpdate();
+			TestDelegate d = new TestDelegate(RunAll);
+			d.BeginInvoke("Start", new AsyncCallback(MyCallback), d);
 		}
 		protected void SetNodeHeader(TreeNode node, bool marked)
 		{
@@ -1679,7 +1800,7 @@ namespace SimStat
 				s = " {" + param.steps[0].ToString() + "}";
 			};
 			if (SelectedConfiguration.AutoCombine && param.InfoType == 
-				InfoEnum.ieSqPattern && param.list.Count > 0 &&
+				InfoEnum.CombiArray && param.list.Count > 0 &&
 				((ArrayList)param.list[0]).Count > 0)
 			{
 				s = " {" + ((ArrayList)param.list[0]).Count.ToString() + "}";

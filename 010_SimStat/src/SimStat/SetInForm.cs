@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using SyvoLia.Core;
+using SimBasics;
 
 namespace SimStat
 {
@@ -129,7 +129,7 @@ namespace SimStat
 
         public void InitStat(int n)
         {
-            if(Param.InfoType == InfoEnum.IT_INTEGER_ARRAY)
+            if(Param.InfoType == InfoEnum.CombiArray)
             {
                 statusBar1.Panels[1].Text = string.Format("This parameter is array of {0} items", n);
             }
@@ -148,7 +148,7 @@ namespace SimStat
             {
                 // When IsArray is false but InfoType is IT_INTEGER_ARRAY, the values live in the
                 // first inner list. Otherwise Param.list holds them directly.
-                if (Param.InfoType == InfoEnum.IT_INTEGER_ARRAY)
+                if (Param.InfoType == InfoEnum.CombiArray)
                     arr = (ArrayList)Param.list[0];
                 else
                     arr = Param.list;
@@ -219,7 +219,7 @@ namespace SimStat
             ArrayList arr;
             if (!Param.IsArray())
             {
-                if(Param.InfoType == InfoEnum.IT_INTEGER_ARRAY)
+                if(Param.InfoType == InfoEnum.CombiArray)
                     arr = (ArrayList)Param.list[0];
                 else
                     arr = Param.list;

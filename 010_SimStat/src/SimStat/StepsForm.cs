@@ -613,7 +613,7 @@ namespace SimStat
 				{
 					String s;
 					s = results[i].name;
-					if( results[i].InfoType==SyvoLia.Core.InfoEnum.integer )
+					if( results[i].InfoType==SimBasics.InfoEnum.BasicInt )
 						dt.Columns.Add(new DataColumn(s,typeof(int)));
 					else
 						dt.Columns.Add(new DataColumn(s,typeof(double)));
@@ -683,7 +683,7 @@ namespace SimStat
 		{
 			string s = "example"; 
 
-			SyvoLia.Core.HistoryList hl = new SyvoLia.Core.HistoryList();
+			SimBasics.HistoryList hl = new SimBasics.HistoryList();
 			int i;
 
 			cp.SimToSave.Clear();
@@ -1019,7 +1019,7 @@ namespace SimStat
 							inpars[j].steps.Add(al);
 						}
 						n+=m;
-					} else if( inpars[j].InfoType==SyvoLia.Core.InfoEnum.analysis )
+					} else if( inpars[j].InfoType==SimBasics.InfoEnum.CombiArray )
 					{
 						m = ((ArrayList)((ArrayList)inpars[j].list[1])[0]).Count;
 						for( int i=0;i<inpars[j].steps.Count;i++ )
