@@ -1264,6 +1264,8 @@ namespace SimStat
 					new SimulationStartInfo(true, false, Guid.Empty, true), out msg);
 				if (!id.Equals(Guid.Empty))
 					mre.WaitOne();
+				else
+					timer.Dispose();
 				if (tState.status != 2)
 				{
 					if (tState.status == 1)
