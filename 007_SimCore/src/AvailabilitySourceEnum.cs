@@ -8,6 +8,15 @@ namespace SimCore
 		Tonnes,
 		Time,
 		AddonEquipmentTonnes,
-		None
+		None,
+		TonnageBasedFailures,
+		Ready,
+		ProgramAvailableInClock,
+		Clock,
+		All,
+		AllReasons,
+		TimeBasedFailures,
+		Available,
+		Tonnage = Tonnes
 	};
 }

@@ -1091,7 +1091,23 @@ namespace SimCore
             /// Vehicle is waiting for the resources needed for 
             /// next operation
             /// </summary>
-            WaitEquipment = 4
+            WaitEquipment = 4,
+            Unknown,
+            Waiting,
+            Idle,
+            Normal,
+            WaitForBreak,
+            Broken,
+            SubstateWaiting4Other,
+            Queueing,
+            EndCycleWait,
+            WaitingForLoader,
+            Loading,
+            MeetingSubState,
+            WaitingAtInLoc,
+            Queuing,
+            SubstateNoSubstate = None,
+            Travelling = Travel
         }
         #endregion
 

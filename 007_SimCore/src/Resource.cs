@@ -12,7 +12,12 @@ namespace SimCore
 		public enum StateEnum
 		{
 			Up,
-			Down
+			Down,
+			rsTakeDown,
+			Wait,
+			Work,
+			rsOn,
+			Normal
 		};
 		private StateEnum state;
 		private double TimeUp;

@@ -15,7 +15,19 @@ namespace SyvoLia.Baseclasses {
 
 		public enum ActivityListTypeEnum {
 			Development,
-			Production
+			Production,
+			Drilling,
+			ActivitySequence,
+			CodedLocation,
+			MiningProduction,
+			MasterAndSlaveEachHandled,
+			MasterPerformesSlavesActivity,
+			PhaseRestricted,
+			ParallelLevel2,
+			BonusBreak,
+			Normal,
+			production,
+			SpecificSectionsList
 		}
 		public ActivityListTypeEnum ActivityListType;
 

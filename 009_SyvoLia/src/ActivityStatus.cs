@@ -110,7 +110,7 @@ namespace SyvoLia.Baseclasses
           
         }
 
-        public enum AmountEnum { Unknown = 0, One = 1, Several = 2 }
+        public enum AmountEnum { Unknown = 0, One = 1, Several = 2, None }
 
 		public ActivityStatus(ActivityCycleStatus myCycle, Activity act, LoadingTransportLockModeEnum ltLockMode)
 		{

@@ -150,7 +150,8 @@ namespace SyvoLia.Baseclasses
             Master,
             Slave,
             Silo,
-            Hoist
+            Hoist,
+            None
         }
 
         protected bool availableToRecieveRock = true;

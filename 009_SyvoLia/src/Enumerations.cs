@@ -72,7 +72,10 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         Default,
         OnlyFromOneArea,
-        None
+        None,
+        AvailableForAllAreas,
+        All,
+        NotInitialized
     }
     public enum TriggerOnEnum
     {
@@ -104,5 +107,6 @@ namespace SyvoLia.Baseclasses
         Ok,
         WorkRules,
         Other,
+        CanWork
     }
 }

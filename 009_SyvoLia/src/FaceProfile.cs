@@ -642,7 +642,28 @@ namespace SyvoLia.Baseclasses
      AvailableFaces,
      AvailableProdLocations,
      OreDest3, // used when both OreDest1 and OreDest2 were reported
-     WasteDest3
+     WasteDest3,
+     DamagedRockFromStopeHauledKgs,
+     GoodRockFromStopeHauledKgs,
+     DamagedRockFromDevHauledKgs,
+     GoodRockFromDevHauledKgs,
+     BackfillFromStopeShaftHauledKgs,
+     BackfillFromDevHauledKgs,
+     NumberOfRounds,
+     Meters,
+     NumberOfFaces,
+     NumberOfMasterFaces,
+     All,
+     HeadingInitial,
+     HeadingRemaining,
+     SpadsInitial,
+     SpadsRemaining,
+     CarbonDependent,
+     NonCarbonDependent,
+     ActiveHeadings,
+     WorkFace,
+     NoOfHeadings,
+     HaulSectionMeasurementTransport
     }
     public StatisticInfo()
     {

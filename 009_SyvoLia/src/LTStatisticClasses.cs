@@ -7,7 +7,7 @@ namespace SyvoLia.Baseclasses
     public class LTStatisticSettings
     {
 
-        public enum StatTypeEnum{FillGrade, DumpAmount, HauledAmount};
+        public enum StatTypeEnum{FillGrade, DumpAmount, HauledAmount, AverageLocationAmount, DumpedAmount, NumTonsLoaded, Fill, AmountReceived, CurrentPeriodRecievedRockAmounts, CurrentOversizeRockAmounts, LoadingAndTransport, FillPercent, LoadedKilo, AvailableCapacityNorm, StatCurrentAmountKilos, StatCurrentFillLevel, Loaded, Transported, HaulAmount, LocationContent, CurrentAmount, ReceivedAmount};
 
         /// <summary>
         /// Each option flag both enables collection and decides which lists LTStatistic creates.

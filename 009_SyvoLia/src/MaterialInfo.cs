@@ -17,7 +17,12 @@ namespace SyvoLia.Baseclasses
 
 		public enum MaterialType
 		{
-			Bit, Rod, Bolt, Cement, Other, CementBolt, Tube, BoltWithCement
+			Bit, Rod, Bolt, Cement, Other, CementBolt, Tube, BoltWithCement,
+			DrillMaterial,
+			Consumeable,
+			Drill,
+			transportMaterial,
+			Shotcrete
 		}
 		private MaterialType type;
 

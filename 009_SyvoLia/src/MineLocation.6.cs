@@ -44,7 +44,9 @@ namespace SyvoLia.Baseclasses
             None,
             OnlyRock,
             Backfill,
-            All
+            All,
+            NotValid,
+            LocationIsntRecipient
         }
 
         #endregion

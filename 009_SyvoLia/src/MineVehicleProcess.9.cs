@@ -17,9 +17,9 @@ namespace SyvoLia.Baseclasses
     /// each mark the vehicle broken.
     /// </summary>
     public enum ErrorTypeEnum { None, BigError, MicroError };    
-    public enum PreparationStateEnum { Undone, UndoneAndPlanned, Ongoing, Done };
-    public enum StopActivityMethodEnum { OnlyIfPossible, ForceStop, ForceAndFindNewWork };
-    public enum WorkPhaseEnum { None, TowardsWorkLoc, AtWorkLoc, FromWorkLoc, Dumping };
+    public enum PreparationStateEnum { Undone, UndoneAndPlanned, Ongoing, Done, None };
+    public enum StopActivityMethodEnum { OnlyIfPossible, ForceStop, ForceAndFindNewWork, DefaultStop, Normal, IfWorkLocationIsRock };
+    public enum WorkPhaseEnum { None, TowardsWorkLoc, AtWorkLoc, FromWorkLoc, Dumping, LoadingPhase, Unknown };
     /// <summary>
     /// Pairs an activity status with the work-cycle round it was done in, so the same activity in a
     /// later round counts as new work.

@@ -9,7 +9,30 @@ namespace SyvoLia.Baseclasses
         Closest,
         UserPrio,
         Longest,
-        HighPrio2
+        HighPrio2,
+        WorkmodeAdvancedManual,
+        FewFacesAndHighPriorityFirst,
+        WorkmodeStandardAutomatic,
+        WorkmodeMetersPerDay,
+        HighPriorityFirstAndTheNClosest,
+        REMAININGDISTANCE,
+        REMAININGTIME,
+        Original,
+        MetersPerWeek,
+        FarthestFirst,
+        DOUBLEWORK,
+        ROCKSAFEACCESS,
+        USERDEFINED,
+        Standard,
+        Reroute,
+        Cut,
+        LT,
+        NewTrench,
+        HighPriorityHauling,
+        Best4Plugin,
+        Highest,
+        HighPriorityFirst = HighPrio,
+        ClosestFirst = Closest
     }
 
     /// <summary>

@@ -26,7 +26,20 @@ namespace SyvoLia.Baseclasses
         {
             Master,
             Slave,
-            Both
+            Both,
+            SHOTCRETE,
+            MECHANICAL_SHOTCRETE,
+            MECHANICAL_BOLTING,
+            CrownBolting,
+            SideBolting,
+            ShotCrete,
+            Cement,
+            Other,
+            LoadingAndHaulageUnit,
+            MIXED,
+            DEVELOPMENT,
+            PRODUCTION,
+            Unknown
         };
         /// <summary>
         /// Time for activities, in seconds

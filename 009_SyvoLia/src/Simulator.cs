@@ -67,7 +67,10 @@ namespace SyvoLia.Baseclasses
             BrokenDetailed = 0x10000,
             TransportDestinationAssignment = 0x20000,
             WorkManagerPlugin = 0x40000,
-            SectionLockedActivities = 0x80000
+            SectionLockedActivities = 0x80000,
+            Off = None,
+            NoDebug = None,
+            Regular = None
         }
         public static SimulationDebugLevelEnum SimulationDebugLevel = SimulationDebugLevelEnum.None;
         public static double SimulationDebugStartTime = 0.0;

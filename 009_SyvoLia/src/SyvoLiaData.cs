@@ -231,6 +231,35 @@ namespace SyvoLia.Baseclasses
 
 			// Object Status event
 			ObjectStatus,
+			StopPositioningMine3DObject,
+			VehicleAnimationStateChanged,
+			Idle,
+			NewFace,
+			Append,
+			FillRatioChanged,
+			VehicleMedium,
+			PlaceMine3DObject,
+			MoveTo3DLocation,
+			Update,
+			locationType,
+			Concreting,
+			Finish,
+			StartWork,
+			PositionMine3DObject,
+			StoppedAt3DLocation,
+			BreakInRigMotion,
+			HideObject,
+			RockGetsVisible,
+			Prepare,
+			Development,
+			Finalise,
+			Destination,
+			ModelChange,
+			Visibility,
+			Signal,
+			Loading,
+			GoingToPointFromLocation,
+			GoingFromLocToLoc
 		}
 
 		public enum EventTypeEnum
@@ -238,6 +267,14 @@ namespace SyvoLia.Baseclasses
 			Section,
 			Vehicle,
 			Object,
+			Generic,
+			update3DClient,
+			Update,
+			OneVehicle,
+			Transform,
+			Development,
+			Truck,
+			Environment
 		}
 
 

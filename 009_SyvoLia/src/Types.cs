@@ -11,7 +11,47 @@ namespace SyvoLia.Baseclasses
     {
          Master,   //Master object. 
 	     Slave,    //Slave object. 
-	     Both      //Both objects. 
+	     Both,      //Both objects. 
+	     LHD,
+	     Truck,
+	     LH,
+	     DRILL_BOOM,
+	     Yes,
+	     TH,
+	     Loader,
+	     Operator,
+	     Vehicle,
+	     Universal,
+	     LoaderRouteProcess,
+	     DRILL_RIG,
+	     BOLTER_LOADER,
+	     Drilling,
+	     Machine,
+	     Supervisor,
+	     ShotCrete,
+	     Cement,
+	     Other,
+	     Tram,
+	     FaceDrill,
+	     Unset,
+	     Undefined,
+	     Draglinebucket,
+	     Dumper,
+	     ConcreteVehicle,
+	     MassHaulageUnit,
+	     VehicleProcess,
+	     Person,
+	     Stochastic,
+	     undefined,
+	     OBJECT_NOT_SET,
+	     SectionType,
+	     LocationObj,
+	     Pr,
+	     Vr,
+	     DEVELOPMENT_SECTION,
+	     PRODUCTION_SECTION,
+	     DependentMaster = Master,
+	     DependentSlave = Slave
     }
     public enum RockTypeEnum
     {
@@ -19,6 +59,52 @@ namespace SyvoLia.Baseclasses
 	    Ore,      //Production is ore. 
 	    Waste,    //Production is waste. 
         BackFill,    //Production is backfill. 
+        Undefined,
+        Unknown,
+        Main,
+        Koppar,
+        EKG,
+        Typ1,
+        Overburden,
+        NotDefined,
+        CleanRock,
+        Hardrock,
+        Limestone,
+        Gallery,
+        AllRocks,
+        AnyRock,
+        StayKindOfRock,
+        KIND,
+        NotSpecified,
+        Any,
+        RockType1,
+        Boulder,
+        Dump,
+        Other,
+        Total,
+        Special,
+        All,
+        Product,
+        Material,
+        ALL,
+        Fuzzy,
+        Void0,
+        Easy,
+        Hard,
+        Coal,
+        EMPTY,
+        HighGradeMetal,
+        ImportedRock,
+        Air,
+        Void,
+        Salt,
+        RockTypeSize,
+        Backfill = BackFill,
+        ORE = Ore,
+        WASTE = Waste,
+        Orerock = Ore,
+        OreRock = Ore,
+        WasteRock = Waste
     }
     public enum MobilizeEnum
     {
@@ -27,6 +113,28 @@ namespace SyvoLia.Baseclasses
         DrillsiteMobilization,
         DrillsiteDemobilization,
         Demobilization,
+        PlanningTime,
+        FailureToStartCharging,
+        Error,
+        activity_not_started,
+        FailureToRehookHose,
+        Aborted,
+        VehicleReplacement,
+        LocationInSameSection,
+        StartActivity,
+        ActivityNotCanBePerformed,
+        Paus,
+        StandardActivity,
+        Broken,
+        AutoMobile,
+        AlreadyDone,
+        Relocate,
+        Undefined,
+        WaitingShiftChange,
+        DoneAtLoc,
+        Invalid,
+        Mobilize,
+        InitializationJobSite
     }
 
     public enum ProductionTypeEnum
@@ -34,6 +142,7 @@ namespace SyvoLia.Baseclasses
         None,
         VCR,
         Backfill,
+        Production
     }
     public enum BackfillMethodEnum
     {
@@ -43,6 +152,9 @@ namespace SyvoLia.Baseclasses
         Continuous,
         Continious,
         Pressured,
+        DumpOnlyWaste,
+        PassiveLocation,
+        WasteFill
     }
     /// <summary>
     /// The special targets are negative so they can share the value space of real station IDs,
@@ -62,19 +174,115 @@ namespace SyvoLia.Baseclasses
 		/// Minus one means no destination, the same sentinel as None in RockTypeEnum and
 		/// MobilizeEnum.
 		/// </summary>
-		None = -1						//No destination.
+		None = -1,						//No destination.
+		Location = -9,
+		Undefined = -10,
+		ClosestBay = -11,
+		FutureClosestRecipient = -12,
+		FutureClosestLoadingBay = -13,
+		FutureClosestBay = -14,
+		TruckClosestBay = -15,
+		TruckClosestLoadingBay = -16,
+		NearestLoaderBayOrTTP = -17,
+		NextInMineCycle = -18,
+		OppositeCycle = -19,
+		SameCycle = -20,
+		NearestEntryIntoAreaServiceLocationOrTTP = -21,
+		NearestOccupiableVehicle = -22,
+		NearestOccupiableVehicleInDepot = -23,
+		NearestServiceLocation = -24,
+		NearestStockpileOrIntersection = -25,
+		NearestOpenStopeOrDump = -26,
+		NearestPassWhereCanBeOut2nd = -27,
+		ReRouteExtremeCostNotReachableOutside = -28,
+		ReRouteCostNotReachableFast = -29,
+		PrecedenceSectionWait = -30,
+		IdleLocation = -31,
+		WorkShopRelated = -32,
+		Ore = -33,
+		Empty = -34,
+		Waste = -35,
+		OtherWaste = -36,
+		OtherOre = -37,
+		RandomWaste = -38,
+		RandomOre = -39,
+		AnyNearestStockpile = -40,
+		AnyNearestStockpileOrRecipentLocation = -41,
+		AnyNearestRecipientLocation = -42,
+		NotSet = -43,
+		automatic = -44,
+		stockpile = -45,
+		reject = -46,
+		Unknown = -47,
+		TruckSelectUndefined = -48,
+		TruckSelectNearestCrusher = -49,
+		TruckSelectNearestToCrusherRepair = -50,
+		Location_none = -51,
+		DUMP = -52,
+		Buffer = -53,
+		Destination = -54,
+		LoadingBay_Materials = -55,
+		BackfillArea = -56,
+		ClosestLoadingBay = NearestLoadingbay,
+		NoDestination = None,
+		NearestLoaderBay = NearestLoadingbay
 	}
     public enum ModifyDependentEnum
     {
         CheckIfAdded = 0,
         AddBoth,
         AddOnlyThis,
+        AddOnOtherObject,
+        One,
+        Both,
+        OnlyInternal,
+        ModifyExisting,
+        OnlyTrigger,
+        CanBeSkipped,
+        None,
+        AddMaster,
+        HARD,
+        MODDEP_MODIFY_IMMEDIATELY,
+        ModifyBoth,
+        Modify,
+        OK,
+        Create,
+        Complete,
+        OnlyCaller,
+        OnlySlaves,
+        OmitMaster,
+        OmitSlave,
+        Permanently,
+        Altered,
+        AddBothWays = AddBoth,
+        AddThisObject = AddOnlyThis
     };
 	public enum DirectionEnum				// Used for IStation, BoltBooms and IProdStation.
 	{
 		Start2End = 0,						// Start->End direction used for ...
 		End2Start,							// End->Start direction used for ...
-		Any									// Both directions.
+		Any,									// Both directions.
+		OneWay,
+		Right,
+		Forward_backward,
+		NoDirection,
+		BeginWithEnd,
+		EndWithBegin,
+		None,
+		In,
+		Out,
+		Both = Any,
+		AToB = Start2End,
+		BToA = End2Start,
+		FromStartLoc = Start2End,
+		FromEndLoc = End2Start,
+		FromBothDirections = Any,
+		FromEndLocation = End2Start,
+		FromStartLocation = Start2End,
+		Forward = Start2End,
+		Backward = End2Start,
+		EndLocationToStartLocation = End2Start,
+		StartlLocationToEndLocation = Start2End
 	}
     public enum ReportLengthEnum           //Report length.
     {
@@ -82,7 +290,31 @@ namespace SyvoLia.Baseclasses
         OneWeek,
         OneMonth,
         ThreeMonth,
-        OneYear
+        OneYear,
+        Log10min,
+        EndMonth,
+        Day = OneDay,
+        Month = OneMonth,
+        Week = OneWeek,
+        Year = OneYear,
+        Quarter = ThreeMonth,
+        Daily = OneDay,
+        Weeks = OneWeek,
+        E_RES_Weekly = OneWeek,
+        E_RES_Daily = OneDay,
+        E_RES_Monthly = OneMonth,
+        E_RES_Quarterly = ThreeMonth,
+        E_RES_Annually = OneYear,
+        Weekly = OneWeek,
+        Monthly = OneMonth,
+        Yearly = OneYear,
+        Quarterly = ThreeMonth,
+        REP_Daily = OneDay,
+        REP_Monthly = OneMonth,
+        REP_Weekly = OneWeek,
+        REP_Yearly = OneYear,
+        REP_Quarterly = ThreeMonth,
+        Quartally = ThreeMonth
     } 
     public enum SimulationFinishStateEnum
     {
@@ -96,6 +328,14 @@ namespace SyvoLia.Baseclasses
         Normal,
         Easy,
         Rolling,
+        RollingShift,
+        NoSchedule,
+        Adjusted,
+        Invalid,
+        Valid,
+        NotDefinedShift,
+        Weekly,
+        EVENT_CONDITION
     }
 
 
@@ -105,6 +345,17 @@ namespace SyvoLia.Baseclasses
         DrillingAndBolting,
         All,
         Wiring,
+        NoFeature,
+        SelfCleaning,
+        BoltBoreHole,
+        Bolt,
+        BoreHole,
+        Defined,
+        Complementary,
+        Normal,
+        Unknown,
+        DrillBoltWiring,
+        DrillBolt
     }
     //----------------
     // Callback functions.
@@ -123,6 +374,51 @@ namespace SyvoLia.Baseclasses
         EarlyMealBreak, //<param name="EarlyMealBreak
         EarlyShiftEnd, //<param name="EarlyShiftEnd
         FreePeriod, //<param name="FreePeriod
+        ShiftCon,
+        WorkOn,
+        None,
+        OnShift,
+        OnBreak,
+        WorkBreak,
+        PlannedMaintenance,
+        WorkShiftEndWork,
+        WorkOut,
+        Working,
+        ExceptionEnd,
+        BackFromMeal,
+        BeginningOfShift,
+        Stop,
+        WorkBreakNoWork,
+        WorkShiftEndWorkNoWork,
+        WorkGoToWork,
+        Productive,
+        ScheduleStop,
+        Unscheduled,
+        StartTime,
+        EndSoonStart,
+        LunchSoonStart,
+        EnableSoonStart,
+        HistoryBreak,
+        Fuel,
+        ShortBreak,
+        Maintenance,
+        LongBreak,
+        InDay,
+        BreakStart,
+        BreakEnd,
+        BreakReplacement,
+        Null,
+        Time,
+        Custom,
+        ShiftChange,
+        Offline,
+        Work,
+        Break = MealBreak,
+        ShiftEndEarly = EarlyShiftEnd,
+        BreakEarly = EarlyMealBreak,
+        Meal = MealBreak,
+        EndOfShift = ShiftEnd,
+        ShiftStart = Start
     } 
 
     /// <summary>
