@@ -285,4 +285,36 @@ namespace SyvoLia.Baseclasses
     /// Called when an availability period of an object starts or ends.
     /// </summary>
     public delegate void AvailabilityCallbackDelegate(object objectData, bool available);
+
+    public enum LoaderToTruckWorkModeEnum
+    {
+        Normal, UnlayedAmountMarginSwitch, LoaderMove2Next, Default, NoLoading, Impatient, eOneLoaderPerLocationAndTruck,
+        eAnyLoaderDumpingOnTruckLocationToTruck, eOneLoaderToLocationAndTruck, WorkWithOneTruck, WorkWithTwoTrucksFromDump, WorkWithThreeTrucksFromDump
+    }
+
+    public enum ReceiveSettingEnum
+    {
+        Default, FirstHalfLoadsFromOtherPlacesAnyRemainingFromOneArea, AllRocksFromOneArea, NotAllRocksFromOtherPlacesFirstFromOneArea,
+        AllowAndDig, AllowAndNoDig, FreeAccess, BenchForStockpile, AreaForDomino, AreaStockpile
+    }
+
+    public enum HandlerEnum { TransportProcess, Autoflow }
+
+    public enum PeriodTypeEnum { Repeating, Flexible, RealDates, PeriodNumbers }
+
+    public enum WorkSimplificationLevelForCMEnum { Exact, Estimated, NoTruckConsidered }
+
+    public enum TransportDestinationEnum { NoneExists, Full, Discard, Silos, DeadPile, Backfill }
+
+    /// <summary>
+    /// Which mine areas a loading and transport activity may haul to: every area, the source area only,
+    /// or the selected areas. The GUI names of the same three options are aliases.
+    /// </summary>
+    public enum DestinationAreaLoadingSearchOptionEnum
+    {
+        Default, CurrentOnly, CurrentAndSelected,
+        Any = Default, SearchAllMineAreas = Default,
+        SameAsLocation = CurrentOnly, SearchSameMineAreAsSource = CurrentOnly,
+        SpecificAreas = CurrentAndSelected, SearchSpecificMineAreas = CurrentAndSelected
+    }
 }
