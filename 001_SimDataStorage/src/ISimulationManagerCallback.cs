@@ -1,6 +1,6 @@
 using System;
 using System.ServiceModel;
-using SyvoLia.Core;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage
 {

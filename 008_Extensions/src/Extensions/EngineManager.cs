@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 
-using DeveloperGUI;
+using static Extensions.DeveloperGUI;
 
 using SyvoLia.Baseclasses;
+using PelviNor;
+using Section = PelviNor.Section;
 
 namespace Extensions
 {

@@ -1,6 +1,8 @@
 using Animation;
 using DriveDevelopment;
+using DevelopmentSection = DriveDevelopment.DevelopmentSection;
 using PelviNor;
+using Section = PelviNor.Section;
 using SyvoLia.Baseclasses;
 using SyvoLia.Core;
 using System;
