@@ -4,6 +4,7 @@ using System.Collections;
 using log4net;
 using PelviNor;
 using SyvoLia.Baseclasses;
+using Section = PelviNor.Section;
 
 namespace DriveDevelopment
 {

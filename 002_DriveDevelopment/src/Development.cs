@@ -1,5 +1,7 @@
 using System;
+using PelviNor;
 using SyvoLia.Baseclasses;
+using Section = PelviNor.Section;
 
 namespace DriveDevelopment
 {

@@ -1,6 +1,7 @@
 using System;
 using PelviNor;
 using SyvoLia.Baseclasses;
+using Section = PelviNor.Section;
 
 namespace Transport {
     public class Movable {

@@ -138,8 +138,8 @@ namespace PelviNor
 		public override void SerializeOwnedData(SerializationWriter writer, object context)
 		{
 			base.SerializeOwnedData(writer, context);
-			writer.Write(begin == null ? -1 : begin.ID);
-			writer.Write(end == null ? -1 : end.ID);
+			writer.Write(begin == null ? -1 : begin.Number);
+			writer.Write(end == null ? -1 : end.Number);
 		}
 
 		public override void DeserializeOwnedData(SerializationReader reader, object context)

@@ -2,20 +2,48 @@ using Framework.Serialization;
 using System;
 using System.Collections;
 using System.Runtime.Serialization;
+using SyvoLia.Baseclasses.Collections;
 
 namespace PelviNor
 {
 	/// <summary>
-	/// Holds Vertex and Edge objects, kept in ascending ID order so FindElement can binary search.
-	/// Any other type fails the casts in Add and FindElement.
+	/// Holds Vertex and Edge objects keyed by their Guid, kept in ascending Number order so FindElement
+	/// can binary search. Any other type fails the casts in Add and FindElement.
 	/// </summary>
 	[Serializable()]
-	public class ElementList : ArrayList, ISerializable, IOwnedDataSerializable
+	public class ElementList : OrderedDictionary<Guid, Graph>, ISerializable, IOwnedDataSerializable
 	{
 		public bool SortAtOnce = true;
 		
 		public ElementList() 
 		{
+		}
+
+		public ElementList(IEnumerable graph)
+		{
+			foreach (Graph g in graph)
+				Add(g);
+		}
+
+		/// <summary>
+		/// The elements in list order.
+		/// </summary>
+		public ArrayList Clone()
+		{
+			ArrayList copy = new ArrayList(Count);
+			for (int i = 0; i < Count; i++)
+				copy.Add(this[i]);
+			return copy;
+		}
+
+		public bool Contains(object value)
+		{
+			return value is Graph && ContainsKey(((Graph)value).ID);
+		}
+
+		public int IndexOf(object value)
+		{
+			return value is Graph ? IndexOf(((Graph)value).ID) : -1;
 		}
 
 		#region ISerializable members 
@@ -161,7 +189,7 @@ namespace PelviNor
 			return -1;
 		}
 
-		public override void Remove(object obj)
+		public void Remove(object obj)
 		{
 			int i=this.IndexOf(obj);
 			if (i < 0) return;
@@ -174,18 +202,18 @@ namespace PelviNor
 		/// IDs 2, 5, 9, adding 7 goes in at index 2. An ID greater than all others, or equal to an
 		/// existing one, is appended at the end. Always returns 0, not the index.
 		/// </summary>
-		public override int Add(object value)
+		public int Add(object value)
 		{
 			if (SortAtOnce) 
 			{
 				int ID = 0;
 				if (value is Vertex) 
 				{
-					ID = ((Vertex) value).ID;
+					ID = ((Vertex) value).Number;
 				} 
 				else 
 				{
-					ID = ((Edge) value).ID;
+					ID = ((Edge) value).Number;
 				}
 
 				int lowerBound = 0;
@@ -200,22 +228,22 @@ namespace PelviNor
 					cur = (lowerBound + upperBound) / 2;
 					if (this[cur] is Vertex) 
 					{
-						curValue = ((Vertex) this[cur]).ID;
+						curValue = ((Vertex) this[cur]).Number;
 					} 
 					else 
 					{
-						curValue = ((Edge) this[cur]).ID;
+						curValue = ((Edge) this[cur]).Number;
 					}
 
 					if (cur > 0)  
 					{
 						if (this[cur-1] is Vertex) 
 						{
-							curValueMinus1 = ((Vertex) this[cur-1]).ID;
+							curValueMinus1 = ((Vertex) this[cur-1]).Number;
 						} 
 						else 
 						{
-							curValueMinus1 = ((Edge) this[cur-1]).ID;
+							curValueMinus1 = ((Edge) this[cur-1]).Number;
 						}
 					} 
 					else 
@@ -240,18 +268,18 @@ namespace PelviNor
 				}
 				if (!searching) 
 				{
-					this.Insert(cur, value);
+					this.Insert(cur, ((Graph)value).ID, (Graph)value);
 				} 
 				else 
 				{
-					base.Add(value);
+					base.Add(((Graph)value).ID, (Graph)value);
 				}
 			} 
 			else 
 			{
 				// Appends without sorting. The caller must keep IDs ascending or FindElement
 				// misses elements.
-				base.Add(value);
+				base.Add(((Graph)value).ID, (Graph)value);
 			}
 			return 0;
 		}
@@ -274,11 +302,11 @@ namespace PelviNor
 				cur = (lowerBound + upperBound) / 2;
 				if (this[cur] is Vertex) 
 				{
-					curValue = ((Vertex) this[cur]).ID;
+					curValue = ((Vertex) this[cur]).Number;
 				} 
 				else 
 				{
-					curValue = ((Edge) this[cur]).ID;
+					curValue = ((Edge) this[cur]).Number;
 				}
 
 				if (curValue == searchID) 
@@ -307,11 +335,16 @@ namespace PelviNor
 
 
 		/// <summary>
-		/// Hides the ArrayList indexer and casts each item to Graph.
+		/// Reads by position; setting the position after the last adds the element.
 		/// </summary>
 		public new Graph this[int index]
 		{
-			get { return (Graph)base[index]; }
+			get { return base[index]; }
+			set
+			{
+				if (index < Count) RemoveAt(index);
+				Insert(index, value.ID, value);
+			}
 		}
 
 		/// <summary>
@@ -364,7 +397,7 @@ namespace PelviNor
 				g = (Graph) reader.ReadObject();
 				// base.Add skips sorting. The stored order is the list's own order, which is
 				// already sorted when sorting stayed on.
-				base.Add(g);
+				base.Add(g.ID, g);
 
 			}
 		}

@@ -14,7 +14,7 @@ namespace PelviNor
 	{
 		// Handle that identifies a part of the AutoCAD drawing, eg. a layer ID.
 		public string handle;
-		public int layerID;
+		public Guid layerID;
 		public Graph predecessor;
 		public double weight;
 		
@@ -39,6 +39,7 @@ namespace PelviNor
 		 * ID of serialized objects in order to avoid duplicates
 		 ****************************************************/
 		private int m_ID;
+		private Guid m_Guid = Guid.NewGuid();
 		public int loadedSectionID;
 		/// <summary>
 		/// math is created per instance and is not part of the written data.
@@ -170,7 +171,15 @@ namespace PelviNor
 		/*************************************************************
 		 * Access to the object ID
 		 ************************************************************/
-		public int ID 
+		public Guid ID 
+		{
+			get { return m_Guid; }
+		}
+
+		/// <summary>
+		/// The number the saved files and the layers refer to.
+		/// </summary>
+		public int Number
 		{
 			get { return m_ID; }
 		}
@@ -181,7 +190,7 @@ namespace PelviNor
 			set { handle = value; }
 		}
 
-		public int LayerID
+		public Guid LayerID
 		{
 			get { return layerID; }
 			set { layerID = value; }
@@ -235,15 +244,16 @@ namespace PelviNor
 		}
 
 		/// <summary>
-		/// Field order here must match case 2 of Deserialize exactly, since the reader has no field
+		/// Field order here must match case 3 of Deserialize exactly, since the reader has no field
 		/// names.
 		/// </summary>
 		private void Serialize(SerializationWriter writer, object context)
 		{
-				writer.WriteOptimized((short)2);
+				writer.WriteOptimized((short)3);
 				writer.Write(this.m_ID);
+				writer.Write(this.m_Guid);
 				writer.Write(this.handle);
-				writer.WriteOptimized(this.layerID);
+				writer.Write(this.layerID);
 				if (this.section == null)
 					writer.Write(-1);
 				else
@@ -273,14 +283,14 @@ namespace PelviNor
 				}
 					break;
 				case 2:
+				case 3:
 				{
 					m_ID = reader.ReadInt32();
 					UniqueID.Instance.SetMinID(m_ID);
+					if (version == 3) m_Guid = reader.ReadGuid();
 					handle = reader.ReadString();
-					layerID = reader.ReadOptimizedInt32();
-					// Layer ids also advance the UniqueID minimum, so ids for elements and layers
-					// come from one range.
-					UniqueID.Instance.SetMinID(layerID);
+					// Version 2 kept int layer ids; layers are known by Guid now.
+					if (version == 3) layerID = reader.ReadGuid(); else UniqueID.Instance.SetMinID(reader.ReadOptimizedInt32());
 					loadedSectionID = reader.ReadInt32();
 					traversed = reader.ReadBoolean();
 					unreal = reader.ReadBoolean();

@@ -246,7 +246,7 @@ namespace PelviNor
 			// quadratic in the number of graphs.
 			for (int i = 0; i < graphList.Count; i++)
 			{
-				SyvoLia.Baseclasses.Graph g = (SyvoLia.Baseclasses.Graph)graphList[i];
+				PelviNor.Graph g = (PelviNor.Graph)graphList[i];
 
 				if (!valueArray.Contains(g.LayerID))
 					valueArray.Add(g.LayerID);

@@ -86,7 +86,7 @@ namespace PelviNor
 
 					for (int i=0; i < count; ++i) 
 					{
-						elementIDs[i] = ((Graph) elements[i]).ID;
+						elementIDs[i] = ((Graph) elements[i]).Number;
 					}
 
 					elements.Clear();

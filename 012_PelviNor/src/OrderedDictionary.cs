@@ -40,6 +40,17 @@ namespace SyvoLia.Baseclasses.Collections
 			order.Add(key);
 		}
 
+		public void Insert(int index, TKey key, TValue value)
+		{
+			map.Add(key, value);
+			order.Insert(index, key);
+		}
+
+		public int IndexOf(TKey key)
+		{
+			return order.IndexOf(key);
+		}
+
 		public bool ContainsKey(TKey key)
 		{
 			return map.ContainsKey(key);

@@ -309,7 +309,7 @@ namespace PelviNor
 		public void ValidateSectionContent() {
 			int count = GetSectionCount();
 			for(int i=0; i<count; i++)
-				GetSection(i).ValidateSectionContent(GetGraph());
+				GetSection(i).ValidateSectionContent(GetGraph().Clone());
 
 			//we remove scene elements that are not contained in a section
 			ArrayList remove = (ArrayList)GetGraph().Clone();
@@ -523,7 +523,7 @@ namespace PelviNor
 		}
 
 		public ArrayList GetBoundary() {
-			ArrayList all = GetGraph();
+			ArrayList all = GetGraph().Clone();
 			ArrayList boundary = new ArrayList();
 
 			for(int i=0, count = all.Count; i<count; i++) {
@@ -650,7 +650,7 @@ namespace PelviNor
                     }
                 } 
             }
-            return mergedGraph;
+            return mergedGraph.Clone();
         }
         
         public void NormaliseGraph(float unit_length)
@@ -914,7 +914,7 @@ namespace PelviNor
         public double[][] GetBounds()
         {
 			Section section = new Section(null, null);
-			section.SetGraph(scene);
+			section.SetGraph(scene.Clone());
 			return section.GetBounds();
         }
 
@@ -1459,7 +1459,7 @@ namespace PelviNor
 		
 		public Vertex FindVector(int id) {
 			for(int i = 0; i < scene.Count; i++) {
-            	if(scene[i].ID == id)
+            	if(scene[i].Number == id)
 					return (Vertex)scene[i];
 			}
 			return null;
@@ -1754,7 +1754,7 @@ namespace PelviNor
         {
             Edge firstE = (Edge)v.connections[0];
             Edge secondE = firstE.SplitAt(v);
-            ArrayList elements = GetGraph();
+            ElementList elements = GetGraph();
             elements.Add(v);
             elements.Add(secondE);
 

@@ -849,7 +849,7 @@ namespace PelviNor
 		/// Walks backwards so removals don't shift the indices still to be visited. An empty list
 		/// removes everything. No invalidation is done here.
 		/// </summary>
-		public void FilterLayers(List<int> accepted_layers)
+		public void FilterLayers(List<Guid> accepted_layers)
 		{
 			int n = accepted_layers.Count;
 
@@ -1158,9 +1158,9 @@ namespace PelviNor
 						for (i = 0; i < graph.Count; i++)
 						{
 							if (graph[i] is Vertex)
-								vertex.Add(((Graph)graph[i]).ID);
+								vertex.Add(((Graph)graph[i]).Number);
 							else
-								edge.Add(((Graph)graph[i]).ID);
+								edge.Add(((Graph)graph[i]).Number);
 						}
 					}
 

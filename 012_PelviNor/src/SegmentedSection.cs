@@ -142,7 +142,7 @@ namespace PelviNor {
 						}
 					}
 				}
-				ValidateSectionContent(list);
+				ValidateSectionContent(list.Clone());
 				if (Validate())
 					System.Console.WriteLine("Warning: Section \"" + description + "\" invalid, attempting to reset.");
 			}

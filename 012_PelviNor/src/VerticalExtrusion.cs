@@ -21,6 +21,13 @@ namespace PelviNor {
 		}
 		
 		/// <summary>
+		/// Construct a new extrusion with a cross-section given by its corners.
+		/// </summary>
+		public VerticalExtrusion(params Coordinate[] cross_section) :
+					base(Array.ConvertAll(cross_section, c => new Vertex(c.ToArray()))) {
+		}
+		
+		/// <summary>
 		/// Construct a rectangular extrusion with a given width and height.
 		/// </summary>
 		public VerticalExtrusion(double width, double height) :

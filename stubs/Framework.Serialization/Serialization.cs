@@ -254,6 +254,21 @@ namespace Framework.Serialization
             }
         }
 
+        /// <summary>
+        /// Writes an owned-data object with its type, so ReadObject recreates it.
+        /// </summary>
+        public void Write(IOwnedDataSerializable value, object context)
+        {
+            if (value == null) { Write((byte)ObjectCode.Null); return; }
+            Write((byte)ObjectCode.Owned);
+            WriteTypeName(value.GetType());
+            SerializationWriter inner = new SerializationWriter();
+            value.SerializeOwnedData(inner, context);
+            byte[] data = inner.ToArray();
+            WriteOptimized(data.Length);
+            base.Write(data);
+        }
+
         private void WriteTypeName(Type type)
         {
             base.Write(type.Assembly.FullName);
