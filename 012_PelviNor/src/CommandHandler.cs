@@ -1026,5 +1026,121 @@ namespace PelviNor
 			
 		}
 		#endregion
+
+		#region Selection
+		/// <summary>
+		/// Empties the selection of the scene and forgets the last pick.
+		/// </summary>
+		public void ClearSelection()
+		{
+			SceneGraph selection = sceneGraph.GetSelection();
+			selection.Clear();
+			selection.ClearBlockModels();
+			previousSelection = null;
+			selectionIndex = 0;
+		}
+
+		/// <summary>
+		/// Selects the given graph elements; they become the stack SetSelection(int) steps through.
+		/// </summary>
+		public void SetSelection(IList<Graph> elements)
+		{
+			SceneGraph selection = sceneGraph.GetSelection();
+			selection.GetGraph().Clear();
+			foreach (Graph g in elements)
+				selection.AddGraph(g);
+			previousSelection = new Graph[elements.Count];
+			elements.CopyTo(previousSelection, 0);
+			selectionIndex = 0;
+		}
+
+		public void SetSelection(Graph element)
+		{
+			SetSelection(new Graph[] { element });
+		}
+
+		/// <summary>
+		/// Selects only the element at the index of the last picked stack.
+		/// </summary>
+		public void SetSelection(int index)
+		{
+			if (previousSelection == null || index >= previousSelection.Length) return;
+			ElementList graph = sceneGraph.GetSelection().GetGraph();
+			graph.Clear();
+			graph.Add(previousSelection[index]);
+			selectionIndex = index;
+		}
+
+		/// <summary>
+		/// The selected graph elements.
+		/// </summary>
+		public Graph[] GetSelection()
+		{
+			ElementList graph = sceneGraph.GetSelection().GetGraph();
+			Graph[] elements = new Graph[graph.Count];
+			for (int i = 0; i < elements.Length; i++)
+				elements[i] = graph[i];
+			return elements;
+		}
+
+		/// <summary>
+		/// The vertices among the scene elements with the given ids.
+		/// </summary>
+		public Graph[] GetVertices(Guid[] ids)
+		{
+			return Array.FindAll(sceneGraph.GetGraph(ids), g => g is Vertex);
+		}
+
+		public Vertex GetVertex(Graph[] elements)
+		{
+			return (Vertex)Array.Find(elements, g => g is Vertex);
+		}
+
+		/// <summary>
+		/// The first vertex that ends or joins sections, or null.
+		/// </summary>
+		public Vertex GetSectionBoundary(Graph[] elements)
+		{
+			return (Vertex)Array.Find(elements, g => g is Vertex && (((Vertex)g).IsSectionBoundary() || ((Vertex)g).IsEndpoint()));
+		}
+
+		/// <summary>
+		/// Drops edges whose ends are not both among the hits.
+		/// </summary>
+		public Graph[] FilterPartialHits(Graph[] hits)
+		{
+			return Array.FindAll(hits, g => !(g is Edge) || (Array.IndexOf(hits, ((Edge)g).Begin) >= 0 && Array.IndexOf(hits, ((Edge)g).End) >= 0));
+		}
+
+		/// <summary>
+		/// Drops sections that have elements outside the graph elements hit.
+		/// </summary>
+		public SceneElement[] FilterPartialHits(SceneElement[] hits, Graph[] graphHits)
+		{
+			return Array.FindAll(hits, e => !(e is Section) || ((Section)e).GetGraph().TrueForAll(g => Array.IndexOf(graphHits, g) >= 0));
+		}
+
+		/// <summary>
+		/// The vertices of a list ordered by x, then y and z, so near points lie close in the list.
+		/// </summary>
+		public List<Vertex> SortedVertexArray(ElementList list)
+		{
+			List<Vertex> sorted = new List<Vertex>();
+			for (int i = 0; i < list.Count; i++)
+				if (list[i] is Vertex) sorted.Add((Vertex)list[i]);
+			sorted.Sort((a, b) => a.Coord[0] != b.Coord[0] ? a.Coord[0].CompareTo(b.Coord[0]) : a.Coord[1] != b.Coord[1] ? a.Coord[1].CompareTo(b.Coord[1]) : a.Coord[2].CompareTo(b.Coord[2]));
+			return sorted;
+		}
+
+		/// <summary>
+		/// A new empty section drawn with the given profile, for a selection to be made into.
+		/// </summary>
+		public SectionData CreateSelection(int profile)
+		{
+			SectionData section = CreateSection();
+			section.ProfileID = profile;
+			return section;
+		}
+		#endregion
 	}
 }

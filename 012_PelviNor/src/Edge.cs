@@ -123,8 +123,8 @@ namespace PelviNor
 		public override void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
 			base.GetObjectData(info, context);
-			info.AddValue("edgeBegin", begin == null ? -1 : begin.ID);
-			info.AddValue("edgeEnd", end == null ? -1 : end.ID);
+			info.AddValue("edgeBegin", begin == null ? -1 : begin.Number);
+			info.AddValue("edgeEnd", end == null ? -1 : end.Number);
 		}
 
 		public override void SetReferences(ArrayList sections, ElementList graphObjects)

@@ -208,6 +208,11 @@ namespace PelviNor
 			set { layerObj = value; }
 		}
 
+		/// <summary>
+		/// RGBA colour the element was read with; null leaves it to its section.
+		/// </summary>
+		public float[] Colour { get; set; }
+
 		public Graph Predecessor
 		{
 			get { return predecessor; }

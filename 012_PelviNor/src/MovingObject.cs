@@ -128,7 +128,7 @@ namespace PelviNor
 
 		public override void SetReferences(ElementList list) 
 		{
-			space.SetReferences(list);
+			space.SetReferences(list.Clone());
 
 			// Level follows the z coordinate of the resolved position unless it was fixed; this
 			// runs after references are resolved because the position vertex is only known then.

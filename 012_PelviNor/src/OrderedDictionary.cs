@@ -51,6 +51,11 @@ namespace SyvoLia.Baseclasses.Collections
 			return order.IndexOf(key);
 		}
 
+		public bool TryGetValue(TKey key, out TValue value)
+		{
+			return map.TryGetValue(key, out value);
+		}
+
 		public bool ContainsKey(TKey key)
 		{
 			return map.ContainsKey(key);

@@ -20,6 +20,14 @@ namespace PelviNor
 		public Graph end;
 		public double length;
 
+		public Graph[] Path {
+			get { return path; }
+		}
+
+		public double Length {
+			get { return length; }
+		}
+
 		/// <summary>
 		/// queue is the search's open list sorted by weight, ascending; s records every enqueued
 		/// vertex so close can clear their visited flags.
@@ -66,7 +74,7 @@ namespace PelviNor
 		 */
 		public Route(Section path) 
 		{
-			ArrayList section_path = path.GetGraph();
+			IList section_path = path.GetGraph();
 			int size = section_path.Count;
 			this.path = new Graph[size];
 			for (int i=0; i<size; i++) 
@@ -475,6 +483,11 @@ namespace PelviNor
 		* When set, edges that are not enabled are not traversed
 		*/
 		public static bool invisible_blocked = false;
+
+		public static bool InvisibleBlocked {
+			get { return invisible_blocked; }
+			set { invisible_blocked = value; }
+		}
 
 		/// <summary>
 		/// Any earlier counter is always closed; if creating a new one fails, the search runs

@@ -146,6 +146,20 @@ namespace PelviNor
 			m_ID = UniqueID.Instance.GetID();
 		}
 
+		/// <summary>
+		/// The name callers show; the same text as description.
+		/// </summary>
+		public string Name
+		{
+			get { return description; }
+			set { description = value; }
+		}
+
+		/// <summary>
+		/// RGBA colour the element is drawn in; null leaves it to its graphics.
+		/// </summary>
+		public float[] Colour { get; set; }
+
 		public virtual string description 
 		{
 			get

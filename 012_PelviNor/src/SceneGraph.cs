@@ -53,6 +53,108 @@ namespace PelviNor
 			get { return GetSectionCount(); }
 		}
 
+		/// <summary>
+		/// Templates new sections are made from: design and animation, undeveloped and developed.
+		/// </summary>
+		public static Section SectionUndevelopedDesign, SectionDevelopedDesign, SectionUndevelopedAnimation, SectionDevelopedAnimation;
+
+		/// <summary>
+		/// Set when the look of the scene changed and the views must redraw.
+		/// </summary>
+		public bool VisualChange;
+		private List<MovingObject> blockModels = new List<MovingObject>();
+		private Dictionary<MovingObject, float[]> destinations = new Dictionary<MovingObject, float[]>();
+
+		public int SectionCount {
+			get { return sections.Count; }
+		}
+
+		public int LayerCount {
+			get { return layers.Count; }
+		}
+
+		public int BlockModelCount {
+			get { return blockModels.Count; }
+		}
+
+		public bool ContainsSections {
+			get { return sections.Count > 0; }
+		}
+
+		public bool ContainsInstallations {
+			get { return stations.Count > 0; }
+		}
+
+		public bool ContainsSurroundings {
+			get { return image_objects.Count > 0; }
+		}
+
+		public bool ContainsBlockModels {
+			get { return blockModels.Count > 0; }
+		}
+
+		public bool ContainsVehicles {
+			get { return vehicles != null && vehicles.Count > 0; }
+		}
+
+		public bool ContainsSection(Section section) {
+			return sections.Contains(section);
+		}
+
+		public bool ContainsSection(string name) {
+			foreach (Section section in sections)
+				if (section.Name == name) return true;
+			return false;
+		}
+
+		public bool ContainsBlockModel(MovingObject blockModel) {
+			return blockModels.Contains(blockModel);
+		}
+
+		public void AddBlockModel(MovingObject blockModel) {
+			blockModels.Add(blockModel);
+		}
+
+		public void RemoveBlockModel(MovingObject blockModel) {
+			blockModels.Remove(blockModel);
+		}
+
+		public MovingObject GetBlockModelAt(int index) {
+			return blockModels[index];
+		}
+
+		public void ClearBlockModels() {
+			blockModels.Clear();
+		}
+
+		public void AddVehicle(MovingObject vehicle) {
+			GetVehicles().Add(vehicle);
+		}
+
+		public void RemoveVehicle(MovingObject vehicle) {
+			GetVehicles().Remove(vehicle);
+		}
+
+		public MovingObject GetVehicleAt(int index) {
+			return GetVehicles()[index];
+		}
+
+		/// <summary>
+		/// Draws an object in a destination colour until ClearDestinations gives back its own.
+		/// </summary>
+		public void MarkDestination(float[] colour, MovingObject destination) {
+			if (!destinations.ContainsKey(destination)) destinations[destination] = destination.Colour;
+			destination.Colour = colour;
+			VisualChange = true;
+		}
+
+		public void ClearDestinations() {
+			foreach (KeyValuePair<MovingObject, float[]> d in destinations)
+				d.Key.Colour = d.Value;
+			destinations.Clear();
+			VisualChange = true;
+		}
+
 		public int ObjectCount {
 			get { return stations.Count; }
 		}
@@ -551,6 +653,20 @@ namespace PelviNor
             return scene;
         }
         
+        public Graph GetGraph(Guid id) {
+            Graph g;
+            return scene.TryGetValue(id, out g) ? g : null;
+        }
+
+        public Graph[] GetGraph(Guid[] ids) {
+            return Array.ConvertAll(ids, GetGraph);
+        }
+
+        public void RemoveGraph(Guid id) {
+            Graph g = GetGraph(id);
+            if (g != null) RemoveGraph(g);
+        }
+
         public Graph GetGraph(int index) {
             return scene[index];
         }
@@ -1012,7 +1128,7 @@ namespace PelviNor
             for (int i = 0; i < sectionList.Count; i++) {
                 if (!(sectionList[i] is Vertex) && !(sectionList[i] is Edge)) {
                     Section section = (Section)sectionList[i];
-                    ArrayList elements = section.GetGraph();
+                    IList elements = section.GetGraph();
                     for (int j = 0; j < elements.Count; j++) {
                         if (elements[j] is Edge) {
                             Edge e = (Edge)elements[j];
@@ -1650,7 +1766,7 @@ namespace PelviNor
 			u.weight = 0.0;
 			u.predecessor = null;
 			vstack.Add(u);
-			ArrayList graph = sec.GetGraph();
+			IList graph = sec.GetGraph();
 			string prefix = "AutoLoc";
 			int locationNumber = 1;
 

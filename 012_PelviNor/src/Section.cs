@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Runtime.Serialization;
@@ -15,7 +16,7 @@ namespace PelviNor
 	public class Section: SceneElement, ISerializable, IDisposable
 	{
 		public byte[] source;
-		protected ArrayList graph;
+		protected GraphList graph;
 		protected bool fixed_length;
 		public int CreatedFromID = -1;  //Which Id was this section was created from.
 		private SectionType type;
@@ -65,9 +66,9 @@ namespace PelviNor
 							ArrayList edge = new ArrayList();
 							for(int i = 0; i<this.graph.Count; i++) {
 								if(this.graph[i]  is Edge)
-									edge.Add(((Graph)this.graph[i]).ID);
+									edge.Add(((Graph)this.graph[i]).Number);
 								else
-									vertex.Add(((Graph)this.graph[i]).ID);
+									vertex.Add(((Graph)this.graph[i]).Number);
 							}
 							this.vertexIDs =  new int[vertex.Count];
 							vertex.CopyTo(this.vertexIDs);
@@ -91,7 +92,7 @@ namespace PelviNor
 							{
 								((Graph) graph[i]).DataSaved = false;
 							}
-							graph = (ArrayList) Cloning.BinaryClone(graph);
+							graph = (GraphList) Cloning.BinaryClone(graph);
 						}
 					}
 
@@ -130,7 +131,7 @@ namespace PelviNor
 					// A count of 0 leaves the ID array null.
 					SaveGraphData = info.GetBoolean("saveGraph");
 					if(SaveGraphData)
-						graph = (ArrayList) info.GetValue("secGraph", typeof(ArrayList));
+						graph = new GraphList(((ArrayList) info.GetValue("secGraph", typeof(ArrayList))).Cast<Graph>());
 					else
 					{
 						i = info.GetInt32("secVertexCount");
@@ -197,7 +198,7 @@ namespace PelviNor
 		{
 
 			if(vertexIDs!=null || edgeIDs != null)
-				graph = new ArrayList();
+				graph = new GraphList();
 
 			Vertex vertex = null;
 			for(int j=0; vertexIDs!=null && j<vertexIDs.Length; j++) {
@@ -361,7 +362,7 @@ namespace PelviNor
 			return null;
 		}
 		
-		public ArrayList GetGraph()
+		public GraphList GetGraph()
 		{
 			return graph;
 		}
@@ -440,7 +441,7 @@ namespace PelviNor
 		/// </summary>
 		public void AddGraph(ArrayList graph)
 		{
-			ArrayList list = this.graph;
+			IList list = this.graph;
 			int n = graph.Count;
 			for(int i=0; i<n; i++)
 				list.Add(graph[i]);
@@ -449,7 +450,7 @@ namespace PelviNor
 
 		public void AddGraph(Graph[] graph)
 		{
-			ArrayList list = this.graph;
+			IList list = this.graph;
 			int n = graph.Length;
 			for(int i=0; i<n; i++)
 				list.Add(graph[i]);
@@ -574,15 +575,20 @@ namespace PelviNor
 			((SectionGraphics) GetDrawingGraphics()).SetGraphics(profile);
 		}
 		
-		public void SetGraph(ArrayList graph)
+		public void SetGraph(GraphList graph)
 		{
 			this.graph = graph;
 			Invalidate();
 		}
 		
+		public void SetGraph(ArrayList graph)
+		{
+			SetGraph(new GraphList(graph.Cast<Graph>()));
+		}
+		
 		public void SetGraph(Graph[] graph)
 		{
-			SetGraph(new ArrayList());
+			SetGraph(new GraphList());
 			AddGraph(graph);
 		}
 
@@ -655,7 +661,7 @@ namespace PelviNor
 			return equals(GetGraph(), section.GetGraph());
 		}
 
-		protected bool equals(ArrayList section)
+		protected bool equals(IList section)
 		{
 			return equals(GetGraph(), section);
 		}
@@ -664,7 +670,7 @@ namespace PelviNor
 		/// Set equality that ignores order, using open/close marks. Every path clears exactly the
 		/// marks it set, so no element stays marked afterwards.
 		/// </summary>
-		private bool equals(ArrayList section1, ArrayList section2)
+		private bool equals(IList section1, IList section2)
 		{
 			int n = section1.Count;
 			int m = section2.Count;
@@ -774,7 +780,7 @@ namespace PelviNor
 		public Edge Overlap(Section section)
 		{
 			int n = GetElementCount();
-			ArrayList list = section.GetGraph();
+			IList list = section.GetGraph();
 			for(int i=0; i<n; i++)
 			{
 				Graph u = GetElementAt(i);
@@ -838,7 +844,7 @@ namespace PelviNor
 			if(ordered.Count == graph.Count)
 			{
 				graph.Clear();
-				graph.AddRange(ordered);
+				graph.AddRange(ordered.Cast<Graph>());
 				return true;
 			}
 			else
@@ -912,7 +918,7 @@ namespace PelviNor
 
 		public Graph[] ToArray()
 		{
-			return (Graph[]) graph.ToArray(typeof(Graph));
+			return graph.ToArray();
 		}
 
 		/// <summary>
@@ -1190,7 +1196,7 @@ namespace PelviNor
 					{
 						SaveGraphData = reader.ReadBoolean();
 						if (SaveGraphData)
-							graph = reader.ReadArrayList();
+							graph = new GraphList(reader.ReadArrayList().Cast<Graph>());
 						else
 						{
 							int i;
@@ -1221,7 +1227,7 @@ namespace PelviNor
 					Disabled = flags[DisabledFlag];
 
 					if (SaveGraphData)
-						graph = reader.ReadArrayList();
+						graph = new GraphList(reader.ReadArrayList().Cast<Graph>());
 					else
 					{
 						int i;

@@ -95,7 +95,7 @@ namespace PelviNor {
 					// The scan stops once up_to_date turns false, so one dangling edge is enough
 					// to trigger revalidation.
 					for (int i = 0; i < sz && up_to_date; i++) {
-						ArrayList subsection_graph = ((Section)segments[i]).GetGraph();
+						IList subsection_graph = ((Section)segments[i]).GetGraph();
 						for (int j = 0; j < subsection_graph.Count; j++) {
 							if (subsection_graph[j] is Edge) {
 								Edge e = (Edge) subsection_graph[j];
@@ -125,7 +125,7 @@ namespace PelviNor {
 				int sz = segments.Count;
 				for (int i = 0; i < sz; i++) {
 					((Section)segments[i]).SetReferences(list);
-					ArrayList graph = ((Section)segments[i]).GetGraph();
+					IList graph = ((Section)segments[i]).GetGraph();
 					for (int j = 0; j < graph.Count; j++) {
 						Graph g = (Graph) graph[j];
 						if (g is Edge) {
@@ -232,7 +232,7 @@ namespace PelviNor {
 		/// cheaper for comparing in updateSegments.
 		/// </summary>
 		private ArrayList Segment(bool light) {
-			ArrayList edges = GetGraph();
+			IList edges = GetGraph();
 			ArrayList segments = new ArrayList();
 			if (edges == null || edges.Count == 0)
 				return segments;
@@ -338,7 +338,7 @@ namespace PelviNor {
 			if (IsSegmented()) {
 				int index = segments.IndexOf(subsection);
 				if (index >= 0) {
-					ArrayList graph = subsection.GetGraph();
+					IList graph = subsection.GetGraph();
 					int gcount = graph.Count;
 					if (subsection.Align()) {
 						ArrayList subset = new ArrayList();
@@ -376,7 +376,7 @@ namespace PelviNor {
 
 			if (s.Align()) {
 				int index = segments.IndexOf(s);
-				ArrayList graph = s.GetGraph();
+				IList graph = s.GetGraph();
 				int j = graph.IndexOf(v);
 
 				int gcount = graph.Count;

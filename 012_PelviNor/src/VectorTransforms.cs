@@ -53,6 +53,14 @@ namespace PelviNor
 		/// <param name="v1">The minuend.</param>
 		/// <param name="v2">The sub trahend</param>
 		/// <returns>v1-v2.</returns>
+		public double[] AddVectors(double[] v1, double[] v2) {
+			return Add(v1, v2);
+		}
+
+		public bool IsEven(int n) {
+			return n % 2 == 0;
+		}
+
 		public double[] Sub(double[] v1, double[] v2) {
 			double[] result = new double[3];
 			result[0] = v1[0] - v2[0];

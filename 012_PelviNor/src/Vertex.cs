@@ -354,7 +354,7 @@ namespace PelviNor
 			writer.WriteOptimized(connections.Count);
 			for (int i=0; i<connections.Count; i++)
 			{
-				writer.Write(((Edge)this.connections[i]).ID);
+				writer.Write(((Edge)this.connections[i]).Number);
 			}
 		}
 

@@ -436,18 +436,18 @@ namespace PelviNor
 		/// Elements of the model within the pick box round a window position, nearest first;
 		/// keyPoints picks vertices only, otherwise edges too.
 		/// </summary>
-		public Graph[] SelectGraphElements(int x, int y, bool keyPoints)
+		public Guid[] SelectGraphElements(int x, int y, bool keyPoints)
 		{
-			SortedList<double, Graph> hits = new SortedList<double, Graph>(new DuplicateKeys());
+			SortedList<double, Guid> hits = new SortedList<double, Guid>(new DuplicateKeys());
 			if (drawingModel != null)
 			{
-				foreach (object o in drawingModel.GetGraph())
+				foreach (KeyValuePair<Guid, Graph> o in drawingModel.GetGraph())
 				{
-					double d = Distance(o as Graph, x, y, keyPoints);
-					if (d >= 0) hits.Add(d, (Graph)o);
+					double d = Distance(o.Value, x, y, keyPoints);
+					if (d >= 0) hits.Add(d, o.Key);
 				}
 			}
-			Graph[] result = new Graph[hits.Count];
+			Guid[] result = new Guid[hits.Count];
 			hits.Values.CopyTo(result, 0);
 			return result;
 		}
