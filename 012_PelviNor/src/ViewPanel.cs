@@ -31,9 +31,9 @@ namespace PelviNor
 		public static bool IntersectionModeOn;
 		public static int BackgroundInt;
 		public static double[] GlobalViewOrigin = { 0, 0, 0 };
-		private static DisplayGraphics[] profileGraphics = new DisplayGraphics[0];
-		private static DisplayGraphics[] objectGraphics = new DisplayGraphics[0];
-		private static DisplayGraphics[] vehicleGraphics = new DisplayGraphics[0];
+		private static GraphicProfile[] profileGraphics = new GraphicProfile[0];
+		private static GraphicProfile[] objectGraphics = new GraphicProfile[0];
+		private static GraphicProfile[] vehicleGraphics = new GraphicProfile[0];
 
 		public event GetIntersectionPropertyDelegate GetIntersection;
 
@@ -590,22 +590,22 @@ namespace PelviNor
 			return Colour.ToRGBA(colour);
 		}
 
-		public static DisplayGraphics[] GetProfileGraphics()
+		public static GraphicProfile[] GetProfileGraphics()
 		{
 			return profileGraphics;
 		}
 
-		public static void SetProfileGraphics(DisplayGraphics[] profiles)
+		public static void SetProfileGraphics(GraphicProfile[] profiles)
 		{
 			profileGraphics = profiles;
 		}
 
-		public static void SetObjectGraphics(DisplayGraphics[] profiles)
+		public static void SetObjectGraphics(GraphicProfile[] profiles)
 		{
 			objectGraphics = profiles;
 		}
 
-		public static void SetVehicleGraphics(DisplayGraphics[] profiles)
+		public static void SetVehicleGraphics(GraphicProfile[] profiles)
 		{
 			vehicleGraphics = profiles;
 		}
@@ -615,7 +615,8 @@ namespace PelviNor
 		/// </summary>
 		public static DisplayGraphics GetGraphicsByIdFromProfiles(int id)
 		{
-			return (id >= 0 && id < profileGraphics.Length) ? profileGraphics[id] : null;
+			GraphicProfile profile = Array.Find(profileGraphics, p => p.id == id);
+			return profile != null && profile.graphics is SectionGraphics ? ((SectionGraphics)profile.graphics).GetGraphics() : null;
 		}
 
 		/// <summary>
