@@ -28,8 +28,18 @@ namespace SimDataStorage
         [EnumMember]
         ClientStopped,
         [EnumMember]
-        ClientError
-
+        ClientError,
+        [EnumMember]
+        Ready,
+        [EnumMember]
+        NoShiftStarted,
+        [EnumMember]
+        ClosingDownShift,
+        [EnumMember]
+        Busy,
+        Started = ClientStarted,
+        Paused = SimulationPaused,
+        Finished = ClientStopped
     }
 
     /// <summary>

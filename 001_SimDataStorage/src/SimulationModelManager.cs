@@ -31,7 +31,10 @@ namespace SimDataStorage
         {
             SingleSimulation,
             MultipleSimulations,
-            MultipleSimulationsWithPeriodicUpdates
+            MultipleSimulationsWithPeriodicUpdates,
+            OneSimulationOfSeveralModels = SingleSimulation,
+            SeveralSimulationsOfSeveralModels = MultipleSimulations,
+            CapableOfDistributed = MultipleSimulationsWithPeriodicUpdates
         };
 
         public enum StatisticCollectLevelEnum

@@ -1,0 +1,280 @@
+using System;
+using System.Collections;
+using System.IO;
+using SyvoLia.Baseclasses;
+
+namespace SimDataStorage
+{
+    [Serializable]
+    public class ResourcePoolInformationList : ArrayList
+    {
+        public override int Add(object value)
+        {
+            if (value is ResourcePoolInformation)
+            {
+                return base.Add(value);
+            }
+            return -1;
+        }
+
+        public ResourcePoolInformation FindPool(Guid guid)
+        {
+            int i = 0;
+            // Linear search for the first pool with a matching GUID; returns null when none
+            // matches.
+            while (i < base.Count && this[i].ResourcePoolGuid != guid)
+            {
+                i++;
+            }
+
+            if (i < base.Count)
+            {
+                return this[i];
+            }
+            return null;
+        }
+
+        public ResourcePoolInformation this[int index]
+        {
+            get
+            {
+                return (ResourcePoolInformation)base[index];
+            }
+        }
+
+        /// <summary>
+        /// Deep copy through a binary serialization round trip; on any failure the message is
+        /// written to the console and null is returned.
+        /// </summary>
+        public ResourcePoolInformationList Clone()
+        {
+            ResourcePoolInformationList list = null;
+            MemoryStream ms = null;
+            System.Runtime.Serialization.Formatters.Binary.BinaryFormatter format = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            try
+            {
+                // Create a memory stream
+                ms = new MemoryStream();
+
+                // Serialize the object
+                format.Serialize(ms, this);
+
+                // Rewind the stream
+                ms.Position = 0;
+
+                // Deserialize the object to a new object
+                list = (ResourcePoolInformationList)format.Deserialize(ms);
+
+                // Close the stream
+                ms.Close();
+
+                // Clear references
+                ms = null;
+                format = null;
+            }
+            catch (Exception e)
+            {
+                if (ms != null && ms.CanRead)
+                {
+                    ms.Close();
+                }
+                Console.WriteLine(e.Message);
+            }
+
+            return list;
+        }
+
+        public bool IsEqual(ResourcePoolInformationList obj2)
+        {
+            if (obj2 == null || this.Count != obj2.Count)
+            {
+                return false;
+            }
+            else
+            {
+                // Pools are matched by GUID, so order is ignored. Only this list is walked, so
+                // duplicate GUIDs can make unequal lists compare equal.
+                for (int i = 0; i < this.Count; i++)
+                {
+                    int k = 0;
+                    while (k < obj2.Count && !obj2[k].ResourcePoolGuid.Equals(this[i].ResourcePoolGuid))
+                    {
+                        k++;
+                    }
+                    if (k >= obj2.Count)
+                    {
+                        return false;
+                    }
+                    else if (!this[i].IsEqual(obj2[k]))
+                    {
+                        return false;
+                    }
+                }
+            }
+
+            return true;
+        }
+    }
+
+    [Serializable]
+    public class ResourcePoolInformation
+    {
+        public int Count;
+        public int Desired;
+        public Guid ResourcePoolGuid;
+        public int ID;
+
+        public ResourcePoolInformation(Guid resourcePoolGuid, int id, int count)
+        {
+            Count = count;
+            ResourcePoolGuid = resourcePoolGuid;
+            ID = id;
+        }
+
+        public bool IsEqual(ResourcePoolInformation obj2)
+        {
+            // All four fields must match, including Desired, which the constructor never sets and
+            // which therefore starts at 0.
+            if (this.Count == obj2.Count && this.Desired == obj2.Desired && this.ID == obj2.ID &&
+                this.ResourcePoolGuid.Equals(obj2.ResourcePoolGuid))
+            {
+                return true;
+            }
+            return false;
+        }
+    }
+
+    [Serializable]
+    public class GlobalBoulderInfo
+    {
+        public LocationEnum LocationType;
+        public int[] OreData;
+        public int[] WasteData;
+
+        public GlobalBoulderInfo(LocationEnum type)
+        {
+            this.LocationType = type;
+            this.OreData = new int[3];
+            this.WasteData = new int[3];
+        }
+
+    }
+
+    public class Cloning
+    {
+        /// <summary>
+        /// The stream and formatter are static fields, so calls running at the same time on
+        /// different threads would share them.
+        /// </summary>
+        private static Stream ms;
+        private static System.Runtime.Serialization.Formatters.Binary.BinaryFormatter format;
+        public static object BinaryClone(object obj)
+        {
+            using (new MemoryStream())
+            {
+                object list = null;
+                try
+                {
+                    // Create a memory stream
+                    ms = new MemoryStream();
+                    format = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                    // Serialize the object
+                    format.Serialize(ms, obj);
+
+                    // Rewind the stream
+                    ms.Position = 0;
+
+                    // Deserialize the object to a new object
+                    list = format.Deserialize(ms);
+
+                    // Close the stream
+                    ms.Close();
+
+                    // Clear references
+                    ms = null;
+                    format = null;
+                }
+                catch (Exception)
+                {
+                    if (ms != null && ms.CanRead)
+                    {
+                        ms.Close();
+                        ms = null;
+                    }
+                }
+                // Returns null when serialization fails, for example with a type not marked
+                // Serializable; the exception is swallowed.
+                return list;
+            }
+        }
+    }
+    /// <summary>
+    /// This class can contain information about cost and currency for an object
+    /// </summary>
+    [Serializable]
+    public class CostInformation : Framework.Serialization.IOwnedDataSerializableAndRecreatable
+    {
+        public object CostObject;
+
+        private string currency;
+        public string Currency
+        {
+            get
+            {
+                return this.currency;
+            }
+        }
+
+        public CostInformation()
+        {
+        }
+
+        public CostInformation(string currency, object costObject)
+        {
+            // A cost object is required, while currency may be null. A non-null currency is
+            // upper-cased, so "eur" is stored as "EUR".
+            if (costObject == null)
+            {
+                throw new Exception("The cost object cannot have its cost set to null!");
+            }
+
+            if (currency != null)
+            {
+                this.currency = currency.ToUpper();
+            }
+            this.CostObject = costObject;
+        }
+
+        #region IOwnedDataSerializableAndRecreatable Members
+
+        public virtual void SerializeOwnedData(Framework.Serialization.SerializationWriter writer, object context)
+        {
+            this.Serialize(writer, context);
+        }
+
+        public virtual void DeserializeOwnedData(Framework.Serialization.SerializationReader reader, object context)
+        {
+            this.Deserialize(reader, context);
+        }
+
+        private void Serialize(Framework.Serialization.SerializationWriter writer, object context)
+        {
+            short ver = 1;
+            writer.WriteOptimized(ver);
+
+            writer.WriteObject(this.CostObject);
+            writer.Write(this.currency);
+        }
+
+        private void Deserialize(Framework.Serialization.SerializationReader reader, object context)
+        {
+            // Only one layout exists, so the version number is read but not checked.
+            short ver = reader.ReadOptimizedInt16();
+
+            this.CostObject = reader.ReadObject();
+            this.currency = reader.ReadString();
+        }
+
+        #endregion
+    }
+}
