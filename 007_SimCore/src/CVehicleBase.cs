@@ -44,27 +44,18 @@ namespace SimCore
         public CVehicleBase(bool CreateSimThread)
             : base(CreateSimThread)
         {
-            m_ID = CUniqueID.Instance.GetID();
+            m_ID = Guid.NewGuid();
         }
 
         /// <summary>
         /// Constructor of vehicle with given ID, 
-        /// a new unique ID is assigned if id is negative.
+        /// a new unique ID is assigned if id is empty.
         /// </summary>
-        public CVehicleBase(bool CreateSimThread, int id)
+        public CVehicleBase(bool CreateSimThread, Guid id)
             : base(CreateSimThread)
         {
-            // A negative id means no ID was given, so a new one is drawn from CUniqueID. Otherwise
-            // the given id is kept and reported to SetMinID.
-            if (id < 0)
-            {
-                m_ID = CUniqueID.Instance.GetID();
-            }
-            else
-            {
-                m_ID = id;
-                CUniqueID.Instance.SetMinID(id);
-            }
+            // An empty id means no ID was given, so a new one is drawn. Otherwise the given id is kept.
+            m_ID = id == Guid.Empty ? Guid.NewGuid() : id;
         }
 
         //destructor is needed because in some cases when program
@@ -182,10 +173,7 @@ namespace SimCore
                 // instance.
                 MTBF.SetCallback(new CMTBF.MTBFDelegate(MTBFHandling));
             }
-            m_ID = info.GetInt32("baseVehID");
-            // A restored ID is reported to CUniqueID.SetMinID, just as an explicit ID is in the
-            // constructor.
-            CUniqueID.Instance.SetMinID(m_ID);
+            m_ID = (Guid)info.GetValue("baseVehID", typeof(Guid));
             m_Name = info.GetString("name");         
             MaxSpeed = info.GetDouble("maxspeed");
             m_Acceleration = info.GetDouble("acc");
@@ -610,17 +598,17 @@ namespace SimCore
         /// </summary>
         public void GenerateNewID()
         {
-            // A new ID is drawn from CUniqueID, replacing the current one.
-            m_ID = CUniqueID.Instance.GetID();
+            // A new ID is drawn, replacing the current one.
+            m_ID = Guid.NewGuid();
         }
 
         /// <summary> 
         /// Setting ID value from the import data.
         /// </summary>
         /// <param name="newID"> imported ID value</param>
-        public void SetID(int newID)
+        public void SetID(Guid newID)
         {
-            // The ID is set as given, without any SetMinID call, unlike the constructor.
+            // The ID is set as given.
             m_ID = newID;
         }
         #endregion
@@ -1195,7 +1183,7 @@ namespace SimCore
         /// <summary>
         /// ID of this vehicle.
         /// </summary>
-        public int ID
+        public Guid ID
         {
             get
             {
@@ -1522,7 +1510,7 @@ namespace SimCore
         /// <summary>
         /// ID of this vehicle in tunnel mine.
         /// </summary>
-        private int m_ID = -1;
+        private Guid m_ID;
         private bool disposed;
         #endregion
 

@@ -67,7 +67,7 @@ namespace SyvoLia.Baseclasses
         bool ShallClean;
 
         // == Initialization ==
-        public AdvancedBoltVehicle(bool CreateSimThread, int id) :
+        public AdvancedBoltVehicle(bool CreateSimThread, Guid id) :
 			base(CreateSimThread, id)
 		{
             PossibleActivities = new ActivityTypeEnum[] { ActivityTypeEnum.Bolting };

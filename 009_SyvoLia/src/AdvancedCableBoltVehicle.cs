@@ -50,7 +50,7 @@ namespace SyvoLia.Baseclasses
 		private const int BITCHANGE = 5;
 		private bool ShallClean = false;
 
-		public AdvancedCableBoltVehicle(bool CreateSimThread, int id) : base (CreateSimThread, id)
+		public AdvancedCableBoltVehicle(bool CreateSimThread, Guid id) : base (CreateSimThread, id)
 		{
 			PossibleActivities = new ActivityTypeEnum[] {ActivityTypeEnum.Cablebolting};
 			MustHaveActivityTimes = false;

@@ -70,7 +70,7 @@ namespace SyvoLia.Baseclasses {
 
 
 		/// <since>1.7</since>
-		public AdvancedDrillrigVehicle(bool CreateSimThread, int id)
+		public AdvancedDrillrigVehicle(bool CreateSimThread, Guid id)
 			: base(CreateSimThread, id) {
 				// By default, both advanced drilling and grouting activities can be performed
 				this.PossibleActivities = new ActivityTypeEnum[] {ActivityTypeEnum.Drilling, ActivityTypeEnum.Grouting};

@@ -16,7 +16,7 @@ namespace SyvoLia.Baseclasses
 		private const int RODCOUPLING=4;
 		private const int RODUNCOUPLING=5;
 		
-		public AdvancedLongHoleVehicle(bool CreateSimThread, int id) : base(CreateSimThread, id)
+		public AdvancedLongHoleVehicle(bool CreateSimThread, Guid id) : base(CreateSimThread, id)
 		{
 			PossibleActivities = new ActivityTypeEnum[]{ActivityTypeEnum.LongHoleDrilling};
 			MustHaveActivityTimes=false;

@@ -19,7 +19,7 @@ namespace SyvoLia.Baseclasses
         public DistributionInfoList MeshActivityTimes;
         public SyvoLia.Baseclasses.ActivityFeaturesEnum ActivityFeatures = SyvoLia.Baseclasses.ActivityFeaturesEnum.All;
 
-        public BoltVehicle(bool CreateSimThread, int id)
+        public BoltVehicle(bool CreateSimThread, Guid id)
             : base(CreateSimThread, id)
         {
             PossibleActivities = new ActivityTypeEnum[2] { ActivityTypeEnum.Bolting, ActivityTypeEnum.Meshing };

@@ -9,7 +9,7 @@ namespace SyvoLia.Baseclasses
     [Serializable]
     public class CableBoltVehicle : MineVehicle, ISerializable
     {
-        public CableBoltVehicle(bool CreateSimThread, int id)
+        public CableBoltVehicle(bool CreateSimThread, Guid id)
             : base(CreateSimThread, id)
         {
             PossibleActivities = new ActivityTypeEnum[1] { ActivityTypeEnum.Cablebolting };

@@ -52,7 +52,7 @@ namespace SyvoLia.Baseclasses
 
 		#endregion Private variables
 
-		public ConcreteVehicle( bool CreateSimThread, int id )
+		public ConcreteVehicle( bool CreateSimThread, Guid id )
 			: base( CreateSimThread, id )
 		{
 			PossibleActivities = new ActivityTypeEnum[] { ActivityTypeEnum.Shotcreting };

@@ -43,7 +43,7 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         /// <param name="CreateSimThread">Shall an actual Simulation process be created</param>
         /// <param name="id">The id of the object</param>
-        public ContinuousMinerVehicle(bool CreateSimThread, int id)
+        public ContinuousMinerVehicle(bool CreateSimThread, Guid id)
             : base(CreateSimThread, id)
         {
             PossibleActivities = new ActivityTypeEnum[]

@@ -33,7 +33,7 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         /// <param name="CreateSimThread">Indicates whether this vehicle shall create a simulation thread.</param>
         /// <param name="id">The id the vehicle shall have.</param>
-        public DrillrigVehicle(bool CreateSimThread, int id)
+        public DrillrigVehicle(bool CreateSimThread, Guid id)
             : base(CreateSimThread, id)
         {
             // Drilling, Bolting and Grouting are the only activities this rig accepts when no

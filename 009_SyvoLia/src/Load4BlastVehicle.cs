@@ -23,7 +23,7 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         /// <param name="CreateSimThread">Indicates whether this vehicle shall create a simulation thread.</param>
         /// <param name="id">The id the vehicle shall have.</param>
-        public Load4BlastVehicle(bool CreateSimThread, int id)
+        public Load4BlastVehicle(bool CreateSimThread, Guid id)
             : base(CreateSimThread, id)
         {
             PossibleActivities = new ActivityTypeEnum[] { ActivityTypeEnum.LoadingBlast };

@@ -45,7 +45,7 @@ namespace SyvoLia.Baseclasses
         MineLocation VehicleDecidedDestination = null;
         #endregion
 
-        public LoaderVehicle(bool CreateSimThread, int id)
+        public LoaderVehicle(bool CreateSimThread, Guid id)
         :base(CreateSimThread, id)
         {
             PossibleActivities = new ActivityTypeEnum[3] { 

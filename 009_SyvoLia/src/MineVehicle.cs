@@ -754,7 +754,7 @@ namespace SyvoLia.Baseclasses
 		/// </summary>
 		/// <param name="CreateSimThread">Specifies if the thread should be added to the simulation browser thread list.</param>
 		/// <param name="id">Must be initialized with an unique id.</param>
-		public MineVehicle(bool CreateSimThread, int id) : base(CreateSimThread, id)
+		public MineVehicle(bool CreateSimThread, Guid id) : base(CreateSimThread, id)
 		{
 			PossibleActivities = new ActivityTypeEnum[]{ActivityTypeEnum.Other, ActivityTypeEnum.User};
 		}

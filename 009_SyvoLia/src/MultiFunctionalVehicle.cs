@@ -31,7 +31,7 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         /// <param name="CreateSimThread">If to create a silmula thread for the process</param>
         /// <param name="id">The ID of the class</param>
-        public MultiFunctionalVehicle(bool CreateSimThread, int id)
+        public MultiFunctionalVehicle(bool CreateSimThread, Guid id)
             : base(CreateSimThread, id)
         {
             // Empty setting -> set per function separatedly on creation phase!

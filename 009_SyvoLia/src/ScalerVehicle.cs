@@ -11,7 +11,7 @@ namespace SyvoLia.Baseclasses
     {
         public DistributionInfoList FaceScalingActivityTimes;
 
-        public ScalerVehicle(bool CreateSimThread, int id)
+        public ScalerVehicle(bool CreateSimThread, Guid id)
             : base(CreateSimThread, id)
         {
             PossibleActivities = new ActivityTypeEnum[2] { ActivityTypeEnum.Scaling, ActivityTypeEnum.FaceScaling};

@@ -18,7 +18,7 @@ namespace SyvoLia.Baseclasses
 		/// The sprayer can only do shotcreting, and it always needs a concrete truck working with
 		/// it.
 		/// </summary>
-		public ShotcreteVehicle( bool CreateSimThread, int id )
+		public ShotcreteVehicle( bool CreateSimThread, Guid id )
 			: base( CreateSimThread, id )
 		{
 			PossibleActivities = new ActivityTypeEnum[] { ActivityTypeEnum.Shotcreting };

@@ -47,7 +47,7 @@ namespace SyvoLia.Baseclasses
 		/// </summary>
 		/// <param name="CreateSimThread"></param>
 		/// <param name="id"></param>
-		public TrainVehicle(bool CreateSimThread, int id): base(CreateSimThread, id)
+		public TrainVehicle(bool CreateSimThread, Guid id): base(CreateSimThread, id)
 		{
 			PossibleActivities	= new ActivityTypeEnum[1] {ActivityTypeEnum.LoadingTransport};
 			MasterVehicle		= ObjectTypeEnum.Slave;

@@ -82,7 +82,7 @@ namespace SyvoLia.Baseclasses
 		/// </summary>
 		/// <param name="CreateSimThread">If a thread should be created for the vehicle.</param>
 		/// <param name="id">The id of the vehicle, unique for this vehicle type.</param>
-		public TruckVehicle(bool CreateSimThread, int id) : base(CreateSimThread,id)
+		public TruckVehicle(bool CreateSimThread, Guid id) : base(CreateSimThread,id)
 		{
 			// Both activities are set again after deserialization, since the constructor chain
 			// does not run the other constructor.

@@ -63,7 +63,7 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         /// <param name="CreateSimThread">If to create a silmula thread for the process</param>
         /// <param name="id">The ID of the class</param>
-        public WaterVehicle(bool CreateSimThread, int id)
+        public WaterVehicle(bool CreateSimThread, Guid id)
             : base(CreateSimThread, id)
         {
             // Default setting, defines the activities the vehicle can perform.
