@@ -2084,7 +2084,7 @@ namespace SyvoLia.Baseclasses
 
         public MineLocation destLoc { get; set; }
 
-        public LTStatisticSettings LTSettings
+        public override LTStatisticSettings LTSettings
         {
             get
             {

@@ -532,6 +532,70 @@ namespace SyvoLia.Baseclasses
 		/// Do not start work before this simlution time occur.
 		/// </summary>
 		public int DoNotStartWorkBefore = 0;
+		/// <summary>
+		/// Where and how the vehicle starts when the run starts, null for a plain start.
+		/// </summary>
+		public VehicleStartSettings StartSettings;
+		/// <summary>
+		/// Short stops of the vehicle, null if not used.
+		/// </summary>
+		public Availability MicroAvailability;
+		/// <summary>
+		/// The preventive maintenance schedules of the vehicle, null for none.
+		/// </summary>
+		public PMScheduleMulti PMscheduleData;
+		/// <summary>
+		/// What the vehicle consumes per work hour, null if not collected.
+		/// </summary>
+		public ConsumablesValues Consumables;
+		/// <summary>
+		/// When the vehicle works autonomously; used if <see cref="IsAutonomousEnabled"/>.
+		/// </summary>
+		public AutomationInfo AutomationSettings = new AutomationInfo();
+		/// <summary>
+		/// Whether the vehicle may work autonomously.
+		/// </summary>
+		public bool IsAutonomousEnabled = false;
+		/// <summary>
+		/// The user-defined activities the vehicle may perform, null if none is specified.
+		/// </summary>
+		public List<ActivityInfoForUserActivity> UserDefinedActivities;
+		/// <summary>
+		/// Whether all user-defined activities are allowed when <see cref="UserDefinedActivities"/> is null.
+		/// </summary>
+		public bool AllowAllUserDefinedActivtitiesIfNoneIsSpecified = true;
+		/// <summary>
+		/// Whether busy and travel time is also added to the section the vehicle is in.
+		/// </summary>
+		public bool CollectSpentTimeStatisticsPerSection = false;
+		/// <summary>
+		/// Travelled meters per report period.
+		/// </summary>
+		public List<ValueInfo> StatisticPeriodicTravelledDistance;
+		/// <summary>
+		/// Breakdowns per report period.
+		/// </summary>
+		public List<InfoList> StatisticsPeriodicBrokenInfo;
+		/// <summary>
+		/// Work time per location and report period.
+		/// </summary>
+		public WorkAtLocationStatisticsList StatisticsPeriodicWorkTimeAtLocations;
+		/// <summary>
+		/// Work time per section and report period.
+		/// </summary>
+		public WorkAtLocationStatisticsList StatisticsPeriodicWorkTimeAtSections;
+		/// <summary>
+		/// Time per state and report period.
+		/// </summary>
+		public TimeStatisticsInfoList StatisticsTimePerTimeTypePerPeriod = new TimeStatisticsInfoList();
+		/// <summary>
+		/// Time per sub-state and report period.
+		/// </summary>
+		public TimeStatisticsInfoList StatisticsSubTimePerTimeTypePerPeriod = new TimeStatisticsInfoList();
+		/// <summary>
+		/// The sequence of states of the vehicle, collected if the settings ask for it.
+		/// </summary>
+		public VehicleStatisticStateInfoList StatisticsVehicleStates = new VehicleStatisticStateInfoList();
 
 		/// <summary>
 		/// Order list of the vehicle when waiting at a location for the vehicle to finish its current work.
@@ -3681,6 +3745,78 @@ namespace SyvoLia.Baseclasses
 		/// <summary>
 		/// Gets <see cref="m_CurrentLocation"/>.
 		/// </summary>
+		/// <summary>
+		/// The failures of the vehicle; the same collection as <see cref="MTBFCollection"/>.
+		/// </summary>
+		public Availability MechanicalAvailability
+		{
+			get{return m_MTBFCollection;}
+			set{m_MTBFCollection = value;}
+		}
+
+		/// <summary>
+		/// The general availability changes of the vehicle; the same as <see cref="AdvancedGeneralAvailability"/>.
+		/// </summary>
+		public GeneralAvailabilityChanger AdvancedGeneralAvailabilityData
+		{
+			get{return AdvancedGeneralAvailability;}
+			set{AdvancedGeneralAvailability = value;}
+		}
+
+		/// <summary>
+		/// The performance changes over time; the same as <see cref="TimePerformance"/>.
+		/// </summary>
+		public ChangeList TimePerformanceData
+		{
+			get{return TimePerformance;}
+			set{TimePerformance = value;}
+		}
+
+		/// <summary>
+		/// The work time schedule; the same as <see cref="WorkTimeSchedule"/>.
+		/// </summary>
+		public TimeSchedule WorktimeSchedule
+		{
+			get{return WorkTimeSchedule;}
+			set{WorkTimeSchedule = value;}
+		}
+
+		/// <summary>
+		/// Extra time taken when an activity starts; the same as <see cref="CurrentActivityExtraTime"/>.
+		/// </summary>
+		public int StartActivityExtraTime
+		{
+			get{return CurrentActivityExtraTime;}
+			set{CurrentActivityExtraTime = value;}
+		}
+
+		/// <summary>
+		/// Loading and transport statistics settings; vehicles that collect them override it.
+		/// </summary>
+		public virtual LTStatisticSettings LTSettings
+		{
+			get{return null;}
+			set{}
+		}
+
+		/// <summary>
+		/// The mobilization time in seconds of the given type, 0 if none is set.
+		/// </summary>
+		public int GetMobilizationTime(MobilizeEnum mobType)
+		{
+			return (int)mobType >= 0 && (int)mobType < MobilizationTimes.Length ? MobilizationTimes[(int)mobType] : 0;
+		}
+
+		/// <summary>
+		/// Sets the mobilization time in seconds of the given type.
+		/// </summary>
+		public void SetMobilizationTime(MobilizeEnum mobType, int time)
+		{
+			if ((int)mobType >= MobilizationTimes.Length)
+				Array.Resize(ref MobilizationTimes, (int)mobType + 1);
+			MobilizationTimes[(int)mobType] = time;
+		}
+
 		public BaseLocation CurrentLocation{get{return m_CurrentLocation;}}
 
 		/// <summary>

@@ -1301,7 +1301,7 @@ namespace SyvoLia.Baseclasses
 		}
 
 		#region	Properties
-		public LTStatisticSettings LTSettings
+		public override LTStatisticSettings LTSettings
 		{
 			get
 			{

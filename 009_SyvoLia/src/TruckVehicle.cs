@@ -1578,7 +1578,7 @@ namespace SyvoLia.Baseclasses
 			}
 		}
 
-		public LTStatisticSettings LTSettings
+		public override LTStatisticSettings LTSettings
 		{
 			get
 			{

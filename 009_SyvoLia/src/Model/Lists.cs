@@ -47,7 +47,7 @@ namespace SyvoLia.Baseclasses
     /// What a vehicle resumes with when a run starts from a saved state.
     /// </summary>
     [Serializable]
-    public class VehicleStartSettings
+    public partial class VehicleStartSettings
     {
         public double TimeForRepair;
     }
