@@ -18,6 +18,10 @@ namespace SyvoLia.Baseclasses
         public DistributionInfoList BoltActivityTimes;
         public DistributionInfoList MeshActivityTimes;
         public SyvoLia.Baseclasses.ActivityFeaturesEnum ActivityFeatures = SyvoLia.Baseclasses.ActivityFeaturesEnum.All;
+        /// <summary>
+        /// What the bolting itself covers: bore hole and bolt, bolt only or bore hole only.
+        /// </summary>
+        public SyvoLia.Baseclasses.ActivityFeaturesEnum BoltFeatures = SyvoLia.Baseclasses.ActivityFeaturesEnum.BoltBoreHole;
 
         public BoltVehicle(bool CreateSimThread, Guid id)
             : base(CreateSimThread, id)

@@ -38,6 +38,22 @@ namespace SyvoLia.Baseclasses
 
         private double lengthPerTurn = 1.0;
         private int transportAlternative = -1;
+        /// <summary>
+        /// Rock the miner holds in its own buffer before it must load onto a truck, in kilos.
+        /// </summary>
+        public int BufferCapacityInKilos;
+        /// <summary>
+        /// Longest length cut in one go, in meters; no limit by default.
+        /// </summary>
+        public double MaxCutLengthInMeters = double.MaxValue;
+        /// <summary>
+        /// Whether the miner finishes the face before it leaves for other work.
+        /// </summary>
+        public bool WorkUntilCompleted;
+        /// <summary>
+        /// How exactly the truck loading is followed while cutting; the same for all miners.
+        /// </summary>
+        public static WorkSimplificationLevelForCMEnum CutLengthSimplifyLevel = WorkSimplificationLevelForCMEnum.Exact;
 
         /// <summary>Constructor used when the object shall be created as a real process
         /// </summary>

@@ -888,7 +888,7 @@ namespace SyvoLia.Baseclasses
             return load2Vehicle;
         }
 
-        double[,] Speeds = new double[GradeLimits.Length, 2];
+        internal double[,] Speeds = new double[GradeLimits.Length, 2];
 
         public double[,] GetSpeeds()
         {

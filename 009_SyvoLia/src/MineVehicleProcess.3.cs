@@ -74,7 +74,7 @@ namespace SyvoLia.Baseclasses
         /// Undefined, or NotAvailable when non-availability is pending and the vehicle does not
         /// hold the lock on its work location.
         /// </summary>
-        public ObjectStateEnum GetNextState(bool RemoveFromList)
+        public ObjectStateEnum GetNextState(bool RemoveFromList = false)
         {
             ObjectStateEnum st = ObjectStateEnum.Undefined;
             int index = -1;

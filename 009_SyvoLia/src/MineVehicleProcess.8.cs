@@ -85,7 +85,7 @@ namespace SyvoLia.Baseclasses
         /// Keeps at most one pending 3D event per event kind for this vehicle. A repeated call
         /// overwrites the data and IDs of the existing event instead of queueing another.
         /// </summary>
-        internal void Add3DEvent(SimEvent.SimEventEnum Event, double data, Guid id2, Guid id3)
+        internal void Add3DEvent(SimEvent.SimEventEnum Event, double data, Guid id2 = default(Guid), Guid id3 = default(Guid))
         {
             if (Simulator.Instance.Does3DEngineExist)
             {
@@ -252,7 +252,7 @@ namespace SyvoLia.Baseclasses
         }
 
         // checkPM is set false if a vehicle stops at a repair location
-        internal bool ShallBreak(bool checkPM)
+        internal bool ShallBreak(bool checkPM = false)
         {
             // The parameter is always overwritten, so a waiting maintenance state always triggers
             // a break.

@@ -28,7 +28,7 @@ namespace SyvoLia.Baseclasses
     
 		public static double[] GradeLimits = new double[] {0.0d, 2.0d, 4.0d, 8.0d, 12.0d, 14.0d, 16.0d, 18.0d, 20.0d, 25.0d};
 		// Speeds are given in meters per second.
-		private double[,] Speeds = new double[GradeLimits.Length, 2];
+		internal double[,] Speeds = new double[GradeLimits.Length, 2];
 
 		private double[]	CurrentLoadedAmount = new double[3];
 		public System.Collections.Generic.List<double[]> StatisticsLoadedAmount = new System.Collections.Generic.List<double[]>();
