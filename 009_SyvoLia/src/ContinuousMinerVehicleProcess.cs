@@ -1220,7 +1220,7 @@ namespace SyvoLia.Baseclasses
                         {
                             // The turnaround hold comes before the choice to forget the location,
                             // so that trucks get a chance to arrive.
-                            Hold(Simulator.Instance.Settings.TurnAroundTime);
+                            Hold(GeneralSettings.TurnAroundTime);
                             if (actStat.SlaveVehiclesNeeded == 0)
                             {
                                 ForgetWorkLocation = true;

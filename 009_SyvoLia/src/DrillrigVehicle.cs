@@ -23,6 +23,11 @@ namespace SyvoLia.Baseclasses
         public DistributionInfoList GroutingActivityTimes;
 
         /// <summary>
+        /// The length drilled per round, in meters.
+        /// </summary>
+        public DistributionInfo AdvanceLength = new DistributionInfo(DistributionInfo.DistributionEnum.Constant);
+
+        /// <summary>
         /// Boom length in metres, the most one drilling step can advance; the setter keeps it above
         /// zero.
         /// </summary>

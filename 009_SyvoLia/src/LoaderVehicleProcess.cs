@@ -246,7 +246,7 @@ namespace SyvoLia.Baseclasses
                                                     var truck = (VehicleLocks.HasLocks ? VehicleLocks[0] : null);
 
                                                     Load(this.LoadingTransportStatus.TransportAlternative, false, CurrentWorkTimeInfo, ref truck);
-                                                    this.Hold(Simulator.Instance.Settings.TurnAroundTime);
+                                                    this.Hold(GeneralSettings.TurnAroundTime);
 
                                                     // Start the dump cycle
                                                     while (this.CurrentLoad.Amount > 0)
@@ -257,7 +257,7 @@ namespace SyvoLia.Baseclasses
                                                         if (WorkLocation.Loc.Invalid == false)
                                                         {
 
-                                                            this.Hold(Simulator.Instance.Settings.TurnAroundTime);
+                                                            this.Hold(GeneralSettings.TurnAroundTime);
                                                         }
                                                     }
 
@@ -886,7 +886,7 @@ namespace SyvoLia.Baseclasses
             // Each bucket costs one load time and one dump-to-truck time plus two turnarounds. For
             // example, 40 against a box of 14 needs 3 cycles, so 3 × (load + dump) + 6 × the
             // turnaround time.
-            tmpTime = (cycles * tmpTime) + Simulator.Instance.Settings.TurnAroundTime * 2 * cycles;
+            tmpTime = (cycles * tmpTime) + GeneralSettings.TurnAroundTime * 2 * cycles;
 
             return tmpTime;
         }
@@ -2164,7 +2164,7 @@ namespace SyvoLia.Baseclasses
                 transportTime += di.MainValue;
             }
 
-            transportTime += Simulator.Instance.Settings.TurnAroundTime * 2;
+            transportTime += GeneralSettings.TurnAroundTime * 2;
 
             // Tons per hour
             return tonsShovel / (transportTime / 3600.0);
@@ -2264,11 +2264,11 @@ namespace SyvoLia.Baseclasses
                                 BaseLocation destination = GetLocationWhereDump(locInfo);
                                 if (destination != locInfo.Loc)
                                 {
-                                    wti.WorkPartTimes.Add(GetTravelTime(locInfo.Loc, destination) + Simulator.Instance.Settings.TurnAroundTime);
+                                    wti.WorkPartTimes.Add(GetTravelTime(locInfo.Loc, destination) + GeneralSettings.TurnAroundTime);
                                 }
                                 else
                                 {
-                                    wti.WorkPartTimes.Add(Simulator.Instance.Settings.TurnAroundTime);
+                                    wti.WorkPartTimes.Add(GeneralSettings.TurnAroundTime);
                                 }
 
                                 // Next part will hold the dump time

@@ -2602,7 +2602,7 @@ namespace SyvoLia.Baseclasses
 					}
 					// The loop ends only on termination or at the end date, and even then the
 					// current work normally finishes first.
-					if (terminated() == false && EndDateReachedAlready == false)
+					if (Terminated == false && EndDateReachedAlready == false)
 					{
 						continue; //Go back to the begining and continue
 					}
@@ -4412,7 +4412,7 @@ namespace SyvoLia.Baseclasses
 			m_NextLocation = startLoc;
 			if (CurrentShift != null)
 			{
-				if (CurrentShift.terminated())
+				if (CurrentShift.Terminated)
 					CurrentShift.UnTerminate();
 				CurrentShift.Activate();
 			}

@@ -399,7 +399,7 @@ namespace SyvoLia.Baseclasses {
 
                                         switch (currentSection.MeetingModeForVehicles) {
                                             case MeetingModeEnum.WaitJust:
-                                                base.Hold(Simulator.Instance.Settings.MeetingTime * objectsTravellingTowardsLoc.Count);
+                                                base.Hold(GeneralSettings.MeetingTime * objectsTravellingTowardsLoc.Count);
                                                 break;
 
                                             case MeetingModeEnum.WaitAtA_Location:
@@ -409,7 +409,7 @@ namespace SyvoLia.Baseclasses {
                                                     this.currentLocation.WaitingVehicles.Remove(this);
                                                     objectsTravellingTowardsLoc = fromLocation.GetObjectsTravelTowardsThis(currentSection.ID);
                                                 }
-                                                base.Hold(Simulator.Instance.Settings.MeetingTime);
+                                                base.Hold(GeneralSettings.MeetingTime);
                                                 break;
 
                                             default:

@@ -213,7 +213,7 @@ namespace SyvoLia.Baseclasses
                                     }
                                 }
                             }
-                            Hold(Simulator.Instance.Settings.TurnAroundTime);
+                            Hold(GeneralSettings.TurnAroundTime);
                         }
                         else
                         {
@@ -305,7 +305,7 @@ namespace SyvoLia.Baseclasses
                                 }
                             }
                             //hold after loading has ended
-                            Hold(Simulator.Instance.Settings.TurnAroundTime);
+                            Hold(GeneralSettings.TurnAroundTime);
                             if (Spot >= 0)
                             {
                                 // The spot is released only after the turnaround hold, so it stays
@@ -676,7 +676,7 @@ namespace SyvoLia.Baseclasses
                     DecreaseReserved2Recieve(ReservedRockType, ReservedAmountAtDest);
             }
             RunTurns++;
-            Hold(Simulator.Instance.Settings.TurnAroundTime);
+            Hold(GeneralSettings.TurnAroundTime);
         }
 
         private void Dump2Location(MineLocation loc)

@@ -318,14 +318,14 @@ namespace SyvoLia.Baseclasses
                                     VehicleLocks.UnlockAllVehicles();
                                 }
 
-                                Hold(Simulator.Instance.Settings.TurnAroundTime);
+                                Hold(GeneralSettings.TurnAroundTime);
                             }
                             else if (moveToLoc.LocationData.LocationLoadingParameters != null)
                             {
                                 if (workLocation.Loc.TransportDestination != null)
                                 {
                                     Load(moveToLoc, -1, this.LastActivityDone.ActivityStatus, false);
-                                    Hold(Simulator.Instance.Settings.TurnAroundTime);
+                                    Hold(GeneralSettings.TurnAroundTime);
                                 }
                             }
                             else
@@ -364,7 +364,7 @@ namespace SyvoLia.Baseclasses
                                     }
                                 }
 
-                                Hold(Simulator.Instance.Settings.TurnAroundTime);
+                                Hold(GeneralSettings.TurnAroundTime);
 
                                 // The spot is only released after the turnaround hold, so the next
                                 // truck cannot take it while this one is still manoeuvring.
@@ -580,7 +580,7 @@ namespace SyvoLia.Baseclasses
                 this.currentLocation = oldLoc;  // Set the location back again so that actual times are still executed seriously
 
                 // One turnaround at the loading end and one at the dump end.
-                travelTime += Simulator.Instance.Settings.TurnAroundTime * 2;
+                travelTime += GeneralSettings.TurnAroundTime * 2;
             }
 
             return travelTime;
@@ -841,7 +841,7 @@ namespace SyvoLia.Baseclasses
             // it actually arrives.
             double distToShovel = this.Travel( this.LoadingTransportStatus.DestinationLocationForLoadingAndTransport, null, true ).TravelTime;
             Simulator.Instance.TruckManager.VehicleModeChanged( this, VehicleModeEnum.ToBeFree,
-                                                                distToShovel + Simulator.Instance.Settings.TurnAroundTime );
+                                                                distToShovel + GeneralSettings.TurnAroundTime );
             double totalTravelledDist = this.Travel( this.LoadingTransportStatus.DestinationLocationForLoadingAndTransport, null, false ).TravelDistance;
 
             WorkPhase = WorkPhaseEnum.Dumping;
@@ -864,7 +864,7 @@ namespace SyvoLia.Baseclasses
                 ReservedAmountAtDest -= LoadingTransportStatus.DestinationLocationForLoadingAndTransport.DecreaseReserved2Recieve( ReservedRockType, ReservedAmountAtDest );
             }
 
-            this.Hold(Simulator.Instance.Settings.TurnAroundTime);
+            this.Hold(GeneralSettings.TurnAroundTime);
         }
 
         private void Dump2Location(MineLocation loc)
@@ -1061,7 +1061,7 @@ namespace SyvoLia.Baseclasses
                                         workInfo.WorkPartTimes[0] += locInfo.Loc.ExtraLoadingTimeInSeconds;
 
                                         MineLocation shuffleLoc = locInfo.Loc.CurrentActivityStatus.GetTransportLoc();
-                                        workInfo.WorkPartTimes.Add( GetTravelAndDumpTime( locInfo.Loc, shuffleLoc ) + Simulator.Instance.Settings.TurnAroundTime );
+                                        workInfo.WorkPartTimes.Add( GetTravelAndDumpTime( locInfo.Loc, shuffleLoc ) + GeneralSettings.TurnAroundTime );
                                     }
                                     workTime = workInfo.TotalTime;
                                     extraInfo = workInfo;
