@@ -31,9 +31,9 @@ namespace PelviNor
 		public static bool IntersectionModeOn;
 		public static int BackgroundInt;
 		public static double[] GlobalViewOrigin = { 0, 0, 0 };
-		private static DisplayGraphics[] profileGraphics = new DisplayGraphics[0];
-		private static DisplayGraphics[] objectGraphics = new DisplayGraphics[0];
-		private static DisplayGraphics[] vehicleGraphics = new DisplayGraphics[0];
+		private static GraphicProfile[] profileGraphics = new GraphicProfile[0];
+		private static GraphicProfile[] objectGraphics = new GraphicProfile[0];
+		private static GraphicProfile[] vehicleGraphics = new GraphicProfile[0];
 
 		public event GetIntersectionPropertyDelegate GetIntersection;
 
@@ -436,18 +436,18 @@ namespace PelviNor
 		/// Elements of the model within the pick box round a window position, nearest first;
 		/// keyPoints picks vertices only, otherwise edges too.
 		/// </summary>
-		public Graph[] SelectGraphElements(int x, int y, bool keyPoints)
+		public Guid[] SelectGraphElements(int x, int y, bool keyPoints)
 		{
-			SortedList<double, Graph> hits = new SortedList<double, Graph>(new DuplicateKeys());
+			SortedList<double, Guid> hits = new SortedList<double, Guid>(new DuplicateKeys());
 			if (drawingModel != null)
 			{
-				foreach (object o in drawingModel.GetGraph())
+				foreach (KeyValuePair<Guid, Graph> o in drawingModel.GetGraph())
 				{
-					double d = Distance(o as Graph, x, y, keyPoints);
-					if (d >= 0) hits.Add(d, (Graph)o);
+					double d = Distance(o.Value, x, y, keyPoints);
+					if (d >= 0) hits.Add(d, o.Key);
 				}
 			}
-			Graph[] result = new Graph[hits.Count];
+			Guid[] result = new Guid[hits.Count];
 			hits.Values.CopyTo(result, 0);
 			return result;
 		}
@@ -590,22 +590,22 @@ namespace PelviNor
 			return Colour.ToRGBA(colour);
 		}
 
-		public static DisplayGraphics[] GetProfileGraphics()
+		public static GraphicProfile[] GetProfileGraphics()
 		{
 			return profileGraphics;
 		}
 
-		public static void SetProfileGraphics(DisplayGraphics[] profiles)
+		public static void SetProfileGraphics(GraphicProfile[] profiles)
 		{
 			profileGraphics = profiles;
 		}
 
-		public static void SetObjectGraphics(DisplayGraphics[] profiles)
+		public static void SetObjectGraphics(GraphicProfile[] profiles)
 		{
 			objectGraphics = profiles;
 		}
 
-		public static void SetVehicleGraphics(DisplayGraphics[] profiles)
+		public static void SetVehicleGraphics(GraphicProfile[] profiles)
 		{
 			vehicleGraphics = profiles;
 		}
@@ -615,7 +615,8 @@ namespace PelviNor
 		/// </summary>
 		public static DisplayGraphics GetGraphicsByIdFromProfiles(int id)
 		{
-			return (id >= 0 && id < profileGraphics.Length) ? profileGraphics[id] : null;
+			GraphicProfile profile = Array.Find(profileGraphics, p => p.id == id);
+			return profile != null && profile.graphics is SectionGraphics ? ((SectionGraphics)profile.graphics).GetGraphics() : null;
 		}
 
 		/// <summary>
