@@ -45,7 +45,7 @@ namespace SyvoLia.Baseclasses
         MineLocation VehicleDecidedDestination = null;
         #endregion
 
-        public LoaderVehicle(bool CreateSimThread, int id)
+        public LoaderVehicle(bool CreateSimThread, Guid id)
         :base(CreateSimThread, id)
         {
             PossibleActivities = new ActivityTypeEnum[3] { 
@@ -888,7 +888,7 @@ namespace SyvoLia.Baseclasses
             return load2Vehicle;
         }
 
-        double[,] Speeds = new double[GradeLimits.Length, 2];
+        internal double[,] Speeds = new double[GradeLimits.Length, 2];
 
         public double[,] GetSpeeds()
         {
@@ -2084,7 +2084,7 @@ namespace SyvoLia.Baseclasses
 
         public MineLocation destLoc { get; set; }
 
-        public LTStatisticSettings LTSettings
+        public override LTStatisticSettings LTSettings
         {
             get
             {
