@@ -1161,14 +1161,14 @@ namespace SimCore
         /// Array of statistic for this vehicle.
         /// Work, Idle, Broken, PM
         /// </summary>
-        protected double[] Statistics =
+        public double[] Statistics =
             new double[Enum.GetValues(typeof(ObjectStateEnum)).Length];
 
         /// <summary>
         /// Array of substatistic for this vehicle.
         /// None, Traffic, Waittime,Travel
         /// </summary>
-        private double[] SubStatistics =
+        public double[] SubStatistics =
             new double[Enum.GetValues(typeof(VehicleSubStateEnum)).Length];
 
         /// <summary>

@@ -352,7 +352,7 @@ namespace SyvoLia.Baseclasses
             if (ExtraPoolID >= 0)
                 ExtraPool = Simulator.Instance.ResourcePools.FindPool(ExtraPoolID);
             //This is the resource's procedure
-            while (!terminated())
+            while (!Terminated)
             {
                 //Start: Find the smallest highest time!
                 Delay = double.MaxValue;

@@ -164,7 +164,7 @@ namespace SyvoLia.Baseclasses
 					//update seconds until next mtbf data
 					if (LimitSeconds[CurrentIndex] > 0) 
 						Mtbf.MaximumLimitSeconds = LimitSeconds[CurrentIndex]-m_CurrentOpSeconds;
-					if (Mtbf.terminated())
+					if (Mtbf.Terminated)
 						Mtbf.UnTerminate();
 					Mtbf.Activate();
 					Initialized = true;
