@@ -742,6 +742,30 @@ namespace SyvoLia.Baseclasses
     }
 
     /// <summary>
+    /// Activity of any type; a user defined one gets a new type id, as with typeID -1.
+    /// </summary>
+    public Activity(ActivityTypeEnum type, Guid typeGuid)
+      : this(type == ActivityTypeEnum.User ? ActivityTypeEnum.Other : type)
+    {
+      if (type != ActivityTypeEnum.User)
+        return;
+      this.Type = type;
+      this.m_VehicleNeeded = true;
+      this.intervalType = IntervalTypeEnum.Meter;
+      CUniqueID.Instance.SetMinID(99);
+      this.activityTypeID = CUniqueID.Instance.GetID();
+    }
+
+    /// <summary>
+    /// Activity of any type with its name.
+    /// </summary>
+    public Activity(ActivityTypeEnum type, Guid typeGuid, string name, Guid guid)
+      : this(type, typeGuid)
+    {
+      ActivityName = name;
+    }
+
+    /// <summary>
     /// Serialization function with FastSerialize.
     /// </summary>
     /// <param name="info"></param>
@@ -1253,6 +1277,58 @@ namespace SyvoLia.Baseclasses
     {
       get { return m_VehicleNeeded; }
       set { m_VehicleNeeded = value; }
+    }
+
+    public bool AreVehiclesNeeded
+    {
+      get { return m_VehicleNeeded; }
+      set { m_VehicleNeeded = value; }
+    }
+
+    /// <summary>
+    /// True if the activity is performed at the master (primary) location, not at its slave.
+    /// </summary>
+    public bool ShallBePerformedAtPrimaryLocation
+    {
+      get { return PerformAtMaster; }
+    }
+
+    public bool CanSeveralMastersWorkWithActivity
+    {
+      get { return AllowSeveralMasters; }
+    }
+
+    /// <summary>
+    /// What the activity time is counted per.
+    /// </summary>
+    public ActivityTimeTypeEnum ActivityTimeBasis
+    {
+      get { return activityTimePerDistance; }
+    }
+
+    /// <summary>
+    /// Phases, counting the cure or ventilation wait that follows shotcreting or blasting.
+    /// </summary>
+    public int PhasesIncludingCureOrVentilation
+    {
+      get { return Type == ActivityTypeEnum.Shotcreting || Type == ActivityTypeEnum.Blasting ? Phases + 1 : Phases; }
+    }
+
+    /// <summary>
+    /// True if the activity is done every round (interval of one round or less).
+    /// </summary>
+    public bool IsPerformedEveryRound
+    {
+      get { return intervalType == IntervalTypeEnum.Round && interval <= 1; }
+    }
+
+    /// <summary>
+    /// True if two transport alternatives of a rock type send it the same way to the same place.
+    /// </summary>
+    public bool IsAlternativeEqual(RockTypeEnum rockType, int alternative1, int alternative2)
+    {
+      LoadingTransportInfo a = lTInfo[alternative1, rockType], b = lTInfo[alternative2, rockType];
+      return a.TransportMethod == b.TransportMethod && a.TransportDestinationID == b.TransportDestinationID;
     }
 
     /// <summary>

@@ -1,5 +1,6 @@
 using System;	
 using System.Collections;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 using SimCore;
 
@@ -12,6 +13,8 @@ namespace SyvoLia.Baseclasses {
 		public int[] AmountPerTurnInPercent;
 
 		int m_ID = -1;
+		public Guid GUID = Guid.NewGuid();
+		public string Name = "";
 
 		public enum ActivityListTypeEnum {
 			Development,
@@ -41,6 +44,14 @@ namespace SyvoLia.Baseclasses {
 			else {
 				m_ID = CUniqueID.Instance.GetID();
 			}
+		}
+
+		/// <summary>
+		/// A new cycle with the GUID, or a new GUID when it is empty.
+		/// </summary>
+		public ActivityCycle(Guid guid) : this(-1) {
+			if (guid != Guid.Empty)
+				GUID = guid;
 		}
 
 		#region Serialization
@@ -86,6 +97,18 @@ namespace SyvoLia.Baseclasses {
 		#region Internal functions
 		public virtual void AddActivity(Activity act) {
 			Activities.Add(act);
+		}
+		/// <summary>
+		/// Indexes of all activities of the type (and, for user activities, the type id); null if none.
+		/// </summary>
+		public List<int> IndexOfAll(ActivityTypeEnum type, int activityTypeID) {
+			List<int> ret = new List<int>();
+			for (int i = 0; i < Activities.Count; i++) {
+				Activity a = (Activity)Activities[i];
+				if (a.Type == type && (type != ActivityTypeEnum.User || a.ActivityTypeID == activityTypeID))
+					ret.Add(i);
+			}
+			return ret.Count == 0 ? null : ret;
 		}
 		public virtual void InsertActivity(int atIndex, Activity act) {
 			Activities.Insert(atIndex, act);
@@ -225,8 +248,8 @@ namespace SyvoLia.Baseclasses {
 		}
 
 		void Serialize(SerializationWriter writer, object context) {
-			// Stream version 3. The write order must match case 3 of Deserialize.
-			writer.WriteOptimized((short)3);
+			// Stream version 4. The write order must match case 4 of Deserialize.
+			writer.WriteOptimized((short)4);
 
 			writer.WriteOptimized(this.Activities == null ? 0 : this.Activities.Count);
 			if (this.Activities != null && this.Activities.Count > 0) {
@@ -240,6 +263,8 @@ namespace SyvoLia.Baseclasses {
 			writer.WriteOptimized((int)this.ActivityListType);
 
 			writer.WriteOptimized(this.AmountPerTurnInPercent);
+			writer.Write(this.GUID);
+			writer.Write(this.Name);
 		}
 
 		void Deserialize(SerializationReader reader, object context) {
@@ -266,7 +291,8 @@ namespace SyvoLia.Baseclasses {
 						this.ActivityListType = (ActivityListTypeEnum)reader.ReadOptimizedInt32();
 					}
 					break;
-				case 3: {
+				case 3:
+				case 4: {
 						int count = reader.ReadOptimizedInt32();
 						for (int i = 0; i < count; i++) {
 							this.Activities.Add((Activity)reader.ReadObject());
@@ -275,6 +301,10 @@ namespace SyvoLia.Baseclasses {
 						this.m_ID = reader.ReadOptimizedInt32();
 						this.ActivityListType = (ActivityListTypeEnum)reader.ReadOptimizedInt32();
 						this.AmountPerTurnInPercent = reader.ReadOptimizedInt32Array();
+						if (version == 4) {
+							this.GUID = reader.ReadGuid();
+							this.Name = reader.ReadString();
+						}
 					}
 					break;
 			}

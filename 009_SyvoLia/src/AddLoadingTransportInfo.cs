@@ -65,6 +65,10 @@ namespace SyvoLia.Baseclasses
                 return LTInfo[i, j];
             }
         }
+        public LoadingTransportInfo this[int alternative, RockTypeEnum rockType]
+        {
+            get { return this[alternative, (int)rockType]; }
+        }
         public bool TransportDestinationMustExist
         {
             get { return transportDestinationMustExist; }

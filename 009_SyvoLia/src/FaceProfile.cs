@@ -22,10 +22,19 @@ namespace SyvoLia.Baseclasses
     protected int m_ID = -1;												// the ID of the front Property
 
     public bool Active = true;											// indicates whether the profile is active or not
+    public Guid GUID = Guid.NewGuid();
 
     private double m_Area = 25;											// cross sectional area for excavation, m2
     private string m_Name = "New face profile";			// the name of the face profile
     private double width = 5;                        // fixed mode, meters
+    /// <summary>
+    /// A new profile with the GUID, or a new GUID when it is empty.
+    /// </summary>
+    public FaceProfile(Guid guid) : this(-1)
+    {
+      if (guid != Guid.Empty)
+        GUID = guid;
+    }
     /// <summary>
     /// Initializes a new instance of the <see cref="FaceProfile" /> class.
     /// </summary>
@@ -164,6 +173,10 @@ namespace SyvoLia.Baseclasses
 			index = -1;
 			return null;
     }
+    public FaceProfile FindProfile(Guid guid)
+    {
+      return this.Find(p => p.GUID == guid);
+    }
 		/// <summary>
 		/// Clones this instance.
 		/// </summary>
@@ -212,6 +225,15 @@ namespace SyvoLia.Baseclasses
     private double overBurden = 0;                              // Overburden
     private AffectionInfo[] drillAffection = new AffectionInfo[5];                // how this rock affects drilling;
     public int SubType;
+    public Guid GUID = Guid.NewGuid();
+    /// <summary>
+    /// Share of extra rock broken beyond the profile; null for none.
+    /// </summary>
+    public DistributionInfo OverBreak;
+    /// <summary>
+    /// Longest round the rock allows, meters; 0 for no limit.
+    /// </summary>
+    public double MaxDrillLength;
     /// <summary>
     /// Initializes a new instance of the <see cref="RockProfile" /> class.
     /// </summary>
@@ -297,6 +319,12 @@ namespace SyvoLia.Baseclasses
           SubType = info.GetInt32("rpST");
           break;
       }
+      foreach (SerializationEntry e in info)
+      {
+        if (e.Name == "rpG") GUID = (Guid)e.Value;
+        else if (e.Name == "rpOBr") OverBreak = (DistributionInfo)e.Value;
+        else if (e.Name == "rpMDL") MaxDrillLength = (double)e.Value;
+      }
     }
 
     /// <summary>
@@ -316,6 +344,9 @@ namespace SyvoLia.Baseclasses
       info.AddValue("rpOB", overBurden);
       info.AddValue("rpDA", drillAffection);
       info.AddValue("rpST", SubType);
+      info.AddValue("rpG", GUID);
+      info.AddValue("rpOBr", OverBreak);
+      info.AddValue("rpMDL", MaxDrillLength);
     }
 #endregion
     /// <summary>
@@ -716,6 +747,14 @@ namespace SyvoLia.Baseclasses
           return this[i];
       }
 
+      return null;
+    }
+
+    public RockProfile FindProfile(Guid guid)
+    {
+      foreach (RockProfile p in this)
+        if (p.GUID == guid)
+          return p;
       return null;
     }
 

@@ -10,6 +10,7 @@ namespace SyvoLia.Baseclasses
     {
         public int ID = -1;
         public ShiftTypeEnum ShiftType = ShiftTypeEnum.NoSchedule;
+        public Guid GUID = Guid.Empty;
         public Guid ShiftExceptionGUID = Guid.Empty;
         public List<int> ShiftScheduleIDs = null;
         public int MealBreakVariation = 0;
@@ -46,6 +47,15 @@ namespace SyvoLia.Baseclasses
                 throw new Exception("Use the other constructor for easy shift schedule type!");
             }
             this.ShiftType = shiftType;
+        }
+
+        /// <summary>
+        /// Normal shift with a GUID; Guid.Empty gives a new one.
+        /// </summary>
+        public Shift(ShiftTypeEnum shiftType, Guid guid)
+            : this(-1, shiftType)
+        {
+            GUID = guid == Guid.Empty ? Guid.NewGuid() : guid;
         }
 
         /// <summary>
@@ -167,6 +177,7 @@ namespace SyvoLia.Baseclasses
                 ID = info.GetInt32("ssID");
                 ShiftExceptionGUID = (Guid)info.GetValue("ssGD", typeof(Guid));
                 ShiftScheduleIDs= (List<int>)info.GetValue("ssRSIDs", typeof(List<int>));
+                foreach (System.Runtime.Serialization.SerializationEntry e in info) if (e.Name == "ssG") GUID = (Guid)e.Value;
                 CUniqueID.Instance.SetMinID(ID);
             }
             catch
@@ -185,6 +196,7 @@ namespace SyvoLia.Baseclasses
             info.AddValue("ssID", this.ID);
             info.AddValue("ssGD", this.ShiftExceptionGUID);
             info.AddValue("ssRSIDs", this.ShiftScheduleIDs);
+            info.AddValue("ssG", this.GUID);
         }
 
         #endregion
@@ -196,6 +208,20 @@ namespace SyvoLia.Baseclasses
             if( (ShiftTimes[Day]==null) || (ShiftTimes[Day].Count <= Index) )
                 return null;
             return (ShiftTimeInfo) ShiftTimes[Day][Index];
+        }
+
+        /// <summary>
+        /// Sets the time at the index of the day; an index past the end adds it.
+        /// </summary>
+        public void SetTime(int day, int index, ShiftTimeInfo info)
+        {
+            day = day % 7;
+            if (ShiftTimes[day] == null)
+                ShiftTimes[day] = new List<ShiftTimeInfo>();
+            if (index < ShiftTimes[day].Count)
+                ShiftTimes[day][index] = info;
+            else
+                ShiftTimes[day].Add(info);
         }
 
         public int GetTimesDuringDay(int day)

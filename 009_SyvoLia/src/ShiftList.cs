@@ -44,5 +44,13 @@ namespace SyvoLia.Baseclasses
         {
             return this.Find(s => s.ID == shiftID);
         }
+
+        /// <summary>
+        /// Returns the first shift with the GUID, or null if none matches.
+        /// </summary>
+        public Shift FindShift(Guid guid)
+        {
+            return this.Find(s => s.GUID == guid);
+        }
 	}
 }

@@ -923,6 +923,30 @@ namespace SyvoLia.Baseclasses
 			return null;
 		}
 
+		/// <summary>
+		/// Returns the first entry of the current type for the face GUID; Guid.Empty skips the face match.
+		/// </summary>
+		public DistributionInfo GetDistribution(Guid faceProfileGuid)
+		{
+			for (int n = 0; n < Count; n++)
+			{
+				DistributionInfo di = (DistributionInfo)base[n];
+				if (di.DistributionType == m_DistributionType && (faceProfileGuid == Guid.Empty || FaceProfileInfos[n].GUID == faceProfileGuid))
+					return di;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Adds or replaces the distribution of the face profile with the GUID.
+		/// </summary>
+		public int AddToList(Guid faceProfileGuid, DistributionInfo dist)
+		{
+			FaceProfileList list = Simulator.Instance.FaceProfiles;
+			FaceProfile fp = list == null ? null : list.FindProfile(faceProfileGuid);
+			return Add(fp == null ? -1 : fp.ID, faceProfileGuid, dist);
+		}
+
 		public DistributionInfo[] GetAllDistributions(bool getAll)
 		{
 			ArrayList al = new ArrayList();
