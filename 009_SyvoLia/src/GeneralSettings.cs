@@ -10,8 +10,6 @@ namespace SyvoLia.Baseclasses
     [Serializable]
     public class GeneralSettings : ISerializable
     {
-        public enum LocationLockModeEnum { NoLock, OnlyWhenNotOnBreak, AllActivitiesButLastUnlocked }
-
         /// <summary>
         /// A shared upper bound for the validated time and speed settings.
         /// </summary>

@@ -292,12 +292,6 @@ namespace SyvoLia.Baseclasses
         eAnyLoaderDumpingOnTruckLocationToTruck, eOneLoaderToLocationAndTruck, WorkWithOneTruck, WorkWithTwoTrucksFromDump, WorkWithThreeTrucksFromDump
     }
 
-    public enum ReceiveSettingEnum
-    {
-        Default, FirstHalfLoadsFromOtherPlacesAnyRemainingFromOneArea, AllRocksFromOneArea, NotAllRocksFromOtherPlacesFirstFromOneArea,
-        AllowAndDig, AllowAndNoDig, FreeAccess, BenchForStockpile, AreaForDomino, AreaStockpile
-    }
-
     public enum HandlerEnum { TransportProcess, Autoflow }
 
     public enum PeriodTypeEnum { Repeating, Flexible, RealDates, PeriodNumbers }

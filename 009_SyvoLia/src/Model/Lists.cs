@@ -225,12 +225,6 @@ namespace SyvoLia.Baseclasses
         }
     }
 
-    public enum PeriodTypeEnum
-    {
-        Repeating,
-        Flexible
-    }
-
     /// <summary>
     /// A production or request plan: the rock types and amounts per period between its start and end date.
     /// </summary>
