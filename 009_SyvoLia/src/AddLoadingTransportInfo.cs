@@ -155,6 +155,22 @@ namespace SyvoLia.Baseclasses
         public bool OnlyWithinSameArea;
         public TransportMethodEnum TransportMethod;
         public byte MaximumNumberOfLocationsToCheck;
+        /// <summary>
+        /// Index of the transport alternative this info describes.
+        /// </summary>
+        public int Alternative;
+        public DestinationEnum TransportDestinationType = DestinationEnum.Location;
+        public DestinationEnum TruckLoadingLocationType = DestinationEnum.Normal;
+        public Guid TruckLoadingLocation = Guid.Empty;
+        public LoaderToTruckWorkModeEnum LoaderToTruckWorkMode = LoaderToTruckWorkModeEnum.Normal;
+        public DestinationAreaLoadingSearchOptionEnum DestinationSearchOption = DestinationAreaLoadingSearchOptionEnum.Default;
+        /// <summary>
+        /// Mine areas a CurrentAndSelected search may haul to; null for all.
+        /// </summary>
+        public System.Collections.Generic.List<int> DestinationMineAreas;
+        public bool UseDefaultMaximumNumberOfTrucks = true;
+        public int MaximumNumberOfTrucks;
+        public bool DoUseDestinationTruckHaulSettings;
 
         const int NOT_SET = -6;
 
@@ -203,13 +219,23 @@ namespace SyvoLia.Baseclasses
         private void Serialize(Framework.Serialization.SerializationWriter writer, object context)
         {
 
-            writer.WriteOptimized((short)2); // Version
+            writer.WriteOptimized((short)3); // Version
             writer.Write(OnlyWithinSameArea);
             writer.Write(TransportDestinationID);
             // The enum is stored as its integer value, so renumbering TransportMethodEnum changes
             // the meaning of saved data.
             writer.WriteOptimized((int)TransportMethod);
             writer.Write(MaximumNumberOfLocationsToCheck);
+            writer.WriteOptimized(Alternative);
+            writer.WriteOptimized((int)TransportDestinationType);
+            writer.WriteOptimized((int)TruckLoadingLocationType);
+            writer.Write(TruckLoadingLocation);
+            writer.WriteOptimized((int)LoaderToTruckWorkMode);
+            writer.WriteOptimized((int)DestinationSearchOption);
+            writer.WriteOptimized(DestinationMineAreas == null ? null : DestinationMineAreas.ToArray());
+            writer.Write(UseDefaultMaximumNumberOfTrucks);
+            writer.WriteOptimized(MaximumNumberOfTrucks);
+            writer.Write(DoUseDestinationTruckHaulSettings);
         }
 
         private void Deserialize(Framework.Serialization.SerializationReader reader, object context)
@@ -227,10 +253,24 @@ namespace SyvoLia.Baseclasses
                     TransportMethod = (TransportMethodEnum)reader.ReadOptimizedInt32();
                     break;
                 case 2:
+                case 3:
                     OnlyWithinSameArea = reader.ReadBoolean();
                     TransportDestinationID = reader.ReadInt32();
                     TransportMethod = (TransportMethodEnum)reader.ReadOptimizedInt32();
                     MaximumNumberOfLocationsToCheck = reader.ReadByte();
+                    if (version == 2)
+                        break;
+                    Alternative = reader.ReadOptimizedInt32();
+                    TransportDestinationType = (DestinationEnum)reader.ReadOptimizedInt32();
+                    TruckLoadingLocationType = (DestinationEnum)reader.ReadOptimizedInt32();
+                    TruckLoadingLocation = reader.ReadGuid();
+                    LoaderToTruckWorkMode = (LoaderToTruckWorkModeEnum)reader.ReadOptimizedInt32();
+                    DestinationSearchOption = (DestinationAreaLoadingSearchOptionEnum)reader.ReadOptimizedInt32();
+                    int[] areas = reader.ReadOptimizedInt32Array();
+                    DestinationMineAreas = areas == null ? null : new System.Collections.Generic.List<int>(areas);
+                    UseDefaultMaximumNumberOfTrucks = reader.ReadBoolean();
+                    MaximumNumberOfTrucks = reader.ReadOptimizedInt32();
+                    DoUseDestinationTruckHaulSettings = reader.ReadBoolean();
                     break;
             }
         }

@@ -1018,7 +1018,7 @@ namespace SyvoLia.Baseclasses
                 {
                     veh = Instance.Vehicles[vi];
                     if (veh.TheVehicle.Type == vehicle.TheVehicle.Type &&
-                        veh.CanVehicleWorkAtLocation(loc, ActivityTypeEnum.Loading, loc.Production, true) == VehicleEnabledEnum.Enabled)
+                        veh.CanVehicleWorkAtLocation(loc, ActivityTypeEnum.Loading, loc.Production, true) == WorkPossibilityEnum.Ok)
                     {
                         switch (vehicle.TheVehicle.Type)
                         {
@@ -1307,7 +1307,7 @@ namespace SyvoLia.Baseclasses
             // Set after activation, so it is in place before the scheduler first runs the work
             // list.
             Works.MaximumConcurrentHeadingsPerArea =
-                Settings.MaximumConcurrentActivityCyclesPerArea;
+                GeneralSettings.MaximumConcurrentActivityCyclesPerArea;
 
             // A new truck manager is created for every run. The previous one is terminated in
             // ExitSimulation.
@@ -2165,7 +2165,7 @@ namespace SyvoLia.Baseclasses
                     l.AddLocation(hp);
 
                     d = new SectionData(defaultValues);
-                    sect = l.CreateDevSection(d, recipLoc, hp, DirectionEnum.Right, 10.7);
+                    sect = l.CreateDevSection(d, recipLoc, hp, DirectionEnum.Right, 10.7, Guid.Empty);
                     sect.Cycle = cycle;
                     sect.SectionDone = false;
                     sect.Available = true;
@@ -2180,7 +2180,7 @@ namespace SyvoLia.Baseclasses
                     d = new SectionData(defaultValues);
 
                     // The second section starts at the first section's HP and ends at a new HP.
-                    sect = l.CreateDevSection(d, hp, recipLoc, DirectionEnum.Right, 52.4);
+                    sect = l.CreateDevSection(d, hp, recipLoc, DirectionEnum.Right, 52.4, Guid.Empty);
 
                     sect.Cycle = cycle;
                     sect.SectionDone = false;
@@ -2208,7 +2208,7 @@ namespace SyvoLia.Baseclasses
                     blastTime = new BlastInfo();
                     // This replaces every configured blast time with this single one.
                     blastTime.Time = 43200;
-                    Instance.Settings.BlastTimes.SetBlastTimes(new List<BlastInfo>() { blastTime });
+                    GeneralSettings.BlastTimes.SetBlastTimes(new BlastInfo[] { blastTime });
                     //The drill starts at the recipient location
                     recipData = new RecipientLocationData();
                     recipLoc = new MineLocation(BaseLocation.LocationTypeEnum.Recipient, recipData, false);
@@ -2221,7 +2221,7 @@ namespace SyvoLia.Baseclasses
 
                     d = new SectionData(defaultValues);
 
-                    sect = l.CreateDevSection(d, recipLoc, hp, DirectionEnum.Right, 10.7);
+                    sect = l.CreateDevSection(d, recipLoc, hp, DirectionEnum.Right, 10.7, Guid.Empty);
                     sect.Cycle = cycle;
                     sect.FaceID = guid;
                     sect.SectionDone = false;
@@ -2234,7 +2234,7 @@ namespace SyvoLia.Baseclasses
                     recipLoc.AvailableInLayout = false;
                     l.AddLocation(recipLoc);
                     d = new SectionData(defaultValues);
-                    sect = l.CreateDevSection(d, hp, recipLoc, DirectionEnum.Right, 52.4);
+                    sect = l.CreateDevSection(d, hp, recipLoc, DirectionEnum.Right, 52.4, Guid.Empty);
 
                     sect.Cycle = cycle;
                     sect.FaceID = guid;

@@ -67,6 +67,15 @@ namespace SyvoLia.Baseclasses
 		/// If true the easy availability calculation is used instead of the stepped MTBF data
 		/// </summary>
 		private bool	m_UseEasyAvailability = true;
+		/// <summary>
+		/// If true a broken object waits for the shift with ShiftGuid to be repaired.
+		/// </summary>
+		public bool UseShiftForRepair;
+		public Guid ShiftGuid = Guid.Empty;
+		/// <summary>
+		/// Time between failures for the easy availability; -1 for the default.
+		/// </summary>
+		public int MtbfSecondsForEasyAvailability = -1;
 		#endregion
 		#region CONSTRUCTORS
 		/// <summary>
@@ -109,6 +118,12 @@ namespace SyvoLia.Baseclasses
 				Enabled = info.GetBoolean("availEnabled");
 			}
 			catch{}
+			foreach (SerializationEntry e in info)
+			{
+				if (e.Name == "availShiftRepair") UseShiftForRepair = (bool)e.Value;
+				else if (e.Name == "availShift") ShiftGuid = (Guid)e.Value;
+				else if (e.Name == "availEasyMtbf") MtbfSecondsForEasyAvailability = (int)e.Value;
+			}
 		} //deserialization
 		public void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
@@ -130,6 +145,9 @@ namespace SyvoLia.Baseclasses
 			info.AddValue("AvailabilityEasy",AvailabilityEasy);
 			info.AddValue("TestMode",m_TestMode);
 			info.AddValue("CurrentOpSeconds",m_CurrentOpSeconds);
+			info.AddValue("availShiftRepair", UseShiftForRepair);
+			info.AddValue("availShift", ShiftGuid);
+			info.AddValue("availEasyMtbf", MtbfSecondsForEasyAvailability);
 			info.AddValue("availEnabled",Enabled);
 		} //serialization
 		#endregion
@@ -640,7 +658,35 @@ namespace SyvoLia.Baseclasses
 		public bool UseEasyAvailability 
 		{
 			get { return m_UseEasyAvailability;}
+			set { m_UseEasyAvailability = value; }
 		} //UseEasyAvailability
+		public int EasyAvailability
+		{
+			get { return AvailabilityEasy; }
+			set { AvailabilityEasy = value; }
+		}
+		public bool IsActiveWithAvailability
+		{
+			get { return Enabled; }
+		}
+		/// <summary>
+		/// The stepped MTBF values of step index [0..3] as availability data.
+		/// </summary>
+		public AvailabilityData this[int index]
+		{
+			get { return new AvailabilityData(LimitSeconds[index], MtbfDataSeconds[index, 0], MtbfDataSeconds[index, 1], MtbfDataSeconds[index, 2]); }
+			set { SetMTBFInfo(index, value.LimitSeconds, (int)value.MtbfData.ValueList[0], value.MttrSeconds, value.MttrDeviation); }
+		}
+		public List<AvailabilityData> AvailabilityList
+		{
+			get
+			{
+				List<AvailabilityData> list = new List<AvailabilityData>();
+				for (int i = 0; i < MAX; i++)
+					list.Add(this[i]);
+				return list;
+			}
+		}
 		public double CurrentMtbfTime
 		{
 			// Throws NullReferenceException before the first Start and after each repair, since
