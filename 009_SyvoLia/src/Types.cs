@@ -320,7 +320,7 @@ namespace SyvoLia.Baseclasses
     {
         OK,
         Error,
-        Ok = OK, ERROR = Error
+        Ok = OK, ERROR = Error, Finished = OK, Aborted = Error
     }
     public enum ShiftTypeEnum
     {

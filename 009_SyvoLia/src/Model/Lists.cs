@@ -336,12 +336,36 @@ namespace SyvoLia.Baseclasses
     /// <summary>
     /// The global libraries that all models share.
     /// </summary>
+    [Serializable]
     public class ModelDataHolder
     {
         public static List<ActivityPrecheckInfoList> DefinedActivityPrecheckInfos = new List<ActivityPrecheckInfoList>();
         public static FaceProfileList DefinedFaceProfiles = new FaceProfileList();
         public static RockProfileList DefinedRockProperties = new RockProfileList();
         public static ShiftList DefinedShiftSchedules = new ShiftList();
+
+        /// <summary>
+        /// Identity of this model.
+        /// </summary>
+        public Guid ModelID { get; set; } = Guid.NewGuid();
+
+        /// <summary>
+        /// The model held in the bytes of a serialized ModelDataHolder; null, with the reason in error, when they hold none.
+        /// </summary>
+        public static ModelDataHolder ReadModelFromBinaryData(byte[] data, out string error)
+        {
+            error = "";
+            try
+            {
+                using (System.IO.MemoryStream ms = new System.IO.MemoryStream(data))
+                    return (ModelDataHolder)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(ms);
+            }
+            catch (Exception e)
+            {
+                error = e.Message;
+                return null;
+            }
+        }
     }
 
     /// <summary>
