@@ -3,9 +3,29 @@ using System.Collections.Generic;
 
 namespace SyvoLia.Baseclasses
 {
+    /// <summary>
+    /// A change in a location's transport: its own state, or the status of a destination it hauls to, at a simulation time.
+    /// </summary>
     [Serializable]
     public class TransportEvent
     {
+        public double Time;
+        public Guid DestinationId = Guid.Empty;
+        public TransportDestinationStatus DestinationStatus;
+        public TransportEventLocationStateEnum LocationState;
+
+        public TransportEvent(double time, TransportEventLocationStateEnum locationState)
+        {
+            Time = time;
+            LocationState = locationState;
+        }
+
+        public TransportEvent(double time, Guid destinationId, TransportDestinationStatus destinationStatus)
+        {
+            Time = time;
+            DestinationId = destinationId;
+            DestinationStatus = destinationStatus;
+        }
     }
 
     [Serializable]
