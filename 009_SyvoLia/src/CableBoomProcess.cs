@@ -107,7 +107,7 @@ namespace SyvoLia.Baseclasses
                 }
             }
 
-            while (!terminated())
+            while (!Terminated)
             {
                 do
                 {

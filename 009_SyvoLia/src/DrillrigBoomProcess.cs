@@ -78,7 +78,7 @@ namespace SyvoLia.Baseclasses
                 rockAffection = rp.DrillAffection[index].AffectionValue;
             }
 
-            while (!terminated())
+            while (!Terminated)
             {
                 do
                 {

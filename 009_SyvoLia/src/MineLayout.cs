@@ -17,6 +17,17 @@ namespace SyvoLia.Baseclasses
 	public class MineLayout
 	{
 		public StatisticsList StatisticDateStatistics = new StatisticsList();
+		/// <summary>
+		/// Every activity type performed in the run, once each.
+		/// </summary>
+		public static List<ActivityTypeInfo> UniqueActivityTypesPerformed = new List<ActivityTypeInfo>();
+
+		public static void AddUnqueActivityTypePerformed(ActivityTypeEnum type, int typeID, string name)
+		{
+			ActivityTypeInfo info = new ActivityTypeInfo(type, typeID, name);
+			if (!UniqueActivityTypesPerformed.Exists(i => i.ActivityType == type && i.ActivityTypeID == typeID))
+				UniqueActivityTypesPerformed.Add(info);
+		}
 		private Dictionary<Guid, IntersectionStatus> InterSectionStatusList = new Dictionary<Guid, IntersectionStatus>();
 		protected List<BaseLocation> StationList = new List<BaseLocation>();
 		protected List<MineSection> ConnectionList = new List<MineSection>();
@@ -491,7 +502,7 @@ namespace SyvoLia.Baseclasses
 				this.StatisticDateStatistics = new StatisticsList();
 			// This is static, so resetting one layout also clears the activity types recorded for
 			// every other layout.
-			SequenceStatistic.UniqueActivityTypesPerformed.Clear();
+			UniqueActivityTypesPerformed.Clear();
 			PossibleBackfillDestinations.Clear();
 			// This resets the counter that gates the section lookup in
 			// DoesPathExistBetweenLocations.

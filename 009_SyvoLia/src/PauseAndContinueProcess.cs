@@ -51,7 +51,7 @@ namespace SyvoLia.Baseclasses
             PauseInfo pi = null;
             while(!isTerminated)
             {
-                if (!(isTerminated = terminated()))
+                if (!(isTerminated = Terminated))
                 {
                     if (PauseList.Count == 0)
                     {

@@ -337,7 +337,7 @@ namespace SyvoLia.Baseclasses
 
 					Callback(SignalType.PeriodEnd, 0, null, RockTypeEnum.None); //generate event that period ends
 				}
-			}while(!terminated() && (AlwaysRun == false && current != null)); //terminated = signal close for production plan, not alwaysrun and more periods continue, just cancel for last!
+			}while(!Terminated && (AlwaysRun == false && current != null)); //terminated = signal close for production plan, not alwaysrun and more periods continue, just cancel for last!
 			// Completion is flagged before the simulator checks whether everything is finished.
 			ProductionCompleted = true;
 			Simulator.Instance.CheckIfFinished();

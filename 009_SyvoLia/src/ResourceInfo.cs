@@ -711,7 +711,7 @@ namespace SyvoLia.Baseclasses
                 ShiftCallback = callback;
                 if (this.Shift != null)
                 {
-                    if (this.Shift.terminated())
+                    if (this.Shift.Terminated)
                     {
                         this.Shift.UnTerminate();
                     }

@@ -286,10 +286,10 @@ namespace SyvoLia.Baseclasses
                 Shift.ShiftCallback = new ShiftCallbackDelegate(ShiftScheduleCallback);
 
                 // An unnamed schedule takes the pool's name with a "Shift-" prefix.
-                if (shift.m_sName == "")
+                if (shift.ThreadName == "")
                 {
-                    Shift.m_sName = "Shift-" + this.m_sName;
-                    Shift.SetName(Shift.m_sName);
+                    Shift.ThreadName = "Shift-" + this.ThreadName;
+                    Shift.SetName(Shift.ThreadName);
                 }
             }
         }
@@ -303,10 +303,10 @@ namespace SyvoLia.Baseclasses
             UseEasyShifts = true;
             SyvoLia.Baseclasses.ShiftSchedule shift1 = new ShiftSchedule(-1, shiftUtil, hoursPerShift, shiftsPerWeek, new ShiftCallbackDelegate(ShiftScheduleCallback));
 
-            if (shift1.m_sName == "")
+            if (shift1.ThreadName == "")
             {
-                shift1.m_sName = "Shift-" + this.m_sName;
-                shift1.SetName(shift1.m_sName);
+                shift1.ThreadName = "Shift-" + this.ThreadName;
+                shift1.SetName(shift1.ThreadName);
             }
 
             if (Shift != null)
@@ -352,7 +352,7 @@ namespace SyvoLia.Baseclasses
             if (ExtraPoolID >= 0)
                 ExtraPool = Simulator.Instance.ResourcePools.FindPool(ExtraPoolID);
             //This is the resource's procedure
-            while (!terminated())
+            while (!Terminated)
             {
                 //Start: Find the smallest highest time!
                 Delay = double.MaxValue;

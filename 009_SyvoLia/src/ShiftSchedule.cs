@@ -206,7 +206,7 @@ namespace SyvoLia.Baseclasses
                         // starting state.
                         ss.GetTimeInSeconds(ShiftDay, ShiftIndex, ref type);
 
-                        if (!this.terminated())
+                        if (!this.Terminated)
                         {
                             // If the next event is a Start, the process is currently outside a
                             // shift.

@@ -62,7 +62,7 @@ namespace SyvoLia.Baseclasses
       int noAreaSetSlaves = 0;
       for (int i = 0; i < vehicles.Count; i++)
       {
-        if (vehicles[i].terminated())
+        if (vehicles[i].Terminated)
           continue;
         if (vehicles[i].AllowedMineAreas == null)
         {

@@ -591,7 +591,7 @@
                 // year periods follow calendar lengths.
                 DateTime realNextChange = Simulator.Instance.SimulationStartDate.AddSeconds(
                     Simulator.Instance.CurrentSimulationTime);
-                for (; !terminated() && index < GeneralAvailabilityChangeList.Count; index++)
+                for (; !Terminated && index < GeneralAvailabilityChangeList.Count; index++)
                 {
 
                     if (!cont)

@@ -166,13 +166,13 @@ namespace SyvoLia.Baseclasses
 				{
 					if (Mtbf == null) 
 					{
-						Mtbf = new CMTBF(new CMTBF.MTBFDelegate(MtbfCallback));
+						Mtbf = new CMTBF(new CMTBF.MTBFDelegate(MtbfCallback), false);
 						Mtbf.TestMode = m_TestMode;
 						//if no process name was set=> Create a generic one
-						if(Mtbf.m_sName == "")
+						if(Mtbf.ThreadName == "")
 						{
 							Mtbf.SetName(String.Format("MTBF-{0}:{1}",NameProcess,Simulator.Instance.CurrentSimulationTime));
-							Mtbf.m_sName = String.Format("MTBF-{0}:{1}",NameProcess,Simulator.Instance.CurrentSimulationTime);
+							Mtbf.ThreadName = String.Format("MTBF-{0}:{1}",NameProcess,Simulator.Instance.CurrentSimulationTime);
 						} //else all ok
 					}//if
 					else 
@@ -182,7 +182,7 @@ namespace SyvoLia.Baseclasses
 					//update seconds until next mtbf data
 					if (LimitSeconds[CurrentIndex] > 0) 
 						Mtbf.MaximumLimitSeconds = LimitSeconds[CurrentIndex]-m_CurrentOpSeconds;
-					if (Mtbf.terminated())
+					if (Mtbf.Terminated)
 						Mtbf.UnTerminate();
 					Mtbf.Activate();
 					Initialized = true;
@@ -211,7 +211,7 @@ namespace SyvoLia.Baseclasses
 				//if failure has occurred but no repair has been made yet then
 				//keep break going
 				if (FailureOccurred && Mtbf.Time2Repair > 0)
-					MtbfCallback(true);
+					MtbfCallback(true, AvailabilitySourceEnum.Time);
 				else if (FailureOccurred)
 				{
 					Mtbf.NewMTBFPeriod();
@@ -351,7 +351,7 @@ namespace SyvoLia.Baseclasses
 		{
 			if (Mtbf != null) 
 			{
-				Mtbf.reset();
+				Mtbf.Reset();
 			}
 			CurrentIndex = 0;
 			FailedReported = false;
@@ -470,7 +470,7 @@ namespace SyvoLia.Baseclasses
 		/// CALLBACK
 		/// </summary>
 		/// <param name="failure"></param>
-		private void MtbfCallback(bool failure) 
+		private void MtbfCallback(bool failure, AvailabilitySourceEnum source) 
 		{
 			if (failure) 
 			{
@@ -481,7 +481,7 @@ namespace SyvoLia.Baseclasses
 					//reopen this or set bool to true for last failure starting below
 					FailureOccurred = true;
 					//inform process that failure has occured (has to stop all work)
-					m_FailureCallback(true);
+					m_FailureCallback(true, source);
 					//stop reporting
 					FailedReported = true;
 				}
@@ -540,7 +540,7 @@ namespace SyvoLia.Baseclasses
 			{
 				// Test mode may only change while the simulator is idle; the new value is also
 				// passed to the underlying MTBF object if one exists.
-				if (Simulator.Instance.State != CProcess.eState.IDLE)
+				if (Simulator.Instance.State != SimulationStateEnum.ReadyForRestart)
 					throw new Exception("Cannot set availability test mode while simulation is started!");
 				m_TestMode = value;
 				//if already set then set also in underlying process
