@@ -218,7 +218,7 @@
         /// </summary>
         private ChangeDelegate ChangeCallback = null;
 
-        List<ChangeItem> ChangeItemList = new List<ChangeItem>();
+        internal List<ChangeItem> ChangeItemList = new List<ChangeItem>();
 
         private double LastTime = 0;
         private double NextTime = 0;

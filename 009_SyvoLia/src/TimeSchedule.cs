@@ -28,7 +28,7 @@ namespace SyvoLia.Baseclasses
 		public bool			Enabled = false;
 		public TimeScheduleCallback			Callback = null;
 		public int			ForceAllowSearch = 0;
-		private ArrayList	Periods = new ArrayList(1);
+		internal ArrayList	Periods = new ArrayList(1);
 		private bool		allowedToPerformTask = false;
 		private double		chansToCancelTurn = 0;
 		/// <summary>

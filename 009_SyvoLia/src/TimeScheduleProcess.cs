@@ -75,9 +75,9 @@ namespace SyvoLia.Baseclasses
                     for (int i = 0; i < TheSchedule.Periods.Count; i++)
                     {
                         // The first active period in list order wins when periods overlap.
-                        if (TheSchedule.Periods[i].IsActive(now))
+                        if (((TimeSchedulePeriod)TheSchedule.Periods[i]).IsActive(now))
                         {
-                            currentPeriod = TheSchedule.Periods[i];
+                            currentPeriod = (TimeSchedulePeriod)TheSchedule.Periods[i];
                             break;
                         }
                     }
@@ -89,7 +89,7 @@ namespace SyvoLia.Baseclasses
                         nextPeriod = null;
                         for (int i = 0; i < TheSchedule.Periods.Count; i++)
                         {
-                            currentPeriod = TheSchedule.Periods[i];
+                            currentPeriod = (TimeSchedulePeriod)TheSchedule.Periods[i];
                             // Only month and day of the start are used, so periods repeat every
                             // year. A start already passed this year is moved to next year.
                             DateTime nextPeriodStart = new DateTime(now.Year, currentPeriod.StartDate.Month, currentPeriod.StartDate.Day);
@@ -138,7 +138,7 @@ namespace SyvoLia.Baseclasses
                             {
                                 // Without per-period data, every period uses the interval data of
                                 // the first period.
-                                Method2(currentPeriod, TheSchedule.Periods[0].Method2IntervalData, ref now);
+                                Method2(currentPeriod, new List<double[]>(((TimeSchedulePeriod)TheSchedule.Periods[0]).Method2IntervalData), ref now);
                             }
                             else
                             {
@@ -177,7 +177,7 @@ namespace SyvoLia.Baseclasses
             bool yielded = true;
             bool performTask = true;
 
-            times = currentPeriod.GetAllTimes();
+            times = new List<AllowedTimeStruct>(currentPeriod.GetAllTimes());
 
             for (current = 0; current < times.Count; current++)
             {
@@ -286,7 +286,7 @@ namespace SyvoLia.Baseclasses
             // seconds.
             List<double[]> data = intervalData;
             if (data == null)
-                data = currentPeriod.Method2IntervalData;
+                data = new List<double[]>(currentPeriod.Method2IntervalData);
             double[] planned = new double[data.Count];
             double[] currPeriod = new double[data.Count];
             // The first turn is timed by the smallest initial delay among the rows.
@@ -398,7 +398,7 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public List<TimeSchedulePeriod> GetAllPeriods()
         {
-            return TheSchedule.Periods;
+            return new List<TimeSchedulePeriod>(TheSchedule.Periods.ToArray(typeof(TimeSchedulePeriod)) as TimeSchedulePeriod[]);
         }
         /// <summary>
         /// Adds a new period to the time schedule.
