@@ -67,6 +67,15 @@ namespace SyvoLia.Baseclasses
 		/// If true the easy availability calculation is used instead of the stepped MTBF data
 		/// </summary>
 		private bool	m_UseEasyAvailability = true;
+		/// <summary>
+		/// If true a broken object waits for the shift with ShiftGuid to be repaired.
+		/// </summary>
+		public bool UseShiftForRepair;
+		public Guid ShiftGuid = Guid.Empty;
+		/// <summary>
+		/// Time between failures for the easy availability; -1 for the default.
+		/// </summary>
+		public int MtbfSecondsForEasyAvailability = -1;
 		#endregion
 		#region CONSTRUCTORS
 		/// <summary>
@@ -109,6 +118,12 @@ namespace SyvoLia.Baseclasses
 				Enabled = info.GetBoolean("availEnabled");
 			}
 			catch{}
+			foreach (SerializationEntry e in info)
+			{
+				if (e.Name == "availShiftRepair") UseShiftForRepair = (bool)e.Value;
+				else if (e.Name == "availShift") ShiftGuid = (Guid)e.Value;
+				else if (e.Name == "availEasyMtbf") MtbfSecondsForEasyAvailability = (int)e.Value;
+			}
 		} //deserialization
 		public void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
@@ -130,6 +145,9 @@ namespace SyvoLia.Baseclasses
 			info.AddValue("AvailabilityEasy",AvailabilityEasy);
 			info.AddValue("TestMode",m_TestMode);
 			info.AddValue("CurrentOpSeconds",m_CurrentOpSeconds);
+			info.AddValue("availShiftRepair", UseShiftForRepair);
+			info.AddValue("availShift", ShiftGuid);
+			info.AddValue("availEasyMtbf", MtbfSecondsForEasyAvailability);
 			info.AddValue("availEnabled",Enabled);
 		} //serialization
 		#endregion
@@ -148,13 +166,13 @@ namespace SyvoLia.Baseclasses
 				{
 					if (Mtbf == null) 
 					{
-						Mtbf = new CMTBF(new CMTBF.MTBFDelegate(MtbfCallback));
+						Mtbf = new CMTBF(new CMTBF.MTBFDelegate(MtbfCallback), false);
 						Mtbf.TestMode = m_TestMode;
 						//if no process name was set=> Create a generic one
-						if(Mtbf.m_sName == "")
+						if(Mtbf.ThreadName == "")
 						{
 							Mtbf.SetName(String.Format("MTBF-{0}:{1}",NameProcess,Simulator.Instance.CurrentSimulationTime));
-							Mtbf.m_sName = String.Format("MTBF-{0}:{1}",NameProcess,Simulator.Instance.CurrentSimulationTime);
+							Mtbf.ThreadName = String.Format("MTBF-{0}:{1}",NameProcess,Simulator.Instance.CurrentSimulationTime);
 						} //else all ok
 					}//if
 					else 
@@ -193,7 +211,7 @@ namespace SyvoLia.Baseclasses
 				//if failure has occurred but no repair has been made yet then
 				//keep break going
 				if (FailureOccurred && Mtbf.Time2Repair > 0)
-					MtbfCallback(true);
+					MtbfCallback(true, AvailabilitySourceEnum.Time);
 				else if (FailureOccurred)
 				{
 					Mtbf.NewMTBFPeriod();
@@ -333,7 +351,7 @@ namespace SyvoLia.Baseclasses
 		{
 			if (Mtbf != null) 
 			{
-				Mtbf.reset();
+				Mtbf.Reset();
 			}
 			CurrentIndex = 0;
 			FailedReported = false;
@@ -452,7 +470,7 @@ namespace SyvoLia.Baseclasses
 		/// CALLBACK
 		/// </summary>
 		/// <param name="failure"></param>
-		private void MtbfCallback(bool failure) 
+		private void MtbfCallback(bool failure, AvailabilitySourceEnum source) 
 		{
 			if (failure) 
 			{
@@ -463,7 +481,7 @@ namespace SyvoLia.Baseclasses
 					//reopen this or set bool to true for last failure starting below
 					FailureOccurred = true;
 					//inform process that failure has occured (has to stop all work)
-					m_FailureCallback(true);
+					m_FailureCallback(true, source);
 					//stop reporting
 					FailedReported = true;
 				}
@@ -522,7 +540,7 @@ namespace SyvoLia.Baseclasses
 			{
 				// Test mode may only change while the simulator is idle; the new value is also
 				// passed to the underlying MTBF object if one exists.
-				if (Simulator.Instance.State != CProcess.eState.IDLE)
+				if (Simulator.Instance.State != SimulationStateEnum.ReadyForRestart)
 					throw new Exception("Cannot set availability test mode while simulation is started!");
 				m_TestMode = value;
 				//if already set then set also in underlying process
@@ -640,7 +658,35 @@ namespace SyvoLia.Baseclasses
 		public bool UseEasyAvailability 
 		{
 			get { return m_UseEasyAvailability;}
+			set { m_UseEasyAvailability = value; }
 		} //UseEasyAvailability
+		public int EasyAvailability
+		{
+			get { return AvailabilityEasy; }
+			set { AvailabilityEasy = value; }
+		}
+		public bool IsActiveWithAvailability
+		{
+			get { return Enabled; }
+		}
+		/// <summary>
+		/// The stepped MTBF values of step index [0..3] as availability data.
+		/// </summary>
+		public AvailabilityData this[int index]
+		{
+			get { return new AvailabilityData(LimitSeconds[index], MtbfDataSeconds[index, 0], MtbfDataSeconds[index, 1], MtbfDataSeconds[index, 2]); }
+			set { SetMTBFInfo(index, value.LimitSeconds, (int)value.MtbfData.ValueList[0], value.MttrSeconds, value.MttrDeviation); }
+		}
+		public List<AvailabilityData> AvailabilityList
+		{
+			get
+			{
+				List<AvailabilityData> list = new List<AvailabilityData>();
+				for (int i = 0; i < MAX; i++)
+					list.Add(this[i]);
+				return list;
+			}
+		}
 		public double CurrentMtbfTime
 		{
 			// Throws NullReferenceException before the first Start and after each repair, since
