@@ -37,6 +37,8 @@ namespace SyvoLia.Baseclasses
         public static bool SearchForBestVehicle = false;
         public static double MinimumLTSectionLengthInIntersection = 20.0;
 
+        public enum LocationLockModeEnum { NoLock, OnlyWhenNotOnBreak, AllActivitiesButLastUnlocked }
+
         public DateTime SimStartDate = DateTime.Today;
         public WorkModeInformation WorkModeInfo = new WorkModeInformation();
         public TruckSettingsInfo TruckSettings = new TruckSettingsInfo();
