@@ -8,8 +8,7 @@ using System.Xml.Serialization;
 using System.Collections.Generic;
 using System.Globalization;
 using SimDataStorage;
-using SyvoLia.Core;
-using SyvoLia.UcBaseClasses;
+using SimBasics;
 using NETFlexGrid;
 using C1.Win.C1FlexGrid;
 
@@ -20,7 +19,7 @@ namespace MineSimulator
     /// </summary>
     public class FileDialog : Form
     {
-        public List<SyvoLia.Core.History> SaveInfoList;
+        public List<History> SaveInfoList;
 
         bool AskToOverwrite = true;
 
@@ -64,7 +63,7 @@ namespace MineSimulator
         private Label labelSimulationPurpose;
         private IContainer components;
 
-        public FileDialog(SyvoLia.Core.HistoryList List, DialogEnum type, SyvoLia.Core.History present, bool askToOverwrite, bool allowMultiple)
+        public FileDialog(HistoryList List, DialogEnum type, History present, bool askToOverwrite, bool allowMultiple)
         {
             //
             // Required for Windows Form Designer support
@@ -78,7 +77,7 @@ namespace MineSimulator
 
             // Starts as a one-element list holding the current History; element 0 is what Save and
             // File edit.
-            SaveInfoList = new List<SyvoLia.Core.History>(new SyvoLia.Core.History[] { present });
+            SaveInfoList = new List<History>(new History[] { present });
 
             // Must run after type and SaveInfoList are set, because its switch reads both through
             // FirstSaveInfo.
@@ -194,7 +193,7 @@ namespace MineSimulator
                 if (historyList != null)
                 {
                     Row n;
-                    foreach (SyvoLia.Core.History info in historyList)
+                    foreach (History info in historyList)
                     {
                         // Entries with a negative SaveID are left out of the list.
                         if (info.SaveID >= 0)
@@ -250,7 +249,7 @@ namespace MineSimulator
 
         #endregion
 
-        public SyvoLia.Core.History FirstSaveInfo
+        public History FirstSaveInfo
         {
             // Null when the list is null or empty; the Save and File paths dereference it without
             // a check.
@@ -269,7 +268,7 @@ namespace MineSimulator
 
             try
             {
-                SyvoLia.Core.History info = null;
+                History info = null;
                 if (tabControl.SelectedTab == tabPageOpen)
                 {
                     CellRange cr = historyTable.Selection;
@@ -281,7 +280,7 @@ namespace MineSimulator
 
                     for (int i = cr.r1; i <= cr.r2; i++)
                     {
-                        info = (SyvoLia.Core.History)historyTable.Rows[i].UserData;
+                        info = (History)historyTable.Rows[i].UserData;
                         SaveInfoList.Add(info);
                     }
                     DialogResult = DialogResult.OK;
@@ -343,7 +342,7 @@ namespace MineSimulator
                     }
 
                     if (!found)
-                        SaveInfoList[0] = new SyvoLia.Core.History(-1, textBoxName.Text, textBoxMine.Text, textBoxUser.Text, DateTime.Today);
+                        SaveInfoList[0] = new History(-1, textBoxName.Text, textBoxMine.Text, textBoxUser.Text, DateTime.Today);
                     else
                     {
                         // On a match, only Mine and UserName are copied over; the name already
@@ -396,8 +395,8 @@ namespace MineSimulator
                 {
                     // The entry is removed from storage, then from the list, then from the grid,
                     // each using the same UserData.
-                    DataStorage.Instance.RemoveData((SyvoLia.Core.History)historyTable.Rows[i].UserData);
-                    historyList.Remove((SyvoLia.Core.History)historyTable.Rows[i].UserData);
+                    DataStorage.Instance.RemoveData((History)historyTable.Rows[i].UserData);
+                    historyList.Remove((History)historyTable.Rows[i].UserData);
                     historyTable.Rows.Remove(i);
                 }
             }
@@ -449,7 +448,7 @@ namespace MineSimulator
             // rows and 0 on the header.
             if (historyTable.MouseCol == 0 && c > 0 && c < historyTable.Rows.Count)
             {
-                SyvoLia.Core.History info = (SyvoLia.Core.History)historyTable.Rows[c].UserData;
+                History info = (History)historyTable.Rows[c].UserData;
                 if (info.Comments != null && info.Comments.Length > 0)
                     toolTip1.Show(info.Comments, this, p, 10000);
                 else

@@ -8,6 +8,7 @@ using SimDataStorage;
 using SyvoLia;
 using SyvoLia.Baseclasses;
 using SyvoLia.WorkManagement;
+using SimBasics;
 
 namespace MineSimulator
 {
@@ -212,7 +213,8 @@ namespace MineSimulator
     }
 
     /// <summary>
-    /// Brings the current model's sub-screen of the given type to the front.
+    /// Brings the current model's sub-screen of the given type to the front; a setup screen is
+    /// created on the model the first time it is asked for.
     /// </summary>
     private void ShowForm(SubScreenBase.FormTypeEnum formType)
     {
@@ -223,8 +225,20 @@ namespace MineSimulator
       SubScreenBase screen = CurrentModel.SubScreensForSimulation.Find(s => s.FormType == formType);
       if (screen == null)
       {
-        MessageDialog.Show(this, "This screen is not available.", "Mine Simulator", MessageBoxButtons.OK, MessageBoxIcon.Information);
-        return;
+        screen = CreateSetupForm(formType, CurrentModel.ModelData);
+        if (screen == null)
+        {
+          MessageDialog.Show(this, "This screen is not available.", "Mine Simulator", MessageBoxButtons.OK, MessageBoxIcon.Information);
+          return;
+        }
+        screen.UpdateStatusBar = UpdateStatusBar;
+        screen.Dock = DockStyle.Fill;
+        CurrentModel.SubScreensForSimulation.Add(screen);
+        C1.Win.C1Command.C1DockingTabPage dtp = new C1.Win.C1Command.C1DockingTabPage();
+        dtp.Tag = formType;
+        dtp.Text = screen.FormName;
+        dtp.Controls.Add(screen);
+        c1DockingTab1.TabPages.Add(dtp);
       }
       for (int i = 0; i < c1DockingTab1.TabCount; i++)
       {
@@ -233,6 +247,61 @@ namespace MineSimulator
           c1DockingTab1.SelectedIndex = i;
           break;
         }
+      }
+    }
+
+    /// <summary>
+    /// The setup screens the ribbon opens; each saves its list as the global list.
+    /// </summary>
+    private SubScreenBase CreateSetupForm(SubScreenBase.FormTypeEnum formType, ModelDataHolder modelData)
+    {
+      switch (formType)
+      {
+        case SubScreenBase.FormTypeEnum.Machines:
+          return new MachineForm(modelData, list => SaveGlobal(() => ModelDataHolder.DefinedVehicles = list, GlobalsDataEnum.Vehicles));
+        case SubScreenBase.FormTypeEnum.FaceProfiles:
+          return new FaceProfileForm(modelData, (list, active) => SaveGlobal(() => { ModelDataHolder.DefinedFaceProfiles = list; modelData.ActiveFaceProfiles = active; }, GlobalsDataEnum.FaceProfiles));
+        case SubScreenBase.FormTypeEnum.ActivityCycles:
+          ActivityCycle available = new ActivityCycle(0);
+          foreach (ActivityTypeEnum type in Enum.GetValues(typeof(ActivityTypeEnum)))
+          {
+            available.AddActivity(new Activity(type));
+          }
+          return new ActivityForm(modelData, available, ModelDataHolder.UserDefinedActivities,
+            (list, userDefined, updateLocal) => SaveGlobal(() => { ModelDataHolder.DefinedActivityCycles = list; ModelDataHolder.UserDefinedActivities = userDefined; }, GlobalsDataEnum.ActivityCycles));
+        case SubScreenBase.FormTypeEnum.ShiftSchedules:
+          return new ShiftScheduleForm(modelData, list => SaveGlobal(() => ModelDataHolder.DefinedShiftSchedules = list, GlobalsDataEnum.ShiftSchedules),
+            list => SaveGlobal(() => ModelDataHolder.DefinedShiftExceptions = list, GlobalsDataEnum.ShiftExceptions));
+        case SubScreenBase.FormTypeEnum.RockProfiles:
+          return new RockProfileForm(modelData, (list, subTypes) => SaveGlobal(() => { ModelDataHolder.DefinedRockProperties = list; ModelDataHolder.DefinedRockSubTypes = subTypes; }, GlobalsDataEnum.RockProperties),
+            ModelDataHolder.DefinedRockSubTypes);
+        case SubScreenBase.FormTypeEnum.OperatorCosts:
+          return new OperatorCostForm(modelData, list => SaveGlobal(() => ModelDataHolder.DefinedOperatorCosts = list, GlobalsDataEnum.OperatorCosts));
+        case SubScreenBase.FormTypeEnum.Materials:
+          return new MaterialForm(modelData, ModelDataHolder.DefinedMaterials, list => SaveGlobal(() => ModelDataHolder.DefinedMaterials = list, GlobalsDataEnum.Materials));
+        case SubScreenBase.FormTypeEnum.MineralForm:
+          return new MineralForm(ModelDataHolder.DefinedMinerals, modelData, list => SaveGlobal(() => ModelDataHolder.DefinedMinerals = list, GlobalsDataEnum.Minerals));
+        case SubScreenBase.FormTypeEnum.LightVehicleDisturbance:
+          return new LightVehicleDisturbanceForm(modelData, ModelDataHolder.DefinedLightVehicleDisturbances,
+            list => SaveGlobal(() => ModelDataHolder.DefinedLightVehicleDisturbances = list, GlobalsDataEnum.LightVehicleDisturbances));
+        case SubScreenBase.FormTypeEnum.Attributes:
+          return new AttributeForm(modelData, list => SaveGlobal(() => ModelDataHolder.DefinedAttributes = list, GlobalsDataEnum.Attributes));
+        case SubScreenBase.FormTypeEnum.PrecheckConfigurations:
+          return new PrecheckConfigurationsForm(modelData, list => SaveGlobal(() => ModelDataHolder.DefinedActivityPrecheckInfos = list, GlobalsDataEnum.ActivityPrecheckInfos));
+      }
+      return null;
+    }
+
+    /// <summary>
+    /// Sets a global list and writes it to the database; a failure is shown.
+    /// </summary>
+    private void SaveGlobal(Action setList, GlobalsDataEnum what)
+    {
+      setList();
+      string error;
+      if (!DataStorage.Instance.SaveGlobal(what, out error, null))
+      {
+        MessageDialog.Show(this, error, "Save", MessageBoxButtons.OK, MessageBoxIcon.Error);
       }
     }
 
@@ -273,6 +342,229 @@ namespace MineSimulator
       modelInfo.SubScreensForSimulation.Add(new OutputLayoutStatisticsForm(modelInfo.ModelData));
       modelInfo.SubScreensForSimulation.Add(new Forms.OutputProduction(modelInfo.ModelData));
       modelInfo.SubScreensForSimulation.Add(new TotalCostOverviewForm(modelInfo.ModelData));
+    }
+
+    /// <summary>
+    /// Hands the load/save progress of the database layer to the progress window.
+    /// </summary>
+    private class StepProgress : IProgress
+    {
+      private StepDelegate Step;
+      private int totalSteps;
+
+      public StepProgress(StepDelegate step)
+      {
+        Step = step;
+      }
+
+      public int TotalSteps { set { totalSteps = value; } }
+
+      public void ReportProgress(int step, string text)
+      {
+        Step(totalSteps, step, text);
+      }
+    }
+
+    /// <summary>
+    /// Opens saved models chosen in the file dialog; with one model at a time the loaded model replaces the given one.
+    /// </summary>
+    private void LoadDialog(SimulationModelInfo modelInfo)
+    {
+      FileDialog dialog = new FileDialog(DataStorage.Instance.GetHistory(false), FileDialog.DialogEnum.Open,
+        modelInfo == null ? null : modelInfo.SaveInfo, false, AllowSeveralSimulations);
+      if (dialog.ShowDialog(this) != DialogResult.OK)
+      {
+        return;
+      }
+      if (modelInfo != null && !AllowSeveralSimulations && CheckIfDirtyAndSave(modelInfo, true) < 0)
+      {
+        return;
+      }
+      foreach (History history in dialog.SaveInfoList)
+      {
+        object outArg;
+        string error;
+        ProgressWindow = new ProgressClass(this, 0, "Loading " + history.Savename);
+        bool ok = DataStorage.Instance.OpenData(new StepProgress(LoadSaveStepCallback), new object[] { history }, out outArg, out error);
+        ProgressWindow.Close();
+        ProgressWindow = null;
+        if (!ok)
+        {
+          MessageDialog.Show(this, error, "Open", MessageBoxButtons.OK, MessageBoxIcon.Error);
+          continue;
+        }
+        SimulationModelInfo loaded = new SimulationModelInfo((ModelDataHolder)outArg, history.Savename);
+        loaded.SaveInfo = history;
+        AddSimulationModel(loaded);
+      }
+      if (modelInfo != null && !AllowSeveralSimulations && CurrentModel != modelInfo)
+      {
+        CloseModel(modelInfo);
+      }
+    }
+
+    /// <summary>
+    /// Saves the model under its name; a model never saved asks for one first.
+    /// </summary>
+    private bool SaveData(SimulationModelInfo modelInfo, bool saveOutput)
+    {
+      if (modelInfo.SaveInfo.SaveID == -1)
+      {
+        return SaveDataAs(modelInfo);
+      }
+      return StoreModel(modelInfo, saveOutput || modelInfo.SaveInfo.SavedOutput);
+    }
+
+    /// <summary>
+    /// Asks for a name (an existing save may be overwritten) and saves the model under it.
+    /// </summary>
+    private bool SaveDataAs(SimulationModelInfo modelInfo)
+    {
+      FileDialog dialog = new FileDialog(DataStorage.Instance.GetHistory(false), FileDialog.DialogEnum.Save, modelInfo.SaveInfo, true, false);
+      if (dialog.ShowDialog(this) != DialogResult.OK)
+      {
+        return false;
+      }
+      bool saveOutput = modelInfo.SaveInfo.SavedOutput;
+      modelInfo.SaveInfo = dialog.FirstSaveInfo;
+      modelInfo.ModelName = modelInfo.SaveInfo.Savename;
+      ChangeFormNames(modelInfo);
+      return StoreModel(modelInfo, saveOutput);
+    }
+
+    /// <summary>
+    /// Saves the model with its simulation results.
+    /// </summary>
+    private void SaveOutput(SimulationModelInfo modelInfo)
+    {
+      if (modelInfo.ModelData.Results == null)
+      {
+        MessageDialog.Show(this, "There are no results to save.", "Save results", MessageBoxButtons.OK, MessageBoxIcon.Information);
+        return;
+      }
+      LayoutData.SaveOutputData = true;
+      SaveData(modelInfo, true);
+    }
+
+    private bool StoreModel(SimulationModelInfo modelInfo, bool saveOutput)
+    {
+      SaveDirtyForms(modelInfo);
+      object outArg;
+      string error;
+      Cursor.Current = Cursors.WaitCursor;
+      ProgressWindow = new ProgressClass(this, 0, "Saving " + modelInfo.SaveInfo.Savename);
+      bool ok = DataStorage.Instance.SaveData(new StepProgress(LoadSaveStepCallback),
+        new object[] { modelInfo.ModelData, modelInfo.SaveInfo, saveOutput, false }, out outArg, out error);
+      ProgressWindow.Close();
+      ProgressWindow = null;
+      Cursor.Current = Cursors.Default;
+      if (!ok)
+      {
+        MessageDialog.Show(this, error, "Save", MessageBoxButtons.OK, MessageBoxIcon.Error);
+        return false;
+      }
+      modelInfo.Dirty = false;
+      foreach (SubScreenBase screen in modelInfo.SubScreensForSimulation)
+      {
+        screen.Dirty = false;
+      }
+      return true;
+    }
+
+    /// <summary>
+    /// Edits the save name, mine, user and purpose of the model.
+    /// </summary>
+    private void FileProperties(SimulationModelInfo modelInfo)
+    {
+      FileDialog dialog = new FileDialog(DataStorage.Instance.GetHistory(false), FileDialog.DialogEnum.File, modelInfo.SaveInfo, true, false);
+      if (dialog.ShowDialog(this) == DialogResult.OK)
+      {
+        modelInfo.SaveInfo = dialog.FirstSaveInfo;
+        modelInfo.ModelName = modelInfo.SaveInfo.Savename;
+        modelInfo.Dirty = true;
+        ChangeFormNames(modelInfo);
+      }
+    }
+
+    private const string ImportSimulationsFormat = "Import simulations and global data";
+    private const string ExportInputsFormat = "Export inputs";
+    private const string ExportSimulationsFormat = "Export simulations and global data";
+    private const string ExportSequenceFormat = "Export the sequence from the results data";
+
+    /// <summary>
+    /// Import of an export file: the file (step 0), then what of it to take (step 1).
+    /// </summary>
+    private IImportExportStep CreateImportStepGui(ImportExportFormat format, int step)
+    {
+      if (step == 0)
+      {
+        return new Export.ImportSimulationsAndGlobalsStep1Control();
+      }
+      return step == 1 ? new Export.ImportSimulationsAndGlobalsStep2Control(DataStorage.Instance.GetHistory(false)) : null;
+    }
+
+    private bool PerformImport(ImportExportDataHolder info, ImportExportFormat format, int step, out string error)
+    {
+      error = "";
+      if (step == 0)
+      {
+        info.UserData = DataStorage.Instance.ReadImportInformation(info.FileName, out error);
+        return info.UserData != null && string.IsNullOrEmpty(error);
+      }
+      return DataStorage.Instance.ImportData((ImportSimulationAndGlobalsInfo)info.UserData, out error);
+    }
+
+    private IImportExportStep CreateExportStepGui(ImportExportFormat format, int step)
+    {
+      if (step > 0)
+      {
+        return null;
+      }
+      switch (format.Name)
+      {
+        case ExportInputsFormat:
+          return new Export.ExportInputsToExcelStep1Control();
+        case ExportSimulationsFormat:
+          return new Export.ExportSimulationsAndGlobalsStep1Control(DataStorage.Instance.GetHistory(false));
+        default:
+          return new Export.ExportResultsStep1Control();
+      }
+    }
+
+    private bool PerformExport(ImportExportDataHolder info, ImportExportFormat format, int step, out string error)
+    {
+      error = "";
+      switch (format.Name)
+      {
+        case ExportInputsFormat:
+          C1.C1Excel.C1XLBook book = new C1.C1Excel.C1XLBook();
+          book.Sheets.Clear();
+          foreach (SubScreenBase screen in CurrentModel.SubScreensForSimulation)
+          {
+            string tabError;
+            ExportToExcelInfo excelInfo = new ExportToExcelInfo(ExportToExcelInfo.ExportTypeEnum.ExportResultsToExcel);
+            excelInfo.CreateCaptionStyle(book);
+            if (screen.SubScreenType == SubScreenBase.SubScreenTypeEnum.In && !screen.ExportData(excelInfo, info.FileName, book, out tabError))
+            {
+              error += tabError;
+            }
+          }
+          if (book.Sheets.Count > 0)
+          {
+            book.Save(info.FileName);
+          }
+          return error == "";
+        case ExportSimulationsFormat:
+          return DataStorage.Instance.ExportSyvoLiaExportFile((SimulationsAndGlobalsInfo)info.UserData, CurrentModel.ModelData,
+            CurrentModel.SaveInfo, info.FileName, LoadSaveStepCallback, out error);
+        case ExportSequenceFormat:
+          DataToExportInfo sequence = info.UserData as DataToExportInfo ?? new DataToExportInfo();
+          sequence.DataToExport = new DataToExportInfoForTabs();
+          sequence.DataToExport.AddDataToExport(SubScreenBase.FormTypeEnum.OutputSequence);
+          info.UserData = sequence;
+          break;
+      }
+      return new ExportResults(CurrentModel).DoExport(info, step, out error);
     }
   }
 }

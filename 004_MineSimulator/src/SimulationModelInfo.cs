@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using MineSimulator.Forms;
+using SimBasics;
 using SyvoLia.Baseclasses;
 
 namespace MineSimulator
@@ -12,19 +13,13 @@ namespace MineSimulator
   /// </summary>
   public class SimulationModelInfo
   {
-    /// <summary>
-    /// Name the model was saved under and whether its output was saved with it.
-    /// </summary>
-    public class SaveInformation
-    {
-      public string Savename = "";
-      public bool SavedOutput;
-    }
-
     public ModelDataHolder ModelData;
     public List<SubScreenBase> SubScreensForSimulation;
     public string ModelName;
-    public SaveInformation SaveInfo = new SaveInformation();
+    /// <summary>
+    /// The save the model was opened from or is saved to; SaveID -1 until it is first saved.
+    /// </summary>
+    public History SaveInfo;
     public bool Dirty;
     public LockTypeEnum InterfaceLocked = LockTypeEnum.None;
     public PlanningItemInfoList VisibleItemsLists = new PlanningItemInfoList();
@@ -34,7 +29,7 @@ namespace MineSimulator
     {
       ModelData = modelData;
       ModelName = modelName;
-      SaveInfo.Savename = modelName;
+      SaveInfo = new History(-1, modelName, "Mine", Environment.UserName, DateTime.Today);
     }
 
     /// <summary>

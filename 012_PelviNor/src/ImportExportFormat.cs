@@ -17,6 +17,9 @@ namespace SyvoLia.Baseclasses
 	/// </summary>
 	public class ImportExportFormat
 	{
+		public enum ComplexityEnum : byte { Easy = 1, Intermediate = 2, Advanced = 3 }
+		public enum PopularityEnum : byte { Rare, Few, Medium, Many }
+
 		public string Name;
 		public string Description;
 		public int StepCount;
@@ -52,6 +55,7 @@ namespace SyvoLia.Baseclasses
 	public class ImportExportDataHolder
 	{
 		public object UserData;
+		public string FileName;
 	}
 
 	/// <summary>
