@@ -19,16 +19,10 @@ using log4net.Config;
 
 using SyvoLia;
 using SyvoLia.Baseclasses;
-using SyvoLia.Dispatch;
-using SyvoLia.Baseclasses.Export;
 using SyvoLia.WorkManagement;
-using SimDataStorage.DataLink;
 using MineSimulator.Forms;
 using CodeSupport;
-using SyvoLia.Communication;
-using SimStat.Interface;
 
-using STUtils;
 using C1.Win.C1SuperTooltip;
 using SyvoLia.Core.Settings;
 

@@ -6,8 +6,6 @@ using System.Threading;
 using SimDataStorage;
 using SyvoLia;
 using SyvoLia.Baseclasses;
-using PluginSupport;
-using SyvoLia.Baseclasses.Interfaces;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Xml.Serialization;
@@ -17,7 +15,6 @@ using System.CodeDom.Compiler;
 using System.CodeDom;
 using SyvoLia.WorkManagement;
 using System.Resources;
-using SyvoLia.Graphics.Base;
 using C1.Win.C1Command;
 using C1.Win.C1Ribbon;
 

@@ -11,7 +11,6 @@ using C1.Win.C1Command;
 
 using WeifenLuo.WinFormsUI.Docking;
 using System.Runtime.InteropServices;
-using SyvoLia.Tables;
 using System.Linq;
 using SyvoLia.WorkManagement;
 using CodeSupport;

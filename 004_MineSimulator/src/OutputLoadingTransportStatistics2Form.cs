@@ -14,8 +14,6 @@ using NETFlexGrid;
 using SyvoLia.Baseclasses;
 using SyvoLia.GlobalSettings;
 using SyvoLia.GlobalSettings.Algorithms;
-using SimStat.Core;
-using SimStat.Forms;
 
 #endregion
 

@@ -4,7 +4,6 @@ using System.Data;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using SimStat.Data.VehicleStatistics;
 using SyvoLia.Baseclasses;
 using SyvoLia.Core;
 using NETFlexGrid;
