@@ -68,8 +68,8 @@ namespace C1.Win.C1FlexGrid
         public ShowButtonsEnum ShowButtons { get; set; }
         public DropModeEnum DropMode { get => AllowDrop ? DropModeEnum.Manual : DropModeEnum.None; set => AllowDrop = value == DropModeEnum.Manual; }
         public string ComboList { get; set; }
-        public string ColumnInfo { get => cols.BuildString(true); set => cols.ParseString(this, value); }
-        public string StyleInfo { set => styles.Parse(value); }
+        public string ColumnInfo { get => cols.BuildString(true); set => cols.ParseString(this, value ?? ""); }
+        public string StyleInfo { set => styles.Parse(value ?? ""); }
 
         public bool AllowAddNew
         {
