@@ -3,6 +3,17 @@ using System.Collections.Generic;
 
 namespace MineSimulator
 {
+    /// <summary>
+    /// The vehicle log configurations of the program, kept in the user settings between runs.
+    /// </summary>
+    [Serializable]
+    public class LogSettings
+    {
+        public bool Enable = true;
+        public string BasePath = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+        public List<LogConfiguration> Configurations = new List<LogConfiguration>();
+    }
+
     [Serializable]
     public class LogConfiguration
     {

@@ -124,12 +124,12 @@ namespace MineSimulator
       };
       foreach (LogField.LogFieldTypeEnum fieldType in fieldTypes)
         logFields.Add(new LogField(fieldType));
-      SimulationLogSettingsForm logSettingsForm = new SimulationLogSettingsForm(this.LogSetting, logFields);
+      LogSettingsForm logSettingsForm = new LogSettingsForm(this.LogSetting, logFields);
       if (logSettingsForm.ShowDialog((IWin32Window) this) != DialogResult.OK || !logSettingsForm.Dirty)
         return;
       // The in-memory setting is replaced before it is persisted. It stays in effect even if the
       // serialization below fails.
-      this.LogSetting = logSettingsForm.ModifiedLogSettings;
+      this.LogSetting = logSettingsForm.LogConfigurations;
       BinaryFormatter binaryFormatter = new BinaryFormatter();
       MemoryStream memoryStream = (MemoryStream) null;
       try
