@@ -23,6 +23,11 @@ namespace SyvoLia.Baseclasses
         public DistributionInfoList GroutingActivityTimes;
 
         /// <summary>
+        /// The length drilled per round, in meters.
+        /// </summary>
+        public DistributionInfo AdvanceLength = new DistributionInfo(DistributionInfo.DistributionEnum.Constant);
+
+        /// <summary>
         /// Boom length in metres, the most one drilling step can advance; the setter keeps it above
         /// zero.
         /// </summary>
@@ -33,7 +38,7 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         /// <param name="CreateSimThread">Indicates whether this vehicle shall create a simulation thread.</param>
         /// <param name="id">The id the vehicle shall have.</param>
-        public DrillrigVehicle(bool CreateSimThread, int id)
+        public DrillrigVehicle(bool CreateSimThread, Guid id)
             : base(CreateSimThread, id)
         {
             // Drilling, Bolting and Grouting are the only activities this rig accepts when no

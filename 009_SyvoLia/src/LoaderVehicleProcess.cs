@@ -246,7 +246,7 @@ namespace SyvoLia.Baseclasses
                                                     var truck = (VehicleLocks.HasLocks ? VehicleLocks[0] : null);
 
                                                     Load(this.LoadingTransportStatus.TransportAlternative, false, CurrentWorkTimeInfo, ref truck);
-                                                    this.Hold(Simulator.Instance.Settings.TurnAroundTime);
+                                                    this.Hold(GeneralSettings.TurnAroundTime);
 
                                                     // Start the dump cycle
                                                     while (this.CurrentLoad.Amount > 0)
@@ -257,7 +257,7 @@ namespace SyvoLia.Baseclasses
                                                         if (WorkLocation.Loc.Invalid == false)
                                                         {
 
-                                                            this.Hold(Simulator.Instance.Settings.TurnAroundTime);
+                                                            this.Hold(GeneralSettings.TurnAroundTime);
                                                         }
                                                     }
 
@@ -386,7 +386,7 @@ namespace SyvoLia.Baseclasses
                             }
                         }
                         if (Simulator.Instance.Does3DEngineExist)
-                            Add3DEvent(SimEventEnum.LoadingTransport, 0, System.Guid.Empty, System.Guid.Empty);
+                            Add3DEvent(SimEvent.SimEventEnum.LoadingTransport, 0, System.Guid.Empty, System.Guid.Empty);
                         break;
                     }
                 case ActivityTypeEnum.LoadAndHaul:
@@ -886,7 +886,7 @@ namespace SyvoLia.Baseclasses
             // Each bucket costs one load time and one dump-to-truck time plus two turnarounds. For
             // example, 40 against a box of 14 needs 3 cycles, so 3 × (load + dump) + 6 × the
             // turnaround time.
-            tmpTime = (cycles * tmpTime) + Simulator.Instance.Settings.TurnAroundTime * 2 * cycles;
+            tmpTime = (cycles * tmpTime) + GeneralSettings.TurnAroundTime * 2 * cycles;
 
             return tmpTime;
         }
@@ -1474,14 +1474,14 @@ namespace SyvoLia.Baseclasses
                 }
 
                 if (Simulator.Instance.Does3DEngineExist)
-                    Add3DEvent(SimEventEnum.LoadingTransport, 4, System.Guid.Empty, System.Guid.Empty);
+                    Add3DEvent(SimEvent.SimEventEnum.LoadingTransport, 4, System.Guid.Empty, System.Guid.Empty);
 
                 // Simulation time advances by the load time only after the rock has been taken
                 // from the pile.
                 this.Hold(loadTime);
 
                 if (Simulator.Instance.Does3DEngineExist)
-                    Add3DEvent(SimEventEnum.LoadingTransport, 1, System.Guid.Empty, System.Guid.Empty);
+                    Add3DEvent(SimEvent.SimEventEnum.LoadingTransport, 1, System.Guid.Empty, System.Guid.Empty);
             }
 
             LastHauledRockAmount = (int)CurrentLoad.Amount;
@@ -1634,7 +1634,7 @@ namespace SyvoLia.Baseclasses
             }
 
             if (Simulator.Instance.Does3DEngineExist)
-                Add3DEvent(SimEventEnum.LoadingTransport, 0, System.Guid.Empty, System.Guid.Empty);
+                Add3DEvent(SimEvent.SimEventEnum.LoadingTransport, 0, System.Guid.Empty, System.Guid.Empty);
         }
 
         /// <summary>
@@ -2138,13 +2138,13 @@ namespace SyvoLia.Baseclasses
             WorkLocation.Loc.LoaderToTruckOparationOngoing = false;
 
             if (Simulator.Instance.Does3DEngineExist)
-                Add3DEvent(SimEventEnum.LoadingTransport, 5, System.Guid.Empty, System.Guid.Empty);
+                Add3DEvent(SimEvent.SimEventEnum.LoadingTransport, 5, System.Guid.Empty, System.Guid.Empty);
 
             this.Hold(dumpTime);
             CurrentLoad.FetchAmount(Tonnage);
 
             if (Simulator.Instance.Does3DEngineExist)
-                Add3DEvent(SimEventEnum.LoadingTransport, CurrentLoad.Amount > 0 ? 1 : 0, System.Guid.Empty, System.Guid.Empty);
+                Add3DEvent(SimEvent.SimEventEnum.LoadingTransport, CurrentLoad.Amount > 0 ? 1 : 0, System.Guid.Empty, System.Guid.Empty);
         }
 
         private double CalculateTrammingRateForWorkLocation()
@@ -2164,7 +2164,7 @@ namespace SyvoLia.Baseclasses
                 transportTime += di.MainValue;
             }
 
-            transportTime += Simulator.Instance.Settings.TurnAroundTime * 2;
+            transportTime += GeneralSettings.TurnAroundTime * 2;
 
             // Tons per hour
             return tonsShovel / (transportTime / 3600.0);
@@ -2264,11 +2264,11 @@ namespace SyvoLia.Baseclasses
                                 BaseLocation destination = GetLocationWhereDump(locInfo);
                                 if (destination != locInfo.Loc)
                                 {
-                                    wti.WorkPartTimes.Add(GetTravelTime(locInfo.Loc, destination) + Simulator.Instance.Settings.TurnAroundTime);
+                                    wti.WorkPartTimes.Add(GetTravelTime(locInfo.Loc, destination) + GeneralSettings.TurnAroundTime);
                                 }
                                 else
                                 {
-                                    wti.WorkPartTimes.Add(Simulator.Instance.Settings.TurnAroundTime);
+                                    wti.WorkPartTimes.Add(GeneralSettings.TurnAroundTime);
                                 }
 
                                 // Next part will hold the dump time
