@@ -26,7 +26,7 @@ namespace MineSimulator
     private LogSettings LogSetting = new LogSettings();
     private ProgressClass ProgressWindow;
     private PrintInformation PrintInfo;
-    private SimulationStateEnum lastSimState;
+    private SyvoLia.Baseclasses.SimulationStateEnum lastSimState;
     private bool FinishInProgress = false;
     private bool MainTabsCreated = false;
     private object SimulationStartLock = new object();
