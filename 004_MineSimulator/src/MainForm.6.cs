@@ -2,7 +2,6 @@ using C1.Win.C1Command;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1Ribbon;
 using log4net;
-using MineSimulator.Alerts;
 using MineSimulator.Controls;
 using MineSimulator.Dialog_boxes;
 using MineSimulator.Forms;
@@ -11,17 +10,8 @@ using SimCore;
 using SimDataStorage;
 using SyvoLia;
 using SyvoLia.Baseclasses;
-using SyvoLia.Baseclasses.DataDices;
-using SyvoLia.Controller;
-using SyvoLia.Graphics.Base;
-using SyvoLia.Interfaces;
-using SyvoLia.Layout;
-using SyvoLia.Misc;
-using SyvoLia.Simulator_datatype;
-using SyvoLia.Vehicles;
 using SyvoLia.WorkManagement;
 using SimStat;
-using SimStat.GlobalFlow;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -134,12 +124,12 @@ namespace MineSimulator
       };
       foreach (LogField.LogFieldTypeEnum fieldType in fieldTypes)
         logFields.Add(new LogField(fieldType));
-      SimulationLogSettingsForm logSettingsForm = new SimulationLogSettingsForm(this.LogSetting, logFields);
+      LogSettingsForm logSettingsForm = new LogSettingsForm(this.LogSetting, logFields);
       if (logSettingsForm.ShowDialog((IWin32Window) this) != DialogResult.OK || !logSettingsForm.Dirty)
         return;
       // The in-memory setting is replaced before it is persisted. It stays in effect even if the
       // serialization below fails.
-      this.LogSetting = logSettingsForm.ModifiedLogSettings;
+      this.LogSetting = logSettingsForm.LogConfigurations;
       BinaryFormatter binaryFormatter = new BinaryFormatter();
       MemoryStream memoryStream = (MemoryStream) null;
       try
