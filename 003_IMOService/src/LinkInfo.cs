@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Text;
-using WorkManagement;
+using static IMOService.WorkManagement;
 
 namespace IMOService
 {

@@ -1,7 +1,7 @@
 using System;
 using System.ServiceModel;
 using System.Threading;
-using WorkManagement;
+using static IMOService.WorkManagement;
 using IMOService.HeadlessOptimizerWs;
 
 namespace IMOService

@@ -37,6 +37,16 @@ namespace SyvoLia.Baseclasses
         WaitingResource = 9,
         NotAvailable = 10,
         EarlyMealBreak = 11,
-        EarlyShiftEnd = 12
+        EarlyShiftEnd = 12,
+        // Vehicle work states a work manager plug-in reads (IMOService)
+        Dispatched = 13,
+        ProcessingLoading = 14,
+        Loading = 15,
+        BackingLoaded = 16,
+        DrivingLoaded = 17,
+        TippingLoaded = 18,
+        ProcessingUnloading = 19,
+        Unloading = 20,
+        ProcessingOtherTask = 21
     }
 }

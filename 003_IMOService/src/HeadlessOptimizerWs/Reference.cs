@@ -106,4 +106,28 @@ namespace IMOService.HeadlessOptimizerWs {
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOptimizerWcfService/LoopCompleted", ReplyAction="http://tempuri.org/IOptimizerWcfService/LoopCompletedResponse")]
         void LoopCompleted(IMOService.HeadlessOptimizerWs.SchedulingFeedback feedback);
     }
+    
+    /// <remarks/>
+    [System.Runtime.Serialization.DataContractAttribute(Name="Configuration", Namespace="http://schemas.datacontract.org/2004/07/Dravevio.Imo.Client.HeadlessOptimizer")]
+    public partial class Configuration {
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public InfeasibilityHandling InfeasibilityHandling { get; set; }
+    }
+    
+    /// <remarks/>
+    [System.Runtime.Serialization.DataContractAttribute(Name="ClientPermissions", Namespace="http://schemas.datacontract.org/2004/07/Dravevio.Imo.Client.HeadlessOptimizer")]
+    public partial class ClientPermissions {
+    }
+    
+    /// <remarks/>
+    [System.Runtime.Serialization.DataContractAttribute(Name="SchedulingFeedback", Namespace="http://schemas.datacontract.org/2004/07/OperationsResearchBaseLib")]
+    public partial class SchedulingFeedback {
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string Message { get; set; }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public SchedulingResult Status { get; set; }
+    }
 }
