@@ -275,7 +275,7 @@ namespace IMOServer
                 return Json(timeSet);
             }
             if (path == "/imo/api/scheduler/schedule")
-                return Json(Schedule());
+                return Json(Schedule(int.Parse(request.QueryString["infeasibilityHandling"] ?? "0") % 2 == 1));
             if (path == "/km/api/capability/equipment" || path == "/km/api/processsegment")
             {
                 string owner = request.QueryString["equipmentName"] ?? request.QueryString["procSegName"];
@@ -349,16 +349,17 @@ namespace IMOServer
                 ids += "$" + id;
             }
             requestCounters[location] = counter;
-            Schedule();
+            Schedule(false);
             return ids;
         }
 
         /// <summary>
         /// Plans every task not yet started from the server time on: steps of a request in order,
         /// one task at a time per location, after the requests it must follow, on the allowed
-        /// equipment free first, around the periods equipment and locations are unavailable.
+        /// equipment free first, around the periods equipment and locations are unavailable. Tasks
+        /// left unplanned fail the cycle unless acceptUnscheduled (the optimizer's setting) allows them.
         /// </summary>
-        public Dictionary<string, object> Schedule()
+        public Dictionary<string, object> Schedule(bool acceptUnscheduled)
         {
             DateTime now = Now;
             Dictionary<int, DateTime> equipmentFree = equipment.ToDictionary(e => e.Id, e => now);
@@ -430,7 +431,7 @@ namespace IMOServer
                 }
             }
             failed.AddRange(open.Select(o => "request " + o + " (cyclic precedence)"));
-            return new Dictionary<string, object> { { "Status", failed.Count == 0 ? 0 : 1 }, { "Message", string.Join(", ", failed) } };
+            return new Dictionary<string, object> { { "Status", failed.Count == 0 || acceptUnscheduled ? 0 : 1 }, { "Message", string.Join(", ", failed) } };
         }
 
         private DateTime AfterUnavailable(string owner, DateTime start, double duration)
