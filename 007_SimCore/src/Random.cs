@@ -221,6 +221,11 @@ namespace SimCore {
         Troschuetz.Random.StandardGenerator standardGenerator;
 
         /// <summary>
+        /// Seeds for streams that take no seeds of their own; 0 gives the default seeds.
+        /// </summary>
+        public static long MGSeed, LCGSeed;
+
+        /// <summary>
         /// An attempt to hack a configureable input of a stochastic value.
         /// </summary>
         /// <param name="MGSeed">Multiplicative generator seed</param>
@@ -356,6 +361,14 @@ namespace SimCore {
             base.Reset(lcgSeed, mgSeed);
             // Dropped so no cached normal from the old stream leaks into the new one.
             z = 0;
+        }
+
+        /// <summary>
+        /// Starts the stream again from the seeds it was created with.
+        /// </summary>
+        public void reset()
+        {
+            Reset(originalLSeed, originalMSeed);
         }
 
         double z;
