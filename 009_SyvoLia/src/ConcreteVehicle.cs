@@ -467,7 +467,7 @@ namespace SyvoLia.Baseclasses
 		#region Cement industry methods
 		CementStation GetClosestWorkingCementStation()
 		{
-			MineLayout mine = (MineLayout)CBaseLayoutCollection.Instance.CurrentLayout;
+			MineLayout mine = Simulator.Instance.Layout;
 			CementStation station = null;
 			CementStation candidate = null;
 			double currentCandidateDistance = double.MaxValue;

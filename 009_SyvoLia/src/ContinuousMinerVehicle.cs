@@ -666,14 +666,14 @@ namespace SyvoLia.Baseclasses
 
                             // A broken location with a boulder to fix is accepted right away, and
                             // force skips the best-location comparison below.
-                            if ((loc.State == BaseLocation.LocationStateEnum.Broken) && loc.BoulderData.ShallFixBoulderNow)
+                            if ((loc.State == LocationStateEnum.Broken) && loc.BoulderStatus.ShallFixBoulderNow)
                             {
                                 ok = true;
                                 force = true;
                             }
-                            else if (loc.State != BaseLocation.LocationStateEnum.Empty)
+                            else if (loc.State != LocationStateEnum.Empty)
                             {
-                                MineLayout layo = (MineLayout)CBaseLayoutCollection.Instance.CurrentLayout;
+                                MineLayout layo = Simulator.Instance.Layout;
 
                                 bool isWaste;
                                 rc = loc.GetRockAtLoc(true, -1, out isWaste);

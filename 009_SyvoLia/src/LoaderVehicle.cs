@@ -408,7 +408,7 @@ namespace SyvoLia.Baseclasses
                             {
                                 switch (this.WorkLocation.State)
                                 {
-                                    case BaseLocation.LocationStateEnum.Broken:
+                                    case LocationStateEnum.Broken:
                                         this.WorkLocation.WaitList.Order();
                                         this.ChangeState(ObjectStateEnum.WaitingForWork);
                                         break;
@@ -534,15 +534,15 @@ namespace SyvoLia.Baseclasses
                     case ActivityTypeEnum.LoadingTransport:
                         //assumes that we work at same spot as we are right now
                         //See if we need someone to haul away the stuff we load!
-                        if (loc.State == BaseLocation.LocationStateEnum.Broken
-                            && loc.BoulderData.ShallFixBoulderNow)
+                        if (loc.State == LocationStateEnum.Broken
+                            && loc.BoulderStatus.ShallFixBoulderNow)
                         {
                             ok1 = true;
                             force = true;
                         }
-                        else if (loc.State != BaseLocation.LocationStateEnum.Empty)
+                        else if (loc.State != LocationStateEnum.Empty)
                         {
-                            MineLayout layout = (MineLayout)CBaseLayoutCollection.Instance.CurrentLayout;
+                            MineLayout layout = Simulator.Instance.Layout;
                             this.DestinationTransportLoc = astat.GetTransportLoc(loc);
                             bool isRemuck2 = false;
                             RockInfo rock2 = loc.GetRockAtLoc(true, -1, out isRemuck2);
@@ -1391,8 +1391,8 @@ namespace SyvoLia.Baseclasses
                 // next false means no slaves are at the location and the rock goes back to the
                 // location.
                 bool next = true;
-                if (this.WorkLocation.BoulderData != null
-                    && this.WorkLocation.BoulderData.HasBoulder)
+                if (this.WorkLocation.BoulderStatus != null
+                    && this.WorkLocation.BoulderStatus.HasBoulder)
                 {
                     // With a boulder present, unlocked trucks and trains are ordered off the wait
                     // list.
@@ -1784,7 +1784,7 @@ namespace SyvoLia.Baseclasses
             {
                 // The vehicle is not yet full. It stays locked unless a boulder blocks the site,
                 // or the bucket is empty and no rock of the same type is left.
-                if (this.WorkLocation.BoulderData != null && this.WorkLocation.BoulderData.HasBoulder)
+                if (this.WorkLocation.BoulderStatus != null && this.WorkLocation.BoulderStatus.HasBoulder)
                 {
                     this.LockedVehicle.UnlockVehicle();
                     this.WorkLocation.WaitList.Order(this.LockedVehicle);
@@ -1957,7 +1957,7 @@ namespace SyvoLia.Baseclasses
         BaseLocation GetLocationWhereDump(MineLocation loc)
         {
             BaseLocation toLoc = null;
-            MineLayout layout = (MineLayout)CBaseLayoutCollection.Instance.CurrentLayout;
+            MineLayout layout = Simulator.Instance.Layout;
             ActivityStatus ai = loc.CurrentActivityStatus;
             // When trucks are loaded, the dump spot is the closest crossing; otherwise it is the
             // transport destination for the first rock type.

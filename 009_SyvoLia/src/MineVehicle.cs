@@ -205,7 +205,7 @@ namespace SyvoLia.Baseclasses
 			/// <param name="act">The activit y</param>
 			/// <param name="round">The round</param>
 			/// <param name="workNow">If it's currently trying to work</param>
-			public void Add(int locID, Activity act, int round, bool workNow)
+			public void Add(Guid locID, Activity act, int round, bool workNow)
 			{
 				ReservationInfo info = new ReservationInfo(locID, act, round, workNow);
 				list.Add(info);
@@ -215,7 +215,7 @@ namespace SyvoLia.Baseclasses
 			/// Removes a reservation.
 			/// </summary>
 			/// <param name="locID">The location ID</param>
-			public void Remove(int locID)
+			public void Remove(Guid locID)
 			{
 				for (int i = 0 ; i < list.Count ; i++)
 				{
@@ -234,7 +234,7 @@ namespace SyvoLia.Baseclasses
 			/// <param name="act">The activity</param>
 			/// <param name="round">The round</param>
 			/// <returns>True if reserved, otherwise false.</returns>
-			public bool IsReserved(int locID, Activity act, int round)
+			public bool IsReserved(Guid locID, Activity act, int round)
 			{
 				int i;
 				ReservationInfo info = null;
@@ -257,7 +257,7 @@ namespace SyvoLia.Baseclasses
 			/// <param name="act">The activity</param>
 			/// <param name="round">The round</param>
 			/// <returns>True if trying to work, otherwise false.</returns>
-			public bool IsForWorkNow(int locID, Activity act, int round)
+			public bool IsForWorkNow(Guid locID, Activity act, int round)
 			{
 				int i;
 				ReservationInfo info = null;
@@ -295,12 +295,12 @@ namespace SyvoLia.Baseclasses
 
 		class ReservationInfo
 		{
-			public int LocationID;
+			public Guid LocationID;
 			public Activity ReservedActivity;
 			public int CurrentRound;
 			public bool WorkNow = true;
 
-			public ReservationInfo(int locID, Activity act, int currentRound, bool workNow)
+			public ReservationInfo(Guid locID, Activity act, int currentRound, bool workNow)
 			{
 				this.LocationID = locID;
 				this.ReservedActivity = act;
@@ -1348,7 +1348,7 @@ namespace SyvoLia.Baseclasses
 									IdleOL.Order(true); //Vi kan ändå beräkna senast uppdaterad tid till 'nu' då vi stannar upp
 								break;
 							case ObjectStateEnum.Repair:
-								if (this.WorkLocation.BoulderData.HasBoulder)
+								if (this.WorkLocation.BoulderStatus.HasBoulder)
 								{
 									throw new Exception("New state cannot be work when the vehicle is still fixing boulder!");
 								}
@@ -1406,7 +1406,7 @@ namespace SyvoLia.Baseclasses
 								MTBFCollection.StopRepair();
 								break;
 							case ObjectStateEnum.Repair:
-								this.WorkLocation.BoulderData.Stop2Fix();
+								this.WorkLocation.BoulderStatus.Stop2Fix();
 								break;
 							case ObjectStateEnum.PreventiveMaint:
 								PMschedule.Stop2DoPM();
@@ -1743,7 +1743,7 @@ namespace SyvoLia.Baseclasses
 		{
 			// Body is the simulation process of the vehicle; it loops through states until it is
 			// terminated or the end date is reached, then releases all it holds.
-			this.SetName(m_sName);
+			this.SetName(ThreadName);
 
 			// The self-assignment runs the Acceleration setter once more at process start.
 			Acceleration = Acceleration;
@@ -1769,7 +1769,7 @@ namespace SyvoLia.Baseclasses
                     EndDateReachedAlready = true;
 			}
 
-			MineLayout layout = (MineLayout) CBaseLayoutCollection.Instance.CurrentLayout;
+			MineLayout layout = Simulator.Instance.Layout;
 			MineLocation FirstWorkLocation = null;
 			// A positive StartToWorkAt is a section ID whose current face is used, a negative one
 			// is a location ID, and zero means no start work.
@@ -2185,7 +2185,7 @@ namespace SyvoLia.Baseclasses
 
 							double timeLeftOfBreak = -1;
 							SequenceObject seqObject = null;
-							if (Simulator.StatisticCollectLevel >= StatisticsLevelEnum.PartialDetails)
+							if (Simulator.StatisticCollectLevel >= Simulator.StatisticCollectLevelEnum.Ext1)
 							{
 								seqObject = new SequenceObject(Simulator.Instance.CurrentSimulationTime, 0, -1, -1, ActivityTypeEnum.Any, newState == ObjectStateEnum.Break ? -1: -2, null);
 							}
@@ -2201,7 +2201,7 @@ namespace SyvoLia.Baseclasses
 
 							if (ShiftSchedule != null)
 							{
-								if (Simulator.StatisticCollectLevel >= StatisticsLevelEnum.PartialDetails)
+								if (Simulator.StatisticCollectLevel >= Simulator.StatisticCollectLevelEnum.Ext1)
 								{
 									if (this.CurrentShiftStatus.LastEvent.EventType == ShiftTimeTypeEnum.MealBreak ||
 										this.CurrentShiftStatus.LastEvent.EventType == ShiftTimeTypeEnum.ShiftEnd || 
@@ -2299,7 +2299,7 @@ namespace SyvoLia.Baseclasses
 							TimeUntilNextBreakFromLastEvent = -1;
 							TimeWhenNextShiftEndFromLastEvent = -1;
 
-							if (Simulator.StatisticCollectLevel >= StatisticsLevelEnum.PartialDetails)
+							if (Simulator.StatisticCollectLevel >= Simulator.StatisticCollectLevelEnum.Ext1)
 							{
 								seqObject.EndTime = Simulator.Instance.CurrentSimulationTime;
 								if (timeLeftOfBreak >= 0)
@@ -2594,7 +2594,7 @@ namespace SyvoLia.Baseclasses
 									break;
 								}
 							}
-							this.WorkLocation.BoulderData.Start2Fix(this);
+							this.WorkLocation.BoulderStatus.Start2Fix(this);
 							this.ReleaseLocationLock = false;
 							m_LastActivityDone = null;
 							break;
@@ -2670,7 +2670,7 @@ namespace SyvoLia.Baseclasses
 					}
 				}
 			}
-			if (loc.State != BaseLocation.LocationStateEnum.Done && CanVehicleWorkAtLocation(loc, actType, null, false) == true)
+			if (loc.State != LocationStateEnum.Done && CanVehicleWorkAtLocation(loc, actType, null, false) == true)
 			{
 				return true;
 			}
@@ -2716,7 +2716,7 @@ namespace SyvoLia.Baseclasses
 
 				fromLoc = m_CurrentLocation;
 				BaseLocation endUp3DNodeLocation = null;
-				MineLayout layout = (MineLayout) CBaseLayoutCollection.Instance.CurrentLayout;
+				MineLayout layout = Simulator.Instance.Layout;
 				// Without a direct or generated route the vehicle jumps to the target without
 				// travel time.
 				Section section2Destination = m_CurrentLocation.FindSection(target, !CalculateOnly, false);
@@ -3040,10 +3040,10 @@ namespace SyvoLia.Baseclasses
 			//Implicit activation of custody
 			ss.ShiftCallback = new ShiftCallbackDelegate(this.ShiftScheduleCallback);
 			// An unnamed schedule is named after the vehicle so its process can be identified.
-			if (ss.m_sName == "")
+			if (ss.ThreadName == "")
 			{
-				ss.m_sName = String.Format("Shift-{0}", m_sName);
-				ss.SetName(ss.m_sName);
+				ss.ThreadName = String.Format("Shift-{0}", ThreadName);
+				ss.SetName(ss.ThreadName);
 			}
 			if (currentShift != null)
 				currentShift.terminate();
@@ -3061,10 +3061,10 @@ namespace SyvoLia.Baseclasses
 		{
 			//Implicit activation of custody
 			ShiftSchedule ss = new ShiftSchedule(-1, shiftUtilization, hoursPerShift, shiftPerWeek, new ShiftCallbackDelegate(this.ShiftScheduleCallback));
-			if (ss.m_sName == "")
+			if (ss.ThreadName == "")
 			{
-				ss.m_sName = String.Format("Shift-{0}", m_sName);
-				ss.SetName(ss.m_sName);
+				ss.ThreadName = String.Format("Shift-{0}", ThreadName);
+				ss.SetName(ss.ThreadName);
 			}
 			if (currentShift != null)
 				currentShift.terminate();
@@ -3139,7 +3139,7 @@ namespace SyvoLia.Baseclasses
 			//Kolla checkLocationID...
 			if (this.IdleLocationID > 0)
 			{
-				MineLayout layout = (MineLayout) CBaseLayoutCollection.Instance.CurrentLayout;
+				MineLayout layout = Simulator.Instance.Layout;
 				if (layout.FindLocation(this.IdleLocationID) == null)
 				{
 					Error += String.Format("The idle location ID {0} for {1} isn't present in the layout!\n", this.IdleLocationID, this.Name);
@@ -3859,7 +3859,7 @@ namespace SyvoLia.Baseclasses
 						FinishCurrentWork = false;
 						m_LastActivityDone = null;
 					}
-					if (value.BoulderData == null || value.BoulderData.ShallFixBoulderNow == false)
+					if (value.BoulderStatus == null || value.BoulderStatus.ShallFixBoulderNow == false)
 					{
 						value.CurrentActivityStatus.StartVehicleWork(MasterVehicle);
 						this.Reservations.Add(value.ID, value.CurrentActivityStatus.TheActivity, value.CurrentWorkCyclesDone, true);
@@ -3930,7 +3930,7 @@ namespace SyvoLia.Baseclasses
 			get{return m_MTBFCollection;}
 			set
 			{
-				if (Simulator.Instance.State != CBaseSimulator.SimulatorStatus.Idle)
+				if (Simulator.Instance.State != SimulationStateEnum.ReadyForRestart)
 					throw new Exception("Cannot set vehicle availability! Simulation has already started!");
 				if (value != this.m_MTBFCollection)
 				{
@@ -3957,7 +3957,7 @@ namespace SyvoLia.Baseclasses
 			get{return m_PMschedule;}
 			set
 			{
-				if (Simulator.Instance.State != CBaseSimulator.SimulatorStatus.Idle)
+				if (Simulator.Instance.State != SimulationStateEnum.ReadyForRestart)
 					throw new Exception("Cannot set vehicle preventive maintenance! Simulation has already started!");
 				if (value == null)
 				{
@@ -4365,7 +4365,7 @@ namespace SyvoLia.Baseclasses
 		{
 			if (MTBFCollection != null)
 				MTBFCollection.FailureCallback = new CMTBF.MTBFDelegate(this.MTBFHandling);
-			MineLayout layout = (MineLayout) CBaseLayoutCollection.Instance.CurrentLayout;
+			MineLayout layout = Simulator.Instance.Layout;
 			if (IdleLocationID > 0)
 			{
 				IdleLocation = (MineLocation) layout.FindLocation(IdleLocationID);
@@ -4469,7 +4469,7 @@ namespace SyvoLia.Baseclasses
 					VehicleList.VehiclesPerActivityType.Add(PossibleActivities[p], new List<MineVehicle>());
 				((List<MineVehicle>) VehicleList.VehiclesPerActivityType[PossibleActivities[p]]).Add(this);
 			}
-			if (Simulator.StatisticCollectLevel >= StatisticsLevelEnum.PartialDetails)
+			if (Simulator.StatisticCollectLevel >= Simulator.StatisticCollectLevelEnum.Ext1)
 				StatisticsBreaks = new SequenceStatistic();
 			if (PlannedPeriodsNotAvailable != null)
 			{
@@ -4495,7 +4495,7 @@ namespace SyvoLia.Baseclasses
 		/// <returns>True if the vehicle can work in the area, otherwise false.</returns>
 		protected bool CanWorkInArea(int area)
 		{
-			if (((MineLayout) CBaseLayoutCollection.Instance.CurrentLayout).IsAreaBlocked(area))
+			if (Simulator.Instance.Layout.IsAreaBlocked(area))
 				return false;
 			if (AllowedMineAreas == null)
 				return true;
@@ -4551,8 +4551,8 @@ namespace SyvoLia.Baseclasses
 
 			if (this.WorkLocation.Invalid == false)
 			{
-				BaseLocation.LocationStateEnum locState = this.WorkLocation.State;
-				if (locState == BaseLocation.LocationStateEnum.Broken)
+				LocationStateEnum locState = this.WorkLocation.State;
+				if (locState == LocationStateEnum.Broken)
 				{
 					this.WorkLocation.WaitList.Order();
 					this.ChangeState(ObjectStateEnum.Repair);
@@ -5223,7 +5223,7 @@ namespace SyvoLia.Baseclasses
 			if (PMschedule.NumberOfPMwaiting > 0)
 			{
 				MineLocation loc = null;
-				MineLayout layout = (MineLayout) CBaseLayoutCollection.Instance.CurrentLayout;
+				MineLayout layout = Simulator.Instance.Layout;
 				if (this.CurrentLocation.Type != BaseLocation.LocationTypeEnum.WorkShop)
 				{
 					loc = (MineLocation) layout.FindLocation(BaseLocation.LocationTypeEnum.WorkShop, null);
@@ -5693,7 +5693,7 @@ namespace SyvoLia.Baseclasses
 			double grade;
 			double tempTotalTime = 0;
 
-			MineLayout layout = (MineLayout) CBaseLayoutCollection.Instance.CurrentLayout;
+			MineLayout layout = Simulator.Instance.Layout;
 			Section	section2Destination = from.FindSection(target, false, false);
 			if (section2Destination == null)
 			{

@@ -201,7 +201,7 @@ namespace SyvoLia.Baseclasses
 					// At a broken location the train can only take rock from a waiting loader that
 					// already holds rock and is not locked to another vehicle. Without one, Work
 					// returns straight away.
-					if(WorkLocation.State == BaseLocation.LocationStateEnum.Broken)
+					if(WorkLocation.State == LocationStateEnum.Broken)
 					{
 						List<MineVehicle> busyLoaders = Simulator.Instance.Works.GetVehicleListWorkAtLocation(WorkLocation, ActivityTypeEnum.LoadingTransport, ObjectTypeEnum.Master);
 						if(busyLoaders != null && busyLoaders.Count > 0)
@@ -300,7 +300,7 @@ namespace SyvoLia.Baseclasses
 							// No loader is needed here; a loading spot sized for the full train
 							// must be reserved first. A location already Empty skips the waiting.
 							int loadSpot = WorkLocation.ReserveLoadingSpot(TrammingCapacityPerWagon * wagons);
-							if(loadSpot == -1 && WorkLocation.State != BaseLocation.LocationStateEnum.Empty)
+							if(loadSpot == -1 && WorkLocation.State != LocationStateEnum.Empty)
 							{
 								ChangeSubState(VehicleSubStateEnum.Waiting);
 								WorkLocation.WaitList.Wait(this);
@@ -334,7 +334,7 @@ namespace SyvoLia.Baseclasses
 								SimCore.WaitTime trainWaitDoneMethodSend = null;
 								// Loading repeats while rock remains and the train is below its
 								// fill-factor target.
-								while(WorkLocation.State == BaseLocation.LocationStateEnum.Occupied
+								while(WorkLocation.State == LocationStateEnum.Occupied
 									&& CurrentLoad.Amount < loadUntil)
 								{
 									Load(loadSpot, transportAlternative, false);
@@ -343,7 +343,7 @@ namespace SyvoLia.Baseclasses
 									// positive value is a total wait budget shared across all
 									// waits; a negative value waits with no limit; zero leaves at
 									// once.
-									if(WorkLocation.State == BaseLocation.LocationStateEnum.Empty
+									if(WorkLocation.State == LocationStateEnum.Empty
 										&& CurrentLoad.Amount < TrammingCapacityPerWagon * Wagons
 										&& WaitTimeIfNotFull != 0)
 									{
@@ -462,7 +462,7 @@ namespace SyvoLia.Baseclasses
 			if(res == true)
 			{
 				ActivityStatus actStat = loc.CurrentActivityStatus;
-				MineLayout ml = (MineLayout)SimCore.CBaseLayoutCollection.Instance.CurrentLayout;
+				MineLayout ml = Simulator.Instance.Layout;
 
 				if(loc.Type == BaseLocation.LocationTypeEnum.BTP)
 				{//the node is the BTP --> destination
@@ -974,7 +974,7 @@ namespace SyvoLia.Baseclasses
 		/// </summary>
 		private void SetStatisticsFullEmpty()
 		{//Entrance to this function = no desti found.
-			MineLayout ml = (MineLayout)SimCore.CBaseLayoutCollection.Instance.CurrentLayout;
+			MineLayout ml = Simulator.Instance.Layout;
 			if(ml.ProcessLocations != null)
 			{
 				MineLocation loc = null;
@@ -985,7 +985,7 @@ namespace SyvoLia.Baseclasses
 					loc = ml.ProcessLocations[pos];
 					if(	loc.Type == BaseLocation.LocationTypeEnum.LoadingBay || loc.Type == BaseLocation.LocationTypeEnum.BTP)
 					{
-						if(CanWorkInArea(loc.Area) && loc.State != BaseLocation.LocationStateEnum.Empty)
+						if(CanWorkInArea(loc.Area) && loc.State != LocationStateEnum.Empty)
 						{
 							if(!(loc is SpecialPassLocation) || ((SpecialPassLocation)loc).AllowedToTransport == true)
 							{

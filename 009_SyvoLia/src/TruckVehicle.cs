@@ -342,7 +342,7 @@ namespace SyvoLia.Baseclasses
             MineVehicle loader = null;          
 
             RockInfo ri = null;
-            if(this.WorkLocation.State != BaseLocation.LocationStateEnum.Broken || !this.WorkLocation.BoulderData.ShallFixBoulderNow)
+            if(this.WorkLocation.State != LocationStateEnum.Broken || !this.WorkLocation.BoulderStatus.ShallFixBoulderNow)
             {
               ri = this.WorkLocation.GetRockAtLoc(false, -1, out FB);
               if(ri == null)
@@ -453,7 +453,7 @@ namespace SyvoLia.Baseclasses
                 // Without loaders the truck needs a free loading spot sized by its capacity. An
                 // Empty location is not waited on.
                 int Spot = this.WorkLocation.ReserveLoadingSpot(this.TrammingCapacity);                
-                if(Spot == -1 && this.WorkLocation.State != BaseLocation.LocationStateEnum.Empty)
+                if(Spot == -1 && this.WorkLocation.State != LocationStateEnum.Empty)
                 {
                   this.ChangeSubState(VehicleSubStateEnum.WaitingForLoader);
                   this.WorkLocation.WaitList.Wait(this);
@@ -558,7 +558,7 @@ namespace SyvoLia.Baseclasses
 		  {
         ActivityStatus LocationActivityStatus = loc.CurrentActivityStatus;
 
-        MineLayout l = (MineLayout)CBaseLayoutCollection.Instance.CurrentLayout;
+        MineLayout l = Simulator.Instance.Layout;
         
         c = false;
 		    if(LocationActivityStatus.SlaveVehiclesNeeded > 0)
@@ -608,7 +608,7 @@ namespace SyvoLia.Baseclasses
                 CheckLoaders2ReserveNeed = true;
               }              
 
-              if(SlaveVehiclesWorking < MasterVehiclesWorking || loc.State != BaseLocation.LocationStateEnum.Empty)
+              if(SlaveVehiclesWorking < MasterVehiclesWorking || loc.State != LocationStateEnum.Empty)
               {
                 if(SlaveVehiclesWorking < LocationActivityStatus.SlaveVehiclesNeeded || CheckLoaders2ReserveNeed)
                 {		
@@ -1179,7 +1179,7 @@ namespace SyvoLia.Baseclasses
 				this.m_CurrentLoad = this.WorkLocation.FetchAmount(LoadAmount, spot, transportAlternative);
 				this.Hold(LoadTime);
 				
-				this.WorkLocation.State = BaseLocation.LocationStateEnum.OK;
+				this.WorkLocation.State = LocationStateEnum.OK;
 			}
 
 			return LoadTime;
@@ -1509,7 +1509,7 @@ namespace SyvoLia.Baseclasses
         }
         else if(this.DumpedToRecipient)
         {
-          if(((MineLayout)CBaseLayoutCollection.Instance.CurrentLayout).ActiveBackfillProducers != null && ((MineLayout)CBaseLayoutCollection.Instance.CurrentLayout).ActiveBackfillProducers.Count > 0 
+          if(Simulator.Instance.Layout.ActiveBackfillProducers != null && Simulator.Instance.Layout.ActiveBackfillProducers.Count > 0 
             && this.destLoc.Type== BaseLocation.LocationTypeEnum.Recipient)
           {
             // Uniform draw from 0 to 100: a percentage of 30 starts backfilling after about 30
