@@ -471,7 +471,7 @@ namespace SyvoLia.Baseclasses
 			CementStation station = null;
 			CementStation candidate = null;
 			double currentCandidateDistance = double.MaxValue;
-			Section sectionDistance = null;
+			MineSection sectionDistance = null;
 			// All cement stations are searched. The one the truck is at wins at once, and
 			// otherwise the one with the shortest route wins.
 			station = (CementStation)mine.FindLocation( BaseLocation.LocationTypeEnum.CementStation, null );
@@ -490,7 +490,7 @@ namespace SyvoLia.Baseclasses
 
 					sectionDistance = mine.FindSection( station.ID, m_CurrentLocation.ID );
 					if ( sectionDistance == null )
-						sectionDistance = mine.CreateRouteBetween( station, m_CurrentLocation, true );
+						sectionDistance = mine.FindWithCreateRouteBetween( station, m_CurrentLocation, true );
 					if ( sectionDistance != null )
 					{
 						double length = sectionDistance.Distance;

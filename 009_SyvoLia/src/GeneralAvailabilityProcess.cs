@@ -7,7 +7,7 @@ namespace SyvoLia.Baseclasses
     /// Turns an availability percentage into failure and repair events through an MTBFProcess, with
     /// a fixed 36000 s between non-available events, and reports state changes via the callback.
     /// </summary>
-    public class GeneralAvailabilityProcess
+    public partial class GeneralAvailabilityProcess
     {
         public delegate void ChangeStateDelegate(bool available);
         const int TimeBetweenNonAvailable = 36000;

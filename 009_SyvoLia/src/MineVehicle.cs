@@ -13,7 +13,7 @@ namespace SyvoLia.Baseclasses
 	/// MineVehicle is the base for all mine vehicles. It contains all basic functionality of a vehicle.
 	/// </summary>
 	[Serializable]
-	public class MineVehicle : CVehicleBase, ISerializable, SimBasics.I3DObject
+	public class MineVehicle : CVehicleBase, ISerializable, SimBasics.I3DObject, IResourceUser
 	{
 		/// <summary>
 		/// Enum defining the type of vehicle. Not to be confused with ObjectTypeEnum which is used in the layout.
@@ -1680,7 +1680,7 @@ namespace SyvoLia.Baseclasses
 		/// <returns>True if only one vehicle is needed, otherwise false.</returns>
 		public virtual bool CanWorkIndependent(MineLocation loc)
 		{
-			if (loc.CurrentActivityStatus.GetVehiclesNeeded() == 1)
+			if (loc.CurrentActivityStatus.GetVehiclesNeededAsNumber(loc.CurrentActivityStatus.CurrentPhase) == 1)
 				return true;
 			return false;
 		}
@@ -1727,13 +1727,21 @@ namespace SyvoLia.Baseclasses
 						Reservations.Remove(info.loc.ID);
 						// Marking the location invalid makes it be re-evaluated by other vehicles
 						// looking for work.
-						info.loc.Invalid = true;
+						info.loc.CheckAndInvalidateActivity(null, ID);
 					}
 				}
 			}
 			// Clearing the pending flag lets another vehicle's reservation of this one be accepted
 			// again.
 			ReservationPending = false;
+		}
+
+		/// <summary>
+		/// The simulation process that runs this vehicle.
+		/// </summary>
+		internal MineVehicleProcess Process
+		{
+			get { return Simulator.Instance.Vehicles.FindVehicle(ID); }
 		}
 
 		/// <summary>
@@ -1771,23 +1779,23 @@ namespace SyvoLia.Baseclasses
 
 			MineLayout layout = Simulator.Instance.Layout;
 			MineLocation FirstWorkLocation = null;
-			// A positive StartToWorkAt is a section ID whose current face is used, a negative one
-			// is a location ID, and zero means no start work.
-			if (StartToWorkAt != 0)
+			// StartToWorkAt names a section, whose current face is used, or a location; Guid.Empty
+			// means no start work.
+			if (StartSettings != null && StartSettings.StartToWorkAt != Guid.Empty)
 			{
-                if (StartToWorkAt > 0)
+                if (layout.FindSectionOrLocation(StartSettings.StartToWorkAt) is MineSection)
                 {
-                    Section sec = (Section)layout.FindSection(StartToWorkAt);
+                    MineSection sec = layout.FindSection(StartSettings.StartToWorkAt);
                     if (sec != null)
                     {
-                        if (sec.Type == Section.SectionTypeEnum.Development)
+                        if (sec.Type == MineSection.SectionTypeEnum.Development)
                         {
-                            FirstWorkLocation = ((DevelopmentSection)sec).GetCurrentFace();
+                            FirstWorkLocation = ((DevelopmentSectionData)sec).GetCurrentFace();
                         }
                     }
                 }
                 else
-                    FirstWorkLocation = (MineLocation)layout.FindLocation(-StartToWorkAt);
+                    FirstWorkLocation = (MineLocation)layout.FindLocation(StartSettings.StartToWorkAt);
 				if (FirstWorkLocation != null)
 					FirstWorkLocation.BlockedUntilCheckedBy = this;
 			}
@@ -1806,34 +1814,34 @@ namespace SyvoLia.Baseclasses
 			Hold(0);
 			if (EndDateReachedAlready == false)
 			{
-				if (StartToWorkAt != 0)
+				if (StartSettings != null && StartSettings.StartToWorkAt != Guid.Empty)
 				{
-					if (StartToWorkAt > 0)
+					if (layout.FindSectionOrLocation(StartSettings.StartToWorkAt) is MineSection)
 					{
-						Section startSection = (Section)layout.FindSection(StartToWorkAt);
-						if (startSection != null && startSection.Type == Section.SectionTypeEnum.Development)
+						MineSection startSection = layout.FindSection(StartSettings.StartToWorkAt);
+						if (startSection != null && startSection.Type == MineSection.SectionTypeEnum.Development)
 						{
-							FirstWorkLocation = ((DevelopmentSection)startSection).GetCurrentFace();
+							FirstWorkLocation = ((DevelopmentSectionData)startSection).GetCurrentFace();
 							WorkLocation = FirstWorkLocation;
 						}
 					}
 					else
 					{
-						FirstWorkLocation = (MineLocation)layout.FindLocation(-StartToWorkAt);
+						FirstWorkLocation = (MineLocation)layout.FindLocation(StartSettings.StartToWorkAt);
 						WorkLocation = FirstWorkLocation;
 					}
 					if (FirstWorkLocation != null)
 					{
 						// The work location becomes the start position only if no explicit start
 						// position was given.
-						if (StartPositionID <= 0)
+						if (StartSettings.StartPositionID == Guid.Empty)
 						{
 							m_CurrentLocation = m_NextLocation = FirstWorkLocation;
 						}
 						ClearReservation();
 						WorkLocation.CurrentActivityStatus.StopVehicleWork(MasterVehicle);
 					}
-					StartToWorkAt = 0;
+					StartSettings.StartToWorkAt = Guid.Empty;
 				}
 				while (true)
 				{
@@ -1888,7 +1896,7 @@ namespace SyvoLia.Baseclasses
 									WorkLocation.WaitList.Order(LockedVehicle);
 								LockedVehicle = null;
 							}
-							WorkLocation.Invalid = true;
+							WorkLocation.CheckAndInvalidateActivity(null, ID);
 							//Stoppa reservationer
 							if (this.ResourcePoolRequirements != null)
 							{
@@ -1918,7 +1926,7 @@ namespace SyvoLia.Baseclasses
 					// Work locations of these kinds are given up whenever the vehicle stops
 					// working, so it looks for one again afterwards.
 					if ((WorkLocation != null && WorkLocation.Type == BaseLocation.LocationTypeEnum.BackFillPlant) ||
-						((WorkLocation is ProductionLocation && ((ProductionLocation) WorkLocation).UnlimitedProduction) ||
+						((WorkLocation is ProductionLocation && ((ProductionLocation) WorkLocation).HasUnlimitedProduction) ||
 						 WorkLocation is SpecialPassLocation || (WorkLocation is TentLocation && this.Type == VehicleTypeEnum.Train)))
 					{
 						if (newState != ObjectStateEnum.Work)
@@ -1964,7 +1972,7 @@ namespace SyvoLia.Baseclasses
 							#region Handle Idle and Start
 							// When work is found the vehicle waits here until it is released for
 							// it.
-							MineLocation loc = Simulator.Instance.Works.Look4Work(this, true);
+							MineLocation loc = Simulator.Instance.Works.Look4Work(Process, true, false)?.Loc;
 							if (EndDateReached == true)
 							{
 								EndDateReachedAlready = true;
@@ -1993,11 +2001,16 @@ namespace SyvoLia.Baseclasses
 									else
 									{
 										BaseLocation bestIdleLoc = null;
-										Section sectionToIdleLocation = null; 
+										MineSection sectionToIdleLocation = null; 
 										if (this.IdleLocation != null)
 											bestIdleLoc = IdleLocation;
 										else
-											bestIdleLoc = layout.FindClosestLocation(CurrentLocation, out sectionToIdleLocation);
+										{
+											DestinationInfoList searchedLocs = null;
+											FoundLocationInfo found = layout.FindClosestLocation(CurrentLocation, DestinationEnum.IdleLocation, null, null, 0, true, -1, null, ref searchedLocs);
+											bestIdleLoc = found.FoundLocation;
+											sectionToIdleLocation = found.FoundSection;
+										}
 										// The vehicle drives to an idle location only when one is
 										// configured or the closest one lies within 200 length
 										// units of the layout.
@@ -2016,7 +2029,7 @@ namespace SyvoLia.Baseclasses
 												//Kolla om får jobb och i så fall byt tillbaks till jobb
 												if (newState == ObjectStateEnum.Blank)
 												{
-													loc = Simulator.Instance.Works.Look4Work(this, true);
+													loc = Simulator.Instance.Works.Look4Work(Process, true, false)?.Loc;
 													if (loc != null)
 														IdleOL.Wait(this);
 												}
@@ -2053,7 +2066,7 @@ namespace SyvoLia.Baseclasses
 							{
 								//The state must be changed to idle since we had a too long break period (ex: we missed break and had to break with a long break)
 								ChangeState(ObjectStateEnum.Idle);
-								loc = Simulator.Instance.Works.Look4Work(this, true);
+								loc = Simulator.Instance.Works.Look4Work(Process, true, false)?.Loc;
 								if (loc != null)
 									IdleOL.Wait(this);
 							}
@@ -2293,7 +2306,7 @@ namespace SyvoLia.Baseclasses
 							m_LastActivityDone = null;
 							if (GeneralAvailabilityLogic != null && newState == ObjectStateEnum.EndOfShift)
 							{
-								GeneralAvailabilityLogic.Start();
+								GeneralAvailabilityLogic.Continue();
 							}
 
 							TimeUntilNextBreakFromLastEvent = -1;
@@ -2410,7 +2423,7 @@ namespace SyvoLia.Baseclasses
 								this.NextState.Add(nextStat);
 								if (GeneralAvailabilityLogic != null && newState == ObjectStateEnum.EndOfShift)
 								{
-									GeneralAvailabilityLogic.Start();
+									GeneralAvailabilityLogic.Continue();
 								}
 
 								// A second wait object is registered for the same next period
@@ -2460,7 +2473,7 @@ namespace SyvoLia.Baseclasses
 								int vehicleIndex = 0;
 								for (vehicleIndex = 0 ; vehicleIndex < Simulator.Instance.Vehicles.Count ; vehicleIndex++)
 								{
-									if (Simulator.Instance.Vehicles[vehicleIndex].Type == VehicleTypeEnum.ShotCrete)
+									if (Simulator.Instance.Vehicles[vehicleIndex].TheVehicle.Type == VehicleTypeEnum.ShotCrete)
 									{
 										if (Simulator.Instance.Vehicles[vehicleIndex].NotAvailableDependency != null &&
 											Simulator.Instance.Vehicles[vehicleIndex].NotAvailableDependency.Contains(ID))
@@ -2474,14 +2487,14 @@ namespace SyvoLia.Baseclasses
 								{
 									for (vehicleIndex = 0 ; vehicleIndex < Simulator.Instance.Vehicles.Count ; vehicleIndex++)
 									{
-										if (Simulator.Instance.Vehicles[vehicleIndex].Type == VehicleTypeEnum.ShotCrete)
+										if (Simulator.Instance.Vehicles[vehicleIndex].TheVehicle.Type == VehicleTypeEnum.ShotCrete)
 										{
 											if (Simulator.Instance.Vehicles[vehicleIndex].State == ObjectStateEnum.NotAvailable &&
 												Simulator.Instance.Vehicles[vehicleIndex].NotAvailableDependency == null)
 											{
 												//They must be notificated about each other
 												Simulator.Instance.Vehicles[vehicleIndex].NotAvailableDependency = new IDGroupList(IDGroupList.GroupTypeEnum.NotAvailable);
-												Simulator.Instance.Vehicles[vehicleIndex].NotAvailableDependency.Add(this.ID, 0, IDGroupItem.IDTypeEnum.VehicleID);
+												Simulator.Instance.Vehicles[vehicleIndex].NotAvailableDependency.Add(this.ID);
 												break;
 											}
 										}
@@ -2650,7 +2663,7 @@ namespace SyvoLia.Baseclasses
 		{
 			// A vehicle that is the current performer at its own work location does not take on
 			// more work.
-			if (this.WorkLocation != null && m_WorkLocation.ActivityPerformer != null && m_WorkLocation.ActivityPerformer == this)
+			if (this.WorkLocation != null && m_WorkLocation.CurrentActivityStatus.ActivityPerformer != null && m_WorkLocation.CurrentActivityStatus.ActivityPerformer == this)
 				return false;
 			if (LockedLocations.Count > 0)
 			{
@@ -2708,7 +2721,7 @@ namespace SyvoLia.Baseclasses
 				BaseLocation[] sections = null;
 				int sectionIndex=0;
 				System.Collections.Generic.List<CProcess> processList = null;
-				Section sec = null;
+				MineSection sec = null;
 				int hashIndex =0;
 				double tempTotalTime = 0;
 				BaseLocation prevMeetingLoc = m_CurrentLocation;
@@ -2719,11 +2732,11 @@ namespace SyvoLia.Baseclasses
 				MineLayout layout = Simulator.Instance.Layout;
 				// Without a direct or generated route the vehicle jumps to the target without
 				// travel time.
-				Section section2Destination = m_CurrentLocation.FindSection(target, !CalculateOnly, false);
+				MineSection section2Destination = m_CurrentLocation.FindSection(target, !CalculateOnly, false);
 				if (section2Destination == null)
 				{
 					//Se om vi kan skapa en sektion som passar oss...
-					section2Destination = layout.CreateRouteBetween(m_CurrentLocation, target, true);
+					section2Destination = layout.FindWithCreateRouteBetween(m_CurrentLocation, target, true);
 					if (section2Destination == null)
 					{
 						//Vi har inte kunnat komma framåt - hoppa direkt till målet
@@ -2739,10 +2752,10 @@ namespace SyvoLia.Baseclasses
 
 					if (section2Destination.Route != null)
 					{
-						sections = section2Destination.Route.GetLocations();
+						sections = section2Destination.Route.GetLocations().ToArray();
 						// The route's stored order goes from the first to the second station, so
 						// it is reversed when the target is the first station.
-						if (target.ID != section2Destination.ConnectedStations[1].StationID)
+						if (target.ID != section2Destination.ConnectedStations[1])
 						{
 							Array.Reverse(sections);
 						}
@@ -2770,8 +2783,8 @@ namespace SyvoLia.Baseclasses
 								this.MaxSpeed *= (1.03 - sec.RollingResistance);
 								if (grade >= 0)
 								{
-									if (this.MaxSpeed > sec.SpeedLimitUp)
-										this.MaxSpeed = sec.SpeedLimitUp;
+									if (this.MaxSpeed > sec.SpeedLimitUpAndFlat)
+										this.MaxSpeed = sec.SpeedLimitUpAndFlat;
 								}
 								else
 								{
@@ -2787,7 +2800,7 @@ namespace SyvoLia.Baseclasses
 								BaseLocation startPointLoc = null;
 								BaseLocation endportLoc = null;
 								double distanceToDriveSoFar = 0;
-								Section sect4Distance = fromLoc.FindSection(nextLoc, false, true);
+								MineSection sect4Distance = fromLoc.FindSection(nextLoc, false, true);
 								if (sect4Distance == null)
 								{
 									startPointLoc = target;
@@ -2800,7 +2813,7 @@ namespace SyvoLia.Baseclasses
 									startPointLoc = GetLocationIDfor3DEvent(false, fromLoc, nextLoc);
 									if (fromLoc is DevelopmentLocation)
 									{
-										Section tempSection = startPointLoc.FindSection(nextLoc, false, true);
+										MineSection tempSection = startPointLoc.FindSection(nextLoc, false, true);
 										distanceToDriveSoFar = tempSection.Distance;
 									}
 									endportLoc = GetLocationIDfor3DEvent(true, fromLoc, nextLoc);
@@ -2818,7 +2831,7 @@ namespace SyvoLia.Baseclasses
 									distanceToDriveSoFar = sect4Distance.Distance;
 								}
 								endportLoc = GetLocationIDfor3DEvent(true, m_CurrentLocation, m_NextLocation);
-								Section tmpSection = startPointLoc.FindSection(endportLoc, false, true);
+								MineSection tmpSection = startPointLoc.FindSection(endportLoc, false, true);
 									
 								if (fromLoc is DevelopmentLocation)
 								{
@@ -2958,7 +2971,7 @@ namespace SyvoLia.Baseclasses
 					BaseLocation beginningLoc = null;
 					BaseLocation tmpEnd = null;
 					double distanceToDriveSoFar = 0;
-					Section thisSection = endUp3DNodeLocation.FindSection(m_NextLocation, false, true);
+					MineSection thisSection = endUp3DNodeLocation.FindSection(m_NextLocation, false, true);
 					if (thisSection == null)
 					{
 						//Start/end by target
@@ -3165,7 +3178,7 @@ namespace SyvoLia.Baseclasses
 			if (m_MTBFCollection != null)
 				m_MTBFCollection.reset();
 			if (this.GeneralAvailabilityLogic != null)
-				this.GeneralAvailabilityLogic.reset();
+				this.GeneralAvailabilityLogic.Terminate();
 			if (WorkTimeSchedule != null)
 				WorkTimeSchedule.reset();
 
@@ -3465,13 +3478,13 @@ namespace SyvoLia.Baseclasses
 							//Find any locator or the selected one that is locating
 							for (j = 0 ; j < Simulator.Instance.Vehicles.Count ; j++)
 							{
-								if (Simulator.Instance.Vehicles[j].Type == VehicleTypeEnum.Concrete &&
-									Simulator.Instance.Vehicles[j].WorkLocation == WorkLocation &&
+								if (Simulator.Instance.Vehicles[j].TheVehicle.Type == VehicleTypeEnum.Concrete &&
+									Simulator.Instance.Vehicles[j].WorkLocation?.Loc == WorkLocation &&
 									Simulator.Instance.Vehicles[j].IsCurrentlyWorking)
 								{
 									NotAvailableDependency = new IDGroupList(IDGroupList.GroupTypeEnum.NotAvailable);
 									Simulator.Instance.Vehicles[j].GeneralAvailablityChanged(true);
-									NotAvailableDependency.Add(Simulator.Instance.Vehicles[j].ID, 0, IDGroupItem.IDTypeEnum.VehicleID);
+									NotAvailableDependency.Add(Simulator.Instance.Vehicles[j].ID);
 									break;
 								}
 							}
@@ -3483,12 +3496,12 @@ namespace SyvoLia.Baseclasses
 							//Find anyone that is free
 							for (j = 0 ; j < Simulator.Instance.Vehicles.Count ; j++)
 							{
-								if (Simulator.Instance.Vehicles[j].Type == VehicleTypeEnum.Concrete &&
+								if (Simulator.Instance.Vehicles[j].TheVehicle.Type == VehicleTypeEnum.Concrete &&
 									Simulator.Instance.Vehicles[j].IsFree)
 								{
 									NotAvailableDependency = new IDGroupList(IDGroupList.GroupTypeEnum.NotAvailable);
 									Simulator.Instance.Vehicles[j].GeneralAvailablityChanged(true);
-									NotAvailableDependency.Add(Simulator.Instance.Vehicles[j].ID, 0, IDGroupItem.IDTypeEnum.VehicleID);
+									NotAvailableDependency.Add(Simulator.Instance.Vehicles[j].ID);
 									return;
 								}
 							}
@@ -3601,18 +3614,18 @@ namespace SyvoLia.Baseclasses
 					if (m_NextLocation == m_CurrentLocation)
 					{
 						//We are inside a section, we will restart at the current section
-						Section sec3 = null;
-						foreach (KeyValuePair<int, List<Section>> kvp in m_CurrentLocation.Sections)
+						MineSection sec3 = null;
+						foreach (KeyValuePair<Guid, List<MineSection>> kvp in m_CurrentLocation.Sections)
 						{
 							for (int i = 0 ; i < kvp.Value.Count ; i++)
 							{
 								sec3 = kvp.Value[i];
-								if (sec3.Type == Section.SectionTypeEnum.Normal && sec3.Route == null)
+								if (sec3.Type == MineSection.SectionTypeEnum.Normal && sec3.Route == null)
 								{
 									dist = sec3.Distance;
 									tempLoc = sec3.StartLoc;
 									sec3 = ((DevelopmentLocation)m_CurrentLocation).ThisSection;
-									if (sec3.ConnectedStations[0].StationID == tempLoc.ID)
+									if (sec3.ConnectedStations[0] == tempLoc.ID)
 										tempLoc2 = sec3.EndLoc;
 									else
 										tempLoc2 = sec3.StartLoc;
@@ -4329,7 +4342,7 @@ namespace SyvoLia.Baseclasses
 		{
 			double dist;
 			BaseLocation fromLoc, toLoc;
-			Section sec;
+			MineSection sec;
 			if (m_NextLocation != null && m_NextLocation != m_CurrentLocation)
 			{
 				dist = GetCurrentDistanceFromStartLoc();
@@ -4378,7 +4391,7 @@ namespace SyvoLia.Baseclasses
 			{
 				if (StartPositionID > 0)
 				{
-					Section sec = layout.FindSection(StartPositionID);
+					MineSection sec = layout.FindSection(StartPositionID);
 					if (sec != null)
 					{
 						if (sec.StartLoc.AvailableInLayout)
@@ -4430,7 +4443,7 @@ namespace SyvoLia.Baseclasses
 				m_MTBFCollection.CurrentOpSeconds = CurrentOperatingSeconds;
 			SetGeneralAvailability();
 			if (GeneralAvailabilityLogic != null)
-				GeneralAvailabilityLogic.Start();
+				GeneralAvailabilityLogic.Continue();
 			if (WorkTimeSchedule != null && WorkTimeSchedule.Enabled)
 			{
 				WorkTimeSchedule.UnTerminate();
@@ -5138,10 +5151,10 @@ namespace SyvoLia.Baseclasses
 			{
 				if (loc2 is DevelopmentLocation)
 				{
-					Section sec = ((DevelopmentLocation)loc2).ThisSection;
+					MineSection sec = ((DevelopmentLocation)loc2).ThisSection;
 					// For a development location the 3D view uses the end of its section that lies
 					// away from the other location.
-					if (sec.ConnectedStations[0].StationID == loc1.ID)
+					if (sec.ConnectedStations[0] == loc1.ID)
 					{
 						return sec.EndLoc;
 					}
@@ -5159,8 +5172,8 @@ namespace SyvoLia.Baseclasses
 			{
 				if (loc1 is DevelopmentLocation)
 				{
-					Section sec = ((DevelopmentLocation)loc1).ThisSection;
-					if (sec.ConnectedStations[0].StationID == loc2.ID)
+					MineSection sec = ((DevelopmentLocation)loc1).ThisSection;
+					if (sec.ConnectedStations[0] == loc2.ID)
 					{
 						return sec.EndLoc;
 					}
@@ -5272,7 +5285,7 @@ namespace SyvoLia.Baseclasses
             if (this.WorkLocation != null && NextState.Contains(ObjectStateEnum.Work) && m_LastActivityDone != null
                 && this.WorkLocation.CurrentActivityStatus.TheActivity.Type == this.m_LastActivityDone.TheActivity.Type)
             {
-                this.WorkLocation.Invalid = true;
+                this.WorkLocation.CheckAndInvalidateActivity(null, ID);
                 WorkLocation.CancelWork();
             }
 			LongPauseLength = true;
@@ -5376,13 +5389,13 @@ namespace SyvoLia.Baseclasses
             // 100 stops it.
             if (newValue < DrillLengthPerTurn && GeneralAvailabilityLogic == null)
 			{
-				GeneralAvailabilityLogic = new GeneralAvailabilityProcess(new GeneralAvailabilityProcess.ChangeStateDelegate(GeneralAvailablityChanged));
+				GeneralAvailabilityLogic = new GeneralAvailabilityProcess(new GeneralAvailabilityData(), new GeneralAvailabilityProcess.ChangeStateDelegate(GeneralAvailablityChanged));
 				GeneralAvailabilityLogic.Availability = newValue;
-				GeneralAvailabilityLogic.Start();
+				GeneralAvailabilityLogic.Continue();
 			}
 			else if (newValue == DrillLengthPerTurn && GeneralAvailabilityLogic != null)
 			{
-				GeneralAvailabilityLogic.terminate();
+				GeneralAvailabilityLogic.Terminate();
 				GeneralAvailabilityLogic = null;
 			}
 		}
@@ -5400,14 +5413,14 @@ namespace SyvoLia.Baseclasses
             if (whichValue == DrillLengthPerTurn)
 			{
 				if (GeneralAvailabilityLogic != null)
-					GeneralAvailabilityLogic.terminate();
+					GeneralAvailabilityLogic.Terminate();
 				GeneralAvailabilityLogic = null;
 			}
 			else
 			{
 				if (this.GeneralAvailabilityLogic == null)
 					GeneralAvailabilityLogic = new GeneralAvailabilityProcess(
-						new GeneralAvailabilityProcess.ChangeStateDelegate(GeneralAvailablityChanged));
+						new GeneralAvailabilityData(), new GeneralAvailabilityProcess.ChangeStateDelegate(GeneralAvailablityChanged));
 				GeneralAvailabilityLogic.Availability = whichValue;
 			}
 		}
@@ -5424,7 +5437,7 @@ namespace SyvoLia.Baseclasses
 			if (this.MTBFCollection != null)
 				this.MTBFCollection.terminate();
 			if (this.GeneralAvailabilityLogic != null)
-				GeneralAvailabilityLogic.terminate();
+				GeneralAvailabilityLogic.Terminate();
 			if (this.WorkTimeSchedule != null)
 				this.WorkTimeSchedule.terminate();
 			if (this.WaitUntilEnd != null)
@@ -5689,16 +5702,16 @@ namespace SyvoLia.Baseclasses
 			BaseLocation nextLoc;
 			BaseLocation[] sections = null;
 			int sectionIndex=0;
-			Section sec = null;
+			MineSection sec = null;
 			double grade;
 			double tempTotalTime = 0;
 
 			MineLayout layout = Simulator.Instance.Layout;
-			Section	section2Destination = from.FindSection(target, false, false);
+			MineSection	section2Destination = from.FindSection(target, false, false);
 			if (section2Destination == null)
 			{
 				//Se om vi kan skapa en sektion som passar oss...
-				section2Destination = layout.CreateRouteBetween(from, target, true);
+				section2Destination = layout.FindWithCreateRouteBetween(from, target, true);
 				if (section2Destination == null)
 				{
 					//We cant reach it!
@@ -5712,8 +5725,8 @@ namespace SyvoLia.Baseclasses
                 double temp = this.MaxSpeed;
 				if (section2Destination.Route != null)
 				{
-					sections = section2Destination.Route.GetLocations();
-					if (target.ID != section2Destination.ConnectedStations[1].StationID)
+					sections = section2Destination.Route.GetLocations().ToArray();
+					if (target.ID != section2Destination.ConnectedStations[1])
 					{
 						Array.Reverse(sections);
 					}
@@ -5735,8 +5748,8 @@ namespace SyvoLia.Baseclasses
                             this.MaxSpeed *= (1.03 - sec.RollingResistance);
                             if (grade >= 0)
                             {
-                                if (this.MaxSpeed > sec.SpeedLimitUp)
-                                    this.MaxSpeed = sec.SpeedLimitUp;
+                                if (this.MaxSpeed > sec.SpeedLimitUpAndFlat)
+                                    this.MaxSpeed = sec.SpeedLimitUpAndFlat;
                             }
                             else
                             {

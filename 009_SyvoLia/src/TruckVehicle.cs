@@ -682,7 +682,7 @@ namespace SyvoLia.Baseclasses
                     // Find free backfill location. Now this is a really ugly hack as backfill of several rocktypes into oredump 
                     // is not possible. Hence we ONLY care for the first - understand what a waste of resources...
                     MineLocation ml = null;
-                    Section s = null;
+                    MineSection s = null;
                     if(this.VehicleDecidedDestination == null)
                     {
                       if(this.OldNonBackfillWorkLocation != null)
@@ -1273,12 +1273,12 @@ namespace SyvoLia.Baseclasses
                   {
                     if(Simulator.Instance.Works.Look4Work(this, TempOldLocation) == null)
                     {
-                      Simulator.Instance.Works.Look4Work(this, true);
+                      Simulator.Instance.Works.Look4Work(Process, true, false);
                     }
                   }
                   else
                   {
-                    Simulator.Instance.Works.Look4Work(this, true);
+                    Simulator.Instance.Works.Look4Work(Process, true, false);
                   }
                 }
                 
