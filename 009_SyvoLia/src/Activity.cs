@@ -1873,7 +1873,15 @@ namespace SyvoLia.Baseclasses
     /// <returns></returns>
     public virtual ActivityStatus CreateActivityStatus()
     {
-      return new ActivityStatus(this);
+      return new ActivityStatus(null, this, LoadingTransportLockModeEnum.Any);
+    }
+
+    /// <summary>
+    /// 0 for a plain activity; the advanced activities, which get an AdvancedActivityStatus, are 1.
+    /// </summary>
+    public virtual int ActivityLevel
+    {
+      get { return 0; }
     }
 
     /// <summary>

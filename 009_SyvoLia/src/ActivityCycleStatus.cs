@@ -310,7 +310,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="type">The type.</param>
         /// <param name="typeID">Type of the ID.</param>
         /// <returns></returns>
-        public ActivityStatus FindActivity(ActivityTypeEnum type, Guid typeID)
+        public ActivityStatus FindActivity(ActivityTypeEnum type, int typeID)
         {
             for (int i = 0; i < Count; i++)
             {
@@ -1212,7 +1212,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="type">The type.</param>
         /// <param name="typeID">Type of the ID.</param>
         /// <returns></returns>
-        public int IndexOf(ActivityTypeEnum type, Guid typeID)
+        public int IndexOf(ActivityTypeEnum type, int typeID)
         {
             return FindIndex(delegate(ActivityStatus a)
             {
@@ -1306,7 +1306,7 @@ namespace SyvoLia.Baseclasses
                 {
                     return null;
                 }
-                return Cycle.Activities[CurrentActivityIndex];
+                return (Activity)Cycle.Activities[CurrentActivityIndex];
             }
             set
             {

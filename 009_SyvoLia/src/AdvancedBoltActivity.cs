@@ -232,9 +232,12 @@ namespace SyvoLia.Baseclasses
             return true;
         }
 
+        public override int ActivityLevel { get { return 1; } }
+
+
         public override ActivityStatus CreateActivityStatus()
         {
-            return new AdvancedActivityStatus(this);
+            return new AdvancedActivityStatus(null, this, LoadingTransportLockModeEnum.Any);
         }
 
         #region Properties

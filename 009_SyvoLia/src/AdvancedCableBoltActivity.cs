@@ -256,9 +256,12 @@ namespace SyvoLia.Baseclasses
             }
         }
 
+        public override int ActivityLevel { get { return 1; } }
+
+
         public override ActivityStatus CreateActivityStatus()
         {
-            return new AdvancedActivityStatus(this);
+            return new AdvancedActivityStatus(null, this, LoadingTransportLockModeEnum.Any);
         }
 
         #endregion

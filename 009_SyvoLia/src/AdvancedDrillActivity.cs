@@ -408,9 +408,13 @@ namespace SyvoLia.Baseclasses
         }
 
 
+        public override int ActivityLevel { get { return 1; } }
+
+
+
         public override ActivityStatus CreateActivityStatus()
         {
-            return new AdvancedActivityStatus(this);
+            return new AdvancedActivityStatus(null, this, LoadingTransportLockModeEnum.Any);
         }
 
         public double HoleLength

@@ -177,8 +177,11 @@ namespace SyvoLia.Baseclasses {
 			hole.Phase = phase;
 		}
 
+		public override int ActivityLevel { get { return 1; } }
+
+
 		public override ActivityStatus CreateActivityStatus() {
-			return new AdvancedActivityStatus(this);
+			return new AdvancedActivityStatus(null, this, LoadingTransportLockModeEnum.Any);
 		}
 		#endregion
 

@@ -1048,6 +1048,21 @@ namespace SyvoLia.Baseclasses
 			StartDate = start;
 			EndDate = end;
 		}
+		public ProductionPeriod(DateTime start, DateTime end, int periodIndex) : this(start, end)
+		{
+			PeriodIndex = periodIndex;
+		}
+		/// <summary>
+		/// Index of the plan interval this period covers.
+		/// </summary>
+		public int PeriodIndex = -1;
+		/// <summary>
+		/// Number of whole or started days in the period.
+		/// </summary>
+		public int TotalDays
+		{
+			get { return (int)Math.Ceiling((EndDate - StartDate).TotalDays); }
+		}
 		protected ProductionPeriod(SerializationInfo info, StreamingContext context)
 		{
 			int Version = info.GetInt32("tspVer");

@@ -356,7 +356,7 @@ namespace SyvoLia.Baseclasses
 				ExceptionInfoList elist = PlanData.DateExceptions;
 				// Exceptions are taken in start order, so one cursor can walk them alongside the
 				// days.
-				exceptionList = elist.Where(o => o.Enddate > currentPeriod.StartDate).OrderBy(o => o.Startdate).ToList();
+				exceptionList = elist.Cast<ExceptionInfo>().Where(o => o.Enddate > currentPeriod.StartDate).OrderBy(o => o.Startdate).ToList();
 				if (exceptionList != null && exceptionList.Count > 0)
 				{
 					exception = exceptionList[0];

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace SyvoLia.Baseclasses
 {
@@ -41,5 +42,10 @@ namespace SyvoLia.Baseclasses
 		public bool HasProduction = false;
 		public bool Unlimited = false;
 		public RockTypeEnum RockType = RockTypeEnum.Waste;
+		public Guid RockTypeGUID;
+		/// <summary>
+		/// Amount to produce per production plan period.
+		/// </summary>
+		public List<long> ProductionData;
 	}
 }

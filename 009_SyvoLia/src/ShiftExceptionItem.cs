@@ -64,6 +64,14 @@ namespace SyvoLia.Baseclasses
             get { return m_EndDate; }
         }
 
+        /// <summary>
+        /// Seconds from date to the start of this exception.
+        /// </summary>
+        public double GetStartTimeFromDate(DateTime date)
+        {
+            return (m_StartDate - date).TotalSeconds;
+        }
+
         public double StartTime
         {
             // Seconds from the simulation start; negative when the exception starts before the

@@ -3,7 +3,8 @@ using System;
 namespace SyvoLia.Baseclasses
 {
     /// <summary>
-    /// State of the simulator: armed (Run), running, paused, stopped or ready for a new run.
+    /// State of the simulator: armed (Run), running, paused, stopped or ready for a new run;
+    /// and the states the application gives a model around it (loading, starting, stopping, finishing ...).
     /// </summary>
     public enum SimulationStateEnum
     {
@@ -12,7 +13,23 @@ namespace SyvoLia.Baseclasses
         Running,
         Paused,
         Stopped,
-        FINISHED
+        FINISHED,
+        NotInitialized,
+        Unknown,
+        Starting,
+        Stopping,
+        Finishing,
+        Done,
+        Initialized,
+        Init,
+        ReadyToStart,
+        Loading,
+        Loaded,
+        EditLoaded,
+        NotRunable,
+        NotStarted,
+        Busy,
+        Finished = FINISHED
     }
 
     public enum LinkActionTypeEnum

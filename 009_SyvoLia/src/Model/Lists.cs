@@ -33,9 +33,28 @@ namespace SyvoLia.Baseclasses
     {
     }
 
+    /// <summary>
+    /// A named set of shift schedule exceptions in the global library.
+    /// </summary>
     [Serializable]
-    public class ShiftExceptions
+    public class ShiftExceptions : ShiftScheduleExceptions
     {
+        public ShiftExceptions(Guid g) : base(g)
+        {
+        }
+
+        protected ShiftExceptions(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
+        }
+    }
+
+    [Serializable]
+    public class ShiftExceptionsList : List<ShiftExceptions>
+    {
+        public ShiftExceptions FindExceptions(Guid guid)
+        {
+            return Find(s => s.GUID.Equals(guid));
+        }
     }
 
     [Serializable]
@@ -53,13 +72,72 @@ namespace SyvoLia.Baseclasses
     {
     }
 
+    /// <summary>
+    /// Failure and repair of a group of areas (null Areas: every area no other entry names).
+    /// </summary>
     [Serializable]
-    public class AreaAvailabilityList
+    public class AreaAvailabilityInfo
     {
+        public Guid Id = Guid.NewGuid();
+        public bool Enable = true;
+        public List<int> Areas;
+        public DistributionInfoList Mtbf = new DistributionInfoList();
+        public DistributionInfoList Mttr = new DistributionInfoList();
     }
 
     [Serializable]
-    public class ActivityPrecheckInfoList
+    public class AreaAvailabilityList : List<AreaAvailabilityInfo>
+    {
+        public DistributionInfo.DistributionEnum DistributionTypeMtbf;
+        public DistributionInfo.DistributionEnum DistributionTypeMttr;
+    }
+
+    /// <summary>
+    /// How long before an activity type it is to be prechecked.
+    /// </summary>
+    [Serializable]
+    public class ActivityPrecheckInfo
+    {
+        public ActivityTypeEnum ActivityType;
+        public int ActivityTypeID;
+        public ushort PrecheckAmount;
+
+        public ActivityPrecheckInfo(ActivityTypeEnum activityType, int activityTypeID)
+        {
+            ActivityType = activityType;
+            ActivityTypeID = activityTypeID;
+        }
+    }
+
+    /// <summary>
+    /// A precheck configuration; one based on another holds its amounts in percent of the base's.
+    /// </summary>
+    [Serializable]
+    public class ActivityPrecheckInfoList : List<ActivityPrecheckInfo>
+    {
+        public string Name;
+        public Guid ID;
+        public Guid BasedOnID = Guid.Empty;
+
+        public ActivityPrecheckInfoList(string name, Guid id)
+        {
+            Name = name;
+            ID = id.Equals(Guid.Empty) ? Guid.NewGuid() : id;
+        }
+
+        public ActivityPrecheckInfo Find(ActivityTypeEnum activityType, int activityTypeID)
+        {
+            return Find(a => a.ActivityType == activityType && a.ActivityTypeID == activityTypeID);
+        }
+
+        public override string ToString()
+        {
+            return Name;
+        }
+    }
+
+    [Serializable]
+    public class ActivityPrecheckInfoListCollection : List<ActivityPrecheckInfoList>
     {
     }
 
@@ -299,14 +377,7 @@ namespace SyvoLia.Baseclasses
 
         private DateTime NextPeriodStart(DateTime date)
         {
-            switch (IntervalLength)
-            {
-                case ReportLengthEnum.OneDay: return date.AddDays(1);
-                case ReportLengthEnum.OneWeek: return date.AddDays(7);
-                case ReportLengthEnum.ThreeMonth: return date.AddMonths(3);
-                case ReportLengthEnum.OneYear: return date.AddYears(1);
-                default: return date.AddMonths(1);
-            }
+            return DateUtil.AdvanceDateOnePeriod(date, IntervalLength);
         }
     }
 
@@ -359,7 +430,7 @@ namespace SyvoLia.Baseclasses
     [Serializable]
     public class ModelDataHolder
     {
-        public static List<ActivityPrecheckInfoList> DefinedActivityPrecheckInfos = new List<ActivityPrecheckInfoList>();
+        public static ActivityPrecheckInfoListCollection DefinedActivityPrecheckInfos = new ActivityPrecheckInfoListCollection();
         public static FaceProfileList DefinedFaceProfiles = new FaceProfileList();
         public static RockProfileList DefinedRockProperties = new RockProfileList();
         public static ShiftList DefinedShiftSchedules = new ShiftList();

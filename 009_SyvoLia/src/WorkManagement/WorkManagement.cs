@@ -32,11 +32,32 @@ namespace SyvoLia.WorkManagement
     public delegate void TimeEventCallbackDelegate(object userData);
 
     /// <summary>
+    /// Hands a plug-in's activity or server error message to the application.
+    /// </summary>
+    public delegate void MessageCallbackDelegate(string message);
+
+    /// <summary>
+    /// A way of planning work that a plug-in offers; the user picks one by its ID.
+    /// </summary>
+    public class WorkMethod
+    {
+        public int MethodID { get; private set; }
+        public string Name { get; private set; }
+
+        public WorkMethod(int methodID, string name)
+        {
+            MethodID = methodID;
+            Name = name;
+        }
+    }
+
+    /// <summary>
     /// The application that hosts a work manager plug-in.
     /// </summary>
     public interface IWorkManagerHost
     {
         void SaveSettings(string moduleId, string settingId, byte[] data);
+        byte[] ReadSettings(string moduleId, string settingId);
     }
 
     /// <summary>
@@ -56,9 +77,17 @@ namespace SyvoLia.WorkManagement
     /// </summary>
     public interface IWorkManager
     {
+        Guid PluginID { get; }
         string Name { get; }
         string StatusDescription { get; }
         CommunicationStateEnum CommunicationState { get; }
+        List<WorkMethod> WorkMethods { get; }
+        int ActiveWorkMode { get; set; }
+        MessageCallbackDelegate ActivityCallback { get; set; }
+        MessageCallbackDelegate ServerErrorCallback { get; set; }
+        bool LogActivity { get; set; }
+        int SimulationTimeSyncInterval { get; set; }
+        int WallClockInterval { get; set; }
         void InitializePlugin(IWorkManagerHost host, ModelDataHolder modelData);
         bool Verify(out string error);
         void Close();
