@@ -1372,7 +1372,7 @@ namespace SyvoLia.Baseclasses
       {
         // Times may only be replaced while the simulator is stopped. Reading them is always
         // allowed.
-        if (Simulator.Instance.State != SimState.Stopped)
+        if (!Simulator.Instance.IsInStopMode)
           throw new Exception("Activity times cannot be set for an activity during simulation!");
 
         m_ActivityTimes = value;

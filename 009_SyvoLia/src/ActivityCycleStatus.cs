@@ -83,6 +83,14 @@ namespace SyvoLia.Baseclasses
         /// <param name="cycle">The cycle.</param>
         /// <param name="currentIndex">Index of the current.</param>
         /// <param name="ltLockType">Type of the lt lock.</param>
+        public ActivityCycleStatus(ActivityCycle cycle, int currentIndex) : this(cycle, currentIndex, LoadingTransportLockModeEnum.Any)
+        {
+        }
+
+        public ActivityCycleStatus(Activity act, bool allowTransportAlways) : this(act, allowTransportAlways, LoadingTransportLockModeEnum.Any)
+        {
+        }
+
         public ActivityCycleStatus(ActivityCycle cycle, int currentIndex, LoadingTransportLockModeEnum ltLockType)
         {
             // Out-of-range start indexes fall back to the first activity; an empty cycle still

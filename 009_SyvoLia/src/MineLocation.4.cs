@@ -868,7 +868,7 @@ namespace SyvoLia.Baseclasses
 				do
 				{
 					blastSucceed = true;
-					nextBlastTime = Simulator.Instance.Settings.BlastTimes.GetNextBlastTime(Area, Simulator.Instance.SimulationStartDate, Simulator.Instance.CurrentSimulationTime);
+					nextBlastTime = GeneralSettings.BlastTimes.GetNextBlastTime(Area, Simulator.Instance.SimulationStartDate, Simulator.Instance.CurrentSimulationTime);
 
 					if (ActivityPrecheck != null)
 					{
@@ -889,7 +889,7 @@ namespace SyvoLia.Baseclasses
 					{
 						// The area is blocked only if blasting takes time. The same check releases
 						// it after.
-						if (Simulator.Instance.Settings.BlastTimes.ProhibitWorkInAreaWhenBlasting
+						if (GeneralSettings.BlastTimes.ProhibitWorkInAreaWhenBlasting
 							&& (Simulator.Instance.SimulationSettings.Features.BlastTaskDuration + currentActivityStatus.TheActivity.ExtraTime) > 0)
 						{
 							Simulator.Instance.Layout.BlockArea(Area, this);
@@ -913,7 +913,7 @@ namespace SyvoLia.Baseclasses
 							ActivityDone(this, true, Guid.Empty, true, currentActivityStatus);
 						}
 
-						if (Simulator.Instance.Settings.BlastTimes.ProhibitWorkInAreaWhenBlasting && (Simulator.Instance.SimulationSettings.Features.BlastTaskDuration + currentActivityStatus.TheActivity.ExtraTime) > 0)
+						if (GeneralSettings.BlastTimes.ProhibitWorkInAreaWhenBlasting && (Simulator.Instance.SimulationSettings.Features.BlastTaskDuration + currentActivityStatus.TheActivity.ExtraTime) > 0)
 						{
 							Simulator.Instance.Layout.ReleaseArea(Area);
 						}

@@ -12,7 +12,7 @@ namespace SyvoLia.Baseclasses
 {
 	public partial class MineLocation : BaseLocation, IDependentSlave, IDependentMaster, IDependentObject, SyvoLia.Baseclasses.ISimulationLocationForPlugin
 	{
-		public virtual void BeginActivity(bool preparation, System.Guid performerID, ActivityStatus actStat)
+		public virtual void BeginActivity(bool preparation, System.Guid performerID, ActivityStatus actStat = null)
 		{
 			// Preparation is always interruptible. Otherwise the location setting and the activity
 			// setting must both allow interruption.

@@ -88,7 +88,7 @@ namespace SyvoLia.Baseclasses
 					{
 						start = Simulator.Instance.CurrentSimulationTime;
 						if (LocationDataForProductionPlan.ProductionAmountSettings.UseBlastSchedule)
-							start = Simulator.Instance.Settings.BlastTimes.GetNextBlastTime(this.Area, Simulator.Instance.SimulationStartDate, Simulator.Instance.CurrentSimulationTime);
+							start = GeneralSettings.BlastTimes.GetNextBlastTime(this.Area, Simulator.Instance.SimulationStartDate, Simulator.Instance.CurrentSimulationTime);
 
 						// If the next blast time equals now, the first fill happens at once;
 						// otherwise it is queued for the remaining delay, e.g. blast at 3600 with
@@ -321,7 +321,7 @@ namespace SyvoLia.Baseclasses
 				// With a blast schedule the next turn is the next blast at least
 				// TimeBetweenProduction seconds past the simulation start, not past now.
 				if (LocationDataForProductionPlan.ProductionAmountSettings.UseBlastSchedule)
-					turnTime = Simulator.Instance.Settings.BlastTimes.GetNextBlastTime(this.Area, Simulator.Instance.SimulationStartDate.AddSeconds(LocationDataForProductionPlan.ProductionAmountSettings.TimeBetweenProduction), Simulator.Instance.CurrentSimulationTime);
+					turnTime = GeneralSettings.BlastTimes.GetNextBlastTime(this.Area, Simulator.Instance.SimulationStartDate.AddSeconds(LocationDataForProductionPlan.ProductionAmountSettings.TimeBetweenProduction), Simulator.Instance.CurrentSimulationTime);
 				else
 					turnTime = Simulator.Instance.CurrentSimulationTime + LocationDataForProductionPlan.ProductionAmountSettings.TimeBetweenProduction;
 

@@ -429,12 +429,12 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         private void PerformBlasting(MineLayout mineLayout)
         {
-            double blastTime = Simulator.Instance.Settings.BlastTimes.GetNextBlastTime(Area, Simulator.Instance.SimulationStartDate, Simulator.Instance.CurrentSimulationTime);
+            double blastTime = GeneralSettings.BlastTimes.GetNextBlastTime(Area, Simulator.Instance.SimulationStartDate, Simulator.Instance.CurrentSimulationTime);
             if (blastTime != Simulator.Instance.CurrentSimulationTime)
             {
                 Hold(blastTime - Simulator.Instance.CurrentSimulationTime);
             }
-            bool blockArea = Simulator.Instance.Settings.BlastTimes.ProhibitWorkInAreaWhenBlasting &&
+            bool blockArea = GeneralSettings.BlastTimes.ProhibitWorkInAreaWhenBlasting &&
                              Simulator.Instance.SimulationSettings.Features.BlastTaskDuration + currentActivityStatus.TheActivity.ExtraTime > 0;
             BeginActivity(false, Guid.Empty, null);
             if (blockArea)
@@ -449,7 +449,7 @@ namespace SyvoLia.Baseclasses
                 Hold(currentActivityStatus.TheActivity.ExtraTime);
                 ActivityDone(this, true, Guid.Empty, true, ActivityCycleStatus.CurrentStatus);
             }
-            if (Simulator.Instance.Settings.BlastTimes.ProhibitWorkInAreaWhenBlasting &&
+            if (GeneralSettings.BlastTimes.ProhibitWorkInAreaWhenBlasting &&
                 Simulator.Instance.SimulationSettings.Features.BlastTaskDuration + currentActivityStatus.TheActivity.ExtraTime > 0)
             {
                 mineLayout.ReleaseArea(Area);

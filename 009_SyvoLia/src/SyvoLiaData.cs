@@ -330,8 +330,14 @@ namespace SyvoLia.Baseclasses
 		/// </summary>
 		public double GetNextBlastTime(int mineArea)
 		{
-			double cur = Simulator.Instance.CurrentSimulationTime;
-			DateTime date = Simulator.Instance.SimulationStartDate;
+			return GetNextBlastTime(mineArea, Simulator.Instance.SimulationStartDate, Simulator.Instance.CurrentSimulationTime);
+		}
+
+		/// <summary>
+		/// As above, with the time of day counted from date and cur given.
+		/// </summary>
+		public double GetNextBlastTime(int mineArea, DateTime date, double cur)
+		{
 
 			if (this.Count == 0)
 				return cur;

@@ -320,7 +320,7 @@ namespace SyvoLia.Baseclasses {
       return false;
     }
 
-    public void RemoveLocation(MineLocation loc, ActivityStatus act) {
+    public void RemoveLocation(MineLocation loc, ActivityStatus act = null) {
       ActivityStatus theActivity = act == null ? loc.CurrentActivityStatus : act; 
       // Guarded by the counter so locations not in the list cost no scan.
       if (loc.InWorkList[theActivity.Index] > 0) {
@@ -1008,7 +1008,7 @@ namespace SyvoLia.Baseclasses {
       MineLayout ml = Simulator.Instance.Layout;
       // Faces near the same intersection, within the general vehicle length, are locked for this
       // vehicle so other machines do not start there.
-      List<MineLocation> locsNearClosestIntersectionFromFace = ml.GetFacesNearClosestIntersectionFromFace(locInfo.Loc, Simulator.Instance.Settings.GeneralLength);
+      List<MineLocation> locsNearClosestIntersectionFromFace = ml.GetFacesNearClosestIntersectionFromFace(locInfo.Loc, GeneralSettings.GeneralLength);
       if (locsNearClosestIntersectionFromFace != null) {
         for (int i = 0; i < locsNearClosestIntersectionFromFace.Count; i++) {
           veh.LockList.AddLock(veh, new WorkLocationInfo(locsNearClosestIntersectionFromFace[i], locsNearClosestIntersectionFromFace[i].CurrentActivityStatus), LockInfo.LockTypeEnum.LockAndRemoved, LockInfo.LockSubTypeEnum.VehicleLength, false);
@@ -1143,7 +1143,7 @@ namespace SyvoLia.Baseclasses {
 
         veh.ChangeState(ObjectStateEnum.Working, false);
         MineLayout ml = Simulator.Instance.Layout;
-        List<MineLocation> locsNearClosestIntersectionFromFace = ml.GetFacesNearClosestIntersectionFromFace(locInfo.Loc, Simulator.Instance.Settings.GeneralLength);
+        List<MineLocation> locsNearClosestIntersectionFromFace = ml.GetFacesNearClosestIntersectionFromFace(locInfo.Loc, GeneralSettings.GeneralLength);
         if (locsNearClosestIntersectionFromFace != null) {
           for (int i = 0; i < locsNearClosestIntersectionFromFace.Count; i++) {
             veh.LockList.AddLock(veh, new WorkLocationInfo(locsNearClosestIntersectionFromFace[i], locsNearClosestIntersectionFromFace[i].CurrentActivityStatus), LockInfo.LockTypeEnum.LockAndRemoved, LockInfo.LockSubTypeEnum.VehicleLength, false);
@@ -1177,7 +1177,7 @@ namespace SyvoLia.Baseclasses {
         MineLayout ml = Simulator.Instance.Layout;
         if (face.Type == BaseLocation.LocationTypeEnum.Development) {
           if (face.ClosestValidIntersection == null) {
-            face.ClosestValidIntersection = ml.GetClosestCrossing(face, Simulator.Instance.Settings.GeneralLength);
+            face.ClosestValidIntersection = ml.GetClosestCrossing(face, GeneralSettings.GeneralLength);
           }
           if (face.ClosestValidIntersection != null) {
             emptyEntrance = face.ClosestValidIntersection.GetBlockInfoForPriorityFaces(performBlock);

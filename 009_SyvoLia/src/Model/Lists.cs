@@ -58,7 +58,26 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class MaterialList
+    public class MaterialList : List<MaterialInfo>
+    {
+        public MaterialInfo FindMaterial(int id)
+        {
+            return Find(m => m.ID == id);
+        }
+    }
+
+    [Serializable]
+    public class DrillPatternList : List<DrillPattern>
+    {
+    }
+
+    [Serializable]
+    public class LightVehicleDisturbanceConfigurationList : List<LightVehicleDisturbanceConfiguration>
+    {
+    }
+
+    [Serializable]
+    public class ActivityCycleList : List<ActivityCycle>
     {
     }
 
@@ -434,6 +453,30 @@ namespace SyvoLia.Baseclasses
         public static FaceProfileList DefinedFaceProfiles = new FaceProfileList();
         public static RockProfileList DefinedRockProperties = new RockProfileList();
         public static ShiftList DefinedShiftSchedules = new ShiftList();
+        public static ShiftExceptionsList DefinedShiftExceptions = new ShiftExceptionsList();
+        public static MaterialList DefinedMaterials = new MaterialList();
+        public static VehicleList DefinedVehicles = new VehicleList();
+        public static DrillPatternList DefinedDrillPatterns = new DrillPatternList();
+        public static LightVehicleDisturbanceConfigurationList DefinedLightVehicleDisturbances = new LightVehicleDisturbanceConfigurationList();
+        public static ActivityCycleList DefinedActivityCycles = new ActivityCycleList();
+        /// <summary>
+        /// The activities the user defined, held as one cycle.
+        /// </summary>
+        public static ActivityCycle UserDefinedActivities;
+        public static bool UseOperatorCostsAsGlobalData;
+        public static bool UseShiftScheduleAsGlobalData;
+        public static bool UseRockPropertiesAsGlobalData;
+
+        public GeneralSettings Settings = new GeneralSettings();
+        public LayoutData Layout = new LayoutData();
+        public VehicleList Vehicles = new VehicleList();
+        public ResourcePoolDataList ResourcePools = new ResourcePoolDataList();
+        public AreaAvailabilityList AreaAvailabilities = new AreaAvailabilityList();
+        public FaceProfileList ActiveFaceProfiles = new FaceProfileList();
+        public OutputData Results;
+        public string SimulationComments = "";
+        [NonSerialized]
+        public SyvoLia.WorkManagement.IWorkManager WorkManagerPlugin;
 
         /// <summary>
         /// Identity of this model.

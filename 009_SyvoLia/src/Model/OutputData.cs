@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+
+namespace SyvoLia.Baseclasses
+{
+    /// <summary>
+    /// The results of a simulation run: the settings, layout and vehicles it ended with, and its report periods.
+    /// </summary>
+    [Serializable]
+    public class OutputData
+    {
+        public GeneralSettings Settings;
+        public MineLayout Layout;
+        public VehicleListProcess Vehicles;
+        public ReportLengthEnum ReportLength;
+        public int ReportPeriods;
+        public int LoadingTransportStatPeriods;
+        public List<DateTime> PeriodStartDates = new List<DateTime>();
+
+        /// <summary>
+        /// Start date of the report period with the given index.
+        /// </summary>
+        public DateTime GetDateForReportPeriod(int period)
+        {
+            return DateUtil.GetPeriodDates(Settings.SimStartDate, period, ReportLength)[0];
+        }
+    }
+}
