@@ -1372,7 +1372,7 @@ namespace SyvoLia.Baseclasses
       {
         // Times may only be replaced while the simulator is stopped. Reading them is always
         // allowed.
-        if (Simulator.Instance.State != SimState.Stopped)
+        if (!Simulator.Instance.IsInStopMode)
           throw new Exception("Activity times cannot be set for an activity during simulation!");
 
         m_ActivityTimes = value;
@@ -1873,7 +1873,15 @@ namespace SyvoLia.Baseclasses
     /// <returns></returns>
     public virtual ActivityStatus CreateActivityStatus()
     {
-      return new ActivityStatus(this);
+      return new ActivityStatus(null, this, LoadingTransportLockModeEnum.Any);
+    }
+
+    /// <summary>
+    /// 0 for a plain activity; the advanced activities, which get an AdvancedActivityStatus, are 1.
+    /// </summary>
+    public virtual int ActivityLevel
+    {
+      get { return 0; }
     }
 
     /// <summary>
