@@ -176,6 +176,17 @@ namespace SyvoLia.Baseclasses
 
 		}
 
+		/// <summary>
+		/// Reserves vehicles for the location through the vehicles' own reservation; returns the count reserved.
+		/// </summary>
+		public int ReserveVehicle(ActivityTypeEnum type, ObjectTypeEnum master, MineLocation loc, bool mustBeFree, int count, bool forceIfPossible, bool checkOnly, ref bool force, ref List<MineVehicle> reservedVehicles)
+		{
+			VehicleList vehicles = new VehicleList();
+			foreach (MineVehicleProcess v in this)
+				vehicles.Add(v.TheVehicle);
+			return vehicles.ReserveVehicle(type, master, loc, mustBeFree, count, forceIfPossible, checkOnly, ref force, ref reservedVehicles);
+		}
+
 		public List<MineVehicleProcess> FindVehicles(MineVehicle.VehicleTypeEnum type)
 		{
 			List<MineVehicleProcess> lst = new List<MineVehicleProcess>();
