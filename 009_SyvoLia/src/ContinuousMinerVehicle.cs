@@ -752,7 +752,7 @@ namespace SyvoLia.Baseclasses
 
                                                             if (c >= truckList.Count)
                                                             {
-                                                                if (loc.RockInfoList.Count > 1)
+                                                                if (loc.RockData.RockInfoList.Count > 1)
                                                                 {
                                                                     ok = true;
                                                                 }

@@ -626,7 +626,7 @@ namespace SyvoLia.Baseclasses
                                                 }
                                                 if (j >= workingVehs.Count)
                                                 {
-                                                    if (loc.RockInfoList.Count > 1)
+                                                    if (loc.RockData.RockInfoList.Count > 1)
                                                     {//we have choice, serve it if we have any, just max not over-served it!
 
                                                         ok1 = true;
@@ -803,7 +803,7 @@ namespace SyvoLia.Baseclasses
             {
                 // Only the first rock entry of the location is used to choose the transport method
                 // here.
-                RockInfo ri = loc.RockInfoList[0];//for now, no multiloc effectivelly supported
+                RockInfo ri = loc.RockData.RockInfoList[0];//for now, no multiloc effectivelly supported
                 TransportMethodEnum transMethod = loc.CurrentActivityStatus.GetTransportMethod(ri.RockType, loc);
                 
                 if (this.WorkRules != null && this.WorkRules.Enabled && this.ShiftSchedule != null)
@@ -1217,7 +1217,7 @@ namespace SyvoLia.Baseclasses
            {//see if there is enough to fill us up
                // RockInfoList[0] is read before the null check below, so an empty list throws
                // here.
-               RockInfo ri = loc.RockInfoList[0];
+               RockInfo ri = loc.RockData.RockInfoList[0];
                int fillFactor = ri.GetFillFactor(false);
                long workingVehCap = Simulator.Instance.Vehicles.GetFreeCapacity4VehiclesAtLocation(loc, this, VehicleTypeEnum.Loader, fillFactor);
                if(ri == null || ri.Amount < workingVehCap + this.GetLoadAmountLeft(fillFactor))
@@ -1626,9 +1626,9 @@ namespace SyvoLia.Baseclasses
                                 if (DoneWaiting)
                                 {
                                     if (!UpdateHauledTonnage)
-                                        loc.AddRock(CurrentLoad, true);
+                                        loc.AddRock(CurrentLoad, 1);
                                     else
-                                        loc.AddRock(CurrentLoad, false);
+                                        loc.AddRock(CurrentLoad, 0);
                                     DumpTime(CurrentLoad.Amount, false);
                                 }
                                 else if (loc.FreeAmount > 0)
@@ -1644,9 +1644,9 @@ namespace SyvoLia.Baseclasses
                                         tmpRI.Amount = (long)loc.FreeAmount;
                                     }
                                     if (!UpdateHauledTonnage)
-                                        loc.AddRock(tmpRI, true);
+                                        loc.AddRock(tmpRI, 1);
                                     else
-                                        loc.AddRock(tmpRI, false);
+                                        loc.AddRock(tmpRI, 0);
                                     DumpTime(tmpRI.Amount, false);
                                     tmpRI.Amount = restLoad;
                                 }
@@ -1688,17 +1688,17 @@ namespace SyvoLia.Baseclasses
                         else
                         {
                             if (!UpdateHauledTonnage)
-                                loc.AddRock(CurrentLoad, true);
+                                loc.AddRock(CurrentLoad, 1);
                             else
-                                loc.AddRock(CurrentLoad, false);
+                                loc.AddRock(CurrentLoad, 0);
                             DumpTime(CurrentLoad.Amount, false);
                         }
                         break;
                     default:
                         if (!UpdateHauledTonnage)
-                            loc.AddRock(CurrentLoad, true);
+                            loc.AddRock(CurrentLoad, 1);
                         else
-                            loc.AddRock(CurrentLoad, false);
+                            loc.AddRock(CurrentLoad, 0);
                         DumpTime(CurrentLoad.Amount, false);
                         break;
                 }
@@ -1967,7 +1967,7 @@ namespace SyvoLia.Baseclasses
             }
             else
             {
-                toLoc = loc.CurrentActivityStatus.GetTransportLoc(loc.RockInfoList[0].RockType, loc);
+                toLoc = loc.CurrentActivityStatus.GetTransportLoc(loc.RockData.RockInfoList[0].RockType, loc);
             }
             return toLoc;
         }

@@ -936,11 +936,11 @@ namespace SyvoLia.Baseclasses
 			}
 			if(!UpdateHauledTonnage)
 			{
-				loc.AddRock(CurrentLoad, true);
+				loc.AddRock(CurrentLoad, 1);
 			}
 			else
 			{
-				loc.AddRock(CurrentLoad, false);
+				loc.AddRock(CurrentLoad, 0);
 
 			}
 			DumpTime(CurrentLoad.Amount);

@@ -563,7 +563,7 @@ namespace SyvoLia.Baseclasses
         c = false;
 		    if(LocationActivityStatus.SlaveVehiclesNeeded > 0)
 		    {     
-          if(this.BackfillLoading && loc.RockInfoList.Count != 0 && loc.RockInfoList[0].RockType != RockTypeEnum.BackFill)
+          if(this.BackfillLoading && loc.RockData.RockInfoList.Count != 0 && loc.RockData.RockInfoList[0].RockType != RockTypeEnum.BackFill)
           {
             // We are backfill loading but shouldn't because of old data/reserved vehicles/whatever. To be sure we are OK.
             c = false;
@@ -1117,7 +1117,7 @@ namespace SyvoLia.Baseclasses
 			bool CanWork = base.CanWorkAtLocNow(loc, directly);
 			if(CanWork && !loc.LoadUntilEmpty)
 			{
-				RockInfo ri = loc.RockInfoList[0];
+				RockInfo ri = loc.RockData.RockInfoList[0];
 				int FillFactor = ri.GetFillFactor(false);
 				long ReservedLoad = Simulator.Instance.Vehicles.GetFreeCapacity4VehiclesAtLocation(loc, this, MineVehicle.VehicleTypeEnum.Truck, FillFactor);
 				// Location rock must cover both the load reserved by other trucks and this truck's
@@ -1436,7 +1436,7 @@ namespace SyvoLia.Baseclasses
 					if(!UpdateHauledTonnage)
 					{
 						// Create new Rock void of hauledTonnage...
-						loc.AddRock(this.CurrentLoad, true);
+						loc.AddRock(this.CurrentLoad, 1);
 					}
 					else
 					{
@@ -1456,7 +1456,7 @@ namespace SyvoLia.Baseclasses
 				if(!UpdateHauledTonnage)
 				{
 					// Create new Rock void of hauledTonnage...
-					loc.AddRock(this.CurrentLoad, true);
+					loc.AddRock(this.CurrentLoad, 1);
 				}
 				else
 				{

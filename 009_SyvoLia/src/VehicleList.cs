@@ -79,21 +79,21 @@ namespace SyvoLia.Baseclasses
         /// <param name="dontCountLocID">Som inte ska räknas med i resultat?</param>
         /// <param name="vehicles">Returvärde med lista på bilar</param>
         /// <returns>Antal bilar som hittats</returns>
-        public int GetVehiclesOnSection(Section sec, int fromLocID, int dontCountLocID, out System.Collections.ArrayList vehicles)
+        public int GetVehiclesOnSection(MineSection sec, Guid fromLocID, Guid dontCountLocID, out System.Collections.ArrayList vehicles)
         {
             int nrOfVehicles = 0;
             vehicles = new System.Collections.ArrayList();
 
-            int loc1, loc2 = 0;
+            Guid loc1, loc2 = Guid.Empty;
 
-            if (fromLocID == -1)
+            if (fromLocID == Guid.Empty)
             {
-                loc1 = sec.ConnectedStations[0].StationID;
-                loc2 = sec.ConnectedStations[1].StationID;
+                loc1 = sec.ConnectedStations[0];
+                loc2 = sec.ConnectedStations[1];
             }
             else
             {
-                loc2 = (fromLocID == sec.ConnectedStations[0].StationID ? sec.ConnectedStations[1].StationID : sec.ConnectedStations[0].StationID);
+                loc2 = (fromLocID == sec.ConnectedStations[0] ? sec.ConnectedStations[1] : sec.ConnectedStations[0]);
                 loc1 = fromLocID;
             }
 
@@ -113,7 +113,7 @@ namespace SyvoLia.Baseclasses
                         {
                             // Är den mittemot?
                             if (vehicle.SubState != CVehicleBase.VehicleSubStateEnum.Loading &&
-                                fromLocID == -1 && dontCountLocID != vehicle.CurrentLocation.ID)
+                                fromLocID == Guid.Empty && dontCountLocID != vehicle.CurrentLocation.ID)
                             {
                                 vehicles.Add(vehicle);
                                 nrOfVehicles++;
@@ -133,7 +133,7 @@ namespace SyvoLia.Baseclasses
                                 {
                                     if (vehicle.SubState != CVehicleBase.VehicleSubStateEnum.Loading)
                                     {
-                                        if (fromLocID == -1 || vehicle.NextLocation.ID == loc2)
+                                        if (fromLocID == Guid.Empty || vehicle.NextLocation.ID == loc2)
                                         {
                                             vehicles.Add(vehicle);
                                             nrOfVehicles++;
