@@ -635,7 +635,7 @@ namespace SyvoLia.Baseclasses
 				// A truck that is not loaded, with no other truck at the location, makes the
 				// location invalid.
 				if ( nextState != ObjectStateEnum.Loaded && WorkLocation != null && WorkLocation.CurrentActivityStatus != null && WorkLocation.CurrentActivityStatus.SlaveVehiclesWorking == 0 )
-					WorkLocation.Invalid = true;
+					WorkLocation.CheckAndInvalidateActivity(null, ID);
 			}
 			if (HasLockedLocation)
 			{

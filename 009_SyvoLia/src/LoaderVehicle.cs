@@ -2031,7 +2031,7 @@ namespace SyvoLia.Baseclasses
                     // A vehicle-chosen destination is kept only for loading and transport of
                     // backfill where the vehicle decides the destination.
                     if (value == null || value.CurrentActivityStatus.TheActivity.Type != ActivityTypeEnum.LoadingTransport
-                        || value.RockInfoList[0].RockType != RockTypeEnum.BackFill || !value.VehicleDecidesDestination)
+                        || value.RockData.RockInfoList[0].RockType != RockTypeEnum.BackFill || !value.VehicleDecidesDestination)
                     {
                         this.VehicleDecidedDestination = null;
                     }
@@ -2042,7 +2042,7 @@ namespace SyvoLia.Baseclasses
                         // invalid.
                         if (this.WorkLocation.CurrentActivityStatus == this.LastActivityDone)
                         {
-                            this.WorkLocation.Invalid = true;
+                            this.WorkLocation.CheckAndInvalidateActivity(null, ID);
                         }
                     }
 

@@ -1221,7 +1221,7 @@ namespace SyvoLia.Baseclasses
 					// where the destination is not vehicle-decided, clears the backfill state.
 					if(value != null && value.CurrentActivityStatus.MasterVehiclesNeeded > 0)
 					{
-            if(value.RockInfoList.Count > 0 && value.RockInfoList[0].RockType != RockTypeEnum.BackFill || !value.VehicleDecidesDestination)
+            if(value.RockData.RockInfoList.Count > 0 && value.RockData.RockInfoList[0].RockType != RockTypeEnum.BackFill || !value.VehicleDecidesDestination)
             {
               this.BackfillLoading = false;
               this.VehicleDecidedDestination = null;
@@ -1287,7 +1287,7 @@ namespace SyvoLia.Baseclasses
                 {
                   // This may however cause breakdowns of the system... OldLocation may now become stale...
                   // Old location may not be often, but after the emergency fixing of early December 2004 this is probable...
-                  TempOldLocation.Invalid = true;
+                  TempOldLocation.CheckAndInvalidateActivity(null, ID);
                 }
                 // Returns before the assignment below, so the work location is left unchanged on
                 // this path.
