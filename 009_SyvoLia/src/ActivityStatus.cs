@@ -8,7 +8,7 @@ using SyvoLia.Baseclasses;
 
 namespace SyvoLia.Baseclasses
 {
-    public class ActivityStatus
+    public partial class ActivityStatus
     {
         public bool IsInWorkMode = true;
         /// <summary>

@@ -6,7 +6,7 @@ using SyvoLia.Baseclasses;
 
 namespace SyvoLia.Baseclasses {
     [Serializable]
-    public class DevelopmentLocation:MineLocation {
+    public partial class DevelopmentLocation:MineLocation {
         protected DevelopmentSectionData mThisSection;
 
         private double tttDelete = -1;
@@ -1055,7 +1055,7 @@ namespace SyvoLia.Baseclasses {
             }
         }
 
-        protected override Guid RockProfileID
+        public override Guid RockProfileID
         {
             get
             {

@@ -651,7 +651,7 @@ namespace SyvoLia.Baseclasses
             }
         }
 
-        protected virtual Guid RockProfileID
+        public virtual Guid RockProfileID
         {
             get
             {

@@ -860,7 +860,7 @@ namespace SyvoLia.Baseclasses
         /// If areas is null then the whole list is cleared, else only the areas given in the array.
         /// </summary>
         /// <param name="areas"></param>
-        void ClearAverageMachinesForArea(int[] areas)
+        public void ClearAverageMachinesForArea(int[] areas)
         {
             // Null clears every area. Otherwise only the listed areas are removed.
             if (areas == null)

@@ -283,13 +283,17 @@ namespace SyvoLia.Baseclasses
 		public double Data;
 		public int Data2 = 0;
 		public int Data3 = 0;
-		public int ID;
+		public Guid ID;
+		public Guid ID2;
+		public Guid ID3;
+		public double Time;
 
-		public SimEvent(EventTypeEnum et, SimEventEnum simEvent, int id)
+		public SimEvent(EventTypeEnum et, SimEventEnum simEvent, Guid id, double time = 0)
 		{
 			EventType = et;
 			Event = simEvent;
 			ID = id;
+			Time = time;
 		}
 	}
 

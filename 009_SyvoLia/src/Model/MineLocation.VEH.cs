@@ -1,3 +1,6 @@
+using System;
+using SimCore;
+
 namespace SyvoLia.Baseclasses
 {
     public partial class MineLocation
@@ -23,6 +26,50 @@ namespace SyvoLia.Baseclasses
         {
             isRemuck = false;
             return GetRockAtLoc(spot);
+        }
+
+        /// <summary>
+        /// True when the transporting vehicle, not the loader, picks the destination.
+        /// </summary>
+        public bool VehicleDecidesDestination;
+
+        /// <summary>
+        /// The rock in the remuck; RemuckSize 0 means the location has no remuck.
+        /// </summary>
+        public RockInfo RemuckCurrent = new RockInfo(RockTypeEnum.Ore, 100);
+        public long RemuckSize;
+
+        /// <summary>
+        /// Where loading and transport turns: the closest valid intersection, else the location itself.
+        /// </summary>
+        public BaseLocation ClosestIntersectionForLoadingAndTransport
+        {
+            get { return ClosestValidIntersection != null ? ClosestValidIntersection.Intersection : this; }
+        }
+
+        /// <summary>
+        /// The old form: the caller says whether the location is released.
+        /// </summary>
+        public void ActivityDone(CProcess p, bool master, Guid performerID, ActivityStatus expectedAct, bool releaseLock)
+        {
+            if (expectedAct != currentActivityStatus)
+                ActivityDone(p, master, performerID, expectedAct);
+            else
+                ActivityDone(p, master, performerID, releaseLock, expectedAct);
+        }
+
+        /// <summary>
+        /// Locks the location and takes it out of the work list until Unlock.
+        /// </summary>
+        public bool Lock()
+        {
+            LockList.AddLock((MineVehicleProcess)null, this, LockInfo.LockTypeEnum.LockAndRemoved, LockInfo.LockSubTypeEnum.Any);
+            return true;
+        }
+
+        public void Unlock()
+        {
+            LockList.RemoveLock(this, LockInfo.LockTypeEnum.LockAndRemoved, LockInfo.LockSubTypeEnum.Any, false);
         }
     }
 }
