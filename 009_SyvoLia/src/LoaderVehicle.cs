@@ -447,12 +447,12 @@ namespace SyvoLia.Baseclasses
                                                 this.Load(localLoadRemuck, this.TransportAlternative, false, wtpi);
                                                 // A turnaround is held after loading and again after
                                                 // dumping.
-                                                this.Hold(this.GeneralSettings.TurnAroundTime);
+                                                this.Hold(GeneralSettings.TurnAroundTime);
 
                                                 if (this.CurrentLoad.Amount > 0)
                                                 {
                                                     this.DumpLogic(localLoadRemuck);
-                                                    this.Hold(this.GeneralSettings.TurnAroundTime);
+                                                    this.Hold(GeneralSettings.TurnAroundTime);
                                                 }
 
                                                 if (this.WorkLocation.CheckForNewWorkWhenDone)
@@ -726,7 +726,7 @@ namespace SyvoLia.Baseclasses
                                     if (this.VehicleDecidedDestination == null)
                                     {
                                         // The loop below does not use this value.
-                                        bool onlyWithinArea = astat.TheActivity.LTInfo[astat.LTStatus.LastTransportAlternative[(int)rock2.RockType], (int)rock2.RockType].OnlyWithinSameArea;
+                                        bool onlyWithinArea = astat.TheActivity.LTInfo[astat.LTStatus.TransportAlternative, (int)rock2.RockType].OnlyWithinSameArea;
 
                                         for (int i = 0; i < layout.PossibleBackfillDestinations.Count; i++)
                                         {
@@ -1107,7 +1107,7 @@ namespace SyvoLia.Baseclasses
             double v = sc / lc;
             v = Math.Ceiling(v);
 
-            workTime = v * workTime + this.GeneralSettings.TurnAroundTime * 2 * v;
+            workTime = v * workTime + GeneralSettings.TurnAroundTime * 2 * v;
 
             return workTime;
         }
@@ -1891,9 +1891,9 @@ namespace SyvoLia.Baseclasses
                             // When the dump spot is the work location itself, only a turnaround is
                             // counted for that leg.
                             if(toLoc != loc)
-                                wtpi.WorkPartTimes.Add(this.GetTravelTime(loc, toLoc) + this.GeneralSettings.TurnAroundTime);
+                                wtpi.WorkPartTimes.Add(this.GetTravelTime(loc, toLoc) + GeneralSettings.TurnAroundTime);
                             else
-                                wtpi.WorkPartTimes.Add(this.GeneralSettings.TurnAroundTime);
+                                wtpi.WorkPartTimes.Add(GeneralSettings.TurnAroundTime);
 
                             TransportMethodEnum transMethod = loc.CurrentActivityStatus.GetTransportMethod(rock.RockType, loc);
                             DistributionInfo di = null;

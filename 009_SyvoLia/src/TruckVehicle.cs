@@ -688,20 +688,20 @@ namespace SyvoLia.Baseclasses
                       if(this.OldNonBackfillWorkLocation != null)
                       {
                         ml = l.FindClosestLocation(this.OldNonBackfillWorkLocation, DestinationEnum.Backfill, 0, ri, loc.Area, 
-                          LocationActivityStatus.TheActivity.LTInfo[LocationActivityStatus.LTStatus.LastTransportAlternative[(int)ri.RockType], 
+                          LocationActivityStatus.TheActivity.LTInfo[LocationActivityStatus.LTStatus.TransportAlternative, 
                           (int)ri.RockType].OnlyWithinSameArea, true, out s);
                           
                         if(ml == null)
                         {
                           ml = l.FindClosestLocation(loc, DestinationEnum.Backfill, 0, ri, loc.Area, 
-                            LocationActivityStatus.TheActivity.LTInfo[LocationActivityStatus.LTStatus.LastTransportAlternative[(int)ri.RockType], 
+                            LocationActivityStatus.TheActivity.LTInfo[LocationActivityStatus.LTStatus.TransportAlternative, 
                             (int)ri.RockType].OnlyWithinSameArea, true, out s);
                         }
                       }
                       else
                       {                      
                         ml = l.FindClosestLocation(loc, DestinationEnum.Backfill, 0, ri, loc.Area, 
-                          LocationActivityStatus.TheActivity.LTInfo[LocationActivityStatus.LTStatus.LastTransportAlternative[(int)ri.RockType], 
+                          LocationActivityStatus.TheActivity.LTInfo[LocationActivityStatus.LTStatus.TransportAlternative, 
                           (int)ri.RockType].OnlyWithinSameArea, true, out s);
                       }
 

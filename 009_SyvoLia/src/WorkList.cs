@@ -6,7 +6,7 @@ using SimCore;
 using SyvoLia.Baseclasses;
 
 namespace SyvoLia.Baseclasses {
-  public class WorkList : CProcess {
+  public partial class WorkList : CProcess {
     #region Private data
     private WorkLocationInfoList WorkLocations = new WorkLocationInfoList();
     private COrderList olWait = new COrderList();

@@ -190,7 +190,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class PeriodicStatisticsForConsumables
+    public partial class PeriodicStatisticsForConsumables
     {
     }
 
