@@ -17,7 +17,11 @@ namespace PelviNor
             Layers, 
             Import, 
             UpdateImport, 
-            Export 
+            Export,
+            DXFDrawingImport = Import,
+            ExportDesign = Export,
+            AutomaticDriveDesign,
+            VertexCoordinatesInput
         }
 
         public enum Action
@@ -25,7 +29,11 @@ namespace PelviNor
             OpenTool,
             CloseTool,
             IsOpen,
-            AvailableFormats
+            AvailableFormats,
+            Open = OpenTool,
+            Close = CloseTool,
+            Query = IsOpen,
+            SupportedFormatInfo = AvailableFormats
         }
 
         /// <summary>
@@ -37,10 +45,12 @@ namespace PelviNor
             OK,
             NotAvailable,
             Yes,
-            No
+            No,
+            Ok = OK,
+            Closed = No
         }
 
-        public ToolStatus Result;
+        public ToolStatus Result = ToolStatus.NotAvailable;
         public string Message;
         public UserControl ToolControl;
         public List<ImportExportFormat> ImportFormats;

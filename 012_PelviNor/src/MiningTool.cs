@@ -19,7 +19,7 @@ namespace PelviNor
         /// the zoom tool from registering other commands so long as they don't already
         /// exist as a handled command.
         /// </summary>
-        public enum ToolCategoryEnum { ModifierTool, CameraTool, UtilityTool, SelectTool}
+        public enum ToolCategoryEnum { ModifierTool, CameraTool, UtilityTool, SelectTool, general, Edit, Save, Advanced_Stuff}
         /// <summary>
         /// Set once by the constructor and fixed for the life of the tool.
         /// </summary>

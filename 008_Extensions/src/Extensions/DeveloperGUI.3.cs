@@ -690,9 +690,9 @@ namespace Extensions {
 			c1CommandVisible.Checked = enableStartpoint && visible;
 			c1Command1SetAsNewSection.Visible = bSection;
 
-			// af lets an extension adjust the menu before it is shown; it is skipped when unset.
-			if (af != null) {
-				af(c1RightClickSectionMenu, ContextMenuTypeEnum.SectionSelected);
+			// BeforeContextMenuPopupEvent lets an extension adjust the menu before it is shown; it is skipped when unset.
+			if (BeforeContextMenuPopupEvent != null) {
+				BeforeContextMenuPopupEvent(c1RightClickSectionMenu, ContextMenuTypeEnum.SectionSelected);
 			}
 
 			GetSectionMenu().ShowContextMenu(panel, mousePos);
@@ -707,8 +707,8 @@ namespace Extensions {
 			c1CommandVisible.Checked = visible;
 
 
-			if (af != null) {
-				af(c1RightClickObjectMenu, ContextMenuTypeEnum.ObjectSelected);
+			if (BeforeContextMenuPopupEvent != null) {
+				BeforeContextMenuPopupEvent(c1RightClickObjectMenu, ContextMenuTypeEnum.ObjectSelected);
 			}
 
 			GetObjectMenu().ShowContextMenu(panel, mousePos);
@@ -719,8 +719,8 @@ namespace Extensions {
 		/// <param name="panel">Panel (-> menu strip) etc.</param>
 		/// <param name="mousePos">Cursor position on the screen.</param>
 		public void PopupNothing(ViewPanel panel, Point mousePos) {
-			if (af != null) {
-				af(c1RightClickNothingMenu, ContextMenuTypeEnum.NoneSelected);
+			if (BeforeContextMenuPopupEvent != null) {
+				BeforeContextMenuPopupEvent(c1RightClickNothingMenu, ContextMenuTypeEnum.NoneSelected);
 			}
 
 			// Paste is enabled only while the clipboard holds copy data, evaluated at each popup.
@@ -920,11 +920,11 @@ namespace Extensions {
 			ManageToolInfo result = new ManageToolInfo();
 
 			switch (toolType) {
-				case ManageToolInfo.DefinedTools.MODEL: {
+				case ManageToolInfo.DefinedTools.Layers: {
 					switch (action) {
-						case ManageToolInfo.Action.EXECUTE: {
+						case ManageToolInfo.Action.Open: {
 							LayeringTool cmdLayer = (LayeringTool)MiningTool.CommandHandlerFor(
-								CommandsAndStates.Layering,
+								CommandsAndStates.TOOL_ADMINLAYERS,
 								this
 							);
 							if (cmdLayer != null) {
@@ -939,92 +939,92 @@ namespace Extensions {
 							// The result depends on whether the layer window exists after
 							// execution, not on whether the tool was found.
 							if (interfaceManager.LayerGUI == null) {
-								result.Result = ManageToolInfo.ToolStatus.INAPPROPRIATE;
+								result.Result = ManageToolInfo.ToolStatus.NotAvailable;
 							} else {
 								result.ToolControl = interfaceManager.LayerGUI;
-								result.Result = ManageToolInfo.ToolStatus.OK;
+								result.Result = ManageToolInfo.ToolStatus.Ok;
 							}
 							break;
 						}
-						case ManageToolInfo.Action.CLOSE: {
+						case ManageToolInfo.Action.Close: {
 							if (interfaceManager.LayerGUI == null) {
-								result.Result = ManageToolInfo.ToolStatus.INAPPROPRIATE;
+								result.Result = ManageToolInfo.ToolStatus.NotAvailable;
 							} else {
 								// Null sender and arguments are passed since this close does not
 								// come from a UI event.
 								interfaceManager.LayerGUI.Close(null, null);
-								result.Result = ManageToolInfo.ToolStatus.OK;
+								result.Result = ManageToolInfo.ToolStatus.Ok;
 							}
 							break;
 						}
-						case ManageToolInfo.Action.STATUS: {
+						case ManageToolInfo.Action.Query: {
 							if (interfaceManager.LayerGUI == null) {
-								result.Result = ManageToolInfo.ToolStatus.CLOSE;
+								result.Result = ManageToolInfo.ToolStatus.Closed;
 							} else {
 								result.ToolControl = interfaceManager.LayerGUI;
-								result.Result = ManageToolInfo.ToolStatus.OPEN;
+								result.Result = ManageToolInfo.ToolStatus.Yes;
 							}
 							break;
 						}
 					}
 					break;
 				}
-				case ManageToolInfo.DefinedTools.XML_IMPORT: {
-					// Import and export tools answer only MODIFY_STATUS; any other action returns
+				case ManageToolInfo.DefinedTools.DXFDrawingImport: {
+					// Import and export tools answer only SupportedFormatInfo; any other action returns
 					// an empty result.
-					if (action == ManageToolInfo.Action.MODIFY_STATUS) {
+					if (action == ManageToolInfo.Action.SupportedFormatInfo) {
 						OpenFileTool cmdXmlFileOpen = (OpenFileTool)MiningTool.CommandHandlerFor(
-							CommandsAndStates.XMLImport,
+							CommandsAndStates.NewDocument,
 							this
 						);
 						if (cmdXmlFileOpen == null) {
-							result.Result = ManageToolInfo.ToolStatus.INAPPROPRIATE;
+							result.Result = ManageToolInfo.ToolStatus.NotAvailable;
 						} else {
 							result.ImportFormats = cmdXmlFileOpen.CreateFormats();
 							// Null formats mean the tool cannot serve this request, reported as
-							// INAPPROPRIATE.
+							// NotAvailable.
 							if (result.ImportFormats == null) {
-								result.Result = ManageToolInfo.ToolStatus.INAPPROPRIATE;
+								result.Result = ManageToolInfo.ToolStatus.NotAvailable;
 							} else {
-								result.Result = ManageToolInfo.ToolStatus.OK;
+								result.Result = ManageToolInfo.ToolStatus.Ok;
 							}
 						}
 					}
 					break;
 				}
-				case ManageToolInfo.DefinedTools.XML_COMPARE_IMPORT: {
-					if (action == ManageToolInfo.Action.MODIFY_STATUS) {
+				case ManageToolInfo.DefinedTools.UpdateImport: {
+					if (action == ManageToolInfo.Action.SupportedFormatInfo) {
 						OpenFileTool cmdXmlFileOpen = (OpenFileTool)MiningTool.CommandHandlerFor(
 							CommandsAndStates.ImportComparison,
 							this
 						);
 						if (cmdXmlFileOpen == null) {
-							result.Result = ManageToolInfo.ToolStatus.INAPPROPRIATE;
+							result.Result = ManageToolInfo.ToolStatus.NotAvailable;
 						} else {
 							result.ImportFormats = cmdXmlFileOpen.CreateFormats();
 							if (result.ImportFormats == null) {
-								result.Result = ManageToolInfo.ToolStatus.INAPPROPRIATE;
+								result.Result = ManageToolInfo.ToolStatus.NotAvailable;
 							} else {
-								result.Result = ManageToolInfo.ToolStatus.OK;
+								result.Result = ManageToolInfo.ToolStatus.Ok;
 							}
 						}
 					}
 					break;
 				}
-				case ManageToolInfo.DefinedTools.XML_PNG_EXPORT: {
-					if (action == ManageToolInfo.Action.MODIFY_STATUS) {
+				case ManageToolInfo.DefinedTools.ExportDesign: {
+					if (action == ManageToolInfo.Action.SupportedFormatInfo) {
 						SaveFileTool cmdSaveFile = (SaveFileTool)MiningTool.CommandHandlerFor(
-							CommandsAndStates.WriteImageAndScene,
+							CommandsAndStates.exportToDxf,
 							this
 						);
 						if (cmdSaveFile == null) {
-							result.Result = ManageToolInfo.ToolStatus.INAPPROPRIATE;
+							result.Result = ManageToolInfo.ToolStatus.NotAvailable;
 						} else {
 							result.ExportFormats = cmdSaveFile.CreateFormats();
 							if (result.ExportFormats == null) {
-								result.Result = ManageToolInfo.ToolStatus.INAPPROPRIATE;
+								result.Result = ManageToolInfo.ToolStatus.NotAvailable;
 							} else {
-								result.Result = ManageToolInfo.ToolStatus.OK;
+								result.Result = ManageToolInfo.ToolStatus.Ok;
 							}
 						}
 					}

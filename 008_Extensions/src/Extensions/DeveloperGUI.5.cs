@@ -86,7 +86,7 @@ namespace Extensions
 					break;
 				}
 				case SceneEvent.EventSet.DIRTY: { 
-					if(ModelDirty!=null) ModelDirty(action);
+					if(ModelContentChanged!=null) ModelContentChanged(action);
 					break;
 				}
 				case SceneEvent.EventSet.MAINGRAPH: {

@@ -85,9 +85,9 @@ namespace Extensions
             }
             catch (Exception ex)
             {
-                if (ac != null)
+                if (LogEvent != null)
                 {
-                    ac.Invoke(EventLogEntryType.Error, null, ex);
+                    LogEvent.Invoke(EventLogEntryType.Error, null, ex);
                 }
             }            
         }
@@ -279,10 +279,10 @@ namespace Extensions
 
         private void OpenFile(object sender, ClickEventArgs e)
         {
-            // The callback ab runs only after the open event has been sent, and only if it is set.
+            // The callback LayoutImportedFromExternalSourceEvent runs only after the open event has been sent, and only if it is set.
             TriggerEvent(CommandsAndStates.SessionOpen);
-            if (ab != null)
-                ab();
+            if (LayoutImportedFromExternalSourceEvent != null)
+                LayoutImportedFromExternalSourceEvent();
         }
 
         private void UpdateFile(object sender, ClickEventArgs e)
@@ -478,7 +478,7 @@ namespace Extensions
 
                 // With no filter delegate set, every section counts as allowed; otherwise the
                 // filter can keep a section hidden even after the user shows it.
-                bool visibleBySetting = (aa == null || aa.Invoke(sec));
+                bool visibleBySetting = (SectionVisible == null || SectionVisible.Invoke(sec));
                 sec.Visible = newVisibilityFlag && visibleBySetting;
             }
 
@@ -502,10 +502,10 @@ namespace Extensions
             bool performValidation = ((totalSections < 1000) || (selectedSections < 30));
             TriggerEvent(CommandsAndStates.SectionValidateOne, performValidation);
 
-            // When validation is skipped, a Validate selection event is raised through h instead,
+            // When validation is skipped, a Validate selection event is raised through ModelContentChanged instead,
             // if a listener is set.
-            if (!performValidation && h != null)
-                h.Invoke(new SceneEvent(SceneEvent.EventSet.Selection, SceneEvent.EventType.Validate, null));
+            if (!performValidation && ModelContentChanged != null)
+                ModelContentChanged.Invoke(new SceneEvent(SceneEvent.EventSet.Selection, SceneEvent.EventType.Validate, null));
         }
 
         private void allSectionsSelect(object sender, ClickEventArgs e)
@@ -522,7 +522,7 @@ namespace Extensions
             {
                 Section sec = sg.GetSection(i);
                 sec.VisibleByUser = true;
-                sec.Visible = (aa == null || aa.Invoke(sec));
+                sec.Visible = (SectionVisible == null || SectionVisible.Invoke(sec));
             }
 
             TriggerEvent(CommandsAndStates.SectionVisibleAll);
