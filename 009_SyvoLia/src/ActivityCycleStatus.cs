@@ -83,6 +83,14 @@ namespace SyvoLia.Baseclasses
         /// <param name="cycle">The cycle.</param>
         /// <param name="currentIndex">Index of the current.</param>
         /// <param name="ltLockType">Type of the lt lock.</param>
+        public ActivityCycleStatus(ActivityCycle cycle, int currentIndex) : this(cycle, currentIndex, LoadingTransportLockModeEnum.Any)
+        {
+        }
+
+        public ActivityCycleStatus(Activity act, bool allowTransportAlways) : this(act, allowTransportAlways, LoadingTransportLockModeEnum.Any)
+        {
+        }
+
         public ActivityCycleStatus(ActivityCycle cycle, int currentIndex, LoadingTransportLockModeEnum ltLockType)
         {
             // Out-of-range start indexes fall back to the first activity; an empty cycle still
@@ -310,7 +318,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="type">The type.</param>
         /// <param name="typeID">Type of the ID.</param>
         /// <returns></returns>
-        public ActivityStatus FindActivity(ActivityTypeEnum type, Guid typeID)
+        public ActivityStatus FindActivity(ActivityTypeEnum type, int typeID)
         {
             for (int i = 0; i < Count; i++)
             {
@@ -1212,7 +1220,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="type">The type.</param>
         /// <param name="typeID">Type of the ID.</param>
         /// <returns></returns>
-        public int IndexOf(ActivityTypeEnum type, Guid typeID)
+        public int IndexOf(ActivityTypeEnum type, int typeID)
         {
             return FindIndex(delegate(ActivityStatus a)
             {
@@ -1306,7 +1314,7 @@ namespace SyvoLia.Baseclasses
                 {
                     return null;
                 }
-                return Cycle.Activities[CurrentActivityIndex];
+                return (Activity)Cycle.Activities[CurrentActivityIndex];
             }
             set
             {
