@@ -119,7 +119,7 @@ namespace PelviNor
 		private void buttonCentrelineFile_Click(object sender, System.EventArgs e)
 		{
 			System.Windows.Forms.SaveFileDialog dlg = new SaveFileDialog();
-			dlg.Filter = PelviNor.ImportData.FileFilterOf(PelviNor.ImportData.Format.DXF);
+			dlg.Filter = PelviNor.ImportData.FileFilterOf(PelviNor.ImportData.Format.AutoCADdxf);
 			bool result = (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK);
 			if (result) //user provided some file
 				this.textBoxCentrelineFile.Text = dlg.FileName;

@@ -54,16 +54,16 @@ namespace PelviNor
                 var formats = new List<ImportExportFormat>();
                 
                 // AutoCAD DXF file format
-                var dxfFormat = new ImportExportFormat("Import "+ImportData.NameOf(ImportData.Format.AutocadDxf),
-                    ImportData.DescriptionOf(ImportData.Format.AutocadDxf),
+                var dxfFormat = new ImportExportFormat("Import "+ImportData.NameOf(ImportData.Format.AutoCADdxf),
+                    ImportData.DescriptionOf(ImportData.Format.AutoCADdxf),
                     2/*step count*/, 0, new List<int>(new int[] { 1 }),
                     CreateStepControl, PerformStep);
                 formats.Add(dxfFormat);
 
                 // Maptek Vulcan 24D CAD file format
                 if (AdvancedFeatures.EnableM4DImport) {
-                    var m24dFormat = new ImportExportFormat("Import "+ImportData.NameOf(ImportData.Format.Maptek24D),
-                        ImportData.DescriptionOf(ImportData.Format.Maptek24D),
+                    var m24dFormat = new ImportExportFormat("Import "+ImportData.NameOf(ImportData.Format.Mine24d),
+                        ImportData.DescriptionOf(ImportData.Format.Mine24d),
                         1, 1, new List<int>(new int[] { 24 }),
                         CreateStepControl, PerformStep);
                     formats.Add(m24dFormat);
@@ -71,16 +71,16 @@ namespace PelviNor
 
                 // Deswik CAD xml file format
                 if (AdvancedFeatures.EnableDCADImport) {
-                    var DCADXmlFormat = new ImportExportFormat("Import "+ImportData.NameOf(ImportData.Format.DeswikXml),
-                        ImportData.DescriptionOf(ImportData.Format.DeswikXml),
+                    var DCADXmlFormat = new ImportExportFormat("Import "+ImportData.NameOf(ImportData.Format.DeswikCADxml),
+                        ImportData.DescriptionOf(ImportData.Format.DeswikCADxml),
                         2, 2, new List<int>(new int[] { 24 }),
                         CreateStepControl, PerformStep);
                     formats.Add(DCADXmlFormat);
                 }
 
                 // 2D picture/texture file format
-                var photoFormat = new ImportExportFormat("Import "+ImportData.NameOf(ImportData.Format.Picture),
-                    ImportData.DescriptionOf(ImportData.Format.Picture),
+                var photoFormat = new ImportExportFormat("Import "+ImportData.NameOf(ImportData.Format.StaticStructure),
+                    ImportData.DescriptionOf(ImportData.Format.StaticStructure),
                     1, 3, new List<int>(new int[] { 1 }),
                     CreateStepControl, PerformStep);
                 formats.Add(photoFormat);
@@ -108,14 +108,14 @@ namespace PelviNor
             // must match that enum's values.
             switch ((ImportData.Format)format.ID)
             {
-                case ImportData.Format.AutocadDxf:
+                case ImportData.Format.AutoCADdxf:
                     switch (step)
                     {
                         case 0:
                             var dxfStep1 = new ImportDxfStep1();
                             // Each first step is told whether the drawing is empty when the wizard
                             // builds it.
-                            var importData1 = new ImportData(ImportData.Format.AutocadDxf, currentDrawingModel.IsEmpty());
+                            var importData1 = new ImportData(ImportData.Format.AutoCADdxf, currentDrawingModel.IsEmpty());
                             dxfStep1.Initialize(importData1);
                             return dxfStep1;
                         case 1:
@@ -123,17 +123,17 @@ namespace PelviNor
                         default: throw new Exception("Import step does not exist");
                     }
 
-                case ImportData.Format.Maptek24D:
+                case ImportData.Format.Mine24d:
                     var m24dStep1 = new ImportMine24DStep1();
-                    m24dStep1.Initialize(new ImportData(ImportData.Format.Maptek24D, currentDrawingModel.IsEmpty()));
+                    m24dStep1.Initialize(new ImportData(ImportData.Format.Mine24d, currentDrawingModel.IsEmpty()));
                     return m24dStep1;
 
-                case ImportData.Format.DeswikXml:
+                case ImportData.Format.DeswikCADxml:
                     switch (step)
                     {
                         case 0:
                             var dcadStep1 = new ImportDeswikStep1();
-                            dcadStep1.Initialize(new ImportData(ImportData.Format.DeswikXml, currentDrawingModel.IsEmpty()));
+                            dcadStep1.Initialize(new ImportData(ImportData.Format.DeswikCADxml, currentDrawingModel.IsEmpty()));
                             return dcadStep1;
                         case 1:
                             return new ImportDeswikStep2();
@@ -141,9 +141,9 @@ namespace PelviNor
                             throw new Exception("Import step does not exist");
                     }
 
-                case ImportData.Format.Picture:
+                case ImportData.Format.StaticStructure:
                     var staticStructureStep1 = new ImportStaticStructureStep1();
-                    staticStructureStep1.Initialize(new ImportData(ImportData.Format.Picture, currentDrawingModel.IsEmpty()));
+                    staticStructureStep1.Initialize(new ImportData(ImportData.Format.StaticStructure, currentDrawingModel.IsEmpty()));
                     return staticStructureStep1;
 
                 case ImportData.Format.BlockModel:
@@ -185,7 +185,7 @@ namespace PelviNor
             var success = true;
             switch (importData.DataType)
             {
-                case ImportData.Format.AutocadDxf:
+                case ImportData.Format.AutoCADdxf:
                     // StepCount is treated as the 1-based number of the current step.
                     // CreateStepControl uses a 0-based step index for the same wizard.
                     switch (importData.StepCount)
@@ -209,7 +209,7 @@ namespace PelviNor
                     }
                     break;
 
-                case ImportData.Format.Maptek24D:
+                case ImportData.Format.Mine24d:
                     if (importData.StepCount == 1)
                     {
                         formatReaderPlugin = new M24DConnection();
@@ -220,7 +220,7 @@ namespace PelviNor
                     }
                     break;
 
-                case ImportData.Format.DeswikXml:
+                case ImportData.Format.DeswikCADxml:
                     switch (importData.StepCount)
                     {
                         case 1:
@@ -264,7 +264,7 @@ namespace PelviNor
                     }
                     break;
 
-                case ImportData.Format.Picture:
+                case ImportData.Format.StaticStructure:
                     if (importData.StepCount == 1)
                     {
                         //Open picture/texture file

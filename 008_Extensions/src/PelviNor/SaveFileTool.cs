@@ -52,7 +52,7 @@ namespace PelviNor
 
                 // The format is registered with one step, and CreateStepControl and PerformStep
                 // are passed in as the wizard callbacks.
-                ImportExportFormat newDXFFormat = new ImportExportFormat("Export layout to " + ImportData.NameOf(ImportData.Format.Dxf), "Saves a centreline model to a dxf-file. "
+                ImportExportFormat newDXFFormat = new ImportExportFormat("Export layout to " + ImportData.NameOf(ImportData.Format.AutoCADdxf), "Saves a centreline model to a dxf-file. "
                     + "No dependencies nor any properties are saved - only the centrelines.", 1, 0, new List<int> { 1 },
                                 CreateStepControl,
                                 PerformStep);
@@ -76,7 +76,7 @@ namespace PelviNor
         public IImportExportStep CreateStepControl(ImportExportFormat format, int step)
         {
             ImportData.Format formatID = (ImportData.Format)format.ID;
-            if (formatID == ImportData.Format.Dxf)
+            if (formatID == ImportData.Format.AutoCADdxf)
             {
                 switch (step)
                 {
@@ -84,7 +84,7 @@ namespace PelviNor
                         ExportDxfStep1 dxfStep1 = new ExportDxfStep1();
                         // The empty flag of the model goes to the step, so that step can react to
                         // having nothing to export.
-                        ImportData data = new ImportData(ImportData.Format.Dxf, currentDrawingModel.IsEmpty());
+                        ImportData data = new ImportData(ImportData.Format.AutoCADdxf, currentDrawingModel.IsEmpty());
                         dxfStep1.Initialize(data);
                         return dxfStep1;
                     case 1:
@@ -129,7 +129,7 @@ namespace PelviNor
             bool ret = true;
             switch (exportData.DataType)
             {
-                case ImportData.Format.Dxf:
+                case ImportData.Format.AutoCADdxf:
                     // Nothing is written unless the data holds exactly one step. In that case the
                     // result stays true.
                     if (exportData.StepCount == 1)
