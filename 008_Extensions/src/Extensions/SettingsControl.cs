@@ -86,6 +86,12 @@ namespace Extensions
 		{
 		}
 
+		protected void Trigger(CommandsAndStates command)
+		{
+			if (eventManager != null)
+				eventManager.ActionPerformed(command);
+		}
+
 		protected void Trigger(CommandsAndStates command, bool accept)
 		{
 			if (eventManager != null)
