@@ -395,7 +395,7 @@ namespace Extensions
         {
             // The layer command goes directly to its handler rather than through TriggerEvent. If
             // no handler is registered, nothing happens.
-            MiningTool mt = MiningTool.CommandHandlerFor(CommandsAndStates.LayerShow, this);
+            MiningTool mt = MiningTool.CommandHandlerFor(CommandsAndStates.TOOL_ADMINLAYERS, this);
             if (mt != null)
             {
                 mt.Exec();
@@ -404,7 +404,7 @@ namespace Extensions
 
         private void Layers_Click(object sender, EventArgs e)
         {
-            MiningTool mt = MiningTool.CommandHandlerFor(CommandsAndStates.LayerShow, this);
+            MiningTool mt = MiningTool.CommandHandlerFor(CommandsAndStates.TOOL_ADMINLAYERS, this);
             if (mt != null)
             {
                 mt.Exec();
