@@ -447,6 +447,7 @@ namespace MineSimulator
                 if (WorkManagerPlugins != null && WorkManagerPlugins.Count > 0)
                 {
                     WorkManagerPlugins[0].InitializePlugin(this, modelInfo.ModelData);
+                    modelInfo.ModelData.WorkManagerPlugin = WorkManagerPlugins[0];
                 }
             }
             catch (Exception ex)

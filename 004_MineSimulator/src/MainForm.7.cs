@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
+using C1.Win.C1Ribbon;
 using MineSimulator.Forms;
 using SimDataStorage;
 using SyvoLia;
@@ -69,12 +72,50 @@ namespace MineSimulator
         _logger.ErrorFormat("Could not initialize the database. Error:{0}", error);
         return;
       }
-      WorkManagerPlugins = new List<IWorkManager>();
-      WorkManagerPlugins.Add(new IMOService.WorkManagement());
+      LoadWorkManagerPlugins();
       LoadLogSettings();
       Simulator.SimulationStateChangedEvent += Simulator_SimulationStateChangedEvent;
       Simulator.SimulationReadyEvent += SimulationReadyEvent;
       doLoadEvent = true;
+    }
+
+    /// <summary>
+    /// Creates one of each public work manager type in the plug-in assemblies beside the exe
+    /// and adds its ribbon group to the settings tab.
+    /// </summary>
+    private void LoadWorkManagerPlugins()
+    {
+      WorkManagerPlugins = new List<IWorkManager>();
+      foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
+      {
+        Type[] types;
+        try
+        {
+          types = Assembly.LoadFrom(file).GetExportedTypes();
+        }
+        catch (Exception ex)
+        {
+          _logger.DebugFormat("No plugin types read from {0}. Error:{1}", file, ex.Message);
+          continue;
+        }
+        foreach (Type type in types)
+        {
+          if (type.IsAbstract || !typeof(IWorkManager).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null)
+            continue;
+          try
+          {
+            IWorkManager plugin = (IWorkManager)Activator.CreateInstance(type);
+            WorkManagerPlugins.Add(plugin);
+            RibbonGroup group = plugin.GetRibbonGroup() as RibbonGroup;
+            if (group != null)
+              ribbonTabSettings.Groups.Add(group);
+          }
+          catch (Exception ex)
+          {
+            _logger.ErrorFormat("Could not load work manager plugin {0}. Error:{1}", type.FullName, ex.Message);
+          }
+        }
+      }
     }
 
     #region IWorkManagerHost Members
