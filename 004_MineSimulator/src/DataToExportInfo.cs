@@ -37,7 +37,7 @@ namespace MineSimulator
     {
         public enum DataEnum
         {
-            SectionData, LocationData, VehicleData, DetailedLoadingAndTransportStatistics
+            SectionData, LocationData, VehicleData, DetailedLoadingAndTransportStatistics, GlobalData
         }
         public DataEnum DataType;
 

@@ -148,9 +148,15 @@ namespace MineSimulator
     private bool InitializeDatabase(out string error)
     {
       error = "";
+      // A database chosen in the settings dialog replaces the open one.
+      if (SyvoLiaSettings.Default.DatabaseLocation != "" && (DataStorage.CurrentDataBase == null ||
+        DataStorage.CurrentDataBase.DataBase != SyvoLiaSettings.Default.DatabaseLocation))
+      {
+        DataStorage.Instance.SetDatabase(DataStorage.LoadDatabaseSettings(DataStorage.RegistryRoot), true, out error);
+      }
       if (!DataStorage.Instance.Initialized)
       {
-        error = "No database is configured or it cannot be reached.";
+        error += "No database is configured or it cannot be reached.";
         return false;
       }
       NewDialog();

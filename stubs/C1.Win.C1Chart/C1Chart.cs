@@ -28,6 +28,9 @@ namespace C1.Win.C1Chart
         public Title Footer { get; } = new Title();
         public Legend Legend { get; } = new Legend();
 
+        internal Rectangle PaintedPlot;
+        internal double PaintedXMin, PaintedXMax;
+
         /// <summary>
         /// The client area less the titles and the legend.
         /// </summary>
@@ -144,6 +147,9 @@ namespace C1.Win.C1Chart
                 if (anyBar && ChartArea.AxisX.AutoMax)
                     xmax += 0.5;
                 Func<double, float> px = x => plot.Left + (float)((x - xmin) / (xmax - xmin) * plot.Width);
+                PaintedPlot = plot;
+                PaintedXMin = xmin;
+                PaintedXMax = xmax;
 
                 g.DrawRectangle(Pens.Gray, plot);
                 Font axisFont = ChartArea.AxisX.Font ?? Font;
@@ -165,6 +171,8 @@ namespace C1.Win.C1Chart
                     List<double[]> starts = Bottoms(series[gi], bar && group.Stacked);
                     double ymin, ymax;
                     Range(axis, series[gi].SelectMany((s, k) => s.Y.Values.Take(starts[k].Length).Select((y, i) => y + starts[k][i])), true, out ymin, out ymax);
+                    group.PaintedYMin = ymin;
+                    group.PaintedYMax = ymax;
                     Func<double, float> py = y => plot.Bottom - (float)((Math.Min(Math.Max(y, ymin), ymax) - ymin) / (ymax - ymin) * plot.Height);
                     if (gi == 0 ? axis.Visible : y2)
                     {

@@ -35,6 +35,9 @@ namespace C1.Win.C1Chart
 
         internal List<double> Values { get; } = new List<double>();
 
+        public int Length => Values.Count;
+        public object this[int index] => Values[index];
+
         /// <summary>
         /// Replaces the values with those of an array or list of numbers.
         /// </summary>
@@ -140,9 +143,26 @@ namespace C1.Win.C1Chart
     /// </summary>
     public class ChartGroup
     {
+        private readonly C1Chart chart;
+        internal double PaintedYMin, PaintedYMax;
+
         internal ChartGroup(C1Chart chart)
         {
+            this.chart = chart;
             ChartData = new ChartData(chart);
+        }
+
+        /// <summary>
+        /// The data coordinates of a client point, by the scales last painted; false outside the plot.
+        /// </summary>
+        public bool CoordToDataCoord(int x, int y, ref double dataX, ref double dataY)
+        {
+            Rectangle plot = chart.PaintedPlot;
+            if (plot.Width <= 0 || plot.Height <= 0 || !plot.Contains(x, y))
+                return false;
+            dataX = chart.PaintedXMin + (x - plot.Left) * (chart.PaintedXMax - chart.PaintedXMin) / plot.Width;
+            dataY = PaintedYMin + (plot.Bottom - y) * (PaintedYMax - PaintedYMin) / plot.Height;
+            return true;
         }
 
         public ChartData ChartData { get; }

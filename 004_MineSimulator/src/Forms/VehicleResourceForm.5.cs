@@ -2,7 +2,6 @@ namespace MineSimulator.Forms
 {
     using System;
 	using System.Linq;
-	using NETChart;
 	using NETFlexGrid;
 	using System.Collections;
 	using System.Windows.Forms;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using MineSimulator.Frames;
 using MineSimulator.Baseclasses;
 
-using NETChart.ChartObjects;
 
 using NETChart;	// Series, DataSeriesValue
 

@@ -2,9 +2,9 @@ using System;
 using System.Windows.Forms;
 using SimCore;
 using SyvoLia.Baseclasses;
+using SimDataStorage.PropertyBoxes;
 using MineSimulator.Controls;
 using MineSimulator.Dialog_boxes;
-using MineSimulator.ModelerMDI;
 
 namespace MineSimulator.Vehicle_Property_controls
 {
