@@ -11,7 +11,6 @@ using SimDataStorage;
 using SyvoLia.Core.Settings;
 using SyvoLia.Baseclasses;
 using C1.Win.C1FlexGrid;
-using MineSimulator.GUI;
 using MineSimulator.Dialog_boxes;
 
 namespace MineSimulator

@@ -7,9 +7,7 @@ namespace MineSimulator
 	using System.ComponentModel;
 	using System.Windows.Forms;
 	using SyvoLia.Baseclasses;
-	using SimGraphicsBase;
 	using SyvoLia;
-    using SimAction;
     using System.Diagnostics;
     using System.Reflection;
     using SimDataStorage;
@@ -17,7 +15,6 @@ namespace MineSimulator
     using C1.Win.C1FlexGrid;
     using System.Collections.Generic;
     using MineSimulator.Dialog_boxes;
-    using SyvoLia.Misc;
 
     /// <summary>
 	/// This part is an dependent of the MinePlanning part, which works similar to the sections.

@@ -9,7 +9,6 @@ using System.Threading;
 using log4net; 
 
 using SyvoLia.Baseclasses;
-using Belnoria.Utilities.Win32;
 using SimDataStorage;
 
 using C1.Win.C1FlexGrid;

@@ -9,7 +9,6 @@ using System.Drawing;
 using System.Drawing.Design;
 
 using NETFlexGrid;
-using MineSimulator.Classes;
 
 using SyvoLia.Baseclasses;
 

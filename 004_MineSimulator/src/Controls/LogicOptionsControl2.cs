@@ -5,9 +5,6 @@ using System.Windows.Forms;
 using SyvoLia;
 using SyvoLia.Baseclasses;
 using SyvoLia.Core;
-using SyvoLia.Core.Controls;
-using SyvoLia.Core.Vehicles;
-using SyvoLia.Graphics;
 
 namespace MineSimulator.Controls
 {

@@ -5,9 +5,7 @@ using SyvoLia.Baseclasses;
 using System.ComponentModel;
 using C1.Win.C1FlexGrid;
 using System.Drawing;
-using CustomEditors;
 using SimDataStorage;
-using MineSimulator.Properties;
 
 namespace MineSimulator.Controls
 {

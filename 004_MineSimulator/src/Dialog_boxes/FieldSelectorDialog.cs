@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Linq;
-using MineSimulator.SubModels.Base;
 
 namespace MineSimulator.Dialog_boxes
 {

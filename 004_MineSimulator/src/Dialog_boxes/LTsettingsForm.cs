@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using C1.Win.C1Input;
 using C1.Win.C1SuperTooltip;
 using DriveDevelopment;
-using MineSimulator.MainData;
 using SimDataStorage;
 using SyvoLia.Baseclasses;
 

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using ExtendedPanel;
-using MineSim;
 using SimCore;
 using SimDataStorage;
 using SyvoLia.Baseclasses;

@@ -7,7 +7,6 @@ using C1.Win.C1FlexGrid;
 using SyvoLia;
 using SyvoLia.Baseclasses;
 using SimCore;
-using SimCore.MiningSystem;
 using SimDataStorage;
 
 

@@ -7,7 +7,7 @@ using System.Text;
 using System.Windows.Forms;
 
 using SyvoLia.Baseclasses;
-using MineSimulator.Forms.SubScreenBase;
+using static MineSimulator.Forms.SubScreenBase;
 
 namespace MineSimulator.Export
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
 using SyvoLia.Baseclasses;
-using MineSimulator.InformationClass;
 using C1.Win.C1Command;
 using System.Drawing.Design;
 

@@ -9,15 +9,7 @@ using C1.C1Excel;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1FlexGrid.Util;
 
-using MineSimulator.BusinessLogic;
-using MineSimulator.Properties;
-using MinimePCS;
-using MineSimulator.BusinessLogic.ExtensionMethods;
-using MineSimulator.Import;
-using MinimePCS.BusinessLogic.Import;
 using SyvoLia.Baseclasses;
-using SyvoLia.Baseclasses.Xml;
-using SyvoLia.Baseclasses.Serialization.Xml;
 
 namespace MineSimulator.Forms
 {

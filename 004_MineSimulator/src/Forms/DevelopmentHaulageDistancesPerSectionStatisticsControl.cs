@@ -6,10 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using SyvoLia.Baseclasses;
-using SyvoLia.Core.Baseclasses.District;
-using SyvoLia.Core.Objects.Projects;
-using SyvoLia.Core.Objects.Projects.Periodic;
-using MineSimulator.Properties;
 using SyvoLia;
 
 namespace MineSimulator.Forms

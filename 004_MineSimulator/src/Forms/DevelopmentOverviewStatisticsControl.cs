@@ -9,7 +9,6 @@ using C1.Win.C1Command;
 using C1.Win.C1Chart;
 
 using SyvoLia.Baseclasses;
-using SyvoLia.Charting;
 using C1.Win.C1FlexGrid;
 
 namespace MineSimulator.Forms

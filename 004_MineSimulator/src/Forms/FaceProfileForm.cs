@@ -4,11 +4,9 @@ using System.Drawing;
 using System.Collections.Generic;
 using System.ComponentModel;
 using SyvoLia;
-using SyvoLia.interfaces;
 using SyvoLia.Baseclasses;
 using C1.Win.C1Input;
 using SimDataStorage;
-using SimCommon.Resources;
 using SimCore;
 
 namespace MineSimulator.Forms

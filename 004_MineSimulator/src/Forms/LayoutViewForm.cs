@@ -13,7 +13,6 @@ namespace MineSimulator.Forms
 
     using SyvoLia.Baseclasses;
     using SyvoLia.Core.Settings;
-    using SyvoLia.Logging;
 
     using SimDataStorage;
 

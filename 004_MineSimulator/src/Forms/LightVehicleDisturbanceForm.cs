@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using CodeSupport;
 using MineSimulator;
-using MineSimulator.CustomEditors;
 using SimCore;
 using SimDataStorage;
 using SyvoLia.Baseclasses;

@@ -11,9 +11,6 @@ using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1Chart;
 using NETChart;
-using MineSimulator.Forms.Statistics.Haul_Cycle_and_Loading.Panels;
-using MineSimulator.Forms.Statistics.Common.Classes;
-using MineSimulator.Forms.Statistics.Common;
 
 namespace MineSimulator.Forms
 {

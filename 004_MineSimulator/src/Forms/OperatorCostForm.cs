@@ -2,7 +2,6 @@ namespace MineSimulator.Forms
 {
 
 	using MineSimulator;
-	using MineSimulator.CodeSupport;
 	using SyvoLia.Baseclasses;
 	using SimDataStorage;
 	using System;

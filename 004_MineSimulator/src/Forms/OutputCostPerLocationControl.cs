@@ -7,7 +7,6 @@
 using System.Collections.Generic;
 using C1.Win.C1FlexGrid;
 using SyvoLia.Baseclasses;
-using SyvoLia.Graphics.Base;
 
 #endregion
 

@@ -7,10 +7,7 @@ using System.Data;
 using C1.Win.C1Chart;
 using ExtendedPanel;
 using log4net;
-using MineSimulator.Gui;
-using MineSimulator.Helpers;
 using SimDataStorage;
-using MineSimulator.Properties;
 using NETFlexGrid;
 using SyvoLia.Baseclasses;
 

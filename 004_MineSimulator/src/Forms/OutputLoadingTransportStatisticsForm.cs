@@ -8,7 +8,7 @@ using MineSimulator.Output_forms;
 
 namespace MineSimulator.Forms
 {
-	public class OutputLoadingTransportStatisticsForm : MineSimulator.SubScreenBase
+	public class OutputLoadingTransportStatisticsForm : SubScreenBase
 	{
 		// Helper classes in the Form!
 		private class StatisticsTypeInfo

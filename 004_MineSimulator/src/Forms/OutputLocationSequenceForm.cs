@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using C1.Win.C1Command;
 
-using SyvoLiaLib.Utils;
 using Dotnetrix.Controls;
 
 using SyvoLia.Baseclasses;

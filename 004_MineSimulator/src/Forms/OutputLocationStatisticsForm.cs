@@ -7,7 +7,6 @@ using System.Linq;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using ExtendedPanel;
-using MineSimulatorLogic;
 using MineSimulator.Forms;
 using SyvoLia.Baseclasses;
 using SimDataStorage;

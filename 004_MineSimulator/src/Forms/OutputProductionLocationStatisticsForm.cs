@@ -20,7 +20,7 @@ namespace MineSimulator.Forms
     /// <summary>
     /// Shows periodic production statistics per location.
     /// </summary>
-    public class OutputProductionLocationStatisticsForm : MineSimulator.SubScreenBase
+    public class OutputProductionLocationStatisticsForm : SubScreenBase
     {
         private System.Windows.Forms.Label labelInfo;
         private NETChart.NETChart netChartStatistics;

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using ExtendedPanel;
-using SyvoLia.Baseclasses.Enums;
 using SyvoLia.Baseclasses;
 using SimDataStorage;
 using System.Drawing;

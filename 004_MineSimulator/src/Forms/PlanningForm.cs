@@ -16,12 +16,10 @@ using MineSimulator.Property_boxes;
 using PelviNor;
 using System.IO;
 using System.Runtime.InteropServices;
-using MineSimulator.Communication;
 using CodeSupport;
 using Extensions;
 using DriveDevelopment;
 using SimStat;
-using MineSimulator.Subforms;
 using SyvoLia.Core;
 using SyvoLia.Core.Settings;
 using MineSimulator.Dialog_boxes;
@@ -37,7 +35,6 @@ using C1.Win.C1FlexGrid;
 using C1.Win.C1FlexGrid.Util;
 using System.Security;
 using System.Runtime.ExceptionServices;
-using Communication;
 namespace MineSimulator.Forms
 {
 	public class PlanningForm : SubScreenBase

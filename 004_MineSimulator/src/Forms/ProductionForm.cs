@@ -9,7 +9,6 @@ using SimDataStorage;
 using SyvoLia.Baseclasses;
 using C1.Win.C1FlexGrid;
 
-using SLL.Baseclasses;
 
 namespace MineSimulator.Forms
 {

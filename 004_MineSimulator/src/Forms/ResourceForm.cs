@@ -6,13 +6,11 @@ using System.Drawing;
 using System.Data;
 using C1.Win.C1FlexGrid;
 using SimLink;
-using SyvoLia.Graphics;
 using SimStat;
 using System.Windows.Forms;
 using SimCore;
 using SimDataStorage;
 using SyvoLia.Baseclasses;
-using SyvoLia.Resources;
 
 namespace MineSimulator.Forms
 {

@@ -11,7 +11,6 @@ using NETFlexGrid;
 using SyvoLia.Core;
 using SyvoLia.Baseclasses;
 using C1.Win.C1Chart;
-using C1.Win.C1Chart.Axis;
 using log4net;
 
 namespace MineSimulator.Forms

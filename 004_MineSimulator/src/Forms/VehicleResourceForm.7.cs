@@ -7,17 +7,12 @@ using System.Windows.Forms;
 using SyvoLia.Baseclasses;
 using SyvoLia.Core;
 using NETFlexGrid;
-using SimLink.GraphicsInterface;
 using System.Drawing.Drawing2D;
 using C1.Win.C1Chart;
-using Rennelio.SyvoLia.Simulation;
 using NETChart;
 using SimStat;
-using MineSimulator.Classes;
 using ExtendedPanel;
-using SyvoLia.GenericDialogs;
 using C1.Win.C1FlexGrid;
-using Rennelio.SyvoLia.Controls;
 
 namespace MineSimulator.Forms
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using MineSimulator.Frames;
-using MineSimulator.Baseclasses;
 
 
 using NETChart;	// Series, DataSeriesValue
@@ -11,7 +9,6 @@ using NETChart;	// Series, DataSeriesValue
 
 
 
-using MineSimulator.Forms.ExtendedComponents;
 
 using SyvoLia.Baseclasses;
 using SyvoLia.Core;

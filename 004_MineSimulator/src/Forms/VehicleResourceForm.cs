@@ -6,9 +6,6 @@ using log4net;
 using NETFlexGrid;
 using SimDataStorage;
 using SyvoLia.Baseclasses;
-using NETFlexGrid.Exceptions;
-using SyvoLia.Baseclasses.ResultsClasses;
-using SyvoLia.Utility;
 
 namespace MineSimulator.Forms
 {
@@ -84,23 +81,6 @@ namespace MineSimulator.Forms
         #endregion
         #region public accessors
 
-        /// <summary>
-        /// Is results viewed as percentage or as hours
-        /// </summary>
-        bool ShowResultsAsPercentage
-        {
-            get;
-            set;
-        }
-        /// <summary>Tells how the output should be grouped:
-        /// by vehicle id
-        /// by date
-        /// </summary>
-        GroupByEnum GroupBy
-        {
-            get;
-            set;
-        }
 
         #endregion
         #region constructor

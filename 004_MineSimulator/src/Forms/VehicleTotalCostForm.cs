@@ -6,10 +6,8 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
-using MineSimulator.Resources;
 using SimDataStorage;
 using SyvoLia.Baseclasses;
-using SyvoLia.Forms;
 
 namespace MineSimulator.Forms
 {

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using ExtendedPanel;
 using SimDataStorage;
-using SyvoLia.Baseclasses.Enums;
 using SyvoLia.Baseclasses;
 using MineSimulator.Forms;
 using System.IO;

@@ -7,7 +7,6 @@ using System.Data;
 using SyvoLia;
 using SyvoLia.Core;
 using SyvoLia.Baseclasses;
-using SyvoLia.Baseclasses.Mineral;
 
 
 namespace MineSimulator.PropertyBoxes

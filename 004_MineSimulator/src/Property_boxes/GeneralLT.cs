@@ -9,7 +9,6 @@ using System.Xml.Serialization;
 using System.IO;
 using C1.Win.C1Input;
 using SyvoLia;
-using Logging;
 using SimCore;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1FlexGrid.Util;

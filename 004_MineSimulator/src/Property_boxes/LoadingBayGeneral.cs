@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using C1.Win.C1Input;
 using C1.Win.C1Command;
-using MineSimulator.Resources;
 
 using SyvoLia.Baseclasses;
 

@@ -9,7 +9,6 @@ using System.ComponentModel;
 using SyvoLia.Baseclasses;
 using SimDataStorage;
 
-using MineSimulator.SelectItemDialogs;
 
 
 namespace MineSimulator.Property_boxes

@@ -7,7 +7,6 @@ using C1.Win.C1Input;
 using SimDataStorage;
 using SyvoLia;
 using SyvoLia.Baseclasses;
-using Logger;
 using log4net;
 
 namespace MineSimulator.Property_boxes

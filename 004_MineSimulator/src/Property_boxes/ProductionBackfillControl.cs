@@ -9,7 +9,6 @@ using C1.Win.C1Input;
 using NETFlexGrid;
 using SimDataStorage;
 using SyvoLia.Baseclasses;
-using MineSimulatorClient.Environment;
 using Cloner = SyvoLia.Baseclasses.Cloner;
 
 namespace MineSimulator.Property_boxes

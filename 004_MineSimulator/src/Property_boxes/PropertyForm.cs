@@ -5,13 +5,11 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using MineSimulator.ActivityProperties;
-using MineSimulator.GeneralProperties;
 using SimCore;
 using C1.Win.C1Command;
 using MineSimulator.Controls;
 
 using SyvoLia.Baseclasses;
-using SyvoLia.Baseclasses.SimulationEvents;
 using SimDataStorage;
 using C1.Win.C1Input;
 using log4net;

@@ -5,10 +5,8 @@ namespace MineSimulator.Property_boxes
   using System.Collections.Generic;
 
   using SimDataStorage;
-  using MineSimulator.Properties;
   using System.Drawing;
   using SyvoLia.Baseclasses;
-  using SyvoLia.Baseclasses.Fleet;
   using MineSimulator.Controls;
   using SyvoLia.Core;
 

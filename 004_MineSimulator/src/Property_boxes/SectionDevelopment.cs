@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using SyvoLia;
 using SyvoLia.Baseclasses;
-using MineSimConstants;
 using MineSim = MineSimConstants.MineSimulator;
 using CodeSupport;
 

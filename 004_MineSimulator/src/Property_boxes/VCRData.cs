@@ -8,7 +8,6 @@ using System.Data;
 using C1.Win.C1FlexGrid;
 using System.Collections;
 using SyvoLia.Baseclasses;
-using SimLink.Utility;
 using NETFlexGrid;
 #endregion
 namespace MineSimulator.Property_boxes
