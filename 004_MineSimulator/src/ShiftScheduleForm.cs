@@ -11,6 +11,7 @@ using CodeSupport;
 using SimCore;
 using SyvoLia.Baseclasses;
 using SimDataStorage;
+using MineSimulator.Forms;
 
 using C1.Win.C1FlexGrid;
 
