@@ -408,7 +408,7 @@ namespace SyvoLia.Baseclasses
                             {
                                 switch (this.WorkLocation.State)
                                 {
-                                    case BaseLocation.LocationStateEnum.Broken:
+                                    case LocationStateEnum.Broken:
                                         this.WorkLocation.WaitList.Order();
                                         this.ChangeState(ObjectStateEnum.WaitingForWork);
                                         break;
@@ -534,15 +534,15 @@ namespace SyvoLia.Baseclasses
                     case ActivityTypeEnum.LoadingTransport:
                         //assumes that we work at same spot as we are right now
                         //See if we need someone to haul away the stuff we load!
-                        if (loc.State == BaseLocation.LocationStateEnum.Broken
-                            && loc.BoulderData.ShallFixBoulderNow)
+                        if (loc.State == LocationStateEnum.Broken
+                            && loc.BoulderStatus.ShallFixBoulderNow)
                         {
                             ok1 = true;
                             force = true;
                         }
-                        else if (loc.State != BaseLocation.LocationStateEnum.Empty)
+                        else if (loc.State != LocationStateEnum.Empty)
                         {
-                            MineLayout layout = (MineLayout)CBaseLayoutCollection.Instance.CurrentLayout;
+                            MineLayout layout = Simulator.Instance.Layout;
                             this.DestinationTransportLoc = astat.GetTransportLoc(loc);
                             bool isRemuck2 = false;
                             RockInfo rock2 = loc.GetRockAtLoc(true, -1, out isRemuck2);
@@ -626,7 +626,7 @@ namespace SyvoLia.Baseclasses
                                                 }
                                                 if (j >= workingVehs.Count)
                                                 {
-                                                    if (loc.RockInfoList.Count > 1)
+                                                    if (loc.RockData.RockInfoList.Count > 1)
                                                     {//we have choice, serve it if we have any, just max not over-served it!
 
                                                         ok1 = true;
@@ -803,7 +803,7 @@ namespace SyvoLia.Baseclasses
             {
                 // Only the first rock entry of the location is used to choose the transport method
                 // here.
-                RockInfo ri = loc.RockInfoList[0];//for now, no multiloc effectivelly supported
+                RockInfo ri = loc.RockData.RockInfoList[0];//for now, no multiloc effectivelly supported
                 TransportMethodEnum transMethod = loc.CurrentActivityStatus.GetTransportMethod(ri.RockType, loc);
                 
                 if (this.WorkRules != null && this.WorkRules.Enabled && this.ShiftSchedule != null)
@@ -1217,7 +1217,7 @@ namespace SyvoLia.Baseclasses
            {//see if there is enough to fill us up
                // RockInfoList[0] is read before the null check below, so an empty list throws
                // here.
-               RockInfo ri = loc.RockInfoList[0];
+               RockInfo ri = loc.RockData.RockInfoList[0];
                int fillFactor = ri.GetFillFactor(false);
                long workingVehCap = Simulator.Instance.Vehicles.GetFreeCapacity4VehiclesAtLocation(loc, this, VehicleTypeEnum.Loader, fillFactor);
                if(ri == null || ri.Amount < workingVehCap + this.GetLoadAmountLeft(fillFactor))
@@ -1391,8 +1391,8 @@ namespace SyvoLia.Baseclasses
                 // next false means no slaves are at the location and the rock goes back to the
                 // location.
                 bool next = true;
-                if (this.WorkLocation.BoulderData != null
-                    && this.WorkLocation.BoulderData.HasBoulder)
+                if (this.WorkLocation.BoulderStatus != null
+                    && this.WorkLocation.BoulderStatus.HasBoulder)
                 {
                     // With a boulder present, unlocked trucks and trains are ordered off the wait
                     // list.
@@ -1626,9 +1626,9 @@ namespace SyvoLia.Baseclasses
                                 if (DoneWaiting)
                                 {
                                     if (!UpdateHauledTonnage)
-                                        loc.AddRock(CurrentLoad, true);
+                                        loc.AddRock(CurrentLoad, 1);
                                     else
-                                        loc.AddRock(CurrentLoad, false);
+                                        loc.AddRock(CurrentLoad, 0);
                                     DumpTime(CurrentLoad.Amount, false);
                                 }
                                 else if (loc.FreeAmount > 0)
@@ -1644,9 +1644,9 @@ namespace SyvoLia.Baseclasses
                                         tmpRI.Amount = (long)loc.FreeAmount;
                                     }
                                     if (!UpdateHauledTonnage)
-                                        loc.AddRock(tmpRI, true);
+                                        loc.AddRock(tmpRI, 1);
                                     else
-                                        loc.AddRock(tmpRI, false);
+                                        loc.AddRock(tmpRI, 0);
                                     DumpTime(tmpRI.Amount, false);
                                     tmpRI.Amount = restLoad;
                                 }
@@ -1688,17 +1688,17 @@ namespace SyvoLia.Baseclasses
                         else
                         {
                             if (!UpdateHauledTonnage)
-                                loc.AddRock(CurrentLoad, true);
+                                loc.AddRock(CurrentLoad, 1);
                             else
-                                loc.AddRock(CurrentLoad, false);
+                                loc.AddRock(CurrentLoad, 0);
                             DumpTime(CurrentLoad.Amount, false);
                         }
                         break;
                     default:
                         if (!UpdateHauledTonnage)
-                            loc.AddRock(CurrentLoad, true);
+                            loc.AddRock(CurrentLoad, 1);
                         else
-                            loc.AddRock(CurrentLoad, false);
+                            loc.AddRock(CurrentLoad, 0);
                         DumpTime(CurrentLoad.Amount, false);
                         break;
                 }
@@ -1784,7 +1784,7 @@ namespace SyvoLia.Baseclasses
             {
                 // The vehicle is not yet full. It stays locked unless a boulder blocks the site,
                 // or the bucket is empty and no rock of the same type is left.
-                if (this.WorkLocation.BoulderData != null && this.WorkLocation.BoulderData.HasBoulder)
+                if (this.WorkLocation.BoulderStatus != null && this.WorkLocation.BoulderStatus.HasBoulder)
                 {
                     this.LockedVehicle.UnlockVehicle();
                     this.WorkLocation.WaitList.Order(this.LockedVehicle);
@@ -1957,7 +1957,7 @@ namespace SyvoLia.Baseclasses
         BaseLocation GetLocationWhereDump(MineLocation loc)
         {
             BaseLocation toLoc = null;
-            MineLayout layout = (MineLayout)CBaseLayoutCollection.Instance.CurrentLayout;
+            MineLayout layout = Simulator.Instance.Layout;
             ActivityStatus ai = loc.CurrentActivityStatus;
             // When trucks are loaded, the dump spot is the closest crossing; otherwise it is the
             // transport destination for the first rock type.
@@ -1967,7 +1967,7 @@ namespace SyvoLia.Baseclasses
             }
             else
             {
-                toLoc = loc.CurrentActivityStatus.GetTransportLoc(loc.RockInfoList[0].RockType, loc);
+                toLoc = loc.CurrentActivityStatus.GetTransportLoc(loc.RockData.RockInfoList[0].RockType, loc);
             }
             return toLoc;
         }
@@ -2031,7 +2031,7 @@ namespace SyvoLia.Baseclasses
                     // A vehicle-chosen destination is kept only for loading and transport of
                     // backfill where the vehicle decides the destination.
                     if (value == null || value.CurrentActivityStatus.TheActivity.Type != ActivityTypeEnum.LoadingTransport
-                        || value.RockInfoList[0].RockType != RockTypeEnum.BackFill || !value.VehicleDecidesDestination)
+                        || value.RockData.RockInfoList[0].RockType != RockTypeEnum.BackFill || !value.VehicleDecidesDestination)
                     {
                         this.VehicleDecidedDestination = null;
                     }
@@ -2042,7 +2042,7 @@ namespace SyvoLia.Baseclasses
                         // invalid.
                         if (this.WorkLocation.CurrentActivityStatus == this.LastActivityDone)
                         {
-                            this.WorkLocation.Invalid = true;
+                            this.WorkLocation.CheckAndInvalidateActivity(null, ID);
                         }
                     }
 

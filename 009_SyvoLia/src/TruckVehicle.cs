@@ -342,7 +342,7 @@ namespace SyvoLia.Baseclasses
             MineVehicle loader = null;          
 
             RockInfo ri = null;
-            if(this.WorkLocation.State != BaseLocation.LocationStateEnum.Broken || !this.WorkLocation.BoulderData.ShallFixBoulderNow)
+            if(this.WorkLocation.State != LocationStateEnum.Broken || !this.WorkLocation.BoulderStatus.ShallFixBoulderNow)
             {
               ri = this.WorkLocation.GetRockAtLoc(false, -1, out FB);
               if(ri == null)
@@ -453,7 +453,7 @@ namespace SyvoLia.Baseclasses
                 // Without loaders the truck needs a free loading spot sized by its capacity. An
                 // Empty location is not waited on.
                 int Spot = this.WorkLocation.ReserveLoadingSpot(this.TrammingCapacity);                
-                if(Spot == -1 && this.WorkLocation.State != BaseLocation.LocationStateEnum.Empty)
+                if(Spot == -1 && this.WorkLocation.State != LocationStateEnum.Empty)
                 {
                   this.ChangeSubState(VehicleSubStateEnum.WaitingForLoader);
                   this.WorkLocation.WaitList.Wait(this);
@@ -558,12 +558,12 @@ namespace SyvoLia.Baseclasses
 		  {
         ActivityStatus LocationActivityStatus = loc.CurrentActivityStatus;
 
-        MineLayout l = (MineLayout)CBaseLayoutCollection.Instance.CurrentLayout;
+        MineLayout l = Simulator.Instance.Layout;
         
         c = false;
 		    if(LocationActivityStatus.SlaveVehiclesNeeded > 0)
 		    {     
-          if(this.BackfillLoading && loc.RockInfoList.Count != 0 && loc.RockInfoList[0].RockType != RockTypeEnum.BackFill)
+          if(this.BackfillLoading && loc.RockData.RockInfoList.Count != 0 && loc.RockData.RockInfoList[0].RockType != RockTypeEnum.BackFill)
           {
             // We are backfill loading but shouldn't because of old data/reserved vehicles/whatever. To be sure we are OK.
             c = false;
@@ -608,7 +608,7 @@ namespace SyvoLia.Baseclasses
                 CheckLoaders2ReserveNeed = true;
               }              
 
-              if(SlaveVehiclesWorking < MasterVehiclesWorking || loc.State != BaseLocation.LocationStateEnum.Empty)
+              if(SlaveVehiclesWorking < MasterVehiclesWorking || loc.State != LocationStateEnum.Empty)
               {
                 if(SlaveVehiclesWorking < LocationActivityStatus.SlaveVehiclesNeeded || CheckLoaders2ReserveNeed)
                 {		
@@ -682,7 +682,7 @@ namespace SyvoLia.Baseclasses
                     // Find free backfill location. Now this is a really ugly hack as backfill of several rocktypes into oredump 
                     // is not possible. Hence we ONLY care for the first - understand what a waste of resources...
                     MineLocation ml = null;
-                    Section s = null;
+                    MineSection s = null;
                     if(this.VehicleDecidedDestination == null)
                     {
                       if(this.OldNonBackfillWorkLocation != null)
@@ -1117,7 +1117,7 @@ namespace SyvoLia.Baseclasses
 			bool CanWork = base.CanWorkAtLocNow(loc, directly);
 			if(CanWork && !loc.LoadUntilEmpty)
 			{
-				RockInfo ri = loc.RockInfoList[0];
+				RockInfo ri = loc.RockData.RockInfoList[0];
 				int FillFactor = ri.GetFillFactor(false);
 				long ReservedLoad = Simulator.Instance.Vehicles.GetFreeCapacity4VehiclesAtLocation(loc, this, MineVehicle.VehicleTypeEnum.Truck, FillFactor);
 				// Location rock must cover both the load reserved by other trucks and this truck's
@@ -1179,7 +1179,7 @@ namespace SyvoLia.Baseclasses
 				this.m_CurrentLoad = this.WorkLocation.FetchAmount(LoadAmount, spot, transportAlternative);
 				this.Hold(LoadTime);
 				
-				this.WorkLocation.State = BaseLocation.LocationStateEnum.OK;
+				this.WorkLocation.State = LocationStateEnum.OK;
 			}
 
 			return LoadTime;
@@ -1221,7 +1221,7 @@ namespace SyvoLia.Baseclasses
 					// where the destination is not vehicle-decided, clears the backfill state.
 					if(value != null && value.CurrentActivityStatus.MasterVehiclesNeeded > 0)
 					{
-            if(value.RockInfoList.Count > 0 && value.RockInfoList[0].RockType != RockTypeEnum.BackFill || !value.VehicleDecidesDestination)
+            if(value.RockData.RockInfoList.Count > 0 && value.RockData.RockInfoList[0].RockType != RockTypeEnum.BackFill || !value.VehicleDecidesDestination)
             {
               this.BackfillLoading = false;
               this.VehicleDecidedDestination = null;
@@ -1273,12 +1273,12 @@ namespace SyvoLia.Baseclasses
                   {
                     if(Simulator.Instance.Works.Look4Work(this, TempOldLocation) == null)
                     {
-                      Simulator.Instance.Works.Look4Work(this, true);
+                      Simulator.Instance.Works.Look4Work(Process, true, false);
                     }
                   }
                   else
                   {
-                    Simulator.Instance.Works.Look4Work(this, true);
+                    Simulator.Instance.Works.Look4Work(Process, true, false);
                   }
                 }
                 
@@ -1287,7 +1287,7 @@ namespace SyvoLia.Baseclasses
                 {
                   // This may however cause breakdowns of the system... OldLocation may now become stale...
                   // Old location may not be often, but after the emergency fixing of early December 2004 this is probable...
-                  TempOldLocation.Invalid = true;
+                  TempOldLocation.CheckAndInvalidateActivity(null, ID);
                 }
                 // Returns before the assignment below, so the work location is left unchanged on
                 // this path.
@@ -1436,7 +1436,7 @@ namespace SyvoLia.Baseclasses
 					if(!UpdateHauledTonnage)
 					{
 						// Create new Rock void of hauledTonnage...
-						loc.AddRock(this.CurrentLoad, true);
+						loc.AddRock(this.CurrentLoad, 1);
 					}
 					else
 					{
@@ -1456,7 +1456,7 @@ namespace SyvoLia.Baseclasses
 				if(!UpdateHauledTonnage)
 				{
 					// Create new Rock void of hauledTonnage...
-					loc.AddRock(this.CurrentLoad, true);
+					loc.AddRock(this.CurrentLoad, 1);
 				}
 				else
 				{
@@ -1509,7 +1509,7 @@ namespace SyvoLia.Baseclasses
         }
         else if(this.DumpedToRecipient)
         {
-          if(((MineLayout)CBaseLayoutCollection.Instance.CurrentLayout).ActiveBackfillProducers != null && ((MineLayout)CBaseLayoutCollection.Instance.CurrentLayout).ActiveBackfillProducers.Count > 0 
+          if(Simulator.Instance.Layout.ActiveBackfillProducers != null && Simulator.Instance.Layout.ActiveBackfillProducers.Count > 0 
             && this.destLoc.Type== BaseLocation.LocationTypeEnum.Recipient)
           {
             // Uniform draw from 0 to 100: a percentage of 30 starts backfilling after about 30
