@@ -23,7 +23,6 @@ namespace PelviNor
 		public static GraphicsLibrary libType = GraphicsLibrary.OpenGL;
 		public static float[] White = { 1f, 1f, 1f, 1f };
 		public static float[] Black = { 0f, 0f, 0f, 1f };
-		public static float[] red = { 1f, 0f, 0f, 1f };
 		public static int SelectedLineWidth = 2;
 		public static double TexFactor = 1.0;
 		public static bool ShowIntersections;

@@ -19,9 +19,19 @@ namespace SyvoLia.Baseclasses
         [NonSerialized]
         public double CurrentActivityStartTime;
 
+        public bool DoubleLanes;
+        private double m_RollingResistance;
+        private double m_SpeedLimitUp;
+        private double m_SpeedLimitDown;
+        private const int MAX = 2000000000;
+
         public SectionData()
-            : base(GeneralSettings.DefaultRollingResistance, GeneralSettings.DefaultSpeedLimitUp, GeneralSettings.DefaultSpeedLimitDown, GeneralSettings.DefaultDoubleLanes)
+            : base(null, null)
         {
+            RollingResistance = GeneralSettings.DefaultRollingResistance;
+            SpeedLimitUp = GeneralSettings.DefaultSpeedLimitUp;
+            SpeedLimitDown = GeneralSettings.DefaultSpeedLimitDown;
+            DoubleLanes = GeneralSettings.DefaultDoubleLanes;
         }
 
         public SectionData(GeneralSettings settings)
@@ -37,6 +47,10 @@ namespace SyvoLia.Baseclasses
             StartDate = info.GetDateTime("sdSD");
             UseEnddate = info.GetBoolean("sdUE");
             EndDate = info.GetDateTime("sdED");
+            DoubleLanes = info.GetBoolean("sdDL");
+            m_RollingResistance = info.GetDouble("sdRR");
+            m_SpeedLimitUp = info.GetDouble("sdSU");
+            m_SpeedLimitDown = info.GetDouble("sdSD2");
         }
 
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -47,6 +61,50 @@ namespace SyvoLia.Baseclasses
             info.AddValue("sdSD", StartDate);
             info.AddValue("sdUE", UseEnddate);
             info.AddValue("sdED", EndDate);
+            info.AddValue("sdDL", DoubleLanes);
+            info.AddValue("sdRR", m_RollingResistance);
+            info.AddValue("sdSU", m_SpeedLimitUp);
+            info.AddValue("sdSD2", m_SpeedLimitDown);
+        }
+
+        public double RollingResistance
+        {
+            get { return m_RollingResistance; }
+            set
+            {
+                // Rolling resistance is limited to 0..99.
+                if (value < 0 || value > 99)
+                {
+                    throw new Exception(string.Format("Rolling resistance out of range! Must be between 0 and {0}", 99));
+                }
+                m_RollingResistance = value;
+            }
+        }
+
+        public double SpeedLimitUp
+        {
+            get { return m_SpeedLimitUp; }
+            set
+            {
+                if (value < 0 || value > MAX)
+                {
+                    throw new Exception(string.Format("Speed limit out of range! Must be between 0 and {0}", MAX));
+                }
+                m_SpeedLimitUp = value;
+            }
+        }
+
+        public double SpeedLimitDown
+        {
+            get { return m_SpeedLimitDown; }
+            set
+            {
+                if (value < 0 || value > MAX)
+                {
+                    throw new Exception(string.Format("Speed limit out of range! Must be between 0 and {0}", MAX));
+                }
+                m_SpeedLimitDown = value;
+            }
         }
 
         public double SpeedLimitUpAndFlat

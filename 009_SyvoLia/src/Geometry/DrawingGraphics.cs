@@ -4,7 +4,7 @@ using System.Collections;
 using Framework.Serialization;
 using OpenGL;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// This is the base class for all drawing objects.
@@ -17,6 +17,11 @@ namespace PelviNor
 		/// The visibility of the normals for this object.
 		/// </summary>
 		private bool visible_normals;
+
+		/// <summary>
+		/// The colour of the normals.
+		/// </summary>
+		public static float[] red = { 1f, 0f, 0f, 1f };
 
 		/// <summary>
 		/// The coordinate system used for drawing.
@@ -103,7 +108,7 @@ namespace PelviNor
 					// Saves the current colour so that the red normal line does not tint the faces
 					// drawn after it.
 					float[] colours = GetCurrentColour();
-					Display(ViewPanel.red);
+					Display(red);
 					// The normal is drawn from the second vertex with a length of 15 times the
 					// vector returned by math.normal.
 					DrawLine(vertices[1], 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Traversal of the Graph objects using breadth-first search or depth-first search algorithm. Also this class is

@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 using System.Collections;
 using Framework.Serialization;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Common base of vertices and edges: id, layer and section links, a visited flag for searches,

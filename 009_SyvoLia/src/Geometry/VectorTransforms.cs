@@ -1,6 +1,6 @@
 using System;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// A class to do translations on vectors for the three dimensional problems we will

@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 using System.Collections;
 using Framework.Serialization;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Base class for objects which can be visualized.

@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 using Framework.Serialization;
 using System.Security.Permissions;
 
-namespace PelviNor {
+namespace SyvoLia.Baseclasses{
 	/// <summary>
 	/// A compound display object, that can display a line between a list of components.
 	/// </summary>

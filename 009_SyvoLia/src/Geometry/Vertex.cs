@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using Framework.Serialization;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 
 	/**

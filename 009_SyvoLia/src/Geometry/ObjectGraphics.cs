@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 using Framework.Serialization;
 using OpenGL;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Class ObjectGraphics is used to display single and moving objects in the view port of the application.

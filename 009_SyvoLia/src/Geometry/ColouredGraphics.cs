@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 using Framework.Serialization;
 using OpenGL;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// A Serializable class for storing a colour, light and

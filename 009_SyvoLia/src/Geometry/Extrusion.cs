@@ -3,7 +3,7 @@ using System.Collections;
 using System.Runtime.Serialization;
 using OpenGL;
 
-namespace PelviNor {
+namespace SyvoLia.Baseclasses{
 	
 	
 	/// <summary>

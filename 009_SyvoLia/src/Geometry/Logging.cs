@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.Reflection;
 using System.IO;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// This class is responsible for logging and debugging.

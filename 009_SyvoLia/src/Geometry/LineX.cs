@@ -1,7 +1,7 @@
 using System;
 using OpenGL;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// This class is used to draw lines.

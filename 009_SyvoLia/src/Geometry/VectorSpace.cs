@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Runtime.Serialization;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {	
 	/// <summary>
 	/// Space for enclosed objects visualization.
@@ -72,7 +72,7 @@ namespace PelviNor
 					info.AddValue("positionID", -2);
 					info.AddValue("vsPosition", position);
 				}
-				else info.AddValue("positionID", position.ID);
+				else info.AddValue("positionID", position.Number);
 			info.AddValue("vsDesc", description);
 			info.AddValue("vsType", type);
 		}
@@ -89,7 +89,7 @@ namespace PelviNor
 				for(int k=0; k<list.Count; k++) 
 					if(list[k] is Vertex) {
 						old_pos = (Vertex)list[k];
-						if(old_pos.ID == positionID) {
+						if(old_pos.Number == positionID) {
 							position = old_pos;
 							break;
 						}

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Runtime.Serialization;
 using Framework.Serialization;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// The line concept: connects a begin and an end vertex.

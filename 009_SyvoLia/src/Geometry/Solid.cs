@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Draws the faces of a solid model.

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Runtime.Serialization;
 using Framework.Serialization;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// This class is responsible for visualizing a given section.
@@ -123,7 +123,7 @@ namespace PelviNor
 				// null and the object's own colour stays.
 				if(colour != null) 
 					((ColouredGraphics)drawing_object).Display(colour);
-				ArrayList graph = ((Section)element).GetGraph();
+				ArrayList graph = new ArrayList(((Section)element).GetGraph());
 				drawing_object.Display(graph);
 			}
 		}

@@ -6,7 +6,7 @@ using System.Collections.Specialized;
 using System.Runtime.Serialization;
 using Framework.Serialization;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// A tunnel section: an ordered list of vertices and edges, plus length, type and disabled

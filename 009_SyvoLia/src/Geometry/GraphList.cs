@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// An ordered list of vertices and edges, eg. the graph of a section.

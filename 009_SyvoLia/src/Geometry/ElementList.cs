@@ -4,7 +4,7 @@ using System.Collections;
 using System.Runtime.Serialization;
 using SyvoLia.Baseclasses.Collections;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Holds Vertex and Edge objects keyed by their Guid, kept in ascending Number order so FindElement

@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 using System.Collections.Specialized;
 using Framework.Serialization;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Base for every drawn element: holds the ID, description, graphics and state flags, and loads

@@ -1,4 +1,4 @@
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// class to guarantee unique ID's for each instance of the ID class.

@@ -1,4 +1,4 @@
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Physical kinds of section. Drift is value 0 and so the default.

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Runtime.Serialization;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	[Serializable()]
 	public class Layer : ISerializable, IComparable 

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Runtime.Serialization;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// A scene section that carries its own VectorSpace; its position vertex gives the default
@@ -25,7 +25,7 @@ namespace PelviNor
 		{
 			// The space exists before SetObjectData runs, so a stream without the version 1
 			// "space" entry still leaves it non-null.
-			space = new PelviNor.VectorSpace();
+			space = new VectorSpace();
 			SaveGraphData = true;
 		}
 

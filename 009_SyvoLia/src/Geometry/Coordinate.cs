@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// A point in the model, and the tolerances within which two points are taken as one.

@@ -1,6 +1,6 @@
 using System;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// This class is used to draw filled faces.

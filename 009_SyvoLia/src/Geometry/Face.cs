@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using Framework.Serialization;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// A plane polygon given by its corner vertices, eg. one face of a solid model.
