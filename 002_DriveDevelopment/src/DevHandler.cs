@@ -4,7 +4,7 @@ using System.Collections;
 using log4net;
 using PelviNor;
 using SyvoLia.Baseclasses;
-using Section = PelviNor.Section;
+using Section = SyvoLia.Baseclasses.Section;
 
 namespace DriveDevelopment
 {

@@ -1,7 +1,7 @@
 using System;
 using PelviNor;
 using SyvoLia.Baseclasses;
-using Section = PelviNor.Section;
+using Section = SyvoLia.Baseclasses.Section;
 
 namespace Transport {
     public class Movable {

@@ -1,4 +1,5 @@
 using OpenGL;
+using SyvoLia.Baseclasses;
 
 namespace PelviNor
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Runtime.Serialization;
 using OpenGL;
+using SyvoLia.Baseclasses;
 
 
 namespace PelviNor {

@@ -376,7 +376,7 @@ namespace PelviNor
                 // This works like SetAsSection, except it collects the edges of the selected
                 // sections instead of the loose selected lines. Non-edge members are skipped, and
                 // their vertices come in through the edges.
-                GraphList section = ((PelviNor.Section)sections[i]).GetGraph();
+                GraphList section = ((SyvoLia.Baseclasses.Section)sections[i]).GetGraph();
                 for (int j = 0; j < section.Count; j++)
                 {
                     if (section[j] is Edge)
@@ -673,7 +673,7 @@ namespace PelviNor
                 {
                     for (int i = 1; i < sectionCount; i++)
                     {
-                        PelviNor.Section section = selection.GetSection(i);
+                        SyvoLia.Baseclasses.Section section = selection.GetSection(i);
                         // Each other section's elements are appended to the target before that
                         // section is removed from the scene.
                         AppendSection(mergeTarget, section.ToArray());

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
+using SyvoLia.Baseclasses;
 
 namespace PelviNor
 {
@@ -35,7 +36,7 @@ namespace PelviNor
 			{
 				// Every element is opened first because Open() acts as a "not yet examined" flag
 				// below, and each pass closes what it has finished with.
-				foreach (KeyValuePair<Guid, PelviNor.Graph> element in sceneGraph.GetGraph())
+				foreach (KeyValuePair<Guid, SyvoLia.Baseclasses.Graph> element in sceneGraph.GetGraph())
 				{
 					if (!element.Value.IsEnabled())
 						element.Value.Open();
@@ -44,9 +45,9 @@ namespace PelviNor
 
 			BeginBoundary();
 
-			PelviNor.VectorTransforms linearAlgebra = PelviNor.VectorSpace.LinearAlgebra();
-			PelviNor.ElementList selected = sceneGraph.GetSelection().GetGraph();
-			List<PelviNor.Vertex> candidates = SortedVertexArray(sceneGraph.GetGraph());
+			SyvoLia.Baseclasses.VectorTransforms linearAlgebra = SyvoLia.Baseclasses.VectorSpace.LinearAlgebra();
+			SyvoLia.Baseclasses.ElementList selected = sceneGraph.GetSelection().GetGraph();
+			List<SyvoLia.Baseclasses.Vertex> candidates = SortedVertexArray(sceneGraph.GetGraph());
 
 			int count = candidates.Count;
 			progressStatus.NextGroup(count);
@@ -62,14 +63,14 @@ namespace PelviNor
 					stepProgress1 = stepN * count / 100;
 				}
 
-				PelviNor.Vertex candidate = candidates[i];
+				SyvoLia.Baseclasses.Vertex candidate = candidates[i];
 				if (candidate.Open())
 				{
 					// Only later entries of the sorted list are compared, so each pair of vertices
 					// is looked at once.
 					for (int j = i + 1; j < count; j++)
 					{
-						PelviNor.Vertex nextCandidate = candidates[j];
+						SyvoLia.Baseclasses.Vertex nextCandidate = candidates[j];
 						if (nextCandidate.Open())
 						{
 							// Two vertices that are already joined get no second proposal, and the
@@ -87,7 +88,7 @@ namespace PelviNor
 							{
 								// Proposed joins are created hidden and are kept in both the
 								// selection and vertices, so EndAttach can find them later.
-								PelviNor.Edge currentAttach = new PelviNor.Edge(candidate, nextCandidate);
+								SyvoLia.Baseclasses.Edge currentAttach = new SyvoLia.Baseclasses.Edge(candidate, nextCandidate);
 								currentAttach.SetVisible(false);
 								selected.Add(currentAttach.ID, currentAttach);
 								vertices.Add(currentAttach);
@@ -101,12 +102,12 @@ namespace PelviNor
 					// endpoint-only rule used in the pair loop above.
 					if (mode != AttachMode.Circle || candidate.IsEndpoint())
 					{
-						PelviNor.ElementList projectedElements = sceneGraph.GetGraph();
-						foreach (KeyValuePair<Guid, PelviNor.Graph> element in projectedElements)
+						SyvoLia.Baseclasses.ElementList projectedElements = sceneGraph.GetGraph();
+						foreach (KeyValuePair<Guid, SyvoLia.Baseclasses.Graph> element in projectedElements)
 						{
-							if (element.Value is PelviNor.Edge)
+							if (element.Value is SyvoLia.Baseclasses.Edge)
 							{
-								PelviNor.Edge target = (PelviNor.Edge)element.Value;
+								SyvoLia.Baseclasses.Edge target = (SyvoLia.Baseclasses.Edge)element.Value;
 								if (target.Open())
 								{
 									if (target.IsVisible() && !candidate.ConnectsTo(target) && candidate.CloserThan(distance, target))
@@ -116,11 +117,11 @@ namespace PelviNor
 										// A projection is refused if this candidate already has a
 										// proposed join that ends at one of the target's
 										// endpoints. That would be the same gap found twice.
-										foreach (KeyValuePair<Guid, PelviNor.Graph> existingAttach in selected)
+										foreach (KeyValuePair<Guid, SyvoLia.Baseclasses.Graph> existingAttach in selected)
 										{
 											if (!canAttach)
 												break;
-											PelviNor.Edge tempAttach = (PelviNor.Edge)existingAttach.Value;
+											SyvoLia.Baseclasses.Edge tempAttach = (SyvoLia.Baseclasses.Edge)existingAttach.Value;
 											if (candidate == tempAttach.Begin && target.EndsWith(tempAttach.End))
 												canAttach = false;
 										}
@@ -132,8 +133,8 @@ namespace PelviNor
 											double[] pointOfIntersect = linearAlgebra.Project(candidate.Coord, target.Begin.Coord, target.End.Coord);
 											if (pointOfIntersect != null)
 											{
-												PelviNor.Vertex nextCandidate = CreateVertex(pointOfIntersect, target);
-												PelviNor.Edge currentAttach = new PelviNor.Edge(nextCandidate, candidate);
+												SyvoLia.Baseclasses.Vertex nextCandidate = CreateVertex(pointOfIntersect, target);
+												SyvoLia.Baseclasses.Edge currentAttach = new SyvoLia.Baseclasses.Edge(nextCandidate, candidate);
 												currentAttach.SetVisible(false);
 												selected.Add(currentAttach.ID, currentAttach);
 												vertices.Add(currentAttach);
@@ -154,10 +155,10 @@ namespace PelviNor
 			// Line-to-line intercepts are searched only when the mode is not Circle.
 			if (mode != AttachMode.Circle)
 			{
-				PelviNor.ElementList targetElements = sceneGraph.GetGraph();
+				SyvoLia.Baseclasses.ElementList targetElements = sceneGraph.GetGraph();
 				progressStatus.NextGroup(targetElements.Count);
 				int stepN = 0, stepProgress1 = 0, i = 0;
-				foreach (KeyValuePair<Guid, PelviNor.Graph> element in targetElements)
+				foreach (KeyValuePair<Guid, SyvoLia.Baseclasses.Graph> element in targetElements)
 				{
 					if (i >= stepProgress1)
 					{
@@ -166,20 +167,20 @@ namespace PelviNor
 						stepProgress1 = stepN * count / 100;
 					}
 
-					if (element.Value is PelviNor.Edge)
+					if (element.Value is SyvoLia.Baseclasses.Edge)
 					{
-						PelviNor.Edge target = (PelviNor.Edge)element.Value;
+						SyvoLia.Baseclasses.Edge target = (SyvoLia.Baseclasses.Edge)element.Value;
 						if (target.Open() && target.IsVisible())
 						{
 							// Only elements after position i are compared, so each pair of edges
 							// is tested once. i counts every element, not just edges, to stay in
 							// step with the enumeration.
-							Dictionary<Guid, PelviNor.Graph> projectedElements = targetElements.Skip(i + 1).ToDictionary(o => o.Key, o => o.Value);
-							foreach (KeyValuePair<Guid, PelviNor.Graph> candidate in projectedElements)
+							Dictionary<Guid, SyvoLia.Baseclasses.Graph> projectedElements = targetElements.Skip(i + 1).ToDictionary(o => o.Key, o => o.Value);
+							foreach (KeyValuePair<Guid, SyvoLia.Baseclasses.Graph> candidate in projectedElements)
 							{
-								if (candidate.Value is PelviNor.Edge)
+								if (candidate.Value is SyvoLia.Baseclasses.Edge)
 								{
-									PelviNor.Edge intersect = (PelviNor.Edge)candidate.Value;
+									SyvoLia.Baseclasses.Edge intersect = (SyvoLia.Baseclasses.Edge)candidate.Value;
 									if (intersect.Open())
 									{
 										if (intersect.IsVisible() && !target.ConnectsTo(intersect))
@@ -189,9 +190,9 @@ namespace PelviNor
 											// intercept points is no longer than the distance.
 											if (intercepts != null && !linearAlgebra.GreaterThan(intercepts[0], intercepts[1], distance)) //if the imaginary line segment is shorter than the exclusion distance.
 											{
-												PelviNor.Vertex vert1 = CreateVertex(intercepts[0], target);
-												PelviNor.Vertex vert2 = CreateVertex(intercepts[1], intersect);
-												PelviNor.Edge currentAttach = new PelviNor.Edge(vert2, vert1);
+												SyvoLia.Baseclasses.Vertex vert1 = CreateVertex(intercepts[0], target);
+												SyvoLia.Baseclasses.Vertex vert2 = CreateVertex(intercepts[1], intersect);
+												SyvoLia.Baseclasses.Edge currentAttach = new SyvoLia.Baseclasses.Edge(vert2, vert1);
 												currentAttach.SetVisible(false);
 												selected.Add(currentAttach.ID, currentAttach);
 												vertices.Add(currentAttach);
@@ -212,7 +213,7 @@ namespace PelviNor
 			// operations.
 			if (!cancelled)
 			{
-				foreach (KeyValuePair<Guid, PelviNor.Graph> element in sceneGraph.GetGraph())
+				foreach (KeyValuePair<Guid, SyvoLia.Baseclasses.Graph> element in sceneGraph.GetGraph())
 				{
 					element.Value.Close();
 				}
@@ -248,7 +249,7 @@ namespace PelviNor
 				for (int i = 0; i < count; i++)
 				{
 					// The cast assumes every entry in vertices is an Edge.
-					PelviNor.Edge attach = (PelviNor.Edge)vertices[i];
+					SyvoLia.Baseclasses.Edge attach = (SyvoLia.Baseclasses.Edge)vertices[i];
 					if (attach.IsVisible())
 					{
 						attach.SetVisible(false);
@@ -262,7 +263,7 @@ namespace PelviNor
 						// so the same index must be read again.
 						for (int j = 0; j < attach.End.Connections.Count; j++)
 						{
-							PelviNor.Edge connection = (PelviNor.Edge)attach.End.Connections[j];
+							SyvoLia.Baseclasses.Edge connection = (SyvoLia.Baseclasses.Edge)attach.End.Connections[j];
 							if (!connection.IsVisible())
 							{
 								connection.Section.RemoveGraphElement(connection);
@@ -286,35 +287,35 @@ namespace PelviNor
 						sceneGraph.AddGraphElement(attach);
 					}
 				}
-				PelviNor.ElementList g = sceneGraph.GetGraph();
-				PelviNor.Vertex[] vertexarray = SortedVertexArray(g).ToArray();
+				SyvoLia.Baseclasses.ElementList g = sceneGraph.GetGraph();
+				SyvoLia.Baseclasses.Vertex[] vertexarray = SortedVertexArray(g).ToArray();
 				count = vertexarray.Length;
 				int delnumber = 0;
 				for (int i = 0; i < count; i++)
 				{
-					PelviNor.Vertex v = vertexarray[i];
+					SyvoLia.Baseclasses.Vertex v = vertexarray[i];
 					if (v.Open() && v.IsIntersection())
 					{
 						// These loops run backwards because entries are removed from Connections
 						// while they run.
 						for (int j = v.Connections.Count - 1; j >= 0; j--)
 						{
-							PelviNor.Edge e1 = (PelviNor.Edge)v.Connections[j];
+							SyvoLia.Baseclasses.Edge e1 = (SyvoLia.Baseclasses.Edge)v.Connections[j];
 							if (!e1.IsVisible())
 							{
-								PelviNor.Vertex v1 = e1.Opposite(v);
+								SyvoLia.Baseclasses.Vertex v1 = e1.Opposite(v);
 								if (v1.IsIntersection())
 								{
 									// Every other edge at v1 is moved onto v, so v1 can be dropped
 									// together with the hidden edge e1.
 									for (int k = v1.Connections.Count - 1; k >= 0; k--)
 									{
-										PelviNor.Edge e2 = (PelviNor.Edge)v1.Connections[k];
+										SyvoLia.Baseclasses.Edge e2 = (SyvoLia.Baseclasses.Edge)v1.Connections[k];
 										if (e2 != e1)
 										{
 											if (e2.Section != null)
 											{
-												PelviNor.Section s = e2.Section;
+												SyvoLia.Baseclasses.Section s = e2.Section;
 												s.RemoveGraphElement(e2);
 												if (e2.Replace(v1, v))
 													s.AddGraphElement(e2);
@@ -386,17 +387,17 @@ namespace PelviNor
 		/// Prepares command handler for reading in a new drawing.
 		/// </summary>
 		/// <param name="newDrawing">A new drawing.</param>
-		public void BeginOpenFile(PelviNor.Section newDrawing)
+		public void BeginOpenFile(SyvoLia.Baseclasses.Section newDrawing)
 		{
-			PelviNor.GraphList g = newDrawing.GetGraph();
+			SyvoLia.Baseclasses.GraphList g = newDrawing.GetGraph();
 			if (g.Count > 0)
 			{
 				AlternateRoutes.Add(newDrawing);
-				PelviNor.ElementList selected = sceneGraph.GetSelection().GetGraph();
+				SyvoLia.Baseclasses.ElementList selected = sceneGraph.GetSelection().GetGraph();
 				for (int i = 0; i < g.Count; i++)
 				{
-					PelviNor.Graph element = g[i];
-					PelviNor.ElementList layerElements = selected;
+					SyvoLia.Baseclasses.Graph element = g[i];
+					SyvoLia.Baseclasses.ElementList layerElements = selected;
 					// An element is added only when no selected element shares its layer, so at
 					// most one element per layer is selected.
 					int add = layerElements.Where(z => z.Value.LayerID == element.LayerID).Count();
@@ -438,7 +439,7 @@ namespace PelviNor
 					}
 					for (int i = 0; i < AlternateRoutes.Count; i++)
 					{
-						PelviNor.Section route = (PelviNor.Section)AlternateRoutes[i];
+						SyvoLia.Baseclasses.Section route = (SyvoLia.Baseclasses.Section)AlternateRoutes[i];
 						route.FilterLayers(importedLayers);
 					}
 				}
@@ -458,7 +459,7 @@ namespace PelviNor
 					progressStatus = new ProgressClass(new string[] { "Creating sections" });
 					progressStatus.Maximum = importedLayers.Count;
 
-					PelviNor.Section[] layerSections = new PelviNor.Section[importedLayers.Count];
+					SyvoLia.Baseclasses.Section[] layerSections = new SyvoLia.Baseclasses.Section[importedLayers.Count];
 					for (int i = 0; i < importedLayers.Count; i++)
 					{
 						progressStatus.SetStepProgress(i);
@@ -482,7 +483,7 @@ namespace PelviNor
 						{
 							for (int j = 0; j < AlternateRoutes.Count; j++)
 							{
-								PelviNor.Section sec = (PelviNor.Section)AlternateRoutes[j];
+								SyvoLia.Baseclasses.Section sec = (SyvoLia.Baseclasses.Section)AlternateRoutes[j];
 								if (sec.Name.Equals(layerName))
 								{
 									layerSections[i] = sec;
@@ -492,16 +493,16 @@ namespace PelviNor
 						}
 						else
 						{
-							PelviNor.Section newSection = CreateSection();
+							SyvoLia.Baseclasses.Section newSection = CreateSection();
 							newSection.Name = layerName;
 							for (int j = 0; j < AlternateRoutes.Count; j++)
 							{
-								PelviNor.Section drawingSection = (PelviNor.Section)AlternateRoutes[j];
+								SyvoLia.Baseclasses.Section drawingSection = (SyvoLia.Baseclasses.Section)AlternateRoutes[j];
 								for (int k = 0; k < drawingSection.GetElementCount(); k++)
 								{
-									PelviNor.Graph graph = drawingSection.GetElementAt(k);
-									if (graph is PelviNor.Edge && graph.LayerID == layerID)
-										newSection.AddGraphElement((PelviNor.Edge)graph);
+									SyvoLia.Baseclasses.Graph graph = drawingSection.GetElementAt(k);
+									if (graph is SyvoLia.Baseclasses.Edge && graph.LayerID == layerID)
+										newSection.AddGraphElement((SyvoLia.Baseclasses.Edge)graph);
 								}
 							}
 							layerSections[i] = newSection;
@@ -515,11 +516,11 @@ namespace PelviNor
 				{
 					// Without layer sections, a single file's sections are folded into the first
 					// one and named after the file.
-					PelviNor.Section combinedSection = (PelviNor.Section)AlternateRoutes[0];
+					SyvoLia.Baseclasses.Section combinedSection = (SyvoLia.Baseclasses.Section)AlternateRoutes[0];
 					combinedSection.Name = Path.GetFileNameWithoutExtension(path[0]);
 					for (int i = 1; i < AlternateRoutes.Count; i++)
 					{
-						PelviNor.GraphList graph = ((PelviNor.Section)AlternateRoutes[i]).GetGraph();
+						SyvoLia.Baseclasses.GraphList graph = ((SyvoLia.Baseclasses.Section)AlternateRoutes[i]).GetGraph();
 						for (int j = 0; j < graph.Count; j++)
 						{
 							combinedSection.AddGraphElement(graph[j]);
@@ -541,13 +542,13 @@ namespace PelviNor
 				// Attachments are created only for a single file opened as a fresh drawing.
 				// mergeDrawing is then set, so every later OpenFile merges into the model.
 				bool createAttachments = singleDrawing && !mergeDrawing;
-				OpenFile((PelviNor.Section)AlternateRoutes[0], unit, path[0], createAttachments);
+				OpenFile((SyvoLia.Baseclasses.Section)AlternateRoutes[0], unit, path[0], createAttachments);
 				mergeDrawing = true;
 
 				for (int i = 1; i < AlternateRoutes.Count; i++)
 				{
 					progressStatus.SetStepProgress(i);
-					OpenFile((PelviNor.Section)AlternateRoutes[i], unit, path[0], createAttachments);
+					OpenFile((SyvoLia.Baseclasses.Section)AlternateRoutes[i], unit, path[0], createAttachments);
 				}
 				AlternateRoutes.Clear();
 				// The element count taken before the import gives the number of elements added.
@@ -602,27 +603,27 @@ namespace PelviNor
 		{
 			Guid[] sel = currentView.SelectGraphElements(mousePos[0], mousePos[1], true);
 			int selCount = sel.Length;
-			PelviNor.Vertex vert = null;
+			SyvoLia.Baseclasses.Vertex vert = null;
 			if (selCount > 0)
 			{
-				PelviNor.Graph element = sceneGraph.GetGraph(sel[0]);
-				if (element is PelviNor.Vertex)
+				SyvoLia.Baseclasses.Graph element = sceneGraph.GetGraph(sel[0]);
+				if (element is SyvoLia.Baseclasses.Vertex)
 				{
-					vert = (PelviNor.Vertex)element;
+					vert = (SyvoLia.Baseclasses.Vertex)element;
 				}
 				else if (detailedSectioning)
 				{
 					// Adding this allows for a detailed view to centre on, where required.
-					vert = CreateVertex(currentView, mousePos, (PelviNor.Edge)element);
+					vert = CreateVertex(currentView, mousePos, (SyvoLia.Baseclasses.Edge)element);
 				}
 				else
 				{
 					for (int i = 1; i < selCount && vert == null; i++)
 					{
 						element = sceneGraph.GetGraph(sel[i]);
-						if (element is PelviNor.Vertex)
+						if (element is SyvoLia.Baseclasses.Vertex)
 						{
-							vert = (PelviNor.Vertex)element;
+							vert = (SyvoLia.Baseclasses.Vertex)element;
 						}
 					}
 				}
@@ -656,20 +657,20 @@ namespace PelviNor
 		/// <param name="endCoord">End coordinates for the line.</param>
 		public void NewSection(double[] startCoord, double[] endCoord)
 		{
-			PelviNor.Section newSection = CreateSection();
+			SyvoLia.Baseclasses.Section newSection = CreateSection();
 			// Existing vertices at the endpoints are reused so the new section connects to the
 			// model.
-			PelviNor.Vertex v0 = sceneGraph.GetVertexAtPoint(startCoord);
+			SyvoLia.Baseclasses.Vertex v0 = sceneGraph.GetVertexAtPoint(startCoord);
 			if (v0 == null)
 			{
-				v0 = new PelviNor.Vertex(startCoord);
+				v0 = new SyvoLia.Baseclasses.Vertex(startCoord);
 			}
-			PelviNor.Vertex v1 = sceneGraph.GetVertexAtPoint(endCoord);
+			SyvoLia.Baseclasses.Vertex v1 = sceneGraph.GetVertexAtPoint(endCoord);
 			if (v1 == null)
 			{
-				v1 = new PelviNor.Vertex(endCoord);
+				v1 = new SyvoLia.Baseclasses.Vertex(endCoord);
 			}
-			PelviNor.Edge e = CreateSample(v0, v1, null);
+			SyvoLia.Baseclasses.Edge e = CreateSample(v0, v1, null);
 			newSection.AddGraphElement(e);
 			newSection.InvalidateBoundary();
 			newSection.Validate();
@@ -686,7 +687,7 @@ namespace PelviNor
 		/// <param name="station">The station to be used.</param>
 		/// <param name="layout">The layout of the station.</param>
 		/// <param name="width">Overrides the default that is set.</param>
-		public void LoadSampleStation(PelviNor.MovingObject station, ObjectPosition layout, double width)
+		public void LoadSampleStation(SyvoLia.Baseclasses.MovingObject station, ObjectPosition layout, double width)
 		{
 			double halfWidth;
 			// A width of zero or less gives a half width of 10. A width of 30 puts the corners at
@@ -698,20 +699,20 @@ namespace PelviNor
 
 			if (station.GetGraph() == null)
 			{
-				station.SetGraph(new PelviNor.GraphList());
+				station.SetGraph(new SyvoLia.Baseclasses.GraphList());
 			}
 			else
 			{
 				station.GetGraph().Clear();
 			}
 
-			PelviNor.Vertex[] v = null;
+			SyvoLia.Baseclasses.Vertex[] v = null;
 			switch (layout)
 			{
 				// Centre draws four spokes from the middle to the corners. SectionEnd draws a
 				// closed square through the corners.
 				case ObjectPosition.Centre:
-					v = new PelviNor.Vertex[]{
+					v = new SyvoLia.Baseclasses.Vertex[]{
 						CreateSample(0.0, 0.0, 0.0, "Centre"),
 						CreateSample(halfWidth, halfWidth, 0.0, "Top-right"),
 						CreateSample(-halfWidth, halfWidth, 0.0, "Top-left"),
@@ -723,7 +724,7 @@ namespace PelviNor
 					station.AddGraphElement(CreateSample(v[0], v[4], "Line 1-5"));
 					break;
 				case ObjectPosition.SectionEnd:
-					v = new PelviNor.Vertex[]{
+					v = new SyvoLia.Baseclasses.Vertex[]{
 						CreateSample(halfWidth, halfWidth, 0.0, "Top-right"),
 						CreateSample(-halfWidth, halfWidth, 0.0, "Top-left"),
 						CreateSample(-halfWidth, -halfWidth, 0.0, "Bottom-left"),
@@ -791,8 +792,8 @@ namespace PelviNor
 			for(int i = sections.Count-1; i >= 0; i--)
 			{
 				if (selected)
-					sceneGraph.GetSelection().RemoveSection((PelviNor.Section)sections[i]);
-				RemoveSection((PelviNor.Section)sections[i], false);
+					sceneGraph.GetSelection().RemoveSection((SyvoLia.Baseclasses.Section)sections[i]);
+				RemoveSection((SyvoLia.Baseclasses.Section)sections[i], false);
 			}
 			sceneGraph.ValidateSections();
 			sceneGraph.ValidateObjects();
@@ -803,7 +804,7 @@ namespace PelviNor
 		/// </summary>
 		/// <param name="sec">The section to be removed.</param>
 		/// <param name="validate">If true it will validate all other sections, stations and surroundings to ensure that there are no illegal objects.</param>
-		public void RemoveSection(PelviNor.Section sec, bool validate)
+		public void RemoveSection(SyvoLia.Baseclasses.Section sec, bool validate)
 		{
 			// A section that is not in the scene only has its elements removed.
 			if (sceneGraph.GetSections().Contains(sec))

@@ -131,7 +131,7 @@ namespace PelviNor
 
 
                     if (graphList.Count > 0)
-                        station.SetFaces(graphList.OfType<PelviNor.Face>().ToList());
+                        station.SetFaces(graphList.OfType<SyvoLia.Baseclasses.Face>().ToList());
 
                 }
                 catch (NullReferenceException e)

@@ -333,7 +333,7 @@ namespace PelviNor
         if ( furthest.Open() ) {
           if ( search.Open( furthest ) ) {
             SectionData routedSection = new SectionData();
-            tree = search.Run();
+            tree = new GraphList(search.Run().Cast<Graph>());
             routedSection.SetGraph( tree );
             sections.Add( routedSection );
             AlternateRoutes.Add( routedSection );

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing.Printing;
 using System.Drawing.Imaging;
+using SyvoLia.Baseclasses;
 
 
 namespace PelviNor {

@@ -1,3 +1,5 @@
+using SyvoLia.Baseclasses;
+
 namespace PelviNor
 {
 	/// <summary>

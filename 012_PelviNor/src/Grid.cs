@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
+using SyvoLia.Baseclasses;
 
 namespace PelviNor 
 {

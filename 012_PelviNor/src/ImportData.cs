@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using SyvoLia.Baseclasses;
 
 namespace PelviNor
 {
@@ -246,7 +247,7 @@ namespace PelviNor
 			// quadratic in the number of graphs.
 			for (int i = 0; i < graphList.Count; i++)
 			{
-				PelviNor.Graph g = (PelviNor.Graph)graphList[i];
+				SyvoLia.Baseclasses.Graph g = (SyvoLia.Baseclasses.Graph)graphList[i];
 
 				if (!valueArray.Contains(g.LayerID))
 					valueArray.Add(g.LayerID);

@@ -849,7 +849,7 @@ namespace PelviNor
                          double x, y, z;
                          string lType = null;
 				SyvoLia.Baseclasses.SectionData secData = null;
-                     PelviNor.Vertex lastVertex = null;
+                     SyvoLia.Baseclasses.Vertex lastVertex = null;
                          
 				// Prepare containers
                          if (VisualiseNonSimulationData)
@@ -1010,7 +1010,7 @@ namespace PelviNor
 				    }
 
                     int oldSegmentID = -1;
-	               PelviNor.Vertex lastVertex = null;
+	               SyvoLia.Baseclasses.Vertex lastVertex = null;
                     DataRow row;
 				for(int i = 0; i < dataSet.Tables[0].Rows.Count; i++)
 				{

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Runtime.Serialization;
 using PelviNor;
+using SyvoLia.Baseclasses;
 
 namespace PelviNor
 {

@@ -569,7 +569,7 @@ namespace PelviNor
         }
 
         //graph handling
-        public void AddGraph(ArrayList graph)
+        public void AddGraph(IList graph)
         {
             int count = graph.Count;
 			for (int i = 0; i < count; i++) {
@@ -827,7 +827,7 @@ namespace PelviNor
             }
         }
 
-        public void SetGraph(ArrayList graph)
+        public void SetGraph(IList graph)
         {
             Clear();
             AddGraph(graph);

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using System.Collections;
+using SyvoLia.Baseclasses;
 
 namespace PelviNor {
 	// Version 0 is reserved for previous classes
@@ -238,7 +239,7 @@ namespace PelviNor {
 				return segments;
 
 			// Boundary and intersection vertices are the places where segments start and end.
-			ArrayList vertices = GetBoundary();
+			ArrayList vertices = new ArrayList(GetBoundary());
 			vertices.AddRange(GetIntersections());
 
 			GraphIterator dfs = GraphIterator.DepthFirstSearch();

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using OpenGL;
+using SyvoLia.Baseclasses;
 
 namespace PelviNor
 {

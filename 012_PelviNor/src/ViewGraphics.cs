@@ -1,4 +1,5 @@
 using System;
+using SyvoLia.Baseclasses;
 
 namespace PelviNor
 {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using OpenGL;
+using SyvoLia.Baseclasses;
 
 namespace PelviNor
 {

@@ -236,7 +236,7 @@ namespace SyvoLia.Baseclasses
 		 *	Illustrates a multiple position object. The list of positions should not
 		 *	include the first position.
 		 */
-		public void SetPosition(ArrayList pos) 
+		public void SetPosition(IList pos) 
 		{
 			position_list = new ArrayList();
 			// Insertion sort by z, ascending; equal z values keep input order because the loop

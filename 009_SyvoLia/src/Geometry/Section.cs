@@ -242,9 +242,9 @@ namespace SyvoLia.Baseclasses
 		/// least one edge belongs to another section. Vertices with no connections are removed from
 		/// the graph as a side effect.
 		/// </summary>
-		public virtual ArrayList GetBoundary()
+		public virtual GraphList GetBoundary()
 		{
-			ArrayList nodes = new ArrayList();
+			GraphList nodes = new GraphList();
 			if(graph != null)
 			{
 				int n = graph.Count;
@@ -439,7 +439,7 @@ namespace SyvoLia.Baseclasses
 		/// <summary>
 		/// Requires the graph to exist. The added elements' section field is not changed here.
 		/// </summary>
-		public void AddGraph(ArrayList graph)
+		public void AddGraph(IList graph)
 		{
 			IList list = this.graph;
 			int n = graph.Count;

@@ -5,6 +5,7 @@ using Framework.Serialization;
 using System.Collections.Specialized;
 
 using PelviNor;
+using SyvoLia.Baseclasses;
 
 namespace DriveDevelopment
 {
@@ -208,10 +209,10 @@ namespace DriveDevelopment
 		  @Override
 		  Get boundary of section. Fixes the starting point to the begining the boundary-
 		  vector if starting point is set to this section.
-		  @see PelviNor.Section#GetBoundary()
+		  @see SyvoLia.Baseclasses.Section#GetBoundary()
 		*/
-		public override ArrayList GetBoundary() {
-			ArrayList boundary = base.GetBoundary();
+		public override GraphList GetBoundary() {
+			GraphList boundary = base.GetBoundary();
 			if ( starting_point != null ) {
 				int start_position = boundary.IndexOf(starting_point);
 				if ( start_position > 0 ) {
@@ -254,7 +255,7 @@ namespace DriveDevelopment
 		public Vertex GetStartpoint() {
 			if (GetElementCount() > 0) {
 				if (starting_point == null) {
-					ArrayList boundary = GetBoundary();
+					GraphList boundary = GetBoundary();
 					if (boundary.Count > 0)
 						return (Vertex)boundary[0];
 					return null;
@@ -498,7 +499,7 @@ namespace DriveDevelopment
 		/// point to the completed section.
 		/// </summary>
 		public void Init() {
-			ArrayList completed_mine = completed.GetGraph();
+			IList completed_mine = completed.GetGraph();
 			completed_mine.Add(starting_point);
 		}
 
@@ -509,8 +510,8 @@ namespace DriveDevelopment
 		/// <returns>True if more to excavate  else otherwise</returns>
 		public bool Excavate(double advance) {
 			// Excavate more.
-			ArrayList compl_mine = completed.GetGraph();
-			ArrayList plann_mine = planned.GetGraph();
+			IList compl_mine = completed.GetGraph();
+			IList plann_mine = planned.GetGraph();
 			// Remove current block, if such.
 			if (ongoing == null) {
 				// The planned graph alternates vertex, edge, vertex, so more than one entry means
@@ -558,8 +559,8 @@ namespace DriveDevelopment
 		/// </summary>
 		public void Complete() {
 			// Move rest of the graph in plann to the completed section
-			ArrayList compl_mine = completed.GetGraph();
-			ArrayList plann_mine = planned.GetGraph();
+			IList compl_mine = completed.GetGraph();
+			IList plann_mine = planned.GetGraph();
 			if (ongoing != null) {
 				removeVirtual();
 				pushLast(compl_mine, ongoing);
@@ -611,7 +612,7 @@ namespace DriveDevelopment
 		/// Together with popFirst, keeps the list as vertex, edge, vertex: the edge's begin vertex
 		/// sits before the edge at the front.
 		/// </summary>
-		private void pushFirst(ArrayList mine, Edge e) {
+		private void pushFirst(IList mine, Edge e) {
 			mine.Insert(0, e.begin);
 			mine.Insert(1, e);
 		}
@@ -620,14 +621,14 @@ namespace DriveDevelopment
 		/// Drops the leading vertex and returns the edge after it, leaving the edge's end vertex at
 		/// the head of the list.
 		/// </summary>
-		private Edge popFirst(ArrayList mine) {
+		private Edge popFirst(IList mine) {
 			mine.RemoveAt(0);
 			Edge e = (Edge)mine[0];
 			mine.RemoveAt(0);
 			return e;
 		}
 
-		private void pushLast(ArrayList mine, Edge e) {
+		private void pushLast(IList mine, Edge e) {
 			mine.Add(e);
 			mine.Add(e.end);
 		}
@@ -635,7 +636,7 @@ namespace DriveDevelopment
 		/// <summary>
 		/// Drops the trailing vertex and returns the edge before it, mirroring pushLast.
 		/// </summary>
-		private Edge popLast(ArrayList mine) {
+		private Edge popLast(IList mine) {
 			int last = mine.Count-1;
 			mine.RemoveAt(last);
 			Edge e = (Edge)mine[last-1];
