@@ -4,7 +4,6 @@ using System.Collections;
 using log4net;
 using PelviNor;
 using SyvoLia.Baseclasses;
-using Section = SyvoLia.Baseclasses.Section;
 
 namespace DriveDevelopment
 {

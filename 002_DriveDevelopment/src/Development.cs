@@ -1,7 +1,6 @@
 using System;
 using PelviNor;
 using SyvoLia.Baseclasses;
-using Section = SyvoLia.Baseclasses.Section;
 
 namespace DriveDevelopment
 {

@@ -3,6 +3,7 @@ using System.Collections;
 
 using PelviNor;
 using OpenGL;
+using SyvoLia.Baseclasses;
 
 namespace DriveDevelopment
 {

@@ -19,6 +19,14 @@ namespace SyvoLia.Baseclasses
 		}
 
 		/// <summary>
+		/// A new list holding the same vertices and edges.
+		/// </summary>
+		public GraphList CloneShallow()
+		{
+			return new GraphList(this);
+		}
+
+		/// <summary>
 		/// Copies the vertices and the edges between them; the copies keep handle, layer and section.
 		/// </summary>
 		public GraphList CloneWithData()

@@ -22,6 +22,10 @@ namespace SyvoLia.Baseclasses
 		private SectionType type;
 
 		public bool Disabled;
+		/// <summary>
+		/// Id of the graphic profile the section is drawn with.
+		/// </summary>
+		public int ProfileID { get; set; }
 
 		protected bool shallow_copy;
 

@@ -7,6 +7,10 @@ namespace SyvoLia.Baseclasses
 	{
 		Drift,
 		Shaft,
-		Chamber
+		Chamber,
+		VERTICAL,
+		HORIZONTAL,
+		Static,
+		Dynamic
 	}
 }

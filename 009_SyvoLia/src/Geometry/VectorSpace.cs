@@ -14,6 +14,8 @@ namespace SyvoLia.Baseclasses
 		public static double[] origin = {0,0,0}, x_axis = {1,0,0},
 			y_axis = {0,1,0}, z_axis={0,0,1};
 		public const int X = 0, Y = 1, Z = 2;
+		public static double[] XAxis { get { return x_axis; } }
+		public static double[] ZAxis { get { return z_axis; } }
 		public const int TILT_ANGLE = 0, ROT_ANGLE= 1, SCALE = 2,
 			DISPLACEMENT = 3;
 		protected double[] lcs;	// {tilt_angle, rot_angle, scale, displace}
