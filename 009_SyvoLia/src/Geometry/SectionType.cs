@@ -1,4 +1,4 @@
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Physical kinds of section. Drift is value 0 and so the default.
@@ -7,6 +7,10 @@ namespace PelviNor
 	{
 		Drift,
 		Shaft,
-		Chamber
+		Chamber,
+		VERTICAL,
+		HORIZONTAL,
+		Static,
+		Dynamic
 	}
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// An ordered list of vertices and edges, eg. the graph of a section.
@@ -16,6 +16,14 @@ namespace PelviNor
 		public GraphList(IEnumerable<Graph> graph)
 			: base(graph)
 		{
+		}
+
+		/// <summary>
+		/// A new list holding the same vertices and edges.
+		/// </summary>
+		public GraphList CloneShallow()
+		{
+			return new GraphList(this);
 		}
 
 		/// <summary>

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Runtime.Serialization;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {	
 	/// <summary>
 	/// Space for enclosed objects visualization.
@@ -14,6 +14,8 @@ namespace PelviNor
 		public static double[] origin = {0,0,0}, x_axis = {1,0,0},
 			y_axis = {0,1,0}, z_axis={0,0,1};
 		public const int X = 0, Y = 1, Z = 2;
+		public static double[] XAxis { get { return x_axis; } }
+		public static double[] ZAxis { get { return z_axis; } }
 		public const int TILT_ANGLE = 0, ROT_ANGLE= 1, SCALE = 2,
 			DISPLACEMENT = 3;
 		protected double[] lcs;	// {tilt_angle, rot_angle, scale, displace}
@@ -72,7 +74,7 @@ namespace PelviNor
 					info.AddValue("positionID", -2);
 					info.AddValue("vsPosition", position);
 				}
-				else info.AddValue("positionID", position.ID);
+				else info.AddValue("positionID", position.Number);
 			info.AddValue("vsDesc", description);
 			info.AddValue("vsType", type);
 		}
@@ -89,7 +91,7 @@ namespace PelviNor
 				for(int k=0; k<list.Count; k++) 
 					if(list[k] is Vertex) {
 						old_pos = (Vertex)list[k];
-						if(old_pos.ID == positionID) {
+						if(old_pos.Number == positionID) {
 							position = old_pos;
 							break;
 						}

@@ -6,7 +6,7 @@ using System.Collections.Specialized;
 using System.Runtime.Serialization;
 using Framework.Serialization;
 
-namespace PelviNor
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// A tunnel section: an ordered list of vertices and edges, plus length, type and disabled
@@ -22,6 +22,10 @@ namespace PelviNor
 		private SectionType type;
 
 		public bool Disabled;
+		/// <summary>
+		/// Id of the graphic profile the section is drawn with.
+		/// </summary>
+		public int ProfileID { get; set; }
 
 		protected bool shallow_copy;
 
@@ -242,9 +246,9 @@ namespace PelviNor
 		/// least one edge belongs to another section. Vertices with no connections are removed from
 		/// the graph as a side effect.
 		/// </summary>
-		public virtual ArrayList GetBoundary()
+		public virtual GraphList GetBoundary()
 		{
-			ArrayList nodes = new ArrayList();
+			GraphList nodes = new GraphList();
 			if(graph != null)
 			{
 				int n = graph.Count;
@@ -439,7 +443,7 @@ namespace PelviNor
 		/// <summary>
 		/// Requires the graph to exist. The added elements' section field is not changed here.
 		/// </summary>
-		public void AddGraph(ArrayList graph)
+		public void AddGraph(IList graph)
 		{
 			IList list = this.graph;
 			int n = graph.Count;
