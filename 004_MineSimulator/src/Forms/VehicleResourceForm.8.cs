@@ -2,17 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using MineSimulator.Frames;
-using MineSimulator.Baseclasses;
 
-using NETChart.ChartObjects;
 
 using NETChart;	// Series, DataSeriesValue
 
 
 
 
-using MineSimulator.Forms.ExtendedComponents;
 
 using SyvoLia.Baseclasses;
 using SyvoLia.Core;
