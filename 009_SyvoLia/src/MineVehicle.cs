@@ -2822,7 +2822,7 @@ namespace SyvoLia.Baseclasses
 										distanceToDriveSoFar = sec.Distance;
 									}
 								}
-								this.Add3DEvent(SimEvent.SimEventEnum.VehicleStart, 0, (int) startPointLoc.ID, (int) endportLoc.ID);
+								this.Add3DEvent(SimEvent.SimEventEnum.VehicleStart, 0, startPointLoc.ID, endportLoc.ID);
 								startPointLoc = GetLocationIDfor3DEvent(false, m_CurrentLocation, m_NextLocation);
 								if (fromLoc is DevelopmentLocation)
 								{
@@ -2835,11 +2835,11 @@ namespace SyvoLia.Baseclasses
 									
 								if (fromLoc is DevelopmentLocation)
 								{
-									this.Add3DEvent(SimEvent.SimEventEnum.VehicleMove, distanceToDriveSoFar, (int) tmpSection.ID, (int) endportLoc.ID);
+									this.Add3DEvent(SimEvent.SimEventEnum.VehicleMove, distanceToDriveSoFar, tmpSection.ID, endportLoc.ID);
 								}
 								else
 								{
-									this.Add3DEvent(SimEvent.SimEventEnum.VehicleMove, distanceToDriveSoFar, (int) startPointLoc.ID, (int) tmpSection.ID);
+									this.Add3DEvent(SimEvent.SimEventEnum.VehicleMove, distanceToDriveSoFar, startPointLoc.ID, tmpSection.ID);
 								}
 							}
 							// Only on the single-lane sections where a meeting can happen does the
@@ -2978,7 +2978,7 @@ namespace SyvoLia.Baseclasses
 						beginningLoc = target;
 						tmpEnd = target;
 						distanceToDriveSoFar = 0;
-						this.Add3DEvent(SimEvent.SimEventEnum.VehicleStop, 0, (int) tmpEnd.ID, 0);
+						this.Add3DEvent(SimEvent.SimEventEnum.VehicleStop, 0, tmpEnd.ID, Guid.Empty);
 					}
 					else
 					{
@@ -2998,11 +2998,11 @@ namespace SyvoLia.Baseclasses
 
 						if (endUp3DNodeLocation is DevelopmentLocation)
 						{
-							this.Add3DEvent(SimEvent.SimEventEnum.VehicleMove, distanceToDriveSoFar, (int) thisSection.ID, (int) tmpEnd.ID);
+							this.Add3DEvent(SimEvent.SimEventEnum.VehicleMove, distanceToDriveSoFar, thisSection.ID, tmpEnd.ID);
 						}
 						else
 						{
-							this.Add3DEvent(SimEvent.SimEventEnum.VehicleMove, distanceToDriveSoFar, (int) beginningLoc.ID, (int) thisSection.ID);
+							this.Add3DEvent(SimEvent.SimEventEnum.VehicleMove, distanceToDriveSoFar, beginningLoc.ID, thisSection.ID);
 						}
 					}
 				}
@@ -3637,16 +3637,15 @@ namespace SyvoLia.Baseclasses
 						}
 						evt = new SimEvent(SimEvent.EventTypeEnum.Vehicle, SimEvent.SimEventEnum.VehicleMove, ID);
 						evt.Data = dist;
-						// IDs of HP locations are sent positive and all others negative, which is
-						// how the 3D events tell the two apart.
+						// The segment's start and end locations are sent by Guid in ID2 and ID3.
 						if (tempLoc.Type == BaseLocation.LocationTypeEnum.HP)
-							evt.Data2 = tempLoc.ID;
+							evt.ID2 = tempLoc.ID;
 						else
-							evt.Data2 = -tempLoc.ID;
+							evt.ID2 = tempLoc.ID;
 						if (tempLoc2.Type == BaseLocation.LocationTypeEnum.HP)
-							evt.Data3 = tempLoc2.ID;
+							evt.ID3 = tempLoc2.ID;
 						else
-							evt.Data3 = -tempLoc2.ID;
+							evt.ID3 = tempLoc2.ID;
 						evts.Add(evt);
 					}
 					else
@@ -3659,13 +3658,13 @@ namespace SyvoLia.Baseclasses
 							evt = new SimEvent(SimEvent.EventTypeEnum.Vehicle, SimEvent.SimEventEnum.VehicleMove, ID);
 							evt.Data = dist;
 							if (tempLoc.Type == BaseLocation.LocationTypeEnum.HP)
-								evt.Data2 = tempLoc.ID;
+								evt.ID2 = tempLoc.ID;
 							else
-								evt.Data2 = -tempLoc.ID;
+								evt.ID2 = tempLoc.ID;
 							if (tempEnd.Type == BaseLocation.LocationTypeEnum.HP)
-								evt.Data3 = tempEnd.ID;
+								evt.ID3 = tempEnd.ID;
 							else
-								evt.Data3 = -tempEnd.ID;
+								evt.ID3 = tempEnd.ID;
 							evts.Add(evt);
 						}
 					}
@@ -3676,9 +3675,9 @@ namespace SyvoLia.Baseclasses
 			{
 				evt = new SimEvent(SimEvent.EventTypeEnum.Vehicle, SimEvent.SimEventEnum.VehicleStop, this.ID);
 				if (m_CurrentLocation.Type == BaseLocation.LocationTypeEnum.HP)
-					evt.Data2 = m_CurrentLocation.ID;
+					evt.ID2 = m_CurrentLocation.ID;
 				else
-					evt.Data2 = -m_CurrentLocation.ID;
+					evt.ID2 = m_CurrentLocation.ID;
 				evts.Add(evt);
 			}
 
@@ -5106,7 +5105,7 @@ namespace SyvoLia.Baseclasses
 		/// <param name="data">The data that location uses based on event to decide on</param>
 		/// <param name="data2">The data that vehicle uses on some of the events.</param>
 		/// <param name="data3">The data that vehicle uses on some of the events.</param>
-		private void Add3DEvent(SimEvent.SimEventEnum Event, double data, int data2, int data3)
+		private void Add3DEvent(SimEvent.SimEventEnum Event, double data, Guid data2, Guid data3)
 		{
 			if (Simulator.Instance.Does3DEngineExist)
 			{
@@ -5133,8 +5132,8 @@ namespace SyvoLia.Baseclasses
 						SimEvents.Add(evt);
 				}
 				evt.Data = data;
-				evt.Data2 = data2;
-                evt.Data3 = data3;
+				evt.ID2 = data2;
+                evt.ID3 = data3;
 			}
 		}
 

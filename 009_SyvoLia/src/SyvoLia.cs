@@ -1379,7 +1379,7 @@ namespace SyvoLia.Baseclasses
             Percussion  = 6
 		}
 		
-		private int sectionID = -1;
+		private Guid sectionID = Guid.Empty;
 		/// <summary>
 		/// Time doing work at section
 		/// </summary>
@@ -1388,7 +1388,7 @@ namespace SyvoLia.Baseclasses
 		/// Type of work being done at the section
 		/// </summary>
 		public WorkTypeEnum WorkType = WorkTypeEnum.Work;
-		public WorkAtSectionInfo(int sectionID,WorkTypeEnum workType)
+		public WorkAtSectionInfo(Guid sectionID,WorkTypeEnum workType)
 		{
 			this.sectionID = sectionID;
 			this.WorkType = workType;
@@ -1407,13 +1407,13 @@ namespace SyvoLia.Baseclasses
 				case 0:
 				{
 					this.WorkTime = info.GetDouble("WorkTime");
-					this.sectionID = info.GetInt32("sectionID");
+					this.sectionID = (Guid)info.GetValue("sectionID", typeof(Guid));
 					break;
 				}//case0
 				case 1:
 				{
 					this.WorkTime = info.GetDouble("time");
-					this.sectionID = info.GetInt32("SecID");
+					this.sectionID = (Guid)info.GetValue("SecID", typeof(Guid));
 					WorkType = (WorkTypeEnum) info.GetValue("WorkType",typeof(WorkTypeEnum));
 					break;
 				}//case1
@@ -1430,12 +1430,12 @@ namespace SyvoLia.Baseclasses
 			info.AddValue("WorkType",WorkType);
 		}
 		#endregion //serialization methods
-		public int SectionID {get{return sectionID;}}
+		public Guid SectionID {get{return sectionID;}}
 	} //WorkAtSectionInfo
 	[Serializable]
 	public class WorkAtSectionList : ArrayList
 	{
-		public WorkAtSectionInfo Find(int sectionID, 
+		public WorkAtSectionInfo Find(Guid sectionID, 
 			WorkAtSectionInfo.WorkTypeEnum workType)
 		{
 			int i=0;
@@ -1449,7 +1449,7 @@ namespace SyvoLia.Baseclasses
 			//if reached this part things didnt' work out
 			return null;
 		}
-		public void AddTime(int sectionID, WorkAtSectionInfo.WorkTypeEnum workType,
+		public void AddTime(Guid sectionID, WorkAtSectionInfo.WorkTypeEnum workType,
 			double time)
 		{
 			// Entries are unique per section and work type for any type except Any, and repeated

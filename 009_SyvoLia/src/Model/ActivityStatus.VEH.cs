@@ -5,7 +5,7 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// The phase the activity is in (1 = first).
         /// </summary>
-        public int CurrentMode { get { return CurrentPhase; } }
+        public byte CurrentMode { get { return CurrentPhase; } }
 
         /// <summary>
         /// True when the current phase is done.
