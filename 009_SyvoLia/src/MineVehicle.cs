@@ -451,7 +451,7 @@ namespace SyvoLia.Baseclasses
 		/// <summary>
 		/// Id of location where vehicle shall stand when standing idle.
 		/// </summary>
-		public int IdleLocationID = -1;
+		public Guid IdleLocationID = Guid.Empty;
 		/// <summary>
 		/// For vehicles that has several locations that it must move to per cycle we must determine that the speed limits shall not override calculations.
 		/// </summary>
@@ -894,7 +894,7 @@ namespace SyvoLia.Baseclasses
 						try
 						{
 							WorkTimeSchedule = (TimeSchedule) info.GetValue("TimeSched", typeof(TimeSchedule));
-							IdleLocationID = info.GetInt32("IdleLocID");
+							IdleLocationID = (Guid)info.GetValue("IdleLocID", typeof(Guid));
 							ChansToRepairInWorkShop = info.GetInt32("Chans2RepairWorkShop");
 						}
 						catch
@@ -959,7 +959,7 @@ namespace SyvoLia.Baseclasses
 						try
 						{
 							WorkTimeSchedule = (TimeSchedule) info.GetValue("TimeSched", typeof(TimeSchedule));
-							IdleLocationID = info.GetInt32("IdleLocID");
+							IdleLocationID = (Guid)info.GetValue("IdleLocID", typeof(Guid));
 							ChansToRepairInWorkShop = info.GetInt32("Chans2RepairWorkShop");
 							UseStartDate = info.GetBoolean("vUseStart");
 							StartDate = info.GetDateTime("vStart");
@@ -1026,7 +1026,7 @@ namespace SyvoLia.Baseclasses
 						try
 						{
 							WorkTimeSchedule = (TimeSchedule) info.GetValue("TimeSched", typeof(TimeSchedule));
-							IdleLocationID = info.GetInt32("IdleLocID");
+							IdleLocationID = (Guid)info.GetValue("IdleLocID", typeof(Guid));
 							ChansToRepairInWorkShop = info.GetInt32("Chans2RepairWorkShop");
 							UseStartDate = info.GetBoolean("vUseStart");
 							StartDate = info.GetDateTime("vStart");
@@ -1093,7 +1093,7 @@ namespace SyvoLia.Baseclasses
 						generalAvailability = info.GetInt32("GenAvailability");
 						MustHaveActivityTimes = info.GetBoolean("MustHaveActivityTimes");
 						WorkTimeSchedule = (TimeSchedule) info.GetValue("TimeSched", typeof(TimeSchedule));
-						IdleLocationID = info.GetInt32("IdleLocID");
+						IdleLocationID = (Guid)info.GetValue("IdleLocID", typeof(Guid));
 						ChansToRepairInWorkShop = info.GetInt32("Chans2RepairWorkShop");
 						UseStartDate = info.GetBoolean("vUseStart");
 						StartDate = info.GetDateTime("vStart");
@@ -1164,7 +1164,7 @@ namespace SyvoLia.Baseclasses
 						generalAvailability = info.GetInt32("GenAvailability");
 						MustHaveActivityTimes = info.GetBoolean("MustHaveActivityTimes");
 						WorkTimeSchedule = (TimeSchedule) info.GetValue("TimeSched", typeof(TimeSchedule));
-						IdleLocationID = info.GetInt32("IdleLocID");
+						IdleLocationID = (Guid)info.GetValue("IdleLocID", typeof(Guid));
 						ChansToRepairInWorkShop = info.GetInt32("Chans2RepairWorkShop");
 						UseStartDate = info.GetBoolean("vUseStart");
 						StartDate = info.GetDateTime("vStart");
@@ -2334,7 +2334,7 @@ namespace SyvoLia.Baseclasses
 							// the handling here.
 							if (this.ReleaseLocationLock == true && this.CurrentLocation.Type != BaseLocation.LocationTypeEnum.WorkShop)
 							{
-								MineLocation loc2 = (MineLocation) layout.FindLocation(BaseLocation.LocationTypeEnum.WorkShop, null);
+								MineLocation loc2 = (MineLocation) layout.FindLocation(BaseLocation.LocationTypeEnum.WorkShop, null, false);
 								if (loc2 != null)
 								{
 									Travel(loc2, false);
@@ -2722,7 +2722,7 @@ namespace SyvoLia.Baseclasses
 				int sectionIndex=0;
 				System.Collections.Generic.List<CProcess> processList = null;
 				MineSection sec = null;
-				int hashIndex =0;
+				Guid hashIndex = Guid.Empty;
 				double tempTotalTime = 0;
 				BaseLocation prevMeetingLoc = m_CurrentLocation;
 				TimeCountStarted = Simulator.Instance.CurrentSimulationTime;
@@ -2860,13 +2860,13 @@ namespace SyvoLia.Baseclasses
                                         // no vehicle travels towards it and then takes one meeting
                                         // time; otherwise it pays one meeting time per oncoming
                                         // vehicle.
-                                        if (sec.AllowMeetingsBetweenVehicles == false)
+                                        if (sec.DoubleLanes == false)
                                         {
                                             do
                                             {
-                                                m_CurrentLocation.WaitingVehicles.Add(this);
+                                                m_CurrentLocation.WaitingVehicles.Add(Process);
                                                 IdleOL.Wait(this);
-                                                m_CurrentLocation.WaitingVehicles.Remove(this);
+                                                m_CurrentLocation.WaitingVehicles.Remove(Process);
                                                 processList = fromLoc.GetObjectsTravelTowardsThis(sec.ID);
                                             } while (processList != null && processList.Count > 0);
                                             Hold(GeneralSettings.MeetingTime);
@@ -2882,11 +2882,11 @@ namespace SyvoLia.Baseclasses
 										section2Destination, m_CurrentLocation, target, out hashIndex);
 									// When no meeting spot is found, the section ID is used as the
 									// key for traffic towards this location.
-									if (hashIndex == 0)
+									if (hashIndex == Guid.Empty)
 									{
 										hashIndex = sec.ID;
 									}
-									if (sec.AllowMeetingsBetweenVehicles == false)
+									if (sec.DoubleLanes == false)
 									{
 										processList = prevMeetingLoc.GetObjectsTravelTowardsThis(hashIndex);
 										if (processList != null)
@@ -2922,13 +2922,13 @@ namespace SyvoLia.Baseclasses
 							{
 								prevMeetingLoc.RemoveObjectTravelTowardsThis(hashIndex, this);
 								//Order all remaining vehicles
-								if (sec.DoubleLanes == false && sec.AllowMeetingsBetweenVehicles == false)
+								if (sec.DoubleLanes == false)
 								{
 									if (nextLoc.WaitingVehicles.Count > 0)
 									{
 										for (int i = 0 ; i < nextLoc.WaitingVehicles.Count ; i++)
 										{
-											((MineVehicle) nextLoc.WaitingVehicles[i]).IdleOL.Order();
+											nextLoc.WaitingVehicles[i].IdleOL.Order();
 										}
 									}
 									// On arrival the vehicle releases those tailing it, then waits
@@ -3150,7 +3150,7 @@ namespace SyvoLia.Baseclasses
 				}
 			}
 			//Kolla checkLocationID...
-			if (this.IdleLocationID > 0)
+			if (this.IdleLocationID != Guid.Empty)
 			{
 				MineLayout layout = Simulator.Instance.Layout;
 				if (layout.FindLocation(this.IdleLocationID) == null)
@@ -3865,7 +3865,7 @@ namespace SyvoLia.Baseclasses
 					// vehicle as working there, unless a boulder has to be fixed first.
 					ReservationPending = false;
 					HasJustGotWork = true;
-					value.Invalid = false;
+					value.MarkAsValid();
 					if (value != m_WorkLocation)
 					{
 						FinishCurrentWork = false;
@@ -4355,11 +4355,11 @@ namespace SyvoLia.Baseclasses
 				{
 					if (m_CurrentLocation is DevelopmentLocation)
 					{
-						Add3DEvent(SimEvent.SimEventEnum.VehicleMove, dist, (int) sec.ID, (int) toLoc.ID);
+						Add3DEvent(SimEvent.SimEventEnum.VehicleMove, dist, sec.ID, toLoc.ID);
 					}
 					else
 					{
-						Add3DEvent(SimEvent.SimEventEnum.VehicleMove, dist, (int) fromLoc.ID, (int) sec.ID);
+						Add3DEvent(SimEvent.SimEventEnum.VehicleMove, dist, fromLoc.ID, sec.ID);
 					}
 				}
 			}
@@ -4378,19 +4378,19 @@ namespace SyvoLia.Baseclasses
 			if (MTBFCollection != null)
 				MTBFCollection.FailureCallback = new CMTBF.MTBFDelegate(this.MTBFHandling);
 			MineLayout layout = Simulator.Instance.Layout;
-			if (IdleLocationID > 0)
+			if (IdleLocationID != Guid.Empty)
 			{
 				IdleLocation = (MineLocation) layout.FindLocation(IdleLocationID);
 			}
 			BaseLocation startLoc = null;
-			// A positive StartPositionID is a section ID whose available end is used, a negative
-			// one a location ID; otherwise the idle location, a workshop, a recipient or any
+			// A start position that is a section gives its available end, otherwise it is a
+			// location; without one the idle location, a workshop, a recipient or any
 			// location is used, in that order.
-			if (StartPositionID != 0)
+			if (StartSettings != null && StartSettings.StartPositionID != Guid.Empty)
 			{
-				if (StartPositionID > 0)
+				if (layout.FindSectionOrLocation(StartSettings.StartPositionID) is MineSection)
 				{
-					MineSection sec = layout.FindSection(StartPositionID);
+					MineSection sec = layout.FindSection(StartSettings.StartPositionID);
 					if (sec != null)
 					{
 						if (sec.StartLoc.AvailableInLayout)
@@ -4401,7 +4401,7 @@ namespace SyvoLia.Baseclasses
 				}
 				else
 				{
-					startLoc = layout.FindLocation(-StartPositionID);
+					startLoc = layout.FindLocation(StartSettings.StartPositionID);
 				}
 			}
 			if (startLoc == null)
@@ -4525,9 +4525,9 @@ namespace SyvoLia.Baseclasses
 		/// <returns></returns>
 		protected bool InitLoadingTransportOperation(MineLocation vehDestination)
 		{
-			ILoaderVehicle loader = (ILoaderVehicle) this;
+			LoaderVehicle loader = (LoaderVehicle) this;
 
-			this.WorkLocation.CurrentActivityStatus.LTStatus.LoadersWorking.Add((ILoaderVehicle) this);
+			this.WorkLocation.CurrentActivityStatus.LTStatus.LoadersWorking.Add((ILoaderVehicle) Process);
 			if (this.WorkLocation.VehicleDecidesDestination==true)
 			{
 				loader.destLoc = vehDestination;
@@ -4559,7 +4559,7 @@ namespace SyvoLia.Baseclasses
 		/// <returns>True if activity can be performed</returns>
 		protected bool CheckAndPrepareToStartLoading()
 		{
-			ILoaderVehicle loader = (ILoaderVehicle) this;
+			LoaderVehicle loader = (LoaderVehicle) this;
 
 			if (this.WorkLocation.Invalid == false)
 			{
@@ -5238,7 +5238,7 @@ namespace SyvoLia.Baseclasses
 				MineLayout layout = Simulator.Instance.Layout;
 				if (this.CurrentLocation.Type != BaseLocation.LocationTypeEnum.WorkShop)
 				{
-					loc = (MineLocation) layout.FindLocation(BaseLocation.LocationTypeEnum.WorkShop, null);
+					loc = (MineLocation) layout.FindLocation(BaseLocation.LocationTypeEnum.WorkShop, null, false);
 					if (loc != null)
 					{
 						Travel(loc, false);
