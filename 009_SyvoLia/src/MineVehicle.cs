@@ -4430,7 +4430,7 @@ namespace SyvoLia.Baseclasses
 			}
 			if (this.ShiftSchedule != null)
 			{
-				CurrentShiftStatus = Simulator.Instance.ShiftProcess.AddShift(this.ShiftSchedule, Simulator.Instance.Shifts, Simulator.Instance.ShiftExceptionsList, new ShiftCallbackDelegate(ShiftScheduleCallback));
+				CurrentShiftStatus = Simulator.Instance.ShiftProcess.AddShift(this.ShiftSchedule, new ShiftCallbackDelegate(ShiftScheduleCallback), ID);
 			}
 			if (PMschedule != null)
 			{
@@ -4453,7 +4453,7 @@ namespace SyvoLia.Baseclasses
 			{
 				for (int j = 0 ; j < ResourcePoolRequirements.Count ; j++)
 				{
-					ResourcePoolRequirements[j].ResourcePool.AttachObjectToResourcePool(this);
+					ResourcePoolRequirements[j].ResourcePoolProc.AttachObjectToResourcePool(this);
 				}
 			}
 			if (TimePerformance != null && TimePerformance.Enable)
@@ -5072,7 +5072,7 @@ namespace SyvoLia.Baseclasses
 							RockProfile temp = null;
 							if (Simulator.Instance.RockProfiles != null)
 							{
-                                temp = Simulator.Instance.RockProfiles.FindProfile(loc.RockProfileID, out iIndex);
+                                temp = Simulator.Instance.RockProfiles.FindProfile(loc.RockProfileID);
 							}
 							if (temp != null)
 								returnTime = returnTime * (1 + temp.GetAffectionValue(loc.CurrentActivityStatus.TheActivity.Type, loc.CurrentActivityStatus.TheActivity.ActivityTypeID));
@@ -5537,7 +5537,7 @@ namespace SyvoLia.Baseclasses
 					RockProfile temp = null;
 					if (Simulator.Instance.RockProfiles != null)
 					{
-                        temp = Simulator.Instance.RockProfiles.FindProfile(loc.RockProfileID, out iIndex);
+                        temp = Simulator.Instance.RockProfiles.FindProfile(loc.RockProfileID);
 					}
 					if (temp != null)
 						returnTime = returnTime * (1 + temp.GetAffectionValue(LastActivityDone.TheActivity.Type, LastActivityDone.TheActivity.ActivityTypeID));

@@ -244,7 +244,7 @@ namespace SyvoLia.Baseclasses
                     ResourceRequirementInfo req = ResourcePoolRequirements[i];
 
                     
-                    req.ResourcePoolProc = Simulator.Instance.ResourceProcessList.Find(rp => rp.ID == req.ResourcePoolID);
+                    req.ResourcePoolProc = Simulator.Instance.ResourceProcessList.Find(rp => rp.PoolStatus.ThePool.GUID == req.ResourcePoolGuid);
                     // This assumes every required pool ID exists in ResourceProcessList. Find
                     // returns null for an ID that is missing.
                     ResourcePoolRequirements[i].ResourcePoolProc.AttachObjectToResourcePool(this);

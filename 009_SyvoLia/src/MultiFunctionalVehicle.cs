@@ -223,6 +223,14 @@ namespace SyvoLia.Baseclasses
             this.MasterVehicle = master;
         }
 
+        /// <summary>
+        /// True when a function performs the activity and the vehicle works as the given master or slave.
+        /// </summary>
+        public bool HasFunction(ActivityTypeEnum actType, ObjectTypeEnum master, Guid typeID)
+        {
+            return (master == ObjectTypeEnum.Both || master == this.MasterVehicle) && this.Functions.CanPerformActivity(actType, 0);
+        }
+
         override public void terminate()
         {
             // Terminate the functions also.

@@ -19,7 +19,7 @@ namespace SyvoLia.Baseclasses
     /// <summary>
     /// This is the simulator class. The simulator would be created once.
     /// </summary>
-    public class Simulator : SimCore.CProcess, I3DController, ISimulator
+    public partial class Simulator : SimCore.CProcess, I3DController, ISimulator
     {
         #region delegate declarations
         /// <summary>
