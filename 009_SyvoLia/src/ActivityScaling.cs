@@ -39,7 +39,7 @@ namespace SyvoLia.Baseclasses
                     // drilled length not yet worked at.
                     if (!loc.CurrentActivityStatus.TheActivity.ExtraSetting)
                     {
-                        double lenToPerform = ((DevelopmentLocation)loc).DrilledLengthNotWorkedAt;
+                        double lenToPerform = ((DevelopmentLocation)loc).GetDrilledLengthNotWorkedAt(loc.CurrentActivityStatus);
                         processTime = veh.CalculateWorkTimeAtFace(loc, this.ActivityTimes[0], lenToPerform, true, this.ActivityTimeType);
                     }
                     else
@@ -53,7 +53,7 @@ namespace SyvoLia.Baseclasses
                 }
                 // Called even while the activity is already running, then with a process time of
                 // 0.
-                loc.PerformActivity(veh, processTime, veh.ID);
+                loc.PerformActivity(veh, processTime, processTime, veh.ID, true);
                 veh.ElectricalTime += Simulator.Instance.CurrentSimulationTime - t1;
             }
         }
@@ -95,7 +95,7 @@ namespace SyvoLia.Baseclasses
                 processTime = veh.CalculateWorkTimeAtFace(loc, this.ActivityTimes[0], 1, true, this.ActivityTimeType);
                 veh.StatisticTotalWorkTimeAtFaces += processTime;
                 this.StatisticTotalFaces++;
-                loc.PerformActivity(veh, processTime, veh.ID);
+                loc.PerformActivity(veh, processTime, processTime, veh.ID, true);
                 veh.ElectricalTime += Simulator.Instance.CurrentSimulationTime - t1;
             }
         }

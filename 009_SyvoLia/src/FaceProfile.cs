@@ -816,7 +816,7 @@ namespace SyvoLia.Baseclasses
     long m_Amount;               // amount of rock for the given rock type
     int m_Fragmentation;         // fragmentation for this rockInfo
     public int RockSubType = -1;   // Rock sub type defined by client
-    public int RockPropertyID = -1; // identifies the rock property that defines this rock
+    public Guid RockPropertyID = Guid.Empty; // identifies the rock property that defines this rock
     int[] fillFactors = new int[] { 100, 100 };
     public RockTypeEnum BackfillRockType = RockTypeEnum.None;
     public RockInfo(RockTypeEnum type, int fillFactor)

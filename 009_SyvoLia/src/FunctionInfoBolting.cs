@@ -71,8 +71,8 @@ namespace SyvoLia.Baseclasses
                 // a face is counted once.
                 if (!loc.CurrentActivityOngoing)
                 {
-                    double lenToPerform = ((DevelopmentLocation)loc).DrilledLengthNotWorkedAt;
-                    switch (loc.CurrentActivityStatus.CurrentMode)
+                    double lenToPerform = ((DevelopmentLocation)loc).GetDrilledLengthNotWorkedAt(loc.CurrentActivityStatus);
+                    switch (loc.CurrentActivityStatus.CurrentPhase)
                     {
                         case 1:
                             if (loc.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.Bolting)
@@ -94,7 +94,7 @@ namespace SyvoLia.Baseclasses
                     veh.StatisticTotalWorkTimeAtFaces += processTime;
                     ++this.StatisticTotalFaces;
                 }
-                loc.PerformActivity(veh, processTime, veh.ID);
+                loc.PerformActivity(veh, processTime, processTime, veh.ID, true);
             }
         }
 
@@ -105,7 +105,7 @@ namespace SyvoLia.Baseclasses
             bool result = base.CheckWork(veh, loc, force);
             if (result)
             {
-                switch (loc.CurrentActivityStatus.CurrentMode)
+                switch (loc.CurrentActivityStatus.CurrentPhase)
                 {
                     case 1:
                         if (this.SubFunctions == SubTypeEnum.Both || this.SubFunctions == SubTypeEnum.Master)

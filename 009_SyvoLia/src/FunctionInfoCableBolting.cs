@@ -33,7 +33,7 @@ namespace SyvoLia.Baseclasses
                 double processTime = -1;
                 if (!loc.CurrentActivityOngoing)
                 {
-                    double lenToPerform = ((DevelopmentLocation)loc).DrilledLengthNotWorkedAt;
+                    double lenToPerform = ((DevelopmentLocation)loc).GetDrilledLengthNotWorkedAt(loc.CurrentActivityStatus);
                     Activity tracTyp = loc.CurrentActivityStatus.TheActivity;
                     // Unlike the other activities, this passes false as the fourth argument, and
                     // it never checks the mode or activity type.
@@ -41,7 +41,7 @@ namespace SyvoLia.Baseclasses
                     veh.StatisticTotalWorkTimeAtFaces += processTime;
                     this.StatisticTotalFaces++;
                 }
-                loc.PerformActivity(veh, processTime, veh.ID);
+                loc.PerformActivity(veh, processTime, processTime, veh.ID, true);
             }
         }
 

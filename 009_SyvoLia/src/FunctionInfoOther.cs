@@ -55,14 +55,14 @@ namespace SyvoLia.Baseclasses
                 // when an ongoing one resumes; a resumed activity is given a length of 0.
                 if (!loc.CurrentActivityOngoing)
                 {
-                    double wantLength = ((DevelopmentLocation)loc).DrilledLengthNotWorkedAt;
+                    double wantLength = ((DevelopmentLocation)loc).GetDrilledLengthNotWorkedAt(loc.CurrentActivityStatus);
                     // The drilled length is passed in as the amount for the work time calculation.
                     length = veh.CalculateWorkTimeAtFace(loc, ActivityTimes[0], wantLength, true, this.ActivityTimeType);
                     veh.StatisticTotalWorkTimeAtFaces += length;
                     veh.StatisticTotalSetups += 1;
                 }
 
-                loc.PerformActivity(veh, length, veh.ID);
+                loc.PerformActivity(veh, length, length, veh.ID, true);
             }
         }
 

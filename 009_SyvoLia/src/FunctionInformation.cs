@@ -380,7 +380,7 @@ namespace SyvoLia.Baseclasses
                 }
             }
             // Locations in HighPriorityPrepared state are not taken through this function check.
-            if (locInfo.Loc.State != LocationStateEnum.HighPriorityPrepared && veh.CanVehicleWorkAtLocation(locInfo, TheFunction.FunctionType, locInfo.Production, false) == CanWorkAtLocationEvaluationEnum.OK)
+            if (locInfo.Loc.State != LocationStateEnum.HighPriorityPrepared && veh.CanVehicleWorkAtLocation(locInfo, TheFunction.FunctionType, locInfo.Production, false) == WorkPossibilityEnum.Ok)
                 return true;
             else
                 return false;

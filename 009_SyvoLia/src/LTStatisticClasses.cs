@@ -116,7 +116,7 @@ namespace SyvoLia.Baseclasses
         /// Accumulates an amount for one location in the open period. Repeated IDs add up into one
         /// entry, and FillGrade values are ignored here.
         /// </summary>
-        public void Add(LTStatisticSettings.StatTypeEnum type, int ID, double val)
+        public void Add(LTStatisticSettings.StatTypeEnum type, Guid ID, double val)
         {
             switch (type)
             {
@@ -211,15 +211,15 @@ namespace SyvoLia.Baseclasses
     [Serializable]
     public class LocationLoadInfo
     {
-        public int LocID;
+        public Guid LocID;
         public double Amount;
 
         /// <summary>
         /// A single shared instance; its fields are public and can be changed.
         /// </summary>
-        public static LocationLoadInfo Empty = new LocationLoadInfo(-1, 0);
+        public static LocationLoadInfo Empty = new LocationLoadInfo(Guid.Empty, 0);
 
-        public LocationLoadInfo(int locID, double amount)
+        public LocationLoadInfo(Guid locID, double amount)
         {
             this.LocID = locID;
             this.Amount = amount;
@@ -237,7 +237,7 @@ namespace SyvoLia.Baseclasses
             this.MeasurePeriod = measurePoint;
         }
 
-        public LocationLoadInfo FindStatForLocation(int locID)
+        public LocationLoadInfo FindStatForLocation(Guid locID)
         {
             return this.LocationStatList.Find(lli => lli.LocID == locID);
         }

@@ -526,7 +526,7 @@ namespace SyvoLia.Baseclasses
                     {
                         string lastSequenceMetaData = lastMetaData;
                         lastMetaData = null;
-                        if ((int)Simulator.StatisticCollectLevel >= (int)StatisticsCollectionLevel.Standard)
+                        if ((int)Simulator.StatisticCollectLevel >= (int)Simulator.StatisticCollectLevelEnum.Basic)
                         {
                             if (Type != LocationTypeEnum.Development)
                             {
@@ -662,7 +662,7 @@ namespace SyvoLia.Baseclasses
 
             int extraValue = 0;
             bool sendItBack = false;
-            if ((int)Simulator.StatisticCollectLevel >= (int)StatisticsCollectionLevel.Standard && p is MineVehicleProcess && ((MineVehicleProcess)p).TheVehicle.Type == MineVehicle.VehicleTypeEnum.Loader)
+            if ((int)Simulator.StatisticCollectLevel >= (int)Simulator.StatisticCollectLevelEnum.Basic && p is MineVehicleProcess && ((MineVehicleProcess)p).TheVehicle.Type == MineVehicle.VehicleTypeEnum.Loader)
             {                
                 extraValue = ((LoaderVehicleProcess)p).LastHauledRockAmount;                
             }
@@ -674,7 +674,7 @@ namespace SyvoLia.Baseclasses
 
 
             // Zero-length reports are kept for Loading phase 2 at the Standard level or above.
-            ReportStatisticsActivityFinished(master, activityCompleted, (int)Simulator.StatisticCollectLevel >= (int)StatisticsCollectionLevel.Standard && actStat.TheActivity.Type == ActivityTypeEnum.Loading && actStat.CurrentPhase == 2 , extraValue);
+            ReportStatisticsActivityFinished(master, activityCompleted, (int)Simulator.StatisticCollectLevel >= (int)Simulator.StatisticCollectLevelEnum.Basic && actStat.TheActivity.Type == ActivityTypeEnum.Loading && actStat.CurrentPhase == 2 , extraValue);
 
             // The performer is removed after the statistics report, because the report matches
             // entries using the current performers.

@@ -280,7 +280,7 @@ namespace SyvoLia.Baseclasses
 				if (RockData.RockInfoList.Count == 0)
 				{
 					State = SyvoLia.Baseclasses.LocationStateEnum.Empty;
-					if (RecipientType != LocationRecipientTypeEnum.None)
+					if (RecipientType != RecipientTypeEnum.None)
 					{
 						SyvoLia.Baseclasses.Simulator.Instance.Layout.DestLocationChangedStatus(this);
 					}
@@ -750,14 +750,14 @@ ActivityCycleStatus.LoadingAndTransportActivity != null &&
 					// Check if all masters are done. Only then can we start work
 					if (DependentMasterObjects == null || DependentMasterObjects.IsAllDoneForType(linkActionType))
 					{
-						if (RecipientType != LocationRecipientTypeEnum.None)
+						if (RecipientType != RecipientTypeEnum.None)
 						{
 							MineLayout layout;
 							layout = SyvoLia.Baseclasses.Simulator.Instance.Layout;
 							layout.RemoveAsProcessLocation(ID);
 							RecieveState = RecieveStatusEnum.None;
 						}
-						if ((SyvoLia.Baseclasses.Simulator.Instance.Does3DEngineExist && RecipientType == LocationRecipientTypeEnum.None))
+						if ((SyvoLia.Baseclasses.Simulator.Instance.Does3DEngineExist && RecipientType == RecipientTypeEnum.None))
 						{
 							Add3DEvent(SimEvent.SimEventEnum.StartWork, 0, 0);
 						}

@@ -980,7 +980,7 @@ namespace SyvoLia.Baseclasses
 			{
 				// Exceptions can only be replaced while the simulator is idle, since Body reads
 				// them while running.
-				if (Simulator.Instance.State == SimulatorState.Idle)
+				if (Simulator.Instance.State == SimulationStateEnum.ReadyForRestart)
 				{
 					m_Exceptions = value;
 				}

@@ -123,14 +123,14 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public int[] MobilizationTimes = new int[4];
 
-        public Activity.ActivityTimeTypeEnum ActivityTimeType = SimBasics.Activity.ActivityTimeTypeEnum.PerMeter;
+        public Activity.ActivityTimeTypeEnum ActivityTimeType = Activity.ActivityTimeTypeEnum.PerMeter;
 
         /// <summary>
         /// Stays null unless set or restored from version 2 data, and callers check for null before
         /// use.
         /// </summary>
         public List<DistributionInfoList> ProductionActivityTimes = null;
-        public Activity.ActivityTimeTypeEnum ProductionActivityTimeType = SimBasics.Activity.ActivityTimeTypeEnum.PerMeter;
+        public Activity.ActivityTimeTypeEnum ProductionActivityTimeType = Activity.ActivityTimeTypeEnum.PerMeter;
 
         #region ISerializable
 
@@ -355,7 +355,7 @@ namespace SyvoLia.Baseclasses
         {
             // Add a timer in order for a function to be performed
 
-            loc.PerformActivity(veh, 0, veh.ID);
+            loc.PerformActivity(veh, 0, 0, veh.ID, true);
         }
 
         /// <summary>
@@ -394,7 +394,7 @@ namespace SyvoLia.Baseclasses
                     }
                 }
             }
-            if (loc.State != BaseLocation.LocationStateEnum.Done &&
+            if (loc.State != LocationStateEnum.Done &&
                 veh.CanVehicleWorkAtLocation(loc, FunctionType, null, false))
             {
                 return true;
@@ -523,7 +523,7 @@ namespace SyvoLia.Baseclasses
                 {
                     ActivityStatus act = loc.CurrentActivityStatus;
 
-                    act.ActivityDoneCallback = CurrentActivityDone;
+                    act.ActivityPhaseDoneCallback = CurrentActivityDone;
 
                     DevelopmentLocation dloc = (DevelopmentLocation)loc;
 
@@ -605,9 +605,9 @@ namespace SyvoLia.Baseclasses
                     StatisticTotalFaces++;
                 }
 
-                loc.PerformActivity(veh, timeToWait, veh.ID);
+                loc.PerformActivity(veh, timeToWait, timeToWait, veh.ID, true);
 
-                if (veh.LastActivityDone.Done)
+                if (veh.LastActivityDone.ActivityFinished)
                 {
                     if (veh.LastActivityDone.TheActivity.Type == ActivityTypeEnum.Drilling)
                     {
@@ -738,10 +738,10 @@ namespace SyvoLia.Baseclasses
                     veh.StatisticTotalWorkTimeAtFaces += timeToWait;
                     StatisticTotalFaces++;
                 }
-                loc.PerformActivity(veh, timeToWait, veh.ID);
+                loc.PerformActivity(veh, timeToWait, timeToWait, veh.ID, true);
 
                 // Each completed charging activity uses up one charge.
-                if (veh.LastActivityDone.Done)
+                if (veh.LastActivityDone.ActivityFinished)
                     CurrentCharges--;
             }
         }

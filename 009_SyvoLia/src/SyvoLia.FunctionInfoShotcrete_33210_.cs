@@ -209,7 +209,7 @@ namespace SyvoLia.Baseclasses
                         // activity open.
                         if (veh.ShallBreak())
                         {
-                            loc.ActivityDone(veh, true, veh.ID, veh.LastActivityDone, true);
+                            loc.ActivityDone(veh, true, veh.ID, veh.LastActivityDone);
                             return;
                         }
 
@@ -246,7 +246,7 @@ namespace SyvoLia.Baseclasses
                         }
 
                         ActivityStatus actStatus = loc.CurrentActivityStatus;
-                        double lengthToWork = ((DevelopmentLocation)loc).DrilledLengthNotWorkedAt;
+                        double lengthToWork = ((DevelopmentLocation)loc).GetDrilledLengthNotWorkedAt(loc.CurrentActivityStatus);
                         // Litres needed for the whole unworked length; for example 4 m at 250
                         // litres per metre gives 1000 litres.
                         double amountToWork = ((DevelopmentLocation)loc).ThisSection.CementAmountPerMeterForCurrentCement * lengthToWork;
@@ -255,7 +255,7 @@ namespace SyvoLia.Baseclasses
                         // activity is ended.
                         if (slaves == null)
                         {
-                            loc.ActivityDone(veh, true, veh.ID, veh.LastActivityDone, true);
+                            loc.ActivityDone(veh, true, veh.ID, veh.LastActivityDone);
                             return;
                         }
 
@@ -288,7 +288,7 @@ namespace SyvoLia.Baseclasses
                         actStatus.Information += lengthToWork;
                         if (workTimeNeeded > 0)
                         {
-                            loc.PerformActivity(veh, workTimeNeeded, veh.ID, false);
+                            loc.PerformActivity(veh, workTimeNeeded, workTimeNeeded, veh.ID, false);
                         }
                         else
                         {
@@ -306,7 +306,7 @@ namespace SyvoLia.Baseclasses
 
                         // Face still not fully sprayed: release the waiting slave and end this
                         // round so that the work can continue later.
-                        if (veh.HasStillWork() && (((DevelopmentLocation)loc).DrilledLengthNotWorkedAt > 0))
+                        if (veh.HasStillWork() && (((DevelopmentLocation)loc).GetDrilledLengthNotWorkedAt(loc.CurrentActivityStatus) > 0))
                         {
                             if ((loc.WaitList.Current > 0) && ((MineVehicle)loc.WaitList.First()).CanPerformActivityNow(ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave))
                             {
@@ -316,7 +316,7 @@ namespace SyvoLia.Baseclasses
                             {
                                 Console.WriteLine("Inget att frisläppa!");
                             }
-                            loc.ActivityDone(veh, true, veh.ID, veh.LastActivityDone, true);
+                            loc.ActivityDone(veh, true, veh.ID, veh.LastActivityDone);
                             return;
                         }
 
@@ -328,14 +328,14 @@ namespace SyvoLia.Baseclasses
                         {
                             Scheduler.PrintMessage("Inget 2 att frisläppa");
                         }
-                        loc.ActivityDone(veh, true, veh.ID, veh.LastActivityDone, true);
+                        loc.ActivityDone(veh, true, veh.ID, veh.LastActivityDone);
                         return;
                     }
                 case FunctionInfo.SubTypeEnum.Slave:
                     {
                         // The slave computes the need from the full unworked length, since it
                         // cannot know how far the master will cut it.
-                        length = ((DevelopmentLocation)loc).DrilledLengthNotWorkedAt;
+                        length = ((DevelopmentLocation)loc).GetDrilledLengthNotWorkedAt(loc.CurrentActivityStatus);
                         int neededLitres = (int)Math.Round(length * ((DevelopmentLocation)loc).ThisSection.CementAmountPerMeterForCurrentCement, 0);
                         if (!UnlimitedCapacity)
                         {
@@ -398,7 +398,7 @@ namespace SyvoLia.Baseclasses
                                 // If the slave was woken while the face is unfinished and both
                                 // vehicles are working, the master is stopped so that it does not
                                 // spray without cement.
-                                if (!veh.ShallBreak() && (veh.LastActivityDone.VehiclesWorking > 1) && !veh.LastActivityDone.Done)
+                                if (!veh.ShallBreak() && (veh.LastActivityDone.VehiclesWorking > 1) && !veh.LastActivityDone.ActivityFinished)
                                 {
                                     List<MineVehicle> masters = Simulator.Instance.Works.GetVehicleListWorkAtLocation(loc, ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Master);
                                     if ((masters != null) && (masters.Count > 0))
@@ -421,7 +421,7 @@ namespace SyvoLia.Baseclasses
                                     // When the face is done, a remainder under 1000 litres is
                                     // treated as empty, so the tank is refilled rather than kept
                                     // with a small amount.
-                                    if ((this.currentLitres < 1000) && veh.LastActivityDone.Done)
+                                    if ((this.currentLitres < 1000) && veh.LastActivityDone.ActivityFinished)
                                     {
                                         this.currentLitres = 0;
                                     }
@@ -429,7 +429,7 @@ namespace SyvoLia.Baseclasses
                                     ObjectStateEnum stateAfter = veh.GetNextState(false);
                                     // An empty tank sends the vehicle to maintenance to refill,
                                     // but only if nothing else, such as a break, is already due.
-                                    if ((this.currentLitres <= 0) && (stateAfter == ObjectStateEnum.OK) && !veh.LastActivityDone.Done)
+                                    if ((this.currentLitres <= 0) && (stateAfter == ObjectStateEnum.OK) && !veh.LastActivityDone.ActivityFinished)
                                     {
                                         veh.ChangeState(ObjectStateEnum.Maintenance, false);
                                     }
@@ -438,7 +438,7 @@ namespace SyvoLia.Baseclasses
                             }
                         }
 
-                        loc.ActivityDone(veh, false, veh.ID, veh.LastActivityDone, true);
+                        loc.ActivityDone(veh, false, veh.ID, veh.LastActivityDone);
                         return;
                     }
                 // A single vehicle both carries the cement and sprays, so its own tank limits the
@@ -446,7 +446,7 @@ namespace SyvoLia.Baseclasses
                 case FunctionInfo.SubTypeEnum.Both:
                     if (veh.ShallBreak())
                     {
-                        loc.ActivityDone(veh, true, veh.ID, veh.LastActivityDone, true);
+                        loc.ActivityDone(veh, true, veh.ID, veh.LastActivityDone);
                         break;
                     }
 
@@ -458,7 +458,7 @@ namespace SyvoLia.Baseclasses
                         break;
                     }
 
-                    double wantLength = ((DevelopmentLocation)loc).DrilledLengthNotWorkedAt;
+                    double wantLength = ((DevelopmentLocation)loc).GetDrilledLengthNotWorkedAt(loc.CurrentActivityStatus);
                     double wantAmount = ((DevelopmentLocation)loc).ThisSection.CementAmountPerMeterForCurrentCement * wantLength;
                     if (!veh.UnlimitedCapacity && (veh.CurrentLitres < wantAmount))
                     {
@@ -483,7 +483,7 @@ namespace SyvoLia.Baseclasses
                     stat.Information += wantLength;
                     if (workTime > 0)
                     {
-                        loc.PerformActivity(veh, workTime, veh.ID, false);
+                        loc.PerformActivity(veh, workTime, workTime, veh.ID, false);
                     }
                     else
                     {
@@ -495,13 +495,13 @@ namespace SyvoLia.Baseclasses
                         wantLength -= ((origTime - loc.ActivityCycleStatus.TimeLeft4CurrentActivity) / origTime) * wantLength;
                         stat.Information -= wantLength;
                     }
-                    if (veh.HasStillWork() && (((DevelopmentLocation)loc).DrilledLengthNotWorkedAt > 0))
+                    if (veh.HasStillWork() && (((DevelopmentLocation)loc).GetDrilledLengthNotWorkedAt(loc.CurrentActivityStatus) > 0))
                     {
-                        loc.ActivityDone(veh, true, veh.ID, veh.LastActivityDone, true);
+                        loc.ActivityDone(veh, true, veh.ID, veh.LastActivityDone);
                         break;
                     }
 
-                    loc.ActivityDone(veh, true, veh.ID, veh.LastActivityDone, true);
+                    loc.ActivityDone(veh, true, veh.ID, veh.LastActivityDone);
                     break;
                 default:
                     return;
@@ -569,7 +569,7 @@ namespace SyvoLia.Baseclasses
                             {
                                 if (!UnlimitedCapacity)
                                 {
-                                    double neededLength = ((DevelopmentLocation)loc).DrilledLengthNotWorkedAt;
+                                    double neededLength = ((DevelopmentLocation)loc).GetDrilledLengthNotWorkedAt(loc.CurrentActivityStatus);
                                     int neededLitres = (int)Math.Round(neededLength * ((DevelopmentLocation)loc).ThisSection.CementAmountPerMeterForCurrentCement, 0);
                                     if (this.MustCleanCement ||
                                         ((this.CurrentLitres < neededLitres) && (this.CurrentLitres != this.tankVolumeInLitres)) ||

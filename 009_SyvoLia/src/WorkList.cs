@@ -451,7 +451,7 @@ namespace SyvoLia.Baseclasses {
                       // is not refused by the lock itself. It is re-added when the vehicle still
                       // cannot work there.
                       veh.LockList.RemoveLock(rWorkLocation, LockInfo.LockTypeEnum.Work);
-                      if (veh.CanVehicleWorkAtLocation(rWorkLocation, ActivityTypeEnum.Unknown, rWorkLocation.Production, false) == CanWorkAtLocEnum.True) {
+                      if (veh.CanVehicleWorkAtLocation(rWorkLocation, ActivityTypeEnum.Unknown, rWorkLocation.Production, false) == WorkPossibilityEnum.Ok) {
                         if (CheckResourceNeeds(veh, rWorkLocation.Loc)) {
                           resourcesAreAvailable = false;
                           if (veh.CheckWork(rWorkLocation, ActivityTypeEnum.Unknown, true, true, out resultCode) >= 0) {
@@ -606,7 +606,7 @@ namespace SyvoLia.Baseclasses {
                                       if (Simulator.SimulationDebugLevel != Simulator.SimulationDebugLevelEnum.None && (Simulator.SimulationDebugLevel & Simulator.SimulationDebugLevelEnum.WorkSearchActivities) != 0 && veh.TheVehicle.MasterVehicle == ObjectTypeEnum.Master && Simulator.DebugFilters.ShallDebugLocation(rWorkLocation.Loc) && veh.CanWorkInArea(rWorkLocation.Loc.Area)) {
                                         Simulator._logger.InfoFormat("Time:{0}; Loc {1} searched for work at by vehicle {3} (Work areas:{4}). Current activity:{2}", Simulator.Instance.CurrentSimulationTime, rWorkLocation.Loc.Name, rWorkLocation.Activity.TheActivity.Type, veh.TheVehicle.Name, veh.TheVehicle.AllowedMineAreas == null ? "All" : string.Join(",", new List<int>(veh.TheVehicle.AllowedMineAreas).ConvertAll<string>(a => a.ToString()).ToArray()));
                                       }
-                                      if (veh.CanVehicleWorkAtLocation(rWorkLocation, currentActivityTypeToTest, rWorkLocation.Production, false) == CanWorkAtLocEnum.True) {
+                                      if (veh.CanVehicleWorkAtLocation(rWorkLocation, currentActivityTypeToTest, rWorkLocation.Production, false) == WorkPossibilityEnum.Ok) {
                                         if (Simulator.SimulationDebugLevel != Simulator.SimulationDebugLevelEnum.None && (Simulator.SimulationDebugLevel & Simulator.SimulationDebugLevelEnum.WorkSearchActivities) != 0 && veh.TheVehicle.MasterVehicle == ObjectTypeEnum.Master && Simulator.DebugFilters.ShallDebugLocation(rWorkLocation.Loc)) {
                                           Simulator._logger.InfoFormat("Time:{0}; Loc {1} can be worked at by {2}. Shall do a check work...", Simulator.Instance.CurrentSimulationTime, rWorkLocation.Loc.Name, veh.TheVehicle.Name);
                                         }
@@ -1302,7 +1302,7 @@ namespace SyvoLia.Baseclasses {
         if (PrioritizedLocations.ContainsLocation(locInfo.Loc) && WorkLocations.ContainsLocation(locInfo.Loc)) {
           if (veh.LockList.HasLockForWork(locInfo, null, LockInfoList.WorkLockTypesEnum.WorkOnly)) {
             veh.LockList.RemoveLock(locInfo, LockInfo.LockTypeEnum.Work);
-            if (veh.CanVehicleWorkAtLocation(veh.FirstReservedLocation, ActivityTypeEnum.Unknown, veh.FirstReservedLocation.Production, false) == CanWorkAtLocEnum.True) {
+            if (veh.CanVehicleWorkAtLocation(veh.FirstReservedLocation, ActivityTypeEnum.Unknown, veh.FirstReservedLocation.Production, false) == WorkPossibilityEnum.Ok) {
               if (veh.CheckWork(veh.FirstReservedLocation, ActivityTypeEnum.Unknown, true, true, out resultCode) >= 0) {
                 // Accept activity from first in list
                 if (veh.ResourcePoolRequirements == null || veh.ResourcePoolRequirements.ReserveResources(locInfo.Loc.CurrentActivityStatus.TheActivity, veh, true)) {

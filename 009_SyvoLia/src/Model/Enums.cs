@@ -328,4 +328,19 @@ namespace SyvoLia.Baseclasses
         SameAsLocation = CurrentOnly, SearchSameMineAreAsSource = CurrentOnly,
         SpecificAreas = CurrentAndSelected, SearchSpecificMineAreas = CurrentAndSelected
     }
+
+    /// <summary>
+    /// Steps of a special pass's yearly break cycle that its wait timer carries: the value is the step the timer starts next.
+    /// </summary>
+    public enum StatusFlags { MovingAvail = 1 }
+
+    public enum StatusFlagsMine { LongMaintenance = 2, NfuInspection = 3, HaulInspection = 4, Maintenance = 5, ShortMaintenance = 6 }
+
+    /// <summary>
+    /// Values of MineLocation.OperationalStatus, which counts outstanding breakdowns: a location runs while none is outstanding.
+    /// </summary>
+    public static class LocationOperationalStatus
+    {
+        public const byte Operational = 0, Running = 0;
+    }
 }
