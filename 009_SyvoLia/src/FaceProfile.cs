@@ -564,6 +564,8 @@ namespace SyvoLia.Baseclasses
   public class RockSubType
   {
     public int ID = -1;
+    public string Name = "Rock type";
+    public Guid GUID = Guid.NewGuid();
     public RockSubType(int id)
     {
       if (id < 0)

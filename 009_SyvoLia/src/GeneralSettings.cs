@@ -46,6 +46,11 @@ namespace SyvoLia.Baseclasses
         public bool EnableActivitySwitchTimes;
         public DistributionInfoList ActivitySwitchTimeForVehicles;
         public Guid ShiftForNonVehicleActivties = Guid.Empty;
+        /// <summary>
+        /// Simple (one schedule, one availability) input instead of the advanced forms; index of the work time distribution type.
+        /// </summary>
+        public bool UseEasyShiftScheduling = true, UseEasyAvailability = true;
+        public int WorkTimeDistributionType;
         public bool CollectTransportAnalyzeInformation;
         public bool CollectVehicleSequenceStatistics;
         public bool CollectSpentTimeStatisticsPerSection;

@@ -452,13 +452,90 @@ namespace SyvoLia.Baseclasses
         public static ActivityPrecheckInfoListCollection DefinedActivityPrecheckInfos = new ActivityPrecheckInfoListCollection();
         public static FaceProfileList DefinedFaceProfiles = new FaceProfileList();
         public static RockProfileList DefinedRockProperties = new RockProfileList();
-        public static ShiftList DefinedShiftSchedules = new ShiftList();
         public static ShiftExceptionsList DefinedShiftExceptions = new ShiftExceptionsList();
-        public static MaterialList DefinedMaterials = new MaterialList();
         public static VehicleList DefinedVehicles = new VehicleList();
         public static DrillPatternList DefinedDrillPatterns = new DrillPatternList();
-        public static LightVehicleDisturbanceConfigurationList DefinedLightVehicleDisturbances = new LightVehicleDisturbanceConfigurationList();
-        public static ActivityCycleList DefinedActivityCycles = new ActivityCycleList();
+        public static MineralList DefinedMinerals = new MineralList();
+        public static RockSubTypeList DefinedRockSubTypes = new RockSubTypeList();
+
+        public delegate void UnitSystemDelegate();
+        public delegate void CurrencyDelegate();
+        public delegate void ShiftScheduleMode(bool useEasyShiftScheduling);
+        public delegate void AvailabilityMode(bool useEasyAvailability);
+        public delegate void WorkTimeTypeDelegate(int newIndex);
+        public delegate void VehicleDelegate(MineVehicle veh);
+        public delegate void VehicleChangedNameDelegate(MineVehicle veh, string newName);
+        public delegate void ModelDataContentChangedDelegate(ModelDataHolder modelData);
+        public delegate void ResourcePoolListChangedDelegate(ResourcePoolDataList list);
+        public delegate void ShiftScheduleListChangedDelegate(ShiftList list);
+        public delegate void FaceProfileListChangedDelegate(FaceProfileList list);
+        public delegate void RockProfileListChangedDelegate(RockProfileList list);
+        public delegate void OperatorCostListChangedDelegate(OperatorCostList list);
+        public delegate void DefinedActivityCyclesChangedDelegate(ActivityCycleList list);
+        public delegate void DefinedAttributesChangedDelegate(AttributeList list);
+        public delegate void MaterialListChangedDelegate(MaterialList list);
+        public delegate void LightVehicleDisturbanceChangedDelegate(List<LightVehicleDisturbanceConfiguration> list);
+
+        /// <summary>
+        /// Raised when a global library is replaced, with the new list.
+        /// </summary>
+        public static event ShiftScheduleListChangedDelegate ShiftScheduleListChangedEvent;
+        public static event FaceProfileListChangedDelegate FaceProfileListChangedEvent;
+        public static event RockProfileListChangedDelegate RockProfileListChangedEvent;
+        public static event OperatorCostListChangedDelegate OperatorCostListChangedEvent;
+        public static event DefinedActivityCyclesChangedDelegate ActivityCycleListChangedEvent;
+        public static event DefinedAttributesChangedDelegate DefinedAttributesChangedEvent;
+        public static event MaterialListChangedDelegate MaterialListChangedEvent;
+        public static event LightVehicleDisturbanceChangedDelegate LightVehicleDisturbanceChangedEvent;
+
+        static ShiftList definedShiftSchedules = new ShiftList();
+        static MaterialList definedMaterials = new MaterialList();
+        static LightVehicleDisturbanceConfigurationList definedLightVehicleDisturbances = new LightVehicleDisturbanceConfigurationList();
+        static ActivityCycleList definedActivityCycles = new ActivityCycleList();
+        static OperatorCostList definedOperatorCosts = new OperatorCostList();
+        static AttributeList definedAttributes;
+
+        public static ShiftList DefinedShiftSchedules
+        {
+            get { return definedShiftSchedules; }
+            set { definedShiftSchedules = value; ShiftScheduleListChangedEvent?.Invoke(value); }
+        }
+        public static MaterialList DefinedMaterials
+        {
+            get { return definedMaterials; }
+            set { definedMaterials = value; MaterialListChangedEvent?.Invoke(value); }
+        }
+        public static LightVehicleDisturbanceConfigurationList DefinedLightVehicleDisturbances
+        {
+            get { return definedLightVehicleDisturbances; }
+            set { definedLightVehicleDisturbances = value; LightVehicleDisturbanceChangedEvent?.Invoke(value); }
+        }
+        public static ActivityCycleList DefinedActivityCycles
+        {
+            get { return definedActivityCycles; }
+            set { definedActivityCycles = value; ActivityCycleListChangedEvent?.Invoke(value); }
+        }
+        public static OperatorCostList DefinedOperatorCosts
+        {
+            get { return definedOperatorCosts; }
+            set { definedOperatorCosts = value; OperatorCostListChangedEvent?.Invoke(value); }
+        }
+        /// <summary>
+        /// The user-defined layout attributes; null until some are defined or loaded.
+        /// </summary>
+        public static AttributeList DefinedAttributes
+        {
+            get { return definedAttributes; }
+            set { definedAttributes = value; DefinedAttributesChangedEvent?.Invoke(value); }
+        }
+
+        /// <summary>
+        /// Tells the listeners that the rock properties changed.
+        /// </summary>
+        public static void TriggerRockPropertiesListChangedEvent()
+        {
+            RockProfileListChangedEvent?.Invoke(DefinedRockProperties);
+        }
         /// <summary>
         /// The activities the user defined, held as one cycle.
         /// </summary>
@@ -477,6 +554,38 @@ namespace SyvoLia.Baseclasses
         public string SimulationComments = "";
         [NonSerialized]
         public SyvoLia.WorkManagement.IWorkManager WorkManagerPlugin;
+
+        [field: NonSerialized]
+        public event UnitSystemDelegate AfterUnitSystemChangedEvent;
+        [field: NonSerialized]
+        public event CurrencyDelegate CurrencyChangedEvent;
+        [field: NonSerialized]
+        public event ShiftScheduleMode ShiftScheduleModeEvent;
+        [field: NonSerialized]
+        public event AvailabilityMode AvailabilityModeEvent;
+        [field: NonSerialized]
+        public event WorkTimeTypeDelegate WorkTimeTypeChangedEvent;
+        [field: NonSerialized]
+        public event ModelDataContentChangedDelegate VehiclesChangedEvent;
+        [field: NonSerialized]
+        public event ModelDataContentChangedDelegate GlobalSettingsChangedEvent;
+        [field: NonSerialized]
+        public event ResourcePoolListChangedDelegate ResourcePoolListChangedEvent;
+        [field: NonSerialized]
+        public event VehicleDelegate VehicleAddedEvent;
+        [field: NonSerialized]
+        public event VehicleDelegate VehicleRemovedEvent;
+        [field: NonSerialized]
+        public event VehicleChangedNameDelegate VehicleChangedNameEvent;
+
+        public void TriggerAfterUnitChangedEvent() { AfterUnitSystemChangedEvent?.Invoke(); }
+        public void TriggerCurrencyChangedEvent() { CurrencyChangedEvent?.Invoke(); }
+        public void TriggerShiftScheduleModeEvent() { ShiftScheduleModeEvent?.Invoke(Settings.UseEasyShiftScheduling); }
+        public void TriggerAvailabilityModeEvent() { AvailabilityModeEvent?.Invoke(Settings.UseEasyAvailability); }
+        public void TriggerWorkTimeDistributionModeEvent() { WorkTimeTypeChangedEvent?.Invoke(Settings.WorkTimeDistributionType); }
+        public void TriggerVehicleAddedEvent(MineVehicle veh) { VehicleAddedEvent?.Invoke(veh); VehiclesChangedEvent?.Invoke(this); }
+        public void TriggerVehicleRemovedEvent(MineVehicle veh) { VehicleRemovedEvent?.Invoke(veh); VehiclesChangedEvent?.Invoke(this); }
+        public void TriggerVehicleChangedNameEvent(MineVehicle veh, string newName) { VehicleChangedNameEvent?.Invoke(veh, newName); }
 
         /// <summary>
         /// Identity of this model.
@@ -499,22 +608,6 @@ namespace SyvoLia.Baseclasses
                 error = e.Message;
                 return null;
             }
-        }
-    }
-
-    /// <summary>
-    /// One backfill method of a recipient and its share of the amount to receive.
-    /// </summary>
-    [Serializable]
-    public class BackfillMethodInfo
-    {
-        public BackfillMethodEnum Method;
-        public double Percentage = 100;
-        public bool AutoFill;
-
-        public BackfillMethodInfo(BackfillMethodEnum method)
-        {
-            Method = method;
         }
     }
 

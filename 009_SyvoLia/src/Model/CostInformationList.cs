@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 
 
-namespace SimDataStorage
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Summary description for CostInformationList.

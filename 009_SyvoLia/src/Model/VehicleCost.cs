@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 using System.Windows.Forms;
 using SimBasics;
 
-namespace SimDataStorage
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Hourly cost record for a vehicle: diesel costs, electrical costs, maintenance, and an

@@ -5,7 +5,7 @@ using System.IO;
 
 using SimCore;
 
-namespace SimDataStorage
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// Contains an operator cost instance. The cost is given per 24 hours in 9 lines, grouped three by three,

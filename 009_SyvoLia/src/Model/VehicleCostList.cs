@@ -3,7 +3,7 @@ using System.Collections;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
 
-namespace SimDataStorage
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Collection that holds only VehicleCost items; it is serialized as a count plus one entry per

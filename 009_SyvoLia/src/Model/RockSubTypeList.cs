@@ -3,24 +3,24 @@ using System.Collections.Generic;
 using SyvoLia;
 using System.Windows.Forms;
 
-namespace SimDataStorage
+namespace SyvoLia.Baseclasses
 {
     [Serializable]
-    public class RockSubTypeList : List<GraphicRockSubType>
+    public class RockSubTypeList : List<RockSubType>
     {
         /// <summary>
         /// Returns the first subtype with the given GUID, or null. The GUID being searched is kept
         /// in a field, so overlapping calls on one list interfere with each other.
         /// </summary>
-        public GraphicRockSubType Find(System.Guid guid)
+        public RockSubType Find(System.Guid guid)
         {
             
                 this.SearchGuid = guid;
-                return this.Find(new Predicate<GraphicRockSubType>(this.Compare));
+                return this.Find(new Predicate<RockSubType>(this.Compare));
             
         }
 
-        private bool Compare(GraphicRockSubType rock)
+        private bool Compare(RockSubType rock)
         {
             if ((rock.GUID.Equals(this.SearchGuid)))
             {

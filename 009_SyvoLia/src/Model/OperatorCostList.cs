@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 
-namespace SimDataStorage {
+namespace SyvoLia.Baseclasses {
 	/// <summary>
 	/// Class containing a list of operator costs.
 	/// </summary>

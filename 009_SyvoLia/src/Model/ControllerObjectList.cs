@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using SyvoLia.Baseclasses;
 
-namespace SimDataStorage
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// This class holds a list of IControlObject instances.

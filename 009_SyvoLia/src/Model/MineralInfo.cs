@@ -5,7 +5,7 @@ using Framework.Serialization;
 using SyvoLia;
 using System.IO;
 
-namespace SimDataStorage
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Represents a mineral with its value.
@@ -107,14 +107,14 @@ namespace SimDataStorage
     /// Place all mineral contained in a rock mass in this list.
     /// </summary>
     [Serializable]
-    public class GraphicMineralAmountList : List<MineralAmount>
+    public class MineralAmountList : List<MineralAmount>
     {
         /// <summary>
         /// Will check if the two list are equal. 
         /// </summary>
         /// <param name="list2"></param>
         /// <returns>Always false, the comparison is not supported.</returns>
-        public bool IsEqual(GraphicMineralAmountList list2)
+        public bool IsEqual(MineralAmountList list2)
         {
             // This ignores list2 and returns false even for the same list, so callers cannot rely
             // on it to detect equality.
@@ -197,7 +197,7 @@ namespace SimDataStorage
     /// List of minerals in mineral Storage.
     /// </summary>
     [Serializable]
-    public class GraphicMineralList : List<MineralInfo>
+    public class MineralList : List<MineralInfo>
     {
         /// <summary>
         /// Find a mineral in given mineral id and return the found mineral.
@@ -284,12 +284,18 @@ namespace SimDataStorage
     /// <summary>
     /// Short info about backfill method.
     /// </summary>
-    public struct BackfillMethodInfo
+    [Serializable]
+    public class BackfillMethodInfo
     {
         /// <summary>
         /// Method identifier.
         /// </summary>
         public BackfillMethodEnum Method;
+        /// <summary>
+        /// Share in percent of the amount a recipient receives with this method, and whether the plant fills it automatically.
+        /// </summary>
+        public double Percentage = 100;
+        public bool AutoFill;
         /// <summary>
         /// Method name (in set language).
         /// </summary>
@@ -300,6 +306,11 @@ namespace SimDataStorage
         /// </summary>
         /// <param name="method">Method identifier.</param>
         /// <param name="name">Method name (in set language).</param>
+        public BackfillMethodInfo(BackfillMethodEnum method)
+            : this(method, method.ToString())
+        {
+        }
+
         public BackfillMethodInfo(BackfillMethodEnum method, string name)
         {
             Method = method;
