@@ -270,7 +270,7 @@ namespace SyvoLia.Baseclasses
         
         if (value != null)
         {
-          Simulator.Instance.TruckManager.VehicleModeChanged(this, VehicleModeEnum.Busy);
+          Simulator.Instance.TruckManager.VehicleModeChanged(this, VehicleModeEnum.Busy, 0);
         }
         // Time of the last work-location change, recorded even when the value is null.
         this.tttWorkLoca = Simulator.Instance.CurrentSimulationTime;

@@ -630,7 +630,7 @@ namespace SyvoLia.Baseclasses
             List<TruckInfo> trucksFound = null;
             int count = 0;
             bool onlyOne = required == 0;
-            long totalNeed = locInfo.Loc.TotalAmount;
+            long totalNeed = (long)locInfo.Loc.TotalAmount;
 
             // Check for specified trucks.
             if (onlyOne == false && locInfo.Loc.LockList.LockedForSpecificSlaveVehicleExist)
