@@ -1,39 +1,12 @@
 using System;
 
-namespace SimDataStorage
+namespace SyvoLia.Baseclasses
 {
-    /// <summary>
-    /// None is -1, so it stays distinct from Prepare, which is 0.
-    /// </summary>
-    public enum MobilizeEnum
-    {
-        None = -1,
-        Prepare = 0,
-        DrillsiteMobilization = 1,
-        Demobilization = 2
-    }
-
     public enum TypeEnum
     {
         All = 0,
         Section = 1,
         Object = 2
-    }
-
-    /// <summary>
-    /// Only one trigger point exists: when the object is done.
-    /// </summary>
-    public enum TriggerOnEnum
-    {
-        ObjectDone
-    }
-
-    public enum TriggerTypeEnum
-    {
-        None,
-        EnableObject,
-        DisableObject,
-        DisableTransport
     }
 
     /// <summary>
@@ -85,15 +58,6 @@ namespace SimDataStorage
         ProcessLocation,
         MeetingLocation,
         Conveyor
-    }
-
-    /// <summary>
-    /// Numbering starts at 1, so 0 is not a valid production type.
-    /// </summary>
-    public enum ProductionTypeEnum
-    {
-        VCR = 1,
-        Backfill = 2
     }
 
 }
