@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 
-namespace SimDataStorage
+namespace SyvoLia.Baseclasses
 {
 	/// <summary>
 	/// A class with a function for cloning objects. 
@@ -42,6 +42,27 @@ namespace SimDataStorage
 			}
 			
 			return cloneobj;
+		}
+
+		/// <summary>
+		/// Serializes an object into bytes with the binary formatter.
+		/// </summary>
+		public static byte[] Serialize(object obj)
+		{
+			using (MemoryStream stream = new MemoryStream())
+			{
+				new BinaryFormatter().Serialize(stream, obj);
+				return stream.ToArray();
+			}
+		}
+
+		/// <summary>
+		/// Creates the object held in bytes written by Serialize.
+		/// </summary>
+		public static object Deserialize(byte[] data)
+		{
+			using (MemoryStream stream = new MemoryStream(data))
+				return new BinaryFormatter().Deserialize(stream);
 		}
 	}
 }

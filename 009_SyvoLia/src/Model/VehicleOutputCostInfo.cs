@@ -1,6 +1,6 @@
 using System;
 
-namespace SimDataStorage
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Cost result for a single vehicle. A null hour-cost array counts as zero.

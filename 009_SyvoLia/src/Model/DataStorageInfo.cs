@@ -3,7 +3,7 @@ using System.Collections;
 using System.IO;
 using SyvoLia.Baseclasses;
 
-namespace SimDataStorage
+namespace SyvoLia.Baseclasses
 {
     [Serializable]
     public class ResourcePoolInformationList : ArrayList
@@ -158,54 +158,5 @@ namespace SimDataStorage
             this.WasteData = new int[3];
         }
 
-    }
-
-    public class Cloning
-    {
-        /// <summary>
-        /// The stream and formatter are static fields, so calls running at the same time on
-        /// different threads would share them.
-        /// </summary>
-        private static Stream ms;
-        private static System.Runtime.Serialization.Formatters.Binary.BinaryFormatter format;
-        public static object BinaryClone(object obj)
-        {
-            using (new MemoryStream())
-            {
-                object list = null;
-                try
-                {
-                    // Create a memory stream
-                    ms = new MemoryStream();
-                    format = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                    // Serialize the object
-                    format.Serialize(ms, obj);
-
-                    // Rewind the stream
-                    ms.Position = 0;
-
-                    // Deserialize the object to a new object
-                    list = format.Deserialize(ms);
-
-                    // Close the stream
-                    ms.Close();
-
-                    // Clear references
-                    ms = null;
-                    format = null;
-                }
-                catch (Exception)
-                {
-                    if (ms != null && ms.CanRead)
-                    {
-                        ms.Close();
-                        ms = null;
-                    }
-                }
-                // Returns null when serialization fails, for example with a type not marked
-                // Serializable; the exception is swallowed.
-                return list;
-            }
-        }
     }
 }
