@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Collections;
 using System.IO;
 using SyvoLia.Baseclasses;
+using PelviNor;
 using System.Diagnostics;
 using System.Runtime.Serialization.Formatters.Binary;
 using log4net;
@@ -169,7 +170,7 @@ namespace SimDataStorage
                 DataRow dr = null;
                 DbDataAdapter da = DatabaseFactory.CreateDataAdapter(string.Format("SELECT * FROM AreaAvailability WHERE SaveID = {0}", saveID), locConn);
                 DatabaseFactory.CreateCommandBuilder(da);
-                DatabaseFactory.AttachEvent(da, new DatabaseFactory.RowUpdatedDelegate(this.RowUpdated), locConn);
+                DatabaseFactory.AttachEvent(da, new DatabaseFactory.RowUpdatedDelegate(RowUpdated), locConn);
                 // The fill happens before the delete. The loaded rows stay Unchanged in the
                 // dataset, so Update only inserts the new row and does not touch the deleted ones.
                 da.Fill(ds);
@@ -266,7 +267,7 @@ namespace SimDataStorage
                 DataSet ds = new DataSet();
                 DbDataAdapter da = DatabaseFactory.CreateDataAdapter(string.Format("SELECT COUNT(*) AS Exist FROM Layout WHERE SaveID = {0}", saveID), locConn);
                 DatabaseFactory.CreateCommandBuilder(da);
-                DatabaseFactory.AttachEvent(da, new DatabaseFactory.RowUpdatedDelegate(this.RowUpdated), locConn);
+                DatabaseFactory.AttachEvent(da, new DatabaseFactory.RowUpdatedDelegate(RowUpdated), locConn);
                 da.Fill(ds);
                 backup = Convert.ToInt32(ds.Tables[0].Rows[0]["Exist"]);
                 if (backup > 0)
@@ -963,7 +964,7 @@ namespace SimDataStorage
                     DbDataAdapter da = DatabaseFactory.CreateDataAdapter(string.Format(
                         "SELECT * FROM OutputSimInfo WHERE SaveID={0}", saveID), locConn);
                     DatabaseFactory.CreateCommandBuilder(da);
-                    DatabaseFactory.AttachEvent(da, this.RowUpdated, locConn);
+                    DatabaseFactory.AttachEvent(da, RowUpdated, locConn);
                     da.Fill(ds);
                     if (ds.Tables[0].Rows.Count == 0)
                     {

@@ -653,10 +653,10 @@ namespace SimDataStorage
         /// </summary>
         public int BlastTimeDurationInSeconds
         {
-            get { return SyvoLia.Simulator.Instance.SimulationSettings.Features.BlastTaskDuration; }
+            get { return SyvoLia.Baseclasses.Simulator.Instance.SimulationSettings.Features.BlastTaskDuration; }
             set
             {
-                if (value >= 0) SyvoLia.Simulator.Instance.SimulationSettings.Features.BlastTaskDuration = value;
+                if (value >= 0) SyvoLia.Baseclasses.Simulator.Instance.SimulationSettings.Features.BlastTaskDuration = value;
             }
         }
 

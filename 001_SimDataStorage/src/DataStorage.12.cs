@@ -9,6 +9,7 @@ using System.Resources;
 using System.ServiceModel;
 using SyvoLia;
 using SyvoLia.Baseclasses;
+using PelviNor;
 using SimBasics;
 using GeneralSettings = SyvoLia.Baseclasses.GeneralSettings;
 using Type = System.Type;

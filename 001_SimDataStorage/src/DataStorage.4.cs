@@ -380,7 +380,7 @@ namespace SimDataStorage
         /// <param name="message"></param>
         /// <param name="rawData"></param>
         /// <param name="ex"></param>
-        public static void WriteApplicationLog(string message, EventLogEntryType type, int eventID, short category, byte[] rawData, Exception ex)
+        public static void WriteApplicationLog(string message, EventLogEntryType type, int eventID, short category, byte[] rawData = null, Exception ex = null)
         {
             try
             {
@@ -1010,7 +1010,7 @@ namespace SimDataStorage
         {
             OutputData tempOutput = this.LoadOutputSimulationParameters(saveID);
 
-            reportLength = tempOutput.ReportLength;
+            reportLength = (ReportLengthDSEnum)tempOutput.ReportLength;
             reportPeriods = tempOutput.ReportPeriods;
         }
         #endregion

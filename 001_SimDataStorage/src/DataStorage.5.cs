@@ -581,7 +581,7 @@ namespace SimDataStorage
                     if (fullInitialization)
                     {
                         Initialized = true;
-                        SyvoLia.Simulator.Initialize();
+                        SyvoLia.Baseclasses.Simulator.Initialize();
                         LoadGlobal();
                     }
                     error2 = null;

@@ -8,6 +8,7 @@ using System.Text;
 using System.Windows.Forms;
 using log4net;
 using SyvoLia.Baseclasses;
+using PelviNor;
 using SimBasics;
 using Environment = System.Environment;
 

@@ -8,6 +8,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using log4net;
 using Microsoft.Win32;
 using SyvoLia.Baseclasses;
+using PelviNor;
 
 namespace SimDataStorage
 {

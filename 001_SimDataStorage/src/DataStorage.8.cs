@@ -443,7 +443,7 @@ namespace SimDataStorage
                 DatabaseFactory.CreateCommandBuilder(adapter);
                 DatabaseFactory.CreateCommandBuilder(modelAdapter);
 
-                DatabaseFactory.AttachEvent(adapter, new DatabaseFactory.RowUpdatedDelegate(this.RowUpdated), conn);
+                DatabaseFactory.AttachEvent(adapter, new DatabaseFactory.RowUpdatedDelegate(RowUpdated), conn);
                 adapter.SelectCommand.Transaction = tran;
 
                 adapter.Fill(vehicleList);
@@ -481,7 +481,7 @@ namespace SimDataStorage
                         Console.WriteLine(e.Message);
                     }
 
-                    serializedString = this.ConvertToBinaryString(ms.GetBuffer(), 0L, ms.Length);
+                    serializedString = ConvertToBinaryString(ms.GetBuffer(), 0L, ms.Length);
                     ms.Close();
 
                     dtRow["SaveID"] = saveID;
@@ -526,7 +526,7 @@ namespace SimDataStorage
                                 Console.WriteLine(e.Message);
                             }
 
-                            serializedString = this.ConvertToBinaryString(ms2.GetBuffer(), 0L, ms2.Length);
+                            serializedString = ConvertToBinaryString(ms2.GetBuffer(), 0L, ms2.Length);
                             ms2.Close();
 
                             modelRow["SaveID"] = saveID;
@@ -727,7 +727,7 @@ namespace SimDataStorage
                             count++;
                             key = Convert.ToString(d["VehicleData"]);
                             buf = new byte[key.Length];
-                            this.ConvertToMemoryStream(key, 0,key.Length, buf);
+                            ConvertToMemoryStream(key, 0,key.Length, buf);
                             ms = new MemoryStream(buf);
                             buf = null;
                             if ((this.DatabaseUpdateInformation != null) && (this.DatabaseUpdateInformation.VehiclesSavedInVersion > 0))
@@ -817,7 +817,7 @@ namespace SimDataStorage
             }
             catch (Exception e)
             {
-                this.WriteApplicationLog("Error when loading machines from database: " + e.Message, EventLogEntryType.Error, 9010, 0, null, e);
+                WriteApplicationLog("Error when loading machines from database: " + e.Message, EventLogEntryType.Error, 9010, 0, null, e);
                 this.CloseDatabaseConnection(dbConn);
                 newVehList = null;
                 error = error + e.Message + "\n";
@@ -855,7 +855,7 @@ namespace SimDataStorage
                     dr = dataSet.Tables[0].Rows[0];
                     string key = Convert.ToString(dr["ModelData"]);
                     byte[] buf = new byte[key.Length];
-                    this.ConvertToMemoryStream(key, 0, key.Length, buf);
+                    ConvertToMemoryStream(key, 0, key.Length, buf);
                     MemoryStream ms = new MemoryStream(buf);
                     buf = null;
                     object o = null;
@@ -871,7 +871,7 @@ namespace SimDataStorage
             }
             catch (Exception e)
             {
-                this.WriteApplicationLog("Error when loading 3D model from database: " + e.Message, EventLogEntryType.Error, 9010, 0, null, e);
+                WriteApplicationLog("Error when loading 3D model from database: " + e.Message, EventLogEntryType.Error, 9010, 0, null, e);
                 this.CloseDatabaseConnection(dbConn);
                 newVehModel = null;
                 error = error + e.Message + "\n";

@@ -41,6 +41,11 @@ namespace SimDataStorage
             public static EventLog ApplicationLog;
             private static bool enableApplicationLog;
             private const bool TESTNEWDBSTRUCTURE = true;
+            // True gives every opened simulation an empty layout (a trial of the new graphic layout); off.
+            private const bool TempNewGL = false;
+            private static readonly object LockObjectForSerialization = new object();
+            // Called with the controller objects of an opened simulation when set; nothing in the repo sets it.
+            private static Action<ControllerObjectList> bf;
 
             // Key of the database user and password this program keeps in the registry and SysDBInfo.
             private static readonly byte[] rKey = { 0x4d, 0x69, 0x6e, 0x65, 0x53, 0x69, 0x6d, 0x44, 0x42, 0x53, 0x65, 0x74, 0x74, 0x69, 0x6e, 0x67 };

@@ -49,7 +49,7 @@ namespace SimDataStorage
         public void SetBoulderData(LocationEnum locType, RockTypeEnum rockType, int[] data)
         {
             // Data is locked while the simulator is running.
-            if (SyvoLia.Simulator.Instance.IsInRunMode)
+            if (SyvoLia.Baseclasses.Simulator.Instance.IsInRunMode)
                 throw new Exception("New boulder data cannot be set! Simulation has started!");
 
             // Each array holds frequency then two handling times; for example {5, 30, 60} means

@@ -114,5 +114,31 @@ namespace SimBasics
             // User has no check, so null or empty are accepted here, unlike Savename and Mine.
             set { m_User = value; }
         }
+
+        /// <summary>
+        /// The user name as the database names it; the same value as User.
+        /// </summary>
+        public string UserName
+        {
+            get { return m_User; }
+            set { m_User = value; }
+        }
+
+        /// <summary>
+        /// True when the output data was saved with the input; the same flag as Output.
+        /// </summary>
+        public bool SavedOutput
+        {
+            get { return Output; }
+            set { Output = value; }
+        }
+
+        /// <summary>
+        /// The simulation this save holds, named by its SaveID.
+        /// </summary>
+        public int Simulation
+        {
+            get { return saveID; }
+        }
     }
 }
