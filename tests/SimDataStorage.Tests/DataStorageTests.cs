@@ -1,0 +1,214 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using SimBasics;
+using SimDataStorage;
+using SyvoLia.Baseclasses;
+using Xunit;
+
+namespace SimDataStorage.Tests
+{
+    /// <summary>
+    /// The jobs of the database layer as the main window calls them, on a scratch MariaDB database.
+    /// </summary>
+    public class DataStorageTests : IClassFixture<ScratchDatabase>
+    {
+        readonly ScratchDatabase Db;
+        readonly DataStorage Storage;
+
+        public DataStorageTests(ScratchDatabase db)
+        {
+            Db = db;
+            Storage = DataStorage.Instance;
+            string error;
+            Assert.True(Storage.SetDatabase(db.Settings, true, out error), error);
+        }
+
+        static ModelDataHolder NewModel(out Guid sectionID)
+        {
+            ModelDataHolder model = SimulationModelManager.CreateNewModel(Guid.Empty);
+            model.Vehicles.Add(DataStorage.CreateVehicle(MineVehicle.VehicleTypeEnum.Truck, "Truck 1", Guid.NewGuid()));
+            model.Vehicles.Add(DataStorage.CreateVehicle(MineVehicle.VehicleTypeEnum.Loader, "Loader 1", Guid.NewGuid()));
+            SectionData section = new SectionData(model.Settings);
+            section.Name = "Drift 1";
+            sectionID = section.GUID;
+            model.Layout.Sections.Add(section);
+            Shift shift = new Shift(ShiftTypeEnum.Normal, Guid.NewGuid());
+            shift.Name = "Day";
+            ModelDataHolder.DefinedShiftSchedules.Add(shift);
+            return model;
+        }
+
+        History Save(ModelDataHolder model, string name)
+        {
+            History hist = new History(0, name, "Mine", "tester", DateTime.Today);
+            object outArg;
+            string error;
+            Assert.True(Storage.SaveData(new StepCounter(), new object[] { model, hist, false, false }, out outArg, out error), error);
+            return Storage.GetHistory(false).Single(h => h.Savename == name);
+        }
+
+        [Fact]
+        public void NewDatabaseIsCreatedAtTheCurrentVersion()
+        {
+            Assert.Equal(75, Convert.ToInt32(Db.Scalar("SELECT Version FROM SysDBInfo")));
+            Assert.Equal(Db.Name, DataStorage.CurrentDataBase.DataBase);
+        }
+
+        [Fact]
+        public void SimulationIsSavedListedOpenedRenamedAndRemoved()
+        {
+            Guid sectionID;
+            History hist = Save(NewModel(out sectionID), "Two vehicles");
+
+            object outArg;
+            string error;
+            StepCounter progress = new StepCounter();
+            Assert.True(Storage.OpenData(progress, new object[] { hist }, out outArg, out error), error);
+            ModelDataHolder opened = (ModelDataHolder)outArg;
+            Assert.Equal(new[] { "Loader 1", "Truck 1" }, opened.Vehicles.Cast<MineVehicle>().Select(v => v.Name).OrderBy(n => n));
+            Assert.Equal("Drift 1", opened.Layout.Sections.Single(s => s.GUID == sectionID).Name);
+            Assert.Contains(ModelDataHolder.DefinedShiftSchedules, s => s.Name == "Day");
+            Assert.Equal(progress.Total, progress.Steps);
+
+            hist.Savename = "Renamed";
+            Storage.UpdateHistory(hist);
+            Assert.Contains(Storage.GetHistory(false), h => h.SaveID == hist.SaveID && h.Savename == "Renamed");
+
+            Storage.RemoveData(hist);
+            Assert.DoesNotContain(Storage.GetHistory(false), h => h.SaveID == hist.SaveID);
+            foreach (string table in TablesWithSaveID())
+                Assert.Equal(0L, Convert.ToInt64(Db.Scalar(string.Format("SELECT COUNT(*) FROM {0} WHERE SaveID = {1}", table, hist.SaveID))));
+        }
+
+        [Fact]
+        public void GlobalLibraryIsSavedAndLoaded()
+        {
+            Guid id = Guid.NewGuid();
+            MaterialInfo material = new MaterialInfo(id, MaterialInfo.MaterialType.Cement);
+            material.Name = "Test cement";
+            ModelDataHolder.DefinedMaterials.Add(material);
+            string error;
+            Assert.True(Storage.SaveGlobal(GlobalsDataEnum.Materials, out error, null), error);
+
+            ModelDataHolder.DefinedMaterials = new MaterialList();
+            Assert.True(Storage.SetDatabase(Db.Settings, true, out error), error);
+            Assert.Equal("Test cement", ModelDataHolder.DefinedMaterials.FindMaterial(id).Name);
+        }
+
+        [Fact]
+        public void SelectedSimulationAndGlobalsAreExportedAndImported()
+        {
+            Guid sectionID;
+            ModelDataHolder model = NewModel(out sectionID);
+            History hist = Save(model, "To export");
+            string file = Path.GetTempFileName();
+            SimulationsAndGlobalsInfo info = new SimulationsAndGlobalsInfo();
+            info.SimulationToSave = SimulationsAndGlobalsInfo.SimulationToSaveEnum.Some;
+            info.SelectedSimulations.Add(hist.SaveID);
+            info.SelectedGlobalsToExport.Add(GlobalsDataEnum.Materials);
+            string error;
+            Assert.True(Storage.ExportSyvoLiaExportFile(info, model, hist, file, (total, step, text) => { }, out error), error);
+
+            int before = Storage.GetHistory(false).Count;
+            ImportSimulationAndGlobalsInfo import = Storage.ReadImportInformation(file, out error);
+            Assert.True(import != null, error);
+            Assert.Equal(1, import.NumberOfSimulationModels);
+            Assert.Contains(import, g => g.GlobalDataType == GlobalsDataEnum.Materials);
+            Assert.True(Storage.ImportData(import, out error), error);
+            Assert.Equal(before + 1, Storage.GetHistory(false).Count);
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void DatabaseSettingsAreSavedAndRead()
+        {
+            DataStorage.SaveDatabaseSettings(DataStorage.RegistryRoot, Db.Settings);
+            DataStorage.DatabaseSettings read = DataStorage.LoadDatabaseSettings(DataStorage.RegistryRoot);
+            Assert.Equal(DataStorage.DatabaseSettings.DatabaseTypeEnum.MySQL, read.DatabaseType);
+            Assert.Equal(new[] { Db.Settings.Server, Db.Name, ScratchDatabase.User, ScratchDatabase.Password },
+                new[] { read.Server, read.DataBase, read.User, read.Pwd });
+        }
+
+        [Fact]
+        public void ConnectionErrorsAreReported()
+        {
+            string error;
+            DataStorage.DatabaseSettings wrongServer = Db.Settings;
+            wrongServer.Server = "no-such-host.invalid";
+            Assert.False(Storage.TestDatabaseConnection(wrongServer, out error));
+            Assert.NotEqual("", error);
+
+            DataStorage.DatabaseSettings wrongPassword = Db.Settings;
+            wrongPassword.Pwd = "not the password";
+            Assert.False(Storage.TestDatabaseConnection(wrongPassword, out error));
+            Assert.NotEqual("", error);
+
+            Assert.True(Storage.TestDatabaseConnection(Db.Settings, out error), error);
+        }
+
+        IEnumerable<string> TablesWithSaveID()
+        {
+            List<string> tables = new List<string>();
+            using (MySql.Data.MySqlClient.MySqlConnection conn = new MySql.Data.MySqlClient.MySqlConnection(
+                string.Format("Server={0};Uid={1};Pwd={2}", ScratchDatabase.Server, ScratchDatabase.User, ScratchDatabase.Password)))
+            {
+                conn.Open();
+                MySql.Data.MySqlClient.MySqlCommand cmd = new MySql.Data.MySqlClient.MySqlCommand(
+                    "SELECT TABLE_NAME FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = @db AND COLUMN_NAME = 'SaveID'", conn);
+                cmd.Parameters.AddWithValue("@db", Db.Name);
+                using (var reader = cmd.ExecuteReader())
+                    while (reader.Read())
+                        tables.Add(reader.GetString(0));
+            }
+            Assert.NotEmpty(tables);
+            return tables;
+        }
+    }
+
+    /// <summary>
+    /// The rules the jobs above rest on.
+    /// </summary>
+    public class StorageRulesTests
+    {
+        [Fact]
+        public void HistoryAnswersToTheStorageNames()
+        {
+            History hist = new History(7, "Save", "Mine", "tester", DateTime.Today);
+            hist.SavedOutput = true;
+            Assert.True(hist.Output);
+            Assert.Equal("tester", hist.UserName);
+            Assert.Equal(7, hist.Simulation);
+            Assert.Throws<Exception>(() => hist.Savename = "");
+        }
+
+        [Fact]
+        public void GlobalsSpellingsNameOneLibrary()
+        {
+            Assert.Equal(GlobalsDataEnum.Materials, GlobalsDataEnum.eMaterialList);
+            Assert.Equal(GlobalsDataEnum.ShiftSchedules, GlobalsDataEnum.SHIFT_SCHEDULE);
+            Assert.NotEqual(GlobalsDataEnum.Vehicles, GlobalsDataEnum.Materials);
+        }
+
+        [Fact]
+        public void EmptySettingsMeanTheDatabaseInUse()
+        {
+            Assert.Equal(DataStorage.DatabaseSettings.DatabaseTypeEnum.Default, DataStorage.DatabaseSettings.Empty.DatabaseType);
+            Assert.Equal(DataStorage.DatabaseSettings.DatabaseTypeEnum.None, new DataStorage.DatabaseSettings().DatabaseType);
+        }
+
+        [Fact]
+        public void MySqlProviderIsKnown()
+        {
+            Assert.NotNull(DatabaseFactory.CreateDatabase("MySql.Data.MySqlClient").CreateConnection());
+        }
+
+        [Fact]
+        public void ClonerBytesRoundTrip()
+        {
+            List<string> list = new List<string> { "a", "b" };
+            Assert.Equal(list, (List<string>)Cloner.Deserialize(Cloner.Serialize(list)));
+        }
+    }
+}
