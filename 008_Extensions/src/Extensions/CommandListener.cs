@@ -6,7 +6,7 @@ using static Extensions.DeveloperGUI;
 using DriveDevelopment;
 using log4net;
 using PelviNor;
-using Section = PelviNor.Section;
+using Section = SyvoLia.Baseclasses.Section;
 using SyvoLia.Baseclasses;
 using SyvoLia.Baseclasses.Collections;
 using SyvoLia.Core.Settings;

@@ -13,12 +13,12 @@ using DevelopmentSection = DriveDevelopment.DevelopmentSection;
 using SyvoLia.Baseclasses;
 using SyvoLia.Baseclasses.Collections;
 using PelviNor;
-using Section = PelviNor.Section;
+using Section = SyvoLia.Baseclasses.Section;
 using System.Windows.Forms;
 
 using log4net;
 using Settings = SyvoLia.Core.Settings;
-using SimList =  SyvoLia.Baseclasses.Collections.OrderedDictionary<System.Guid, PelviNor.Graph>;
+using SimList =  SyvoLia.Baseclasses.Collections.OrderedDictionary<System.Guid, SyvoLia.Baseclasses.Graph>;
 
 namespace Extensions
 {
@@ -988,7 +988,7 @@ namespace Extensions
 				GraphicProfile[] pp = ViewPanel.GetProfileGraphics();
 				// Index 9 is the boxed highlight profile set up in InitGraphics. The casts below
 				// depend on that shape.
-				PelviNor.Graphics layer2 = pp[ 9 ].graphics;
+				SyvoLia.Baseclasses.Graphics layer2 = pp[ 9 ].graphics;
 				SectionGraphics ff = (SectionGraphics) layer2;
 				PolyGraphics dd = (PolyGraphics) ff.GetGraphics();
 				pointGUI.ViewType = ((Bounds) dd.GetLayer2()).ViewType;
@@ -2550,7 +2550,7 @@ namespace Extensions
 			GraphicProfile[] pp = ViewPanel.GetProfileGraphics();
 			// Slot 9 is the boxed highlight profile. Its Bounds layer holds the size, the size
 			// type and the view type of the point indicator.
-			PelviNor.Graphics layer2 = pp[ 9 ].graphics;
+			SyvoLia.Baseclasses.Graphics layer2 = pp[ 9 ].graphics;
 			SectionGraphics ff = (SectionGraphics) layer2;
 			PolyGraphics dd = (PolyGraphics) ff.GetGraphics();
 			((Bounds) dd.GetLayer2()).Padding = pSize;

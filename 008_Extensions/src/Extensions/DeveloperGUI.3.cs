@@ -3,7 +3,7 @@ using C1.Win.C1Input;
 using C1.Win.C1Ribbon;
 using ExtendedPanel;
 using PelviNor;
-using Section = PelviNor.Section;
+using Section = SyvoLia.Baseclasses.Section;
 using SyvoLia.Baseclasses;
 using SyvoLia.Core;
 using System;

@@ -4,7 +4,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using PelviNor;
-using Section = PelviNor.Section;
+using Section = SyvoLia.Baseclasses.Section;
 using C1.Win.C1Command;
 using C1.Win.C1Ribbon;
 using SyvoLia.Baseclasses;

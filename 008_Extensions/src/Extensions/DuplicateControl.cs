@@ -95,14 +95,14 @@ namespace Extensions
 			// selected.
 			this.listViewKeyPoints.Clear();
 			int kps = edges.Count;
-			PelviNor.VectorTransforms vt = new PelviNor.VectorTransforms();
+			SyvoLia.Baseclasses.VectorTransforms vt = new SyvoLia.Baseclasses.VectorTransforms();
 			for(int k=0; k<kps; k++)
 			{
 				// Vertices in the list are skipped, so an item's position is its index among the
 				// edges only.
-				if(edges[k] is PelviNor.Vertex) continue;
+				if(edges[k] is SyvoLia.Baseclasses.Vertex) continue;
 				// Any entry that is neither a Vertex nor an Edge throws InvalidCastException here.
-				PelviNor.Edge line = (PelviNor.Edge)edges[k];
+				SyvoLia.Baseclasses.Edge line = (SyvoLia.Baseclasses.Edge)edges[k];
 				// The length is rounded to 4 decimal places for display only; the stored line is
 				// unchanged.
 				double distance = vt.round(line.length(),4);

@@ -4,7 +4,7 @@ using static Extensions.DeveloperGUI;
 
 using SyvoLia.Baseclasses;
 using PelviNor;
-using Section = PelviNor.Section;
+using Section = SyvoLia.Baseclasses.Section;
 
 namespace Extensions
 {

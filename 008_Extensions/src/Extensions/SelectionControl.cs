@@ -1,6 +1,6 @@
 using C1.Win.C1Input;
 using PelviNor;
-using Section = PelviNor.Section;
+using Section = SyvoLia.Baseclasses.Section;
 using SyvoLia.Baseclasses;
 using System;
 using System.Collections.Generic;
@@ -15,7 +15,7 @@ namespace Extensions
     /// </summary>
     public class SelectionControl : SettingsControl, DualBackgroundControl
     {
-		private PelviNor.DisplayGraphics profile, backupProfile;
+		private SyvoLia.Baseclasses.DisplayGraphics profile, backupProfile;
 		private ColourButton buttonColour;
 		private C1NumericEdit textBoxPercent;
 		private Label labelPercent;

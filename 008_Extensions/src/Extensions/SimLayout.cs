@@ -30,7 +30,7 @@ namespace Extensions
 		/// Both vertices must already have locations; an unknown vertex gives index -1 and throws
 		/// ArgumentOutOfRangeException.
 		/// </summary>
-		public void addSection(PelviNor.Vertex v1, PelviNor.Vertex v2, double length)
+		public void addSection(SyvoLia.Baseclasses.Vertex v1, SyvoLia.Baseclasses.Vertex v2, double length)
 		{
 			SimLocation loc1 = (SimLocation)this.loc_list[this.indexOf(v1)];
 			SimLocation loc2 = (SimLocation)this.loc_list[this.indexOf(v2)];
@@ -66,7 +66,7 @@ namespace Extensions
 			return this.loc_list;
 		}
 
-		public SyvoLia.Baseclasses.BaseLocation getLocationAt(PelviNor.Vertex v)
+		public SyvoLia.Baseclasses.BaseLocation getLocationAt(SyvoLia.Baseclasses.Vertex v)
 		{
 			int index = this.indexOf(v);
 			if(index < 0) {
@@ -78,14 +78,14 @@ namespace Extensions
 			return ((SimLocation)this.loc_list[index]).getLocation();
 		}
 
-		public ArrayList getRoutesAt(PelviNor.Vertex v)
+		public ArrayList getRoutesAt(SyvoLia.Baseclasses.Vertex v)
 		{
 			int index = this.indexOf(v);
 			if(index<0) return null;
 			return ((SimLocation)this.loc_list[index]).getRoutes();
 		}
 
-		private int indexOf(PelviNor.Vertex v)
+		private int indexOf(SyvoLia.Baseclasses.Vertex v)
 		{
 			int st = this.loc_list.Count;
 			for(int i=0; i<st; i++) {
@@ -96,13 +96,13 @@ namespace Extensions
 			return -1;
 		}
 
-		public void setLocationAt(PelviNor.Vertex v, SyvoLia.Baseclasses.BaseLocation c_loc)
+		public void setLocationAt(SyvoLia.Baseclasses.Vertex v, SyvoLia.Baseclasses.BaseLocation c_loc)
 		{
 			// Without a level, the vertex's Z coordinate is used as the station elevation.
 			this.setLocationAt(v, c_loc, v.coord[2]);
 		}
 
-		public void setLocationAt(PelviNor.Vertex v, SyvoLia.Baseclasses.BaseLocation c_loc, double level)
+		public void setLocationAt(SyvoLia.Baseclasses.Vertex v, SyvoLia.Baseclasses.BaseLocation c_loc, double level)
 		{
 			// The level is truncated toward zero; 12.9 gives 12 and -3.7 gives -3.
 			c_loc.Zelevation = (int)level;
@@ -128,11 +128,11 @@ namespace Extensions
 	public class SimLocation
 	{
 		private SyvoLia.Baseclasses.BaseLocation c_stat;
-		private PelviNor.Vertex anchor;
+		private SyvoLia.Baseclasses.Vertex anchor;
 		private string name;
 		private ArrayList routes;
 
-		public SimLocation(PelviNor.Vertex anchor, SyvoLia.Baseclasses.BaseLocation c_stat, string name)
+		public SimLocation(SyvoLia.Baseclasses.Vertex anchor, SyvoLia.Baseclasses.BaseLocation c_stat, string name)
 		{
 			this.anchor = anchor;
 			this.c_stat = c_stat;
@@ -140,7 +140,7 @@ namespace Extensions
 			this.routes = new ArrayList();
 		}
 
-		public PelviNor.Vertex getAnchor()
+		public SyvoLia.Baseclasses.Vertex getAnchor()
 		{
 			return anchor;
 		}

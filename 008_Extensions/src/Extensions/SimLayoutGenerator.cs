@@ -47,16 +47,16 @@ namespace Extensions
 		private void notifyRoutes() //translates model objects to svc
 		{
 			// Runs before any object or section is read from the scene.
-			PelviNor.VectorSpace.linearAlgebra();			
+			SyvoLia.Baseclasses.VectorSpace.linearAlgebra();			
 
 			ArrayList objects = scene_graph.getObjects();
 			for(int i=0; i<objects.Count; i++)
 			{
 				// A new recipient is made for every object, even one that gets no position.
 				SyvoLia.MineLocation recipient = new SyvoLia.RecipientLocation();
-				PelviNor.MovingObject mov_obj = (PelviNor.MovingObject)objects[i];
+				SyvoLia.Baseclasses.MovingObject mov_obj = (SyvoLia.Baseclasses.MovingObject)objects[i];
 
-				PelviNor.Vertex v = mov_obj.getSpace().getPosition();
+				SyvoLia.Baseclasses.Vertex v = mov_obj.getSpace().getPosition();
 				// An object without a position gets no station; it is queued in the work list
 				// under the recipient ID.
 				if(v==null) {
@@ -70,13 +70,13 @@ namespace Extensions
 			int l = sections.Count;
 			for (int k=0; k<l; k++)
 			{
-				PelviNor.Section mapped = (PelviNor.Section)sections[k];
+				SyvoLia.Baseclasses.Section mapped = (SyvoLia.Baseclasses.Section)sections[k];
 				System.Console.WriteLine("LayoutGenerator.notifyRoutes( "+mapped.description+" )");
 				ArrayList path = mapped.getGraph();
 				// The first and last vertices of the section path are its end points; an empty
 				// path throws here.
-				PelviNor.Vertex src = (PelviNor.Vertex)path[0];
-				PelviNor.Vertex dst = (PelviNor.Vertex)path[path.Count-1];
+				SyvoLia.Baseclasses.Vertex src = (SyvoLia.Baseclasses.Vertex)path[0];
+				SyvoLia.Baseclasses.Vertex dst = (SyvoLia.Baseclasses.Vertex)path[path.Count-1];
 				double length = mapped.getLength();
 
 				// Looking up an end point that has no station yet creates a generic station for

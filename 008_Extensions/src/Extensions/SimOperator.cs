@@ -2,7 +2,7 @@ using Animation;
 using DriveDevelopment;
 using DevelopmentSection = DriveDevelopment.DevelopmentSection;
 using PelviNor;
-using Section = PelviNor.Section;
+using Section = SyvoLia.Baseclasses.Section;
 using SyvoLia.Baseclasses;
 using SyvoLia.Core;
 using System;

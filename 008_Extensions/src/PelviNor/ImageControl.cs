@@ -13,7 +13,7 @@ namespace PelviNor
 			InitializeComponent();
 		}
 		
-		public ImageControl(PelviNor.MovingObject imageObject, Extensions.DeveloperGUI viewManager) : this()
+		public ImageControl(SyvoLia.Baseclasses.MovingObject imageObject, Extensions.DeveloperGUI viewManager) : this()
 		{
 			this.imageObject = imageObject;
 			this.modelControl = viewManager;
@@ -33,7 +33,7 @@ namespace PelviNor
 			}
 		}
 		
-		PelviNor.MovingObject imageObject;
+		SyvoLia.Baseclasses.MovingObject imageObject;
 		Extensions.DeveloperGUI modelControl;
 	}
 }
