@@ -376,12 +376,12 @@ namespace PelviNor
                 // This works like SetAsSection, except it collects the edges of the selected
                 // sections instead of the loose selected lines. Non-edge members are skipped, and
                 // their vertices come in through the edges.
-                GraphList section = ((SyvoLia.Baseclasses.Section)sections[i]).GetGraph();
-                for (int j = 0; j < section.Count; j++)
+                GraphList sectionGraph = ((SyvoLia.Baseclasses.Section)sections[i]).GetGraph();
+                for (int j = 0; j < sectionGraph.Count; j++)
                 {
-                    if (section[j] is Edge)
+                    if (sectionGraph[j] is Edge)
                     {
-                        Edge line = (Edge)section[j];
+                        Edge line = (Edge)sectionGraph[j];
                         if (line.IsVisible())
                         {
                             newContents.Add(line.Begin);

@@ -462,7 +462,7 @@ namespace PelviNor
             {
                 Section move = selected.GetSection(0);
                 toCreate = move;
-                MovingObjectDefaultCollection objects = sceneGraph.GetDefaults().GetDefaults();
+                SceneGraph objects = sceneGraph.GetDefaults().GetDefaults();
                 MovingObject model = objects.GetObject(0);
                 MovingObject section = new MovingObject(move.Name);
                 section.SetGraph(move.GetGraph());
@@ -486,7 +486,7 @@ namespace PelviNor
 			toCreate = move;
             mouseTracker = new Rectangle(mousePos[0], mousePos[1], 0, 0);
 
-            MovingObjectDefaultCollection objects = sceneGraph.GetDefaults().GetDefaults();
+            SceneGraph objects = sceneGraph.GetDefaults().GetDefaults();
             MovingObject model = objects.GetObject(0);
             MovingObject section = new MovingObject(move.Name);
             section.SetGraph(move.GetGraph());

@@ -201,7 +201,7 @@ namespace PelviNor
 				{
                     if (csg.GetFill())
 					{
-                        if (csg.Blend) type = SectionProfileEnum.Blend;
+                        if (csg.Blend()) type = SectionProfileEnum.Blend;
 						else type = SectionProfileEnum.Square;
 					}
 					else
@@ -917,6 +917,46 @@ namespace PelviNor
                 }
             }
         }
+
+		/// <summary>
+		/// Paths from the route's vertices along edges off the route, each to the next endpoint
+		/// or fork.
+		/// </summary>
+		private List<GraphList> GetBypath(Route route)
+		{
+			List<GraphList> bypaths = new List<GraphList>();
+			List<Graph> path = new List<Graph>(route.Path);
+			foreach (Vertex v in path.OfType<Vertex>())
+			{
+				foreach (Edge e in v.Connections)
+				{
+					if (path.Contains(e)) continue;
+					GraphList list = new GraphList();
+					list.Add(v);
+					Edge edge = e;
+					Vertex at = v;
+					while (edge != null && !list.Contains(edge) && !path.Contains(edge))
+					{
+						list.Add(edge);
+						at = edge.Opposite(at);
+						list.Add(at);
+						edge = at.Connections.Count == 2 ? (Edge)(at.Connections[0] == edge ? at.Connections[1] : at.Connections[0]) : null;
+					}
+					bypaths.Add(list);
+				}
+			}
+			return bypaths;
+		}
+
+		/// <summary>
+		/// Drops the command state: the item being made, the marked boundary and the candidate routes.
+		/// </summary>
+		public void Clear()
+		{
+			toCreate = null;
+			AlternateRoutes = null;
+			vertices.Clear();
+		}
 
 		public void SetGraph(SceneGraph sceneGraph)
 		{

@@ -45,7 +45,7 @@ namespace PelviNor
         /// <param name="path">The path.</param>
         public void OpenStation(string path, List<int[]> colourTable)
         {
-            bool mergeStations = SceneGraph.SectionUndevelopedDesign;
+            bool mergeStations = SceneGraph.SectionUndevelopedDesign != null;
 
             MovingObject station = new MovingObject(Path.GetFileName(path));
 

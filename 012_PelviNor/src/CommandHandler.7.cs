@@ -884,6 +884,14 @@ namespace PelviNor
 
         // start the list of vertices in boundary.
 
+        /// <summary>
+        /// Marks the selected vertex as a boundary when mark is set.
+        /// </summary>
+        public void MarkBoundary(bool mark)
+        {
+            if (mark) MarkBoundary();
+        }
+
         public void MarkBoundary()
         {
             Vertex v = this.GetVertex(this.GetSelection());

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using SyvoLia.Baseclasses;
+using DriveDevelopment;
 using log4net;
 
 namespace PelviNor
@@ -169,6 +170,20 @@ namespace PelviNor
       SectionData newSection = (SectionData)sec.InstanceOf();
       newSection.SetGraph( new GraphList() );
       newSection.Colour = new Colour().RGBa;
+      return newSection;
+    }
+
+    private static Graph[] ToArray(ArrayList list) {
+      return (Graph[])list.ToArray( typeof( Graph ) );
+    }
+
+    /// <summary>
+    /// Create a new section of the kind of the given one; without one, the default kind.
+    /// </summary>
+    public SectionData CreateSection(Section template) {
+      if ( !( template is SectionData ) ) return CreateSection();
+      SectionData newSection = (SectionData)template.InstanceOf();
+      newSection.SetGraph( new GraphList() );
       return newSection;
     }
 

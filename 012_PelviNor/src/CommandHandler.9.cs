@@ -860,6 +860,30 @@ namespace PelviNor
     }
 
 
+    /// <summary>
+    /// The work of one Worker thread: a part of the drawing and whether to attach it.
+    /// </summary>
+    private class ThreadInfo
+    {
+      public GraphList List;
+      public bool Attach;
+
+      public ThreadInfo(GraphList list, bool attach)
+      {
+        List = list;
+        Attach = attach;
+      }
+    }
+
+    /// <summary>
+    /// Sorts list[left..right] by element number.
+    /// </summary>
+    private static void Quicksort(GraphList list, int left, int right)
+    {
+      if (right > left)
+        list.Sort(left, right - left + 1, Comparer<Graph>.Create((a, b) => a.Number.CompareTo(b.Number)));
+    }
+
     private void Worker(object info)
     {
       Thread.Sleep(1000);

@@ -1006,11 +1006,11 @@ namespace PelviNor
 			// the selected graph elements, then the whole scene.
 			if(toValidate.Count == 0 && this.sceneGraph.GetSelection().GetGraph().Count > 0)
 			{
-				toValidate.AddRange(this.sceneGraph.GetSelection().GetGraph());
+				toValidate.AddRange(this.sceneGraph.GetSelection().GetGraph().Clone());
 			}
 			if(toValidate.Count == 0)
 			{
-				toValidate.AddRange(this.sceneGraph.GetGraph());
+				toValidate.AddRange(this.sceneGraph.GetGraph().Clone());
 			}
 			List<Vertex> vertices;
 			vertices = new List<Vertex>(toValidate.OfType<Vertex>());

@@ -84,6 +84,10 @@ namespace DriveDevelopment
 			directed = true;
 		}
 
+		public DevelopmentSection(string desc) :
+			this(null, desc) {
+		}
+
 		/// <summary>
 		/// Development section constructor.
 		/// </summary>
@@ -357,6 +361,13 @@ namespace DriveDevelopment
 					subsection.ReverseDirection(reverse);
 				}
 			}
+		}
+
+		/// <summary>
+		/// Turns the direction round.
+		/// </summary>
+		public void SwapDirection() {
+			ReverseDirection(!reversed);
 		}
 
 		/// <summary>

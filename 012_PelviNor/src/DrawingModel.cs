@@ -8,6 +8,7 @@ namespace PelviNor
 		Standard,
 		Fork,
 		TripleFork,
-		Parallell
+		Parallell,
+		Normal, StraightSections, Route, Attach, AllSections1, Center, Sections, Horizons, Final
 	}
 }

@@ -326,6 +326,10 @@ namespace PelviNor
 		/// </summary>
 		/// <param name="background">The background in question.</param>
 		/// <param name="visible">true if the background is to contain this grid, false if not.</param>
+		public void SetVisible(Projection background, bool visible) {
+			SetVisible((ProjectionEnum) background, visible);
+		}
+
 		public void SetVisible(ProjectionEnum background, bool visible) {
 			// background must be below visible_grid.Length, which is 8 unless the grid was loaded
 			// from saved data; otherwise this line throws.

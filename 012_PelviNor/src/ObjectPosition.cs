@@ -7,6 +7,7 @@ namespace PelviNor
     public enum ObjectPosition
     {
         Stationary,
-        Movable
+        Movable,
+        Equal, Centre, SectionEnd, POSITION_BASE
     }
 }

@@ -251,7 +251,7 @@ namespace PelviNor
 		 * @param area of points to check if point can be reached by
 		 * @return a route to one of the points in area, or null if no route exists
 		 */
-		public static Route ShortestPath (Vertex point1, ArrayList area2) {
+		public static Route ShortestPath (Vertex point1, IList area2) {
 			// An empty area returns null without opening the start vertex.
 			if (area2.Count > 0)
 			{
@@ -604,9 +604,9 @@ namespace PelviNor
 		 * Use a {@link ArrayList} to define the successstate
 		 */
 		private class TargetArea : Target {
-			private ArrayList target;
+			private IList target;
 
-			public TargetArea(ArrayList area) 
+			public TargetArea(IList area) 
 			{
 				target = area;
 			}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Threading;
 using Framework.Serialization;
@@ -732,6 +733,19 @@ namespace PelviNor
 			return section.GetIntersections();
 		}
 
+		/// <summary>
+		/// MergeGraph with elements closer than tolerance taken as one.
+		/// </summary>
+		public ElementList MergeGraph(IList graph, double tolerance) {
+			double saved = Coordinate.Tolerance;
+			Coordinate.Tolerance = tolerance;
+			try {
+				return new ElementList(MergeGraph(new ArrayList(graph)));
+			} finally {
+				Coordinate.Tolerance = saved;
+			}
+		}
+
 		public ArrayList MergeGraph(ArrayList graph) {
               ElementList mergedGraph = new ElementList();
               for (int i = 0; i < graph.Count; i++) {
@@ -787,7 +801,7 @@ namespace PelviNor
         	return null;
         }
         
-        public void RemoveGraph(ArrayList graph) {
+        public void RemoveGraph(IList graph) {
             int count = graph.Count;
             for (int i = 0; i < count; i++)
                 RemoveGraph((Graph)graph[i]);
@@ -1506,6 +1520,33 @@ namespace PelviNor
                 info.AddValue("vehicles", vehicles);
 			}
         }
+
+		/// <summary>
+		/// Joins sections and elements that came in apart from the scene, eg. from the clipboard.
+		/// </summary>
+		public void SetReferences(bool validateContent, IList sectionList, ElementList elements)
+		{
+			ArrayList secs = new ArrayList(sectionList);
+			for (int i = 0; i < elements.Count; i++)
+				elements[i].SetReferences(secs, elements);
+			foreach (Section s in secs)
+				s.SetReferences(elements);
+			if (validateContent)
+				foreach (Section s in secs)
+					s.Validate();
+		}
+
+		/// <summary>The edges of the graph.</summary>
+		public List<Edge> Lines
+		{
+			get { return scene.Select(p => p.Value).OfType<Edge>().ToList(); }
+		}
+
+		/// <summary>The vertices of the graph.</summary>
+		public List<Vertex> Points
+		{
+			get { return scene.Select(p => p.Value).OfType<Vertex>().ToList(); }
+		}
 
        public virtual void SetReferences(bool validateContent)
         {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using SyvoLia.Baseclasses;
+using DriveDevelopment;
 
 namespace PelviNor
 {

@@ -361,7 +361,7 @@ namespace PelviNor {
 							Section addition = (Section)additions[j];
 							addition.description = subsection.description +subsection_pre_specifier
 								+ (j+1) + subsection_post_specifier;
-							if (IsFixedLength())
+							if (IsFixedLength)
 								addition.SetLength(subsection.GetLength() * addition.GetAbsoluteLength() / subsection.GetAbsoluteLength());
 							segments.Insert(index+j, addition);
 						}
@@ -479,7 +479,7 @@ namespace PelviNor {
 		private void updateLength() {
 			if (IsSegmented()) {
 				int segsize = segments.Count;
-				if (IsFixedLength()) {
+				if (IsFixedLength) {
 					double old_length = GetAbsoluteLength();
 					// Every segment is scaled by the same factor: a parent length of 120 over
 					// absolute 100 gives 1.2, so a segment of absolute 30 gets 36.

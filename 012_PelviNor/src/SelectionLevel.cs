@@ -7,6 +7,8 @@ namespace PelviNor
 	{
 		CompleteObjects,
 		PartialObjects,	
-		KeyPoints
+		KeyPoints,
+		Point, Section, SectionElement, Station, Subsection, Connection, Vertex,
+		ELEMENT, DRAWING, TRIPATH, VERTEX
 	}
 }

@@ -9,6 +9,8 @@ namespace PelviNor
 		Selected,
 		/// <summary>End points of other elements are tested for attachment events.</summary>
 		Endpoints,
+		/// <summary>Elements within a radius of the point are tested for attachment events.</summary>
+		Circle,
 	}
 
 	/// <summary>

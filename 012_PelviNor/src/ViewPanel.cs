@@ -101,9 +101,9 @@ namespace PelviNor
 			get { return ClientSize.Height == 0 ? 1.0 : (double)ClientSize.Width / ClientSize.Height; }
 		}
 
-		public double GetAspectRatio()
+		public float GetAspectRatio()
 		{
-			return AspectRatio;
+			return (float)AspectRatio;
 		}
 
 		/// <summary>
@@ -213,6 +213,11 @@ namespace PelviNor
 				top = Math.Min(top, wy); bottom = Math.Max(bottom, wy);
 			}
 			return Rectangle.FromLTRB(left, top, right, bottom);
+		}
+
+		public Rectangle Project(Cube bounds)
+		{
+			return Project(bounds.ToArray());
 		}
 
 		/// <summary>
@@ -382,6 +387,40 @@ namespace PelviNor
 			Invalidate();
 		}
 
+		/// <summary>
+		/// Turns the view to angleX degrees about the vertical axis and angleY degrees of tilt,
+		/// from the plan view.
+		/// </summary>
+		public void Rotate3DOrbit(double angleX, double angleY)
+		{
+			rot = new double[] { 1, 0, 0, 0, 1, 0, 0, 0, 1 };
+			Rotate(angleX, new double[] { 0, 0, 1 });
+			Rotate(angleY, new double[] { rot[0], rot[1], rot[2] });
+			YAngleSaved = angleX;
+			XAngleSaved = angleY;
+		}
+
+		/// <summary>
+		/// Sizes and centres the grid overlay on the drawing of the scene graph.
+		/// </summary>
+		public void ScaleGrid(SceneGraph scene)
+		{
+			Grid grid = GetGraphics(ViewFeatures.Grid) as Grid;
+			List<Vertex> points = scene.Points;
+			if (grid == null || points.Count == 0) return;
+			double[] min = { double.MaxValue, double.MaxValue, double.MaxValue };
+			double[] max = { double.MinValue, double.MinValue, double.MinValue };
+			foreach (Vertex v in points)
+				for (int i = 0; i < 3; i++)
+				{
+					min[i] = Math.Min(min[i], v.coord[i]);
+					max[i] = Math.Max(max[i], v.coord[i]);
+				}
+			grid.SetGridPlane(Math.Max(max[0] - min[0], Math.Max(max[1] - min[1], max[2] - min[2])),
+				new double[] { (min[0] + max[0]) / 2, (min[1] + max[1]) / 2, (min[2] + max[2]) / 2 });
+			Invalidate();
+		}
+
 		public void PushMatrix()
 		{
 			matrices.Push(new double[] { zoom, centre[0], centre[1], centre[2] });
@@ -514,6 +553,19 @@ namespace PelviNor
 			ViewGraphics g;
 			features.TryGetValue(feature, out g);
 			return g;
+		}
+
+		public ViewGraphics GetGraphics(int index)
+		{
+			return GetGraphics()[index];
+		}
+
+		/// <summary>
+		/// Position of an overlay in GetGraphics(), or -1.
+		/// </summary>
+		public int GetGraphicsIndex(ViewFeatures feature)
+		{
+			return Array.IndexOf(GetGraphics(), GetGraphics(feature));
 		}
 
 		public ViewGraphics[] GetGraphics()

@@ -47,6 +47,29 @@ namespace SyvoLia.Baseclasses
 			get { return math.Diff(begin.coord, end.coord); }
 		}
 
+		public double AbsoluteLength
+		{
+			get { return Length; }
+		}
+
+		/// <summary>
+		/// True when the edges share an end.
+		/// </summary>
+		public bool ConnectsTo(Edge e)
+		{
+			return EndsWith(e.begin) || EndsWith(e.end);
+		}
+
+		/// <summary>
+		/// True when the edges run in the same or opposite direction.
+		/// </summary>
+		public bool IsParallelTo(Edge e)
+		{
+			double[] a = math.Sub(end.coord, begin.coord), b = math.Sub(e.end.coord, e.begin.coord);
+			double cx = a[1] * b[2] - a[2] * b[1], cy = a[2] * b[0] - a[0] * b[2], cz = a[0] * b[1] - a[1] * b[0];
+			return Math.Sqrt(cx * cx + cy * cy + cz * cz) <= 1e-6 * Length * e.Length;
+		}
+
 		/// <summary>
 		/// Returns the other end of this edge, or null if v is not an end.
 		/// </summary>

@@ -25,6 +25,12 @@ namespace SyvoLia.Baseclasses
 				Add(g);
 		}
 
+		public void AddRange(IEnumerable graph)
+		{
+			foreach (Graph g in graph)
+				Add(g);
+		}
+
 		/// <summary>
 		/// The elements in list order.
 		/// </summary>

@@ -332,6 +332,10 @@ namespace SyvoLia.Baseclasses{
 		/// <summary>
 		/// Set the polygon filling of the extrusion.
 		/// </summary>
+		public bool GetFill() {
+			return polygon;
+		}
+
 		public void SetFill(bool solid_polygon) {
 			polygon = solid_polygon;
 			// Lighting follows fill, and setting fill always clears blending.

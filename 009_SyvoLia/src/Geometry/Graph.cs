@@ -53,6 +53,15 @@ namespace SyvoLia.Baseclasses
 			m_ID = UniqueID.Instance.GetID();
 		}
 
+		/// <summary>
+		/// A new number and a new Guid, for a copy that joins the scene beside its original.
+		/// </summary>
+		public void GenerateNewID2()
+		{
+			GenerateNewID();
+			m_Guid = Guid.NewGuid();
+		}
+
 		/**************************************************************
 		 * visiting
 		 **************************************************************/

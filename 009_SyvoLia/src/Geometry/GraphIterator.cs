@@ -223,6 +223,21 @@ namespace SyvoLia.Baseclasses
 		}
 
 		/// <summary>
+		/// Limits a walk to visible elements; hidden ones are closed and not entered.
+		/// </summary>
+		private class VisibleFilter: Filter {
+			public VisibleFilter(Traversal method): base(method) {
+			}
+
+			public override void Enqueue(Graph graph) {
+				if(graph.IsVisible())
+					q.Enqueue(graph);
+				else
+					graph.Close();
+			}
+		}
+
+		/// <summary>
         /// Creates new instance of GraphIterator class.
         /// </summary>
 		public GraphIterator() {
@@ -250,6 +265,10 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// Confines the pahts of graph to line.
         /// </summary>
+		public void ConfineToVisible() {
+			q = new VisibleFilter(q);
+		}
+
 		public void ConfineToLine() {
 			// Each call wraps the current traversal once more. For example, confineToLine followed
 			// by confineTo gives a SectionFilter around a ForkFilter.
@@ -273,13 +292,15 @@ namespace SyvoLia.Baseclasses
 		/// traversal state
 		/// </summary>
 		/// <param name="graph">process graph</param>
-		public void Open(Graph graph) {
+		/// <returns>false when the filters reject the graph, so the walk is empty.</returns>
+		public bool Open(Graph graph) {
             this.graph = graph;
 			// Successors are queued only when their Open() returns true, which keeps an element
 			// from being queued twice. The start graph is opened here for the same reason. It also
 			// goes through the filters, so a rejected start is closed and the walk is empty.
 			graph.Open();
 			q.Enqueue(graph);
+			return !q.IsEmpty();
 		}
 		/// <summary>
 		/// Closes all visited elements, all elements

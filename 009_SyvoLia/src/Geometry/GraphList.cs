@@ -13,9 +13,19 @@ namespace SyvoLia.Baseclasses
 		{
 		}
 
+		public GraphList(int capacity)
+			: base(capacity)
+		{
+		}
+
 		public GraphList(IEnumerable<Graph> graph)
 			: base(graph)
 		{
+		}
+
+		public bool ContainsKey(Guid id)
+		{
+			return Exists(g => g.ID == id);
 		}
 
 		/// <summary>

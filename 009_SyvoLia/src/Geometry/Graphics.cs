@@ -60,6 +60,10 @@ namespace SyvoLia.Baseclasses
 		/// <param name="element">The element to draw.</param>
 		public abstract void Display(SceneElement element);
 
+		public void ClearCache() {
+			if (drawing_cache != null) drawing_cache.Clear();
+		}
+
 		/// <summary>
 		/// Turning the cache off discards it, and turning it on always starts an empty list.
 		/// </summary>

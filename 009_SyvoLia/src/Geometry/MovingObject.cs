@@ -1,5 +1,8 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using PelviNor;
 using System.Runtime.Serialization;
 
 namespace SyvoLia.Baseclasses
@@ -27,6 +30,31 @@ namespace SyvoLia.Baseclasses
 			// "space" entry still leaves it non-null.
 			space = new VectorSpace();
 			SaveGraphData = true;
+		}
+
+		/// <summary>
+		/// Handle prefix of the position vertex of a background image; the image's name follows.
+		/// </summary>
+		public const string ImagePositionHandle = "ImagePosition:";
+
+		/// <summary>
+		/// The 3D models of the object, one per animation; the first is shown.
+		/// </summary>
+		public List<ItemVisualisationModel> VisualisationModels;
+
+		/// <summary>
+		/// The point the object turns about.
+		/// </summary>
+		public Coordinate RotationCentre;
+
+		/// <summary>
+		/// Greatest x of the object as placed, set from LengthProtrusion when vehicles are set.
+		/// </summary>
+		public double GreatestXCoordinate;
+
+		public MovingObject(string desc)
+			: this(null, desc)
+		{
 		}
 
 		public MovingObject (Graphics graphics, string desc) 
@@ -147,12 +175,60 @@ namespace SyvoLia.Baseclasses
 				}
 				catch 
 				{
-					SetFaces(null);
+					SetFaces((ArrayList)null);
 				}
 			}
 		}
 
-		public ArrayList GetFaces() { return faces; }
+		public List<Face> GetFaces() { return faces == null ? null : faces.Cast<Face>().ToList(); }
+
+		/// <summary>
+		/// The bytes of the station file the object is read from, until it is read.
+		/// </summary>
+		public byte[] Source
+		{
+			get { return source; }
+			set { source = value; }
+		}
+
+		public ItemVisualisationModel VisualisationModel
+		{
+			get { return VisualisationModels != null && VisualisationModels.Count > 0 ? VisualisationModels[0] : null; }
+		}
+
+		public bool Contains3DModel
+		{
+			get { return VisualisationModel != null && VisualisationModel.DrawingSurface != null && VisualisationModel.DrawingSurface.Count > 0; }
+		}
+
+		/// <summary>
+		/// How far the object reaches forward of its position: the greatest x of its graph.
+		/// </summary>
+		public double LengthProtrusion
+		{
+			get
+			{
+				double x = 0;
+				if (graph != null)
+					foreach (Vertex v in graph.OfType<Vertex>()) x = Math.Max(x, v.coord[0]);
+				return x;
+			}
+		}
+
+		/// <summary>
+		/// Centre of the box round the object's graph, moved by its position when absolute.
+		/// </summary>
+		public Coordinate CalcCentre(bool absolute)
+		{
+			List<Coordinate> c = Coordinate.ExtractCoordinates(graph ?? new GraphList());
+			if (c.Count == 0) return null;
+			double[] centre = new double[3];
+			for (int i = 0; i < 3; i++)
+				centre[i] = (c.Min(p => p.ToArray()[i]) + c.Max(p => p.ToArray()[i])) / 2;
+			if (absolute && IsPositioned())
+				centre = math.Add(centre, space.GetPosition().coord);
+			return new Coordinate(centre);
+		}
 		public double GetLevel() 
 		{	
             // A fixed level wins over the position; an object with no position reports level 0.
@@ -212,6 +288,7 @@ namespace SyvoLia.Baseclasses
 		 * Sets a set of faces representing the surface of this object.
 		 */
 		public void SetFaces(ArrayList faces) { this.faces = faces; }
+		public void SetFaces(List<Face> faces) { this.faces = faces == null ? null : new ArrayList(faces); }
 		public void SetLevel(double level) 
 		{ 
 			// Setting an explicit level also fixes it, so later position changes no longer move

@@ -90,7 +90,7 @@ namespace SyvoLia.Baseclasses
 						float[] light_col = cg.LightenBy(col, 0.1f);
 						face.SetColour(col);
 						face.Init();
-						face.Display(m.GetFaces());
+						face.Display(new System.Collections.ArrayList(m.GetFaces()));
 						// cg is shared with the graphics that draws the lines, so its colour is
 						// switched only for that call. It is set back to col afterwards so later
 						// draws see the base colour.

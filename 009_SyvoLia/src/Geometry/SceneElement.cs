@@ -172,6 +172,24 @@ namespace SyvoLia.Baseclasses
 			}
 		}
 
+		/// <summary>
+		/// Shown as the user chose; Visible follows the model.
+		/// </summary>
+		public bool VisibleByUser { get; set; } = true;
+
+		public bool Selected { get; set; }
+
+		public System.Drawing.Color WinColour
+		{
+			get { return Colour == null ? System.Drawing.Color.Empty : System.Drawing.Color.FromArgb((int)(Colour.Length > 3 ? Colour[3] * 255 : 255), (int)(Colour[0] * 255), (int)(Colour[1] * 255), (int)(Colour[2] * 255)); }
+			set { Colour = new float[] { value.R / 255f, value.G / 255f, value.B / 255f, value.A / 255f }; }
+		}
+
+		/// <summary>
+		/// Id of the graphic profile the element is drawn with.
+		/// </summary>
+		public int ProfileID { get; set; }
+
 		public bool Visible
 		{
 			get

@@ -22,10 +22,6 @@ namespace SyvoLia.Baseclasses
 		private SectionType type;
 
 		public bool Disabled;
-		/// <summary>
-		/// Id of the graphic profile the section is drawn with.
-		/// </summary>
-		public int ProfileID { get; set; }
 
 		protected bool shallow_copy;
 
@@ -45,6 +41,9 @@ namespace SyvoLia.Baseclasses
 		}
 
 		public Section(Graphics graphics, string desc): base(graphics, desc)
+		{}
+
+		public Section(string desc): this(null, desc)
 		{}
 
 		protected Section(SerializationInfo info, StreamingContext context):base(info, context)
@@ -760,9 +759,24 @@ namespace SyvoLia.Baseclasses
 			return getFirstEdge() == null;
 		}
 
-		public bool IsFixedLength()
+		public bool IsFixedLength
 		{
-			return fixed_length;
+			get { return fixed_length; }
+		}
+
+		public double Length
+		{
+			get { return GetLength(); }
+		}
+
+		public double AbsoluteLength
+		{
+			get { return GetAbsoluteLength(); }
+		}
+
+		public void ClearDrawingCache()
+		{
+			if (GetDrawingGraphics() != null) GetDrawingGraphics().ClearCache();
 		}
 
 		private bool isOrphaned(Vertex v)
@@ -931,7 +945,7 @@ namespace SyvoLia.Baseclasses
 		/// </summary>
 		private void updateLength()
 		{
-			if(IsFixedLength())
+			if(IsFixedLength)
 			{
 				if(distance < 0)
 					distance = 0.01;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using Framework.Serialization;
 
 namespace SyvoLia.Baseclasses
@@ -41,6 +42,20 @@ namespace SyvoLia.Baseclasses
 		public ArrayList Connections
 		{
 			get { return connections; }
+		}
+
+		/// <summary>
+		/// The sections of the edges at this vertex, each once.
+		/// </summary>
+		public List<Section> Sections
+		{
+			get
+			{
+				List<Section> sections = new List<Section>();
+				foreach (Edge e in connections)
+					if (e.section != null && !sections.Contains(e.section)) sections.Add(e.section);
+				return sections;
+			}
 		}
 		public Vertex (double x, double y, double z) {
 			coord = new double[3] {x, y, z};
