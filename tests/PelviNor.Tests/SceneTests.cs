@@ -1,0 +1,113 @@
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using DriveDevelopment;
+using PelviNor;
+using SyvoLia.Baseclasses;
+using Transport;
+using Xunit;
+
+namespace PelviNor.Tests
+{
+	public class SceneTests
+	{
+		// a(0,0) b(10,0) c(10,10), and a long detour through d(-50,50).
+		private static Vertex a, b, c, d;
+
+		private static GraphList Network()
+		{
+			a = new Vertex(0, 0, 0); b = new Vertex(10, 0, 0); c = new Vertex(10, 10, 0); d = new Vertex(-50, 50, 0);
+			a.Handle = "a"; b.Handle = "b"; c.Handle = "c"; d.Handle = "d";
+			GraphList graph = new GraphList { a, b, c, d };
+			graph.Add(Connect(a, b)); graph.Add(Connect(b, c)); graph.Add(Connect(a, d)); graph.Add(Connect(d, c));
+			return graph;
+		}
+
+		private static Edge Connect(Vertex from, Vertex to)
+		{
+			Edge e = new Edge(from, to);
+			from.Connections.Add(e);
+			to.Connections.Add(e);
+			return e;
+		}
+
+		[Fact]
+		public void ShortestRouteTakesTheShorterBranch()
+		{
+			Network();
+			Route route = Route.ShortestPath(a, c);
+			Assert.NotNull(route);
+			Assert.Same(a, route.Path[0]);
+			Assert.Same(c, route.Path[route.Path.Length - 1]);
+			Assert.Contains(b, route.Path);
+			Assert.DoesNotContain(d, route.Path);
+		}
+
+		[Fact]
+		public void VehicleMovesAlongTheRoute()
+		{
+			Network();
+			MovingObject vehicle = new MovingObject("truck");
+			vehicle.GetSpace().SetPosition(a);
+			Movable movable = new Movable(vehicle);
+			movable.Travel(a, c, 15);
+			// 15 along a-b-c: past b by 5, heading north towards c.
+			Assert.Same(b, vehicle.GetSpace().GetPosition());
+			Assert.Equal(5, vehicle.GetSpace().GetTransform()[3], 6);
+			Assert.Equal(90, vehicle.GetSpace().GetTransform()[1], 6);
+		}
+
+		[Fact]
+		public void DevelopmentStepAdvancesTheFace()
+		{
+			Vertex start = new Vertex(0, 0, 0), end = new Vertex(10, 0, 0);
+			Section planned = new Section("planned");
+			planned.SetGraph(new GraphList { start, Connect(start, end), end });
+			Section completed = new Section("completed");
+			completed.SetGraph(new GraphList());
+			Development dev = new Development(planned, completed);
+			Assert.True(dev.Plan(start));
+			Assert.True(dev.Excavate(4));
+			Assert.Equal(4, dev.GetFace().Coord[0], 6);
+		}
+
+		[Fact]
+		public void ViewPanelZoomPanAndPick()
+		{
+			ViewPanel view = new ViewPanel(null, Projection.Top);
+			view.ClientSize = new System.Drawing.Size(200, 100);
+			int[] p = view.Project(10, 0, 0);
+			Assert.Equal(new[] { 110, 50 }, p);
+			view.ZoomBy(2);
+			Assert.Equal(new[] { 120, 50 }, view.Project(10, 0, 0));
+			view.TranslateScene(-20, 0);
+			Assert.Equal(new[] { 100, 50 }, view.Project(10, 0, 0));
+			double[] back = view.Unproject(100, 50);
+			Assert.Equal(10, back[0], 6);
+			Section section = new Section("s");
+			Network();
+			section.SetGraph(new GraphList { a, (Graph)a.Connections[0], b });
+			SceneElement[] hits = view.SelectSceneElements(100, 50, new[] { section });
+			Assert.Single(hits);
+			Assert.Empty(view.SelectSceneElements(10, 10, new[] { section }));
+		}
+
+		[Fact]
+		public void SceneSavedAndLoadedBack()
+		{
+			SceneGraph scene = new SceneGraph();
+			GraphList graph = Network();
+			scene.AddGraph(graph.ToArray());
+			Section section = new Section("drift");
+			section.SetGraph(new GraphList { a, (Graph)a.Connections[0], b });
+			scene.AddSection(section);
+			long length;
+			byte[] data = scene.Save(new SaveInfo(), out length);
+			SceneGraph loaded = (SceneGraph)new BinaryFormatter().Deserialize(new MemoryStream(data));
+			loaded.SetReferences(false);
+			Assert.Equal(1, loaded.SectionCount);
+			Assert.Equal("drift", loaded.GetSection(0).Name);
+			Assert.Equal(10, loaded.GetSection(0).AbsoluteLength, 6);
+			Assert.Equal(8, loaded.GetGraph().Count);
+		}
+	}
+}
