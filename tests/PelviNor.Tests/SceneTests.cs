@@ -92,6 +92,45 @@ namespace PelviNor.Tests
 		}
 
 		[Fact]
+		public void DxfWrittenAndReadBack()
+		{
+			GraphList graph = Network();
+			Section drift = new Section("drift");
+			foreach (Graph g in graph) g.Section = drift;
+			string path = Path.Combine(Path.GetTempPath(), "scene3-" + System.Guid.NewGuid() + ".dxf");
+			try
+			{
+				DXFWriter writer = new DXFWriter();
+				Assert.True(writer.Open(path));
+				writer.WriteGraphicalObject(new ElementList(graph), true);
+				writer.Close();
+
+				DXFReader reader = new DXFReader();
+				Assert.True(reader.Open(new StreamReader(path), null));
+				int colour, lines = 0;
+				System.Collections.ArrayList read;
+				bool seenBC = false;
+				while ((read = reader.ReadGraphicalObject(out colour)) != null)
+				{
+					foreach (object g in read)
+					{
+						Edge e = g as Edge;
+						if (e == null) continue;
+						lines++;
+						if (e.Begin.Coord[0] == 10 && e.Begin.Coord[1] == 0 && e.End.Coord[1] == 10) seenBC = true;
+					}
+				}
+				reader.Close();
+				Assert.Equal(4, lines);
+				Assert.True(seenBC);
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
+
+		[Fact]
 		public void SceneSavedAndLoadedBack()
 		{
 			SceneGraph scene = new SceneGraph();
