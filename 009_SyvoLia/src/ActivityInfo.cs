@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace SyvoLia.Baseclasses
 {
@@ -9,23 +10,37 @@ namespace SyvoLia.Baseclasses
     [Serializable]
     public class ActivityInfo
     {
-        public ActivityTypeEnum Type;
-        public int TypeID;
+        public ActivityCategoryEnum ActivityCategory;
+        public ActivityTypeEnum ActivityType;
+        public Guid TypeID;
+        public ObjectTypeEnum ObjectType;
+        public bool Allowed = true;
         /// <summary>
-        /// TypeID is kept only for User activities; other types leave it at 0, so they compare by
+        /// Times per activity phase, null when the activity's own times are used.
+        /// </summary>
+        public List<DistributionInfoList> ActivityTimes;
+        public ActivityInfo(ActivityCategoryEnum category, ActivityTypeEnum actType, Guid typeID, ObjectTypeEnum objectType)
+        {
+            ActivityCategory = category;
+            ActivityType = actType;
+            TypeID = typeID;
+            ObjectType = objectType;
+        }
+        /// <summary>
+        /// TypeID is kept only for User activities; other types leave it empty, so they compare by
         /// type alone.
         /// </summary>
         public ActivityInfo(Activity act)
         {
-            Type = act.Type;
+            ActivityType = act.Type;
             if (act.Type == ActivityTypeEnum.User)
             {
                 TypeID = act.ActivityTypeID;
             }
         }
-        public ActivityInfo(ActivityTypeEnum actType, int activityTypeID)
+        public ActivityInfo(ActivityTypeEnum actType, Guid activityTypeID)
         {
-            this.Type = actType;
+            this.ActivityType = actType;
             if (actType == ActivityTypeEnum.User)
             {
                 this.TypeID = activityTypeID;
@@ -37,11 +52,11 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public override bool Equals(object obj)
         {
-            return (((ActivityInfo)obj).Type == Type && ((ActivityInfo)obj).TypeID == TypeID);
+            return (((ActivityInfo)obj).ActivityType == ActivityType && ((ActivityInfo)obj).TypeID == TypeID);
         }
         public override int GetHashCode()
         {
-            return (TypeID ^ (int)Type);
+            return (TypeID.GetHashCode() ^ (int)ActivityType);
         }
     }
 }

@@ -561,6 +561,10 @@ namespace SyvoLia.Baseclasses
 		/// </summary>
 		public List<ActivityInfoForUserActivity> UserDefinedActivities;
 		/// <summary>
+		/// The activities the vehicle may perform and their times, null if none is specified.
+		/// </summary>
+		public ActivityInfoList ActivityInfoList;
+		/// <summary>
 		/// Whether all user-defined activities are allowed when <see cref="UserDefinedActivities"/> is null.
 		/// </summary>
 		public bool AllowAllUserDefinedActivtitiesIfNoneIsSpecified = true;
@@ -2164,7 +2168,7 @@ namespace SyvoLia.Baseclasses
 											break;
 										default:
 											if (WorkTimeAtLocationsStatisticEnable)
-												WorkTimeAtLocations.AddTime(WorkLocation.ID, Simulator.Instance.CurrentSimulationTime - tempTravelDistance);
+												WorkTimeAtLocations.AddTime(WorkLocation.ID, WorkLocation.Area, WorkAtLocationInfo.WorkTypeEnum.OperationTime, Simulator.Instance.CurrentSimulationTime - tempTravelDistance);
 											break;
 									}
 									PerformAfterWork();

@@ -1466,39 +1466,42 @@ namespace SyvoLia.Baseclasses
 	[Serializable]
 	public class WorkAtLocationList : List<WorkAtLocationInfo>
 	{
-		public WorkAtLocationInfo Find(int locID)
+		public WorkAtLocationInfo Find(Guid locID, WorkAtLocationInfo.WorkTypeEnum workType)
 		{
 			int i=0;
-			while(i < Count && this[i].LocationID != locID)
+			while(i < Count && (this[i].LocationID != locID || this[i].WorkType != workType))
 				i++;
 			if(i < Count)
 				return this[i];
 			//if reached this part things didnt' work out
 			return null;
 		}
-		public void AddTime(int locID,
+		public void AddTime(Guid locID, int area, WorkAtLocationInfo.WorkTypeEnum workType,
 			double time)
 		{
-			WorkAtLocationInfo wli = Find(locID);
+			WorkAtLocationInfo wli = Find(locID, workType);
 			if (wli == null)
 			{
-				// A new entry starts with the given time; later calls add to it.
-				wli = new WorkAtLocationInfo(locID, time);
+				// A new entry starts with no time; this and later calls add to it.
+				wli = new WorkAtLocationInfo(locID, area, workType);
 				Add(wli);
 			}
-			else
-				wli.WorkTime += time;
+			wli.WorkTime += time;
 		}
 	}
 	[Serializable]
 	public class WorkAtLocationInfo
 	{
-		public int LocationID;
+		public enum WorkTypeEnum { OperationTime, Boulder, Production, LoadingAndHauling, LoadOrCrush, LOADING }
+		public Guid LocationID;
+		public int Area;
+		public WorkTypeEnum WorkType;
 		public double WorkTime;
-		public WorkAtLocationInfo(int locID, double time)
+		public WorkAtLocationInfo(Guid locID, int area, WorkTypeEnum workType)
 		{
 			LocationID = locID;
-			WorkTime = time;
+			Area = area;
+			WorkType = workType;
 		}
 	}
 	#endregion //WorkAtSectionInfo

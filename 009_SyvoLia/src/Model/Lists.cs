@@ -225,12 +225,12 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class LightVehicleDisturbanceInfo
+    public partial class LightVehicleDisturbanceInfo
     {
     }
 
     [Serializable]
-    public class LightVehicleDisturbanceConfiguration
+    public partial class LightVehicleDisturbanceConfiguration
     {
     }
 
