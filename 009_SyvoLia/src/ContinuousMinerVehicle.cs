@@ -445,7 +445,7 @@ namespace SyvoLia.Baseclasses
 
                                                 if (Simulator.Instance.RockProfiles != null)
                                                     rp = Simulator.Instance.RockProfiles.FindProfile(
-                                                       WorkLocation.RockProfileID, out found);
+                                                       WorkLocation.RockProfileID);
 
                                                 if (rp != null)
                                                 {
@@ -558,7 +558,7 @@ namespace SyvoLia.Baseclasses
                         RockProfile rp = null;
 
                         if (Simulator.Instance.RockProfiles != null)
-                            rp = Simulator.Instance.RockProfiles.FindProfile(WorkLocation.RockProfileID, out found);
+                            rp = Simulator.Instance.RockProfiles.FindProfile(WorkLocation.RockProfileID);
 
                         if (rp != null)
                         {

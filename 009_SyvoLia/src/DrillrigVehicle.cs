@@ -388,7 +388,7 @@ namespace SyvoLia.Baseclasses
 
             RockProfile rp = null;
             if (Simulator.Instance.RockProfiles != null)
-                rp = Simulator.Instance.RockProfiles.FindProfile(loc.RockProfileID, out f_index);
+                rp = Simulator.Instance.RockProfiles.FindProfile(loc.RockProfileID);
             if (rp != null)
                 ret_val *= 1 + rp.GetAffectionValue(loc.CurrentActivityStatus.TheActivity.Type,
                     loc.CurrentActivityStatus.TheActivity.ActivityTypeID);

@@ -353,7 +353,7 @@ namespace SyvoLia.Baseclasses
                     }
                     break;
                 case ActivityTypeEnum.LoadingTransport:
-                    WorkLocation.CurrentActivityStatus.LTStatus.LoadersWorking.Add(this);
+                    WorkLocation.CurrentActivityStatus.LTStatus.LoadersWorking.Add((ILoaderVehicle)Process);
                     
                     if (this.WorkLocation.VehicleDecidesDestination)
                     {
@@ -491,7 +491,7 @@ namespace SyvoLia.Baseclasses
                     if (this.LastActivityDone.MasterVehiclesWorking == 1)
                         this.LastActivityDone.LTStatus.LoadersWorking.Clear();
                     else
-                        this.LastActivityDone.LTStatus.LoadersWorking.Remove(this);
+                        this.LastActivityDone.LTStatus.LoadersWorking.Remove((ILoaderVehicle)Process);
                     break;
                 case ActivityTypeEnum.Shotcreting:
                     //not supported
@@ -576,13 +576,13 @@ namespace SyvoLia.Baseclasses
                                         else if (loc.WaitList.Current == 0 && loc.CheckForNewWorkWhenDone)
                                         {
                                             //See if a truck is on the way to the working place!
-                                            List<MineVehicle> workingVehs = Simulator.Instance.Works.GetVehicleListWorkAtLocation(loc, MineVehicle.VehicleTypeEnum.Truck);
+                                            List<MineVehicleProcess> workingVehs = Simulator.Instance.Works.GetVehicleListWorkAtLocation(loc, MineVehicle.VehicleTypeEnum.Truck);
                                             int j = 0;
                                             if (workingVehs != null)
                                             {
                                                 for (j = 0; j < workingVehs.Count; j++)
                                                 {
-                                                    if (workingVehs[j].WorkPhase == WorkPhaseEnum.TowardsWorkLoc || workingVehs[j].WorkPhase == WorkPhaseEnum.AtWorkLoc)
+                                                    if (workingVehs[j].WorkPhase == MineVehicleProcess.WorkPhaseEnum.TowardsWorkLoc || workingVehs[j].WorkPhase == MineVehicleProcess.WorkPhaseEnum.AtWorkLoc)
                                                     {
                                                         truck = (ITruckVehicle)workingVehs[j];
                                                         ok1 = true;
@@ -605,14 +605,14 @@ namespace SyvoLia.Baseclasses
                                         else if (!loc.LoadUntilEmpty)
                                         {
                                             //calc how much we need to load
-                                            List<MineVehicle> workingVehs = Simulator.Instance.Works.GetVehicleListWorkAtLocation(loc, MineVehicle.VehicleTypeEnum.Truck);
+                                            List<MineVehicleProcess> workingVehs = Simulator.Instance.Works.GetVehicleListWorkAtLocation(loc, MineVehicle.VehicleTypeEnum.Truck);
                                             int j = 0;
                                             long load = 0;
                                             if (workingVehs != null)
                                             {
                                                 for (j = 0; j < workingVehs.Count; j++)
                                                 {
-                                                    if (workingVehs[j].WorkPhase == WorkPhaseEnum.TowardsWorkLoc || workingVehs[j].WorkPhase == WorkPhaseEnum.AtWorkLoc)
+                                                    if (workingVehs[j].WorkPhase == MineVehicleProcess.WorkPhaseEnum.TowardsWorkLoc || workingVehs[j].WorkPhase == MineVehicleProcess.WorkPhaseEnum.AtWorkLoc)
                                                     {
                                                         truck = (ITruckVehicle)workingVehs[j];
                                                         break;
@@ -622,7 +622,7 @@ namespace SyvoLia.Baseclasses
                                                     // is. Only if none is moving is the rock amount
                                                     // compared against that total, scaled by the fill
                                                     // factor in percent.
-                                                    load += ((TruckVehicle)workingVehs[j]).TrammingCapacity;
+                                                    load += ((TruckVehicle)workingVehs[j].TheVehicle).TrammingCapacity;
                                                 }
                                                 if (j >= workingVehs.Count)
                                                 {
@@ -672,15 +672,15 @@ namespace SyvoLia.Baseclasses
                                         {
                                             long load = 0;
                                             LoaderVehicle loader = null;
-                                            List<MineVehicle> workingVehs = Simulator.Instance.Works.GetVehicleListWorkAtLocation(loc, VehicleTypeEnum.Loader);
+                                            List<MineVehicleProcess> workingVehs = Simulator.Instance.Works.GetVehicleListWorkAtLocation(loc, VehicleTypeEnum.Loader);
                                             int j = 0;
                                             if (workingVehs != null)
                                             {
                                                 for (j = 0; j < workingVehs.Count; j++)
                                                 {
-                                                    if (workingVehs[j].WorkPhase == WorkPhaseEnum.TowardsWorkLoc || workingVehs[j].WorkPhase == WorkPhaseEnum.AtWorkLoc)
+                                                    if (workingVehs[j].WorkPhase == MineVehicleProcess.WorkPhaseEnum.TowardsWorkLoc || workingVehs[j].WorkPhase == MineVehicleProcess.WorkPhaseEnum.AtWorkLoc)
                                                     {
-                                                        loader = (LoaderVehicle)workingVehs[j];
+                                                        loader = (LoaderVehicle)workingVehs[j].TheVehicle;
                                                         load += loader.TrammingCapacity;
                                                         if (loader.CurrentLoad != null)
                                                             load -= loader.CurrentLoad.Amount;
@@ -733,7 +733,7 @@ namespace SyvoLia.Baseclasses
                                             // Takes the first backfill destination that accepts
                                             // this rock from the location's area. The choice is
                                             // kept until it fills up or is cleared.
-                                            if (layout.PossibleBackfillDestinations[i].CanRecieveRock(rock2, loc.Area, -1))
+                                            if (layout.PossibleBackfillDestinations[i].CanRecieveRock(rock2, loc.Area, Guid.Empty, loc.WorkAreaType) == TransportDestinationStatus.OK)
                                             {
                                                 dest = layout.PossibleBackfillDestinations[i];
                                                 break;
@@ -817,7 +817,7 @@ namespace SyvoLia.Baseclasses
                         for (; i < this.workInfoList.Count && this.workInfoList[i].WorkLocationID != loc.ID; i++) ;
                         wtpi = this.workInfoList[i];
 
-                        long remAmount = truck.GetLoadAmountLeft(ri.GetFillFactor(false));
+                        long remAmount = truck.GetLoadAmountLeft(ri.GetFillFactor(false), false);
                         double travelToTimeIfNoOther = 0;
                         // Travel to the site is only counted when the truck is still empty, which
                         // means the loader is starting fresh rather than joining a load in
@@ -1219,7 +1219,7 @@ namespace SyvoLia.Baseclasses
                // here.
                RockInfo ri = loc.RockData.RockInfoList[0];
                int fillFactor = ri.GetFillFactor(false);
-               long workingVehCap = Simulator.Instance.Vehicles.GetFreeCapacity4VehiclesAtLocation(loc, this, VehicleTypeEnum.Loader, fillFactor);
+               long workingVehCap = Simulator.Instance.Vehicles.GetFreeCapacity4VehiclesAtLocation(loc, Process, VehicleTypeEnum.Loader, fillFactor);
                if(ri == null || ri.Amount < workingVehCap + this.GetLoadAmountLeft(fillFactor))
                    ok = false;
            }
@@ -1705,7 +1705,7 @@ namespace SyvoLia.Baseclasses
             }
             // Clears the vehicle-chosen destination once it cannot take more of this rock.
             if(WorkLocation.VehicleDecidesDestination
-                && !destLoc.CanRecieveRock(CurrentLoad, WorkLocation.Area, -1))
+                && destLoc.CanRecieveRock(CurrentLoad, WorkLocation.Area, Guid.Empty, WorkLocation.WorkAreaType) != TransportDestinationStatus.OK)
             {
                 this.VehicleDecidedDestination = null;
             }
@@ -1963,7 +1963,7 @@ namespace SyvoLia.Baseclasses
             // transport destination for the first rock type.
             if (ai.SlaveVehiclesNeeded > 0 || this.LockedVehicle != null)
             {
-                toLoc = layout.GetClosestCrossing(loc);
+                toLoc = layout.GetClosestCrossing(loc, GeneralSettings.MinimumLTSectionLengthInIntersection).Intersection;
             }
             else
             {
@@ -2022,7 +2022,7 @@ namespace SyvoLia.Baseclasses
                 // to that candidate instead.
                 if (value == null && BestWorkLocation != null)
                 {
-                    Simulator.Instance.Works.Look4Work(this, BestWorkLocation);
+                    Simulator.Instance.Works.Look4Work(Process, BestWorkLocation);
                     BestWorkLocation = null;
                     BestWorkLocationValue = double.MaxValue;
                 }

@@ -524,9 +524,9 @@ namespace SyvoLia.Baseclasses
 						int tempProfId			= 0;
 
 						RockProfile rp			= null;
-						if(loc.RockProfileID >= 0)
+						if(loc.RockProfileID != Guid.Empty)
 						{
-							rp = Simulator.Instance.RockProfiles.FindProfile(loc.RockProfileID, out tempProfId);
+							rp = Simulator.Instance.RockProfiles.FindProfile(loc.RockProfileID);
 							fillFactor = rp.GetFillFactor(false);
 						}
 
@@ -1184,7 +1184,7 @@ namespace SyvoLia.Baseclasses
 				// unchanged.
 				if(value == null && BestWorkLocation != null)
 				{//transport activity canceled so we may not have found all previous dumping options
-					Simulator.Instance.Works.Look4Work(this, BestWorkLocation);
+					Simulator.Instance.Works.Look4Work(Process, BestWorkLocation);
 					BestWorkLocation			= null;
 					BestWorkLocationValue		= double.MaxValue;
 					return;

@@ -583,12 +583,12 @@ namespace SyvoLia.Baseclasses
             {
               if(loc.CheckForNewWorkWhenDone)
               {
-                System.Collections.Generic.List<MineVehicle> Trucks = Simulator.Instance.Works.GetVehicleListWorkAtLocation(loc, MineVehicle.VehicleTypeEnum.Truck);
+                System.Collections.Generic.List<MineVehicleProcess> Trucks = Simulator.Instance.Works.GetVehicleListWorkAtLocation(loc, MineVehicle.VehicleTypeEnum.Truck);
                 if(Trucks != null)
                 {
                   for(int i = 0; i < Trucks.Count; i++)
                   {                    
-                    if(Trucks[i].WorkPhase == WorkPhaseEnum.TowardsWorkLoc || Trucks[i].WorkPhase == WorkPhaseEnum.AtWorkLoc)
+                    if(Trucks[i].WorkPhase == MineVehicleProcess.WorkPhaseEnum.TowardsWorkLoc || Trucks[i].WorkPhase == MineVehicleProcess.WorkPhaseEnum.AtWorkLoc)
                     {
                       OkCanProceed = false;
                       break;                       // One found, no reason to look further anymore...
@@ -638,7 +638,7 @@ namespace SyvoLia.Baseclasses
                     {
                       for(int loaderi = 0; loaderi < LoadersWorking.Count; loaderi++)
                       {
-                        switch(LoadersWorking[loaderi].Type)
+                        switch(((MineVehicleProcess)LoadersWorking[loaderi]).TheVehicle.Type)
                         {
                           case MineVehicle.VehicleTypeEnum.Loader:
                             LoaderVehicle loader = null;
@@ -671,9 +671,9 @@ namespace SyvoLia.Baseclasses
                   int RockFillFactor = 100;
                   int idOfProfile = 0;
                   RockProfile profile = null;
-                  if(loc.RockProfileID >= 0)
+                  if(loc.RockProfileID != Guid.Empty)
                   {
-                    profile = (RockProfile)Simulator.Instance.RockProfiles.FindProfile(loc.RockProfileID, out idOfProfile);
+                    profile = (RockProfile)Simulator.Instance.RockProfiles.FindProfile(loc.RockProfileID);
                     RockFillFactor = profile.GetFillFactor(false);
                   }
                   
@@ -730,7 +730,7 @@ namespace SyvoLia.Baseclasses
                   // do not claim the same shot.
                   if(SlaveVehiclesWorking > 0)
                   {
-                    ReservedLoad = Simulator.Instance.Vehicles.GetFreeCapacity4VehiclesAtLocation(loc, this, MineVehicle.VehicleTypeEnum.Truck, RockFillFactor);
+                    ReservedLoad = Simulator.Instance.Vehicles.GetFreeCapacity4VehiclesAtLocation(loc, Process, MineVehicle.VehicleTypeEnum.Truck, RockFillFactor);
                   }
                   
                   // Without LoadUntilEmpty, the shot must hold the reserved load plus this truck's
@@ -1119,7 +1119,7 @@ namespace SyvoLia.Baseclasses
 			{
 				RockInfo ri = loc.RockData.RockInfoList[0];
 				int FillFactor = ri.GetFillFactor(false);
-				long ReservedLoad = Simulator.Instance.Vehicles.GetFreeCapacity4VehiclesAtLocation(loc, this, MineVehicle.VehicleTypeEnum.Truck, FillFactor);
+				long ReservedLoad = Simulator.Instance.Vehicles.GetFreeCapacity4VehiclesAtLocation(loc, Process, MineVehicle.VehicleTypeEnum.Truck, FillFactor);
 				// Location rock must cover both the load reserved by other trucks and this truck's
 				// free space; otherwise the truck does not start here.
 				if(ri == null || ri.Amount < ReservedLoad + this.GetLoadAmountLeft(FillFactor))
@@ -1271,7 +1271,7 @@ namespace SyvoLia.Baseclasses
                 {
                   if(TempOldLocation != null)
                   {
-                    if(Simulator.Instance.Works.Look4Work(this, TempOldLocation) == null)
+                    if(Simulator.Instance.Works.Look4Work(Process, TempOldLocation) == null)
                     {
                       Simulator.Instance.Works.Look4Work(Process, true, false);
                     }
@@ -1466,7 +1466,7 @@ namespace SyvoLia.Baseclasses
         
         // At a vehicle-decided destination that can take no more rock, the destination is cleared
         // so the next check picks a new one.
-        if(this.WorkLocation.VehicleDecidesDestination && !this.destLoc.CanRecieveRock(this.CurrentLoad, this.WorkLocation.Area, -1))
+        if(this.WorkLocation.VehicleDecidesDestination && this.destLoc.CanRecieveRock(this.CurrentLoad, this.WorkLocation.Area, Guid.Empty, this.WorkLocation.WorkAreaType) != TransportDestinationStatus.OK)
         {
           // Ok, done with that location, no need to store...
           this.VehicleDecidedDestination = null;

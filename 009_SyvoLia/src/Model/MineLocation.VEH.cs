@@ -71,5 +71,26 @@ namespace SyvoLia.Baseclasses
         {
             LockList.RemoveLock(this, LockInfo.LockTypeEnum.LockAndRemoved, LockInfo.LockSubTypeEnum.Any, false);
         }
+
+        /// <summary>
+        /// The old forms: the time is the whole time left, and the activity may finish.
+        /// </summary>
+        public bool PerformActivity(CProcess p, double time, Guid performerID, bool canFinish = true)
+        {
+            return PerformActivity(p, time, time, performerID, canFinish);
+        }
+
+        public bool PerformActivity(CProcess p, double time, double totalTimeUntilCompleted, Guid performerID)
+        {
+            return PerformActivity(p, time, totalTimeUntilCompleted, performerID, true);
+        }
+
+        /// <summary>
+        /// Fetches rock of any type.
+        /// </summary>
+        public RockInfo FetchAmount(long amount, int spot, int transportAlternative)
+        {
+            return FetchAmount(amount, spot, transportAlternative, RockTypeEnum.Undefined);
+        }
     }
 }

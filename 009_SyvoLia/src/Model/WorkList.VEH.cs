@@ -4,6 +4,13 @@ using System.Collections.Generic;
 namespace SyvoLia.Baseclasses {
   public partial class WorkList {
     /// <summary>
+    /// The old form: work for the vehicle at this location only; null when there is none.
+    /// </summary>
+    public WorkLocationInfo Look4Work(MineVehicleProcess veh, MineLocation loc) {
+      return Look4Work(veh, new WorkLocationInfo(loc));
+    }
+
+    /// <summary>
     /// The vehicles of the master type that work at the location on an activity of the type; null when none.
     /// </summary>
     public List<MineVehicle> GetVehicleListWorkAtLocation(MineLocation loc, ActivityTypeEnum actType, ObjectTypeEnum master) {
