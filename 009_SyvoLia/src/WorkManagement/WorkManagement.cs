@@ -11,9 +11,9 @@ namespace SyvoLia.WorkManagement
     {
         None,
         NotInitialized,
-        CommunicationPossible,
         Connected,
-        Failure
+        Failure,
+        CommunicationPossible = Connected
     }
 
     /// <summary>
