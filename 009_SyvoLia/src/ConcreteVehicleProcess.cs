@@ -598,7 +598,7 @@ namespace SyvoLia.Baseclasses
                 //we aint already at the cement station
                 if (ClosestFoundStation != currentLocation)
                 {
-                    Travel(ClosestFoundStation);
+                    Travel(ClosestFoundStation, null, false);
                 }
 
                 // nextState is still None here, so this block always runs.

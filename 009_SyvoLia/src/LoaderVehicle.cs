@@ -2100,6 +2100,7 @@ namespace SyvoLia.Baseclasses
         public LTStatistic LTStatistic
         {
             get { return this.lTStatistic; }
+            set { this.lTStatistic = value; }
         }
 
         /// <summary>

@@ -37,7 +37,7 @@ namespace SyvoLia.Baseclasses
                         // The activity is stopped only when the location still shows the activity
                         // status this vehicle last worked on, so a status taken over by others is
                         // left running.
-                        workLocation.Loc.StopActivity(false, ID);
+                        workLocation.Loc.StopActivity(false, ID, false);
                     }
                 }
                 else if (lastActivityDone != null
@@ -46,7 +46,7 @@ namespace SyvoLia.Baseclasses
                     // this part is only in case of work request to a vehicle with slave dependency, as otherwise activty completion can never occur atm slave is done with work
                     if (VehicleLocks == null || !VehicleLocks.HasLocks)
                     {
-                        workLocation.Loc.StopActivity(false, ID);
+                        workLocation.Loc.StopActivity(false, ID, false);
                     }
                 }
                 // The location is locked to this vehicle so that the paused work is kept for it to

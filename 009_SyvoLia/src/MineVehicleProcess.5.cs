@@ -266,7 +266,7 @@ namespace SyvoLia.Baseclasses
             }
             else
             {
-                ClearReservation();
+                ClearReservation(null);
                 if (WorkLocation != null)
                 {
                     if (Simulator.SimulationDebugLevel != 0 && (Simulator.SimulationDebugLevel & Simulator.SimulationDebugLevelEnum.PM) != 0  && Simulator.DebugFilters.ShallDebugVehicle(this))
@@ -394,7 +394,7 @@ namespace SyvoLia.Baseclasses
                         // still needs it.
                         if (LastActivityDone.ActivityStatus != workLocation.Loc.CurrentActivityStatus || LastActivityDone.DoneAtRound != workLocation.Loc.CurrentWorkCyclesDone)
                         {
-                            if (!LockList.HasLock(workLocation, LockInfo.LockTypeEnum.Reserved, LockInfo.LockTypeEnum.LockedToSpecificVehicle))
+                            if (!LockList.HasLock(workLocation, new[] { LockInfo.LockTypeEnum.Reserved, LockInfo.LockTypeEnum.LockedToSpecificVehicle }))
                             {
                                 workLocation.Loc.LockList.RemoveLock(this, LockInfo.LockTypeEnum.LockedToSpecificVehicle, false);
                             }

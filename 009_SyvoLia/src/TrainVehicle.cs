@@ -1319,6 +1319,10 @@ namespace SyvoLia.Baseclasses
 			{
 				return lTStatistic;
 			}
+			set
+			{
+				lTStatistic = value;
+			}
 		}
 		#endregion
 		#endregion

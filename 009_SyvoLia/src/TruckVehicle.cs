@@ -1441,7 +1441,7 @@ namespace SyvoLia.Baseclasses
 					else
 					{
 						// Create new Rock with hauledTonnage...
-						loc.AddRock(this.CurrentLoad,false);
+						loc.AddRock(this.CurrentLoad,0);
 					}
 					DumpTime(CurrentLoad.Amount);
 					if(ResSpot >= 0)
@@ -1461,7 +1461,7 @@ namespace SyvoLia.Baseclasses
 				else
 				{
 					// Create new Rock with hauledTonnage...
-					loc.AddRock(this.CurrentLoad,false);
+					loc.AddRock(this.CurrentLoad,0);
 				}
         
         // At a vehicle-decided destination that can take no more rock, the destination is cleared
@@ -1595,6 +1595,10 @@ namespace SyvoLia.Baseclasses
 			get
 			{
 				return this.lTStatistic;
+			}
+			set
+			{
+				this.lTStatistic = value;
 			}
 		}
 

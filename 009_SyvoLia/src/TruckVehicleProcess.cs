@@ -145,12 +145,12 @@ namespace SyvoLia.Baseclasses
                     {
                         if (CurrentLocation != moveToLoc)
                         {
-                            Travel(moveToLoc, null);
+                            Travel(moveToLoc, null, false);
                         }
                     }
                     else if (CurrentLocation != moveToLoc.TruckLoadLocationForLoadingAndTransport)
                     {
-                        Travel(moveToLoc.TruckLoadLocationForLoadingAndTransport, null);
+                        Travel(moveToLoc.TruckLoadLocationForLoadingAndTransport, null, false);
                     }
 
                     WorkPhase = WorkPhaseEnum.AtWorkLoc;
@@ -955,7 +955,7 @@ namespace SyvoLia.Baseclasses
                     nextTime = DistributionStatus.GetNextValue(truck.DumpTimes, Guid.Empty);
                     // A conveyor can refuse the load. The load is only cleared when the conveyor
                     // accepts it.
-                    if (loc.DumpToLocation(this, currentLoad, nextTime))
+                    if (loc.DumpToLocation(this, currentLoad, nextTime, 0, false))
                     {
                         // We could add the load onto the conveyor. Release us from the hooks
                         currentLoad.Amount = 0;

@@ -291,7 +291,7 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         /// <param name="id">ID för ett fordon</param>
         /// <returns>Returnerar fordon eller null</returns>
-        public MineVehicle FindVehicle(int id)
+        public MineVehicle FindVehicle(Guid id)
         {            
             int i = 0;
             while (i < Count && this[i].ID != id) i++;

@@ -241,14 +241,14 @@ namespace SyvoLia.Baseclasses
             if (this.Filled == false)
             {
                 // With unlimited capacity the tank is filled at once with no time cost; otherwise
-                // the vehicle moves to the OutOfWater state.
+                // the vehicle goes out of operation.
                 if (this.UnlimitedWaterCapacity == true)
                 {
                     this.Filled = true;
                 }
                 else
                 {
-                    this.ChangeState(SimCore.ObjectStateEnum.OutOfWater, false);
+                    this.ChangeState(ObjectStateEnum.STATEOUTOFOPERATION, false);
                 }
             }
         }
