@@ -24,6 +24,24 @@ namespace SyvoLia.Baseclasses
 
         DistributionEnum m_DistributionType;
 
+        /// <summary>
+        /// The plug-in distribution drawn from when the type is UserDefined.
+        /// </summary>
+        public Guid UserDefinedDistributionID = Guid.Empty;
+
+        /// <summary>
+        /// Log-space parameters for LogNormal and the simulation run they were worked out for.
+        /// </summary>
+        [NonSerialized]
+        public double[] LogNormalValues;
+        [NonSerialized]
+        public int LastSimulationRun = -1;
+
+        /// <summary>
+        /// The first parameter: the value, the mean or the minimum.
+        /// </summary>
+        public double MainValue { get { return ValueList[0]; } }
+
         #region HELP-OBJECTS
         /// <summary>
         /// Cached log-space parameters for LogNormal, worked out once from ValueList by
@@ -340,18 +358,20 @@ namespace SyvoLia.Baseclasses
         private void Serialize(SerializationWriter writer, object context)
         {
            
-            writer.WriteOptimized((short)1);
+            writer.WriteOptimized((short)2);
             writer.Write(ValueList);
             writer.WriteOptimized((int)this.m_DistributionType);
+            writer.Write(UserDefinedDistributionID);
 
         }
 
         private void Deserialize(SerializationReader reader, object context)
         {
-            // The format version is read but not acted on.
             short ver = reader.ReadOptimizedInt16();
             ValueList = reader.ReadDoubleArray();
             m_DistributionType = (DistributionInfo.DistributionEnum)reader.ReadOptimizedInt32();
+            if (ver >= 2)
+                UserDefinedDistributionID = reader.ReadGuid();
 
         }
 

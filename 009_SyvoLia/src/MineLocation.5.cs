@@ -948,6 +948,7 @@ namespace SyvoLia.Baseclasses
 		public Boolean Invalid
 		{
 			get{ return this.invalid; }
+			set{ this.invalid = value; }
 		}
 
 		public BoulderStatusInfo BoulderStatus

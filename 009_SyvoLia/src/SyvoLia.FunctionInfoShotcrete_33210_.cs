@@ -68,9 +68,9 @@ namespace SyvoLia.Baseclasses
         private FunctionInfoShotcrete.ProcessTypeEnum CurrentProcess = FunctionInfoShotcrete.ProcessTypeEnum.None;
 
         /// <summary>
-        /// The ID of the cement in the tank, or -1 when the tank is empty or cleaned.
+        /// The ID of the cement in the tank, or Guid.Empty when the tank is empty or cleaned.
         /// </summary>
-        private int CementIDInTruck = -1;
+        private Guid CementIDInTruck = Guid.Empty;
 
         /// <summary>
         /// Set while a location lock is held for this vehicle during function specific work, so the
@@ -250,7 +250,7 @@ namespace SyvoLia.Baseclasses
                         // Litres needed for the whole unworked length; for example 4 m at 250
                         // litres per metre gives 1000 litres.
                         double amountToWork = ((DevelopmentLocation)loc).ThisSection.CementAmountPerMeterForCurrentCement * lengthToWork;
-                        List<MineVehicle> slaves = Simulator.Instance.Works.GetVehicleListWorkAtLocation(loc, ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave);
+                        List<MineVehicle> slaves = Simulator.Instance.Works.GetVehicleListWorkAtLocation(new WorkLocationInfo(loc, loc.CurrentActivityStatus), ObjectTypeEnum.Slave).ConvertAll(p => p.TheVehicle);
                         // With no slave at the location there is nothing to spray from, so the
                         // activity is ended.
                         if (slaves == null)
@@ -345,7 +345,7 @@ namespace SyvoLia.Baseclasses
                             // more.
                             if (this.MustCleanCement ||
                                 ((this.CurrentLitres < neededLitres) && (this.CurrentLitres != this.tankVolumeInLitres)) ||
-                                (this.CementIDInTruck != loc.CurrentCementTypeID))
+                                (this.CementIDInTruck != loc.CurrentCementTypeGUID))
                             {
                                 // the tank must be filled before work can start
                                 veh.ChangeState(ObjectStateEnum.Maintenance, false);
@@ -400,7 +400,7 @@ namespace SyvoLia.Baseclasses
                                 // spray without cement.
                                 if (!veh.ShallBreak() && (veh.LastActivityDone.VehiclesWorking > 1) && !veh.LastActivityDone.ActivityFinished)
                                 {
-                                    List<MineVehicle> masters = Simulator.Instance.Works.GetVehicleListWorkAtLocation(loc, ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Master);
+                                    List<MineVehicle> masters = Simulator.Instance.Works.GetVehicleListWorkAtLocation(new WorkLocationInfo(loc, loc.CurrentActivityStatus), ObjectTypeEnum.Master).ConvertAll(p => p.TheVehicle);
                                     if ((masters != null) && (masters.Count > 0))
                                     {
                                         masters[0].StopActivity(true);
@@ -573,10 +573,10 @@ namespace SyvoLia.Baseclasses
                                     int neededLitres = (int)Math.Round(neededLength * ((DevelopmentLocation)loc).ThisSection.CementAmountPerMeterForCurrentCement, 0);
                                     if (this.MustCleanCement ||
                                         ((this.CurrentLitres < neededLitres) && (this.CurrentLitres != this.tankVolumeInLitres)) ||
-                                        (this.CementIDInTruck != loc.CurrentCementTypeID))
+                                        (this.CementIDInTruck != loc.CurrentCementTypeGUID))
                                     {
                                         // let another vehicle take the work if possible
-                                        res = Simulator.Instance.Vehicles.CanOtherVehicleWorkAtLocation(ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave, loc, veh);
+                                        res = Simulator.Instance.Vehicles.CanOtherVehicleWorkAtLocation(ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave, new WorkLocationInfo(loc, loc.CurrentActivityStatus), Simulator.Instance.Vehicles.Find(p => p.TheVehicle == veh));
                                         // A better stocked slave can take this face, so this
                                         // vehicle declines.
                                         if (res)
@@ -585,8 +585,8 @@ namespace SyvoLia.Baseclasses
                                         }
 
                                         // keep the cement in the tank if it is still needed somewhere else
-                                        if ((this.CementIDInTruck >= 0) &&
-                                            (this.CementIDInTruck != loc.CurrentCementTypeID) &&
+                                        if (!this.CementIDInTruck.Equals(Guid.Empty) &&
+                                            (this.CementIDInTruck != loc.CurrentCementTypeGUID) &&
                                             Simulator.Instance.Works.ExistLocationsWhereCementIsNeeded(this.CementIDInTruck))
                                         {
                                             return false;
@@ -684,13 +684,13 @@ namespace SyvoLia.Baseclasses
             this.CurrentProcess = FunctionInfoShotcrete.ProcessTypeEnum.None;
             this.MustCleanCement = false;
             this.TimeLeft = 0.0;
-            this.CementIDInTruck = -1;
+            this.CementIDInTruck = Guid.Empty;
             this.HasLockedLocation = false;
             // The fill timer is reset and dropped, but the clean-out timer is kept, so it can
             // still fire after a reset.
             if (this.Wait4Fill != null)
             {
-                this.Wait4Fill.reset();
+                this.Wait4Fill.Reset();
                 this.Wait4Fill = null;
             }
             this.TotalTimes4Fill = null;
@@ -717,7 +717,7 @@ namespace SyvoLia.Baseclasses
             // Empties the tank and clears the cement type, so the next CheckWork sees that a
             // refill is needed.
             this.currentLitres = 0;
-            this.CementIDInTruck = -1;
+            this.CementIDInTruck = Guid.Empty;
         }
 
         /// <summary>
@@ -780,7 +780,7 @@ namespace SyvoLia.Baseclasses
                         // fill time is not added.
                         for (; cementIndex < this.ClosestFoundStation.CementFillInfo.Length; cementIndex++)
                         {
-                            if (this.ClosestFoundStation.CementFillInfo[cementIndex].CementID == this.CementID2Fill(workLocation))
+                            if (this.ClosestFoundStation.CementFillInfo[cementIndex].CementGuid == this.CementID2Fill(workLocation))
                             {
                                 break;
                             }
@@ -875,14 +875,14 @@ namespace SyvoLia.Baseclasses
             }
         }
 
-        public int CementID2Fill(MineLocation loc)
+        public Guid CementID2Fill(MineLocation loc)
         {
-            // A null location gives -1, the same value used for an empty tank.
+            // A null location gives Guid.Empty, the same value used for an empty tank.
             if (loc == null)
             {
-                return -1;
+                return Guid.Empty;
             }
-            return loc.CurrentCementTypeID;
+            return loc.CurrentCementTypeGUID;
         }
 
         /// <summary>
@@ -893,11 +893,11 @@ namespace SyvoLia.Baseclasses
         /// <returns></returns>
         private CementStation GetClosestWorkingCementStation(BaseLocation currentLoc)
         {
-            MineLayout layout = (MineLayout)CBaseLayoutCollection.Instance.CurrentLayout;
+            MineLayout layout = Simulator.Instance.Layout;
 
             CementStation station;
             CementStation retStation = null;
-            station = (CementStation)layout.FindLocation(BaseLocation.LocationTypeEnum.CementStation, null);
+            station = (CementStation)layout.FindLocation(BaseLocation.LocationTypeEnum.CementStation, null, false);
             double minDist = double.MaxValue;
 
             // Goes through all cement stations and picks the working one with the shortest route.
@@ -916,12 +916,12 @@ namespace SyvoLia.Baseclasses
                     {
                         return null;
                     }
-                    Section sect = layout.FindSection(station.ID, currentLoc.ID);
+                    MineSection sect = station.FindSection(currentLoc, true, false);
                     if (sect == null)
                     {
                         // A route is built when none exists, so stations without a road can still
                         // be compared.
-                        sect = layout.CreateRouteBetween(station, currentLoc, true);
+                        sect = layout.FindWithCreateRouteBetween(station, currentLoc, true);
                     }
                     if (sect != null)
                     {
@@ -934,7 +934,7 @@ namespace SyvoLia.Baseclasses
                     else if (minDist == double.MaxValue)
                         retStation = station;
                 }
-                station = (CementStation)layout.FindLocation(BaseLocation.LocationTypeEnum.CementStation, station);
+                station = (CementStation)layout.FindLocation(BaseLocation.LocationTypeEnum.CementStation, station, false);
             }
 
             return retStation;
@@ -966,7 +966,7 @@ namespace SyvoLia.Baseclasses
             else
             {
                 this.currentLitres = 0;
-                this.CementIDInTruck = -1;
+                this.CementIDInTruck = Guid.Empty;
             }
         }
 

@@ -81,14 +81,39 @@ namespace SyvoLia.Baseclasses
     {
     }
 
+    /// <summary>
+    /// A cement type: its share of use and litres per metre at a section, its fill speed (litres per second) at a station.
+    /// </summary>
     [Serializable]
     public class CementInfo
     {
+        public int Chans2Use;
+        public int LitresPerMeter;
+        public Guid CementGuid = Guid.Empty;
+        public double FillSpeed = 1.0;
+
+        public CementInfo(Guid guid, double fillSpeed)
+        {
+            CementGuid = guid;
+            FillSpeed = fillSpeed;
+        }
     }
 
+    /// <summary>
+    /// Boulders per round: the risk in percent of one at each fetch (or per tonnage), whether it is fixed automatically and the time to fix it.
+    /// </summary>
     [Serializable]
     public class BoulderInfo
     {
+        public bool BoulderAtFetch = true;
+        public bool AutomaticallyFixed;
+        public double RiskOfBoulder;
+        public DistributionInfoList TimeToFix = new DistributionInfoList();
+
+        public BoulderInfo(bool automaticallyFixed)
+        {
+            AutomaticallyFixed = automaticallyFixed;
+        }
     }
 
     /// <summary>
