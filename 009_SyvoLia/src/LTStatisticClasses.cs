@@ -16,10 +16,11 @@ namespace SyvoLia.Baseclasses
         public bool FillGrade;
         public bool DumpAmount;
         public bool HauledAmount;
+        public bool ReceivedAmount;
 
         public bool AnyOptionActive
         {
-            get { return Enable && (FillGrade || DumpAmount || HauledAmount); }
+            get { return Enable && (FillGrade || DumpAmount || HauledAmount || ReceivedAmount); }
         }
     }
 
@@ -41,26 +42,37 @@ namespace SyvoLia.Baseclasses
         public LocationLoadInfoPerPeriod CurrentLocationDumpInfo;
         public LocationLoadInfoPerPeriod CurrentLocationHauledInfo;
 
+        /// <summary>
+        /// A location's amount at the end of each period, and the ore/waste kilos it received in each period.
+        /// </summary>
+        public List<ValueInfo> StatisticPeriodCurrentAmountInfo = new List<ValueInfo>();
+        public List<AmountInfo> StatisticPeriodReceivedAmountInfo = new List<AmountInfo>();
+        long[] currentReceivedAmount;
+
+        public LTStatistic(LTStatisticSettings lt) : this(lt, LoadingTransportStatCollector.CurrentStatCollectorPeriod)
+        {
+        }
+
 
         /// <summary>
         /// Only the lists for enabled options are created; the others stay null, and calls for a
         /// disabled type would hit null.
         /// </summary>
-        public LTStatistic(LTStatisticSettings lt)
+        public LTStatistic(LTStatisticSettings lt, int period)
         {
             if (lt.FillGrade)
                 this.StatisticsFillGrade = new List<double>();
 
             if (lt.DumpAmount)
             {
-                this.CurrentLocationDumpInfo = new LocationLoadInfoPerPeriod(LoadingTransportStatCollector.CurrentStatCollectorPeriod);
+                this.CurrentLocationDumpInfo = new LocationLoadInfoPerPeriod(period);
                 this.StatisticPeriodDumpInfo = new List<LocationLoadInfoPerPeriod>();
             }
 
 
             if(lt.HauledAmount)
             {
-                this.CurrentLocationHauledInfo = new LocationLoadInfoPerPeriod(LoadingTransportStatCollector.CurrentStatCollectorPeriod);
+                this.CurrentLocationHauledInfo = new LocationLoadInfoPerPeriod(period);
                 this.StatisticPeriodHauledAmountInfo = new List<LocationLoadInfoPerPeriod>();
             }
 
@@ -123,6 +135,28 @@ namespace SyvoLia.Baseclasses
                 case LTStatisticSettings.StatTypeEnum.FillGrade:
                     break;
 
+                case LTStatisticSettings.StatTypeEnum.Fill:
+                case LTStatisticSettings.StatTypeEnum.FillPercent:
+                case LTStatisticSettings.StatTypeEnum.AvailableCapacityNorm:
+                case LTStatisticSettings.StatTypeEnum.StatCurrentFillLevel:
+                    if (this.StatisticsFillGrade == null)
+                        this.StatisticsFillGrade = new List<double>();
+                    this.StatisticsFillGrade.Add(val);
+                    break;
+
+                case LTStatisticSettings.StatTypeEnum.AverageLocationAmount:
+                case LTStatisticSettings.StatTypeEnum.LoadingAndTransport:
+                case LTStatisticSettings.StatTypeEnum.LoadedKilo:
+                case LTStatisticSettings.StatTypeEnum.NumTonsLoaded:
+                case LTStatisticSettings.StatTypeEnum.CurrentPeriodRecievedRockAmounts:
+                case LTStatisticSettings.StatTypeEnum.StatCurrentAmountKilos:
+                case LTStatisticSettings.StatTypeEnum.CurrentAmount:
+                case LTStatisticSettings.StatTypeEnum.LocationContent:
+                    this.StatisticPeriodCurrentAmountInfo.Add(new ValueInfo(LoadingTransportStatCollector.CurrentStatCollectorPeriod + 1, val));
+                    break;
+
+                case LTStatisticSettings.StatTypeEnum.DumpedAmount:
+                case LTStatisticSettings.StatTypeEnum.Transported:
                 case LTStatisticSettings.StatTypeEnum.DumpAmount:
                     LocationLoadInfo locInfo = this.CurrentLocationDumpInfo.FindStatForLocation(ID);
                     if (locInfo == null)
@@ -135,6 +169,8 @@ namespace SyvoLia.Baseclasses
 
                     break;
 
+                case LTStatisticSettings.StatTypeEnum.HaulAmount:
+                case LTStatisticSettings.StatTypeEnum.Loaded:
                 case LTStatisticSettings.StatTypeEnum.HauledAmount:
                     locInfo = this.CurrentLocationHauledInfo.FindStatForLocation(ID);
                     if (locInfo == null)
@@ -152,6 +188,42 @@ namespace SyvoLia.Baseclasses
             }
         }
 
+
+        /// <summary>
+        /// Adds ore (index 0) and waste (index 1) kilos received in the open period.
+        /// </summary>
+        public void Add(LTStatisticSettings.StatTypeEnum type, Guid ID, long[] val)
+        {
+            switch (type)
+            {
+                case LTStatisticSettings.StatTypeEnum.AmountReceived:
+                case LTStatisticSettings.StatTypeEnum.ReceivedAmount:
+                case LTStatisticSettings.StatTypeEnum.CurrentOversizeRockAmounts:
+                    if (this.currentReceivedAmount == null)
+                        this.currentReceivedAmount = new long[val.Length];
+                    for (int i = 0; i < val.Length; i++)
+                        this.currentReceivedAmount[i] += val[i];
+                    break;
+
+                default:
+                    throw new Exception("Not supported statistics type!");
+            }
+        }
+
+        /// <summary>
+        /// Ends the open period of the per-location and received amounts; empty ones are not stored.
+        /// </summary>
+        public void CloseCurrentPeriod()
+        {
+            if (this.CurrentLocationDumpInfo != null)
+                NewStatisticsPeriod(LTStatisticSettings.StatTypeEnum.DumpAmount, 0);
+            NewStatisticsPeriod(LTStatisticSettings.StatTypeEnum.HauledAmount, 0);
+            if (this.currentReceivedAmount != null)
+            {
+                this.StatisticPeriodReceivedAmountInfo.Add(new AmountInfo(LoadingTransportStatCollector.CurrentStatCollectorPeriod + 1, this.currentReceivedAmount));
+                this.currentReceivedAmount = null;
+            }
+        }
 
         /// <summary>
         /// Returns null when no stored period has that number, which happens for periods that
@@ -172,6 +244,7 @@ namespace SyvoLia.Baseclasses
                     else
                         return null;
 
+                case LTStatisticSettings.StatTypeEnum.HaulAmount:
                 case LTStatisticSettings.StatTypeEnum.HauledAmount:
                       stat = this.StatisticPeriodHauledAmountInfo.Find(ll => ll.MeasurePeriod == measurePoint);
                     if (stat != null)
@@ -179,6 +252,9 @@ namespace SyvoLia.Baseclasses
                     else
                         return null;
 
+
+                case LTStatisticSettings.StatTypeEnum.LocationContent:
+                    return this.StatisticPeriodCurrentAmountInfo[measurePoint].Value;
 
                 default:
                     return 0;
