@@ -8,6 +8,10 @@ namespace SyvoLia.Baseclasses {
 		public int Category;
 		public int ID;
 		public double Count;
+		/// <summary>
+		/// A summed amount, e.g. time, beside the count.
+		/// </summary>
+		public double Value;
 
 		public Info() { }
 
@@ -27,21 +31,23 @@ namespace SyvoLia.Baseclasses {
 		}
 
 		void Serialize(SerializationWriter writer, object context) {
-			writer.WriteOptimized((short)1);
+			writer.WriteOptimized((short)2);
 
 			writer.WriteOptimized(this.Category);
 			writer.WriteOptimized(this.ID);
 			writer.Write(this.Count);
+			writer.Write(this.Value);
 		}
 
 		void Deserialize(SerializationReader reader, object context) {
-			// The version is read but ignored; the layout must stay Category, ID, then a raw
-			// double Count.
+			// Version 2 adds Value after Count.
 			short version = reader.ReadOptimizedInt16();
 
 			this.Category = reader.ReadOptimizedInt32();
 			this.ID = reader.ReadOptimizedInt32();
 			this.Count = reader.ReadDouble();
+			if (version >= 2)
+				this.Value = reader.ReadDouble();
 		}
 		#endregion
 	}

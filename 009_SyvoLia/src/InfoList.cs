@@ -72,6 +72,23 @@ namespace SyvoLia.Baseclasses {
 			return null;
 		}
 
+		/// <summary>
+		/// Adds to the value of the pair, creating it (count 0) when missing.
+		/// </summary>
+		public Info AddValue(int cat, int id, double addValue) {
+			Info info = this.Find(cat, id);
+			if (info == null) {
+				info = new Info(cat, id);
+				List.Add(info);
+			}
+			info.Value += addValue;
+			return info;
+		}
+
+		public Info IncreaseCount(int cat, int id) {
+			return this.AddCount(cat, id);
+		}
+
 		public void Clear() {
 			List.Clear();
 		}

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Framework.Serialization;
 
 namespace SyvoLia.Baseclasses {
@@ -10,6 +11,14 @@ namespace SyvoLia.Baseclasses {
 		public int ActivityIndex;
 		public short ActivityProgress;
 		public double LastDrilledLength;
+		/// <summary>
+		/// Whether a face with an activity in progress is worked before faces without progress.
+		/// </summary>
+		public bool ContinueWithActivityInProgress;
+		/// <summary>
+		/// Rock lying at the location when the run starts.
+		/// </summary>
+		public List<RockInfo> RockAtStart;
 
 		public bool IsEmpty {
 			get {
@@ -28,26 +37,33 @@ namespace SyvoLia.Baseclasses {
 		}
 
 		void Serialize(SerializationWriter writer, object context) {
-			// The write order must match case 1 of Deserialize. An unknown version leaves every
+			// The write order must match Deserialize. An unknown version leaves every
 			// field unchanged.
-			writer.WriteOptimized((short)1);
+			writer.WriteOptimized((short)2);
 
 			writer.WriteOptimized(this.ActivityCycleIndex);
 			writer.WriteOptimized(this.Round);
 			writer.WriteOptimized(this.ActivityIndex);
 			writer.WriteOptimized(this.ActivityProgress);
 			writer.Write(this.LastDrilledLength);
+			writer.Write(this.ContinueWithActivityInProgress);
+			writer.WriteObject(this.RockAtStart);
 		}
 
 		void Deserialize(SerializationReader reader, object context) {
 			short version = reader.ReadOptimizedInt16();
 			switch (version) {
 				case 1:
+				case 2:
 					this.ActivityCycleIndex = reader.ReadOptimizedInt32();
 					this.Round = reader.ReadOptimizedInt32();
 					this.ActivityIndex = reader.ReadOptimizedInt32();
 					this.ActivityProgress = reader.ReadOptimizedInt16();
 					this.LastDrilledLength = reader.ReadDouble();
+					if (version == 2) {
+						this.ContinueWithActivityInProgress = reader.ReadBoolean();
+						this.RockAtStart = (List<RockInfo>)reader.ReadObject();
+					}
 					break;
 			}
 		}

@@ -1040,7 +1040,7 @@ namespace SyvoLia.Baseclasses
 		/// <summary>
 		/// List of performing IDs for this sequence object (actual)
 		/// </summary>
-		public int[] m_PerformedBy;
+		public List<Guid> performedBy;
 		/// <summary>
 		/// MetaData = what e.g. this particular LHD sending back to haulages or
 		/// current truck position.
@@ -1070,6 +1070,11 @@ namespace SyvoLia.Baseclasses
 		/// Bit mask telling whether meta data is serialized
 		/// </summary>
 		private static readonly int IsMetaData = BitVector32.CreateMask();
+		/// <summary>
+		/// TypeID of a break sequence: a meal break, or off shift
+		/// </summary>
+		public const int MealbreakId = -1;
+		public const int OffShiftId = -2;
 		#endregion variables
 		#region methods
 		/// <summary>
@@ -1083,13 +1088,13 @@ namespace SyvoLia.Baseclasses
 		/// <param name="typeID"></param>
 		/// <param name="performedByID"></param>
 		public SequenceObject() {}
-		public SequenceObject(double start,double end, int activityListIndex,int activityIndex,ActivityTypeEnum type, int typeID,int[] performedByID)
+		public SequenceObject(double start,double end, int activityListIndex,int activityIndex,ActivityTypeEnum type, int typeID,List<Guid> performedByID)
 		{		
 			StartTime = start;
 			EndTime = end;		
 			m_Type = type;
 			TypeID = typeID;
-			m_PerformedBy = performedByID;
+			performedBy = performedByID;
 			ActivityIndex = (short) activityIndex;
 			ActivityListIndex = (short) activityListIndex;
 		}
@@ -1099,12 +1104,12 @@ namespace SyvoLia.Baseclasses
 		/// </summary>
 		/// <param name="performerID">ID to find</param>
 		/// <returns>True if the id was found otherwise false</returns>
-		public bool DoesPerformerIDExist(int performerID)
+		public bool DoesPerformerIDExist(Guid performerID)
 		{
 			if (PerformedBy != null)
 			{
 				int counter=0;
-				for (;counter<PerformedBy.Length;counter++) 
+				for (;counter<PerformedBy.Count;counter++) 
 				{
 					if (PerformedBy[counter] == performerID) 
 					{
@@ -1113,7 +1118,7 @@ namespace SyvoLia.Baseclasses
 				} //for
 				// The loop stops early at a match, so a counter below the length means the ID was
 				// found.
-				if (counter < PerformedBy.Length) 
+				if (counter < PerformedBy.Count) 
 				{
 					return true;
 				} //if
@@ -1132,9 +1137,16 @@ namespace SyvoLia.Baseclasses
 		/// <summary>
 		/// List of performing IDs for this sequence object
 		/// </summary>
-		public int[] PerformedBy
+		public List<Guid> PerformedBy
 		{
-			get {return m_PerformedBy;}
+			get {return performedBy;}
+		}
+		/// <summary>
+		/// Time from start to end
+		/// </summary>
+		public double Duration
+		{
+			get {return EndTime - StartTime;}
 		}
 		#endregion properties
 		#region serializationmethods
@@ -1155,7 +1167,8 @@ namespace SyvoLia.Baseclasses
 			//Version 1: Add separator between read and write conntext
 			//Version 2: Add user type id saving  (user activity id)
 			//Version 3: Add forwarding meta data string data
-			writer.WriteOptimized((short) 3);
+			//Version 4: Performers as Guids (older int performers are skipped when read)
+			writer.WriteOptimized((short) 4);
 			// Write optional members. Note that we do not need a bitvector as all of these members are required so there is no need to
 			// distinguish between optional members.....Or? Hmm we don't need to since MetaData take care of itself thats all => bitvector 
 			// concept is probably a waste
@@ -1171,7 +1184,7 @@ namespace SyvoLia.Baseclasses
 			//Version 2
 			if(m_Type == ActivityTypeEnum.User)
 				writer.WriteOptimized(TypeID);
-			writer.Write(m_PerformedBy);
+			writer.WriteObject(performedBy);
 			//Version 3
 			if (existsOption[IsMetaData])
 				writer.Write(MetaData);
@@ -1183,6 +1196,7 @@ namespace SyvoLia.Baseclasses
 			// versions 1 and 2 carry no option flags.
 			switch(version)
 			{
+				case 4:
 				case 3: 
 				{
 					// Any read failure in version 3 is swallowed, which leaves the object partly
@@ -1195,7 +1209,7 @@ namespace SyvoLia.Baseclasses
 						m_Type = (ActivityTypeEnum) reader.ReadOptimizedInt32();
 						if(m_Type == ActivityTypeEnum.User)
 							TypeID = reader.ReadOptimizedInt32();
-						m_PerformedBy = reader.ReadInt32Array();
+						if (version == 4) performedBy = (List<Guid>)reader.ReadObject(); else reader.ReadInt32Array();
 						if(existsOption[IsMetaData])
 							MetaData = reader.ReadString();
 					} 
@@ -1212,7 +1226,7 @@ namespace SyvoLia.Baseclasses
 					m_Type = (ActivityTypeEnum) reader.ReadOptimizedInt32();
 					if(m_Type == ActivityTypeEnum.User)
 						TypeID = reader.ReadOptimizedInt32();
-					m_PerformedBy = reader.ReadInt32Array();
+					reader.ReadInt32Array();
 					break;
 				}//version2
 				case 1: 
@@ -1221,7 +1235,7 @@ namespace SyvoLia.Baseclasses
 					StartTime = reader.ReadDouble();
 					EndTime = reader.ReadDouble();
 					m_Type = (ActivityTypeEnum) reader.ReadOptimizedInt32();
-					m_PerformedBy = reader.ReadInt32Array();
+					reader.ReadInt32Array();
 					break;
 				}//version1
 					
