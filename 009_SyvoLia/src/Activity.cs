@@ -834,8 +834,8 @@ namespace SyvoLia.Baseclasses
               lTInfo = new LoadingTransportInfoList();
               for (int i = 0; i < 2; i++)
               {
-                lTInfo[i, 0].TransportDestinationID = TransportDestinationID[i, 0];
-                lTInfo[i, 1].TransportDestinationID = TransportDestinationID[i, 1];
+                lTInfo[i, 0].TransportDestinationID = LoadingTransportInfo.OldDestinationID(TransportDestinationID[i, 0]);
+                lTInfo[i, 1].TransportDestinationID = LoadingTransportInfo.OldDestinationID(TransportDestinationID[i, 1]);
                 lTInfo[i, 0].TransportMethod = TransportMethod[i, 0];
                 lTInfo[i, 1].TransportMethod = TransportMethod[i, 1];
               }
@@ -929,8 +929,8 @@ namespace SyvoLia.Baseclasses
               lTInfo = new LoadingTransportInfoList();
               for (int i = 0; i < 2; i++)
               {
-                lTInfo[i, 0].TransportDestinationID = TransportDestinationIDinfo[i, 0];
-                lTInfo[i, 1].TransportDestinationID = TransportDestinationIDinfo[i, 1];
+                lTInfo[i, 0].TransportDestinationID = LoadingTransportInfo.OldDestinationID(TransportDestinationIDinfo[i, 0]);
+                lTInfo[i, 1].TransportDestinationID = LoadingTransportInfo.OldDestinationID(TransportDestinationIDinfo[i, 1]);
                 lTInfo[i, 0].TransportMethod = TransportMethodinfo[i, 0];
                 lTInfo[i, 1].TransportMethod = TransportMethodinfo[i, 1];
               }
@@ -1023,8 +1023,8 @@ namespace SyvoLia.Baseclasses
               this.lTInfo = new LoadingTransportInfoList();
               for (int i = 0; i < 2; i++)
               {
-                this.lTInfo[i, 0].TransportDestinationID = TransportDestinationIDinfo3[i, 0];
-                this.lTInfo[i, 1].TransportDestinationID = TransportDestinationIDinfo3[i, 1];
+                this.lTInfo[i, 0].TransportDestinationID = LoadingTransportInfo.OldDestinationID(TransportDestinationIDinfo3[i, 0]);
+                this.lTInfo[i, 1].TransportDestinationID = LoadingTransportInfo.OldDestinationID(TransportDestinationIDinfo3[i, 1]);
                 this.lTInfo[i, 0].TransportMethod = TransportMethodinfo3[i, 0];
                 this.lTInfo[i, 1].TransportMethod = TransportMethodinfo3[i, 1];
               }

@@ -69,6 +69,52 @@ namespace SyvoLia.Baseclasses
         {
             get { return this[alternative, (int)rockType]; }
         }
+
+        /// <summary>
+        /// All entries, alternative by alternative; each is stamped with its alternative and rock type.
+        /// </summary>
+        public LoadingTransportInfo this[int index]
+        {
+            get
+            {
+                int kinds = LTInfo.GetLength(1);
+                LoadingTransportInfo lti = LTInfo[index / kinds, index % kinds];
+                lti.Alternative = index / kinds;
+                lti.RockType = (RockTypeEnum)(index % kinds);
+                return lti;
+            }
+        }
+
+        public int Count
+        {
+            get { return LTInfo.Length; }
+        }
+
+        /// <summary>
+        /// Number of transport alternatives for a rock type.
+        /// </summary>
+        public int GetAlternatives(RockTypeEnum rockType)
+        {
+            return LTInfo.GetLength(0);
+        }
+
+        public bool DoesConfigExist(RockTypeEnum rockType, int alternative)
+        {
+            return rockType >= 0 && (int)rockType < LTInfo.GetLength(1) && alternative < LTInfo.GetLength(0);
+        }
+
+        /// <summary>
+        /// Puts the entry at its alternative and rock type, growing the grid for the third kind.
+        /// </summary>
+        public void Add(LoadingTransportInfo lti, bool replace)
+        {
+            if (replace || !DoesConfigExist(lti.RockType, lti.Alternative))
+            {
+                // Reading through the indexer first grows the grid for the third kind.
+                if (this[lti.Alternative, lti.RockType] != lti)
+                    LTInfo[lti.Alternative, (int)lti.RockType] = lti;
+            }
+        }
         public bool TransportDestinationMustExist
         {
             get { return transportDestinationMustExist; }
@@ -151,7 +197,8 @@ namespace SyvoLia.Baseclasses
     [Serializable]
     public class LoadingTransportInfo : Framework.Serialization.IOwnedDataSerializable
     {
-        public int TransportDestinationID = NOT_SET;
+        public Guid TransportDestinationID = Guid.Empty;
+        public RockTypeEnum RockType;
         public bool OnlyWithinSameArea;
         public TransportMethodEnum TransportMethod;
         public byte MaximumNumberOfLocationsToCheck;
@@ -172,9 +219,7 @@ namespace SyvoLia.Baseclasses
         public int MaximumNumberOfTrucks;
         public bool DoUseDestinationTruckHaulSettings;
 
-        const int NOT_SET = -6;
-
-        public LoadingTransportInfo(TransportMethodEnum method, int destID, bool withinSameArea)
+        public LoadingTransportInfo(TransportMethodEnum method, Guid destID, bool withinSameArea)
         {
             TransportDestinationID = destID;
             TransportMethod = method;
@@ -185,13 +230,17 @@ namespace SyvoLia.Baseclasses
         {
         }
 
+        public LoadingTransportInfo(RockTypeEnum rockType, int alternative)
+        {
+            RockType = rockType;
+            Alternative = alternative;
+        }
+
         public virtual bool Verify(out string Error)
         {
             Error = "";
 
-            // NOT_SET (-6) is not caught here, so a default-constructed entry passes verification;
-            // only -1 and 0 count as unset.
-            if (TransportDestinationID == -1 || TransportDestinationID == 0)
+            if (TransportDestinationID == Guid.Empty)
             {
                 Error += "The transport destination isn't set!";
             }
@@ -219,7 +268,7 @@ namespace SyvoLia.Baseclasses
         private void Serialize(Framework.Serialization.SerializationWriter writer, object context)
         {
 
-            writer.WriteOptimized((short)3); // Version
+            writer.WriteOptimized((short)4); // Version
             writer.Write(OnlyWithinSameArea);
             writer.Write(TransportDestinationID);
             // The enum is stored as its integer value, so renumbering TransportMethodEnum changes
@@ -249,13 +298,14 @@ namespace SyvoLia.Baseclasses
                 // value it had before.
                 case 1:
                     OnlyWithinSameArea = reader.ReadBoolean();
-                    TransportDestinationID = reader.ReadInt32();
+                    TransportDestinationID = OldDestinationID(reader.ReadInt32());
                     TransportMethod = (TransportMethodEnum)reader.ReadOptimizedInt32();
                     break;
                 case 2:
                 case 3:
+                case 4:
                     OnlyWithinSameArea = reader.ReadBoolean();
-                    TransportDestinationID = reader.ReadInt32();
+                    TransportDestinationID = version == 4 ? reader.ReadGuid() : OldDestinationID(reader.ReadInt32());
                     TransportMethod = (TransportMethodEnum)reader.ReadOptimizedInt32();
                     MaximumNumberOfLocationsToCheck = reader.ReadByte();
                     if (version == 2)
@@ -273,6 +323,14 @@ namespace SyvoLia.Baseclasses
                     DoUseDestinationTruckHaulSettings = reader.ReadBoolean();
                     break;
             }
+        }
+
+        /// <summary>
+        /// A destination saved as an int location id (before location Guids); 0 and -1 are unset.
+        /// </summary>
+        public static Guid OldDestinationID(int id)
+        {
+            return id > 0 ? new Guid(id, 0, 0, new byte[8]) : Guid.Empty;
         }
     }
 }

@@ -28,7 +28,7 @@ namespace SyvoLia.Baseclasses
                 // Guid.ToByteArray always returns 16 bytes, so both arrays have the same length
                 // and the XOR loop below stays in range.
                 byte[] aa = WorkId.ToByteArray();
-                byte[] bb = currentActivityStatus.TheActivity.ID.ToByteArray();
+                byte[] bb = new Guid(currentActivityStatus.TheActivity.ID, 0, 0, new byte[8]).ToByteArray();
 
                 if (currentActivityStatus.TheActivity.Type == ActivityTypeEnum.Transport)
                 {
