@@ -451,7 +451,7 @@ namespace SyvoLia.Baseclasses
 		/// <summary>
 		/// Id of location where vehicle shall stand when standing idle.
 		/// </summary>
-		public int IdleLocationID = -1;
+		public Guid IdleLocationID = Guid.Empty;
 		/// <summary>
 		/// For vehicles that has several locations that it must move to per cycle we must determine that the speed limits shall not override calculations.
 		/// </summary>
@@ -894,7 +894,7 @@ namespace SyvoLia.Baseclasses
 						try
 						{
 							WorkTimeSchedule = (TimeSchedule) info.GetValue("TimeSched", typeof(TimeSchedule));
-							IdleLocationID = info.GetInt32("IdleLocID");
+							IdleLocationID = (Guid)info.GetValue("IdleLocID", typeof(Guid));
 							ChansToRepairInWorkShop = info.GetInt32("Chans2RepairWorkShop");
 						}
 						catch
@@ -959,7 +959,7 @@ namespace SyvoLia.Baseclasses
 						try
 						{
 							WorkTimeSchedule = (TimeSchedule) info.GetValue("TimeSched", typeof(TimeSchedule));
-							IdleLocationID = info.GetInt32("IdleLocID");
+							IdleLocationID = (Guid)info.GetValue("IdleLocID", typeof(Guid));
 							ChansToRepairInWorkShop = info.GetInt32("Chans2RepairWorkShop");
 							UseStartDate = info.GetBoolean("vUseStart");
 							StartDate = info.GetDateTime("vStart");
@@ -1026,7 +1026,7 @@ namespace SyvoLia.Baseclasses
 						try
 						{
 							WorkTimeSchedule = (TimeSchedule) info.GetValue("TimeSched", typeof(TimeSchedule));
-							IdleLocationID = info.GetInt32("IdleLocID");
+							IdleLocationID = (Guid)info.GetValue("IdleLocID", typeof(Guid));
 							ChansToRepairInWorkShop = info.GetInt32("Chans2RepairWorkShop");
 							UseStartDate = info.GetBoolean("vUseStart");
 							StartDate = info.GetDateTime("vStart");
@@ -1093,7 +1093,7 @@ namespace SyvoLia.Baseclasses
 						generalAvailability = info.GetInt32("GenAvailability");
 						MustHaveActivityTimes = info.GetBoolean("MustHaveActivityTimes");
 						WorkTimeSchedule = (TimeSchedule) info.GetValue("TimeSched", typeof(TimeSchedule));
-						IdleLocationID = info.GetInt32("IdleLocID");
+						IdleLocationID = (Guid)info.GetValue("IdleLocID", typeof(Guid));
 						ChansToRepairInWorkShop = info.GetInt32("Chans2RepairWorkShop");
 						UseStartDate = info.GetBoolean("vUseStart");
 						StartDate = info.GetDateTime("vStart");
@@ -1164,7 +1164,7 @@ namespace SyvoLia.Baseclasses
 						generalAvailability = info.GetInt32("GenAvailability");
 						MustHaveActivityTimes = info.GetBoolean("MustHaveActivityTimes");
 						WorkTimeSchedule = (TimeSchedule) info.GetValue("TimeSched", typeof(TimeSchedule));
-						IdleLocationID = info.GetInt32("IdleLocID");
+						IdleLocationID = (Guid)info.GetValue("IdleLocID", typeof(Guid));
 						ChansToRepairInWorkShop = info.GetInt32("Chans2RepairWorkShop");
 						UseStartDate = info.GetBoolean("vUseStart");
 						StartDate = info.GetDateTime("vStart");
@@ -2334,7 +2334,7 @@ namespace SyvoLia.Baseclasses
 							// the handling here.
 							if (this.ReleaseLocationLock == true && this.CurrentLocation.Type != BaseLocation.LocationTypeEnum.WorkShop)
 							{
-								MineLocation loc2 = (MineLocation) layout.FindLocation(BaseLocation.LocationTypeEnum.WorkShop, null);
+								MineLocation loc2 = (MineLocation) layout.FindLocation(BaseLocation.LocationTypeEnum.WorkShop, null, false);
 								if (loc2 != null)
 								{
 									Travel(loc2, false);
@@ -2722,7 +2722,7 @@ namespace SyvoLia.Baseclasses
 				int sectionIndex=0;
 				System.Collections.Generic.List<CProcess> processList = null;
 				MineSection sec = null;
-				int hashIndex =0;
+				Guid hashIndex = Guid.Empty;
 				double tempTotalTime = 0;
 				BaseLocation prevMeetingLoc = m_CurrentLocation;
 				TimeCountStarted = Simulator.Instance.CurrentSimulationTime;
@@ -2822,7 +2822,7 @@ namespace SyvoLia.Baseclasses
 										distanceToDriveSoFar = sec.Distance;
 									}
 								}
-								this.Add3DEvent(SimEvent.SimEventEnum.VehicleStart, 0, (int) startPointLoc.ID, (int) endportLoc.ID);
+								this.Add3DEvent(SimEvent.SimEventEnum.VehicleStart, 0, startPointLoc.ID, endportLoc.ID);
 								startPointLoc = GetLocationIDfor3DEvent(false, m_CurrentLocation, m_NextLocation);
 								if (fromLoc is DevelopmentLocation)
 								{
@@ -2835,11 +2835,11 @@ namespace SyvoLia.Baseclasses
 									
 								if (fromLoc is DevelopmentLocation)
 								{
-									this.Add3DEvent(SimEvent.SimEventEnum.VehicleMove, distanceToDriveSoFar, (int) tmpSection.ID, (int) endportLoc.ID);
+									this.Add3DEvent(SimEvent.SimEventEnum.VehicleMove, distanceToDriveSoFar, tmpSection.ID, endportLoc.ID);
 								}
 								else
 								{
-									this.Add3DEvent(SimEvent.SimEventEnum.VehicleMove, distanceToDriveSoFar, (int) startPointLoc.ID, (int) tmpSection.ID);
+									this.Add3DEvent(SimEvent.SimEventEnum.VehicleMove, distanceToDriveSoFar, startPointLoc.ID, tmpSection.ID);
 								}
 							}
 							// Only on the single-lane sections where a meeting can happen does the
@@ -2860,13 +2860,13 @@ namespace SyvoLia.Baseclasses
                                         // no vehicle travels towards it and then takes one meeting
                                         // time; otherwise it pays one meeting time per oncoming
                                         // vehicle.
-                                        if (sec.AllowMeetingsBetweenVehicles == false)
+                                        if (sec.DoubleLanes == false)
                                         {
                                             do
                                             {
-                                                m_CurrentLocation.WaitingVehicles.Add(this);
+                                                m_CurrentLocation.WaitingVehicles.Add(Process);
                                                 IdleOL.Wait(this);
-                                                m_CurrentLocation.WaitingVehicles.Remove(this);
+                                                m_CurrentLocation.WaitingVehicles.Remove(Process);
                                                 processList = fromLoc.GetObjectsTravelTowardsThis(sec.ID);
                                             } while (processList != null && processList.Count > 0);
                                             Hold(GeneralSettings.MeetingTime);
@@ -2882,11 +2882,11 @@ namespace SyvoLia.Baseclasses
 										section2Destination, m_CurrentLocation, target, out hashIndex);
 									// When no meeting spot is found, the section ID is used as the
 									// key for traffic towards this location.
-									if (hashIndex == 0)
+									if (hashIndex == Guid.Empty)
 									{
 										hashIndex = sec.ID;
 									}
-									if (sec.AllowMeetingsBetweenVehicles == false)
+									if (sec.DoubleLanes == false)
 									{
 										processList = prevMeetingLoc.GetObjectsTravelTowardsThis(hashIndex);
 										if (processList != null)
@@ -2922,13 +2922,13 @@ namespace SyvoLia.Baseclasses
 							{
 								prevMeetingLoc.RemoveObjectTravelTowardsThis(hashIndex, this);
 								//Order all remaining vehicles
-								if (sec.DoubleLanes == false && sec.AllowMeetingsBetweenVehicles == false)
+								if (sec.DoubleLanes == false)
 								{
 									if (nextLoc.WaitingVehicles.Count > 0)
 									{
 										for (int i = 0 ; i < nextLoc.WaitingVehicles.Count ; i++)
 										{
-											((MineVehicle) nextLoc.WaitingVehicles[i]).IdleOL.Order();
+											nextLoc.WaitingVehicles[i].IdleOL.Order();
 										}
 									}
 									// On arrival the vehicle releases those tailing it, then waits
@@ -2978,7 +2978,7 @@ namespace SyvoLia.Baseclasses
 						beginningLoc = target;
 						tmpEnd = target;
 						distanceToDriveSoFar = 0;
-						this.Add3DEvent(SimEvent.SimEventEnum.VehicleStop, 0, (int) tmpEnd.ID, 0);
+						this.Add3DEvent(SimEvent.SimEventEnum.VehicleStop, 0, tmpEnd.ID, Guid.Empty);
 					}
 					else
 					{
@@ -2998,11 +2998,11 @@ namespace SyvoLia.Baseclasses
 
 						if (endUp3DNodeLocation is DevelopmentLocation)
 						{
-							this.Add3DEvent(SimEvent.SimEventEnum.VehicleMove, distanceToDriveSoFar, (int) thisSection.ID, (int) tmpEnd.ID);
+							this.Add3DEvent(SimEvent.SimEventEnum.VehicleMove, distanceToDriveSoFar, thisSection.ID, tmpEnd.ID);
 						}
 						else
 						{
-							this.Add3DEvent(SimEvent.SimEventEnum.VehicleMove, distanceToDriveSoFar, (int) beginningLoc.ID, (int) thisSection.ID);
+							this.Add3DEvent(SimEvent.SimEventEnum.VehicleMove, distanceToDriveSoFar, beginningLoc.ID, thisSection.ID);
 						}
 					}
 				}
@@ -3150,7 +3150,7 @@ namespace SyvoLia.Baseclasses
 				}
 			}
 			//Kolla checkLocationID...
-			if (this.IdleLocationID > 0)
+			if (this.IdleLocationID != Guid.Empty)
 			{
 				MineLayout layout = Simulator.Instance.Layout;
 				if (layout.FindLocation(this.IdleLocationID) == null)
@@ -3637,16 +3637,15 @@ namespace SyvoLia.Baseclasses
 						}
 						evt = new SimEvent(SimEvent.EventTypeEnum.Vehicle, SimEvent.SimEventEnum.VehicleMove, ID);
 						evt.Data = dist;
-						// IDs of HP locations are sent positive and all others negative, which is
-						// how the 3D events tell the two apart.
+						// The segment's start and end locations are sent by Guid in ID2 and ID3.
 						if (tempLoc.Type == BaseLocation.LocationTypeEnum.HP)
-							evt.Data2 = tempLoc.ID;
+							evt.ID2 = tempLoc.ID;
 						else
-							evt.Data2 = -tempLoc.ID;
+							evt.ID2 = tempLoc.ID;
 						if (tempLoc2.Type == BaseLocation.LocationTypeEnum.HP)
-							evt.Data3 = tempLoc2.ID;
+							evt.ID3 = tempLoc2.ID;
 						else
-							evt.Data3 = -tempLoc2.ID;
+							evt.ID3 = tempLoc2.ID;
 						evts.Add(evt);
 					}
 					else
@@ -3659,13 +3658,13 @@ namespace SyvoLia.Baseclasses
 							evt = new SimEvent(SimEvent.EventTypeEnum.Vehicle, SimEvent.SimEventEnum.VehicleMove, ID);
 							evt.Data = dist;
 							if (tempLoc.Type == BaseLocation.LocationTypeEnum.HP)
-								evt.Data2 = tempLoc.ID;
+								evt.ID2 = tempLoc.ID;
 							else
-								evt.Data2 = -tempLoc.ID;
+								evt.ID2 = tempLoc.ID;
 							if (tempEnd.Type == BaseLocation.LocationTypeEnum.HP)
-								evt.Data3 = tempEnd.ID;
+								evt.ID3 = tempEnd.ID;
 							else
-								evt.Data3 = -tempEnd.ID;
+								evt.ID3 = tempEnd.ID;
 							evts.Add(evt);
 						}
 					}
@@ -3676,9 +3675,9 @@ namespace SyvoLia.Baseclasses
 			{
 				evt = new SimEvent(SimEvent.EventTypeEnum.Vehicle, SimEvent.SimEventEnum.VehicleStop, this.ID);
 				if (m_CurrentLocation.Type == BaseLocation.LocationTypeEnum.HP)
-					evt.Data2 = m_CurrentLocation.ID;
+					evt.ID2 = m_CurrentLocation.ID;
 				else
-					evt.Data2 = -m_CurrentLocation.ID;
+					evt.ID2 = m_CurrentLocation.ID;
 				evts.Add(evt);
 			}
 
@@ -3866,7 +3865,7 @@ namespace SyvoLia.Baseclasses
 					// vehicle as working there, unless a boulder has to be fixed first.
 					ReservationPending = false;
 					HasJustGotWork = true;
-					value.Invalid = false;
+					value.MarkAsValid();
 					if (value != m_WorkLocation)
 					{
 						FinishCurrentWork = false;
@@ -4356,11 +4355,11 @@ namespace SyvoLia.Baseclasses
 				{
 					if (m_CurrentLocation is DevelopmentLocation)
 					{
-						Add3DEvent(SimEvent.SimEventEnum.VehicleMove, dist, (int) sec.ID, (int) toLoc.ID);
+						Add3DEvent(SimEvent.SimEventEnum.VehicleMove, dist, sec.ID, toLoc.ID);
 					}
 					else
 					{
-						Add3DEvent(SimEvent.SimEventEnum.VehicleMove, dist, (int) fromLoc.ID, (int) sec.ID);
+						Add3DEvent(SimEvent.SimEventEnum.VehicleMove, dist, fromLoc.ID, sec.ID);
 					}
 				}
 			}
@@ -4379,19 +4378,19 @@ namespace SyvoLia.Baseclasses
 			if (MTBFCollection != null)
 				MTBFCollection.FailureCallback = new CMTBF.MTBFDelegate(this.MTBFHandling);
 			MineLayout layout = Simulator.Instance.Layout;
-			if (IdleLocationID > 0)
+			if (IdleLocationID != Guid.Empty)
 			{
 				IdleLocation = (MineLocation) layout.FindLocation(IdleLocationID);
 			}
 			BaseLocation startLoc = null;
-			// A positive StartPositionID is a section ID whose available end is used, a negative
-			// one a location ID; otherwise the idle location, a workshop, a recipient or any
+			// A start position that is a section gives its available end, otherwise it is a
+			// location; without one the idle location, a workshop, a recipient or any
 			// location is used, in that order.
-			if (StartPositionID != 0)
+			if (StartSettings != null && StartSettings.StartPositionID != Guid.Empty)
 			{
-				if (StartPositionID > 0)
+				if (layout.FindSectionOrLocation(StartSettings.StartPositionID) is MineSection)
 				{
-					MineSection sec = layout.FindSection(StartPositionID);
+					MineSection sec = layout.FindSection(StartSettings.StartPositionID);
 					if (sec != null)
 					{
 						if (sec.StartLoc.AvailableInLayout)
@@ -4402,7 +4401,7 @@ namespace SyvoLia.Baseclasses
 				}
 				else
 				{
-					startLoc = layout.FindLocation(-StartPositionID);
+					startLoc = layout.FindLocation(StartSettings.StartPositionID);
 				}
 			}
 			if (startLoc == null)
@@ -4431,7 +4430,7 @@ namespace SyvoLia.Baseclasses
 			}
 			if (this.ShiftSchedule != null)
 			{
-				CurrentShiftStatus = Simulator.Instance.ShiftProcess.AddShift(this.ShiftSchedule, Simulator.Instance.Shifts, Simulator.Instance.ShiftExceptionsList, new ShiftCallbackDelegate(ShiftScheduleCallback));
+				CurrentShiftStatus = Simulator.Instance.ShiftProcess.AddShift(this.ShiftSchedule, new ShiftCallbackDelegate(ShiftScheduleCallback), ID);
 			}
 			if (PMschedule != null)
 			{
@@ -4454,7 +4453,7 @@ namespace SyvoLia.Baseclasses
 			{
 				for (int j = 0 ; j < ResourcePoolRequirements.Count ; j++)
 				{
-					ResourcePoolRequirements[j].ResourcePool.AttachObjectToResourcePool(this);
+					ResourcePoolRequirements[j].ResourcePoolProc.AttachObjectToResourcePool(this);
 				}
 			}
 			if (TimePerformance != null && TimePerformance.Enable)
@@ -4526,9 +4525,9 @@ namespace SyvoLia.Baseclasses
 		/// <returns></returns>
 		protected bool InitLoadingTransportOperation(MineLocation vehDestination)
 		{
-			ILoaderVehicle loader = (ILoaderVehicle) this;
+			LoaderVehicle loader = (LoaderVehicle) this;
 
-			this.WorkLocation.CurrentActivityStatus.LTStatus.LoadersWorking.Add((ILoaderVehicle) this);
+			this.WorkLocation.CurrentActivityStatus.LTStatus.LoadersWorking.Add((ILoaderVehicle) Process);
 			if (this.WorkLocation.VehicleDecidesDestination==true)
 			{
 				loader.destLoc = vehDestination;
@@ -4560,7 +4559,7 @@ namespace SyvoLia.Baseclasses
 		/// <returns>True if activity can be performed</returns>
 		protected bool CheckAndPrepareToStartLoading()
 		{
-			ILoaderVehicle loader = (ILoaderVehicle) this;
+			LoaderVehicle loader = (LoaderVehicle) this;
 
 			if (this.WorkLocation.Invalid == false)
 			{
@@ -5073,7 +5072,7 @@ namespace SyvoLia.Baseclasses
 							RockProfile temp = null;
 							if (Simulator.Instance.RockProfiles != null)
 							{
-                                temp = Simulator.Instance.RockProfiles.FindProfile(loc.RockProfileID, out iIndex);
+                                temp = Simulator.Instance.RockProfiles.FindProfile(loc.RockProfileID);
 							}
 							if (temp != null)
 								returnTime = returnTime * (1 + temp.GetAffectionValue(loc.CurrentActivityStatus.TheActivity.Type, loc.CurrentActivityStatus.TheActivity.ActivityTypeID));
@@ -5106,7 +5105,7 @@ namespace SyvoLia.Baseclasses
 		/// <param name="data">The data that location uses based on event to decide on</param>
 		/// <param name="data2">The data that vehicle uses on some of the events.</param>
 		/// <param name="data3">The data that vehicle uses on some of the events.</param>
-		private void Add3DEvent(SimEvent.SimEventEnum Event, double data, int data2, int data3)
+		private void Add3DEvent(SimEvent.SimEventEnum Event, double data, Guid data2, Guid data3)
 		{
 			if (Simulator.Instance.Does3DEngineExist)
 			{
@@ -5133,8 +5132,8 @@ namespace SyvoLia.Baseclasses
 						SimEvents.Add(evt);
 				}
 				evt.Data = data;
-				evt.Data2 = data2;
-                evt.Data3 = data3;
+				evt.ID2 = data2;
+                evt.ID3 = data3;
 			}
 		}
 
@@ -5239,7 +5238,7 @@ namespace SyvoLia.Baseclasses
 				MineLayout layout = Simulator.Instance.Layout;
 				if (this.CurrentLocation.Type != BaseLocation.LocationTypeEnum.WorkShop)
 				{
-					loc = (MineLocation) layout.FindLocation(BaseLocation.LocationTypeEnum.WorkShop, null);
+					loc = (MineLocation) layout.FindLocation(BaseLocation.LocationTypeEnum.WorkShop, null, false);
 					if (loc != null)
 					{
 						Travel(loc, false);
@@ -5538,7 +5537,7 @@ namespace SyvoLia.Baseclasses
 					RockProfile temp = null;
 					if (Simulator.Instance.RockProfiles != null)
 					{
-                        temp = Simulator.Instance.RockProfiles.FindProfile(loc.RockProfileID, out iIndex);
+                        temp = Simulator.Instance.RockProfiles.FindProfile(loc.RockProfileID);
 					}
 					if (temp != null)
 						returnTime = returnTime * (1 + temp.GetAffectionValue(LastActivityDone.TheActivity.Type, LastActivityDone.TheActivity.ActivityTypeID));

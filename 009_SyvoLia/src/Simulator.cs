@@ -19,7 +19,7 @@ namespace SyvoLia.Baseclasses
     /// <summary>
     /// This is the simulator class. The simulator would be created once.
     /// </summary>
-    public class Simulator : SimCore.CProcess, I3DController, ISimulator
+    public partial class Simulator : SimCore.CProcess, I3DController, ISimulator
     {
         #region delegate declarations
         /// <summary>
@@ -860,7 +860,7 @@ namespace SyvoLia.Baseclasses
         /// If areas is null then the whole list is cleared, else only the areas given in the array.
         /// </summary>
         /// <param name="areas"></param>
-        void ClearAverageMachinesForArea(int[] areas)
+        public void ClearAverageMachinesForArea(int[] areas)
         {
             // Null clears every area. Otherwise only the listed areas are removed.
             if (areas == null)

@@ -215,7 +215,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class PeriodicStatisticsForConsumables
+    public partial class PeriodicStatisticsForConsumables
     {
     }
 
