@@ -16,7 +16,7 @@ namespace SyvoLia.Baseclasses {
         private Activity loadingAndTransportActivity = new Activity(ActivityTypeEnum.ActivityNormal, Guid.Empty);
 
         public BTP(LocationData locationData)
-			: base(LocationTypeEnum.BTP, locationData) {
+			: base(LocationTypeEnum.BTP, locationData, false) {
             if (statisticWaitTimesForActivities == null)
                 statisticWaitTimesForActivities = new InfoList();
             else

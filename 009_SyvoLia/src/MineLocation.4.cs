@@ -449,7 +449,7 @@ namespace SyvoLia.Baseclasses
 								Simulator.Instance.Works.RemoveLocation(this);
 							}
 
-							newTransportDestinationSet = SetTransportDestination(currentActivityStatus, ri);
+							newTransportDestinationSet = SetTransportDestination(currentActivityStatus, ri, null);
 						}
 
 						if (WaitList.Current > 0)

@@ -17,7 +17,7 @@ namespace SyvoLia.Baseclasses
 		private int ProductionAmountTimesLeft;
 
 		public ProductionPlanLocation(ProductionPlanLocationData locationData)
-			: base(LocationTypeEnum.Production, locationData)
+			: base(LocationTypeEnum.Production, locationData, false)
 		{
 			LocationDataForProductionPlan = locationData;
 

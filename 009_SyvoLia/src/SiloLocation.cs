@@ -309,7 +309,7 @@ namespace SyvoLia.Baseclasses
                 {
                     // The new rock's type drives the destination search, and the process is
                     // ordered only when a destination was found.
-                    this.SetTransportDestination(currentActivityStatus, rock);
+                    this.SetTransportDestination(currentActivityStatus, rock, null);
                     if (this.TransportDestination != null)
                     {
                         olLogic.Order();  // restart
@@ -469,7 +469,7 @@ namespace SyvoLia.Baseclasses
                     // one, TransportDestination stays as it is.
                     if (this.currentActivityStatus.LTStatus.CurrentTransportRock != null)
                     {
-                        this.SetTransportDestination(this.currentActivityStatus, this.currentActivityStatus.LTStatus.CurrentTransportRock);
+                        this.SetTransportDestination(this.currentActivityStatus, this.currentActivityStatus.LTStatus.CurrentTransportRock, null);
                     }
                     // we must halt the object from emptying it self it there is no destination
                     if (this.TransportDestination == null)
@@ -683,7 +683,7 @@ namespace SyvoLia.Baseclasses
                     {
                         // Only one rock type is moved per tick. A new type needs its own
                         // destination, and none means pausing until a restart.
-                        this.SetTransportDestination(this.currentActivityStatus, lRockInfo);
+                        this.SetTransportDestination(this.currentActivityStatus, lRockInfo, null);
 
                         if (this.TransportDestination == null)
                         {

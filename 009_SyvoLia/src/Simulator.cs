@@ -1096,7 +1096,7 @@ namespace SyvoLia.Baseclasses
                         // GetSlaveVehicleNeeds then returns 0 for that area.
                         if (count > 0)
                         {
-                            loader = new LoaderVehicleProcess(false, new LoaderVehicle("lhd", Guid.Empty));
+                            loader = new LoaderVehicleProcess(false, new LoaderVehicle(false, Guid.Empty) { Name = "lhd" });
                             LoaderVehicle lv = (LoaderVehicle)loader.TheVehicle;
                             // Integer division, so fractions are dropped. For example, capacities
                             // 10, 12 and 15 give 37 / 3 = 12.
@@ -1123,7 +1123,7 @@ namespace SyvoLia.Baseclasses
                     case MineVehicle.VehicleTypeEnum.Truck:
                         if (count > 0)
                         {
-                            truck = new TruckVehicleProcess(false, new TruckVehicle("truck", Guid.Empty));
+                            truck = new TruckVehicleProcess(false, new TruckVehicle(false, Guid.Empty) { Name = "truck" });
                             TruckVehicle tv = (TruckVehicle)truck.TheVehicle;
                             tv.TrammingCapacity = (cap / count);
                             if (dumpTimes != null)
@@ -1146,7 +1146,7 @@ namespace SyvoLia.Baseclasses
 
                         if (count > 0)
                         {
-                            cm = new ContinuousMinerVehicleProcess(false, new ContinuousMinerVehicle("cm", Guid.Empty));
+                            cm = new ContinuousMinerVehicleProcess(false, new ContinuousMinerVehicle(false, Guid.Empty) { Name = "cm" });
                             ContinuousMinerVehicle cmv = (ContinuousMinerVehicle)cm.TheVehicle;
                             if (loadCapacities != null)
                             {
@@ -2010,7 +2010,7 @@ namespace SyvoLia.Baseclasses
             {
                 case 1:
                     {
-                        drill = new DrillrigVehicleProcess(false, new DrillrigVehicle("drill", Guid.Empty));
+                        drill = new DrillrigVehicleProcess(false, new DrillrigVehicle(false, Guid.Empty) { Name = "drill" });
                         DrillrigVehicle dv = (DrillrigVehicle)drill.TheVehicle;
                         drill.TheVehicle.Name = "Atlas L2C";
                         dist.ValueList[0] = 10;
@@ -2020,7 +2020,7 @@ namespace SyvoLia.Baseclasses
 
                         //Add a charger to this drill instance
                         Load4BlastVehicleProcess charger1 =
-                            new Load4BlastVehicleProcess(false, new Load4BlastVehicle("charger", Guid.Empty));
+                            new Load4BlastVehicleProcess(false, new Load4BlastVehicle(false, Guid.Empty) { Name = "charger" });
                         charger1.TheVehicle.Name = "Loadblast";
 
                         charger1.TheVehicle.ActivityTimes = new DistributionInfoList();
@@ -2033,7 +2033,7 @@ namespace SyvoLia.Baseclasses
                     break;
                 case 2:
                     {
-                        drill = new DrillrigVehicleProcess(false, new DrillrigVehicle("drill", Guid.Empty));
+                        drill = new DrillrigVehicleProcess(false, new DrillrigVehicle(false, Guid.Empty) { Name = "drill" });
                         DrillrigVehicle dv = (DrillrigVehicle)drill.TheVehicle;
                         drill.TheVehicle.Name = "Atlas L2C";
                         dist.ValueList[0] = 150;
@@ -2043,7 +2043,7 @@ namespace SyvoLia.Baseclasses
 
                         //Add a charger to this drill instance
                         Load4BlastVehicleProcess charger1 =
-                            new Load4BlastVehicleProcess(false, new Load4BlastVehicle("charger", Guid.Empty));
+                            new Load4BlastVehicleProcess(false, new Load4BlastVehicle(false, Guid.Empty) { Name = "charger" });
                         charger1.TheVehicle.Name = "Loadblast";
 
                         charger1.TheVehicle.ActivityTimes = new DistributionInfoList();
@@ -2060,7 +2060,7 @@ namespace SyvoLia.Baseclasses
                 case 4122:
                 case 4124:
                     {
-                        drill = new DrillrigVehicleProcess(false, new DrillrigVehicle("drill", Guid.Empty));
+                        drill = new DrillrigVehicleProcess(false, new DrillrigVehicle(false, Guid.Empty) { Name = "drill" });
                         DrillrigVehicle dv = (DrillrigVehicle)drill.TheVehicle;
                         drill.TheVehicle.Name = "Atlas L2C";
                         dist.ValueList[0] = 1000;

@@ -44,7 +44,7 @@ namespace SyvoLia.Baseclasses
         private Activity loadingAndTransportActivity = new Activity(ActivityTypeEnum.LoadingAndTransport, Guid.Empty);
         #endregion
 
-        public SpecialPassLocation(LocationData locationData) : base(LocationTypeEnum.BTP, locationData)
+        public SpecialPassLocation(LocationData locationData) : base(LocationTypeEnum.BTP, locationData, false)
         {
             LocationdataForSilo = (SpecialPassLocationData)locationData;
             if (statisticWaitTimesForActivities == null)
@@ -176,7 +176,7 @@ namespace SyvoLia.Baseclasses
 
             //Located Transportdestination is set with the CurrentActivityStatus to be able to use
             //different alternatives for the transportdestinations
-            SetTransportDestination(CurrentActivityStatus, RockToProduce);
+            SetTransportDestination(CurrentActivityStatus, RockToProduce, null);
 
             if (LocationdataForSilo.AutomaticEmptyList != null)
             {

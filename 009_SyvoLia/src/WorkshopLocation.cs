@@ -8,7 +8,7 @@ namespace SyvoLia.Baseclasses
 		public List<ValueInfo> StatisticsTravelTimeToLoc;
 
 		public WorkshopLocation(LocationData locationData)
-			: base(LocationTypeEnum.WorkShop, locationData)
+			: base(LocationTypeEnum.WorkShop, locationData, false)
 		{
 		}
 
