@@ -1296,6 +1296,7 @@ namespace SyvoLia.Baseclasses
     public bool CanSeveralMastersWorkWithActivity
     {
       get { return AllowSeveralMasters; }
+      set { AllowSeveralMasters = value; }
     }
 
     /// <summary>

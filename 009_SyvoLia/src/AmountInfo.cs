@@ -1,7 +1,7 @@
 using System;
 namespace SyvoLia.Baseclasses {
 	[Serializable]
-	public struct AmountInfo {
+	public class AmountInfo {
 		public int Period;
 		public long[] Amount;
 

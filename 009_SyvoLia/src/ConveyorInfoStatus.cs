@@ -7,9 +7,9 @@ namespace SyvoLia.Baseclasses
 	{
 		ConveyorStartLocation startLocation;
 		public int LengthInMetersToEndLocation = 1;
-		int StartLocationID = -1;
+		System.Guid StartLocationID = System.Guid.Empty;
 
-		public ConveyorInfoStatus(int locID, int lengthInMeters)
+		public ConveyorInfoStatus(System.Guid locID, int lengthInMeters)
 		{
 			// The ID is kept instead of the location so the record can be built before the layout
 			// is loaded.

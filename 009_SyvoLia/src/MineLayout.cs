@@ -1678,7 +1678,7 @@ namespace SyvoLia.Baseclasses
 			// checks above can spot repeated visits.
 			devSec.AssignedAtSerial = CurrentSerialIndex;
 			nodeSuccessor.LastSerialIndex = CurrentSerialIndex;
-			checkedSections.Add(((SceneElement)devSec.TheSectionData).ID);
+			checkedSections.Add(devSec.ID);
 			return continueSearch;
 		}
 
@@ -1738,13 +1738,13 @@ namespace SyvoLia.Baseclasses
 					endDateFound = DateTime.MaxValue;
 					// see if there is a end date requirement
 					if (checkOnlyTraversalData == false && traversedSection.TheSectionData.UseEnddate &&
-						!locCurrent.TraverseInfoForMetersPerWeek.CheckedSections.Contains(((SceneElement)traversedSection.TheSectionData).ID))
+						!locCurrent.TraverseInfoForMetersPerWeek.CheckedSections.Contains(traversedSection.ID))
 					{
 						tmpEndDate = traversedSection.TheSectionData.EndDate;
 						// For example an end date of 10 March gives a limit of 11 March.
 						endDateFound = tmpEndDate.AddDays(1.0);
 						traverseBackData = true;
-						locCurrent.TraverseInfoForMetersPerWeek.CheckedSections.Add(((SceneElement)traversedSection.TheSectionData).ID);
+						locCurrent.TraverseInfoForMetersPerWeek.CheckedSections.Add(traversedSection.ID);
 						pInfoCurrentSec.ParentLocation.TraverseInfoForMetersPerWeek.CheckedSections = locCurrent.TraverseInfoForMetersPerWeek.CheckedSections;
 					}
 

@@ -337,7 +337,7 @@ namespace SyvoLia.Baseclasses
             {
                 double percent = (LocationData.MaximumCapacityKilo - this.FreeAmount) / LocationData.MaximumCapacityKilo;
 
-                this.Add3DEvent(Core.SimEvent.SimEventEnum.fillpercent, percent, 0);
+                this.Add3DEvent(SimEvent.SimEventEnum.FillRatioChanged, percent, 0);
             }
             #endregion
         }
@@ -410,7 +410,7 @@ namespace SyvoLia.Baseclasses
                 {
                     double percent = (LocationData.MaximumCapacityKilo - this.FreeAmount) / LocationData.MaximumCapacityKilo;
 
-                    this.Add3DEvent(Core.SimEvent.SimEventEnum.fillpercent, percent, 0);
+                    this.Add3DEvent(SimEvent.SimEventEnum.FillRatioChanged, percent, 0);
                 }
                 #endregion
             }

@@ -15,8 +15,8 @@ namespace SyvoLia.Baseclasses
   {
     ConveyorStartLocation startLocation;
     public int LengthInMetersToEndLocation = 1;
-    int StartLocationID = -1;
-    public ConveyorInfo(int locID, int lengthInMeters)
+    Guid StartLocationID = Guid.Empty;
+    public ConveyorInfo(Guid locID, int lengthInMeters)
     {
       StartLocationID = locID;
       LengthInMetersToEndLocation = lengthInMeters;
@@ -27,7 +27,7 @@ namespace SyvoLia.Baseclasses
       {
         if (startLocation != null)
           return startLocation;
-        MineLayout layout = (MineLayout) CBaseLayoutCollection.Instance.CurrentLayout;
+        MineLayout layout = Simulator.Instance.Layout;
         startLocation = (ConveyorStartLocation) layout.FindLocation(StartLocationID);
         return startLocation;
       }
@@ -58,7 +58,7 @@ namespace SyvoLia.Baseclasses
     public void UpdateAvailableSlaves()
     {
       SlavesPerArea.Clear();
-      List<MineVehicle> vehicles = Simulator.Instance.Vehicles.FindVehicles(MineVehicle.VehicleTypeEnum.Truck);
+      List<MineVehicle> vehicles = Simulator.Instance.Vehicles.FindVehicles(MineVehicle.VehicleTypeEnum.Truck).ConvertAll(p => p.TheVehicle);
       int noAreaSetSlaves = 0;
       for (int i = 0; i < vehicles.Count; i++)
       {

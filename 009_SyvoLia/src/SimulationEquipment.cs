@@ -590,7 +590,7 @@ namespace SyvoLia.Baseclasses
 
                     if (Simulator.Instance.RockProfiles != null)
                     {
-                        rp = Simulator.Instance.RockProfiles.FindProfile(loc.RockProfileID, out profileIndex);
+                        rp = Simulator.Instance.RockProfiles.FindProfile(loc.RockProfileID);
                     }
 
                     // Rock conditions and vehicle operating age both lengthen the time

@@ -190,7 +190,7 @@ namespace SyvoLia.Baseclasses
                     if (!AutomaticSet)
                     {
                         AutoEmptyObject = LocationdataForSilo.AutomaticEmptyList[i];
-                        if (AutoEmptyObject.ChanceToAutomaticEmpty > 0 &&
+                        if (AutoEmptyObject.ChansToAutomaticEmpty > 0 &&
                             AutoEmptyObject.TimeBetweenAutomaticEmpty > 0 &&
                             AutoEmptyObject.AutomaticEmptyAmountInKilos > 0)
                         { AutomaticSet = true; }
@@ -232,7 +232,7 @@ namespace SyvoLia.Baseclasses
                             }
                         }
                     }
-                    if (i >= LocationdataForSilo.NumberOfPasses && CurrentActivityStatus.CanLoadingAndTransportFinishNow())
+                    if (i >= LocationdataForSilo.NumberOfPasses && CurrentActivityStatus.CanLoadingAndTransportFinishNow(false))
                     {
                         InternalMode = InternalModeEnum.NotAvail;
                         Simulator.Instance.Works.RemoveLocation(this);
@@ -1095,7 +1095,7 @@ namespace SyvoLia.Baseclasses
                         AutoObject = LocationdataForSilo.AutomaticEmptyList[i];
                         if (AutoObject.IsActive(date))
                         {
-                            if (Chance <= AutoObject.ChanceToAutomaticEmpty)
+                            if (Chance <= AutoObject.ChansToAutomaticEmpty)
                             {
                                 long DoneEmptyingAmount = 0;
                                 // Automatic emptying waits in 100 s steps until no master vehicle

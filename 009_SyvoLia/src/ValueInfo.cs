@@ -2,9 +2,11 @@ using System;
 
 namespace SyvoLia.Baseclasses {
 	[Serializable]
-	public struct ValueInfo {
+	public class ValueInfo {
 		public int Period;
 		public double Value;
+
+		public ValueInfo() { }
 
 		public ValueInfo(int period, double val) {
 			Period = period;
