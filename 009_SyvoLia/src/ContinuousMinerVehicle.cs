@@ -705,7 +705,7 @@ namespace SyvoLia.Baseclasses
                                                 // already heading to, or at, the location.
                                                 if ((loc.WaitList.Current == 0) && loc.CheckForNewWorkWhenDone)
                                                 {
-                                                    List<MineVehicle> truckList = Simulator.Instance.Works.
+                                                    List<MineVehicleProcess> truckList = Simulator.Instance.Works.
                                                          GetVehicleListWorkAtLocation(loc, VehicleTypeEnum.Truck);
                                                     int c = 0;
 
@@ -713,7 +713,7 @@ namespace SyvoLia.Baseclasses
                                                     {
                                                         for (c = 0; c < truckList.Count; c++)
                                                         {
-                                                            MineVehicle mv = truckList[c];
+                                                            MineVehicle mv = truckList[c].TheVehicle;
                                                             if ((mv.WorkPhase == WorkPhaseEnum.TowardsWorkLoc) ||
                                                                 (mv.WorkPhase == WorkPhaseEnum.AtWorkLoc))
                                                                 break;
@@ -731,7 +731,7 @@ namespace SyvoLia.Baseclasses
                                                 else
                                                     if (loc.LoadUntilEmpty == false)
                                                     {
-                                                        List<MineVehicle> truckList = Simulator.Instance.Works.
+                                                        List<MineVehicleProcess> truckList = Simulator.Instance.Works.
                                                              GetVehicleListWorkAtLocation(loc, VehicleTypeEnum.Truck);
                                                         int c = 0;
                                                         long cap = 0;
@@ -740,7 +740,7 @@ namespace SyvoLia.Baseclasses
                                                         {
                                                             for (c = 0; c < truckList.Count; c++)
                                                             {
-                                                                MineVehicle mv = truckList[c];
+                                                                MineVehicle mv = truckList[c].TheVehicle;
                                                                 if ((mv.WorkPhase == WorkPhaseEnum.TowardsWorkLoc) ||
                                                                     (mv.WorkPhase == WorkPhaseEnum.AtWorkLoc))
                                                                     break;

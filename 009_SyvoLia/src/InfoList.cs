@@ -5,7 +5,7 @@ using Framework.Serialization;
 
 namespace SyvoLia.Baseclasses {
 	[Serializable]
-	public class InfoList : IOwnedDataSerializableAndRecreatable {
+	public partial class InfoList : IOwnedDataSerializableAndRecreatable {
 		List<Info> List = new List<Info>();
 		public int Period;
 

@@ -185,7 +185,7 @@ namespace SyvoLia.Baseclasses
                     // being counted more than once.
                     if (!brokenPeriodStarted)
                     {
-                        StatisticsBrokenInfo.IncreaseCount(1, System.Guid.Empty);
+                        StatisticsBrokenInfo.IncreaseCount(1, 0);
                     }
                     Simulator.Instance.TruckManager.VehicleModeChanged(this, VehicleModeEnum.ToBeFree, MechanicalAvailabilityProcess.Time4Repair);
    
@@ -222,12 +222,12 @@ namespace SyvoLia.Baseclasses
                     // top of the general micro error count.
                     if (brokenOccuredDuringAutonomousWork)
                     {
-                        StatisticsBrokenInfo.IncreaseCount(3, System.Guid.Empty);
+                        StatisticsBrokenInfo.IncreaseCount(3, 0);
                     }
                     microAvailabilityProcess.Start2Repair(this, RepairStarted);
                     if (!brokenPeriodStarted)
                     {
-                        StatisticsBrokenInfo.IncreaseCount(2, System.Guid.Empty);
+                        StatisticsBrokenInfo.IncreaseCount(2, 0);
                     }
                     if (!microAvailabilityProcess.IsBroken)
                     {
