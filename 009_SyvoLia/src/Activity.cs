@@ -564,7 +564,7 @@ namespace SyvoLia.Baseclasses
     private double m_ExtraTime = 0;
     private string m_ActivityName = "New activity";
     private bool extraSetting = false; // used for charging and shotcreting for pick up details.
-    protected int activityTypeID = -1;
+    protected Guid activityTypeID = Guid.Empty;
     /// <summary>
     /// Null means any performer may do the activity, while an empty list means no listed performer
     /// matches.
@@ -706,9 +706,8 @@ namespace SyvoLia.Baseclasses
 
       }
 
-      // Built-in activities use their enum position as the type id. The order of ActivityTypeEnum
-      // must therefore stay fixed, since these ids are saved and compared.
-      this.activityTypeID = (int)type;
+      // Built-in activities have no type id; only User activities get one.
+      this.activityTypeID = Guid.Empty;
     }
 
     /// <summary>
@@ -732,17 +731,17 @@ namespace SyvoLia.Baseclasses
       CUniqueID.Instance.SetMinID(99);
       if (typeID == -1)
       {
-        this.activityTypeID = CUniqueID.Instance.GetID();
+        this.activityTypeID = Guid.NewGuid();
       }
       else
       {
-        this.activityTypeID = typeID;
+        this.activityTypeID = OldTypeID(type, typeID);
         CUniqueID.Instance.SetMinID(typeID);
       }
     }
 
     /// <summary>
-    /// Activity of any type; a user defined one gets a new type id, as with typeID -1.
+    /// Activity of any type; a user defined one takes typeGuid, or a new type id when it is empty.
     /// </summary>
     public Activity(ActivityTypeEnum type, Guid typeGuid)
       : this(type == ActivityTypeEnum.User ? ActivityTypeEnum.Other : type)
@@ -752,8 +751,7 @@ namespace SyvoLia.Baseclasses
       this.Type = type;
       this.m_VehicleNeeded = true;
       this.intervalType = IntervalTypeEnum.Meter;
-      CUniqueID.Instance.SetMinID(99);
-      this.activityTypeID = CUniqueID.Instance.GetID();
+      this.activityTypeID = typeGuid == Guid.Empty ? Guid.NewGuid() : typeGuid;
     }
 
     /// <summary>
@@ -848,7 +846,7 @@ namespace SyvoLia.Baseclasses
             if (m_ActivityTimes == null)
               this.m_ActivityTimes = new DistributionInfoList();
             this.ExtraSetting = info.GetBoolean("ExtraSetting");
-            this.activityTypeID = info.GetInt32("ActivityTypeID");
+            this.activityTypeID = OldTypeID(Type, info.GetInt32("ActivityTypeID"));
 
             // "ExtraValue" may be missing in version 1 data. Drilling then falls back to the
             // default face drill length, and other types keep 0.
@@ -945,7 +943,7 @@ namespace SyvoLia.Baseclasses
               this.m_ActivityTimes = new DistributionInfoList();
             this.ExtraSetting = info.GetBoolean("ExtraSetting");
 
-            this.activityTypeID = info.GetInt32("ActivityTypeID");
+            this.activityTypeID = OldTypeID(Type, info.GetInt32("ActivityTypeID"));
 
             this.drillLengthWithoutVehicle = info.GetDouble("ExtraValue");
 
@@ -1040,7 +1038,7 @@ namespace SyvoLia.Baseclasses
             this.ExtraSetting = info.GetBoolean("ExtraSetting");
             this.IntervalType = IntervalTypeEnum.Round;
 
-            this.activityTypeID = info.GetInt32("ActivityTypeID");
+            this.activityTypeID = OldTypeID(Type, info.GetInt32("ActivityTypeID"));
 
             this.drillLengthWithoutVehicle = info.GetDouble("ExtraValue");
 
@@ -1110,7 +1108,7 @@ namespace SyvoLia.Baseclasses
             this.ExtraSetting = info.GetBoolean("ExtraSetting");
             this.IntervalType = IntervalTypeEnum.Round;
 
-            this.activityTypeID = info.GetInt32("ActivityTypeID");
+            this.activityTypeID = OldTypeID(Type, info.GetInt32("ActivityTypeID"));
 
             this.drillLengthWithoutVehicle = info.GetDouble("ExtraValue");
             ArrayList allowedPerformerInfo4;
@@ -1173,7 +1171,7 @@ namespace SyvoLia.Baseclasses
             this.ExtraSetting = info.GetBoolean("ExtraSetting");
             this.IntervalType = IntervalTypeEnum.Round;
 
-            this.activityTypeID = info.GetInt32("ActivityTypeID");
+            this.activityTypeID = OldTypeID(Type, info.GetInt32("ActivityTypeID"));
 
             this.drillLengthWithoutVehicle = info.GetDouble("ExtraValue");
             ArrayList allowedPerformerInfo5;
@@ -1217,7 +1215,7 @@ namespace SyvoLia.Baseclasses
 
           default:
             // An unknown version leaves every field at its initialiser value, for example the name
-            // "New activity" and activityTypeID -1.
+            // "New activity" and an empty activityTypeID.
             Console.WriteLine("Not supported version for Activity class!");
             break;
         }
@@ -1449,9 +1447,17 @@ namespace SyvoLia.Baseclasses
     /// <summary>
     /// Id for this activity. Must be unique within a connection.
     /// </summary>
-    public int ActivityTypeID
+    public Guid ActivityTypeID
     {
       get { return activityTypeID; }
+    }
+
+    /// <summary>
+    /// A type id saved as an int (before type Guids): User ids map as old location ids do, others are empty.
+    /// </summary>
+    public static Guid OldTypeID(ActivityTypeEnum type, int id)
+    {
+      return type == ActivityTypeEnum.User ? LoadingTransportInfo.OldDestinationID(id) : Guid.Empty;
     }
 
     /// <summary>
@@ -1972,11 +1978,11 @@ namespace SyvoLia.Baseclasses
     private void Serialize(SerializationWriter writer, object context)
     {
       // Inner format version, separate from the outer "ActivityVersion" 6 in GetObjectData.
-      // Deserialize handles inner versions 1 to 8. The write order here must match its version 6
-      // to 8 branch exactly: state bits, Type, interval, extra time, name, type id, drill length,
+      // Deserialize handles inner versions 1 to 9. The write order here must match its version 6
+      // to 9 branch exactly: state bits, Type, interval, extra time, name, type id, drill length,
       // optional performers, time type, chance, min meters, interval type, then the optional
       // lists, Value and AmountPerTurnInPercent.
-      writer.WriteOptimized((short)8); // version.
+      writer.WriteOptimized((short)9); // version.
       BitVector32 state = new BitVector32();
       state[UseActivityTimeFlag] = useActivityTime;
       state[VehicleNeededFlag] = m_VehicleNeeded;
@@ -2002,7 +2008,7 @@ namespace SyvoLia.Baseclasses
       writer.WriteOptimized(this.interval);
       writer.Write(m_ExtraTime);
       writer.Write(m_ActivityName);
-      writer.WriteOptimized(this.activityTypeID);
+      writer.Write(this.activityTypeID);
       writer.Write(this.drillLengthWithoutVehicle);
       // Written only when the list exists, so the reader must check PerformersIsNull before
       // reading it, or every later field would shift.
@@ -2048,7 +2054,7 @@ namespace SyvoLia.Baseclasses
           this.m_ActivityName = reader.ReadString();
           if (this.m_ActivityName == null)
             this.m_ActivityName = this.Type.ToString();
-          this.activityTypeID = reader.ReadOptimizedInt32();
+          this.activityTypeID = OldTypeID(Type, reader.ReadOptimizedInt32());
           this.drillLengthWithoutVehicle = reader.ReadDouble();
           ArrayList allowedPerformerInfo = reader.ReadArrayList();
           if (allowedPerformerInfo != null)
@@ -2094,7 +2100,7 @@ namespace SyvoLia.Baseclasses
           this.m_ActivityName = reader.ReadString();
           if (this.m_ActivityName == null)
             this.m_ActivityName = this.Type.ToString();
-          this.activityTypeID = reader.ReadOptimizedInt32();
+          this.activityTypeID = OldTypeID(Type, reader.ReadOptimizedInt32());
           this.drillLengthWithoutVehicle = reader.ReadDouble();
           ArrayList allowedPerformerInfo2 = reader.ReadArrayList();
           if (allowedPerformerInfo2 != null)
@@ -2135,7 +2141,7 @@ namespace SyvoLia.Baseclasses
           this.m_ActivityName = reader.ReadString();
           if (this.m_ActivityName == null)
             this.m_ActivityName = this.Type.ToString();
-          this.activityTypeID = reader.ReadOptimizedInt32();
+          this.activityTypeID = OldTypeID(Type, reader.ReadOptimizedInt32());
           this.drillLengthWithoutVehicle = reader.ReadDouble();
           ArrayList allowedPerformerInfo3 = reader.ReadArrayList();
           if (allowedPerformerInfo3 != null)
@@ -2195,7 +2201,7 @@ namespace SyvoLia.Baseclasses
           this.m_ActivityName = reader.ReadString();
           if (this.m_ActivityName == null)
             this.m_ActivityName = this.Type.ToString();
-          this.activityTypeID = reader.ReadOptimizedInt32();
+          this.activityTypeID = OldTypeID(Type, reader.ReadOptimizedInt32());
           this.drillLengthWithoutVehicle = reader.ReadDouble();
           // The list is present only when the writer recorded a non-null list. Otherwise
           // allowedPerformerIDs stays null, meaning any performer.
@@ -2226,7 +2232,8 @@ namespace SyvoLia.Baseclasses
         case 6:
         case 7:
         case 8:
-          // Versions 6 to 8 share one layout, except for the trailing fields that were appended
+        case 9:
+          // Versions 6 to 9 share one layout, except for the trailing fields that were appended
           // later.
           state = reader.ReadBitVector32();
           this.useActivityTime = state[UseActivityTimeFlag];
@@ -2243,7 +2250,7 @@ namespace SyvoLia.Baseclasses
           this.m_ActivityName = reader.ReadString();
           if (this.m_ActivityName == null)
             this.m_ActivityName = this.Type.ToString();
-          this.activityTypeID = reader.ReadOptimizedInt32();
+          this.activityTypeID = version < 9 ? OldTypeID(Type, reader.ReadOptimizedInt32()) : reader.ReadGuid();
           this.drillLengthWithoutVehicle = reader.ReadDouble();
           if (!state[PerformersIsNull])
             this.AllowedPerformerIDs = reader.ReadList<int>();

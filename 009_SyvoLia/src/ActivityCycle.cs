@@ -101,7 +101,7 @@ namespace SyvoLia.Baseclasses {
 		/// <summary>
 		/// Indexes of all activities of the type (and, for user activities, the type id); null if none.
 		/// </summary>
-		public List<int> IndexOfAll(ActivityTypeEnum type, int activityTypeID) {
+		public List<int> IndexOfAll(ActivityTypeEnum type, Guid activityTypeID) {
 			List<int> ret = new List<int>();
 			for (int i = 0; i < Activities.Count; i++) {
 				Activity a = (Activity)Activities[i];
@@ -162,7 +162,7 @@ namespace SyvoLia.Baseclasses {
 		/// For User activities both type and ActivityTypeID must match. For other types the first
 		/// match by type is returned.
 		/// </summary>
-		public Activity FindActivity(ActivityTypeEnum type, int activityTypeID) {
+		public Activity FindActivity(ActivityTypeEnum type, Guid activityTypeID) {
 			for (int i = 0; i < Activities.Count; i++) {
 				if (type == ActivityTypeEnum.User) {
 					if ((((Activity)Activities[i]).Type == type) && (((Activity)Activities[i]).ActivityTypeID == activityTypeID)) {

@@ -318,7 +318,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="type">The type.</param>
         /// <param name="typeID">Type of the ID.</param>
         /// <returns></returns>
-        public ActivityStatus FindActivity(ActivityTypeEnum type, int typeID)
+        public ActivityStatus FindActivity(ActivityTypeEnum type, Guid typeID)
         {
             for (int i = 0; i < Count; i++)
             {
@@ -1220,7 +1220,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="type">The type.</param>
         /// <param name="typeID">Type of the ID.</param>
         /// <returns></returns>
-        public int IndexOf(ActivityTypeEnum type, int typeID)
+        public int IndexOf(ActivityTypeEnum type, Guid typeID)
         {
             return FindIndex(delegate(ActivityStatus a)
             {

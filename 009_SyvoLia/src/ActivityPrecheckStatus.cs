@@ -240,7 +240,7 @@ namespace SyvoLia.Baseclasses
             /// <summary>
             /// The activity-type-id of the  activity to trigger start of.
             /// </summary>
-            public int ActivityTypeID;
+            public Guid ActivityTypeID;
             /// <summary>
             /// The round in which to start the activity.
             /// </summary>
@@ -249,7 +249,7 @@ namespace SyvoLia.Baseclasses
             /// The index to fire of next, when trigger time has been reached.
             /// </summary>
             public int Index;
-            public ActivityTriggerInfo(ActivityTypeEnum actType,int typeID, int index,int round)
+            public ActivityTriggerInfo(ActivityTypeEnum actType,Guid typeID, int index,int round)
             {
                 ActivityType = actType;
                 ActivityTypeID = typeID;

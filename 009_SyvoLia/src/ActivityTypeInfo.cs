@@ -6,10 +6,10 @@ namespace SyvoLia.Baseclasses {
 	[Serializable]
 	public struct ActivityTypeInfo : IComparable {
 		public ActivityTypeEnum ActivityType;
-		public int ActivityTypeID;
+		public Guid ActivityTypeID;
 		public string ActivityName;
 
-		public ActivityTypeInfo(ActivityTypeEnum type, int activityTypeID, string name) {
+		public ActivityTypeInfo(ActivityTypeEnum type, Guid activityTypeID, string name) {
 			ActivityType = type;
 			ActivityTypeID = activityTypeID;
 			if (type == ActivityTypeEnum.User) {

@@ -260,7 +260,7 @@ namespace SyvoLia.Baseclasses
       {
         if (usedTypes[i] == ActivityTypeEnum.Any || usedTypes[i] == ActivityTypeEnum.User)
           continue;
-        Affection[count] = new AffectionInfo(usedTypes[i], (int) usedTypes[i], 0);
+        Affection[count] = new AffectionInfo(usedTypes[i], Guid.Empty, 0);
         count++;
       }
       // Drilling also wants any saved values
@@ -271,9 +271,9 @@ namespace SyvoLia.Baseclasses
                          ActivityTypeEnum.Grouting};
       for (int i = 0; i < drillAffection.Length; i++)
       {
-        // Drill affections start at value 1, while general affections start at 0. The id -1 is
+        // Drill affections start at value 1, while general affections start at 0. The empty id is
         // stored anyway because only User types keep an id.
-        drillAffection[i] = new AffectionInfo(usedTypes[i], -1, 1);
+        drillAffection[i] = new AffectionInfo(usedTypes[i], Guid.Empty, 1);
       }
     }
     /// <summary>
@@ -350,10 +350,10 @@ namespace SyvoLia.Baseclasses
     }
 #endregion
     /// <summary>
-    /// Looks for an exact match on type and id. Non-User entries always store id -1, so built-in
-    /// types must be queried with -1. Returns 0 when there is no entry.
+    /// Looks for an exact match on type and id. Non-User entries always store an empty id, so built-in
+    /// types must be queried with Guid.Empty. Returns 0 when there is no entry.
     /// </summary>
-    public double GetAffectionValue(ActivityTypeEnum type, int actTypeID)
+    public double GetAffectionValue(ActivityTypeEnum type, Guid actTypeID)
     {
       if (Affection == null)
         return 0;
@@ -399,7 +399,7 @@ namespace SyvoLia.Baseclasses
     /// </summary>
     /// <param name="actType">Type of the act.</param>
     /// <param name="actTypeID">The act type ID.</param>
-    protected void AddAffection(ActivityTypeEnum actType, int actTypeID)
+    protected void AddAffection(ActivityTypeEnum actType, Guid actTypeID)
     {
       // Adds only when GetAffection finds nothing. The array grows by one and the new entry is
       // appended at the end with value 0.
@@ -422,16 +422,16 @@ namespace SyvoLia.Baseclasses
     /// Gets the affection.
     /// </summary>
     /// <param name="type">Activity type</param>
-    /// <param name="actTypeID">Activity type ID (-1 means without a specific type)</param>
-    protected AffectionInfo GetAffection(ActivityTypeEnum type, int actTypeID)
+    /// <param name="actTypeID">Activity type ID (empty means without a specific type)</param>
+    protected AffectionInfo GetAffection(ActivityTypeEnum type, Guid actTypeID)
     {
       if (Affection == null)
         return null;
 
       int index;
-      // With id -1 the first entry of that type matches whatever its id; otherwise type and id
+      // With an empty id the first entry of that type matches whatever its id; otherwise type and id
       // must both match.
-      if (actTypeID == -1)
+      if (actTypeID == Guid.Empty)
       {
         index = 0;
         while (index < Affection.Length)
@@ -462,7 +462,7 @@ namespace SyvoLia.Baseclasses
     /// </summary>
     /// <param name="actType">Type of the act.</param>
     /// <param name="actTypeID">The act type ID.</param>
-    protected void RemoveAffection(ActivityTypeEnum actType, int actTypeID)
+    protected void RemoveAffection(ActivityTypeEnum actType, Guid actTypeID)
     {
       // Removes only the first match. Removing the last remaining entry sets Affection to null
       // rather than to an empty array.
@@ -512,7 +512,7 @@ namespace SyvoLia.Baseclasses
     {
       // The loading-transport affection is scaled to a percentage and truncated; for example 0.456
       // becomes 45.
-      get {return (int)(GetAffectionValue(ActivityTypeEnum.LoadingTransport, -1)*100.0);
+      get {return (int)(GetAffectionValue(ActivityTypeEnum.LoadingTransport, Guid.Empty)*100.0);
       }    // fragmentation, 0-100 %
     }
     /// <summary>
@@ -582,8 +582,8 @@ namespace SyvoLia.Baseclasses
   {
     private ActivityTypeEnum mActivityType;
     private double mAffectionValue;
-    private int mActivityTypeID = -1;  // this is set up only for actTypeEnum.User, othwerise -1
-    public AffectionInfo(ActivityTypeEnum actType, int actTypeID, double affectionValue)
+    private Guid mActivityTypeID = Guid.Empty;  // this is set up only for actTypeEnum.User, othwerise empty
+    public AffectionInfo(ActivityTypeEnum actType, Guid actTypeID, double affectionValue)
     {
       mActivityType = actType;
       if (actType == ActivityTypeEnum.User)
@@ -613,9 +613,9 @@ namespace SyvoLia.Baseclasses
       }
     }
     /// <summary>
-    /// Activity type ID only for users, -1 for others
+    /// Activity type ID only for users, empty for others
     /// </summary>
-    public int ActivityTypeID
+    public Guid ActivityTypeID
     {
       get {return mActivityTypeID;}
     }

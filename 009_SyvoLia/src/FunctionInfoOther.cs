@@ -6,7 +6,7 @@ namespace SyvoLia.Baseclasses
     public class FunctionInfoOther : FunctionInfo
     {
         #region construction
-        public FunctionInfoOther(int typeID, string name)
+        public FunctionInfoOther(Guid typeID, string name)
             : base(ActivityTypeEnum.User, SubTypeEnum.Both)
         {
             this.TypeID = typeID;

@@ -25,7 +25,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="actType">Activity type the function must perform.</param>
         /// <param name="typeID">Function type id.</param>
         /// <returns>True if it exists otherwise false.</returns>
-        public bool CanPerformActivity(ActivityTypeEnum actType, int typeID)
+        public bool CanPerformActivity(ActivityTypeEnum actType, Guid typeID)
         {
             for (int i = 0; i < this.Count; i++)
             {
@@ -53,7 +53,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="actType">The activity type for the function.</param>
         /// <param name="typeID">Function type id.</param>
         /// <returns>Found function otherwise null.</returns>
-        public FunctionInfo GetFunction(ActivityTypeEnum actType, int typeID)
+        public FunctionInfo GetFunction(ActivityTypeEnum actType, Guid typeID)
         {
             // Returns the first match only; for non-User types, typeID is ignored.
             if (actType != ActivityTypeEnum.User)
@@ -101,7 +101,7 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// Removes at most one entry, the first match, using the same matching rule as GetFunction.
         /// </summary>
-        public bool RemoveFunction(ActivityTypeEnum type, int typeID)
+        public bool RemoveFunction(ActivityTypeEnum type, Guid typeID)
         {
             for (int i = 0; i < this.Count; i++)
             {

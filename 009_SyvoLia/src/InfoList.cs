@@ -9,7 +9,7 @@ namespace SyvoLia.Baseclasses {
 		List<Info> List = new List<Info>();
 		public int Period;
 
-		public Info Find(int cat, int id) {
+		public Info Find(int cat, Guid id) {
 			int i = 0;
 			for (i = 0; i < List.Count; i++) {
 				if (List[i].Category == cat && List[i].ID == id) {
@@ -27,7 +27,7 @@ namespace SyvoLia.Baseclasses {
 		/// <summary>
 		/// A missing pair is created with count 1.
 		/// </summary>
-		public Info AddCount(int cat, int id) {
+		public Info AddCount(int cat, Guid id) {
 			Info info = this.Find(cat, id);
 			if (info == null) {
 				info = new Info(cat, id);
@@ -44,7 +44,7 @@ namespace SyvoLia.Baseclasses {
 		/// <summary>
 		/// A missing pair returns null and creates nothing. Counts can go below zero.
 		/// </summary>
-		public Info DecCount(int cat, int id) {
+		public Info DecCount(int cat, Guid id) {
 			Info info = this.Find(cat, id);
 			if (info != null) {
 				info.Count--;
@@ -55,7 +55,7 @@ namespace SyvoLia.Baseclasses {
 		/// <summary>
 		/// Values of zero or less are ignored and return null without creating an entry.
 		/// </summary>
-		public Info AddCount(int cat, int id, double addValue) {
+		public Info AddCount(int cat, Guid id, double addValue) {
 			if (addValue > 0) {
 				Info info = this.Find(cat, id);
 				if (info == null) {
@@ -75,7 +75,7 @@ namespace SyvoLia.Baseclasses {
 		/// <summary>
 		/// Adds to the value of the pair, creating it (count 0) when missing.
 		/// </summary>
-		public Info AddValue(int cat, int id, double addValue) {
+		public Info AddValue(int cat, Guid id, double addValue) {
 			Info info = this.Find(cat, id);
 			if (info == null) {
 				info = new Info(cat, id);
@@ -85,7 +85,7 @@ namespace SyvoLia.Baseclasses {
 			return info;
 		}
 
-		public Info IncreaseCount(int cat, int id) {
+		public Info IncreaseCount(int cat, Guid id) {
 			return this.AddCount(cat, id);
 		}
 

@@ -22,7 +22,7 @@ namespace SyvoLia.Baseclasses
 		/// </summary>
 		public static List<ActivityTypeInfo> UniqueActivityTypesPerformed = new List<ActivityTypeInfo>();
 
-		public static void AddUnqueActivityTypePerformed(ActivityTypeEnum type, int typeID, string name)
+		public static void AddUnqueActivityTypePerformed(ActivityTypeEnum type, Guid typeID, string name)
 		{
 			ActivityTypeInfo info = new ActivityTypeInfo(type, typeID, name);
 			if (!UniqueActivityTypesPerformed.Exists(i => i.ActivityType == type && i.ActivityTypeID == typeID))

@@ -2204,7 +2204,7 @@ namespace SyvoLia.Baseclasses
 							SequenceObject seqObject = null;
 							if (Simulator.StatisticCollectLevel >= Simulator.StatisticCollectLevelEnum.Ext1)
 							{
-								seqObject = new SequenceObject(Simulator.Instance.CurrentSimulationTime, 0, -1, -1, ActivityTypeEnum.Any, newState == ObjectStateEnum.Break ? -1: -2, null);
+								seqObject = new SequenceObject(Simulator.Instance.CurrentSimulationTime, 0, -1, -1, ActivityTypeEnum.Any, newState == ObjectStateEnum.Break ? SequenceObject.MealbreakId: SequenceObject.OffShiftId, null);
 							}
 							if (BreakStart == -1)
 							{

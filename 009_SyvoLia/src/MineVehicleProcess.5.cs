@@ -185,7 +185,7 @@ namespace SyvoLia.Baseclasses
                     // being counted more than once.
                     if (!brokenPeriodStarted)
                     {
-                        StatisticsBrokenInfo.IncreaseCount(1, 0);
+                        StatisticsBrokenInfo.IncreaseCount(1, Guid.Empty);
                     }
                     Simulator.Instance.TruckManager.VehicleModeChanged(this, VehicleModeEnum.ToBeFree, MechanicalAvailabilityProcess.Time4Repair);
    
@@ -222,12 +222,12 @@ namespace SyvoLia.Baseclasses
                     // top of the general micro error count.
                     if (brokenOccuredDuringAutonomousWork)
                     {
-                        StatisticsBrokenInfo.IncreaseCount(3, 0);
+                        StatisticsBrokenInfo.IncreaseCount(3, Guid.Empty);
                     }
                     microAvailabilityProcess.Start2Repair(this, RepairStarted);
                     if (!brokenPeriodStarted)
                     {
-                        StatisticsBrokenInfo.IncreaseCount(2, 0);
+                        StatisticsBrokenInfo.IncreaseCount(2, Guid.Empty);
                     }
                     if (!microAvailabilityProcess.IsBroken)
                     {

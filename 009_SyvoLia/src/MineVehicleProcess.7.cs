@@ -387,10 +387,10 @@ namespace SyvoLia.Baseclasses
                         switch (lastErrorType)
                         {
                             case ErrorTypeEnum.BigError:
-                                StatisticsBrokenInfo.AddValue(1, 0, TimeUsage); 
+                                StatisticsBrokenInfo.AddValue(1, Guid.Empty, TimeUsage); 
                                 break;
                             case ErrorTypeEnum.MicroError:
-                                StatisticsBrokenInfo.AddValue(2, 0, TimeUsage);
+                                StatisticsBrokenInfo.AddValue(2, Guid.Empty, TimeUsage);
                                 break;
                             default:
                                 break;
@@ -772,7 +772,7 @@ namespace SyvoLia.Baseclasses
             // changes to Broken.
             if (State == ObjectStateEnum.GoToBrokenState)
             {
-                StatisticsBrokenInfo.AddValue(4, 0, Simulator.Instance.CurrentSimulationTime - LastStatisticsTime);
+                StatisticsBrokenInfo.AddValue(4, Guid.Empty, Simulator.Instance.CurrentSimulationTime - LastStatisticsTime);
                 ChangeState(ObjectStateEnum.Broken);
             }
         }

@@ -228,7 +228,7 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public bool HasFunction(ActivityTypeEnum actType, ObjectTypeEnum master, Guid typeID)
         {
-            return (master == ObjectTypeEnum.Both || master == this.MasterVehicle) && this.Functions.CanPerformActivity(actType, 0);
+            return (master == ObjectTypeEnum.Both || master == this.MasterVehicle) && this.Functions.CanPerformActivity(actType, Guid.Empty);
         }
 
         override public void terminate()
@@ -324,7 +324,7 @@ namespace SyvoLia.Baseclasses
             {
                 // Only the shotcrete function with activity type ID 0 is checked; with none,
                 // capacity is reported as unlimited.
-                FunctionInfo func = this.Functions.GetFunction(ActivityTypeEnum.Shotcreting, 0);
+                FunctionInfo func = this.Functions.GetFunction(ActivityTypeEnum.Shotcreting, Guid.Empty);
                 if (func == null)
                 {
                     return true;
@@ -334,7 +334,7 @@ namespace SyvoLia.Baseclasses
             }
             set
             {
-                FunctionInfo func = this.Functions.GetFunction(ActivityTypeEnum.Shotcreting, 0);
+                FunctionInfo func = this.Functions.GetFunction(ActivityTypeEnum.Shotcreting, Guid.Empty);
                 if (func != null)
                 {
                     ((FunctionInfoShotcrete)func).UnlimitedCapacity = value;
@@ -345,7 +345,7 @@ namespace SyvoLia.Baseclasses
         {
             get
             {
-                FunctionInfo func = this.Functions.GetFunction(ActivityTypeEnum.Shotcreting, 0);
+                FunctionInfo func = this.Functions.GetFunction(ActivityTypeEnum.Shotcreting, Guid.Empty);
                 if (func != null)
                 {
                     return ((FunctionInfoShotcrete)func).CurrentLitres;

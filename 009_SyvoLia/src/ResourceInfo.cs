@@ -510,7 +510,7 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// Adds the activity that the resource can perform.
         /// </summary>
-        public void AddPossibleActivity(ActivityTypeEnum actType, int activityTypeID)
+        public void AddPossibleActivity(ActivityTypeEnum actType, Guid activityTypeID)
         {
             int i = -1;
             // Any is never matched against existing entries, so repeated Any entries can be added.
@@ -518,7 +518,7 @@ namespace SyvoLia.Baseclasses
             {
                 for (i = 0; i < PossibleActivities.Length; i++)
                 {
-                    if ((PossibleActivities[i].TypeID == activityTypeID) && (PossibleActivities[i].Type == actType))
+                    if ((PossibleActivities[i].TypeID == activityTypeID) && (PossibleActivities[i].ActivityType == actType))
                     {
                         break;
                     }
@@ -555,14 +555,14 @@ namespace SyvoLia.Baseclasses
             AddPossibleActivity(act.Type, act.ActivityTypeID);
         }
 
-        public void RemovePossibleAct(ActivityTypeEnum actType, int activityTypeID)
+        public void RemovePossibleAct(ActivityTypeEnum actType, Guid activityTypeID)
         {
             if (PossibleActivities != null)
             {
                 int i = -1;
                 for (i = 0; i < PossibleActivities.Length; i++)
                 {
-                    if ((PossibleActivities[i].TypeID == activityTypeID) && (PossibleActivities[i].Type == actType))
+                    if ((PossibleActivities[i].TypeID == activityTypeID) && (PossibleActivities[i].ActivityType == actType))
                     {
                         break;
                     }

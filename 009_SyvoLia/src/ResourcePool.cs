@@ -157,11 +157,11 @@ namespace SyvoLia.Baseclasses
                         {
                             int actInx = 0;
                             // Stops at the first entry of the same activity type whose TypeID is
-                            // 0, meaning any subtype, or equals the activity's type ID.
+                            // empty, meaning any subtype, or equals the activity's type ID.
                             while (
                                     actInx < Resources[i].PossibleActivities.Length &&
-                                    (Resources[i].PossibleActivities[actInx].Type != act.Type || 
-                                        (Resources[i].PossibleActivities[actInx].TypeID != 0 && Resources[i].PossibleActivities[actInx].TypeID != act.ActivityTypeID)
+                                    (Resources[i].PossibleActivities[actInx].ActivityType != act.Type || 
+                                        (Resources[i].PossibleActivities[actInx].TypeID != Guid.Empty && Resources[i].PossibleActivities[actInx].TypeID != act.ActivityTypeID)
                                     )
                             ) actInx++;
 

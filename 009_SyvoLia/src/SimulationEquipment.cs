@@ -50,7 +50,7 @@ namespace SyvoLia.Baseclasses
 
         public int StatisticTotalFaces = 0;
 
-        public int TypeID;
+        public Guid TypeID;
         public string Name;
 
         /// <summary>
@@ -173,11 +173,12 @@ namespace SyvoLia.Baseclasses
                     ActivityTimeType = (Activity.ActivityTimeTypeEnum)info.GetValue("ActivityTimeType",
                         typeof(Activity.ActivityTimeTypeEnum));
 
-                    TypeID = info.GetInt32("TypeID");
+                    TypeID = Activity.OldTypeID(FunctionType, info.GetInt32("TypeID"));
                     Name = info.GetString("Name");
 
                     break;
                 case 2:
+                case 3:
                     FunctionType = (ActivityTypeEnum)info.GetValue("FunctionType",
                         typeof(ActivityTypeEnum));
 
@@ -194,7 +195,7 @@ namespace SyvoLia.Baseclasses
                     ActivityTimeType = (Activity.ActivityTimeTypeEnum)info.GetValue("ActivityTimeType",
                         typeof(Activity.ActivityTimeTypeEnum));
 
-                    TypeID = info.GetInt32("TypeID");
+                    TypeID = ver < 3 ? Activity.OldTypeID(FunctionType, info.GetInt32("TypeID")) : (Guid)info.GetValue("TypeID", typeof(Guid));
                     Name = info.GetString("Name");
                     ProductionActivityTimes = (List<DistributionInfoList>)info.GetValue("fPAT", typeof(List<DistributionInfoList>));
                     break;
@@ -208,7 +209,7 @@ namespace SyvoLia.Baseclasses
         {
             // The subclasses call this first and then add their own version key and fields to the
             // same info object.
-            info.AddValue("fiVersion", 2);
+            info.AddValue("fiVersion", 3);
             info.AddValue("FunctionType", FunctionType);
 
             info.AddValue("SubFunctions", SubFunctions);

@@ -1032,7 +1032,7 @@ namespace SyvoLia.Baseclasses
 		/// <summary>
 		/// For user defined a unique activitytype ID.
 		/// </summary>
-		public int TypeID;
+		public Guid TypeID;
 		/// <summary>
 		/// Name of activity being performed
 		/// </summary>
@@ -1073,8 +1073,8 @@ namespace SyvoLia.Baseclasses
 		/// <summary>
 		/// TypeID of a break sequence: a meal break, or off shift
 		/// </summary>
-		public const int MealbreakId = -1;
-		public const int OffShiftId = -2;
+		public static readonly Guid MealbreakId = new Guid(-1, 0, 0, new byte[8]);
+		public static readonly Guid OffShiftId = new Guid(-2, 0, 0, new byte[8]);
 		#endregion variables
 		#region methods
 		/// <summary>
@@ -1088,7 +1088,7 @@ namespace SyvoLia.Baseclasses
 		/// <param name="typeID"></param>
 		/// <param name="performedByID"></param>
 		public SequenceObject() {}
-		public SequenceObject(double start,double end, int activityListIndex,int activityIndex,ActivityTypeEnum type, int typeID,List<Guid> performedByID)
+		public SequenceObject(double start,double end, int activityListIndex,int activityIndex,ActivityTypeEnum type, Guid typeID,List<Guid> performedByID)
 		{		
 			StartTime = start;
 			EndTime = end;		
@@ -1168,7 +1168,8 @@ namespace SyvoLia.Baseclasses
 			//Version 2: Add user type id saving  (user activity id)
 			//Version 3: Add forwarding meta data string data
 			//Version 4: Performers as Guids (older int performers are skipped when read)
-			writer.WriteOptimized((short) 4);
+			//Version 5: User type id as a Guid
+			writer.WriteOptimized((short) 5);
 			// Write optional members. Note that we do not need a bitvector as all of these members are required so there is no need to
 			// distinguish between optional members.....Or? Hmm we don't need to since MetaData take care of itself thats all => bitvector 
 			// concept is probably a waste
@@ -1183,7 +1184,7 @@ namespace SyvoLia.Baseclasses
 			writer.WriteOptimized((int)m_Type);
 			//Version 2
 			if(m_Type == ActivityTypeEnum.User)
-				writer.WriteOptimized(TypeID);
+				writer.Write(TypeID);
 			writer.WriteObject(performedBy);
 			//Version 3
 			if (existsOption[IsMetaData])
@@ -1196,6 +1197,7 @@ namespace SyvoLia.Baseclasses
 			// versions 1 and 2 carry no option flags.
 			switch(version)
 			{
+				case 5:
 				case 4:
 				case 3: 
 				{
@@ -1208,8 +1210,8 @@ namespace SyvoLia.Baseclasses
 						EndTime = reader.ReadDouble();
 						m_Type = (ActivityTypeEnum) reader.ReadOptimizedInt32();
 						if(m_Type == ActivityTypeEnum.User)
-							TypeID = reader.ReadOptimizedInt32();
-						if (version == 4) performedBy = (List<Guid>)reader.ReadObject(); else reader.ReadInt32Array();
+							TypeID = version < 5 ? Activity.OldTypeID(m_Type, reader.ReadOptimizedInt32()) : reader.ReadGuid();
+						if (version >= 4) performedBy = (List<Guid>)reader.ReadObject(); else reader.ReadInt32Array();
 						if(existsOption[IsMetaData])
 							MetaData = reader.ReadString();
 					} 
@@ -1225,7 +1227,7 @@ namespace SyvoLia.Baseclasses
 					EndTime = reader.ReadDouble();
 					m_Type = (ActivityTypeEnum) reader.ReadOptimizedInt32();
 					if(m_Type == ActivityTypeEnum.User)
-						TypeID = reader.ReadOptimizedInt32();
+						TypeID = Activity.OldTypeID(m_Type, reader.ReadOptimizedInt32());
 					reader.ReadInt32Array();
 					break;
 				}//version2

@@ -143,10 +143,10 @@ namespace SyvoLia.Baseclasses
     public class ActivityPrecheckInfo
     {
         public ActivityTypeEnum ActivityType;
-        public int ActivityTypeID;
+        public Guid ActivityTypeID;
         public ushort PrecheckAmount;
 
-        public ActivityPrecheckInfo(ActivityTypeEnum activityType, int activityTypeID)
+        public ActivityPrecheckInfo(ActivityTypeEnum activityType, Guid activityTypeID)
         {
             ActivityType = activityType;
             ActivityTypeID = activityTypeID;
@@ -169,7 +169,7 @@ namespace SyvoLia.Baseclasses
             ID = id.Equals(Guid.Empty) ? Guid.NewGuid() : id;
         }
 
-        public ActivityPrecheckInfo Find(ActivityTypeEnum activityType, int activityTypeID)
+        public ActivityPrecheckInfo Find(ActivityTypeEnum activityType, Guid activityTypeID)
         {
             return Find(a => a.ActivityType == activityType && a.ActivityTypeID == activityTypeID);
         }
