@@ -393,7 +393,7 @@ namespace SyvoLia.Baseclasses
   /// A work activity for a vehicle or function.
   /// </summary>
   [Serializable]
-  public class Activity : System.Runtime.Serialization.ISerializable, IOwnedDataSerializableAndRecreatable
+  public partial class Activity : System.Runtime.Serialization.ISerializable, IOwnedDataSerializableAndRecreatable
   {
     #region Fields (50) 
 

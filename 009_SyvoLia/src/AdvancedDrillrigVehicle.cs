@@ -158,7 +158,7 @@ namespace SyvoLia.Baseclasses {
 
 					// We are about to enter the neighboring loading place
 					if(distLeft < WorkLocation.CurrentActivityStatus.Information) {
-						DevelopmentSection nextSection = ((DevelopmentLocation)WorkLocation).ThisSection.GetNextSection();
+						DevelopmentSectionData nextSection = ((DevelopmentLocation)WorkLocation).ThisSection.GetNextSection();
 						if(nextSection == null) {
 							WorkLocation.CurrentActivityStatus.Information = distLeft;
 						}

@@ -444,7 +444,7 @@ namespace SyvoLia.Baseclasses
 				if ((MaxHolesUntilRepositioning > 0) && (CurrentHolesOnCurrentSetup == MaxHolesUntilRepositioning) && (activity.TotalHolesLeft>0))
 				{
 					base.Hold( MobilizationTimes[(int) MobilizeEnum.LocationInSameSection]   *0.25 );
-					NextMobilizeEvent = MineVehicle.MobilizeEnum.DrillsiteMobilization;
+					NextMobilizeEvent = MobilizeEnum.DrillsiteMobilization;
 				}
 			}
 			

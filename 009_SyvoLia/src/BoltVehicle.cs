@@ -17,6 +17,12 @@ namespace SyvoLia.Baseclasses
         private enum ActivityFeaturesEnum { Bolting, DrillingAndBolting, All };
         public DistributionInfoList BoltActivityTimes;
         public DistributionInfoList MeshActivityTimes;
+        /// <summary>
+        /// Drilling, bolting and meshing times of the face activities (BoltAndSprayconcreteFace phases 1 and 2, SprayboltFace).
+        /// </summary>
+        public DistributionInfoList FaceBoltDrillActivityTimes { get { return ActivityTimesOf(ActivityTypeEnum.BoltAndSprayconcreteFace, 0); } }
+        public DistributionInfoList FaceBoltActivityTimes { get { return ActivityTimesOf(ActivityTypeEnum.BoltAndSprayconcreteFace, 1); } }
+        public DistributionInfoList FaceMeshActivityTimes { get { return ActivityTimesOf(ActivityTypeEnum.SprayboltFace, 0); } }
         public SyvoLia.Baseclasses.ActivityFeaturesEnum ActivityFeatures = SyvoLia.Baseclasses.ActivityFeaturesEnum.All;
         /// <summary>
         /// What the bolting itself covers: bore hole and bolt, bolt only or bore hole only.
@@ -189,7 +195,7 @@ namespace SyvoLia.Baseclasses
                                     {
                                         // Bolting on a rig with no mobilize event pending is not
                                         // counted as a finished setup.
-                                        if (mobState == MineVehicle.MobilizeEnum.None)
+                                        if (mobState == MobilizeEnum.None)
                                         {
                                             reportActivityAsComplete = false;
                                         }

@@ -39,7 +39,7 @@ namespace SyvoLia.Baseclasses
 		bool MustCleanCement;
 		double TimeLeft;
 		ProcessTypeEnum CurrentProcess;
-		int CementIDInTruck = -1;
+		Guid CementIDInTruck = Guid.Empty;
 		/// <summary>
 		/// The tank is 5000 litres by default, but it only matters when unlimitedCapacity is false.
 		/// </summary>
@@ -174,12 +174,12 @@ namespace SyvoLia.Baseclasses
 				return currentLitres;
 			}
 		}
-		public int CementID2Fill
+		public Guid CementID2Fill
 		{
 			get
 			{
 				if ( WorkLocation == null )
-					return -1;
+					return Guid.Empty;
 				return WorkLocation.CurrentCementTypeID;
 			}
 		}
@@ -231,12 +231,12 @@ namespace SyvoLia.Baseclasses
 						{
 							// Another truck that can work here is left to take the location,
 							// rather than this one going off to refill.
-							AtLoc = Simulator.Instance.Vehicles.CanOtherVehicleWorkAtLocation( ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave, loc, this );
+							AtLoc = Simulator.Instance.Vehicles.CanOtherVehicleWorkAtLocation( ActivityTypeEnum.Shotcreting, ObjectTypeEnum.Slave, new WorkLocationInfo( loc ), this.Process );
 							if ( AtLoc )
 								return false;
 							// Cement that another location still needs is kept in the truck, so it
 							// is not discarded for this face.
-							if ( CementIDInTruck >= 0 && CementIDInTruck != loc.CurrentCementTypeID && Simulator.Instance.Works.ExistLocationsWhereCementIsNeeded( CementIDInTruck ) == true )
+							if ( CementIDInTruck != Guid.Empty && CementIDInTruck != loc.CurrentCementTypeID && Simulator.Instance.Works.ExistLocationsWhereCementIsNeeded( CementIDInTruck ) == true )
 								return false;
 							Clean();
 							CementStation closestStation = GetClosestWorkingCementStation();
@@ -311,11 +311,11 @@ namespace SyvoLia.Baseclasses
 			CurrentProcess = ProcessTypeEnum.None;
 			MustCleanCement = false;
 			TimeLeft = 0;
-			CementIDInTruck = -1;
+			CementIDInTruck = Guid.Empty;
 			HasLockedLocation = false;
 			if ( Wait4Fill != null )
 			{
-				Wait4Fill.reset();
+				Wait4Fill.terminate();
 				Wait4Fill = null;
 			}
 			TotalTimes4Fill = null;
@@ -328,7 +328,7 @@ namespace SyvoLia.Baseclasses
 		public void Clean()
 		{
 			currentLitres = 0;
-			CementIDInTruck = -1;
+			CementIDInTruck = Guid.Empty;
 		}
 
 		public override bool CanWorkAtLocNow(MineLocation loc, bool directly)
@@ -347,7 +347,7 @@ namespace SyvoLia.Baseclasses
 				}
 				else
 				{
-					if (CementIDInTruck >= 0 && CementIDInTruck != loc.CurrentCementTypeID && Simulator.Instance.Works.ExistLocationsWhereCementIsNeeded(CementIDInTruck) == true)
+					if (CementIDInTruck != Guid.Empty && CementIDInTruck != loc.CurrentCementTypeID && Simulator.Instance.Works.ExistLocationsWhereCementIsNeeded(CementIDInTruck) == true)
 						return false;	// Släpp den här och låt truckn bli upptagen med att tömma cementstationen först.
 
 					// A truck in CantMove is waiting to refill, so it is still allowed to take the
@@ -474,7 +474,7 @@ namespace SyvoLia.Baseclasses
 			MineSection sectionDistance = null;
 			// All cement stations are searched. The one the truck is at wins at once, and
 			// otherwise the one with the shortest route wins.
-			station = (CementStation)mine.FindLocation( BaseLocation.LocationTypeEnum.CementStation, null );
+			station = (CementStation)mine.FindLocation( BaseLocation.LocationTypeEnum.CementStation, null, false );
 			while ( station != null )
 			{
 				if ( station.Working == true )
@@ -488,7 +488,7 @@ namespace SyvoLia.Baseclasses
 					if( m_CurrentLocation == null )
 						return null;
 
-					sectionDistance = mine.FindSection( station.ID, m_CurrentLocation.ID );
+					sectionDistance = station.FindSection( m_CurrentLocation, true, false );
 					if ( sectionDistance == null )
 						sectionDistance = mine.FindWithCreateRouteBetween( station, m_CurrentLocation, true );
 					if ( sectionDistance != null )
@@ -506,7 +506,7 @@ namespace SyvoLia.Baseclasses
 					}
 				}
 
-				station = (CementStation)mine.FindLocation( BaseLocation.LocationTypeEnum.CementStation, station );
+				station = (CementStation)mine.FindLocation( BaseLocation.LocationTypeEnum.CementStation, station, false );
 			}
 			return candidate;
 		}
@@ -567,7 +567,7 @@ namespace SyvoLia.Baseclasses
 							// the length and nothing is counted.
 							for (; timeFilled < ClosestFoundStation.CementFillInfo.Length; timeFilled++)
 							{
-								if (ClosestFoundStation.CementFillInfo[timeFilled].CementID == CementID2Fill)
+								if (ClosestFoundStation.CementFillInfo[timeFilled].CementGuid == CementID2Fill)
 									break;
 							}
 						}
@@ -654,7 +654,7 @@ namespace SyvoLia.Baseclasses
 			else
 			{
 				currentLitres = 0;
-				CementIDInTruck = -1;
+				CementIDInTruck = Guid.Empty;
 			}
 		}
 

@@ -263,9 +263,9 @@ namespace SyvoLia.Baseclasses
                                         }
                                         else
                                         {
-                                            if (WorkLocation.WaitList.First().Type == VehicleTypeEnum.Concrete)
+                                            if (((MineVehicle)WorkLocation.WaitList.First()).Type == VehicleTypeEnum.Concrete)
                                             {
-                                                WorkLocation.WaitList.First().LockVehicle(this);
+                                                ((MineVehicle)WorkLocation.WaitList.First()).LockVehicle(this);
                                                 WorkLocation.WaitList.Order();
                                             }
                                             else
@@ -342,7 +342,7 @@ namespace SyvoLia.Baseclasses
 
                                                 if ((HasStillWork()) && (((DevelopmentLocation)WorkLocation).DrilledLengthNotWorkedAt > 0))
                                                 {
-                                                    if ((WorkLocation.WaitList.Current > 0) && (WorkLocation.WaitList.First().Type == VehicleTypeEnum.Concrete))
+                                                    if ((WorkLocation.WaitList.Current > 0) && (((MineVehicle)WorkLocation.WaitList.First()).Type == VehicleTypeEnum.Concrete))
                                                         WorkLocation.WaitList.Order(false);
                                                     else
                                                         Console.WriteLine("Inget att frisläppa!");
@@ -355,7 +355,7 @@ namespace SyvoLia.Baseclasses
                                                 }
                                                 else
                                                 {
-                                                    if ((WorkLocation.WaitList.Current > 0) && (WorkLocation.WaitList.First().Type == VehicleTypeEnum.Concrete))
+                                                    if ((WorkLocation.WaitList.Current > 0) && (((MineVehicle)WorkLocation.WaitList.First()).Type == VehicleTypeEnum.Concrete))
                                                         WorkLocation.WaitList.Order(false);
                                                     else
                                                         Scheduler.PrintMessage("Inget 2 att frisläppa");
@@ -421,7 +421,7 @@ namespace SyvoLia.Baseclasses
                                     if (LastActivityDone.MasterVehiclesWorking == 1)
                                         LastActivityDone.LTStatus.LoadersWorking.Clear();
                                     else
-                                        LastActivityDone.LTStatus.LoadersWorking.Remove(this);
+                                        LastActivityDone.LTStatus.LoadersWorking.Remove((ILoaderVehicle)this.Process);
                                 }
                                 else
                                     if (WorkLocation.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.ContinuousMining)
@@ -475,7 +475,7 @@ namespace SyvoLia.Baseclasses
                                                 {
                                                     // Can this cycle be over two faces?
                                                     // Is there a new round sequence start here?
-                                                    DevelopmentSection ds = ((DevelopmentLocation)WorkLocation).ThisSection.GetNextSection();
+                                                    DevelopmentSectionData ds = ((DevelopmentLocation)WorkLocation).ThisSection.GetNextSection();
                                                     if ((ds != null))
                                                     {
                                                         // Is the face changing?
@@ -843,6 +843,14 @@ namespace SyvoLia.Baseclasses
             }
 
             return ok;
+        }
+
+        /// <summary>
+        /// Loading and transport may run while the miner cuts (Loading).
+        /// </summary>
+        public override bool CanActivitiesRunInParalell(ActivityTypeEnum first, ActivityTypeEnum second)
+        {
+            return first == ActivityTypeEnum.Loading && second == ActivityTypeEnum.LoadingAndTransport;
         }
 
         public override void reset()

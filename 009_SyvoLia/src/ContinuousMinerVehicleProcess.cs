@@ -671,17 +671,17 @@ namespace SyvoLia.Baseclasses
                                 switch (nextAct.TheActivity.Type)
                                 {
                                     case ActivityTypeEnum.LoadingAndTransport:
-                                        // With no destination, one is made from a gallery rock
+                                        // With no destination ever found (status 2), one is made from a gallery rock
                                         // entry of amount 100 that takes the location's rock type
                                         // when one is set.
-                                        if (nextAct.LTStatus.TransportDestinationAvailableStatus == TransportDestinationEnum.NoneExists)
+                                        if (nextAct.LTStatus.TransportDestinationAvailableStatus == 2)
                                         {
                                             RockInfo rock = new RockInfo(RockTypeEnum.Gallery, 100);
                                             if (locInfo.Loc.RockProperty != null)
                                                 rock.RockType = locInfo.Loc.RockProperty.Rocktype;
                                             locInfo.Loc.SetTransportDestination(locInfo.Loc.ActivityCycleStatus.LoadingAndTransportActivity, rock, null);
                                         }
-                                        if (nextAct.LTStatus.TransportDestinationAvailableStatus == TransportDestinationEnum.Full)
+                                        if (nextAct.LTStatus.FoundStatus == (byte)TransportDestinationFoundStatusEnum.FoundButNotUsable)
                                         {
                                             return -1;
                                         }
@@ -1231,7 +1231,7 @@ namespace SyvoLia.Baseclasses
                             }
                         }
                     }
-                    else if (actStat.LTStatus.TransportDestinationAvailableStatus == TransportDestinationEnum.Full && procInfo != null)
+                    else if (actStat.LTStatus.FoundStatus == (byte)TransportDestinationFoundStatusEnum.FoundButNotUsable && procInfo != null)
                     {
                         procInfo.RunMode = ParallelProcessInfo.ModeEnum.Abort;
                         if (actStat.ParallelInfo != null)
@@ -1577,7 +1577,7 @@ namespace SyvoLia.Baseclasses
             // A free slave vehicle is locked first, and the miner waits on the location list only
             // when none could be locked.
             VehicleLocks.LockVehicle(this, workLocation.Loc, workLocation.Activity, -1);
-            RockInfo rockAtLoc = WorkLocation.Loc.GetRockAtLoc();
+            RockInfo rockAtLoc = WorkLocation.Loc.GetRockAtLoc(-1);
             bool dumpedToVehicle = false;
             if (actStat.SlaveVehiclesNeeded > 0 || VehicleLocks.HasLocks == true)
             {

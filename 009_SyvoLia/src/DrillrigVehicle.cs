@@ -21,6 +21,11 @@ namespace SyvoLia.Baseclasses
         /// The distribution info list for Grouting.
         /// </summary>
         public DistributionInfoList GroutingActivityTimes;
+        /// <summary>
+        /// Drilling and bolting times of face bolting (FaceBoltingDrilling phases 1 and 2).
+        /// </summary>
+        public DistributionInfoList FaceBoltingActivityTimesDrilling { get { return ActivityTimesOf(ActivityTypeEnum.FaceBoltingDrilling, 0); } }
+        public DistributionInfoList FaceBoltingActivityTimesBolting { get { return ActivityTimesOf(ActivityTypeEnum.FaceBoltingDrilling, 1); } }
 
         /// <summary>
         /// The length drilled per round, in meters.
@@ -346,7 +351,7 @@ namespace SyvoLia.Baseclasses
                             // If another section follows, the rig may drill past the end of this
                             // one. Example: boom 5, 2 m left, no max length, next section present
                             // gives 5 m.
-                            DevelopmentSection next_sec = ((DevelopmentLocation)loc).ThisSection.GetNextSection();
+                            DevelopmentSectionData next_sec = ((DevelopmentLocation)loc).ThisSection.GetNextSection();
                             if (next_sec != null)
                             {
                                 if (((DevelopmentLocation)loc).ThisSection.MaxDrillLength == 0)

@@ -220,7 +220,7 @@ namespace SyvoLia.Baseclasses
             // Assumes every location this vehicle works at is a development location; other types
             // throw here.
             DevelopmentLocation devLoc = (DevelopmentLocation)locInfo.Loc;
-            FaceProfile.FaceProfileInfo faceProfileInfo = Simulator.Instance.FaceProfiles.FindProfile(devLoc.FaceProfileID);
+            FaceProfile faceProfileInfo = Simulator.Instance.FaceProfiles.FindProfile(devLoc.FaceProfileID);
 
             DrillrigVehicle aVehicle = (DrillrigVehicle)TheVehicle;
             double workTime = 0d;

@@ -231,7 +231,7 @@ namespace SyvoLia.Baseclasses
                 {
                     for (int k = 0; k < list.Count; k++)
                     {
-                        this[i].TheFunction.ActivityTimes[j].SetActiveState(list[k].GUID, list[k].Active);
+                        this[i].TheFunction.ActivityTimes[j].SetActiveState(list[k].ID, list[k].Active);
                     }
                 }
             }

@@ -386,7 +386,7 @@ namespace SyvoLia.Baseclasses
                             }
                         }
                         if (Simulator.Instance.Does3DEngineExist)
-                            Add3DEvent(SimEvent.SimEventEnum.LoadingTransport, 0, System.Guid.Empty, System.Guid.Empty);
+                            Add3DEvent(SimEvent.SimEventEnum.Loading, 0, System.Guid.Empty, System.Guid.Empty);
                         break;
                     }
                 case ActivityTypeEnum.LoadAndHaul:
@@ -1474,14 +1474,14 @@ namespace SyvoLia.Baseclasses
                 }
 
                 if (Simulator.Instance.Does3DEngineExist)
-                    Add3DEvent(SimEvent.SimEventEnum.LoadingTransport, 4, System.Guid.Empty, System.Guid.Empty);
+                    Add3DEvent(SimEvent.SimEventEnum.Loading, 4, System.Guid.Empty, System.Guid.Empty);
 
                 // Simulation time advances by the load time only after the rock has been taken
                 // from the pile.
                 this.Hold(loadTime);
 
                 if (Simulator.Instance.Does3DEngineExist)
-                    Add3DEvent(SimEvent.SimEventEnum.LoadingTransport, 1, System.Guid.Empty, System.Guid.Empty);
+                    Add3DEvent(SimEvent.SimEventEnum.Loading, 1, System.Guid.Empty, System.Guid.Empty);
             }
 
             LastHauledRockAmount = (int)CurrentLoad.Amount;
@@ -1634,7 +1634,7 @@ namespace SyvoLia.Baseclasses
             }
 
             if (Simulator.Instance.Does3DEngineExist)
-                Add3DEvent(SimEvent.SimEventEnum.LoadingTransport, 0, System.Guid.Empty, System.Guid.Empty);
+                Add3DEvent(SimEvent.SimEventEnum.Loading, 0, System.Guid.Empty, System.Guid.Empty);
         }
 
         /// <summary>
@@ -2138,13 +2138,13 @@ namespace SyvoLia.Baseclasses
             WorkLocation.Loc.LoaderToTruckOparationOngoing = false;
 
             if (Simulator.Instance.Does3DEngineExist)
-                Add3DEvent(SimEvent.SimEventEnum.LoadingTransport, 5, System.Guid.Empty, System.Guid.Empty);
+                Add3DEvent(SimEvent.SimEventEnum.Loading, 5, System.Guid.Empty, System.Guid.Empty);
 
             this.Hold(dumpTime);
             CurrentLoad.FetchAmount(Tonnage);
 
             if (Simulator.Instance.Does3DEngineExist)
-                Add3DEvent(SimEvent.SimEventEnum.LoadingTransport, CurrentLoad.Amount > 0 ? 1 : 0, System.Guid.Empty, System.Guid.Empty);
+                Add3DEvent(SimEvent.SimEventEnum.Loading, CurrentLoad.Amount > 0 ? 1 : 0, System.Guid.Empty, System.Guid.Empty);
         }
 
         private double CalculateTrammingRateForWorkLocation()

@@ -565,6 +565,14 @@ namespace SyvoLia.Baseclasses
 		/// </summary>
 		public ActivityInfoList ActivityInfoList;
 		/// <summary>
+		/// Times of a phase (0 is the first) of an activity type in <see cref="ActivityInfoList"/>; null when not set.
+		/// </summary>
+		protected DistributionInfoList ActivityTimesOf(ActivityTypeEnum type, int phase)
+		{
+			ActivityInfo info = ActivityInfoList == null ? null : ActivityInfoList.Find(ActivityCategoryEnum.ALLActivities, type, Guid.Empty);
+			return info == null || info.ActivityTimes == null || info.ActivityTimes.Count <= phase ? null : info.ActivityTimes[phase];
+		}
+		/// <summary>
 		/// Whether all user-defined activities are allowed when <see cref="UserDefinedActivities"/> is null.
 		/// </summary>
 		public bool AllowAllUserDefinedActivtitiesIfNoneIsSpecified = true;
@@ -3576,6 +3584,14 @@ namespace SyvoLia.Baseclasses
 			if (this.lockedBy != null)
 				this.lockedBy.LockedVehicle = null;
 			this.lockedBy = null;
+		}
+
+		/// <summary>
+		/// True when the vehicle can start the second activity while the first runs; only a continuous miner can.
+		/// </summary>
+		public virtual bool CanActivitiesRunInParalell(ActivityTypeEnum first, ActivityTypeEnum second)
+		{
+			return false;
 		}
 
 		/// <summary>

@@ -707,7 +707,7 @@ namespace SyvoLia.Baseclasses
                             for (k = 0; k < kvp.Value.Count; k++)
                             {
                                 nextMineSection = kvp.Value[k];
-                                if (nextMineSection.Type == MineSection.TypeEnum.Development && nextMineSection.Route == null) // We are driving left or right around the corner
+                                if (nextMineSection.Type == MineSection.SectionTypeEnum.Development && nextMineSection.Route == null) // We are driving left or right around the corner
                                 {
                                     dist = nextMineSection.Distance;
                                     EventStartLoc = nextMineSection.StartLoc;

@@ -505,7 +505,7 @@ namespace SyvoLia.Baseclasses
 			double orgTime = -1;
 
 			SequenceObject seqObj = null;
-			if (Simulator.StatisticCollectLevel >= StatisticsCollectLevelEnum.CollectShiftStatistics)
+			if (Simulator.StatisticCollectLevel >= Simulator.StatisticCollectLevelEnum.Ext1)
 				seqObj = new SequenceObject(Simulator.Instance.CurrentSimulationTime, 0,
 				-1, -1, ActivityTypeEnum.Break, State == ObjectStateEnum.AtOperatorBreak ? SequenceObject.MealbreakId : SequenceObject.OffShiftId,
 				null);
@@ -517,7 +517,7 @@ namespace SyvoLia.Baseclasses
 					GeneralAvailabilityLogic.Pause();
 				}
 			}
-			if (Simulator.StatisticCollectLevel >= StatisticsCollectLevelEnum.CollectShiftStatistics)
+			if (Simulator.StatisticCollectLevel >= Simulator.StatisticCollectLevelEnum.Ext1)
 			{
 				if (CurrentShiftStatus.LastEvent.EventType == ShiftTimeTypeEnum.Meal ||
 					CurrentShiftStatus.LastEvent.EventType == ShiftTimeTypeEnum.BackFromMeal || CurrentShiftStatus.LastEvent.EventType == ShiftTimeTypeEnum.EndOfShift ||
@@ -584,7 +584,7 @@ namespace SyvoLia.Baseclasses
 					GeneralAvailabilityLogic.Continue();
 				}
 			}
-			if (Simulator.StatisticCollectLevel >= StatisticsCollectLevelEnum.CollectShiftStatistics)
+			if (Simulator.StatisticCollectLevel >= Simulator.StatisticCollectLevelEnum.Ext1)
 			{
 				// seqObj exists only when shift statistics are collected, which is the same
 				// condition checked here.

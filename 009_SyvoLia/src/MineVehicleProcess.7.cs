@@ -73,7 +73,7 @@ namespace SyvoLia.Baseclasses
                {
                     // The start location is locked to this vehicle so that no other vehicle takes
                     // it first.
-                    LockList.AddLock(this, new WorkLocationInfo(tempFace, null), LockInfo.LockTypeEnum.LockedToSpecificVehicle, LockInfo.LockSubTypeEnum.Any);
+                    LockList.AddLock(this, new WorkLocationInfo(tempFace, null), LockInfo.LockTypeEnum.LockedToSpecificVehicle, LockInfo.LockSubTypeEnum.Any, false);
                }
             }
 
@@ -281,7 +281,7 @@ namespace SyvoLia.Baseclasses
                 }
             }
 
-            if (Simulator.StatisticCollectLevel >= StatisticCollectLevelEnum.Medium)
+            if (Simulator.StatisticCollectLevel >= Simulator.StatisticCollectLevelEnum.Ext1)
             {
                 TheVehicle.StatisticsBreaks = new SequenceStatistic();
             }

@@ -549,7 +549,7 @@ namespace SyvoLia.Baseclasses
                                 }
                                 if (timer > 0)
                                 {
-                                    Simulator.Instance.GlobalWaitProcess.GetTriggerTime(this.ID, (byte)GlobalWaitProcess.WaitType.NextWenUpdate);
+                                    Simulator.Instance.GlobalWaitProcess.GetTriggerTime(this.ID, WAITIDENT_NEXTWENUPDATE);
                                 }
                             }
 
@@ -606,7 +606,7 @@ namespace SyvoLia.Baseclasses
                                     }
                                     if (timer > 0)
                                     {
-                                        Simulator.Instance.GlobalWaitProcess.GetTriggerTime(this.ID, (byte)GlobalWaitProcess.WaitType.NextWenUpdate);
+                                        Simulator.Instance.GlobalWaitProcess.GetTriggerTime(this.ID, WAITIDENT_NEXTWENUPDATE);
                                     }
                                 }
                             }

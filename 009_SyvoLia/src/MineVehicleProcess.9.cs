@@ -295,7 +295,7 @@ namespace SyvoLia.Baseclasses
           ChangeState(ObjectStateEnum.OutOfOrderState);
           return false;
         }
-        RockInfo ri = WorkLocation.Loc.GetRockAtLoc();
+        RockInfo ri = WorkLocation.Loc.GetRockAtLoc(-1);
         if (ri != null && ri.Amount > 0)
         {
           if (WorkLocation.Loc.TransportDestination == null)

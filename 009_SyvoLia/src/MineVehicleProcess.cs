@@ -121,6 +121,10 @@ namespace SyvoLia.Baseclasses
         protected ObjectStateEnum m_state = ObjectStateEnum.Break;
         protected MTBFProcess MTBF;
         protected AppointmentStatusList PlannedPeriodsNotAvailableStatus;
+        /// <summary>
+        /// Wait identifier of the vehicle's next work-time update (1 and 2 are its end date and non-available period).
+        /// </summary>
+        protected const byte WAITIDENT_NEXTWENUPDATE = 3;
         private LightVehicleDisturbanceStatusList LightVehicleDisturbanceStatus;
         protected bool ShallBeRepairedAtWorkLocation;
         private double TravelledDistanceAtLastPeriod = 0;

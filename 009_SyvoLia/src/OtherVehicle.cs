@@ -16,6 +16,10 @@ namespace SyvoLia.Baseclasses
         /// Activity times per distance per the activity types this vehicle can perform (that can have it).
         /// </summary>
         public List<ActivityTimeInfo> ActivityTimesPerType;
+        /// <summary>
+        /// Times of the Other activity.
+        /// </summary>
+        public DistributionInfoList OtherActivityTimes { get { return ActivityTimesOf(ActivityTypeEnum.Other, 0); } }
         #endregion ================ Variables
 
         #region ================ Methods

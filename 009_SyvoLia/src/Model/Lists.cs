@@ -235,7 +235,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class AppointmentStatusList
+    public partial class AppointmentStatusList
     {
     }
 

@@ -20,6 +20,14 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
+        /// The cement type used here now.
+        /// </summary>
+        public Guid CurrentCementTypeID
+        {
+            get { return CurrentCementTypeGUID; }
+        }
+
+        /// <summary>
         /// The rock at the location; a location holds no remuck rock apart from its own.
         /// </summary>
         public RockInfo GetRockAtLoc(bool includeRemuck, int spot, out bool isRemuck)
