@@ -1,16 +1,12 @@
-using System;
 using System.Windows.Forms;
-using SyvoLia.Baseclasses;
 
 namespace PelviNor
 {
 	/// <summary>
 	/// Second step of the AutoCAD dxf import: the layers read in step 1 to take in, and how they become sections.
 	/// </summary>
-	public class ImportDxfStep2 : UserControl, IimportStep, IImportExportStep
+	public class ImportDxfStep2 : ImportStepControl
 	{
-		private ImportData ImportDataInfo;
-		private ImportExportDataHolder ImportInfo;
 		private CheckedListBox checkedListBoxLayers;
 		private CheckBox checkBoxSectionByLayer;
 		private CheckBox checkBoxAutoAttach;
@@ -21,30 +17,7 @@ namespace PelviNor
 			InitializeComponent();
 		}
 
-		/// <summary>
-		/// Gets the import info when the drawing control starts the wizard.
-		/// </summary>
-		public void Initialize(ImportData importData)
-		{
-			ImportDataInfo = importData;
-		}
-
-		#region IImportExportStep Members
-
-		public void InitializeData(ImportExportDataHolder info)
-		{
-			ImportInfo = info;
-			// The first step hands its import info on to the later steps through the holder.
-			if (ImportDataInfo != null)
-				info.UserData = ImportDataInfo;
-		}
-
-		private ImportData Data
-		{
-			get { return ImportDataInfo != null ? ImportDataInfo : (ImportData)ImportInfo.UserData; }
-		}
-
-		public void LoadData()
+		public override void LoadData()
 		{
 			ImportData data = Data;
 			checkedListBoxLayers.Items.Clear();
@@ -56,7 +29,7 @@ namespace PelviNor
 			checkBoxMergeSections.Checked = data.MergeSections;
 		}
 
-		public void SaveData()
+		public override void SaveData()
 		{
 			ImportData data = Data;
 			bool[] enabled = new bool[checkedListBoxLayers.Items.Count];
@@ -72,17 +45,7 @@ namespace PelviNor
 			data.StepCount = 2;
 		}
 
-		public bool Verify(out string error)
-		{
-			return VerifyData(out error) == 1;
-		}
-
-		#endregion
-
-		/// <summary>
-		/// 1 when the step can go on, -1 with the reason in error otherwise.
-		/// </summary>
-		public int VerifyData(out string error)
+		public override int VerifyData(out string error)
 		{
 			error = "";
 			if (checkedListBoxLayers.Items.Count == 0)
