@@ -1,5 +1,3 @@
-using System;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace SimStat
@@ -8,32 +6,18 @@ namespace SimStat
 	/// Properties of a configuration: name, timeout of a run in seconds, failed runs allowed,
 	/// largest number of runs, and whether all combinations of the inputs are run.
 	/// </summary>
-	public class PropForm : Form
+	public class PropForm : FramedForm
 	{
-		private ExtendedPanel.ExtendedPanel extendedPanel1;
 		private TextBox textName;
 		private NumericUpDown numTimeout;
 		private NumericUpDown numSteps;
 		private NumericUpDown numMaxStep;
 		private CheckBox cbAutoCombine;
-		private Button bnOK;
-		private Button bnCancel;
 
 		public PropForm()
+			: base("Configuration properties", 160)
 		{
 			InitializeComponent();
-		}
-
-		public Color FrameColor
-		{
-			get{ return extendedPanel1.BackColor; }
-			set{ extendedPanel1.BackColor = value; }
-		}
-
-		public int CornerRadie
-		{
-			get{ return extendedPanel1.CornerRadie; }
-			set{ extendedPanel1.CornerRadie = value; }
 		}
 
 		public string ConfigName
@@ -75,14 +59,14 @@ namespace SimStat
 			set{ cbAutoCombine.Enabled = value; }
 		}
 
-		private void bnOK_Click(object sender, EventArgs e)
+		protected override bool Accept()
 		{
 			if (ConfigName == "")
 			{
 				MessageBox.Show("Please, enter the name of the configuration!", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-				return;
+				return false;
 			}
-			DialogResult = DialogResult.OK;
+			return true;
 		}
 
 		private NumericUpDown AddNumber(string text, int top, int min)
@@ -101,12 +85,8 @@ namespace SimStat
 
 		private void InitializeComponent()
 		{
-			this.extendedPanel1 = new ExtendedPanel.ExtendedPanel();
 			this.textName = new System.Windows.Forms.TextBox();
 			this.cbAutoCombine = new System.Windows.Forms.CheckBox();
-			this.bnOK = new System.Windows.Forms.Button();
-			this.bnCancel = new System.Windows.Forms.Button();
-			this.extendedPanel1.SetBounds(8, 8, 272, 160);
 			Label label = new Label();
 			label.Text = "Name";
 			label.SetBounds(8, 10, 150, 20);
@@ -119,23 +99,6 @@ namespace SimStat
 			this.cbAutoCombine.Text = "All combinations of the inputs";
 			this.cbAutoCombine.SetBounds(8, 122, 252, 20);
 			this.extendedPanel1.Controls.Add(this.cbAutoCombine);
-			this.bnOK.Text = "OK";
-			this.bnOK.SetBounds(124, 176, 75, 23);
-			this.bnOK.Click += new System.EventHandler(this.bnOK_Click);
-			this.bnCancel.Text = "Cancel";
-			this.bnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-			this.bnCancel.SetBounds(205, 176, 75, 23);
-			this.AcceptButton = this.bnOK;
-			this.CancelButton = this.bnCancel;
-			this.ClientSize = new System.Drawing.Size(288, 207);
-			this.Controls.Add(this.extendedPanel1);
-			this.Controls.Add(this.bnOK);
-			this.Controls.Add(this.bnCancel);
-			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-			this.MaximizeBox = false;
-			this.MinimizeBox = false;
-			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.Text = "Configuration properties";
 		}
 	}
 }
