@@ -93,37 +93,52 @@ namespace C1.Win.C1Chart
         public SeriesDisplayEnum Display { get; set; }
     }
 
-    public class ChartDataSeriesCollection : IEnumerable
+    /// <summary>
+    /// What the chart's lists share: each change repaints the chart.
+    /// </summary>
+    public abstract class ChartCollection<T> : IEnumerable
     {
-        private readonly C1Chart chart;
-        private readonly List<ChartDataSeries> list = new List<ChartDataSeries>();
+        protected readonly C1Chart chart;
+        protected readonly List<T> list = new List<T>();
 
-        internal ChartDataSeriesCollection(C1Chart chart)
+        internal ChartCollection(C1Chart chart)
         {
             this.chart = chart;
         }
 
         public int Count => list.Count;
-        public ChartDataSeries this[int index] => list[index];
         public IEnumerator GetEnumerator() => list.GetEnumerator();
 
-        public ChartDataSeries AddNewSeries()
+        protected T Add(T item)
         {
-            ChartDataSeries series = new ChartDataSeries(chart);
-            list.Add(series);
+            list.Add(item);
             chart.Invalidate();
-            return series;
-        }
-
-        public void RemoveAt(int index)
-        {
-            list.RemoveAt(index);
-            chart.Invalidate();
+            return item;
         }
 
         public void Clear()
         {
             list.Clear();
+            chart.Invalidate();
+        }
+    }
+
+    public class ChartDataSeriesCollection : ChartCollection<ChartDataSeries>
+    {
+        internal ChartDataSeriesCollection(C1Chart chart) : base(chart)
+        {
+        }
+
+        public ChartDataSeries this[int index] => list[index];
+
+        public ChartDataSeries AddNewSeries()
+        {
+            return Add(new ChartDataSeries(chart));
+        }
+
+        public void RemoveAt(int index)
+        {
+            list.RemoveAt(index);
             chart.Invalidate();
         }
     }
@@ -197,31 +212,15 @@ namespace C1.Win.C1Chart
         public string Text { get; }
     }
 
-    public class ValueLabelsCollection : IEnumerable
+    public class ValueLabelsCollection : ChartCollection<ValueLabel>
     {
-        private readonly C1Chart chart;
-        private readonly List<ValueLabel> list = new List<ValueLabel>();
-
-        internal ValueLabelsCollection(C1Chart chart)
+        internal ValueLabelsCollection(C1Chart chart) : base(chart)
         {
-            this.chart = chart;
         }
-
-        public int Count => list.Count;
-        public IEnumerator GetEnumerator() => list.GetEnumerator();
 
         public ValueLabel Add(double value, string text)
         {
-            ValueLabel label = new ValueLabel(value, text);
-            list.Add(label);
-            chart.Invalidate();
-            return label;
-        }
-
-        public void Clear()
-        {
-            list.Clear();
-            chart.Invalidate();
+            return Add(new ValueLabel(value, text));
         }
     }
 

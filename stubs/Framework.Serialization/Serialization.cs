@@ -234,17 +234,7 @@ namespace Framework.Serialization
             if (value is TimeSpan) { Write((byte)ObjectCode.TimeSpan); Write(((TimeSpan)value).Ticks); return; }
             if (value is byte[]) { Write((byte)ObjectCode.Bytes); WriteOptimized(((byte[])value).Length); base.Write((byte[])value); return; }
             IOwnedDataSerializableAndRecreatable owned = value as IOwnedDataSerializableAndRecreatable;
-            if (owned != null)
-            {
-                Write((byte)ObjectCode.Owned);
-                WriteTypeName(value.GetType());
-                SerializationWriter inner = new SerializationWriter();
-                owned.SerializeOwnedData(inner, null);
-                byte[] data = inner.ToArray();
-                WriteOptimized(data.Length);
-                base.Write(data);
-                return;
-            }
+            if (owned != null) { Write(owned, null); return; }
             using (MemoryStream ms = new MemoryStream())
             {
                 new BinaryFormatter().Serialize(ms, value);
