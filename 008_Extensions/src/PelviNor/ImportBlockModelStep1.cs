@@ -8,7 +8,6 @@ namespace PelviNor
 	/// </summary>
 	public class ImportBlockModelStep1 : ImportStepControl
 	{
-		private TextBox textBoxFile;
 		private TextBox textBoxDotPlot;
 
 		public ImportBlockModelStep1()
@@ -18,24 +17,22 @@ namespace PelviNor
 
 		public override void LoadData()
 		{
+			base.LoadData();
 			ImportData data = Data;
-			textBoxFile.Text = data.FileNames != null && data.FileNames.Length > 0 ? data.FileNames[0] : "";
 			textBoxDotPlot.Text = data.FileNames != null && data.FileNames.Length > 1 ? data.FileNames[1] : "";
 		}
 
 		public override void SaveData()
 		{
-			ImportData data = Data;
+			base.SaveData();
 			// A second file name is the dot plot; the block model import reads it when present.
-			data.FileNames = string.IsNullOrEmpty(textBoxDotPlot.Text) ? new string[] { textBoxFile.Text } : new string[] { textBoxFile.Text, textBoxDotPlot.Text };
-			data.StepCount = 1;
+			if (!string.IsNullOrEmpty(textBoxDotPlot.Text))
+				Data.FileNames = new string[] { textBoxFile.Text, textBoxDotPlot.Text };
 		}
 
 		public override int VerifyData(out string error)
 		{
-			error = "";
-			if (!File.Exists(textBoxFile.Text))
-				error += "The file does not exist!\n";
+			base.VerifyData(out error);
 			if (!string.IsNullOrEmpty(textBoxDotPlot.Text) && !File.Exists(textBoxDotPlot.Text))
 				error += "The dot plot file does not exist!\n";
 			return string.IsNullOrEmpty(error) ? 1 : -1;

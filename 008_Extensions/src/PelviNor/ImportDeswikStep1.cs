@@ -9,10 +9,8 @@ namespace PelviNor
 	/// </summary>
 	public class ImportDeswikStep1 : ImportStepControl
 	{
-		private TextBox textBoxFile;
 		private TextBox textBoxTasks;
 		private TextBox textBoxDependencies;
-		private ComboBox comboBoxUnits;
 
 		public ImportDeswikStep1()
 		{

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Windows.Forms;
 
 namespace PelviNor
@@ -8,8 +7,6 @@ namespace PelviNor
 	/// </summary>
 	public class ImportMine24DStep1 : ImportStepControl
 	{
-		private TextBox textBoxFile;
-		private ComboBox comboBoxUnits;
 		private CheckBox checkBoxDependencies;
 
 		public ImportMine24DStep1()
@@ -19,27 +16,14 @@ namespace PelviNor
 
 		public override void LoadData()
 		{
-			ImportData data = Data;
-			textBoxFile.Text = data.FileNames != null && data.FileNames.Length > 0 ? data.FileNames[0] : "";
-			comboBoxUnits.SelectedIndex = data.UnitLength == ImportData.UnitFoot ? 1 : 0;
-			checkBoxDependencies.Checked = data.ReadDependencies;
+			base.LoadData();
+			checkBoxDependencies.Checked = Data.ReadDependencies;
 		}
 
 		public override void SaveData()
 		{
-			ImportData data = Data;
-			data.FileNames = new string[] { textBoxFile.Text };
-			data.UnitLength = comboBoxUnits.SelectedIndex == 1 ? ImportData.UnitFoot : ImportData.UnitMeter;
-			data.ReadDependencies = checkBoxDependencies.Checked;
-			data.StepCount = 1;
-		}
-
-		public override int VerifyData(out string error)
-		{
-			error = "";
-			if (!File.Exists(textBoxFile.Text))
-				error += "The file does not exist!\n";
-			return string.IsNullOrEmpty(error) ? 1 : -1;
+			base.SaveData();
+			Data.ReadDependencies = checkBoxDependencies.Checked;
 		}
 
 		private void InitializeComponent()

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows.Forms;
 using SyvoLia.Baseclasses;
 
@@ -11,6 +12,8 @@ namespace PelviNor
 	{
 		private ImportData ImportDataInfo;
 		private ImportExportDataHolder ImportInfo;
+		protected TextBox textBoxFile;
+		protected ComboBox comboBoxUnits;
 
 		/// <summary>
 		/// Gets the import info when the drawing control starts the wizard.
@@ -35,9 +38,25 @@ namespace PelviNor
 			get { return ImportDataInfo != null ? ImportDataInfo : (ImportData)ImportInfo.UserData; }
 		}
 
-		public abstract void LoadData();
+		/// <summary>
+		/// Shows the file and, where the step has one, the length unit.
+		/// </summary>
+		public virtual void LoadData()
+		{
+			ImportData data = Data;
+			textBoxFile.Text = data.FileNames != null && data.FileNames.Length > 0 ? data.FileNames[0] : "";
+			if (comboBoxUnits != null)
+				comboBoxUnits.SelectedIndex = data.UnitLength == ImportData.UnitFoot ? 1 : 0;
+		}
 
-		public abstract void SaveData();
+		public virtual void SaveData()
+		{
+			ImportData data = Data;
+			data.FileNames = new string[] { textBoxFile.Text };
+			if (comboBoxUnits != null)
+				data.UnitLength = comboBoxUnits.SelectedIndex == 1 ? ImportData.UnitFoot : ImportData.UnitMeter;
+			data.StepCount = 1;
+		}
 
 		public bool Verify(out string error)
 		{
@@ -49,7 +68,13 @@ namespace PelviNor
 		/// <summary>
 		/// 1 when the step can go on, -1 with the reason in error otherwise.
 		/// </summary>
-		public abstract int VerifyData(out string error);
+		public virtual int VerifyData(out string error)
+		{
+			error = "";
+			if (!File.Exists(textBoxFile.Text))
+				error += "The file does not exist!\n";
+			return string.IsNullOrEmpty(error) ? 1 : -1;
+		}
 
 		/// <summary>
 		/// Adds a label at the left of the row at y.
