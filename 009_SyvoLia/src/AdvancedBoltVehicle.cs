@@ -141,7 +141,7 @@ namespace SyvoLia.Baseclasses
             // Tell that we're here
             WorkPhase = WorkPhaseEnum.AtWorkLoc;
 			// Begin bolting activity order - as in vehicle.BLT
-			WorkLocation.BeginActivity(true, ID, false);
+			WorkLocation.BeginActivity(true, ID);
 
             // Cement per hole is the bolt length times the cement per metre. With a 3 m bolt and
             // 1.5 litres per metre, that is 4.5 litres.

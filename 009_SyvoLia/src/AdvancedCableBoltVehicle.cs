@@ -133,7 +133,7 @@ namespace SyvoLia.Baseclasses
 			this.WorkPhase = WorkPhaseEnum.AtWorkLoc;
 
 			// Make sure that the work location has started an instance of the activity
-			WorkLocation.BeginActivity(true, this.ID, false);
+			WorkLocation.BeginActivity(true, this.ID);
 
 			// Only perform preparations if the previous act was not cable bolting
 			if(base.PerformPreparation(WorkLocation.ActivityCycleStatus) != MobilizeEnum.None)

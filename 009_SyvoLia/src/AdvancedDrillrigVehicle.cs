@@ -136,7 +136,7 @@ namespace SyvoLia.Baseclasses {
 
 		protected override void Work() {
 			this.WorkPhase = WorkPhaseEnum.AtWorkLoc;
-			this.WorkLocation.BeginActivity(true, this.ID, false);
+			this.WorkLocation.BeginActivity(true, this.ID);
 
 			this.PerformPreparation(this.WorkLocation.ActivityCycleStatus);
 

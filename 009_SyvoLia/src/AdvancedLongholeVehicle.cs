@@ -94,7 +94,7 @@ namespace SyvoLia.Baseclasses
 			}
 
 			WorkPhase = MineVehicle.WorkPhaseEnum.AtWorkLoc;
-			WorkLocation.BeginActivity(true, ID, false);
+			WorkLocation.BeginActivity(true, ID);
 
 			if (PerformPreparation(WorkLocation.ActivityCycleStatus) != MobilizeEnum.None)
 			{

@@ -496,15 +496,15 @@ namespace SyvoLia.Baseclasses
                                                                 diff = this.KilosPerTurn - diff * roundVolume;
                                                                 FaceProfile fpnext = fp;
 
-                                                                if (ds.FaceID != fp.ID)
+                                                                if (ds.FaceID != fp.GUID)
                                                                     fpnext = Simulator.Instance.FaceProfiles.FindProfile(
-                                                                        ds.FaceID, out found);
+                                                                        ds.FaceID);
 
                                                                 RockProfile rp = null;
 
                                                                 if (Simulator.Instance.RockProfiles != null)
                                                                     rp = Simulator.Instance.RockProfiles.FindProfile(
-                                                                        ds.RockProfileID, out found);
+                                                                        ds.RockProfileID);
 
                                                                 if (rp != null)
                                                                 {

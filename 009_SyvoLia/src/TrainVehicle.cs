@@ -167,7 +167,7 @@ namespace SyvoLia.Baseclasses
 			// rock type, there is no destination. The vehicle returns before BeginActivity, so
 			// nothing is reserved or released.
 			if(LastActivityDone.CurrentTransportAlternative < 0
-			|| LastActivityDone.TheActivity.LTInfo[LastActivityDone.CurrentTransportAlternative, (int)LastActivityDone.TransportRock.RockType].TransportMethod == LTTransport.TransportMethodEnum.None)
+			|| LastActivityDone.TheActivity.LTInfo[LastActivityDone.CurrentTransportAlternative, (int)LastActivityDone.TransportRock.RockType].TransportMethod == TransportMethodEnum.None)
 			{//Someone called this vehicle without setting this information. Cannot work.
 				return;
 			}
@@ -280,7 +280,7 @@ namespace SyvoLia.Baseclasses
 							{
 								loadRock = WorkLocation.GetRockAtLoc(false, -1, out topLayer);
 								if(loadRock == null
-								   || LastActivityDone.TheActivity.LTInfo[LastActivityDone.CurrentTransportAlternative, (int)LastActivityDone.TransportRock.RockType].TransportMethod == LTTransport.TransportMethodEnum.None)
+								   || LastActivityDone.TheActivity.LTInfo[LastActivityDone.CurrentTransportAlternative, (int)LastActivityDone.TransportRock.RockType].TransportMethod == TransportMethodEnum.None)
 								{
 									//null as destination combined with fast transport trigger the unmatched rock problem.
 									for(int i = 0; i < WorkLocation.WaitList.Current; i++)
@@ -334,7 +334,7 @@ namespace SyvoLia.Baseclasses
 								SimCore.WaitTime trainWaitDoneMethodSend = null;
 								// Loading repeats while rock remains and the train is below its
 								// fill-factor target.
-								while(WorkLocation.State == LocationStateEnum.Occupied
+								while(WorkLocation.State == LocationStateEnum.Working
 									&& CurrentLoad.Amount < loadUntil)
 								{
 									Load(loadSpot, transportAlternative, false);
@@ -402,7 +402,7 @@ namespace SyvoLia.Baseclasses
 							{
 								if( (((MineVehicle)WorkLocation.WaitList[i]).LockedBy == null
 									&& ((MineVehicle)WorkLocation.WaitList[i]).Type == Type)
-									|| LastActivityDone.TheActivity.LTInfo[LastActivityDone.CurrentTransportAlternative, (int)LastActivityDone.TransportRock.RockType].TransportMethod == LTTransport.TransportMethodEnum.None)
+									|| LastActivityDone.TheActivity.LTInfo[LastActivityDone.CurrentTransportAlternative, (int)LastActivityDone.TransportRock.RockType].TransportMethod == TransportMethodEnum.None)
 								{// None --> unmatched rock problem
 									WorkLocation.WaitList.Order(WorkLocation.WaitList[i]);
 								}
@@ -541,7 +541,7 @@ namespace SyvoLia.Baseclasses
 						else
 						{
                             int numTrucksWorking = actStat.MasterVehiclesWorking;
-                            long LoadFreeSpace = Simulator.Instance.Vehicles.GetFreeCapacity4VehiclesAtLocation(loc, this, MineVehicle.VehicleTypeEnum.Train, fillFactor);
+                            long LoadFreeSpace = Simulator.Instance.Vehicles.GetFreeCapacity4VehiclesAtLocation(loc, this.Process, MineVehicle.VehicleTypeEnum.Train, fillFactor);
 							if(rockAvail != null)
 							{//sanity check
 								// The location qualifies when rock exceeds the free space already
@@ -980,7 +980,7 @@ namespace SyvoLia.Baseclasses
 				MineLocation loc = null;
 				bool noLoadOrFull = true;
 				// The loop stops at the first location that makes the system count as full.
-				for(int pos = 0; noLoadOrFull == true && pos < ml.ProcessLocations.Length; pos++)
+				for(int pos = 0; noLoadOrFull == true && pos < ml.ProcessLocations.Count; pos++)
 				{
 					loc = ml.ProcessLocations[pos];
 					if(	loc.Type == BaseLocation.LocationTypeEnum.LoadingBay || loc.Type == BaseLocation.LocationTypeEnum.BTP)
@@ -1010,7 +1010,7 @@ namespace SyvoLia.Baseclasses
 
 								if(rockAvail != null && (MinimumFillGrade == 0 || MinimumFillGrade <= (rockAvail.Amount * 100 / (TrammingCapacityPerWagon * Wagons))))
 								{//No load on loader or somewhere in the system. No travel time
-									long LoadFreeSpace = Simulator.Instance.Vehicles.GetFreeCapacity4VehiclesAtLocation(loc, this, MineVehicle.VehicleTypeEnum.Train, fillFactor);
+									long LoadFreeSpace = Simulator.Instance.Vehicles.GetFreeCapacity4VehiclesAtLocation(loc, this.Process, MineVehicle.VehicleTypeEnum.Train, fillFactor);
 									if(rockAvail != null)
 									{
 										if(loc.LoadUntilEmpty || (rockAvail.Amount >= (LoadFreeSpace + GetLoadAmountLeft(fillFactor))))
@@ -1214,7 +1214,7 @@ namespace SyvoLia.Baseclasses
 						WorkQueue.RemoveObject(this);
 						this.timeAtWorkQueue = -1;
 					}
-					else if(timeAtWorkQueue >= 0 && Simulator.Instance.CurrentSimulationTime - timeAtWorkQueue >= CSimDefines.ONE_WEEK_IN_SECONDS)
+					else if(timeAtWorkQueue >= 0 && Simulator.Instance.CurrentSimulationTime - timeAtWorkQueue >= 7 * 24 * 3600) // one week
 					{
 						WorkQueue.RemoveObject(this);
 						this.TimesEmpty++;

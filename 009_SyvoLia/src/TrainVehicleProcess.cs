@@ -605,7 +605,7 @@ namespace SyvoLia.Baseclasses
         private double GetLoadTime(int Loadability, long tonnage)
         {
             TrainVehicle tempTheVehicle = (TrainVehicle)this.TheVehicle;
-            double tmpLoadTime = this.DistributionStatus.GetNextValue(tempTheVehicle.LoadTimes);
+            double tmpLoadTime = DistributionStatus.GetNextValue(tempTheVehicle.LoadTimes, Guid.Empty);
             // Loadability is a percentage surcharge on the drawn load time: a drawn 60 s with
             // loadability 25 becomes 60 + 60 * 0.25 = 75 s. The tonnage argument does not affect
             // the result.
@@ -698,7 +698,7 @@ namespace SyvoLia.Baseclasses
         private void DumpTime(long Tonnage)
         {
             TrainVehicle tempTheVehicle = (TrainVehicle)this.TheVehicle;
-            double tmpDumpTime = this.DistributionStatus.GetNextValue(tempTheVehicle.DumpTimes);
+            double tmpDumpTime = DistributionStatus.GetNextValue(tempTheVehicle.DumpTimes, Guid.Empty);
             Hold(tmpDumpTime);
             // The train is emptied only after the dump time has passed.
             CurrentLoad.FetchAmount(Tonnage);

@@ -687,22 +687,22 @@ namespace SyvoLia.Baseclasses
                     {
                       if(this.OldNonBackfillWorkLocation != null)
                       {
-                        ml = l.FindClosestLocation(this.OldNonBackfillWorkLocation, DestinationEnum.Backfill, 0, ri, loc.Area, 
+                        ml = FindClosestBackfill(this.OldNonBackfillWorkLocation, ri, loc.Area, 
                           LocationActivityStatus.TheActivity.LTInfo[LocationActivityStatus.LTStatus.TransportAlternative, 
-                          (int)ri.RockType].OnlyWithinSameArea, true, out s);
+                          (int)ri.RockType], LocationActivityStatus.LTStatus.TransportAlternative, out s);
                           
                         if(ml == null)
                         {
-                          ml = l.FindClosestLocation(loc, DestinationEnum.Backfill, 0, ri, loc.Area, 
+                          ml = FindClosestBackfill(loc, ri, loc.Area, 
                             LocationActivityStatus.TheActivity.LTInfo[LocationActivityStatus.LTStatus.TransportAlternative, 
-                            (int)ri.RockType].OnlyWithinSameArea, true, out s);
+                            (int)ri.RockType], LocationActivityStatus.LTStatus.TransportAlternative, out s);
                         }
                       }
                       else
                       {                      
-                        ml = l.FindClosestLocation(loc, DestinationEnum.Backfill, 0, ri, loc.Area, 
+                        ml = FindClosestBackfill(loc, ri, loc.Area, 
                           LocationActivityStatus.TheActivity.LTInfo[LocationActivityStatus.LTStatus.TransportAlternative, 
-                          (int)ri.RockType].OnlyWithinSameArea, true, out s);
+                          (int)ri.RockType], LocationActivityStatus.LTStatus.TransportAlternative, out s);
                       }
 
                       this.VehicleDecidedDestination = ml;
@@ -1317,13 +1317,24 @@ namespace SyvoLia.Baseclasses
 			}
 		}		
 
+		/// <summary>
+		/// The closest backfill destination from a location for the rock, and the section to it.
+		/// </summary>
+		private MineLocation FindClosestBackfill(BaseLocation from, RockInfo ri, int area, LoadingTransportInfo lt, int alternative, out MineSection s)
+		{
+			DestinationInfoList tested = null;
+			FoundLocationInfo fli = Simulator.Instance.Layout.FindClosestLocation(from, DestinationEnum.Backfill, lt, ri, area, true, alternative, this.Process, ref tested);
+			s = fli.FoundSection;
+			return fli.FoundLocation as MineLocation;
+		}
+
 		private void DumpLogic()
 		{			
 			this.WorkPhase = WorkPhaseEnum.FromWorkLoc;
       
       if(!this.WorkLocation.VehicleDecidesDestination)
       {
-        Activity a = this.LastActivityDone;
+        ActivityStatus a = this.LastActivityDone;
         MineLocation loc = a.GetTransportLoc(this.CurrentLoad.RockType, this.CurrentLocation);          
         
         if(loc != null && loc != this.destLoc)
@@ -1509,7 +1520,7 @@ namespace SyvoLia.Baseclasses
         }
         else if(this.DumpedToRecipient)
         {
-          if(Simulator.Instance.Layout.ActiveBackfillProducers != null && Simulator.Instance.Layout.ActiveBackfillProducers.Count > 0 
+          if(Simulator.Instance.Layout.AvailableBackfillProducers != null && Simulator.Instance.Layout.AvailableBackfillProducers.Count > 0 
             && this.destLoc.Type== BaseLocation.LocationTypeEnum.Recipient)
           {
             // Uniform draw from 0 to 100: a percentage of 30 starts backfilling after about 30

@@ -423,7 +423,7 @@ namespace SyvoLia.Baseclasses
                             // A loader closing work at a location without priority is remembered;
                             // when several qualify, the last one seen is kept.
                             if (LoadersWithPrioritizedHeaders[j].WorkLocation != null &&
-                                !LoadersWithPrioritizedHeaders[j].WorkLocation.PrioritizedLocation &&
+                                !LoadersWithPrioritizedHeaders[j].WorkLocation.PrioritizedLocationForLTandCleaning &&
                                 LoadersWithPrioritizedHeaders[j].CanVehicleWorkAtLocation(loc, ActivityTypeEnum.Any, null, false) &&
                                 LoadersWithPrioritizedHeaders[j].State == ObjectStateEnum.Closing)
                             {

@@ -20,6 +20,14 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
+        /// The most rock the location holds, in kilos; 0 when unlimited.
+        /// </summary>
+        public double MaximumCapacity
+        {
+            get { return LocationData.UnlimitedCapacity ? 0 : LocationData.MaximumCapacityKilo; }
+        }
+
+        /// <summary>
         /// The cement type used here now.
         /// </summary>
         public Guid CurrentCementTypeID
