@@ -479,15 +479,14 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// Calculate how much work can be done (DRM or times of an activity status)
         /// </summary>
-        /// <param name="loc">The location to to the work at</param>
-        /// <param name="actStat">The activity to do work for</param>
+        /// <param name="locInfo">The location and activity to do the work at</param>
         /// <param name="actType">Thyep of activity the vehicle is to do</param>
         /// <param name="force">If <i>true</i> then force the work even if there is none at the activity status</param>
         /// <param name="checkIfVehicleCanWorkAlreadyDone">If <i>true</i> then check if the vehicle already can do work then don't do anything</param>
         /// <returns>Amount of work to do</returns>
-        public override double CheckWork( MineLocation loc, ActivityStatus actStat, ActivityTypeEnum actType, bool force, bool checkIfVehicleCanWorkAlreadyDone)
+        public override double CheckWork(WorkLocationInfo locInfo, ActivityTypeEnum actType, bool force, bool checkIfVehicleCanWorkAlreadyDone, out WorkPossibilityEnum workPossibility)
         {
-            double WorkToDo = base.CheckWork( loc, actStat, actType, force, checkIfVehicleCanWorkAlreadyDone );
+            double WorkToDo = base.CheckWork(locInfo, actType, force, checkIfVehicleCanWorkAlreadyDone, out workPossibility);
             return WorkToDo;
         }
 
@@ -495,9 +494,9 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// Resets the vehicle process to the start
         /// </summary>
-        public override void reset()
+        public override void Reset()
         {
-            base.reset();
+            base.Reset();
             this.CurrentMaterials = null;
             // Unlimited, until the first pass of Work sets the limit for a setup.
             MaxBoltsUntilRepositioning = -1;
@@ -511,12 +510,12 @@ namespace SyvoLia.Baseclasses
         /// Stops the current activity but let the current pass
         /// </summary>
         /// <param name="ReleaseLocationLock">If <i>true</i> then release the location lock</param>
-        /// <param name="force">If <i>true</i> then stop the activity even if the vehicle ain't at the work place</param>
-        public override void StopActivity( bool ReleaseLocationLock, bool force )
+        /// <param name="stopType">How to stop, e.g. forced even if the vehicle ain't at the work place</param>
+        public override void StopActivity(bool ReleaseLocationLock, StopActivityMethodEnum stopType)
         {
             // The flag is kept so that the next pass of Work releases the hole and the location.
             this.ReleaseLocationLock = ReleaseLocationLock;
-            base.StopActivity( ReleaseLocationLock, force );
+            base.StopActivity(ReleaseLocationLock, stopType);
         }
 
         /// <summary>

@@ -247,17 +247,17 @@ namespace SyvoLia.Baseclasses
 
 		}
 
-		public override double CheckWork(MineLocation loc, ActivityStatus actStat, ActivityTypeEnum actType, bool force, bool checkIfVehicleCanWorkAlreadyDone)
+		public override double CheckWork(WorkLocationInfo locInfo, ActivityTypeEnum actType, bool force, bool checkIfVehicleCanWorkAlreadyDone, out WorkPossibilityEnum workPossibility)
 		{
-			double value = base.CheckWork(loc, actStat, actType, force, checkIfVehicleCanWorkAlreadyDone);
+			double value = base.CheckWork(locInfo, actType, force, checkIfVehicleCanWorkAlreadyDone, out workPossibility);
 
 			return value;
 
 		}
 
-		public override void reset()
+		public override void Reset()
 		{
-			base.reset();
+			base.Reset();
 			this.CurrentMaterials = null;
 			this.BoomsRunning = 0;
 			this.BoomProcess = null;
@@ -296,7 +296,7 @@ namespace SyvoLia.Baseclasses
 			return this.CurrentMaterials[i];
 		}
 
-		public override void StopActivity(bool releaseLocationLock, bool force)
+		public override void StopActivity(bool releaseLocationLock, StopActivityMethodEnum stopType)
 		{
 			CableBoomProcess.StopEnum stopType = CableBoomProcess.StopEnum.Pause;
 			if (releaseLocationLock)
@@ -316,7 +316,7 @@ namespace SyvoLia.Baseclasses
 			{
 				this.BoomProcess[i].Halt(stopType);
 			}
-			base.StopActivity(releaseLocationLock, force);
+			base.StopActivity(releaseLocationLock, stopType);
 		}
 
 		#endregion

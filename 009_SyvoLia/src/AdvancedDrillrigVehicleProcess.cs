@@ -159,17 +159,17 @@ namespace SyvoLia.Baseclasses
 		/// <para>performs the check work. Assumes that advanced drilling is not the same as drilling.
 		/// manual drilling can be performed by normal drill rigs</para>
 		/// </summary>
-		/// <param name="loc">The location the vehicle is driving to.</param>
-		/// <param name="actStat">The activity status to check. If null, the current activity status of the location is used</param>
+		/// <param name="locInfo">The location the vehicle is driving to and the activity status to check. If that is null, the current activity status of the location is used</param>
 		/// <param name="actType">The type of the next activity that should be used.</param>
 		/// <param name="checkIfVehicleCanWorkAlreadyDone">If false checks if vehicle can work before allowing drilling</param>
-		public override double CheckWork(MineLocation loc, ActivityStatus actStat, ActivityTypeEnum actType, bool force, bool checkIfVehicleCanWorkAlreadyDone)
+		public override double CheckWork(WorkLocationInfo locInfo, ActivityTypeEnum actType, bool force, bool checkIfVehicleCanWorkAlreadyDone, out WorkPossibilityEnum workPossibility)
 		{
-			double retVal =  base.CheckWork(loc, actStat, actType, force, checkIfVehicleCanWorkAlreadyDone);
+			double retVal =  base.CheckWork(locInfo, actType, force, checkIfVehicleCanWorkAlreadyDone, out workPossibility);
 			if (retVal >= 0)
 			{
+				ActivityStatus actStat = locInfo.Activity;
 				if (actStat == null)
-					actStat = loc.CurrentActivityStatus;
+					actStat = locInfo.Loc.CurrentActivityStatus;
 
 				//If no activities are allowed or specific activity is not in  activity list return true...
 				if (TheVehicle.AllowedActivities != null && !TheVehicle.AllowedActivities.Contains(actStat.TheActivity.Type))
@@ -183,15 +183,15 @@ namespace SyvoLia.Baseclasses
 			return retVal;
 		}
 
-		public override void reset()
+		public override void Reset()
 		{
-			base.reset(); 
+			base.Reset(); 
 			CurrentMaterials = null;
 			BoomsRunning = 0;
 			BoomProcess = null;
 		}
 
-		public override void StopActivity(bool releaseLocationLock, bool force)
+		public override void StopActivity(bool releaseLocationLock, StopActivityMethodEnum stopType)
 		{
 			DrillrigBoomProcess.StopEnum pause = DrillrigBoomProcess.StopEnum.Pause;
 			// When the location lock is to be released the booms abort instead of pausing.
@@ -210,7 +210,7 @@ namespace SyvoLia.Baseclasses
 			{
 				BoomProcess[i].Halt(pause);
 			}
-			base.StopActivity(releaseLocationLock,force);
+			base.StopActivity(releaseLocationLock, stopType);
 		}
 
 		public override void terminate()

@@ -378,18 +378,18 @@ namespace SyvoLia.Baseclasses
             ReleaseLocationLock = false; //Nulstiller igen til normal
         }
 
-        public override double CheckWork(MineLocation loc, ActivityStatus actStat, ActivityTypeEnum actType, bool force, bool checkIfVehicleCanWorkAlreadyDone)
+        public override double CheckWork(WorkLocationInfo locInfo, ActivityTypeEnum actType, bool force, bool checkIfVehicleCanWorkAlreadyDone, out WorkPossibilityEnum workPossibility)
         {
-            double RetVal = base.CheckWork(loc, actStat, actType, force, checkIfVehicleCanWorkAlreadyDone);
+            double RetVal = base.CheckWork(locInfo, actType, force, checkIfVehicleCanWorkAlreadyDone, out workPossibility);
             return RetVal;
         }
 
-        public override void reset()
+        public override void Reset()
         {
             this.CurrentProcess = ProcessType.None;
             this.CurrentMaterials = null;
             this.CurrentDrillBitID = -1;
-            base.reset();
+            base.Reset();
             this.CurrentDrillsiteLength = 0; 
         }
 
