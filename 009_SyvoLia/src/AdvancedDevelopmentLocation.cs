@@ -31,7 +31,7 @@ namespace SyvoLia.Baseclasses
     /// Takes the advanced section type so that the casts of ThisSection in this class hold.
     /// </summary>
     public AdvancedDevelopmentLocation(AdvancedDevelopmentSection sec)
-      : base(sec)
+      : base(sec, sec.StartInfo)
     {
     }
 
@@ -74,13 +74,13 @@ namespace SyvoLia.Baseclasses
     /// </summary>
     /// <param name="preparation">Is this a preparation?</param>
     /// <param name="performerID">The performer of this activity, therefore the holder of the resource unit</param>
-    public override void BeginActivity(bool preparation, int performerID)
+    public override void BeginActivity(bool preparation, Guid performerID, ActivityStatus actStat)
     {
       ((AdvancedDevelopmentSection)ThisSection).StatisticOnlyVehicleAtThisSection = performerID;
       // The performer is recorded before the base call. Every entry point (both BeginActivity
       // overloads and PerformActivity) does the same, so a second vehicle is noticed whichever
       // path it takes.
-      base.BeginActivity(preparation, performerID);
+      base.BeginActivity(preparation, performerID, actStat);
     }
 
     /// <summary>
@@ -88,10 +88,10 @@ namespace SyvoLia.Baseclasses
     /// </summary>
     /// <param name="preparation">Is this a preparation?</param>
     /// <param name="performerID">The performer of this activity, therefore the holder of the resource unit</param>
-    public override void BeginActivity(bool preparation, int performerID, bool interuptable)
+    public void BeginActivity(bool preparation, Guid performerID, bool interuptable)
     {
       ((AdvancedDevelopmentSection)ThisSection).StatisticOnlyVehicleAtThisSection = performerID;
-      base.BeginActivity(preparation, performerID, interuptable);
+      base.BeginActivity(preparation, performerID, interuptable, currentActivityStatus);
     }
 
     /// <summary>
@@ -105,10 +105,10 @@ namespace SyvoLia.Baseclasses
     /// <param name="p">The process, who requests this</param>
     /// <param name="time">The amount that must be used. Usually not needed in LHD.</param>
     /// <param name="performerID">The performer of this activity, therefore the holder of the resource unit</param>
-    public override void PerformActivity(CProcess p, double time, int performerID)
+    public override bool PerformActivity(CProcess p, double time, double totalTimeUntilCompleted, Guid performerID, bool canFinish)
     {
       ((AdvancedDevelopmentSection)ThisSection).StatisticOnlyVehicleAtThisSection = performerID;
-      base.PerformActivity(p, time, performerID);
+      return base.PerformActivity(p, time, totalTimeUntilCompleted, performerID, canFinish);
     }
 
     #region Methods meant for advanced bolting activity 
@@ -439,9 +439,9 @@ namespace SyvoLia.Baseclasses
     /// <summary>
     /// Resets this location for a new round of simulation.
     /// </summary>
-    public override void reset()
+    public override void Reset()
     {
-      base.reset();
+      base.Reset();
     }
 
     public double CurrentDRM
@@ -456,7 +456,7 @@ namespace SyvoLia.Baseclasses
       }
     }
 
-    public override ActivityStatus CurrentActivityStatus
+    internal override ActivityStatus CurrentActivityStatus
     {
       get
       {

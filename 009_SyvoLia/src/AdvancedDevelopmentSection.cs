@@ -19,7 +19,7 @@ namespace SyvoLia.Baseclasses
   /// </summary>
   /// 
   [Serializable]
-  public class AdvancedDevelopmentSection : DevelopmentSection, SimBasics.I3DObject, ISerializable
+  public class AdvancedDevelopmentSection : DevelopmentSectionData, I3DObject, ISerializable
   {
     /// <summary>
     /// Per-material amounts used at this section. Bolts are looked up by material type when a
@@ -53,11 +53,16 @@ namespace SyvoLia.Baseclasses
 
     /// <summary>
     /// vehicle ID that did all the activities at this section.
-    /// -1 - more than one vehicle ID.
-    ///  0 - nothing done yet
-    /// >0 - single vehicle performed all activities at this section
+    /// MoreThanOneVehicle - more than one vehicle ID.
+    /// Guid.Empty - nothing done yet
+    /// other - single vehicle performed all activities at this section
     /// </summary>
-    private int statisticOnlyVehicleAtThisSection = 0;
+    private Guid statisticOnlyVehicleAtThisSection = Guid.Empty;
+
+    /// <summary>
+    /// The value of StatisticOnlyVehicleAtThisSection once a second vehicle has worked here.
+    /// </summary>
+    public static readonly Guid MoreThanOneVehicle = new Guid(-1, -1, -1, 255, 255, 255, 255, 255, 255, 255, 255);
 
 
     /// <summary>
@@ -75,15 +80,14 @@ namespace SyvoLia.Baseclasses
 
 
     /// <summary>
-    /// RR, the speed limits and Meeting are passed straight to the base section. The type is set to
+    /// The section data, end locations and length are passed straight to the base section. The type is set to
     /// Development here, and the face profile is turned off so that a subclass building its
     /// location can switch it on.
     /// </summary>
-    public AdvancedDevelopmentSection(double RR, double speedlimitUp,
-      double speedlimitDown, bool Meeting)
-      : base(RR, speedlimitUp, speedlimitDown, Meeting)
+    public AdvancedDevelopmentSection(SectionData sectionData, BaseLocation loc1, BaseLocation loc2, double length)
+      : base(sectionData, loc1, loc2, length)
     {
-      this.m_Type = SectionTypeEnum.Development;
+      this.type = SectionTypeEnum.Development;
       this.MustUseFaceProfile = false;
     }
 
@@ -132,7 +136,7 @@ namespace SyvoLia.Baseclasses
           // computed from them is zero for such data.
           if (SaveOutputData)
           {
-            statisticOnlyVehicleAtThisSection = info.GetInt32("AdvDevsecOnly1Veh");
+            statisticOnlyVehicleAtThisSection = (Guid)info.GetValue("AdvDevsecOnly1Veh", typeof(Guid));
             this.StatisticMaterial = (MaterialStatisticsList)info.GetValue("AdvDevsecStatMaterial", typeof(MaterialStatisticsList));
             statisticTotalHolesDone = info.GetInt32("AdvDevsecStatTotalHoles");
             this.StatisticTotalPatternsDone = info.GetInt32("AdsStatPatterns");
@@ -143,7 +147,7 @@ namespace SyvoLia.Baseclasses
           if (SaveOutputData)
           {
             statisticDRMPerPeriod = (List<double>)info.GetValue("AdvDevsecStatDRM", typeof(List<double>));
-            statisticOnlyVehicleAtThisSection = info.GetInt32("AdvDevsecOnly1Veh");
+            statisticOnlyVehicleAtThisSection = (Guid)info.GetValue("AdvDevsecOnly1Veh", typeof(Guid));
             this.StatisticMaterial = (MaterialStatisticsList)info.GetValue("AdvDevsecStatMaterial", typeof(MaterialStatisticsList));
             statisticTotalHolesDone = info.GetInt32("AdvDevsecStatTotalHoles");
             this.StatisticTotalPatternsDone = info.GetInt32("AdsStatPatterns");
@@ -160,10 +164,10 @@ namespace SyvoLia.Baseclasses
     /// <summary>
     /// Resets this object for a new round of simulation.
     /// </summary>
-    public override void reset()
+    public override void Reset()
     {
-      base.reset();
-      statisticOnlyVehicleAtThisSection = 0;
+      base.Reset();
+      statisticOnlyVehicleAtThisSection = Guid.Empty;
       // The advance list is replaced rather than cleared. A caller still holding the list returned
       // by StatisticDRMPerPeriod keeps the old values, whereas the bolt list below is cleared in
       // place.
@@ -180,9 +184,9 @@ namespace SyvoLia.Baseclasses
     /// <summary>
     /// Saves the current statistical data to be kept until the simulation is reset.
     /// </summary>
-    public override void NewStatisticsPeriod()
+    public override void CollectStatistics()
     {
-      base.NewStatisticsPeriod();
+      base.CollectStatistics();
       // Each period closes by appending the running advance and zeroing it. Period i is therefore
       // index i in the list.
       this.statisticDRMPerPeriod.Add(this.StatisticCurrentDRM);
@@ -223,13 +227,13 @@ namespace SyvoLia.Baseclasses
     /// New activity status creator with defined defaultAdvanceIndex.
     /// </summary>
     /// <returns></returns>
-    protected override ActivityCycleStatus CreateActivityStatus()
+    protected override ActivityCycleStatus CreateActivityStatus(bool testDevelopmentMode)
     {
       // The cycle starts from the start info's activity index, or from 0 when there is no start
       // info. The index of the activity that decides the advance length goes along, and -1 leaves
       // that choice to the status.
       return new ActivityCycleStatus(this.Cycle, (StartInfo != null ? StartInfo.ActivityIndex : 0), 
-        this.Index4ActivityThatDecidesAdvanceLength);
+        this.Index4ActivityThatDecidesAdvanceLength, this.LoadingTransportLockMode);
     }
 
     /// <summary>
@@ -242,38 +246,26 @@ namespace SyvoLia.Baseclasses
 
     /// <summary>
     /// vehicle ID that did all the activities at this section.
-    /// -1 - more than one vehicle ID.
-    ///  0 - nothing done yet
-    /// >0 - single vehicle performed all activities at this section
+    /// MoreThanOneVehicle - more than one vehicle ID.
+    /// Guid.Empty - nothing done yet
+    /// other - single vehicle performed all activities at this section
     /// </summary>
-    public int StatisticOnlyVehicleAtThisSection
+    public Guid StatisticOnlyVehicleAtThisSection
     {
       get { return statisticOnlyVehicleAtThisSection; }
       set
       {
-        //don't allow ids of zero or less.
-        if (value <= 0) return;
-        // State machine: 0 means nothing is recorded yet, a positive value is the single vehicle
-        // so far, and -1 means mixed and stays -1 until reset. Ids of 0 or less are ignored so
+        //don't allow empty ids.
+        if (value == Guid.Empty) return;
+        // State machine: Guid.Empty means nothing is recorded yet, another id is the single vehicle
+        // so far, and MoreThanOneVehicle means mixed and stays so until reset. Empty ids are ignored so
         // they cannot push the state back.
-        switch (statisticOnlyVehicleAtThisSection)
-        {
-            //nothing done yet
-          case 0:
-            statisticOnlyVehicleAtThisSection = value;
-            break;
-            //more than one vehicle ID already
-          case -1:
-            break;
-          default:
-            //a new vehicle ID
-            if (statisticOnlyVehicleAtThisSection != value)
-              statisticOnlyVehicleAtThisSection = -1;
-            else
-              statisticOnlyVehicleAtThisSection = value;
-
-            break;
-        }
+        //nothing done yet
+        if (statisticOnlyVehicleAtThisSection == Guid.Empty)
+          statisticOnlyVehicleAtThisSection = value;
+        //a new vehicle ID; more than one vehicle ID already stays
+        else if (statisticOnlyVehicleAtThisSection != value)
+          statisticOnlyVehicleAtThisSection = MoreThanOneVehicle;
       }
     }
 

@@ -196,6 +196,14 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
+        /// Constructor for deserializing a subclass.
+        /// </summary>
+        protected BaseLocation(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+
+        /// <summary>
         /// Runs once. It asks the layout whether this location may be available, then cancels the
         /// process, so no further simulation steps follow.
         /// </summary>

@@ -39,6 +39,14 @@ namespace SyvoLia.Baseclasses {
                 this.InWorkList = new byte[ActivityCycleStatus.Count];
                 this.TransportEvents = sec.TransportEvents;
         }
+
+        /// <summary>
+        /// Constructor for deserializing a subclass.
+        /// </summary>
+        protected DevelopmentLocation(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
         public override void Body() {
             InitLocation();
             if (!this.mThisSection.EnableForWork) {

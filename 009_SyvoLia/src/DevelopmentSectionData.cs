@@ -325,6 +325,14 @@ namespace SyvoLia.Baseclasses
             this.type = SectionTypeEnum.Development;
         }
 
+        /// <summary>
+        /// Constructor for deserializing a subclass.
+        /// </summary>
+        protected DevelopmentSectionData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         #endregion
 
         #region Method: GetMetersPerDayPriority()

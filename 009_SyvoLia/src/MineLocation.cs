@@ -810,5 +810,12 @@ namespace SyvoLia.Baseclasses
             // WorkId takes the id assigned by the base class.
             WorkId = id;
         }
+
+        /// <summary>
+        /// Constructor for deserializing a subclass.
+        /// </summary>
+        protected MineLocation(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
+        }
     }
 }

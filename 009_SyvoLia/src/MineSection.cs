@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using SyvoLia.Baseclasses;
 using SimCore;
+using System.Runtime.Serialization;
 
 
 
@@ -220,6 +221,24 @@ namespace SyvoLia.Baseclasses
 			this.ConnectStation(loc2);
 
 			this.TheSectionData = theSection;
+		}
+
+		/// <summary>
+		/// Constructor for deserializing a subclass that saves its own data; the section keeps its id and name.
+		/// </summary>
+		protected MineSection(SerializationInfo info, StreamingContext context)
+		{
+			this.id = (Guid)info.GetValue("MineSecID", typeof(Guid));
+			this.name = info.GetString("MineSecName");
+		}
+
+		/// <summary>
+		/// Saves the id and name; subclasses add their own data.
+		/// </summary>
+		public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			info.AddValue("MineSecID", this.id);
+			info.AddValue("MineSecName", this.name);
 		}
 
 	    public override string ToString()
