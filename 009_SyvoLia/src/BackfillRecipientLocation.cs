@@ -67,7 +67,7 @@ namespace SyvoLia.Baseclasses
             }
 
             if (StartDelay != null)
-                base.Hold(DistributionStatus.GetNextValue(StartDelay));
+                base.Hold(DistributionStatus.GetNextValue(StartDelay, Guid.Empty));
             // Waits until every master dependency linked for Start is done.
             while (DependentMasterObjects != null && !DependentMasterObjects.IsAllDoneForType(LinkActionTypeEnum.Start))
             {
@@ -209,7 +209,7 @@ namespace SyvoLia.Baseclasses
                 // An optional delay after all methods. Non-positive samples are skipped.
                 if (TimeDelayWhenFinished != null)
                 {
-                    double newTime = DistributionStatus.GetNextValue(TimeDelayWhenFinished);
+                    double newTime = DistributionStatus.GetNextValue(TimeDelayWhenFinished, Guid.Empty);
                     if (newTime > 0)
                     {
                         base.Hold(newTime);

@@ -986,9 +986,9 @@ namespace SyvoLia.Baseclasses {
             // assigned work are switched over to the location ID.
             if (Simulator.Instance.Settings.WorkModeInfo.IsFromPlugin) { //we are changing locationsID
                 Simulator.Instance.WorkManagerPlugin.ChangeLocationID(mThisSection.ID, base.ID);
-                List<ObjectInfo> allWaitObjs = Simulator.Instance.GlobalWaitProcess.GetWaitingProcesses();
+                List<SimCore.WaitTimeMulti.ObjectInfo> allWaitObjs = Simulator.Instance.GlobalWaitProcess.GetWaitingProcesses();
                 if (allWaitObjs != null && allWaitObjs.Count > 0) {
-                    ObjectInfo curWaitObj;
+                    SimCore.WaitTimeMulti.ObjectInfo curWaitObj;
                     for (int index1 = 0; index1 < allWaitObjs.Count; index1++) {
                         curWaitObj = allWaitObjs[index1];
                         if (curWaitObj.UserData is AssignedWorkInformation) {

@@ -520,7 +520,7 @@ namespace SyvoLia.Baseclasses
             FunctionInfoDrilling fd = (FunctionInfoDrilling)TheFunction;
             DevelopmentLocation actLoc = (DevelopmentLocation)locInfo.Loc;
 
-            LocationProfile profile = Simulator.Instance.FaceProfiles.FindProfile(actLoc.FaceProfileID);
+            FaceProfile profile = Simulator.Instance.FaceProfiles.FindProfile(actLoc.FaceProfileID);
 
             workTime = DistributionStatus.GetNextValue(TheFunction.ActivityTimes[0], actLoc.FaceProfileID);
             double roundDrillLength = 0;

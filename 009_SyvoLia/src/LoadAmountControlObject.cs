@@ -34,7 +34,15 @@ namespace SyvoLia.Baseclasses
     /// <summary>
       /// Objects are IControlledObjects whose loading is controlled.
     /// </summary>
-    private ArrayList ControlledObjects = new ArrayList();
+    private ArrayList ControlledObjectsAtRun = new ArrayList();
+    /// <summary>
+    /// The locations whose loading is switched by the process built from this object.
+    /// </summary>
+    public List<Guid> ControlledObjects = new List<Guid>();
+    /// <summary>
+    /// Amount loaded at the active location before the next one takes over.
+    /// </summary>
+    public int AmountBetweenAvailabilitySwicthInKilos;
     /// <summary>
     /// User given object name
     /// </summary>
@@ -73,12 +81,14 @@ namespace SyvoLia.Baseclasses
       public override void GetObjectData(SerializationInfo info, StreamingContext context)
       {
           base.GetObjectData(info, context);
-          info.AddValue("lacVersion", 1);
+          info.AddValue("lacVersion", 2);
           info.AddValue("lacID", id);
           info.AddValue("lacAmounts", AllowedAmount);
           info.AddValue("lacPerLength", this.periodLengthInSeconds);
           info.AddValue("lacName", this.name);
           info.AddValue("lacGuid", this.guid);
+          info.AddValue("lacControlled", this.ControlledObjects);
+          info.AddValue("lacSwitchKilos", this.AmountBetweenAvailabilitySwicthInKilos);
       }
 
       /// <summary>
@@ -91,6 +101,7 @@ namespace SyvoLia.Baseclasses
           switch (version)
           {
               case 1:
+              case 2:
                   AllowedAmount = (DistributionInfoList)info.GetValue("lacAmounts", typeof(DistributionInfoList));
                   this.id = info.GetInt32("lacID");
                   // The period was written as a double and is read back as a 64-bit integer, so
@@ -105,6 +116,11 @@ namespace SyvoLia.Baseclasses
                   catch
                   {
                       //Not needed to be set. A new GUID is done when the object is reset.
+                  }
+                  if (version == 2)
+                  {
+                      this.ControlledObjects = (List<Guid>)info.GetValue("lacControlled", typeof(List<Guid>));
+                      this.AmountBetweenAvailabilitySwicthInKilos = info.GetInt32("lacSwitchKilos");
                   }
                   break;
               default:
@@ -131,7 +147,7 @@ namespace SyvoLia.Baseclasses
         {
           // StateChanged(false) releases the objects for loading, and StateChanged(true) stops
           // them.
-          foreach (IControlledObject o in ControlledObjects)
+          foreach (IControlledObject o in ControlledObjectsAtRun)
             o.StateChanged(false);
         }
 
@@ -149,7 +165,7 @@ namespace SyvoLia.Baseclasses
       /// <returns></returns>
       public bool AddObject(IControlledObject obj)
       {
-          ControlledObjects.Add(obj);
+          ControlledObjectsAtRun.Add(obj);
           // A newly added object immediately gets the current state, so an object added after the
           // amount has run out starts out stopped.
           obj.StateChanged((this.AllowedAmountLeftInKilos <= 0));
@@ -165,7 +181,7 @@ namespace SyvoLia.Baseclasses
         // A removed object is always released first, so it is not left stopped once it is out of
         // this object's control.
         obj.StateChanged(false);
-        ControlledObjects.Remove(obj);
+        ControlledObjectsAtRun.Remove(obj);
       }
 
       /// <summary>
@@ -180,7 +196,7 @@ namespace SyvoLia.Baseclasses
         this.AllowedAmountLeftInKilos -= amountInKilos;
         if (AllowedAmountLeftInKilos <= 0)
         {
-          foreach (IControlledObject o in ControlledObjects)
+          foreach (IControlledObject o in ControlledObjectsAtRun)
             o.StateChanged(true);
         }
       }
@@ -191,7 +207,7 @@ namespace SyvoLia.Baseclasses
       public void reset()
       {
         // Only the list is cleared. The amount left and the guid are kept.
-        this.ControlledObjects.Clear();
+        this.ControlledObjectsAtRun.Clear();
       }
 
       /// <summary>

@@ -353,7 +353,7 @@ namespace SyvoLia.Baseclasses
                 }
                 else
                 {
-                    EmptyAmount = LocationData.MaximumCapacityKilo;
+                    EmptyAmount = (long)LocationData.MaximumCapacityKilo;
                 }
 
                 olLogic.Order();

@@ -318,7 +318,7 @@ namespace SyvoLia.Baseclasses
                     // InitLocation succeeds.
                     if (InitLocation() == true)
                     {
-                        olLogic = new OrderList.OrderListController(this);
+                        olLogic = new OrderListController(this);
                         AvailableInLayout = Simulator.Instance.Layout.CanLocationBeAvailable(this);
                         // A bay whose start dependencies are not all done waits in NotAvailable
                         // even if the layout allows it.

@@ -305,8 +305,8 @@ namespace SyvoLia.Baseclasses {
             var type = RockTypeEnum.Ore;
             var fragmentation = 0;
             if (rock != null) {
-                fillfactor[(int)DriveProfile.RockMass.Barren] = rock.GetFillFactor(true);
-                fillfactor[(int)DriveProfile.RockMass.Ore] = rock.GetFillFactor(false);
+                fillfactor[0] = rock.GetFillFactor(true);
+                fillfactor[1] = rock.GetFillFactor(false);
                 fragmentation = rock.Loadability;
                 type = rock.Rocktype;
                 if (rock.OverBreak != null) {

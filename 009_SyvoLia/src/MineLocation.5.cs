@@ -672,7 +672,7 @@ namespace SyvoLia.Baseclasses
 		{
 			if ( this.StartDelay != null )
 			{
-				Double delay = this.DistributionStatus.GetNextValue(this.StartDelay, Guid.Empty);
+				Double delay = DistributionStatus.GetNextValue(this.StartDelay, Guid.Empty);
 				// A sampled delay of zero or less skips the hold and leaves the waiting flag
 				// unset.
 				if (delay > 0) 

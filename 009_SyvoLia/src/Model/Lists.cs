@@ -229,14 +229,57 @@ namespace SyvoLia.Baseclasses
     {
     }
 
+    /// <summary>
+    /// The development faces that were active at the end of a report period.
+    /// </summary>
     [Serializable]
     public class ActiveFacesAtReportPeriodInfo
     {
+        public int ReportPeriod;
+        public List<Guid> ActiveFaceIDs = new List<Guid>();
+
+        public ActiveFacesAtReportPeriodInfo(int reportPeriod)
+        {
+            ReportPeriod = reportPeriod;
+        }
+
+        public void AddFace(Guid faceID)
+        {
+            ActiveFaceIDs.Add(faceID);
+        }
     }
 
+    /// <summary>
+    /// Planned periods (start and end) in time order, walked through as the run goes on.
+    /// </summary>
     [Serializable]
-    public class AppointmentStatusList
+    public class AppointmentStatusList : List<DateTime[]>
     {
+        public AppointmentStatusList()
+        {
+        }
+
+        /// <summary>
+        /// Takes the periods that have not ended at the start date, with the given date kind.
+        /// </summary>
+        public AppointmentStatusList(IEnumerable<DateTime[]> periods, DateTime start, DateTimeKind kind)
+        {
+            foreach (DateTime[] p in periods)
+                if (p[1] > start)
+                    Add(new DateTime[] { DateTime.SpecifyKind(p[0], kind), DateTime.SpecifyKind(p[1], kind) });
+            Sort((a, b) => a[0].CompareTo(b[0]));
+        }
+
+        /// <summary>
+        /// The first period not ended at now, its start no earlier than now; null when none is left.
+        /// </summary>
+        public DateTime[] GetNextAppointmentTime(DateTime now)
+        {
+            foreach (DateTime[] p in this)
+                if (p[1] > now)
+                    return new DateTime[] { p[0] > now ? p[0] : now, p[1] };
+            return null;
+        }
     }
 
     /// <summary>
