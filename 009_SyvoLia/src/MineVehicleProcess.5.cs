@@ -185,7 +185,7 @@ namespace SyvoLia.Baseclasses
                     // being counted more than once.
                     if (!brokenPeriodStarted)
                     {
-                        StatisticsBrokenInfo.IncreaseCount(1, System.Guid.Empty);
+                        StatisticsBrokenInfo.IncreaseCount(1, 0);
                     }
                     Simulator.Instance.TruckManager.VehicleModeChanged(this, VehicleModeEnum.ToBeFree, MechanicalAvailabilityProcess.Time4Repair);
    
@@ -222,12 +222,12 @@ namespace SyvoLia.Baseclasses
                     // top of the general micro error count.
                     if (brokenOccuredDuringAutonomousWork)
                     {
-                        StatisticsBrokenInfo.IncreaseCount(3, System.Guid.Empty);
+                        StatisticsBrokenInfo.IncreaseCount(3, 0);
                     }
                     microAvailabilityProcess.Start2Repair(this, RepairStarted);
                     if (!brokenPeriodStarted)
                     {
-                        StatisticsBrokenInfo.IncreaseCount(2, System.Guid.Empty);
+                        StatisticsBrokenInfo.IncreaseCount(2, 0);
                     }
                     if (!microAvailabilityProcess.IsBroken)
                     {
@@ -266,7 +266,7 @@ namespace SyvoLia.Baseclasses
             }
             else
             {
-                ClearReservation();
+                ClearReservation(null);
                 if (WorkLocation != null)
                 {
                     if (Simulator.SimulationDebugLevel != 0 && (Simulator.SimulationDebugLevel & Simulator.SimulationDebugLevelEnum.PM) != 0  && Simulator.DebugFilters.ShallDebugVehicle(this))
@@ -394,7 +394,7 @@ namespace SyvoLia.Baseclasses
                         // still needs it.
                         if (LastActivityDone.ActivityStatus != workLocation.Loc.CurrentActivityStatus || LastActivityDone.DoneAtRound != workLocation.Loc.CurrentWorkCyclesDone)
                         {
-                            if (!LockList.HasLock(workLocation, LockInfo.LockTypeEnum.Reserved, LockInfo.LockTypeEnum.LockedToSpecificVehicle))
+                            if (!LockList.HasLock(workLocation, new[] { LockInfo.LockTypeEnum.Reserved, LockInfo.LockTypeEnum.LockedToSpecificVehicle }))
                             {
                                 workLocation.Loc.LockList.RemoveLock(this, LockInfo.LockTypeEnum.LockedToSpecificVehicle, false);
                             }
