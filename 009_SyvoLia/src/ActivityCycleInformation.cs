@@ -44,5 +44,14 @@ namespace SyvoLia.Baseclasses
             // NaN before the cast.
             get { return (int)Math.Ceiling(this.TotalDrillMeters / (this.TotalProductionLength / this.Burden)); }
         }
+
+        /// <summary>
+        /// Same amounts, the same cycle and the same rock profile (both by reference).
+        /// </summary>
+        public bool IsEqual(ActivityCycleInformation other)
+        {
+            return other != null && TotalDrillMeters == other.TotalDrillMeters && TotalProductionKilos == other.TotalProductionKilos
+                && Cycle == other.Cycle && TotalProductionLength == other.TotalProductionLength && Burden == other.Burden && RockToProduce == other.RockToProduce;
+        }
     }
 }

@@ -268,7 +268,11 @@ namespace SyvoLia.Baseclasses
             /// <summary>
             /// Only blocks faces that have a manual override priority set to blockable
             /// </summary>
-            BlockOnlyWhenManualOverridePrioIsSet
+            BlockOnlyWhenManualOverridePrioIsSet,
+            /// <summary>
+            /// Blocks when the manual priorities of the faces differ, or manual and computed priorities are mixed
+            /// </summary>
+            EqualByPratial
         };
         /// <summary>
         /// Gets or sets the mode in which blocking is performed

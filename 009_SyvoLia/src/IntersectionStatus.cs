@@ -203,7 +203,7 @@ namespace SyvoLia.Baseclasses
                     {
                         wasBlockTrigged = true;
                     }
-                    else if (Simulator.Instance.SimulationSettings.Features.BlockSettingsAtIntersections.BlockMode == BlockSettingsAtIntersectionsInfo.BlockModeEnum.EqualByPratial)
+                    else if (Simulator.Instance.SimulationSettings.Features.BlockSettingsAtIntersections.BlockMode == BlockSettings.BlockModeEnum.EqualByPratial)
                     {
                         // EqualByPratial mode does not look at priorityIsNotEquals. It triggers
                         // only on differing manual priorities, or on a mix of manual and computed

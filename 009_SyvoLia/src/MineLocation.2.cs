@@ -756,7 +756,7 @@ namespace SyvoLia.Baseclasses
             if (LocationData != null && !LocationData.AllowLoadingFromThis)
                 return false;
 
-            TestedDestinationInfoList testedDestinations = null;
+            DestinationInfoList testedDestinations = null;
 
             bool changeVsOldTransportDest = false;
             bool onlyShaftCanAccept = true;

@@ -260,7 +260,7 @@ namespace SyvoLia.Baseclasses
             }
 
             SyvoLia.Baseclasses.WorkModeInformation wmi = Simulator.Instance.Settings.WorkModeInfo;
-            if (!wmi.IsFromPlugin && Simulator.Instance.Settings.WorkModeInfo.WorkMode == DispatchMode.DispatchBasedOnUserDefaults)
+            if (!wmi.IsFromPlugin && Simulator.Instance.Settings.WorkModeInfo.WorkMode == (int)WorkModeEnum.UserPrio)
             {
                 // User priority is used only in the user-defaults dispatch mode when the work mode
                 // does not come from the plugin.

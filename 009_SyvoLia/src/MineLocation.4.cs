@@ -29,7 +29,7 @@ namespace SyvoLia.Baseclasses
 					InternalMode = InternalModeEnum.Free;
 
 					ActivityStatus.AmountEnum oldvaluenumber = currentActivityStatus.GetVehiclesNeededAsEnum(currentActivityStatus.CurrentPhase);
-					if (!Simulator.Instance.Works.AddLocation(this, null, currentWorkCyclesDone))
+					if (!Simulator.Instance.Works.AddLocation(this, null, currentWorkCyclesDone, true, false, false))
 					{
 						olLogic.Wait(this);
 					}
@@ -493,7 +493,7 @@ namespace SyvoLia.Baseclasses
 									&& trucksOldRockCapacity > trucksRockBeforeDumping)
 									{
 										//activate search for cleared crushers
-										Simulator.Instance.Works.TriggerWorkSearch(true);
+										Simulator.Instance.Works.TriggerWorkSearch(true, false);
 									}
 
 									break;
@@ -503,7 +503,7 @@ namespace SyvoLia.Baseclasses
 										&& trucksOldRockCapacity > trucksRockBeforeDumping)
 									{
 										//activate search for cleared crushers
-										Simulator.Instance.Works.TriggerWorkSearch(true);
+										Simulator.Instance.Works.TriggerWorkSearch(true, false);
 									}
 
 									break;
@@ -677,7 +677,7 @@ namespace SyvoLia.Baseclasses
 				AvailabilityProcess.MTTRSeconds = LocationData.AvailabilityDataTime.MeanTimeToRepair;
 				// The repair time deviation is set to 10% of the mean.
 				AvailabilityProcess.MTTRdev = LocationData.AvailabilityDataTime.MeanTimeToRepair / 10;
-				AvailabilityProcess.MTBFSeconds = LocationData.AvailabilityDataTime.MeanValueBetweenFailure;
+				AvailabilityProcess.MTBFSeconds = (int)LocationData.AvailabilityDataTime.MeanValueBetweenFailure;
 
 				AvailabilityProcess.UnTerminate();
 				AvailabilityProcess.Activate();
@@ -814,13 +814,13 @@ namespace SyvoLia.Baseclasses
 				if (BoulderStatus.FixedAutomatically)
 				{
 					Simulator.Instance.Works.RemoveLocation(this);
-					BoulderStatus.Start2Fix();
+					BoulderStatus.Start2Fix(this);
 					olLogic.Wait(this);
 				}
 				else
 				{
 					Simulator.Instance.Works.RemoveLocation(this);
-					if (!Simulator.Instance.Works.AddLocation(this, null, currentWorkCyclesDone))
+					if (!Simulator.Instance.Works.AddLocation(this, null, currentWorkCyclesDone, true, false, false))
 					{
 						olLogic.Wait(this);
 					}
@@ -895,7 +895,7 @@ namespace SyvoLia.Baseclasses
 							Simulator.Instance.Layout.BlockArea(Area, this);
 						}
 
-						BeginActivity();
+						BeginActivity(false, Guid.Empty);
 						Hold(Simulator.Instance.SimulationSettings.Features.BlastTaskDuration);
 						ActivityDone(this, true, Guid.Empty, true, ActivityCycleStatus.CurrentStatus);
 						Simulator.Instance.Layout.CurrentBlastsForCurrentPeriod++;
@@ -903,13 +903,13 @@ namespace SyvoLia.Baseclasses
 						//if extra time
 						if (currentActivityStatus.TheActivity.ExtraTime > 0)
 						{
-							BeginActivity();
+							BeginActivity(false, Guid.Empty);
 							Hold(currentActivityStatus.TheActivity.ExtraTime);
 							ActivityDone(this, true, Guid.Empty, true, ActivityCycleStatus.CurrentStatus);
 						}
 						else if ((int)Simulator.StatisticCollectLevel >= 2)
 						{
-							BeginActivity();
+							BeginActivity(false, Guid.Empty);
 							ActivityDone(this, true, Guid.Empty, true, currentActivityStatus);
 						}
 
@@ -922,19 +922,19 @@ namespace SyvoLia.Baseclasses
 					{
 						// If the unmanned performers are not in normal state, the location waits
 						// on them and then asks for the next blast time again.
-						Simulator.Instance.UnmannedPerformers.Use(this);
+						Simulator.Instance.UnmannedPerformers.Use(this, 0);
 						blastSucceed = false;
 					}
 				} while (!blastSucceed);
 			}
 			else //blast ordered by the plugin
 			{
-				BeginActivity();
+				BeginActivity(false, Guid.Empty);
 				ActivityDone(this, true, Guid.Empty, true, currentActivityStatus);
 				Simulator.Instance.Layout.CurrentBlastsForCurrentPeriod++;
 
 
-				BeginActivity();
+				BeginActivity(false, Guid.Empty);
 				ActivityDone(this, true, Guid.Empty, true, currentActivityStatus);
 			}
 		}
@@ -990,8 +990,8 @@ namespace SyvoLia.Baseclasses
 		{
 			//Remove lock for lock free and only loose lock 
 			LockList.RemoveLock(null, LockInfo.LockTypeEnum.LockedToSpecificVehicle);
-			if (cz != null)
-				cz(this);
+			if (activityCycleDone != null)
+				activityCycleDone(this);
 
 			return true;
 		}

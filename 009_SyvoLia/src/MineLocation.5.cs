@@ -173,7 +173,7 @@ namespace SyvoLia.Baseclasses
 				actStat.CurrentPhase = (Byte) ((startState.ActivityProgress/100) + 1);
 
 				// Adjust progress to pro phase
-				startState.ActivityProgress = startState.ActivityProgress%100;
+				startState.ActivityProgress = (short)(startState.ActivityProgress%100);
 
 				// If this is more than former phases in the activity it is done
 				if (actStat.CurrentPhase > actStat.TheActivity.Phases)
@@ -878,9 +878,9 @@ namespace SyvoLia.Baseclasses
 				{
 					switch(this.LocationData.Type)
 					{
-						case SyvoLia.Baseclasses.LocationTypeEnum.LoadPoint:
+						case BaseLocation.LocationTypeEnum.LoadingBay:
 							return WorkAreaTypeEnum.LoadPoint;
-						case SyvoLia.Baseclasses.LocationTypeEnum.Material:
+						case BaseLocation.LocationTypeEnum.CementStation:
 							return WorkAreaTypeEnum.MixingStation;
 					}
 					return WorkAreaTypeEnum.Face;

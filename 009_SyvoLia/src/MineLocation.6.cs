@@ -343,7 +343,7 @@ namespace SyvoLia.Baseclasses
             {
                 if (ActivityCycleStatus.LoadingAndTransportActivity != null)
                 {
-                    if (!LoadingToTruckIsDoneAtLocation && ActivityCycleStatus.LoadingAndTransportActivity.CurrentTransportMethod == TransportMethodEnum.Truck && ActivityCycleStatus.LoadingAndTransportActivity.CurrentLoadingTransportInfo.TruckLoadingLocationType != TruckLoadingLocationTypeEnum.None)
+                    if (!LoadingToTruckIsDoneAtLocation && ActivityCycleStatus.LoadingAndTransportActivity.CurrentTransportMethod == TransportMethodEnum.Truck && ActivityCycleStatus.LoadingAndTransportActivity.CurrentLoadingTransportInfo.TruckLoadingLocationType != DestinationEnum.Normal)
                     {
                         LocationInfoForTransportAlternative lifta = ActivityCycleStatus.LoadingAndTransportActivity.LTStatus.GetTruckLoadLocation(ActivityCycleStatus.LoadingAndTransportActivity.CurrentTransportAlternative, ActivityCycleStatus.LoadingAndTransportActivity.LTStatus.CurrentTransportRock.RockType);
 
@@ -492,7 +492,7 @@ namespace SyvoLia.Baseclasses
                 {
                     // Linking to a hoist load point registers this location for autofill there.
                     // Unlinking does not remove the registration.
-                    if (value != null && value.LocationData.Type == SyvoLia.Baseclasses.LocationTypeEnum.HoistLoadPoint && value is HoistLoadPoint)
+                    if (value != null && value.LocationData.Type == BaseLocation.LocationTypeEnum.Hoist && value is HoistLoadPoint)
                     {
                         ((HoistLoadPoint)value).AddAutofillLocation(this);
                     }

@@ -1317,7 +1317,7 @@ namespace SyvoLia.Baseclasses
         public int CheckStatus(double drillLength)
         {
             // since drill issuing works only with DRM, the pattern drilllength does not matter here
-            DrillMaterialInfo dmi = (DrillMaterialInfo)TheMaterial;
+            MaterialDrillInfo dmi = (MaterialDrillInfo)TheMaterial;
             // A fresh drill (CurrentDRM 0) always reports that a change is needed. For example,
             // with a life of 1000 m, 950 m drilled and 60 m to drill, it returns 1.
             if (CurrentDRM == 0 || CurrentDRM + drillLength > dmi.LifeLengthDRM)

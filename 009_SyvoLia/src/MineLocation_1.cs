@@ -39,14 +39,14 @@ namespace SyvoLia.Baseclasses
 		{
 			// When this is the last of several vehicles on the activity, the time is recorded
 			// before the work-list statistics are written.
-			if (expectedAct.GetVehiclesNeededAsEnum((sbyte) 1) == ActivityStatus.AmountEnum.Several && expectedAct.VehiclesWorking == 1)
+			if (expectedAct.GetVehiclesNeededAsEnum((byte) 1) == ActivityStatus.AmountEnum.Several && expectedAct.VehiclesWorking == 1)
 			{
 				expectedAct.StatisticCurrentTime2WorkList = Simulator.Instance.CurrentSimulationTime;
 			}
 			// The call is stale when it names an activity other than the current one, or a
 			// multi-vehicle activity that has not started. In that case only the performer is
 			// removed and the location is not released.
-			if (((object) this.currentActivityStatus != (object) expectedAct) || (((this.currentActivityStatus.TimeStarted < 0.0)) && this.currentActivityStatus.GetVehiclesNeededAsEnum((sbyte) 1) == ActivityStatus.AmountEnum.Several))
+			if (((object) this.currentActivityStatus != (object) expectedAct) || (((this.currentActivityStatus.TimeStarted < 0.0)) && this.currentActivityStatus.GetVehiclesNeededAsEnum((byte) 1) == ActivityStatus.AmountEnum.Several))
 			{
 				if ((expectedAct.IsParallelAndActive))
 				{

@@ -55,7 +55,7 @@ namespace SyvoLia.Baseclasses
 				{
 					OutputLocations[i] = (MineLocation)Simulator.Instance.Layout.FindLocation(LocationDataForProcessLocation.OutputLocationIDs[i]);
 					OutputDestinationsAvailable[i] = OutputLocations[i].CanRecieveRock(
-						new RockInfo(LocationDataForProcessLocation.OutputRock.GetRockType(i),100), -1, Guid.Empty, WorkAreaType) == TransportDestinationStatus.OK;
+						new RockInfo(LocationDataForProcessLocation.OutputRock.GetRockType(i).RockType,100), -1, Guid.Empty, WorkAreaType) == TransportDestinationStatus.OK;
 				}
 				else
 				{
@@ -347,7 +347,7 @@ namespace SyvoLia.Baseclasses
 			{
 				if (OutputLocations[i] != null)
 				{
-					OutRock.RockType = LocationDataForProcessLocation.OutputRock.GetRockType(i);
+					OutRock.RockType = LocationDataForProcessLocation.OutputRock.GetRockType(i).RockType;
 					OutRock.Amount = (long)LocationDataForProcessLocation.OutputRock.GetAmountOfRockType(i, OutProcessAmount);
 
 					OutputLocations[i].AddRock(OutRock, 1);

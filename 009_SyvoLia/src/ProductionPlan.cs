@@ -181,7 +181,7 @@ namespace SyvoLia.Baseclasses
 			double t2, t3;
 			DateTime simulationEndDate;
 
-			if(Simulator.Instance.SimulateUntilFinished)
+			if(Simulator.Instance.SimulationSettings.SimulateUntilFinished)
 			{
 				simulationEndDate = DateTime.MaxValue;
 			}

@@ -191,7 +191,7 @@ namespace SyvoLia.Baseclasses
             {
                 incomingBufferHandler = new RockHandlerProcess(
                                  LocationDataForRecipient.UnlimitedCrusherSpeed,
-                                 LocationDataForRecipient.CrusherSpeedPerHour, incomingBufferProcessed);
+                                 (int)LocationDataForRecipient.CrusherSpeedPerHour, incomingBufferProcessed);
             }
 
             if (LocationDataForRecipient.ProcessAndSendIncomingRockFurther)
@@ -199,7 +199,7 @@ namespace SyvoLia.Baseclasses
                 RockInOutputBuffer = new RockInfoList();
 
                 outgoingBufferHandler = new RockHandlerProcess(false,
-                     LocationDataForRecipient.OutputBufferEmptySpeedPerHoud, outgoingBufferProcessed);
+                     (int)LocationDataForRecipient.OutputBufferEmptySpeedPerHoud, outgoingBufferProcessed);
             }
 
             // With buffers, the location runs a state loop. Without them it only announces itself

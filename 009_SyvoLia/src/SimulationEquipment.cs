@@ -369,7 +369,7 @@ namespace SyvoLia.Baseclasses
         {
             if (loc != null)
             {
-                if (loc.ActivityPerformer != null && loc.ActivityPerformer == veh)
+                if (loc.CurrentActivityStatus != null && loc.CurrentActivityStatus.ActivityPerformer == veh)
                 {
                     return false;
                 }
@@ -555,7 +555,7 @@ namespace SyvoLia.Baseclasses
                     }
                     else if (DrillLength > distLeft)
                     {
-                        DevelopmentSection ds = dloc.ThisSection.GetNextSection();
+                        DevelopmentSectionData ds = dloc.ThisSection.GetNextSection();
 
                         if (ds != null)
                         {

@@ -14,13 +14,13 @@ namespace SyvoLia.Baseclasses
     /// </summary>
     /// <param name="dest"></param>
     /// <param name="sec"></param>
-    public void InsertSorted(MineLocation dest, Section sec)
+    public void InsertSorted(MineLocation dest, MineSection sec)
     {
       // A destination without a section has no distance, so it goes to the end and is never
       // compared with the others.
       if (ReferenceEquals(sec, null))
       {
-        this.Add(new DestinationInfo(null, dest.ID));
+        this.Add(new DestinationInfo(dest, RockTypeEnum.Unknown, 0, 0));
         return;
       }
 
@@ -30,7 +30,7 @@ namespace SyvoLia.Baseclasses
       while (index < this.Count && this[index].Distance < sec.Distance)
         index++;
 
-      this.Insert(index, new DestinationInfo(sec, dest.ID));
+      this.Insert(index, new DestinationInfo(dest, sec.Distance, RockTypeEnum.Unknown, 0, DestinationInfo.StateEnum.NotTested));
     }
 
     /// <summary>
@@ -44,7 +44,7 @@ namespace SyvoLia.Baseclasses
       {
         int index = 0;
         // Linear scan by destination id. With duplicate ids the first match is returned.
-        while (index < this.Count && this[index].DestinationID != loc.ID)
+        while (index < this.Count && this[index].Destination.ID != loc.ID)
           index++;
 
         if (index < this.Count)

@@ -195,8 +195,24 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class TimeStatistics
+    public class TimeStatistics : List<PeriodInfo<Dictionary<Guid, double>>>
     {
+    }
+
+    /// <summary>
+    /// Data collected for one statistics period.
+    /// </summary>
+    [Serializable]
+    public class PeriodInfo<T>
+    {
+        public int Period;
+        public T Data;
+
+        public PeriodInfo(int period, T data)
+        {
+            Period = period;
+            Data = data;
+        }
     }
 
     [Serializable]
@@ -504,7 +520,7 @@ namespace SyvoLia.Baseclasses
     {
         public bool Enable;
         public double OversizeAmountPercentage;
-        public double AvailabilityDataAmount = 100;
+        public AvailabilityDataForLocation AvailabilityDataAmount;
     }
 
     public interface IShotcreteVehicle

@@ -48,6 +48,16 @@ namespace SyvoLia.Baseclasses
         {
             return other != null && FailureMode == other.FailureMode && MeanValueBetweenFailure == other.MeanValueBetweenFailure && MeanTimeToRepair == other.MeanTimeToRepair;
         }
+
+        public bool IsEmpty
+        {
+            get { return MeanValueBetweenFailure == 0 && MeanTimeToRepair == 0; }
+        }
+
+        public bool HasValidNumbers
+        {
+            get { return MeanValueBetweenFailure > 0 && MeanTimeToRepair > 0; }
+        }
     }
 
     /// <summary>
