@@ -2191,13 +2191,13 @@ namespace SyvoLia.Baseclasses
             {
                 if (testDevelopmentCycle == null)
                 {
-                    testDevelopmentCycle = new ActivityCycle();
+                    testDevelopmentCycle = new ActivityCycle(Guid.Empty);
                     Activity a = new Activity(ActivityTypeEnum.ProductionCycle, Guid.Empty);
                     a.AreVehiclesNeeded = false;
                     DistributionInfo dTest = new DistributionInfo(DistributionInfo.DistributionEnum.Fixed);
                     // The test cycle uses a fixed duration of 60 for each active face profile.
                     dTest.ValueList[0] = dTest.ValueList[1] = dTest.ValueList[2] = 60;
-                    a.ActivityTimeType = DistributionInfo.DistributionEnum.Fixed;
+                    a.ActivityTimePerDistance = Activity.ActivityTimeTypeEnum.AsSet;
                     List<FaceProfile> tmp = ModelDataHolder.DefinedFaceProfiles.FindAll(delegate(FaceProfile f) { return f.Active == true; });
                     if (a.AreVehiclesNeeded == false)
                         if (tmp != null)

@@ -19,6 +19,14 @@ namespace SyvoLia.Baseclasses {
 		/// Rock lying at the location when the run starts.
 		/// </summary>
 		public List<RockInfo> RockAtStart;
+		/// <summary>
+		/// Time left of the activity in progress, in seconds.
+		/// </summary>
+		public double TimeLeftForActivity;
+		/// <summary>
+		/// The activity cycle status saved with ActivityCycleStatus.SaveState, loaded again when the face is created.
+		/// </summary>
+		public byte[] ActivityStatusData;
 
 		public bool IsEmpty {
 			get {

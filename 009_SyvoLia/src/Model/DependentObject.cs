@@ -136,11 +136,11 @@ namespace SyvoLia.Baseclasses
             this.LinkType = linkType;
             this.TimeFromEvent = timeFromEvent;
 
-            // A given object decides the kind: anything that is not a BaseGraphicSection counts as
+            // A given object decides the kind: anything that is not a SectionData counts as
             // a location. typeIsSection is used only when no object is given.
             if (tObject != null)
             {
-                if (!(tObject is BaseGraphicSection))
+                if (!(tObject is SectionData))
                 {
                     this.ObjectTypeIsSection = false;
                 }

@@ -243,6 +243,13 @@ namespace SyvoLia.Baseclasses
     [Serializable]
     public class ActivitityModificationList
     {
+        /// <summary>
+        /// The cycle with these modifications; the list holds none, so it is the given cycle.
+        /// </summary>
+        public ActivityCycle CreateModifiedActvityCycle(ActivityCycle cycle)
+        {
+            return cycle;
+        }
     }
 
     /// <summary>

@@ -72,9 +72,9 @@ namespace SyvoLia.Baseclasses
                 switch (SortType)
                 {
                     case SortEnum.Name:
-                        // Sorting by name assumes every entry's Object is a BaseGraphicSection
+                        // Sorting by name assumes every entry's Object is a SectionData
                         // with a non-null description; anything else throws during the sort.
-                        return ((BaseGraphicSection)info1.Object).description.CompareTo(((BaseGraphicSection)info2.Object).description);
+                        return ((SectionData)info1.Object).description.CompareTo(((SectionData)info2.Object).description);
                     default:
                         throw new System.NotSupportedException();
                 }
