@@ -26,9 +26,9 @@ namespace SyvoLia.Baseclasses
         /// Not serialized, so a deserialized resource starts unused (-1).
         /// </summary>
         [NonSerialized]
-        public int UsedByID = -1;
+        public Guid UsedByID = Guid.Empty;
         [NonSerialized]
-        public int ReservedForID = -1;
+        public Guid ReservedForID = Guid.Empty;
         /// <summary>
         /// Persisted only when SaveOutputData is true.
         /// </summary>
@@ -167,7 +167,7 @@ namespace SyvoLia.Baseclasses
                 double timeManFailure = timeUntilAvailableEventFromLastEvent;
                 // The shift timer only counts while the shift is running and no one is using the
                 // resource.
-                if (LastShiftEvent == ShiftTimeTypeEnum.Start && UsedByID == -1 && timeUntilShiftEventFromLastEvent >= 0)
+                if (LastShiftEvent == ShiftTimeTypeEnum.Start && UsedByID == Guid.Empty && timeUntilShiftEventFromLastEvent >= 0)
                 {
                     if (timeUntilShiftEventFromLastEvent < timeManFailure || timeManFailure < 0)
                     {
@@ -375,7 +375,7 @@ namespace SyvoLia.Baseclasses
 
                         // A resource in use, or one already owing break time, only marks the break
                         // start; it stops once released.
-                        if (UsedByID > 0 || (timeUntilShiftEventFromLastEvent > 0 && BreakStart > 0) )
+                        if (UsedByID != Guid.Empty || (timeUntilShiftEventFromLastEvent > 0 && BreakStart > 0) )
                         {
                             BreakStart = Simulator.Instance.CurrentSimulationTime;
                         }
@@ -462,7 +462,7 @@ namespace SyvoLia.Baseclasses
                 {
                     //Don't stop if it's about to finish job
                     //Another soloution might be to pause it, but for now, it's a compromise...
-                    if (UsedByID >= 0 || ReservedForID >= 0)
+                    if (UsedByID != Guid.Empty || ReservedForID != Guid.Empty)
                     {
                         NotAvailabilityStarted = Simulator.Instance.CurrentSimulationTime;
                         timeUntilAvailableEventFromLastEvent = -1;
@@ -486,7 +486,7 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public void reset()
         {
-            UsedByID = -1;
+            UsedByID = Guid.Empty;
             // Clears both timers and the shift markers, but ReservedForID and
             // NotAvailabilityStarted keep their values.
             timeUntilAvailableEventFromLastEvent = -1;
@@ -609,13 +609,13 @@ namespace SyvoLia.Baseclasses
             }
             else
             {
-                ReservedForID = -1;
+                ReservedForID = Guid.Empty;
             }
-            UsedByID = -1;
+            UsedByID = Guid.Empty;
             // A failure postponed while working starts now and cancels any reservation.
             if (NotAvailabilityStarted >= 0)
             {
-                ReservedForID = -1;
+                ReservedForID = Guid.Empty;
                 double noAvailableTime = Simulator.Instance.CurrentSimulationTime - NotAvailabilityStarted;
                 // Time spent working since the failure was postponed is scaled by (100-A)/A and
                 // added to the repair; at A=90, 900 s adds 100 s.
@@ -634,7 +634,7 @@ namespace SyvoLia.Baseclasses
             {
                 if (BreakStart >= 0)
                 {
-                    ReservedForID = -1;
+                    ReservedForID = Guid.Empty;
                     // A break or shift end that happened while working is replayed as a forced
                     // event.
                     return ShiftEvent(LastShiftBreakEvent, false, -1);
@@ -642,7 +642,7 @@ namespace SyvoLia.Baseclasses
                 else if (timeUntilShiftEventFromLastEvent >= 0)
                 {
                     //this is a solution to faulty shifts, but only valid for single shifts....
-                    ReservedForID = -1;
+                    ReservedForID = Guid.Empty;
                     return ShiftEvent(LastShiftBreakEvent, false, -1);
                 }
             }
@@ -651,11 +651,11 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// Reserves a resource. It will become unavailable until user of the machine releases it after being used.
         /// </summary>
-        public void ReserveResource(int userID, int reservationID)
+        public void ReserveResource(Guid userID, Guid reservationID)
         {
             UsedByID = userID;
             ReservedForID = reservationID;
-            if (userID >= 0)
+            if (userID != Guid.Empty)
                 ChangeState(ObjectStateEnum.Busy);
         }
         /// <summary>
@@ -777,7 +777,7 @@ namespace SyvoLia.Baseclasses
             LastTimeEvent = CurrentTimeInSimulator;
             // A pending shift timer wins while idle in a running shift if it comes before any
             // failure or repair.
-            if (timeUntilShiftEventFromLastEvent >= 0 && LastShiftEvent == ShiftTimeTypeEnum.Start && BreakStart == -1 && UsedByID == -1 && (timeUntilAvailableEventFromLastEvent == -1 || timeUntilShiftEventFromLastEvent < timeUntilAvailableEventFromLastEvent))
+            if (timeUntilShiftEventFromLastEvent >= 0 && LastShiftEvent == ShiftTimeTypeEnum.Start && BreakStart == -1 && UsedByID == Guid.Empty && (timeUntilAvailableEventFromLastEvent == -1 || timeUntilShiftEventFromLastEvent < timeUntilAvailableEventFromLastEvent))
             {
                 NextEventTimeType = TimeEventEnum.ShiftStart;
                 return timeUntilShiftEventFromLastEvent;
@@ -794,7 +794,7 @@ namespace SyvoLia.Baseclasses
                 }
                 return timeUntilAvailableEventFromLastEvent;
             }
-            else if (timeUntilShiftEventFromLastEvent > 0 && LastShiftEvent != ShiftTimeTypeEnum.Start && UsedByID == -1 && (timeUntilAvailableEventFromLastEvent == -1 || timeUntilShiftEventFromLastEvent < timeUntilAvailableEventFromLastEvent))
+            else if (timeUntilShiftEventFromLastEvent > 0 && LastShiftEvent != ShiftTimeTypeEnum.Start && UsedByID == Guid.Empty && (timeUntilAvailableEventFromLastEvent == -1 || timeUntilShiftEventFromLastEvent < timeUntilAvailableEventFromLastEvent))
             {
                 NextEventTimeType = LastShiftEvent == ShiftTimeTypeEnum.MealBreak ? TimeEventEnum.ShiftStart : TimeEventEnum.ShiftEnd;
             }
@@ -866,7 +866,7 @@ namespace SyvoLia.Baseclasses
                         break;
                     case ShiftTimeTypeEnum.MealBreak:
                     case ShiftTimeTypeEnum.ShiftEnd:
-                        if (UsedByID > 0 || (timeUntilShiftEventFromLastEvent > 0 && BreakStart > 0))
+                        if (UsedByID != Guid.Empty || (timeUntilShiftEventFromLastEvent > 0 && BreakStart > 0))
                         {
                             BreakStart = Simulator.Instance.CurrentSimulationTime;
                         }

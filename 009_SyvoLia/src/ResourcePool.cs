@@ -147,9 +147,9 @@ namespace SyvoLia.Baseclasses
 
             for (int i = 0; i < Resources.Length && Required > 0; i++)
             {
-                if (Resources[i].Available && Resources[i].UsedByID < 0)
+                if (Resources[i].Available && Resources[i].UsedByID == Guid.Empty)
                 {
-                    if (Resources[i].ReservedForID < 0 || Resources[i].ReservedForID == resourceUser.ID)//bara att ta ett resurs som är reserverat till mig själv eller inget resurs alls
+                    if (Resources[i].ReservedForID == Guid.Empty || Resources[i].ReservedForID == resourceUser.ID)//bara att ta ett resurs som är reserverat till mig själv eller inget resurs alls
                     {
                         // A resource with no activity list, a null activity or an Any activity is
                         // matched without filtering.
@@ -194,10 +194,10 @@ namespace SyvoLia.Baseclasses
                         {
                             if (id == 453159)
                                 SimCore.Scheduler.PrintMessage(string.Format("{0} börjar använda resurs {1} från resurspool {2}", resourceUser.ID, Avail[i], ID));
-                            Resources[(int)Avail[i]].ReserveResource(resourceUser.ID, -1);
+                            Resources[(int)Avail[i]].ReserveResource(resourceUser.ID, Guid.Empty);
                         }
                         else
-                            Resources[(int)Avail[i]].ReserveResource(-1, resourceUser.ID);
+                            Resources[(int)Avail[i]].ReserveResource(Guid.Empty, resourceUser.ID);
                     }
                 }
             }
