@@ -39,6 +39,14 @@ namespace SyvoLia.Baseclasses {
                 this.InWorkList = new byte[ActivityCycleStatus.Count];
                 this.TransportEvents = sec.TransportEvents;
         }
+
+        /// <summary>
+        /// Constructor for deserializing a subclass.
+        /// </summary>
+        protected DevelopmentLocation(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
         public override void Body() {
             InitLocation();
             if (!this.mThisSection.EnableForWork) {
@@ -978,9 +986,9 @@ namespace SyvoLia.Baseclasses {
             // assigned work are switched over to the location ID.
             if (Simulator.Instance.Settings.WorkModeInfo.IsFromPlugin) { //we are changing locationsID
                 Simulator.Instance.WorkManagerPlugin.ChangeLocationID(mThisSection.ID, base.ID);
-                List<ObjectInfo> allWaitObjs = Simulator.Instance.GlobalWaitProcess.GetWaitingProcesses();
+                List<SimCore.WaitTimeMulti.ObjectInfo> allWaitObjs = Simulator.Instance.GlobalWaitProcess.GetWaitingProcesses();
                 if (allWaitObjs != null && allWaitObjs.Count > 0) {
-                    ObjectInfo curWaitObj;
+                    SimCore.WaitTimeMulti.ObjectInfo curWaitObj;
                     for (int index1 = 0; index1 < allWaitObjs.Count; index1++) {
                         curWaitObj = allWaitObjs[index1];
                         if (curWaitObj.UserData is AssignedWorkInformation) {

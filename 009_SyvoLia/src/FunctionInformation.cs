@@ -268,7 +268,11 @@ namespace SyvoLia.Baseclasses
             /// <summary>
             /// Only blocks faces that have a manual override priority set to blockable
             /// </summary>
-            BlockOnlyWhenManualOverridePrioIsSet
+            BlockOnlyWhenManualOverridePrioIsSet,
+            /// <summary>
+            /// Blocks when the manual priorities of the faces differ, or manual and computed priorities are mixed
+            /// </summary>
+            EqualByPratial
         };
         /// <summary>
         /// Gets or sets the mode in which blocking is performed
@@ -520,7 +524,7 @@ namespace SyvoLia.Baseclasses
             FunctionInfoDrilling fd = (FunctionInfoDrilling)TheFunction;
             DevelopmentLocation actLoc = (DevelopmentLocation)locInfo.Loc;
 
-            LocationProfile profile = Simulator.Instance.FaceProfiles.FindProfile(actLoc.FaceProfileID);
+            FaceProfile profile = Simulator.Instance.FaceProfiles.FindProfile(actLoc.FaceProfileID);
 
             workTime = DistributionStatus.GetNextValue(TheFunction.ActivityTimes[0], actLoc.FaceProfileID);
             double roundDrillLength = 0;

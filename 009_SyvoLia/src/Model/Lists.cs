@@ -195,8 +195,24 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class TimeStatistics
+    public class TimeStatistics : List<PeriodInfo<Dictionary<Guid, double>>>
     {
+    }
+
+    /// <summary>
+    /// Data collected for one statistics period.
+    /// </summary>
+    [Serializable]
+    public class PeriodInfo<T>
+    {
+        public int Period;
+        public T Data;
+
+        public PeriodInfo(int period, T data)
+        {
+            Period = period;
+            Data = data;
+        }
     }
 
     [Serializable]
@@ -227,16 +243,66 @@ namespace SyvoLia.Baseclasses
     [Serializable]
     public class ActivitityModificationList
     {
+        /// <summary>
+        /// The cycle with these modifications; the list holds none, so it is the given cycle.
+        /// </summary>
+        public ActivityCycle CreateModifiedActvityCycle(ActivityCycle cycle)
+        {
+            return cycle;
+        }
     }
 
+    /// <summary>
+    /// The development faces that were active at the end of a report period.
+    /// </summary>
     [Serializable]
     public class ActiveFacesAtReportPeriodInfo
     {
+        public int ReportPeriod;
+        public List<Guid> ActiveFaceIDs = new List<Guid>();
+
+        public ActiveFacesAtReportPeriodInfo(int reportPeriod)
+        {
+            ReportPeriod = reportPeriod;
+        }
+
+        public void AddFace(Guid faceID)
+        {
+            ActiveFaceIDs.Add(faceID);
+        }
     }
 
+    /// <summary>
+    /// Planned periods (start and end) in time order, walked through as the run goes on.
+    /// </summary>
     [Serializable]
-    public partial class AppointmentStatusList
+    public class AppointmentStatusList : List<DateTime[]>
     {
+        public AppointmentStatusList()
+        {
+        }
+
+        /// <summary>
+        /// Takes the periods that have not ended at the start date, with the given date kind.
+        /// </summary>
+        public AppointmentStatusList(IEnumerable<DateTime[]> periods, DateTime start, DateTimeKind kind)
+        {
+            foreach (DateTime[] p in periods)
+                if (p[1] > start)
+                    Add(new DateTime[] { DateTime.SpecifyKind(p[0], kind), DateTime.SpecifyKind(p[1], kind) });
+            Sort((a, b) => a[0].CompareTo(b[0]));
+        }
+
+        /// <summary>
+        /// The first period not ended at now, its start no earlier than now; null when none is left.
+        /// </summary>
+        public DateTime[] GetNextAppointmentTime(DateTime now)
+        {
+            foreach (DateTime[] p in this)
+                if (p[1] > now)
+                    return new DateTime[] { p[0] > now ? p[0] : now, p[1] };
+            return null;
+        }
     }
 
     /// <summary>
@@ -461,7 +527,7 @@ namespace SyvoLia.Baseclasses
     {
         public bool Enable;
         public double OversizeAmountPercentage;
-        public double AvailabilityDataAmount = 100;
+        public AvailabilityDataForLocation AvailabilityDataAmount;
     }
 
     public interface IShotcreteVehicle
