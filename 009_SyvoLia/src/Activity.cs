@@ -569,7 +569,7 @@ namespace SyvoLia.Baseclasses
     /// Null means any performer may do the activity, while an empty list means no listed performer
     /// matches.
     /// </summary>
-    private List<int> allowedPerformerIDs = null; // If the ints of this array exist, only these vehicles/functions may perform this activity.
+    private List<Guid> allowedPerformerIDs = null; // If the ids of this array exist, only these vehicles/functions may perform this activity.
     ActivityTimeTypeEnum activityTimePerDistance = ActivityTimeTypeEnum.PerMeter;
     bool alwaysDoUndoneLength = false;
     public bool AllowOnlyOtherVehicles = true;
@@ -868,9 +868,9 @@ namespace SyvoLia.Baseclasses
               allowedPerformerIDs = (ArrayList)info.GetValue("AllowedPerformers", typeof(ArrayList));
               if (allowedPerformerIDs != null)
               {
-                this.AllowedPerformerIDs = new List<int>();
+                this.AllowedPerformerIDs = new List<Guid>();
                 for (int i = 0; i < allowedPerformerIDs.Count; i++)
-                  this.AllowedPerformerIDs.Add((int)allowedPerformerIDs[i]);
+                  if (allowedPerformerIDs[i] is Guid) this.AllowedPerformerIDs.Add((Guid)allowedPerformerIDs[i]);
               }
             }
             catch
@@ -951,9 +951,9 @@ namespace SyvoLia.Baseclasses
             allowedPerformerInfo = (ArrayList)info.GetValue("AllowedPerformers", typeof(ArrayList));
             if (allowedPerformerInfo != null)
             {
-              this.AllowedPerformerIDs = new List<int>();
+              this.AllowedPerformerIDs = new List<Guid>();
               for (int i = 0; i < allowedPerformerInfo.Count; i++)
-                this.AllowedPerformerIDs.Add((int)allowedPerformerInfo[i]);
+                if (allowedPerformerInfo[i] is Guid) this.AllowedPerformerIDs.Add((Guid)allowedPerformerInfo[i]);
             }
 
             try
@@ -1046,9 +1046,9 @@ namespace SyvoLia.Baseclasses
             allowedPerformerInfo3 = (ArrayList)info.GetValue("AllowedPerformers", typeof(ArrayList));
             if (allowedPerformerInfo3 != null)
             {
-              this.AllowedPerformerIDs = new List<int>();
+              this.AllowedPerformerIDs = new List<Guid>();
               for (int i = 0; i < allowedPerformerInfo3.Count; i++)
-                this.AllowedPerformerIDs.Add((int)allowedPerformerInfo3[i]);
+                if (allowedPerformerInfo3[i] is Guid) this.AllowedPerformerIDs.Add((Guid)allowedPerformerInfo3[i]);
             }
 
             {
@@ -1115,9 +1115,9 @@ namespace SyvoLia.Baseclasses
             allowedPerformerInfo4 = (ArrayList)info.GetValue("AllowedPerformers", typeof(ArrayList));
             if (allowedPerformerInfo4 != null)
             {
-              this.AllowedPerformerIDs = new List<int>();
+              this.AllowedPerformerIDs = new List<Guid>();
               for (int i = 0; i < allowedPerformerInfo4.Count; i++)
-                this.AllowedPerformerIDs.Add((int)allowedPerformerInfo4[i]);
+                if (allowedPerformerInfo4[i] is Guid) this.AllowedPerformerIDs.Add((Guid)allowedPerformerInfo4[i]);
             }
 
             {
@@ -1178,9 +1178,9 @@ namespace SyvoLia.Baseclasses
             allowedPerformerInfo5 = (ArrayList)info.GetValue("AllowedPerformers", typeof(ArrayList));
             if (allowedPerformerInfo5 != null)
             {
-              this.AllowedPerformerIDs = new List<int>();
+              this.AllowedPerformerIDs = new List<Guid>();
               for (int i = 0; i < allowedPerformerInfo5.Count; i++)
-                this.AllowedPerformerIDs.Add((int)allowedPerformerInfo5[i]);
+                if (allowedPerformerInfo5[i] is Guid) this.AllowedPerformerIDs.Add((Guid)allowedPerformerInfo5[i]);
             }
 
             {
@@ -1473,7 +1473,7 @@ namespace SyvoLia.Baseclasses
     /// Vehicles that can perform this activity if no list returns all objects.
     /// Otherwise they must have a matching typeId to perform this activity (or faceprofile ID for face profiles).
     /// </summary>
-    public List<int> AllowedPerformerIDs
+    public List<Guid> AllowedPerformerIDs
     {
       get { return allowedPerformerIDs; }
       set { allowedPerformerIDs = value; }
@@ -1805,7 +1805,7 @@ namespace SyvoLia.Baseclasses
     /// if objectID == -1 it is face profile check.
     /// </summary>
     /// <returns></returns>
-    public bool CanPerformActivity(int objectID, bool isOtherObject)
+    public bool CanPerformActivity(Guid objectID, bool isOtherObject)
     {
       // Returns false only when the object is not in the performer list and either a list exists
       // or own vehicles are excluded. For example, with a null list and AllowOnlyOtherVehicles
@@ -2059,9 +2059,9 @@ namespace SyvoLia.Baseclasses
           ArrayList allowedPerformerInfo = reader.ReadArrayList();
           if (allowedPerformerInfo != null)
           {
-            this.AllowedPerformerIDs = new List<int>();
+            this.AllowedPerformerIDs = new List<Guid>();
             for (int i = 0; i < allowedPerformerInfo.Count; i++)
-              this.AllowedPerformerIDs.Add((int)allowedPerformerInfo[i]);
+              if (allowedPerformerInfo[i] is Guid) this.AllowedPerformerIDs.Add((Guid)allowedPerformerInfo[i]);
           }
           this.ActivityTimePerDistance = (ActivityTimeTypeEnum)reader.ReadOptimizedInt32();
           this.chans2PerformActivity = reader.ReadOptimizedInt32();
@@ -2105,9 +2105,9 @@ namespace SyvoLia.Baseclasses
           ArrayList allowedPerformerInfo2 = reader.ReadArrayList();
           if (allowedPerformerInfo2 != null)
           {
-            this.AllowedPerformerIDs = new List<int>();
+            this.AllowedPerformerIDs = new List<Guid>();
             for (int i = 0; i < allowedPerformerInfo2.Count; i++)
-              this.AllowedPerformerIDs.Add((int)allowedPerformerInfo2[i]);
+              if (allowedPerformerInfo2[i] is Guid) this.AllowedPerformerIDs.Add((Guid)allowedPerformerInfo2[i]);
           }
           this.ActivityTimePerDistance = (ActivityTimeTypeEnum)reader.ReadOptimizedInt32();
           this.chans2PerformActivity = reader.ReadOptimizedInt32();
@@ -2146,9 +2146,9 @@ namespace SyvoLia.Baseclasses
           ArrayList allowedPerformerInfo3 = reader.ReadArrayList();
           if (allowedPerformerInfo3 != null)
           {
-            this.AllowedPerformerIDs = new List<int>();
+            this.AllowedPerformerIDs = new List<Guid>();
             for (int i = 0; i < allowedPerformerInfo3.Count; i++)
-              this.AllowedPerformerIDs.Add((int)allowedPerformerInfo3[i]);
+              if (allowedPerformerInfo3[i] is Guid) this.AllowedPerformerIDs.Add((Guid)allowedPerformerInfo3[i]);
           }
 
           this.ActivityTimePerDistance = (ActivityTimeTypeEnum)reader.ReadOptimizedInt32();
@@ -2206,7 +2206,7 @@ namespace SyvoLia.Baseclasses
           // The list is present only when the writer recorded a non-null list. Otherwise
           // allowedPerformerIDs stays null, meaning any performer.
           if (!state[PerformersIsNull])
-            this.AllowedPerformerIDs = reader.ReadList<int>();
+            reader.ReadList<int>(); // old int vehicle ids match no vehicle now: any performer
 
           this.ActivityTimePerDistance = (ActivityTimeTypeEnum)reader.ReadOptimizedInt32();
           this.chans2PerformActivity = reader.ReadOptimizedInt32();
@@ -2253,7 +2253,7 @@ namespace SyvoLia.Baseclasses
           this.activityTypeID = version < 9 ? OldTypeID(Type, reader.ReadOptimizedInt32()) : reader.ReadGuid();
           this.drillLengthWithoutVehicle = reader.ReadDouble();
           if (!state[PerformersIsNull])
-            this.AllowedPerformerIDs = reader.ReadList<int>();
+            if (version < 9) reader.ReadList<int>(); else this.AllowedPerformerIDs = reader.ReadList<Guid>();
 
           this.ActivityTimePerDistance = (ActivityTimeTypeEnum)reader.ReadOptimizedInt32();
           this.chans2PerformActivity = reader.ReadOptimizedInt32();

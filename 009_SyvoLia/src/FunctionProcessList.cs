@@ -69,7 +69,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="actType">The type of function to check (required)</param>
         /// <param name="typeID">The TypeID of the function to check (optional)</param>
         /// <returns>True if the function is in the list otherwise false</returns>
-        public bool CanPerformActivity(ActivityTypeEnum actType, int typeID)
+        public bool CanPerformActivity(ActivityTypeEnum actType, Guid typeID)
         {
 
             //Cycle through the list
@@ -85,8 +85,8 @@ namespace SyvoLia.Baseclasses
                         && this[i].TheFunction.TypeID == typeID)
                     {
                         // For user defined types both the type and the TypeID must match. A
-                        // 0 typeID therefore matches only a function whose TypeID is also
-                        // 0.
+                        // Guid.Empty typeID therefore matches only a function whose TypeID is also
+                        // Guid.Empty.
                         return true;
                     }
 
@@ -117,7 +117,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="actType">The type of the function requested (required)</param>
         /// <param name="typeID">THe typeID of the function requested (optional)</param>
         /// <returns>The reference to the requested FunctionInfo otherwise null if not in the list</returns>
-        public FunctionInfoProcess GetFunction(ActivityTypeEnum actType, int typeID)
+        public FunctionInfoProcess GetFunction(ActivityTypeEnum actType, Guid typeID)
         {
 
             //Cycle through the list
@@ -178,9 +178,9 @@ namespace SyvoLia.Baseclasses
         /// TypeID is also used to ensure the correct user defined type is removed.
         /// </summary>
         /// <param name="type">The activity type to remove from the list</param>
-        /// <param name="typeID">THe typeID to remove from the list if type is user defind, otherwise 0</param>
+        /// <param name="typeID">THe typeID to remove from the list if type is user defind, otherwise Guid.Empty</param>
         /// <returns>True if removed from the list otherwise false.</returns>
-        public bool RemoveFunction(ActivityTypeEnum type, int typeID)
+        public bool RemoveFunction(ActivityTypeEnum type, Guid typeID)
         {
             //Cycle through the list, looking for a function with a matching
             for (int i = 0; i < this.Count; i++)

@@ -84,7 +84,7 @@ namespace SyvoLia.Baseclasses
                             int activityIndex = 0;
                             while (activityIndex < this[i].TheResource.PossibleActivities.Count &&
                                 (this[i].TheResource.PossibleActivities[activityIndex].ActivityType != act.Type ||
-                                (this[i].TheResource.PossibleActivities[activityIndex].ActivityTypeID != -1 && this[i].TheResource.PossibleActivities[activityIndex].ActivityTypeID != act.ActivityTypeID)))
+                                (this[i].TheResource.PossibleActivities[activityIndex].ActivityTypeID != Guid.Empty && this[i].TheResource.PossibleActivities[activityIndex].ActivityTypeID != act.ActivityTypeID)))
                                 ++activityIndex;
 
                             if (activityIndex < this[i].TheResource.PossibleActivities.Count) {
@@ -138,7 +138,7 @@ namespace SyvoLia.Baseclasses
                 int activityIndex = 0;
                 while (activityIndex < resource.PossibleActivities.Count &&
                     (resource.PossibleActivities[activityIndex].ActivityType != act.Type ||
-                    (resource.PossibleActivities[activityIndex].ActivityTypeID != -1 && resource.PossibleActivities[activityIndex].ActivityTypeID != act.ActivityTypeID)))
+                    (resource.PossibleActivities[activityIndex].ActivityTypeID != Guid.Empty && resource.PossibleActivities[activityIndex].ActivityTypeID != act.ActivityTypeID)))
                     ++activityIndex;
 
                 if (activityIndex < resource.PossibleActivities.Count) {

@@ -9,7 +9,7 @@ namespace SyvoLia.Baseclasses
         public double TimeToGetToWorkPlace = 0;
 		public Guid WorkPlaceID = Guid.Empty;
 		public ActivityTypeEnum ActivityType = ActivityTypeEnum.NotDefined;
-		public int ActivityID = -1;
+		public Guid ActivityID = System.Guid.Empty;
 		public int RoundIndex;
 		public byte CurrentMode;
 
@@ -21,7 +21,7 @@ namespace SyvoLia.Baseclasses
         public double MaxWorkTimeBeforeBreak = -1.0;
 
 		public WorkTimeInfo( double workTime, double timeToGetToWorkPlace, Guid placeID, 
-            ActivityTypeEnum actType, int actID,int roundIndex, byte currentMode)
+            ActivityTypeEnum actType, System.Guid actID,int roundIndex, byte currentMode)
 		{
 			WorkTime = workTime;
 			TimeToGetToWorkPlace = timeToGetToWorkPlace;
