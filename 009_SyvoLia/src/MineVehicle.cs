@@ -13,7 +13,7 @@ namespace SyvoLia.Baseclasses
 	/// MineVehicle is the base for all mine vehicles. It contains all basic functionality of a vehicle.
 	/// </summary>
 	[Serializable]
-	public class MineVehicle : CVehicleBase, ISerializable, SimBasics.I3DObject, IResourceUser
+	public partial class MineVehicle : CVehicleBase, ISerializable, SimBasics.I3DObject, IResourceUser
 	{
 		/// <summary>
 		/// Enum defining the type of vehicle. Not to be confused with ObjectTypeEnum which is used in the layout.
