@@ -8,7 +8,7 @@ namespace SyvoLia.Baseclasses
     /// Summary description for GeneralSettings.
     /// </summary>
     [Serializable]
-    public class GeneralSettings : ISerializable
+    public partial class GeneralSettings : ISerializable
     {
         /// <summary>
         /// A shared upper bound for the validated time and speed settings.
@@ -140,6 +140,7 @@ namespace SyvoLia.Baseclasses
                     GeneralSettings.mGeneralLength = info.GetInt32("gsGL");
                     GeneralSettings.MaximumConcurrentActivityCyclesPerArea = (List<AreaInfo>)info.GetValue("gsMCAC", typeof(List<AreaInfo>));
                     GeneralSettings.m_BlastTimes = (BlastInfoList)info.GetValue("gsBlast", typeof(BlastInfoList));
+                    GetStorageValues(info);
                     break;
                 default:
                     throw new Exception("Version not supported for General Settings class!");
@@ -164,6 +165,7 @@ namespace SyvoLia.Baseclasses
             info.AddValue("gsGL", GeneralSettings.mGeneralLength);
             info.AddValue("gsBlast", GeneralSettings.m_BlastTimes);
             info.AddValue("gsMCAC", GeneralSettings.MaximumConcurrentActivityCyclesPerArea);
+            AddStorageValues(info);
         }//GetObjectData
 
         /// <summary>

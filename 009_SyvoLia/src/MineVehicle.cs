@@ -1223,6 +1223,7 @@ namespace SyvoLia.Baseclasses
 					}
 					default : throw new Exception(String.Format("Version {0} isn't supported for mine vehicle class!", version));
 				}
+				GetStorageValues(info);
 			}
 			catch (Exception ex)
 			{
@@ -1241,6 +1242,7 @@ namespace SyvoLia.Baseclasses
 			// Bump this number and add a matching case in the deserialisation constructor whenever
 			// a key is added or removed; the constructor rejects unknown versions.
 			info.AddValue("mvVer", 5);
+			AddStorageValues(info);
 			info.AddValue("Type", m_Type);
 			info.AddValue("PMschedule", this.m_PMschedule);
 			info.AddValue("AllowedActivities", this.PossibleActivities);

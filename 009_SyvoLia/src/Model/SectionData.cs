@@ -7,7 +7,7 @@ namespace SyvoLia.Baseclasses
     /// A section as the model keeps it: road data, meeting rule and the dates it may be worked.
     /// </summary>
     [Serializable]
-    public class SectionData : Section
+    public partial class SectionData : Section
     {
         public MeetingModeEnum MeetingModeForVehicles;
         public bool UseStartdate;

@@ -1,0 +1,55 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace SyvoLia.Baseclasses
+{
+    public partial class GeneralSettings
+    {
+        /// <summary>
+        /// Unit system lengths, volumes and weights are shown in.
+        /// </summary>
+        public enum UnitEnum { Metric, Imperial }
+
+        /// <summary>
+        /// Date the simulation ends.
+        /// </summary>
+        public DateTime SimEndDate = DateTime.Today.AddMonths(1);
+        /// <summary>
+        /// Length of the periods results are reported in.
+        /// </summary>
+        public ReportLengthEnum ReportPeriod = ReportLengthEnum.REP_Monthly;
+        /// <summary>
+        /// True to simulate until all work is done instead of until SimEndDate.
+        /// </summary>
+        public bool SimulateUntilFinished;
+        /// <summary>
+        /// Id of the light vehicle disturbance configuration of the model, Guid.Empty for none.
+        /// </summary>
+        public Guid LightVehicleDisturbance;
+
+        void AddStorageValues(SerializationInfo info)
+        {
+            info.AddValue("stEnd", SimEndDate);
+            info.AddValue("stRep", ReportPeriod);
+            info.AddValue("stUntilFinished", SimulateUntilFinished);
+            info.AddValue("stLVD", LightVehicleDisturbance);
+        }
+
+        /// <summary>
+        /// Reads the values AddStorageValues wrote; streams written before them keep the defaults.
+        /// </summary>
+        void GetStorageValues(SerializationInfo info)
+        {
+            foreach (SerializationEntry entry in info)
+            {
+                switch (entry.Name)
+                {
+                    case "stEnd": SimEndDate = (DateTime)entry.Value; break;
+                    case "stRep": ReportPeriod = (ReportLengthEnum)entry.Value; break;
+                    case "stUntilFinished": SimulateUntilFinished = (bool)entry.Value; break;
+                    case "stLVD": LightVehicleDisturbance = (Guid)entry.Value; break;
+                }
+            }
+        }
+    }
+}
