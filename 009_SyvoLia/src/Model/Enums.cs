@@ -285,6 +285,8 @@ namespace SyvoLia.Baseclasses
     public enum DebugLevelEnum
     {
         None = 0,
+        NoDebug = 0,
+        StartUp = 1,
         BasicInfo = 2
     }
 
