@@ -306,8 +306,8 @@ namespace DriveDevelopment
             if (sourceSection is SectionData)
             {
                 /* Set the same face profile for planned and completed sections */
-                ((SectionData)planned).FaceProfileGuid = ((SectionData)sourceSection).FaceProfileGuid;
-                ((SectionData)completed).FaceProfileGuid = ((SectionData)sourceSection).FaceProfileGuid;
+                ((SectionData)planned).FaceProfileGuid = ((SectionData)section).FaceProfileGuid;
+                ((SectionData)completed).FaceProfileGuid = ((SectionData)section).FaceProfileGuid;
             }
 
             Development dev = new Development( planned, completed );

@@ -80,9 +80,15 @@ namespace PelviNor
 			set { drawingModel = value; }
 		}
 
+		public SceneGraph GetGraph()
+		{
+			return drawingModel;
+		}
+
 		public GraphicsLibrary LibType
 		{
 			get { return libType; }
+			set { libType = value; }
 		}
 
 		public Size WinSize
@@ -281,11 +287,11 @@ namespace PelviNor
 			if (value > 0)
 				zoom = value;
 			else
-				FitModel();
+				FitModel(drawingModel);
 			Invalidate();
 		}
 
-		private void FitModel()
+		private void FitModel(SceneGraph drawingModel)
 		{
 			if (drawingModel == null)
 				return;
@@ -310,6 +316,45 @@ namespace PelviNor
 				size = Math.Max(size, max[i] - min[i]);
 			}
 			zoom = size > 0 ? 0.9 * Math.Min(ClientSize.Width, ClientSize.Height) / size : 1.0;
+		}
+
+		/// <summary>
+		/// Fits the graph into the panel, keeping the view centre unless centreModel, and returns the
+		/// zoom and centre it gives.
+		/// </summary>
+		public ModelView Scale(SceneGraph graph, bool centreModel)
+		{
+			double[] kept = (double[])centre.Clone();
+			FitModel(graph);
+			if (!centreModel)
+				centre = kept;
+			return new ModelView(zoom, centre);
+		}
+
+		public void Scale(ModelView modelView)
+		{
+			zoom = modelView.Zoom;
+			centre = (double[])modelView.Centre.Clone();
+			Invalidate();
+		}
+
+		/// <summary>
+		/// Fraction of the panel's smaller side that one model unit takes at the current zoom.
+		/// </summary>
+		public double getViewFactor()
+		{
+			return zoom / Math.Max(1, Math.Min(ClientSize.Width, ClientSize.Height));
+		}
+
+		public void ResetTransMatrix()
+		{
+			zoom = 1.0;
+			centre = new double[3];
+		}
+
+		public double[] GetViewOrigin()
+		{
+			return (double[])centre.Clone();
 		}
 
 		/// <summary>
@@ -576,6 +621,13 @@ namespace PelviNor
 		public void SetGraphics(ViewFeatures feature, ViewGraphics graphics)
 		{
 			features[feature] = graphics;
+		}
+
+		public void SetGraphics(ViewGraphics[] graphics)
+		{
+			features.Clear();
+			foreach (ViewGraphics g in graphics)
+				features[g.ID] = g;
 		}
 
 		public void AddMouseListener(MouseListener listener)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace SyvoLia.Baseclasses
@@ -20,6 +21,16 @@ namespace SyvoLia.Baseclasses
         public double CurrentActivityStartTime;
 
         public bool DoubleLanes;
+        public bool DevelopmentSection;
+        public double ProductionDistanceDiff;
+        public double MetersDoneAtStart;
+        public Guid RockPropertyGUID;
+        public Guid FaceProfileGuid;
+        /// <summary>
+        /// User attribute values by attribute definition guid; null when none is set.
+        /// </summary>
+        public Dictionary<Guid, string> Attributes;
+        private List<Section> m_Segments = new List<Section>();
         private double m_RollingResistance;
         private double m_SpeedLimitUp;
         private double m_SpeedLimitDown;
@@ -51,6 +62,13 @@ namespace SyvoLia.Baseclasses
             m_RollingResistance = info.GetDouble("sdRR");
             m_SpeedLimitUp = info.GetDouble("sdSU");
             m_SpeedLimitDown = info.GetDouble("sdSD2");
+            DevelopmentSection = info.GetBoolean("sdDev");
+            ProductionDistanceDiff = info.GetDouble("sdPDD");
+            MetersDoneAtStart = info.GetDouble("sdMDS");
+            RockPropertyGUID = (Guid)info.GetValue("sdRP", typeof(Guid));
+            FaceProfileGuid = (Guid)info.GetValue("sdFP", typeof(Guid));
+            Attributes = (Dictionary<Guid, string>)info.GetValue("sdAtt", typeof(Dictionary<Guid, string>));
+            m_Segments = (List<Section>)info.GetValue("sdSeg", typeof(List<Section>));
         }
 
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -65,6 +83,13 @@ namespace SyvoLia.Baseclasses
             info.AddValue("sdRR", m_RollingResistance);
             info.AddValue("sdSU", m_SpeedLimitUp);
             info.AddValue("sdSD2", m_SpeedLimitDown);
+            info.AddValue("sdDev", DevelopmentSection);
+            info.AddValue("sdPDD", ProductionDistanceDiff);
+            info.AddValue("sdMDS", MetersDoneAtStart);
+            info.AddValue("sdRP", RockPropertyGUID);
+            info.AddValue("sdFP", FaceProfileGuid);
+            info.AddValue("sdAtt", Attributes);
+            info.AddValue("sdSeg", m_Segments);
         }
 
         public double RollingResistance
@@ -105,6 +130,21 @@ namespace SyvoLia.Baseclasses
                 }
                 m_SpeedLimitDown = value;
             }
+        }
+
+        /// <summary>
+        /// The segments this section is split into; empty when it is not split.
+        /// </summary>
+        public List<Section> GetSegments()
+        {
+            return m_Segments;
+        }
+
+        public void SetAttributeValue(Guid attribute, string value)
+        {
+            if (Attributes == null)
+                Attributes = new Dictionary<Guid, string>();
+            Attributes[attribute] = value;
         }
 
         public double SpeedLimitUpAndFlat
