@@ -166,7 +166,7 @@ namespace PelviNor
     /// <returns>The new section</returns>
     public SectionData CreateSection() {
       Section sec = SceneGraph.SectionUndevelopedDesign;
-      ((DevelopmentSection)sec).SetDirection( true );
+      if ( sec is DevelopmentSection ) ((DevelopmentSection)sec).SetDirection( true );
       SectionData newSection = (SectionData)sec.InstanceOf();
       newSection.SetGraph( new GraphList() );
       newSection.Colour = new Colour().RGBa;

@@ -148,5 +148,69 @@ namespace PelviNor.Tests
 			Assert.Equal(10, loaded.GetSection(0).AbsoluteLength, 6);
 			Assert.Equal(8, loaded.GetGraph().Count);
 		}
+
+		// Draws (0,0)-(10,0)-(10,10) on a 200 x 100 plan view through the handler, as the
+		// listener does: press, move, click, move, click, click again on the same pixel.
+		private static Section DrawPolyline(SceneGraph scene, CommandHandler handler)
+		{
+			SectionData template = new SectionData();
+			template.SetDrawingGraphics(new SectionGraphics(new Line()));
+			SceneGraph.SectionUndevelopedDesign = template;
+			ViewPanel view = new ViewPanel(scene, Projection.Top);
+			view.ClientSize = new System.Drawing.Size(200, 100);
+			handler.BeginPolyLine(false);
+			handler.BeginLine(view, new[] { 100, 50 });
+			handler.FollowLine(view, new[] { 110, 50 });
+			handler.FollowPolyLine();
+			handler.FollowLine(view, new[] { 110, 60 });
+			handler.FollowPolyLine();
+			handler.EndPolyLine();
+			return scene.GetSection(scene.SectionCount - 1);
+		}
+
+		[Fact]
+		public void PolylineDrawnIsASectionOfTheScene()
+		{
+			SceneGraph scene = new SceneGraph();
+			Section section = DrawPolyline(scene, new CommandHandler(scene));
+			Assert.Equal(1, scene.SectionCount);
+			Assert.IsAssignableFrom<SectionData>(section);
+			Assert.Equal(20, section.GetAbsoluteLength(), 6);
+			foreach (Graph g in section.GetGraph())
+				Assert.True(scene.GetGraph().Contains(g));
+			// Three vertices and the two edges between them.
+			Assert.Equal(5, section.GetGraph().Count);
+		}
+
+		[Fact]
+		public void SectionCopiedAndPasted()
+		{
+			SceneGraph scene = new SceneGraph();
+			CommandHandler handler = new CommandHandler(scene);
+			Section section = DrawPolyline(scene, handler);
+			scene.GetSelection().AddSection(section);
+			handler.CopySectionsToClipboard();
+			handler.RestoreSectionsFromClipboard();
+			Assert.Equal(2, scene.SectionCount);
+			Section copy = scene.GetSection(1);
+			Assert.Equal(section.Name + " - copy", copy.Name);
+			Assert.NotSame(section, copy);
+			Assert.Equal(20, copy.GetAbsoluteLength(), 6);
+		}
+
+		[Fact]
+		public void DriveStartsAtTheEndNearestTheOrigin()
+		{
+			Network();
+			SceneGraph scene = new SceneGraph();
+			scene.AddGraph(new Graph[] { a, b, c, d, (Graph)a.Connections[0], (Graph)b.Connections[1], (Graph)a.Connections[1], (Graph)d.Connections[1] });
+			DevelopmentSection drive = new DevelopmentSection("drive");
+			drive.SetGraph(new GraphList { a, (Graph)a.Connections[0], b, (Graph)b.Connections[1], c });
+			scene.AddSection(drive);
+			scene.GetSelection().AddSection(drive);
+			scene.GetSelection().AddGraph(d);
+			new DevHandler(scene).SetStartpoint(true, false);
+			Assert.Same(a, drive.GetStartpoint());
+		}
 	}
 }
