@@ -13,25 +13,17 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public int Area;
         /// <summary>
-        /// True for a development section, false for a production section.
-        /// </summary>
-        public bool DevelopmentSection = true;
-        /// <summary>
         /// Activity cycle worked in the section.
         /// </summary>
         public ActivityCycle ActivityCycle;
         /// <summary>
-        /// Ids of the rock properties, face profile, light vehicle disturbance and precheck configurations of the section.
+        /// Ids of the light vehicle disturbance and precheck configurations of the section.
         /// </summary>
-        public Guid RockPropertyGUID, FaceProfileGuid, LightVehicleDisturbanceConfiguration, ActivityPrecheckConfiguration;
+        public Guid LightVehicleDisturbanceConfiguration, ActivityPrecheckConfiguration;
         /// <summary>
         /// Minerals in the rock of the section.
         /// </summary>
         public MineralAmountList MineralAmounts = new MineralAmountList();
-        /// <summary>
-        /// Meters already driven when the simulation starts.
-        /// </summary>
-        public double MetersDoneAtStart;
         /// <summary>
         /// Flags of the properties a segment overrides; 1 for the rock properties.
         /// </summary>
