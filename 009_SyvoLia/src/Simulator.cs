@@ -381,6 +381,7 @@ namespace SyvoLia.Baseclasses
         /// true.
         /// </summary>
         private static bool _initialized = false;
+        public static DebugFilterList DebugFilters = new DebugFilterList();
         /// <summary>
         /// The simulator is a singleton.
         /// </summary>
@@ -390,8 +391,6 @@ namespace SyvoLia.Baseclasses
 
         public enum StatisticCollectLevelEnum { None, Basic, Ext1 };
         public static StatisticCollectLevelEnum StatisticCollectLevel = StatisticCollectLevelEnum.Basic;
-
-        public static DebugFilterList DebugFilters = new DebugFilterList();
 
         public static int TestError = 0;
         #endregion events
@@ -1550,6 +1549,7 @@ namespace SyvoLia.Baseclasses
             List<MineSection> secList;
             ThisThread = Thread.CurrentThread;
             new Thread(CallbackThread).Start();
+            Scheduler.scheduler().Resume();
             StartAllSimulationProcesses(out locList, out secList);
             InitializeAllLocationsToPlugin();
             if (simulationSettings.SimulateUntilFinished)
