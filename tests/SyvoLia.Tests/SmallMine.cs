@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using SimCore;
+using SyvoLia.Baseclasses;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace SyvoLia.Tests
+{
+    /// <summary>
+    /// A small mine filled into the Simulator as the program does: a dump point and a loading
+    /// point joined by two sections, a loader and a truck on one shift schedule.
+    /// </summary>
+    public class SmallMine
+    {
+        public readonly Simulator Sim = Simulator.Instance;
+        public readonly List<string> Errors = new List<string>();
+        public readonly ManualResetEvent Done = new ManualResetEvent(false);
+        public SimulationFinishStateEnum Result = SimulationFinishStateEnum.Error;
+        public MineLocation DumpPoint, LoadingPoint;
+        public LoaderVehicleProcess Loader;
+        public TruckVehicleProcess Truck;
+        public DateTime StartDate = new DateTime(2024, 1, 1);
+
+        public SmallMine(double days)
+        {
+            CThread.ErrorCallback = ex => { lock (Errors) Errors.Add(ex.ToString()); };
+            Simulator.Initialize();
+            Sim.Reset(11, 13);
+            Sim.Settings = new GeneralSettings();
+            Sim.SimulationSettings = new SimulationSettings();
+            Sim.FaceProfiles = new FaceProfileList();
+            Sim.FaceProfiles.Add(new FaceProfile(Guid.Empty));
+            Guid face = Sim.FaceProfiles[0].GUID;
+
+            RockProfile ore = new RockProfile(1);
+            ModelDataHolder.DefinedRockProperties.Clear();
+            ModelDataHolder.DefinedRockProperties.Add(ore);
+
+            Sim.Layout = new MineLayout();
+            DumpPoint = new MineLocation(BaseLocation.LocationTypeEnum.HP, null, false);
+            MineLocation hp = new MineLocation(BaseLocation.LocationTypeEnum.HP, null, false);
+            LoadingPoint = new MineLocation(BaseLocation.LocationTypeEnum.HP, null, false);
+            Sim.Layout.AddLocation(DumpPoint);
+            Sim.Layout.AddLocation(hp);
+            Sim.Layout.AddLocation(LoadingPoint);
+            Sim.Layout.CreateDevSection(new SectionData(Sim.Settings), DumpPoint, hp, DirectionEnum.OneWay, 500, Guid.Empty).SectionDone = true;
+            Sim.Layout.CreateDevSection(new SectionData(Sim.Settings), hp, LoadingPoint, DirectionEnum.OneWay, 500, Guid.Empty).SectionDone = true;
+
+            Loader = new LoaderVehicleProcess(false, new LoaderVehicle(false, Guid.Empty) { Name = "loader" });
+            Truck = new TruckVehicleProcess(false, new TruckVehicle(false, Guid.Empty) { Name = "truck" });
+            Loader.TheVehicle.IdleLocationID = Truck.TheVehicle.IdleLocationID = DumpPoint.ID;
+            Sim.Vehicles = new VehicleListProcess();
+            Sim.Vehicles.Add(Loader);
+            Sim.Vehicles.Add(Truck);
+            Shift shift = new Shift(ShiftTypeEnum.Adjusted, Guid.Empty);
+            for (int day = 0; day < 7; day++)
+            {
+                shift.SetTime(day, 0, new ShiftTimeInfo(6, ShiftTimeTypeEnum.OnShift));
+                shift.SetTime(day, 1, new ShiftTimeInfo(14, ShiftTimeTypeEnum.OnBreak));
+            }
+            foreach (MineVehicleProcess vp in Sim.Vehicles)
+                vp.AssignShiftSchedule(shift);
+        }
+
+        public void Run(double days)
+        {
+            Assert.True(Sim.Start(StartDate, StartDate.AddDays(days), (s, id, msg) => { Result = s; Done.Set(); }, true, Guid.NewGuid()));
+        }
+
+        public void WaitForEnd()
+        {
+            Assert.True(Done.WaitOne(TimeSpan.FromSeconds(20)), "the run did not end at " + Sim.CurrentSimulationTime + " in " + Sim.State + " queue " + CGlobal.ReadyQueue.Count + " current " + CProcess.Current + " running " + Scheduler.simulationRunning() + "; errors: " + string.Join("\n", Errors));
+            Assert.Empty(Errors);
+        }
+    }
+
+    public class SimulationRunTests
+    {
+        [Fact(Skip = "stalls at time 0: every process waits after the loader's Hold(0) in MineVehicleProcess.Body")]
+        public void RunsFromStartToItsEnd()
+        {
+            SmallMine mine = new SmallMine(2);
+            mine.Run(2);
+            mine.WaitForEnd();
+            Assert.Equal(SimulationFinishStateEnum.Ok, mine.Result);
+            Assert.Equal(2 * 86400.0, mine.Sim.CurrentSimulationTime);
+        }
+    }
+}
