@@ -488,8 +488,8 @@ namespace SimDataStorage
                     try
                     {
                         gl.ResetBeforeSave();
-                        gl.SaveType = SaveInfo.SaveTypeEnum.Everything;
-                        saveInfo.SaveType = SaveInfo.SaveTypeEnum.Everything;
+                        gl.SaveType = SaveInfo.SaveTypeEnum.All;
+                        saveInfo.SaveType = SaveInfo.SaveTypeEnum.All;
                         bytes = gl.Save(saveInfo, ref length);
                         // Order 1 makes SaveLayout delete all existing rows of this save and type
                         // first, so this call must come before any other chunk.
@@ -502,7 +502,7 @@ namespace SimDataStorage
                         }
                         // Chunks after the first are saved with the default type, so they
                         // presumably exclude the general part already written.
-                        saveInfo.SaveType = SaveInfo.SaveTypeEnum.Default;
+                        saveInfo.SaveType = SaveInfo.SaveTypeEnum.Sections;
                         cntOrderID++;
                     }
                     catch (Exception exc)
@@ -561,7 +561,7 @@ namespace SimDataStorage
                                 cntOrderID = 1000000;
                                 // The Location type tells Save that the index range refers to
                                 // objects, not sections.
-                                saveInfo.SaveType = SaveInfo.SaveTypeEnum.Location;
+                                saveInfo.SaveType = SaveInfo.SaveTypeEnum.Locations;
                                 for (i = 0; i < gl.ObjectCount && resp != false; i += arraySize)
                                 {
                                     saveInfo.LowerIndex = i;
@@ -665,7 +665,7 @@ namespace SimDataStorage
                             // layout. It is cleared afterwards so that later deserialization is
                             // not affected.
                             SceneGraph.SerializeInfo = new SaveInfo();
-                            SceneGraph.SerializeInfo.SaveType = SaveInfo.SaveTypeEnum.Everything;
+                            SceneGraph.SerializeInfo.SaveType = SaveInfo.SaveTypeEnum.All;
                             layout = (LayoutData)formatter.Deserialize(stream);
                             SceneGraph.SerializeInfo = null;
                             stream.Close();
@@ -712,7 +712,7 @@ namespace SimDataStorage
                         default:
                             stream = new MemoryStream(bytes);
                             SceneGraph.SerializeInfo = new SaveInfo();
-                            SceneGraph.SerializeInfo.SaveType = SaveInfo.SaveTypeEnum.Everything;
+                            SceneGraph.SerializeInfo.SaveType = SaveInfo.SaveTypeEnum.All;
                             layout = (LayoutData)formatter.Deserialize(stream);
                             SceneGraph.SerializeInfo = null;
                             stream.Close();

@@ -465,13 +465,13 @@ namespace SimDataStorage
                                        "SyvoLia.Baseclasses.VehicleOutputCostInfo",
                                        "SyvoLia.Baseclasses.MaterialInfo",
                                        "SyvoLia.Baseclasses.MaterialInfo",
-                                       "SyvoLia.Baseclasses.DrillMaterialInfo",
-                                       "SyvoLia.Baseclasses.BoltMaterialInfo",
-                                       "SyvoLia.Baseclasses.RodMaterialInfo",
-                                       "SyvoLia.Baseclasses.CementMaterialInfo",
+                                       "SyvoLia.Baseclasses.MaterialDrillInfo",
+                                       "SyvoLia.Baseclasses.MaterialInfo",
+                                       "SyvoLia.Baseclasses.MaterialInfo",
+                                       "SyvoLia.Baseclasses.MaterialInfo",
                                        "SyvoLia.Baseclasses.OperatorCost",
                                        "SyvoLia.Baseclasses.OperatorCostList",
-                                       "SyvoLia.Baseclasses.ExceptionPerformType",
+                                       "SyvoLia.Baseclasses.ShiftExceptionItem+ExceptionTypeEnum",
                                        "SyvoLia.Baseclasses.ShiftExceptionsList",
                                        "SyvoLia.Baseclasses.ShiftExceptions",
                                        "SyvoLia.Baseclasses.ShiftExceptionsList",
@@ -502,7 +502,7 @@ namespace SimDataStorage
                                        "SyvoLia.Baseclasses.OldFormat.ExceptionInfoListOldFormat",
                                        "SyvoLia.Baseclasses.ProductionPlanData",
                                        "SyvoLia.Baseclasses.ProductionPeriod",
-                                       "SyvoLia.Baseclasses.OldFormat.IntervalInfoOldFormat",
+                                       "SyvoLia.Baseclasses.IntervalInfo",
                                        "SyvoLia.Baseclasses.RockTypeInfo",
                                        "SyvoLia.Baseclasses.RockAmountSettings",
                                        "SyvoLia.Baseclasses.RockProfileInfoList",
@@ -539,13 +539,13 @@ namespace SimDataStorage
                                        "SyvoLia.Baseclasses.MasterLocationData",
                                        "SyvoLia.Baseclasses.SlaveLocationData",
                                        "SyvoLia.Baseclasses.LoadingBayLocationData",
-                                       "SyvoLia.Baseclasses.AdvancedSectionData",
+                                       "SyvoLia.Baseclasses.SectionData",
                                        "SyvoLia.Baseclasses.MaterialStatistics",
                                        "SyvoLia.Baseclasses.MaterialStatisticsList",
                                        "SyvoLia.Baseclasses.ConveyorLocationData",
                                        "SyvoLia.Baseclasses.SiloLocationData",
-                                       "SyvoLia.Baseclasses.MeetingLocationData",
-                                       "SyvoLia.Baseclasses.BTPData",
+                                       "SyvoLia.Baseclasses.LocationData",
+                                       "SyvoLia.Baseclasses.LocationData",
                                        "SyvoLia.Baseclasses.RecipientLocationData",
                                        "SyvoLia.Baseclasses.TopTransferPassData",
                                        "SyvoLia.Baseclasses.ConveyorInfo",
@@ -554,7 +554,7 @@ namespace SimDataStorage
                                        "SyvoLia.Baseclasses.SpecialPassLocationData",
                                        "SyvoLia.Baseclasses.ProcessLocationData",
                                        "SyvoLia.Baseclasses.LoadingBay2LocationData",
-                                       "SyvoLia.Baseclasses.RockTypePart",
+                                       "SyvoLia.Baseclasses.RockTypeInfo",
                                        "SyvoLia.Baseclasses.AutomaticEmptyObject",
                                        "SyvoLia.Baseclasses.ProductionLocationData",
                                        "SyvoLia.Baseclasses.ProductionPlanLocationData",
@@ -564,7 +564,7 @@ namespace SimDataStorage
                                        "SyvoLia.Baseclasses.SectionData",
                                        "SyvoLia.Baseclasses.RecipientLocationData+AllowEnum",
                                        "SyvoLia.Baseclasses.BackfillPlantLocationData+AutoFillModeEnum",
-                                       "SyvoLia.Baseclasses.DevelopmentSection",
+                                       "PelviNor.DevelopmentSection",
                                        "SyvoLia.Baseclasses.FaceProfileList",
                                        "SyvoLia.Baseclasses.FaceProfile",
                                        "SyvoLia.Baseclasses.RockProfileList",
@@ -573,14 +573,14 @@ namespace SimDataStorage
                                        "SyvoLia.Baseclasses.GeneralSettings",
                                        "SyvoLia.Baseclasses.GeneralSettings+UnitEnum",
                                        "SyvoLia.Baseclasses.WorkModeEnum",
-                                       "SyvoLia.Baseclasses.SaveInfo",
-                                       "SyvoLia.Baseclasses.SaveInfo+SaveTypeEnum",
+                                       "PelviNor.SaveInfo",
+                                       "PelviNor.SaveInfo+SaveTypeEnum",
                                        "SyvoLia.Baseclasses.ElementList",
-                                       "SyvoLia.Baseclasses.SceneGraph",
+                                       "PelviNor.SceneGraph",
                                        "SyvoLia.Baseclasses.Graph",
-                                       "SyvoLia.Baseclasses.DevelopmentSection",
+                                       "PelviNor.DevelopmentSection",
                                        "SyvoLia.Baseclasses.Section",
-                                       "SyvoLia.Baseclasses.Route",
+                                       "PelviNor.Route",
                                        "SyvoLia.Baseclasses.Layer",
                                        "SyvoLia.Baseclasses.MovingObject",
                                        "SyvoLia.Baseclasses.SceneElement",
@@ -590,15 +590,15 @@ namespace SimDataStorage
                                        "SyvoLia.Baseclasses.Face",
                                        "SyvoLia.Baseclasses.Vertex",
                                        "SyvoLia.Baseclasses.Edge",
-                                       "SyvoLia.Baseclasses.GraphicsTemp",
-                                       "SyvoLia.Baseclasses.SectionGraphicsTemp",
-                                       "SyvoLia.Baseclasses.DisplayGraphicsTemp",
-                                       "SyvoLia.Baseclasses.DrawingGraphicsTemp",
-                                       "SyvoLia.Baseclasses.ColouredGraphicsTemp",
-                                       "SyvoLia.Baseclasses.ExtrusionTemp",
-                                       "SyvoLia.Baseclasses.HorisontalExtrusionTemp",
-                                       "SyvoLia.Baseclasses.ObjectGraphicsTemp",
-                                       "SyvoLia.Baseclasses.LineTemp",
+                                       "SyvoLia.Baseclasses.Graphics",
+                                       "SyvoLia.Baseclasses.SectionGraphics",
+                                       "SyvoLia.Baseclasses.DisplayGraphics",
+                                       "SyvoLia.Baseclasses.DrawingGraphics",
+                                       "SyvoLia.Baseclasses.ColouredGraphics",
+                                       "SyvoLia.Baseclasses.Extrusion",
+                                       "SyvoLia.Baseclasses.HorisontalExtrusion",
+                                       "SyvoLia.Baseclasses.ObjectGraphics",
+                                       "SyvoLia.Baseclasses.Line",
                                        "SyvoLia.Baseclasses.ResourcePoolData",
                                        "SyvoLia.Baseclasses.ResourcePoolDataList",
                                        "SyvoLia.Baseclasses.ResourceInfoData",
@@ -761,12 +761,12 @@ namespace SimDataStorage
                                                 typeof (SyvoLia.Baseclasses.VehicleOutputCostInfo), //140
                                                 typeof (SyvoLia.Baseclasses.MaterialList), //141
                                                 typeof (SyvoLia.Baseclasses.MaterialInfo), //142
-                                                typeof (SyvoLia.Baseclasses.DrillMaterialInfo), //143
-                                                typeof (SyvoLia.Baseclasses.BoltMaterialInfo), //144
-                                                typeof (SyvoLia.Baseclasses.CementMaterialInfo), //145
+                                                typeof (SyvoLia.Baseclasses.MaterialDrillInfo), //143
+                                                typeof (SyvoLia.Baseclasses.MaterialInfo), //144
+                                                typeof (SyvoLia.Baseclasses.MaterialInfo), //145
                                                 typeof (SyvoLia.Baseclasses.OperatorCost), //147
                                                 typeof (SyvoLia.Baseclasses.OperatorCostList), //148
-                                                typeof (SyvoLia.Baseclasses.ExceptionPerformType), //149
+                                                typeof (SyvoLia.Baseclasses.ShiftExceptionItem.ExceptionTypeEnum), //149
                                                 typeof (SyvoLia.Baseclasses.ShiftExceptionsList), //150
                                                 typeof (SyvoLia.Baseclasses.ShiftExceptions), //151
                                                 typeof (SyvoLia.Baseclasses.ShiftExceptionsList), //152
@@ -775,7 +775,7 @@ namespace SimDataStorage
                                                 typeof (SyvoLia.Baseclasses.ShiftExceptionItem.ExceptionTypeEnum), //155
                                                 typeof (SyvoLia.Baseclasses.BoltTimeData), //156
                                                 typeof (SyvoLia.Baseclasses.PenetrationRateInfo), //157
-                                                typeof (SyvoLia.Baseclasses.RodMaterialInfo),
+                                                typeof (SyvoLia.Baseclasses.MaterialInfo),
                                                 typeof (SyvoLia.Baseclasses.MaterialList), //158
                                                 typeof (SyvoLia.Baseclasses.FunctionList), //159
                                                 typeof (SyvoLia.Baseclasses.MineralAmountList), //160
@@ -798,7 +798,7 @@ namespace SimDataStorage
                                                 typeof (SyvoLia.Baseclasses.ExceptionInfoList), //176
                                                 typeof (SyvoLia.Baseclasses.ProductionPlanData), //177
                                                 typeof (SyvoLia.Baseclasses.ProductionPeriod), //178
-                                                typeof (SyvoLia.Baseclasses.OldFormat.IntervalInfoOldFormat), //179
+                                                typeof (SyvoLia.Baseclasses.IntervalInfo), //179
                                                 typeof (SyvoLia.Baseclasses.RockTypeInfo), //180
                                                 typeof (SyvoLia.Baseclasses.RockAmountSettings), //181
                                                 typeof (SyvoLia.Baseclasses.RockProfileInfoList), //182
@@ -835,13 +835,13 @@ namespace SimDataStorage
                                                 typeof (SyvoLia.Baseclasses.MasterLocationData), //212
                                                 typeof (SyvoLia.Baseclasses.SlaveLocationData), //213
                                                 typeof (SyvoLia.Baseclasses.LoadingBayLocationData), //214
-                                                typeof (SyvoLia.Baseclasses.AdvancedSectionData), //215
+                                                typeof (SyvoLia.Baseclasses.SectionData), //215
                                                 typeof (SyvoLia.Baseclasses.MaterialStatistics), //216
                                                 typeof (SyvoLia.Baseclasses.MaterialStatisticsList), //217
                                                 typeof (SyvoLia.Baseclasses.ConveyorLocationData), //218
                                                 typeof (SyvoLia.Baseclasses.SiloLocationData), //219
-                                                typeof (SyvoLia.Baseclasses.MeetingLocationData), //220
-                                                typeof (SyvoLia.Baseclasses.BTPData), //221
+                                                typeof (SyvoLia.Baseclasses.LocationData), //220
+                                                typeof (SyvoLia.Baseclasses.LocationData), //221
                                                 typeof (SyvoLia.Baseclasses.RecipientLocationData), //222
                                                 typeof (SyvoLia.Baseclasses.TopTransferPassData), //223
                                                 typeof (SyvoLia.Baseclasses.ConveyorInfo), //224
@@ -850,7 +850,7 @@ namespace SimDataStorage
                                                 typeof (SyvoLia.Baseclasses.SpecialPassLocationData), //227
                                                 typeof (SyvoLia.Baseclasses.ProcessLocationData), //228
                                                 typeof (SyvoLia.Baseclasses.LoadingBay2LocationData), //229
-                                                typeof (SyvoLia.Baseclasses.RockTypePart), //231
+                                                typeof (SyvoLia.Baseclasses.RockTypeInfo), //231
                                                 typeof (SyvoLia.Baseclasses.AutomaticEmptyObject), //232
                                                 typeof (SyvoLia.Baseclasses.ProductionLocationData), //233
                                                 typeof (SyvoLia.Baseclasses.ProductionPlanLocationData), //234
@@ -860,7 +860,7 @@ namespace SimDataStorage
                                                 typeof (SyvoLia.Baseclasses.SectionData), //237
                                                 typeof (SyvoLia.Baseclasses.RecipientLocationData.AllowEnum),
                                                 typeof (SyvoLia.Baseclasses.BackfillPlantLocationData.AutoFillModeEnum),
-                                                typeof (SyvoLia.Baseclasses.DevelopmentSection), //238
+                                                typeof (PelviNor.DevelopmentSection), //238
                                                 typeof (SyvoLia.Baseclasses.FaceProfileList), //239
                                                 typeof (SyvoLia.Baseclasses.FaceProfile), //240
                                                 typeof (SyvoLia.Baseclasses.RockProfileList), //241
@@ -869,14 +869,14 @@ namespace SimDataStorage
                                                 typeof (SyvoLia.Baseclasses.GeneralSettings), //244
                                                 typeof (SyvoLia.Baseclasses.GeneralSettings.UnitEnum), //245
                                                 typeof (SyvoLia.Baseclasses.WorkModeEnum), //246
-                                                typeof (SyvoLia.Baseclasses.SaveInfo), //247
-                                                typeof (SyvoLia.Baseclasses.SaveInfo.SaveTypeEnum), //248
+                                                typeof (PelviNor.SaveInfo), //247
+                                                typeof (PelviNor.SaveInfo.SaveTypeEnum), //248
                                                 typeof (SyvoLia.Baseclasses.ElementList), //249
-                                                typeof (SyvoLia.Baseclasses.SceneGraph), //250
+                                                typeof (PelviNor.SceneGraph), //250
                                                 typeof (SyvoLia.Baseclasses.Graph), //251
-                                                typeof (SyvoLia.Baseclasses.DevelopmentSection), //252
+                                                typeof (PelviNor.DevelopmentSection), //252
                                                 typeof (SyvoLia.Baseclasses.Section), //253
-                                                typeof (SyvoLia.Baseclasses.Route), //254
+                                                typeof (PelviNor.Route), //254
                                                 typeof (SyvoLia.Baseclasses.Layer), //255
                                                 typeof (SyvoLia.Baseclasses.MovingObject), //256
                                                 typeof (SyvoLia.Baseclasses.SceneElement), //257
@@ -886,15 +886,15 @@ namespace SimDataStorage
                                                 typeof (SyvoLia.Baseclasses.Face), //261
                                                 typeof (SyvoLia.Baseclasses.Vertex), //262
                                                 typeof (SyvoLia.Baseclasses.Edge), //263
-                                                typeof (SyvoLia.Baseclasses.GraphicsTemp), //264
-                                                typeof (SyvoLia.Baseclasses.SectionGraphicsTemp), //265
-                                                typeof (SyvoLia.Baseclasses.DisplayGraphicsTemp), //266
-                                                typeof (SyvoLia.Baseclasses.DrawingGraphicsTemp), //267
-                                                typeof (SyvoLia.Baseclasses.ColouredGraphicsTemp), //268
-                                                typeof (SyvoLia.Baseclasses.ExtrusionTemp), //269
-                                                typeof (SyvoLia.Baseclasses.HorisontalExtrusionTemp), //270
-                                                typeof (SyvoLia.Baseclasses.ObjectGraphicsTemp), //271
-                                                typeof (SyvoLia.Baseclasses.LineTemp), //272
+                                                typeof (SyvoLia.Baseclasses.Graphics), //264
+                                                typeof (SyvoLia.Baseclasses.SectionGraphics), //265
+                                                typeof (SyvoLia.Baseclasses.DisplayGraphics), //266
+                                                typeof (SyvoLia.Baseclasses.DrawingGraphics), //267
+                                                typeof (SyvoLia.Baseclasses.ColouredGraphics), //268
+                                                typeof (SyvoLia.Baseclasses.Extrusion), //269
+                                                typeof (SyvoLia.Baseclasses.HorisontalExtrusion), //270
+                                                typeof (SyvoLia.Baseclasses.ObjectGraphics), //271
+                                                typeof (SyvoLia.Baseclasses.Line), //272
                                                 typeof (SyvoLia.Baseclasses.ResourcePoolData), //273
                                                 typeof (SyvoLia.Baseclasses.ResourcePoolDataList), //274
                                                 typeof (SyvoLia.Baseclasses.ResourceInfoData), //275
@@ -938,7 +938,7 @@ namespace SimDataStorage
                                                     "SyvoLia.Baseclasses.GeneralAvailabilityItem",
                                                     "SyvoLia.Baseclasses.MineralAmount",
                                                     "SyvoLia.Baseclasses.RockTypeInfo",
-                                                    "SyvoLia.Baseclasses.OldFormat.IntervalInfoOldFormat",
+                                                    "SyvoLia.Baseclasses.IntervalInfo",
                                                     "SyvoLia.Baseclasses.ActivityCycleInformation",
                                                     "SyvoLia.Baseclasses.IProduction",
                                                     "SyvoLia.Baseclasses.ActivityTypeEnum",

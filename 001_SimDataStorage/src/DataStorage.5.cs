@@ -172,46 +172,46 @@ namespace SimDataStorage
                     // Drill rigs, roof bolters, cable bolters and longhole rigs have advanced
                     // variants. The global UseAdvancedVehicles flag picks which class is built.
                     if (SyvoLia.Baseclasses.VehicleList.UseAdvancedVehicles)
-                        return new AdvancedDrillrigVehicle(name, id);
+                        return new AdvancedDrillrigVehicle(false, id) { Name = name };
                     else
-                        return new DrillrigVehicle(name, id);
+                        return new DrillrigVehicle(false, id) { Name = name };
                 case MineVehicle.VehicleTypeEnum.FrontEndLoader:
-                    return new Load4BlastVehicle(name, id);
+                    return new Load4BlastVehicle(false, id) { Name = name };
                 case MineVehicle.VehicleTypeEnum.ShootcreteSpray:
-                    return new ShotcreteVehicle(name, id);
+                    return new ShotcreteVehicle(false, id) { Name = name };
                 case MineVehicle.VehicleTypeEnum.Concretes:
-                    return new ConcreteVehicle(name, id);
+                    return new ConcreteVehicle(false, id) { Name = name };
                 case MineVehicle.VehicleTypeEnum.RoofBolting:
                     if (SyvoLia.Baseclasses.VehicleList.UseAdvancedVehicles)
-                        return new AdvancedBoltVehicle(name, id);
+                        return new AdvancedBoltVehicle(false, id) { Name = name };
                     else
-                        return new BoltVehicle(name, id);
+                        return new BoltVehicle(false, id) { Name = name };
                 case MineVehicle.VehicleTypeEnum.CableBolting:
                     if (SyvoLia.Baseclasses.VehicleList.UseAdvancedVehicles)
-                        return new AdvancedCableBoltVehicle(name, id);
+                        return new AdvancedCableBoltVehicle(false, id) { Name = name };
                     else
-                        return new CableBoltVehicle(name, id);
+                        return new CableBoltVehicle(false, id) { Name = name };
                 case MineVehicle.VehicleTypeEnum.Scaler:
-                    return new ScalerVehicle(name, id);
+                    return new ScalerVehicle(false, id) { Name = name };
                 case MineVehicle.VehicleTypeEnum.Load_AND_Haul:
-                    return new LoaderVehicle(name, id);
+                    return new LoaderVehicle(false, id) { Name = name };
                 case MineVehicle.VehicleTypeEnum.Truck:
-                    return new TruckVehicle(name, id);
+                    return new TruckVehicle(false, id) { Name = name };
                 case MineVehicle.VehicleTypeEnum.Train:
-                    return new TrainVehicle(name, id);
+                    return new TrainVehicle(false, id) { Name = name };
                 case MineVehicle.VehicleTypeEnum.Water:
-                    return new WaterVehicle(name, id);
+                    return new WaterVehicle(false, id) { Name = name };
                 case MineVehicle.VehicleTypeEnum.Other:
-                    return new OtherVehicle(name, id);
+                    return new OtherVehicle(false, id) { Name = name };
                 case MineVehicle.VehicleTypeEnum.Longhole:
                     if (SyvoLia.Baseclasses.VehicleList.UseAdvancedVehicles)
-                        return new AdvancedLongHoleVehicle(name, id);
+                        return new AdvancedLongHoleVehicle(false, id) { Name = name };
                     else
-                        return new LongHoleVehicle(name, id);
+                        return new LongHoleVehicle(false, id) { Name = name };
                  case MineVehicle.VehicleTypeEnum.Multi_Functional:
-                    return new MultiFunctionalVehicle(name, id);
+                    return new MultiFunctionalVehicle(false, id) { Name = name };
                 case MineVehicle.VehicleTypeEnum.ContinuousMiner:
-                    return new ContinuousMinerVehicle(name, id);
+                    return new ContinuousMinerVehicle(false, id) { Name = name };
                  default:
                     // A type with no case here cannot be created, so a new vehicle type needs its
                     // own case.

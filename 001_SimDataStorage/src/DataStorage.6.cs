@@ -419,7 +419,7 @@ namespace SimDataStorage
 							// Attributes
 							case GlobalsDataEnum.ATTRIBUTE:
 								{
-									List<SegmentData> ourSegments = tempSection.GetSegmentList();
+									List<SectionData> ourSegments = tempSection.GetSegmentList();
 
 									for (i = 0; i < ourSegments.Count; i++)
 									{

@@ -105,8 +105,8 @@ namespace SimDataStorage
                             OperatorCostList operatorCostList = (OperatorCostList)binForm.Deserialize(fs);
                             objectRead = operatorCostList;
                             if (ModelDataHolder.DefinedOperatorCosts != null)
-                                usedGuids = (from o in ModelDataHolder.DefinedOperatorCosts
-                                             select o.GUID).Intersect(from p in operatorCostList
+                                usedGuids = (from OperatorCost o in ModelDataHolder.DefinedOperatorCosts
+                                             select o.GUID).Intersect(from OperatorCost p in operatorCostList
                                                                       select p.GUID).ToList();
                             break;
                         case GlobalsDataEnum.RockProperties:
@@ -165,8 +165,8 @@ namespace SimDataStorage
                             vehicleList = (VehicleList)binForm.Deserialize(fs);
                             objectRead = vehicleList;
                             if (ModelDataHolder.DefinedVehicles != null)
-                                usedGuids = (from o in ModelDataHolder.DefinedVehicles
-                                             select o.TypeGUID).Intersect(from p in vehicleList
+                                usedGuids = (from MineVehicle o in ModelDataHolder.DefinedVehicles
+                                             select o.TypeGUID).Intersect(from MineVehicle p in vehicleList
                                                                           select p.TypeGUID).ToList();
                             break;
                     }

@@ -156,7 +156,7 @@ namespace SimDataStorage
             IEnumerator<Node<ItemInfo>> e = this.GetDepthFirstEnumerator();
             Guid toFind = Guid.Empty;
             if (obj is SectionData)
-                toFind = ((SectionData)obj).ID;
+                toFind = ((SectionData)obj).GUID;
             else if (obj is LocationData)
                 toFind = ((LocationData)obj).ID;
 

@@ -1303,6 +1303,7 @@ namespace SyvoLia.Baseclasses
     public ActivityTimeTypeEnum ActivityTimeBasis
     {
       get { return activityTimePerDistance; }
+      set { activityTimePerDistance = value; }
     }
 
     /// <summary>

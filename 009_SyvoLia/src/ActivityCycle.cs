@@ -8,7 +8,7 @@ using Framework.Serialization;
 
 namespace SyvoLia.Baseclasses {
 	[Serializable]
-	public class ActivityCycle : ISerializable, IOwnedDataSerializableAndRecreatable {
+	public partial class ActivityCycle : ISerializable, IOwnedDataSerializableAndRecreatable {
 		public ArrayList Activities = new ArrayList();
 		public int[] AmountPerTurnInPercent;
 

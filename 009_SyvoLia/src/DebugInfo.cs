@@ -3,7 +3,7 @@ using System;
 namespace SyvoLia.Baseclasses
 {
 	[Serializable]
-	public class DebugInfo
+	public partial class DebugInfo
 	{
 		private long StopAtTime;
 		private DateTime StopAtDate = DateTime.MinValue;

@@ -9,7 +9,7 @@ namespace SyvoLia.Baseclasses
     /// </summary>
     [Serializable]
 
-    public class DrillPattern : ISerializable
+    public partial class DrillPattern : ISerializable
     {
        
 

@@ -35,7 +35,8 @@ namespace SyvoLia.Baseclasses
         Master = 17,
         Slave = 18,
         Silo = 19,
-        Conveyor = 20
+        Conveyor = 20,
+        COMPLEX_CRUSHER = Master
     }
 
     /// <summary>

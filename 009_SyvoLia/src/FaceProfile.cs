@@ -149,7 +149,7 @@ namespace SyvoLia.Baseclasses
   /// FaceProfileList holds FaceProfile objects
   /// </summary>
 	[Serializable()]
-  public class FaceProfileList : List<FaceProfile>
+  public partial class FaceProfileList : List<FaceProfile>
   {
     /// <summary>
     /// Find the profile matching the specified ID
@@ -714,7 +714,7 @@ namespace SyvoLia.Baseclasses
   /// RockProfileList holds rock properties
   /// </summary>
 	[Serializable()]
-  public class RockProfileList : ArrayList
+  public partial class RockProfileList : ArrayList
   {
     /// <summary>
     /// Find the profile matching the specified ID

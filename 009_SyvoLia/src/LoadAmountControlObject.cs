@@ -14,6 +14,7 @@ namespace SyvoLia.Baseclasses
   [Serializable]
   public class LoadAmountControlObject : CProcess, ISerializable, IControlObject
   {
+    public int DBID { get; set; }
       #region variables
 
       /// <summary>

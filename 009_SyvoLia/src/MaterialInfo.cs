@@ -10,7 +10,7 @@ namespace SyvoLia.Baseclasses
 	/// Summary description for MaterialInfo.cs.
 	/// </summary>
 	[Serializable]
-	public class MaterialInfo : System.Runtime.Serialization.ISerializable, IOwnedDataSerializableAndRecreatable
+	public partial class MaterialInfo : System.Runtime.Serialization.ISerializable, IOwnedDataSerializableAndRecreatable
 	{
 		//id number
 		private int m_ID = -1;
@@ -22,7 +22,8 @@ namespace SyvoLia.Baseclasses
 			Consumeable,
 			Drill,
 			transportMaterial,
-			Shotcrete
+			Shotcrete,
+			MaterialCost, MaterialCostPerMeter
 		}
 		private MaterialType type;
 
@@ -164,11 +165,13 @@ namespace SyvoLia.Baseclasses
         private void Serialize(SerializationWriter writer, object context)
         {
             // The leading short is a format marker; Deserialize reads it and discards it.
-            writer.WriteOptimized((short)1);
+            writer.WriteOptimized((short)2);
 
             writer.Write(m_ID);
 
             writer.WriteOptimized((int)type);
+            writer.Write(m_GUID);
+            writer.Write(m_Name);
         }
 
         /// <summary>
@@ -176,11 +179,16 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         private void Deserialize(SerializationReader reader, object context)
         {
-            reader.ReadOptimizedInt16();
+            short ver = reader.ReadOptimizedInt16();
 
             m_ID = reader.ReadInt32();
 
             type = (MaterialType)reader.ReadOptimizedInt32();
+            if (ver >= 2)
+            {
+                m_GUID = reader.ReadGuid();
+                m_Name = reader.ReadString();
+            }
 
             SimCore.CUniqueID.Instance.SetMinID(m_ID);
         }

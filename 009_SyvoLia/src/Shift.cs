@@ -6,7 +6,7 @@ using SimCore;
 namespace SyvoLia.Baseclasses
 {
     [Serializable]
-    public class Shift : System.Runtime.Serialization.ISerializable
+    public partial class Shift : System.Runtime.Serialization.ISerializable
     {
         public int ID = -1;
         public ShiftTypeEnum ShiftType = ShiftTypeEnum.NoSchedule;

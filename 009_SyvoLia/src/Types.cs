@@ -433,6 +433,7 @@ namespace SyvoLia.Baseclasses
         void RemoveObject(IControlledObject obj);
         string Name { get; set; }
         Guid GUID { get; }
+        int DBID { get; set; }
         void reset();
     }
 

@@ -12,6 +12,7 @@ namespace SyvoLia.Baseclasses
   [Serializable]
   public class WorkQueueControlObject :  CProcess, System.Runtime.Serialization.ISerializable, IControlObject
   {
+    public int DBID { get; set; }
     private int id = -1;  // the ID of the work queue control object
     int maximumCapacity = 1; // the number of allowed usages of the control object
     private ArrayList ControlledObjects = new ArrayList();

@@ -7,7 +7,7 @@ namespace SyvoLia.Baseclasses
     /// A user-defined layout attribute: its identity, name, kind and the colour given to each of its values.
     /// </summary>
     [Serializable]
-    public class AttributeDefinition
+    public partial class AttributeDefinition
     {
         public enum LayoutAttributeTypeEnum { ATTR }
 

@@ -7,7 +7,7 @@ namespace SyvoLia.Baseclasses
     /// The layout of a model as edited: its locations and sections.
     /// </summary>
     [Serializable]
-    public class LayoutData
+    public partial class LayoutData
     {
         /// <summary>
         /// Whether a saved layout carries the results of the last run.

@@ -49,7 +49,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class ShiftExceptionsList : List<ShiftExceptions>
+    public partial class ShiftExceptionsList : List<ShiftExceptions>
     {
         public ShiftExceptions FindExceptions(Guid guid)
         {
@@ -58,7 +58,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class MaterialList : List<MaterialInfo>
+    public partial class MaterialList : List<MaterialInfo>
     {
         public MaterialInfo FindMaterial(int id)
         {
@@ -67,7 +67,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class DrillPatternList : List<DrillPattern>
+    public partial class DrillPatternList : List<DrillPattern>
     {
     }
 
@@ -77,7 +77,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class ActivityCycleList : List<ActivityCycle>
+    public partial class ActivityCycleList : List<ActivityCycle>
     {
     }
 
@@ -157,7 +157,7 @@ namespace SyvoLia.Baseclasses
     /// A precheck configuration; one based on another holds its amounts in percent of the base's.
     /// </summary>
     [Serializable]
-    public class ActivityPrecheckInfoList : List<ActivityPrecheckInfo>
+    public partial class ActivityPrecheckInfoList : List<ActivityPrecheckInfo>
     {
         public string Name;
         public Guid ID;
@@ -538,7 +538,7 @@ namespace SyvoLia.Baseclasses
     /// The global libraries that all models share.
     /// </summary>
     [Serializable]
-    public class ModelDataHolder
+    public partial class ModelDataHolder
     {
         public static ActivityPrecheckInfoListCollection DefinedActivityPrecheckInfos = new ActivityPrecheckInfoListCollection();
         public static FaceProfileList DefinedFaceProfiles = new FaceProfileList();

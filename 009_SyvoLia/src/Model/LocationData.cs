@@ -109,7 +109,7 @@ namespace SyvoLia.Baseclasses
     /// The settings of a location, kept in the model and read by its simulation process.
     /// </summary>
     [Serializable]
-    public class LocationData
+    public partial class LocationData
     {
         public static readonly int NumberOfTimeStatisticTypes = Enum.GetValues(typeof(ObjectStateEnum)).Length;
 
@@ -146,7 +146,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class MasterLocationData : LocationData
+    public partial class MasterLocationData : LocationData
     {
         public Guid SlaveLocationID = Guid.Empty;
     }
@@ -179,7 +179,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class BackfillPlantLocationData : LocationData
+    public partial class BackfillPlantLocationData : LocationData
     {
     }
 
@@ -190,7 +190,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class ConveyorLocationData : LocationData
+    public partial class ConveyorLocationData : LocationData
     {
         public double SpeedInMetersPerSecond = 10.0;
         public double EmptySpeedInKilosPerHour = 1000;

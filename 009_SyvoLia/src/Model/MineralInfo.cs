@@ -11,7 +11,7 @@ namespace SyvoLia.Baseclasses
     /// Represents a mineral with its value.
     /// </summary>
     [Serializable]
-    public class MineralInfo
+    public partial class MineralInfo
     {
         #region constructors and destructor
         /// <summary>
@@ -197,7 +197,7 @@ namespace SyvoLia.Baseclasses
     /// List of minerals in mineral Storage.
     /// </summary>
     [Serializable]
-    public class MineralList : List<MineralInfo>
+    public partial class MineralList : List<MineralInfo>
     {
         /// <summary>
         /// Find a mineral in given mineral id and return the found mineral.

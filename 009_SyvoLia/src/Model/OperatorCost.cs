@@ -12,7 +12,7 @@ namespace SyvoLia.Baseclasses
 	/// where each group starts at 00:00 and ends at 00:00 or 24:00.
 	/// </summary>
 	[Serializable]
-	public class OperatorCost : ISerializable
+	public partial class OperatorCost : ISerializable
 	{
 		/// <summary>
 		/// The cost data, where each line holds a start time and an end time in hours.

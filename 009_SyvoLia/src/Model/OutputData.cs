@@ -7,11 +7,11 @@ namespace SyvoLia.Baseclasses
     /// The results of a simulation run: the settings, layout and vehicles it ended with, and its report periods.
     /// </summary>
     [Serializable]
-    public class OutputData
+    public partial class OutputData
     {
         public GeneralSettings Settings;
-        public MineLayout Layout;
-        public VehicleListProcess Vehicles;
+        public LayoutData Layout;
+        public VehicleList Vehicles;
         public ReportLengthEnum ReportLength;
         public int ReportPeriods;
         public int LoadingTransportStatPeriods;

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace SyvoLia.Baseclasses
 {
     [Serializable]
-    public class RockSubTypeList : List<RockSubType>
+    public partial class RockSubTypeList : List<RockSubType>
     {
         /// <summary>
         /// Returns the first subtype with the given GUID, or null. The GUID being searched is kept

@@ -13,25 +13,34 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public int Area;
         /// <summary>
-        /// True for a development section, false for a production section.
-        /// </summary>
-        public bool DevelopmentSection = true;
-        /// <summary>
         /// Activity cycle worked in the section.
         /// </summary>
         public ActivityCycle ActivityCycle;
         /// <summary>
-        /// Ids of the rock properties, face profile, light vehicle disturbance and precheck configurations of the section.
+        /// Ids of the light vehicle disturbance and precheck configurations of the section.
         /// </summary>
-        public Guid RockPropertyGUID, FaceProfileGuid, LightVehicleDisturbanceConfiguration, ActivityPrecheckConfiguration;
+        public Guid LightVehicleDisturbanceConfiguration, ActivityPrecheckConfiguration;
         /// <summary>
         /// Minerals in the rock of the section.
         /// </summary>
         public MineralAmountList MineralAmounts = new MineralAmountList();
         /// <summary>
-        /// Meters already driven when the simulation starts.
+        /// Id of the section in stored data and lists.
         /// </summary>
-        public double MetersDoneAtStart;
+        public Guid GUID = Guid.NewGuid();
+        /// <summary>
+        /// The state the work at the section starts in; null to start from the beginning.
+        /// </summary>
+        public StartState StartInfo;
+        /// <summary>
+        /// Cement types used at the section.
+        /// </summary>
+        public CementInfo[] CementData;
+
+        public System.Collections.Generic.List<SectionData> GetSegmentList()
+        {
+            return System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<SectionData>(GetSegments()));
+        }
         /// <summary>
         /// Flags of the properties a segment overrides; 1 for the rock properties.
         /// </summary>

@@ -1,0 +1,30 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace SimDataStorage
+{
+    /// <summary>
+    /// Reads models saved by older versions: maps their type names to the current types (DataStorage.BindToTypeVersion1To2).
+    /// </summary>
+    public class ConvertDeserializationBinderVersion1To2 : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            return DataStorage.Instance.BindToTypeVersion1To2(assemblyName, typeName);
+        }
+    }
+
+    /// <summary>
+    /// Models saved by 2.04 to 3.08.
+    /// </summary>
+    public class ConvertDeserializationBinderTo309 : ConvertDeserializationBinderVersion1To2
+    {
+    }
+
+    /// <summary>
+    /// Models saved before 7.4.
+    /// </summary>
+    public class ConvertDeserializationBinderTo74 : ConvertDeserializationBinderVersion1To2
+    {
+    }
+}
