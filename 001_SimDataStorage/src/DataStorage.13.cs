@@ -283,7 +283,7 @@ namespace SimDataStorage
                                        "PelviNor.ElementList", //249
                                        "PelviNor.SceneGraph", //250
                                        "PelviNor.Graph", //251
-                                       "PelviNor.DevelopmentSection", //252
+                                       "DriveDevelopment.DevelopmentSection", //252
                                        "PelviNor.Section", //253
                                        "PelviNor.Route", //254
                                        "PelviNor.Layer", //255
@@ -564,7 +564,7 @@ namespace SimDataStorage
                                        "SyvoLia.Baseclasses.SectionData",
                                        "SyvoLia.Baseclasses.RecipientLocationData+AllowEnum",
                                        "SyvoLia.Baseclasses.BackfillPlantLocationData+AutoFillModeEnum",
-                                       "PelviNor.DevelopmentSection",
+                                       "DriveDevelopment.DevelopmentSection",
                                        "SyvoLia.Baseclasses.FaceProfileList",
                                        "SyvoLia.Baseclasses.FaceProfile",
                                        "SyvoLia.Baseclasses.RockProfileList",
@@ -578,7 +578,7 @@ namespace SimDataStorage
                                        "SyvoLia.Baseclasses.ElementList",
                                        "PelviNor.SceneGraph",
                                        "SyvoLia.Baseclasses.Graph",
-                                       "PelviNor.DevelopmentSection",
+                                       "DriveDevelopment.DevelopmentSection",
                                        "SyvoLia.Baseclasses.Section",
                                        "PelviNor.Route",
                                        "SyvoLia.Baseclasses.Layer",
@@ -860,7 +860,7 @@ namespace SimDataStorage
                                                 typeof (SyvoLia.Baseclasses.SectionData), //237
                                                 typeof (SyvoLia.Baseclasses.RecipientLocationData.AllowEnum),
                                                 typeof (SyvoLia.Baseclasses.BackfillPlantLocationData.AutoFillModeEnum),
-                                                typeof (PelviNor.DevelopmentSection), //238
+                                                typeof (DriveDevelopment.DevelopmentSection), //238
                                                 typeof (SyvoLia.Baseclasses.FaceProfileList), //239
                                                 typeof (SyvoLia.Baseclasses.FaceProfile), //240
                                                 typeof (SyvoLia.Baseclasses.RockProfileList), //241
@@ -874,7 +874,7 @@ namespace SimDataStorage
                                                 typeof (SyvoLia.Baseclasses.ElementList), //249
                                                 typeof (PelviNor.SceneGraph), //250
                                                 typeof (SyvoLia.Baseclasses.Graph), //251
-                                                typeof (PelviNor.DevelopmentSection), //252
+                                                typeof (DriveDevelopment.DevelopmentSection), //252
                                                 typeof (SyvoLia.Baseclasses.Section), //253
                                                 typeof (PelviNor.Route), //254
                                                 typeof (SyvoLia.Baseclasses.Layer), //255
@@ -951,7 +951,7 @@ namespace SimDataStorage
                                          typeof (List<SyvoLia.Baseclasses.GeneralAvailabilityItem>), //6
                                          typeof (SyvoLia.Baseclasses.MineralAmountList), //17
                                          typeof (List<SyvoLia.Baseclasses.RockTypeInfo>), //180
-                                         typeof (List<SyvoLia.Baseclasses.OldFormat.IntervalInfoOldFormat>), //179
+                                         typeof (List<SyvoLia.Baseclasses.IntervalInfo>), //179
                                          typeof (List<SyvoLia.Baseclasses.ActivityCycleInformation>), //186
                                          typeof (List<SyvoLia.Baseclasses.IProduction>), //189
                                          typeof (List<SyvoLia.Baseclasses.ActivityTypeEnum>), //45

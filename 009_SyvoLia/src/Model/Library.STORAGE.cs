@@ -140,6 +140,6 @@ namespace SyvoLia.Baseclasses
     /// </summary>
     public interface IStatusDataObject
     {
-        T GetStatusData<T>() where T : class, new();
+        T GetStatusData<T>();
     }
 }
