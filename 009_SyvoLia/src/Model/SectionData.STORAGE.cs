@@ -25,6 +25,23 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public MineralAmountList MineralAmounts = new MineralAmountList();
         /// <summary>
+        /// Id of the section in stored data and lists.
+        /// </summary>
+        public Guid GUID = Guid.NewGuid();
+        /// <summary>
+        /// The state the work at the section starts in; null to start from the beginning.
+        /// </summary>
+        public StartState StartInfo;
+        /// <summary>
+        /// Cement types used at the section.
+        /// </summary>
+        public CementInfo[] CementData;
+
+        public System.Collections.Generic.List<SectionData> GetSegmentList()
+        {
+            return System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<SectionData>(GetSegments()));
+        }
+        /// <summary>
         /// Flags of the properties a segment overrides; 1 for the rock properties.
         /// </summary>
         public int OverridedPropertiesInSegment;
