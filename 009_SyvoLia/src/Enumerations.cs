@@ -83,7 +83,9 @@ namespace SyvoLia.Baseclasses
         FetchRock,
         ObjectStarted,
         PossibleActivitiesDone,
-        BecomeFree
+        BecomeFree,
+        ON_SCHEDULE,
+        TRIGGER_ON_START
     }
     public enum VehicleModeEnum
     {

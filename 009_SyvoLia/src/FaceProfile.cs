@@ -214,7 +214,7 @@ namespace SyvoLia.Baseclasses
   /// Describes one rock property
   /// </summary>
   [Serializable()]
-  public class RockProfile : ISerializable
+  public partial class RockProfile : ISerializable
   {
     private int m_ID = -1;												// the ID of the rock Property
     string name = "New rock property";                               // the name of the rock profile

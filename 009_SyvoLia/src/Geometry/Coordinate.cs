@@ -31,6 +31,20 @@ namespace SyvoLia.Baseclasses
 		{
 		}
 
+		public Coordinate()
+		{
+		}
+
+		/// <summary>
+		/// True when the points are the same; with tolerance, within Tolerance horizontally and VerticalTolerance vertically.
+		/// </summary>
+		public bool Equals(Coordinate other, bool useTolerance)
+		{
+			if (!useTolerance)
+				return X == other.X && Y == other.Y && Z == other.Z;
+			return Math.Abs(X - other.X) <= Tolerance && Math.Abs(Y - other.Y) <= Tolerance && Math.Abs(Z - other.Z) <= VerticalTolerance;
+		}
+
 		public double[] ToArray()
 		{
 			return new double[] { X, Y, Z };

@@ -359,6 +359,11 @@ namespace SyvoLia.Baseclasses
 			}
 		}
 
+		public void Set3DModel(GraphList graph, List<Face> faces) 
+		{
+			Set3DModel(new ArrayList(graph), faces == null ? null : new ArrayList(faces), false);
+		}
+
 		public override SceneElement CopyTo(SceneElement element) 
 		{
 			base.CopyTo(element);

@@ -66,6 +66,11 @@ namespace SyvoLia.Baseclasses
 			this.coord = coordinates;
 		}
 
+		public Vertex (Coordinate coordinate) 
+			: this(coordinate.ToArray())
+		{
+		}
+
 		/******************************************
 		 * Deserialization
 		 ******************************************/

@@ -111,10 +111,15 @@ namespace SyvoLia.Baseclasses
         public int DependentID = -1;
         public TriggerTypeEnum DependentType = TriggerTypeEnum.EnableObject;
         public TriggerOnEnum TriggerOn;
+        public LinkActionTypeEnum LinkAction;
         public enum LinkTypeEnum
         {
             EndToStart,
-            StartToStart
+            StartToStart,
+            LINK_TYPE_FS = EndToStart,
+            LINK_TYPE_SS = StartToStart,
+            FROM_BEGINNING = EndToStart,
+            FROM_ANCHOR = StartToStart
         }
         public LinkTypeEnum LinkType;
         public int TimeFromEvent;
@@ -226,20 +231,7 @@ namespace SyvoLia.Baseclasses
         {
             get
             {
-                // The linked object is looked up in the layout on first access and cached. A null
-                // result is not cached, so the lookup runs again next time.
-                if (theObject == null)
-                {
-                    if (this.ObjectTypeIsSection)
-                    {
-                        this.theObject = DataStorage.Instance.Layout.FindSection(this.DependentID);
-                    }
-                    else
-                    {
-                        this.theObject = DataStorage.Instance.Layout.FindLocation(this.DependentID);
-                    }
-                }
-
+                // The object the link was made with; null after loading.
                 return this.theObject;
             }
         }
@@ -260,9 +252,9 @@ namespace SyvoLia.Baseclasses
 
         private void Serialize(Framework.Serialization.SerializationWriter writer, object context)
         {
-            // The version 2 layout adds ObjectTypeIsSection. Version 1 data leaves it at its
+            // The version 2 layout adds ObjectTypeIsSection, version 3 LinkAction. Version 1 data leaves it at its
             // default of true, and unknown versions read nothing.
-            short ver = 2;
+            short ver = 3;
 
             writer.WriteOptimized(ver);
             writer.Write(this.DependentID);
@@ -271,6 +263,7 @@ namespace SyvoLia.Baseclasses
             writer.WriteOptimized((int)this.LinkType);
             writer.WriteOptimized(this.TimeFromEvent);
             writer.Write(this.ObjectTypeIsSection);
+            writer.WriteOptimized((int)this.LinkAction);
         }
 
         private void Deserialize(Framework.Serialization.SerializationReader reader, object context)
@@ -289,6 +282,7 @@ namespace SyvoLia.Baseclasses
                     }
                     break;
                 case 2:
+                case 3:
                     {
                         this.DependentID = reader.ReadInt32();
                         this.DependentType = (TriggerTypeEnum)reader.ReadOptimizedInt32();
@@ -296,28 +290,12 @@ namespace SyvoLia.Baseclasses
                         this.LinkType = (LinkTypeEnum)reader.ReadOptimizedInt32();
                         this.TimeFromEvent = reader.ReadOptimizedInt32();
                         this.ObjectTypeIsSection = reader.ReadBoolean();
+                        if (ver > 2) this.LinkAction = (LinkActionTypeEnum)reader.ReadOptimizedInt32();
                     }
                     break;
             }
         }
 
         #endregion
-
-        public int GANTEnd
-        {
-            get
-            {
-                if (ObjectTypeIsSection)
-                {
-                    // The cast follows ObjectTypeIsSection, so a mismatched flag, or a section
-                    // that is not a GraphicSection, throws an invalid cast.
-                    return ((GraphicSection)TheObject).GANTEnd;
-                }
-                else
-                {
-                    return ((BaseGraphicLocation)TheObject).GANTEnd;
-                }
-            }
-        }
     }
 }

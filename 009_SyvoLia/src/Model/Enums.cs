@@ -54,7 +54,9 @@ namespace SyvoLia.Baseclasses
         Wait,
         Move,
         AvailableLater,
-        SendRock
+        SendRock,
+        PULLDATA,
+        LINK_ACTION_CREATE
     }
 
     public enum WorkAreaTypeEnum

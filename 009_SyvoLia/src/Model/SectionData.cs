@@ -30,6 +30,10 @@ namespace SyvoLia.Baseclasses
         /// User attribute values by attribute definition guid; null when none is set.
         /// </summary>
         public Dictionary<Guid, string> Attributes;
+        /// <summary>
+        /// The sections this section depends on; null when none.
+        /// </summary>
+        public DependentObjectList DependentMasters;
         private List<Section> m_Segments = new List<Section>();
         private double m_RollingResistance;
         private double m_SpeedLimitUp;
@@ -69,6 +73,7 @@ namespace SyvoLia.Baseclasses
             FaceProfileGuid = (Guid)info.GetValue("sdFP", typeof(Guid));
             Attributes = (Dictionary<Guid, string>)info.GetValue("sdAtt", typeof(Dictionary<Guid, string>));
             m_Segments = (List<Section>)info.GetValue("sdSeg", typeof(List<Section>));
+            DependentMasters = (DependentObjectList)info.GetValue("sdDM", typeof(DependentObjectList));
         }
 
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -90,6 +95,21 @@ namespace SyvoLia.Baseclasses
             info.AddValue("sdFP", FaceProfileGuid);
             info.AddValue("sdAtt", Attributes);
             info.AddValue("sdSeg", m_Segments);
+            info.AddValue("sdDM", DependentMasters);
+        }
+
+        /// <summary>
+        /// Makes this section depend on the master section; an earlier link to the same master is replaced.
+        /// </summary>
+        public void AddDependentMaster(object layout, SectionData master, LinkActionTypeEnum linkAction, TriggerOnEnum triggerOn, DependentObject.LinkTypeEnum linkType, int timeFromEvent, ModifyDependentEnum modify)
+        {
+            if (DependentMasters == null)
+                DependentMasters = new DependentObjectList();
+            DependentMasters.RemoveAll(d => d.DependentID == master.ID);
+            DependentObject dep = new DependentObject(master.ID, true, TriggerTypeEnum.EnableObject, linkType, timeFromEvent, master);
+            dep.LinkAction = linkAction;
+            dep.TriggerOn = triggerOn;
+            DependentMasters.Add(dep);
         }
 
         public double RollingResistance
