@@ -3,10 +3,10 @@ using System;
 namespace SyvoLia.Baseclasses {
 	[Serializable]
 	public class MineralAmount {
-		public int MineralID;
+		public Guid MineralID;
 		public double Amount;
 
-		public MineralAmount(int mineralID, double amount) {
+		public MineralAmount(Guid mineralID, double amount) {
 			MineralID = mineralID;
 			Amount = amount;
 		}

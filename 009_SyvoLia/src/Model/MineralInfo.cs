@@ -154,12 +154,11 @@ namespace SyvoLia.Baseclasses
             writer.WriteOptimized((short)1); // version
             // store min amounts
             writer.WriteOptimized(this.Count);
-            // Each item is written as a raw Int32 mineral ID followed by a raw double amount, 12
-            // bytes per item. Deserialize must read them back in exactly this order and at these
+            // Each item is written as a Guid mineral ID followed by a raw double amount. Deserialize must read them back in exactly this order and at these
             // widths.
             for (int i = 0; i < Count; i++)
             {
-                ((BinaryWriter)writer).Write(this[i].MineralID);
+                writer.Write(this[i].MineralID);
                 ((BinaryWriter)writer).Write(this[i].Amount);
             }
         }
@@ -173,14 +172,14 @@ namespace SyvoLia.Baseclasses
             {
                 case 1:
                     int count = reader.ReadOptimizedInt32();
-                    int mineralID; MineralAmount mineral = null; double minAmount;
+                    Guid mineralID; MineralAmount mineral = null; double minAmount;
                     // Read items are appended to whatever the list already holds. The list is not
                     // cleared first, so deserializing into a non-empty list merges the two sets.
                     for (int i = 0; i < count; i++)
                     {
-                        // The read order, Int32 ID then double amount, must mirror Serialize
+                        // The read order, Guid ID then double amount, must mirror Serialize
                         // exactly.
-                        mineralID = ((BinaryReader)reader).ReadInt32();
+                        mineralID = reader.ReadGuid();
                         minAmount = ((BinaryReader)reader).ReadDouble();
                         mineral = new MineralAmount(mineralID, minAmount);
                         this.Add(mineral);

@@ -40,5 +40,118 @@ namespace SyvoLia.Baseclasses
                     return veh;
             return null;
         }
+        /// <summary>
+        /// Vehicles keep materials by id and look them up in the simulator, so none is re-pointed here.
+        /// </summary>
+        public void MaterialListChanged(MaterialList list)
+        {
+        }
+
+        /// <summary>
+        /// Vehicles keep face profiles by id and look them up in the simulator, so none is re-pointed here.
+        /// </summary>
+        public void UpdateFaceProfiles(FaceProfileList defined, FaceProfileList active)
+        {
+        }
+
+        /// <summary>
+        /// Gives each vehicle the costs of the library vehicle of its type; returns how many were updated.
+        /// </summary>
+        public int UpdateVehiclesFromOtherVehicles(VehicleList list)
+        {
+            int count = 0;
+            foreach (MineVehicle veh in this)
+            {
+                MineVehicle other = list.FindVehicleWithTypeGuid(veh.TypeGUID);
+                if (other != null && other != veh)
+                {
+                    veh.Costs = other.Costs;
+                    count++;
+                }
+            }
+            return count;
+        }
+
+        /// <summary>
+        /// Stores every vehicle's cost under the new currency at factor times its old value; that cost becomes the default.
+        /// </summary>
+        public void ConvertCosts(double factor, string oldCurrency, string newCurrency)
+        {
+            foreach (MineVehicle veh in this)
+            {
+                VehicleCost oldCost = (VehicleCost)(veh.Costs.FindCost(oldCurrency, true) ?? veh.Costs.FindCost(null, false));
+                if (oldCost == null)
+                    continue;
+                VehicleCost newCost = new VehicleCost(-1);
+                newCost.InvestmentCost = (long)(oldCost.InvestmentCost * factor);
+                newCost.MaintenanceCost = oldCost.MaintenanceCost * factor;
+                foreach (VehicleCost.CostGroupEnum g in Enum.GetValues(typeof(VehicleCost.CostGroupEnum)))
+                    foreach (VehicleCost.CostTypeEnum t in Enum.GetValues(typeof(VehicleCost.CostTypeEnum)))
+                        newCost.SetHourCost(g, t, oldCost.GetHourCost(g, t) * factor);
+                veh.Costs.SetCost(oldCurrency, oldCost);
+                veh.Costs.SetCost(newCurrency, newCost);
+                veh.Costs.SetCost(null, newCost);
+            }
+        }
+
+        /// <summary>
+        /// Investment cost of each vehicle over the part of start-end it was in use.
+        /// </summary>
+        public void CalculateOutputCosts(DateTime start, DateTime end, double simulatedYears, SimulationResultsInfo info,
+            OperatorCostList operatorCosts, ShiftList shifts, ShiftExceptionsList exceptions)
+        {
+            foreach (MineVehicle veh in this)
+            {
+                veh.OutputCost = new VehicleOutputCostInfo();
+                DateTime from = veh.UseStartDate && veh.StartDate > start ? veh.StartDate : start;
+                DateTime to = veh.UseEndDate && veh.EndDate < end ? veh.EndDate : end;
+                VehicleCost cost = (VehicleCost)veh.Costs.FindCost(null, false);
+                if (to <= from || cost == null)
+                    continue;
+                double years = simulatedYears - ((from - start).TotalDays + (end - to).TotalDays) / 365.0;
+                veh.OutputCost.InvestmentCost = Math.Min(years, cost.WriteoffPeriod) * cost.AnnualWriteoff;
+            }
+        }
+
+        /// <summary>
+        /// Work hours of each vehicle and their hourly costs, from its collected statistics.
+        /// </summary>
+        public void CalculateStatistics()
+        {
+            foreach (MineVehicle veh in this)
+            {
+                VehicleCost cost = (VehicleCost)veh.Costs.FindCost(null, false);
+                veh.OutputCost.TotalWorkHours = veh.StatisticTotalWorkTimeAtFaces / 3600.0;
+                if (cost == null)
+                    continue;
+                veh.OutputCost.HourCostForWorkHours = new[] { veh.OutputCost.TotalWorkHours * cost.SumHourCostsNoMaintenance };
+                veh.OutputCost.HourCostForDieselHours = new[] { veh.DieselTime / 3600.0 * cost.SumDieselHourCosts };
+            }
+        }
+    }
+
+    /// <summary>
+    /// The run settings the output costs of a saved simulation are worked out from.
+    /// </summary>
+    public class SimulationResultsInfo
+    {
+        public DateTime StartDate, EndDate;
+        public bool UseEasyShiftScheduling;
+        public ReportLengthEnum ReportLength;
+        public int ShiftsPerWeek;
+        public double HoursPerShift;
+        public int GeneralAvailability;
+
+        public SimulationResultsInfo(DateTime startDate, DateTime endDate, bool useEasyShiftScheduling, ReportLengthEnum reportLength,
+            int shiftsPerWeek, double hoursPerShift, int generalAvailability)
+        {
+            StartDate = startDate;
+            EndDate = endDate;
+            UseEasyShiftScheduling = useEasyShiftScheduling;
+            ReportLength = reportLength;
+            ShiftsPerWeek = shiftsPerWeek;
+            HoursPerShift = hoursPerShift;
+            GeneralAvailability = generalAvailability;
+        }
     }
 }
