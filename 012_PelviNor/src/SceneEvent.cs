@@ -34,25 +34,53 @@ namespace PelviNor {
 				"Clear all elements"
 			};
 
+		/// <summary>
+		/// The kind of element an event is about.
+		/// </summary>
+		public enum EventSet { SECTION, OBJECT, STATION, VEHICLE, MAINGRAPH, DIRTY, Section, Sections, Object, Location, Stations, Image, Images, StaticImage, Intersection, Selection, BlockModels }
+
+		/// <summary>
+		/// What happened to the element.
+		/// </summary>
+		public enum EventType { ADD, REMOVE, DELETE, MODIFY, CLEAR, Add, Added, Removed, Modified, Validate }
+
+		private static readonly EventSet[] codeSet = { EventSet.SECTION, EventSet.SECTION, EventSet.SECTION, EventSet.OBJECT, EventSet.OBJECT, EventSet.OBJECT, EventSet.MAINGRAPH };
+		private static readonly EventType[] codeType = { EventType.ADD, EventType.DELETE, EventType.MODIFY, EventType.ADD, EventType.DELETE, EventType.MODIFY, EventType.CLEAR };
+
 		private int action;
-		private SceneElement subject;
+		private object subject;
 		private SceneGraph sender;
 
-		public SceneEvent(int action) {
-			this.action = action;
+		public SceneEvent(int action, SceneElement subject) : this(codeSet[action], codeType[action], subject) {
 		}
 
-		public SceneEvent(int action, SceneElement subject) {
-			this.action = action;
+		public SceneEvent(EventType type) : this(EventSet.MAINGRAPH, type, null) {
+		}
+
+		public SceneEvent(EventSet scope, EventType type, object subject) {
+			SubjectScope = scope;
+			ActionPerformed = type;
 			this.subject = subject;
+			int first = scope == EventSet.SECTION ? SECTION_ADDED : scope == EventSet.OBJECT || scope == EventSet.STATION || scope == EventSet.VEHICLE ? OBJECT_ADDED : -1;
+			int step = type == EventType.ADD ? 0 : type == EventType.REMOVE || type == EventType.DELETE ? 1 : type == EventType.MODIFY ? 2 : -1;
+			action = type == EventType.CLEAR ? CLEAR : first < 0 || step < 0 ? -1 : first + step;
 		}
 
-		public int ActionPerformed() {
-			return action;
-		}
-		
+		public EventSet SubjectScope { get; private set; }
+
+		public EventType ActionPerformed { get; private set; }
+
+		/// <summary>
+		/// The old action code (SECTION_ADDED ... CLEAR), or -1 when the event has none.
+		/// </summary>
+		internal int Code { get { return action; } }
+
+		public object Subject { get { return subject; } }
+
+		public SceneGraph Sender { get { return sender; } }
+
 		public SceneElement GetObject() {
-			return subject;
+			return subject as SceneElement;
 		}
 
 		/// <summary>

@@ -1176,7 +1176,7 @@ namespace PelviNor
 		}
 
 		public void Backlog(SceneEvent action) {
-			switch(action.ActionPerformed()) {
+			switch(action.Code) {
 			case SectionAdd:
 				AddSection(action.GetObject()); break;
 			case SectionRemove:
@@ -1281,7 +1281,7 @@ namespace PelviNor
 
 		public override void Notify(SceneEvent action)
 		{
-                    switch (action.ActionPerformed())
+                    switch (action.Code)
                     {
                         case SectionAdd:
                             if (sectionAddedDelegate != null)

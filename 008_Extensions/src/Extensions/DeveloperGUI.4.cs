@@ -482,7 +482,7 @@ namespace Extensions
         /// </summary>
         /// <param name="type">The location type</param>
         /// <returns>The location type image</returns>
-        public System.Drawing.Bitmap GetImageForLocationType(SimDataStorage.LocationEnum type) 
+        public System.Drawing.Bitmap GetImageForLocationType(LocationEnum type) 
         {
             return ObjectTypeImages.GetImageForLocation(type);
         }

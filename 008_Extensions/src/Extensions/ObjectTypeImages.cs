@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using SimDataStorage;
+using SyvoLia.Baseclasses;
 
 namespace Extensions
 {

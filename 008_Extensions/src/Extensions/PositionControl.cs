@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using PelviNor;
 using SyvoLia.Baseclasses.Collections;
+using SyvoLia.Baseclasses;
 
 namespace Extensions
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using PelviNor;
+using SyvoLia.Baseclasses;
 
 namespace Extensions
 {

@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using SyvoLia.Baseclasses;
 
 namespace PelviNor
 {
