@@ -17,6 +17,21 @@ namespace PelviNor
 		ZoomStep,
 		ZoomFloat,
 		ZoomWindow,
-		ShowAxis		
+		ShowAxis,
+		StepForward,
+		StepBack,
+		RealLightning,
+		Centre,
+		LightningFaces,
+		Zoom,
+		CopySequence,
+		ToggleGrid,
+		Play,
+		Rewind,
+		Pause,
+		Stop,
+		ShowDirection,
+		ChangeBackgroundToWhite,
+		ChangeColourToBlack
 	}
 }

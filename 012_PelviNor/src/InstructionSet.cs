@@ -7,6 +7,7 @@ namespace PelviNor
 	{
         Snap,
 		SelectionCommands,
-		ViewCommands
+		ViewCommands,
+		NoCommandDialog
 	}
 }

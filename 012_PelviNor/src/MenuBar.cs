@@ -6,6 +6,8 @@ namespace PelviNor
 	public enum MenuBar
 	{
 		File,
-		Visualisation
+		Visualisation,
+		MENU = File,
+		RIBBON = Visualisation
 	}
 }

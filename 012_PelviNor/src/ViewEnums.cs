@@ -21,6 +21,18 @@ namespace PelviNor
 	public enum CommandKeySet
 	{
 		/// <summary>
+		/// Plain keys, no set armed.
+		/// </summary>
+		Default,
+		/// <summary>
+		/// Ctrl shortcuts are read before the shared keys.
+		/// </summary>
+		Shortcuts,
+		/// <summary>
+		/// Shift+X was pressed; the next Shift key finishes the combination.
+		/// </summary>
+		ShiftPrefix,
+		/// <summary>
 		/// This is the basic set, A,S,P,unit,level,origin and delete.
 		/// As presented in the cursor control set.
 		/// </summary>

@@ -54,7 +54,7 @@ namespace Extensions
                 // does nothing and each listener gets the close command at most once.
                 ActionListener actionListener = eventManager;
                 eventManager = null;
-                actionListener.ActionPerformed(CommandsAndStates.CLOSE_INSERT_POINT_CONTROL, passback: false);
+                actionListener.ActionPerformed(CommandsAndStates.CLOSE_INSERT_POINT_CONTROL, false);
             }
         }
 

@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using PelviNor;
+using SyvoLia.Baseclasses;
 
 namespace Extensions
 {

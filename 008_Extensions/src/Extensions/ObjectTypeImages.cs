@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using SimDataStorage;
-using SyvoLia.Baseclasses;
+using LocationEnum = SyvoLia.Baseclasses.LocationEnum;
 
 namespace Extensions
 {

@@ -149,7 +149,7 @@ namespace PelviNor
                                 // Coord is read as x, y, z, so it needs at least three entries.
                                 start = (elements[i] as Edge).Begin.Coord;
                                 end = (elements[i] as Edge).End.Coord;
-                                entities.Add(new Line(new netDxf.Vector3(start[0], start[1], start[2]), new netDxf.Vector3(end[0], end[1], end[2])));
+                                entities.Add(new netDxf.Entities.Line(new netDxf.Vector3(start[0], start[1], start[2]), new netDxf.Vector3(end[0], end[1], end[2])));
                             }
                         }
                         DxfDocument doc = new DxfDocument();

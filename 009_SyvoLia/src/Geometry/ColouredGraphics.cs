@@ -10,7 +10,7 @@ namespace SyvoLia.Baseclasses
 	/// blending properties.
 	/// </summary>
 	[Serializable]
-	public abstract class ColouredGraphics : ISerializable, 
+	public abstract partial class ColouredGraphics : ISerializable, 
 		IOwnedDataSerializableAndRecreatable
 	{
 		#region Variables

@@ -9,7 +9,7 @@ namespace SyvoLia.Baseclasses
 	/// The line concept: connects a begin and an end vertex.
 	/// </summary>
 	[Serializable()]
-	public class Edge : Graph, IOwnedDataSerializableAndRecreatable
+	public partial class Edge : Graph, IOwnedDataSerializableAndRecreatable
 	{
 		public Vertex begin;
 		public Vertex end;
