@@ -48,6 +48,10 @@ namespace PelviNor
 		/// Half width and height in pixels of the pick box.
 		/// </summary>
 		public float[] PickRadius = { 4f, 4f };
+		/// <summary>
+		/// Set on the view that takes the mouse and keys.
+		/// </summary>
+		public bool Active;
 
 		private SceneGraph drawingModel;
 		private Projection projection;
@@ -491,6 +495,60 @@ namespace PelviNor
 				rot[2], rot[5], rot[8], 0,
 				0, 0, 0, 1 };
 			return new View(AbsoluteProjection, null, m, zoom, projection == Projection.Perspective);
+		}
+
+		/// <summary>
+		/// The view as GetView's column-major matrix, scaled by the zoom.
+		/// </summary>
+		public float[] GetMatrix()
+		{
+			double[] m = GetView().GetRotation();
+			float[] result = new float[16];
+			for (int i = 0; i < 16; i++)
+				result[i] = (float)(i < 12 && i % 4 < 3 ? m[i] * zoom : m[i]);
+			return result;
+		}
+
+		/// <summary>
+		/// Takes the rotation and zoom from a matrix made by GetMatrix.
+		/// </summary>
+		public void SetMatrix(float[] matrix)
+		{
+			zoom = Math.Sqrt(matrix[0] * matrix[0] + matrix[1] * matrix[1] + matrix[2] * matrix[2]);
+			for (int r = 0; r < 3; r++)
+				for (int c = 0; c < 3; c++)
+					rot[r * 3 + c] = matrix[c * 4 + r] / zoom;
+			Invalidate();
+		}
+
+		public double GetScale()
+		{
+			return zoom;
+		}
+
+		public void ZoomAll()
+		{
+			FitModel(drawingModel);
+		}
+
+		/// <summary>
+		/// Back to the unrotated view of the whole model.
+		/// </summary>
+		public void ReInit()
+		{
+			rot = new double[] { 1, 0, 0, 0, 1, 0, 0, 0, 1 };
+			FitModel(drawingModel);
+			Invalidate();
+		}
+
+		public bool IsFixedProjection()
+		{
+			return fixedProjection;
+		}
+
+		public void SetRotCenter(double x, double y)
+		{
+			SetRotCenter(x, y, rotCentre[2]);
 		}
 
 		public void ApplyZoom()
