@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using SimDataStorage;
+using LocationEnum = SyvoLia.Baseclasses.LocationEnum;
 
 namespace Extensions
 {
