@@ -40,12 +40,10 @@ namespace SyvoLia.Baseclasses
         EarlyShiftEnd = 12,
         Start,
         Blank,
-        Initializing,
         Traveling,
         Lunch,
         Specific,
         Busy,
-        Undefined,
         Waiting,
         Available,
         WaitingForJob,
@@ -186,6 +184,8 @@ namespace SyvoLia.Baseclasses
         PM = PreventiveMaintenance,
         BreakMeal = MealBreak,
         DownTime = Broken,
-        NON_AVAILABLE = NotAvailable
+        NON_AVAILABLE = NotAvailable,
+        Undefined = None,
+        Initializing = None
     }
 }

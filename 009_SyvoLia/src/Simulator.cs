@@ -1550,6 +1550,8 @@ namespace SyvoLia.Baseclasses
             ThisThread = Thread.CurrentThread;
             new Thread(CallbackThread).Start();
             Scheduler.scheduler().Resume();
+            // The scheduler's pause flag was never set before the first start, so its callback stays silent.
+            PausedChanged(false);
             StartAllSimulationProcesses(out locList, out secList);
             InitializeAllLocationsToPlugin();
             if (simulationSettings.SimulateUntilFinished)

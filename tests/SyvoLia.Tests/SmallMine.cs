@@ -49,8 +49,8 @@ namespace SyvoLia.Tests
             Sim.Layout.CreateDevSection(new SectionData(Sim.Settings), DumpPoint, hp, DirectionEnum.OneWay, 500, Guid.Empty).SectionDone = true;
             Sim.Layout.CreateDevSection(new SectionData(Sim.Settings), hp, LoadingPoint, DirectionEnum.OneWay, 500, Guid.Empty).SectionDone = true;
 
-            Loader = new LoaderVehicleProcess(false, new LoaderVehicle(false, Guid.Empty) { Name = "loader" });
-            Truck = new TruckVehicleProcess(false, new TruckVehicle(false, Guid.Empty) { Name = "truck" });
+            Loader = new LoaderVehicleProcess(false, new LoaderVehicle(false, Guid.Empty) { Name = "loader", Type = MineVehicle.VehicleTypeEnum.LoadHaulDump });
+            Truck = new TruckVehicleProcess(false, new TruckVehicle(false, Guid.Empty) { Name = "truck", Type = MineVehicle.VehicleTypeEnum.Truck });
             Loader.TheVehicle.IdleLocationID = Truck.TheVehicle.IdleLocationID = DumpPoint.ID;
             Sim.Vehicles = new VehicleListProcess();
             Sim.Vehicles.Add(Loader);
@@ -79,14 +79,18 @@ namespace SyvoLia.Tests
 
     public class SimulationRunTests
     {
-        [Fact(Skip = "stalls at time 0: every process waits after the loader's Hold(0) in MineVehicleProcess.Body")]
+        [Fact]
         public void RunsFromStartToItsEnd()
         {
             SmallMine mine = new SmallMine(2);
+            List<string> states = new List<string>();
+            Simulator.SimulationStateChangedDelegate seen = (s, id, msg) => states.Add(s + "@" + mine.Sim.CurrentSimulationTime);
+            Simulator.SimulationStateChangedEvent += seen;
             mine.Run(2);
             mine.WaitForEnd();
+            Simulator.SimulationStateChangedEvent -= seen;
             Assert.Equal(SimulationFinishStateEnum.Ok, mine.Result);
-            Assert.Equal(2 * 86400.0, mine.Sim.CurrentSimulationTime);
+            Assert.Equal(new[] { "Run@0", "Running@0", "ReadyForRestart@172800" }, states);
         }
     }
 }

@@ -132,9 +132,7 @@ namespace SyvoLia.Baseclasses
         Stopped,
         IdleAndNoRockAtLocation,
         Free,
-        Idle,
         Inactive,
-        Empty,
         WorkFinished,
         WaitingForWork,
         Ready,
@@ -153,13 +151,11 @@ namespace SyvoLia.Baseclasses
         Input,
         Output,
         Reserved,
-        OutOfOrder,
         Busy,
         Unassigned,
         NotAvailable,
         OutOfService,
         Done,
-        Work,
         End,
         ForcedWait,
         Initializing,
@@ -167,7 +163,11 @@ namespace SyvoLia.Baseclasses
         Cancelled,
         Closed,
         Loading2,
-        Repairing
+        Repairing,
+        Work = OK,
+        Idle = Released,
+        Empty = Released,
+        OutOfOrder = NotAvail
     }
 
     public enum LocationStateEnum2
