@@ -170,7 +170,7 @@ namespace IMOService
 
             if (Plugin.ModelData == null)
                 return;
-            foreach (var veh in Plugin.ModelData.Vehicles.Where(o => o.IsActive))
+            foreach (var veh in Plugin.ModelData.Vehicles.Cast<SyvoLia.Baseclasses.MineVehicle>().Where(o => o.IsActive))
             {
                 LinkInfo li = links.FirstOrDefault(o => o.SyvoLiaID == veh.ID);
                 int index = vehicleGrid.Rows.Add(veh.Name, li == null || li.ImoName == null ? "" : li.ImoName);

@@ -646,7 +646,7 @@ namespace IMOService
         public bool Verify(out string error)
         {
             error = "";
-            var v = ModelData.Vehicles.Where(o => o.IsActive).ToList();
+            var v = ModelData.Vehicles.Cast<MineVehicle>().Where(o => o.IsActive).ToList();
 
             if (v != null)
             {

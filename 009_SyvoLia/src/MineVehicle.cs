@@ -380,6 +380,10 @@ namespace SyvoLia.Baseclasses
 		/// </summary>
 		public MineVehicle LockedVehicle = null;
 		/// <summary>
+		/// False if the vehicle is left out of the model's fleet.
+		/// </summary>
+		public bool IsActive = true;
+		/// <summary>
 		/// Specifies if the start date should be used.
 		/// </summary>
 		public bool UseStartDate = false;
