@@ -196,7 +196,9 @@ namespace IMOService
                         // Unhooked first so the deliberate Close does not trigger
                         // Communication_Closed, which would reopen the channel.
                         Communication.Closed -= new EventHandler(Communication_Closed);
-                        Communication.Close();
+                        // Mono's duplex client waits out the whole close timeout (1 min by default) on Close
+                        // even after the service ended the session, which has nothing left to send by then.
+                        Communication.Close(TimeSpan.FromSeconds(2));
                         Logger.InfoFormat("Optimise schedule complete. Status {0}", OptimizerWcfServiceCallback.ScheduleComplete ? "Ok" : "failed");
                     }
                     catch (Exception ex)
