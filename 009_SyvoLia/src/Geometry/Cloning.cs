@@ -21,5 +21,41 @@ namespace SyvoLia.Baseclasses
 				return formatter.Deserialize(stream);
 			}
 		}
+
+		private static MemoryStream stream;
+
+		/// <summary>
+		/// Opens a stream that AddObject writes to in order; CloseStream hands back its bytes.
+		/// </summary>
+		public static void OpenStream()
+		{
+			stream = new MemoryStream();
+		}
+
+		/// <summary>
+		/// Opens stored bytes that Next reads back in the order they were added.
+		/// </summary>
+		public static void OpenStream(byte[] data)
+		{
+			stream = new MemoryStream(data);
+		}
+
+		public static void AddObject(object item)
+		{
+			new BinaryFormatter().Serialize(stream, item);
+		}
+
+		public static object Next()
+		{
+			return new BinaryFormatter().Deserialize(stream);
+		}
+
+		public static byte[] CloseStream()
+		{
+			byte[] data = stream.ToArray();
+			stream.Dispose();
+			stream = null;
+			return data;
+		}
 	}
 }

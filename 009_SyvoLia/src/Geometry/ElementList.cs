@@ -11,7 +11,7 @@ namespace SyvoLia.Baseclasses
 	/// can binary search. Any other type fails the casts in Add and FindElement.
 	/// </summary>
 	[Serializable()]
-	public class ElementList : OrderedDictionary<Guid, Graph>, ISerializable, IOwnedDataSerializable
+	public partial class ElementList : OrderedDictionary<Guid, Graph>, ISerializable, IOwnedDataSerializable
 	{
 		public bool SortAtOnce = true;
 		
@@ -93,6 +93,14 @@ namespace SyvoLia.Baseclasses
 		public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
 			// Always writes version 2, whatever version was read.
+			if (OverrideDataInflation)
+			{
+				info.AddValue("elVersion", 1);
+				info.AddValue("elCount", Count);
+				for (int c = 0; c < Count; c++)
+					info.AddValue(string.Format("el{0}", c), this[c]);
+				return;
+			}
 			info.AddValue("elVersion", 2);
 			
 			SerializationWriter writer = new SerializationWriter();

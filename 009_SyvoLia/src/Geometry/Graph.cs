@@ -10,7 +10,7 @@ namespace SyvoLia.Baseclasses
 	/// and predecessor and weight used by route searches.
 	/// </summary>
 	[Serializable()]
-	public class Graph : ISerializable, IOwnedDataSerializable
+	public partial class Graph : ISerializable, IOwnedDataSerializable
 	{
 		// Handle that identifies a part of the AutoCAD drawing, eg. a layer ID.
 		public string handle;

@@ -12,7 +12,7 @@ namespace SyvoLia.Baseclasses
 	/// level, and an optional face list describes its surface.
 	/// </summary>
 	[Serializable()]
-	public class MovingObject : Section, ISerializable
+	public partial class MovingObject : Section, ISerializable
 	{
         protected VectorSpace space;
         private bool fixed_position;
@@ -193,7 +193,7 @@ namespace SyvoLia.Baseclasses
 
 		public ItemVisualisationModel VisualisationModel
 		{
-			get { return VisualisationModels != null && VisualisationModels.Count > 0 ? VisualisationModels[0] : null; }
+			get { return VisualisationModels != null && VisualisationModels.Count > 0 ? VisualisationModels[CurrentModel < VisualisationModels.Count ? CurrentModel : 0] : null; }
 		}
 
 		public bool Contains3DModel

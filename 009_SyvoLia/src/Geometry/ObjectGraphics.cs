@@ -11,7 +11,7 @@ namespace SyvoLia.Baseclasses
 	/// this Object Graphics class.
 	/// </summary>
 	[Serializable]
-	public class ObjectGraphics: Graphics, ISerializable, IOwnedDataSerializable {
+	public partial class ObjectGraphics: Graphics, ISerializable, IOwnedDataSerializable {
 		// Contains Graphics that will be displayed in this object graphics
 		private Graphics graphics;
 

@@ -13,7 +13,7 @@ namespace SyvoLia.Baseclasses
 	/// state. It loads saved layouts 1 to 6 and always writes version 6.
 	/// </summary>
 	[Serializable]
-	public class Section: SceneElement, ISerializable, IDisposable
+	public partial class Section: SceneElement, ISerializable, IDisposable
 	{
 		public byte[] source;
 		protected GraphList graph;

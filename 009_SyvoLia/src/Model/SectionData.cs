@@ -160,6 +160,22 @@ namespace SyvoLia.Baseclasses
             return m_Segments;
         }
 
+        public bool IsSegmented()
+        {
+            return m_Segments.Count > 0;
+        }
+
+        /// <summary>
+        /// Drops from the segments the edges this section no longer holds, and the segments left empty.
+        /// </summary>
+        public void UpdateSegments()
+        {
+            foreach (Section s in m_Segments)
+                foreach (Graph g in s.GetGraph().ToArray())
+                    if (!graph.Contains(g)) s.GetGraph().Remove(g);
+            m_Segments.RemoveAll(s => s.GetGraph().Count == 0);
+        }
+
         public void SetAttributeValue(Guid attribute, string value)
         {
             if (Attributes == null)
