@@ -18,6 +18,14 @@ namespace PelviNor {
 		private double thickness;
 		private bool plastic;
 		
+		/// <summary>The kind of highlight (2, 3: intersections) and how Padding is measured.</summary>
+		public int ViewType, SizeType;
+
+		public double Padding {
+			get { return padding; }
+			set { padding = value; }
+		}
+
 		/// <summary>
 		/// Construct a 3D bounds object.
 		/// </summary>

@@ -255,6 +255,10 @@ namespace PelviNor
 			return visible_grid[(int) background];
 		}
 
+		public bool IsVisible(Projection background) {
+			return IsVisible((ProjectionEnum) background);
+		}
+
 		/// <summary>
 		/// Define the point about which the centre of the grid is drawn.
 		/// </summary>

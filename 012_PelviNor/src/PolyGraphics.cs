@@ -22,6 +22,10 @@ namespace PelviNor
 		/// </summary>
 		/// <param name="primary">Primary display graphics for Edge class.</param>
 		/// <param name="secondary">Secondary display graphics for Vertex class.</param>
+		public DisplayGraphics GetLayer2() {
+			return layer2;
+		}
+
 		public PolyGraphics(DisplayGraphics primary, DisplayGraphics secondary) {
 			layer1 = primary;
 			layer2 = secondary;

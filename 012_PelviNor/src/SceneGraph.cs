@@ -218,6 +218,55 @@ namespace PelviNor
 			return sections;
 		}
 
+		public void SetSections(List<Section> sections) {
+			SetSections(new ArrayList(sections));
+		}
+
+		/// <summary>The section that is a SectionData with the given Guid, or null.</summary>
+		public Section FindSection(Guid id) {
+			foreach (Section s in sections)
+				if (s is SectionData && ((SectionData)s).GUID == id) return s;
+			return null;
+		}
+
+		/// <summary>The object or surrounding that is a SectionData with the given Guid, or null.</summary>
+		public SceneElement FindItem(Guid id) {
+			foreach (ArrayList list in new ArrayList[] { stations, image_objects })
+				foreach (SceneElement e in list)
+					if (e is SectionData && ((SectionData)e).GUID == id) return e;
+			return null;
+		}
+
+		/// <summary>The section with the given ID, or null.</summary>
+		public Section GetSectionBy(int id) {
+			foreach (Section s in sections)
+				if (s.ID == id) return s;
+			return null;
+		}
+
+		public ReaderWriterLock Threadlock {
+			get { return threadlock; }
+		}
+
+		public bool ContainsDrawingElements {
+			get { return scene.Count > 0; }
+		}
+
+		public bool ContainsGraphElement(Graph element) {
+			return scene.ContainsKey(element.ID);
+		}
+
+		/// <summary>Whether some graph element, section or layer is hidden.</summary>
+		public bool HasInvisibleParts {
+			get {
+				for (int i = 0; i < scene.Count; i++)
+					if (!scene[i].IsVisible() || !scene[i].IsEnabled()) return true;
+				foreach (Section s in sections)
+					if (!s.Visible) return true;
+				return false;
+			}
+		}
+
 
 		public ArrayList GetSegmentsAt(Vertex intersection) {
 			ArrayList result = new ArrayList();

@@ -90,5 +90,15 @@ namespace PelviNor
 		public virtual void SetVisible(bool activate) {
 			visible = activate;
 		}
+
+		public string Description {
+			get { return description; }
+			set { description = value; }
+		}
+
+		public bool Visible {
+			get { return IsVisible(); }
+			set { SetVisible(value); }
+		}
 	}
 }

@@ -82,6 +82,13 @@ namespace PelviNor
 		}
 
 		/// <summary>
+		/// The context menu over the given projections, each named as its ProjectionEnum member.
+		/// </summary>
+		public ViewMenu(Projection[] views, ViewPanel view_panel)
+			: this(Array.ConvertAll(views, p => (ProjectionEnum) p), Enum.GetNames(typeof(ProjectionEnum)), view_panel) {
+		}
+
+		/// <summary>
 		/// Enable the disable the Context Menu.
 		/// </summary>
 		/// <param name="visible"><code>true</code> if the Context Menu is shown, <code>false</code> otherwise.</param>

@@ -18,7 +18,7 @@ namespace PelviNor
 	{
 		public enum DebugLevel { NONE, LOW, HIGH }
 
-		public delegate object GetIntersectionPropertyDelegate(Vertex intersection);
+		public delegate bool GetIntersectionPropertyDelegate(Guid vertexID);
 
 		public static DebugLevel DebugLevelStatus = DebugLevel.NONE;
 		public static GraphicsLibrary libType = GraphicsLibrary.OpenGL;
@@ -392,6 +392,11 @@ namespace PelviNor
 			Invalidate();
 		}
 
+		public double[] GetRotCentre()
+		{
+			return (double[])rotCentre.Clone();
+		}
+
 		public void SetRotCenter(double x, double y, double z)
 		{
 			rotCentre = new double[] { x, y, z };
@@ -495,6 +500,34 @@ namespace PelviNor
 				rot[2], rot[5], rot[8], 0,
 				0, 0, 0, 1 };
 			return new View(AbsoluteProjection, null, m, zoom, projection == Projection.Perspective);
+		}
+
+		/// <summary>
+		/// Takes the projection, rotation and zoom of a view made by GetView.
+		/// </summary>
+		public void SetView(View view)
+		{
+			projection = (Projection)view.GetProjection();
+			double[] m = view.GetRotation();
+			for (int r = 0; r < 3; r++)
+				for (int c = 0; c < 3; c++)
+					rot[r * 3 + c] = m[c * 4 + r];
+			zoom = view.GetZoom();
+			Invalidate();
+		}
+
+		/// <summary>
+		/// How this panel draws: the optimisation level and whether it shows an animation.
+		/// </summary>
+		public DrawingPrimitives GLDrawingMethods = new DrawingPrimitives();
+
+		/// <summary>
+		/// The renderer's vendor, version and buffer use.
+		/// </summary>
+		public string[] GLInfo()
+		{
+			System.Reflection.AssemblyName gl = typeof(OpenGL.GL).Assembly.GetName();
+			return new string[] { gl.Name, gl.Version.ToString(), "VBO: " + GLDrawingMethods.Optimized };
 		}
 
 		/// <summary>
