@@ -2509,11 +2509,11 @@ namespace Extensions
                     // and colour show on the next repaint.
                     for (int index = 0; index < scene.SectionCount; ++index)
                     {
-                        Section section = ((SegmentedSection)scene.GetSection(index))
+                        Section section = (Section)((SegmentedSection)scene.GetSection(index))
                                 .GetSegments()[0];
                         section.ClearState();
                         section.AddState(2, 10.0, true);
-                        section.Appearances[0].Colour = Colour.Blue;
+                        section.Appearances[0].Colour = Colour.Blue.RGBa;
                         scene.GetSection(index).ClearDrawingCache();
                     }
                     display.RepaintAll();
