@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Drawing;
+using Graphics = System.Drawing.Graphics;
 using System.Diagnostics;
 using System.Reflection;
 using System.Threading;

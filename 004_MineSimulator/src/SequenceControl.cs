@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using Graphics = System.Drawing.Graphics;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Collections.Generic;

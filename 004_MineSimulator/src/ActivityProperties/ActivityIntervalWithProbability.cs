@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using SyvoLia.Baseclasses;
+using SimDataStorage;
 
 namespace MineSimulator.ActivityProperties
 {

@@ -46,7 +46,7 @@ namespace MineSimulator.Dialog_boxes
 		private Label labelMTBF;
 		private Button buttonNew;
 
-		private SyvoLia.Baseclasses.DirtyDelegate DirtyCallback;
+		private SimDataStorage.DirtyDelegate DirtyCallback;
 		private Hashtable CementTypes;
 		private Color ColorDifferent = DataStorage.ColorDifferent;
 
@@ -58,7 +58,7 @@ namespace MineSimulator.Dialog_boxes
 		/// Initializes a new instance of <see cref="PropertyCementStation"/>.
 		/// </summary>
 		/// <param name="locList">A <see cref="List{LocationData}"/> value: The list of cement stations used to initialize the form.</param>
-		/// <param name="dirtyCallback">A <see cref="SyvoLia.Baseclasses.DirtyDelegate"/> value: A method that will be called when the data is changed.
+		/// <param name="dirtyCallback">A <see cref="SimDataStorage.DirtyDelegate"/> value: A method that will be called when the data is changed.
 		/// </param>
 		public PropertyCementStation(List<LocationData> locList, DirtyDelegate dirtyCallback)
 		{

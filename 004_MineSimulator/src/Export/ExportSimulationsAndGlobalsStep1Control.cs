@@ -5,6 +5,7 @@ using NETFlexGrid;
 using SyvoLia.Baseclasses;
 using C1.Win.C1FlexGrid;
 using SyvoLia.Core;
+using SimBasics;
 
 namespace MineSimulator.Export
 {

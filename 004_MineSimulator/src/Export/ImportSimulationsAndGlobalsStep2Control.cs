@@ -8,6 +8,7 @@ using C1.Win.C1InputPanel;
 using SyvoLia.Baseclasses;
 using System.IO;
 using SyvoLia.Core;
+using SimBasics;
 using SimDataStorage;
 
 namespace MineSimulator.Export

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using SyvoLia.Baseclasses;
+using PelviNor;
 
 namespace MineSimulator.Forms
 {

@@ -241,7 +241,7 @@ namespace MineSimulator.Forms
 					ShowMode = ShowEnum.Objects;
 					if (PlanningObjects == null)
 					{
-						PlanningObjects = new PlanningPartObjects(ModelData, new SyvoLia.Baseclasses.DirtyDelegate(SetDirty), ShowObjectProperties);
+						PlanningObjects = new PlanningPartObjects(ModelData, new SimDataStorage.DirtyDelegate(SetDirty), ShowObjectProperties);
 						PlanningObjects.SelectionChangedEvent += new PlanningPartObjects.SelectionChangedDelegate(PlanningPartObjects_SelectionChangedEvent);
 						PlanningObjects.LockType = LockType;
 						PlanningObjects.LoadData(ModelData);
@@ -2105,7 +2105,7 @@ namespace MineSimulator.Forms
 
 		#region Event handling
 		// Buildup
-		private void DeveloperGUI_SectionSelected(SyvoLia.Baseclasses.SceneEvent action)
+		private void DeveloperGUI_SectionSelected(PelviNor.SceneEvent action)
 		{
 			if (!MeSendingEvent)
 			{
@@ -2171,7 +2171,7 @@ namespace MineSimulator.Forms
 			}
 		}
 
-		private void DeveloperGUI_ShowModelProperties(SyvoLia.Baseclasses.SceneEvent.EventSet scope, ArrayList list)
+		private void DeveloperGUI_ShowModelProperties(PelviNor.SceneEvent.EventSet scope, ArrayList list)
 		{
 			// A NoChanges lock opens no property dialog at all.
 			if (LockType == LockTypeEnum.NoChanges)
@@ -2211,7 +2211,7 @@ namespace MineSimulator.Forms
 			}
 		}
 
-		private void DeveloperGUI_SectionUnselected(SyvoLia.Baseclasses.SceneEvent action)
+		private void DeveloperGUI_SectionUnselected(PelviNor.SceneEvent action)
 		{
 			if (!MeSendingEvent)
 			{
@@ -2226,7 +2226,7 @@ namespace MineSimulator.Forms
 			}
 		}
 
-		private void DeveloperGUI_SectionAdded(SyvoLia.Baseclasses.SceneEvent action)
+		private void DeveloperGUI_SectionAdded(PelviNor.SceneEvent action)
 		{
             try
             {
@@ -2280,7 +2280,7 @@ namespace MineSimulator.Forms
             }
 		}
 
-		private void DeveloperGUI_SectionRemoved(SyvoLia.Baseclasses.SceneEvent action)
+		private void DeveloperGUI_SectionRemoved(PelviNor.SceneEvent action)
 		{
 			SectionData sec = (SectionData)action.Subject;
 			// The section's status data links back to its tree node. That node is removed from the
@@ -2292,7 +2292,7 @@ namespace MineSimulator.Forms
 			this.planningPart2.ObjectRemoved(si.ItemLink, index);
 		}
 
-		private void DeveloperGUI_ObjectSelected(SyvoLia.Baseclasses.SceneEvent action)
+		private void DeveloperGUI_ObjectSelected(PelviNor.SceneEvent action)
 		{
 			if (!MeSendingEvent)
 			{
@@ -2364,7 +2364,7 @@ namespace MineSimulator.Forms
 			}
 		}
 
-		private void DeveloperGUI_ObjectUnselected(SyvoLia.Baseclasses.SceneEvent action)
+		private void DeveloperGUI_ObjectUnselected(PelviNor.SceneEvent action)
 		{
 			// Nothing happens until tab 2 has created PlanningObjects, and that includes
 			// unselecting in the per-type lists.
@@ -2384,7 +2384,7 @@ namespace MineSimulator.Forms
 			}
 		}
 
-		private void DeveloperGUI_ObjectRemoved(SyvoLia.Baseclasses.SceneEvent action)
+		private void DeveloperGUI_ObjectRemoved(PelviNor.SceneEvent action)
 		{
 			if (this.PlanningObjects != null)
 			{
@@ -2393,7 +2393,7 @@ namespace MineSimulator.Forms
 			}
 		}
 
-		private void DeveloperGUI_ObjectModified(SyvoLia.Baseclasses.SceneEvent action)
+		private void DeveloperGUI_ObjectModified(PelviNor.SceneEvent action)
 		{
 			// No data changed but possibly calculated (dependent) rock capacity...
 
@@ -2401,7 +2401,7 @@ namespace MineSimulator.Forms
 				this.PlanningObjects.UpdateGraphicObject((LocationData)action.Subject);
 		}
 
-		private void DeveloperGUI_ObjectAdded(SyvoLia.Baseclasses.SceneEvent action)
+		private void DeveloperGUI_ObjectAdded(PelviNor.SceneEvent action)
 		{
 			var loc = (LocationData)action.Subject;
 			if (this.PlanningObjects != null)
@@ -2460,7 +2460,7 @@ namespace MineSimulator.Forms
 			this.MeSendingEvent = false;
 		}
 
-		private void DeveloperGUI_SelectionCleared(SyvoLia.Baseclasses.SceneEvent action)
+		private void DeveloperGUI_SelectionCleared(PelviNor.SceneEvent action)
 		{
 			if (!MeSendingEvent)
 			{
@@ -2527,7 +2527,7 @@ namespace MineSimulator.Forms
 		{
 		}
 
-		private void DeveloperGUI_SectionModified(SyvoLia.Baseclasses.SceneEvent action)
+		private void DeveloperGUI_SectionModified(PelviNor.SceneEvent action)
 		{
 			// Ignored during an update.
 			if (this.enablemodifiedEvents)
@@ -2547,7 +2547,7 @@ namespace MineSimulator.Forms
 		/// <summary>
 		/// Resets both lists and reloads the grid for an empty layout.
 		/// </summary>
-		private void DeveloperGUI_Cleared(SyvoLia.Baseclasses.SceneEvent action)
+		private void DeveloperGUI_Cleared(PelviNor.SceneEvent action)
 		{
 			this.SectionInfoList.Clear();
 			this.VisibleItemsList.Clear();
@@ -2619,7 +2619,7 @@ namespace MineSimulator.Forms
 			this.MeSendingEvent = false;
 		}
 
-		private void DeveloperGUI_ModelContentChanged(SyvoLia.Baseclasses.SceneEvent action)
+		private void DeveloperGUI_ModelContentChanged(PelviNor.SceneEvent action)
 		{
 			switch (action.SubjectScope)
 			{

@@ -33,7 +33,7 @@ namespace MineSimulator.PropertyBoxes
 		/// Controls must exist before the tooltip and the load. Dirty is cleared last so that
 		/// filling the fields does not count as an edit.
 		/// </summary>
-		public PropertyBoltMaterialControl(SyvoLia.Baseclasses.BoltMaterialInfo gmi, SyvoLia.Baseclasses.DirtyDelegate callback, C1.Win.C1SuperTooltip.C1SuperTooltip toolTip) : base (gmi, callback, toolTip)
+		public PropertyBoltMaterialControl(SyvoLia.Baseclasses.BoltMaterialInfo gmi, SimDataStorage.DirtyDelegate callback, C1.Win.C1SuperTooltip.C1SuperTooltip toolTip) : base (gmi, callback, toolTip)
 		{
 			//
 			// Required for Windows Form Designer support

@@ -32,7 +32,7 @@ namespace MineSimulator.PropertyBoxes
 		/// Controls must exist before the tooltip and the load. Dirty is cleared last so that
 		/// filling the fields is not counted as an edit.
 		/// </summary>
-		public PropertyCementMaterialControl(SyvoLia.Baseclasses.CementMaterialInfo gmi, SyvoLia.Baseclasses.DirtyDelegate callback, C1.Win.C1SuperTooltip.C1SuperTooltip toolTip) : base (gmi, callback, toolTip)
+		public PropertyCementMaterialControl(SyvoLia.Baseclasses.CementMaterialInfo gmi, SimDataStorage.DirtyDelegate callback, C1.Win.C1SuperTooltip.C1SuperTooltip toolTip) : base (gmi, callback, toolTip)
 		{
 			//
 			// Required for Windows Form Designer support

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using C1.Win.C1Input;
 using SyvoLia.Baseclasses;
+using SimDataStorage;
 using MineSimulator;
 
 

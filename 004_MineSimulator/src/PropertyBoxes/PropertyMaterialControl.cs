@@ -1,5 +1,6 @@
 using C1.Win.C1SuperTooltip;
 using SyvoLia.Baseclasses;
+using SimDataStorage;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -298,7 +298,7 @@ namespace MineSimulator.Property_boxes
             this.activityControlLoadingTransport.ShowRoundInterval = false;
             this.activityControlLoadingTransport.Size = new System.Drawing.Size(352, 184);
             this.activityControlLoadingTransport.TabIndex = 0;
-            this.activityControlLoadingTransport.DirtyChanged += new SyvoLia.Baseclasses.DirtyDelegate(this.activityControlLoadingTransport_DirtyChanged);
+            this.activityControlLoadingTransport.DirtyChanged += new SimDataStorage.DirtyDelegate(this.activityControlLoadingTransport_DirtyChanged);
             this.activityControlLoadingTransport.Resize += new System.EventHandler(this.activityControlLoadingTransport_Resize);
             // 
             // shotcreteAmount1
