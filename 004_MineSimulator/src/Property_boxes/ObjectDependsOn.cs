@@ -12,7 +12,7 @@ using SimDataStorage;
 
 namespace MineSimulator.Property_boxes
 {
-	public class ObjectDependsOn : SyvoLia.Baseclasses.PropertyTab
+	public class ObjectDependsOn : PropertyTab
 	{
         private System.ComponentModel.IContainer components = null;
         private NETFlexGrid.NETFlexGrid netFlexGridDependsOn;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using SyvoLia;
 using SyvoLia.Baseclasses;
-using MineSim = MineSimConstants.MineSimulator;
 using CodeSupport;
 
 using C1.Win.C1Input;
