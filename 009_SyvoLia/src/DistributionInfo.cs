@@ -9,7 +9,7 @@ namespace SyvoLia.Baseclasses
     /// stream shared by every instance.
     /// </summary>
     [Serializable]
-    public class DistributionInfo : ISerializable, IOwnedDataSerializableAndRecreatable
+    public partial class DistributionInfo : ISerializable, IOwnedDataSerializableAndRecreatable
     {
         /// <summary>
         /// The numeric values are written by Serialize, so existing members must keep their

@@ -678,7 +678,7 @@ namespace SyvoLia.Baseclasses
 	#region Distribution Classes
 
 	[Serializable]
-	public class DistributionInfoList : ArrayList, ISerializable, IOwnedDataSerializableAndRecreatable, IOwnedDataSerializable
+	public partial class DistributionInfoList : ArrayList, ISerializable, IOwnedDataSerializableAndRecreatable, IOwnedDataSerializable
 	{
 		protected DistributionInfo.DistributionEnum m_DistributionType;
 		private List<FaceInfo> FaceProfileInfos = new List<FaceInfo>();
@@ -1312,6 +1312,7 @@ namespace SyvoLia.Baseclasses
 			{
 				return m_DistributionType;
 			}
+			set { m_DistributionType = value; }
 		}
 
 		public bool UseFaceProfiles
