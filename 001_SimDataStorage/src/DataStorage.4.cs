@@ -309,7 +309,7 @@ namespace SimDataStorage
         {
             DbConnection connectionTemp = null;
             int returnValue = 0;
-            string DBName = (database.DatabaseType == DatabaseSettings.DatabaseTypeEnum.None) ? this.DBSettings.DataBase : database.DataBase;
+            string DBName = (database.DatabaseType == DatabaseSettings.DatabaseTypeEnum.None || database.DatabaseType == DatabaseSettings.DatabaseTypeEnum.Default) ? this.DBSettings.DataBase : database.DataBase;
             if (this.DatabaseVersions.ContainsKey(DBName))
             {
                 return this.DatabaseVersions[DBName];

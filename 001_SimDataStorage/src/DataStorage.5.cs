@@ -742,7 +742,7 @@ namespace SimDataStorage
                 {
                     // Restrictions are catalog, schema, table name and table type. Zero rows means
                     // SysDBInfo does not exist, so the database is treated as empty.
-                    dt = conn.GetSchema("Tables", new String[4] { null, null, "SysDBInfo", null });
+                    dt = conn.GetSchema("Tables", new String[4] { null, DBSettings.DatabaseType == DatabaseSettings.DatabaseTypeEnum.MySQL ? conn.Database : null, "SysDBInfo", null });
                 }
                 catch (Exception)
                 {

@@ -76,34 +76,34 @@ namespace SimDataStorage
                 return SaveObject("GeneralSettings", new object[] { settings, comments }, saveID, out error);
             }
 
-            private MaterialList LoadMaterials(int saveID) { return (MaterialList)LoadObject("Materials", saveID); }
+            private MaterialList LoadMaterials(int saveID) { return (MaterialList)LoadObject("Materials", saveID) ?? new MaterialList(); }
             private bool SaveMaterials(MaterialList list, int saveID, out string error) { return SaveObject("Materials", list, saveID, out error); }
 
-            private MineralList LoadMinerals(int saveID) { return (MineralList)LoadObject("Minerals", saveID); }
+            private MineralList LoadMinerals(int saveID) { return (MineralList)LoadObject("Minerals", saveID) ?? new MineralList(); }
             private bool SaveMinerals(MineralList list, int saveID, out string error) { return SaveObject("Minerals", list, saveID, out error); }
 
-            private FaceProfileList LoadFaceProfiles(int saveID) { return (FaceProfileList)LoadObject("FaceProfiles", saveID); }
+            private FaceProfileList LoadFaceProfiles(int saveID) { return (FaceProfileList)LoadObject("FaceProfiles", saveID) ?? new FaceProfileList(); }
             private bool SaveFaceProfiles(FaceProfileList list, int saveID, out string error) { return SaveObject("FaceProfiles", list, saveID, out error); }
 
-            private RockProfileList LoadRockProfiles(int saveID) { return (RockProfileList)LoadObject("RockProfiles", saveID); }
+            private RockProfileList LoadRockProfiles(int saveID) { return (RockProfileList)LoadObject("RockProfiles", saveID) ?? new RockProfileList(); }
             private bool SaveRockProfiles(RockProfileList list, int saveID, out string error) { return SaveObject("RockProfiles", list, saveID, out error); }
 
-            private ResourcePoolDataList LoadResourcePools(int saveID) { return (ResourcePoolDataList)LoadObject("ResourcePoolData", saveID); }
+            private ResourcePoolDataList LoadResourcePools(int saveID) { return (ResourcePoolDataList)LoadObject("ResourcePoolData", saveID) ?? new ResourcePoolDataList(); }
             private bool SaveResourcePools(ResourcePoolDataList list, int saveID, out string error) { return SaveObject("ResourcePoolData", list, saveID, out error); }
 
             private ActivityCycle LoadUserDefinedActivities(int saveID) { return (ActivityCycle)LoadObject("UserDefinedActivities", saveID); }
             private bool SaveUserDefinedActivities(ActivityCycle list, int saveID, out string error) { return SaveObject("UserDefinedActivities", list, saveID, out error); }
 
-            private LightVehicleDisturbanceConfigurationList LoadLightVehicleDisturbanceConfigurations(int saveID) { return (LightVehicleDisturbanceConfigurationList)LoadObject("LightVehicleDisturbance", saveID); }
+            private LightVehicleDisturbanceConfigurationList LoadLightVehicleDisturbanceConfigurations(int saveID) { return (LightVehicleDisturbanceConfigurationList)LoadObject("LightVehicleDisturbance", saveID) ?? new LightVehicleDisturbanceConfigurationList(); }
             private bool SaveLightVehicleDisturbanceConfigurations(LightVehicleDisturbanceConfigurationList list, int saveID, out string error) { return SaveObject("LightVehicleDisturbance", list, saveID, out error); }
 
-            private ActivityPrecheckInfoListCollection LoadPrecheckConfigurations(int saveID) { return (ActivityPrecheckInfoListCollection)LoadObject("PrecheckConfigurations", saveID); }
+            private ActivityPrecheckInfoListCollection LoadPrecheckConfigurations(int saveID) { return (ActivityPrecheckInfoListCollection)LoadObject("PrecheckConfigurations", saveID) ?? new ActivityPrecheckInfoListCollection(); }
             private bool SavePrecheckConfigurations(ActivityPrecheckInfoListCollection list, int saveID, out string error) { return SaveObject("PrecheckConfigurations", list, saveID, out error); }
 
             /// <summary>
             /// The shift exceptions of a save; version is the layout of the stored data (0 = current).
             /// </summary>
-            private ShiftExceptionsList LoadShiftException(int saveID, int version) { return (ShiftExceptionsList)LoadObject("ShiftExceptions", saveID); }
+            private ShiftExceptionsList LoadShiftException(int saveID, int version) { return (ShiftExceptionsList)LoadObject("ShiftExceptions", saveID) ?? new ShiftExceptionsList(); }
             private bool SaveShiftException(ShiftExceptionsList list, int saveID, out string error) { return SaveObject("ShiftExceptions", list, saveID, out error); }
 
             /// <summary>
