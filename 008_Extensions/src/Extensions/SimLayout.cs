@@ -1,4 +1,6 @@
+using System;
 using System.Collections;
+using System.Linq;
 using System.Windows.Forms;
 using System.Windows;
 using SimCore;
@@ -106,7 +108,7 @@ namespace Extensions
 		{
 			// The level is truncated toward zero; 12.9 gives 12 and -3.7 gives -3.
 			c_loc.Zelevation = (int)level;
-			this.c_layout.AddStation(c_loc);
+			this.c_layout.AddLocation(c_loc);
 			int i = this.loc_list.Count;
 			loc_list.Add(
 				new SimLocation(v, (SyvoLia.Baseclasses.BaseLocation)c_loc, "Location "+(i+1)+": "+v.handle));
@@ -121,7 +123,8 @@ namespace Extensions
 
 			SimLocation begin = (SimLocation)route.getRoute()[0];
 			SimLocation end = (SimLocation)route.getRoute()[route.getRoute().Count-1];
-			this.c_layout.CreateSection(begin.getLocation(), end.getLocation(), route.distance);
+			this.c_layout.CreateSection(begin.getLocation(), end.getLocation(),
+				route.getRoute().GetRange(1, route.getRoute().Count-2).Cast<SimLocation>().Select(l => l.getLocation()).ToList(), route.distance, Guid.Empty);
 		}
 	}
 
