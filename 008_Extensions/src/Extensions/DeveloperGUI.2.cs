@@ -1677,6 +1677,7 @@ namespace Extensions {
             // 
             this.imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList.ImageStream")));
             this.imageList.TransparentColor = System.Drawing.Color.Transparent;
+            if (this.imageList.Images.Count == 0) this.imageList.Images.AddStrip(new System.Drawing.Bitmap(32, 16)); // blank pair while the .resx lacks the stream
             this.imageList.Images.SetKeyName(0, "Window - Crossing Toggle 1.ico");
             this.imageList.Images.SetKeyName(1, "Window - Crossing Toggle 2.ico");
             // 
