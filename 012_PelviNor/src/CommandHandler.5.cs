@@ -955,7 +955,7 @@ namespace PelviNor
 		{
 			toCreate = null;
 			AlternateRoutes = null;
-			vertices.Clear();
+			vertices?.Clear();
 		}
 
 		public void SetGraph(SceneGraph sceneGraph)

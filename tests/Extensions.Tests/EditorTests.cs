@@ -2,6 +2,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Extensions;
 using PelviNor;
+using SyvoLia.Baseclasses;
 using Xunit;
 
 namespace Extensions.Tests
@@ -28,6 +29,65 @@ namespace Extensions.Tests
 			Assert.NotNull(gui.GetManager());
 			Assert.NotEmpty(gui.ModelView.GetViews());
 			form.Close();
+		}
+	
+		private static void Mouse(ViewPanel view, string on, int x, int y)
+		{
+			typeof(Control).GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view,
+				new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+		}
+
+		// Two lines a-b and b-c drawn with DrawLines and left clicks in the top view.
+		private static SceneGraph Draw(DeveloperGUI gui)
+		{
+			ViewPanel view = gui.ModelView.GetViews()[0];
+			((CommandListener)gui.ModelView.GetListener()).ActionPerformed(CommandsAndStates.DrawLines);
+			int[][] clicks = { new[] { 100, 100 }, new[] { 200, 100 }, new[] { 200, 100 }, new[] { 200, 200 } };
+			foreach (int[] c in clicks)
+			{
+				Mouse(view, "OnMouseDown", c[0], c[1]);
+				Mouse(view, "OnMouseUp", c[0], c[1]);
+			}
+			return gui.ModelContent;
+		}
+
+		[Fact]
+		public void TwoConnectedLinesDrawnInTheScene()
+		{
+			Form form;
+			DeveloperGUI gui = Open(out form);
+			SceneGraph scene = Draw(gui);
+			int edges = 0;
+			foreach (object g in scene.GetGraph()) if (g is Edge) edges++;
+			Assert.True(edges == 2, "edges " + edges + ", graph " + scene.GetGraph().Count + ", fixed " + gui.ModelView.GetViews()[0].IsFixedProjection());
+			form.Close();
+		}
+
+		[Fact]
+		public void DrawingSavedAndOpenedBack()
+		{
+			Form form;
+			DeveloperGUI gui = Open(out form);
+			int count = Draw(gui).GetGraph().Count;
+			byte[] data = gui.GetManager().Save().ToArray();
+			gui.GetManager().Load(new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(new System.IO.MemoryStream(data)));
+			Assert.Equal(count, gui.ModelContent.GetGraph().Count);
+			form.Close();
+		}
+
+		[Fact]
+		public void SimLayoutMakesStationsOfTheVertices()
+		{
+			SyvoLia.Baseclasses.MineLayout layout = new SyvoLia.Baseclasses.MineLayout();
+			SimLayout sim = new SimLayout(layout);
+			Vertex a = new Vertex(0, 0, 0), b = new Vertex(40, 0, 0), c = new Vertex(40, 25, -3.7);
+			foreach (Vertex v in new[] { a, b, c }) sim.getLocationAt(v);
+			sim.addSection(a, b, 40);
+			sim.addSection(b, c, 25);
+			Assert.Equal(3, layout.GetAllStations().Count);
+			Assert.Equal(-3, sim.getLocationAt(c).Zelevation);
+			// A section is only joined to routes already stored at its ends, never stored itself.
+			Assert.Empty(sim.getRoutesAt(c));
 		}
 	}
 }
