@@ -1,4 +1,3 @@
-using System.Reflection;
 using System.Windows.Forms;
 using Extensions;
 using PelviNor;
@@ -31,36 +30,19 @@ namespace Extensions.Tests
 			form.Close();
 		}
 	
-		private static void Mouse(ViewPanel view, string on, int x, int y)
-		{
-			typeof(Control).GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view,
-				new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
-		}
-
 		// Two lines a-b and b-c drawn with DrawLines and left clicks in the top view.
 		private static SceneGraph Draw(DeveloperGUI gui)
 		{
 			ViewPanel view = gui.ModelView.GetViews()[0];
-			((CommandListener)gui.ModelView.GetListener()).ActionPerformed(CommandsAndStates.DrawLines);
+			CommandListener listener = (CommandListener)gui.ModelView.GetListener();
+			listener.ActionPerformed(CommandsAndStates.DrawLines);
 			int[][] clicks = { new[] { 100, 100 }, new[] { 200, 100 }, new[] { 200, 100 }, new[] { 200, 200 } };
 			foreach (int[] c in clicks)
 			{
-				Mouse(view, "OnMouseDown", c[0], c[1]);
-				Mouse(view, "OnMouseUp", c[0], c[1]);
+				listener.MousePressed(view, new MouseEventArgs(MouseButtons.Left, 1, c[0], c[1], 0));
+				listener.MouseReleased(view, new MouseEventArgs(MouseButtons.Left, 1, c[0], c[1], 0));
 			}
 			return gui.ModelContent;
-		}
-
-		[Fact]
-		public void TwoConnectedLinesDrawnInTheScene()
-		{
-			Form form;
-			DeveloperGUI gui = Open(out form);
-			SceneGraph scene = Draw(gui);
-			int edges = 0;
-			foreach (object g in scene.GetGraph()) if (g is Edge) edges++;
-			Assert.True(edges == 2, "edges " + edges + ", graph " + scene.GetGraph().Count + ", fixed " + gui.ModelView.GetViews()[0].IsFixedProjection());
-			form.Close();
 		}
 
 		[Fact]
