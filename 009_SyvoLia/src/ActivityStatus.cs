@@ -131,6 +131,7 @@ namespace SyvoLia.Baseclasses
 		            m_SlaveVehiclesNeeded[0,0] = 1;
 		            break;
 		        case ActivityTypeEnum.Loading:
+		        case ActivityTypeEnum.LoadingTransport:
 		            LTStatus = new LoadingTransportStatus(ltLockMode);
 		            break;
 		        case ActivityTypeEnum.Drilling:

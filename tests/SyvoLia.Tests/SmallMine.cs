@@ -19,7 +19,8 @@ namespace SyvoLia.Tests
         public readonly List<string> Errors = new List<string>();
         public readonly ManualResetEvent Done = new ManualResetEvent(false);
         public SimulationFinishStateEnum Result = SimulationFinishStateEnum.Error;
-        public MineLocation DumpPoint, LoadingPoint;
+        public RecipientLocation DumpPoint;
+        public ProductionLocation LoadingPoint;
         public LoaderVehicleProcess Loader;
         public TruckVehicleProcess Truck;
         public DateTime StartDate = new DateTime(2024, 1, 1);
@@ -40,9 +41,10 @@ namespace SyvoLia.Tests
             ModelDataHolder.DefinedRockProperties.Add(ore);
 
             Sim.Layout = new MineLayout();
-            DumpPoint = new MineLocation(BaseLocation.LocationTypeEnum.HP, null, false);
+            DumpPoint = new RecipientLocation(new RecipientLocationData());
             MineLocation hp = new MineLocation(BaseLocation.LocationTypeEnum.HP, null, false);
-            LoadingPoint = new MineLocation(BaseLocation.LocationTypeEnum.HP, null, false);
+            LoadingPoint = new ProductionLocation(new ProductionLocationData { RockToProduceGUID = ore.GUID });
+            LoadingPoint.LoadingAndTransportActivity = new Activity(ActivityTypeEnum.LoadingTruck, Guid.Empty);
             Sim.Layout.AddLocation(DumpPoint);
             Sim.Layout.AddLocation(hp);
             Sim.Layout.AddLocation(LoadingPoint);

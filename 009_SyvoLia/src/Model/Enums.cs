@@ -150,8 +150,6 @@ namespace SyvoLia.Baseclasses
         Deactivated,
         ReadyForWork,
         Used,
-        Input,
-        Output,
         Reserved,
         Busy,
         Unassigned,
@@ -169,7 +167,9 @@ namespace SyvoLia.Baseclasses
         Work = OK,
         Idle = Released,
         Empty = Released,
-        OutOfOrder = NotAvail
+        OutOfOrder = NotAvail,
+        Input = Released,
+        Output = OK
     }
 
     public enum LocationStateEnum2
