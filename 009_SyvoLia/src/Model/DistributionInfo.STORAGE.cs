@@ -5,7 +5,6 @@ namespace SyvoLia.Baseclasses
     /// <summary>
     /// What a distribution value is counted per.
     /// </summary>
-    public enum ValueBasisEnum { Absolute }
 
     /// <summary>
     /// The face profile a stored distribution belongs to and whether it is active there.
