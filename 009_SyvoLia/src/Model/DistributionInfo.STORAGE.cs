@@ -3,10 +3,6 @@ using System;
 namespace SyvoLia.Baseclasses
 {
     /// <summary>
-    /// What a distribution value is counted per.
-    /// </summary>
-
-    /// <summary>
     /// The face profile a stored distribution belongs to and whether it is active there.
     /// </summary>
     [Serializable]
