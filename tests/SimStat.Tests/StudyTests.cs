@@ -1,0 +1,104 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using SimBasics;
+using SimDataStorage;
+using SimStat;
+using SyvoLia.Baseclasses;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace SimStat.Tests
+{
+	public class StudyTests
+	{
+		// The panel on a shown form, as the SimStat sub-screen holds it, with a model loaded.
+		internal static ControlPanel Open(ModelDataHolder model, out Form form)
+		{
+			ControlPanel panel = new ControlPanel();
+			panel.Dock = DockStyle.Fill;
+			form = new Form { ClientSize = new System.Drawing.Size(640, 480) };
+			form.Controls.Add(panel);
+			form.Show();
+			Application.DoEvents();
+			panel.LoadData(model);
+			return panel;
+		}
+
+		// A configuration of one input with the given values and one output, selected.
+		internal static SimStatConfiguration Study(ControlPanel panel, params int[] values)
+		{
+			SimStatConfiguration config = new SimStatConfiguration();
+			config.Name = "study";
+			config.AutoCombine = true;
+			config.timeLimit = 20;
+			config.MaxStep = 10;
+			InDataItem input = new InDataItem();
+			input.name = "trucks";
+			input.InfoType = InfoEnum.BasicInt;
+			input.coord = new List<CommonInfo>();
+			foreach (int v in values)
+				input.list.Add(v);
+			config.ParamList.Add(input);
+			OutDataItem output = new OutDataItem("tons", 1);
+			output.coord = new List<CommonInfo>();
+			config.ResultList.Add(output);
+			panel.ConfigurationList.Add(config);
+			ControlPanel.SelectedConfiguration = config;
+			return config;
+		}
+
+		[Fact]
+		public void ChecksFollowRunAllsErrorCodes()
+		{
+			Form form;
+			ControlPanel panel = Open(null, out form);
+			SimStatConfiguration config = Study(panel, 1, 2, 3);
+			Assert.Equal(-6, panel.StartSimul());
+			panel.LoadData(new ModelDataHolder());
+			config.MaxStep = 2;
+			Assert.Equal(-5, panel.StartSimul());
+			config.ParamList[0].list.Clear();
+			Assert.Equal(-4, panel.StartSimul());
+			config.ResultList.Clear();
+			Assert.Equal(-2, panel.StartSimul());
+			Assert.False(panel.ThreadIsRunning);
+			form.Close();
+		}
+
+		[Fact]
+		public void StudySavedToSmfLoadsBack()
+		{
+			Form form;
+			ModelDataHolder model = new ModelDataHolder();
+			ControlPanel panel = Open(model, out form);
+			SimStatConfiguration config = Study(panel, 1, 2, 3);
+			config.Fails = 2;
+			panel.SimID = 7;
+			string file = Path.Combine(Path.GetTempPath(), "simstat-test.smf");
+			using (FileStream str = new FileStream(file, FileMode.Create))
+				Assert.True(panel.SaveToStream(str, 0));
+			form.Close();
+
+			panel = Open(model, out form);
+			Assert.Equal(0, panel.LoadFromFile(file));
+			Assert.Equal(1, panel.GetConfigCount());
+			SimStatConfiguration back = panel.ConfigurationList[0];
+			Assert.Equal(file, back.Name);
+			Assert.True(back.AutoCombine);
+			Assert.Equal(20, back.timeLimit);
+			Assert.Equal(2, back.Fails);
+			Assert.Equal(10, back.MaxStep);
+			Assert.Equal(7, panel.SimID);
+			Assert.Equal("trucks", back.ParamList[0].name);
+			Assert.Equal(new ArrayList { 1, 2, 3 }, back.ParamList[0].list);
+			Assert.Equal("tons", back.ResultList[0].name);
+			File.Delete(file);
+			form.Close();
+		}
+	}
+}
