@@ -1,0 +1,53 @@
+using System.Collections;
+using System.Windows.Forms;
+using SimBasics;
+using SimStat;
+using Xunit;
+
+namespace SimStat.Tests
+{
+	public class FormTests
+	{
+		private static T Field<T>(Form form, string name) where T : Control
+		{
+			return (T)form.Controls.Find(name, true)[0];
+		}
+
+		[Fact]
+		public void InputGetsARangeThroughSetInForm()
+		{
+			InDataItem input = new InDataItem();
+			input.name = "trucks";
+			input.InfoType = InfoEnum.BasicInt;
+			SetInForm form = new SetInForm(input);
+			form.Show();
+			Application.DoEvents();
+			Field<RadioButton>(form, "rbnRange").Checked = true;
+			Field<TextBox>(form, "textFirst").Text = "2";
+			Field<TextBox>(form, "textLast").Text = "8";
+			Field<TextBox>(form, "textStep").Text = "3";
+			Field<Button>(form, "bnOK").PerformClick();
+			Assert.Equal(DialogResult.OK, form.DialogResult);
+			Assert.True(input.Type);
+			Assert.Equal(new ArrayList { 2, 5, 8 }, input.list);
+			Assert.Equal(3, input.GetCount());
+		}
+
+		[Fact]
+		public void OutputGetsSignAndWeightThroughSetOutForm()
+		{
+			OutDataItem output = new OutDataItem("tons", 1);
+			SetOutForm form = new SetOutForm(output, "");
+			form.Show();
+			Application.DoEvents();
+			Field<RadioButton>(form, "rbnNegative").Checked = true;
+			Field<TextBox>(form, "textWeight").Text = "2.5";
+			Field<CheckBox>(form, "cbReverse").Checked = true;
+			Field<Button>(form, "bnOK").PerformClick();
+			Assert.Equal(DialogResult.OK, form.DialogResult);
+			Assert.False(output.sign);
+			Assert.Equal(2.5, output.weight);
+			Assert.True(output.rev);
+		}
+	}
+}
