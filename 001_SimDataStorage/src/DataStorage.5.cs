@@ -226,10 +226,9 @@ namespace SimDataStorage
         public bool TestDatabaseConnection(DatabaseSettings dbs, out string error)
         {
             error = "";
-            // The result is passed back only through error. An empty or null error means the
-            // connection opened.
+            // An empty or null error means the connection opened.
             ConnectWithErrorReport(dbs, true, out error);
-            return true; //The function does never return false currently
+            return string.IsNullOrEmpty(error);
         }
 
 
@@ -856,7 +855,6 @@ namespace SimDataStorage
                         conn = Connect(DatabaseSettings.Empty);
                         OpenDatabaseConnection(conn);
                         command1 = conn.CreateCommand();
-                        OpenDatabaseConnection(conn);
 
                         // Scripts and code steps can record in DatabaseUpdateInformation which
                         // object lists must be saved again once all steps are done.
