@@ -172,46 +172,46 @@ namespace SimDataStorage
                     // Drill rigs, roof bolters, cable bolters and longhole rigs have advanced
                     // variants. The global UseAdvancedVehicles flag picks which class is built.
                     if (SyvoLia.Baseclasses.VehicleList.UseAdvancedVehicles)
-                        return new AdvancedDrillrigVehicle(false, id) { Name = name };
+                        return new AdvancedDrillrigVehicle(false, id) { Name = name, Type = type };
                     else
-                        return new DrillrigVehicle(false, id) { Name = name };
+                        return new DrillrigVehicle(false, id) { Name = name, Type = type };
                 case MineVehicle.VehicleTypeEnum.FrontEndLoader:
-                    return new Load4BlastVehicle(false, id) { Name = name };
+                    return new Load4BlastVehicle(false, id) { Name = name, Type = type };
                 case MineVehicle.VehicleTypeEnum.ShootcreteSpray:
-                    return new ShotcreteVehicle(false, id) { Name = name };
+                    return new ShotcreteVehicle(false, id) { Name = name, Type = type };
                 case MineVehicle.VehicleTypeEnum.Concretes:
-                    return new ConcreteVehicle(false, id) { Name = name };
+                    return new ConcreteVehicle(false, id) { Name = name, Type = type };
                 case MineVehicle.VehicleTypeEnum.RoofBolting:
                     if (SyvoLia.Baseclasses.VehicleList.UseAdvancedVehicles)
-                        return new AdvancedBoltVehicle(false, id) { Name = name };
+                        return new AdvancedBoltVehicle(false, id) { Name = name, Type = type };
                     else
-                        return new BoltVehicle(false, id) { Name = name };
+                        return new BoltVehicle(false, id) { Name = name, Type = type };
                 case MineVehicle.VehicleTypeEnum.CableBolting:
                     if (SyvoLia.Baseclasses.VehicleList.UseAdvancedVehicles)
-                        return new AdvancedCableBoltVehicle(false, id) { Name = name };
+                        return new AdvancedCableBoltVehicle(false, id) { Name = name, Type = type };
                     else
-                        return new CableBoltVehicle(false, id) { Name = name };
+                        return new CableBoltVehicle(false, id) { Name = name, Type = type };
                 case MineVehicle.VehicleTypeEnum.Scaler:
-                    return new ScalerVehicle(false, id) { Name = name };
+                    return new ScalerVehicle(false, id) { Name = name, Type = type };
                 case MineVehicle.VehicleTypeEnum.Load_AND_Haul:
-                    return new LoaderVehicle(false, id) { Name = name };
+                    return new LoaderVehicle(false, id) { Name = name, Type = type };
                 case MineVehicle.VehicleTypeEnum.Truck:
-                    return new TruckVehicle(false, id) { Name = name };
+                    return new TruckVehicle(false, id) { Name = name, Type = type };
                 case MineVehicle.VehicleTypeEnum.Train:
-                    return new TrainVehicle(false, id) { Name = name };
+                    return new TrainVehicle(false, id) { Name = name, Type = type };
                 case MineVehicle.VehicleTypeEnum.Water:
-                    return new WaterVehicle(false, id) { Name = name };
+                    return new WaterVehicle(false, id) { Name = name, Type = type };
                 case MineVehicle.VehicleTypeEnum.Other:
-                    return new OtherVehicle(false, id) { Name = name };
+                    return new OtherVehicle(false, id) { Name = name, Type = type };
                 case MineVehicle.VehicleTypeEnum.Longhole:
                     if (SyvoLia.Baseclasses.VehicleList.UseAdvancedVehicles)
-                        return new AdvancedLongHoleVehicle(false, id) { Name = name };
+                        return new AdvancedLongHoleVehicle(false, id) { Name = name, Type = type };
                     else
-                        return new LongHoleVehicle(false, id) { Name = name };
+                        return new LongHoleVehicle(false, id) { Name = name, Type = type };
                  case MineVehicle.VehicleTypeEnum.Multi_Functional:
-                    return new MultiFunctionalVehicle(false, id) { Name = name };
+                    return new MultiFunctionalVehicle(false, id) { Name = name, Type = type };
                 case MineVehicle.VehicleTypeEnum.ContinuousMiner:
-                    return new ContinuousMinerVehicle(false, id) { Name = name };
+                    return new ContinuousMinerVehicle(false, id) { Name = name, Type = type };
                  default:
                     // A type with no case here cannot be created, so a new vehicle type needs its
                     // own case.

@@ -110,15 +110,6 @@ namespace SyvoLia.Baseclasses
 			VTAll,
 			None,
 			WATER_VEHICLE,
-			FrontEndLoader,
-			ShootcreteSpray,
-			Concretes,
-			RoofBolting,
-			CableBolting,
-			Load_AND_Haul,
-			Water,
-			Longhole,
-			Multi_Functional,
 			LoadHaulDump,
 			LongHoleVehicle,
 			ShotcreteVehicle,
@@ -151,7 +142,16 @@ namespace SyvoLia.Baseclasses
 			TRUCK = Truck,
 			LOADER = Loader,
 			CONCRETE = Concrete,
-			WATER = WaterVehicle
+			WATER = WaterVehicle,
+			FrontEndLoader = Loader4Blast,
+			ShootcreteSpray = ShotCrete,
+			Concretes = Concrete,
+			RoofBolting = BoltDriller,
+			CableBolting = CableBolter,
+			Load_AND_Haul = Loader,
+			Water = WaterVehicle,
+			Longhole = LongHole,
+			Multi_Functional = MultiFunctional
 		}
 
 		/// <summary>
