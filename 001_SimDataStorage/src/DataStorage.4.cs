@@ -795,8 +795,8 @@ namespace SimDataStorage
                             case DatabaseSettings.DatabaseTypeEnum.MySQL:
                                 regLocal.SetValue("DBServer", dbInfo.Server);
                                 regLocal.SetValue("DBName", dbInfo.DataBase);
-                                regLocal.SetValue("Parameter1", dbInfo.User);
-                                regLocal.SetValue("Parameter2", dbInfo.Pwd);
+                                regLocal.SetValue("Parameter1", EncryptSetting(dbInfo.User));
+                                regLocal.SetValue("Parameter2", EncryptSetting(dbInfo.Pwd));
                                 break;
                         }
                     }
@@ -806,6 +806,20 @@ namespace SimDataStorage
             {
                 Console.WriteLine(e.Message);
             }
+        }
+
+        /// <summary>
+        /// The text encrypted with rKey and in base 64, as LoadDatabaseSettings reads it back
+        /// </summary>
+        private static string EncryptSetting(string text)
+        {
+            MemoryStream ms = new MemoryStream();
+            using (CryptoStream cryptStream = new CryptoStream(ms, new RC2CryptoServiceProvider().CreateEncryptor(rKey, rIV), CryptoStreamMode.Write))
+            {
+                byte[] inputArray = System.Text.Encoding.UTF8.GetBytes(text ?? "");
+                cryptStream.Write(inputArray, 0, inputArray.Length);
+            }
+            return Convert.ToBase64String(ms.ToArray());
         }
 
         /// <summary>
