@@ -679,7 +679,7 @@ namespace SimDataStorage
                 int previousKey = 0;
                 DbCommand cmd = dc.CreateCommand();
                 cmd.CommandText = "SELECT @@IDENTITY";
-                previousKey = (int)cmd.ExecuteScalar();
+                previousKey = Convert.ToInt32(cmd.ExecuteScalar());
                 e.Row["ID"] = previousKey;
             }
         }
