@@ -63,7 +63,7 @@ namespace SimDataStorage
                         bf.Serialize(fs, DBversion);
                         bf.Serialize(fs, "3");
 
-                        GlobalsDataEnum[] savedEnumValues = (GlobalsDataEnum[])Enum.GetValues(typeof(GlobalsDataEnum));
+                        GlobalsDataEnum[] savedEnumValues = ((GlobalsDataEnum[])Enum.GetValues(typeof(GlobalsDataEnum))).Distinct().ToArray();
                         var globalsToSkip = new List<GlobalsDataEnum>();
                         Dictionary<GlobalsDataEnum, List<Guid>> simulationGuidsForGlobals = null;
                         byte[] simulationDataForPassList = null;
