@@ -262,7 +262,7 @@ namespace SyvoLia.Baseclasses
 		Start2End = 0,						// Start->End direction used for ...
 		End2Start,							// End->Start direction used for ...
 		Any,									// Both directions.
-		OneWay,
+		OneWay = Any,
 		Right,
 		Forward_backward,
 		NoDirection,

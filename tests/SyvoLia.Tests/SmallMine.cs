@@ -41,10 +41,14 @@ namespace SyvoLia.Tests
             ModelDataHolder.DefinedRockProperties.Add(ore);
 
             Sim.Layout = new MineLayout();
-            DumpPoint = new RecipientLocation(new RecipientLocationData());
+            DumpPoint = new RecipientLocation(new RecipientLocationData { AllowAmountMode = RecipientLocationData.AllowEnum.Consumer });
+            DumpPoint.AllowedRockTypeToRecieve = new[] { true, true, false };
             MineLocation hp = new MineLocation(BaseLocation.LocationTypeEnum.HP, null, false);
             LoadingPoint = new ProductionLocation(new ProductionLocationData { RockToProduceGUID = ore.GUID });
             LoadingPoint.LoadingAndTransportActivity = new Activity(ActivityTypeEnum.LoadingTruck, Guid.Empty);
+            LoadingTransportInfo haul = LoadingPoint.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore];
+            haul.TransportMethod = TransportMethodEnum.Loader2Truck;
+            haul.TransportDestinationID = DumpPoint.ID;
             Sim.Layout.AddLocation(DumpPoint);
             Sim.Layout.AddLocation(hp);
             Sim.Layout.AddLocation(LoadingPoint);
