@@ -24,7 +24,7 @@ namespace SimDataStorage
         #region Fields
             private static DataStorage m_Instance;
             private ILog log;
-            public static ILog Logger;
+            public static ILog Logger = log4net.LogManager.GetLogger(typeof(DataStorage));
             public static DebugLevelEnum DebugLevel = DebugLevelEnum.NoDebug;
             /// <summary>
             /// The registry key under HKLM that holds the settings, e.g. SOFTWARE\MineSimulator.
@@ -40,7 +40,7 @@ namespace SimDataStorage
             public static Color[] ActivityColors = new Color[0];
             public static EventLog ApplicationLog;
             private static bool enableApplicationLog;
-            private const bool TESTNEWDBSTRUCTURE = true;
+            private const bool TESTNEWDBSTRUCTURE = false;
             // True gives every opened simulation an empty layout (a trial of the new graphic layout); off.
             private const bool TempNewGL = false;
             private static readonly object LockObjectForSerialization = new object();
@@ -125,12 +125,17 @@ namespace SimDataStorage
                 try
                 {
                     DataSet set = new DataSet();
-                    DatabaseFactory.CreateDataAdapter("SELECT ID FROM ShiftSchedules WHERE SaveID = " + saveID.ToString() + " ORDER BY OrderID", conn).Fill(set);
+                    DatabaseFactory.CreateDataAdapter("SELECT * FROM ShiftSchedules WHERE SaveID = " + saveID.ToString() + " ORDER BY OrderID", conn).Fill(set);
                     foreach (DataRow row in set.Tables[0].Rows)
                     {
                         Shift shift = (Shift)LoadObject("ShiftSchedules", Convert.ToInt32(row["ID"]), "ID");
-                        if (shift != null)
-                            shifts.Add(shift);
+                        if (shift == null)
+                            continue;
+                        shift.Name = row["ShiftName"].ToString();
+                        shift.ExtraWorkerTime = Convert.ToDouble(row["ExtraWorkerTime"]);
+                        shift.MealBreakVariation = Convert.ToInt32(row["BreakStartVarianceTime"]);
+                        shift.ShiftEndVariation = Convert.ToInt32(row["ShiftEndVarianceTime"]);
+                        shifts.Add(shift);
                     }
                 }
                 finally

@@ -10,6 +10,7 @@ namespace SyvoLia.Baseclasses
 	/// Fleet of mine vehicles kept in insertion order; every element must be a MineVehicle, since
 	/// the members cast each entry without checking.
 	/// </summary>
+	[Serializable]
 	public partial class VehicleList : ArrayList
 	{
         private int mGeneralAvailability = 100;

@@ -74,6 +74,7 @@ namespace SyvoLia.Baseclasses
             Attributes = (Dictionary<Guid, string>)info.GetValue("sdAtt", typeof(Dictionary<Guid, string>));
             m_Segments = (List<Section>)info.GetValue("sdSeg", typeof(List<Section>));
             DependentMasters = (DependentObjectList)info.GetValue("sdDM", typeof(DependentObjectList));
+            GUID = (Guid)info.GetValue("sdG", typeof(Guid));
         }
 
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -96,6 +97,7 @@ namespace SyvoLia.Baseclasses
             info.AddValue("sdAtt", Attributes);
             info.AddValue("sdSeg", m_Segments);
             info.AddValue("sdDM", DependentMasters);
+            info.AddValue("sdG", GUID);
         }
 
         /// <summary>
