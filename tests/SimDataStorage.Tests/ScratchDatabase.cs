@@ -67,7 +67,7 @@ namespace SimDataStorage.Tests
 
         public void ReportProgress(int step, string text)
         {
-            Steps++;
+            Steps = step;
         }
     }
 }
