@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using Extensions;
 using PelviNor;
@@ -17,6 +18,7 @@ namespace Extensions.Tests
 			form.Controls.Add(gui);
 			form.Show();
 			Application.DoEvents();
+			gui.SetSectionBase(new SectionData { Name = "Section" });
 			return gui;
 		}
 
@@ -30,7 +32,8 @@ namespace Extensions.Tests
 			form.Close();
 		}
 	
-		// Two lines a-b and b-c drawn with DrawLines and left clicks in the top view.
+		// Two lines a-b and b-c drawn with DrawLines in the first view: the pointer moves to each
+		// point and clicks there.
 		private static SceneGraph Draw(DeveloperGUI gui)
 		{
 			ViewPanel view = gui.ModelView.GetViews()[0];
@@ -39,10 +42,55 @@ namespace Extensions.Tests
 			int[][] clicks = { new[] { 100, 100 }, new[] { 200, 100 }, new[] { 200, 100 }, new[] { 200, 200 } };
 			foreach (int[] c in clicks)
 			{
+				listener.MouseMoved(view, new MouseEventArgs(MouseButtons.None, 0, c[0], c[1], 0));
 				listener.MousePressed(view, new MouseEventArgs(MouseButtons.Left, 1, c[0], c[1], 0));
 				listener.MouseReleased(view, new MouseEventArgs(MouseButtons.Left, 1, c[0], c[1], 0));
 			}
 			return gui.ModelContent;
+		}
+
+		[Fact]
+		public void TwoLinesDrawnAreConnectedSections()
+		{
+			Form form;
+			SceneGraph scene = Draw(Open(out form));
+			Assert.Equal(2, scene.SectionCount);
+			GraphList first = scene.GetSection(0).GetGraph(), second = scene.GetSection(1).GetGraph();
+			Assert.Contains(first, g => g is Vertex && second.Contains(g));
+			form.Close();
+		}
+
+		// Runs a format's steps as 004's import/export wizard does, the file given in the first.
+		private static void RunWizard(ImportExportFormat format, string file)
+		{
+			ImportExportDataHolder holder = new ImportExportDataHolder();
+			string error;
+			for (int step = 0; step < format.StepCount; step++)
+			{
+				IImportExportStep control = format.CreateStepControl(format, step);
+				control.InitializeData(holder);
+				if (step == 0)
+					((ImportData)holder.UserData).FileNames = new[] { file };
+				control.LoadData();
+				Assert.True(control.Verify(out error), error);
+				control.SaveData();
+				Assert.True(format.PerformStep(holder, format, step, out error), error);
+			}
+		}
+
+		[Fact]
+		public void DxfExportedAndImportedBack()
+		{
+			Form form;
+			DeveloperGUI gui = Open(out form);
+			Draw(gui);
+			string file = System.IO.Path.GetTempFileName() + ".dxf";
+			RunWizard(gui.ManageTool(ManageToolInfo.DefinedTools.ExportDesign, ManageToolInfo.Action.SupportedFormatInfo).ExportFormats[0], file);
+			form.Close();
+			gui = Open(out form);
+			RunWizard(gui.ManageTool(ManageToolInfo.DefinedTools.DXFDrawingImport, ManageToolInfo.Action.SupportedFormatInfo).ImportFormats[0], file);
+			Assert.Equal(2, gui.ModelContent.GetGraph().Count(g => g.Value is Edge));
+			form.Close();
 		}
 
 		[Fact]
@@ -51,8 +99,12 @@ namespace Extensions.Tests
 			Form form;
 			DeveloperGUI gui = Open(out form);
 			int count = Draw(gui).GetGraph().Count;
+			Assert.Equal(5, count);
 			byte[] data = gui.GetManager().Save().ToArray();
-			gui.GetManager().Load(new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(new System.IO.MemoryStream(data)));
+			// As the storage layer reads a layout back: deserialized, then its references joined.
+			SceneGraph loaded = (SceneGraph)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(new System.IO.MemoryStream(data));
+			loaded.SetReferences(false);
+			gui.GetManager().Load(loaded);
 			Assert.Equal(count, gui.ModelContent.GetGraph().Count);
 			form.Close();
 		}

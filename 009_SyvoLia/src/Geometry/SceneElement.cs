@@ -214,13 +214,13 @@ namespace SyvoLia.Baseclasses
 
 		public virtual bool Validate()
 		{
-			// Returns true only when the element was stale. A stale element must have graphics
-			// set, because they are invalidated here.
+			// Returns true only when the element was stale. Its graphics, if any, are invalidated
+			// here.
 			bool changed = !up_to_date;
 			if(!up_to_date)
 			{
 				up_to_date = true;
-				graphics.Invalidate();
+				graphics?.Invalidate();
 			}
 
 			return changed;
@@ -237,7 +237,7 @@ namespace SyvoLia.Baseclasses
 			// gives a copy named "Drift 3" and leaves the source at 4. The copy gets its own
 			// graphics instance and a new ID.
 			element.description = description + " " + count++;
-			element.SetDrawingGraphics(graphics.InstanceOf());
+			element.SetDrawingGraphics(graphics?.InstanceOf());
 
 			element.m_ID = UniqueID.Instance.GetID();
 
