@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using Extensions;
@@ -106,6 +107,32 @@ namespace Extensions.Tests
 			loaded.SetReferences(false);
 			gui.GetManager().Load(loaded);
 			Assert.Equal(count, gui.ModelContent.GetGraph().Count);
+			form.Close();
+		}
+
+		// As 004 feeds the animation: the drawn layout in a new editor, a vehicle as a Movable and
+		// the ends as SimVertexInfo in the animator's work list, then a batch of vehicle moves.
+		[Fact]
+		public void AnimatorMovesTheVehicleAlongTheDrawing()
+		{
+			Form form;
+			SceneGraph scene = Draw(Open(out form));
+			Edge ab = scene.Lines[0], bc = scene.Lines[1];
+			Vertex a = ab.Begin, b = ab.End, c = bc.End;
+			DeveloperGUI gui = Open(out form);
+			gui.ModelContent = scene;
+			MovingObject truck = new MovingObject("truck");
+			gui.SetVehicles(new[] { truck });
+			Guid truckId = Guid.NewGuid(), aId = Guid.NewGuid(), cId = Guid.NewGuid();
+			SimOperator animator = gui.Animator;
+			animator.SetDeveloperList(new System.Collections.Generic.Dictionary<Guid, object> {
+				{ truckId, new Transport.Movable(truck) }, { aId, new SimVertexInfo(a, null) }, { cId, new SimVertexInfo(c, null) } });
+			foreach (double d in new[] { ab.Length / 2, ab.Length + 1 })
+				animator.UpdateGraphics(new System.Collections.Generic.List<SimEvent> {
+					new SimEvent(SimEvent.EventTypeEnum.Truck, SimEvent.SimEventEnum.VehicleMove, truckId) { ID2 = aId, ID3 = cId, Data = d } });
+			Assert.Same(b, truck.GetSpace().GetPosition());
+			Assert.Equal(1, truck.GetSpace().GetTransform()[3], 6);
+			Assert.Contains(truck, gui.ModelContent.GetVehicles());
 			form.Close();
 		}
 
