@@ -385,8 +385,6 @@ namespace PelviNor
         PromoteToLayer,
         PromoteToSection,
         PromoteToSubsection,
-        RESETPOINT,
-        RESUMESCENE,
         RESUME_INSERT_CONTROL,
         RedrawSections,
         RegionSelection,
@@ -417,7 +415,6 @@ namespace PelviNor
         SELECT_ALTERNATE_PATH,
         SELECT_SECTION,
         SPLIT_INTERSECTIONS,
-        START,
         SaveFile,
         Section,
         SectionAppendBegin,
@@ -566,7 +563,14 @@ namespace PelviNor
         ZoomWindow,
         Zooming,
         ZoomingFrame,
-        exportToDxf
+        exportToDxf,
+
+        /// <summary>
+        /// The start point dialog's names for the listener's start point commands.
+        /// </summary>
+        START = StartpointDone,
+        RESETPOINT = SelectStartpoint,
+        RESUMESCENE = ResumeCommand
     }
 
 
