@@ -115,8 +115,9 @@ namespace Extensions.Tests
 		[Fact]
 		public void AnimatorMovesTheVehicleAlongTheDrawing()
 		{
-			Form form;
-			SceneGraph scene = Draw(Open(out form));
+			Form drawn, form;
+			SceneGraph scene = Draw(Open(out drawn));
+			drawn.Close();
 			Edge ab = scene.Lines[0], bc = scene.Lines[1];
 			Vertex a = ab.Begin, b = ab.End, c = bc.End;
 			DeveloperGUI gui = Open(out form);
