@@ -1593,15 +1593,17 @@ namespace SyvoLia.Baseclasses
             ThisThread.Join();
             Console.WriteLine("Has joined!");
 
+            // The ID is cleared before the callback, which gets it as an argument: a run the
+            // callback starts keeps its own ID.
+            Guid simulationID = SimulationID;
+            SimulationID = Guid.Empty;
+
             // A simulate-until-finished run that did not finish everything is reported as an
             // error.
             if (simulationSettings.SimulateUntilFinished && !AllDone)
-                SimulationCallback(SimulationFinishStateEnum.Error, SimulationID, ErrorResult);
+                SimulationCallback(SimulationFinishStateEnum.Error, simulationID, ErrorResult);
             else
-                SimulationCallback(SimulationFinishStateEnum.Ok, SimulationID, null);
-
-            // The ID is cleared only after the callback, so the callback still receives it.
-            SimulationID = Guid.Empty;
+                SimulationCallback(SimulationFinishStateEnum.Ok, simulationID, null);
         }
         /// <summary>
         /// Set the new state of the Simulator, i.e. running, paused, restarted or stopped.
