@@ -760,22 +760,63 @@ namespace SimDataStorage
 			get { return "8d4959f0-2b56-11de-8c30-0800200c9a66"; }
 		}
 
+		/// <summary>
+		/// The model whose inputs and results the statistics tree below reads and sets.
+		/// </summary>
+		public ModelDataHolder SimStatModel;
+		static readonly Guid SimStatRunGuid = new Guid("5a0c6f1e-3b7d-4e2a-9c41-7f2d8e6b1a01"), SimStatDaysGuid = new Guid("5a0c6f1e-3b7d-4e2a-9c41-7f2d8e6b1a02"),
+			SimStatHoursGuid = new Guid("5a0c6f1e-3b7d-4e2a-9c41-7f2d8e6b1a03"), SimStatEngineHoursGuid = new Guid("5a0c6f1e-3b7d-4e2a-9c41-7f2d8e6b1a04");
+
+		/// <summary>
+		/// The value at the path from atIndex: the days of the run, or a result of the last run
+		/// (simulated hours, a vehicle's engine hours); null for what is not known.
+		/// </summary>
 		public object GetValue(List<CommonInfo> treeInfo, int atIndex)
 		{
+			Guid leaf = treeInfo.Count > atIndex ? treeInfo[treeInfo.Count - 1].GUID : Guid.Empty;
+			if (leaf == SimStatDaysGuid)
+				return (int)(SimStatModel.Settings.SimEndDate - SimStatModel.Settings.SimStartDate).TotalDays;
+			if (leaf == SimStatHoursGuid)
+				return SimulationModelManager.GetSimulatedTime(SimStatModel.ModelID) / 3600.0;
+			if (leaf == SimStatEngineHoursGuid && Simulator.Instance.Vehicles != null)
+				foreach (MineVehicleProcess vp in Simulator.Instance.Vehicles)
+					if (vp.ID == treeInfo[atIndex].GUID)
+						return vp.CurrentEngineOperatingSeconds / 3600.0;
 			return null;
 		}
 
+		/// <summary>
+		/// The items below the path from atIndex: at the top the run (its days in, its simulated
+		/// hours out) and each vehicle of SimStatModel (its engine hours out).
+		/// </summary>
 		public CommonInfoList GetStructure(List<CommonInfo> treeInfo, int atIndex, ReportType reportType)
 		{
-			// ReportType is recorded even though no structure is returned.
 			ReportType = reportType;
-
+			if (SimStatModel == null)
+				return null;
 			CommonInfoList ret = new CommonInfoList();
-			return null;
+			CommonInfo run = new CommonInfo(InfoEnum.Sub, "Simulation", SimStatRunGuid, SimBasics.DirectionEnum.InOut, null);
+			run.SubItems.Add(new CommonInfo(InfoEnum.BasicInt, "Days", SimStatDaysGuid, SimBasics.DirectionEnum.In, null));
+			run.SubItems.Add(new CommonInfo(InfoEnum.BasicDouble, "Simulated hours", SimStatHoursGuid, SimBasics.DirectionEnum.Out, null));
+			ret.Add(run);
+			foreach (MineVehicle veh in SimStatModel.Vehicles)
+			{
+				CommonInfo v = new CommonInfo(InfoEnum.Sub, veh.Name, veh.ID, SimBasics.DirectionEnum.Out, null);
+				v.SubItems.Add(new CommonInfo(InfoEnum.BasicDouble, "Engine hours", SimStatEngineHoursGuid, SimBasics.DirectionEnum.Out, null));
+				ret.Add(v);
+			}
+			for (int i = atIndex; ret != null && i < treeInfo.Count; i++)
+				ret = ret.Find(c => c.GUID == treeInfo[i].GUID).SubItems;
+			return ret;
 		}
 
+		/// <summary>
+		/// Sets the input at the path: the days of the run move the model's end date.
+		/// </summary>
 		public void SetValue(List<CommonInfo> treeInfo, int atIndex, object Value)
 		{
+			if (treeInfo.Count > atIndex && treeInfo[treeInfo.Count - 1].GUID == SimStatDaysGuid)
+				SimStatModel.Settings.SimEndDate = SimStatModel.Settings.SimStartDate.AddDays(Convert.ToInt32(Value));
 		}
 
 		public ArrayList GetVehicleTypes(MineVehicle.VehicleTypeEnum type)

@@ -123,6 +123,15 @@ namespace SimDataStorage
             return si != null ? si.SimulationState : SimulationStateEnum.Unknown;
         }
 
+        /// <summary>
+        /// Seconds of simulation time the last run of the model had reached at its last change of state.
+        /// </summary>
+        public static double GetSimulatedTime(Guid modelID)
+        {
+            SimulationInfo si = FindSimulation(modelID);
+            return si != null ? si.CurrentStatus.CurrentSimulationTime : 0;
+        }
+
         public static bool IsSimulationRunningRemotely(Guid simulationID)
         {
             SimulationInfo si = Simulations.Find(s => s.SimulationID.Equals(simulationID));
@@ -346,6 +355,7 @@ namespace SimDataStorage
             SimulationInfo si = Simulations.Find(s => s.SimulationID.Equals(simulationID));
             if (si == null || si.SimulationState == SimulationStateEnum.Finished)
                 return;
+            si.CurrentStatus.CurrentSimulationTime = Simulator.Instance.CurrentSimulationTime;
             si.SimulationState = newState == SimulationStateEnum.ReadyForRestart ? SimulationStateEnum.Stopped : newState;
         }
 

@@ -1,6 +1,9 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
+using SimBasics;
 using SimDataStorage;
 using SimStat;
 using SyvoLia.Baseclasses;
@@ -10,7 +13,7 @@ namespace SimStat.Tests
 {
 	public class RunTests
 	{
-		[Fact(Skip = "the first run waits out its 20 s time limit: SimFinished does not reach the panel, though the same model run straight through SimulationModelManager finishes OK twice")]
+		[Fact]
 		public void OneInputOverThreeStepsRunsThreeSimulations()
 		{
 			ModelDataHolder model = SimulationModelManager.CreateNewModel(Guid.NewGuid());
@@ -18,7 +21,10 @@ namespace SimStat.Tests
 			model.Settings.SimEndDate = model.Settings.SimStartDate.AddDays(1);
 			Form form;
 			ControlPanel panel = StudyTests.Open(model, out form);
-			SimStatConfiguration config = StudyTests.Study(panel, 1, 2, 3);
+			SimStatConfiguration config = StudyTests.Study(panel, 2, 1, 3);
+			CommonInfo run = DataStorage.Instance.GetStructure(new List<CommonInfo>(), 0, ReportType.CompleteOptimization)[0];
+			config.ParamList[0].coord.AddRange(new[] { run, run.SubItems[0] });
+			config.ResultList[0].coord.AddRange(new[] { run, run.SubItems[1] });
 			Assert.Equal(3, panel.StartSimul());
 			for (int i = 0; i < 600 && panel.ThreadIsRunning; i++)
 			{
@@ -27,7 +33,7 @@ namespace SimStat.Tests
 			}
 			Assert.False(panel.ThreadIsRunning);
 			Assert.Empty(config.ErrorList);
-			Assert.Equal(3, config.ResultList[0].steps.Count);
+			Assert.Equal(new ArrayList { 48.0, 24.0, 72.0 }, config.ResultList[0].steps);
 			form.Close();
 			SimulationModelManager.ClearAll();
 		}

@@ -18,6 +18,7 @@ namespace SimStat
 		{
 			ModelData = modelData;
 			StructureType = structureType;
+			if (modelData != null) DataStorage.Instance.SimStatModel = modelData;
 		}
 
 		/// <summary>
