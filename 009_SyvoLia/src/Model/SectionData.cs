@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 
@@ -8,7 +9,7 @@ namespace SyvoLia.Baseclasses
     /// A section as the model keeps it: road data, meeting rule and the dates it may be worked.
     /// </summary>
     [Serializable]
-    public partial class SectionData : Section
+    public partial class SectionData : DriveDevelopment.DevelopmentSection
     {
         public MeetingModeEnum MeetingModeForVehicles;
         public bool UseStartdate;
@@ -34,14 +35,13 @@ namespace SyvoLia.Baseclasses
         /// The sections this section depends on; null when none.
         /// </summary>
         public DependentObjectList DependentMasters;
-        private List<Section> m_Segments = new List<Section>();
         private double m_RollingResistance;
         private double m_SpeedLimitUp;
         private double m_SpeedLimitDown;
         private const int MAX = 2000000000;
 
         public SectionData()
-            : base(null, null)
+            : base((Graphics)null, null)
         {
             RollingResistance = GeneralSettings.DefaultRollingResistance;
             SpeedLimitUp = GeneralSettings.DefaultSpeedLimitUp;
@@ -72,7 +72,6 @@ namespace SyvoLia.Baseclasses
             RockPropertyGUID = (Guid)info.GetValue("sdRP", typeof(Guid));
             FaceProfileGuid = (Guid)info.GetValue("sdFP", typeof(Guid));
             Attributes = (Dictionary<Guid, string>)info.GetValue("sdAtt", typeof(Dictionary<Guid, string>));
-            m_Segments = (List<Section>)info.GetValue("sdSeg", typeof(List<Section>));
             DependentMasters = (DependentObjectList)info.GetValue("sdDM", typeof(DependentObjectList));
             GUID = (Guid)info.GetValue("sdG", typeof(Guid));
         }
@@ -95,7 +94,6 @@ namespace SyvoLia.Baseclasses
             info.AddValue("sdRP", RockPropertyGUID);
             info.AddValue("sdFP", FaceProfileGuid);
             info.AddValue("sdAtt", Attributes);
-            info.AddValue("sdSeg", m_Segments);
             info.AddValue("sdDM", DependentMasters);
             info.AddValue("sdG", GUID);
         }
@@ -157,25 +155,17 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// The segments this section is split into; empty when it is not split.
         /// </summary>
-        public List<Section> GetSegments()
+        public new List<Section> GetSegments()
         {
-            return m_Segments;
-        }
-
-        public bool IsSegmented()
-        {
-            return m_Segments.Count > 0;
+            return new List<Section>(System.Linq.Enumerable.Cast<Section>(base.GetSegments() ?? new ArrayList()));
         }
 
         /// <summary>
-        /// Drops from the segments the edges this section no longer holds, and the segments left empty.
+        /// Brings the segments in step with the section's graph.
         /// </summary>
         public void UpdateSegments()
         {
-            foreach (Section s in m_Segments)
-                foreach (Graph g in s.GetGraph().ToArray())
-                    if (!graph.Contains(g)) s.GetGraph().Remove(g);
-            m_Segments.RemoveAll(s => s.GetGraph().Count == 0);
+            GetSegments(true);
         }
 
         public void SetAttributeValue(Guid attribute, string value)
