@@ -17,11 +17,11 @@ namespace PelviNor
 		COMPARISON,
 		ROUTEDIRECTION,
 		SECTIONDIRECTION,
-		Area,
 		Location,
-		RubberbandingSurface,
 		Axis = AXIS,
 		Grid = GRID,
-		Snap = SNAP
+		Snap = SNAP,
+		Area = ZOOM,
+		RubberbandingSurface = ZOOM
 	}
 }
