@@ -61,6 +61,28 @@ namespace Extensions.Tests
 			form.Close();
 		}
 
+		// The second line clicked on, then the start point dialog's second point chosen and
+		// accepted: that end is the section's start point.
+		[Fact]
+		public void StartpointSetThroughTheDialog()
+		{
+			Form form;
+			DeveloperGUI gui = Open(out form);
+			DriveDevelopment.DevelopmentSection section = (DriveDevelopment.DevelopmentSection)Draw(gui).GetSection(1);
+			Vertex end = (Vertex)section.GetBoundary()[1];
+			ViewPanel view = gui.ModelView.GetViews()[0];
+			CommandListener listener = (CommandListener)gui.ModelView.GetListener();
+			listener.ActionPerformed(CommandsAndStates.SelectSectionOrObject);
+			listener.MousePressed(view, new MouseEventArgs(MouseButtons.Left, 1, 200, 150, 0));
+			listener.MouseReleased(view, new MouseEventArgs(MouseButtons.Left, 1, 200, 150, 0));
+			listener.ActionPerformed(CommandsAndStates.SetStartpoint);
+			StartpointControl dialog = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<StartpointControl>()).Single();
+			dialog.SelectPoint(1);
+			dialog.Accept(1);
+			Assert.Same(end, section.GetStartpoint());
+			form.Close();
+		}
+
 		// Runs a format's steps as 004's import/export wizard does, the file given in the first.
 		private static void RunWizard(ImportExportFormat format, string file)
 		{
