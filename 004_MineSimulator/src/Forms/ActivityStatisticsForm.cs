@@ -181,7 +181,7 @@ namespace MineSimulator.Forms
         /// follows only the collected error text, so false means a clipboard failure. Other export
         /// types write nothing and return true.
         /// </summary>
-        public override bool ExportData( SyvoLia.Baseclasses.Serialization.Xml.ExportToExcelInfo exportInfo, string fileName, object fileObject, out string error )
+        public override bool ExportData( ExportToExcelInfo exportInfo, string fileName, object fileObject, out string error )
         {
             error = "";
             switch (exportInfo.ExportType)

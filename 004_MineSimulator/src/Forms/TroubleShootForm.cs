@@ -11,7 +11,6 @@ using System.IO;
 using SimLink;
 using SimStat;
 using System.Text;
-using Colors = SyvoLia.Utilities.Colors;
 using SyvoLia.Baseclasses;
 using ExtendedPanel;
 

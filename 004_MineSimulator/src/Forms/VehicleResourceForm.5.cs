@@ -8,7 +8,6 @@ namespace MineSimulator.Forms
 	using System.Drawing;
 	using System.Drawing.Printing;    
 	using SyvoLia.Baseclasses;
-	using Storage = DataStorage;
 	using SimDataStorage;
 	using System.Collections.Generic;
 	using C1.Win.C1FlexGrid;
