@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using NETFlexGrid;
 using SyvoLia.Baseclasses;
 using C1.Win.C1FlexGrid;
-using SyvoLia.Core;
+using SimDataStorage;
 using SimBasics;
 
 namespace MineSimulator.Export

@@ -155,7 +155,7 @@ namespace MineSimulator.Forms
             {
                 // The form works on a deep copy of the defined cycles. The model is unchanged
                 // until SaveData passes the copy to the save callback.
-                ActivityCycles = (ActivityCycleList)Cloner.Clone(ModelDataHolder.DefinedActivityCycles);
+                ActivityCycles = (ActivityCycleList)SyvoLia.Baseclasses.Cloner.Clone(ModelDataHolder.DefinedActivityCycles);
                 FillActivityCycles();
             }
             else
@@ -305,7 +305,7 @@ namespace MineSimulator.Forms
                 pos = listBoxActivitiesInCycle.Items.Count;
 
             // In this case we don't want to add a reference to the ai => lock it!
-            ActivityInfoForuGUI aInfo = new ActivityInfoForuGUI((Activity)Cloner.Clone(ai.Activity));
+            ActivityInfoForuGUI aInfo = new ActivityInfoForuGUI((Activity)SyvoLia.Baseclasses.Cloner.Clone(ai.Activity));
 
             if (addFromDefinedActivities)
             {
@@ -1578,7 +1578,7 @@ namespace MineSimulator.Forms
             ActivityCycle activityCycle = cyc.Activities;
             // The copy gets a new GUID, so it is a separate cycle and never matches the default
             // cycle GUID of its source.
-            activityCycle = (ActivityCycle)Cloner.Clone(activityCycle);
+            activityCycle = (ActivityCycle)SyvoLia.Baseclasses.Cloner.Clone(activityCycle);
             activityCycle.GenerateNewGUID();
             activityCycle.Name = activityCycle.Name + " - Copy";
 

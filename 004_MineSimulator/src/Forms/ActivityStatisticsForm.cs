@@ -1613,11 +1613,11 @@ namespace MineSimulator.Forms
                                     for (k = 0; waitTimes != null && k < waitTimes.Count; ++k)
                                     {
                                         timeInfo = WaitTimesForActivities.Find(delegate(SimDataStorage.ActivityTimeInfo a)
-                                        { return a.Area == loc.Area && a.ActivityType == waitTimes[k].Type && a.ActivityTypeID == waitTimes[k].ID; });
+                                        { return a.Area == loc.Area && a.ActivityType == waitTimes[k].Category && a.ActivityTypeID == waitTimes[k].ID; });
 
                                         if (timeInfo == null)
                                         {
-                                            timeInfo = new SimDataStorage.ActivityTimeInfo(waitTimes[k].Type, waitTimes[k].ID, loc.Area, ReportPeriodsAvailable);
+                                            timeInfo = new SimDataStorage.ActivityTimeInfo(waitTimes[k].Category, waitTimes[k].ID, loc.Area, ReportPeriodsAvailable);
                                             if (timeInfo.ActivityType == (int)ActivityTypeEnum.User)
                                             {
                                                 activity = ModelDataHolder.UserDefinedActivities.FindActivity((ActivityTypeEnum)timeInfo.ActivityType, timeInfo.ActivityTypeID);
@@ -1644,7 +1644,7 @@ namespace MineSimulator.Forms
                                         timeInfo.ValueDataList[period] += (waitTimes[k].Value) / 3600;
 
                                         wd = WaitTimesPerArea.Find(delegate(SimDataStorage.ActivityTimeInfo a)
-                                        { return a.Area == loc.Area && a.ActivityType == waitTimes[k].Type && a.ActivityTypeID == waitTimes[k].ID; });
+                                        { return a.Area == loc.Area && a.ActivityType == waitTimes[k].Category && a.ActivityTypeID == waitTimes[k].ID; });
 
                                         if (wd == null)
                                         {
@@ -1656,7 +1656,7 @@ namespace MineSimulator.Forms
                                             {
                                                 UniqueAreas.Add(loc.Area);
                                             }
-                                            waitInfo = new SimDataStorage.ActivityTimeInfo(waitTimes[k].Type, waitTimes[k].ID, loc.Area);
+                                            waitInfo = new SimDataStorage.ActivityTimeInfo(waitTimes[k].Category, waitTimes[k].ID, loc.Area);
                                             if (timeInfo.ActivityType == (int)ActivityTypeEnum.User)
                                             {
                                                 activity = ModelDataHolder.UserDefinedActivities.FindActivity((ActivityTypeEnum)timeInfo.ActivityType, timeInfo.ActivityTypeID);
@@ -1712,10 +1712,10 @@ namespace MineSimulator.Forms
                             for (int j = 0; item != null && j < item.Count; ++j)
                             {
                                 timeInfo = this.WaitTimesForActivities.Find(delegate(SimDataStorage.ActivityTimeInfo a)
-                                { return a.Area == section.Area && a.ActivityType == item[j].Type && a.ActivityTypeID == item[j].ID; });
+                                { return a.Area == section.Area && a.ActivityType == item[j].Category && a.ActivityTypeID == item[j].ID; });
                                 if (timeInfo == null)
                                 {
-                                    timeInfo = new SimDataStorage.ActivityTimeInfo(item[j].Type, item[j].ID, section.Area, ReportPeriodsAvailable);
+                                    timeInfo = new SimDataStorage.ActivityTimeInfo(item[j].Category, item[j].ID, section.Area, ReportPeriodsAvailable);
                                     if (timeInfo.ActivityType == (int)ActivityTypeEnum.User)
                                     {
                                         activity = ModelDataHolder.UserDefinedActivities.FindActivity((ActivityTypeEnum)timeInfo.ActivityType, timeInfo.ActivityTypeID);
@@ -1738,7 +1738,7 @@ namespace MineSimulator.Forms
                                 timeInfo.ValueDataList[period] += (item[j].Value) / 3600;
 
                                 wd = WaitTimesPerArea.Find(delegate(SimDataStorage.ActivityTimeInfo a)
-                                { return a.Area == section.Area && a.ActivityType == item[j].Type && a.ActivityTypeID == item[j].ID; });
+                                { return a.Area == section.Area && a.ActivityType == item[j].Category && a.ActivityTypeID == item[j].ID; });
 
                                 if (wd == null)
                                 {
@@ -1747,7 +1747,7 @@ namespace MineSimulator.Forms
                                     {
                                         UniqueAreas.Add(section.Area);
                                     }
-                                    waitInfo = new SimDataStorage.ActivityTimeInfo(item[j].Type, item[j].ID, section.Area);
+                                    waitInfo = new SimDataStorage.ActivityTimeInfo(item[j].Category, item[j].ID, section.Area);
                                     if (timeInfo.ActivityType == (int)ActivityTypeEnum.User)
                                     {
                                         activity = ModelDataHolder.UserDefinedActivities.FindActivity((ActivityTypeEnum)timeInfo.ActivityType, timeInfo.ActivityTypeID);
@@ -1778,10 +1778,10 @@ namespace MineSimulator.Forms
                             for (int j = 0; item != null && j < item.Count; ++j)
                             {
                                 timeInfo = this.WorkTimesForActivities.Find(delegate(SimDataStorage.ActivityTimeInfo a)
-                                { return a.Area == section.Area && a.ActivityType == item[j].Type && a.ActivityTypeID == item[j].ID; });
+                                { return a.Area == section.Area && a.ActivityType == item[j].Category && a.ActivityTypeID == item[j].ID; });
                                 if (timeInfo == null)
                                 {
-                                    timeInfo = new SimDataStorage.ActivityTimeInfo(item[j].Type, item[j].ID, section.Area, ReportPeriodsAvailable);
+                                    timeInfo = new SimDataStorage.ActivityTimeInfo(item[j].Category, item[j].ID, section.Area, ReportPeriodsAvailable);
                                     if (timeInfo.ActivityType == (int)ActivityTypeEnum.User)
                                     {
                                         activity = ModelDataHolder.UserDefinedActivities.FindActivity((ActivityTypeEnum)timeInfo.ActivityType, timeInfo.ActivityTypeID);
@@ -1803,7 +1803,7 @@ namespace MineSimulator.Forms
                                 timeInfo.ValueDataList[period] += (item[j].Value) / 3600;
 
                                 wd = WorkTimesPerArea.Find(delegate(SimDataStorage.ActivityTimeInfo a)
-                                { return a.Area == section.Area && a.ActivityType == item[j].Type && a.ActivityTypeID == item[j].ID; });
+                                { return a.Area == section.Area && a.ActivityType == item[j].Category && a.ActivityTypeID == item[j].ID; });
 
                                 if (wd == null)
                                 {
@@ -1812,7 +1812,7 @@ namespace MineSimulator.Forms
                                     {
                                         UniqueAreas.Add(section.Area);
                                     }
-                                    waitInfo = new SimDataStorage.ActivityTimeInfo(item[j].Type, item[j].ID, section.Area);
+                                    waitInfo = new SimDataStorage.ActivityTimeInfo(item[j].Category, item[j].ID, section.Area);
                                     if (timeInfo.ActivityType == (int)ActivityTypeEnum.User)
                                     {
                                         activity = ModelDataHolder.UserDefinedActivities.FindActivity((ActivityTypeEnum)timeInfo.ActivityType, timeInfo.ActivityTypeID);
@@ -1845,7 +1845,7 @@ namespace MineSimulator.Forms
                             for (int j = 0; item != null && j < item.Count; ++j)
                             {
                                 wd = this.DoneActivitiesPerArea.Find(delegate(SimDataStorage.ActivityTimeInfo a)
-                                { return a.Area == section.Area && a.ActivityType == item[j].Type && a.ActivityTypeID == item[j].ID; });
+                                { return a.Area == section.Area && a.ActivityType == item[j].Category && a.ActivityTypeID == item[j].ID; });
 
                                 if (wd == null)
                                 {
@@ -1854,7 +1854,7 @@ namespace MineSimulator.Forms
                                     {
                                         UniqueAreas.Add(section.Area);
                                     }
-                                    wd = new SimDataStorage.ActivityTimeInfo(item[j].Type, item[j].ID, section.Area);
+                                    wd = new SimDataStorage.ActivityTimeInfo(item[j].Category, item[j].ID, section.Area);
                                     if (wd.ActivityType == (int)ActivityTypeEnum.User)
                                     {
                                         activity = ModelDataHolder.UserDefinedActivities.FindActivity((ActivityTypeEnum)wd.ActivityType, wd.ActivityTypeID);

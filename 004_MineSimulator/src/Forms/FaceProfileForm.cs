@@ -78,7 +78,7 @@ namespace MineSimulator.Forms
       // Keep a copy of active face profiles since these will be manipulated on screen.
       if (modelData.ActiveFaceProfiles != null)
       {
-        this.ActiveFaceProfiles = Cloner.Clone(modelData.ActiveFaceProfiles) as FaceProfileList;
+        this.ActiveFaceProfiles = SyvoLia.Baseclasses.Cloner.Clone(modelData.ActiveFaceProfiles) as FaceProfileList;
       }
       this.ModelData = modelData;
       // ModelData must be set first, because Init reads ModelData.Settings for the unit captions.
@@ -140,7 +140,7 @@ namespace MineSimulator.Forms
       if (ModelDataHolder.DefinedFaceProfiles != null)
       {
         // Edits go to a copy; the shared definitions change only through the save callback.
-        this.FaceProfiles = Cloner.Clone(ModelDataHolder.DefinedFaceProfiles) as FaceProfileList;
+        this.FaceProfiles = SyvoLia.Baseclasses.Cloner.Clone(ModelDataHolder.DefinedFaceProfiles) as FaceProfileList;
         this.FillFaceProfileList(FaceProfiles);
       }
       else
@@ -213,7 +213,7 @@ namespace MineSimulator.Forms
       // Passes the full working list plus its active subset. For example, with 2 of 3 profiles
       // active the callback gets 3 and 2 profiles. With all 3 active it gets 3 and null. An empty
       // list also yields null.
-      FaceProfileList ActiveProfiles = Cloner.Clone(this.FaceProfiles) as FaceProfileList;
+      FaceProfileList ActiveProfiles = SyvoLia.Baseclasses.Cloner.Clone(this.FaceProfiles) as FaceProfileList;
       (ActiveProfiles as List<FaceProfile>).RemoveAll(fp => fp.Active == false);
       if ((ActiveProfiles as List<FaceProfile>).Count == (this.FaceProfiles as List<FaceProfile>).Count)
       {

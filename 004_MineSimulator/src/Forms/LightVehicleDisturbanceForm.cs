@@ -144,7 +144,7 @@ namespace MineSimulator.Forms
 			if (ModelDataHolder.DefinedLightVehicleDisturbances != null)
 			{
 				//need to clone, else extremely weird behaviour with merged grid (ex. on background simulations)
-				Configurations = (LightVehicleDisturbanceConfigurationList) Cloner.Clone(ModelDataHolder.DefinedLightVehicleDisturbances);
+				Configurations = (LightVehicleDisturbanceConfigurationList) SyvoLia.Baseclasses.Cloner.Clone(ModelDataHolder.DefinedLightVehicleDisturbances);
 				// The list box holds the same objects as Configurations. Any add or remove has to
 				// update both.
 				FillConfigurations(this.Configurations);

@@ -1278,7 +1278,7 @@ namespace MineSimulator.Forms
                     this.ModelData.Results.Settings != null)
                 {
                     chartWidthDouble = chartWidthDouble / this.ReportPeriodsAvailable;
-                    Graphics g = this.CreateGraphics();
+                    System.Drawing.Graphics g = this.CreateGraphics();
                     SizeF size = g.MeasureString("Test", this.netChartLocationResource.ChartArea.AxisX.Font);
                     size.Height += 1;
                     // Reset before the search so a wider chart can return to a smaller step.

@@ -109,7 +109,7 @@ namespace MineSimulator.Forms
             {
                 // The grid is filled from the value Cloner.Clone returns, not from DefinedMinerals
                 // itself.
-                TheMineralList = (MineralList)Cloner.Clone(ModelDataHolder.DefinedMinerals);
+                TheMineralList = (MineralList)SyvoLia.Baseclasses.Cloner.Clone(ModelDataHolder.DefinedMinerals);
                 FillMineralsList(TheMineralList);
             }
             else

@@ -588,7 +588,7 @@ namespace MineSimulator.Forms
                     // With zero report periods, calcW becomes infinity, so the loop ends at once
                     // and PrintEachNDate stays 1.
                     calcW /= ModelData.Results.ReportPeriods;
-                    Graphics gfx = CreateGraphics();
+                    System.Drawing.Graphics gfx = CreateGraphics();
                     SizeF size = gfx.MeasureString("Test", netChartMineralsHauled.ChartArea.AxisX.Font);
                     size.Height += 1; // Add some extra space between captions
 

@@ -215,7 +215,7 @@ namespace MineSimulator.Forms
 		{
 			Pen myPen		= new Pen(Color.Black,1);
 			myPen.Brush		=  Brushes.Black;
-			Graphics g		= panelProductionSummary.CreateGraphics();
+			System.Drawing.Graphics g		= panelProductionSummary.CreateGraphics();
 			// The line sits 2 px above labelSummary and runs from its left edge to the right edge
 			// of labelSummaryValue. With the designer layout that is x 16 to 220 (152 + 68) at y
 			// 94.

@@ -532,7 +532,7 @@ namespace MineSimulator.Forms
                                     item = infoList[j];
 				                    insertRowIndex = -1;
 
-                                    ActivityTypeEnum actType = (ActivityTypeEnum)item.Type; //get the activity type
+                                    ActivityTypeEnum actType = (ActivityTypeEnum)item.Category; //get the activity type
 				
 				                    row = null; //reset the row we will be looking for
                                     for (int k = 1; k < netFlexGridCycleTimeStatistics.Rows.Count; k ++)

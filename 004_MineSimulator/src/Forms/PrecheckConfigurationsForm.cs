@@ -437,7 +437,7 @@ namespace MineSimulator.Forms
             {
                 // Edits go to a clone, so the model's list is only replaced through the save
                 // callback.
-                this.configurations = (ActivityPrecheckInfoListCollection)Cloner.Clone(ModelDataHolder.DefinedActivityPrecheckInfos);
+                this.configurations = (ActivityPrecheckInfoListCollection)SyvoLia.Baseclasses.Cloner.Clone(ModelDataHolder.DefinedActivityPrecheckInfos);
                 this.FillConfigurations(this.configurations);
                 if (this.listBoxConfigurations.Items.Count > 0)
                 {

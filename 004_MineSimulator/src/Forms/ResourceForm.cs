@@ -222,7 +222,7 @@ namespace MineSimulator.Forms
 			};
 
 			C1.Win.C1FlexGrid.Column col = null;
-			Graphics g = this.CreateGraphics();
+			System.Drawing.Graphics g = this.CreateGraphics();
 			int width = (int)(g.MeasureString(Convert.ToString("test"), this.netFlexGridResources.Font).Height+2);
 
 			// Set the minimum column width

@@ -325,7 +325,7 @@ namespace MineSimulator.Forms
             // gives factor 4, showing labels 1, 5, 9 and so on. Labels stay keyed from 1 to match
             // AddPeriod.
             double chartWidth = chart.ChartArea.Size.Width;
-            Graphics gr = chart.CreateGraphics();
+            System.Drawing.Graphics gr = chart.CreateGraphics();
 
             SizeF holdText = gr.MeasureString("2002", chart.Font);
             int labelsCanBeShown = (int)(chartWidth / (holdText.Width*1.5f));
@@ -365,7 +365,7 @@ namespace MineSimulator.Forms
                 DateTime start = ModelData.Results.PeriodStartDates[period];
                 string dateCaption = null;
                 
-                dateCaption = DateUtil.GetPeriodCaption(ModelData.Results.ReportLength, start, MainForm.culture); 
+                dateCaption = DateUtil.GetPeriodCaption(ModelData.Results.ReportLength, start); 
                 
             	if (grid!=null)
                 {
@@ -515,7 +515,7 @@ namespace MineSimulator.Forms
 
 		internal void AutoSizeColumns(XLSheet sheet, int col1, int col2)
 		{
-			using (Graphics gr = Graphics.FromHwnd(IntPtr.Zero))
+			using (System.Drawing.Graphics gr = System.Drawing.Graphics.FromHwnd(IntPtr.Zero))
 			{
 				for (int c = col1; c < col2; c++)
 				{

@@ -682,12 +682,12 @@ namespace MineSimulator.Forms
                                     // The lambda reads act while Find runs, so it always matches
                                     // the current item.
                                     atInfo = allWaitTimes.Find((SimDataStorage.ActivityTimeInfo aw) =>
-                                       aw.ActivityType == waitTimes[act].Type &&
+                                       aw.ActivityType == waitTimes[act].Category &&
                                        aw.ActivityTypeID == waitTimes[act].ID);
 
                                     if (atInfo == null)
                                     {
-                                        atInfo = new ActivityTimeInfo(waitTimes[act].Type, waitTimes[act].ID, 0);
+                                        atInfo = new ActivityTimeInfo(waitTimes[act].Category, waitTimes[act].ID, 0);
                                         allWaitTimes.Add(atInfo);
                                     }
 

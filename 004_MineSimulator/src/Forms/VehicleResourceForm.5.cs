@@ -670,7 +670,7 @@ namespace MineSimulator.Forms
 						resolutionForEachPeriodInPixels /= this.ReportPeriodsAvailable;
 
                         // Measure caption sizes
-                        Graphics sample_graph = this.CreateGraphics();
+                        System.Drawing.Graphics sample_graph = this.CreateGraphics();
                         SizeF caption_size = sample_graph.MeasureString("Test", this.netChartVehicleResource.ChartArea.AxisX.Font);
                         caption_size.Height += 1.0f;
 

@@ -225,7 +225,7 @@ namespace MineSimulator.Forms
                     {
                         for (int i = 0; i < veh.StatisticsPeriodicBrokenInfo.Count; i++)
                         {
-                            info = veh.StatisticsPeriodicBrokenInfo[i].GetInfo(iType, Guid.Empty);
+                            info = veh.StatisticsPeriodicBrokenInfo[i].Find(iType, Guid.Empty);
 
                             if (info != null)
                             {
@@ -252,7 +252,7 @@ namespace MineSimulator.Forms
                         SyvoLia.Baseclasses.InfoList infoList = veh.StatisticsPeriodicBrokenInfo.Find(delegate(SyvoLia.Baseclasses.InfoList il) { return il.Period == period; });
                         if (infoList != null)
                         {
-                            info = infoList.GetInfo(iType, Guid.Empty);
+                            info = infoList.Find(iType, Guid.Empty);
                             if (info != null)
                             {
                                 switch (statType)

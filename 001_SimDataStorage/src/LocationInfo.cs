@@ -1,0 +1,38 @@
+using SyvoLia.Baseclasses;
+
+namespace SimDataStorage
+{
+    /// <summary>
+    /// A location as an item of a list or combo box, or a destination kind when no location is given.
+    /// </summary>
+    public class LocationInfo
+    {
+        public LocationData TheLocation;
+        public DestinationEnum Destination;
+        private string name;
+
+        public LocationInfo(LocationData location)
+        {
+            TheLocation = location;
+        }
+
+        public LocationInfo(DestinationEnum destination, string name)
+        {
+            Destination = destination;
+            this.name = name;
+        }
+
+        /// <summary>
+        /// The name given, else the location's name.
+        /// </summary>
+        public string Name
+        {
+            get { return name ?? (TheLocation == null ? "" : TheLocation.Name); }
+        }
+
+        public override string ToString()
+        {
+            return Name;
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using SyvoLia.Baseclasses;
+
+namespace SimDataStorage
+{
+    /// <summary>
+    /// A vehicle as an item of a list or combo box; a null vehicle stands for none and shows the given name.
+    /// </summary>
+    public class VehicleInfo
+    {
+        public MineVehicle theVehicle;
+        private string name;
+
+        public VehicleInfo(MineVehicle vehicle, string name)
+        {
+            theVehicle = vehicle;
+            this.name = name;
+        }
+
+        /// <summary>
+        /// The name given, else the vehicle's name.
+        /// </summary>
+        public string Name
+        {
+            get { return name ?? (theVehicle == null ? "" : theVehicle.Name); }
+        }
+
+        public override string ToString()
+        {
+            return Name;
+        }
+    }
+}
