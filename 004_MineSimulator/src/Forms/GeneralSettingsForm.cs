@@ -968,8 +968,8 @@ namespace MineSimulator.Forms
 			// while that enum runs 0, 1, 2… without gaps.
 			this.comboBoxUnits.SelectedIndex = (int)ModelData.Settings.Unit;
 			this.comboBoxCurrency.Text = ModelData.Settings.Currency;
-			this.textBoxMeetingTime.Value = modelData.Settings.MeetingTime;
-			this.textBoxTurnArounTime.Value = modelData.Settings.TurnAroundTime;
+			this.textBoxMeetingTime.Value = SyvoLia.Baseclasses.GeneralSettings.MeetingTime;
+			this.textBoxTurnArounTime.Value = SyvoLia.Baseclasses.GeneralSettings.TurnAroundTime;
 			// The stored type is used as an index into a list that omits Plugin, so index and
 			// DistributionEnum value agree only for names listed before Plugin.
 			this.comboBoxWorkTimeDistribution.SelectedIndex = this.ModelData.Settings.WorkTimeDistributionType;
@@ -1021,7 +1021,7 @@ namespace MineSimulator.Forms
 				MessageBox.Show(this, "Work mode error",
 				                "Current work mode is taken from a plugin, but the plugin is not found. Reverting back to default value!",
 				                MessageBoxButtons.OK, MessageBoxIcon.Error);
-				ModelData.Settings.WorkModeInfo = new SyvoLia.Baseclasses.WorkModeInformation(Guid.Empty, (int)SyvoLia.Baseclasses.WorkModeEnum.Highest);
+				ModelData.Settings.WorkModeInfo = new SyvoLia.Baseclasses.WorkModeInformation { WorkMode = (int)SyvoLia.Baseclasses.WorkModeEnum.Highest };
 				for (int i = 0; i < this.comboBoxWorkMode.Items.Count; i++) {
 					item = (WorkModeItem)this.comboBoxWorkMode.Items[i];
 					if (item.Equals(ModelData.Settings.WorkModeInfo)) {
@@ -1030,7 +1030,7 @@ namespace MineSimulator.Forms
 					}
 				}
 			}
-			this.textBoxGeneralLength.Value = (int)Math.Round(ModelData.Settings.Convert2SmallDistanceFromMeters(ModelData.Settings.GeneralLength), 0);
+			this.textBoxGeneralLength.Value = (int)Math.Round(ModelData.Settings.Convert2SmallDistanceFromMeters(SyvoLia.Baseclasses.GeneralSettings.GeneralLength), 0);
 			// SearchForBestVehicle is static on GeneralSettings, so it is shared by every model
 			// rather than stored in ModelData.Settings.
 			this.checkBoxSearchForClosestVehicle.Checked = SyvoLia.Baseclasses.GeneralSettings.SearchForBestVehicle;
@@ -1077,15 +1077,15 @@ namespace MineSimulator.Forms
 			base.SaveData();
 			// The box holds the small distance unit of the current unit system, while the model
 			// keeps meters; the int cast drops any fraction.
-			ModelData.Settings.GeneralLength = (int)ModelData.Settings.Convert2MetersFromSmallDistance(Convert.ToInt32(this.textBoxGeneralLength.Value));
+			SyvoLia.Baseclasses.GeneralSettings.GeneralLength = (int)ModelData.Settings.Convert2MetersFromSmallDistance(Convert.ToInt32(this.textBoxGeneralLength.Value));
 			ModelData.Settings.MGSeed = Convert.ToInt64(this.textBoxMCGSeed.Value);
 			ModelData.Settings.LCGSeed = Convert.ToInt64(this.textBoxLGSeed.Value);
-			ModelData.Settings.TurnAroundTime = Convert.ToInt32(this.textBoxTurnArounTime.Value);
+			SyvoLia.Baseclasses.GeneralSettings.TurnAroundTime = Convert.ToInt32(this.textBoxTurnArounTime.Value);
 			// A turn-around time of 0 is accepted by the box but stored as 1.
-			if (ModelData.Settings.TurnAroundTime == 0) {
-				ModelData.Settings.TurnAroundTime = 1;
+			if (SyvoLia.Baseclasses.GeneralSettings.TurnAroundTime == 0) {
+				SyvoLia.Baseclasses.GeneralSettings.TurnAroundTime = 1;
 			}
-			ModelData.Settings.MeetingTime = Convert.ToInt32(this.textBoxMeetingTime.Value);
+			SyvoLia.Baseclasses.GeneralSettings.MeetingTime = Convert.ToInt32(this.textBoxMeetingTime.Value);
 		}
 
 		/// <summary>
@@ -1202,7 +1202,7 @@ namespace MineSimulator.Forms
 			// GeneralLength stays in meters in the model, so the box is refilled from there
 			// instead of converting the number shown. This keeps repeated unit changes from
 			// compounding rounding.
-			this.textBoxGeneralLength.Value = (int)Math.Round(ModelData.Settings.Convert2SmallDistanceFromMeters(ModelData.Settings.GeneralLength), 0);
+			this.textBoxGeneralLength.Value = (int)Math.Round(ModelData.Settings.Convert2SmallDistanceFromMeters(SyvoLia.Baseclasses.GeneralSettings.GeneralLength), 0);
 			this.ControlValueChanged();
 			// Raised after the model holds the new unit, so listeners read the new value.
 			this.ModelData.TriggerAfterUnitChangedEvent();
@@ -1247,9 +1247,9 @@ namespace MineSimulator.Forms
 
 		private void buttonEditBlastTimes_Click(object sender, EventArgs e)
 		{
-			var frm = new BlastTimesForm(ModelData.Settings.BlastTimes);
+			var frm = new BlastTimesForm(SyvoLia.Baseclasses.GeneralSettings.BlastTimes);
 			if (frm.ShowDialog(this) == DialogResult.OK) {
-				ModelData.Settings.BlastTimes = frm.BlastTimes;
+				SyvoLia.Baseclasses.GeneralSettings.BlastTimes = frm.BlastTimes;
 			}
 		}
 
@@ -1306,7 +1306,7 @@ namespace MineSimulator.Forms
 		private void comboBoxWorkMode_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			WorkModeItem item = (WorkModeItem)this.comboBoxWorkMode.Items[this.comboBoxWorkMode.SelectedIndex];
-			ModelData.Settings.WorkModeInfo = new SyvoLia.Baseclasses.WorkModeInformation(item.PluginID, item.ID);
+			ModelData.Settings.WorkModeInfo = new SyvoLia.Baseclasses.WorkModeInformation { PluginID = item.PluginID, WorkMode = item.ID, IsFromPlugin = item.PluginID != Guid.Empty };
 			this.ControlValueChanged();
 		}
 
@@ -1357,10 +1357,10 @@ namespace MineSimulator.Forms
 
 		private void buttonEditMaximumConcurrentCycles_Click(object sender, EventArgs e)
 		{
-			var frm = new MaximumConcurrentHeadingsForm(ModelData.Settings.MaximumConcurrentActivityCyclesPerArea);
+			var frm = new MaximumConcurrentHeadingsForm(SyvoLia.Baseclasses.GeneralSettings.MaximumConcurrentActivityCyclesPerArea);
 			// The model is changed only when the dialog is confirmed and reports a change.
 			if ((frm.ShowDialog(this) == DialogResult.OK) && frm.Dirty) {
-				ModelData.Settings.MaximumConcurrentActivityCyclesPerArea = frm.MaxCycles;
+				SyvoLia.Baseclasses.GeneralSettings.MaximumConcurrentActivityCyclesPerArea = frm.MaxCycles;
 				this.Dirty = true;
 			}
 		}

@@ -157,7 +157,7 @@ namespace MineSimulator.Forms
                     {
                         // A row without a RowInfo gets a throwaway mineral, so its values are
                         // still checked but kept nowhere.
-                        mineral = new MineralInfo(Guid.Empty);
+                        mineral = new MineralInfo(-1);
                     }
 
                     val = netFlexGridMinerals[r, 0];
@@ -431,7 +431,7 @@ namespace MineSimulator.Forms
         {
             // Gives the row the grid is about to add an empty mineral and a RowInfo, so Verify and
             // SaveData pick it up.
-            PrintMineralInfo(new MineralInfo(Guid.Empty), netFlexGridMinerals.Rows[e.Row]);    
+            PrintMineralInfo(new MineralInfo(-1), netFlexGridMinerals.Rows[e.Row]);    
         }
     }
 }

@@ -210,7 +210,7 @@ namespace MineSimulator.Forms
 			if (cost == null)
 			{
 				//use empty cost if none found
-				cost = new VehicleCost(Guid.Empty);
+				cost = new VehicleCost(-1);
 				veh.Costs.SetCost(null, cost);	
 			}
 			// The row keeps a reference to its vehicle. Removal, renaming and edits find the row

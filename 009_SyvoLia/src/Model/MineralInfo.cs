@@ -50,7 +50,8 @@ namespace SyvoLia.Baseclasses
             /// <summary>
             /// Weight per ton of rock.
             /// </summary>
-            WeightPerTon
+            WeightPerTon,
+            InPct = Percent, InPpm = WeightPerTon
         }
         #endregion
 

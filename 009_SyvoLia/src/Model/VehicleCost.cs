@@ -27,6 +27,7 @@ namespace SyvoLia.Baseclasses
         {
             DieselHours,
             ElectricalHours,
+            Spareparts = DieselHours,
         }
 
         /// <summary>
@@ -47,6 +48,7 @@ namespace SyvoLia.Baseclasses
             Electric2,
             Water,
             OtherElectric,
+            MaintenanceLabour = Maintenance,
         }
         #endregion
 

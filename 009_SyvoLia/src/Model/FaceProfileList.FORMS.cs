@@ -1,0 +1,12 @@
+using System;
+
+namespace SyvoLia.Baseclasses
+{
+    public partial class FaceProfileList
+    {
+        /// <summary>
+        /// The profile new sections get, Guid.Empty for none.
+        /// </summary>
+        public Guid UseAsDefaultGUID = Guid.Empty;
+    }
+}
