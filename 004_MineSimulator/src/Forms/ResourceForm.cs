@@ -239,7 +239,7 @@ namespace MineSimulator.Forms
 					col = this.netFlexGridResources.Cols.Add();
 					col.DataType = typeof(System.Boolean);
 					col[0] = "Allowed tasks";
-					((RowCol) col).UserData = new ActivityTypeInfo(activityTypes[i], Guid.Empty);
+					((RowCol) col).UserData = new ActivityTypeInfo(activityTypes[i], Guid.Empty, null);
 					col[1] = MainForm.rm.GetString(string.Format("Activity_{0}_Name", activityTypes[i]));
 					
 					//Resize the colum according to message width
@@ -255,7 +255,7 @@ namespace MineSimulator.Forms
 					col = this.netFlexGridResources.Cols.Add();
 					col.DataType = typeof(System.Boolean);
 					col[0] = "Allowed tasks";
-					((RowCol) col).UserData = new ActivityTypeInfo(ModelDataHolder.UserDefinedActivities[i]); 
+					((RowCol) col).UserData = new ActivityTypeInfo(ModelDataHolder.UserDefinedActivities[i].Type, ModelDataHolder.UserDefinedActivities[i].ActivityTypeID, ModelDataHolder.UserDefinedActivities[i].ActivityName); 
 					col[1] = ModelDataHolder.UserDefinedActivities[i].ActivityName;
 					
 					//Resize the colum according to message width
@@ -571,12 +571,12 @@ namespace MineSimulator.Forms
 			{
 				for(int i = 0; i < ri.PossibleActivities.Count; i++)
 				{
-					ActivityTypeInfo acInfo = null;
+					ActivityTypeInfo acInfo;
 					int j;
 					// The activity columns start at column 3
 					for(j = 3; j < this.netFlexGridResources.Cols.Count; j++)
 					{
-						acInfo = (ActivityTypeInfo) this.netFlexGridResources.Cols[j].UserData as ActivityTypeInfo; 
+						acInfo = (ActivityTypeInfo) this.netFlexGridResources.Cols[j].UserData; 
 						if(acInfo.ActivityType == ri.PossibleActivities[i].ActivityType && acInfo.ActivityTypeID == ri.PossibleActivities[i].ActivityTypeID)
 							break;
 					}
@@ -993,7 +993,7 @@ namespace MineSimulator.Forms
 							}
 							else
 							{
-								ActivityTypeInfo dActInfo = null;
+								ActivityTypeInfo dActInfo;
 								// When AllowedTasks is unchecked, the explicit list is rebuilt
 								// from every activity column still checked in this row. Column 3
 								// itself is already false at this point.

@@ -24,7 +24,7 @@ namespace MineSimulator.Forms
             gridSubTypes.SetBounds(8, 8, 284, 224);
             gridSubTypes.Columns.Add("Name", "Sub type");
             gridSubTypes.Columns[0].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-            foreach (GraphicRockSubType subType in SubTypes)
+            foreach (RockSubType subType in SubTypes)
                 gridSubTypes.Rows[gridSubTypes.Rows.Add(subType.Name)].Tag = subType;
             panelContent.Controls.Add(gridSubTypes);
         }
@@ -34,14 +34,14 @@ namespace MineSimulator.Forms
             gridSubTypes.EndEdit();
             ModifiedList = new RockSubTypeList();
             int nextID = 0;
-            foreach (GraphicRockSubType subType in SubTypes)
+            foreach (RockSubType subType in SubTypes)
                 nextID = Math.Max(nextID, subType.ID + 1);
             foreach (DataGridViewRow row in gridSubTypes.Rows)
             {
                 string name = Convert.ToString(row.Cells[0].Value).Trim();
                 if (row.IsNewRow || name.Length == 0)
                     continue;
-                GraphicRockSubType subType = row.Tag as GraphicRockSubType ?? new GraphicRockSubType(Guid.Empty, nextID++);
+                RockSubType subType = row.Tag as RockSubType ?? new RockSubType(nextID++);
                 Dirty |= row.Tag == null || subType.Name != name;
                 subType.Name = name;
                 ModifiedList.Add(subType);

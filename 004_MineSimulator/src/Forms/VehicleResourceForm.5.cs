@@ -179,7 +179,7 @@ namespace MineSimulator.Forms
                     {
                         // A column exists only if its series was created with it, so this lookup
                         // finds the series for an existing area column.
-                        areaHolder = DataSeriePerArea.Find(aloc => aloc.Area == wtaList[j].Area);
+                        areaHolder = DataSeriePerArea.Find(aloc => aloc.OptionalID == wtaList[j].Area);
                     }
 
                     // Put visit time in grid
@@ -261,7 +261,7 @@ namespace MineSimulator.Forms
             // Position j in this array is also position j in each SerieData array, the grid column
             // Cols.Fixed + j and, below, the caption index of the chart series.
             VehicleStatInfo.StatisticsTypeEnum[]  usedStatistics = new VehicleStatInfo.StatisticsTypeEnum[]
-                { VehicleStatInfo.StatisticsTypeEnum.None,
+                { VehicleStatInfo.StatisticsTypeEnum.MajorBreakDowns,
                     VehicleStatInfo.StatisticsTypeEnum.MajorBreakTime,
                     VehicleStatInfo.StatisticsTypeEnum.MinorBreakDown, 
                     VehicleStatInfo.StatisticsTypeEnum.MinorBreakTime, 
@@ -703,9 +703,9 @@ namespace MineSimulator.Forms
 		{
 			switch (this.SortField)
 			{
-				case FieldTypeEnum.VehName:
+				case FieldTypeEnum.Name:
 					return veh1.Name.CompareTo(veh2.Name);
-				case FieldTypeEnum.UtilizationRatio:
+				case FieldTypeEnum.Utilization:
 					return veh1.StatisticsUtilization.CompareTo(veh2.StatisticsUtilization);
 			}
 			// Any other sort field treats all vehicles as equal.

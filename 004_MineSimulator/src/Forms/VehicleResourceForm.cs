@@ -71,7 +71,7 @@ namespace MineSimulator.Forms
         private System.Windows.Forms.Label labelPresentationCaption;
         private System.ComponentModel.IContainer components;
 
-        private SimDataStorage.FieldTypeEnum SortField = FieldTypeEnum.UtilizationTotal;
+        private SimDataStorage.FieldTypeEnum SortField = FieldTypeEnum.Utilization;
         private int PrintEachNDate = 1;
 
         private SyvoLia.Baseclasses.VehicleList SelectedVehicles = new VehicleList();

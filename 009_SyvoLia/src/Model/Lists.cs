@@ -377,7 +377,7 @@ namespace SyvoLia.Baseclasses
     /// One resource of a pool: availability, the activities it may do and its statistics per period.
     /// </summary>
     [Serializable]
-    public class ResourceInfoData : ResourceShiftData
+    public partial class ResourceInfoData : ResourceShiftData
     {
         public Guid GUID = Guid.NewGuid();
         public string Name = "Resource";
@@ -390,7 +390,7 @@ namespace SyvoLia.Baseclasses
     /// A pool of resources, its shifts and the pool it borrows from when it runs out.
     /// </summary>
     [Serializable]
-    public class ResourcePoolData : ResourceShiftData
+    public partial class ResourcePoolData : ResourceShiftData
     {
         public Guid GUID;
         public string Name = "Default resource pool";
