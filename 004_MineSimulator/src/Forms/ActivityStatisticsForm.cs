@@ -593,7 +593,7 @@ namespace MineSimulator.Forms
             int parameterCount = 0;
             int seriesCount = 1;
             SimDataStorage.ActivityTimeInfo timeInfo = null;
-            ActivityTypeInfo actInfo = null;
+            ActivityTypeInfo actInfo = default(ActivityTypeInfo);
             netChartActivityWaitTimes.ChartGroups.Group0.ChartType = C1.Win.C1Chart.Chart2DTypeEnum.Bar;
             string[] areas = null;
             double maxValue = 0;
@@ -936,7 +936,7 @@ namespace MineSimulator.Forms
             int parameterCount = 0;
             int seriesCount = 1;
             SimDataStorage.ActivityTimeInfo timeInfo = null;
-            ActivityTypeInfo actInfo = null;
+            ActivityTypeInfo actInfo = default(ActivityTypeInfo);
             netChartActivityWaitTimes.ChartGroups.Group0.ChartType = C1.Win.C1Chart.Chart2DTypeEnum.Bar;
             string[] areas = null;
             double[] maxValueList = null;
@@ -1247,7 +1247,7 @@ namespace MineSimulator.Forms
             int parameterCount = 0;
             int seriesCount = 1;
             SimDataStorage.ActivityTimeInfo timeInfo = null;
-            ActivityTypeInfo actInfo = null;
+            ActivityTypeInfo actInfo = default(ActivityTypeInfo);
             netChartActivityWaitTimes.ChartGroups.Group0.ChartType = C1.Win.C1Chart.Chart2DTypeEnum.Bar;
             string[] areas = null;
             double maxValue = 0;

@@ -33,6 +33,9 @@ namespace SyvoLia.Baseclasses
             info.AddValue("stRep", ReportPeriod);
             info.AddValue("stUntilFinished", SimulateUntilFinished);
             info.AddValue("stLVD", LightVehicleDisturbance);
+            info.AddValue("stUnit", Unit);
+            info.AddValue("stCurrency", Currency);
+            info.AddValue("stBasic", BasicSetup);
         }
 
         /// <summary>
@@ -48,6 +51,9 @@ namespace SyvoLia.Baseclasses
                     case "stRep": ReportPeriod = (ReportLengthEnum)entry.Value; break;
                     case "stUntilFinished": SimulateUntilFinished = (bool)entry.Value; break;
                     case "stLVD": LightVehicleDisturbance = (Guid)entry.Value; break;
+                    case "stUnit": Unit = (UnitEnum)entry.Value; break;
+                    case "stCurrency": Currency = (string)entry.Value; break;
+                    case "stBasic": BasicSetup = (bool)entry.Value; break;
                 }
             }
         }

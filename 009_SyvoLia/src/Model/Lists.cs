@@ -37,7 +37,7 @@ namespace SyvoLia.Baseclasses
     /// A named set of shift schedule exceptions in the global library.
     /// </summary>
     [Serializable]
-    public class ShiftExceptions : ShiftScheduleExceptions
+    public partial class ShiftExceptions : ShiftScheduleExceptions
     {
         public ShiftExceptions(Guid g) : base(g)
         {
@@ -45,6 +45,7 @@ namespace SyvoLia.Baseclasses
 
         protected ShiftExceptions(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
         {
+            foreach (System.Runtime.Serialization.SerializationEntry entry in info) if (entry.Name == "gseName") Name = (string)entry.Value;
         }
     }
 
