@@ -17,11 +17,12 @@ namespace SimDataStorage
         }
 
         /// <summary>
-        /// The name given, else the vehicle's name.
+        /// The name given (or set), else the vehicle's name.
         /// </summary>
         public string Name
         {
             get { return name ?? (theVehicle == null ? "" : theVehicle.Name); }
+            set { name = value; }
         }
 
         public override string ToString()

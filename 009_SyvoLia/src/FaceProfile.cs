@@ -13,7 +13,7 @@ namespace SyvoLia.Baseclasses
   /// FaceProfile defines a class holding information of front related properties.
   /// </summary>
   [Serializable()]
-  public class FaceProfile
+  public partial class FaceProfile
   {
     /// <summary>
     /// Profiles made with id -1 get a generated id, and any other id raises the global counter so

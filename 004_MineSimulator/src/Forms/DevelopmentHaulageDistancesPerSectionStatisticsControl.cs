@@ -32,7 +32,7 @@ namespace MineSimulator.Forms
         {
             base.Initialize(baseForm);
             // The Y axis title carries the small distance unit. It is set once per Initialize.
-            netChartHaulageDistancesPerSection.ChartArea.AxisY.Text = String.Format(Srs.MineSim.OutputPeriodicStatisticsForm_DevDistance_Text, this.BaseForm.ModelData.Settings.SmallDistanceUnitString);
+            netChartHaulageDistancesPerSection.ChartArea.AxisY.Text = String.Format(MineSim.OutputPeriodicStatisticsForm_DevDistance_Text, this.BaseForm.ModelData.Settings.SmallDistanceUnitString);
             netFlexGridHaulageDistancesPerSection.Rows[0].AllowMerging = true;
 
             // The tree lives in column 0, the section name column, with simple tree lines.
@@ -65,7 +65,7 @@ namespace MineSimulator.Forms
             }
             // The unit string is read again on every Clear, so the label follows changes to the
             // settings.
-            labelInfo.Text = String.Format(Srs.MineSim.HaulageDistanceInfo_Text, ModelData.Settings.SmallDistanceUnitStringLongFormat);
+            labelInfo.Text = String.Format(MineSim.HaulageDistanceInfo_Text, ModelData.Settings.SmallDistanceUnitStringLongFormat);
         }
         public override void LoadData(int startPeriod, int endPeriod)
         {

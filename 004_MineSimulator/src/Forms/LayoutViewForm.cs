@@ -147,7 +147,7 @@ namespace MineSimulator.Forms
                 this.DesignControl = new DeveloperGUI();
                 this.DesignControl.Location = new Point(100, 10);
                 this.DesignControl.Dock = DockStyle.Fill;
-                this.DesignControl.SetDisplayMode(DeveloperGUI.DisplayLayoutMode.LS_RELEASE);
+                this.DesignControl.SetDisplayMode(DeveloperGUI.DisplayLayoutMode.Planner);
                 // Set the background and border color
                 this.DesignControl.BackColor = DataStorage.Instance.FrameBackgroundColor;
                 this.DesignControl.FrameBackColor = DataStorage.Instance.BackgroundColor;

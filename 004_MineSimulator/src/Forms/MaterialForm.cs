@@ -312,7 +312,7 @@ namespace MineSimulator.Forms
             {
                 // Edits go to the clone, not to DefinedMaterials itself. The model only sees them
                 // through the save callback.
-                MaterialList = (MaterialList)Cloner.Clone(ModelDataHolder.DefinedMaterials);
+                MaterialList = (MaterialList)SyvoLia.Baseclasses.Cloner.Clone(ModelDataHolder.DefinedMaterials);
                 this.FillMaterialList(MaterialList);
             }
             else

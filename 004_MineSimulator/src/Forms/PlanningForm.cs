@@ -218,7 +218,7 @@ namespace MineSimulator.Forms
 									extendedPanelPlanning.Controls.RemoveAt(i--);
 					}
 
-					DesignControl.SetDisplayMode(DeveloperGUI.DisplayLayoutMode.Design);
+					DesignControl.SetDisplayMode(DeveloperGUI.DisplayLayoutMode.Designer);
 					this.ResumeLayout();
 					break;
 				case 1:
@@ -231,7 +231,7 @@ namespace MineSimulator.Forms
 					// first in every AddRange of this panel.
 					extendedPanelPlanning.Controls.AddRange(new System.Windows.Forms.Control[] { DesignControl, splitter1, planningPart2, c1CommandDockBottom, panelMode });
 
-					DesignControl.SetDisplayMode(DeveloperGUI.DisplayLayoutMode.Planning);
+					DesignControl.SetDisplayMode(DeveloperGUI.DisplayLayoutMode.Planner);
 					ModelData.Layout.GetDataIdentifier();
 					this.ResumeLayout();
 					break;
@@ -270,7 +270,7 @@ namespace MineSimulator.Forms
 
 						ModelData.Layout.GetDataIdentifier();
 
-						DesignControl.SetDisplayMode(DeveloperGUI.DisplayLayoutMode.Planning);
+						DesignControl.SetDisplayMode(DeveloperGUI.DisplayLayoutMode.Planner);
 						this.ResumeLayout();
 					}
 					break;
@@ -445,7 +445,7 @@ namespace MineSimulator.Forms
 
                 this.DesignControl.Location = new System.Drawing.Point(100, 10);
                 this.DesignControl.Dock = DockStyle.Fill;
-                DesignControl.SetDisplayMode(DeveloperGUI.DisplayLayoutMode.Planning);
+                DesignControl.SetDisplayMode(DeveloperGUI.DisplayLayoutMode.Planner);
                 DesignControl.BackColor = DataStorage.Instance.FrameBackgroundColor;
                 DesignControl.FrameBackColor = DataStorage.Instance.BackgroundColor;
                 DesignControl.LogEvent += new DeveloperGUI.LogDelegate(DesignControl_LogEvent);

@@ -84,7 +84,7 @@ namespace MineSimulator.Forms
             {
                 // SubTypes stays null when none is passed, and that null is what the callback
                 // receives.
-                this.SubTypes = (SyvoLia.Baseclasses.RockSubTypeList)Cloner.Clone(subTypes);
+                this.SubTypes = (SyvoLia.Baseclasses.RockSubTypeList)SyvoLia.Baseclasses.Cloner.Clone(subTypes);
             }
         }
 		/// <summary>
@@ -577,7 +577,7 @@ namespace MineSimulator.Forms
             {
                 // Works on a clone, so edits reach the model only when SaveData passes the list to
                 // the callback.
-                this.RockProfiles = (SyvoLia.Baseclasses.RockProfileList)Cloner.Clone(ModelDataHolder.DefinedRockProperties);
+                this.RockProfiles = (SyvoLia.Baseclasses.RockProfileList)SyvoLia.Baseclasses.Cloner.Clone(ModelDataHolder.DefinedRockProperties);
                 this.FillRockProfileList(this.RockProfiles);
             }
             else

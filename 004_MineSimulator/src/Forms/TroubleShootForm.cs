@@ -65,7 +65,7 @@ namespace MineSimulator.Forms
 
         private void Init()
         { 
-            this.formName = Language.MineSim.OutputTroubleshootForm_Text;
+            this.formName = MineSim.OutputTroubleshootForm_Text;
             this.BackColor = SimDataStorage.DataStorage.Instance.BackgroundColor;
             this.panelMain2.BackColor = SimDataStorage.DataStorage.Instance.FrameBackgroundColor;
         }

@@ -9,4 +9,12 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public Guid UseAsDefaultGUID = Guid.Empty;
     }
+
+    public partial class RockProfileList
+    {
+        /// <summary>
+        /// The rock properties new sections get, Guid.Empty for none.
+        /// </summary>
+        public Guid UseAsDefaultGUID = Guid.Empty;
+    }
 }

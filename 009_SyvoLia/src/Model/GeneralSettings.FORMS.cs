@@ -38,6 +38,7 @@ namespace SyvoLia.Baseclasses
         public string WeightUnitStringTonne { get { return Imperial ? "Ton" : "Tonne"; } }
         public string TonString { get { return Imperial ? "ton" : "tonne"; } }
         public string AreaString { get { return Imperial ? "ft²" : "m²"; } }
+        public string SmallDensityUnitString { get { return Imperial ? "ton/ft³" : "kg/m³"; } }
 
         /// <summary>
         /// Cost per meter times this gives cost per small distance unit.
@@ -79,6 +80,19 @@ namespace SyvoLia.Baseclasses
         public double Convert2TonneDistanceFromMetricTonneKm(double value)
         {
             return Math.Round(Imperial ? value * 1000 / 907.18474 / 1.609344 : value, 2);
+        }
+
+        /// <summary>
+        /// kg/m³ to short tons per cubic foot.
+        /// </summary>
+        public double Convert2DensityFromKiloPerCubicMeter(double value)
+        {
+            return Imperial ? Math.Round(value * 0.3048 * 0.3048 * 0.3048 / 907.18474, 4) : Math.Round(value, 2);
+        }
+
+        public double Convert2KiloPerCubicMeterFromDensity(double value)
+        {
+            return Math.Round(Imperial ? value * 907.18474 / (0.3048 * 0.3048 * 0.3048) : value, 2);
         }
 
         public double ConvertToSmallAreaFromSquareMeters(double value)

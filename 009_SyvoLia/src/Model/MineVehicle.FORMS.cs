@@ -23,5 +23,13 @@ namespace SyvoLia.Baseclasses
                 index++;
             return index;
         }
+
+        /// <summary>
+        /// Gives the vehicle type a new identity (its 3D model and matching go by TypeGUID).
+        /// </summary>
+        public void GenerateNewGUID()
+        {
+            TypeGUID = Guid.NewGuid();
+        }
     }
 }
