@@ -11,7 +11,6 @@ using System.IO;
 using SimLink;
 using SimStat;
 using System.Text;
-using Colors = SyvoLia.Utilities.Colors;
 using SyvoLia.Baseclasses;
 using ExtendedPanel;
 
@@ -66,7 +65,7 @@ namespace MineSimulator.Forms
 
         private void Init()
         { 
-            this.formName = Language.MineSim.OutputTroubleshootForm_Text;
+            this.formName = MineSim.OutputTroubleshootForm_Text;
             this.BackColor = SimDataStorage.DataStorage.Instance.BackgroundColor;
             this.panelMain2.BackColor = SimDataStorage.DataStorage.Instance.FrameBackgroundColor;
         }

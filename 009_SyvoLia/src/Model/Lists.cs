@@ -37,7 +37,7 @@ namespace SyvoLia.Baseclasses
     /// A named set of shift schedule exceptions in the global library.
     /// </summary>
     [Serializable]
-    public class ShiftExceptions : ShiftScheduleExceptions
+    public partial class ShiftExceptions : ShiftScheduleExceptions
     {
         public ShiftExceptions(Guid g) : base(g)
         {
@@ -45,6 +45,7 @@ namespace SyvoLia.Baseclasses
 
         protected ShiftExceptions(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
         {
+            foreach (System.Runtime.Serialization.SerializationEntry entry in info) if (entry.Name == "gseName") Name = (string)entry.Value;
         }
     }
 
@@ -377,7 +378,7 @@ namespace SyvoLia.Baseclasses
     /// One resource of a pool: availability, the activities it may do and its statistics per period.
     /// </summary>
     [Serializable]
-    public class ResourceInfoData : ResourceShiftData
+    public partial class ResourceInfoData : ResourceShiftData
     {
         public Guid GUID = Guid.NewGuid();
         public string Name = "Resource";
@@ -390,7 +391,7 @@ namespace SyvoLia.Baseclasses
     /// A pool of resources, its shifts and the pool it borrows from when it runs out.
     /// </summary>
     [Serializable]
-    public class ResourcePoolData : ResourceShiftData
+    public partial class ResourcePoolData : ResourceShiftData
     {
         public Guid GUID;
         public string Name = "Default resource pool";
