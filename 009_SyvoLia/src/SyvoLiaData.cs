@@ -238,9 +238,7 @@ namespace SyvoLia.Baseclasses
 			Append,
 			FillRatioChanged,
 			VehicleMedium,
-			PlaceMine3DObject,
 			MoveTo3DLocation,
-			Update,
 			locationType,
 			Concreting,
 			Finish,
@@ -259,7 +257,9 @@ namespace SyvoLia.Baseclasses
 			Signal,
 			Loading,
 			GoingToPointFromLocation,
-			GoingFromLocToLoc
+			GoingFromLocToLoc,
+			Update = VehicleMove,
+			PlaceMine3DObject = Destination
 		}
 
 		public enum EventTypeEnum
@@ -270,11 +270,11 @@ namespace SyvoLia.Baseclasses
 			Generic,
 			update3DClient,
 			Update,
-			OneVehicle,
 			Transform,
 			Development,
-			Truck,
-			Environment
+			Environment,
+			OneVehicle = Vehicle,
+			Truck = Vehicle
 		}
 
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Extensions;
@@ -156,6 +157,61 @@ namespace Extensions.Tests
 			Assert.Same(b, truck.GetSpace().GetPosition());
 			Assert.Equal(1, truck.GetSpace().GetTransform()[3], 6);
 			Assert.Contains(truck, gui.ModelContent.GetVehicles());
+			form.Close();
+		}
+
+		// Hands the simulator's update batches to the test thread.
+		private class Batches : List<List<SimEvent>>, I3DEngine
+		{
+			public void UpdateGraphics(List<SimEvent> events) { if (events.Count > 0) lock (this) Add(events); }
+		}
+
+		// A small run set up as SmallMine does: a truck at the dump drives over the hp to its idle
+		// place. Its events go to the animator, the drawing in its work list under the run's ids.
+		[Fact]
+		public void AnimatorMovesTheVehicleOfARun()
+		{
+			Form drawn, form;
+			SceneGraph scene = Draw(Open(out drawn));
+			drawn.Close();
+			Edge ab = scene.Lines[0], bc = scene.Lines[1];
+			DeveloperGUI gui = Open(out form);
+			gui.ModelContent = scene;
+			Simulator sim = Simulator.Instance;
+			Simulator.Initialize();
+			sim.Reset(11, 13);
+			sim.Settings = new GeneralSettings { PerformIdleAtCurrentLocation = false };
+			sim.SimulationSettings = new SimulationSettings();
+			sim.Layout = new MineLayout();
+			RecipientLocation dump = new RecipientLocation(new RecipientLocationData());
+			MineLocation hp = new MineLocation(BaseLocation.LocationTypeEnum.HP, null, false), idle = new MineLocation(BaseLocation.LocationTypeEnum.HP, null, false);
+			DevelopmentSectionData first = sim.Layout.CreateDevSection(new SectionData(sim.Settings), dump, hp, DirectionEnum.OneWay, ab.Length, Guid.Empty);
+			DevelopmentSectionData second = sim.Layout.CreateDevSection(new SectionData(sim.Settings), hp, idle, DirectionEnum.OneWay, bc.Length, Guid.Empty);
+			first.SectionDone = second.SectionDone = true;
+			TruckVehicleProcess truck = new TruckVehicleProcess(false, new TruckVehicle(false, Guid.Empty) { Name = "truck", Type = MineVehicle.VehicleTypeEnum.Truck, IdleLocationID = idle.ID, StartSettings = new VehicleStartSettings { StartPositionID = dump.ID } });
+			sim.Vehicles = new VehicleListProcess { truck };
+			Batches batches = new Batches();
+			sim.Set3DEngine(batches);
+			sim.Set3DEngineUpdates(1, true);
+			System.Threading.ManualResetEvent done = new System.Threading.ManualResetEvent(false);
+			Assert.True(sim.Start(new DateTime(2024, 1, 1), new DateTime(2024, 1, 1, 1, 0, 0), (s, id, msg) => done.Set(), true, Guid.NewGuid()));
+			Assert.True(done.WaitOne(TimeSpan.FromSeconds(20)));
+			sim.Set3DEngine(null);
+			MovingObject vehicle = new MovingObject("truck");
+			gui.SetVehicles(new[] { vehicle });
+			DriveDevelopment.DevHandler devHandler = new DriveDevelopment.DevHandler(scene);
+			SimOperator animator = gui.Animator;
+			animator.SetDeveloperList(new Dictionary<Guid, object> {
+				{ truck.ID, new Transport.Movable(vehicle) }, { dump.ID, new SimVertexInfo(ab.Begin, null) }, { hp.ID, new SimVertexInfo(ab.End, null) }, { idle.ID, new SimVertexInfo(bc.End, null) },
+				{ first.ID, devHandler.InitDevelopment(ab.Section, false) }, { second.ID, devHandler.InitDevelopment(bc.Section, false) } });
+			List<Vertex> seen = new List<Vertex>();
+			foreach (List<SimEvent> batch in batches)
+			{
+				animator.UpdateGraphics(batch);
+				seen.Add(vehicle.GetSpace().GetPosition());
+			}
+			Assert.Contains(ab.End, seen);
+			Assert.Same(bc.End, seen[seen.Count - 1]);
 			form.Close();
 		}
 
