@@ -99,7 +99,7 @@ namespace MineSimulator
 		private C1.Win.C1Command.C1Command cVisible;
 		private C1.Win.C1Command.C1CommandLink clVisible;
 		private System.Windows.Forms.ImageList imageListIcons;
-		private NETFlexGrid.NETFlexGrid netFlexGridObjects;
+		private global::NETFlexGrid.NETFlexGrid netFlexGridObjects;
 		private C1.Win.C1Command.C1CommandLink clNewGroup;
 		private C1.Win.C1Command.C1Command cNewGroup;
 		private C1.Win.C1Command.C1CommandLink clUngroup;
@@ -2352,7 +2352,7 @@ namespace MineSimulator
             this.clTestLayout3 = new C1.Win.C1Command.C1CommandLink();
             this.clTestLayout4 = new C1.Win.C1Command.C1CommandLink();
             this.imageListIcons = new System.Windows.Forms.ImageList(this.components);
-            this.netFlexGridObjects = new NETFlexGrid.NETFlexGrid();
+            this.netFlexGridObjects = new global::NETFlexGrid.NETFlexGrid();
             ((System.ComponentModel.ISupportInitialize)(this.c1CommandHolder1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.c1CommandDock1)).BeginInit();
             this.c1CommandDock1.SuspendLayout();
