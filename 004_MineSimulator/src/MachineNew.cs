@@ -450,7 +450,7 @@ namespace MineSimulator {
                         //
                         // Copy from existing
                         //
-                        this.createdVehicle = (MineVehicle)Cloner.Clone(this.AllVehicles[copyFrom.AtIndex]);
+                        this.createdVehicle = (MineVehicle)SyvoLia.Baseclasses.Cloner.Clone(this.AllVehicles[copyFrom.AtIndex]);
                         // The clone has no 3D model to carry over when the source says it has 3D
                         // data but the model is not loaded, so the model is loaded again by type
                         // GUID.

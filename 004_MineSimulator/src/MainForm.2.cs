@@ -177,7 +177,7 @@ namespace MineSimulator
             {
                 text = string.Format("{0}", PrintInfo.SectionSummaryCaptions[i]);
                 size = gr.MeasureString(text, PrintInfo.CaptionFont).ToSize();
-                int xAdj = PrintInfo.SectionSummaryAdjustment;
+                int xAdj = (int)PrintInfo.SectionSummaryAdjustment;
 
                 // Each caption starts 2 px right of its column offset, with a separator 4 px past
                 // the text. With startX 10, offset 100 and text width 40, the text is drawn at 112

@@ -149,7 +149,7 @@ namespace MineSimulator
                 double endTime = ( endDate - modelInfo.ModelData.Results.Settings.SimStartDate ).TotalSeconds;
                 // Every item must be a SectionData, because any other ISequenceStatistics throws
                 // InvalidCastException here.
-                data = CalculateStatistics( modelInfo, startTime, endTime, ( ( SectionData )objectlist[ i ] ).ID );
+                data = CalculateStatistics( modelInfo, startTime, endTime, ( ( SectionData )objectlist[ i ] ).GUID );
                 // The last element of data is never printed. Index ii is cast to SummaryType, so
                 // the order of values in data must match the enum order.
                 for( int ii = 0; ii < data.Length - 1; ii++ )

@@ -122,14 +122,14 @@ namespace MineSimulator
                 e.Cancel = true;
               }
             }
-            SyvoLia.Simulator.Instance.ExitSimulation();
+            Simulator.Instance.ExitSimulation();
             break;
           case DialogResult.No:
             for (int saveCounter = 0; saveCounter < DirtySimulationModelInfoList.Count; saveCounter++)
             {
               DirtySimulationModelInfoList[saveCounter].Dirty = false;
             }
-            SyvoLia.Simulator.Instance.ExitSimulation();
+            Simulator.Instance.ExitSimulation();
             break;
           case DialogResult.Cancel:
             e.Cancel = true;
@@ -138,7 +138,7 @@ namespace MineSimulator
       }
       else
       {
-        SyvoLia.Simulator.Instance.ExitSimulation();
+        Simulator.Instance.ExitSimulation();
       }
 
       if (TimeCounterThread != null)
@@ -431,7 +431,7 @@ namespace MineSimulator
         }
 
         ShowMenusFor3D(CurrentModel);
-        SyvoLia.Simulator.SimulationMessageEvent += new SyvoLia.Simulator.SimulationMessageDelegate(Simulator_SimulationMessageEvent);
+        Simulator.SimulationMessageEvent += new Simulator.SimulationMessageDelegate(Simulator_SimulationMessageEvent);
       }
     }
 
@@ -651,7 +651,7 @@ namespace MineSimulator
       if (modelData.Settings.WorkModeInfo.IsFromPlugin)
       {
         //WorkManagerPlugin
-        modelData.WorkManagerPlugin.SetSimulationModel(SyvoLia.Simulator.Instance, modelData.Settings.SimStartDate);
+        modelData.WorkManagerPlugin.SetSimulationModel(Simulator.Instance, modelData.Settings.SimStartDate);
       }
 
       // Start recording if Record button is checked
@@ -663,8 +663,8 @@ namespace MineSimulator
           layout = SimulationModelManager.CreateAnimationLayout(modelData);
         }
         simRecorder = new Extensions.SimRecorder(layout, CurrentModel.ModelData, CurrentModel.ModelName);
-        SyvoLia.Simulator.Instance.Set3DEngine(simRecorder as I3DEngine);
-        SyvoLia.Simulator.Instance.Set3DEngineUpdates(10000, true);
+        Simulator.Instance.Set3DEngine(simRecorder as I3DEngine);
+        Simulator.Instance.Set3DEngineUpdates(10000, true);
       }
     }
     #endregion
@@ -746,7 +746,7 @@ namespace MineSimulator
                 mobilize = curVeh.GetMobilizationTime(MobilizeEnum.Mobilize);
                 if (mobilize > 0 && curVeh.ActivityTimes != null)
                 {
-                  List<DistributionInfo> lstDistributions = curVeh.ActivityTimes.GetDistributions(true);
+                  List<DistributionInfo> lstDistributions = new List<DistributionInfo>(curVeh.ActivityTimes.GetAllDistributions(true));
                   if (lstDistributions != null)
                   {
                     for (int distributionCounter = 0; distributionCounter < lstDistributions.Count; distributionCounter++)

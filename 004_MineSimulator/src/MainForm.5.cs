@@ -125,7 +125,7 @@ namespace MineSimulator
                             // the list is only built when the run is local.
                             if (!runningRemotely)
                             {
-                                List<MineSection> sections = Simulator.Instance.Layout.FindSections(SyvoLia.MineSection.SectionTypeEnum.Development);
+                                List<MineSection> sections = Simulator.Instance.Layout.FindSections(MineSection.SectionTypeEnum.Development);
                                 if (sections != null)
                                 {
                                     DevelopmentSectionData section = null;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -36,6 +37,23 @@ namespace MineSimulator
     private ManualResetEvent mre = new ManualResetEvent(false);
     private bool animation = false;
     private FunctionalityLevelEnum functionalityLevel = FunctionalityLevelEnum.Basic;
+    private LogHandler Logger;
+    internal static CultureInfo culture = CultureInfo.CurrentCulture;
+
+    /// <summary>
+    /// A cause that holds up a heading or station, with the simulated time it has lasted.
+    /// </summary>
+    private class StatusInfo
+    {
+      public double Time;
+      public string Info;
+
+      public StatusInfo(double time, string info)
+      {
+        Time = time;
+        Info = info;
+      }
+    }
 
     [DllImport("user32.dll")]
     private static extern IntPtr GetFocus();
@@ -77,6 +95,50 @@ namespace MineSimulator
       Simulator.SimulationStateChangedEvent += Simulator_SimulationStateChangedEvent;
       Simulator.SimulationReadyEvent += SimulationReadyEvent;
       doLoadEvent = true;
+    }
+
+    /// <summary>
+    /// Shows the simulated date in the status bar once a second while the simulator runs.
+    /// </summary>
+    private void TimeCounter()
+    {
+      ThreadDelegate d = new ThreadDelegate(UpdateStatusBar);
+      while (true)
+      {
+        Thread.Sleep(1000);
+        if (Simulator.Instance.State == SyvoLia.Baseclasses.SimulationStateEnum.Running && IsHandleCreated)
+        {
+          BeginInvoke(d, UpdateEnum.Status2, Simulator.Instance.CurrentSimulationDate.ToString(culture));
+        }
+      }
+    }
+
+    /// <summary>
+    /// The end of a run: logging stops, the model is unlocked and a run that ended in error says why.
+    /// </summary>
+    private void SimulationFinished(SimulationFinishStateEnum simState, Guid simulationID, bool runningOnClient, string error)
+    {
+      if (InvokeRequired)
+      {
+        BeginInvoke(new SimulationModelManager.SimulationFinishedDelegate(SimulationFinished), simState, simulationID, runningOnClient, error);
+        return;
+      }
+      if (Logger != null)
+      {
+        Logger.StopLogging();
+        Logger = null;
+      }
+      ModelDataHolder modelData = SimulationModelManager.GetModelDataFromSimulationID(simulationID);
+      SimulationModelInfo modelInfo = SimulationModelInfoList.Find(s => modelData != null && s.ModelData.ModelID.Equals(modelData.ModelID));
+      if (modelInfo != null)
+      {
+        UnlockInterface(modelInfo);
+        SetSimulateButtonStates(modelInfo, SyvoLia.Baseclasses.SimulationStateEnum.Finished, true);
+      }
+      if (simState == SimulationFinishStateEnum.Error)
+      {
+        MessageDialog.Show(this, error, "Simulation", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+      }
     }
 
     /// <summary>

@@ -247,10 +247,11 @@ namespace C1.Win.C1Ribbon
         }
 
         public RibbonItemCollection LeftPaneItems { get; }
+        public Image LargeImage { get { return ((Button)View).Image; } set { ((Button)View).Image = value; } }
 
         protected override Control CreateView()
         {
-            Button button = new Button { Text = "File", Dock = DockStyle.Left, Width = 56, FlatStyle = FlatStyle.Flat };
+            Button button = new Button { Text = "File", Dock = DockStyle.Left, Width = 56, FlatStyle = FlatStyle.Flat, ImageAlign = ContentAlignment.MiddleLeft };
             button.Click += (s, e) =>
             {
                 ContextMenuStrip menu = new ContextMenuStrip();

@@ -29,6 +29,7 @@ namespace SyvoLia.Baseclasses
         NotRunable,
         NotStarted,
         Busy,
+        Paused_By_Animation,
         Finished = FINISHED
     }
 
@@ -248,7 +249,9 @@ namespace SyvoLia.Baseclasses
     public enum MessageTypeEnum
     {
         Error,
-        Normal
+        Normal,
+        Info,
+        Warning
     }
 
     public enum TransportEventLocationStateEnum
@@ -289,7 +292,11 @@ namespace SyvoLia.Baseclasses
         None = 0,
         NoDebug = 0,
         StartUp = 1,
-        BasicInfo = 2
+        BasicInfo = 2,
+        Warning = 4,
+        Server = 8,
+        HighLevel = 16,
+        FullStack = 32
     }
 
     public enum ActivityCategoryEnum

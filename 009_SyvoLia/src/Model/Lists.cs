@@ -39,12 +39,22 @@ namespace SyvoLia.Baseclasses
     [Serializable]
     public class ShiftExceptions : ShiftScheduleExceptions
     {
+        public string Name = "Shift exception";
+
         public ShiftExceptions(Guid g) : base(g)
         {
         }
 
         protected ShiftExceptions(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
         {
+            // Sets saved before the name was kept keep the default name.
+            try { Name = info.GetString("gseName"); } catch (System.Runtime.Serialization.SerializationException) { }
+        }
+
+        public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("gseName", Name);
         }
     }
 

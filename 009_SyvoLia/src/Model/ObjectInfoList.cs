@@ -96,15 +96,15 @@ namespace SyvoLia.Baseclasses
         public object Object = null;
 
         public ObjectInfoList SubEntries = null;
-        public int SmallID = -1;
-        public int BigID = -1;
+        public Guid SmallID = Guid.Empty;
+        public Guid BigID = Guid.Empty;
         public int LevelOverride = -1;
 
         // Variables for visual aid
         public bool Expanded = true;
         public bool Visible = true;
 
-        public EntryInfo(int smallID, int bigID, object obj)
+        public EntryInfo(Guid smallID, Guid bigID, object obj)
         {
             SmallID = smallID;
             BigID = bigID;
@@ -112,11 +112,11 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
-        /// Entries with a negative SmallID are big sections; the constructor accepts -1 for this.
+        /// Entries without a SmallID (Guid.Empty) are big sections.
         /// </summary>
         public bool IsBigSection
         {
-            get { return SmallID < 0; }
+            get { return SmallID == Guid.Empty; }
         }
 
         public void Add(EntryInfo ei)

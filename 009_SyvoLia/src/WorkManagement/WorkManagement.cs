@@ -91,6 +91,7 @@ namespace SyvoLia.WorkManagement
         void InitializePlugin(IWorkManagerHost host, ModelDataHolder modelData);
         bool Verify(out string error);
         void Close();
+        object GetRibbonGroup();
         bool SetSimulationModel(ISimulator simulator, DateTime startDate);
         void InitializeLocation(ISimulationLocationForPlugin loc, List<Guid> dependencyTo);
         void ProcessLostDependencies();
