@@ -115,6 +115,7 @@ namespace SimDataStorage
         Data = 16,
         UserAttribute = 17,
         Type = 18,
+        Distance2, SmallCoordinate, Integer, Stdev, Status, CurrentCycle, Priority, UserPrio, DevelopmentSection, MetersDoneAtStart, Attribute, Total, TotalString, ReadyTime, Description, Id, CalendarItems, Destination, Monday, StartLocation, SortingLocation, ProductionModules, FieldObject, CURRENT_SORT,
 
     };
 }

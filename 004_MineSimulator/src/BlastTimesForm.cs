@@ -78,7 +78,7 @@ namespace MineSimulator
 		{
 			Row row = this.netFlexGridBlastTimes.Rows.Add();
 			row["Time"] = bi.ToString();
-			row["MineArea"] = bi.ConvertMineAreas2String();
+			row["MineArea"] = bi.MineAreas2String();
 
 			// The row keeps its BlastInfo so edits and OK write back to the same object.
 			row.UserData = bi;
@@ -171,7 +171,7 @@ namespace MineSimulator
 				case "MineArea":
 					// The parsed areas are shown again in their normalised text form.
 					bi.MineAreas = bi.ConvertMineAreas2Values(Convert.ToString(netFlexGridBlastTimes[e.Row, "MineArea"]));
-					netFlexGridBlastTimes[e.Row, "MineArea"] = bi.ConvertMineAreas2String();
+					netFlexGridBlastTimes[e.Row, "MineArea"] = bi.MineAreas2String();
 					break;
 			}
 			this.Dirty = true;

@@ -8,6 +8,7 @@ using SyvoLia.Baseclasses;
 using System.IO;
 using MineSimulator.Forms;
 using System.Drawing;
+using Graphics = System.Drawing.Graphics;
 using C1.C1Excel;
 
 

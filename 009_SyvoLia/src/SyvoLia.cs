@@ -18,7 +18,7 @@ namespace SyvoLia.Baseclasses
 	/// of breakdowns.
 	/// </summary>
 	[Serializable]
-	public class Availability : ISerializable
+	public partial class Availability : ISerializable
 	{
 		#region CONSTANTS
 		private const int MAX = 4;

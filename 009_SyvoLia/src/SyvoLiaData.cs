@@ -399,7 +399,7 @@ namespace SyvoLia.Baseclasses
 	}
 
 	[Serializable()]
-	public class BlastInfo
+	public partial class BlastInfo
 	{
 		public double Time;
 		public int[] MineAreas;
