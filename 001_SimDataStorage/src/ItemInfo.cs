@@ -28,7 +28,8 @@ namespace SimDataStorage
 		{
 			Group = 0,
 			Item = 1,
-			SubInfo = 2
+			SubInfo = 2,
+			Section = Item
 		}
 
 		public enum SubItemTypeEnum

@@ -8,7 +8,7 @@ using SyvoLia.Baseclasses;
 
 namespace SimDataStorage
 {
-    public class ItemInfoNode : Node<ItemInfo>
+    public partial class ItemInfoNode : Node<ItemInfo>
     {
         /// <summary>
         /// Shared by all nodes because ItemInfo.SortField and SortUp are static. Setting them and

@@ -268,7 +268,7 @@ namespace MineSimulator
                 {
                     arrowList[i].AdjustIndexInArrow(index, totalVisibleIndex, BarHeight + SpaceBetweenBars);
                     
-                    ItemInfoStatusData itemStatusForShownItem = removedItem.Data.GetGraphicObject().GetStatusData<ItemInfoStatusData>();
+                    ItemInfoStatusData itemStatusForShownItem = ((IStatusDataObject)removedItem.Data.GetGraphicObject()).GetStatusData<ItemInfoStatusData>();
 
                     // Only when the removed item ended exactly at EndValue is the range recomputed
                     // from the remaining items. The visible window is then clamped so it does not
@@ -920,7 +920,7 @@ namespace MineSimulator
                                             // Both ends use the same "+1 - startIndex" row
                                             // numbering as ChangeVisibleMode and CreateOneArrow.
                                             ar.PointIndex = showRoot.GetVisibleIndexOf(itemStatus.ItemLink) + 1 - startIndex;
-                                            ar.BaseIndex = showRoot.GetVisibleIndexOf(dataObject.DependentMasters[i].DependentID) + 1 - startIndex;
+                                            ar.BaseIndex = showRoot.GetVisibleIndexOf(iin) + 1 - startIndex;
 
                                             // Arrows with either end at a negative row index are
                                             // dropped.

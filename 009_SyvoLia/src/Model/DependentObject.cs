@@ -116,6 +116,7 @@ namespace SyvoLia.Baseclasses
         {
             EndToStart,
             StartToStart,
+            StartToEnd,
             LINK_TYPE_FS = EndToStart,
             LINK_TYPE_SS = StartToStart,
             FROM_BEGINNING = EndToStart,
