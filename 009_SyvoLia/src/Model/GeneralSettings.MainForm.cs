@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace SyvoLia.Baseclasses
 {
@@ -8,6 +9,14 @@ namespace SyvoLia.Baseclasses
         /// Unit system the screens show lengths and weights in; the model keeps metres and kilos.
         /// </summary>
         public UnitEnum Unit = UnitEnum.Metric;
+
+        /// <summary>
+        /// Culture dates and day names are shown in.
+        /// </summary>
+        public CultureInfo Culture
+        {
+            get { return CultureInfo.CurrentCulture; }
+        }
 
         public string SmallDistanceUnitString
         {

@@ -9,7 +9,7 @@ namespace SyvoLia.Baseclasses
     [Serializable]
     public class PreventiveMaintenanceBase
     {
-        public enum PMTypeEnum { None, Calendar, Hour, Repetetive };
+        public enum PMTypeEnum { None, Calendar, Hour, Repetetive, Time = Hour };
 
         public PMTypeEnum Type;
         public DayOfWeek StartDay = DayOfWeek.Monday;
@@ -25,7 +25,7 @@ namespace SyvoLia.Baseclasses
     /// Up to four preventive maintenances run by one PreventiveMaintenanceScheduleProcess; empty slots are null.
     /// </summary>
     [Serializable]
-    public class PreventiveMaintenanceSchedule
+    public partial class PreventiveMaintenanceSchedule
     {
         public List<PreventiveMaintenanceBase> PMList = new List<PreventiveMaintenanceBase>(new PreventiveMaintenanceBase[4]);
 
@@ -44,7 +44,7 @@ namespace SyvoLia.Baseclasses
     /// A limit above 0 ends its schedule, 0 marks an unused slot and -1 means no limit.
     /// </summary>
     [Serializable]
-    public class PMScheduleMulti
+    public partial class PMScheduleMulti
     {
         public bool Enable;
         public bool EnableDifferentPMs;
@@ -57,6 +57,7 @@ namespace SyvoLia.Baseclasses
                 throw new Exception(string.Format("Index for PM schedules must be between 0 and {0}!", schedules.Length - 1));
             schedules[pmIndex] = pm;
             PMUpperLimitSeconds[pmIndex] = pm == null ? 0 : (upperLimitSeconds < 0 ? -1 : upperLimitSeconds);
+            if (pm != null) pm.PMUpperLimit = PMUpperLimitSeconds[pmIndex];
         }
 
         public int Count
