@@ -8,7 +8,7 @@ namespace SimDataStorage {
 	/// framework.
 	/// </summary>
 	[Serializable]
-	public class LookupTable {
+	public partial class LookupTable {
 		/// <summary>
 		/// This array actually contains a list of SectionEntrys.
 		/// </summary>

@@ -170,6 +170,7 @@ namespace SimDataStorage
                 Simulator.Instance.Shifts = ModelDataHolder.DefinedShiftSchedules;
                 if (stepCallback != null) stepCallback(3, 1, "Creating layout and vehicles");
                 modelData.SetupSimulator(Simulator.Instance, startInfo.UseProduction);
+                RaiseSimulationReady(si);
                 if (stepCallback != null) stepCallback(3, 2, "Starting simulation");
                 si.SimulationState = SimulationStateEnum.Starting;
                 if (!Simulator.Instance.Start(si.CurrentStatus.StartDate, si.CurrentStatus.EndDate, SimulationDone, false, si.SimulationID))

@@ -93,7 +93,7 @@ namespace MineSimulator
       LoadWorkManagerPlugins();
       LoadLogSettings();
       Simulator.SimulationStateChangedEvent += Simulator_SimulationStateChangedEvent;
-      Simulator.SimulationReadyEvent += SimulationReadyEvent;
+      SimulationModelManager.SimulationReadyEvent += SimulationReadyEvent;
       doLoadEvent = true;
     }
 

@@ -189,7 +189,7 @@ namespace MineSimulator
             {
                 // The form edits a clone. The model's own lists change only when SaveData passes
                 // the clones to the callbacks.
-                ShiftSchedules = (ShiftList)Cloner.Clone(ModelDataHolder.DefinedShiftSchedules);
+                ShiftSchedules = (ShiftList)SyvoLia.Baseclasses.Cloner.Clone(ModelDataHolder.DefinedShiftSchedules);
                 FillShiftScheduleList(ShiftSchedules);
             }
             else
@@ -210,7 +210,7 @@ namespace MineSimulator
             // Defensive programming as things tends to go wrong during development...
             {
                 ShiftScheduleExceptions 
-                    = (ShiftExceptionsList)Cloner.Clone(ModelDataHolder.DefinedShiftExceptions);
+                    = (ShiftExceptionsList)SyvoLia.Baseclasses.Cloner.Clone(ModelDataHolder.DefinedShiftExceptions);
                 FillDefinedExceptions();
                 if (this.listBoxDefinedExceptionList.Items.Count > 0)
                 // Defensive programming as things tends to go wrong during development...
@@ -477,7 +477,7 @@ namespace MineSimulator
         /// </summary>
         private void SetTimeType(ShiftTimeTypeEnum newTimeType)
         {
-            CellRange cr = null;
+            CellRange cr;
             string style = "";
             switch (newTimeType)
             {

@@ -37,7 +37,7 @@ namespace SyvoLia.Baseclasses
     /// A named set of shift schedule exceptions in the global library.
     /// </summary>
     [Serializable]
-    public class ShiftExceptions : ShiftScheduleExceptions
+    public partial class ShiftExceptions : ShiftScheduleExceptions
     {
         public string Name = "Shift exception";
 
