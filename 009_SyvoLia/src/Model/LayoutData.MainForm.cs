@@ -26,5 +26,33 @@ namespace SyvoLia.Baseclasses
             foreach (SectionData section in sections)
                 section.ProductionDistanceDiff = 0;
         }
+
+        /// <summary>
+        /// Gives each segment already worked on (metres done at start) a random start activity in
+        /// its section's cycle; an activity done only by chance is kept only as often as its chance.
+        /// </summary>
+        public void SetRandomStartActivity()
+        {
+            Random rnd = new Random();
+            foreach (SectionData section in Sections)
+            {
+                ActivityCycle cycle = section.ActivityCycle;
+                if (cycle == null || cycle.Count == 0)
+                    continue;
+                foreach (SectionData segment in section.GetSegmentList())
+                {
+                    if (segment.MetersDoneAtStart <= 0)
+                        continue;
+                    int index;
+                    do
+                    {
+                        index = Math.Max(rnd.Next(cycle.Count + 1) - 1, 0);
+                    }
+                    while (cycle[index].IntervalType == Activity.IntervalTypeEnum.Random && rnd.Next(100) - 1 > cycle[index].Chans2PerformActivity);
+                    segment.StartInfo = new StartState();
+                    segment.StartInfo.ActivityIndex = index;
+                }
+            }
+        }
     }
 }
