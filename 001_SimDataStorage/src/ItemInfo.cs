@@ -29,7 +29,7 @@ namespace SimDataStorage
 			Group = 0,
 			Item = 1,
 			SubInfo = 2,
-			Section = Item
+			Section = Item, Object = Item, Root = Group
 		}
 
 		public enum SubItemTypeEnum

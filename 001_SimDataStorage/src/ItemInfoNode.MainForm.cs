@@ -34,5 +34,22 @@ namespace SimDataStorage
             }
             return null;
         }
+
+        /// <summary>
+        /// Takes the node out of its parent; null does nothing.
+        /// </summary>
+        public void RemoveItem(ItemInfoNode node)
+        {
+            if (node != null && node.Parent != null)
+                node.Parent.Children.Remove(node);
+        }
+
+        public bool IsDescendantOf(ItemInfoNode ancestor)
+        {
+            for (Node<ItemInfo> p = Parent; p != null; p = p.Parent)
+                if (p == ancestor)
+                    return true;
+            return false;
+        }
     }
 }

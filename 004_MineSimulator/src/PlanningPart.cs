@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using Graphics = System.Drawing.Graphics;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
+using Graphics = System.Drawing.Graphics;
 using System.Data;
 using System.Windows.Forms;
 using System.Collections.Generic;

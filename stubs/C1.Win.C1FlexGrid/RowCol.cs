@@ -386,6 +386,9 @@ namespace C1.Win.C1FlexGrid
             }
         }
 
+        /// <summary>Number of child nodes.</summary>
+        public int Children => Nodes.Length;
+
         public Node AddNode(NodeTypeEnum type, object data)
         {
             Node n = Grid.Rows.InsertNode(type == NodeTypeEnum.FirstChild ? row.index + 1 : LastDescendant + 1, row.level + 1);
