@@ -29,14 +29,15 @@ namespace SimDataStorage
 			Group = 0,
 			Item = 1,
 			SubInfo = 2,
-			Section = Item, Object = Item, Root = Group
+			Section = Item, Object = Item, Root = Group, GraphicsObject = Item, SubItem = SubInfo, Property = Group
 		}
 
 		public enum SubItemTypeEnum
 		{
 			ActivityCycle = 0,
 			Activity = 1,
-			Round = 2
+			Round = 2,
+			StartActivityCycle = ActivityCycle, StartActivity = Activity, StartRound = Round
 		}
 
 		/// <summary>

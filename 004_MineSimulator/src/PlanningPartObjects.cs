@@ -658,7 +658,7 @@ namespace MineSimulator
 			{
 				// A node whose parent is already in SelectedItems is not added. After a group is
 				// selected, its children stay out of the list and the group stands for them.
-				if (SelectedItems.Contains(iiNode.Parent))
+				if (SelectedItems.Contains(iiNode.Parent as ItemInfoNode))
 					return;
 			}
 			if (row < 0)
