@@ -11,14 +11,14 @@ namespace SimDataStorage.PropertyBoxes
         /// Set whenever the user changes a value. OK only verifies and saves when this is true.
         /// </summary>
         public bool Dirty = false;
-        private SyvoLia.GeneralAvailabilityChanger GeneralAvailabilityData;
+        private SyvoLia.Baseclasses.GeneralAvailabilityChanger GeneralAvailabilityData;
         private DirtyDelegate DirtyCallback = null;
         int ExtraHeight = 0;
         bool EnableEvents = true;
         /// <summary>
         /// Edits ga in place, but only when OK is pressed on a dirty form.
         /// </summary>
-        public GeneralAvailabilityForm(SyvoLia.GeneralAvailabilityChanger ga, DirtyDelegate callback)
+        public GeneralAvailabilityForm(SyvoLia.Baseclasses.GeneralAvailabilityChanger ga, DirtyDelegate callback)
         {
             InitializeComponent();
             GeneralAvailabilityData = ga;
@@ -32,12 +32,12 @@ namespace SimDataStorage.PropertyBoxes
             ExtraHeight = Height - panelMain.Height;
         }
 
-        private void LoadData(SyvoLia.GeneralAvailabilityChanger ga)
+        private void LoadData(SyvoLia.Baseclasses.GeneralAvailabilityChanger ga)
         {
             // Setting the controls below raises their change events. This flag stops those events
             // from marking the form dirty.
             EnableEvents = false;
-            string[] ReportLengthValues = Enum.GetNames(typeof(SyvoLia.ReportLengthEnum));
+            string[] ReportLengthValues = Enum.GetNames(typeof(SyvoLia.Baseclasses.ReportLengthEnum));
             for (int i = 0; i < ReportLengthValues.Length; i++)
             {
                 comboBoxReportLength.Items.Add(ReportLengthValues[i]);
@@ -92,7 +92,7 @@ namespace SimDataStorage.PropertyBoxes
 
         public void SaveData()
         {
-            SyvoLia.GeneralAvailabilityItem Item = null;
+            SyvoLia.Baseclasses.GeneralAvailabilityItem Item = null;
             double time = 0;
             int value = 0;
             // The list is rebuilt from scratch in grid order, so deleted rows disappear.
@@ -101,12 +101,12 @@ namespace SimDataStorage.PropertyBoxes
             {
                 time = Convert.ToDouble(netFlexGridTimes[i, 0]);
                 value = Convert.ToInt32(netFlexGridTimes[i, 1]);
-                Item = new SyvoLia.GeneralAvailabilityItem(time, value);
+                Item = new SyvoLia.Baseclasses.GeneralAvailabilityItem(time, value);
                 GeneralAvailabilityData.Add(Item);
             }
             GeneralAvailabilityData.Enable = checkBoxEnable.Checked;
             GeneralAvailabilityData.StartGeneralAvailability = Convert.ToInt32(textBoxGeneralAvailability.Value);
-            GeneralAvailabilityData.PeriodLength = (SyvoLia.ReportLengthEnum)comboBoxReportLength.SelectedIndex;
+            GeneralAvailabilityData.PeriodLength = (SyvoLia.Baseclasses.ReportLengthEnum)comboBoxReportLength.SelectedIndex;
 
         }
 

@@ -299,7 +299,8 @@ namespace SyvoLia.Baseclasses
         Any,
         Drilling,
         Production,
-        Development
+        Development,
+        Productive, NonProductive, Infrastructure, Hauling, Scooping, Operation, Vehicle, Time, Undefined
     }
 
     /// <summary>

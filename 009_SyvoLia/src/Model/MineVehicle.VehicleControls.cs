@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+
+namespace SyvoLia.Baseclasses
+{
+    public partial class MineVehicle
+    {
+        /// <summary>
+        /// The times of an activity for the vehicle pages: a function's times on a multi-functional
+        /// vehicle, a user-defined activity's times, else the activity's entry in
+        /// <see cref="ActivityInfoList"/> (created with one time list per phase when missing).
+        /// Null for a user-defined activity the vehicle does not have.
+        /// </summary>
+        public ActivityTypeInfoForPresentation GetActivityTimes(ActivityCategoryEnum category, ActivityTypeEnum type, Guid typeID)
+        {
+            MultiFunctionalVehicle mfv = this as MultiFunctionalVehicle;
+            FunctionInfo function = mfv == null ? null : mfv.Functions.GetFunction(type, typeID);
+            if (function != null)
+            {
+                ActivityTypeInfoForPresentation fi = new ActivityTypeInfoForPresentation(category, type, typeID, function.ActivityTimes);
+                fi.Function = function;
+                return fi;
+            }
+            if (type == ActivityTypeEnum.UserDefined)
+            {
+                ActivityInfoForUserActivity ua = UserDefinedActivities == null ? null : UserDefinedActivities.Find(a => a.TypeID == typeID);
+                if (ua == null)
+                {
+                    return null;
+                }
+                if (ua.ActivityTimes == null)
+                {
+                    ua.ActivityTimes = new DistributionInfoList(false);
+                }
+                return new ActivityTypeInfoForPresentation(category, type, typeID, new DistributionInfoList[] { ua.ActivityTimes });
+            }
+            if (ActivityInfoList == null)
+            {
+                ActivityInfoList = new ActivityInfoList();
+            }
+            ActivityInfo info = ActivityInfoList.Find(ActivityCategoryEnum.Any, type, typeID) ??
+                ActivityInfoList.FindOrCreateActivity(category, type, typeID, ObjectTypeEnum.Vehicle);
+            if (info.ActivityTimes == null)
+            {
+                bool sequenced, useFaceProfiles;
+                int phases = Activity.SubFunctionInfo(type, out sequenced, out useFaceProfiles);
+                info.ActivityTimes = new List<DistributionInfoList>();
+                for (int i = 0; i < phases; i++)
+                {
+                    info.ActivityTimes.Add(new DistributionInfoList(useFaceProfiles));
+                }
+            }
+            return new ActivityTypeInfoForPresentation(category, type, typeID, info.ActivityTimes);
+        }
+
+        /// <summary>
+        /// What the stored times (seconds) are divided by when shown: they are shown in minutes.
+        /// </summary>
+        public double GetFactorForPrintingActivityTimes(GeneralSettings settings, ActivityTypeEnum type, Guid typeID)
+        {
+            return 60;
+        }
+
+        /// <summary>
+        /// Phases done at the same time (not one after the other) share one grid.
+        /// </summary>
+        public bool ShallPrintInSameGrid(ActivityTypeEnum type)
+        {
+            bool sequenced, useFaceProfiles;
+            Activity.SubFunctionInfo(type, out sequenced, out useFaceProfiles);
+            return !sequenced;
+        }
+
+        /// <summary>
+        /// ActivityTimeTitle: one title per time list of the activity (its phase names where it has
+        /// them). ActivityTimeGroupTitle: one title for the grid of the phase (1 the first).
+        /// </summary>
+        public List<string> GetGuiCaptions(GuiStringTypeEnum type, ActivityTypeInfoForPresentation actInfo, int phase)
+        {
+            string[] names = Activity.GetSubFunctionNames(actInfo.ActivityType);
+            string name = string.IsNullOrEmpty(actInfo.ActivityName) ? actInfo.ActivityType.ToString() : actInfo.ActivityName;
+            List<string> captions = new List<string>();
+            if (type == GuiStringTypeEnum.ActivityTimeGroupTitle)
+            {
+                captions.Add(names != null && phase >= 1 && phase <= names.Length ? names[phase - 1] : name);
+            }
+            else
+            {
+                for (int i = 0; i < actInfo.ActivityTimes.Count; i++)
+                {
+                    captions.Add(names != null && i < names.Length ? names[i] : name);
+                }
+            }
+            return captions;
+        }
+    }
+}
