@@ -4,7 +4,7 @@ using SimBasics;
 namespace SyvoLia.Baseclasses {
 
 	[Serializable]
-	public struct ActivityTypeInfo : IComparable {
+	public partial class ActivityTypeInfo : IComparable {
 		public ActivityTypeEnum ActivityType;
 		public Guid ActivityTypeID;
 		public string ActivityName;

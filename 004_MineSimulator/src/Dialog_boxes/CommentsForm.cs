@@ -21,15 +21,15 @@ namespace MineSimulator.Dialog_boxes
             textBoxComments.AcceptsReturn = true;
             textBoxComments.ScrollBars = ScrollBars.Vertical;
             textBoxComments.SetBounds(8, 8, 404, 224);
-            textBoxComments.Text = modelData.Comments ?? "";
+            textBoxComments.Text = modelData.SimulationComments ?? "";
             panelContent.Controls.Add(textBoxComments);
         }
 
         protected override bool Accept()
         {
-            if (textBoxComments.Text != (ModelData.Comments ?? ""))
+            if (textBoxComments.Text != (ModelData.SimulationComments ?? ""))
             {
-                ModelData.Comments = textBoxComments.Text;
+                ModelData.SimulationComments = textBoxComments.Text;
                 Dirty = true;
             }
             return true;
