@@ -9,7 +9,7 @@ namespace SyvoLia.Baseclasses
     /// and this is where that happens.
     /// </summary>
     [Serializable()]
-    public class FunctionList : List<FunctionInfo>
+    public partial class FunctionList : List<FunctionInfo>
     {
         #region construction
         /// <summary>

@@ -10,7 +10,7 @@ namespace SyvoLia.Baseclasses
 	/// A train is a vehicle with wagons.
 	/// </summary>
 	[Serializable]
-	public class TrainVehicle: MineVehicle, ISerializable, ILoadingTransportStatisticsPeriod, IControlledObject
+	public partial class TrainVehicle: MineVehicle, ISerializable, ILoadingTransportStatisticsPeriod, IControlledObject
 	{
 		public int							WaitTimeIfNotFull;
 		private		int						trammingCapacityPerWagon	= 20000;

@@ -9,6 +9,7 @@ using System.IO;
 using System.Diagnostics;
 using ExtendedPanel;
 using SyvoLia.Baseclasses;
+using Cloner = SyvoLia.Baseclasses.Cloner;
 
 namespace MineSimulator.Dialog_boxes
 {

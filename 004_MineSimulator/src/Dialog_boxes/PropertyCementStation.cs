@@ -9,6 +9,7 @@ using ExtendedPanel;
 using SimCore;
 using SimDataStorage;
 using SyvoLia.Baseclasses;
+using Cloner = SyvoLia.Baseclasses.Cloner;
 
 namespace MineSimulator.Dialog_boxes
 {

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using SyvoLia;
 using SyvoLia.Baseclasses;
+using Cloner = SyvoLia.Baseclasses.Cloner;
 using SimCore;
 using SimDataStorage;
 

@@ -9,6 +9,7 @@ using SimCore;
 using SimDataStorage;
 using SyvoLia;
 using SyvoLia.Baseclasses;
+using Cloner = SyvoLia.Baseclasses.Cloner;
 
 namespace MineSimulator.Dialog_boxes
 {

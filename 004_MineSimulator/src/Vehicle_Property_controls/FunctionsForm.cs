@@ -81,7 +81,7 @@ namespace MineSimulator.Vehicle_Property_controls
 					continue;
 
 				// gets the number of sub functions the activity can have
-				numSubFunctions = Activity.GetSubFunctionInfo( activities[i].Type, out bool canFollowOtherActivityInfo, out bool allowLHDGroup );
+				numSubFunctions = Activity.SubFunctionInfo( activities[i].Type, out bool canFollowOtherActivityInfo, out bool allowLHDGroup );
 				
 				// create a new label for the activity named after the activity
 				cb = new CheckBox();

@@ -429,7 +429,7 @@ namespace MineSimulator.Vehicle_Property_controls
             this.c1InputPanelTimes.Name = "c1InputPanelTimes";
             this.c1InputPanelTimes.Size = new Size ( 496, 244 );
             this.c1InputPanelTimes.TabIndex = 3;
-            this.c1InputPanelTimes.VisualStyle = VisualStyle.Windows7;
+            this.c1InputPanelTimes.VisualStyle = C1.Win.C1InputPanel.VisualStyle.Windows7;
             // 
             // inputGroupHeader1
             // 

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using SimCore;
 using SyvoLia.Baseclasses;
+using Cloner = SyvoLia.Baseclasses.Cloner;
 using SimDataStorage.PropertyBoxes;
 using MineSimulator.Controls;
 using MineSimulator.Dialog_boxes;

@@ -418,7 +418,7 @@ namespace MineSimulator.Vehicle_Property_controls
 		{
 			// The button shows a 16x16 colour swatch, filled 15x15 so the edge is left unfilled.
 			Bitmap bmp = new Bitmap(16,16);
-			Graphics g = Graphics.FromImage(bmp);			
+			System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp);			
             using (Brush brush = new SolidBrush(col))
     			g.FillRectangle(brush, 0,0, 15,15);			
 

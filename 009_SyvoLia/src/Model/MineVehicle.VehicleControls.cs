@@ -3,8 +3,26 @@ using System.Collections.Generic;
 
 namespace SyvoLia.Baseclasses
 {
+    /// <summary>
+    /// Property pages a vehicle type offers beyond the common ones.
+    /// </summary>
+    [Flags]
+    public enum SupportedFeaturesEnum
+    {
+        None = 0,
+        Autonomous = 1,
+        RepairInWorkLocation = 2,
+        ProductionTimechart = 4
+    }
+
     public partial class MineVehicle
     {
+        public SupportedFeaturesEnum SupportedFeatures = SupportedFeaturesEnum.Autonomous | SupportedFeaturesEnum.RepairInWorkLocation | SupportedFeaturesEnum.ProductionTimechart;
+        /// <summary>
+        /// The production activities the vehicle type can do, null if none.
+        /// </summary>
+        public ActivityTypeEnum[] PossibleProductionActivities;
+
         /// <summary>
         /// The times of an activity for the vehicle pages: a function's times on a multi-functional
         /// vehicle, a user-defined activity's times, else the activity's entry in
