@@ -314,7 +314,7 @@ namespace SyvoLia.Baseclasses
             }
         }
 
-        public DistributionEnum DistributionType { get { return m_DistributionType; } }
+        public DistributionEnum DistributionType { get { return m_DistributionType; } set { if (value != m_DistributionType) { ValueList = new DistributionInfo(value).ValueList; m_DistributionType = value; logNormalValues = null; } } }
 
         /// <summary>
         /// Compares parameter values only; two distributions of different type with equal values

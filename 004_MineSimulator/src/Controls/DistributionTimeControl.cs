@@ -60,7 +60,7 @@ namespace MineSimulator.Controls
                     this.Time.SetDistributionType(selectedItem.DistributionType);
                     // The grid is rebuilt for the new type, so parameters typed for the old type
                     // are discarded.
-                    DataStorage.Instance.CreateActivityTimeTable(this.ModelData, this.netFlexGridTime, this.Time,
+                    GridUtil.CreateActivityTimeTable(this.ModelData, this.netFlexGridTime, this.Time,
                         Activity.ActivityTimeTypeEnum.Time, true, this.TimeFactor, false, "Time");
                 }
             }
@@ -188,7 +188,7 @@ namespace MineSimulator.Controls
             // Skipped until Load has run, because the grid is not ready to be filled before then.
             if (this.ControlLoaded && (this.Time != null))
             {
-                DataStorage.Instance.CreateActivityTimeTable(this.ModelData, this.netFlexGridTime, this.Time,
+                GridUtil.CreateActivityTimeTable(this.ModelData, this.netFlexGridTime, this.Time,
                     Activity.ActivityTimeTypeEnum.Time, true, this.TimeFactor, false, "Time");
                 // Selecting the type raises SelectedIndexChanged, but the types already match, so
                 // the table is not rebuilt.
@@ -203,7 +203,7 @@ namespace MineSimulator.Controls
             // Unchanged data is not written back.
             if (this.Dirty)
             {
-                DataStorage.Instance.SaveActivityTable(this.ModelData.Settings, this.netFlexGridTime,
+                GridUtil.SaveActivityTable(this.ModelData.Settings, this.netFlexGridTime,
                     Activity.ActivityTimeTypeEnum.Time, this.TimeFactor, null);
                 // An empty list is dropped to null; LoadData turns null into a fresh Constant list
                 // on the next load.

@@ -5,6 +5,7 @@ using System;
 using System.Windows.Forms;
 using C1.Win.C1Input;
 using C1.Win.C1FlexGrid;
+using Language = MineSimulator;
 
 
 #endregion

@@ -34,6 +34,16 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
+        /// The values divided by factor, e.g. "Triangular (1, 2, 3)" with the type or "1, 2, 3"
+        /// without.
+        /// </summary>
+        public string ToString(bool withType, double factor)
+        {
+            string values = ValueList == null ? "" : string.Join(", ", Array.ConvertAll(ValueList, v => (v / factor).ToString("0.##")));
+            return withType ? DistributionType + " (" + values + ")" : values;
+        }
+
+        /// <summary>
         /// Scales all values so the mean becomes newMean; a distribution with mean 0 gets newMean
         /// as every value.
         /// </summary>

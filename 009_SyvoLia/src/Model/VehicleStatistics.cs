@@ -70,6 +70,10 @@ namespace SyvoLia.Baseclasses
     public class AutomationInfo
     {
         /// <summary>
+        /// True when the vehicle may work autonomously.
+        /// </summary>
+        public bool Enable;
+        /// <summary>
         /// Shift during which the vehicle works autonomously, Guid.Empty for always.
         /// </summary>
         public Guid ShiftID;
