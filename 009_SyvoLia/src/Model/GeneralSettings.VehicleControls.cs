@@ -46,6 +46,19 @@ namespace SyvoLia.Baseclasses
             return System.Math.Round(Unit == UnitEnum.Imperial ? value / 0.3048 : value, 3);
         }
 
+        /// <summary>
+        /// Time per meter to time per small distance unit.
+        /// </summary>
+        public double Convert2TimePerDistanceFromTimePerMeter(double value)
+        {
+            return Unit == UnitEnum.Imperial ? value * 0.3048 : value;
+        }
+
+        public double Convert2TimePerMeterFromTimePerDistance(double value)
+        {
+            return Unit == UnitEnum.Imperial ? value / 0.3048 : value;
+        }
+
         public double Convert2KilosFromSmallWeight(double value)
         {
             return Unit == UnitEnum.Imperial ? value * 0.45359237 : value;
