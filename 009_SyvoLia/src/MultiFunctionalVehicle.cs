@@ -13,7 +13,7 @@ namespace SyvoLia.Baseclasses
     /// handled by the matching function.
     /// </summary>
     [Serializable]
-    public class MultiFunctionalVehicle : MineVehicle, ISerializable, IConcreteVehicle, IShotcreteVehicle
+    public partial class MultiFunctionalVehicle : MineVehicle, ISerializable, IConcreteVehicle, IShotcreteVehicle
     {
         #region ================ Variables
 

@@ -57,11 +57,11 @@ namespace MineSimulator.Controls
         private void LoadData()
         {
             // Stored as a fraction but shown in percent, e.g. 0.025 shows as 2.5 %.
-            this.textBoxRolling.Value = this.ModelData.Settings.DefaultRollingResistance * 100;
+            this.textBoxRolling.Value = GeneralSettings.DefaultRollingResistance * 100;
             // The box holds an int, so the display-unit speed is rounded to a whole number here.
-            this.textBoxSpeedUp.Value = (int)Math.Round(this.ModelData.Settings.ConvertFromMetersPerSecond(this.ModelData.Settings.DefaultSpeedLimitUp));
-            this.textBoxSpeedDown.Value = (int)Math.Round(this.ModelData.Settings.ConvertFromMetersPerSecond(this.ModelData.Settings.DefaultSpeedLimitDown));
-            this.checkBoxDoubleLanes.Checked = this.ModelData.Settings.DefaultDoubleLanes;
+            this.textBoxSpeedUp.Value = (int)Math.Round(this.ModelData.Settings.ConvertFromMetersPerSecond(GeneralSettings.DefaultSpeedLimitUp));
+            this.textBoxSpeedDown.Value = (int)Math.Round(this.ModelData.Settings.ConvertFromMetersPerSecond(GeneralSettings.DefaultSpeedLimitDown));
+            this.checkBoxDoubleLanes.Checked = GeneralSettings.DefaultDoubleLanes;
             this.comboBoxMeetingModeForVehicles.SelectedIndex = (int)this.ModelData.Settings.DefaultMeetingModeForVehicles;
 
             // Events are enabled only after loading, so filling the controls does not count as a
@@ -78,28 +78,28 @@ namespace MineSimulator.Controls
                 // rolling
                 double rolling = Convert.ToDouble(this.textBoxRolling.Value);
                 rolling /= 100;   // units are in percent
-                if (this.ModelData.Settings.DefaultRollingResistance != rolling)
+                if (GeneralSettings.DefaultRollingResistance != rolling)
                 {
-                    this.ModelData.Settings.DefaultRollingResistance = rolling;
+                    GeneralSettings.DefaultRollingResistance = rolling;
                 }
                 // speed up
                 double speed_up = Convert.ToDouble(this.textBoxSpeedUp.Value);
                 // Rounded to two decimals so a value that round-trips through the display unit
                 // compares equal to the stored one.
                 speed_up = Math.Round(this.ModelData.Settings.Convert2MetersPerSecond(speed_up), 2);
-                if (this.ModelData.Settings.DefaultSpeedLimitUp != speed_up)
+                if (GeneralSettings.DefaultSpeedLimitUp != speed_up)
                 {
-                    this.ModelData.Settings.DefaultSpeedLimitUp = speed_up;
+                    GeneralSettings.DefaultSpeedLimitUp = speed_up;
                 }
                 // speed down
                 double speed_down = Convert.ToDouble(this.textBoxSpeedDown.Value);
                 speed_down = Math.Round(this.ModelData.Settings.Convert2MetersPerSecond(speed_down), 2);
-                if (this.ModelData.Settings.DefaultSpeedLimitDown != speed_down)
+                if (GeneralSettings.DefaultSpeedLimitDown != speed_down)
                 {
-                    this.ModelData.Settings.DefaultSpeedLimitDown = speed_down;
+                    GeneralSettings.DefaultSpeedLimitDown = speed_down;
                 }
                 // default double lanes
-                this.ModelData.Settings.DefaultDoubleLanes = this.checkBoxDoubleLanes.Checked;
+                GeneralSettings.DefaultDoubleLanes = this.checkBoxDoubleLanes.Checked;
                 // default meeting mode for vehicles
                 this.ModelData.Settings.DefaultMeetingModeForVehicles = (MeetingModeEnum)this.comboBoxMeetingModeForVehicles.SelectedIndex;
             }

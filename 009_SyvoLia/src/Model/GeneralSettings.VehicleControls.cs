@@ -11,6 +11,10 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public WorkSimplificationLevelForCMEnum WorkSimplificationLevelForCM = WorkSimplificationLevelForCMEnum.Exact;
         public bool TestDevelopmentSequence;
+        /// <summary>
+        /// Meeting rule new sections get.
+        /// </summary>
+        public MeetingModeEnum DefaultMeetingModeForVehicles;
 
         public string SpeedUnitString { get { return Unit == UnitEnum.Imperial ? "mph" : "km/h"; } }
         public string AccelerationString { get { return Unit == UnitEnum.Imperial ? "ft/s²" : "m/s²"; } }

@@ -24,6 +24,21 @@ namespace SyvoLia.Baseclasses
         public ActivityTypeEnum[] PossibleProductionActivities;
 
         /// <summary>
+        /// Adds the user-defined activity unless the vehicle has one with its type id.
+        /// </summary>
+        public void AddAllowedActivity(ActivityInfoForUserActivity activity)
+        {
+            if (UserDefinedActivities == null)
+            {
+                UserDefinedActivities = new List<ActivityInfoForUserActivity>();
+            }
+            if (!UserDefinedActivities.Exists(a => a.TypeID == activity.TypeID))
+            {
+                UserDefinedActivities.Add(activity);
+            }
+        }
+
+        /// <summary>
         /// The times of an activity for the vehicle pages: a function's times on a multi-functional
         /// vehicle, a user-defined activity's times, else the activity's entry in
         /// <see cref="ActivityInfoList"/> (created with one time list per phase when missing).
