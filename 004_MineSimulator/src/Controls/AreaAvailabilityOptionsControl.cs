@@ -78,9 +78,9 @@ namespace MineSimulator.Controls
         int nMtbfColumns = 0;
         int nMttrColumns = 0;
         // get the distribution types
-        string[] captions = GridUtil.ValueCaptions(TheList.DistributionTypeMtbf);
+        string[] captions = GridUtil.ValueCaptions(TheList.DistributionTypeMtbf, Guid.Empty);
         nMtbfColumns = captions.Length;
-        captions = GridUtil.ValueCaptions(TheList.DistributionTypeMttr);
+        captions = GridUtil.ValueCaptions(TheList.DistributionTypeMttr, Guid.Empty);
         nMttrColumns = captions.Length;
 
         // get the value
@@ -286,7 +286,7 @@ namespace MineSimulator.Controls
       Row row = null;
       Column col = null;
       int nMtbfColumns = 0;
-      string[] captions = GridUtil.ValueCaptions(TheList.DistributionTypeMtbf);
+      string[] captions = GridUtil.ValueCaptions(TheList.DistributionTypeMtbf, Guid.Empty);
       nMtbfColumns = captions.Length;
 
       // add the columns
@@ -303,7 +303,7 @@ namespace MineSimulator.Controls
         // The IDs count down from ID_MTBF1 and ID_MTTR1, so the third MTBF column gets -3.
         col.UserData = new ColumnInfo(ID_MTBF1 - i, "mtbf", true);
       }
-      captions = GridUtil.ValueCaptions(TheList.DistributionTypeMttr);
+      captions = GridUtil.ValueCaptions(TheList.DistributionTypeMttr, Guid.Empty);
       for (i = 0; i < captions.Length; i++)
       {
         col = netFlexGridAreaAvailabilities.Cols.Insert(indexRemove++);

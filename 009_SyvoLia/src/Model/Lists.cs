@@ -130,7 +130,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class AreaAvailabilityList : List<AreaAvailabilityInfo>
+    public partial class AreaAvailabilityList : List<AreaAvailabilityInfo>
     {
         public DistributionInfo.DistributionEnum DistributionTypeMtbf;
         public DistributionInfo.DistributionEnum DistributionTypeMttr;
