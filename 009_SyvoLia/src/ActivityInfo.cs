@@ -8,7 +8,7 @@ namespace SyvoLia.Baseclasses
     ///corresponding to the load type. If activityinfo is None or Any, there is no need to set the ID
     /// </summary>
     [Serializable]
-    public class ActivityInfo
+    public partial class ActivityInfo
     {
         public ActivityCategoryEnum ActivityCategory;
         public ActivityTypeEnum ActivityType;

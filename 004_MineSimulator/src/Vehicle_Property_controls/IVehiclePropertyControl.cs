@@ -15,6 +15,10 @@ namespace MineSimulator.Vehicle_Property_controls
         /// </summary>
         void ShowActivityTimes(ActivityTypeEnum actType, Guid typeID, ActivityCategoryEnum actCategory, ValueBasisEnum valueBasis, string activityName);
         /// <summary>
+        /// As above, with the value basis taken from an activity time type.
+        /// </summary>
+        void ShowActivityTimes(ActivityTypeEnum actType, Guid typeID, ActivityCategoryEnum actCategory, Activity.ActivityTimeTypeEnum timeType, string activityName);
+        /// <summary>
         /// Removes the activity times matching the same type, type ID and category that were given
         /// to ShowActivityTimes.
         /// </summary>

@@ -215,6 +215,25 @@ namespace MineSimulator.Vehicle_Property_controls
             }
         }
 
+        public void ShowActivityTimes(ActivityTypeEnum actType, Guid typeID, ActivityCategoryEnum actCategory,
+                            Activity.ActivityTimeTypeEnum timeType, string activityName)
+        {
+            ValueBasisEnum valueBasis = ValueBasisEnum.Static;
+            switch (timeType)
+            {
+                case Activity.ActivityTimeTypeEnum.PerMeter:
+                case Activity.ActivityTimeTypeEnum.PerDistance:
+                case Activity.ActivityTimeTypeEnum.TimePerDistance:
+                case Activity.ActivityTimeTypeEnum.PerDrillLength:
+                    valueBasis = ValueBasisEnum.PerDistance;
+                    break;
+                case Activity.ActivityTimeTypeEnum.PerCubicMeter:
+                    valueBasis = ValueBasisEnum.PerVolume;
+                    break;
+            }
+            ShowActivityTimes(actType, typeID, actCategory, valueBasis, activityName);
+        }
+
         public void ShowActivityTimes(ActivityTypeEnum actType, Guid typeID, 
                             ActivityCategoryEnum actCategory, ValueBasisEnum valueBasis, 
                             string activityName)

@@ -11,5 +11,13 @@ namespace SyvoLia.Baseclasses
         {
             return Sections.FindAll(s => s.DevelopmentSection && s.CurrentActivity != null);
         }
+
+        /// <summary>
+        /// The locations a vehicle may be sent to wait at: workshops and meeting locations.
+        /// </summary>
+        public List<LocationData> GetIdleLocations()
+        {
+            return Locations.FindAll(l => l.Type == BaseLocation.LocationTypeEnum.WorkShop || l.Type == BaseLocation.LocationTypeEnum.MeetingLocation);
+        }
     }
 }
