@@ -3,10 +3,6 @@ namespace SyvoLia.Baseclasses
     public partial class GeneralSettings
     {
         /// <summary>
-        /// Unit system the screens show values in; the model keeps meters, kilos and seconds.
-        /// </summary>
-        public UnitEnum Unit = UnitEnum.Metric;
-        /// <summary>
         /// How exactly a continuous miner working alone plans its work.
         /// </summary>
         public WorkSimplificationLevelForCMEnum WorkSimplificationLevelForCM = WorkSimplificationLevelForCMEnum.Exact;
