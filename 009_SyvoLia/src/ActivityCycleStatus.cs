@@ -197,7 +197,7 @@ namespace SyvoLia.Baseclasses
             // The status is made directly, not through CreateActivityStatus, so a plain status is
             // used whatever the activity level.
             Add(new ActivityStatus(this, act, ltLockType));
-            CurrentActivityIndex = 0;
+            CurrentActivityIndex = this[0].Index = 0;
             DefaultAdvanceLength = Activity.DefaultFaceDrillLength;
             // Needs the index set above, because CurrentStatus reads this[CurrentActivityIndex].
             CurrentStatus.LTStatus.AllowTransportAlways = allowTransportAlways;

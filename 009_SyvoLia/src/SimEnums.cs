@@ -23,16 +23,16 @@ namespace SyvoLia.Baseclasses
         DOUBLEWORK,
         ROCKSAFEACCESS,
         USERDEFINED,
-        Standard,
         Reroute,
         Cut,
         LT,
         NewTrench,
         HighPriorityHauling,
         Best4Plugin,
-        Highest,
         HighPriorityFirst = HighPrio,
-        ClosestFirst = Closest
+        ClosestFirst = Closest,
+        Standard = HighPrio,
+        Highest = HighPrio
     }
 
     /// <summary>

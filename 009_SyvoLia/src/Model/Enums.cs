@@ -102,11 +102,11 @@ namespace SyvoLia.Baseclasses
         NotEnough,
         LocationNonAvailableDueToNonFunctional,
         LocationNonAvailableDueToRockType,
-        Ok,
         LocationNonAvailableDueToNoRockType,
         Error,
         Template,
-        NoDestinationAvailable
+        NoDestinationAvailable,
+        Ok = OK
     }
 
     public enum TransportDestinationFoundStatusEnum
