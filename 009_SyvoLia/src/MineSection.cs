@@ -11,7 +11,7 @@ namespace SyvoLia.Baseclasses
 	public class MineSection : IDependentMaster, IDependentSlave, IDependentObject
 	{
 		private const int MAX = 2000000000;
-		public enum SectionTypeEnum { Normal,Development,Shaft, Connection, Route, Boundary}
+		public enum SectionTypeEnum { Normal,Development,Shaft, Boundary, Connection = Normal, Route = Normal}
 
 		protected const int STARTLOC = 0,ENDLOC=1;
 

@@ -374,7 +374,6 @@ namespace SyvoLia.Baseclasses
         EarlyMealBreak, //<param name="EarlyMealBreak
         EarlyShiftEnd, //<param name="EarlyShiftEnd
         FreePeriod, //<param name="FreePeriod
-        ShiftCon,
         WorkOn,
         None,
         OnShift,
@@ -418,7 +417,8 @@ namespace SyvoLia.Baseclasses
         BreakEarly = EarlyMealBreak,
         Meal = MealBreak,
         EndOfShift = ShiftEnd,
-        ShiftStart = Start
+        ShiftStart = Start,
+        ShiftCon = Start
     } 
 
     /// <summary>

@@ -64,8 +64,8 @@ namespace SyvoLia.Tests
             Shift shift = new Shift(ShiftTypeEnum.Adjusted, Guid.Empty);
             for (int day = 0; day < 7; day++)
             {
-                shift.SetTime(day, 0, new ShiftTimeInfo(6, ShiftTimeTypeEnum.OnShift));
-                shift.SetTime(day, 1, new ShiftTimeInfo(14, ShiftTimeTypeEnum.OnBreak));
+                shift.SetTime(day, 0, new ShiftTimeInfo(6 * 3600, ShiftTimeTypeEnum.Start));
+                shift.SetTime(day, 1, new ShiftTimeInfo(14 * 3600, ShiftTimeTypeEnum.ShiftEnd));
             }
             foreach (MineVehicleProcess vp in Sim.Vehicles)
                 vp.AssignShiftSchedule(shift);
