@@ -42,7 +42,7 @@ namespace SyvoLia.Baseclasses
             int iReturnValue = AddAndSort(ssNew);
 
             //Re-order if we've been added to top of list
-            if (Simulator.Instance.State == SimulationStateEnum.FINISHED && iReturnValue == 0)
+            if (Simulator.Instance.IsInRunMode && iReturnValue == 0)
             {
                 this.olLogic.Order();
             }

@@ -374,14 +374,11 @@ namespace SyvoLia.Baseclasses
         EarlyMealBreak, //<param name="EarlyMealBreak
         EarlyShiftEnd, //<param name="EarlyShiftEnd
         FreePeriod, //<param name="FreePeriod
-        WorkOn,
         None,
         OnShift,
         OnBreak,
-        WorkBreak,
         PlannedMaintenance,
         WorkShiftEndWork,
-        WorkOut,
         Working,
         ExceptionEnd,
         BackFromMeal,
@@ -418,7 +415,10 @@ namespace SyvoLia.Baseclasses
         Meal = MealBreak,
         EndOfShift = ShiftEnd,
         ShiftStart = Start,
-        ShiftCon = Start
+        ShiftCon = Start,
+        WorkOn = Start,
+        WorkBreak = MealBreak,
+        WorkOut = ShiftEnd
     } 
 
     /// <summary>
