@@ -40,7 +40,6 @@ namespace SyvoLia.Baseclasses
         EarlyShiftEnd = 12,
         Start,
         Blank,
-        Traveling,
         Lunch,
         Specific,
         Busy,
@@ -67,7 +66,6 @@ namespace SyvoLia.Baseclasses
         WaitAtWorkFace,
         IdleForced,
         GoToShiftBreakState,
-        Init,
         DoProduction,
         Maintenance,
         OK,
@@ -186,6 +184,8 @@ namespace SyvoLia.Baseclasses
         DownTime = Broken,
         NON_AVAILABLE = NotAvailable,
         Undefined = None,
-        Initializing = None
+        Initializing = None,
+        Init = None,
+        Traveling = Work
     }
 }
