@@ -59,8 +59,6 @@ namespace SyvoLia.Baseclasses
 	    Ore,      //Production is ore. 
 	    Waste,    //Production is waste. 
         BackFill,    //Production is backfill. 
-        Undefined,
-        Unknown,
         Main,
         Koppar,
         EKG,
@@ -72,11 +70,9 @@ namespace SyvoLia.Baseclasses
         Limestone,
         Gallery,
         AllRocks,
-        AnyRock,
         StayKindOfRock,
         KIND,
         NotSpecified,
-        Any,
         RockType1,
         Boulder,
         Dump,
@@ -104,7 +100,11 @@ namespace SyvoLia.Baseclasses
         WASTE = Waste,
         Orerock = Ore,
         OreRock = Ore,
-        WasteRock = Waste
+        WasteRock = Waste,
+        Undefined = None,
+        Unknown = None,
+        AnyRock = None,
+        Any = None
     }
     public enum MobilizeEnum
     {
