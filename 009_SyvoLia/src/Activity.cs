@@ -81,7 +81,6 @@ namespace SyvoLia.Baseclasses
       Travel,
       Rehab,
       Loading,
-      Transport,
       Move,
       Unknown,
       SnubberDrill,
@@ -328,7 +327,8 @@ namespace SyvoLia.Baseclasses
       CableBolt = Cablebolting,
       Bolt = Bolting,
       LongholeDrilling = LongHoleDrilling,
-      LoadTransport = LoadingTransport
+      LoadTransport = LoadingTransport,
+      Transport = LoadingTransport
     }
 
     /// <summary>
