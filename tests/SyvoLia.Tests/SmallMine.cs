@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using SimCore;
 using SyvoLia.Baseclasses;
@@ -11,7 +12,8 @@ namespace SyvoLia.Tests
 {
     /// <summary>
     /// A small mine filled into the Simulator as the program does: a dump point and a loading
-    /// point joined by two sections, a loader and a truck on one shift schedule.
+    /// point joined by two sections, a loader and a truck on one shift schedule (06:00 to 14:00;
+    /// runs start at 06:00).
     /// </summary>
     public class SmallMine
     {
@@ -23,7 +25,8 @@ namespace SyvoLia.Tests
         public ProductionLocation LoadingPoint;
         public LoaderVehicleProcess Loader;
         public TruckVehicleProcess Truck;
-        public DateTime StartDate = new DateTime(2024, 1, 1);
+        public DateTime StartDate = new DateTime(2024, 1, 1, 6, 0, 0);
+        public double CollectedAt = -1;
 
         public SmallMine(double days)
         {
@@ -55,7 +58,7 @@ namespace SyvoLia.Tests
             Sim.Layout.CreateDevSection(new SectionData(Sim.Settings), DumpPoint, hp, DirectionEnum.OneWay, 500, Guid.Empty).SectionDone = true;
             Sim.Layout.CreateDevSection(new SectionData(Sim.Settings), hp, LoadingPoint, DirectionEnum.OneWay, 500, Guid.Empty).SectionDone = true;
 
-            Loader = new LoaderVehicleProcess(false, new LoaderVehicle(false, Guid.Empty) { Name = "loader", Type = MineVehicle.VehicleTypeEnum.LoadHaulDump });
+            Loader = new LoaderVehicleProcess(false, new LoaderVehicle(false, Guid.Empty) { Name = "loader", Type = MineVehicle.VehicleTypeEnum.Loader });
             Truck = new TruckVehicleProcess(false, new TruckVehicle(false, Guid.Empty) { Name = "truck", Type = MineVehicle.VehicleTypeEnum.Truck });
             Loader.TheVehicle.IdleLocationID = Truck.TheVehicle.IdleLocationID = DumpPoint.ID;
             Sim.Vehicles = new VehicleListProcess();
@@ -70,6 +73,32 @@ namespace SyvoLia.Tests
             foreach (MineVehicleProcess vp in Sim.Vehicles)
                 vp.AssignShiftSchedule(shift);
         }
+
+        /// <summary>
+        /// Closes the vehicles' statistics period at the given simulated second, as a report period does.
+        /// </summary>
+        public void CollectStatisticsAt(double seconds)
+        {
+            Simulator.SimulationStateChangedDelegate arm = null;
+            arm = (s, id, msg) =>
+            {
+                if (s != SimulationStateEnum.Running)
+                    return;
+                Simulator.SimulationStateChangedEvent -= arm;
+                Sim.AddTimeEvent(Guid.NewGuid(), 1, null, u => { CollectedAt = Sim.CurrentSimulationTime; Loader.CollectStatistics(); Truck.CollectStatistics(); }, seconds);
+            };
+            Simulator.SimulationStateChangedEvent += arm;
+        }
+
+        public double[] StateTimes(MineVehicleProcess vehicle)
+        {
+            Assert.Single(vehicle.TheVehicle.StatisticsTimePerTimeTypePerPeriod);
+            return vehicle.TheVehicle.StatisticsTimePerTimeTypePerPeriod[0].Times;
+        }
+
+        public long Hauled { get { return LoadingPoint.StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore]; } }
+
+        public long Received { get { return DumpPoint.StatisticTotalRecievedKilos[(int)RockTypeEnum.Ore]; } }
 
         public void Run(double days)
         {
@@ -97,6 +126,81 @@ namespace SyvoLia.Tests
             Simulator.SimulationStateChangedEvent -= seen;
             Assert.Equal(SimulationFinishStateEnum.Ok, mine.Result);
             Assert.Equal(new[] { "Run@0", "Running@0", "ReadyForRestart@172800" }, states);
+        }
+
+        [Fact]
+        public void LoaderHaulsWholeBucketsFromTheLoadingPointToTheDumpPoint()
+        {
+            SmallMine mine = new SmallMine(0.25);
+            mine.CollectStatisticsAt(5 * 3600);
+            mine.Run(0.25);
+            mine.WaitForEnd();
+            int bucket = mine.Loader.TrammingCapacity;
+            Assert.True(mine.Hauled >= 20 * bucket, "hauled " + mine.Hauled);
+            Assert.Equal(0, mine.Hauled % bucket);
+            Assert.Contains(mine.Hauled - mine.Received, new long[] { 0, bucket });
+            Assert.Equal(5 * 3600, mine.CollectedAt);
+            double[] loader = mine.StateTimes(mine.Loader), truck = mine.StateTimes(mine.Truck);
+            Assert.Equal(5 * 3600, loader.Sum(), 3);
+            Assert.Equal(5 * 3600, truck.Sum(), 3);
+            Assert.Equal(5 * 3600, loader[(int)ObjectStateEnum.Work], 3);
+        }
+
+        [Fact]
+        public void PausedRunKeepsItsTimeAndContinuesToItsEnd()
+        {
+            SmallMine mine = new SmallMine(0.25);
+            ManualResetEvent paused = new ManualResetEvent(false);
+            List<SimulationStateEnum> states = new List<SimulationStateEnum>();
+            Simulator.SimulationStateChangedDelegate seen = (s, id, msg) =>
+            {
+                states.Add(s);
+                if (s == SimulationStateEnum.Running && states.Count == 2)
+                    mine.Sim.AddTimeEvent(Guid.NewGuid(), 2, null, u => mine.Sim.Pause(), 3600);
+                if (s == SimulationStateEnum.Paused)
+                    paused.Set();
+            };
+            Simulator.SimulationStateChangedEvent += seen;
+            mine.Run(0.25);
+            Assert.True(paused.WaitOne(TimeSpan.FromSeconds(20)));
+            Assert.Equal(3600, mine.Sim.CurrentSimulationTime);
+            long hauled = mine.Hauled;
+            Thread.Sleep(300);
+            Assert.Equal(3600, mine.Sim.CurrentSimulationTime);
+            Assert.Equal(hauled, mine.Hauled);
+            Assert.False(mine.Done.WaitOne(0));
+            Assert.True(mine.Sim.Start());
+            mine.WaitForEnd();
+            Simulator.SimulationStateChangedEvent -= seen;
+            Assert.Equal(SimulationFinishStateEnum.Ok, mine.Result);
+            Assert.Equal("Run,Running,Paused,Running,ReadyForRestart", string.Join(",", states));
+            Assert.True(mine.Hauled > hauled);
+        }
+
+        [Fact]
+        public void LoaderBreakdownsTakeRepairTimeAndTonnes()
+        {
+            SmallMine healthy = new SmallMine(0.25);
+            healthy.Run(0.25);
+            healthy.WaitForEnd();
+
+            SmallMine mine = new SmallMine(0.25);
+            Availability breakdowns = new Availability();
+            breakdowns[0] = new AvailabilityData(-1, 1000, 500, 0);
+            breakdowns.TestMode = true;
+            breakdowns.UseEasyAvailability = false;
+            breakdowns.Enabled = true;
+            mine.Loader.TheVehicle.MechanicalAvailability = breakdowns;
+            mine.Loader.MTBFEnabled = true;
+            mine.CollectStatisticsAt(5 * 3600);
+            mine.Run(0.25);
+            mine.WaitForEnd();
+            double[] loader = mine.StateTimes(mine.Loader);
+            double broken = loader[(int)ObjectStateEnum.Broken], work = loader[(int)ObjectStateEnum.Work];
+            Assert.Equal(5 * 3600, broken + work, 3);
+            // A repair of 500 s after each 1000 s of work: about a third of the time broken.
+            Assert.InRange(broken / (broken + work), 0.25, 0.4);
+            Assert.InRange(mine.Hauled, 1, healthy.Hauled * 0.8);
         }
     }
 }
