@@ -9,7 +9,7 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// Fills the simulator from this model: the settings, the resource pools, a MineLayout with one
         /// location per LocationData and one section per SectionData between the locations at its end
-        /// vertices, and one process per vehicle. Without production, production plan locations are left out.
+        /// vertices, and one process per vehicle on the vehicle's shift. Without production, production plan locations are left out.
         /// </summary>
         public void SetupSimulator(Simulator sim, bool useProduction)
         {
@@ -44,7 +44,11 @@ namespace SyvoLia.Baseclasses
 
             sim.Vehicles = new VehicleListProcess();
             foreach (MineVehicle veh in Vehicles)
-                sim.Vehicles.Add(CreateProcess(veh));
+            {
+                MineVehicleProcess vp = CreateProcess(veh);
+                vp.AssignShiftSchedule(veh.ShiftSchedule);
+                sim.Vehicles.Add(vp);
+            }
         }
 
         private static MineVehicleProcess CreateProcess(MineVehicle veh)
