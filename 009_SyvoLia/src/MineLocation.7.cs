@@ -133,7 +133,7 @@ namespace SyvoLia.Baseclasses
                     // The master and the partner vehicle are placed into the constructor's
                     // parameters in that order. Math.Min of a value with itself is just
                     // requestedCapacity, which may still be -1 if no load activity adjusted it.
-                    LockedVehicleAndCapacityInfo info = new LockedVehicleAndCapacityInfo(masterVeh, askingVehicle == masterVeh ? veh : askingVehicle, Math.Min(requestedCapacity, requestedCapacity));
+                    LockedVehicleAndCapacityInfo info = new LockedVehicleAndCapacityInfo(askingVehicle == masterVeh ? veh : askingVehicle, masterVeh, Math.Min(requestedCapacity, requestedCapacity));
                     // The same info object is shared by both vehicles' lock lists, which lets
                     // UnlockVehicle remove it from both by reference.
                     masterVeh.VehicleLocks.Add(info);

@@ -36,11 +36,9 @@ namespace SyvoLia.Baseclasses
 			WaterVehicle,
 			MultiFunctional,
 			ContinuousMiner,
-			SLH,
 			Excavator,
 			LHD,
 			BulldozerEquipment,
-			Locomotive,
 			DumpTruck,
 			HaulTruck,
 			Invalid,
@@ -151,7 +149,9 @@ namespace SyvoLia.Baseclasses
 			Load_AND_Haul = Loader,
 			Water = WaterVehicle,
 			Longhole = LongHole,
-			Multi_Functional = MultiFunctional
+			Multi_Functional = MultiFunctional,
+			SLH = Truck,
+			Locomotive = Train
 		}
 
 		/// <summary>

@@ -93,6 +93,7 @@ namespace SyvoLia.Baseclasses
             // VehicleHours is in hours and is converted to seconds. It is cast to int when passed
             // to the availability and PM processes.
             CurrentEngineOperatingSeconds = TheVehicle.VehicleHours * 3600.0;
+            TheVehicle.SubStatistics = new double[Enum.GetValues(typeof(VehicleSubStateEnum)).Length];
             LastBreakState = ObjectStateEnum.GoToShiftBreakState; //init lastBreakState
 
             if (TheVehicle.StartSettings != null && TheVehicle.StartSettings.VehicleState != null)

@@ -12,13 +12,8 @@ namespace SyvoLia.Baseclasses
          Master,   //Master object. 
 	     Slave,    //Slave object. 
 	     Both,      //Both objects. 
-	     LHD,
-	     Truck,
-	     LH,
 	     DRILL_BOOM,
 	     Yes,
-	     TH,
-	     Loader,
 	     Operator,
 	     Vehicle,
 	     Universal,
@@ -51,7 +46,12 @@ namespace SyvoLia.Baseclasses
 	     DEVELOPMENT_SECTION,
 	     PRODUCTION_SECTION,
 	     DependentMaster = Master,
-	     DependentSlave = Slave
+	     DependentSlave = Slave,
+	     LHD = Both,
+	     Truck = Slave,
+	     LH = Master,
+	     TH = Slave,
+	     Loader = Master
     }
     public enum RockTypeEnum
     {

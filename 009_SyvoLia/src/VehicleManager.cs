@@ -1227,6 +1227,8 @@ namespace SyvoLia.Baseclasses
 
         public void DecreaseReservedAmountForTruck(Guid truckID, long decreaseBy)
         {
+            if (TruckInfoList[truckID].ReservedAmount == null)
+                return;
             TruckInfoList[truckID].ReservedAmount.Amount -= decreaseBy;
             // The reservation is cleared only when it reaches exactly zero.
             if (TruckInfoList[truckID].ReservedAmount.Amount == 0)
