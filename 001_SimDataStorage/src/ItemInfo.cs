@@ -83,7 +83,7 @@ namespace SimDataStorage
 			else if (theObject is SectionData) //If its a SectionData object
 			{
 				SectionData sd = (SectionData)theObject;
-				m_ItemID = sd.GUID;
+				m_ItemID = sd.ID;
 				m_Name = sd.Name;
 				ItemType = ItemTypeEnum.Item;
 			}

@@ -248,9 +248,6 @@ namespace SyvoLia.Baseclasses
 			BreakInRigMotion,
 			HideObject,
 			RockGetsVisible,
-			Prepare,
-			Development,
-			Finalise,
 			Destination,
 			ModelChange,
 			Visibility,
@@ -259,7 +256,10 @@ namespace SyvoLia.Baseclasses
 			GoingToPointFromLocation,
 			GoingFromLocToLoc,
 			Update = VehicleMove,
-			PlaceMine3DObject = Destination
+			PlaceMine3DObject = Destination,
+			Prepare = NewFace,
+			Development = Append,
+			Finalise = Finish
 		}
 
 		public enum EventTypeEnum
@@ -271,10 +271,10 @@ namespace SyvoLia.Baseclasses
 			update3DClient,
 			Update,
 			Transform,
-			Development,
 			Environment,
 			OneVehicle = Vehicle,
-			Truck = Vehicle
+			Truck = Vehicle,
+			Development = Update
 		}
 
 

@@ -215,6 +215,27 @@ namespace Extensions.Tests
 			form.Close();
 		}
 
+		// Two drawn sections, a location at each vertex, set up for a run: the simulator's sections
+		// and locations take the ids 004 keys its animation work list by.
+		[Fact]
+		public void RunOfADrawnLayoutKeepsItsIds()
+		{
+			Form form;
+			SceneGraph scene = Draw(Open(out form));
+			form.Close();
+			ModelDataHolder model = new ModelDataHolder();
+			Edge ab = scene.Lines[0], bc = scene.Lines[1];
+			foreach (Vertex v in new[] { ab.Begin, ab.End, bc.End })
+				model.Layout.Locations.Add(new LocationData { ID = v.ID, Type = BaseLocation.LocationTypeEnum.HP });
+			model.Layout.Sections.AddRange(new[] { (SectionData)ab.Section, (SectionData)bc.Section });
+			Simulator.Initialize();
+			model.SetupSimulator(Simulator.Instance, false);
+			foreach (SectionData sd in model.Layout.Sections)
+				Assert.Same(sd, Simulator.Instance.Layout.FindSection(sd.ID).TheSectionData);
+			foreach (LocationData ld in model.Layout.Locations)
+				Assert.Same(ld, ((MineLocation)Simulator.Instance.Layout.FindLocation(ld.ID)).LocationData);
+		}
+
 		[Fact]
 		public void SimLayoutMakesStationsOfTheVertices()
 		{

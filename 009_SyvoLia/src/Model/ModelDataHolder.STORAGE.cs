@@ -28,6 +28,7 @@ namespace SyvoLia.Baseclasses
                 if (!useProduction && ld is ProductionPlanLocationData)
                     continue;
                 MineLocation loc = new MineLocation(ld.Type, ld, false);
+                loc.SetID(null, ld.ID);
                 locations[ld.ID] = loc;
                 sim.Layout.AddLocation(loc);
             }

@@ -29,6 +29,13 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public Guid GUID = Guid.NewGuid();
         /// <summary>
+        /// Id of the section in the simulator and its animation: the GUID.
+        /// </summary>
+        public new Guid ID
+        {
+            get { return GUID; }
+        }
+        /// <summary>
         /// The state the work at the section starts in; null to start from the beginning.
         /// </summary>
         public StartState StartInfo;

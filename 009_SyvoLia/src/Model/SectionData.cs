@@ -105,8 +105,8 @@ namespace SyvoLia.Baseclasses
         {
             if (DependentMasters == null)
                 DependentMasters = new DependentObjectList();
-            DependentMasters.RemoveAll(d => d.DependentID == master.ID);
-            DependentObject dep = new DependentObject(master.ID, true, TriggerTypeEnum.EnableObject, linkType, timeFromEvent, master);
+            DependentMasters.RemoveAll(d => d.DependentID == ((SceneElement)master).ID);
+            DependentObject dep = new DependentObject(((SceneElement)master).ID, true, TriggerTypeEnum.EnableObject, linkType, timeFromEvent, master);
             dep.LinkAction = linkAction;
             dep.TriggerOn = triggerOn;
             DependentMasters.Add(dep);
@@ -150,6 +150,16 @@ namespace SyvoLia.Baseclasses
                 }
                 m_SpeedLimitDown = value;
             }
+        }
+
+        /// <summary>
+        /// A new instance of the section gets its own GUID.
+        /// </summary>
+        public override SceneElement CopyTo(SceneElement element)
+        {
+            base.CopyTo(element);
+            ((SectionData)element).GUID = Guid.NewGuid();
+            return element;
         }
 
         /// <summary>
