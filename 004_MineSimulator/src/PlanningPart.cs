@@ -376,7 +376,7 @@ namespace MineSimulator {
 				int rowCount = this.netFlexGridSections.Rows.Count;
 				for (int i = this.netFlexGridSections.Rows.Fixed; i < rowCount; ++i) {
 					iiNode = ((ItemInfoNode)this.netFlexGridSections.Rows[i].UserData);
-					if (iiNode != null && iiNode.Data.ItemID == secData.GUID) {
+					if (iiNode != null && iiNode.Data.ItemID == secData.ID) {
 						this.netFlexGridSections.Rows[i].Selected = true;
 						this.netFlexGridSections.Rows[i].Node.EnsureVisible();
 						break;
@@ -392,7 +392,7 @@ namespace MineSimulator {
 				int rowCount = this.netFlexGridSections.Rows.Count;
 				for (int i = this.netFlexGridSections.Rows.Fixed; i < rowCount; ++i) {
 					iiNode = ((ItemInfoNode)this.netFlexGridSections.Rows[i].UserData);
-					if (iiNode != null && iiNode.Data.ItemID == secData.GUID) {
+					if (iiNode != null && iiNode.Data.ItemID == secData.ID) {
 						this.netFlexGridSections.Rows[i].Selected = false;
 						break;
 					}
@@ -2045,7 +2045,7 @@ namespace MineSimulator {
 
 		private void GraphicSection_PredecessorChangedEvent( SectionData sec, int newPredecessorID ) {
 			if (this.netFlexGridSections.Cols.Contains( "Predecessor" )) {
-				int changed = FindRow( sec.GUID );
+				int changed = FindRow( sec.ID );
 				if (changed >= 0) {
 					PrintItemInfo( (ItemInfoNode)this.netFlexGridSections.Rows[changed].UserData,
 						this.netFlexGridSections.Rows[changed], this.netFlexGridSections.Rows[changed].Node.Level );
