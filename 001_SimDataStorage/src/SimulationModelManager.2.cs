@@ -344,6 +344,7 @@ namespace SimDataStorage
             {
                 SimulationInfo si = Simulations.Find(s => s.SimulationID.Equals(simulationID));
                 if (si != null) si.SimulationState = SimulationStateEnum.Finished;
+                if (si != null) TakeResults(si, simState);
                 FinishedCallbacks.TryGetValue(simulationID, out callback);
             }
             if (callback != null)

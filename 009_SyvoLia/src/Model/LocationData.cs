@@ -296,7 +296,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class SpecialPassLocationData : LocationData
+    public partial class SpecialPassLocationData : LocationData
     {
         public bool MustCompleteAutomaticEmpty;
         public int TopFillrate;
@@ -320,7 +320,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class TentLocationData : LocationData
+    public partial class TentLocationData : LocationData
     {
         public long StartAmountInKilos;
         public double TriggerFillLevel = 100;

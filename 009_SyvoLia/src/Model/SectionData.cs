@@ -74,6 +74,7 @@ namespace SyvoLia.Baseclasses
             Attributes = (Dictionary<Guid, string>)info.GetValue("sdAtt", typeof(Dictionary<Guid, string>));
             DependentMasters = (DependentObjectList)info.GetValue("sdDM", typeof(DependentObjectList));
             GUID = (Guid)info.GetValue("sdG", typeof(Guid));
+            ReadResults(info);
         }
 
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -96,6 +97,7 @@ namespace SyvoLia.Baseclasses
             info.AddValue("sdAtt", Attributes);
             info.AddValue("sdDM", DependentMasters);
             info.AddValue("sdG", GUID);
+            AddResults(info);
         }
 
         /// <summary>

@@ -1,4 +1,4 @@
-namespace SimDataStorage
+namespace SyvoLia.Baseclasses
 {
     /// <summary>
     /// Exposes sequence statistics; check DoesSequenceStatisticExist before reading
@@ -6,7 +6,7 @@ namespace SimDataStorage
     /// </summary>
     public interface ISequenceStatistics
     {
-        SyvoLia.SequenceStatistic StatisticsSequence { get; }
+        SequenceStatistic StatisticsSequence { get; }
         bool DoesSequenceStatisticExist { get; }
     }
 }

@@ -1,0 +1,50 @@
+using System;
+
+namespace SyvoLia.Baseclasses
+{
+    public partial class OutputData
+    {
+        /// <summary>
+        /// The resource pools as the run left them, each resource with its state times per report period.
+        /// </summary>
+        public ResourcePoolDataList ResourceStatistics;
+
+        /// <summary>
+        /// The results of the run the simulator has just ended for the model: copies of its settings, layout,
+        /// vehicles and resource pools that hold what the run's locations, sections, vehicles and resources
+        /// counted, over the dates the run covered.
+        /// </summary>
+        public static OutputData FromSimulation(ModelDataHolder model, Simulator sim)
+        {
+            OutputData results = new OutputData();
+            results.Settings = (GeneralSettings)Cloner.Clone(model.Settings);
+            if (sim.CurrentSimulationDate > results.Settings.SimStartDate &&
+                (results.Settings.SimulateUntilFinished || sim.CurrentSimulationDate < results.Settings.SimEndDate))
+                results.Settings.SimEndDate = sim.CurrentSimulationDate;
+            results.ReportLength = results.Settings.ReportPeriod;
+            for (DateTime start = results.Settings.SimStartDate; start < results.Settings.SimEndDate; start = DateUtil.GetPeriodDates(start, 1, results.ReportLength)[0])
+                results.PeriodStartDates.Add(start);
+            results.ReportPeriods = results.PeriodStartDates.Count;
+            results.LoadingTransportStatPeriods = LoadingTransportStatCollector.CurrentStatCollectorPeriod;
+            results.LoadingTransportStatInfo = model.LoadingTransportStatInfo;
+
+            results.Layout = (LayoutData)Cloner.Clone(model.Layout);
+            if (sim.Layout != null)
+                results.Layout.CopyStatisticsFromSimulation(sim.Layout);
+            results.ResourceStatistics = (ResourcePoolDataList)Cloner.Clone(model.ResourcePools);
+
+            results.Vehicles = (VehicleList)Cloner.Clone(model.Vehicles);
+            for (int i = results.Vehicles.Count - 1; i >= 0; i--)
+                if (!results.Vehicles[i].IsActive)
+                    results.Vehicles.RemoveAt(i);
+            SimulationResultsInfo info = new SimulationResultsInfo(results.Settings.SimStartDate, results.Settings.SimEndDate,
+                results.Settings.UseEasyShiftScheduling, results.ReportLength, results.Vehicles.ShiftsPerWeek,
+                results.Vehicles.HoursPerShift, results.Vehicles.GeneralAvailability);
+            results.Vehicles.CalculateOutputCosts(results.Settings.SimStartDate, results.Settings.SimEndDate,
+                (results.Settings.SimEndDate - results.Settings.SimStartDate).TotalDays / 365.0, info,
+                ModelDataHolder.DefinedOperatorCosts, ModelDataHolder.DefinedShiftSchedules, ModelDataHolder.DefinedShiftExceptions);
+            results.Vehicles.CalculateStatistics();
+            return results;
+        }
+    }
+}
