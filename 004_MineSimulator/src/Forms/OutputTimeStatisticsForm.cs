@@ -484,7 +484,7 @@ namespace MineSimulator.Forms
 											areaInfoList = (InfoList)area.Data;
 										}
 
-										item = areaInfoList.AddValue(sec.StatisticsTotalActivityTimes[k].Type, sec.StatisticsTotalActivityTimes[k].ID, sec.StatisticsTotalActivityTimes[k].Value);
+										item = areaInfoList.AddValue(sec.StatisticsTotalActivityTimes[k].Category, sec.StatisticsTotalActivityTimes[k].ID, sec.StatisticsTotalActivityTimes[k].Value);
 										item.Count += sec.StatisticsTotalActivityTimes[k].Count;
 									}
 								}

@@ -5,7 +5,7 @@ namespace SyvoLia.Baseclasses
     /// <summary>
     /// Date steps of the report and plan interval lengths.
     /// </summary>
-    public static class DateUtil
+    public static partial class DateUtil
     {
         /// <summary>
         /// The date one interval of the given length after date.

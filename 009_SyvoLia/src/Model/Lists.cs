@@ -237,7 +237,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class PeriodicStatisticsForConsumablesList : List<PeriodicStatisticsForConsumables>
+    public partial class PeriodicStatisticsForConsumablesList : List<PeriodicStatisticsForConsumables>
     {
     }
 
