@@ -12,13 +12,8 @@ namespace SyvoLia.Baseclasses
          Master,   //Master object. 
 	     Slave,    //Slave object. 
 	     Both,      //Both objects. 
-	     LHD,
-	     Truck,
-	     LH,
 	     DRILL_BOOM,
 	     Yes,
-	     TH,
-	     Loader,
 	     Operator,
 	     Vehicle,
 	     Universal,
@@ -51,7 +46,12 @@ namespace SyvoLia.Baseclasses
 	     DEVELOPMENT_SECTION,
 	     PRODUCTION_SECTION,
 	     DependentMaster = Master,
-	     DependentSlave = Slave
+	     DependentSlave = Slave,
+	     LHD = Both,
+	     Truck = Slave,
+	     LH = Master,
+	     TH = Slave,
+	     Loader = Master
     }
     public enum RockTypeEnum
     {
@@ -59,8 +59,6 @@ namespace SyvoLia.Baseclasses
 	    Ore,      //Production is ore. 
 	    Waste,    //Production is waste. 
         BackFill,    //Production is backfill. 
-        Undefined,
-        Unknown,
         Main,
         Koppar,
         EKG,
@@ -72,11 +70,9 @@ namespace SyvoLia.Baseclasses
         Limestone,
         Gallery,
         AllRocks,
-        AnyRock,
         StayKindOfRock,
         KIND,
         NotSpecified,
-        Any,
         RockType1,
         Boulder,
         Dump,
@@ -104,7 +100,11 @@ namespace SyvoLia.Baseclasses
         WASTE = Waste,
         Orerock = Ore,
         OreRock = Ore,
-        WasteRock = Waste
+        WasteRock = Waste,
+        Undefined = None,
+        Unknown = None,
+        AnyRock = None,
+        Any = None
     }
     public enum MobilizeEnum
     {
@@ -374,15 +374,11 @@ namespace SyvoLia.Baseclasses
         EarlyMealBreak, //<param name="EarlyMealBreak
         EarlyShiftEnd, //<param name="EarlyShiftEnd
         FreePeriod, //<param name="FreePeriod
-        ShiftCon,
-        WorkOn,
         None,
         OnShift,
         OnBreak,
-        WorkBreak,
         PlannedMaintenance,
         WorkShiftEndWork,
-        WorkOut,
         Working,
         ExceptionEnd,
         BackFromMeal,
@@ -418,7 +414,11 @@ namespace SyvoLia.Baseclasses
         BreakEarly = EarlyMealBreak,
         Meal = MealBreak,
         EndOfShift = ShiftEnd,
-        ShiftStart = Start
+        ShiftStart = Start,
+        ShiftCon = Start,
+        WorkOn = Start,
+        WorkBreak = MealBreak,
+        WorkOut = ShiftEnd
     } 
 
     /// <summary>

@@ -55,7 +55,7 @@ namespace SyvoLia.Baseclasses
     /// A user-defined activity a vehicle may perform, with its own times.
     /// </summary>
     [Serializable]
-    public class ActivityInfoForUserActivity
+    public partial class ActivityInfoForUserActivity
     {
         public Guid TypeID;
         public bool Allowed = true;
@@ -69,6 +69,10 @@ namespace SyvoLia.Baseclasses
     [Serializable]
     public class AutomationInfo
     {
+        /// <summary>
+        /// True when the vehicle may work autonomously.
+        /// </summary>
+        public bool Enable;
         /// <summary>
         /// Shift during which the vehicle works autonomously, Guid.Empty for always.
         /// </summary>
