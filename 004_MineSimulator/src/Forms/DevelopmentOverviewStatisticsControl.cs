@@ -40,7 +40,7 @@ namespace MineSimulator.Forms
 
 			// Column 1 holds the total developed distance, shown in the small distance unit chosen
 			// in the settings.
-			netFlexGridPeriodicStatistics.Cols[1].Caption = String.Format(Dialog_boxes.MineSim.OutputPeriodicStatisticsForm_DevDistance_Text,this.BaseForm.ModelData.Settings.SmallDistanceUnitString);
+			netFlexGridPeriodicStatistics.Cols[1].Caption = String.Format(MineSim.OutputPeriodicStatisticsForm_DevDistance_Text,this.BaseForm.ModelData.Settings.SmallDistanceUnitString);
 
 			netFlexGridPeriodicStatistics.Cols["TonKm"].Caption = String.Format("T{0}", this.BaseForm.ModelData.Settings.BigDistanceUnitString);
 
@@ -49,7 +49,7 @@ namespace MineSimulator.Forms
 			col.Name = "Blasts";
 			col.Caption = "Blasts";
 
-			netChartStatistics.ChartArea.AxisY.Text = String.Format(Dialog_boxes.MineSim.OutputPeriodicStatisticsForm_DevDistance_Text,this.BaseForm.ModelData.Settings.SmallDistanceUnitString);
+			netChartStatistics.ChartArea.AxisY.Text = String.Format(MineSim.OutputPeriodicStatisticsForm_DevDistance_Text,this.BaseForm.ModelData.Settings.SmallDistanceUnitString);
 
 			// Keeps the grid's size as laid out in the designer.
 			this.maxSize = netFlexGridPeriodicStatistics.Size;
@@ -231,7 +231,7 @@ namespace MineSimulator.Forms
 		public override void RefreshCaptions()
 		{
 			this.netFlexGridPeriodicStatistics.Cols["Costs"].Caption 
-				= string.Format(Dialog_boxes.MineSim.OutputPeriodicStatisticsForm_TotalCosts_Text, this.ModelData.Settings.Currency);
+				= string.Format(MineSim.OutputPeriodicStatisticsForm_TotalCosts_Text, this.ModelData.Settings.Currency);
 		}
 
 		private void CalculateResults()

@@ -41,7 +41,7 @@ namespace MineSimulator.Forms
             // against this same model and is a no-op here.
             InitializeComponent();       
             this.ModelData = modelData;
-            this.subScreenType = MineSimulator.SubScreenBase.SubScreenTypeEnum.Out;	
+            this.subScreenType = SubScreenBase.SubScreenTypeEnum.Out;	
             this.mode = SubScreenBase.SubScreenModeEnum.TabPage;
             Init();
             this.LoadData(modelData);

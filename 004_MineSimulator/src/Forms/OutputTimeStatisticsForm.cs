@@ -787,7 +787,7 @@ namespace MineSimulator.Forms
 				}
 
 				// One turnaround at each end of the round trip.
-				res += 2 * SyvoLia.Simulator.Instance.Settings.TurnAroundTime;
+				res += 2 * SyvoLia.Baseclasses.Simulator.Instance.Settings.TurnAroundTime;
 			} 
 			else 
 			{

@@ -458,7 +458,7 @@ namespace MineSimulator.Forms
 					{
 						currentSection = faceList[i];
 						//Ore/waste kilos, meters done and rounds
-						ModelDataHolder.StatisticInfo info;
+						ValueInfo info;
 
                         if (currentSection.StatisticPeriodicLengthDone != null)
                         {

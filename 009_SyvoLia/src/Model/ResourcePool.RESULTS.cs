@@ -61,4 +61,26 @@ namespace SyvoLia.Baseclasses
             }
         }
     }
+
+    /// <summary>
+    /// A resource of a pool as an item of the output screen's resource list.
+    /// </summary>
+    public class ResourceListInfo
+    {
+        public ResourceInfoData Resource;
+        public Guid PoolGuid;
+        public string Name;
+
+        public ResourceListInfo(ResourceInfoData resource, ResourcePoolData pool, int number)
+        {
+            Resource = resource;
+            PoolGuid = pool.GUID;
+            Name = string.Format("{0} / {1} {2}", pool.Name, resource.Name, number);
+        }
+
+        public override string ToString()
+        {
+            return Name;
+        }
+    }
 }
