@@ -14,7 +14,7 @@ namespace SimDataStorage
                 return;
             try
             {
-                si.ModelData.Results = OutputData.FromSimulation(si.ModelData, Simulator.Instance);
+                si.ModelData.Results = OutputData.FromSimulation(si.ModelData, Simulator.Instance, si.CurrentStatus.CurrentSimulationTime);
             }
             catch (System.Exception ex)
             {

@@ -12,15 +12,17 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// The results of the run the simulator has just ended for the model: copies of its settings, layout,
         /// vehicles and resource pools that hold what the run's locations, sections, vehicles and resources
-        /// counted, over the dates the run covered.
+        /// counted, over the dates the run covered (it reached simulatedSeconds).
         /// </summary>
-        public static OutputData FromSimulation(ModelDataHolder model, Simulator sim)
+        public static OutputData FromSimulation(ModelDataHolder model, Simulator sim, double simulatedSeconds)
         {
             OutputData results = new OutputData();
             results.Settings = (GeneralSettings)Cloner.Clone(model.Settings);
-            if (sim.CurrentSimulationDate > results.Settings.SimStartDate &&
-                (results.Settings.SimulateUntilFinished || sim.CurrentSimulationDate < results.Settings.SimEndDate))
-                results.Settings.SimEndDate = sim.CurrentSimulationDate;
+            // The settings' serialized form leaves the start date out.
+            results.Settings.SimStartDate = model.Settings.SimStartDate;
+            DateTime reached = results.Settings.SimStartDate.AddSeconds(simulatedSeconds);
+            if (simulatedSeconds > 0 && (results.Settings.SimulateUntilFinished || reached < results.Settings.SimEndDate))
+                results.Settings.SimEndDate = reached;
             results.ReportLength = results.Settings.ReportPeriod;
             for (DateTime start = results.Settings.SimStartDate; start < results.Settings.SimEndDate; start = DateUtil.GetPeriodDates(start, 1, results.ReportLength)[0])
                 results.PeriodStartDates.Add(start);
