@@ -390,6 +390,7 @@ namespace SimDataStorage
 						                                          ModelDataHolder.DefinedShiftExceptions);
 						mdh.Results.Vehicles.CalculateStatistics();
 						mdh.Results.LoadingTransportStatInfo = LoadStatCollector(hist.SaveID, 1);
+						mdh.Results.ResourceStatistics = (ResourcePoolDataList)Cloner.Clone(mdh.ResourcePools);
 					}
 					else
 					{
