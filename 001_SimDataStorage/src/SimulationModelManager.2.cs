@@ -176,7 +176,7 @@ namespace SimDataStorage
                 Simulator.Instance.SimulationSettings = si.CurrentStatus.SimulationSettings;
                 Simulator.Instance.Settings = modelData.Settings;
                 Simulator.Instance.ResourcePools = modelData.ResourcePools;
-                modelData.ResourcePools.reset();
+                ClearRunFigures(modelData);
                 Simulator.Instance.Shifts = ModelDataHolder.DefinedShiftSchedules;
                 if (stepCallback != null) stepCallback(3, 1, "Creating layout and vehicles");
                 modelData.SetupSimulator(Simulator.Instance, startInfo.UseProduction);

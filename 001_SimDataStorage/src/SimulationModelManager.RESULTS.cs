@@ -5,6 +5,19 @@ namespace SimDataStorage
     public static partial class SimulationModelManager
     {
         /// <summary>
+        /// Drops the figures an earlier run booked into the model's own pools, locations and vehicles,
+        /// so the results of the next run hold only its own.
+        /// </summary>
+        static void ClearRunFigures(ModelDataHolder modelData)
+        {
+            modelData.ResourcePools.reset();
+            foreach (LocationData loc in modelData.Layout.Locations)
+                loc.StatisticsTimePerTimeTypePerPeriod = null;
+            foreach (MineVehicle veh in modelData.Vehicles)
+                veh.StatisticsTimePerTimeTypePerPeriod = new TimeStatisticsInfoList();
+        }
+
+        /// <summary>
         /// Gives the model the results of the run the simulator has ended for it; a run that ended in error
         /// leaves the results it had.
         /// </summary>
