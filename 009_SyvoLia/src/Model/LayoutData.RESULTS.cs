@@ -56,6 +56,11 @@ namespace SyvoLia.Baseclasses
             return new List<SectionData>(Sections);
         }
 
+        public SectionData FindSection(string name)
+        {
+            return Sections.Find(s => s.Name == name);
+        }
+
         public SectionData FindSubSection(Guid id)
         {
             return Sections.Find(s => s.GUID == id);
