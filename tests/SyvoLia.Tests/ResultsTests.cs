@@ -21,6 +21,8 @@ namespace SyvoLia.Tests
             model.Layout.Locations.Add(mine.LoadingPoint.LocationData);
             model.Layout.Locations.Add(mine.DumpPoint.LocationData);
             model.Vehicles.Add(mine.Loader.TheVehicle);
+            foreach (MineSection sec in mine.Sim.Layout.GetAllSectionsWithoutRoute())
+                model.Layout.Sections.Add(sec.TheSectionData);
             OutputData results = OutputData.FromSimulation(model, mine.Sim, 6 * 3600);
 
             Assert.Equal(mine.StartDate.AddDays(0.25), results.Settings.SimEndDate);
@@ -30,6 +32,9 @@ namespace SyvoLia.Tests
             Assert.True(mine.Hauled > 0);
             Assert.Equal(mine.Hauled, loading.StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore]);
             Assert.Null(mine.LoadingPoint.LocationData.StatisticTotalHauledKilos);
+            Assert.Equal(2, results.Layout.Sections.Count);
+            Assert.All(results.Layout.Sections, s => Assert.True(s.SectionDone));
+            Assert.False(model.Layout.Sections[0].SectionDone);
             Assert.Equal(1, results.Vehicles.Count);
             Assert.Equal("loader", results.Vehicles[0].Name);
             Assert.NotSame(mine.Loader.TheVehicle, results.Vehicles[0]);

@@ -35,6 +35,11 @@ namespace SyvoLia.Baseclasses
         {
             StatisticsSpentTimePerVehicleAndPeriod = sec.StatisticsSpentTimePerVehicleAndPeriod;
             StatisticsPerPeriodForConsumables = sec.StatisticsPerPeriodForConsumables;
+            // The run works a section as a whole; a section of one segment is that segment, which the
+            // screens read.
+            List<SectionData> segments = GetSegmentList();
+            if (segments.Count == 1 && segments[0] != this)
+                segments[0].CopyStatisticsFromSimSection(sec);
             DevelopmentSectionData dev = sec as DevelopmentSectionData;
             if (dev == null)
                 return;
