@@ -176,6 +176,7 @@ namespace SimDataStorage
                 Simulator.Instance.SimulationSettings = si.CurrentStatus.SimulationSettings;
                 Simulator.Instance.Settings = modelData.Settings;
                 Simulator.Instance.ResourcePools = modelData.ResourcePools;
+                ClearRunFigures(modelData);
                 Simulator.Instance.Shifts = ModelDataHolder.DefinedShiftSchedules;
                 if (stepCallback != null) stepCallback(3, 1, "Creating layout and vehicles");
                 modelData.SetupSimulator(Simulator.Instance, startInfo.UseProduction);
@@ -345,6 +346,7 @@ namespace SimDataStorage
             {
                 SimulationInfo si = Simulations.Find(s => s.SimulationID.Equals(simulationID));
                 if (si != null) si.SimulationState = SimulationStateEnum.Finished;
+                if (si != null) TakeResults(si, simState);
                 FinishedCallbacks.TryGetValue(simulationID, out callback);
             }
             if (callback != null)

@@ -484,7 +484,7 @@ namespace MineSimulator.Forms
 											areaInfoList = (InfoList)area.Data;
 										}
 
-										item = areaInfoList.AddValue(sec.StatisticsTotalActivityTimes[k].Type, sec.StatisticsTotalActivityTimes[k].ID, sec.StatisticsTotalActivityTimes[k].Value);
+										item = areaInfoList.AddValue(sec.StatisticsTotalActivityTimes[k].Category, sec.StatisticsTotalActivityTimes[k].ID, sec.StatisticsTotalActivityTimes[k].Value);
 										item.Count += sec.StatisticsTotalActivityTimes[k].Count;
 									}
 								}
@@ -787,7 +787,7 @@ namespace MineSimulator.Forms
 				}
 
 				// One turnaround at each end of the round trip.
-				res += 2 * SyvoLia.Simulator.Instance.Settings.TurnAroundTime;
+				res += 2 * SyvoLia.Baseclasses.Simulator.Instance.Settings.TurnAroundTime;
 			} 
 			else 
 			{
