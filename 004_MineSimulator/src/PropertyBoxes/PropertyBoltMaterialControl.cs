@@ -33,7 +33,7 @@ namespace MineSimulator.PropertyBoxes
 		/// Controls must exist before the tooltip and the load. Dirty is cleared last so that
 		/// filling the fields does not count as an edit.
 		/// </summary>
-		public PropertyBoltMaterialControl(SyvoLia.Baseclasses.BoltMaterialInfo gmi, SimDataStorage.DirtyDelegate callback, C1.Win.C1SuperTooltip.C1SuperTooltip toolTip) : base (gmi, callback, toolTip)
+		public PropertyBoltMaterialControl(SyvoLia.Baseclasses.MaterialBoltInfo gmi, SimDataStorage.DirtyDelegate callback, C1.Win.C1SuperTooltip.C1SuperTooltip toolTip) : base (gmi, callback, toolTip)
 		{
 			//
 			// Required for Windows Form Designer support
@@ -172,7 +172,7 @@ namespace MineSimulator.PropertyBoxes
 		{
 			// save in material
 			base.SaveData ();
-			((BoltMaterialInfo) TheMaterial).Diameter = Convert.ToInt32 (textBoxDiameter.Value);
+			((MaterialBoltInfo) TheMaterial).Diameter = Convert.ToInt32 (textBoxDiameter.Value);
 			dirty = false;
 		}
 		
@@ -188,7 +188,7 @@ namespace MineSimulator.PropertyBoxes
 			// now, load values into TextBoxes
 			labelMaterialName.Text = TheMaterial.Name; 
 			labelMaterialType.Text = MainForm.rm.GetString(string.Format ("Material_{0}_Name", TheMaterial.Type));
-			textBoxDiameter.Value = ((BoltMaterialInfo) TheMaterial).Diameter;	
+			textBoxDiameter.Value = ((MaterialBoltInfo) TheMaterial).Diameter;	
 			EnableEvents = true;
 
 		}

@@ -32,7 +32,7 @@ namespace MineSimulator.PropertyBoxes
 		/// Controls must exist before the tooltip and the load. Dirty is cleared last so that
 		/// filling the fields is not counted as an edit.
 		/// </summary>
-		public PropertyCementMaterialControl(SyvoLia.Baseclasses.CementMaterialInfo gmi, SimDataStorage.DirtyDelegate callback, C1.Win.C1SuperTooltip.C1SuperTooltip toolTip) : base (gmi, callback, toolTip)
+		public PropertyCementMaterialControl(SyvoLia.Baseclasses.MaterialCementInfo gmi, SimDataStorage.DirtyDelegate callback, C1.Win.C1SuperTooltip.C1SuperTooltip toolTip) : base (gmi, callback, toolTip)
 		{
 			//
 			// Required for Windows Form Designer support
@@ -179,7 +179,7 @@ namespace MineSimulator.PropertyBoxes
 		{
 			// save in material
 			base.SaveData ();
-			((CementMaterialInfo) TheMaterial).WaterCement = Convert.ToDouble (textBoxWC.Value);
+			((MaterialCementInfo) TheMaterial).WaterCement = Convert.ToDouble (textBoxWC.Value);
 			dirty = false;
 		}
 		
@@ -196,7 +196,7 @@ namespace MineSimulator.PropertyBoxes
 			// The type caption comes from a resource key built from the type,
 			// "Material_<Type>_Name".
 			labelMaterialType.Text = MainForm.rm.GetString(string.Format ("Material_{0}_Name", TheMaterial.Type));
-			textBoxWC.Value = ((CementMaterialInfo) TheMaterial).WaterCement;	
+			textBoxWC.Value = ((MaterialCementInfo) TheMaterial).WaterCement;	
 			EnableEvents = true;
 
 		}

@@ -41,7 +41,7 @@ namespace MineSimulator.PropertyBoxes
         /// to the data collection
         /// </param>
         public PropertyDrillMaterial(
-               DrillMaterialInfo gmi,
+               MaterialDrillInfo gmi,
                DirtyDelegate dirtyCallback,
                C1SuperTooltip toolTip):
             base(gmi, dirtyCallback, toolTip)
@@ -83,8 +83,8 @@ namespace MineSimulator.PropertyBoxes
 
         public override void SaveData()
         {
-            DrillMaterialInfo theMaterialInfo =
-                (DrillMaterialInfo)this.TheMaterial;
+            MaterialDrillInfo theMaterialInfo =
+                (MaterialDrillInfo)this.TheMaterial;
             
             // Convert.ToInt32 rounds a fractional value to the nearest even integer, so 2.5 is
             // stored as 2. The controls only accept values of 1 or more.
@@ -120,13 +120,13 @@ namespace MineSimulator.PropertyBoxes
 
             // material
             textBoxLifeLength.Value=
-                ((DrillMaterialInfo)this.TheMaterial).LifeLengthDRM;
+                ((MaterialDrillInfo)this.TheMaterial).LifeLengthDRM;
             
             textBoxDiameter.Value = 
-                ((DrillMaterialInfo)this.TheMaterial).Diameter;
+                ((MaterialDrillInfo)this.TheMaterial).Diameter;
 
             textBoxGrindingInterval.Value = 
-                ((DrillMaterialInfo)this.TheMaterial).GrindingInterval;
+                ((MaterialDrillInfo)this.TheMaterial).GrindingInterval;
 
             this.dirty=false;
             this.EnableEvents=true;

@@ -80,7 +80,7 @@ namespace SyvoLia.Baseclasses
     public class ReceiveSettings
     {
         public ReceiveModeEnum ReceiveMode = ReceiveModeEnum.none;
-        public List<ReceiveConfiguration> ReceiveConfigurations;
+        public ReceiveConfigurationList ReceiveConfigurations;
     }
 
     /// <summary>
