@@ -1289,6 +1289,7 @@ namespace SyvoLia.Baseclasses
     public bool ShallBePerformedAtPrimaryLocation
     {
       get { return PerformAtMaster; }
+      set { PerformAtMaster = value; }
     }
 
     public bool CanSeveralMastersWorkWithActivity

@@ -235,6 +235,7 @@ namespace SyvoLia.Baseclasses {
 			get {
 				return (Activity)Activities[index];
 			}
+			set { Activities[index] = value; }
 		}
 
 		#region IOwnedDataSerializable Members

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace SyvoLia.Baseclasses
 {
     [Serializable]
-    public class LTStatisticSettings
+    public partial class LTStatisticSettings
     {
 
         public enum StatTypeEnum{FillGrade, DumpAmount, HauledAmount, AverageLocationAmount, DumpedAmount, NumTonsLoaded, Fill, AmountReceived, CurrentPeriodRecievedRockAmounts, CurrentOversizeRockAmounts, LoadingAndTransport, FillPercent, LoadedKilo, AvailableCapacityNorm, StatCurrentAmountKilos, StatCurrentFillLevel, Loaded, Transported, HaulAmount, LocationContent, CurrentAmount, ReceivedAmount};

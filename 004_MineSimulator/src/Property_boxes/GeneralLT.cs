@@ -94,7 +94,7 @@ namespace MineSimulator.Property_boxes
 		{
 			ILTobject data = (ILTobject)dataObject;
 			ILTobject loc = (ILTobject)((LocationData)this.LocationList[0]).Clone();
-			loc.LoadingAndTransportActivity = (Activity)Cloner.Clone(data.LoadingAndTransportActivity);
+			loc.LoadingAndTransportActivity = (Activity)SyvoLia.Baseclasses.Cloner.Clone(data.LoadingAndTransportActivity);
 			List<ILTobject> pasteList = new List<ILTobject>();
 			pasteList.Add(loc);
 			LoadData(pasteList, true);

@@ -464,7 +464,7 @@ namespace MineSimulator.Property_boxes
                             }
                             else
                             {
-                                SecData.CementData = (CementInfo[])Cloner.Clone(CementDataToSet);
+                                SecData.CementData = (CementInfo[])SyvoLia.Baseclasses.Cloner.Clone(CementDataToSet);
                             }
                         }                        
                     }

@@ -198,7 +198,7 @@ namespace MineSimulator.Property_boxes
 			LocationData loc = (LocationData)LocationList[0].Clone();
 
 			// update the current selected location with data from the LoadData to paste
-			loc.LocationLoadingParameters = (LocationLoadingParametersInfo)Cloner.Clone(locationDataToPaste.LocationLoadingParameters);
+			loc.LocationLoadingParameters = (LocationLoadingParametersInfo)SyvoLia.Baseclasses.Cloner.Clone(locationDataToPaste.LocationLoadingParameters);
 			loc.Visible = locationDataToPaste.Visible;
 			loc.VisibleByUser = locationDataToPaste.VisibleByUser;
 			List<LocationData> list = new List<LocationData>();

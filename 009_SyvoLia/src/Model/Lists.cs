@@ -224,7 +224,7 @@ namespace SyvoLia.Baseclasses
     /// Rock lying at a location when the run starts.
     /// </summary>
     [Serializable]
-    public class RockAtStartInfo
+    public partial class RockAtStartInfo
     {
         public long AmountAtStartInKilos;
         public RockProfile RockType;
@@ -523,7 +523,7 @@ namespace SyvoLia.Baseclasses
     /// A screen at a recipient that sorts out oversize rock.
     /// </summary>
     [Serializable]
-    public class ScreenProperty
+    public partial class ScreenProperty
     {
         public bool Enable;
         public double OversizeAmountPercentage;

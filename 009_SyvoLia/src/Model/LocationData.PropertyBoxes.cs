@@ -42,6 +42,32 @@ namespace SyvoLia.Baseclasses
 
     public partial class LocationData
     {
+        public bool Visible = true, VisibleByUser = true;
+        public bool CheckForNewWorkWhenDone;
+        public RockAtStartInfo RockAtStart;
+        public MineralAmountList MineralAmounts;
+        public bool UseStartDelay;
+        public DistributionInfoList StartDelay;
+        public bool UseDisableDate;
+        public DateTime AvailableDate = DateTime.MinValue, DisableDate = DateTime.MaxValue;
+        public int ExtraLoadingTimeInSeconds;
+        public bool[] AllowedRockTypeToRecieve = new bool[3] { true, true, false };
+        public Guid SpecificAllowedRockTypeToRecieveGuid = Guid.Empty;
+        public bool SeveralLHDCanBeUsed, PrioritizedLocation, LoadingToTruckIsDoneAtLocation;
+
+        /// <summary>
+        /// True when the location takes dumped rock; false for those filled only from elsewhere.
+        /// </summary>
+        public virtual bool CanRecieveRock
+        {
+            get { return true; }
+        }
+
+        public virtual TransportMethodEnum[] AllowedTransportMethods
+        {
+            get { return new[] { TransportMethodEnum.Loader, TransportMethodEnum.Truck }; }
+        }
+
         /// <summary>
         /// A deep copy, so edits on it do not reach this location until they are saved back.
         /// </summary>
@@ -89,5 +115,95 @@ namespace SyvoLia.Baseclasses
             Type = BaseLocation.LocationTypeEnum.BTP;
             LocationSpecificType = LocationEnum.BTP;
         }
+
+        public override bool CanRecieveRock
+        {
+            get { return false; }
+        }
+    }
+
+    public partial class RockAtStartInfo
+    {
+        public RockAtStartInfo()
+        {
+        }
+
+        public RockAtStartInfo(long amountAtStartInKilos, RockProfile rockType)
+        {
+            AmountAtStartInKilos = amountAtStartInKilos;
+            RockType = rockType;
+        }
+    }
+
+    public partial class LTStatisticSettings
+    {
+        public bool IsEqual(LTStatisticSettings other)
+        {
+            return other != null && Enable == other.Enable && FillGrade == other.FillGrade && DumpAmount == other.DumpAmount && HauledAmount == other.HauledAmount && ReceivedAmount == other.ReceivedAmount;
+        }
+    }
+
+    public partial class ScreenProperty
+    {
+        public bool IsEqual(ScreenProperty other)
+        {
+            return other != null && Enable == other.Enable && OversizeAmountPercentage == other.OversizeAmountPercentage &&
+                (AvailabilityDataAmount == null ? other.AvailabilityDataAmount == null : AvailabilityDataAmount.IsEqual(other.AvailabilityDataAmount));
+        }
+    }
+
+    public partial class SiloLocationData : ILTobject
+    {
+        public Activity LoadingAndTransportActivity { get; set; } = new Activity(ActivityTypeEnum.ActivityNormal, Guid.Empty);
+
+        /// <summary>
+        /// Takes the activity only when it is a normal activity; any other is ignored.
+        /// </summary>
+        public void SetLTActivity(Activity act)
+        {
+            if (act != null && act.Type == ActivityTypeEnum.ActivityNormal)
+                LoadingAndTransportActivity = act;
+        }
+    }
+
+    public partial class LoadingBayLocationData : ILTobject
+    {
+        public Activity LoadingAndTransportActivity { get; set; } = new Activity(ActivityTypeEnum.ActivityNormal, Guid.Empty);
+
+        /// <summary>
+        /// Takes the activity only when it is a normal activity; any other is ignored.
+        /// </summary>
+        public void SetLTActivity(Activity act)
+        {
+            if (act != null && act.Type == ActivityTypeEnum.ActivityNormal)
+                LoadingAndTransportActivity = act;
+        }
+    }
+
+    public partial class ProductionPlanLocationData : ILTobject
+    {
+        Activity ILTobject.LoadingAndTransportActivity
+        {
+            get { return LoadingAndTransportActivity; }
+            set { LoadingAndTransportActivity = value; }
+        }
+    }
+
+    public partial class RecipientLocationData
+    {
+        public bool UseBoulder;
+        public BoulderInfo BoulderData;
+        public RockTypeEnum AllowedRockTypeInUnlimitedMode = RockTypeEnum.Any;
+    }
+
+    public partial class BackfillRecipientLocationData
+    {
+        public bool UseTimeDelayWhenFinished;
+        public DistributionInfoList TimeDelayWhenFinished;
+    }
+
+    public partial class ConveyorLocationData
+    {
+        public int MaxWaitTimeForVehicles;
     }
 }

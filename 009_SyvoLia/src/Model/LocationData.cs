@@ -158,7 +158,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class RecipientLocationData : LocationData
+    public partial class RecipientLocationData : LocationData
     {
         public enum AllowEnum { UnlimitedAmount, EasyRequest, RequestSchedule, ProductionPlan, FixedAmountPeriod, ActiveConfiguration, Consumer }
 
@@ -184,7 +184,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class BackfillRecipientLocationData : LocationData
+    public partial class BackfillRecipientLocationData : LocationData
     {
         public double AmountToRecieve;
     }
@@ -205,7 +205,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class SiloLocationData : LocationData
+    public partial class SiloLocationData : LocationData
     {
         public long AmountAtStart;
         public RockProfile RockTypeAtStart;
@@ -245,7 +245,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class LoadingBayLocationData : LocationData
+    public partial class LoadingBayLocationData : LocationData
     {
     }
 
@@ -285,7 +285,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class ProductionPlanLocationData : LocationData
+    public partial class ProductionPlanLocationData : LocationData
     {
         public enum ProductionModeEnum { UseProductionPlan, FillLocationDirect }
 

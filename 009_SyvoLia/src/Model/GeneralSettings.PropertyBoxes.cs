@@ -1,0 +1,48 @@
+using System;
+
+namespace SyvoLia.Baseclasses
+{
+    public partial class GeneralSettings
+    {
+        /// <summary>
+        /// Unit system the property boxes show weights and distances in; the model stores kilos and meters.
+        /// </summary>
+        public UnitEnum Unit = UnitEnum.Metric;
+
+        /// <summary>
+        /// Tonnes (metric) or US short tons (imperial) per kilo.
+        /// </summary>
+        public double FactorKilos2Tonnes
+        {
+            get { return Unit == UnitEnum.Imperial ? 1.1023 / 1000 : 1.0 / 1000; }
+        }
+
+        public string SmallDistanceUnitString
+        {
+            get { return Unit == UnitEnum.Imperial ? "ft" : "m"; }
+        }
+
+        /// <summary>
+        /// Imperial output is US short tons rounded to 2 decimals; metric is unrounded.
+        /// </summary>
+        public double Convert2TonneFromKilos(double value)
+        {
+            return Unit == UnitEnum.Imperial ? Math.Round(value * 1.1023 / 1000, 2) : value / 1000;
+        }
+
+        public double Convert2KilosFromTonnes(double value)
+        {
+            return Unit == UnitEnum.Imperial ? Math.Round(value * 907.194, 2) : value * 1000;
+        }
+
+        public double Convert2SmallDistanceFromMeters(double value)
+        {
+            return Math.Round(Unit == UnitEnum.Imperial ? value * 3.280839895 : value, 2);
+        }
+
+        public double Convert2MetersFromSmallDistance(double value)
+        {
+            return Math.Round(Unit == UnitEnum.Imperial ? value * 0.3048 : value, 5);
+        }
+    }
+}
