@@ -991,9 +991,9 @@ namespace MineSimulator.ActivityProperties
         /// </summary>
         private void FillLoadingTransport()
         {
-            // In global edit mode the loading and transport control is loaded with the Calculated
-            // option instead of Full.
-            this.loadingTransportControl1.LoadData(ModelData, globalEdit ? LoadingTransportControl.DisplayOptionEnum.Calculated : LoadingTransportControl.DisplayOptionEnum.Full, this.TheLocation,
+            // In global edit mode the loading and transport control is loaded without destinations
+            // instead of with all of them.
+            this.loadingTransportControl1.LoadData(ModelData, globalEdit ? LoadingTransportControl.DisplayOptionEnum.NoDestination : LoadingTransportControl.DisplayOptionEnum.All, this.TheLocation,
                 TheActivity, LoadingTransportMode);
         }
 

@@ -43,7 +43,7 @@ namespace MineSimulator.ActivityProperties
             // state.
             bool flag = true;
             bool flag2 = false;
-            System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>();
+            System.Collections.Generic.List<Guid> list = new System.Collections.Generic.List<Guid>();
             // Starts past the fixed header rows, so only vehicle rows are read.
             for (int i = this.netFlexGridAllowedVehicles.Rows.Fixed;
                 i < this.netFlexGridAllowedVehicles.Rows.Count;

@@ -59,11 +59,9 @@ namespace MineSimulator.Controls
 
         private void FillDistributionTypes()
         {
-            Array arr = System.Enum.GetValues(typeof(DistributionInfo.DistributionEnum));
-            for (int i = 0; i < arr.Length; i++)
-                if ((int)arr.GetValue(i) != (int)DistributionInfo.DistributionEnum.Constant_Material_Model)
-                    this.comboBoxDistributionType.Items.Add(new DistributionInfoForPresentation((DistributionInfo.DistributionEnum)arr.GetValue(i),
-                        ((DistributionInfo.DistributionEnum)arr.GetValue(i)).ToString()));
+            foreach (DistributionInfo.DistributionEnum type in System.Enum.GetValues(typeof(DistributionInfo.DistributionEnum)))
+                if (type != DistributionInfo.DistributionEnum.Constant_Material_Model)
+                    this.comboBoxDistributionType.Items.Add(type);
         }
 
         private void PrintData()
@@ -73,24 +71,22 @@ namespace MineSimulator.Controls
             textBoxRiskOfBoulder.Value = BoulderData.RiskOfBoulder;
             GridFillInfo fi = new GridFillInfo(ModelData, BoulderData.TimeToFix, 60.0, false);
             GridUtil.FillGrid(fi, this.netFlexGridFixTime, false, "Fix time");
-            for (int i = 0; i < comboBoxDistributionType.Items.Count; i++)
-                if (((DistributionInfoForPresentation)comboBoxDistributionType.Items[i]).DistributionType == BoulderData.TimeToFix.DistributionType)
-                    comboBoxDistributionType.SelectedIndex = i;
+            comboBoxDistributionType.SelectedItem = BoulderData.TimeToFix.DistributionType;
         }
 
         private void comboBoxDistributionType_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (comboBoxDistributionType.SelectedIndex >= 0 && BoulderData != null)
             {
-                DistributionInfoForPresentation di = (DistributionInfoForPresentation)comboBoxDistributionType.SelectedItem;
+                DistributionInfo.DistributionEnum type = (DistributionInfo.DistributionEnum)comboBoxDistributionType.SelectedItem;
                 // The grid is refilled only when the type really changes, so PrintData keeps the
                 // loaded rows.
-                if (BoulderData.TimeToFix.DistributionType != di.DistributionType)
+                if (BoulderData.TimeToFix.DistributionType != type)
                 {
                     OnControlValueChanged(sender, e);
-                    BoulderData.TimeToFix.DistributionType = di.DistributionType;
+                    BoulderData.TimeToFix.DistributionType = type;
                     this.netFlexGridFixTime.Rows.Count = 1;
-                    GridFillInfo.DefaultDistribution = di.DistributionType;
+                    GridFillInfo.DefaultDistribution = type;
                     GridUtil.FillGrid(new GridFillInfo(ModelData, BoulderData.TimeToFix, 60.0, false), netFlexGridFixTime, false, "Fix time");
                 }
             }

@@ -53,7 +53,7 @@ namespace MineSimulator.Property_boxes
         /// </summary>
         private void Init()
         {
-            Caption = Language.MineSim.SiloGeneral_Caption;
+            Caption = MineSim.SiloGeneral_Caption;
             this.BackColor = DataStorage.Instance.BackgroundColor;
             this.panelMain.BackColor = DataStorage.Instance.FrameBackgroundColor;
             List<LocationData> locations = ModelData.Layout.GetLocations();

@@ -44,5 +44,15 @@ namespace SyvoLia.Baseclasses
         {
             return Math.Round(Unit == UnitEnum.Imperial ? value * 0.3048 : value, 5);
         }
+
+        public double Convert2TimePerDistanceFromTimePerMeter(double value)
+        {
+            return Math.Round(Unit == UnitEnum.Imperial ? value / 3.280839895 : value, 2);
+        }
+
+        public double Convert2TimePerMeterFromTimePerDistance(double value)
+        {
+            return Math.Round(Unit == UnitEnum.Imperial ? value * 3.280839895 : value, 2);
+        }
     }
 }

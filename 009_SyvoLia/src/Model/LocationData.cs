@@ -125,7 +125,7 @@ namespace SyvoLia.Baseclasses
         public short NumberOfFetchesBetweenCheckToAllowHalfLoads = 5;
         public int DumpLocations = 1;
         public bool UnlimitedCapacity = true;
-        public double MaximumCapacityKilo;
+        public long MaximumCapacityKilo;
         public ReceiveSettingEnum ReceiveMode = ReceiveSettingEnum.Default;
         public ReceiveSettings ReceiveSettings = new ReceiveSettings();
         public LocationLoadingParametersInfo LocationLoadingParameters;
