@@ -8,8 +8,8 @@ namespace SimDataStorage
     public class RowInfo
     {
         public object TheObject;
-        public Control RemoveButton;
-        public Control EditButton;
+        public Button RemoveButton;
+        public Button EditButton;
 
         public RowInfo(object theObject)
         {

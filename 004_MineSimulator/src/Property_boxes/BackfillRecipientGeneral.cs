@@ -207,7 +207,7 @@ namespace MineSimulator.Property_boxes
 				else if (refLoc == null)  //I.E. Just go in here the first time...
 				{
 					Int32 netGridHeight = this.netFlexGridStartDelay.Height;
-					GridUtil.CreateActivityTimeTable(ModelData, netFlexGridStartDelay, loc.StartDelay, Activity.ActivityTimeTypeEnum.Hours, true, 3600, false);
+					GridUtil.CreateActivityTimeTable(ModelData, netFlexGridStartDelay, loc.StartDelay, Activity.ActivityTimeTypeEnum.Hours, true, 3600, false, null);
 					Size sz = new Size(netFlexGridStartDelay.Width, netFlexGridStartDelay.Rows[netFlexGridStartDelay.Rows.Count - 1].Bottom + 10);
 					netFlexGridStartDelay.SetMaximumSize(sz);
 					netFlexGridStartDelay.OnRowColChanged(0);
