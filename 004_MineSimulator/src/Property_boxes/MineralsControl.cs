@@ -16,6 +16,7 @@ namespace MineSimulator.Property_boxes
     /// </summary>
     public class MineralsControl : UserControl
     {
+        private enum RowIndexEnum { MineralType, Amount, MeasureUnit, RemoveButton }
         private ImageList imageList1;
         private System.ComponentModel.IContainer components;
         private Label labelMinerals;
@@ -182,12 +183,12 @@ namespace MineSimulator.Property_boxes
                     MineralInfo mi = ModelDataHolder.DefinedMinerals.Find(ma.MineralID);
                     switch (mi.MeasurementType)
                     {
-                        case MineralInfo.MeasurementTypeEnum.inPercentage:
+                        case MineralInfo.MeasurementTypeEnum.Percent:
                             {
                                 mineralAmount = Convert.ToDouble(mineralAmountObj);
                                 break;
                             }
-                        case MineralInfo.MeasurementTypeEnum.inWeight:
+                        case MineralInfo.MeasurementTypeEnum.WeightPerTon:
                             {
                                 // Weights are entered in the user's unit and stored as kilos per
                                 // ton. Percentages are stored as entered.
@@ -258,7 +259,7 @@ namespace MineSimulator.Property_boxes
                     {
                         switch (mi.MeasurementType)
                         {
-                            case MineralInfo.MeasurementTypeEnum.inWeight:
+                            case MineralInfo.MeasurementTypeEnum.WeightPerTon:
                                 {
                                     row[1] = Settings.Convert2MineralWeightFromMineralKilosPerTon(ma.Amount);
                                     if (Settings.Unit == GeneralSettings.UnitEnum.Metric)
@@ -267,7 +268,7 @@ namespace MineSimulator.Property_boxes
                                         row[2] = MineSim.General_TroyOuncePerTon_Text;
                                     break;
                                 }
-                            case MineralInfo.MeasurementTypeEnum.inPercentage:
+                            case MineralInfo.MeasurementTypeEnum.Percent:
                                 {
                                     row[1] = ma.Amount;
                                     row[2] = "%";
@@ -346,12 +347,12 @@ namespace MineSimulator.Property_boxes
                                 MineralInfo mi = ModelDataHolder.DefinedMinerals.Find(ma.MineralID);
                                 switch (mi.MeasurementType)
                                 {
-                                    case MineralInfo.MeasurementTypeEnum.inPercentage:
+                                    case MineralInfo.MeasurementTypeEnum.Percent:
                                         {
                                             ma.Amount = (double)netFlexGridMinerals[e.Row, e.Col];
                                             break;
                                         }
-                                    case MineralInfo.MeasurementTypeEnum.inWeight:
+                                    case MineralInfo.MeasurementTypeEnum.WeightPerTon:
                                         {
                                             ma.Amount = Settings.Convert2MineralKilosPerTonFromMineralWeight((double)netFlexGridMinerals[e.Row, e.Col]);
                                             break;

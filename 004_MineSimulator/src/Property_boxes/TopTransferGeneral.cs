@@ -231,7 +231,7 @@ namespace MineSimulator.Property_boxes
 			comboBoxEndLocations.Items.Clear();
 
 			List<LocationData> locDatas = ModelData.Layout.GetDestinations(false);
-			List<LocationData> locs = ModelData.Layout.FindLocations(LocationEnum.Landfill);
+			List<LocationData> locs = ModelData.Layout.FindLocations(LocationEnum.BTP);
 			if (locs != null)
 				locDatas.AddRange(locs);
 

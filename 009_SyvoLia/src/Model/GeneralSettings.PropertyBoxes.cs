@@ -54,5 +54,18 @@ namespace SyvoLia.Baseclasses
         {
             return Math.Round(Unit == UnitEnum.Imperial ? value * 3.280839895 : value, 2);
         }
+
+        /// <summary>
+        /// Troy ounces per short ton (imperial) or grams per tonne (metric) to kilos per ton.
+        /// </summary>
+        public double Convert2MineralKilosPerTonFromMineralWeight(double value)
+        {
+            return Unit == UnitEnum.Imperial ? Math.Round(value * 31.1034768 / 1.1023, 2) : value / 1000;
+        }
+
+        public double Convert2MineralWeightFromMineralKilosPerTon(double value)
+        {
+            return Unit == UnitEnum.Imperial ? Math.Round(value / 31.1034768 * 1.1023, 2) : value * 1000;
+        }
     }
 }

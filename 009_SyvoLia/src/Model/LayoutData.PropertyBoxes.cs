@@ -12,5 +12,10 @@ namespace SyvoLia.Baseclasses
             List<LocationData> destinations = Locations.FindAll(l => backfill ? l.AllowedRockTypeToRecieve[2] : l.CanRecieveRock);
             return destinations.Count == 0 ? null : destinations;
         }
+
+        public List<LocationData> FindLocations(LocationEnum locationType)
+        {
+            return Locations.FindAll(l => l.LocationSpecificType == locationType);
+        }
     }
 }

@@ -40,7 +40,7 @@ namespace SyvoLia.Baseclasses
         }
     }
 
-    public partial class LocationData
+    public partial class LocationData : IComparable
     {
         public bool Visible = true, VisibleByUser = true;
         public bool CheckForNewWorkWhenDone;
@@ -61,6 +61,14 @@ namespace SyvoLia.Baseclasses
         public virtual bool CanRecieveRock
         {
             get { return true; }
+        }
+
+        /// <summary>
+        /// Locations sort by name.
+        /// </summary>
+        public int CompareTo(object obj)
+        {
+            return string.Compare(Name, ((LocationData)obj).Name, StringComparison.CurrentCulture);
         }
 
         public virtual TransportMethodEnum[] AllowedTransportMethods
