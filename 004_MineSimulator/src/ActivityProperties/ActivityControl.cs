@@ -1010,12 +1010,10 @@ namespace MineSimulator.ActivityProperties
             {
                 activityTimes = TheActivity.ActivityTimes;
 
-                // A production activity that uses face profiles is given a fresh list built for
-                // its type, and the first entry is taken.
+                // A production activity that uses face profiles is given a fresh list without them.
                 if (IsProduction && activityTimes != null && activityTimes.UseFaceProfiles)
                 {
-                    TheActivity.ActivityTimes = Activity.CreateActivityTimes(ActivityCategoryEnum.ProdctionCycle, activityTypeToShow,
-                        ObjectTypeEnum.undefined)[0];
+                    TheActivity.ActivityTimes = new DistributionInfoList(TheActivity.ActivityTimeBasis);
 
                     activityTimes = TheActivity.ActivityTimes;
                 }

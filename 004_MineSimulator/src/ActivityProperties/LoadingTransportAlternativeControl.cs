@@ -242,7 +242,7 @@ namespace MineSimulator.ActivityProperties
                                 else
                                 {
                                     // The HashSet drops repeated area numbers.
-                                    LtInfo.DestinationMineAreas = new HashSet<int>(areas);
+                                    LtInfo.DestinationMineAreas = new HashSet<int>(areas).ToList();
                                 }
                             }
                             else

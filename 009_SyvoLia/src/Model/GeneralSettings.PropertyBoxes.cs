@@ -2,8 +2,15 @@ using System;
 
 namespace SyvoLia.Baseclasses
 {
+    /// <summary>
+    /// How much of a loading and transport setting the property boxes show.
+    /// </summary>
+    public enum LoadingTransportDetailsShownEnum { Simple, Advanced, Destination_Area }
+
     public partial class GeneralSettings
     {
+        public LoadingTransportDetailsShownEnum LoadingTransportDetailsShown = LoadingTransportDetailsShownEnum.Simple;
+
         /// <summary>
         /// Unit system the property boxes show weights and distances in; the model stores kilos and meters.
         /// </summary>
