@@ -3,12 +3,12 @@ using SyvoLia.Baseclasses;
 namespace MineSimulator
 {
     /// <summary>
-    /// An entry of a destination list: a location, or a search for the nearest of a kind when Location is null.
+    /// An entry of a destination list: a location, or a search for the nearest of a kind when TheLocation is null.
     /// </summary>
     public class LocationInfo
     {
         public readonly DestinationEnum DestinationType;
-        public readonly LocationData Location;
+        public readonly LocationData TheLocation;
 
         public LocationInfo(LocationData location) : this(DestinationEnum.Location, location)
         {
@@ -17,17 +17,17 @@ namespace MineSimulator
         public LocationInfo(DestinationEnum destinationType, LocationData location)
         {
             DestinationType = destinationType;
-            Location = location;
+            TheLocation = location;
         }
 
         public System.Guid LocID
         {
-            get { return Location != null ? Location.ID : System.Guid.Empty; }
+            get { return TheLocation != null ? TheLocation.ID : System.Guid.Empty; }
         }
 
         public string Name
         {
-            get { return Location != null ? Location.Name : DestinationType.ToString(); }
+            get { return TheLocation != null ? TheLocation.Name : DestinationType.ToString(); }
         }
 
         public override string ToString()

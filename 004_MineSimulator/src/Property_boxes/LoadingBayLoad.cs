@@ -106,7 +106,7 @@ namespace MineSimulator.Property_boxes
                     if (checkBoxPrioritize.Tag != null)
                         data.PrioritizedLocation = checkBoxPrioritize.Checked;
                     if (checkBoxAllowBackfill.Tag != null)
-                        data.AllowedRockTypeToRecieve[(int)SimPartSourceType.Excavator] = checkBoxAllowBackfill.Checked;
+                        data.AllowedRockTypeToRecieve[(int)RockTypeEnum.BackFill] = checkBoxAllowBackfill.Checked;
                     if (checkBoxLoadingDoneAtLocation.Tag != null)
                         data.LoadingToTruckIsDoneAtLocation = checkBoxLoadingDoneAtLocation.Checked;
                     if (comboBoxReceiveMode.Tag != null)
@@ -159,10 +159,10 @@ namespace MineSimulator.Property_boxes
                     checkBoxPrioritize.BackColor = ColorDifferent;
                 else
                     checkBoxPrioritize.Checked = data.PrioritizedLocation;
-                if (testLoc != null && testLoc.AllowedRockTypeToRecieve[(int)SimPartSourceType.Excavator] != data.AllowedRockTypeToRecieve[(int)SimPartSourceType.Excavator])
+                if (testLoc != null && testLoc.AllowedRockTypeToRecieve[(int)RockTypeEnum.BackFill] != data.AllowedRockTypeToRecieve[(int)RockTypeEnum.BackFill])
                     checkBoxAllowBackfill.BackColor = ColorDifferent;
                 else
-                    checkBoxAllowBackfill.Checked = data.AllowedRockTypeToRecieve[(int)SimPartSourceType.Excavator];
+                    checkBoxAllowBackfill.Checked = data.AllowedRockTypeToRecieve[(int)RockTypeEnum.BackFill];
                 if (testLoc != null && testLoc.LoadingToTruckIsDoneAtLocation != data.LoadingToTruckIsDoneAtLocation)
                     checkBoxLoadingDoneAtLocation.BackColor = ColorDifferent;
                 else

@@ -80,7 +80,7 @@ namespace MineSimulator.Property_boxes
             list.Insert(0, (ProductionPlanLocationData)LocationList[0].Clone());
 
             ProductionPlanLocationData loc = null;
-            ProductionPlanLocationData.ProductionAmountData prodPlanAmount = null;
+            ProductionAmountSettings prodPlanAmount = null;
 
             try
             {
@@ -129,11 +129,11 @@ namespace MineSimulator.Property_boxes
                     {
                         if (radioButtonProductionPlan.Checked)
                         {
-                            loc.ProductionMode = ProductionPlanLocationData.ProductionModeEnum.ProductionPlan;
+                            loc.ProductionMode = ProductionPlanLocationData.ProductionModeEnum.UseProductionPlan;
                         }
                         else
                         {
-                            loc.ProductionMode = ProductionPlanLocationData.ProductionModeEnum.ProductionAmount;
+                            loc.ProductionMode = ProductionPlanLocationData.ProductionModeEnum.FillLocationDirect;
                         }
                     }
 
@@ -142,11 +142,11 @@ namespace MineSimulator.Property_boxes
                         // The settings are edited on a clone and assigned back at the end. The
                         // existing object is never changed in place, even when it is shared
                         // between locations.
-                        prodPlanAmount = (ProductionPlanLocationData.ProductionAmountData)Baseclasses.Cloner.Clone(loc.ProductionAmountSettings);
+                        prodPlanAmount = (ProductionAmountSettings)Baseclasses.Cloner.Clone(loc.ProductionAmountSettings);
                     }
                     else
                     {
-                        prodPlanAmount = new ProductionPlanLocationData.ProductionAmountData();
+                        prodPlanAmount = new ProductionAmountSettings();
                     }
 
                     if (this.textBoxProductionAmount.Tag != null)
@@ -265,10 +265,10 @@ namespace MineSimulator.Property_boxes
 				{
 					switch (loc.ProductionMode)
 					{
-						case ProductionPlanLocationData.ProductionModeEnum.ProductionPlan:
+						case ProductionPlanLocationData.ProductionModeEnum.UseProductionPlan:
 							radioButtonProductionPlan.Checked = true;
 							break;
-						case ProductionPlanLocationData.ProductionModeEnum.ProductionAmount:
+						case ProductionPlanLocationData.ProductionModeEnum.FillLocationDirect:
 							radioButtonProductionAmount.Checked = true;
 							break;
 					}

@@ -107,13 +107,13 @@ namespace MineSimulator.Property_boxes
 					}
 					if (radioButtonAllowUnlimitedAmount.Tag != null && radioButtonAllowUnlimitedAmount.Checked)
 					{
-						loc.AllowAmountMode = RecipientLocationData.AllowEnum.Always;
+						loc.AllowAmountMode = RecipientLocationData.AllowEnum.UnlimitedAmount;
 
 						loc.ReceiveSettings.ReceiveMode = ReceiveModeEnum.Always;
 					}
 					else if (radioButtonUseEasyRequest.Tag != null && radioButtonUseEasyRequest.Checked)
 					{
-						loc.AllowAmountMode = RecipientLocationData.AllowEnum.Amount;
+						loc.AllowAmountMode = RecipientLocationData.AllowEnum.FixedAmountPeriod;
 						// The period box holds whole hours and the model holds seconds. For
 						// example, 8 h is stored as 28800.
 						loc.AllowedAmountTimePeriod = (int)(Convert.ToDouble(this.textBoxAllowAmountPeriod.Value) * 3600);
@@ -127,13 +127,13 @@ namespace MineSimulator.Property_boxes
 					}
 					else if (radioButtonUseRequestSchedule.Tag != null && radioButtonUseRequestSchedule.Checked)
 					{
-						loc.AllowAmountMode = RecipientLocationData.AllowEnum.Schedule;
+						loc.AllowAmountMode = RecipientLocationData.AllowEnum.ProductionPlan;
 
 						loc.ReceiveSettings.ReceiveMode = ReceiveModeEnum.RequestSchedule;
 					}
                     else if (radioButtonUseReceiveConfigurations.Tag != null)
                     {
-                        loc.AllowAmountMode = RecipientLocationData.AllowEnum.Receive;
+                        loc.AllowAmountMode = RecipientLocationData.AllowEnum.ActiveConfiguration;
 
                         loc.ReceiveSettings.ReceiveMode = ReceiveModeEnum.ReceiveConfigurations;
                     }
@@ -227,18 +227,18 @@ namespace MineSimulator.Property_boxes
 				{
 					switch (loc.AllowAmountMode)
 					{
-						case RecipientLocationData.AllowEnum.Always:
+						case RecipientLocationData.AllowEnum.UnlimitedAmount:
 							this.radioButtonAllowUnlimitedAmount.Checked = true;
 							break;
 
-						case RecipientLocationData.AllowEnum.Amount:
+						case RecipientLocationData.AllowEnum.FixedAmountPeriod:
 							this.radioButtonUseEasyRequest.Checked = true;
 							break;
 
-						case RecipientLocationData.AllowEnum.Schedule:
+						case RecipientLocationData.AllowEnum.ProductionPlan:
 							this.radioButtonUseRequestSchedule.Checked = true;
 							break;
-                        case RecipientLocationData.AllowEnum.Receive:
+                        case RecipientLocationData.AllowEnum.ActiveConfiguration:
                             this.radioButtonUseReceiveConfigurations.Checked = true;
                             break;
 					}

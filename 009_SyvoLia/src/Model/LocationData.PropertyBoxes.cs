@@ -214,4 +214,15 @@ namespace SyvoLia.Baseclasses
     {
         public int MaxWaitTimeForVehicles;
     }
+
+    public partial class ProductionAmountSettings
+    {
+        /// <summary>
+        /// True when a turn produces nothing.
+        /// </summary>
+        public bool IsEmpty
+        {
+            get { return AmountToProducePerTurnInKilos <= 0; }
+        }
+    }
 }

@@ -276,7 +276,7 @@ namespace SyvoLia.Baseclasses
     /// When a production plan location produces without a plan: a fixed time between or the blast schedule.
     /// </summary>
     [Serializable]
-    public class ProductionAmountSettings
+    public partial class ProductionAmountSettings
     {
         public bool UseBlastSchedule;
         public double TimeBetweenProduction = 86400.0;
