@@ -56,11 +56,16 @@ namespace SyvoLia.Baseclasses
         public bool SeveralLHDCanBeUsed, PrioritizedLocation, LoadingToTruckIsDoneAtLocation;
 
         /// <summary>
-        /// True when the location takes dumped rock; false for those filled only from elsewhere.
+        /// True when the location takes dumped rock; meeting points, cement stations, producing
+        /// locations and bottom transfer passes (filled only through their top passes) do not.
         /// </summary>
-        public virtual bool CanRecieveRock
+        public bool CanRecieveRock
         {
-            get { return true; }
+            get
+            {
+                return !(this is MeetingLocationData || this is CementStationData || this is MasterLocationData || this is SlaveLocationData ||
+                    this is ProductionLocationData || this is ProductionPlanLocationData || this is BTPData);
+            }
         }
 
         /// <summary>
@@ -122,11 +127,6 @@ namespace SyvoLia.Baseclasses
         {
             Type = BaseLocation.LocationTypeEnum.BTP;
             LocationSpecificType = LocationEnum.BTP;
-        }
-
-        public override bool CanRecieveRock
-        {
-            get { return false; }
         }
     }
 
