@@ -11,6 +11,11 @@ namespace SimDataStorage
         public Button RemoveButton;
         public Button EditButton;
 
+        public CementFillInfo CementInfo
+        {
+            get { return TheObject as CementFillInfo; }
+        }
+
         public RowInfo(object theObject)
         {
             TheObject = theObject;

@@ -29,6 +29,11 @@ namespace SyvoLia.Baseclasses
             get { return Unit == UnitEnum.Imperial ? "ft" : "m"; }
         }
 
+        public string CubicString
+        {
+            get { return Unit == UnitEnum.Imperial ? "yd³" : "m³"; }
+        }
+
         /// <summary>
         /// Imperial output is US short tons rounded to 2 decimals; metric is unrounded.
         /// </summary>
@@ -73,6 +78,19 @@ namespace SyvoLia.Baseclasses
         public double Convert2MineralWeightFromMineralKilosPerTon(double value)
         {
             return Unit == UnitEnum.Imperial ? Math.Round(value / 31.1034768 * 1.1023, 2) : value * 1000;
+        }
+
+        /// <summary>
+        /// Litres per meter to cubic yards per foot (imperial) or cubic meters per meter (metric).
+        /// </summary>
+        public double Convert2BigVolumePerSmallDistanceFromLitresPerMeter(double value)
+        {
+            return Math.Round(Unit == UnitEnum.Imperial ? value / 1000 * 1.30795 / 3.280839895 : value / 1000, 2);
+        }
+
+        public double Convert2LitresPerMeterFromBigVolumePerSmallDistance(double value)
+        {
+            return Unit == UnitEnum.Imperial ? Math.Round(value * 3.280839895 / 1.30795, 2) * 1000 : Math.Round(value * 1000, 2);
         }
     }
 }

@@ -145,14 +145,25 @@ namespace SyvoLia.Baseclasses
 
     public partial class LTStatisticSettings
     {
+        public bool CurrentAmount;
+
         public bool IsEqual(LTStatisticSettings other)
         {
-            return other != null && Enable == other.Enable && FillGrade == other.FillGrade && DumpAmount == other.DumpAmount && HauledAmount == other.HauledAmount && ReceivedAmount == other.ReceivedAmount;
+            return other != null && Enable == other.Enable && FillGrade == other.FillGrade && DumpAmount == other.DumpAmount && HauledAmount == other.HauledAmount &&
+                ReceivedAmount == other.ReceivedAmount && CurrentAmount == other.CurrentAmount;
         }
     }
 
     public partial class ScreenProperty
     {
+        /// <summary>
+        /// True when the screen is off and sorts out nothing.
+        /// </summary>
+        public bool IsEmpty
+        {
+            get { return !Enable && OversizeAmountPercentage == 0 && (AvailabilityDataAmount == null || AvailabilityDataAmount.IsEmpty); }
+        }
+
         public bool IsEqual(ScreenProperty other)
         {
             return other != null && Enable == other.Enable && OversizeAmountPercentage == other.OversizeAmountPercentage &&

@@ -1,10 +1,10 @@
 using System.Windows.Forms;
 using SyvoLia.Baseclasses;
 
-namespace MineSimulator.Property_boxes
+namespace SimDataStorage
 {
     /// <summary>
-    /// The user data of a fill time row of a cement station: the cement info shown and the row's remove button.
+    /// A cement info shown in a grid row (fill times of a cement station, cement of a shotcrete activity) and the row's remove button.
     /// </summary>
     public class CementFillInfo
     {
