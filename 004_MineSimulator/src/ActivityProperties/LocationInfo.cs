@@ -9,15 +9,19 @@ namespace MineSimulator
     {
         public readonly DestinationEnum DestinationType;
         public readonly LocationData TheLocation;
+        private readonly string name;
 
-        public LocationInfo(LocationData location) : this(DestinationEnum.Location, location)
+        public LocationInfo(LocationData location)
         {
+            DestinationType = DestinationEnum.Location;
+            TheLocation = location;
         }
 
-        public LocationInfo(DestinationEnum destinationType, LocationData location)
+        /// <param name="name">The text shown; null shows the destination type.</param>
+        public LocationInfo(DestinationEnum destinationType, string name)
         {
             DestinationType = destinationType;
-            TheLocation = location;
+            this.name = name;
         }
 
         public System.Guid LocID
@@ -27,7 +31,7 @@ namespace MineSimulator
 
         public string Name
         {
-            get { return TheLocation != null ? TheLocation.Name : DestinationType.ToString(); }
+            get { return TheLocation != null ? TheLocation.Name : name ?? DestinationType.ToString(); }
         }
 
         public override string ToString()
