@@ -55,7 +55,7 @@ namespace SyvoLia.Baseclasses
     /// A user-defined activity a vehicle may perform, with its own times.
     /// </summary>
     [Serializable]
-    public class ActivityInfoForUserActivity
+    public partial class ActivityInfoForUserActivity
     {
         public Guid TypeID;
         public bool Allowed = true;
