@@ -60,7 +60,8 @@ namespace MineSimulator.Controls
         private void FillDistributionTypes()
         {
             foreach (DistributionInfo.DistributionEnum type in System.Enum.GetValues(typeof(DistributionInfo.DistributionEnum)))
-                if (type != DistributionInfo.DistributionEnum.Constant_Material_Model)
+                // Aliases (Fixed, Fix, CONSTANT ...) give the same value again and are listed once.
+                if (type != DistributionInfo.DistributionEnum.Constant_Material_Model && !this.comboBoxDistributionType.Items.Contains(type))
                     this.comboBoxDistributionType.Items.Add(type);
         }
 
@@ -137,13 +138,11 @@ namespace MineSimulator.Controls
             this.labelRiskOfBoulder.AutoSize = true;
             this.labelRiskOfBoulder.Location = new System.Drawing.Point(3, 6);
             this.labelRiskOfBoulder.Name = "labelRiskOfBoulder";
-            this.labelRiskOfBoulder.Text = "Risk of boulder:";
+            this.labelRiskOfBoulder.Text = "Risk of boulder (%):";
             // 
             // textBoxRiskOfBoulder
             // 
             this.textBoxRiskOfBoulder.DataType = typeof(double);
-            this.textBoxRiskOfBoulder.DisplayFormat.CustomFormat = "P0";
-            this.textBoxRiskOfBoulder.DisplayFormat.FormatType = C1.Win.C1Input.FormatTypeEnum.CustomFormat;
             this.textBoxRiskOfBoulder.Location = new System.Drawing.Point(105, 3);
             this.textBoxRiskOfBoulder.Name = "textBoxRiskOfBoulder";
             this.textBoxRiskOfBoulder.Size = new System.Drawing.Size(62, 20);
@@ -157,7 +156,7 @@ namespace MineSimulator.Controls
             this.checkBoxBoulderAtFetch.Location = new System.Drawing.Point(6, 29);
             this.checkBoxBoulderAtFetch.Name = "checkBoxBoulderAtFetch";
             this.checkBoxBoulderAtFetch.TabIndex = 1;
-            this.checkBoxBoulderAtFetch.Text = "Boulder at fetch";
+            this.checkBoxBoulderAtFetch.Text = "Risk per fetch (else per tonnage)";
             this.checkBoxBoulderAtFetch.CheckedChanged += new System.EventHandler(this.OnControlValueChanged);
             // 
             // checkBoxAutomaticallyFixed
