@@ -991,9 +991,9 @@ namespace MineSimulator.ActivityProperties
         /// </summary>
         private void FillLoadingTransport()
         {
-            // In global edit mode the loading and transport control is loaded with the Calculated
-            // option instead of Full.
-            this.loadingTransportControl1.LoadData(ModelData, globalEdit ? LoadingTransportControl.DisplayOptionEnum.Calculated : LoadingTransportControl.DisplayOptionEnum.Full, this.TheLocation,
+            // In global edit mode the loading and transport control is loaded without destinations
+            // instead of with all of them.
+            this.loadingTransportControl1.LoadData(ModelData, globalEdit ? LoadingTransportControl.DisplayOptionEnum.NoDestination : LoadingTransportControl.DisplayOptionEnum.All, this.TheLocation,
                 TheActivity, LoadingTransportMode);
         }
 
@@ -1010,12 +1010,10 @@ namespace MineSimulator.ActivityProperties
             {
                 activityTimes = TheActivity.ActivityTimes;
 
-                // A production activity that uses face profiles is given a fresh list built for
-                // its type, and the first entry is taken.
+                // A production activity that uses face profiles is given a fresh list without them.
                 if (IsProduction && activityTimes != null && activityTimes.UseFaceProfiles)
                 {
-                    TheActivity.ActivityTimes = Activity.CreateActivityTimes(ActivityCategoryEnum.ProdctionCycle, activityTypeToShow,
-                        ObjectTypeEnum.undefined)[0];
+                    TheActivity.ActivityTimes = new DistributionInfoList(TheActivity.ActivityTimeBasis);
 
                     activityTimes = TheActivity.ActivityTimes;
                 }

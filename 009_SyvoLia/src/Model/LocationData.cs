@@ -80,7 +80,7 @@ namespace SyvoLia.Baseclasses
     public class ReceiveSettings
     {
         public ReceiveModeEnum ReceiveMode = ReceiveModeEnum.none;
-        public List<ReceiveConfiguration> ReceiveConfigurations;
+        public ReceiveConfigurationList ReceiveConfigurations;
     }
 
     /// <summary>
@@ -125,7 +125,7 @@ namespace SyvoLia.Baseclasses
         public short NumberOfFetchesBetweenCheckToAllowHalfLoads = 5;
         public int DumpLocations = 1;
         public bool UnlimitedCapacity = true;
-        public double MaximumCapacityKilo;
+        public long MaximumCapacityKilo;
         public ReceiveSettingEnum ReceiveMode = ReceiveSettingEnum.Default;
         public ReceiveSettings ReceiveSettings = new ReceiveSettings();
         public LocationLoadingParametersInfo LocationLoadingParameters;
@@ -158,7 +158,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class RecipientLocationData : LocationData
+    public partial class RecipientLocationData : LocationData
     {
         public enum AllowEnum { UnlimitedAmount, EasyRequest, RequestSchedule, ProductionPlan, FixedAmountPeriod, ActiveConfiguration, Consumer }
 
@@ -184,7 +184,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class BackfillRecipientLocationData : LocationData
+    public partial class BackfillRecipientLocationData : LocationData
     {
         public double AmountToRecieve;
     }
@@ -205,7 +205,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class SiloLocationData : LocationData
+    public partial class SiloLocationData : LocationData
     {
         public long AmountAtStart;
         public RockProfile RockTypeAtStart;
@@ -245,7 +245,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class LoadingBayLocationData : LocationData
+    public partial class LoadingBayLocationData : LocationData
     {
     }
 
@@ -276,7 +276,7 @@ namespace SyvoLia.Baseclasses
     /// When a production plan location produces without a plan: a fixed time between or the blast schedule.
     /// </summary>
     [Serializable]
-    public class ProductionAmountSettings
+    public partial class ProductionAmountSettings
     {
         public bool UseBlastSchedule;
         public double TimeBetweenProduction = 86400.0;
@@ -285,7 +285,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class ProductionPlanLocationData : LocationData
+    public partial class ProductionPlanLocationData : LocationData
     {
         public enum ProductionModeEnum { UseProductionPlan, FillLocationDirect }
 
