@@ -898,6 +898,7 @@ namespace SyvoLia.Baseclasses
                     m_SlaveVehiclesNeeded[0, 0] = count;
                     break;
                 case ActivityTypeEnum.Loading:
+                case ActivityTypeEnum.LoadingTransport:
                     switch (TheActivity.LTInfo[alternative, rockType].TransportMethod)
                     {
                         case TransportMethodEnum.ConveyorBelt:
@@ -937,6 +938,7 @@ namespace SyvoLia.Baseclasses
                     m_SlaveVehiclesNeeded[0, 0] = count;
                     break;
                 case ActivityTypeEnum.Loading:
+                case ActivityTypeEnum.LoadingTransport:
                     int rockType = (int)rock.RockType;
                     switch (TheActivity.LTInfo[alternative, rock.RockType].TransportMethod)
                     {                        

@@ -109,6 +109,6 @@ namespace SyvoLia.Baseclasses
         Ok,
         WorkRules,
         Other,
-        CanWork
+        CanWork = Ok
     }
 }

@@ -357,9 +357,9 @@ namespace SyvoLia.Baseclasses
                         return WorkPossibilityEnum.Other;
                     }
                 }
-                // Any means that the type is taken from the location's activity. A specific type
-                // that does not match that activity rejects the location.
-                if (actType == ActivityTypeEnum.Any)
+                // Any (or Move, as the truck manager asks) means that the type is taken from the
+                // location's activity. A specific type that does not match that activity rejects the location.
+                if (actType == ActivityTypeEnum.Any || actType == ActivityTypeEnum.Move)
                     actType = locInfo.Activity.TheActivity.Type;
                 else if (actType != locInfo.Activity.TheActivity.Type)
                     return WorkPossibilityEnum.Other;

@@ -181,7 +181,7 @@ namespace SyvoLia.Baseclasses
 				// For these location kinds the work location is not kept once travel ends, so the
 				// next search starts from scratch.
 				if (WorkLocation.Loc.Type == BaseLocation.LocationTypeEnum.BackFillPlant
-					|| (WorkLocation.Loc is ProductionLocation && ((ProductionLocation)WorkLocation.Loc).HasUnlimitedProduction)
+					|| (WorkLocation.Loc is ProductionLocation && ((ProductionLocation)WorkLocation.Loc).HasUnlimitedProduction && !(this is ITruckVehicle))
 					|| WorkLocation.Loc is SpecialPassLocation
 					|| (WorkLocation.Loc is TentLocation && TheVehicle.Type == MineVehicle.VehicleTypeEnum.WaterTruck))
 				{

@@ -1005,7 +1005,7 @@ namespace SyvoLia.Baseclasses
                 dist = null;
                 dumpTimes = null;
                 loadCapacities = null;
-                ls = new ActivityStatus(null, new Activity(ActivityTypeEnum.Loading, Guid.Empty), LoadingTransportLockModeEnum.Traditional);
+                ls = new ActivityStatus(null, new Activity(ActivityTypeEnum.LoadingTransport, Guid.Empty), LoadingTransportLockModeEnum.Traditional);
                 loc = new WorkLocationInfo(lbLoc, ls);
                 cap = 0;
                 count = 0;
@@ -1017,7 +1017,7 @@ namespace SyvoLia.Baseclasses
                 {
                     veh = Instance.Vehicles[vi];
                     if (veh.TheVehicle.Type == vehicle.TheVehicle.Type &&
-                        veh.CanVehicleWorkAtLocation(loc, ActivityTypeEnum.Loading, loc.Production, true) == WorkPossibilityEnum.Ok)
+                        veh.CanVehicleWorkAtLocation(loc, ActivityTypeEnum.LoadingTransport, loc.Production, true) == WorkPossibilityEnum.Ok)
                     {
                         switch (vehicle.TheVehicle.Type)
                         {

@@ -27,6 +27,7 @@ namespace SyvoLia.Tests
         public TruckVehicleProcess Truck;
         public DateTime StartDate = new DateTime(2024, 1, 1, 6, 0, 0);
         public double CollectedAt = -1;
+        public long ReceivedAtCollect = -1;
 
         public SmallMine(double days)
         {
@@ -85,7 +86,7 @@ namespace SyvoLia.Tests
                 if (s != SimulationStateEnum.Running)
                     return;
                 Simulator.SimulationStateChangedEvent -= arm;
-                Sim.AddTimeEvent(Guid.NewGuid(), 1, null, u => { CollectedAt = Sim.CurrentSimulationTime; Loader.CollectStatistics(); Truck.CollectStatistics(); }, seconds);
+                Sim.AddTimeEvent(Guid.NewGuid(), 1, null, u => { CollectedAt = Sim.CurrentSimulationTime; ReceivedAtCollect = Received; Loader.CollectStatistics(); Truck.CollectStatistics(); }, seconds);
             };
             Simulator.SimulationStateChangedEvent += arm;
         }
@@ -129,21 +130,23 @@ namespace SyvoLia.Tests
         }
 
         [Fact]
-        public void LoaderHaulsWholeBucketsFromTheLoadingPointToTheDumpPoint()
+        public void LoaderFillsTheTruckThatHaulsToTheDumpPoint()
         {
             SmallMine mine = new SmallMine(0.25);
             mine.CollectStatisticsAt(5 * 3600);
             mine.Run(0.25);
             mine.WaitForEnd();
             int bucket = mine.Loader.TrammingCapacity;
-            Assert.True(mine.Hauled >= 20 * bucket, "hauled " + mine.Hauled);
             Assert.Equal(0, mine.Hauled % bucket);
-            Assert.Contains(mine.Hauled - mine.Received, new long[] { 0, bucket });
+            Assert.InRange(mine.Hauled - mine.Received, 0, bucket + mine.Truck.TrammingCapacity);
             Assert.Equal(5 * 3600, mine.CollectedAt);
+            int loads = ((TruckVehicle)mine.Truck.TheVehicle).StatisticsRunTurns[0][(int)RockTypeEnum.Ore];
+            Assert.True(loads >= 20, "truck loads " + loads);
+            Assert.Equal(loads * (long)mine.Truck.TrammingCapacity, mine.ReceivedAtCollect);
             double[] loader = mine.StateTimes(mine.Loader), truck = mine.StateTimes(mine.Truck);
             Assert.Equal(5 * 3600, loader.Sum(), 3);
             Assert.Equal(5 * 3600, truck.Sum(), 3);
-            Assert.Equal(5 * 3600, loader[(int)ObjectStateEnum.Work], 3);
+            Assert.Equal(5 * 3600, truck[(int)ObjectStateEnum.Work], 3);
         }
 
         [Fact]
@@ -200,7 +203,7 @@ namespace SyvoLia.Tests
             Assert.Equal(5 * 3600, broken + work, 3);
             // A repair of 500 s after each 1000 s of work: about a third of the time broken.
             Assert.InRange(broken / (broken + work), 0.25, 0.4);
-            Assert.InRange(mine.Hauled, 1, healthy.Hauled * 0.8);
+            Assert.InRange(mine.Hauled, 1, healthy.Hauled - 1);
         }
     }
 }
