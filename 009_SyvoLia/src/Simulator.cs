@@ -484,7 +484,18 @@ namespace SyvoLia.Baseclasses
         {
             // The scheduler threads must be set up before any Start call can succeed.
             CThread.Initialize();
+            CThread.ErrorCallback -= Instance.ProcessFailed;
+            CThread.ErrorCallback += Instance.ProcessFailed;
             _initialized = true;
+        }
+
+        /// <summary>
+        /// A process threw: the run ends, reported as Error with the exception's message.
+        /// </summary>
+        private void ProcessFailed(Exception ex)
+        {
+            ErrorResult = ex.Message;
+            ExitSimulation();
         }
         #endregion init and startup
 
@@ -513,6 +524,7 @@ namespace SyvoLia.Baseclasses
                 SimulationEndDate = endSimulationDate;
 
             SimulationID = simulationID;
+            ErrorResult = "";
 
             // A test hook: returns false after the dates and ID have already been stored.
             if (TestError == 1)
@@ -1598,9 +1610,9 @@ namespace SyvoLia.Baseclasses
             Guid simulationID = SimulationID;
             SimulationID = Guid.Empty;
 
-            // A simulate-until-finished run that did not finish everything is reported as an
-            // error.
-            if (simulationSettings.SimulateUntilFinished && !AllDone)
+            // A failed process, or a simulate-until-finished run that did not finish everything,
+            // is reported as an error.
+            if (ErrorResult.Length > 0 || simulationSettings.SimulateUntilFinished && !AllDone)
                 SimulationCallback(SimulationFinishStateEnum.Error, simulationID, ErrorResult);
             else
                 SimulationCallback(SimulationFinishStateEnum.Ok, simulationID, null);

@@ -181,6 +181,35 @@ namespace SyvoLia.Tests
         }
 
         [Fact]
+        public void FailingProcessEndsTheRunWithError()
+        {
+            SmallMine mine = new SmallMine(0.25);
+            Simulator.SimulationStateChangedDelegate arm = null;
+            arm = (s, id, msg) =>
+            {
+                if (s != SimulationStateEnum.Running)
+                    return;
+                Simulator.SimulationStateChangedEvent -= arm;
+                new FailingProcess().Activate();
+            };
+            Simulator.SimulationStateChangedEvent += arm;
+            mine.Run(0.25);
+            Assert.True(mine.Done.WaitOne(TimeSpan.FromSeconds(20)), "the run did not end");
+            Assert.Equal(SimulationFinishStateEnum.Error, mine.Result);
+            Assert.Contains("process failed", Assert.Single(mine.Errors));
+            Assert.InRange(mine.Hauled, 1, 3600 / 200 * mine.Loader.TrammingCapacity);
+        }
+
+        private class FailingProcess : CProcess
+        {
+            public override void Body()
+            {
+                Hold(3600);
+                throw new InvalidOperationException("process failed");
+            }
+        }
+
+        [Fact]
         public void LoaderBreakdownsTakeRepairTimeAndTonnes()
         {
             SmallMine healthy = new SmallMine(0.25);
