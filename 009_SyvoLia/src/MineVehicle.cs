@@ -37,7 +37,6 @@ namespace SyvoLia.Baseclasses
 			MultiFunctional,
 			ContinuousMiner,
 			Excavator,
-			LHD,
 			BulldozerEquipment,
 			DumpTruck,
 			HaulTruck,
@@ -85,7 +84,6 @@ namespace SyvoLia.Baseclasses
 			Windingengine,
 			ResinSprayboomer,
 			Both,
-			CHARGER,
 			BOLT,
 			CM,
 			TruckHaul,
@@ -108,7 +106,6 @@ namespace SyvoLia.Baseclasses
 			VTAll,
 			None,
 			WATER_VEHICLE,
-			LoadHaulDump,
 			LongHoleVehicle,
 			ShotcreteVehicle,
 			ConcreteVehicle,
@@ -151,7 +148,10 @@ namespace SyvoLia.Baseclasses
 			Longhole = LongHole,
 			Multi_Functional = MultiFunctional,
 			SLH = Truck,
-			Locomotive = Train
+			Locomotive = Train,
+			LHD = Loader,
+			LoadHaulDump = Loader,
+			CHARGER = Loader4Blast
 		}
 
 		/// <summary>

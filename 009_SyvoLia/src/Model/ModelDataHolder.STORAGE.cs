@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using PelviNor;
 
 namespace SyvoLia.Baseclasses
@@ -27,7 +28,7 @@ namespace SyvoLia.Baseclasses
             {
                 if (!useProduction && ld is ProductionPlanLocationData)
                     continue;
-                MineLocation loc = new MineLocation(ld.Type, ld, false);
+                MineLocation loc = CreateLocation(ld);
                 locations[ld.ID] = loc;
                 sim.Layout.AddLocation(loc);
             }
@@ -48,6 +49,36 @@ namespace SyvoLia.Baseclasses
                 MineVehicleProcess vp = CreateProcess(veh);
                 vp.AssignShiftSchedule(veh.ShiftSchedule);
                 sim.Vehicles.Add(vp);
+            }
+        }
+
+        /// <summary>
+        /// The location process a LocationData subclass stands for; a plain LocationData gives a MineLocation of its type.
+        /// </summary>
+        private MineLocation CreateLocation(LocationData ld)
+        {
+            switch (ld)
+            {
+                case RecipientLocationData _: return new RecipientLocation(ld);
+                case ProductionLocationData _: return new ProductionLocation(ld);
+                case ProductionPlanLocationData pd: return new ProductionPlanLocation(pd);
+                case BackfillPlantLocationData bd: return new BackfillPlantLocation(bd);
+                case BackfillRecipientLocationData _: return new BackfillRecipientLocation(ld);
+                case ConveyorLocationData cd: return cd.EndLocationID != Guid.Empty ? (MineLocation)new ConveyorStartLocation(ld) : new ConveyorEndLocation(ld);
+                case SiloLocationData _: return new SiloLocation(ld);
+                case HoistLocationData hd: return hd.HoistTopConfig != null ? (MineLocation)new HoistTop(ld, Layout.Locations.OfType<HoistLocationData>().Where(h => h.HoistLoadConfig != null && h.HoistLoadConfig.HoistTopLocationId == ld.ID).ToList()) : new HoistLoadPoint(ld);
+                case LoadingBay2LocationData _: return new LoadingBay2Location(ld);
+                case LoadingBayLocationData _: return new LoadingBayLocation(ld);
+                case ProcessLocationData _: return new ProcessLocation(ld);
+                case SlaveLocationData _: return new SlaveLocation(ld);
+                case SpecialPassLocationData _: return new SpecialPassLocation(ld);
+                case TentLocationData _: return new TentLocation(ld);
+            }
+            switch (ld.Type)
+            {
+                case BaseLocation.LocationTypeEnum.WorkShop: return new WorkshopLocation(ld);
+                case BaseLocation.LocationTypeEnum.MeetingLocation: return new MeetingLocation(ld);
+                default: return new MineLocation(ld.Type, ld, false);
             }
         }
 

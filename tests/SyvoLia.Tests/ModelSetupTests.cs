@@ -1,0 +1,67 @@
+using System;
+using System.Threading;
+using SimCore;
+using SyvoLia.Baseclasses;
+using Xunit;
+
+namespace SyvoLia.Tests
+{
+    /// <summary>
+    /// A small model held as the program holds it (ModelDataHolder with LayoutData, LocationData,
+    /// SectionData and vehicles) and handed to the simulator through SetupSimulator.
+    /// </summary>
+    public class ModelSetupTests
+    {
+        private static SectionData Drift(Vertex from, Vertex to)
+        {
+            SectionData sd = new SectionData();
+            sd.SetGraph(new Graph[] { from, new Edge(from, to), to });
+            return sd;
+        }
+
+        [Fact]
+        public void ModelSetUpLikeTheProgramRunsAndTheTruckHauls()
+        {
+            SmallMine mine = new SmallMine(0.25);
+            ModelDataHolder model = new ModelDataHolder();
+            Vertex dumpAt = new Vertex(0, 0, 0), hpAt = new Vertex(500, 0, 0), loadAt = new Vertex(1000, 0, 0);
+            model.Layout.Locations.Add(new RecipientLocationData { ID = dumpAt.ID, Name = "dump", Type = BaseLocation.LocationTypeEnum.Recipient, AllowAmountMode = RecipientLocationData.AllowEnum.Consumer });
+            model.Layout.Locations.Add(new LocationData { ID = hpAt.ID, Name = "hp", Type = BaseLocation.LocationTypeEnum.HP });
+            model.Layout.Locations.Add(new ProductionLocationData { ID = loadAt.ID, Name = "load", Type = BaseLocation.LocationTypeEnum.Production, RockToProduceGUID = ModelDataHolder.DefinedRockProperties[0].GUID });
+            model.Layout.Sections.Add(Drift(dumpAt, hpAt));
+            model.Layout.Sections.Add(Drift(hpAt, loadAt));
+            model.Vehicles.Add(mine.Loader.TheVehicle);
+            model.Vehicles.Add(mine.Truck.TheVehicle);
+            mine.Loader.TheVehicle.ShiftSchedule = mine.Truck.TheVehicle.ShiftSchedule = mine.Loader.ShiftSchedule;
+            model.Settings = mine.Sim.Settings;
+
+            model.SetupSimulator(mine.Sim, false);
+
+            RecipientLocation dump = Assert.IsType<RecipientLocation>(Assert.Single(mine.Sim.Layout.FindLocations(BaseLocation.LocationTypeEnum.Recipient)));
+            ProductionLocation load = Assert.IsType<ProductionLocation>(Assert.Single(mine.Sim.Layout.FindLocations(BaseLocation.LocationTypeEnum.Production)));
+            Assert.IsType<LoaderVehicleProcess>(mine.Sim.Vehicles[0]);
+            TruckVehicleProcess truck = Assert.IsType<TruckVehicleProcess>(mine.Sim.Vehicles[1]);
+            // What the data holds no field for, set on the created locations as SmallMine does.
+            dump.AllowedRockTypeToRecieve = new[] { true, true, false };
+            load.LoadingAndTransportActivity = mine.LoadingPoint.LoadingAndTransportActivity;
+            load.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID = dump.ID;
+            mine.Run(0.25);
+            mine.WaitForEnd();
+            Assert.Equal(SimulationFinishStateEnum.Ok, mine.Result);
+            Assert.True(dump.StatisticTotalRecievedKilos[(int)RockTypeEnum.Ore] >= 20 * truck.TrammingCapacity, "received " + dump.StatisticTotalRecievedKilos[(int)RockTypeEnum.Ore]);
+        }
+
+        [Fact]
+        public void LoadersAndChargersGetTheirOwnProcesses()
+        {
+            Simulator.Initialize();
+            ModelDataHolder model = new ModelDataHolder();
+            // The vehicle screens' names: LoadHaulDump (GraphicLoaderVehicle) and CHARGER (FleetForm).
+            model.Vehicles.Add(new LoaderVehicle(false, Guid.Empty) { Name = "lhd", Type = MineVehicle.VehicleTypeEnum.LoadHaulDump });
+            model.Vehicles.Add(new Load4BlastVehicle(false, Guid.Empty) { Name = "charger", Type = MineVehicle.VehicleTypeEnum.CHARGER });
+            model.SetupSimulator(Simulator.Instance, false);
+            Assert.IsType<LoaderVehicleProcess>(Simulator.Instance.Vehicles[0]);
+            Assert.IsType<Load4BlastVehicleProcess>(Simulator.Instance.Vehicles[1]);
+        }
+    }
+}
