@@ -179,7 +179,7 @@ namespace SyvoLia.Baseclasses
 			if (WorkLocation != null)
 			{
 				// For these location kinds the work location is not kept once travel ends, so the
-				// next search starts from scratch.
+				// next search starts from scratch (a truck keeps its loader's production point).
 				if (WorkLocation.Loc.Type == BaseLocation.LocationTypeEnum.BackFillPlant
 					|| (WorkLocation.Loc is ProductionLocation && ((ProductionLocation)WorkLocation.Loc).HasUnlimitedProduction && !(this is ITruckVehicle))
 					|| WorkLocation.Loc is SpecialPassLocation
