@@ -33,7 +33,8 @@ namespace SimDataStorage.Tests
             SectionData section = new SectionData(model.Settings);
             section.Name = "Drift 1";
             sectionID = section.GUID;
-            model.Layout.Sections.Add(section);
+            model.Layout.AddSection(section);
+            model.Layout.AddObject(new LoadingBayLocationData { Name = "Bay 1" });
             Shift shift = new Shift(ShiftTypeEnum.Normal, Guid.NewGuid());
             shift.Name = "Day";
             ModelDataHolder.DefinedShiftSchedules.Add(shift);
@@ -69,6 +70,7 @@ namespace SimDataStorage.Tests
             ModelDataHolder opened = (ModelDataHolder)outArg;
             Assert.Equal(new[] { "Loader 1", "Truck 1" }, opened.Vehicles.Cast<MineVehicle>().Select(v => v.Name).OrderBy(n => n));
             Assert.Equal("Drift 1", opened.Layout.Sections.Single(s => s.GUID == sectionID).Name);
+            Assert.Equal("Bay 1", opened.Layout.Locations.OfType<LoadingBayLocationData>().Single().Name);
             Assert.Contains(ModelDataHolder.DefinedShiftSchedules, s => s.Name == "Day");
             Assert.Equal(progress.Total, progress.Steps);
 

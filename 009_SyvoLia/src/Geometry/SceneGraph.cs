@@ -1571,10 +1571,15 @@ namespace PelviNor
         }
 
 		/// <summary>
-		/// Joins sections and elements that came in apart from the scene, eg. from the clipboard.
+		/// Joins sections and elements that came in apart from the scene, eg. from the clipboard;
+		/// without them, the scene's own.
 		/// </summary>
 		public void SetReferences(bool validateContent, IList sectionList, ElementList elements)
 		{
+			if (elements == null) {
+				SetReferences(validateContent);
+				return;
+			}
 			ArrayList secs = new ArrayList(sectionList);
 			for (int i = 0; i < elements.Count; i++)
 				elements[i].SetReferences(secs, elements);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace SyvoLia.Baseclasses
 {
@@ -114,7 +115,6 @@ namespace SyvoLia.Baseclasses
         public static readonly int NumberOfTimeStatisticTypes = Enum.GetValues(typeof(ObjectStateEnum)).Length;
 
         public Guid ID = Guid.NewGuid();
-        public string Name = "";
         public BaseLocation.LocationTypeEnum Type;
         public int Area;
         public Guid ConnectedLocationId = Guid.Empty;
@@ -149,12 +149,18 @@ namespace SyvoLia.Baseclasses
     public partial class MasterLocationData : LocationData
     {
         public Guid SlaveLocationID = Guid.Empty;
+
+        public MasterLocationData() { }
+        protected MasterLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     [Serializable]
     public class SlaveLocationData : LocationData
     {
         public Guid MasterLocationID = Guid.Empty;
+
+        public SlaveLocationData() { }
+        protected SlaveLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     [Serializable]
@@ -176,17 +182,25 @@ namespace SyvoLia.Baseclasses
         public double OutputBufferEmptySpeedPerHoud;
         public ScreenProperty Screen;
         public List<AmountInfo> StatatisticsPeriodicOversizeAmounts;
+
+        public RecipientLocationData() { }
+        protected RecipientLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     [Serializable]
     public partial class BackfillPlantLocationData : LocationData
     {
+        public BackfillPlantLocationData() { }
+        protected BackfillPlantLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     [Serializable]
     public class BackfillRecipientLocationData : LocationData
     {
         public double AmountToRecieve;
+
+        public BackfillRecipientLocationData() { }
+        protected BackfillRecipientLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     [Serializable]
@@ -202,6 +216,9 @@ namespace SyvoLia.Baseclasses
         public double CapacityInKilosMethod1;
         public bool UnlimitedCapacityMethod2 = true;
         public double CapacityKilosPerSecond;
+
+        public ConveyorLocationData() { }
+        protected ConveyorLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     [Serializable]
@@ -212,6 +229,9 @@ namespace SyvoLia.Baseclasses
         public bool LimitedEmptySpeed = true;
         public long EmptySpeedKilosPerHour = 1000;
         public bool ConnectDirectlyToEndLocation;
+
+        public SiloLocationData() { }
+        protected SiloLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     /// <summary>
@@ -242,16 +262,23 @@ namespace SyvoLia.Baseclasses
         public RockTypeEnum MainRockType;
         public HoistTopConfiguration HoistTopConfig;
         public HoistLoadConfiguration HoistLoadConfig;
+
+        public HoistLocationData() { }
+        protected HoistLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     [Serializable]
     public class LoadingBayLocationData : LocationData
     {
+        public LoadingBayLocationData() { }
+        protected LoadingBayLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     [Serializable]
     public class LoadingBay2LocationData : LocationData
     {
+        public LoadingBay2LocationData() { }
+        protected LoadingBay2LocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     [Serializable]
@@ -261,6 +288,9 @@ namespace SyvoLia.Baseclasses
         public RockAmountSettings OutputRock = new RockAmountSettings();
         public double InOutFactor = 1.0;
         public Guid[] OutputLocationIDs;
+
+        public ProcessLocationData() { }
+        protected ProcessLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     [Serializable]
@@ -270,6 +300,9 @@ namespace SyvoLia.Baseclasses
         public bool UnlimitedProduction = true;
         public double AmountPerTimeInKilos = 1000;
         public int TimeBetweenAmountInSeconds = 3600;
+
+        public ProductionLocationData() { }
+        protected ProductionLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     /// <summary>
@@ -293,6 +326,9 @@ namespace SyvoLia.Baseclasses
         public ProductionPlanData ProdPlan;
         public ProductionAmountSettings ProductionAmountSettings = new ProductionAmountSettings();
         public Activity LoadingAndTransportActivity;
+
+        public ProductionPlanLocationData() { }
+        protected ProductionPlanLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     [Serializable]
@@ -317,6 +353,9 @@ namespace SyvoLia.Baseclasses
         public int Availability = 100;
         public double AverageTimeBetweenTopFill = 604800.0;
         public int ProductionIntervalInSeconds = 300;
+
+        public SpecialPassLocationData() { }
+        protected SpecialPassLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     [Serializable]
@@ -330,6 +369,9 @@ namespace SyvoLia.Baseclasses
         public int MTBFInSeconds;
         public int MTTRInSeconds;
         public int MTTRDeviation;
+
+        public TentLocationData() { }
+        protected TentLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     [Serializable]
@@ -337,6 +379,9 @@ namespace SyvoLia.Baseclasses
     {
         public Guid EndLocationID = Guid.Empty;
         public double TimeUntilOperational;
+
+        public TopTransferPassData() { }
+        protected TopTransferPassData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     [Serializable]
@@ -349,5 +394,8 @@ namespace SyvoLia.Baseclasses
         public bool UseUnlimitedFillSpeed = true;
         public double StartTime = 6 * SECONDSINHOUR;
         public double EndTime = 18 * SECONDSINHOUR;
+
+        public CementStationData() { }
+        protected CementStationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 }
