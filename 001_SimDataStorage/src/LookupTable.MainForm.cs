@@ -9,12 +9,13 @@ namespace SimDataStorage
         private Dictionary<Guid, Guid> locationAtVertex = new Dictionary<Guid, Guid>();
 
         /// <summary>
-        /// Records the locations of the layout; each sits at the vertex that has its id.
+        /// Records the locations of the layout at their position vertices.
         /// </summary>
         public void AddLocations(LayoutData layout)
         {
             foreach (LocationData location in layout.Locations)
-                locationAtVertex[location.ID] = location.ID;
+                if (location.GetSpace().GetPosition() != null)
+                    locationAtVertex[location.GetSpace().GetPosition().ID] = location.ID;
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace SyvoLia.Baseclasses
                 if (!useProduction && ld is ProductionPlanLocationData)
                     continue;
                 MineLocation loc = new MineLocation(ld.Type, ld, false);
-                locations[ld.ID] = loc;
+                locations[ld.GetSpace().GetPosition()?.ID ?? ld.ID] = loc;
                 sim.Layout.AddLocation(loc);
             }
             foreach (SectionData sd in Layout.Sections)
