@@ -315,7 +315,7 @@ namespace SimDataStorage
         /// </summary>
         public static LayoutData CreateAnimationLayout(ModelDataHolder modelData)
         {
-            return (LayoutData)Cloner.Clone(modelData.Layout);
+            return modelData.Layout.Clone();
         }
 
         /// <summary>

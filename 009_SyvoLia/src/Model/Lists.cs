@@ -693,7 +693,12 @@ namespace SyvoLia.Baseclasses
             try
             {
                 using (System.IO.MemoryStream ms = new System.IO.MemoryStream(data))
-                    return (ModelDataHolder)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(ms);
+                {
+                    ModelDataHolder model = (ModelDataHolder)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(ms);
+                    if (model.Layout != null)
+                        model.Layout.SetReferences(false);
+                    return model;
+                }
             }
             catch (Exception e)
             {
