@@ -22,6 +22,7 @@ namespace PelviNor.Tests
 				layout.AddSection(section);
 			}
 			LoadingBayLocationData bay = new LoadingBayLocationData { Name = "Bay" };
+			bay.SetGraph(new GraphList());
 			bay.GetSpace().SetPosition(a);
 			layout.AddObject(bay);
 
@@ -34,6 +35,7 @@ namespace PelviNor.Tests
 			Assert.Equal(3, copy.Sections.Count);
 			Assert.Equal("Bay", copy.Locations[0].Name);
 			Assert.Same(copy.FindVector(a.ID), copy.Locations[0].GetSpace().GetPosition());
+			Assert.NotEqual(bay.ID, ((LocationData)bay.InstanceOf()).ID);
 		}
 	}
 }

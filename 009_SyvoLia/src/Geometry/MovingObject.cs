@@ -370,10 +370,10 @@ namespace SyvoLia.Baseclasses
 			MovingObject mo = (MovingObject)element;
 			// Graph and faces are deep-copied through binary cloning so the copy does not share
 			// vertices with this object.
-			mo.SetGraph((ArrayList)Cloning.BinaryClone(GetGraph()));
+			mo.SetGraph((GraphList)Cloning.BinaryClone(GetGraph()));
 			if (faces != null) 
 			{
-				mo.SetFaces((ArrayList)Cloning.BinaryClone(GetFaces()));
+				mo.SetFaces((List<Face>)Cloning.BinaryClone(GetFaces()));
 			}
 			return element;
 		}

@@ -25,5 +25,17 @@ namespace SyvoLia.Baseclasses
             base.GetObjectData(info, context);
             SerializedFields.Write(info, this, typeof(MovingObject));
         }
+
+        /// <summary>
+        /// A copy placed in the scene (InstanceOf) is a location of its own, with a new ID.
+        /// </summary>
+        public override SceneElement CopyTo(SceneElement element)
+        {
+            base.CopyTo(element);
+            LocationData copy = element as LocationData;
+            if (copy != null)
+                copy.ID = Guid.NewGuid();
+            return element;
+        }
     }
 }
