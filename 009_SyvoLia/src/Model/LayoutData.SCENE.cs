@@ -8,6 +8,16 @@ namespace SyvoLia.Baseclasses
 {
     public partial class LayoutData
     {
+        private Guid dataIdentifier = Guid.NewGuid();
+
+        /// <summary>
+        /// Names the layout's data; saved, loaded and copied layouts keep it.
+        /// </summary>
+        public Guid GetDataIdentifier()
+        {
+            return dataIdentifier;
+        }
+
         /// <summary>
         /// The vertices of the scene with one connection only: the ends of the drifts.
         /// </summary>
