@@ -226,14 +226,20 @@ namespace Extensions.Tests
 			ModelDataHolder model = new ModelDataHolder();
 			Edge ab = scene.Lines[0], bc = scene.Lines[1];
 			foreach (Vertex v in new[] { ab.Begin, ab.End, bc.End })
-				model.Layout.Locations.Add(new LocationData { ID = v.ID, Type = BaseLocation.LocationTypeEnum.HP });
-			model.Layout.Sections.AddRange(new[] { (SectionData)ab.Section, (SectionData)bc.Section });
+			{
+				LocationData ld = new LocationData { Type = BaseLocation.LocationTypeEnum.HP };
+				ld.GetSpace().SetPosition(v);
+				model.Layout.AddObject(ld);
+			}
+			model.Layout.AddSection(ab.Section);
+			model.Layout.AddSection(bc.Section);
 			Simulator.Initialize();
 			model.SetupSimulator(Simulator.Instance, false);
 			foreach (SectionData sd in model.Layout.Sections)
 				Assert.Same(sd, Simulator.Instance.Layout.FindSection(sd.ID).TheSectionData);
 			foreach (LocationData ld in model.Layout.Locations)
 				Assert.Same(ld, ((MineLocation)Simulator.Instance.Layout.FindLocation(ld.ID)).LocationData);
+			Assert.Equal(3, model.Layout.Locations.Count);
 		}
 
 		[Fact]

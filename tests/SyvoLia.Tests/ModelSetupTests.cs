@@ -25,11 +25,18 @@ namespace SyvoLia.Tests
             SmallMine mine = new SmallMine(0.25);
             ModelDataHolder model = new ModelDataHolder();
             Vertex dumpAt = new Vertex(0, 0, 0), hpAt = new Vertex(500, 0, 0), loadAt = new Vertex(1000, 0, 0);
-            model.Layout.Locations.Add(new RecipientLocationData { ID = dumpAt.ID, Name = "dump", Type = BaseLocation.LocationTypeEnum.Recipient, AllowAmountMode = RecipientLocationData.AllowEnum.Consumer });
-            model.Layout.Locations.Add(new LocationData { ID = hpAt.ID, Name = "hp", Type = BaseLocation.LocationTypeEnum.HP });
-            model.Layout.Locations.Add(new ProductionLocationData { ID = loadAt.ID, Name = "load", Type = BaseLocation.LocationTypeEnum.Production, RockToProduceGUID = ModelDataHolder.DefinedRockProperties[0].GUID });
-            model.Layout.Sections.Add(Drift(dumpAt, hpAt));
-            model.Layout.Sections.Add(Drift(hpAt, loadAt));
+            LocationData[] at = {
+                new RecipientLocationData { Name = "dump", Type = BaseLocation.LocationTypeEnum.Recipient, AllowAmountMode = RecipientLocationData.AllowEnum.Consumer },
+                new LocationData { Name = "hp", Type = BaseLocation.LocationTypeEnum.HP },
+                new ProductionLocationData { Name = "load", Type = BaseLocation.LocationTypeEnum.Production, RockToProduceGUID = ModelDataHolder.DefinedRockProperties[0].GUID } };
+            Vertex[] vertices = { dumpAt, hpAt, loadAt };
+            for (int i = 0; i < at.Length; i++)
+            {
+                at[i].GetSpace().SetPosition(vertices[i]);
+                model.Layout.AddObject(at[i]);
+            }
+            model.Layout.AddSection(Drift(dumpAt, hpAt));
+            model.Layout.AddSection(Drift(hpAt, loadAt));
             model.Vehicles.Add(mine.Loader.TheVehicle);
             model.Vehicles.Add(mine.Truck.TheVehicle);
             mine.Loader.TheVehicle.ShiftSchedule = mine.Truck.TheVehicle.ShiftSchedule = mine.Loader.ShiftSchedule;

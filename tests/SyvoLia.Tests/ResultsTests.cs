@@ -18,11 +18,11 @@ namespace SyvoLia.Tests
             model.Settings.SimStartDate = mine.StartDate;
             model.Settings.SimEndDate = mine.StartDate.AddDays(1);
             model.Settings.ReportPeriod = ReportLengthEnum.OneDay;
-            model.Layout.Locations.Add(mine.LoadingPoint.LocationData);
-            model.Layout.Locations.Add(mine.DumpPoint.LocationData);
+            model.Layout.AddObject(mine.LoadingPoint.LocationData);
+            model.Layout.AddObject(mine.DumpPoint.LocationData);
             model.Vehicles.Add(mine.Loader.TheVehicle);
             foreach (MineSection sec in mine.Sim.Layout.GetAllSectionsWithoutRoute())
-                model.Layout.Sections.Add(sec.TheSectionData);
+                model.Layout.AddSection(sec.TheSectionData);
             OutputData results = OutputData.FromSimulation(model, mine.Sim, 6 * 3600);
 
             Assert.Equal(mine.StartDate.AddDays(0.25), results.Settings.SimEndDate);
