@@ -34,6 +34,7 @@ namespace SyvoLia.Baseclasses
             // The cast assumes the caller passes LoadingBayLocationData for a loading bay; any
             // other LocationData subtype throws InvalidCastException here.
             LocationDataForLoadingBay = (LoadingBayLocationData)locationData;
+            loadingAndTransportActivity = LocationDataForLoadingBay.LoadingAndTransportActivity;
             // The wait-time list is reused when it already exists, so a rebuilt location starts
             // with no wait-time entries from an earlier run.
             if (statisticWaitTimesForActivities == null)

@@ -34,6 +34,7 @@ namespace SyvoLia.Baseclasses
             // The cast assumes ProductionLocationData; any other subtype throws
             // InvalidCastException.
             LocationDataForProduction = (ProductionLocationData)locationData;
+            loadingAndTransportActivity = LocationDataForProduction.LoadingAndTransportActivity;
             if (statisticWaitTimesForActivities == null)
                 statisticWaitTimesForActivities = new InfoList();
             else

@@ -33,6 +33,7 @@ namespace SyvoLia.Baseclasses
             // The cast assumes the layout always builds silos from SiloLocationData; any other
             // LocationData subtype throws InvalidCastException here.
             this.LocationDataForSilo = (SiloLocationData)locationData;
+            this.loadingAndTransportActivity = this.LocationDataForSilo.LoadingAndTransportActivity;
             // The wait-time list is reused if the base already created it, so a silo starts with
             // no wait-time entries.
             if (this.statisticWaitTimesForActivities == null)

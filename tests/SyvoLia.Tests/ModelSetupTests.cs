@@ -25,10 +25,12 @@ namespace SyvoLia.Tests
             SmallMine mine = new SmallMine(0.25);
             ModelDataHolder model = new ModelDataHolder();
             Vertex dumpAt = new Vertex(0, 0, 0), hpAt = new Vertex(500, 0, 0), loadAt = new Vertex(1000, 0, 0);
-            LocationData[] at = {
-                new RecipientLocationData { Name = "dump", Type = BaseLocation.LocationTypeEnum.Recipient, AllowAmountMode = RecipientLocationData.AllowEnum.Consumer },
-                new LocationData { Name = "hp", Type = BaseLocation.LocationTypeEnum.HP },
-                new ProductionLocationData { Name = "load", Type = BaseLocation.LocationTypeEnum.Production, RockToProduceGUID = ModelDataHolder.DefinedRockProperties[0].GUID } };
+            RecipientLocationData dumpData = new RecipientLocationData { Name = "dump", Type = BaseLocation.LocationTypeEnum.Recipient, AllowAmountMode = RecipientLocationData.AllowEnum.Consumer, AllowedRockTypeToRecieve = new[] { true, true, false } };
+            ProductionLocationData loadData = new ProductionLocationData { Name = "load", Type = BaseLocation.LocationTypeEnum.Production, RockToProduceGUID = ModelDataHolder.DefinedRockProperties[0].GUID };
+            // The loading and transport property page edits the data's activity in place.
+            loadData.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportMethod = TransportMethodEnum.Loader2Truck;
+            loadData.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID = dumpData.ID;
+            LocationData[] at = { dumpData, new LocationData { Name = "hp", Type = BaseLocation.LocationTypeEnum.HP }, loadData };
             Vertex[] vertices = { dumpAt, hpAt, loadAt };
             for (int i = 0; i < at.Length; i++)
             {
@@ -48,10 +50,7 @@ namespace SyvoLia.Tests
             ProductionLocation load = Assert.IsType<ProductionLocation>(Assert.Single(mine.Sim.Layout.FindLocations(BaseLocation.LocationTypeEnum.Production)));
             Assert.IsType<LoaderVehicleProcess>(mine.Sim.Vehicles[0]);
             TruckVehicleProcess truck = Assert.IsType<TruckVehicleProcess>(mine.Sim.Vehicles[1]);
-            // What the data holds no field for, set on the created locations as SmallMine does.
-            dump.AllowedRockTypeToRecieve = new[] { true, true, false };
-            load.LoadingAndTransportActivity = mine.LoadingPoint.LoadingAndTransportActivity;
-            load.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID = dump.ID;
+            Assert.Equal(dumpData.ID, load.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID);
             mine.Run(0.25);
             mine.WaitForEnd();
             Assert.Equal(SimulationFinishStateEnum.Ok, mine.Result);

@@ -173,28 +173,28 @@ namespace SyvoLia.Baseclasses
 
     public partial class SiloLocationData : ILTobject
     {
-        public Activity LoadingAndTransportActivity { get; set; } = new Activity(ActivityTypeEnum.ActivityNormal, Guid.Empty);
+        public Activity LoadingAndTransportActivity { get; set; } = new Activity(ActivityTypeEnum.LoadingAndTransport, Guid.Empty);
 
         /// <summary>
-        /// Takes the activity only when it is a normal activity; any other is ignored.
+        /// Takes the activity only when it is a loading and transport activity; any other is ignored.
         /// </summary>
         public void SetLTActivity(Activity act)
         {
-            if (act != null && act.Type == ActivityTypeEnum.ActivityNormal)
+            if (act != null && act.Type == ActivityTypeEnum.LoadingAndTransport)
                 LoadingAndTransportActivity = act;
         }
     }
 
     public partial class LoadingBayLocationData : ILTobject
     {
-        public Activity LoadingAndTransportActivity { get; set; } = new Activity(ActivityTypeEnum.ActivityNormal, Guid.Empty);
+        public Activity LoadingAndTransportActivity { get; set; } = new Activity(ActivityTypeEnum.LoadingAndTransport, Guid.Empty);
 
         /// <summary>
-        /// Takes the activity only when it is a normal activity; any other is ignored.
+        /// Takes the activity only when it is a loading and transport activity; any other is ignored.
         /// </summary>
         public void SetLTActivity(Activity act)
         {
-            if (act != null && act.Type == ActivityTypeEnum.ActivityNormal)
+            if (act != null && act.Type == ActivityTypeEnum.LoadingAndTransport)
                 LoadingAndTransportActivity = act;
         }
     }

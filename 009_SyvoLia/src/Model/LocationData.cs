@@ -275,7 +275,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class LoadingBay2LocationData : LocationData
+    public class LoadingBay2LocationData : LoadingBayLocationData
     {
         public LoadingBay2LocationData() { }
         protected LoadingBay2LocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
@@ -294,9 +294,10 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class ProductionLocationData : LocationData
+    public class ProductionLocationData : LocationData, ILTobject
     {
         public Guid RockToProduceGUID = Guid.Empty;
+        public Activity LoadingAndTransportActivity { get; set; } = new Activity(ActivityTypeEnum.LoadingTruck, Guid.Empty);
         public bool UnlimitedProduction = true;
         public double AmountPerTimeInKilos = 1000;
         public int TimeBetweenAmountInSeconds = 3600;

@@ -30,6 +30,20 @@ namespace SyvoLia.Baseclasses
                     continue;
                 MineLocation loc = CreateLocation(ld);
                 loc.SetID(null, ld.ID);
+                loc.Name = ld.Name;
+                loc.Area = ld.Area;
+                loc.AllowedRockTypeToRecieve = ld.AllowedRockTypeToRecieve;
+                loc.CanOnlyRecieveSpecificRockID = ld.SpecificAllowedRockTypeToRecieveGuid;
+                loc.RockAtStart = ld.RockAtStart;
+                loc.ExtraLoadingTimeInSeconds = ld.ExtraLoadingTimeInSeconds;
+                loc.SeveralLHDCanBeUsed = ld.SeveralLHDCanBeUsed;
+                loc.PrioritizedLocationForLTandCleaning = ld.PrioritizedLocation;
+                loc.LoadingToTruckIsDoneAtLocation = ld.LoadingToTruckIsDoneAtLocation;
+                loc.CheckForNewWorkWhenDone = ld.CheckForNewWorkWhenDone;
+                loc.StartDelay = ld.UseStartDelay ? ld.StartDelay : null;
+                loc.AvailableDate = ld.AvailableDate;
+                loc.UseDisableDate = ld.UseDisableDate;
+                loc.DisableDate = ld.DisableDate;
                 locations[ld.GetSpace().GetPosition()?.ID ?? ld.ID] = loc;
                 sim.Layout.AddLocation(loc);
             }
