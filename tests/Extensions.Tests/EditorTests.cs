@@ -227,7 +227,7 @@ namespace Extensions.Tests
 			Edge ab = scene.Lines[0], bc = scene.Lines[1];
 			foreach (Vertex v in new[] { ab.Begin, ab.End, bc.End })
 			{
-				LocationData ld = new LocationData { Type = BaseLocation.LocationTypeEnum.HP };
+				LocationData ld = new LocationData { Name = "hp" + model.Layout.Locations.Count, Type = BaseLocation.LocationTypeEnum.HP };
 				ld.GetSpace().SetPosition(v);
 				model.Layout.AddObject(ld);
 			}
