@@ -25,7 +25,7 @@ namespace SyvoLia.Baseclasses
 	/// A list which can only hold ExceptionInfo items
 	/// </summary>
 	[Serializable]
-	public class ExceptionInfoList : ArrayList
+	public partial class ExceptionInfoList : ArrayList
 	{
 		/// <summary>
 		/// Add an exception info object to the list

@@ -337,7 +337,7 @@ namespace MineSimulator.ActivityProperties
 
                 if (locList != null)
                 {
-                    anyStockpiles = locList.Any(o => o.Type == LocationTypeEnum.Stockpile);
+                    anyStockpiles = locList.Any(o => o is SiloLocationData);
                     // Crushers, waste pockets and transfer passes all count as recipients for the
                     // special rows.
                     anyRecipientLocations = locList.Any(o => o is RecipientLocationData || o is TopTransferPassData); // if any crushers, waste pockets or transferpasses

@@ -370,7 +370,7 @@ namespace MineSimulator.Dialog_boxes
                 // loading location matches no listed entry.
                 comboBoxTruckLoadingLocation.Items.Add(new LocationInfo(DestinationEnum.TruckSelectUndefined, MineSim.General_DefaultWord));
 
-                List<LocationData> searchLocations = ModelData.Layout.FindLocations(LocationEnum.Crusher);
+                List<LocationData> searchLocations = ModelData.Layout.FindLocations(LocationEnum.Recipient);
 
                 // The nearest-crusher options and the individual crushers are offered only when
                 // the layout search returns a list. Otherwise the default entry is the only
@@ -391,7 +391,7 @@ namespace MineSimulator.Dialog_boxes
                 // The two- and three-truck modes are offered only to a dump owner. Any other owner
                 // with one of those stored falls back to one-truck mode on load, and OK then saves
                 // one-truck mode.
-                if (null!= ownerLoc && ownerLoc.Type == LocationTypeEnum.Dump)
+                if (null!= ownerLoc && ownerLoc is LoadingBayLocationData)
                 {
                     comboBoxLoaderToTruckWorkMode.Items.Add(new LoaderToTruckWorkModeInfo(LoaderToTruckWorkModeEnum.WorkWithTwoTrucksFromDump));
                     comboBoxLoaderToTruckWorkMode.Items.Add(new LoaderToTruckWorkModeInfo(LoaderToTruckWorkModeEnum.WorkWithThreeTrucksFromDump));
@@ -527,7 +527,7 @@ namespace MineSimulator.Dialog_boxes
                             textBoxMineAreas.Text = MineSim.General_AllWord_Text;
                         }
 
-                        LTInfo.DestinationMineAreas = null == values ? null : new HashSet<int>(values);
+                        LTInfo.DestinationMineAreas = null == values ? null : new HashSet<int>(values).ToList();
                     }
                     else
                     {

@@ -438,10 +438,10 @@ namespace SyvoLia.Baseclasses
     /// A production or request plan: the rock types and amounts per period between its start and end date.
     /// </summary>
     [Serializable]
-    public class ProductionPlanData
+    public partial class ProductionPlanData
     {
-        public enum ActionAtEndOfPlanEnum { NoAction, RequestMore, RepeatLastPeriod }
-        public enum PructionCreationEnum { Normal, IDH, VLDH }
+        public enum ActionAtEndOfPlanEnum { NoAction, RequestMore, RepeatLastPeriod, DoNothing = NoAction, ProduceUnlimited = RequestMore, ProduceAsPeriod = RepeatLastPeriod }
+        public enum PructionCreationEnum { Normal, IDH, VLDH, Average = Normal, FirstDay = IDH }
 
         public bool Enabled;
         public bool AlwaysRun = true;
@@ -470,6 +470,13 @@ namespace SyvoLia.Baseclasses
                 for (DateTime d = Startdate; d <= Enddate; d = NextPeriodStart(d))
                     count++;
                 return count;
+            }
+            set
+            {
+                DateTime d = Startdate;
+                for (int i = 0; i < value; i++)
+                    d = NextPeriodStart(d);
+                Enddate = d.AddDays(-1);
             }
         }
 
