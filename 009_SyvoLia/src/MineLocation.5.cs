@@ -882,6 +882,8 @@ namespace SyvoLia.Baseclasses
 							return WorkAreaTypeEnum.LoadPoint;
 						case BaseLocation.LocationTypeEnum.CementStation:
 							return WorkAreaTypeEnum.MixingStation;
+						case BaseLocation.LocationTypeEnum.Production:
+							return WorkAreaTypeEnum.Production;
 					}
 					return WorkAreaTypeEnum.Face;
 				}

@@ -1002,7 +1002,7 @@ namespace MineSimulator.Property_boxes
 
 				// Ore rock disables the Minerals tab. None has no Rock and enables it.
 				if (this.PropertyForm != null)
-					this.PropertyForm.AlterOtherTab(PropertyTabTypeEnum.Minerals, (rock.Rock != null && rock.Rock.Rocktype == RockTypeEnum.Ore) ? TabStateEnum.tsDisabled : TabStateEnum.tsEnabled);
+					this.PropertyForm.AlterOtherTab(PropertyTabTypeEnum.Minerals, (rock.Rock != null && rock.Rock.Rocktype == RockTypeEnum.Ore) ? TabStateEnum.Disable : TabStateEnum.Enable);
 			}
 		}
 
@@ -1026,7 +1026,7 @@ namespace MineSimulator.Property_boxes
 		{
 			SimDataStorage.RockProfileInformation rock = (SimDataStorage.RockProfileInformation)this.comboBoxRockProfile.Items[this.comboBoxRockProfile.SelectedIndex];
 			if (this.PropertyForm != null)
-				this.PropertyForm.AlterOtherTab(PropertyTabTypeEnum.Minerals, (rock.Rock != null && rock.Rock.Rocktype == RockTypeEnum.Ore) ? TabStateEnum.tsDisabled : TabStateEnum.tsEnabled);
+				this.PropertyForm.AlterOtherTab(PropertyTabTypeEnum.Minerals, (rock.Rock != null && rock.Rock.Rocktype == RockTypeEnum.Ore) ? TabStateEnum.Disable : TabStateEnum.Enable);
 		}
 
 

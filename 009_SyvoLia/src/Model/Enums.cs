@@ -65,7 +65,10 @@ namespace SyvoLia.Baseclasses
         NotArea,
         LoadPoint,
         MixingStation,
-        Face
+        Face,
+        Production,
+        Any = NotArea,
+        Development = Face
     }
 
     public enum TransportDestinationStatus

@@ -87,9 +87,9 @@ namespace SyvoLia.Baseclasses
     /// One rule for the rock a location receives: type, area, source area type and how long it is active.
     /// </summary>
     [Serializable]
-    public class ReceiveConfiguration
+    public partial class ReceiveConfiguration
     {
-        public enum ConfigurationTypeEnum { Receive, Unload }
+        public enum ConfigurationTypeEnum { Receive, Unload, FirstConfiguration = Unload, AnyConfiguration = Receive }
 
         public Guid ID = Guid.NewGuid();
         public ConfigurationTypeEnum ConfigurationType;

@@ -1,0 +1,23 @@
+namespace SyvoLia.Baseclasses
+{
+    public partial class SectionData
+    {
+        public DistributionInfoList StartDelay;
+        public bool LoadingToTruckIsDoneAtLocation;
+        public bool PrioritizedLocationForLTandCleaning;
+        /// <summary>
+        /// Longest hole to drill in metres; 0 is unlimited.
+        /// </summary>
+        public double MaxDrillLength;
+
+        public bool IsSubSection { get { return SubSection; } }
+
+        /// <summary>
+        /// The section works its own copy of the cycle (same GUID); null leaves it without one.
+        /// </summary>
+        public void SetActivityCycle(ModelDataHolder modelData, ActivityCycle cycle)
+        {
+            ActivityCycle = cycle == null ? null : cycle.Clone(cycle.GUID);
+        }
+    }
+}
