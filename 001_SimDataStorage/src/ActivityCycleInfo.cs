@@ -1,10 +1,9 @@
-using System;
 using SyvoLia.Baseclasses;
 
 namespace SimDataStorage
 {
     /// <summary>
-    /// An activity cycle as a combo box item: shows the given text, or the cycle name.
+    /// An activity cycle as an entry of a list or combo box, shown by its text.
     /// </summary>
     public class ActivityCycleInfo
     {
@@ -23,9 +22,9 @@ namespace SimDataStorage
         }
 
         /// <summary>
-        /// Guid.Empty for the item without a cycle.
+        /// Guid.Empty for the entry without a cycle.
         /// </summary>
-        public Guid ActivityCycleGuid { get { return Cycle == null ? Guid.Empty : Cycle.GUID; } }
+        public System.Guid ActivityCycleGuid { get { return Cycle == null ? System.Guid.Empty : Cycle.GUID; } }
 
         public override string ToString()
         {

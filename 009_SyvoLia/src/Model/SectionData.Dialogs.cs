@@ -11,13 +11,5 @@ namespace SyvoLia.Baseclasses
         public double MaxDrillLength;
 
         public bool IsSubSection { get { return SubSection; } }
-
-        /// <summary>
-        /// The section works its own copy of the cycle (same GUID); null leaves it without one.
-        /// </summary>
-        public void SetActivityCycle(ModelDataHolder modelData, ActivityCycle cycle)
-        {
-            ActivityCycle = cycle == null ? null : cycle.Clone(cycle.GUID);
-        }
     }
 }
