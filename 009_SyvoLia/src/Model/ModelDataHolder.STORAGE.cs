@@ -30,7 +30,7 @@ namespace SyvoLia.Baseclasses
                     continue;
                 MineLocation loc = CreateLocation(ld);
                 loc.SetID(null, ld.ID);
-                locations[ld.ID] = loc;
+                locations[ld.GetSpace().GetPosition()?.ID ?? ld.ID] = loc;
                 sim.Layout.AddLocation(loc);
             }
             foreach (SectionData sd in Layout.Sections)
