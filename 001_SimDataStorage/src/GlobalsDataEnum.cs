@@ -21,6 +21,7 @@ namespace SimDataStorage
         Attributes, ATTRIBUTE = Attributes, AttributeList = Attributes, eAttribute = Attributes, eAttributes = Attributes,
         DrillPatterns, Drillpatterns = DrillPatterns, eDrillPatterns = DrillPatterns,
         LightVehicleDisturbances, LightVehicleDisturbance = LightVehicleDisturbances, LIGHT_VEHICLE_DISTURBANCE_CONFIGURATION = LightVehicleDisturbances, LVDConfiguration = LightVehicleDisturbances, eLightVehicleDisturbances = LightVehicleDisturbances, eLightVehicleDisturbancesList = LightVehicleDisturbances,
-        UserDefinedActivities, Tasks = UserDefinedActivities, eSpotAndDumpActivities = UserDefinedActivities
+        UserDefinedActivities, Tasks = UserDefinedActivities, eSpotAndDumpActivities = UserDefinedActivities,
+        Layout2014Vertex, Layout2014Edges, Layout2014EdgesAndVertices
     }
 }

@@ -220,9 +220,9 @@ namespace MineSimulator {
                 developerGUI = new DeveloperGUI();
 
                 developerGUI.Dock = System.Windows.Forms.DockStyle.Fill;
-                developerGUI.SetDisplayMode(DeveloperGUI.DisplayLayoutMode.Layout_AnimateVehicles_InfoSelect);
+                developerGUI.SetDisplayMode(DeveloperGUI.DisplayLayoutMode.Runtime);
                 developerGUI.ModelContent = (SceneGraph)animationModelInfo.SimLayout;
-                developerGUI.RunCommand(Instruction.Animate);
+                developerGUI.RunCommand(Instruction.Play);
                 developerGUI.EnableDevelopment = false;
                 developerGUI.EnableProperty = false;
                 developerGUI.ShowSegmentStates = false;
@@ -599,7 +599,7 @@ namespace MineSimulator {
                     }
                     break;
                 case Keys.S:
-                    RunCommand(Instruction.StopScene);
+                    RunCommand(Instruction.Stop);
                     e.Handled = true;
                     break;
                 case Keys.R:
@@ -616,7 +616,7 @@ namespace MineSimulator {
                     break;
                 case Keys.W:
                    
-                    this.RunCommand( Instruction.ChangeBackgroundColor);
+                    this.RunCommand( Instruction.ChangeBackgroundToWhite);
                     e.Handled = true;
                     break;
                 case Keys.Add:
@@ -744,10 +744,10 @@ namespace MineSimulator {
             else if(e.CallerLink == this.clBackgroundColor) {
                 bool black = clBackgroundColor.Command.Checked;
                 if(black) {
-                    CurrentAnimationModel.AnimationControl.RunCommand(Instruction.SetBlackBackground);
+                    CurrentAnimationModel.AnimationControl.RunCommand(Instruction.ChangeColourToBlack);
                 }
                 else {
-                    CurrentAnimationModel.AnimationControl.RunCommand(Instruction.SetWhiteBackground);
+                    CurrentAnimationModel.AnimationControl.RunCommand(Instruction.ChangeBackgroundToWhite);
                 }
             }
         }

@@ -2253,9 +2253,9 @@ namespace MineSimulator {
 		private void DataStorage_ActivityCycleListChangedEvent( ActivityCycleList activityCycleList ) {
 			ActivityCycleTable.Clear();
 			ActivityCycleTable.Add( Guid.Empty, "None" );
-			// Only normal activity cycles are offered. They are read from the static defined list,
+			// Only development (normal) activity cycles are offered. They are read from the static defined list,
 			// not from the argument.
-			List<ActivityCycle> tmpActList = ModelDataHolder.DefinedActivityCycles.FindCycles( ActivityCycle.ActivityListTypeEnum.Normal );
+			List<ActivityCycle> tmpActList = ModelDataHolder.DefinedActivityCycles.FindCycles( ActivityCycle.ActivityListTypeEnum.Development );
 			if (tmpActList != null) {
 				for (int i = 0; i < tmpActList.Count; ++i) {
 					ActivityCycleTable.Add( tmpActList[i].GUID, tmpActList[i].Name );

@@ -189,7 +189,7 @@ namespace MineSimulator
 				#endregion
 
 				#region Build hashtables, needed by checkboxes in grid
-				ArrayList graphicObjects = ((SceneGraph)ModelData.Layout).GetObjects();
+				ArrayList graphicObjects = ((PelviNor.SceneGraph)ModelData.Layout).GetObjects();
 				LocationData tmpGraphicObj = null;
 				for (int i = 0; i < graphicObjects.Count; i++)
 				{
@@ -230,7 +230,7 @@ namespace MineSimulator
 			netFlexGridObjects.Rows.Count = 1;
 					
 			//Put the objects into a list with info about each one added
-			ArrayList graphicObjects = ((SceneGraph)skin).GetObjects();
+			ArrayList graphicObjects = ((PelviNor.SceneGraph)skin).GetObjects();
 			if (ObjectList != null)
 				ObjectList.Clear();
 			if (graphicObjects != null)

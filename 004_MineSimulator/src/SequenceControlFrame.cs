@@ -655,7 +655,7 @@ namespace MineSimulator
 				double 			totalWork=0d, operatorCost	=	0d;
 				int				i, j, k=0;
 
-				Layout       	layout = ModelData.Results.Layout;
+				LayoutData   	layout = ModelData.Results.Layout;
 
 				WorkAtLocationInfo	workLoc = null;
 

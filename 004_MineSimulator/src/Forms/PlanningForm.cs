@@ -259,11 +259,11 @@ namespace MineSimulator.Forms
 						extendedPanelPlanning.Controls.Clear();
 
 						LocationEnum lt = (LocationEnum)tabControlDesignMode.TabPages[tabControlDesignMode.SelectedIndex].Tag;
-						PlanningPartObjects2 ppo = PlanningObjectsList.Find((PlanningPartObjects2 pp) => pp.CurrentLocationType == LocationEnum.WasteSilo);
+						PlanningPartObjects2 ppo = PlanningObjectsList.Find((PlanningPartObjects2 pp) => pp.CurrentLocationType == LocationEnum.Master);
 
 						switch (lt)
 						{
-							case LocationEnum.WasteSilo:
+							case LocationEnum.Master:
 								extendedPanelPlanning.Controls.AddRange(new Control[] { DesignControl, splitter1, ppo, c1CommandDockBottom, panelMode });
 								break;
 						}
@@ -638,9 +638,9 @@ namespace MineSimulator.Forms
                 switch (menuType)
                 {
                     case MenuType.File:
-                        return DesignControl.GetMenu(PelviNor.MenuBar.Standard);
+                        return DesignControl.GetMenu(PelviNor.MenuBar.File);
                     case MenuType.Visualization:
-                        return DesignControl.GetMenu(PelviNor.MenuBar.Visualization);
+                        return DesignControl.GetMenu(PelviNor.MenuBar.Visualisation);
                 }
 			}
 
@@ -655,10 +655,10 @@ namespace MineSimulator.Forms
                 switch (menuType)
                 {
                     case MenuType.File:
-                        g = DesignControl.GetRibbonGroup(PelviNor.MenuBar.Standard);
+                        g = DesignControl.GetRibbonGroup(PelviNor.MenuBar.File);
                         break;
                     case MenuType.Visualization:
-                        g = DesignControl.GetRibbonGroup(PelviNor.MenuBar.Visualization);
+                        g = DesignControl.GetRibbonGroup(PelviNor.MenuBar.Visualisation);
                         break;
                 }
             }
@@ -958,7 +958,7 @@ namespace MineSimulator.Forms
 						e.Handled = true;
 						break;
 					case System.Windows.Forms.Keys.Z:
-						DesignControl.RunCommand(PelviNor.Instruction.ZoomExtents);
+						DesignControl.RunCommand(PelviNor.Instruction.Zoom);
 						e.Handled = true;
 						break;
 					case System.Windows.Forms.Keys.W:
@@ -1436,7 +1436,7 @@ namespace MineSimulator.Forms
 			// locations of one type. Types not listed throw.
 			switch (locList[0].LocationSpecificType)
 			{
-				case LocationEnum.Workshop:
+				case LocationEnum.WorkShop:
 					tabList = new List<PropertyTab>();
 					WorkshopGeneral tabWork = new WorkshopGeneral(locList, ModelData);
 					tabList.Add(tabWork);
@@ -1458,26 +1458,26 @@ namespace MineSimulator.Forms
 					propertyForm = new PropertyForm(ModelData, "Recipient properties", locList, tabList, true, SetDirty);
 					tabIndex = PROP_RECIPIENT;
 					break;
-				case LocationEnum.Production:
+				case LocationEnum.ProductionEasy:
 					tabList = new List<PropertyTab>();
 					ProductionEasyGeneral tabProd = new ProductionEasyGeneral(locList, ModelData);
 					tabList.Add(tabProd);
 					ltObjList = new List<ILTobject>();
 					for (i = 0; i < locList.Count; i++) // Assign list item pointer location
-						ltObjList.Add(locList[i]);
+						ltObjList.Add((ILTobject)locList[i]);
 					startTabObject = new GeneralLT(ltObjList, ModelData);
 					tabList.Add(startTabObject);
 					propertyForm = new PropertyForm(ModelData, "Production location properties", locList, tabList, true, SetDirty);
 					tabIndex = PROP_PRODEASY;
 					break;
-				case LocationEnum.ProductionPlan:
+				case LocationEnum.ProductionAdvanced:
 					tabList = new List<PropertyTab>();
 					
 					ProductionPlanGeneral tabProdPlan = new ProductionPlanGeneral(locList, ModelData);
 					tabList.Add(tabProdPlan);
 					ltObjList = new List<ILTobject>();
 					for (i = 0; i < locList.Count; i++) // Assign list item pointer location
-						ltObjList.Add(locList[i]);
+						ltObjList.Add((ILTobject)locList[i]);
 					startTabObject = new GeneralLT(ltObjList, ModelData);
 					tabList.Add(startTabObject);
 
@@ -1523,7 +1523,7 @@ namespace MineSimulator.Forms
 					propertyForm = new PropertyForm(ModelData, "Cement station properties", locList, tabList, true, SetDirty);
 					tabIndex = PROP_CEMENTSTATION;
 					break;
-				case LocationEnum.LoadingBay:
+				case LocationEnum.LoadingBay1:
 					try
 					{
 						tabList = new List<PropertyTab>();
@@ -1584,7 +1584,7 @@ namespace MineSimulator.Forms
 					{
 					}
 					break;
-				case LocationEnum.WasteSilo:
+				case LocationEnum.Master:
 					try
 					{
 						tabList = new List<PropertyTab>();
@@ -1613,7 +1613,7 @@ namespace MineSimulator.Forms
 
 							if (PlanningObjectsList != null) // Planning part object (add, remove etc.)
 							{
-								PlanningPartObjects2 ppo = PlanningObjectsList.Find((PlanningPartObjects2 pp) => pp.CurrentLocationType == LocationEnum.WasteSilo);
+								PlanningPartObjects2 ppo = PlanningObjectsList.Find((PlanningPartObjects2 pp) => pp.CurrentLocationType == LocationEnum.Master);
 
 								if (ppo != null) // Graphic part
 								{
@@ -1630,7 +1630,7 @@ namespace MineSimulator.Forms
 
 					}
 					break;
-				case LocationEnum.SlaveObject:
+				case LocationEnum.Slave:
 					// A secondary location opens the dialog of its master locations. Masters that
 					// cannot be found in the layout are left out.
 					if (((SlaveLocationData)locList[0]).MasterLocationID != Guid.Empty)
@@ -1653,7 +1653,7 @@ namespace MineSimulator.Forms
 							locList[0].Name), "Location properties", MessageBoxButtons.OK, MessageBoxIcon.Information);
 					}
 					break;
-				case LocationEnum.PreProdBackfillControl:
+				case LocationEnum.ProcessLocation:
 					PropertyProcessLocation processDialog = new PropertyProcessLocation(locList, SetDirty, ModelData);
 					// On OK, each location is passed through the object-modified handler so the
 					// list redraws it.
@@ -1663,7 +1663,7 @@ namespace MineSimulator.Forms
 							DeveloperGUI_ObjectModified(new SceneEvent(SceneEvent.EventSet.Location, SceneEvent.EventType.Modified, locList[i]));
 					}
 					break;
-				case LocationEnum.Chute:
+				case LocationEnum.BTP:
 					try
 					{
 						tabList = new List<PropertyTab>();
@@ -1671,7 +1671,7 @@ namespace MineSimulator.Forms
 						tabList.Add(tabbtpGeneral);
 						ltObjList = new List<ILTobject>();
 						for (i = 0; i < locList.Count; i++) // Assign list item pointer location
-							ltObjList.Add(locList[i]);
+							ltObjList.Add((ILTobject)locList[i]);
 						startTabObject = new GeneralLT(ltObjList, ModelData);
 						tabList.Add(startTabObject);
 
@@ -1690,7 +1690,7 @@ namespace MineSimulator.Forms
 
 							if (PlanningObjectsList != null)
 							{
-								PlanningPartObjects2 ppo = PlanningObjectsList.Find((PlanningPartObjects2 pp) => pp.CurrentLocationType == LocationEnum.WasteSilo);
+								PlanningPartObjects2 ppo = PlanningObjectsList.Find((PlanningPartObjects2 pp) => pp.CurrentLocationType == LocationEnum.Master);
 
 								if (ppo != null)
 								{
@@ -1707,7 +1707,7 @@ namespace MineSimulator.Forms
 						MainForm._logger.ErrorFormat("Error when object properties for {0} is shown: {1}", locList[0].Name, ex.Message);
 					}
 					break;
-				case LocationEnum.MeetingPoint:
+				case LocationEnum.MeetingLocation:
 					tabList = new List<PropertyTab>();
 					MeetingPointGeneral tabMeeting = new MeetingPointGeneral(locList, ModelData);
 					tabList.Add(tabMeeting);
@@ -1748,7 +1748,7 @@ namespace MineSimulator.Forms
 			tabControlDesignMode.SuspendLayout();
 			switch(locType)
 			{
-				case LocationEnum.WasteSilo:
+				case LocationEnum.Master:
 
 					try
 					{
@@ -1797,7 +1797,7 @@ namespace MineSimulator.Forms
 							string name = "Loc";
 							switch (locType)
 							{
-								case LocationEnum.WasteSilo:
+								case LocationEnum.Master:
 									name = "Stopes";
 									break;
 							}
@@ -1914,7 +1914,7 @@ namespace MineSimulator.Forms
 							{
 								switch (lt)
 								{
-									case LocationEnum.WasteSilo:
+									case LocationEnum.Master:
 										CreateTabForObjectType(lt);
 										break;
 									default:
@@ -2051,7 +2051,7 @@ namespace MineSimulator.Forms
 				dependentMasters = new DependentListPropertyPage(dependentList, DependentListPropertyPage.DependentPropertyTypeEnum.SlaveObjectsInList, ModelData, false);
 				dependentMasters.ShowLinkAction = true;
 				// Secondary links from a section can carry an element transition to loading bays.
-				dependentMasters.AddLinkActionTypeToLocation(LinkActionTypeEnum.ElementTransition, LocationEnum.LoadingBay);
+				dependentMasters.AddLinkActionTypeToLocation(LinkActionTypeEnum.ElementTransition, LocationEnum.LoadingBay1);
 				tabList.Add(dependentMasters);
 
 				PropertyForm secPropertyForm = new PropertyForm(ModelData, "Section properties", secList, tabList, false, SetDirty);
@@ -2316,7 +2316,7 @@ namespace MineSimulator.Forms
 						// type, active stays false and nothing is marked.
 						switch (loc.LocationSpecificType)
 						{
-							case LocationEnum.LoadingBay:
+							case LocationEnum.LoadingBay1:
 								active = true;
 								checkAct = ((LoadingBayLocationData)loc).LoadingAndTransportActivity;
 								break;
@@ -2356,7 +2356,7 @@ namespace MineSimulator.Forms
 
 					if (this.PlanningObjectsList != null)
 					{
-						var ppo = PlanningObjectsList.Find((PlanningPartObjects2 pp) => pp.CurrentLocationType == LocationEnum.WasteSilo);
+						var ppo = PlanningObjectsList.Find((PlanningPartObjects2 pp) => pp.CurrentLocationType == LocationEnum.Master);
 						if (ppo != null)
 							ppo.SelectObject((LocationData)obj);
 					}
@@ -2408,7 +2408,7 @@ namespace MineSimulator.Forms
 			{
 				try
 				{
-					this.PlanningObjects.AddLocation(action.Subject);
+					this.PlanningObjects.AddLocation(loc);
 				}
 				catch (System.Exception ex)
 				{
@@ -2421,7 +2421,7 @@ namespace MineSimulator.Forms
 				var ld = (LocationData)action.Subject;
 				for (int i = 0; i < this.PlanningObjectsList.Count; i++)
 					if (PlanningObjectsList[i].CurrentLocationType == ld.LocationSpecificType)
-						this.PlanningObjectsList[i].AddLocation(action.Subject);
+						this.PlanningObjectsList[i].AddLocation(ld);
 			}
 
 			// Special type of location
@@ -2429,7 +2429,7 @@ namespace MineSimulator.Forms
 			{
 				switch (loc.LocationSpecificType)
 				{
-					case LocationEnum.WasteSilo:
+					case LocationEnum.Master:
 						CreateTabForObjectType(loc.LocationSpecificType);
 						break;
 					default:
@@ -2582,7 +2582,7 @@ namespace MineSimulator.Forms
 
 		private void tabControlDesignMode_DrawItem(object sender, DrawItemEventArgs e)
 		{
-			Graphics gr = e.Graphics;
+			System.Drawing.Graphics gr = e.Graphics;
 			System.Drawing.Pen blackPen = new System.Drawing.Pen(System.Drawing.Color.Blue);
 			System.Drawing.Font f = new Font("Arial", 10);
 			using (SolidBrush white = new SolidBrush(Color.Red))
@@ -2714,7 +2714,7 @@ namespace MineSimulator.Forms
 			this.cShowTransportDestination = new C1.Win.C1Command.C1Command();
 			this.clShowTransportDestinatioons = new C1.Win.C1Command.C1CommandLink();
 			this.splitter1 = new System.Windows.Forms.Splitter();
-			this.planningPart2 = new MineSimulator.Forms.PlanningPart();
+			this.planningPart2 = new MineSimulator.PlanningPart();
 			this.c1CommandDockBottom = new C1.Win.C1Command.C1CommandDock();
 			this.panelMode = new System.Windows.Forms.Panel();
 			this.tabControlDesignMode = new Dotnetrix.Controls.TabControlEX();

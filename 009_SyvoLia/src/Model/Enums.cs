@@ -57,7 +57,8 @@ namespace SyvoLia.Baseclasses
         AvailableLater,
         SendRock,
         PULLDATA,
-        LINK_ACTION_CREATE
+        LINK_ACTION_CREATE,
+        ElementTransition
     }
 
     public enum WorkAreaTypeEnum
@@ -296,7 +297,8 @@ namespace SyvoLia.Baseclasses
         Warning = 4,
         Server = 8,
         HighLevel = 16,
-        FullStack = 32
+        FullStack = 32,
+        Test = 64
     }
 
     public enum ActivityCategoryEnum

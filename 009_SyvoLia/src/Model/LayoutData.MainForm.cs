@@ -11,6 +11,17 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
+        /// Shows or hides all sections for the user; each is then visible as the model decides.
+        /// </summary>
+        public void SetAllVisible(bool visible, ModelDataHolder model)
+        {
+            foreach (SectionData section in Sections)
+                section.VisibleByUser = visible;
+            foreach (SectionData section in Sections)
+                section.Visible = model.GetVisibility(section);
+        }
+
+        /// <summary>
         /// The sections that are developed (driven) during the simulation.
         /// </summary>
         public List<SectionData> FindDevelopmentSubSections()

@@ -294,7 +294,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class ProductionLocationData : LocationData
+    public partial class ProductionLocationData : LocationData
     {
         public Guid RockToProduceGUID = Guid.Empty;
         public bool UnlimitedProduction = true;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading;
 
 namespace SyvoLia.Baseclasses
@@ -7,6 +8,25 @@ namespace SyvoLia.Baseclasses
     {
         [NonSerialized]
         private ReaderWriterLockSlim resultsLock;
+
+        private Dictionary<int, object> userData;
+
+        /// <summary>
+        /// Values the screens keep with the model by key (100: planning view settings, 101: animation view settings).
+        /// </summary>
+        public Dictionary<int, object> UserData
+        {
+            get { return userData ?? (userData = new Dictionary<int, object>()); }
+        }
+
+        /// <summary>
+        /// Whether the views show the section: when the user shows it and, for a segment, its section too.
+        /// </summary>
+        public bool GetVisibility(SectionData section)
+        {
+            SectionData parent = section.Parent as SectionData;
+            return section.VisibleByUser && (parent == null || parent == section || GetVisibility(parent));
+        }
 
         private ReaderWriterLockSlim ResultsLock
         {

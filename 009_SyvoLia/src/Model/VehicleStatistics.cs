@@ -47,7 +47,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class WorkAtLocationStatisticsList : List<WorkAtLocationStatisticsForPeriod>
+    public partial class WorkAtLocationStatisticsList : List<WorkAtLocationStatisticsForPeriod>
     {
     }
 
