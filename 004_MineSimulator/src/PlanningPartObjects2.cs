@@ -2142,7 +2142,7 @@ namespace MineSimulator
                         {
                             for (int n = 0; n < masterLocationData.ProductionModules[m].Cycles.Count; n++)
                             {
-                                if (masterLocationData.StartActivityCycle == Guid.Empty || masterLocationData.StartActivityCycle == masterLocationData.ProductionModules[m].Cycles[n].Cycle.UniqueInstanceID)
+                                if (masterLocationData.StartActivityCycle == Guid.Empty || masterLocationData.StartActivityCycle == masterLocationData.ProductionModules[m].Cycles[n].Cycle.GUID)
                                 {
                                     currentCycle = masterLocationData.ProductionModules[m].Cycles[n].Cycle;
                                     break;
@@ -2181,7 +2181,7 @@ namespace MineSimulator
                         {
                             for (int n = 0; n < masterLocationData.ProductionModules[m].Cycles.Count; n++)
                             {
-                                if (masterLocationData.StartActivityCycle == Guid.Empty || masterLocationData.StartActivityCycle == masterLocationData.ProductionModules[m].Cycles[n].Cycle.UniqueInstanceID)
+                                if (masterLocationData.StartActivityCycle == Guid.Empty || masterLocationData.StartActivityCycle == masterLocationData.ProductionModules[m].Cycles[n].Cycle.GUID)
                                 {
                                     currentCycle = masterLocationData.ProductionModules[m].Cycles[n].Cycle;
                                     break;
@@ -2281,7 +2281,7 @@ namespace MineSimulator
                                 // A null cycle comes from the "first" placeholder entry.
                                 if (activityCycleInfo.Cycle != null)
                                 {
-                                    mLoc.StartActivityCycle = activityCycleInfo.Cycle.UniqueInstanceID;
+                                    mLoc.StartActivityCycle = activityCycleInfo.Cycle.GUID;
                                 }
                                 else
                                 {

@@ -36,6 +36,8 @@ namespace SyvoLia.Baseclasses
         Slave = 18,
         Silo = 19,
         Conveyor = 20,
+        LocationAll = 21,
+        SiteData = 22,
         COMPLEX_CRUSHER = Master
     }
 

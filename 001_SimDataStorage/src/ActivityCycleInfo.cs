@@ -1,0 +1,24 @@
+using SyvoLia.Baseclasses;
+
+namespace SimDataStorage
+{
+    /// <summary>
+    /// An activity cycle as an entry of a list or combo box, shown by its text.
+    /// </summary>
+    public class ActivityCycleInfo
+    {
+        public ActivityCycle Cycle;
+        private string text;
+
+        public ActivityCycleInfo(ActivityCycle cycle, string text)
+        {
+            Cycle = cycle;
+            this.text = text;
+        }
+
+        public override string ToString()
+        {
+            return text;
+        }
+    }
+}
