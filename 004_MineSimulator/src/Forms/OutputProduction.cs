@@ -92,8 +92,8 @@ namespace MineSimulator.Forms
 
 			if (ModelData !=  null && ModelData.Results != null  &&  ModelData.Results.Layout != null)
 			{
-                System.Collections.Generic.List<LocationData> loadingUnits = ModelData.Results.Layout.FindLocations(LocationEnum.Unload);
-				System.Collections.Generic.List<LocationData> salesUnits =   ModelData.Results.Layout.FindLocations(LocationEnum.LHD);
+                System.Collections.Generic.List<LocationData> loadingUnits = ModelData.Results.Layout.FindLocations(LocationEnum.Recipient);
+				System.Collections.Generic.List<LocationData> salesUnits =   ModelData.Results.Layout.FindLocations(LocationEnum.LoadingBay1);
 
 				long totalPlanned	= 0;
                 if (loadingUnits.Count == 0)

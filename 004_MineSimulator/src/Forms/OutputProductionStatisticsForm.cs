@@ -362,7 +362,7 @@ namespace MineSimulator.Forms
             newPerStatForBlasts = new StatisticsData4DevAndProd( periodStartDate, periodEndDate  );
             PeriodicStatisticForBlasts.Add(newPerStatForBlasts);
 
-            List<LocationData> prodLocations = layout.FindLocations(new LocationEnum[] {LocationEnum.ProductionNorthernOut,LocationEnum.ProductionSouthernOut});
+            List<LocationData> prodLocations = layout.FindLocations(new LocationEnum[] {LocationEnum.ProductionEasy,LocationEnum.ProductionAdvanced});
 
             try
             {
@@ -433,7 +433,7 @@ namespace MineSimulator.Forms
                                                      (periodEndDate   - ModelData.Results.Settings.SimStartDate).TotalSeconds
                         };
 
-                        statCollection = layout.StatisticDateStatistics.FindStatistics(periodDates[0], periodDates[1], StatisticInfo.StatTypeEnum.WorkFace);
+                        statCollection = layout.StatisticDateStatistics.FindStatistics(periodDates[0], periodDates[1], StatisticInfo.StatTypeEnum.WorkFace, int.MinValue);
 
                         if( statCollection != null )
                         {
@@ -727,7 +727,7 @@ namespace MineSimulator.Forms
                                 // left at the insertion point. Example: ore columns for areas 1
                                 // and 3 exist and area 2 arrives, so the scan stops at area 3 and
                                 // the new column goes there.
-                                if( info.Value != (int)ColumnInfo.ColumnDataTypeEnum.BlastedOre ||
+                                if( info.Value != (int)AreaInfoForStatistics.InfoTypeEnum.BlastedOre ||
                                     info.MineArea > areaInfo.Area )
                                 {
                                     break;
@@ -766,7 +766,7 @@ namespace MineSimulator.Forms
                         // The first waste-tagged column marks where the waste block begins. Ore
                         // columns always sit before it because ore insertion never passes a
                         // non-ore column.
-                        if( info.Value == (int)ColumnInfo.ColumnDataTypeEnum.BlastedWaste )
+                        if( info.Value == (int)AreaInfoForStatistics.InfoTypeEnum.BlastedWaste )
                         {
                             firstWasteCol = col;
                             break;
