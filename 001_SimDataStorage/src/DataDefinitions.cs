@@ -75,7 +75,9 @@ namespace SimDataStorage
         None = 0,
         All = Int32.MaxValue,
         Development = 1,
-        Production = 2
+        Production = 2,
+        View = 4,
+        Edit = 8
     }
 
     /// <summary>

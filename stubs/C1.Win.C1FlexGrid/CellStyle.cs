@@ -200,6 +200,9 @@ namespace C1.Win.C1FlexGrid
             r1 = t; r2 = b; c1 = l; c2 = r;
         }
 
+        public bool ContainsRow(int row) => row >= TopRow && row <= BottomRow;
+        public bool ContainsCol(int col) => col >= LeftCol && col <= RightCol;
+
         internal bool Contains(int row, int col) => row >= TopRow && row <= BottomRow && col >= LeftCol && col <= RightCol;
 
         internal void Each(Action<int, int> a)

@@ -1002,7 +1002,7 @@ namespace MineSimulator.Forms
             }
             VehiclePropertyControl.SelectedTabType = this.propertyPageDisplayed;
 
-            VehiclePropertyControl.LoadData(vehList);
+            VehiclePropertyControl.LoadData(System.Linq.Enumerable.ToList(System.Linq.Enumerable.Cast<MineVehicle>(vehList)));
 
             // The property control is added to the panel only once. On that first add, the group
             // box is widened to the control plus a 24 pixel margin and moved left so its right
@@ -2167,7 +2167,7 @@ namespace MineSimulator.Forms
             {
                 try
                 {
-                    Graphics g = e.Graphics;
+                    System.Drawing.Graphics g = e.Graphics;
                     Brush b = new SolidBrush(Color.Gray);
                     Brush b2 = new SolidBrush(Color.PaleGreen);
                     Pen p = null;

@@ -556,7 +556,7 @@ namespace MineSimulator.Forms
 				int i = 0, j;
 				// Sort a copy so the order of Results.Vehicles is left as it is. Name.CompareTo is
 				// culture-sensitive.
-				List<MineVehicle> vehicelList = new List<MineVehicle>(ModelData.Results.Vehicles);
+				List<MineVehicle> vehicelList = new List<MineVehicle>(System.Linq.Enumerable.Cast<MineVehicle>(ModelData.Results.Vehicles));
 				vehicelList.Sort(delegate(MineVehicle veh1, MineVehicle veh2)
 				{
 					return veh1.Name.CompareTo(veh2.Name);

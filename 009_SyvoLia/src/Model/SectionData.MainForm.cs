@@ -65,6 +65,25 @@ namespace SyvoLia.Baseclasses
                     segment.StartInfo.ActivityIndex = 0;
         }
 
+        private MaterialList materialCosts;
+
+        /// <summary>
+        /// The section's cost per metre of each defined material; a material defined later joins with no cost.
+        /// </summary>
+        public MaterialList MaterialCosts
+        {
+            get
+            {
+                if (materialCosts == null)
+                    materialCosts = new MaterialList();
+                if (ModelDataHolder.DefinedMaterials != null)
+                    foreach (MaterialInfo material in ModelDataHolder.DefinedMaterials)
+                        if (materialCosts.FindMaterial(material.GUID) == null)
+                            materialCosts.Add(material.Clone());
+                return materialCosts;
+            }
+        }
+
         /// <summary>
         /// The length to produce: the drawn length with the difference set for production.
         /// </summary>

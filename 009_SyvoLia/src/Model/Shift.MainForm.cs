@@ -15,6 +15,11 @@ namespace SyvoLia.Baseclasses
             GUID = guid == Guid.Empty ? Guid.NewGuid() : guid;
         }
 
+        public void SetGuid(Guid guid)
+        {
+            GUID = guid;
+        }
+
         /// <summary>
         /// Adds the time after the day's last time.
         /// </summary>

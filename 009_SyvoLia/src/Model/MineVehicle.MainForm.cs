@@ -1,0 +1,61 @@
+namespace SyvoLia.Baseclasses
+{
+    public partial class MineVehicle
+    {
+        /// <summary>
+        /// A deep copy of the vehicle (serialization round trip), with the same identifiers.
+        /// </summary>
+        public MineVehicle Clone()
+        {
+            return (MineVehicle)Cloner.Clone(this);
+        }
+
+        /// <summary>
+        /// The distribution type of the vehicle's activity times; setting it retypes the production times too.
+        /// </summary>
+        public DistributionInfo.DistributionEnum ActivityTimeType
+        {
+            get { return ActivityTimes.DistributionType; }
+            set
+            {
+                if (ActivityTimes != null)
+                    ActivityTimes.SetDistributionType(value);
+                if (ActivityTimesForProduction != null)
+                    ActivityTimesForProduction.SetDistributionType(value);
+            }
+        }
+
+        /// <summary>
+        /// Brings the face profile entries of the activity times in line with the defined profiles: entries of
+        /// profiles no longer defined are dropped, a new profile gets an entry of the list's distribution type.
+        /// </summary>
+        public void FaceProfileListChange(FaceProfileList defined)
+        {
+            foreach (DistributionInfoList times in new DistributionInfoList[] { ActivityTimes, ActivityTimesForProduction })
+            {
+                if (times == null || !times.UseFaceProfiles)
+                    continue;
+                foreach (int id in times.GetFaceProfiles() ?? new int[0])
+                    if (!defined.Exists(p => p.ID == id))
+                        times.Remove4Face(id);
+                foreach (FaceProfile profile in defined)
+                    if (!times.FaceProfileExist(profile.ID))
+                        times.Add(profile.ID, profile.GUID, new DistributionInfo(times.DistributionType));
+            }
+        }
+
+        /// <summary>
+        /// Marks the face profile entries of the activity times active or not as the given profiles are.
+        /// </summary>
+        public void ChangeActiveFaceProfiles(FaceProfileList active)
+        {
+            foreach (FaceProfile profile in active)
+            {
+                if (ActivityTimes != null)
+                    ActivityTimes.SetActiveState(profile.ID, profile.Active);
+                if (ActivityTimesForProduction != null)
+                    ActivityTimesForProduction.SetActiveState(profile.ID, profile.Active);
+            }
+        }
+    }
+}
