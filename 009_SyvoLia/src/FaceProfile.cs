@@ -399,7 +399,7 @@ namespace SyvoLia.Baseclasses
     /// </summary>
     /// <param name="actType">Type of the act.</param>
     /// <param name="actTypeID">The act type ID.</param>
-    protected void AddAffection(ActivityTypeEnum actType, Guid actTypeID)
+    public void AddAffection(ActivityTypeEnum actType, Guid actTypeID)
     {
       // Adds only when GetAffection finds nothing. The array grows by one and the new entry is
       // appended at the end with value 0.
@@ -462,7 +462,7 @@ namespace SyvoLia.Baseclasses
     /// </summary>
     /// <param name="actType">Type of the act.</param>
     /// <param name="actTypeID">The act type ID.</param>
-    protected void RemoveAffection(ActivityTypeEnum actType, Guid actTypeID)
+    public void RemoveAffection(ActivityTypeEnum actType, Guid actTypeID)
     {
       // Removes only the first match. Removing the last remaining entry sets Affection to null
       // rather than to an empty array.

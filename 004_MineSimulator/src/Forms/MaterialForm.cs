@@ -465,13 +465,13 @@ namespace MineSimulator.Forms
             switch (mi.Type)
             {
                 case MaterialInfo.MaterialType.Drill:
-                    return new PropertyDrillMaterial((DrillMaterialInfo)mi, d, this.toolTip);
+                    return new PropertyDrillMaterial((MaterialDrillInfo)mi, d, this.toolTip);
 
                 case MaterialInfo.MaterialType.Bolt:
-                    return new PropertyBoltMaterialControl((BoltMaterialInfo)mi, d, this.toolTip);
+                    return new PropertyBoltMaterialControl((MaterialBoltInfo)mi, d, this.toolTip);
 
                 case MaterialInfo.MaterialType.Cement:
-                    return new PropertyCementMaterialControl((CementMaterialInfo)mi, d, this.toolTip);
+                    return new PropertyCementMaterialControl((MaterialCementInfo)mi, d, this.toolTip);
 
                 case MaterialInfo.MaterialType.Consumeable:
                 default:

@@ -706,7 +706,7 @@ namespace MineSimulator.Forms
                     affection = (AffectionInfo)netFlexGridAffection.Rows[row].UserData;
 
                     int i;
-                    for (i = 0; i < rock.Affection.Count && rock.Affection[i] != affection; i++) ;
+                    for (i = 0; i < rock.Affection.Length && rock.Affection[i] != affection; i++) ;
 
                     // The grid shows 1 + stored value, so a factor of 1.25 is stored as 0.25 and a
                     // factor of 1.00 as 0.
@@ -755,7 +755,7 @@ namespace MineSimulator.Forms
             // The enum length minus 2 leaves out None and UserDefined. Missing entries are only
             // searched for when the rock holds fewer entries than expected activities. Added
             // entries get value 0, which shows as factor 1.00.
-            if (tempArray.Length + userDefinedActivities - 2 > rock.Affection.Count)
+            if (tempArray.Length + userDefinedActivities - 2 > rock.Affection.Length)
             {
                 int i;
                 int j;
@@ -763,11 +763,11 @@ namespace MineSimulator.Forms
                 {
                     if ((tempArray[j] != ActivityTypeEnum.None) && (tempArray[j] != ActivityTypeEnum.UserDefined))
                     {
-                        for (i = 0; i < rock.Affection.Count && rock.Affection[i].ActivityType != tempArray[j]; i++) ;
+                        for (i = 0; i < rock.Affection.Length && rock.Affection[i].ActivityType != tempArray[j]; i++) ;
 
-                        if (i >= rock.Affection.Count)
+                        if (i >= rock.Affection.Length)
                         {
-                            rock.Affection.Add(new AffectionInfo(tempArray[j], Guid.Empty, 0));
+                            rock.AddAffection(tempArray[j], Guid.Empty);
                             this.CurrentRockDirty = true;
                         }
                     }
@@ -776,18 +776,18 @@ namespace MineSimulator.Forms
                 {
                     // User-defined activities share one ActivityType, so they are matched by
                     // ActivityTypeID as well.
-                    for (i = 0; i < rock.Affection.Count && (rock.Affection[i].ActivityType != ModelDataHolder.UserDefinedActivities[j].Type || rock.Affection[i].ActivityTypeID != ModelDataHolder.UserDefinedActivities[j].ActivityTypeID); i++) ;
+                    for (i = 0; i < rock.Affection.Length && (rock.Affection[i].ActivityType != ModelDataHolder.UserDefinedActivities[j].Type || rock.Affection[i].ActivityTypeID != ModelDataHolder.UserDefinedActivities[j].ActivityTypeID); i++) ;
 
-                    if (i >= rock.Affection.Count)
+                    if (i >= rock.Affection.Length)
                     {
-                        rock.Affection.Add(new AffectionInfo(ModelDataHolder.UserDefinedActivities[j].Type, ModelDataHolder.UserDefinedActivities[j].ActivityTypeID, 0));
+                        rock.AddAffection(ModelDataHolder.UserDefinedActivities[j].Type, ModelDataHolder.UserDefinedActivities[j].ActivityTypeID);
                         this.CurrentRockDirty = true;
                     }
                 }
             }
             // Built-in activities sort by enum name and user-defined ones by ActivityName. The
             // grid rows below follow this order, not the order Init used.
-            rock.Affection.Sort(new Comparison<AffectionInfo>(AffectionComparerForNames));
+            Array.Sort(rock.Affection, new Comparison<AffectionInfo>(AffectionComparerForNames));
             // The comparer returns 0 when a user-defined activity can't be resolved, so the first
             // sort can't be relied on. Unresolvable entries are removed and the list is sorted
             // again.
@@ -795,10 +795,10 @@ namespace MineSimulator.Forms
             {
                 AffectionSortError = false;
                 Cleanup(rock);
-                rock.Affection.Sort(new Comparison<AffectionInfo>(AffectionComparerForNames));
+                Array.Sort(rock.Affection, new Comparison<AffectionInfo>(AffectionComparerForNames));
             }
             // Affection index i is shown in grid row i + 1, because row 0 is the caption row.
-            for (int i = 0; i < rock.Affection.Count; i++)
+            for (int i = 0; i < rock.Affection.Length; i++)
             {
                 if (rock.Affection[i].ActivityType == ActivityTypeEnum.UserDefined)
                 {
@@ -836,14 +836,14 @@ namespace MineSimulator.Forms
         private void Cleanup(RockProfile rock)
         {
             Activity activity = null;
-            for (int i = 0; i < rock.Affection.Count; i++)
+            for (int i = 0; i < rock.Affection.Length; i++)
             {
                 if (rock.Affection[i].ActivityTypeID != Guid.Empty)
                 {
                     activity = ModelDataHolder.UserDefinedActivities.FindActivity(rock.Affection[i].ActivityType, rock.Affection[i].ActivityTypeID);
                     if (null == activity)
                     {
-                        rock.Affection.RemoveAt(i--);
+                        rock.RemoveAffection(rock.Affection[i].ActivityType, rock.Affection[i--].ActivityTypeID);
                     }
                 }
             }
