@@ -48,6 +48,8 @@ namespace C1.Win.C1FlexGrid
         public ColumnCollection Cols => cols;
         public CellStyleCollection Styles => styles;
         public GridTree Tree => tree;
+        /// <summary>The top-level nodes (node rows of level 0), in row order.</summary>
+        public Node[] Nodes => Enumerable.Range(0, rows.Count).Where(i => rows[i].isNode && rows[i].level == 0).Select(i => rows[i].Node).ToArray();
         public bool AllowEditing { get; set; } = true;
         public AllowSortingEnum AllowSorting { get; set; } = AllowSortingEnum.SingleColumn;
         public AllowDraggingEnum AllowDragging { get; set; } = AllowDraggingEnum.Columns;

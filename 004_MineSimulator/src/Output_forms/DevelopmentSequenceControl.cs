@@ -249,7 +249,7 @@ namespace MineSimulator.Output_forms
             int boxWidth  = 0;
             int i = 0;
             int lineHeight = 0;
-            Graphics gr = null;
+            System.Drawing.Graphics gr = null;
 
             // createNew rebuilds every checkbox and label. Without it the existing controls are
             // only moved, which is what happens on resize.
@@ -512,7 +512,7 @@ namespace MineSimulator.Output_forms
                         if (sec.SegmentCount == 1)
                         {
                             // special case for non segmented sections
-                            entry = new EntryInfo(sec.GetSegments()[0].ID, sec.ID, sec.GetSegments()[0]);
+                            entry = new EntryInfo(((SectionData)sec.GetSegments()[0]).ID, sec.ID, sec.GetSegments()[0]);
                             entry.LevelOverride = 0;
                         }
                         else

@@ -1,3 +1,5 @@
+using System;
+
 namespace SyvoLia.Baseclasses
 {
     public partial class MineVehicle
@@ -8,6 +10,18 @@ namespace SyvoLia.Baseclasses
         public MineVehicle Clone()
         {
             return (MineVehicle)Cloner.Clone(this);
+        }
+
+        /// <summary>
+        /// The point the given distance from one vertex towards the other, on the straight line between them.
+        /// </summary>
+        public double[] GetPosition(Vertex from, Vertex to, double distance)
+        {
+            double[] a = from.Coord, b = to.Coord, point = new double[3];
+            double length = Math.Sqrt((b[0] - a[0]) * (b[0] - a[0]) + (b[1] - a[1]) * (b[1] - a[1]) + (b[2] - a[2]) * (b[2] - a[2]));
+            for (int i = 0; i < 3; i++)
+                point[i] = length == 0 ? a[i] : a[i] + (b[i] - a[i]) * distance / length;
+            return point;
         }
 
         /// <summary>
