@@ -136,7 +136,7 @@ namespace MineSimulator.Controls
 			ModelControl.DirtyChanged += ModelControl_DirtyChanged;
 			ModelControl.Dock = System.Windows.Forms.DockStyle.Fill;
 
-			ModelControl.SetDisplayMode(DeveloperGUI.DisplayLayoutMode.OnlyCurrentView);
+			ModelControl.SetDisplayMode(DeveloperGUI.DisplayLayoutMode.Planner);
             ModelControl.BackColor = DataStorage.Instance.FrameBackgroundColor;
             ModelControl.FrameBackColor = DataStorage.Instance.BackgroundColor;
 
@@ -563,7 +563,7 @@ namespace MineSimulator.Controls
 			// Has3DData and Length are read after Verify3DModel, so they reflect the verified
 			// model.
 			TheVehicle.Has3DData = obj.Contains3DModel;
-			TheVehicle.Length = obj.Length;
+			TheVehicle.Length = (int)obj.Length;
 
 			ModelControl.Dirty = false;
 		}
