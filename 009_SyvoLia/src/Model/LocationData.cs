@@ -294,7 +294,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class ProductionLocationData : LocationData, ILTobject
+    public partial class ProductionLocationData : LocationData, ILTobject
     {
         public Guid RockToProduceGUID = Guid.Empty;
         public Activity LoadingAndTransportActivity { get; set; } = new Activity(ActivityTypeEnum.LoadingTruck, Guid.Empty);
