@@ -3,7 +3,7 @@ using System;
 namespace SyvoLia.Baseclasses
 {
     [Serializable]
-    public class ActivityCycleInformation
+    public partial class ActivityCycleInformation
     {
         public double TotalDrillMeters;
         public int    TotalProductionKilos;

@@ -127,7 +127,7 @@ namespace SyvoLia.Baseclasses
 
     public partial class BackfillPlantLocationData
     {
-        public enum AutoFillModeEnum { Off, WhenEmpty, Always }
+        public enum AutoFillModeEnum { None, NoConcurrency, Concurrency }
     }
 
     public partial class ConveyorLocationData

@@ -294,7 +294,7 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// Share in percent of the amount a recipient receives with this method, and whether the plant fills it automatically.
         /// </summary>
-        public double Percentage = 100;
+        public int Percentage = 100;
         public bool AutoFill;
         /// <summary>
         /// Method name (in set language).
