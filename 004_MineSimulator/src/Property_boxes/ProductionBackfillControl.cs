@@ -39,6 +39,9 @@ namespace MineSimulator.Property_boxes
 		int												CurrentSelectedCycle = -1;
 		bool											EnableRowUpdate = true;
 		bool											CurrentCycleDirty;
+		// The grid's columns and the image list's images, in the order the designer sets them.
+		private static class ColIndex { public const int cACTCYCLES_ACTCYCLE = 0, cACTCYCLES_REMOVE = 1, cACTCYCLES_SHOW = 2; }
+		private enum ImageListIndex { Remove, Edit }
 		#region -- Designer Local Variables --
 		/// <summary> 
 		/// Required designer variable.
