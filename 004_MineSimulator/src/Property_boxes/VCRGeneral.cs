@@ -130,7 +130,7 @@ namespace MineSimulator.Property_boxes
                         else
                         {
                             LocationInfo inf = (LocationInfo)this.comboBoxSlaveLocation.Items[this.comboBoxSlaveLocation.SelectedIndex];
-                            loc.SlaveLocationID = inf.LocID;
+                            loc.SlaveLocationID = inf.TheLocation.ID;
                             ((SlaveLocationData)inf.TheLocation).MasterLocationID = loc.ID;
                         }
                     }
@@ -169,11 +169,11 @@ namespace MineSimulator.Property_boxes
                     {
                         if (this.checkBoxVCR.Checked)
                         {
-                            loc.ActiveProductionModules = (loc.ActiveProductionModules | (int)ActiveProductionEnum.VCR);
+                            loc.ActiveProductionModules = (loc.ActiveProductionModules | (int)ProductionTypeEnum.VCR);
                         }
                         if (this.checkBoxBackfill.Checked)
                         {
-                            loc.ActiveProductionModules = (loc.ActiveProductionModules | (int)ActiveProductionEnum.Backfill);
+                            loc.ActiveProductionModules = (loc.ActiveProductionModules | (int)ProductionTypeEnum.Backfill);
                         }
                     }
                 }
@@ -201,13 +201,13 @@ namespace MineSimulator.Property_boxes
             {
                 loc = locList[i];
 
-                if (after != null && (after.ActiveProductionModules & (int)ActiveProductionEnum.VCR) != (loc.ActiveProductionModules & (int)ActiveProductionEnum.VCR))
+                if (after != null && (after.ActiveProductionModules & (int)ProductionTypeEnum.VCR) != (loc.ActiveProductionModules & (int)ProductionTypeEnum.VCR))
                 {
                     this.checkBoxVCR.BackColor = ColorDifferent;
                 }
                 else
                 {
-                    this.checkBoxVCR.Checked = ((loc.ActiveProductionModules & (int)ActiveProductionEnum.VCR) != 0);
+                    this.checkBoxVCR.Checked = ((loc.ActiveProductionModules & (int)ProductionTypeEnum.VCR) != 0);
                 }
 
                 if (after != null && ((LocationData)after).AvailableDate != ((LocationData)loc).AvailableDate)
@@ -231,13 +231,13 @@ namespace MineSimulator.Property_boxes
 
 
 
-                if (after != null && (after.ActiveProductionModules & (int)ActiveProductionEnum.Backfill) != (loc.ActiveProductionModules & (int)ActiveProductionEnum.Backfill))
+                if (after != null && (after.ActiveProductionModules & (int)ProductionTypeEnum.Backfill) != (loc.ActiveProductionModules & (int)ProductionTypeEnum.Backfill))
                 {
                     this.checkBoxBackfill.BackColor = ColorDifferent;
                 }
                 else
                 {
-                    this.checkBoxBackfill.Checked = ((loc.ActiveProductionModules & (int)ActiveProductionEnum.Backfill) != 0);
+                    this.checkBoxBackfill.Checked = ((loc.ActiveProductionModules & (int)ProductionTypeEnum.Backfill) != 0);
                 }
 
 
@@ -253,7 +253,7 @@ namespace MineSimulator.Property_boxes
                     {
                         for (int j = 0; j < this.comboBoxSlaveLocation.Items.Count; j++)
                         {
-                            if (((LocationInfo)this.comboBoxSlaveLocation.Items[j]).LocID == loc.SlaveLocationID)
+                            if (((LocationInfo)this.comboBoxSlaveLocation.Items[j]).TheLocation.ID == loc.SlaveLocationID)
                             {
                                 this.comboBoxSlaveLocation.SelectedIndex = j;
                                 break;
@@ -317,8 +317,8 @@ namespace MineSimulator.Property_boxes
         private void FillSlaveLocations()
         {
             LayoutData layout = ModelData.Layout;
-            // Only BackFull locations can be chosen as the connected location.
-            List<LocationData> locs = layout.FindLocations(LocationEnum.BackFull);
+            // Only slave locations can be chosen as the connected location.
+            List<LocationData> locs = layout.FindLocations(LocationEnum.Slave);
 
             for (int i = 0; i < locs.Count; i++)
             {
@@ -337,24 +337,24 @@ namespace MineSimulator.Property_boxes
             {
                 if (show)
                 {
-                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.VCR, TabStateEnum.Enabled);
-                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.Minerals, TabStateEnum.Enabled);
+                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.VCR, TabStateEnum.Enable);
+                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.Minerals, TabStateEnum.Enable);
                 }
                 else
                 {
-                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.VCR, TabStateEnum.Disabled);
-                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.Minerals, TabStateEnum.Disabled);
+                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.VCR, TabStateEnum.Disable);
+                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.Minerals, TabStateEnum.Disable);
                 }
             }
             else
             {
                 if (show)
                 {
-                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.Backfill, TabStateEnum.Enabled);
+                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.Backfill, TabStateEnum.Enable);
                 }
                 else
                 {
-                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.Backfill, TabStateEnum.Disabled);
+                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.Backfill, TabStateEnum.Disable);
                 }
             }
         }
@@ -377,13 +377,13 @@ namespace MineSimulator.Property_boxes
             {
                 if (this.checkBoxVCR.Checked)
                 {
-                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.VCR, TabStateEnum.Enabled);
-                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.Minerals, TabStateEnum.Enabled);
+                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.VCR, TabStateEnum.Enable);
+                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.Minerals, TabStateEnum.Enable);
                 }
                 else
                 {
-                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.VCR, TabStateEnum.Disabled);
-                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.Minerals, TabStateEnum.Disabled);
+                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.VCR, TabStateEnum.Disable);
+                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.Minerals, TabStateEnum.Disable);
                 }
             }
         }
@@ -396,11 +396,11 @@ namespace MineSimulator.Property_boxes
             {
                 if (this.checkBoxBackfill.Checked)
                 {
-                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.Backfill, TabStateEnum.Enabled);
+                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.Backfill, TabStateEnum.Enable);
                 }
                 else
                 {
-                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.Backfill, TabStateEnum.Disabled);
+                    PropertyForm.AlterOtherTab(PropertyTabTypeEnum.Backfill, TabStateEnum.Disable);
                 }
             }
         }
