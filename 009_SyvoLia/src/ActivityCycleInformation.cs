@@ -3,14 +3,14 @@ using System;
 namespace SyvoLia.Baseclasses
 {
     [Serializable]
-    public class ActivityCycleInformation
+    public partial class ActivityCycleInformation
     {
         public double TotalDrillMeters;
-        public int    TotalProductionKilos;
+        public long   TotalProductionKilos;
         public ActivityCycle Cycle;
         public double TotalProductionLength;
         public double Burden;
-        public RockProfile RockToProduce;
+        public Guid RockToProduce = Guid.Empty;
 
         /// <summary>
         /// Returns the meters to drill in the given turn. An activity's own percentages take
@@ -46,7 +46,7 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
-        /// Same amounts, the same cycle and the same rock profile (both by reference).
+        /// Same amounts, the same cycle (by reference) and the same rock profile GUID.
         /// </summary>
         public bool IsEqual(ActivityCycleInformation other)
         {

@@ -20,7 +20,7 @@ namespace SyvoLia.Baseclasses
             ActivityCycleData = cycleData;
 
             // Here we search for the profile of the data set.
-            RockProfile profile = ModelDataHolder.DefinedRockProperties.FindProfile(cycleData.RockToProduce?.GUID ?? Guid.Empty);
+            RockProfile profile = ModelDataHolder.DefinedRockProperties.FindProfile(cycleData.RockToProduce);
 
             // RockToProduce stays null if no profile matches.
             if (profile != null)

@@ -654,7 +654,7 @@ namespace MineSimulator.Property_boxes
             // The Minerals tab is enabled only while some cycle produces ore rock; otherwise it
             // stays visible but not enabled.
             if (PropertyForm != null)
-                PropertyForm.AlterOtherTab(PropertyTabTypeEnum.Minerals, DoesAnyOreRockExist ? TabStateEnum.Enabled : TabStateEnum.Visible);
+                PropertyForm.AlterOtherTab(PropertyTabTypeEnum.Minerals, DoesAnyOreRockExist ? TabStateEnum.Enable : TabStateEnum.Disable);
         }
 
         private bool DoesAnyOreRockExist
