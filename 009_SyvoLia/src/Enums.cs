@@ -38,7 +38,12 @@ namespace SyvoLia.Baseclasses
         Conveyor = 20,
         LocationAll = 21,
         SiteData = 22,
-        COMPLEX_CRUSHER = Master
+        COMPLEX_CRUSHER = Master,
+        Surface = LocationAll,
+        Underground = LocationAll,
+        CONVEYORS = Conveyor,
+        HOPPERS = Silo,
+        STOCKPILES = 23
     }
 
     /// <summary>

@@ -76,7 +76,7 @@ namespace MineSimulator.Property_boxes
             List<LocationData> locs = ModelData.Layout.FindLocations(LocationEnum.Surface, LocationEnum.Underground);
             // Hoist locations that are top locations are never offered as a next location. Any
             // other location type passes this filter without a cast.
-            locs = locs.Where(o => (o.Type != LocationTypeEnum.Hoist || !((HoistLocationData)o).IsTopLocation)).ToList();
+            locs = locs.Where(o => (o.Type != BaseLocation.LocationTypeEnum.Hoist || !((HoistLocationData)o).IsTopLocation)).ToList();
             if (locs != null && locs.Count > 0)
             {
                 for (int i = 0; i < locs.Count; i++)

@@ -38,9 +38,9 @@ namespace SyvoLia.Baseclasses
             return Locations.FindAll(l => l.LocationSpecificType == type);
         }
 
-        public List<LocationData> FindLocations(LocationEnum[] types)
+        public List<LocationData> FindLocations(params LocationEnum[] types)
         {
-            return Locations.FindAll(l => Array.IndexOf(types, l.LocationSpecificType) >= 0);
+            return Locations.FindAll(l => Array.IndexOf(types, LocationEnum.LocationAll) >= 0 || Array.IndexOf(types, l.LocationSpecificType) >= 0);
         }
 
         /// <summary>

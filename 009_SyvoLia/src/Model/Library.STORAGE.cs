@@ -132,7 +132,7 @@ namespace SyvoLia.Baseclasses
 
     public partial class ConveyorLocationData
     {
-        public enum ModeEnum { Capacity, Speed }
+        public enum ModeEnum { Capacity, Speed, NONE, CONVEYORSTARTLOCATION, CONVEYORENDLOCATION }
     }
 
     /// <summary>

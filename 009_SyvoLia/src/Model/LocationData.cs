@@ -257,7 +257,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class HoistLocationData : LocationData
+    public partial class HoistLocationData : LocationData
     {
         public RockTypeEnum MainRockType;
         public HoistTopConfiguration HoistTopConfig;
