@@ -85,7 +85,8 @@ namespace SyvoLia.Baseclasses
         PossibleActivitiesDone,
         BecomeFree,
         ON_SCHEDULE,
-        TRIGGER_ON_START
+        TRIGGER_ON_START,
+        Start = ObjectStarted
     }
     public enum VehicleModeEnum
     {

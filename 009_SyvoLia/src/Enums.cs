@@ -43,7 +43,8 @@ namespace SyvoLia.Baseclasses
         Underground = LocationAll,
         CONVEYORS = Conveyor,
         HOPPERS = Silo,
-        STOCKPILES = 23
+        STOCKPILES = 23,
+        LocationBaseClass = LocationAll
     }
 
     /// <summary>

@@ -120,7 +120,9 @@ namespace SyvoLia.Baseclasses
             LINK_TYPE_FS = EndToStart,
             LINK_TYPE_SS = StartToStart,
             FROM_BEGINNING = EndToStart,
-            FROM_ANCHOR = StartToStart
+            FROM_ANCHOR = StartToStart,
+            FromStart = StartToStart,
+            FromEnd = EndToStart
         }
         public LinkTypeEnum LinkType;
         public int TimeFromEvent;
