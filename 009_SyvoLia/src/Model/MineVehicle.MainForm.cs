@@ -5,6 +5,14 @@ namespace SyvoLia.Baseclasses
     public partial class MineVehicle
     {
         /// <summary>
+        /// Names of the animation states the simulation reports for trucks and loaders, in the order of their values.
+        /// </summary>
+        public string[] AnimationStateList
+        {
+            get { return Type == VehicleTypeEnum.Truck || Type == VehicleTypeEnum.Loader ? new string[] { "Default", "FullyLoaded", "Broken", "NotWorking", "Loading", "Dumping" } : null; }
+        }
+
+        /// <summary>
         /// A deep copy of the vehicle (serialization round trip), with the same identifiers.
         /// </summary>
         public MineVehicle Clone()
