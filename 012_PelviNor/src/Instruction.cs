@@ -32,6 +32,19 @@ namespace PelviNor
 		Stop,
 		ShowDirection,
 		ChangeBackgroundToWhite,
-		ChangeColourToBlack
+		ChangeColourToBlack,
+		TopView,
+		ShowFront,
+		Perspective,
+		ResetView,
+		ViewPaths,
+		SplitSection,
+		ShowDesign,
+		Walk,
+		// Other names the forms use for the members above.
+		Run2Dto3DView = Perspective,
+		RotateAround = Rotate3D,
+		Up = ObjectSizeIncrease,
+		Down = ObjectSizeDecrease
 	}
 }

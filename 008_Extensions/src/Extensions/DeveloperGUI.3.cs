@@ -906,6 +906,33 @@ namespace Extensions {
 				case Instruction.ChangeColourToBlack:
 					interfaceManager.SetDisplayMode(DevManager.Display.BlackBackground);
 					break;
+				case Instruction.TopView:
+					TriggerEvent(CommandsAndStates.ShowTop);
+					break;
+				case Instruction.ShowFront:
+					TriggerEvent(CommandsAndStates.ShowFront);
+					break;
+				case Instruction.Perspective:
+					TriggerEvent(CommandsAndStates.SetViewProjection, (int)Projection.Perspective);
+					break;
+				case Instruction.ResetView:
+					// Back to the plan seen whole.
+					TriggerEvent(CommandsAndStates.ShowTop);
+					TriggerEvent(CommandsAndStates.ZoomAll);
+					break;
+				case Instruction.ViewPaths:
+					TriggerEvent(CommandsAndStates.UsingAlternatePathList, true);
+					break;
+				case Instruction.SplitSection:
+					// The point put into a section splits it there.
+					TriggerEvent(CommandsAndStates.InsertPoint);
+					break;
+				case Instruction.Rotate3D:
+					TriggerEvent(CommandsAndStates.RotateHorizontal);
+					break;
+				case Instruction.Walk:
+					TriggerEvent(CommandsAndStates.Translate);
+					break;
 			}
 		}
 
