@@ -41,10 +41,10 @@ namespace PelviNor
 		SplitSection,
 		ShowDesign,
 		Walk,
+		Up,
+		Down,
 		// Other names the forms use for the members above.
 		Run2Dto3DView = Perspective,
-		RotateAround = Rotate3D,
-		Up = ObjectSizeIncrease,
-		Down = ObjectSizeDecrease
+		RotateAround = Rotate3D
 	}
 }

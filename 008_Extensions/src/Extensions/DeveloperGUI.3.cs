@@ -927,11 +927,22 @@ namespace Extensions {
 					// The point put into a section splits it there.
 					TriggerEvent(CommandsAndStates.InsertPoint);
 					break;
+				case Instruction.ShowDesign:
+					// Opens the section surface design panel.
+					TriggerEvent(CommandsAndStates.SetDisplaySurface);
+					break;
 				case Instruction.Rotate3D:
 					TriggerEvent(CommandsAndStates.RotateHorizontal);
 					break;
 				case Instruction.Walk:
 					TriggerEvent(CommandsAndStates.Translate);
+					break;
+				case Instruction.Up:
+					// One zoom step in; Down one step out.
+					TriggerEvent(CommandsAndStates.DiscreteZoom, 1);
+					break;
+				case Instruction.Down:
+					TriggerEvent(CommandsAndStates.DiscreteZoom, -1);
 					break;
 			}
 		}
