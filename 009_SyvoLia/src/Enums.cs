@@ -44,7 +44,10 @@ namespace SyvoLia.Baseclasses
         CONVEYORS = Conveyor,
         HOPPERS = Silo,
         STOCKPILES = 23,
-        LocationBaseClass = LocationAll
+        LocationBaseClass = LocationAll,
+        MeasureField = 24,
+        SignalLamp = 25,
+        Valve = 26
     }
 
     /// <summary>

@@ -86,7 +86,7 @@ namespace MineSimulator.Property_boxes {
                     // The grid Tag is set to 1 only by an edit or a removal, so an untouched grid
                     // saves nothing and leaves the existing links as they are.
                     if (i != 0 && netFlexGridDependsOn.Tag != null) {
-                        SaveDependentObjects(sec);
+                        SaveDependentObjects((IDependentObjectData)sec);
                     }
                 }
             }
@@ -99,14 +99,14 @@ namespace MineSimulator.Property_boxes {
 
         private void LoadData(List<IDependentObject> locList) {
             IDependentObject firstLocation = null;
-            IDependentObject loc;
+            IDependentObjectData loc;
             DependentObjectList masterList = null;
             DependentObjectList firstList = null;
             // Only the first object fills the grid. When a later object has a different list, or
             // one side has none, the grid turns ColorDifferent and the loop stops, because the
             // shared values can no longer be shown.
             for (int i = 0; i < locList.Count; i++) {
-                loc = locList[i];
+                loc = (IDependentObjectData)locList[i];
                 masterList = DependentPropertyType == DependentPropertyTypeEnum.MasterObjectsInList ?
                     loc.DependentMasters : loc.DependentSlaves;
                 if (firstLocation != null) {
@@ -144,7 +144,7 @@ namespace MineSimulator.Property_boxes {
                 }
             }
         }
-        private void FillDependentObjects(IDependentObject obj) {
+        private void FillDependentObjects(IDependentObjectData obj) {
             // Set the color for even rows
             for (int i = netFlexGridDependsOn.Rows.Fixed; i < netFlexGridDependsOn.Rows.Count; i++) {
                 if (i % 2 == 0) {
@@ -232,7 +232,7 @@ namespace MineSimulator.Property_boxes {
             netFlexGridDependsOn.Controls.Add(button);
             EnableEvents = true;
         }
-        private void SaveDependentObjects(IDependentObject obj) {
+        private void SaveDependentObjects(IDependentObjectData obj) {
 
             DependentObject depObject = null;
             int i;
@@ -261,7 +261,7 @@ namespace MineSimulator.Property_boxes {
                 depStatus = obj.GetDependencyStatus(ModelData.Layout, depObject);
                 // A row that points at the object itself is skipped, so no object is saved as
                 // depending on itself.
-                if (depObject.DependentID != obj.ID) { // Do not allow recursive dependencies
+                if (depObject.DependentID != ((SceneElement)obj).ID) { // Do not allow recursive dependencies
                     // objs was read before the removal above. A target ID already in it is skipped
                     // and not added back, so the check only has effect when that list still holds
                     // the old entries after RemoveAllDependentObjects.
@@ -444,7 +444,7 @@ namespace MineSimulator.Property_boxes {
                                 objIsSection = false;
                             }
                             depName = depName.Substring(1);
-                            Guid depID = new Guid(depName);
+                            int depID = ModelData.Layout.FindDependentID(new Guid(depName));
                             depObj.DependentID = depID;
                             // The default link action depends on whether the target is a section
                             // or a location, so it is set again only when that kind changes.
@@ -480,7 +480,7 @@ namespace MineSimulator.Property_boxes {
                             objIsSection = false;
                         }
                         name = name.Substring(1);
-                        Guid id = new Guid(name);
+                        int id = ModelData.Layout.FindDependentID(new Guid(name));
                         DependentObject depObj = new DependentObject(id, objIsSection, LinkActionTypeEnum.DoNotDoAnything,
                             DependentObject.LinkTypeEnum.FromEnd, 0);
                         if (showLinkAction) {

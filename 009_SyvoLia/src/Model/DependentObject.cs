@@ -105,7 +105,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class DependentObject : ISerializable, Framework.Serialization.IOwnedDataSerializableAndRecreatable
+    public partial class DependentObject : ISerializable, Framework.Serialization.IOwnedDataSerializableAndRecreatable
     {
         #region Variables
         public int DependentID = -1;

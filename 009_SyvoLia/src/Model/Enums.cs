@@ -58,7 +58,9 @@ namespace SyvoLia.Baseclasses
         SendRock,
         PULLDATA,
         LINK_ACTION_CREATE,
-        ElementTransition
+        ElementTransition,
+        DoNotDoAnything,
+        Stop
     }
 
     public enum WorkAreaTypeEnum

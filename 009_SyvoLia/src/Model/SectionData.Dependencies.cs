@@ -1,0 +1,34 @@
+namespace SyvoLia.Baseclasses
+{
+    public partial class SectionData : IDependentObjectData
+    {
+        /// <summary>
+        /// The objects that depend on this section; null when none.
+        /// </summary>
+        public DependentObjectList DependentSlaves;
+
+        DependentObjectList IDependentSlaveData.DependentMasters { get { return DependentMasters; } }
+
+        DependentObjectList IDependentMasterData.DependentSlaves { get { return DependentSlaves; } }
+
+        public ObjectDependencyStatus GetDependencyStatus(LayoutData layout, DependentObject dependent)
+        {
+            return layout.GetDependencyStatus(dependent);
+        }
+
+        public void RemoveAllDependentObjects(LayoutData layout, ObjectTypeEnum objectType, TypeEnum typeToRemove)
+        {
+            LayoutData.RemoveDependents(objectType == ObjectTypeEnum.DependentMaster ? DependentMasters : DependentSlaves, typeToRemove);
+        }
+
+        void IDependentObjectData.AddDependentMaster(LayoutData layout, IDependentMasterData master, LinkActionTypeEnum linkAction, TriggerOnEnum triggerOn, DependentObject.LinkTypeEnum linkType, int timeFromEvent, ModifyDependentEnum modify)
+        {
+            LayoutData.AddDependent(ref DependentMasters, master, linkAction, triggerOn, linkType, timeFromEvent);
+        }
+
+        public DependentObject AddDependentSlave(LayoutData layout, IDependentSlaveData slave, LinkActionTypeEnum linkAction, TriggerOnEnum triggerOn, DependentObject.LinkTypeEnum linkType, int timeFromEvent, ModifyDependentEnum modify)
+        {
+            return LayoutData.AddDependent(ref DependentSlaves, slave, linkAction, triggerOn, linkType, timeFromEvent);
+        }
+    }
+}
