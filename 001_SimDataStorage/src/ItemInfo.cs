@@ -267,6 +267,10 @@ namespace SimDataStorage
 			if (ItemType == ItemTypeEnum.SubInfo || ii2.ItemType == ItemTypeEnum.SubInfo)
 				return 0;
 
+			// The planning lists' own sort fields (Type and those after it) keep the order items come in.
+			if (SortField >= FieldTypeEnum.Type)
+				return 0;
+
 			// The branch follows this item's object type; both items are assumed to wrap the same
 			// type, or the cast of ii2 throws.
 			if (TheObject is SectionData)

@@ -1,0 +1,50 @@
+using System;
+using System.Windows.Forms;
+using Extensions;
+using MineSimulator.Forms;
+using PelviNor;
+using SimDataStorage;
+using Xunit;
+
+namespace MineSimulator.Tests
+{
+    public class PlanningFormTests
+    {
+        // As MainForm's CreateFormsForSimulationModel makes it for a new model; a line drawn in its
+        // layout editor is a section of the model's layout.
+        [Fact]
+        public void LayoutEditorEditsTheModelsLayout()
+        {
+            SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
+            PlanningForm planning = new PlanningForm(modelInfo.ModelData, modelInfo.VisibleItemsLists) { Dock = DockStyle.Fill };
+            Form form = new Form { ClientSize = new System.Drawing.Size(800, 600) };
+            form.Controls.Add(planning);
+            form.Show();
+            Application.DoEvents();
+            DeveloperGUI gui = FindGui(planning);
+            Assert.Same(modelInfo.ModelData.Layout, gui.ModelContent);
+            ViewPanel view = gui.ModelView.GetViews()[0];
+            CommandListener listener = (CommandListener)gui.ModelView.GetListener();
+            listener.ActionPerformed(CommandsAndStates.DrawLines);
+            foreach (int x in new[] { 100, 200 })
+            {
+                listener.MouseMoved(view, new MouseEventArgs(MouseButtons.None, 0, x, 100, 0));
+                listener.MousePressed(view, new MouseEventArgs(MouseButtons.Left, 1, x, 100, 0));
+                listener.MouseReleased(view, new MouseEventArgs(MouseButtons.Left, 1, x, 100, 0));
+            }
+            Assert.Single(modelInfo.ModelData.Layout.Sections);
+            form.Close();
+        }
+
+        private static DeveloperGUI FindGui(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                DeveloperGUI gui = c as DeveloperGUI ?? FindGui(c);
+                if (gui != null)
+                    return gui;
+            }
+            return null;
+        }
+    }
+}
