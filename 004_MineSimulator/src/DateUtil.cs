@@ -33,14 +33,6 @@ namespace MineSimulator
             return GetPeriodCaption(reportLength, dt);
         }
 
-        /// <summary>
-        /// The caption of the report period that starts at dt, in the given culture.
-        /// </summary>
-        public static string GetPeriodCaption(ReportLengthEnum reportLength, DateTime dt, CultureInfo culture)
-        {
-            return SyvoLia.Baseclasses.DateUtil.GetPeriodCaption(reportLength, dt, culture);
-        }
-
         public static string GetPeriodCaption(ReportLengthEnum reportLength, DateTime dt)
         {
             string caption = null;
