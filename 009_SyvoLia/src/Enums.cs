@@ -47,7 +47,8 @@ namespace SyvoLia.Baseclasses
         LocationBaseClass = LocationAll,
         MeasureField = 24,
         SignalLamp = 25,
-        Valve = 26
+        Valve = 26,
+        UD = LocationAll
     }
 
     /// <summary>

@@ -138,7 +138,7 @@ namespace MineSimulator.Dialog_boxes
 
             if (listBoxExistingLocations.Items.Count == 0)
             {
-                listBoxExistingLocations.Items.Add(new LocationInfo("<No valid location exist in the current layout>"));
+                listBoxExistingLocations.Items.Add(new LocationInfo(DestinationEnum.None, "<No valid location exist in the current layout>"));
             }
         }
 

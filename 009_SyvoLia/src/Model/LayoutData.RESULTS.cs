@@ -35,7 +35,7 @@ namespace SyvoLia.Baseclasses
 
         public List<LocationData> FindLocations(LocationEnum type)
         {
-            return Locations.FindAll(l => l.LocationSpecificType == type);
+            return Locations.FindAll(l => type == LocationEnum.LocationAll || l.LocationSpecificType == type);
         }
 
         public List<LocationData> FindLocations(params LocationEnum[] types)
