@@ -363,7 +363,7 @@ namespace MineSimulator.Dialog_boxes
 
                     // (int)(1.0 / FactorKilos2Tonnes) is the kilos per tonne; a factor of 0.001
                     // gives 1000.
-                    DataStorage.Instance.CreateActivityTimeTable(ModelData, netFlexGridAmountPerPeriod, loc.AllowedAmountPerPeriod, Activity.ActivityTimeTypeEnum.Weight, true, (int)(1.0 / ModelData.Settings.FactorKilos2Tonnes), false, "Amount");
+                    GridUtil.CreateActivityTimeTable(ModelData, netFlexGridAmountPerPeriod, loc.AllowedAmountPerPeriod, Activity.ActivityTimeTypeEnum.Weight, true, (int)(1.0 / ModelData.Settings.FactorKilos2Tonnes), false, "Amount");
 
                     dh = netFlexGridAmountPerPeriod.Rows[netFlexGridAmountPerPeriod.Rows.Count - 1].Bottom - dh;
 
@@ -432,7 +432,7 @@ namespace MineSimulator.Dialog_boxes
                     originalName = textBoxName.Text;
                 }
 
-                if (!DataStorage.Instance.VerifyActivityTable(this.netFlexGridAmountPerPeriod, false, ref errorActivity))
+                if (!GridUtil.VerifyActivityTable(this.netFlexGridAmountPerPeriod, false, out errorActivity))
                 {
                     error += string.Format("Allowed amount table has some invalid value:\n{0}\n", errorActivity);
                 }
@@ -440,7 +440,7 @@ namespace MineSimulator.Dialog_boxes
                 {
                     if (this.netFlexGridAmountPerPeriod.Tag != null)
                     {
-                        DataStorage.Instance.SaveActivityTable(ModelData.Settings, this.netFlexGridAmountPerPeriod, Activity.ActivityTimeTypeEnum.Weight, (int)(1.0 / ModelData.Settings.FactorKilos2Tonnes), null);
+                        GridUtil.SaveActivityTable(ModelData.Settings, this.netFlexGridAmountPerPeriod, Activity.ActivityTimeTypeEnum.Weight, (int)(1.0 / ModelData.Settings.FactorKilos2Tonnes), null);
                         newActivity = LocationList[0].AllowedAmountPerPeriod;
                     }
 

@@ -386,7 +386,7 @@ namespace SyvoLia.Baseclasses
     }
 
     [Serializable]
-    public class CementStationData : LocationData
+    public partial class CementStationData : LocationData
     {
         private const int SECONDSINHOUR = 3600;
 
