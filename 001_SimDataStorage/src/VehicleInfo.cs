@@ -10,7 +10,7 @@ namespace SimDataStorage
         public MineVehicle theVehicle;
         private string name;
 
-        public VehicleInfo(MineVehicle vehicle, string name)
+        public VehicleInfo(MineVehicle vehicle, string name = null)
         {
             theVehicle = vehicle;
             this.name = name;

@@ -151,7 +151,13 @@ namespace SyvoLia.Baseclasses
             Slave,
             Silo,
             Hoist,
-            None
+            None,
+            WORKPLACE = Stope,
+            LoaderLocation = Production,
+            LoadingPoint = LoadingBay,
+            DevelopmentRockLocation = Development,
+            DumpingLaborLocation = Stope,
+            DevelopmentSectionStartPoint = Development
         }
 
         protected bool availableToRecieveRock = true;

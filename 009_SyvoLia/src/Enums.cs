@@ -47,7 +47,19 @@ namespace SyvoLia.Baseclasses
         LocationBaseClass = LocationAll,
         MeasureField = 24,
         SignalLamp = 25,
-        Valve = 26
+        Valve = 26,
+        Workshop = WorkShop,
+        ConveyorSystem = Conveyor,
+        RECEIPIENT = Recipient,
+        MEETING = MeetingLocation,
+        PIT = ProductionEasy,
+        PRODCRUSHER = Master,
+        VIRTUALPRODLOC = ProductionAdvanced,
+        Loader = ProductionEasy,
+        Crusher = Master,
+        Waypoint = SpecialPass,
+        DigLocation = ProductionEasy,
+        LoadingLocation = LoadingBay1
     }
 
     /// <summary>
@@ -69,7 +81,8 @@ namespace SyvoLia.Baseclasses
         Production,
         ProcessLocation,
         MeetingLocation,
-        Conveyor
+        Conveyor,
+        Workshop = WorkShop
     }
 
 }

@@ -7,6 +7,7 @@
 using System.Collections.Generic;
 using C1.Win.C1FlexGrid;
 using SyvoLia.Baseclasses;
+using LocationTypeEnum = SyvoLia.Baseclasses.BaseLocation.LocationTypeEnum;
 
 #endregion
 

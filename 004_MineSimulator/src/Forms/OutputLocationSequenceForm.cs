@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using Graphics = System.Drawing.Graphics;
 using System.Windows.Forms;
 
 using C1.Win.C1Command;
@@ -449,7 +450,7 @@ namespace MineSimulator.Forms
 			EntryInfo obj = null;
 			LocationInfo vehicleItem;
 
-			vehicleItem = new LocationInfo(DestinationEnum.Empty);
+			vehicleItem = new LocationInfo(DestinationEnum.Empty, null);
 			this.comboBoxLocations.Items.Add(vehicleItem);
 
 			// Locations
@@ -569,7 +570,7 @@ namespace MineSimulator.Forms
             this.tabControlModes = new Dotnetrix.Controls.TabControlEX();
             this.tabPageSequence = new Dotnetrix.Controls.TabPageEX();
             this.tabPageStatistics = new Dotnetrix.Controls.TabPageEX();
-            this.sequenceControl = new MineSimulator.Forms.SequenceControlFrame();
+            this.sequenceControl = new MineSimulator.SequenceControlFrame();
             this.extendedPanelVehicleFilter = new ExtendedPanel.ExtendedPanel();
             this.label1 = new System.Windows.Forms.Label();
             this.comboBoxVehicleGroup = new System.Windows.Forms.ComboBox();
@@ -716,7 +717,7 @@ namespace MineSimulator.Forms
             this.sequenceControl.FilterID = System.Guid.Empty;
             this.sequenceControl.Layout2Print = null;
             this.sequenceControl.Location = new System.Drawing.Point(40, 152);
-            this.sequenceControl.Mode = MineSimulator.Forms.SequenceControlFrame.ModeEnum.Sequence;
+            this.sequenceControl.Mode = MineSimulator.SequenceControlFrame.ModeEnum.Sequence;
             this.sequenceControl.Name = "sequenceControl";
             this.sequenceControl.Size = new System.Drawing.Size(648, 304);
             this.sequenceControl.TabIndex = 1;
