@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 
 using SyvoLia.Baseclasses;
-using LocationTypeEnum = SyvoLia.Baseclasses.BaseLocation.LocationTypeEnum;
 
 using SimDataStorage;
 
