@@ -51,7 +51,7 @@ namespace SyvoLia.Baseclasses
             /// Weight per ton of rock.
             /// </summary>
             WeightPerTon,
-            InPct = Percent, InPpm = WeightPerTon
+            InPct = Percent, InPpm = WeightPerTon, Weight = WeightPerTon, Volume = Percent
         }
         #endregion
 
@@ -223,7 +223,7 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// Location identifier for given location.
         /// </summary>
-        public int LocID;
+        public Guid LocID;
         /// <summary>
         /// Name of the location for this 
         /// </summary>
@@ -248,7 +248,7 @@ namespace SyvoLia.Baseclasses
         /// <param name="locID">Location id for specified location</param>
         /// <param name="mineArea">Mine area for which the given location belogs to.</param>
         /// <param name="locName">Name of the location</param>
-        public MineralInfoForLocation(int period, int locID, int mineArea, string locName)
+        public MineralInfoForLocation(int period, Guid locID, int mineArea, string locName)
         {
             Period = period;
             LocID = locID;
@@ -265,7 +265,7 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// Identifier of mineral (id in mineral table)
         /// </summary>
-        public int MineralID;
+        public Guid MineralID;
         /// <summary>
         /// Amount of mineral.
         /// </summary>
@@ -275,7 +275,7 @@ namespace SyvoLia.Baseclasses
         /// Constructor 
         /// </summary>
         /// <param name="mineralID">Identifier of mineral (id in mineral table)</param>
-        public MineralStatInfo(int mineralID)
+        public MineralStatInfo(Guid mineralID)
         {
             MineralID = mineralID;
         }
