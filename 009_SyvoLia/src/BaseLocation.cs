@@ -152,12 +152,7 @@ namespace SyvoLia.Baseclasses
             Silo,
             Hoist,
             None,
-            WORKPLACE = Stope,
-            LoaderLocation = Production,
-            LoadingPoint = LoadingBay,
-            DevelopmentRockLocation = Development,
-            DumpingLaborLocation = Stope,
-            DevelopmentSectionStartPoint = Development
+            WORKPLACE = Stope
         }
 
         protected bool availableToRecieveRock = true;
