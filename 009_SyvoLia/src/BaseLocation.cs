@@ -151,7 +151,8 @@ namespace SyvoLia.Baseclasses
             Slave,
             Silo,
             Hoist,
-            None
+            None,
+            WORKPLACE = Stope
         }
 
         protected bool availableToRecieveRock = true;

@@ -48,7 +48,19 @@ namespace SyvoLia.Baseclasses
         MeasureField = 24,
         SignalLamp = 25,
         Valve = 26,
-        UD = LocationAll
+        UD = LocationAll,
+        Workshop = WorkShop,
+        ConveyorSystem = Conveyor,
+        RECEIPIENT = Recipient,
+        MEETING = MeetingLocation,
+        PIT = ProductionEasy,
+        PRODCRUSHER = Master,
+        VIRTUALPRODLOC = ProductionAdvanced,
+        Loader = ProductionEasy,
+        Crusher = Master,
+        Waypoint = SpecialPass,
+        DigLocation = ProductionEasy,
+        LoadingLocation = LoadingBay1
     }
 
     /// <summary>
@@ -70,7 +82,8 @@ namespace SyvoLia.Baseclasses
         Production,
         ProcessLocation,
         MeetingLocation,
-        Conveyor
+        Conveyor,
+        Workshop = WorkShop
     }
 
 }
