@@ -47,7 +47,9 @@ namespace SyvoLia.Baseclasses
         LocationBaseClass = LocationAll,
         MeasureField = 24,
         SignalLamp = 25,
-        Valve = 26
+        Valve = 26,
+        Production = ProductionAdvanced,
+        Product = Recipient
     }
 
     /// <summary>

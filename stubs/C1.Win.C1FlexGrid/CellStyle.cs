@@ -151,12 +151,13 @@ namespace C1.Win.C1FlexGrid
         public CellStyle Normal => this["Normal"];
         public CellStyle Fixed => this["Fixed"];
         public CellStyle EmptyArea => this["EmptyArea"];
-        public CellStyle Add(string name) => Add(name, null);
+        public CellStyle Add(string name) => Add(name, (CellStyle)null);
+        public CellStyle Add(string name, string basedOn) => Add(name, this[basedOn]);
 
         public CellStyle Add(string name, CellStyle basedOn)
         {
             CellStyle s = new CellStyle(basedOn);
-            styles[name] = s;
+            if (name != null) styles[name] = s;
             return s;
         }
 

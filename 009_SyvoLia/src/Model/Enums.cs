@@ -122,7 +122,10 @@ namespace SyvoLia.Baseclasses
         FoundAndAssigned,
         NotFound,
         Found,
-        FoundButNotUsable
+        FoundButNotUsable,
+        NoDestinationFound = NotFound,
+        DestinationFoundButNoSuchRockType = FoundButNotUsable,
+        DestinationFoundAndSuchProfile = Found
     }
 
     public enum LocationStateEnum
@@ -202,6 +205,12 @@ namespace SyvoLia.Baseclasses
     public enum VehicleSubStateEnum
     {
         None,
+        TrafficTime,
+        WaitTime,
+        TravelTime,
+        OtherWait,
+        DestFull,
+        AutonomousWorkTimeOutsideShift,
         WaitingForCement,
         ManualWaiting,
         LockedWaiting,
@@ -235,7 +244,9 @@ namespace SyvoLia.Baseclasses
         TryingToReArriveBehind,
         Vanilla,
         Queing,
-        WaitingOnLoaderForTruck
+        WaitingOnLoaderForTruck,
+        InTraffic = TrafficTime,
+        QueueingLoad = WaitTime
     }
 
     public enum PeriodicStatisticTypeEnum

@@ -61,6 +61,7 @@ namespace SyvoLia.Baseclasses
             StatisticProducedKilosPerPeriod = dev.StatisticProducedKilosPerPeriod;
             StatisticsPeriodicHaulDistancesForLoaders = dev.StatisticsPeriodicHaulDistancesForLoaders;
             StatisticsSequence = dev.StatisticsSequence;
+            StatisticsActivityStatus = dev.CurrentActivityStatusAtFace != null ? new SectionActivityStatus(dev.CurrentActivityStatusAtFace) : null;
         }
 
         /// <summary>
@@ -73,7 +74,7 @@ namespace SyvoLia.Baseclasses
                     StartedTime, FinishTime, StatisticTotalHauledKilos, StatisticDateStatistics, StatisticsTotalActivityTimes, StatisticPeriodicWaitTimesForActivities,
                     StatisticPeriodicWorkTimesForActivities, StatisticPeriodicNumberOfActivities, StatisticPeriodicLengthDone, StatisticPeriodicBlastedAmount,
                     StatisticProducedKilosPerPeriod, StatisticsPeriodicHaulDistancesForLoaders, StatisticsSequence, StatisticsSpentTimePerVehicleAndPeriod,
-                    StatisticsPerPeriodForConsumables });
+                    StatisticsPerPeriodForConsumables, StatisticsActivityStatus });
         }
 
         private void ReadResults(SerializationInfo info)
@@ -103,6 +104,7 @@ namespace SyvoLia.Baseclasses
                 StatisticsSequence = (SequenceStatistic)r[17];
                 StatisticsSpentTimePerVehicleAndPeriod = (TimeStatistics)r[18];
                 StatisticsPerPeriodForConsumables = (PeriodicStatisticsForConsumablesList)r[19];
+                StatisticsActivityStatus = r.Length > 20 ? (SectionActivityStatus)r[20] : null;
             }
         }
     }
