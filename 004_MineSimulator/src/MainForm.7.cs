@@ -451,6 +451,8 @@ namespace MineSimulator
       modelInfo.SubScreensForSimulation.Add(new OutputLayoutStatisticsForm(modelInfo.ModelData));
       modelInfo.SubScreensForSimulation.Add(new Forms.OutputProduction(modelInfo.ModelData));
       modelInfo.SubScreensForSimulation.Add(new TotalCostOverviewForm(modelInfo.ModelData));
+      modelInfo.SubScreensForSimulation.Add(new VehicleResourceForm(modelInfo.ModelData));
+      modelInfo.SubScreensForSimulation.Add(new TroubleShootForm(modelInfo.ModelData));
     }
 
     /// <summary>
