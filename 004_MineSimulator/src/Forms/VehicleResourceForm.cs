@@ -459,7 +459,7 @@ namespace MineSimulator.Forms
                     String.Format("OutputResourceForm_GraphSerie{0}_0_Label_Text", i));
                 // The colour comes from VehicleActivityColors indexed by the numeric value of the
                 // state, so each state keeps the same colour everywhere it is drawn.
-                netChartVehicleResource.ChartGroups.Group1.ChartData.SeriesList[i].LineStyle.Color = MainForm.VehicleActivityColors[(int)o[i]];
+                netChartVehicleResource.ChartGroups.Group1.ChartData.SeriesList[i].LineStyle.Color = MainForm.VehicleActivityColors[(int)o[i] % MainForm.VehicleActivityColors.Length];
             }
             netChartVehicleResource.ChartArea.AxisY2.Compass = C1.Win.C1Chart.CompassEnum.East;
             if (ShowResultsAsPercentage)
