@@ -230,16 +230,20 @@ namespace C1.Win.C1Chart
     public class Axis
     {
         private double min, max;
+        private readonly C1Chart chart;
+        private Font font;
 
         internal Axis(C1Chart chart, CompassEnum compass)
         {
+            this.chart = chart;
             ValueLabels = new ValueLabelsCollection(chart);
             Compass = compass;
         }
 
         public string Text { get; set; } = "";
         public bool Visible { get; set; } = true;
-        public Font Font { get; set; }
+        /// <summary>The chart's font unless one is set.</summary>
+        public Font Font { get => font ?? chart.Font; set => font = value; }
         public CompassEnum Compass { get; set; }
         public int AnnotationRotation { get; set; }
         public AnnotationMethodEnum AnnoMethod { get; set; }

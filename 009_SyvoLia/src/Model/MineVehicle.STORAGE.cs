@@ -8,9 +8,9 @@ namespace SyvoLia.Baseclasses
     public partial class MineVehicle
     {
         /// <summary>
-        /// Number of sub states the vehicle keeps time statistics for.
+        /// Number of sub states the time statistics report, TrafficTime (1) to AutonomousWorkTimeOutsideShift.
         /// </summary>
-        public static readonly int NumberOfSubTimeStatisticTypes = Enum.GetValues(typeof(VehicleSubStateEnum)).Length;
+        public static readonly int NumberOfSubTimeStatisticTypes = (int)global::SyvoLia.Baseclasses.VehicleSubStateEnum.AutonomousWorkTimeOutsideShift;
         /// <summary>
         /// True when a 3D model of this vehicle type is stored in the database.
         /// </summary>
