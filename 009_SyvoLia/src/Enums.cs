@@ -60,7 +60,9 @@ namespace SyvoLia.Baseclasses
         Crusher = Master,
         Waypoint = SpecialPass,
         DigLocation = ProductionEasy,
-        LoadingLocation = LoadingBay1
+        LoadingLocation = LoadingBay1,
+        Production = ProductionAdvanced,
+        Product = Recipient
     }
 
     /// <summary>
