@@ -121,8 +121,8 @@ namespace MineSimulator.Output_forms
                             DateTime startDate = ModelData.Results.Settings.SimStartDate.AddSeconds(item.StartTime);
                             DateTime endDate = startDate.AddSeconds(item.Duration);
 
-                            // The color table needs an entry for every numeric value of item.Type.
-                            barList.Add(new BarInformation(startDate, endDate, MainForm.VehicleActivityColors[((int)item.Type)], Color.Khaki, iVehicle, item.Type.ToString()));
+                            // States past the colour table's end reuse its colours from the start.
+                            barList.Add(new BarInformation(startDate, endDate, MainForm.VehicleActivityColors[((int)item.Type) % MainForm.VehicleActivityColors.Length], Color.Khaki, iVehicle, item.Type.ToString()));
 
                         }
 
