@@ -682,8 +682,8 @@ namespace SyvoLia.Baseclasses
         public void TriggerShiftScheduleModeEvent() { ShiftScheduleModeEvent?.Invoke(Settings.UseEasyShiftScheduling); }
         public void TriggerAvailabilityModeEvent() { AvailabilityModeEvent?.Invoke(Settings.UseEasyAvailability); }
         public void TriggerWorkTimeDistributionModeEvent() { WorkTimeTypeChangedEvent?.Invoke(Settings.WorkTimeDistributionType); }
-        public void TriggerVehicleAddedEvent(MineVehicle veh) { VehicleAddedEvent?.Invoke(veh); VehiclesChangedEvent?.Invoke(this); }
-        public void TriggerVehicleRemovedEvent(MineVehicle veh) { VehicleRemovedEvent?.Invoke(veh); VehiclesChangedEvent?.Invoke(this); }
+        public void TriggerVehicleAddedEvent(MineVehicle veh) { VehicleAddedEvent?.Invoke(veh); }
+        public void TriggerVehicleRemovedEvent(MineVehicle veh) { VehicleRemovedEvent?.Invoke(veh); }
         public void TriggerVehicleChangedNameEvent(MineVehicle veh, string newName) { VehicleChangedNameEvent?.Invoke(veh, newName); }
 
         /// <summary>
