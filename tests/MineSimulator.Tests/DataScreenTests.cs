@@ -1,0 +1,178 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
+using MineSimulator.Forms;
+using SimDataStorage;
+using SyvoLia.Baseclasses;
+using Xunit;
+
+namespace MineSimulator.Tests
+{
+    /// <summary>
+    /// The data screens MainForm's ShowForm (CreateSetupForm) and CreateFormsForSimulationModel open on a new
+    /// model: an edit made through each screen reaches what the screen saves to.
+    /// </summary>
+    public class DataScreenTests
+    {
+        // MainForm's constructor sets its resource manager after the licence check; the screens read names from it.
+        static SimulationModelInfo NewModel()
+        {
+            MainForm.rm = (System.Resources.ResourceManager)typeof(MainForm).Assembly.GetType("MineSimulator.MineSim")
+                .GetProperty("ResourceManager", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            return new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
+        }
+
+        static Form Host(Control screen)
+        {
+            Form host = new Form { ClientSize = new System.Drawing.Size(900, 700) };
+            screen.Dock = DockStyle.Fill;
+            host.Controls.Add(screen);
+            host.Show();
+            Application.DoEvents();
+            return host;
+        }
+
+        static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true)[0];
+
+        static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent) =>
+            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+
+        /// <summary>Clicks the button; the dialog of type TDialog it opens is answered by answer.</summary>
+        static void Click<TDialog>(Control screen, string button, Action<TDialog> answer) where TDialog : Form
+        {
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    TDialog dialog = Application.OpenForms.OfType<TDialog>().FirstOrDefault();
+                    if (dialog != null)
+                    {
+                        timer.Stop();
+                        answer(dialog);
+                        dialog.AcceptButton.PerformClick();
+                    }
+                };
+                timer.Start();
+                Find<Button>(screen, button).PerformClick();
+            }
+        }
+
+        static void ClickNew(Control screen, string name) => Click<InputForm>(screen, "buttonNew", f => Find<Control>(f, "textBoxAnswer").Text = name);
+
+        [Fact]
+        public void MaterialsScreenAddsAMaterial()
+        {
+            MaterialList saved = null;
+            MaterialForm screen = new MaterialForm(NewModel().ModelData, ModelDataHolder.DefinedMaterials, list => saved = list);
+            using (Host(screen))
+            {
+                ClickNew(screen, "Drill bit");
+                Assert.True(screen.Dirty);
+                screen.SaveData();
+                Assert.Equal("Drill bit", Assert.Single(saved).Name);
+            }
+        }
+
+        [Fact]
+        public void MineralsScreenAddsAMineralTypedInTheNewRow()
+        {
+            MineralList saved = null;
+            MineralForm screen = new MineralForm(ModelDataHolder.DefinedMinerals, NewModel().ModelData, list => saved = list);
+            using (Host(screen))
+            {
+                C1FlexGrid grid = Find<C1FlexGrid>(screen, "netFlexGridMinerals");
+                grid.Select(grid.Rows.Count - 1, 0);
+                typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new KeyPressEventArgs('G') });
+                grid.Editor.Text = "Gold";
+                grid.FinishEditing();
+                grid[1, 2] = 40.5;
+                screen.SaveData();
+                MineralInfo mineral = Assert.Single(saved);
+                Assert.Equal("Gold", mineral.Name);
+                Assert.Equal(40.5, mineral.ValuePerKiloInSetCurrency);
+            }
+        }
+
+        [Fact]
+        public void DisturbancesScreenAddsAConfiguration()
+        {
+            LightVehicleDisturbanceConfigurationList saved = null;
+            LightVehicleDisturbanceForm screen = new LightVehicleDisturbanceForm(NewModel().ModelData, ModelDataHolder.DefinedLightVehicleDisturbances, list => saved = list);
+            using (Host(screen))
+            {
+                ClickNew(screen, "Ramp traffic");
+                Find<Button>(screen, "buttonAddNewTime").PerformClick();
+                screen.SaveData();
+                Assert.Single(Assert.Single(saved, c => c.Name == "Ramp traffic"));
+            }
+        }
+
+        [Fact]
+        public void AttributesScreenAddsAnAttribute()
+        {
+            AttributeList saved = null;
+            AttributeForm screen = new AttributeForm(NewModel().ModelData, list => saved = list);
+            using (Host(screen))
+            {
+                ClickNew(screen, "Zone");
+                Assert.True(screen.Dirty);
+                screen.SaveData();
+                Assert.Equal("Zone", Assert.Single(saved).Name);
+            }
+        }
+
+        [Fact]
+        public void PrecheckScreenSetsTheMinutesOfAnActivity()
+        {
+            ActivityPrecheckInfoListCollection saved = null;
+            PrecheckConfigurationsForm screen = new PrecheckConfigurationsForm(NewModel().ModelData, list => saved = list);
+            using (Host(screen))
+            {
+                ClickNew(screen, "Wash");
+                Find<ListBox>(screen, "listBoxAvailableActivities").SelectedIndex = 0;
+                Find<Button>(screen, "buttonAdd2Configuration").PerformClick();
+                Find<C1FlexGrid>(screen, "netFlexGridActivities")[1, 1] = 5.0;
+                screen.SaveData();
+                Assert.Equal(300, Assert.Single(Assert.Single(saved)).PrecheckAmount);
+            }
+        }
+
+        [Fact]
+        public void GeneralSettingsScreenSetsTheUnitOfTheModel()
+        {
+            ModelDataHolder model = NewModel().ModelData;
+            GeneralSettingsForm screen = new GeneralSettingsForm(model);
+            using (Host(screen))
+            {
+                GeneralSettings.UnitEnum other = model.Settings.Unit == GeneralSettings.UnitEnum.Metric ? GeneralSettings.UnitEnum.Imperial : GeneralSettings.UnitEnum.Metric;
+                Find<ComboBox>(screen, "comboBoxUnits").SelectedIndex = (int)other;
+                Assert.Equal(other, model.Settings.Unit);
+                Assert.True(screen.Dirty);
+            }
+        }
+
+        [Fact]
+        public void FleetScreenAddsDefinedVehiclesToTheModel()
+        {
+            ModelDataHolder model = NewModel().ModelData;
+            VehicleList defined = ModelDataHolder.DefinedVehicles;
+            ModelDataHolder.DefinedVehicles = new VehicleList { DataStorage.CreateVehicle(MineVehicle.VehicleTypeEnum.Truck, "Truck", Guid.Empty) };
+            try
+            {
+                FleetForm screen = new FleetForm(model, model.Settings.UseEasyShiftScheduling, model.Settings.UseEasyAvailability, name => { });
+                using (Host(screen))
+                {
+                    Click<AddVehicles>(screen, "buttonAdd", d => Descendants(d).OfType<DataGridView>().First().Rows[0].Cells[1].Value = 2);
+                    Assert.Equal(new[] { "Truck-1", "Truck-2" }, model.Vehicles.Cast<MineVehicle>().Select(v => v.Name));
+                    Assert.True(screen.Dirty);
+                }
+            }
+            finally
+            {
+                ModelDataHolder.DefinedVehicles = defined;
+            }
+        }
+    }
+}
