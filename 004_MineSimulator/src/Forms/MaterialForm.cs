@@ -356,6 +356,11 @@ namespace MineSimulator.Forms
         /// </summary>
         public override void SaveData()
         {
+            // Pending panel edits are written first; MainForm saves a screen through SaveData alone.
+            if (CurrentMaterialDirty)
+            {
+                SaveMaterial();
+            }
             base.SaveData();
             // The list may be null when the model had no materials and none were added.
             SaveMaterialCallback(MaterialList);
@@ -427,7 +432,7 @@ namespace MineSimulator.Forms
                 // The old panel is removed first so only one panel sits in the group box.
                 groupBoxProperties.Controls.Remove(MaterialControl);
             }
-            MaterialControl = GetPropertyWindow(material);
+            ShownControl = MaterialControl = GetPropertyWindow(material);
             MaterialControl.Location = new System.Drawing.Point(2, 15);
             if (RunTime)
             {
