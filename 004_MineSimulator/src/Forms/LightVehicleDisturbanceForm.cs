@@ -220,12 +220,12 @@ namespace MineSimulator.Forms
 		public override void SaveData()
 		{
 			// The cloned list goes to the callback. Until then the model's own list is untouched.
-			base.SaveData ();
 			// Grid edits of the shown configuration are copied into it first; otherwise only a
 			// change of selection or Verify would do so.
 			string error;
 			if( CurrentConfigurationDirty )
 				SaveConfiguration(out error);
+			base.SaveData ();
 
 			//call it.
 			this.SaveLightVehicleDisturbanceCallback(Configurations);
