@@ -75,6 +75,31 @@ namespace MineSimulator.Tests
             }
         }
 
+        // A drill material's panel edits reach the list the screen saves; the grinding interval is capped at the life length.
+        [Fact]
+        public void MaterialsScreenSavesTheDrillPanelsValues()
+        {
+            MaterialList defined = ModelDataHolder.DefinedMaterials, saved = null;
+            ModelDataHolder.DefinedMaterials = new MaterialList { new MaterialDrillInfo(1, MaterialInfo.MaterialType.Drill) { Name = "Bit", LifeLengthDRM = 500, GrindingInterval = 100 } };
+            try
+            {
+                MaterialForm screen = new MaterialForm(NewModel().ModelData, ModelDataHolder.DefinedMaterials, list => saved = list);
+                using (Host(screen))
+                {
+                    Find<C1.Win.C1Input.C1NumericEdit>(screen, "textBoxLifeLength").Value = 300;
+                    Find<C1.Win.C1Input.C1NumericEdit>(screen, "textBoxGrindingInterval").Value = 800;
+                    screen.SaveData();
+                    Assert.False(screen.Dirty);
+                    MaterialDrillInfo bit = (MaterialDrillInfo)Assert.Single(saved);
+                    Assert.Equal(new[] { 300, 300 }, new[] { bit.LifeLengthDRM, bit.GrindingInterval });
+                }
+            }
+            finally
+            {
+                ModelDataHolder.DefinedMaterials = defined;
+            }
+        }
+
         [Fact]
         public void MineralsScreenAddsAMineralTypedInTheNewRow()
         {
@@ -105,7 +130,9 @@ namespace MineSimulator.Tests
                 ClickNew(screen, "Ramp traffic");
                 Find<Button>(screen, "buttonAddNewTime").PerformClick();
                 screen.SaveData();
-                Assert.Single(Assert.Single(saved, c => c.Name == "Ramp traffic"));
+                Assert.False(screen.Dirty);
+                // A new time runs the whole day: its end shows as 24:00 and is kept as 86400 s.
+                Assert.Equal(86400, Assert.Single(Assert.Single(saved, c => c.Name == "Ramp traffic")).EndTime);
             }
         }
 
