@@ -117,6 +117,14 @@ namespace MineSimulator.Forms
 
 		public override void SaveData()
 		{
+			// Pending edits in the property control are written first; MainForm saves a screen
+			// through SaveData alone.
+			string error;
+			if(CurrentAttributeControl != null && CurrentAttributeControl.Dirty)
+			{
+				CurrentAttributeControl.SaveData(out error);
+				CurrentAttributeControl.Dirty = false;
+			}
 			base.SaveData();
 
 			// Hands the edited clone (null if nothing was ever defined) back to the caller.
