@@ -59,6 +59,15 @@ namespace MineSimulator.Tests
             }
         }
 
+        /// <summary>Types text into the first cell of the grid's add-new row, as a key press there starts the edit.</summary>
+        static void TypeInNewRow(C1FlexGrid grid, string text)
+        {
+            grid.Select(grid.Rows.Count - 1, 0);
+            typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new KeyPressEventArgs(text[0]) });
+            grid.Editor.Text = text;
+            grid.FinishEditing();
+        }
+
         static void ClickNew(Control screen, string name) => Click<InputForm>(screen, "buttonNew", f => Find<Control>(f, "textBoxAnswer").Text = name);
 
         [Fact]
@@ -108,10 +117,7 @@ namespace MineSimulator.Tests
             using (Host(screen))
             {
                 C1FlexGrid grid = Find<C1FlexGrid>(screen, "netFlexGridMinerals");
-                grid.Select(grid.Rows.Count - 1, 0);
-                typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new KeyPressEventArgs('G') });
-                grid.Editor.Text = "Gold";
-                grid.FinishEditing();
+                TypeInNewRow(grid, "Gold");
                 grid[1, 2] = 40.5;
                 screen.SaveData();
                 MineralInfo mineral = Assert.Single(saved);
@@ -144,9 +150,13 @@ namespace MineSimulator.Tests
             using (Host(screen))
             {
                 ClickNew(screen, "Zone");
+                TypeInNewRow(Find<C1FlexGrid>(screen, "netFlexGridColours"), "North");
                 Assert.True(screen.Dirty);
                 screen.SaveData();
-                Assert.Equal("Zone", Assert.Single(saved).Name);
+                Assert.False(screen.Dirty);
+                AttributeDefinition zone = Assert.Single(saved);
+                Assert.Equal("Zone", zone.Name);
+                Assert.Equal("North", Assert.Single(zone.AttributeColours).Key);
             }
         }
 
