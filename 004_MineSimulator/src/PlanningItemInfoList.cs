@@ -32,6 +32,7 @@ namespace MineSimulator
             // share it.
             if (SortThread == null)
             {
+                lock (typeof(PlanningItemInfoList))
                 if (SortThread == null)
                 {
                     SortThread = new Thread(WorkProcess);
