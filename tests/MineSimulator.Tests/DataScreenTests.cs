@@ -168,10 +168,15 @@ namespace MineSimulator.Tests
             using (Host(screen))
             {
                 ClickNew(screen, "Wash");
-                Find<ListBox>(screen, "listBoxAvailableActivities").SelectedIndex = 0;
-                Find<Button>(screen, "buttonAdd2Configuration").PerformClick();
+                ListBox available = Find<ListBox>(screen, "listBoxAvailableActivities");
+                foreach (int activity in new[] { 0, available.Items.Count - 1 })
+                {
+                    available.SelectedIndex = activity;
+                    Find<Button>(screen, "buttonAdd2Configuration").PerformClick();
+                }
                 Find<C1FlexGrid>(screen, "netFlexGridActivities")[1, 1] = 5.0;
                 screen.SaveData();
+                // Minutes are kept in seconds; an activity left at zero is dropped on saving.
                 Assert.Equal(300, Assert.Single(Assert.Single(saved)).PrecheckAmount);
             }
         }
