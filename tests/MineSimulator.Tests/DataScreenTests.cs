@@ -192,6 +192,8 @@ namespace MineSimulator.Tests
                 Find<ComboBox>(screen, "comboBoxUnits").SelectedIndex = (int)other;
                 Assert.Equal(other, model.Settings.Unit);
                 Assert.True(screen.Dirty);
+                screen.SaveData();
+                Assert.False(screen.Dirty);
             }
         }
 
@@ -209,6 +211,8 @@ namespace MineSimulator.Tests
                     Click<AddVehicles>(screen, "buttonAdd", d => Descendants(d).OfType<DataGridView>().First().Rows[0].Cells[1].Value = 2);
                     Assert.Equal(new[] { "Truck-1", "Truck-2" }, model.Vehicles.Cast<MineVehicle>().Select(v => v.Name));
                     Assert.True(screen.Dirty);
+                    screen.SaveData();
+                    Assert.False(screen.Dirty);
                 }
             }
             finally
