@@ -12,7 +12,8 @@ namespace MineSimulator.Tests
 {
     /// <summary>
     /// The data screens MainForm's ShowForm (CreateSetupForm) and CreateFormsForSimulationModel open on a new
-    /// model: an edit made through each screen reaches what the screen saves to.
+    /// model: an edit made through each screen reaches what the screen saves to (the setup screens' save callback
+    /// stands where MainForm sets the global list and writes it to the database). SaveData is how MainForm saves them.
     /// </summary>
     public class DataScreenTests
     {
