@@ -176,28 +176,31 @@ namespace MineSimulator {
             this.Text = MainForm.rm.GetString("AddMachine_Text");
 
             MineVehicle.VehicleTypeEnum[] types = null;
-            // Feature check 30 adds DumpTruckPush to the offered types; both lists are otherwise
-            // the same.
+            // The types DataStorage.CreateVehicle builds and MineVehicle.GetTypeName names (the
+            // open-pit types listed here before had neither). Feature check 30 offered DumpTruckPush
+            // besides, a type this program has no vehicle for, so both lists are the same.
             if (CodeUtil.HasFeature(30)) {
                 types = new MineVehicle.VehicleTypeEnum[] { 
-                    MineVehicle.VehicleTypeEnum.ShovelExcavator, MineVehicle.VehicleTypeEnum.HaulTruck, 
-                    MineVehicle.VehicleTypeEnum.Bucket, MineVehicle.VehicleTypeEnum.Crusher, 
-                    MineVehicle.VehicleTypeEnum.Grader, MineVehicle.VehicleTypeEnum.Dragline, 
-                    MineVehicle.VehicleTypeEnum.BulldozerTower, MineVehicle.VehicleTypeEnum.Bulldozer, 
-                    MineVehicle.VehicleTypeEnum.ScraperTractor, MineVehicle.VehicleTypeEnum.ScraperTower, 
-                    MineVehicle.VehicleTypeEnum.Belt, MineVehicle.VehicleTypeEnum.ConveyorBelt, 
-                    MineVehicle.VehicleTypeEnum.DumpTruckPush, MineVehicle.VehicleTypeEnum.Lorry
+                    MineVehicle.VehicleTypeEnum.Drillrig, MineVehicle.VehicleTypeEnum.Loader4Blast, 
+                    MineVehicle.VehicleTypeEnum.Loader, MineVehicle.VehicleTypeEnum.Truck, 
+                    MineVehicle.VehicleTypeEnum.Concrete, MineVehicle.VehicleTypeEnum.ShotCrete, 
+                    MineVehicle.VehicleTypeEnum.BoltDriller, MineVehicle.VehicleTypeEnum.Scaler, 
+                    MineVehicle.VehicleTypeEnum.Other, MineVehicle.VehicleTypeEnum.CableBolter, 
+                    MineVehicle.VehicleTypeEnum.LongHole, MineVehicle.VehicleTypeEnum.Train, 
+                    MineVehicle.VehicleTypeEnum.WaterVehicle, MineVehicle.VehicleTypeEnum.MultiFunctional, 
+                    MineVehicle.VehicleTypeEnum.ContinuousMiner
                 };
             }
             else {
                 types = new MineVehicle.VehicleTypeEnum[] { 
-                    MineVehicle.VehicleTypeEnum.ShovelExcavator, MineVehicle.VehicleTypeEnum.HaulTruck, 
-                    MineVehicle.VehicleTypeEnum.Bucket, MineVehicle.VehicleTypeEnum.Crusher, 
-                    MineVehicle.VehicleTypeEnum.Grader, MineVehicle.VehicleTypeEnum.Dragline, 
-                    MineVehicle.VehicleTypeEnum.BulldozerTower, MineVehicle.VehicleTypeEnum.Bulldozer, 
-                    MineVehicle.VehicleTypeEnum.ScraperTractor, MineVehicle.VehicleTypeEnum.ScraperTower, 
-                    MineVehicle.VehicleTypeEnum.Belt, MineVehicle.VehicleTypeEnum.ConveyorBelt, 
-                    MineVehicle.VehicleTypeEnum.Lorry
+                    MineVehicle.VehicleTypeEnum.Drillrig, MineVehicle.VehicleTypeEnum.Loader4Blast, 
+                    MineVehicle.VehicleTypeEnum.Loader, MineVehicle.VehicleTypeEnum.Truck, 
+                    MineVehicle.VehicleTypeEnum.Concrete, MineVehicle.VehicleTypeEnum.ShotCrete, 
+                    MineVehicle.VehicleTypeEnum.BoltDriller, MineVehicle.VehicleTypeEnum.Scaler, 
+                    MineVehicle.VehicleTypeEnum.Other, MineVehicle.VehicleTypeEnum.CableBolter, 
+                    MineVehicle.VehicleTypeEnum.LongHole, MineVehicle.VehicleTypeEnum.Train, 
+                    MineVehicle.VehicleTypeEnum.WaterVehicle, MineVehicle.VehicleTypeEnum.MultiFunctional, 
+                    MineVehicle.VehicleTypeEnum.ContinuousMiner
                 };
             }
 

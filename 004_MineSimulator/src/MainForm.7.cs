@@ -374,7 +374,10 @@ namespace MineSimulator
           ActivityCycle available = new ActivityCycle(0);
           foreach (ActivityTypeEnum type in Enum.GetValues(typeof(ActivityTypeEnum)))
           {
-            available.AddActivity(new Activity(type));
+            if (type != ActivityTypeEnum.User)
+            {
+              available.AddActivity(new Activity(type));
+            }
           }
           return new ActivityForm(modelData, available, ModelDataHolder.UserDefinedActivities,
             (list, userDefined, updateLocal) => SaveGlobal(() => { ModelDataHolder.DefinedActivityCycles = list; ModelDataHolder.UserDefinedActivities = userDefined; }, GlobalsDataEnum.ActivityCycles));

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
+using System.Linq;
 
 using SimCore;
 
@@ -253,7 +254,7 @@ namespace SyvoLia.Baseclasses
       fillFactors[0] = fillFactors[1] = 100; // this can be customized if wanted
       // Affection gets one slot per enum value except Any and User, so its length is two less than
       // the enum count. This relies on both values being members of the enum.
-      ActivityTypeEnum[] usedTypes = (ActivityTypeEnum[])Enum.GetValues(typeof(ActivityTypeEnum));
+      ActivityTypeEnum[] usedTypes = ((ActivityTypeEnum[])Enum.GetValues(typeof(ActivityTypeEnum))).Distinct().ToArray();
       Affection = new AffectionInfo[usedTypes.Length - 2];
       int count = 0;
       for (int i=0; i<usedTypes.Length; i++)

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 
 using SyvoLia.Baseclasses;
@@ -531,7 +532,7 @@ namespace MineSimulator.Forms
             this.comboBoxRocktype.Items.Add(MineSim.General_WasteWord_Text);
 
             // Affection
-            ActivityTypeEnum[] activityArray = (ActivityTypeEnum[])Enum.GetValues(typeof(ActivityTypeEnum));
+            ActivityTypeEnum[] activityArray = ((ActivityTypeEnum[])Enum.GetValues(typeof(ActivityTypeEnum))).Distinct().ToArray();
             int userDefinedActivities = 0;
             if (null != ModelDataHolder.UserDefinedActivities)
             {
@@ -746,7 +747,7 @@ namespace MineSimulator.Forms
             this.comboBoxSubType.SelectedIndex = rock.SubType;
 
             //добавить новые активности в список физических активностей, если их там нет
-            ActivityTypeEnum[] tempArray = (ActivityTypeEnum[])Enum.GetValues(typeof(ActivityTypeEnum));
+            ActivityTypeEnum[] tempArray = ((ActivityTypeEnum[])Enum.GetValues(typeof(ActivityTypeEnum))).Distinct().ToArray();
             int userDefinedActivities = 0;
             if (null != ModelDataHolder.UserDefinedActivities)
             {
