@@ -1050,8 +1050,8 @@ namespace MineSimulator.Forms
         {
             foreach (ListViewItem ctr in listBoxActivitiesInCycle.Items)
             {
-                if (ctr == null)
-                    return; // nothing to do at that time
+                if (ctr == null || ctr.Tag == null)
+                    return; // nothing to do at that time (the designer's sample row has no tag)
 
                 ((ActivityInfoForuGUI)(ctr.Tag)).Extra = false;
             }
