@@ -26,7 +26,7 @@ namespace MineSimulator.Tests
         [Fact]
         public void VehiclesScreenAddsAVehicle()
         {
-            Run(new MachineForm(Model, list => ModelDataHolder.DefinedVehicles = list), typeof(NewMachine), "textBoxMake", "IDOK");
+            Run(new MachineForm(Model, list => ModelDataHolder.DefinedVehicles = list), null, typeof(NewMachine), "textBoxMake", "IDOK");
             Assert.Contains(ModelDataHolder.DefinedVehicles.Cast<MineVehicle>(), v => v.Name == "T1");
         }
 
@@ -52,8 +52,11 @@ namespace MineSimulator.Tests
         [Fact]
         public void ShiftSchedulesScreenAddsASchedule()
         {
-            Run(new ShiftScheduleForm(Model, list => ModelDataHolder.DefinedShiftSchedules = list, list => ModelDataHolder.DefinedShiftExceptions = list));
-            Assert.Contains(ModelDataHolder.DefinedShiftSchedules.Cast<Shift>(), s => s.Name == "T1");
+            // Monday's first shift runs from 6 to 14:30.
+            Run(new ShiftScheduleForm(Model, list => ModelDataHolder.DefinedShiftSchedules = list, list => ModelDataHolder.DefinedShiftExceptions = list),
+                screen => { Grid(screen, "netFlexGridShiftData")[1, 1] = "6"; Grid(screen, "netFlexGridShiftData")[1, 2] = "14:30"; });
+            Shift shift = ModelDataHolder.DefinedShiftSchedules.Cast<Shift>().Single(s => s.Name == "T1");
+            Assert.Equal(new[] { 6 * 3600.0, 14.5 * 3600 }, new[] { shift.GetTimeInfo(0, 0).ShiftTimeInSeconds, shift.GetTimeInfo(0, 1).ShiftTimeInSeconds });
         }
 
         [Fact]
@@ -67,12 +70,29 @@ namespace MineSimulator.Tests
         [Fact]
         public void OperatorCostsScreenAddsACost()
         {
-            Run(new OperatorCostForm(Model, list => ModelDataHolder.DefinedOperatorCosts = list));
-            Assert.Contains(ModelDataHolder.DefinedOperatorCosts.Cast<OperatorCost>(), c => c.Name == "T1");
+            // The second period of the first day type starts at 7:45 and costs 120.
+            Run(new OperatorCostForm(Model, list => ModelDataHolder.DefinedOperatorCosts = list),
+                screen => { Grid(screen, "netFlexGridCosts")[2, 1] = "7:45"; Grid(screen, "netFlexGridCosts")[2, 3] = "120"; });
+            OperatorCost cost = ModelDataHolder.DefinedOperatorCosts.Cast<OperatorCost>().Single(c => c.Name == "T1");
+            Assert.Equal(new[] { 7.75, 7.75, 120 }, new[] { cost.CostData[0, 1], cost.CostData[1, 0], cost.CostData[1, 2] });
         }
 
-        // Shows the screen, presses New, answers the name dialog with "T1" and saves the screen.
-        private static void Run(SubScreenBase screen, Type dialog = null, string box = "textBoxAnswer", string ok = "buttonOK")
+        // A time is typed as whole hours, decimal hours (or h:mm, above); an hour past 24 is
+        // refused and the period keeps its time.
+        [Theory]
+        [InlineData("8", 8.0)]
+        [InlineData("7.5", 7.5)]
+        [InlineData("25", 0.0)]
+        public void OperatorCostTimeInput(string typed, double hours)
+        {
+            OperatorCostList saved = null;
+            Run(new OperatorCostForm(Model, list => saved = list), screen => Grid(screen, "netFlexGridCosts")[2, 1] = typed);
+            Assert.Equal(hours, saved.Cast<OperatorCost>().Last().CostData[1, 0]);
+        }
+
+        // Shows the screen, presses New, answers the name dialog with "T1", makes the edit and saves
+        // the screen as MainForm's SaveDirtyForms does.
+        private static void Run(SubScreenBase screen, Action<SubScreenBase> edit = null, Type dialog = null, string box = "textBoxAnswer", string ok = "buttonOK")
         {
             using (Form host = new Form { ClientSize = new System.Drawing.Size(1000, 700) })
             {
@@ -94,8 +114,14 @@ namespace MineSimulator.Tests
                 ((Button)screen.Controls.Find("buttonNew", true)[0]).PerformClick();
                 Application.Idle -= idle;
                 Assert.True(screen.Dirty);
+                edit?.Invoke(screen);
                 screen.SaveData();
             }
+        }
+
+        private static C1.Win.C1FlexGrid.C1FlexGridBase Grid(Control screen, string name)
+        {
+            return (C1.Win.C1FlexGrid.C1FlexGridBase)screen.Controls.Find(name, true)[0];
         }
     }
 }
