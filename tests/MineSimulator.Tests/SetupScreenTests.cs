@@ -37,6 +37,18 @@ namespace MineSimulator.Tests
             Assert.Contains(ModelDataHolder.DefinedFaceProfiles, f => f.Name == "T1");
         }
 
+        // With every profile active the model is handed null (all of them); Clear selection hands
+        // it an empty list (none).
+        [Fact]
+        public void FaceProfilesActiveInTheModel()
+        {
+            FaceProfileList active = new FaceProfileList();
+            Run(new FaceProfileForm(Model, (list, a) => active = a));
+            Assert.Null(active);
+            Run(new FaceProfileForm(Model, (list, a) => active = a), screen => ((Button)screen.Controls.Find("buttonClearSelection", true)[0]).PerformClick());
+            Assert.Empty(active);
+        }
+
         [Fact]
         public void ActivityCyclesScreenAddsACycle()
         {
@@ -64,7 +76,9 @@ namespace MineSimulator.Tests
         {
             Run(new RockProfileForm(Model, (list, subTypes) => { ModelDataHolder.DefinedRockProperties = list; ModelDataHolder.DefinedRockSubTypes = subTypes; },
                 ModelDataHolder.DefinedRockSubTypes));
-            Assert.Contains(ModelDataHolder.DefinedRockProperties.Cast<RockProfile>(), r => r.Name == "T1");
+            RockProfile rock = ModelDataHolder.DefinedRockProperties.Cast<RockProfile>().Single(r => r.Name == "T1");
+            // One affection per activity type (the type enum's aliases are not counted twice).
+            Assert.Equal(rock.Affection.Select(i => i.ActivityType).Distinct().Count(), rock.Affection.Length);
         }
 
         [Fact]
