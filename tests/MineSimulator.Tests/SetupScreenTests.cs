@@ -6,6 +6,9 @@ using SimDataStorage;
 using SyvoLia.Baseclasses;
 using Xunit;
 
+// The screens share one Windows Forms message loop and the program's static lists: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace MineSimulator.Tests
 {
     // The setup screens as MainForm's CreateSetupForm makes them on a new model, their save
