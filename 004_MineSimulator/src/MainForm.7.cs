@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -372,7 +373,8 @@ namespace MineSimulator
           return new FaceProfileForm(modelData, (list, active) => SaveGlobal(() => { ModelDataHolder.DefinedFaceProfiles = list; modelData.ActiveFaceProfiles = active; }, GlobalsDataEnum.FaceProfiles));
         case SubScreenBase.FormTypeEnum.ActivityCycles:
           ActivityCycle available = new ActivityCycle(0);
-          foreach (ActivityTypeEnum type in Enum.GetValues(typeof(ActivityTypeEnum)))
+          // Each type once (the enum's aliases repeat values); User has no activity of its own.
+          foreach (ActivityTypeEnum type in Enum.GetValues(typeof(ActivityTypeEnum)).Cast<ActivityTypeEnum>().Distinct())
           {
             if (type != ActivityTypeEnum.User)
             {

@@ -56,12 +56,17 @@ namespace MineSimulator.Tests
         public void ActivityCyclesScreenAddsACycle()
         {
             ActivityCycle available = new ActivityCycle(0);
-            foreach (ActivityTypeEnum type in Enum.GetValues(typeof(ActivityTypeEnum)))
+            foreach (ActivityTypeEnum type in Enum.GetValues(typeof(ActivityTypeEnum)).Cast<ActivityTypeEnum>().Distinct())
                 if (type != ActivityTypeEnum.User)
                     available.AddActivity(new Activity(type));
             Run(new ActivityForm(Model, available, ModelDataHolder.UserDefinedActivities,
-                (list, userDefined, updateLocal) => { ModelDataHolder.DefinedActivityCycles = list; ModelDataHolder.UserDefinedActivities = userDefined; }));
-            Assert.Contains(ModelDataHolder.DefinedActivityCycles.Cast<ActivityCycle>(), c => c.Name == "T1");
+                (list, userDefined, updateLocal) => { ModelDataHolder.DefinedActivityCycles = list; ModelDataHolder.UserDefinedActivities = userDefined; }),
+                screen =>
+                {
+                    ((ListBox)screen.Controls.Find("listBoxAvailableActivities", true)[0]).SelectedIndex = 0;
+                    ((Button)screen.Controls.Find("buttonAdd2Cycle", true)[0]).PerformClick();
+                });
+            Assert.Equal(1, ModelDataHolder.DefinedActivityCycles.Cast<ActivityCycle>().Single(c => c.Name == "T1").Count);
         }
 
         [Fact]
