@@ -232,7 +232,7 @@ namespace C1.Win.C1FlexGrid
             for (int c = Math.Max(0, col1); c <= col2 && c < cols.Count; c++) AutoSizeCol(c, extraSpace);
         }
 
-        public void AutoSizeCol(int col) => AutoSizeCol(col, 0);
+        public void AutoSizeCol(int col) => AutoSizeCols(col, col, 0);
 
         public void AutoSizeCol(int col, int extraSpace)
         {

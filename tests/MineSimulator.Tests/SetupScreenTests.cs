@@ -33,6 +33,20 @@ namespace MineSimulator.Tests
             Assert.Contains(ModelDataHolder.DefinedVehicles.Cast<MineVehicle>(), v => v.Name == "T1");
         }
 
+        // Each vehicle type gets its own property box (the first in the list, Bolter, gets the
+        // common one above).
+        [Theory]
+        [InlineData("Face drill rig")]
+        [InlineData("Loader")]
+        [InlineData("Truck")]
+        [InlineData("Multi functional vehicle")]
+        public void VehiclesScreenAddsAVehicleOfType(string type)
+        {
+            VehicleList saved = null;
+            Run(new MachineForm(Model, list => saved = list), null, typeof(NewMachine), "textBoxMake", "IDOK", type);
+            Assert.Equal(type, MineVehicle.GetTypeName(saved.Cast<MineVehicle>().Last().Type));
+        }
+
         [Fact]
         public void FaceProfilesScreenAddsAProfile()
         {
@@ -114,7 +128,7 @@ namespace MineSimulator.Tests
 
         // Shows the screen, presses New, answers the name dialog with "T1", makes the edit and saves
         // the screen as MainForm's SaveDirtyForms does.
-        private static void Run(SubScreenBase screen, Action<SubScreenBase> edit = null, Type dialog = null, string box = "textBoxAnswer", string ok = "buttonOK")
+        private static void Run(SubScreenBase screen, Action<SubScreenBase> edit = null, Type dialog = null, string box = "textBoxAnswer", string ok = "buttonOK", string type = null)
         {
             using (Form host = new Form { ClientSize = new System.Drawing.Size(1000, 700) })
             {
@@ -129,7 +143,9 @@ namespace MineSimulator.Tests
                     if (form == null)
                         return;
                     Application.Idle -= idle;
-                    form.Controls.Find(box, true)[0].Text = "T1";
+                    form.Controls.Find(box, true)[0].Text = type ?? "T1";
+                    if (type != null)
+                        ((ComboBox)form.Controls.Find("comboBoxType", true)[0]).SelectedItem = ((ComboBox)form.Controls.Find("comboBoxType", true)[0]).Items.Cast<object>().Single(i => i.ToString() == type);
                     ((Button)form.Controls.Find(ok, true)[0]).PerformClick();
                 };
                 Application.Idle += idle;
