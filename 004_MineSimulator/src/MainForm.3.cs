@@ -243,6 +243,10 @@ namespace MineSimulator
                     if( simInfo.SubScreensForSimulation[ i ].Dirty )
                     {
                         simInfo.Dirty = true;
+                        // Verify takes in what a setup screen still holds in its boxes (the item
+                        // being edited), which SaveData alone leaves out.
+                        string error;
+                        simInfo.SubScreensForSimulation[ i ].Verify( out error );
                     }
                     simInfo.SubScreensForSimulation[ i ].SaveData();
                 }

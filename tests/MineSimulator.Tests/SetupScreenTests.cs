@@ -50,8 +50,10 @@ namespace MineSimulator.Tests
         [Fact]
         public void FaceProfilesScreenAddsAProfile()
         {
-            Run(new FaceProfileForm(Model, (list, active) => { ModelDataHolder.DefinedFaceProfiles = list; Model.ActiveFaceProfiles = active; }));
-            Assert.Contains(ModelDataHolder.DefinedFaceProfiles, f => f.Name == "T1");
+            // The area typed for the new profile is still in its box when the model is saved.
+            Run(new FaceProfileForm(Model, (list, active) => { ModelDataHolder.DefinedFaceProfiles = list; Model.ActiveFaceProfiles = active; }),
+                screen => ((C1.Win.C1Input.C1TextBox)screen.Controls.Find("textBoxArea", true)[0]).Value = 33.0);
+            Assert.Equal(33.0, ModelDataHolder.DefinedFaceProfiles.Last(f => f.Name == "T1").Area);
         }
 
         // With every profile active the model is handed null (all of them); Clear selection hands
@@ -127,7 +129,7 @@ namespace MineSimulator.Tests
         }
 
         // Shows the screen, presses New, answers the name dialog with "T1", makes the edit and saves
-        // the screen as MainForm's SaveDirtyForms does.
+        // the (dirty) screen as MainForm's SaveDirtyForms does: Verify, then SaveData.
         private static void Run(SubScreenBase screen, Action<SubScreenBase> edit = null, Type dialog = null, string box = "textBoxAnswer", string ok = "buttonOK", string type = null)
         {
             using (Form host = new Form { ClientSize = new System.Drawing.Size(1000, 700) })
@@ -153,6 +155,8 @@ namespace MineSimulator.Tests
                 Application.Idle -= idle;
                 Assert.True(screen.Dirty);
                 edit?.Invoke(screen);
+                string error;
+                screen.Verify(out error);
                 screen.SaveData();
             }
         }
