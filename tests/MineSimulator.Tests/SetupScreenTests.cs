@@ -29,7 +29,7 @@ namespace MineSimulator.Tests
         [Fact]
         public void VehiclesScreenAddsAVehicle()
         {
-            Run(new MachineForm(Model, list => ModelDataHolder.DefinedVehicles = list), null, typeof(NewMachine), "textBoxMake", "IDOK");
+            Run(new MachineForm(Model, list => ModelDataHolder.DefinedVehicles = list));
             Assert.Contains(ModelDataHolder.DefinedVehicles.Cast<MineVehicle>(), v => v.Name == "T1");
         }
 
@@ -43,7 +43,7 @@ namespace MineSimulator.Tests
         public void VehiclesScreenAddsAVehicleOfType(string type)
         {
             VehicleList saved = null;
-            Run(new MachineForm(Model, list => saved = list), null, typeof(NewMachine), "textBoxMake", "IDOK", type);
+            Run(new MachineForm(Model, list => saved = list), null, type);
             Assert.Equal(type, MineVehicle.GetTypeName(saved.Cast<MineVehicle>().Last().Type));
         }
 
@@ -128,9 +128,10 @@ namespace MineSimulator.Tests
             Assert.Equal(hours, saved.Cast<OperatorCost>().Last().CostData[1, 0]);
         }
 
-        // Shows the screen, presses New, answers the name dialog with "T1", makes the edit and saves
-        // the (dirty) screen as MainForm's SaveDirtyForms does: Verify, then SaveData.
-        private static void Run(SubScreenBase screen, Action<SubScreenBase> edit = null, Type dialog = null, string box = "textBoxAnswer", string ok = "buttonOK", string type = null)
+        // Shows the screen, presses New, answers the name dialog with "T1" (a new vehicle: its type,
+        // named by it), makes the edit and saves the (dirty) screen as MainForm's SaveDirtyForms
+        // does: Verify, then SaveData.
+        private static void Run(SubScreenBase screen, Action<SubScreenBase> edit = null, string vehicleType = null)
         {
             using (Form host = new Form { ClientSize = new System.Drawing.Size(1000, 700) })
             {
@@ -141,14 +142,17 @@ namespace MineSimulator.Tests
                 EventHandler idle = null;
                 idle = (s, e) =>
                 {
-                    Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType() == (dialog ?? typeof(InputForm)) && f.Visible);
+                    Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => (f is InputForm || f is NewMachine) && f.Visible);
                     if (form == null)
                         return;
                     Application.Idle -= idle;
-                    form.Controls.Find(box, true)[0].Text = type ?? "T1";
-                    if (type != null)
-                        ((ComboBox)form.Controls.Find("comboBoxType", true)[0]).SelectedItem = ((ComboBox)form.Controls.Find("comboBoxType", true)[0]).Items.Cast<object>().Single(i => i.ToString() == type);
-                    ((Button)form.Controls.Find(ok, true)[0]).PerformClick();
+                    form.Controls.Find(form is InputForm ? "textBoxAnswer" : "textBoxMake", true)[0].Text = vehicleType ?? "T1";
+                    if (vehicleType != null)
+                    {
+                        ComboBox types = (ComboBox)form.Controls.Find("comboBoxType", true)[0];
+                        types.SelectedIndex = types.FindStringExact(vehicleType);
+                    }
+                    ((Button)form.AcceptButton).PerformClick();
                 };
                 Application.Idle += idle;
                 ((Button)screen.Controls.Find("buttonNew", true)[0]).PerformClick();
