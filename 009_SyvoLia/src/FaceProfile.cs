@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
-using System.Linq;
 
 using SimCore;
 
@@ -254,7 +253,7 @@ namespace SyvoLia.Baseclasses
       fillFactors[0] = fillFactors[1] = 100; // this can be customized if wanted
       // Affection gets one slot per enum value except Any and User, so its length is two less than
       // the enum count. This relies on both values being members of the enum.
-      ActivityTypeEnum[] usedTypes = ((ActivityTypeEnum[])Enum.GetValues(typeof(ActivityTypeEnum))).Distinct().ToArray();
+      ActivityTypeEnum[] usedTypes = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Distinct((ActivityTypeEnum[])Enum.GetValues(typeof(ActivityTypeEnum))));
       Affection = new AffectionInfo[usedTypes.Length - 2];
       int count = 0;
       for (int i=0; i<usedTypes.Length; i++)
