@@ -253,7 +253,7 @@ namespace SyvoLia.Baseclasses
       fillFactors[0] = fillFactors[1] = 100; // this can be customized if wanted
       // Affection gets one slot per enum value except Any and User, so its length is two less than
       // the enum count. This relies on both values being members of the enum.
-      ActivityTypeEnum[] usedTypes = (ActivityTypeEnum[])Enum.GetValues(typeof(ActivityTypeEnum));
+      ActivityTypeEnum[] usedTypes = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Distinct((ActivityTypeEnum[])Enum.GetValues(typeof(ActivityTypeEnum))));
       Affection = new AffectionInfo[usedTypes.Length - 2];
       int count = 0;
       for (int i=0; i<usedTypes.Length; i++)
