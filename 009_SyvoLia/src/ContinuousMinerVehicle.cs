@@ -43,9 +43,9 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public int BufferCapacityInKilos;
         /// <summary>
-        /// Longest length cut in one go, in meters; no limit by default.
+        /// Longest length cut in one go, in meters; by default the 100 m a vehicle's work turn is held to.
         /// </summary>
-        public double MaxCutLengthInMeters = double.MaxValue;
+        public double MaxCutLengthInMeters = 100;
         /// <summary>
         /// Whether the miner finishes the face before it leaves for other work.
         /// </summary>

@@ -6,9 +6,6 @@ using SimDataStorage;
 using SyvoLia.Baseclasses;
 using Xunit;
 
-// The screens share one Windows Forms message loop and the program's static lists: one test at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace MineSimulator.Tests
 {
     // The setup screens as MainForm's CreateSetupForm makes them on a new model, their save
@@ -40,6 +37,7 @@ namespace MineSimulator.Tests
         [InlineData("Loader")]
         [InlineData("Truck")]
         [InlineData("Multi functional vehicle")]
+        [InlineData("Continuous miner")]
         public void VehiclesScreenAddsAVehicleOfType(string type)
         {
             VehicleList saved = null;
