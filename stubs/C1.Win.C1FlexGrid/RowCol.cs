@@ -266,12 +266,12 @@ namespace C1.Win.C1FlexGrid
             get
             {
                 foreach (Column c in items)
-                    if (c.Name == name) return c;
+                    if (string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase)) return c;
                 throw new ArgumentException("No column named " + name);
             }
         }
 
-        public bool Contains(string name) => items.Any(c => ((Column)c).Name == name);
+        public bool Contains(string name) => items.Any(c => string.Equals(((Column)c).Name, name, StringComparison.OrdinalIgnoreCase));
         public Column Add() => Insert(Count);
 
         public Column Insert(int index)
