@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
+using System.Xml;
 using C1.Win.C1Chart;
 
 namespace NETChart
@@ -42,10 +43,27 @@ namespace NETChart
 		/// </summary>
 		public bool ShowStackedTooltip { get; set; }
 
+		private string propBag;
+
 		/// <summary>
-		/// The chart layout the designer saved with the form, kept as given.
+		/// The chart layout the designer saved with the form: each ChartGroup element in it gets as
+		/// many empty series as its Series attribute names.
 		/// </summary>
-		public string PropBag { get; set; }
+		public string PropBag
+		{
+			get { return propBag; }
+			set
+			{
+				propBag = value;
+				if (string.IsNullOrEmpty(value))
+					return;
+				XmlDocument layout = new XmlDocument();
+				layout.LoadXml(value);
+				foreach (XmlElement group in layout.GetElementsByTagName("ChartGroup"))
+					for (int i = int.Parse(group.GetAttribute("Series")); i > 0; i--)
+						(group.GetAttribute("Name") == "Group1" ? ChartGroups.Group1 : ChartGroups.Group0).ChartData.SeriesList.AddNewSeries();
+			}
+		}
 
 		/// <summary>
 		/// The X position under the mouse rounded to a whole number, -1 outside the plot.
