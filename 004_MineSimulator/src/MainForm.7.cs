@@ -134,6 +134,10 @@ namespace MineSimulator
       {
         UnlockInterface(modelInfo);
         SetSimulateButtonStates(modelInfo, SyvoLia.Baseclasses.SimulationStateEnum.Finished, true);
+        if (simState == SimulationFinishStateEnum.OK)
+        {
+          LoadNewResults(modelInfo);
+        }
       }
       if (simState == SimulationFinishStateEnum.Error)
       {

@@ -302,7 +302,7 @@ namespace SyvoLia.Baseclasses
         public double AmountPerTimeInKilos = 1000;
         public int TimeBetweenAmountInSeconds = 3600;
 
-        public ProductionLocationData() { }
+        public ProductionLocationData() { Type = BaseLocation.LocationTypeEnum.Production; LocationSpecificType = LocationEnum.ProductionEasy; }
         protected ProductionLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 

@@ -1,0 +1,87 @@
+using System;
+using System.Threading;
+using System.Windows.Forms;
+using MineSimulator.Forms;
+using SimDataStorage;
+using SyvoLia.Baseclasses;
+using Xunit;
+
+namespace MineSimulator.Tests
+{
+    public class SimulationTests
+    {
+        /// <summary>
+        /// A new model with a dump point and a loading point joined by two drifts, a loader and a truck on a day shift.
+        /// </summary>
+        internal static SimulationModelInfo HaulingModel()
+        {
+            SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
+            ModelDataHolder model = modelInfo.ModelData;
+            if (ModelDataHolder.DefinedRockProperties.Count == 0)
+                ModelDataHolder.DefinedRockProperties.Add(new RockProfile(1));
+            RecipientLocationData dump = new RecipientLocationData { Name = "dump", Type = BaseLocation.LocationTypeEnum.Recipient, AllowAmountMode = RecipientLocationData.AllowEnum.Consumer, AllowedRockTypeToRecieve = new[] { true, true, false } };
+            ProductionLocationData load = new ProductionLocationData { Name = "load", RockToProduceGUID = ModelDataHolder.DefinedRockProperties[0].GUID, UnlimitedProduction = false, AmountPerTimeInKilos = 20000 };
+            load.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportMethod = TransportMethodEnum.Loader2Truck;
+            load.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID = dump.ID;
+            LocationData[] at = { dump, new LocationData { Name = "hp", Type = BaseLocation.LocationTypeEnum.HP }, load };
+            Vertex[] vertices = { new Vertex(0, 0, 0), new Vertex(500, 0, 0), new Vertex(1000, 0, 0) };
+            for (int i = 0; i < at.Length; i++)
+            {
+                at[i].GetSpace().SetPosition(vertices[i]);
+                model.Layout.AddObject(at[i]);
+            }
+            for (int i = 0; i < 2; i++)
+            {
+                SectionData drift = new SectionData(model.Settings) { Name = "drift " + i };
+                drift.SetGraph(new Graph[] { vertices[i], new Edge(vertices[i], vertices[i + 1]), vertices[i + 1] });
+                model.Layout.AddSection(drift);
+            }
+            Shift shift = new Shift(ShiftTypeEnum.Adjusted, Guid.Empty) { Name = "Day" };
+            for (int day = 0; day < 7; day++)
+            {
+                shift.SetTime(day, 0, new ShiftTimeInfo(6 * 3600, ShiftTimeTypeEnum.Start));
+                shift.SetTime(day, 1, new ShiftTimeInfo(14 * 3600, ShiftTimeTypeEnum.ShiftEnd));
+            }
+            foreach (MineVehicle.VehicleTypeEnum type in new[] { MineVehicle.VehicleTypeEnum.Loader, MineVehicle.VehicleTypeEnum.Truck })
+            {
+                MineVehicle vehicle = DataStorage.CreateVehicle(type, type.ToString(), Guid.NewGuid());
+                vehicle.IdleLocationID = dump.ID;
+                vehicle.ShiftSchedule = shift;
+                model.Vehicles.Add(vehicle);
+            }
+            model.Settings.SimStartDate = new DateTime(2024, 1, 1, 6, 0, 0);
+            model.Settings.SimEndDate = model.Settings.SimStartDate.AddHours(6);
+            return modelInfo;
+        }
+
+        // Started as MainForm.StartSimulation starts it, with the output screens of CreateOutputForms;
+        // at the end they load the model's results as SimulationFinished has LoadNewResults do.
+        [Fact]
+        public void RunReachesItsEndAndTheOutputScreensShowTheTonnes()
+        {
+            SimulationModelInfo modelInfo = HaulingModel();
+            ManualResetEvent done = new ManualResetEvent(false);
+            SimulationFinishStateEnum result = SimulationFinishStateEnum.Error;
+            string msg;
+            Guid id = SimulationModelManager.StartSimulation(modelInfo.ModelData, (total, step, text) => { },
+                (state, simID, onClient, error) => { result = state; done.Set(); }, new SimulationStartInfo(true, false, Guid.Empty, true), out msg);
+            Assert.Equal(modelInfo.ModelData.ModelID, id);
+            ModelDataHolder model = modelInfo.ModelData;
+            OutputProductionStatisticsForm production = new OutputProductionStatisticsForm(model);
+            SubScreenBase[] screens = { new OutputStatisticsForm(model), new OutputVehicleStatisticsForm(model), production,
+                new OutputLayoutStatisticsForm(model), new OutputProduction(model), new TotalCostOverviewForm(model) };
+            using (Form host = new Form())
+            {
+                host.Controls.AddRange(screens);
+                host.Show();
+                Assert.True(done.WaitOne(TimeSpan.FromSeconds(60)), "the run did not end");
+                Assert.Equal(SimulationFinishStateEnum.OK, result);
+                foreach (SubScreenBase screen in screens)
+                    screen.LoadData(model);
+                Application.DoEvents();
+                C1.Win.C1FlexGrid.C1FlexGrid grid = (C1.Win.C1FlexGrid.C1FlexGrid)production.Controls.Find("netFlexGridPeriodicStatistics", true)[0];
+                Assert.True(Convert.ToDouble(grid[grid.Rows.Fixed, 1]) > 0, "production " + grid[grid.Rows.Fixed, 1]);
+            }
+        }
+    }
+}
