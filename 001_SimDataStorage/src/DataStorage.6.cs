@@ -71,7 +71,7 @@ namespace SimDataStorage
 			catch (Exception)
 			{
 			}
-			ModelDataHolder.DefinedActivityCycles = LoadActivityCycles(-1, version);
+			ModelDataHolder.DefinedActivityCycles = LoadActivityCycles(-1, version) ?? new ActivityCycleList();
 			ModelDataHolder.UserDefinedActivities = LoadUserDefinedActivities(-1);
 
 			// Shift schedules replace the current list only when the load returns one.

@@ -30,10 +30,13 @@ namespace MineSimulator.Tests
                 at[i].GetSpace().SetPosition(vertices[i]);
                 model.Layout.AddObject(at[i]);
             }
+            model.Layout.AddGraph(vertices);
             for (int i = 0; i < 2; i++)
             {
                 SectionData drift = new SectionData(model.Settings) { Name = "drift " + i };
-                drift.SetGraph(new Graph[] { vertices[i], new Edge(vertices[i], vertices[i + 1]), vertices[i + 1] });
+                Edge edge = new Edge(vertices[i], vertices[i + 1]);
+                model.Layout.AddGraph(edge);
+                drift.SetGraph(new Graph[] { vertices[i], edge, vertices[i + 1] });
                 model.Layout.AddSection(drift);
             }
             Shift shift = new Shift(ShiftTypeEnum.Adjusted, Guid.Empty) { Name = "Day" };
@@ -47,6 +50,8 @@ namespace MineSimulator.Tests
                 MineVehicle vehicle = DataStorage.CreateVehicle(type, type.ToString(), Guid.NewGuid());
                 vehicle.IdleLocationID = dump.ID;
                 vehicle.ShiftSchedule = shift;
+                // As the fleet screen adds a vehicle.
+                vehicle.MechanicalAvailability = new Availability();
                 model.Vehicles.Add(vehicle);
             }
             model.Settings.SimStartDate = new DateTime(2024, 1, 1, 6, 0, 0);

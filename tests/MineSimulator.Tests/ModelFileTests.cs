@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using MineSimulator.Forms;
+using MySql.Data.MySqlClient;
+using SimBasics;
+using SimDataStorage;
+using SyvoLia.Baseclasses;
+using Xunit;
+
+namespace MineSimulator.Tests
+{
+    public class ModelFileTests : IDisposable, IProgress
+    {
+        private readonly string database = "minesim_test_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+        public ModelFileTests()
+        {
+            DataStorage.RegistryRoot = @"SOFTWARE\MineSimulatorTests";
+            Execute("CREATE DATABASE " + database + " CHARACTER SET utf8mb4");
+            string error;
+            // As InitializeDatabase opens the database the settings dialog chose.
+            Assert.True(DataStorage.Instance.SetDatabase(new DataStorage.DatabaseSettings(DataStorage.DatabaseSettings.DatabaseTypeEnum.MySQL, 0,
+                "127.0.0.1", database, "minesim", "minesim"), true, out error), error);
+        }
+
+        private static void Execute(string sql)
+        {
+            using (MySqlConnection conn = new MySqlConnection("Server=127.0.0.1;Uid=minesim;Pwd=minesim;"))
+            {
+                conn.Open();
+                new MySqlCommand(sql, conn).ExecuteNonQuery();
+            }
+        }
+
+        public void Dispose()
+        {
+            DataStorage.Instance.UnloadDatabase();
+            Execute("DROP DATABASE IF EXISTS " + database);
+        }
+
+        int IProgress.TotalSteps { set { } }
+
+        void IProgress.ReportProgress(int step, string text) { }
+
+        /// <summary>
+        /// Shows the file dialog as SaveDataAs/LoadDialog do, lets it be filled, presses OK and gives back what it chose.
+        /// </summary>
+        private static History[] Choose(FileDialog.DialogEnum type, History present, Action<FileDialog> fill)
+        {
+            using (FileDialog dialog = new FileDialog(DataStorage.Instance.GetHistory(false), type, present, type == FileDialog.DialogEnum.Save, false))
+            {
+                dialog.Show();
+                Application.DoEvents();
+                fill(dialog);
+                dialog.OK.PerformClick();
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                return dialog.SaveInfoList.ToArray();
+            }
+        }
+
+        // Saved as SaveData/StoreModel save a new model, opened as LoadDialog opens it: the opened
+        // model has what was saved.
+        [Fact]
+        public void SavedModelIsOpenedWithItsVehiclesAndLayout()
+        {
+            SimulationModelInfo modelInfo = SimulationTests.HaulingModel();
+            History saveInfo = Choose(FileDialog.DialogEnum.Save, modelInfo.SaveInfo, d => d.Controls.Find("textBoxName", true)[0].Text = "Haulage")[0];
+            Assert.Equal(-1, saveInfo.SaveID);
+            object outArg;
+            string error;
+            Assert.True(DataStorage.Instance.SaveData(this, new object[] { modelInfo.ModelData, saveInfo, false, false }, out outArg, out error), error);
+
+            History open = Choose(FileDialog.DialogEnum.Open, modelInfo.SaveInfo, d => { })[0];
+            Assert.Equal("Haulage", open.Savename);
+            Assert.True(DataStorage.Instance.OpenData(this, new object[] { open }, out outArg, out error), error);
+            SimulationModelInfo opened = new SimulationModelInfo((ModelDataHolder)outArg, open.Savename);
+            Assert.Equal(modelInfo.ModelData.Vehicles.Cast<MineVehicle>().Select(v => v.Name).OrderBy(n => n), opened.ModelData.Vehicles.Cast<MineVehicle>().Select(v => v.Name).OrderBy(n => n));
+            Assert.Equal(new[] { "drift 0", "drift 1" }, opened.ModelData.Layout.Sections.Select(s => s.Name).OrderBy(n => n));
+            ProductionLocationData load = opened.ModelData.Layout.Locations.OfType<ProductionLocationData>().Single();
+            Assert.Equal(20000, load.AmountPerTimeInKilos);
+            Assert.Equal(modelInfo.ModelData.Settings.SimEndDate, opened.ModelData.Settings.SimEndDate);
+
+            // AddSimulationModel gives the opened model its screens (CreateFormsForSimulationModel); CloseModel disposes them.
+            ModelDataHolder model = opened.ModelData;
+            // As the MainForm constructor sets it after the licence check.
+            MainForm.rm = (System.Resources.ResourceManager)typeof(MainForm).Assembly.GetType("MineSimulator.MineSim")
+                .GetProperty("ResourceManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            FleetForm fleet = new FleetForm(model, model.Settings.UseEasyShiftScheduling, model.Settings.UseEasyAvailability, null);
+            opened.SubScreensForSimulation = new List<SubScreenBase> { new GeneralSettingsForm(model), new PlanningForm(model, opened.VisibleItemsLists),
+                fleet, new VehicleCostForm(model), new MaterialCostForm(model) };
+            using (Form host = new Form())
+            {
+                host.Controls.AddRange(opened.SubScreensForSimulation.ToArray());
+                host.Show();
+                Application.DoEvents();
+                C1.Win.C1FlexGrid.C1FlexGrid machines = (C1.Win.C1FlexGrid.C1FlexGrid)fleet.Controls.Find("machineTable", true)[0];
+                Assert.Equal(2, machines.Rows.Count - machines.Rows.Fixed);
+                Assert.Equal(2, model.Layout.Sections.Count);
+                foreach (SubScreenBase screen in opened.SubScreensForSimulation)
+                {
+                    screen.Parent.Controls.Remove(screen);
+                    screen.Dispose();
+                }
+                Assert.True(opened.SubScreensForSimulation.TrueForAll(s => s.IsDisposed));
+            }
+        }
+    }
+}
