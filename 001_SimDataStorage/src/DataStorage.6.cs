@@ -681,7 +681,7 @@ namespace SimDataStorage
 								// follows. False is written when the list is global data or empty.
 								if (!ModelDataHolder.UseRockPropertiesAsGlobalData)
 								{
-									RockProfileList ourRockPSettings = ourRockPSettings = LoadRockProfiles(hist.SaveID);
+									RockProfileList ourRockPSettings = ourRockPSettings = hist == null ? ModelDataHolder.DefinedRockProperties : LoadRockProfiles(hist.SaveID);
 									if (ourRockPSettings != null && ourRockPSettings.Count > 0)
 									{
 										formater.Serialize(stm, true);
@@ -755,7 +755,7 @@ namespace SimDataStorage
 							{
 								if (!ModelDataHolder.UseOperatorCostsAsGlobalData)
 								{
-									OperatorCostList ourOperatorCostSettings = LoadOperatorCosts(hist.SaveID);
+									OperatorCostList ourOperatorCostSettings = hist == null ? ModelDataHolder.DefinedOperatorCosts : LoadOperatorCosts(hist.SaveID);
 									if (ourOperatorCostSettings != null && ourOperatorCostSettings.Count > 0)
 									{
 										formater.Serialize(stm, true);
@@ -777,7 +777,7 @@ namespace SimDataStorage
 							{
 								if (!ModelDataHolder.UseShiftScheduleAsGlobalData)
 								{
-									ShiftList ourShiftScheduleSettings = LoadShiftSchedules(hist.SaveID);
+									ShiftList ourShiftScheduleSettings = hist == null ? ModelDataHolder.DefinedShiftSchedules : LoadShiftSchedules(hist.SaveID);
 									if (ourShiftScheduleSettings != null && ourShiftScheduleSettings.Count > 0)
 									{
 										formater.Serialize(stm, true);

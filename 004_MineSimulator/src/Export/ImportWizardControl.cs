@@ -94,8 +94,9 @@ namespace MineSimulator
             panelStep.Controls.Clear();
             Control control = (Control)stepControl;
             control.Dock = DockStyle.Fill;
-            panelStep.Controls.Add(control);
+            // The step reads its data when it is shown (its Load), so it gets the data first.
             stepControl.InitializeData(data);
+            panelStep.Controls.Add(control);
             stepControl.LoadData();
             buttonNext.Text = step + 1 >= format.StepCount ? "Finish" : "Next >";
             return true;
