@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using MineSimulator.Forms;
-using MySql.Data.MySqlClient;
 using SimBasics;
 using SimDataStorage;
 using SyvoLia.Baseclasses;
@@ -11,38 +10,14 @@ using Xunit;
 
 namespace MineSimulator.Tests
 {
-    public class ModelFileTests : IDisposable, IProgress
+    public class ModelFileTests : IDisposable
     {
-        private readonly string database = "minesim_test_" + Guid.NewGuid().ToString("N").Substring(0, 8);
-
-        public ModelFileTests()
-        {
-            DataStorage.RegistryRoot = @"SOFTWARE\MineSimulatorTests";
-            Execute("CREATE DATABASE " + database + " CHARACTER SET utf8mb4");
-            string error;
-            // As InitializeDatabase opens the database the settings dialog chose.
-            Assert.True(DataStorage.Instance.SetDatabase(new DataStorage.DatabaseSettings(DataStorage.DatabaseSettings.DatabaseTypeEnum.MySQL, 0,
-                "127.0.0.1", database, "minesim", "minesim"), true, out error), error);
-        }
-
-        private static void Execute(string sql)
-        {
-            using (MySqlConnection conn = new MySqlConnection("Server=127.0.0.1;Uid=minesim;Pwd=minesim;"))
-            {
-                conn.Open();
-                new MySqlCommand(sql, conn).ExecuteNonQuery();
-            }
-        }
+        private readonly ScratchDatabase db = new ScratchDatabase();
 
         public void Dispose()
         {
-            DataStorage.Instance.UnloadDatabase();
-            Execute("DROP DATABASE IF EXISTS " + database);
+            db.Dispose();
         }
-
-        int IProgress.TotalSteps { set { } }
-
-        void IProgress.ReportProgress(int step, string text) { }
 
         /// <summary>
         /// Shows the file dialog as SaveDataAs/LoadDialog do, lets it be filled, presses OK and gives back what it chose.
@@ -70,11 +45,11 @@ namespace MineSimulator.Tests
             Assert.Equal(-1, saveInfo.SaveID);
             object outArg;
             string error;
-            Assert.True(DataStorage.Instance.SaveData(this, new object[] { modelInfo.ModelData, saveInfo, false, false }, out outArg, out error), error);
+            Assert.True(DataStorage.Instance.SaveData(db, new object[] { modelInfo.ModelData, saveInfo, false, false }, out outArg, out error), error);
 
             History open = Choose(FileDialog.DialogEnum.Open, modelInfo.SaveInfo, d => { })[0];
             Assert.Equal("Haulage", open.Savename);
-            Assert.True(DataStorage.Instance.OpenData(this, new object[] { open }, out outArg, out error), error);
+            Assert.True(DataStorage.Instance.OpenData(db, new object[] { open }, out outArg, out error), error);
             SimulationModelInfo opened = new SimulationModelInfo((ModelDataHolder)outArg, open.Savename);
             Assert.Equal(modelInfo.ModelData.Vehicles.Cast<MineVehicle>().Select(v => v.Name).OrderBy(n => n), opened.ModelData.Vehicles.Cast<MineVehicle>().Select(v => v.Name).OrderBy(n => n));
             Assert.Equal(new[] { "drift 0", "drift 1" }, opened.ModelData.Layout.Sections.Select(s => s.Name).OrderBy(n => n));
@@ -84,9 +59,6 @@ namespace MineSimulator.Tests
 
             // AddSimulationModel gives the opened model its screens (CreateFormsForSimulationModel); CloseModel disposes them.
             ModelDataHolder model = opened.ModelData;
-            // As the MainForm constructor sets it after the licence check.
-            MainForm.rm = (System.Resources.ResourceManager)typeof(MainForm).Assembly.GetType("MineSimulator.MineSim")
-                .GetProperty("ResourceManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
             FleetForm fleet = new FleetForm(model, model.Settings.UseEasyShiftScheduling, model.Settings.UseEasyAvailability, null);
             opened.SubScreensForSimulation = new List<SubScreenBase> { new GeneralSettingsForm(model), new PlanningForm(model, opened.VisibleItemsLists),
                 fleet, new VehicleCostForm(model), new MaterialCostForm(model) };
