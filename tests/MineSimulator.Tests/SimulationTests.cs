@@ -36,7 +36,8 @@ namespace MineSimulator.Tests
                 SectionData drift = new SectionData(model.Settings) { Name = "drift " + i };
                 Edge edge = new Edge(vertices[i], vertices[i + 1]);
                 model.Layout.AddGraph(edge);
-                drift.SetGraph(new Graph[] { vertices[i], edge, vertices[i + 1] });
+                drift.SetGraph(new Graph[0]);
+                drift.AddGraphElement(edge);
                 model.Layout.AddSection(drift);
             }
             Shift shift = new Shift(ShiftTypeEnum.Adjusted, Guid.Empty) { Name = "Day" };
