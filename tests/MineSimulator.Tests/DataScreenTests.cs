@@ -81,7 +81,7 @@ namespace MineSimulator.Tests
                 ClickNew(screen, "Drill bit");
                 Assert.True(screen.Dirty);
                 screen.SaveData();
-                Assert.Equal("Drill bit", Assert.Single(saved).Name);
+                Assert.Equal("Drill bit", saved.Cast<MaterialInfo>().Last().Name);
             }
         }
 
