@@ -170,6 +170,8 @@ namespace MineSimulator.Tests
             {
                 ClickNew(screen, "Wash");
                 ListBox available = Find<ListBox>(screen, "listBoxAvailableActivities");
+                // Each activity type is offered once, whatever names the enum gives it.
+                Assert.Equal(available.Items.Count, available.Items.Cast<object>().Select(a => a.ToString()).Distinct().Count());
                 foreach (int activity in new[] { 0, available.Items.Count - 1 })
                 {
                     available.SelectedIndex = activity;

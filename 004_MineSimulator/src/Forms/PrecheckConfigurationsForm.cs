@@ -143,7 +143,7 @@ namespace MineSimulator.Forms
             Activity act = null;
             string activityName = "";
 
-            ActivityTypeEnum[] activityTypes = (ActivityTypeEnum[])Enum.GetValues(typeof(ActivityTypeEnum));
+            ActivityTypeEnum[] activityTypes = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Distinct((ActivityTypeEnum[])Enum.GetValues(typeof(ActivityTypeEnum))));
             for (int i = 0; i < activityTypes.Length; i++)
             {
                 // Composite and user-defined types have no resource name. User-defined activities
