@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace SyvoLia.Baseclasses
 {
@@ -100,6 +101,7 @@ namespace SyvoLia.Baseclasses
             Type = BaseLocation.LocationTypeEnum.MeetingLocation;
             LocationSpecificType = LocationEnum.MeetingLocation;
         }
+        protected MeetingLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     [Serializable]
@@ -112,6 +114,7 @@ namespace SyvoLia.Baseclasses
             Type = BaseLocation.LocationTypeEnum.WorkShop;
             LocationSpecificType = LocationEnum.WorkShop;
         }
+        protected WorkshopData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     /// <summary>
@@ -128,6 +131,7 @@ namespace SyvoLia.Baseclasses
             Type = BaseLocation.LocationTypeEnum.BTP;
             LocationSpecificType = LocationEnum.BTP;
         }
+        protected BTPData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
     public partial class RockAtStartInfo
