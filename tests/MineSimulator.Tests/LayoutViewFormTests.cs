@@ -22,6 +22,10 @@ namespace MineSimulator.Tests
             LayoutData layout = modelInfo.ModelData.Layout;
             Vertex a = new Vertex(0, 0, 0), b = new Vertex(100, 0, 0);
             Drifts.Add(layout, a, b);
+            // MainForm made the model's planning screen first; its object templates are in the scene.
+            Form planning = new Form();
+            planning.Controls.Add(new PlanningForm(modelInfo.ModelData, modelInfo.VisibleItemsLists));
+            planning.Show();
             LayoutViewForm viewer = new LayoutViewForm();
             viewer.LoadData(modelInfo.ModelData);
             viewer.Show();
@@ -32,6 +36,7 @@ namespace MineSimulator.Tests
             viewer.Refresh();
             Assert.Equal(2, Shown(gui, 2).SectionCount);
             viewer.Close();
+            planning.Close();
         }
 
         private static SceneGraph Shown(DeveloperGUI gui, int sections)
