@@ -62,7 +62,7 @@ namespace PelviNor
 		private double[] rotCentre = { 0, 0, 0 };
 		private double zoom = 1.0;
 		private Stack<double[]> matrices = new Stack<double[]>();
-		private Dictionary<ViewFeatures, ViewGraphics> features = new Dictionary<ViewFeatures, ViewGraphics>();
+		private ViewGraphics[] features = new ViewGraphics[0];
 		private ViewMenu menu;
 
 		public ViewPanel()
@@ -686,9 +686,7 @@ namespace PelviNor
 		#region Overlays, listeners and menu
 		public ViewGraphics GetGraphics(ViewFeatures feature)
 		{
-			ViewGraphics g;
-			features.TryGetValue(feature, out g);
-			return g;
+			return Array.FindLast(features, g => g.ID == feature);
 		}
 
 		public ViewGraphics GetGraphics(int index)
@@ -704,21 +702,17 @@ namespace PelviNor
 			return Array.IndexOf(GetGraphics(), GetGraphics(feature));
 		}
 
+		/// <summary>
+		/// The overlays in the order they were set; the editor addresses some by position.
+		/// </summary>
 		public ViewGraphics[] GetGraphics()
 		{
-			return new List<ViewGraphics>(features.Values).ToArray();
-		}
-
-		public void SetGraphics(ViewFeatures feature, ViewGraphics graphics)
-		{
-			features[feature] = graphics;
+			return features;
 		}
 
 		public void SetGraphics(ViewGraphics[] graphics)
 		{
-			features.Clear();
-			foreach (ViewGraphics g in graphics)
-				features[g.ID] = g;
+			features = graphics;
 		}
 
 		public void AddMouseListener(MouseListener listener)
