@@ -16,12 +16,12 @@ namespace PelviNor
 		DISTANCE,
 		COMPARISON,
 		ROUTEDIRECTION,
-		SECTIONDIRECTION,
 		Location,
 		Axis = AXIS,
 		Grid = GRID,
 		Snap = SNAP,
 		Area = ZOOM,
-		RubberbandingSurface = ZOOM
+		RubberbandingSurface = ZOOM,
+		SECTIONDIRECTION = WEATHER_VANE
 	}
 }
