@@ -914,12 +914,14 @@ namespace Extensions
                     else
                         handler.EndSnap(currentView);
                     break;
+                case CommandsAndStates.SwitchDirection:
                 case CommandsAndStates.ShowDevelopmentDirection:
                     developer.ShowDirection(currentView, accept);
                     display.RepaintAll();
                     // Stored as a bool. The background flag below is stored as its string form.
                     SettingsRepository.Write(SettingseyNames.GraphicSettings, "ShowDirection", accept);
                     break;
+                case CommandsAndStates.ShowAxisBorder:
                 case CommandsAndStates.ShowAxis:
                     handler.ShowAxis(currentView, accept);
                     display.RepaintAll();
@@ -928,6 +930,7 @@ namespace Extensions
                     handler.ShowGrid(currentView, accept);
                     display.RepaintAll();
                     break;
+                case CommandsAndStates.Toggle3DBackground:
                 case CommandsAndStates.WhiteBackground:
                     if (accept)
                         display.SetDisplayMode(
