@@ -19,7 +19,6 @@ namespace PelviNor
 		public LayerControl(string registryRoot)
 		{
 			listLayers.Dock = DockStyle.Fill;
-			listLayers.SelectionMode = SelectionMode.MultiExtended;
 			listLayers.ItemCheck += delegate (object sender, ItemCheckEventArgs e) { if (!updating) tool.ToggleLayerVisibility(e.Index); };
 			listLayers.DoubleClick += delegate { if (listLayers.SelectedIndex >= 0) tool.SelectLayer(listLayers.SelectedIndex); };
 			FlowLayoutPanel buttons = new FlowLayoutPanel();
