@@ -31,6 +31,8 @@ namespace PelviNor
 			AddButton(buttons, "Merge", delegate { tool.MergeLayers(); });
 			AddButton(buttons, "Zoom", delegate { tool.ZoomToArea(); });
 			Controls.AddRange(new Control[] { listLayers, buttons });
+			// The layer window opens at this size; the list keeps room above the buttons.
+			Size = new System.Drawing.Size(320, 360);
 		}
 
 		private static void AddButton(Control parent, string text, EventHandler click)
