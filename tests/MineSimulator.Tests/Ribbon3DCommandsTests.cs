@@ -7,6 +7,7 @@ using Extensions;
 using MineSimulator.Forms;
 using PelviNor;
 using SimDataStorage;
+using SyvoLia.Baseclasses;
 using Xunit;
 
 namespace MineSimulator.Tests
@@ -18,12 +19,8 @@ namespace MineSimulator.Tests
         [Fact]
         public void VisualizationButtonsChangeTheLayoutView()
         {
-            SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
-            PlanningForm planning = new PlanningForm(modelInfo.ModelData, modelInfo.VisibleItemsLists) { Dock = DockStyle.Fill };
-            Form form = new Form { ClientSize = new Size(800, 600) };
-            form.Controls.Add(planning);
-            form.Show();
-            Application.DoEvents();
+            Form form;
+            PlanningForm planning = Open(new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model"), out form);
             RibbonGroup group = planning.GetCommandsFor3D(PlanningForm.MenuType.Visualization);
             ViewPanel view = Guis(planning).First().ModelView.GetViews()[0];
             foreach (string button in new[] { "Show axis", "Show direction", "White background" })
@@ -36,10 +33,45 @@ namespace MineSimulator.Tests
             form.Close();
         }
 
+        // Layers opens the layer window: New adds a layer to the model's layout, unticking it hides it.
+        [Fact]
+        public void LayersButtonOpensTheLayerWindow()
+        {
+            SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
+            Form form;
+            PlanningForm planning = Open(modelInfo, out form);
+            Click(planning.GetCommandsFor3D(PlanningForm.MenuType.Visualization).Items.OfType<RibbonButton>().Single(b => b.Text == "Layers"));
+            LayerControl window = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<LayerControl>()).Single();
+            Control.ControlCollection buttons = window.Controls.OfType<FlowLayoutPanel>().Single().Controls;
+            buttons.OfType<Button>().Single(b => b.Text == "New").PerformClick();
+            CheckedListBox list = window.Controls.OfType<CheckedListBox>().Single();
+            Layer layer = (Layer)Assert.Single(modelInfo.ModelData.Layout.GetLayers());
+            Assert.True(list.GetItemChecked(0) && layer.IsVisible());
+            list.SetItemChecked(0, false);
+            Assert.False(layer.IsVisible());
+            form.Close();
+        }
+
+        // As MainForm's CreateFormsForSimulationModel makes the planning screen.
+        private static PlanningForm Open(SimulationModelInfo modelInfo, out Form form)
+        {
+            PlanningForm planning = new PlanningForm(modelInfo.ModelData, modelInfo.VisibleItemsLists) { Dock = DockStyle.Fill };
+            form = new Form { ClientSize = new Size(800, 600) };
+            form.Controls.Add(planning);
+            form.Show();
+            Application.DoEvents();
+            return planning;
+        }
+
         // A click on a toggle button: it flips, then raises Click.
         private static void Press(RibbonToggleButton button)
         {
             button.Pressed = !button.Pressed;
+            Click(button);
+        }
+
+        private static void Click(RibbonButton button)
+        {
             typeof(RibbonButton).GetMethod("PerformClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(button, null);
         }
 
