@@ -19,7 +19,6 @@ namespace PelviNor
 		public LayerControl(string registryRoot)
 		{
 			listLayers.Dock = DockStyle.Fill;
-			listLayers.SelectionMode = SelectionMode.MultiExtended;
 			listLayers.ItemCheck += delegate (object sender, ItemCheckEventArgs e) { if (!updating) tool.ToggleLayerVisibility(e.Index); };
 			listLayers.DoubleClick += delegate { if (listLayers.SelectedIndex >= 0) tool.SelectLayer(listLayers.SelectedIndex); };
 			FlowLayoutPanel buttons = new FlowLayoutPanel();
@@ -32,6 +31,8 @@ namespace PelviNor
 			AddButton(buttons, "Merge", delegate { tool.MergeLayers(); });
 			AddButton(buttons, "Zoom", delegate { tool.ZoomToArea(); });
 			Controls.AddRange(new Control[] { listLayers, buttons });
+			// The layer window opens at this size; the list keeps room above the buttons.
+			Size = new System.Drawing.Size(320, 360);
 		}
 
 		private static void AddButton(Control parent, string text, EventHandler click)

@@ -1,0 +1,89 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using C1.Win.C1Ribbon;
+using Extensions;
+using MineSimulator.Forms;
+using PelviNor;
+using SimDataStorage;
+using SyvoLia.Baseclasses;
+using Xunit;
+
+namespace MineSimulator.Tests
+{
+    public class Ribbon3DCommandsTests
+    {
+        // The planning screen's Visualization group, as MainForm's ShowMenusFor3D puts it on the Start
+        // tab: pressing Show axis, Show direction and White background changes the editor's view.
+        [Fact]
+        public void VisualizationButtonsChangeTheLayoutView()
+        {
+            Form form;
+            PlanningForm planning = Open(new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model"), out form);
+            RibbonGroup group = planning.GetCommandsFor3D(PlanningForm.MenuType.Visualization);
+            ViewPanel view = Guis(planning).First().ModelView.GetViews()[0];
+            foreach (string button in new[] { "Show axis", "Show direction", "White background" })
+                Press(group.Items.OfType<RibbonToggleButton>().Single(b => b.Text == button));
+            Assert.True(view.GetGraphics(ViewFeatures.Axis).IsVisible());
+            Assert.True(view.GetGraphics(ViewFeatures.SECTIONDIRECTION).IsVisible());
+            Assert.Equal(Color.White.ToArgb(), view.GetBackground().ToArgb());
+            Press(group.Items.OfType<RibbonToggleButton>().Single(b => b.Text == "Show axis"));
+            Assert.False(view.GetGraphics(ViewFeatures.Axis).IsVisible());
+            form.Close();
+        }
+
+        // Layers opens the layer window: New adds a layer to the model's layout, unticking it hides it.
+        [Fact]
+        public void LayersButtonOpensTheLayerWindow()
+        {
+            SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
+            Form form;
+            PlanningForm planning = Open(modelInfo, out form);
+            Click(planning.GetCommandsFor3D(PlanningForm.MenuType.Visualization).Items.OfType<RibbonButton>().Single(b => b.Text == "Layers"));
+            LayerControl window = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<LayerControl>()).Single();
+            Control.ControlCollection buttons = window.Controls.OfType<FlowLayoutPanel>().Single().Controls;
+            buttons.OfType<Button>().Single(b => b.Text == "New").PerformClick();
+            CheckedListBox list = window.Controls.OfType<CheckedListBox>().Single();
+            Layer layer = (Layer)Assert.Single(modelInfo.ModelData.Layout.GetLayers());
+            Assert.True(list.GetItemChecked(0) && layer.IsVisible());
+            list.SetItemChecked(0, false);
+            Assert.False(layer.IsVisible());
+            form.Close();
+        }
+
+        // As MainForm's CreateFormsForSimulationModel makes the planning screen.
+        private static PlanningForm Open(SimulationModelInfo modelInfo, out Form form)
+        {
+            PlanningForm planning = new PlanningForm(modelInfo.ModelData, modelInfo.VisibleItemsLists) { Dock = DockStyle.Fill };
+            form = new Form { ClientSize = new Size(800, 600) };
+            form.Controls.Add(planning);
+            form.Show();
+            Application.DoEvents();
+            return planning;
+        }
+
+        // A click on a toggle button: it flips, then raises Click.
+        private static void Press(RibbonToggleButton button)
+        {
+            button.Pressed = !button.Pressed;
+            Click(button);
+        }
+
+        private static void Click(RibbonButton button)
+        {
+            typeof(RibbonButton).GetMethod("PerformClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(button, null);
+        }
+
+        private static System.Collections.Generic.IEnumerable<DeveloperGUI> Guis(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is DeveloperGUI)
+                    yield return (DeveloperGUI)c;
+                foreach (DeveloperGUI gui in Guis(c))
+                    yield return gui;
+            }
+        }
+    }
+}
