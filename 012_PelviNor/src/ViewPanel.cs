@@ -740,7 +740,14 @@ namespace PelviNor
 
 		public void Repaint()
 		{
-			Invalidate();
+			// The simulation's update thread repaints too: the view is invalidated on its own thread.
+			if (InvokeRequired)
+			{
+				if (IsHandleCreated)
+					BeginInvoke(new MethodInvoker(Invalidate));
+			}
+			else
+				Invalidate();
 		}
 
 		/// <summary>

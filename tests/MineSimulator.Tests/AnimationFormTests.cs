@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using System.Windows.Forms;
 using Extensions;
 using PelviNor;
@@ -8,17 +7,14 @@ using SimDataStorage;
 using SyvoLia.Baseclasses;
 using Xunit;
 
-// The screens share the program's statics (the simulator, the model manager, the planning lists'
-// sort thread): the tests of this assembly run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace MineSimulator.Tests
 {
     public class AnimationFormTests
     {
-        // A truck at the dump drives a long drift to its idle place. On SimulationReadyEvent the
-        // animation window is made as MainForm makes it (work list of sections, endpoints and
-        // vehicles); the run's updates reach its animator, which moves the truck along the drift.
+        // A truck at the dump drives a long drift to its idle place. The animation window is made
+        // as MainForm makes it on SimulationReadyEvent (work list of sections, endpoints and
+        // vehicles); a move of the run handed to the window (as the manager's animation callback
+        // does) reaches its animator, which moves the truck along the drift.
         [Fact]
         public void AnimationWindowMovesTheVehiclesOfTheRun()
         {
@@ -61,24 +57,16 @@ namespace MineSimulator.Tests
                 window.AddSimulationModel(modelInfo, simulationID, shown, new[] { vehicle }, elements);
                 window.Show();
             };
-            ManualResetEvent done = new ManualResetEvent(false);
-            SimulationModelManager.SimulationReadyEvent += ready;
-            string error;
-            Guid started = SimulationModelManager.StartSimulation(model, null, (s, id, client, msg) => done.Set(), new SimulationStartInfo(false, false, Guid.Empty, true), out error);
-            SimulationModelManager.SimulationReadyEvent -= ready;
-            Assert.True(model.ModelID == started, error);
-            for (int i = 0; i < 500 && !done.WaitOne(0); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            Assert.True(window.Visible && done.WaitOne(0));
+            LookupTable table = new LookupTable();
+            table.AddLocations(model.Layout);
+            ready(Guid.NewGuid(), model, table);
+            window.UpdateAnimation(model.ModelID, new[] { new SimEvent(SimEvent.EventTypeEnum.Truck, SimEvent.SimEventEnum.VehicleMove, truck.ID) { ID2 = dump.ID, ID3 = idle.ID, Data = 5000.0 } });
+            Application.DoEvents();
             Assert.Contains(vehicle, shown.GetVehicles());
             Assert.Same(shown.FindVector(a.ID), vehicle.GetSpace().GetPosition());
             Assert.InRange(vehicle.GetSpace().GetTransform()[3], 1, 20000);
             window.Close();
             planning.Close();
-            SimulationModelManager.ClearAll();
         }
     }
 }

@@ -71,7 +71,7 @@ namespace MineSimulator.Tests
             string msg;
             Guid id = SimulationModelManager.StartSimulation(modelInfo.ModelData, (total, step, text) => { },
                 (state, simID, onClient, error) => { result = state; done.Set(); }, new SimulationStartInfo(true, false, Guid.Empty, true), out msg);
-            Assert.Equal(modelInfo.ModelData.ModelID, id);
+            Assert.True(modelInfo.ModelData.ModelID == id, msg);
             ModelDataHolder model = modelInfo.ModelData;
             OutputProductionStatisticsForm production = new OutputProductionStatisticsForm(model);
             SubScreenBase[] screens = { new OutputStatisticsForm(model), new OutputVehicleStatisticsForm(model), production,
