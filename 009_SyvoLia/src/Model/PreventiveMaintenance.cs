@@ -22,12 +22,12 @@ namespace SyvoLia.Baseclasses
     }
 
     /// <summary>
-    /// Up to four preventive maintenances run by one PreventiveMaintenanceScheduleProcess; empty slots are null.
+    /// Four preventive maintenances run by one PreventiveMaintenanceScheduleProcess; an unused one is of type None.
     /// </summary>
     [Serializable]
     public partial class PreventiveMaintenanceSchedule
     {
-        public List<PreventiveMaintenanceBase> PMList = new List<PreventiveMaintenanceBase>(new PreventiveMaintenanceBase[4]);
+        public List<PreventiveMaintenanceBase> PMList = new List<PreventiveMaintenanceBase> { new PreventiveMaintenanceBase(), new PreventiveMaintenanceBase(), new PreventiveMaintenanceBase(), new PreventiveMaintenanceBase() };
 
         public PreventiveMaintenanceBase GetPM(int index, bool createIfNotExist)
         {
@@ -49,7 +49,7 @@ namespace SyvoLia.Baseclasses
         public bool Enable;
         public bool EnableDifferentPMs;
         public double[] PMUpperLimitSeconds = new double[4];
-        private PreventiveMaintenanceSchedule[] schedules = new PreventiveMaintenanceSchedule[4];
+        private PreventiveMaintenanceSchedule[] schedules = { new PreventiveMaintenanceSchedule(), new PreventiveMaintenanceSchedule(), new PreventiveMaintenanceSchedule(), new PreventiveMaintenanceSchedule() };
 
         public void SetPMData(PreventiveMaintenanceSchedule pm, int upperLimitSeconds, int pmIndex)
         {
