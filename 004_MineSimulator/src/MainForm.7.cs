@@ -462,6 +462,7 @@ namespace MineSimulator
       modelInfo.SubScreensForSimulation.Add(new TotalCostOverviewForm(modelInfo.ModelData));
       modelInfo.SubScreensForSimulation.Add(new VehicleResourceForm(modelInfo.ModelData));
       modelInfo.SubScreensForSimulation.Add(new TroubleShootForm(modelInfo.ModelData));
+      modelInfo.SubScreensForSimulation.Add(new ActivityStatisticsForm(modelInfo.ModelData));
     }
 
     /// <summary>
