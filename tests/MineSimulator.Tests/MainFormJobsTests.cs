@@ -1,0 +1,43 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
+using SimDataStorage;
+using SyvoLia.Baseclasses;
+using Xunit;
+
+namespace MineSimulator.Tests
+{
+    public class MainFormJobsTests
+    {
+        // As the fleet screen's PM button opens the dialog for a vehicle that has no schedule yet:
+        // an hour PM typed in its first row is in the schedule OK hands back.
+        [Fact]
+        public void PMDialogOfANewVehicleTakesAnHourPM()
+        {
+            // MainForm's constructor sets its resource manager after the licence check; the dialog reads names from it.
+            MainForm.rm = (System.Resources.ResourceManager)typeof(MainForm).Assembly.GetType("MineSimulator.MineSim")
+                .GetProperty("ResourceManager", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            MineVehicle truck = DataStorage.CreateVehicle(MineVehicle.VehicleTypeEnum.Truck, "Truck", Guid.NewGuid());
+            using (PMScheduleForm form = new PMScheduleForm(truck.PMscheduleData, SimulationModelManager.CreateNewModel(Guid.Empty).Settings))
+            {
+                form.Show();
+                Application.DoEvents();
+                C1FlexGrid grid = (C1FlexGrid)form.Controls.Find("pmTable", true)[0];
+                string timeWord = grid.Cols[1].ComboList.Split('|')[1];
+                foreach (var cell in new[] { Tuple.Create(1, timeWord), Tuple.Create(2, "500"), Tuple.Create(6, "2") })
+                {
+                    grid.Select(1, cell.Item1);
+                    typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new KeyPressEventArgs(cell.Item2[0]) });
+                    grid.Editor.Text = cell.Item2;
+                    grid.FinishEditing();
+                }
+                ((Button)form.Controls.Find("OK", true)[0]).PerformClick();
+                PreventiveMaintenanceBase pm = form.PMSchedule[0].GetPM(0, false);
+                Assert.Equal(PreventiveMaintenanceBase.PMTypeEnum.Time, pm.Type);
+                Assert.Equal(500, pm.PeriodLength);
+                Assert.Equal(7200, pm.TimeToPerformInSeconds);
+            }
+        }
+    }
+}
