@@ -533,6 +533,10 @@ namespace MineSimulator
                 this.ShowMenusFor3D(modelInfo);
 
             }
+            else
+            {
+                DisplayFormsForModel(modelInfo);
+            }
             SimDataStorage.DataStorage.Instance.SetFaceProfileActiveStateInGlobalList(
                 CurrentModel.ModelData.ActiveFaceProfiles);
         }

@@ -348,11 +348,17 @@ namespace MineSimulator
         screen.UpdateStatusBar = UpdateStatusBar;
         screen.Dock = DockStyle.Fill;
         CurrentModel.SubScreensForSimulation.Add(screen);
-        C1.Win.C1Command.C1DockingTabPage dtp = new C1.Win.C1Command.C1DockingTabPage();
-        dtp.Tag = formType;
-        dtp.Text = screen.FormName;
+        // Another model's screen of this type may hold the tab already; this model's takes its place.
+        C1.Win.C1Command.C1DockingTabPage dtp = c1DockingTab1.TabPages.Cast<C1.Win.C1Command.C1DockingTabPage>().FirstOrDefault(p => formType.Equals(p.Tag));
+        if (dtp == null)
+        {
+          dtp = new C1.Win.C1Command.C1DockingTabPage();
+          dtp.Tag = formType;
+          dtp.Text = screen.FormName;
+          c1DockingTab1.TabPages.Add(dtp);
+        }
+        dtp.Controls.Clear();
         dtp.Controls.Add(screen);
-        c1DockingTab1.TabPages.Add(dtp);
       }
       for (int i = 0; i < c1DockingTab1.TabCount; i++)
       {
