@@ -285,6 +285,11 @@ namespace MineSimulator
         comboboxControlHost1.Combobox.SelectedItem = SimulationModelInfoList[0];
         ShowModel(SimulationModelInfoList[0]);
       }
+      // A setup screen's tab that no other model's screen took over goes with the model.
+      foreach (C1.Win.C1Command.C1DockingTabPage page in c1DockingTab1.TabPages.Cast<C1.Win.C1Command.C1DockingTabPage>().Where(p => p.Controls.Count == 0).ToList())
+      {
+        c1DockingTab1.TabPages.Remove(page);
+      }
     }
 
     /// <summary>
