@@ -317,11 +317,13 @@ namespace MineSimulator
     }
 
     /// <summary>
-    /// Fills the colour combo box with the defined attributes.
+    /// Fills the colour combo box with the defined attributes after a chosen first entry with an
+    /// empty guid, which the planning screen draws in section colours.
     /// </summary>
     private void FillAttributeColourFilters()
     {
       comboboxShowByAttributeColor.Items.Clear();
+      comboboxShowByAttributeColor.Items.Add(new AttributeDefinition(Guid.Empty, MineSim.General_NoneWord) { GUID = Guid.Empty });
       if (ModelDataHolder.DefinedAttributes != null)
       {
         foreach (AttributeDefinition attribute in ModelDataHolder.DefinedAttributes)
@@ -329,6 +331,7 @@ namespace MineSimulator
           comboboxShowByAttributeColor.Items.Add(attribute);
         }
       }
+      comboboxShowByAttributeColor.SelectedIndex = 0;
     }
 
     /// <summary>
