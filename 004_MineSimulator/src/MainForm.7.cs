@@ -4,7 +4,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using C1.Win.C1Ribbon;
@@ -56,8 +55,18 @@ namespace MineSimulator
       }
     }
 
-    [DllImport("user32.dll")]
-    private static extern IntPtr GetFocus();
+    /// <summary>
+    /// The handle of the control with the keyboard focus in the active form (user32 is not there under Mono).
+    /// </summary>
+    private static IntPtr GetFocus()
+    {
+      Control focused = Form.ActiveForm ?? Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.ContainsFocus);
+      while (focused is ContainerControl && ((ContainerControl)focused).ActiveControl != null)
+      {
+        focused = ((ContainerControl)focused).ActiveControl;
+      }
+      return focused == null ? IntPtr.Zero : focused.Handle;
+    }
 
     /// <summary>
     /// Without a licence the window only reports it (ThreadDone) and the process ends.

@@ -1,7 +1,9 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
+using MineSimulator.Forms;
 using SimDataStorage;
 using SyvoLia.Baseclasses;
 using Xunit;
@@ -37,6 +39,31 @@ namespace MineSimulator.Tests
                 Assert.Equal(PreventiveMaintenanceBase.PMTypeEnum.Time, pm.Type);
                 Assert.Equal(500, pm.PeriodLength);
                 Assert.Equal(7200, pm.TimeToPerformInSeconds);
+            }
+        }
+
+        // MainForm_KeyUp hands a key to the planning screen, which gives it to its section list when the focus is
+        // there: Delete clears the selected start date.
+        [Fact]
+        public void DeleteInThePlanningScreensSectionListClearsTheStartDate()
+        {
+            SimulationModelInfo modelInfo = SimulationTests.HaulingModel();
+            PlanningForm planning = new PlanningForm(modelInfo.ModelData, modelInfo.VisibleItemsLists) { Dock = DockStyle.Fill };
+            using (Form host = new Form { ClientSize = new System.Drawing.Size(800, 600) })
+            {
+                host.Controls.Add(planning);
+                host.Show();
+                Application.DoEvents();
+                C1FlexGrid grid = (C1FlexGrid)planning.Controls.Find("netFlexGridSections", true)[0];
+                int col = grid.Cols.Cast<Column>().First(c => c.UserData is FieldInfo && ((FieldInfo)c.UserData).FieldType == FieldTypeEnum.StartDate).SafeIndex;
+                grid[grid.Rows.Fixed, col] = new DateTime(2024, 1, 2);
+                grid.Select(grid.Rows.Fixed, col);
+                grid.Focus();
+                Application.DoEvents();
+                KeyEventArgs e = new KeyEventArgs(Keys.Delete);
+                planning.KeyDownPressed(e);
+                Assert.True(e.Handled);
+                Assert.Null(grid[grid.Rows.Fixed, col]);
             }
         }
     }
