@@ -4,7 +4,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using C1.Win.C1Ribbon;
@@ -56,8 +55,18 @@ namespace MineSimulator
       }
     }
 
-    [DllImport("user32.dll")]
-    private static extern IntPtr GetFocus();
+    /// <summary>
+    /// The handle of the control with the keyboard focus in the active form (user32 is not there under Mono).
+    /// </summary>
+    private static IntPtr GetFocus()
+    {
+      Control focused = Form.ActiveForm ?? Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.ContainsFocus);
+      while (focused is ContainerControl && ((ContainerControl)focused).ActiveControl != null)
+      {
+        focused = ((ContainerControl)focused).ActiveControl;
+      }
+      return focused == null ? IntPtr.Zero : focused.Handle;
+    }
 
     /// <summary>
     /// Without a licence the window only reports it (ThreadDone) and the process ends.
@@ -285,6 +294,11 @@ namespace MineSimulator
         comboboxControlHost1.Combobox.SelectedItem = SimulationModelInfoList[0];
         ShowModel(SimulationModelInfoList[0]);
       }
+      // A setup screen's tab that no other model's screen took over goes with the model.
+      foreach (C1.Win.C1Command.C1DockingTabPage page in c1DockingTab1.TabPages.Cast<C1.Win.C1Command.C1DockingTabPage>().Where(p => p.Controls.Count == 0).ToList())
+      {
+        c1DockingTab1.TabPages.Remove(page);
+      }
     }
 
     /// <summary>
@@ -312,11 +326,13 @@ namespace MineSimulator
     }
 
     /// <summary>
-    /// Fills the colour combo box with the defined attributes.
+    /// Fills the colour combo box with the defined attributes after a chosen first entry with an
+    /// empty guid, which the planning screen draws in section colours.
     /// </summary>
     private void FillAttributeColourFilters()
     {
       comboboxShowByAttributeColor.Items.Clear();
+      comboboxShowByAttributeColor.Items.Add(new AttributeDefinition(Guid.Empty, MineSim.General_NoneWord) { GUID = Guid.Empty });
       if (ModelDataHolder.DefinedAttributes != null)
       {
         foreach (AttributeDefinition attribute in ModelDataHolder.DefinedAttributes)
@@ -324,6 +340,7 @@ namespace MineSimulator
           comboboxShowByAttributeColor.Items.Add(attribute);
         }
       }
+      comboboxShowByAttributeColor.SelectedIndex = 0;
     }
 
     /// <summary>
@@ -348,11 +365,17 @@ namespace MineSimulator
         screen.UpdateStatusBar = UpdateStatusBar;
         screen.Dock = DockStyle.Fill;
         CurrentModel.SubScreensForSimulation.Add(screen);
-        C1.Win.C1Command.C1DockingTabPage dtp = new C1.Win.C1Command.C1DockingTabPage();
-        dtp.Tag = formType;
-        dtp.Text = screen.FormName;
+        // Another model's screen of this type may hold the tab already; this model's takes its place.
+        C1.Win.C1Command.C1DockingTabPage dtp = c1DockingTab1.TabPages.Cast<C1.Win.C1Command.C1DockingTabPage>().FirstOrDefault(p => formType.Equals(p.Tag));
+        if (dtp == null)
+        {
+          dtp = new C1.Win.C1Command.C1DockingTabPage();
+          dtp.Tag = formType;
+          dtp.Text = screen.FormName;
+          c1DockingTab1.TabPages.Add(dtp);
+        }
+        dtp.Controls.Clear();
         dtp.Controls.Add(screen);
-        c1DockingTab1.TabPages.Add(dtp);
       }
       for (int i = 0; i < c1DockingTab1.TabCount; i++)
       {
@@ -462,6 +485,7 @@ namespace MineSimulator
       modelInfo.SubScreensForSimulation.Add(new TotalCostOverviewForm(modelInfo.ModelData));
       modelInfo.SubScreensForSimulation.Add(new VehicleResourceForm(modelInfo.ModelData));
       modelInfo.SubScreensForSimulation.Add(new TroubleShootForm(modelInfo.ModelData));
+      modelInfo.SubScreensForSimulation.Add(new ActivityStatisticsForm(modelInfo.ModelData));
     }
 
     /// <summary>
