@@ -53,6 +53,8 @@ namespace MineSimulator.Tests
             {
                 host.Controls.Add(planning);
                 host.Show();
+                // The section list is on the Planning tab (the screen opens on the tab last used).
+                ((TabControl)planning.Controls.Find("tabControlDesignMode", true)[0]).SelectedIndex = 1;
                 Application.DoEvents();
                 C1FlexGrid grid = (C1FlexGrid)planning.Controls.Find("netFlexGridSections", true)[0];
                 int col = grid.Cols.Cast<Column>().First(c => c.UserData is FieldInfo && ((FieldInfo)c.UserData).FieldType == FieldTypeEnum.StartDate).SafeIndex;
