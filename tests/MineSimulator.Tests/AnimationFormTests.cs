@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Extensions;
+using PelviNor;
+using SimDataStorage;
+using SyvoLia.Baseclasses;
+using Xunit;
+
+namespace MineSimulator.Tests
+{
+    public class AnimationFormTests
+    {
+        // A truck at the dump drives a long drift to its idle place. The animation window is made
+        // as MainForm makes it on SimulationReadyEvent (work list of sections, endpoints and
+        // vehicles); a move of the run handed to the window (as the manager's animation callback
+        // does) reaches its animator, which moves the truck along the drift.
+        [Fact]
+        public void AnimationWindowMovesTheVehiclesOfTheRun()
+        {
+            SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
+            ModelDataHolder model = modelInfo.ModelData;
+            model.Settings.PerformIdleAtCurrentLocation = false;
+            model.Settings.SimStartDate = new DateTime(2024, 1, 1);
+            model.Settings.SimEndDate = model.Settings.SimStartDate.AddHours(1);
+            Vertex a = new Vertex(0, 0, 0), b = new Vertex(20000, 0, 0);
+            Drifts.Add(model.Layout, a, b);
+            LocationData dump = new RecipientLocationData { Name = "dump", Type = BaseLocation.LocationTypeEnum.Recipient };
+            LocationData idle = new LocationData { Name = "idle", Type = BaseLocation.LocationTypeEnum.HP };
+            dump.GetSpace().SetPosition(a);
+            idle.GetSpace().SetPosition(b);
+            model.Layout.AddObject(dump);
+            model.Layout.AddObject(idle);
+            // MainForm made the model's planning screen first; it sets the scene's section defaults.
+            Form planning = new Form();
+            planning.Controls.Add(new Forms.PlanningForm(model, modelInfo.VisibleItemsLists));
+            planning.Show();
+            MineVehicle truck = new TruckVehicle(false, Guid.Empty) { Name = "truck", Type = MineVehicle.VehicleTypeEnum.Truck, IdleLocationID = idle.ID, StartSettings = new VehicleStartSettings { StartPositionID = dump.ID } };
+            model.Vehicles.Add(truck);
+            AnimationForm window = null;
+            LayoutData shown = null;
+            MovingObject vehicle = new MovingObject(truck.Name);
+            SimulationModelManager.SimulationReadyDelegate ready = (simulationID, modelData, lookup) =>
+            {
+                shown = SimulationModelManager.CreateAnimationLayout(modelData);
+                Dictionary<Guid, object> elements = new Dictionary<Guid, object>();
+                DriveDevelopment.DevHandler devHandler = new DriveDevelopment.DevHandler(shown);
+                foreach (SectionData section in shown.Sections)
+                    elements.Add(section.ID, devHandler.InitDevelopment(section, false));
+                foreach (Vertex v in shown.GetAllEndpoints())
+                {
+                    Guid id = lookup.GetLocIDFromVertexID(v.ID);
+                    elements.Add(id == Guid.Empty ? v.ID : id, new SimVertexInfo(v, id == Guid.Empty ? null : shown.FindLocation(id)));
+                }
+                elements.Add(truck.ID, new Transport.Movable(vehicle));
+                window = new AnimationForm(false, null);
+                window.AddSimulationModel(modelInfo, simulationID, shown, new[] { vehicle }, elements);
+                window.Show();
+            };
+            LookupTable table = new LookupTable();
+            table.AddLocations(model.Layout);
+            ready(Guid.NewGuid(), model, table);
+            window.UpdateAnimation(model.ModelID, new[] { new SimEvent(SimEvent.EventTypeEnum.Truck, SimEvent.SimEventEnum.VehicleMove, truck.ID) { ID2 = dump.ID, ID3 = idle.ID, Data = 5000.0 } });
+            Application.DoEvents();
+            Assert.Contains(vehicle, shown.GetVehicles());
+            Assert.Same(shown.FindVector(a.ID), vehicle.GetSpace().GetPosition());
+            Assert.InRange(vehicle.GetSpace().GetTransform()[3], 1, 20000);
+            window.Close();
+            planning.Close();
+        }
+    }
+}
