@@ -215,6 +215,47 @@ namespace Extensions.Tests
 			form.Close();
 		}
 
+		// A truck's trip from the dump to its idle place, shorter than the update interval, so no
+		// update finds it on the way: the run's positioning events place it at its end.
+		[Fact]
+		public void AnimatorPlacesTheVehicleAfterAShortTrip()
+		{
+			Form drawn, form;
+			SceneGraph scene = Draw(Open(out drawn));
+			drawn.Close();
+			Edge ab = scene.Lines[0];
+			DeveloperGUI gui = Open(out form);
+			gui.ModelContent = scene;
+			Simulator sim = Simulator.Instance;
+			Simulator.Initialize();
+			sim.Reset(11, 13);
+			sim.Settings = new GeneralSettings { PerformIdleAtCurrentLocation = false };
+			sim.SimulationSettings = new SimulationSettings();
+			sim.Layout = new MineLayout();
+			RecipientLocation dump = new RecipientLocation(new RecipientLocationData());
+			MineLocation idle = new MineLocation(BaseLocation.LocationTypeEnum.HP, null, false);
+			MineSection sect = sim.Layout.CreateSection(new SectionData(sim.Settings), dump, idle, ab.Length, Guid.Empty);
+			TruckVehicleProcess truck = new TruckVehicleProcess(false, new TruckVehicle(false, Guid.Empty) { Name = "truck", Type = MineVehicle.VehicleTypeEnum.Truck, IdleLocationID = idle.ID, StartSettings = new VehicleStartSettings { StartPositionID = dump.ID } });
+			sim.Vehicles = new VehicleListProcess { truck };
+			Batches batches = new Batches();
+			sim.Set3DEngine(batches);
+			sim.Set3DEngineUpdates(600, true);
+			System.Threading.ManualResetEvent done = new System.Threading.ManualResetEvent(false);
+			Assert.True(sim.Start(new DateTime(2024, 1, 1), new DateTime(2024, 1, 1, 1, 0, 0), (s, id, msg) => done.Set(), true, Guid.NewGuid()));
+			Assert.True(done.WaitOne(TimeSpan.FromSeconds(20)));
+			sim.Set3DEngine(null);
+			MovingObject vehicle = new MovingObject("truck");
+			gui.SetVehicles(new[] { vehicle });
+			gui.Animator.SetDeveloperList(new Dictionary<Guid, object> { { truck.ID, new Transport.Movable(vehicle) }, { dump.ID, new SimVertexInfo(ab.Begin, null) }, { idle.ID, new SimVertexInfo(ab.End, null) },
+				{ sect.ID, new DriveDevelopment.DevHandler(scene).InitDevelopment(ab.Section, false) } });
+			foreach (List<SimEvent> batch in batches)
+				gui.Animator.UpdateGraphics(batch);
+			// At the section's length from a, that is at b.
+			Assert.Same(ab.Begin, vehicle.GetSpace().GetPosition());
+			Assert.Equal(ab.Length, vehicle.GetSpace().GetTransform()[3], 6);
+			form.Close();
+		}
+
 		// Two drawn sections, a location at each vertex, set up for a run: the simulator's sections
 		// and locations take the ids 004 keys its animation work list by.
 		[Fact]

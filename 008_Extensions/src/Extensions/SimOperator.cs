@@ -206,10 +206,12 @@ namespace Extensions
 					switch ( evnt.Event )
 					{
 						case SimEvent.SimEventEnum.VehicleStart:
+						case SimEvent.SimEventEnum.PositionMine3DObject:
 							if ( !( data1 is SimVertexInfo && data2 is SimVertexInfo ) )
 								Console.WriteLine( "Warning: VehicleStart event " + evnt.ID + " does not specify a starting point (Vertex)!" );
 							break;
 						case SimEvent.SimEventEnum.VehicleMove:
+						case SimEvent.SimEventEnum.StopPositioningMine3DObject:
 							// Each end is either a Development, which means its face, or a
 							// SimVertexInfo, which means its vertex. A "continue" inside this
 							// switch skips the whole event.
