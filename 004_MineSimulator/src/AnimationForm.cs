@@ -24,6 +24,8 @@ namespace MineSimulator {
         private List<AnimationModelInfo> AnimationModels = new List<AnimationModelInfo>();
         private PropertiesForm PropertyWindow;
         private double SimulationUpdateInterval = 600;
+        // The saved window size, set again on Load: the form's auto-scaling widens it before that.
+        private Size SavedSize;
         private static readonly ILog Logger = LogManager.GetLogger(typeof(SimulationModelManager));
         private bool MeSendingEvent;
         private FormPropertiesLayout PropertyWindowLayout;
@@ -131,6 +133,7 @@ namespace MineSimulator {
             Int32 height = Convert.ToInt32(SettingsRepository.Read(
                     "Animation", "WindowHeight", 352));
             this.Size = new Size(width, height);
+            SavedSize = this.Size;
             int x = Convert.ToInt32(SettingsRepository.Read(
                      "Animation", "WindowPosX", -1));
             int y = Convert.ToInt32(SettingsRepository.Read(
@@ -798,6 +801,7 @@ namespace MineSimulator {
         }
 
         private void AnimationForm_Load(object sender, EventArgs e) {
+            this.Size = SavedSize;
             if(ShowMultipleSimulations == false) {
                 // Single mode has no tabs and a single model, so the tab host and Start All are
                 // removed.

@@ -60,6 +60,8 @@ namespace MineSimulator.Tests
             LookupTable table = new LookupTable();
             table.AddLocations(model.Layout);
             ready(Guid.NewGuid(), model, table);
+            // The window opens at the size it was saved with, which the form's auto-scaling would widen.
+            Assert.Equal(Convert.ToInt32(SyvoLia.Core.Settings.SettingsRepository.Read("Animation", "WindowWidth", 576)), window.Width);
             window.UpdateAnimation(model.ModelID, new[] { new SimEvent(SimEvent.EventTypeEnum.Truck, SimEvent.SimEventEnum.VehicleMove, truck.ID) { ID2 = dump.ID, ID3 = idle.ID, Data = 5000.0 } });
             Application.DoEvents();
             Assert.Contains(vehicle, shown.GetVehicles());
