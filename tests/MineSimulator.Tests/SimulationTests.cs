@@ -87,6 +87,8 @@ namespace MineSimulator.Tests
                 Application.DoEvents();
                 C1.Win.C1FlexGrid.C1FlexGrid grid = (C1.Win.C1FlexGrid.C1FlexGrid)production.Controls.Find("netFlexGridPeriodicStatistics", true)[0];
                 Assert.True(Convert.ToDouble(grid[grid.Rows.Fixed, 1]) > 0, "production " + grid[grid.Rows.Fixed, 1]);
+                // The production screen finds the dump among the results' locations and shows its figures.
+                Assert.False(screens[4].Controls.Find("labelNoData", true)[0].Visible);
             }
         }
     }

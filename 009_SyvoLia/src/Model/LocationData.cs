@@ -183,7 +183,7 @@ namespace SyvoLia.Baseclasses
         public ScreenProperty Screen;
         public List<AmountInfo> StatatisticsPeriodicOversizeAmounts;
 
-        public RecipientLocationData() { }
+        public RecipientLocationData() { Type = BaseLocation.LocationTypeEnum.Recipient; LocationSpecificType = LocationEnum.Recipient; }
         protected RecipientLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
