@@ -166,6 +166,32 @@ namespace Extensions.Tests
 			public void UpdateGraphics(List<SimEvent> events) { if (events.Count > 0) lock (this) Add(events); }
 		}
 
+		// The simulator reset for a run of the test's own layout.
+		private static Simulator NewSimulator()
+		{
+			Simulator sim = Simulator.Instance;
+			Simulator.Initialize();
+			sim.Reset(11, 13);
+			sim.Settings = new GeneralSettings { PerformIdleAtCurrentLocation = false };
+			sim.SimulationSettings = new SimulationSettings();
+			sim.Layout = new MineLayout();
+			return sim;
+		}
+
+		// Runs the truck for an hour with 3D updates every interval seconds; the batches it sent.
+		private static Batches Run(Simulator sim, TruckVehicleProcess truck, int interval)
+		{
+			sim.Vehicles = new VehicleListProcess { truck };
+			Batches batches = new Batches();
+			sim.Set3DEngine(batches);
+			sim.Set3DEngineUpdates(interval, true);
+			System.Threading.ManualResetEvent done = new System.Threading.ManualResetEvent(false);
+			Assert.True(sim.Start(new DateTime(2024, 1, 1), new DateTime(2024, 1, 1, 1, 0, 0), (s, id, msg) => done.Set(), true, Guid.NewGuid()));
+			Assert.True(done.WaitOne(TimeSpan.FromSeconds(20)));
+			sim.Set3DEngine(null);
+			return batches;
+		}
+
 		// A small run set up as SmallMine does: a truck at the dump drives over the hp to its idle
 		// place. Its events go to the animator, the drawing in its work list under the run's ids.
 		[Fact]
@@ -177,26 +203,14 @@ namespace Extensions.Tests
 			Edge ab = scene.Lines[0], bc = scene.Lines[1];
 			DeveloperGUI gui = Open(out form);
 			gui.ModelContent = scene;
-			Simulator sim = Simulator.Instance;
-			Simulator.Initialize();
-			sim.Reset(11, 13);
-			sim.Settings = new GeneralSettings { PerformIdleAtCurrentLocation = false };
-			sim.SimulationSettings = new SimulationSettings();
-			sim.Layout = new MineLayout();
+			Simulator sim = NewSimulator();
 			RecipientLocation dump = new RecipientLocation(new RecipientLocationData());
 			MineLocation hp = new MineLocation(BaseLocation.LocationTypeEnum.HP, null, false), idle = new MineLocation(BaseLocation.LocationTypeEnum.HP, null, false);
 			DevelopmentSectionData first = sim.Layout.CreateDevSection(new SectionData(sim.Settings), dump, hp, DirectionEnum.OneWay, ab.Length, Guid.Empty);
 			DevelopmentSectionData second = sim.Layout.CreateDevSection(new SectionData(sim.Settings), hp, idle, DirectionEnum.OneWay, bc.Length, Guid.Empty);
 			first.SectionDone = second.SectionDone = true;
 			TruckVehicleProcess truck = new TruckVehicleProcess(false, new TruckVehicle(false, Guid.Empty) { Name = "truck", Type = MineVehicle.VehicleTypeEnum.Truck, IdleLocationID = idle.ID, StartSettings = new VehicleStartSettings { StartPositionID = dump.ID } });
-			sim.Vehicles = new VehicleListProcess { truck };
-			Batches batches = new Batches();
-			sim.Set3DEngine(batches);
-			sim.Set3DEngineUpdates(1, true);
-			System.Threading.ManualResetEvent done = new System.Threading.ManualResetEvent(false);
-			Assert.True(sim.Start(new DateTime(2024, 1, 1), new DateTime(2024, 1, 1, 1, 0, 0), (s, id, msg) => done.Set(), true, Guid.NewGuid()));
-			Assert.True(done.WaitOne(TimeSpan.FromSeconds(20)));
-			sim.Set3DEngine(null);
+			Batches batches = Run(sim, truck, 1);
 			MovingObject vehicle = new MovingObject("truck");
 			gui.SetVehicles(new[] { vehicle });
 			DriveDevelopment.DevHandler devHandler = new DriveDevelopment.DevHandler(scene);
@@ -226,24 +240,12 @@ namespace Extensions.Tests
 			Edge ab = scene.Lines[0];
 			DeveloperGUI gui = Open(out form);
 			gui.ModelContent = scene;
-			Simulator sim = Simulator.Instance;
-			Simulator.Initialize();
-			sim.Reset(11, 13);
-			sim.Settings = new GeneralSettings { PerformIdleAtCurrentLocation = false };
-			sim.SimulationSettings = new SimulationSettings();
-			sim.Layout = new MineLayout();
+			Simulator sim = NewSimulator();
 			RecipientLocation dump = new RecipientLocation(new RecipientLocationData());
 			MineLocation idle = new MineLocation(BaseLocation.LocationTypeEnum.HP, null, false);
 			MineSection sect = sim.Layout.CreateSection(new SectionData(sim.Settings), dump, idle, ab.Length, Guid.Empty);
 			TruckVehicleProcess truck = new TruckVehicleProcess(false, new TruckVehicle(false, Guid.Empty) { Name = "truck", Type = MineVehicle.VehicleTypeEnum.Truck, IdleLocationID = idle.ID, StartSettings = new VehicleStartSettings { StartPositionID = dump.ID } });
-			sim.Vehicles = new VehicleListProcess { truck };
-			Batches batches = new Batches();
-			sim.Set3DEngine(batches);
-			sim.Set3DEngineUpdates(600, true);
-			System.Threading.ManualResetEvent done = new System.Threading.ManualResetEvent(false);
-			Assert.True(sim.Start(new DateTime(2024, 1, 1), new DateTime(2024, 1, 1, 1, 0, 0), (s, id, msg) => done.Set(), true, Guid.NewGuid()));
-			Assert.True(done.WaitOne(TimeSpan.FromSeconds(20)));
-			sim.Set3DEngine(null);
+			Batches batches = Run(sim, truck, 600);
 			MovingObject vehicle = new MovingObject("truck");
 			gui.SetVehicles(new[] { vehicle });
 			gui.Animator.SetDeveloperList(new Dictionary<Guid, object> { { truck.ID, new Transport.Movable(vehicle) }, { dump.ID, new SimVertexInfo(ab.Begin, null) }, { idle.ID, new SimVertexInfo(ab.End, null) },
