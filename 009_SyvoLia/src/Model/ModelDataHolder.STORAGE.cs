@@ -21,7 +21,11 @@ namespace SyvoLia.Baseclasses
             if (sim.Layout == null)
                 sim.Layout = new MineLayout();
             else
+            {
+                // Reset empties the section list that ClearAll keeps, so a second run adds its sections anew.
+                sim.Layout.Reset();
                 sim.Layout.ClearAll();
+            }
 
             Dictionary<Guid, MineLocation> locations = new Dictionary<Guid, MineLocation>();
             foreach (LocationData ld in Layout.Locations)
