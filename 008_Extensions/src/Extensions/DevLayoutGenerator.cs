@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using SyvoLia.Baseclasses;
+using PelviNor;
+using DriveDevelopment;
 
 namespace Extensions
 {

@@ -10,7 +10,7 @@ namespace Extensions
 	/// <summary>
 	/// Settings control listing the lines that can be duplicated.
 	/// </summary>
-	public class DuplicateControl : PelviNor.SettingsControl, DualBackgroundControl
+	public class DuplicateControl : SettingsControl, DualBackgroundControl
 	{
 		private Button buttonAccept;
 		private Button buttonCancel;
@@ -54,17 +54,17 @@ namespace Extensions
 		/// <summary>
 		/// Not in use.
 		/// </summary>
-		public override void accept()
+		public override void Accept()
 		{			
 		}
 
 		/// <summary>
 		/// Cancels editting.
 		/// </summary>
-		public override void cancel()
+		public override void Cancel()
 		{
 			// Cancel calls isEnabled; it does not restore the check boxes.
-			this.isEnabled();
+			this.IsEnabled();
 		}
 
 		/// <summary>
@@ -105,7 +105,7 @@ namespace Extensions
 				SyvoLia.Baseclasses.Edge line = (SyvoLia.Baseclasses.Edge)edges[k];
 				// The length is rounded to 4 decimal places for display only; the stored line is
 				// unchanged.
-				double distance = vt.round(line.length(),4);
+				double distance = vt.Round(line.Length,4);
 				string line_text = line.begin.handle + " -> " + line.end.handle + ", " + distance + "m";
 				ListViewItem item = new ListViewItem(line_text);
 				this.listViewKeyPoints.Items.Add(item);
@@ -131,7 +131,7 @@ namespace Extensions
 		/// <summary>
 		/// Not in use.
 		/// </summary>
-		public override void close()
+		public override void Close()
 		{
 		}
 
@@ -282,6 +282,16 @@ namespace Extensions
 		#endregion
 
 		#region Event Handling
+
+		private void accept(object sender, EventArgs e)
+		{
+			this.Accept();
+		}
+
+		private void cancel(object sender, EventArgs e)
+		{
+			this.Cancel();
+		}
 
 		private void clearSelected(object sender, EventArgs e)
 		{

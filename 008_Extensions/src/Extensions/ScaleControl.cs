@@ -50,7 +50,7 @@ namespace Extensions
 			// when the conversion succeeds; until then getScale keeps the value set by reset().
 			unit_length = Convert.ToSingle(this.textBoxUnit.Value);
 			// The listener is kept, so OK can be pressed again; close() is what detaches it.
-			manager.actionPerformed(CommandsAndStates.EXPORT); }
+			manager.ActionPerformed(CommandsAndStates.EXPORT); }
 
 		public void close()
 		{
@@ -62,7 +62,7 @@ namespace Extensions
 				// listener, or a later one, does nothing.
 				ActionListener tmp = manager;
 				manager = null;
-				tmp.actionPerformed(CommandsAndStates.EXPORT);
+				tmp.ActionPerformed(CommandsAndStates.EXPORT);
 			}
 		}
 
@@ -89,7 +89,7 @@ namespace Extensions
 		public float getScale()
 			{ return unit_length; }
 		
-		public void init(ActionListener manager, string file, ArrayList layers, List<LayerInfo> layerList)
+		public void init(ActionListener manager, string file, ArrayList layers, List<SyvoLia.Baseclasses.LayerInfo> layerList)
 		{
 			this.manager = manager;
 			this.file_name = file;
@@ -101,7 +101,7 @@ namespace Extensions
 				{
 					int j = 0;
 					// only the layer IDs are stored
-					while(j < layerList.Count && layerList[j].ID != ((Graph) layers[i]).layerID)
+					while(j < layerList.Count && layerList[j].ID != ((SyvoLia.Baseclasses.Graph) layers[i]).layerID)
 						j++;
 					ListViewItem lview = this.listViewLayers.Items.Add(layerList[j].LayerName);
 					lview.Checked = true;

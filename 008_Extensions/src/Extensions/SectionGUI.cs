@@ -59,7 +59,7 @@ namespace Extensions
 				// close() is ignored.
 				ActionListener tmp = manager;
 				manager = null;
-				tmp.actionPerformed(CommandsAndStates.SELECT_SECTION, false);
+				tmp.ActionPerformed(CommandsAndStates.SELECT_SECTION, false);
 			}
 		}
 		
@@ -69,24 +69,24 @@ namespace Extensions
 			manager = null;
 			// True marks OK and false marks cancel. The listener is dropped here as well, so this
 			// panel sends nothing more until a new listener is supplied.
-			tmp.actionPerformed(CommandsAndStates.SELECT_SECTION, true);
+			tmp.ActionPerformed(CommandsAndStates.SELECT_SECTION, true);
 		}
 
 		private ListView getSectionArea() { return listViewAlternatePath; }
 		
 		private StatusBar getStatusBar() { return statusBar; }
 
-		public void resume() { manager.actionPerformed(CommandsAndStates.GET_ROUTES); }
+		public void resume() { manager.ActionPerformed(CommandsAndStates.GET_ROUTES); }
 
 		public void selectRoute(int selected)
-			{ manager.actionPerformed(CommandsAndStates.SELECT_ALTERNATE_PATH, selected); }
+			{ manager.ActionPerformed(CommandsAndStates.SELECT_ALTERNATE_PATH, selected); }
 
 		public void selectRoute(int selected, bool check)
 		{
 			if (check)
-				manager.actionPerformed(CommandsAndStates.SELECT_ALTERNATE_PATH, selected);
+				manager.ActionPerformed(CommandsAndStates.SELECT_ALTERNATE_PATH, selected);
 			else
-				manager.actionPerformed(CommandsAndStates.DESELECT_ALTERNATE_PATH, selected);
+				manager.ActionPerformed(CommandsAndStates.DESELECT_ALTERNATE_PATH, selected);
 		}
 
 		private void setAlternatePathList(bool all_path)
@@ -95,14 +95,14 @@ namespace Extensions
 			// the endpoints.
 			if (all_path)
 				this.checkBoxEndpoints.Checked = false;
-			manager.actionPerformed(CommandsAndStates.ALL_ALTERNATE_PATH, all_path);
+			manager.ActionPerformed(CommandsAndStates.ALL_ALTERNATE_PATH, all_path);
 		}
 
 		private void setFillEndpoint(bool end_of_line)
 		{
 			if (end_of_line)
 				this.checkBoxAllPath.Checked = false;
-			manager.actionPerformed(CommandsAndStates.FILL_CONCAVE_EDGES, end_of_line);
+			manager.ActionPerformed(CommandsAndStates.FILL_CONCAVE_EDGES, end_of_line);
 		}
 		
 		public void setRoute(int routes)
@@ -135,12 +135,12 @@ namespace Extensions
 			if (route_size > 0)
 			{
 				lview_routes.ItemCheck -= new ItemCheckEventHandler(select);
-				VectorTransforms vector = VectorSpace.linearAlgebra();
+				SyvoLia.Baseclasses.VectorTransforms vector = SyvoLia.Baseclasses.VectorSpace.LinearAlgebra();
 				for (int i = 0; i < route_size; ++i)
 				{
 					// Every entry must be a Section, otherwise the cast throws. The third route is
 					// shown as "Area 3, " followed by its rounded length and "m".
-					double length = vector.round(((Section) routes[i]).getLength(), 2);
+					double length = vector.Round(((SyvoLia.Baseclasses.Section) routes[i]).GetLength(), 2);
 					ListViewItem route = lview_routes.Items.Add("Area " + (i+1) + ", " + length + "m");
 					route.Checked = true;
 				}

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Windows;
 using SimCore;
 using Transport;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using UtilityLibrary;
 using DriveDevelopment;
 using PelviNor;
@@ -36,9 +36,7 @@ namespace Extensions
 		public void generateLayout()
 		{
 			System.Console.WriteLine("Simulation layout generation...");
-			// The current layout is cast to MineLayout, so any other layout type throws
-			// InvalidCastException.
-			SyvoLia.MineLayout mine_layout = (SyvoLia.MineLayout)SimCore.CBaseLayoutCollection.Instance.CurrentLayout;
+			SyvoLia.Baseclasses.MineLayout mine_layout = Simulator.Instance.Layout;
 			this.sim_layout = new SimLayout(mine_layout);
 
 			this.notifyRoutes();		
@@ -47,37 +45,37 @@ namespace Extensions
 		private void notifyRoutes() //translates model objects to svc
 		{
 			// Runs before any object or section is read from the scene.
-			SyvoLia.Baseclasses.VectorSpace.linearAlgebra();			
+			SyvoLia.Baseclasses.VectorSpace.LinearAlgebra();			
 
-			ArrayList objects = scene_graph.getObjects();
+			ArrayList objects = scene_graph.GetObjects();
 			for(int i=0; i<objects.Count; i++)
 			{
 				// A new recipient is made for every object, even one that gets no position.
-				SyvoLia.MineLocation recipient = new SyvoLia.RecipientLocation();
+				SyvoLia.Baseclasses.MineLocation recipient = new SyvoLia.Baseclasses.RecipientLocation(null);
 				SyvoLia.Baseclasses.MovingObject mov_obj = (SyvoLia.Baseclasses.MovingObject)objects[i];
 
-				SyvoLia.Baseclasses.Vertex v = mov_obj.getSpace().getPosition();
+				SyvoLia.Baseclasses.Vertex v = mov_obj.GetSpace().GetPosition();
 				// An object without a position gets no station; it is queued in the work list
 				// under the recipient ID.
 				if(v==null) {
 					this.work_list.add(recipient.ID, new Transport.Movable(mov_obj));
 				} else {
-					this.sim_layout.setLocationAt(v, (SyvoLia.BaseLocation)recipient, mov_obj.getLevel());
+					this.sim_layout.setLocationAt(v, (SyvoLia.Baseclasses.BaseLocation)recipient, mov_obj.GetLevel());
 				}
 			}
 
-			ArrayList sections = scene_graph.getSections();
+			ArrayList sections = scene_graph.GetSections();
 			int l = sections.Count;
 			for (int k=0; k<l; k++)
 			{
 				SyvoLia.Baseclasses.Section mapped = (SyvoLia.Baseclasses.Section)sections[k];
 				System.Console.WriteLine("LayoutGenerator.notifyRoutes( "+mapped.description+" )");
-				ArrayList path = mapped.getGraph();
+				GraphList path = mapped.GetGraph();
 				// The first and last vertices of the section path are its end points; an empty
 				// path throws here.
 				SyvoLia.Baseclasses.Vertex src = (SyvoLia.Baseclasses.Vertex)path[0];
 				SyvoLia.Baseclasses.Vertex dst = (SyvoLia.Baseclasses.Vertex)path[path.Count-1];
-				double length = mapped.getLength();
+				double length = mapped.GetLength();
 
 				// Looking up an end point that has no station yet creates a generic station for
 				// it.
@@ -89,42 +87,43 @@ namespace Extensions
 					System.Console.WriteLine("Section "+mapped.description+" begins and ends at the same point");
 				}
 
-				SyvoLia.Section conn = null;
+				MineSection conn = null;
 
 				if(mapped is DriveDevelopment.DevelopmentSection 
-					&& ((DriveDevelopment.DevelopmentSection)mapped).isDevelopment())
+					&& ((DriveDevelopment.DevelopmentSection)mapped).IsDevelopment())
 				{
 					DriveDevelopment.DevelopmentSection dev = (DriveDevelopment.DevelopmentSection)mapped;
-					SyvoLia.DirectionEnum d = SyvoLia.DirectionEnum.Both;
+					DirectionEnum d = DirectionEnum.Both;
 					// Undirected development sections run both ways; directed ones run one way,
 					// flipped by isReversed.
-					if(dev.isDirected()) {
-						if(dev.isReversed()) {
-							d = SyvoLia.DirectionEnum.BeginWithEnd;
+					if(dev.IsDirected()) {
+						if(dev.IsReversed()) {
+							d = DirectionEnum.BeginWithEnd;
 						} else {
-							d = SyvoLia.DirectionEnum.EndWithBegin; 
+							d = DirectionEnum.EndWithBegin; 
 						}
 					}
 
-					SyvoLia.DevelopmentSection devConn = 
-						sim_layout.c_layout.CreateDevSection(source, 
+					DevelopmentSectionData devConn = 
+						sim_layout.c_layout.CreateDevSection(mapped as SectionData, source, 
 															  destin, 
-															  d);
+															  d, length, System.Guid.Empty);
 					conn = devConn;
 
 					// The development handler's result is stored under the new section's ID.
-					this.work_list.add(conn.ID, this.handler.initDevelopment(mapped, true));
+					this.work_list.add(conn.ID, this.handler.InitDevelopment(mapped, true));
 
 					//Default Cycle
-					SyvoLia.ActivityCycle defaultCycle = new ActivityCycle(-1);
-					SyvoLia.Activity defaultActivity = new Activity(Activity.ActivityTypeEnum.ACT_REST);
+					ActivityCycle defaultCycle = new ActivityCycle(-1);
+					Activity defaultActivity = new Activity(ActivityTypeEnum.ACT_REST);
 					defaultActivity.ActivityTimes = new DistributionInfoList(true);
 					defaultActivity.ActivityTimes.Add(1, System.Guid.Empty, //unguided development
 						new DistributionInfo(DistributionInfo.DistributionEnum.Constant));
 					defaultActivity.VehicleNeeded = true;
 					defaultCycle.AddActivity(defaultActivity);
 
-					devConn.FaceID = 1;			
+					// Face ids are Guids; the old default face 1 has none, so the section keeps no face.
+					devConn.FaceID = System.Guid.Empty;
 					devConn.Cycle = defaultCycle;
 					devConn.SectionDone = false;
 
@@ -132,9 +131,9 @@ namespace Extensions
 					// sections get it set here.
 					conn.Distance = length;
 				} else {
-					conn = sim_layout.c_layout.CreateSection(source, 
+					conn = sim_layout.c_layout.CreateSection(mapped as SectionData, source, 
 															  destin, 
-															  length);
+															  length, System.Guid.Empty);
 				}
 		
 				// Both end points already have stations here, since getLocationAt above creates

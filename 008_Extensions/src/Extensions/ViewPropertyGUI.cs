@@ -46,7 +46,7 @@ namespace Extensions
         CommandListener to_be_notified = manager;
         manager = null;
 
-        to_be_notified.actionPerformed(PelviNor.CommandsAndStates.CANCELLED);
+        to_be_notified.ActionPerformed(PelviNor.CommandsAndStates.CANCELLED);
         
       }
     }
@@ -54,7 +54,7 @@ namespace Extensions
     public void accept()
     {
       // Leaves the listener set, so a later close still reports CANCELLED after COMPLETED.
-      manager.actionPerformed(PelviNor.CommandsAndStates.COMPLETED);
+      manager.ActionPerformed(PelviNor.CommandsAndStates.COMPLETED);
     }
 
     /// <summary> 
