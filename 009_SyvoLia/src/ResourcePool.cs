@@ -349,8 +349,8 @@ namespace SyvoLia.Baseclasses
                     Resources[i].Start(ShiftScheduleCallback4Resource);
             }
 
-            if (ExtraPoolID >= 0)
-                ExtraPool = Simulator.Instance.ResourcePools.FindPool(ExtraPoolID);
+            // The simulator lists its pools as ResourcePoolData by Guid (ResourcePoolProcess runs them and links their
+            // extra pools); no pool there carries an int ExtraPoolID, so this pool finds no extra pool of its own.
             //This is the resource's procedure
             while (!Terminated)
             {
