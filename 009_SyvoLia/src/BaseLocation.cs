@@ -152,6 +152,12 @@ namespace SyvoLia.Baseclasses
             Silo,
             Hoist,
             None,
+            Vehicle,
+            LoaderLocation,
+            LoadingPoint,
+            DevelopmentRockLocation,
+            DumpingLaborLocation,
+            DevelopmentSectionStartPoint,
             WORKPLACE = Stope
         }
 

@@ -62,7 +62,8 @@ namespace SyvoLia.Baseclasses
         DigLocation = ProductionEasy,
         LoadingLocation = LoadingBay1,
         Production = ProductionAdvanced,
-        Product = Recipient
+        Product = Recipient,
+        Vehicle = 27
     }
 
     /// <summary>

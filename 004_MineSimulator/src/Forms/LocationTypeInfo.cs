@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 
 using SyvoLia.Baseclasses;
+using LocationTypeEnum = SyvoLia.Baseclasses.BaseLocation.LocationTypeEnum;
 
 namespace MineSimulator.Forms
 {

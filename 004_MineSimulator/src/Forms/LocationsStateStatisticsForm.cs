@@ -1,5 +1,6 @@
 using SimDataStorage;
 using SyvoLia.Baseclasses;
+using LocationTypeEnum = SyvoLia.Baseclasses.BaseLocation.LocationTypeEnum;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -1036,7 +1037,7 @@ namespace MineSimulator.Forms
                         int firstRow = this.netFlexGridResourceData.Rows.Fixed;
 
                         // The report length selects the caption style for every period label.
-                        int diff = this.ModelData.Results.ReportLength;
+                        ReportLengthEnum diff = this.ModelData.Results.ReportLength;
 
                         if (entriesIn1Period > 0)
                         {

@@ -5,6 +5,8 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 
 using SyvoLia.Baseclasses;
+using PelviNor;
+using LocationTypeEnum = SyvoLia.Baseclasses.BaseLocation.LocationTypeEnum;
 
 using SimDataStorage;
 
@@ -459,9 +461,9 @@ namespace MineSimulator.Forms
 						for (int i = 0; i < list.Count; i ++)
 						{
 
-							// Every development section is cast to SegmentedSection. Its segments
-							// are where the activity totals are read from.
-							segmentList = ((SegmentedSection)list[i]).GetSegmentList();
+							// The segments of each development section are where the activity
+							// totals are read from.
+							segmentList = list[i].GetSegmentList();
 							for (int j = 0; j < segmentList.Count; j ++)
 							{
 								sec = segmentList[j];
@@ -787,7 +789,7 @@ namespace MineSimulator.Forms
 				}
 
 				// One turnaround at each end of the round trip.
-				res += 2 * SyvoLia.Baseclasses.Simulator.Instance.Settings.TurnAroundTime;
+				res += 2 * GeneralSettings.TurnAroundTime;
 			} 
 			else 
 			{
@@ -799,7 +801,8 @@ namespace MineSimulator.Forms
 
 		/// <summary>
 		/// Time to drive the distance out and back. The outbound leg uses GetSpeedAtGrade with
-		/// false and the grade as found. The return leg uses true and the negated grade.
+		/// the grade as found, the return leg with the negated grade; the vehicle's own load picks
+		/// its loaded or empty speed.
 		/// </summary>
 		private double CalculateTravelTimeBackAndForth(MineVehicle veh, double distance, SectionData sec, Vertex start, Vertex end)
 		{
@@ -825,11 +828,11 @@ namespace MineSimulator.Forms
 			}
 
 			double timetot = 0;
-			double speed = veh.GetSpeedAtGrade(angle, false);			
+			double speed = veh.GetSpeedAtGrade(angle);			
 			timetot = distance / speed;
 
 			angle = -angle;
-			speed = veh.GetSpeedAtGrade(angle, true);			
+			speed = veh.GetSpeedAtGrade(angle);			
 			timetot += distance / speed;
 						
 			return timetot;

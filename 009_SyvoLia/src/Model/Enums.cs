@@ -199,7 +199,12 @@ namespace SyvoLia.Baseclasses
         Ready,
         Blocked,
         Broken,
-        Maintenance
+        Maintenance,
+        Resting,
+        Downtime,
+        Loading_Halted,
+        Broken_Secondary,
+        Off_Shift = Break
     }
 
     public enum VehicleSubStateEnum

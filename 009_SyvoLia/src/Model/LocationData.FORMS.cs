@@ -7,7 +7,7 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// The type's name in words, e.g. "Loading bay" for LoadingBay; abbreviations (TTP) stay as they are.
         /// </summary>
-        public static string GetTypeName(LocationTypeEnum type)
+        public static string GetTypeName(BaseLocation.LocationTypeEnum type)
         {
             string name = Regex.Replace(type.ToString(), "(?<=[a-z])([A-Z])", " $1");
             return name.Length > 1 && char.IsLower(name[1]) ? name.Substring(0, 1) + name.Substring(1).ToLower() : name;

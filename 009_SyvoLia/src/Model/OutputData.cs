@@ -16,6 +16,12 @@ namespace SyvoLia.Baseclasses
         public int ReportPeriods;
         public int LoadingTransportStatPeriods;
         public List<DateTime> PeriodStartDates = new List<DateTime>();
+        /// <summary>
+        /// The development sections with their segments as sub-entries, for the time statistics screen; null when the
+        /// run gave none. Not kept with the saved results.
+        /// </summary>
+        [NonSerialized]
+        public ObjectInfoList SectionStatisticsList;
 
         /// <summary>
         /// Start date of the report period with the given index.

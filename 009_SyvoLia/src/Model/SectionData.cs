@@ -22,6 +22,8 @@ namespace SyvoLia.Baseclasses
         public double CurrentActivityStartTime;
 
         public bool DoubleLanes;
+        public bool UseUserGrade;
+        public double UserGrade;
         public bool DevelopmentSection;
         public double ProductionDistanceDiff;
         public double MetersDoneAtStart;
