@@ -12,8 +12,7 @@ using DriveDevelopment;
 using NETChart;
 using NETFlexGrid;
 using SyvoLia.Baseclasses;
-using SyvoLia.GlobalSettings;
-using SyvoLia.GlobalSettings.Algorithms;
+using MineSimulator.Forms;
 
 #endregion
 
@@ -36,7 +35,7 @@ namespace MineSimulator
         /// Work time and cost per location ID. CalculateCostsPerLocation fills it and
         /// PrintLocationStatistics reads it.
         /// </summary>
-        Dictionary<int, WorkAndCostInfo> WorkCostInfoForLocations = new Dictionary<int,WorkAndCostInfo>();
+        Dictionary<Guid, WorkAndCostInfo> WorkCostInfoForLocations = new Dictionary<Guid,WorkAndCostInfo>();
 
         private Size maxSize = Size.Empty;
                
@@ -177,7 +176,7 @@ namespace MineSimulator
             }
             if (vList != null)
             {
-                Layout layout = ModelData.Results.Layout;
+                LayoutData layout = ModelData.Results.Layout;
 
                 // Clear prev. data
                 WorkCostInfoForLocations.Clear();
@@ -188,7 +187,7 @@ namespace MineSimulator
                 for (i = 0; i < locList.Count; i++)
                 {
                     hasData = false;
-                    if (locList[i].Type == LocationTypeEnum.Crusher)
+                    if (locList[i].Type == BaseLocation.LocationTypeEnum.Master)
                     {
                         hasData = true;
                     }
@@ -244,7 +243,7 @@ namespace MineSimulator
         /// Adds up the load-or-crush work time and cost at one location over all vehicles. Returns
         /// false when no vehicle worked there.
         /// </summary>
-        private bool CalculateCostAndTime(LocationData loc, Dictionary<int, WorkAndCostInfo> workCostInfoForLocations)
+        private bool CalculateCostAndTime(LocationData loc, Dictionary<Guid, WorkAndCostInfo> workCostInfoForLocations)
         {
             int i;
             WorkAndCostInfo wAndCI = null;
@@ -334,7 +333,7 @@ namespace MineSimulator
         /// <param name="workCostInfoForLocations">
         /// Work time and cost per location id.
         /// </param>
-        private void PrintLocationStatistics(List<LocationData> locList, Dictionary<int, WorkAndCostInfo> workCostInfoForLocations)
+        private void PrintLocationStatistics(List<LocationData> locList, Dictionary<Guid, WorkAndCostInfo> workCostInfoForLocations)
         {
             // Delete all rows from grid
             netFlexGridVehicles.Rows.Count = 1;
@@ -362,7 +361,7 @@ namespace MineSimulator
 
             netChartStatistics.ChartArea.AxisX.ValueLabels.Clear();
 
-            Row r = null;
+            C1.Win.C1FlexGrid.Row r = null;
             VehicleList infoVehicleList = new VehicleList();
 
             int i, j, k;
@@ -398,7 +397,7 @@ namespace MineSimulator
                         r[3] = wAndCI.WorkTimeInSeconds / 3600.0;
                         
                         // Crushers get only the work hours in the grid and no chart point.
-                        if (locList[i].StatisticTotalHauledKilos != null && locList[i].Type != LocationTypeEnum.Crusher)
+                        if (locList[i].StatisticTotalHauledKilos != null && locList[i].Type != BaseLocation.LocationTypeEnum.Master)
                         {
                             for (j = 0; j < locList[i].StatisticTotalHauledKilos.GetLength(0); j++)
                             {

@@ -29,7 +29,7 @@ namespace MineSimulator.Forms
                                   VehicleResource, RockProfiles, OperatorCosts, Materials, Operators, Planning, 
                                   SimStat, LTStatistics, GeneralSettings, OutputSequence, OutputVehicleCosts, MaterialCosts, Fleet,
                                   OutputLocStatistics, OutputActivities, OutputOperators, Summary, OutputStatistics, OutputProductionLocStatistics, OutputSequenceLocationForm, OutputConveyorStatistics, MineralForm, OutputMineralForm, OutputProductionStatistics,
-                                  LightVehicleDisturbance,  OutputTimeStatistics, OutputVehicleStatistics, Attributes, ControllerObjects, Production, OutputProduction, OutputLayoutStatistics, PrecheckConfigurations, TroubleShootForm, LocationStateStatisticsForm};
+                                  LightVehicleDisturbance,  OutputTimeStatistics, OutputVehicleStatistics, Attributes, ControllerObjects, Production, OutputProduction, OutputLayoutStatistics, PrecheckConfigurations, TroubleShootForm, LocationStateStatisticsForm, LTStatistics2};
 
         public FormTypeEnum FormType;
 

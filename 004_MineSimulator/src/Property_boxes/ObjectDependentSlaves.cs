@@ -351,7 +351,7 @@ namespace MineSimulator.Property_boxes
             ObjectDependencyStatus dependObjectStatus = null;
 
             // First remove all dependent objects in the own program, because next loop add them as new dependent objects
-            loc.RemoveAllDependentObjects(ModelData.Layout, ObjectTypeEnum.LocationObj, TypeEnum.Any);
+            loc.RemoveAllDependentObjects(ModelData.Layout, ObjectTypeEnum.LocationObj, TypeEnum.All);
 
             // Add all objects in the Property tab to the location
             for (int i = this.netFlexGridDependsOn.Rows.Fixed; i < this.netFlexGridDependsOn.Rows.Count; i++)
@@ -366,12 +366,12 @@ namespace MineSimulator.Property_boxes
 
                 // An entry naming the location's own ID is never added, and an ID already in the
                 // list is added only once.
-                if (dependObject.DependentID != loc.ID)
+                if (dependObject.DependentID != ((SceneElement)loc).ID)
                 {
                     if (loc.DependentSlaves == null || !loc.DependentSlaves.ObjectIDExist(dependObject.DependentID))
                     {
                             loc.AddDependentSlave(ModelData.Layout, dependObjectStatus.TheSlave,
-                                    TriggerTypeEnum.AllTypes, TriggerOnEnum.DoNothing, dependObject.LinkType,
+                                    dependObject.LinkAction, TriggerOnEnum.Start, dependObject.LinkType,
                                     dependObject.TimeFromEvent, ModifyDependentEnum.Create);
                     }
                 }
@@ -396,8 +396,8 @@ namespace MineSimulator.Property_boxes
                 hsValues.Add(sec.Name + sec.ID.ToString(), sec.Name);
             }
 
-            List<LocationData> locations = ModelData.Layout.FindLocations(new LocationEnum[] {LocationEnum.Coal, 
-                                                                    LocationEnum.Stockpile, LocationEnum.UndergroundCoal});
+            List<LocationData> locations = ModelData.Layout.FindLocations(new LocationEnum[] {LocationEnum.MeasureField, 
+                                                                    LocationEnum.SignalLamp, LocationEnum.Valve});
             // Show all locations except the current ones
             locations = locations.Except(LocationList).ToList<LocationData>();
 
@@ -500,7 +500,7 @@ namespace MineSimulator.Property_boxes
                         dependId = -dependId;
                     }
                     // A new dependency starts as End to start with zero delay.
-                    depObj = new DependentObject(dependId, dependIsSec, TriggerTypeEnum.AllTypes, DependentObject.LinkTypeEnum.EndToStart, 0);
+                    depObj = new DependentObject(dependId, dependIsSec, LinkActionTypeEnum.DoNotDoAnything, DependentObject.LinkTypeEnum.EndToStart, 0);
 
                     ((Row)this.netFlexGridDependsOn.Rows[(int)e.Row]).UserData = new RowInfo(depObj);
 

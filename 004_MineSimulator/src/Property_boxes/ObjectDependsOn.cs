@@ -307,7 +307,7 @@ namespace MineSimulator.Property_boxes
         {
 		    DependentObject depObj = null;
             // Existing dependencies are removed first and the list is rebuilt from the grid rows.
-            loc.RemoveAllDependentObjects(ModelData.Layout);
+            loc.RemoveAllDependentObjects(ModelData.Layout, ObjectTypeEnum.DependentMaster, TypeEnum.All);
 		    int row;
 		    ObjectDependencyStatus depStatus = null;
 		    for(row = netFlexGridDependsOn.Rows.Fixed; row<netFlexGridDependsOn.Rows.Count ; row++)
@@ -321,10 +321,10 @@ namespace MineSimulator.Property_boxes
                 depStatus = loc.GetDependencyStatus(ModelData.Layout, depObj);
                 // A location is never saved as depending on itself, and an ID already added is
                 // skipped.
-                if (depObj.DependentID != loc.ID)
+                if (depObj.DependentID != ((SceneElement)loc).ID)
 		        {
 					if (loc.DependentMasters == null || loc.DependentMasters.ObjectIDExist(depObj.DependentID) == false )
-						Common.AddDependentMaster(ModelData.Layout, depStatus.TheMaster, loc, TriggerTypeEnum.Once, TriggerOnEnum.Ready, depObj.LinkType, depObj.TimeFromEvent);
+						Common.AddDependentMaster(ModelData.Layout, depStatus.TheMaster, loc, depObj.LinkAction, TriggerOnEnum.Start, depObj.LinkType, depObj.TimeFromEvent);
 			    }
 		    }
 	    }
@@ -343,7 +343,7 @@ namespace MineSimulator.Property_boxes
                 sDep.Add(sec.Name + sec.ID.ToString(), sec.Name);
             }
 
-            List<LocationData> locList = ModelData.Layout.FindLocations(new LocationEnum[] { LocationEnum.Center, LocationEnum.Custom, LocationEnum.StartOfBelt });
+            List<LocationData> locList = ModelData.Layout.FindLocations(new LocationEnum[] { LocationEnum.MeasureField, LocationEnum.SignalLamp, LocationEnum.Valve });
             // The locations being edited are left out of the choices.
             locList = locList.Except(LocationList).ToList();
             for (int n = 0; n < locList.Count; n++)
@@ -356,8 +356,8 @@ namespace MineSimulator.Property_boxes
             this.netFlexGridDependsOn.Cols[col].DataMap = sDep;
 
             Dictionary<DependentObject.LinkTypeEnum, string> sLinkType = new Dictionary<DependentObject.LinkTypeEnum, string>();
-            sLinkType.Add(DependentObject.LinkTypeEnum.Start_to_start, "Start to start");
-            sLinkType.Add(DependentObject.LinkTypeEnum.End_to_start, "End to start");
+            sLinkType.Add(DependentObject.LinkTypeEnum.FromStart, "Start to start");
+            sLinkType.Add(DependentObject.LinkTypeEnum.FromEnd, "End to start");
 
             col = this.netFlexGridDependsOn.Cols["LinkType"].SafeIndex;
             this.netFlexGridDependsOn.Cols[col].DataType = typeof(DependentObject.LinkTypeEnum);
@@ -443,7 +443,7 @@ namespace MineSimulator.Property_boxes
                 }
                 
                 // A new entry starts as End to start with no delay.
-                DependentObject depObj = new DependentObject(ID, isSec, TriggerTypeEnum.Once, DependentObject.LinkTypeEnum.End_to_start, 0);
+                DependentObject depObj = new DependentObject(ID, isSec, LinkActionTypeEnum.DoNotDoAnything, DependentObject.LinkTypeEnum.FromEnd, 0);
                 this.netFlexGridDependsOn.Rows[e.Row].UserData = new RowInfo(depObj);
                 PrintOneRow(this.netFlexGridDependsOn.Rows[e.Row]);
 

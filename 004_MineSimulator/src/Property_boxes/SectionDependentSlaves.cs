@@ -313,7 +313,7 @@ namespace MineSimulator.Property_boxes
 		{
 			DependentObject obj = null;
 			// Remove all current object. We create new ones from the data in the table.
-			sec.RemoveAllDependentObjects(ModelData.Layout, ObjectTypeEnum.SectionType, TypeEnum.all);
+			sec.RemoveAllDependentObjects(ModelData.Layout, ObjectTypeEnum.SectionType, TypeEnum.All);
 			
 			int i;
 			ObjectDependencyStatus stat = null;
@@ -325,12 +325,12 @@ namespace MineSimulator.Property_boxes
 				stat = sec.GetDependencyStatus(this.ModelData.Layout, obj);
 				// A section is never made to depend on itself, and an ID already in the list is
 				// not added twice.
-				if (obj.DependentID != sec.ID)
+				if (obj.DependentID != ((SceneElement)sec).ID)
 				{
 					if (sec.DependentSlaves == null || 
 						(!sec.DependentSlaves.ObjectIDExist(obj.DependentID)))
 					{
-						sec.AddDependentSlave(this.ModelData.Layout, stat.TheSlave, SyvoLia.Baseclasses.TriggerTypeEnum.GenerateEmptyUnit, SyvoLia.Baseclasses.TriggerOnEnum.Start, obj.LinkType, obj.TimeFromEvent, SyvoLia.Baseclasses.ModifyDependentEnum.OK);
+						sec.AddDependentSlave(this.ModelData.Layout, stat.TheSlave, obj.LinkAction, SyvoLia.Baseclasses.TriggerOnEnum.Start, obj.LinkType, obj.TimeFromEvent, SyvoLia.Baseclasses.ModifyDependentEnum.OK);
 					}
 				}
 			}
@@ -351,8 +351,8 @@ namespace MineSimulator.Property_boxes
 				hash.Add(SD.Name + SD.ID.ToString(), SD.Name);
 			}
 
-			// Tha last 3 are for Empty parking, loaded parking, loaded station
-			List<LocationData> locLst = this.ModelData.Layout.FindLocations( new LocationEnum[]{LocationEnum.EmptyParking, LocationEnum.LoadedParking, LocationEnum.LoadedStation});
+			// The location types a section can link to, as DependentListPropertyPage offers them
+			List<LocationData> locLst = this.ModelData.Layout.FindLocations( new LocationEnum[]{LocationEnum.MeasureField, LocationEnum.SignalLamp, LocationEnum.Valve});
 			for (int i = 0; i < locLst.Count; i++)
 				hash.Add(string.Format("{0}-{1}", locLst[i].Name, locLst[i].ID.ToString()), locLst[i].Name);
 
@@ -470,7 +470,7 @@ namespace MineSimulator.Property_boxes
 					}
 
 					// Create a new DependentObject for this DependencyObject and insert it into the userdata of the row.
-					DependentObject obj = new DependentObject(ID, sectionType, TriggerTypeEnum.GenerateEmptyUnit, DependentObject.LinkTypeEnum.StartToEnd, 0);
+					DependentObject obj = new DependentObject(ID, sectionType, LinkActionTypeEnum.DoNotDoAnything, DependentObject.LinkTypeEnum.StartToEnd, 0);
 					this.netFlexGridDependsOn.Rows[e.Row].UserData = new RowInfo(obj);
 
 					// Call this function to display the fields

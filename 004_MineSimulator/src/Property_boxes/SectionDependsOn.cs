@@ -295,7 +295,7 @@ namespace MineSimulator.Property_boxes
 		{
 			DependentObject d = null; 
 			// The section's existing dependencies are dropped and rebuilt from the grid rows.
-			sec.RemoveAllDependentObjects(ModelData.Layout, ObjectTypeEnum.OBJECT_NOT_SET, TypeEnum.TYPE_NOT_SET);
+			sec.RemoveAllDependentObjects(ModelData.Layout, ObjectTypeEnum.DependentMaster, TypeEnum.All);
 			// Stops at the first row without an object, so filled rows must stay contiguous;
 			// BeforeEdit and bt_Click keep them that way.
 			for (int i = netFlexGridDependsOn.Rows.Fixed; i < netFlexGridDependsOn.Rows.Count && netFlexGridDependsOn.Rows[i].UserData != null; i++)
@@ -304,11 +304,11 @@ namespace MineSimulator.Property_boxes
 				ObjectDependencyStatus ods = sec.GetDependencyStatus(ModelData.Layout, d);
 				// A section is never made to depend on itself, and an ID already present is not
 				// added twice.
-				if (d.DependentID != sec.ID)
+				if (d.DependentID != ((SceneElement)sec).ID)
 				{
 					if (sec.DependentMasters == null || !sec.DependentMasters.ObjectIDExist(d.DependentID))
 					{
-						Common.AddDependentMaster(ModelData.Layout, ods.TheMaster, sec, TriggerTypeEnum.TRIGGER_DEPEND_ON, TriggerOnEnum.TRIGGER_ON_ALWAYS, d.LinkType, d.TimeFromEvent);
+						Common.AddDependentMaster(ModelData.Layout, ods.TheMaster, sec, d.LinkAction, TriggerOnEnum.Start, d.LinkType, d.TimeFromEvent);
 					}
 				}
 			}
@@ -330,7 +330,7 @@ namespace MineSimulator.Property_boxes
 				// which stops building the maps.
 				stringPairs.Add(section.Name + section.ID.ToString(), section.Name);
 			}
-			List <LocationData> loc = ModelData.Layout.FindLocations(new LocationEnum[] { LocationEnum.TransferPoint, LocationEnum.LoadingPoint, LocationEnum.UnloadingPoint });
+			List <LocationData> loc = ModelData.Layout.FindLocations(new LocationEnum[] { LocationEnum.MeasureField, LocationEnum.SignalLamp, LocationEnum.Valve });
 			for (int i = 0; i < loc.Count; i++)
 			{
 				stringPairs.Add(string.Format("{0}-{1}", loc[i].Name, loc[i].ID.ToString()), loc[i].Name);
@@ -344,8 +344,8 @@ namespace MineSimulator.Property_boxes
 
 
 			Hashtable linkType					= new Hashtable();
-			linkType.Add(DependentObject.LinkTypeEnum.START_TO_START,	"Start to start");
-			linkType.Add(DependentObject.LinkTypeEnum.END_TO_START,		"End to start");
+			linkType.Add(DependentObject.LinkTypeEnum.FromStart,	"Start to start");
+			linkType.Add(DependentObject.LinkTypeEnum.FromEnd,		"End to start");
 
 			idx = netFlexGridDependsOn.Cols["LinkType"].SafeIndex;
 
@@ -428,7 +428,7 @@ namespace MineSimulator.Property_boxes
 							isSection			= false;
 							id					= -id;
 						}
-						DependentObject d		= new DependentObject(id, isSection, TriggerTypeEnum.TRIGGER_DEPEND_ON, DependentObject.LinkTypeEnum.END_TO_START, 0);
+						DependentObject d		= new DependentObject(id, isSection, LinkActionTypeEnum.DoNotDoAnything, DependentObject.LinkTypeEnum.FromEnd, 0);
 						netFlexGridDependsOn.Rows[e.Row].UserData = new SimDataStorage.RowInfo(d);
 
 						//Print one row with new object
