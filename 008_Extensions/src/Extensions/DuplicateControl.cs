@@ -63,7 +63,7 @@ namespace Extensions
 		/// </summary>
 		public override void Cancel()
 		{
-			// Cancel calls isEnabled; it does not restore the check boxes.
+			// Cancel calls IsEnabled; it does not restore the check boxes.
 			this.IsEnabled();
 		}
 
