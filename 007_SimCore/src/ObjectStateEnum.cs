@@ -62,7 +62,6 @@ namespace SyvoLia.Baseclasses
         ReadyForWork,
         WaitAtWorkFace,
         IdleForced,
-        DoProduction,
         Maintenance,
         OK,
         SpecialWork,
@@ -186,6 +185,7 @@ namespace SyvoLia.Baseclasses
         ShiftEnded = OffShift,
         Lunch = OffShift,
         InEarlyShiftBreak = OffShift,
-        AtBreak = OffShift
+        AtBreak = OffShift,
+        DoProduction = Work
     }
 }

@@ -82,7 +82,6 @@ namespace SyvoLia.Baseclasses
       Rehab,
       Loading,
       Move,
-      Unknown,
       SnubberDrill,
       Development,
       WORK,
@@ -157,7 +156,6 @@ namespace SyvoLia.Baseclasses
       RockBoltDrilling,
       ScalingFace,
       Firing,
-      Shovel,
       Dump,
       Unload,
       WaterSprinkling,
@@ -328,7 +326,9 @@ namespace SyvoLia.Baseclasses
       Bolt = Bolting,
       LongholeDrilling = LongHoleDrilling,
       LoadTransport = LoadingTransport,
-      Transport = LoadingTransport
+      Transport = LoadingTransport,
+      Shovel = LoadingTransport,
+      Unknown = Any
     }
 
     /// <summary>

@@ -1026,7 +1026,7 @@ namespace SyvoLia.Baseclasses
 			{
 				// For loading there must be rock left at the location
 				if ((this.currentActivityStatus != null) &&
-					(this.currentActivityStatus.TheActivity.Type == ActivityTypeEnum.Loading))
+					(this.currentActivityStatus.TheActivity.Type == ActivityTypeEnum.Loading || this.currentActivityStatus.TheActivity.Type == ActivityTypeEnum.LoadingTransport))
 				{
 					RockInfo theInfo = this.GetRockAtLoc(-1);
 					if (theInfo != null)

@@ -72,7 +72,6 @@ namespace SyvoLia.Baseclasses
         AllRocks,
         StayKindOfRock,
         KIND,
-        NotSpecified,
         RockType1,
         Boulder,
         Dump,
@@ -104,7 +103,8 @@ namespace SyvoLia.Baseclasses
         Undefined = None,
         Unknown = None,
         AnyRock = None,
-        Any = None
+        Any = None,
+        NotSpecified = Ore
     }
     public enum MobilizeEnum
     {

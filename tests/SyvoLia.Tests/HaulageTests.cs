@@ -1,0 +1,59 @@
+using System;
+using SimCore;
+using SyvoLia.Baseclasses;
+using Xunit;
+
+namespace SyvoLia.Tests
+{
+    public class HaulageTests
+    {
+        /// <summary>
+        /// A stope producing 20 t an hour, a junction and a crusher, one loader and two trucks, held as the
+        /// program holds it and run for an 8 h shift through SetupSimulator.
+        /// </summary>
+        [Fact]
+        public void StopeTonnesReachTheCrusherOverSeveralLoadsAndTheVehiclesRunTheirEngines()
+        {
+            SmallMine mine = new SmallMine(1.0 / 3);
+            ModelDataHolder model = new ModelDataHolder();
+            RecipientLocationData crusherData = new RecipientLocationData { Name = "crusher", AllowAmountMode = RecipientLocationData.AllowEnum.Consumer, AllowedRockTypeToRecieve = new[] { true, true, false } };
+            ProductionLocationData stopeData = new ProductionLocationData { Name = "stope", RockToProduceGUID = ModelDataHolder.DefinedRockProperties[0].GUID, UnlimitedProduction = false, AmountPerTimeInKilos = 20000 };
+            stopeData.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportMethod = TransportMethodEnum.Loader2Truck;
+            stopeData.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID = crusherData.ID;
+            LocationData[] at = { crusherData, new LocationData { Name = "junction", Type = BaseLocation.LocationTypeEnum.HP }, stopeData };
+            Vertex[] vertices = { new Vertex(0, 0, 0), new Vertex(500, 0, 0), new Vertex(1000, 0, 0) };
+            for (int i = 0; i < at.Length; i++)
+            {
+                at[i].GetSpace().SetPosition(vertices[i]);
+                model.Layout.AddObject(at[i]);
+            }
+            for (int i = 0; i < 2; i++)
+            {
+                SectionData drift = new SectionData();
+                drift.SetGraph(new Graph[] { vertices[i], new Edge(vertices[i], vertices[i + 1]), vertices[i + 1] });
+                model.Layout.AddSection(drift);
+            }
+            foreach (MineVehicle v in new[] { mine.Loader.TheVehicle, mine.Truck.TheVehicle, new TruckVehicle(false, Guid.Empty) { Name = "truck 2", Type = MineVehicle.VehicleTypeEnum.Truck } })
+            {
+                v.IdleLocationID = crusherData.ID;
+                v.ShiftSchedule = mine.Loader.ShiftSchedule;
+                model.Vehicles.Add(v);
+            }
+            model.Settings = mine.Sim.Settings;
+
+            model.SetupSimulator(mine.Sim, false);
+            RecipientLocation crusher = (RecipientLocation)mine.Sim.Layout.FindLocation(crusherData.ID);
+            mine.Run(1.0 / 3);
+            mine.WaitForEnd();
+
+            Assert.Equal(SimulationFinishStateEnum.Ok, mine.Result);
+            long received = crusher.StatisticTotalRecievedKilos[(int)RockTypeEnum.Ore];
+            // The stope's first hour gives four truck loads; later hours' tonnes follow.
+            Assert.True(received >= 20 * mine.Truck.TrammingCapacity, "received " + received);
+            Assert.True(received <= 8 * 20000, "received " + received);
+            // Engine hours: the time each vehicle moved or worked, within the 8 h shift.
+            foreach (MineVehicleProcess vp in mine.Sim.Vehicles)
+                Assert.InRange(vp.CurrentEngineOperatingSeconds, 600, 8 * 3600);
+        }
+    }
+}
