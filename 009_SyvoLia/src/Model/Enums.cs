@@ -145,8 +145,6 @@ namespace SyvoLia.Baseclasses
         IdleAndNoRockAtLocation,
         Free,
         Inactive,
-        WorkFinished,
-        WaitingForWork,
         Ready,
         HighPriorityPrepared,
         TransportingFrom,
@@ -179,7 +177,9 @@ namespace SyvoLia.Baseclasses
         Empty = Released,
         OutOfOrder = NotAvail,
         Input = Released,
-        Output = OK
+        Output = OK,
+        WorkFinished = Depleted,
+        WaitingForWork = Released
     }
 
     public enum LocationStateEnum2

@@ -10,12 +10,13 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// Fills the simulator from this model: the settings, the resource pools, a MineLayout with one
         /// location per LocationData and one section per SectionData between the locations at its end
-        /// vertices, and one process per vehicle on the vehicle's shift. Without production, production plan locations are left out.
+        /// vertices (a development section for a drift to be developed), and one process per vehicle on the vehicle's shift. Without production, production plan locations are left out.
         /// </summary>
         public void SetupSimulator(Simulator sim, bool useProduction)
         {
             sim.Settings = Settings;
             sim.ResourcePools = ResourcePools;
+            sim.FaceProfiles = DefinedFaceProfiles;
             if (sim.SimulationSettings == null)
                 sim.SimulationSettings = new SimulationSettings();
             if (sim.Layout == null)
@@ -58,8 +59,20 @@ namespace SyvoLia.Baseclasses
                     first = sd.GetElementAt(i) as Vertex;
                 Vertex last = sd.GetLastVertex();
                 MineLocation loc1, loc2;
-                if (first != null && last != null && locations.TryGetValue(first.ID, out loc1) && locations.TryGetValue(last.ID, out loc2))
+                if (first == null || last == null || !locations.TryGetValue(first.ID, out loc1) || !locations.TryGetValue(last.ID, out loc2))
+                    continue;
+                if (!sd.DevelopmentSection)
+                {
                     sim.Layout.CreateSection(sd, loc1, loc2, sd.GetLength(), sd.GUID);
+                    continue;
+                }
+                // A drift still to be developed: its faces advance by the section's activity cycle, from either end unless directed.
+                DevelopmentSectionData dev = sim.Layout.CreateDevSection(sd, loc1, loc2, !sd.IsDirected() ? DirectionEnum.Both : sd.IsReversed() ? DirectionEnum.FromEndLoc : DirectionEnum.FromStartLoc, sd.GetLength(), sd.GUID);
+                dev.OriginalName = sd.Name;
+                dev.Cycle = sd.ActivityCycle;
+                dev.FaceID = sd.FaceProfileGuid;
+                dev.ProductionDistance = sd.ProductionDistance;
+                dev.SectionDone = false;
             }
 
             sim.Vehicles = new VehicleListProcess();
