@@ -23,9 +23,11 @@ namespace SyvoLia.Baseclasses
                 sim.Layout = new MineLayout();
             else
             {
-                // Reset empties the section list that ClearAll keeps, so a second run adds its sections anew.
+                // Reset empties the section list that ClearAll keeps, so a second run adds its sections anew;
+                // the work list drops the previous run's locations.
                 sim.Layout.Reset();
                 sim.Layout.ClearAll();
+                sim.Works.Reset();
             }
 
             Dictionary<Guid, MineLocation> locations = new Dictionary<Guid, MineLocation>();
