@@ -49,7 +49,7 @@ namespace SyvoLia.Baseclasses
 
 		public int IndexOf(object value)
 		{
-			return value is Graph ? IndexOf(((Graph)value).ID) : -1;
+			return value is Graph ? base.IndexOf(((Graph)value).ID) : value is Guid ? base.IndexOf((Guid)value) : -1;
 		}
 
 		#region ISerializable members 
