@@ -487,17 +487,18 @@ namespace PelviNor
 
         public void ZoomBy(ViewPanel currentView, int[] mousePos, float stride)
         {
+            // The stride is a step of zoom (+0.1 in, -0.1 out by as much); the view takes a factor.
             if (mousePos == null)
             {
                 // Without a mouse position, the zoom uses the view's own centre.
-                currentView.ZoomBy(stride);
+                currentView.ZoomBy(Math.Exp(stride));
             }
             else
             {
                 // The model point under the cursor is found before zooming. After zooming it is
                 // projected again, and the scene is shifted so that point stays under the cursor.
                 double[] unproject = currentView.Unproject(mousePos[0], mousePos[1]);
-                currentView.ZoomBy(stride);
+                currentView.ZoomBy(Math.Exp(stride));
                 int[] project = currentView.Project(unproject[0], unproject[1], unproject[2]);
                 int[] tran = new int[] { mousePos[0] - project[0], mousePos[1] - project[1] };
                 currentView.TranslateScene(tran[0], tran[1]);

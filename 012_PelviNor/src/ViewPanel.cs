@@ -61,6 +61,8 @@ namespace PelviNor
 		private double[] centre = { 0, 0, 0 };
 		private double[] rotCentre = { 0, 0, 0 };
 		private double zoom = 1.0;
+		// The pan of the drag under way, in window pixels, until EndTranslateScene moves the centre by it.
+		private int[] pan = new int[2];
 		private Stack<double[]> matrices = new Stack<double[]>();
 		private ViewGraphics[] features = new ViewGraphics[0];
 		private ViewMenu menu;
@@ -205,7 +207,7 @@ namespace PelviNor
 			double[] d = { x - centre[0], y - centre[1], z - centre[2] };
 			double sx = (rot[0] * d[0] + rot[1] * d[1] + rot[2] * d[2]) * zoom;
 			double sy = (rot[3] * d[0] + rot[4] * d[1] + rot[5] * d[2]) * zoom;
-			return new int[] { (int)Math.Round(ClientSize.Width / 2.0 + sx), (int)Math.Round(ClientSize.Height / 2.0 + sy) };
+			return new int[] { (int)Math.Round(ClientSize.Width / 2.0 + sx) + pan[0], (int)Math.Round(ClientSize.Height / 2.0 + sy) + pan[1] };
 		}
 
 		/// <summary>
@@ -235,8 +237,8 @@ namespace PelviNor
 		/// </summary>
 		public double[] Unproject(int x, int y)
 		{
-			double sx = (x - ClientSize.Width / 2.0) / zoom;
-			double sy = (y - ClientSize.Height / 2.0) / zoom;
+			double sx = (x - pan[0] - ClientSize.Width / 2.0) / zoom;
+			double sy = (y - pan[1] - ClientSize.Height / 2.0) / zoom;
 			return new double[] {
 				centre[0] + rot[0] * sx + rot[3] * sy,
 				centre[1] + rot[1] * sx + rot[4] * sy,
@@ -301,9 +303,9 @@ namespace PelviNor
 				return;
 			double[] min = { double.MaxValue, double.MaxValue, double.MaxValue };
 			double[] max = { double.MinValue, double.MinValue, double.MinValue };
-			foreach (object o in drawingModel.GetGraph())
+			foreach (KeyValuePair<Guid, Graph> o in drawingModel.GetGraph())
 			{
-				Vertex v = o as Vertex;
+				Vertex v = o.Value as Vertex;
 				if (v == null) continue;
 				for (int i = 0; i < 3; i++)
 				{
@@ -362,9 +364,19 @@ namespace PelviNor
 		}
 
 		/// <summary>
-		/// Moves the scene by a window distance (y up).
+		/// Shows the scene moved by a window distance (y up) from where the drag began; the drag's
+		/// follows each give the whole distance, and EndTranslateScene keeps the last.
 		/// </summary>
 		public void TranslateScene(int dx, int dy)
+		{
+			pan = new int[] { dx, dy };
+			Invalidate();
+		}
+
+		/// <summary>
+		/// Moves the scene by a window distance (y up).
+		/// </summary>
+		public void TranslateSceneDelta(int dx, int dy)
 		{
 			double sx = dx / zoom, sy = dy / zoom;
 			for (int i = 0; i < 3; i++)
@@ -372,14 +384,10 @@ namespace PelviNor
 			Invalidate();
 		}
 
-		public void TranslateSceneDelta(int dx, int dy)
-		{
-			TranslateScene(dx, dy);
-		}
-
 		public void EndTranslateScene()
 		{
-			Invalidate();
+			TranslateSceneDelta(pan[0], pan[1]);
+			pan = new int[2];
 		}
 
 		/// <summary>
@@ -481,10 +489,15 @@ namespace PelviNor
 			matrices.Push((double[])rot.Clone());
 		}
 
+		/// <summary>
+		/// Back to the view last pushed, which stays pushed: each follow of a drag starts again from
+		/// the view the drag began with.
+		/// </summary>
 		public void PopMatrix()
 		{
-			rot = matrices.Pop();
-			double[] z = matrices.Pop();
+			double[] r = matrices.Pop(), z = matrices.Peek();
+			matrices.Push(r);
+			rot = (double[])r.Clone();
 			zoom = z[0];
 			centre = new double[] { z[1], z[2], z[3] };
 		}
@@ -759,9 +772,9 @@ namespace PelviNor
 			if (drawingModel == null)
 				return;
 			int h = ClientSize.Height;
-			foreach (object o in drawingModel.GetGraph())
+			foreach (KeyValuePair<Guid, Graph> o in drawingModel.GetGraph())
 			{
-				Edge edge = o as Edge;
+				Edge edge = o.Value as Edge;
 				if (edge == null || !edge.IsVisible() || !edge.IsEnabled()) continue;
 				Color colour = Color.White;
 				if (edge.section != null && edge.section.GetDrawingGraphics() is SectionGraphics)
