@@ -14,7 +14,7 @@ namespace PelviNor
 {
   public partial class CommandHandler
   {
-    private static ILog logger;
+    private static ILog logger = LogManager.GetLogger(typeof(CommandHandler));
 
     static private Semaphore pool;
     /// <summary>

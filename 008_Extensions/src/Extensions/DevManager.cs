@@ -601,6 +601,15 @@ namespace Extensions
 			handler.LoadSampleStation( spot2,
 				ObjectPosition.POSITION_BASE, 20.0 ); 
 			graphSet.Add( spot2 );
+			// The next slots hold the templates of the other object positions, by number: a
+			// background image is made from the one at ObjectPosition.Equal.
+			for( ObjectPosition p = ObjectPosition.Movable; p <= ObjectPosition.Equal; p++ )
+			{
+				MovingObject template = new MovingObject( "Default " + p );
+				template.Colour = obj.Colour;
+				handler.LoadSampleStation( template, p, 20.0 );
+				graphSet.Add( template );
+			}
 
 			ObjectGraphics lg = new ObjectGraphics( obj );
 			GraphicProfile spot = new GraphicProfile( lg, 

@@ -235,9 +235,10 @@ namespace SyvoLia.Baseclasses
 		{
 			// Appends the source's counter and then increments it. A source "Drift" with count 3
 			// gives a copy named "Drift 3" and leaves the source at 4. The copy gets its own
-			// graphics instance and a new ID.
+			// graphics instance, the source's colour and a new ID.
 			element.description = description + " " + count++;
 			element.SetDrawingGraphics(graphics?.InstanceOf());
+			element.Colour = Colour;
 
 			element.m_ID = UniqueID.Instance.GetID();
 
