@@ -693,7 +693,6 @@ namespace PelviNor
                         previous.Connections.Add(edge);
                         vert1.Connections.Add(edge);
                         sectionData.AddGraphElement(edge);
-                        sectionData.AddGraphElement(vert1);
                         previous = vert1;
                     }
                 }
@@ -724,7 +723,6 @@ namespace PelviNor
                         previous.Connections.Add(edge);
                         vert1.Connections.Add(edge);
                         sectionData.AddGraphElement(edge);
-                        sectionData.AddGraphElement(vert1);
                         previous = vert1;
 
                         if (tasks == null)
@@ -840,7 +838,6 @@ namespace PelviNor
                     previous.Connections.Add(edge);
                     vert1.Connections.Add(edge);
                     sectionData.AddGraphElement(edge);
-                    sectionData.AddGraphElement(vert1);
                     previous = vert1;
                 }
 
@@ -863,7 +860,6 @@ namespace PelviNor
                         previous.Connections.Add(edge);
                         vert1.Connections.Add(edge);
                         sectionData.AddGraphElement(edge);
-                        sectionData.AddGraphElement(vert1);
                         previous = vert1;
                     }
                 }
@@ -899,7 +895,6 @@ namespace PelviNor
                 vert0.Connections.Add(edge);
                 vert1.Connections.Add(edge);
                 sectionData.AddGraphElement(edge);
-                sectionData.AddGraphElement(vert1);
             }
             if (sectionData.IsEmpty())
                 return;
