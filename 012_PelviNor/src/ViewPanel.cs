@@ -622,7 +622,7 @@ namespace PelviNor
 		#region Pick and select
 		/// <summary>
 		/// Elements of the model within the pick box round a window position, nearest first;
-		/// keyPoints picks vertices only, otherwise edges too.
+		/// with keyPoints the vertices come before the edges.
 		/// </summary>
 		public Guid[] SelectGraphElements(int x, int y, bool keyPoints)
 		{
@@ -676,7 +676,7 @@ namespace PelviNor
 				return (Math.Abs(dx) <= PickRadius[0] && Math.Abs(dy) <= PickRadius[1]) ? Math.Sqrt(dx * dx + dy * dy) : -1;
 			}
 			Edge e = g as Edge;
-			if (e == null || keyPoints)
+			if (e == null)
 				return -1;
 			int[] a = Project(e.begin.coord[0], e.begin.coord[1], e.begin.coord[2]);
 			int[] b = Project(e.end.coord[0], e.end.coord[1], e.end.coord[2]);
@@ -684,7 +684,7 @@ namespace PelviNor
 			double t = l == 0 ? 0 : Math.Max(0, Math.Min(1, ((x - a[0]) * vx + (y - a[1]) * vy) / l));
 			double ex = a[0] + t * vx - x, ey = a[1] + t * vy - y;
 			double dist = Math.Sqrt(ex * ex + ey * ey);
-			return dist <= Math.Max(PickRadius[0], PickRadius[1]) ? dist : -1;
+			return dist <= Math.Max(PickRadius[0], PickRadius[1]) ? dist + (keyPoints ? PickRadius[0] + PickRadius[1] : 0) : -1;
 		}
 
 		private class DuplicateKeys : IComparer<double>
