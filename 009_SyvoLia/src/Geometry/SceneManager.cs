@@ -35,11 +35,18 @@ namespace PelviNor {
 		}
 		
 		/// <summary>
-		/// Remove a listener from this scene manager.  Not supported; this
-		/// has no effect.
+		/// Remove a listener from this scene manager: the chain's nodes that hold it are unlinked.
 		/// </summary>
 		public void RemoveSceneListener(SceneListener listener) {
-			
+			// A scene graph's chain ends at the scene graph itself.
+			SceneManager node = this;
+			while (node.manager is SceneManager && node.manager != this) {
+				SceneManager next = (SceneManager)node.manager;
+				if (next.event_listener == listener)
+					node.manager = next.manager;
+				else
+					node = next;
+			}
 		}
 		
 		/// <summary>
