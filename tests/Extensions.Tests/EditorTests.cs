@@ -12,7 +12,7 @@ namespace Extensions.Tests
 	public class EditorTests
 	{
 		// As 004 does it: a DeveloperGUI filling a shown form.
-		private static DeveloperGUI Open(out Form form)
+		internal static DeveloperGUI Open(out Form form)
 		{
 			DeveloperGUI gui = new DeveloperGUI();
 			gui.Dock = DockStyle.Fill;
@@ -36,7 +36,7 @@ namespace Extensions.Tests
 	
 		// Two lines a-b and b-c drawn with DrawLines in the first view: the pointer moves to each
 		// point and clicks there.
-		private static SceneGraph Draw(DeveloperGUI gui)
+		internal static SceneGraph Draw(DeveloperGUI gui)
 		{
 			ViewPanel view = gui.ModelView.GetViews()[0];
 			CommandListener listener = (CommandListener)gui.ModelView.GetListener();
@@ -85,7 +85,7 @@ namespace Extensions.Tests
 		}
 
 		// Runs a format's steps as 004's import/export wizard does, the file given in the first.
-		private static void RunWizard(ImportExportFormat format, string file)
+		internal static void RunWizard(ImportExportFormat format, string file)
 		{
 			ImportExportDataHolder holder = new ImportExportDataHolder();
 			string error;
