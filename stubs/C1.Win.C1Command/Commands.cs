@@ -192,7 +192,26 @@ namespace C1.Win.C1Command
     /// </summary>
     public class C1CommandLink : Component
     {
-        public C1Command Command { get; set; }
+        private C1Command command;
+        private ToolStripItem liveItem;
+
+        /// <summary>
+        /// The link's command; a designer sets it after the toolbar made the link's item, which then shows it.
+        /// </summary>
+        public C1Command Command
+        {
+            get { return command; }
+            set
+            {
+                command = value;
+                if (liveItem != null && value != null)
+                {
+                    ToolStripItem item = liveItem;
+                    Show(item);
+                    value.Changed += (s, e) => Show(item);
+                }
+            }
+        }
         public int SortOrder { get; set; }
         public ButtonLookFlags ButtonLook { get; set; }
         public string ToolTipText { get; set; }
@@ -232,6 +251,8 @@ namespace C1.Win.C1Command
                 item.DisplayStyle = look == ButtonLookFlags.Image ? ToolStripItemDisplayStyle.Image : look == ButtonLookFlags.Text ? ToolStripItemDisplayStyle.Text : ToolStripItemDisplayStyle.ImageAndText;
             }
             Show(item);
+            if (live)
+                liveItem = item;
             if (live && Command != null)
                 Command.Changed += (s, e) => Show(item);
             return item;
