@@ -3,7 +3,7 @@ using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimCore;
 using System.Collections;
 using NETFlexGrid;
@@ -86,7 +86,7 @@ namespace SimDataStorage
 		///<summary>
 		///找开采周期， 找不到为null
 		///</summary>
-		public ActivityList[] FindCycle(Activity.ActivityTypeEnum type,int level)
+		public ActivityList[] FindCycle(ActivityTypeEnum type,int level)
 		{
 			ArrayList tempList=new ArrayList();
 			IActivity act=null;

@@ -11,7 +11,7 @@ using Framework.Serialization;
 namespace SimDataStorage
 {
     [Serializable]
-    public class ActivityList : SyvoLia.ActivityCycle, ISerializable, IDatabaseStorage
+    public class ActivityList : SyvoLia.Baseclasses.ActivityCycle, ISerializable, IDatabaseStorage
     {
         private string m_Name = "New activity cycle";
         private Guid guid = Guid.Empty;
@@ -110,7 +110,7 @@ namespace SimDataStorage
             // down by one.
             IActivity tempAct = this[fromIndex];
 
-            Remove((SyvoLia.Activity)tempAct);
+            Remove((SyvoLia.Baseclasses.Activity)tempAct);
 
             // Removal shifted the target down by one when it lay after the source. For example,
             // moving index 1 to 3 in a five-item cycle inserts at 2, just before the item that was
@@ -127,7 +127,7 @@ namespace SimDataStorage
             }
 
             //Insert it in new place 
-            this.Activities.Insert(toIndex, (SyvoLia.Activity)tempAct);
+            this.Activities.Insert(toIndex, (SyvoLia.Baseclasses.Activity)tempAct);
         }
 
         /// <summary>
@@ -141,10 +141,10 @@ namespace SimDataStorage
                 // load-haul-dump cycles, including Spot.
                 if (ActivityListType == ActivityListTypeEnum.Load_Haul_Dump)
                 {
-                    ((SyvoLia.Activity)c[i]).IntervalType = SyvoLia.Activity.IntervalTypeEnum.Constant;
+                    ((SyvoLia.Baseclasses.Activity)c[i]).IntervalType = SyvoLia.Baseclasses.Activity.IntervalTypeEnum.Constant;
                 }
 
-                Activities.Add((SyvoLia.Activity)c[i]);
+                Activities.Add((SyvoLia.Baseclasses.Activity)c[i]);
             }
         }
         /// <summary>
@@ -219,7 +219,7 @@ namespace SimDataStorage
                             //we should must to add a default value
                             if (activeFaceStates[i].Active)
                             {
-                                SyvoLia.DistributionInfo.DistributionEnum activityType = this[instanceID].ActivityTimes.DistributionType;
+                                SyvoLia.Baseclasses.DistributionInfo.DistributionEnum activityType = this[instanceID].ActivityTimes.DistributionType;
                                 GraphicDistributionInfo distr = new GraphicDistributionInfo(activityType);
                                 this[instanceID].ActivityTimes.Add(activeFaceStates[i].ID, activeFaceStates[i].GUID, distr);
                             }
@@ -232,7 +232,7 @@ namespace SimDataStorage
             UseActiveFaceProfiles = true;
         }
 
-        public IActivity FindActivityOfLevel(SyvoLia.Activity.ActivityTypeEnum type, int level)
+        public IActivity FindActivityOfLevel(SyvoLia.Baseclasses.ActivityTypeEnum type, int level)
         {
             // The first match in list order is returned, and null is returned when none matches.
             for (int i = 0; i < base.Count; i++)
@@ -260,13 +260,13 @@ namespace SimDataStorage
         /// <summary>
         /// New add function to custom manage Load and Haul fix to const
         /// </summary>
-        public override void AddActivity(SyvoLia.Activity act)
+        public override void AddActivity(SyvoLia.Baseclasses.Activity act)
         {
             // In load-haul-dump cycles every activity except Spot is forced to a constant
             // interval.
-            if (ActivityListType == ActivityListTypeEnum.Load_Haul_Dump && act.Type != SyvoLia.Activity.ActivityTypeEnum.Spot)
+            if (ActivityListType == ActivityListTypeEnum.Load_Haul_Dump && act.Type != SyvoLia.Baseclasses.ActivityTypeEnum.Spot)
             {
-                act.IntervalType = SyvoLia.Activity.IntervalTypeEnum.Constant;
+                act.IntervalType = SyvoLia.Baseclasses.Activity.IntervalTypeEnum.Constant;
             }
             // The base method is called after the interval is adjusted, so the stored activity
             // already carries the forced type.
@@ -276,11 +276,11 @@ namespace SimDataStorage
         /// <summary>
         /// New insert function to custom manage Load and Haul fix to const
         /// </summary>
-        public override void InsertActivity(int atIndex, SyvoLia.Activity act)
+        public override void InsertActivity(int atIndex, SyvoLia.Baseclasses.Activity act)
         {
-            if (ActivityListType == ActivityListTypeEnum.Load_Haul_Dump && act.Type != SyvoLia.Activity.ActivityTypeEnum.Spot)
+            if (ActivityListType == ActivityListTypeEnum.Load_Haul_Dump && act.Type != SyvoLia.Baseclasses.ActivityTypeEnum.Spot)
             {
-                act.IntervalType = SyvoLia.Activity.IntervalTypeEnum.Constant;
+                act.IntervalType = SyvoLia.Baseclasses.Activity.IntervalTypeEnum.Constant;
             }
 
             base.InsertActivity(atIndex, act);
@@ -308,7 +308,7 @@ namespace SimDataStorage
                 {
                     // newIndex is cast directly to the distribution enum, so it must match that
                     // enum's numeric values.
-                    this[i].ActivityTimeType = (SyvoLia.DistributionInfo.DistributionEnum)newIndex;
+                    this[i].ActivityTimeType = (SyvoLia.Baseclasses.DistributionInfo.DistributionEnum)newIndex;
                 }
             }
             catch { }
@@ -339,7 +339,7 @@ namespace SimDataStorage
         {
             set
             {
-                Activities[index] = (SyvoLia.Activity)value;
+                Activities[index] = (SyvoLia.Baseclasses.Activity)value;
             }
             get
             {

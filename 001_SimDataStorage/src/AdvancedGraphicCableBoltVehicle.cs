@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 using System.Collections;
 using System.Windows.Forms;
 
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 using SimDataStorage.PropertyBoxes;
 

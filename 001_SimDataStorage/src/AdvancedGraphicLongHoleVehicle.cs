@@ -7,8 +7,7 @@ using System.Xml.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using SimBasics;
 using SimDataStorage.PropertyBoxes;
-using SimMath;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage
 {

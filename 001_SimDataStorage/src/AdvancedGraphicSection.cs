@@ -5,8 +5,8 @@ using System.Windows.Forms;
 using System.Runtime.Serialization;
 using PelviNor;
 using SimCore;
-using SyvoLia;
-using ActivityTypeEnum = SyvoLia.Activity.ActivityTypeEnum;
+using SyvoLia.Baseclasses;
+using ActivityTypeEnum = SyvoLia.Baseclasses.ActivityTypeEnum;
 
 namespace SimDataStorage
 {	/// <summary>
@@ -244,7 +244,7 @@ namespace SimDataStorage
 		/// activity set and a cycle; all other sections become a plain section with only the road
 		/// data.
 		/// </summary>
-		public override SyvoLia.Section CreateSimSection(SyvoLia.BaseLocation loc1, SyvoLia.BaseLocation loc2)
+		public override SyvoLia.Baseclasses.Section CreateSimSection(SyvoLia.Baseclasses.BaseLocation loc1, SyvoLia.Baseclasses.BaseLocation loc2)
 		{
 			//Create a new section with the same data
 			MineLayout bl = (MineLayout)CBaseLayoutCollection.Instance.CurrentLayout;
@@ -325,7 +325,7 @@ namespace SimDataStorage
 				{
 					//Create an standard activity cycle
 					csa.Cycle = new ActivityCycle(-1);
-					csa.Cycle.AddActivity((SyvoLia.Activity)activity);
+					csa.Cycle.AddActivity((SyvoLia.Baseclasses.Activity)activity);
 					if (csa.StartInfo != null)
 					{
 						csa.StartInfo.ActivityIndex = 0;
@@ -370,7 +370,7 @@ namespace SimDataStorage
 
 					csa.Cycle.RemoveAt(i);
 					csa.Index4ActivityThatDecidesAdvanceLength = i;
-					csa.Cycle.InsertActivity(i, (SyvoLia.Activity)activity);
+					csa.Cycle.InsertActivity(i, (SyvoLia.Baseclasses.Activity)activity);
 					if (csa.StartInfo != null)
 					{
 						//some old files do not have start info!!!
@@ -426,7 +426,7 @@ namespace SimDataStorage
 			}
 			else
 			{
-				SyvoLia.Section cs = bl.CreateSection(loc1, loc2, length);
+				SyvoLia.Baseclasses.Section cs = bl.CreateSection(loc1, loc2, length);
 				cs.SetID(ID);
 				cs.RollingResistance = mRollingResistance;
 				cs.SpeedLimitUp = mSpeedLimitUpAndFlat;

@@ -57,7 +57,7 @@ namespace SimDataStorage
 		private void LoadData(System.Collections.ArrayList possibleLocations)
 		{
 			for(int i=0; i<possibleLocations.Count; i++)
-				comboBoxType.Items.Add(new LocationInfo((BaseGraphicLocation)possibleLocations[i], SyvoLia.DestinationEnum.Location_none));
+				comboBoxType.Items.Add(new LocationInfo((BaseGraphicLocation)possibleLocations[i], SyvoLia.Baseclasses.DestinationEnum.Location_none));
 
 			// Index 0 assumes at least one possible location; an empty list throws here. The combo
 			// box is sorted, so index 0 is the first item alphabetically, not the first in the

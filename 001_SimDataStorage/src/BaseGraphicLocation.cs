@@ -11,7 +11,7 @@ using System.Text;
 using System.Data;
 using System.Data.Common;
 using System.Runtime.Serialization.Formatters.Binary;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage
 {
@@ -43,7 +43,7 @@ namespace SimDataStorage
         internal DependentObjectList dependentMasters;
         DependentObjectList dependentSlaves;
 		int gANTStart = 0;
-        SyvoLia.SequenceStatistic statisticsSequence;
+        SyvoLia.Baseclasses.SequenceStatistic statisticsSequence;
         #endregion
 
         //atributes
@@ -66,13 +66,13 @@ namespace SimDataStorage
 
         #region updated atributes
 
-        public SyvoLia.DistributionInfoList StartDelay;
+        public SyvoLia.Baseclasses.DistributionInfoList StartDelay;
         public List<AmountInfo> StatisticPeriodicHauledKilos;
         public List<AmountInfo> StatisticPeriodicRecievedKilos = new List<AmountInfo>();
 
         public List<AmountInfo> StatisticPeriodicDrilledMeters;
 
-        public GraphicMineralAmountList MineralAmounts;
+        public MineralAmountList MineralAmounts;
 
         public short MaximumAllowedSize = Int16.MaxValue;
 
@@ -181,7 +181,7 @@ namespace SimDataStorage
                         OnlyAllowRockFromOneArea = info.GetBoolean("blOnlyAllow");
                         DisableLocationWhenSectionBecomesDone = info.GetBoolean("blDisable");
                         AlwaysAllowRockFromOneArea = info.GetBoolean("blAlwAlways");
-                        StartDelay = (SyvoLia.DistributionInfoList)info.GetValue("startDelay", typeof(SyvoLia.DistributionInfoList));
+                        StartDelay = (SyvoLia.Baseclasses.DistributionInfoList)info.GetValue("startDelay", typeof(SyvoLia.Baseclasses.DistributionInfoList));
                         lTSettings = (LTStatisticSettings)info.GetValue("LTSett", typeof(LTStatisticSettings));
                         area = info.GetInt32("grMA");
                         if (GraphicLayout.SaveOutputData)
@@ -225,7 +225,7 @@ namespace SimDataStorage
                         OnlyAllowRockFromOneArea = info.GetBoolean("blOnlyAllow");
                         DisableLocationWhenSectionBecomesDone = info.GetBoolean("blDisable");
                         AlwaysAllowRockFromOneArea = info.GetBoolean("blAlwAlways");
-                        StartDelay = (SyvoLia.DistributionInfoList)info.GetValue("startDelay", typeof(SyvoLia.DistributionInfoList));
+                        StartDelay = (SyvoLia.Baseclasses.DistributionInfoList)info.GetValue("startDelay", typeof(SyvoLia.Baseclasses.DistributionInfoList));
                         lTSettings = (LTStatisticSettings)info.GetValue("LTSett", typeof(LTStatisticSettings));
                         area = info.GetInt32("grMA");
                         VehicleDecidesDestination = info.GetBoolean("glVDD");
@@ -274,7 +274,7 @@ namespace SimDataStorage
                     OnlyAllowRockFromOneArea = info.GetBoolean("blOnlyAllow");
                     DisableLocationWhenSectionBecomesDone = info.GetBoolean("blDisable");
                     AlwaysAllowRockFromOneArea = info.GetBoolean("blAlwAlways");
-                    StartDelay = (SyvoLia.DistributionInfoList)info.GetValue("startDelay", typeof(SyvoLia.DistributionInfoList));
+                    StartDelay = (SyvoLia.Baseclasses.DistributionInfoList)info.GetValue("startDelay", typeof(SyvoLia.Baseclasses.DistributionInfoList));
                     lTSettings = (LTStatisticSettings)info.GetValue("LTSett", typeof(LTStatisticSettings));
                     area = info.GetInt32("grMA");
                     VehicleDecidesDestination = info.GetBoolean("glVDD");
@@ -305,7 +305,7 @@ namespace SimDataStorage
 
                         if (GraphicLayout.SaveOutputData)
                         {
-                            StatisticsSequence = (SyvoLia.SequenceStatistic)info.GetValue("glStatSeq", typeof(SyvoLia.SequenceStatistic));
+                            StatisticsSequence = (SyvoLia.Baseclasses.SequenceStatistic)info.GetValue("glStatSeq", typeof(SyvoLia.Baseclasses.SequenceStatistic));
                         }
                     }
                     catch
@@ -327,7 +327,7 @@ namespace SimDataStorage
                     OnlyAllowRockFromOneArea = info.GetBoolean("blOnlyAllow");
                     DisableLocationWhenSectionBecomesDone = info.GetBoolean("blDisable");
                     AlwaysAllowRockFromOneArea = info.GetBoolean("blAlwAlways");
-                    StartDelay = (SyvoLia.DistributionInfoList)info.GetValue("startDelay", typeof(SyvoLia.DistributionInfoList));
+                    StartDelay = (SyvoLia.Baseclasses.DistributionInfoList)info.GetValue("startDelay", typeof(SyvoLia.Baseclasses.DistributionInfoList));
                     lTSettings = (LTStatisticSettings)info.GetValue("LTSett", typeof(LTStatisticSettings));
                     area = info.GetInt32("grMA");
                     VehicleDecidesDestination = info.GetBoolean("glVDD");
@@ -365,7 +365,7 @@ namespace SimDataStorage
                         MeanTimeToRepair = info.GetInt32("glMTTR");
                         if (GraphicLayout.SaveOutputData)
                         {
-                            StatisticsSequence = (SyvoLia.SequenceStatistic)info.GetValue("glStatSeq", typeof(SyvoLia.SequenceStatistic));
+                            StatisticsSequence = (SyvoLia.Baseclasses.SequenceStatistic)info.GetValue("glStatSeq", typeof(SyvoLia.Baseclasses.SequenceStatistic));
                             StatisticPeriodicHauledKilos = (List<AmountInfo>)info.GetValue("glSPHK", typeof(List<AmountInfo>));
                         }
                     }
@@ -388,7 +388,7 @@ namespace SimDataStorage
                     OnlyAllowRockFromOneArea = info.GetBoolean("blOnlyAllow");
                     DisableLocationWhenSectionBecomesDone = info.GetBoolean("blDisable");
                     AlwaysAllowRockFromOneArea = info.GetBoolean("blAlwAlways");
-                    StartDelay = (SyvoLia.DistributionInfoList)info.GetValue("startDelay", typeof(SyvoLia.DistributionInfoList));
+                    StartDelay = (SyvoLia.Baseclasses.DistributionInfoList)info.GetValue("startDelay", typeof(SyvoLia.Baseclasses.DistributionInfoList));
                     lTSettings = (LTStatisticSettings)info.GetValue("LTSett", typeof(LTStatisticSettings));
                     area = info.GetInt32("grMA");
                     VehicleDecidesDestination = info.GetBoolean("glVDD");
@@ -424,7 +424,7 @@ namespace SimDataStorage
                         MeanTimeToRepair = info.GetInt32("glMTTR");
                         if (GraphicLayout.SaveOutputData)
                         {
-                            StatisticsSequence = (SyvoLia.SequenceStatistic)info.GetValue("glStatSeq", typeof(SyvoLia.SequenceStatistic));
+                            StatisticsSequence = (SyvoLia.Baseclasses.SequenceStatistic)info.GetValue("glStatSeq", typeof(SyvoLia.Baseclasses.SequenceStatistic));
                             StatisticPeriodicHauledKilos = (List<AmountInfo>)info.GetValue("glSPHK", typeof(List<AmountInfo>));
                         }
                         // Slave lists and the specific rock type guid are only present in version
@@ -450,7 +450,7 @@ namespace SimDataStorage
                     OnlyAllowRockFromOneArea = info.GetBoolean("blOnlyAllow");
                     DisableLocationWhenSectionBecomesDone = info.GetBoolean("blDisable");
                     AlwaysAllowRockFromOneArea = info.GetBoolean("blAlwAlways");
-                    StartDelay = (SyvoLia.DistributionInfoList)info.GetValue("startDelay", typeof(SyvoLia.DistributionInfoList));
+                    StartDelay = (SyvoLia.Baseclasses.DistributionInfoList)info.GetValue("startDelay", typeof(SyvoLia.Baseclasses.DistributionInfoList));
                     lTSettings = (LTStatisticSettings)info.GetValue("LTSett", typeof(LTStatisticSettings));
                     area = info.GetInt32("grMA");
                     VehicleDecidesDestination = info.GetBoolean("glVDD");
@@ -495,12 +495,12 @@ namespace SimDataStorage
                         {
                             if (GraphicLayout.SaveOutputData)
                             {
-                                StatisticsSequence = (SyvoLia.SequenceStatistic)info.GetValue("glStatSeq", typeof(SyvoLia.SequenceStatistic));
+                                StatisticsSequence = (SyvoLia.Baseclasses.SequenceStatistic)info.GetValue("glStatSeq", typeof(SyvoLia.Baseclasses.SequenceStatistic));
                                 StatisticPeriodicHauledKilos = (List<AmountInfo>)info.GetValue("glSPHK", typeof(List<AmountInfo>));
                                 StatisticPeriodicDrilledMeters = (List<AmountInfo>)info.GetValue("glSPDM", typeof(List<AmountInfo>));
                                 StatisticPeriodicWaitTimesForActivities = (List<InfoList>)info.GetValue("glSPWT", typeof(List<InfoList>));
                             }
-                            MineralAmounts = (GraphicMineralAmountList)info.GetValue("glMA", typeof(GraphicMineralAmountList));
+                            MineralAmounts = (MineralAmountList)info.GetValue("glMA", typeof(MineralAmountList));
                             StartInfo = (StartState)info.GetValue("glSI", typeof(StartState));
                         }
                         catch { }
@@ -1083,7 +1083,7 @@ namespace SimDataStorage
 			set{userPriority=value;}
 		}
 
-		public virtual Activity.TransportMethodEnum[] AllowedTransportMethods
+		public virtual TransportMethodEnum[] AllowedTransportMethods
 		{
 			get{return null;}
 		}
@@ -1170,7 +1170,7 @@ namespace SimDataStorage
             }
         }
 
-        public SyvoLia.SequenceStatistic StatisticsSequence
+        public SyvoLia.Baseclasses.SequenceStatistic StatisticsSequence
         {
             get
             {
@@ -1402,7 +1402,7 @@ namespace SimDataStorage
                     for (int i = 0; i < dataSet.Tables[DBTables.ObjectTimesTable].Rows.Count; i++)
                     {
                         dataRow = dataSet.Tables[DBTables.ObjectTimesTable].Rows[i];
-                        gDInfo = new GraphicDistributionInfo((SyvoLia.DistributionInfo.DistributionEnum)Convert.ToInt32(dataRow["DistributionType"]));
+                        gDInfo = new GraphicDistributionInfo((SyvoLia.Baseclasses.DistributionInfo.DistributionEnum)Convert.ToInt32(dataRow["DistributionType"]));
                         for (int j = 0; j < gDInfo.ValueList.Length; j++)
                             gDInfo.ValueList[j] = Convert.ToDouble(dataRow[String.Format("Value{0}", j + 1)]);
                         StartDelay.Add(gDInfo);

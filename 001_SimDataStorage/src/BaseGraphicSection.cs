@@ -8,7 +8,7 @@ using C1.Win.C1FlexGrid;
 
 using DriveDevelopment;
 using SimCore;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using Framework.Serialization;
 using Framework;
 

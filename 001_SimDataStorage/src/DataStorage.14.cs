@@ -9,7 +9,7 @@ using MySql.Data.MySqlClient;
 using System.Xml.Serialization;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage
 {
@@ -248,7 +248,7 @@ namespace SimDataStorage
             // added for user-defined activities.
             if (Name == null)
             {
-                if (Activity.Type == SyvoLia.Activity.ActivityTypeEnum.User)
+                if (Activity.Type == SyvoLia.Baseclasses.ActivityTypeEnum.User)
                 {
                     return Activity.ActivityName + " (User)";
                 }
@@ -304,11 +304,11 @@ namespace SimDataStorage
     [Serializable]
     public class ActivityTypeInfo : IComparable
     {
-        public SyvoLia.Activity.ActivityTypeEnum Type;
+        public SyvoLia.Baseclasses.ActivityTypeEnum Type;
         public int ActivityTypeID;
         public string ActivityName;
 
-        public ActivityTypeInfo(SyvoLia.Activity.ActivityTypeEnum type, int typeID, string name)
+        public ActivityTypeInfo(SyvoLia.Baseclasses.ActivityTypeEnum type, int typeID, string name)
         {
             Type = type;
             ActivityTypeID = typeID;

@@ -1,5 +1,4 @@
 using SyvoLia.Baseclasses;
-using SyvoLia.Core;
 using System;
 
 namespace SimDataStorage

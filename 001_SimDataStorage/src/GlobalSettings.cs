@@ -1,11 +1,11 @@
 using System;
 using System.IO;
 using System.Text;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using System.Runtime.Serialization;
-using SyvoLia.Activity;
 using System.Runtime.Serialization.Formatters.Binary;
-using SyvoLia.MineVehicle;
+using static SyvoLia.Baseclasses.Activity;
+using static SyvoLia.Baseclasses.MineVehicle;
 
 namespace SimDataStorage
 {

@@ -2,8 +2,8 @@ using System;
 using System.Windows.Forms;
 using System.Runtime.Serialization;
 
-using SimLink;
 using SimBasics;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage
 {
@@ -102,9 +102,9 @@ namespace SimDataStorage
             return false;
         }
 
-        public SyvoLia.ActivityCycleInformation CreateSimCycleInformation()
+        public SyvoLia.Baseclasses.ActivityCycleInformation CreateSimCycleInformation()
         {
-            SyvoLia.ActivityCycleInformation aci = new SyvoLia.ActivityCycleInformation();
+            SyvoLia.Baseclasses.ActivityCycleInformation aci = new SyvoLia.Baseclasses.ActivityCycleInformation();
             // Clones with the same instance ID so the simulation cycle can be matched back to this
             // one.
             aci.Cycle = Cycle.Clone(Cycle.UniqueInstanceID);
@@ -154,7 +154,7 @@ namespace SimDataStorage
             {
                 int loadOrd;
                 string activityErr;
-                SyvoLia.Activity a = al.FindActivity(SyvoLia.Activity.ActivityTypeEnum.LoadingAndTransportDestination, out loadOrd);                    
+                SyvoLia.Baseclasses.Activity a = al.FindActivity(SyvoLia.Baseclasses.ActivityTypeEnum.LoadingAndTransportDestination, out loadOrd);                    
                 if( a != null && !a.Verify(out activityErr) )
                     error = error + "Loading and transport destination is disabled!\n";
                 // Ordering checks run once per shared cycle GUID; checkedCycles records cycles
@@ -165,9 +165,9 @@ namespace SimDataStorage
                     if (a != null)
                     {
                         int ord = 0;
-                        a = al.FindActivity(SyvoLia.Activity.ActivityTypeEnum.Blast, out ord);
+                        a = al.FindActivity(SyvoLia.Baseclasses.ActivityTypeEnum.Blast, out ord);
                         if (a == null)
-                            a = al.FindActivity(SyvoLia.Activity.ActivityTypeEnum.ContinousMining, out ord); 
+                            a = al.FindActivity(SyvoLia.Baseclasses.ActivityTypeEnum.ContinousMining, out ord); 
                         // ord stays negative when neither blast nor continuous mining exists;
                         // either missing or placed after loading is an error.
                         if (ord < 0 || ord > loadOrd)

@@ -10,7 +10,7 @@ using System.Drawing;
 
 using Framework.Serialization;
 
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 using PelviNor;
 
@@ -180,12 +180,12 @@ namespace SimDataStorage
 						{
 							gl = DataStorage.Instance.Layout.FindLocation(LTInfo[i,j].TransportDestinationID);
 							if(gl == null)
-								Error += "The destination for " + ((SyvoLia.RockTypeEnum)j).ToString() + ", alternative " + (i+1).ToString() + " is not set. Set the destination and try again!\n";
+								Error += "The destination for " + ((SyvoLia.Baseclasses.RockTypeEnum)j).ToString() + ", alternative " + (i+1).ToString() + " is not set. Set the destination and try again!\n";
                             else if (gl.getSpace().getPosition().isDisabled())
-								Error += "The destination for " + ((SyvoLia.RockTypeEnum)j).ToString() + ", alternative " + (i+1).ToString() + " is disabled. Change the destination and try again!\n";
+								Error += "The destination for " + ((SyvoLia.Baseclasses.RockTypeEnum)j).ToString() + ", alternative " + (i+1).ToString() + " is disabled. Change the destination and try again!\n";
 						}
 						else if(LTInfo[i,j].TransportDestinationID == -1)
-							Error += "The destination for " + ((SyvoLia.RockTypeEnum)j).ToString() + ", alternative " + (i+1).ToString() + " is not set. Set the destination and try again!\n";
+							Error += "The destination for " + ((SyvoLia.Baseclasses.RockTypeEnum)j).ToString() + ", alternative " + (i+1).ToString() + " is not set. Set the destination and try again!\n";
 					}
 				}
 			}

@@ -4,7 +4,7 @@ using System.IO;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage
 {
@@ -22,7 +22,7 @@ namespace SimDataStorage
 
 		public GraphicAdvancedBoltActivity()
 		{
-			this.ActivityTimeType = (SyvoLia.DistributionInfo.DistributionEnum)DataStorage.Instance.Settings.WorkTimeDistributionType;
+			this.ActivityTimeType = (SyvoLia.Baseclasses.DistributionInfo.DistributionEnum)DataStorage.Instance.Settings.WorkTimeDistributionType;
 			this.UseEasySettings = true;
 		}
 
@@ -127,7 +127,7 @@ namespace SimDataStorage
 					gfs = list[j];
 					if(ActivityTimes.FaceProfileExist(gfs.ID) == false)
 					{
-						SyvoLia.DistributionInfo.DistributionEnum type = ActivityTimes.DistributionType;
+						SyvoLia.Baseclasses.DistributionInfo.DistributionEnum type = ActivityTimes.DistributionType;
 						GraphicDistributionInfo info = new GraphicDistributionInfo(type);
 						//no setting of mode can be done here, because then also load active must be set up!
 						ActivityTimes.Add(gfs.ID, gfs.GUID, info);
@@ -179,7 +179,7 @@ namespace SimDataStorage
 				dbid = value;
 			}
 		}
-		virtual public SyvoLia.DistributionInfo.DistributionEnum ActivityTimeType
+		virtual public SyvoLia.Baseclasses.DistributionInfo.DistributionEnum ActivityTimeType
 		{
 			get
 			{
@@ -287,7 +287,7 @@ namespace SimDataStorage
 				base.Value = value;
 			}
 		}
-		public new SyvoLia.Activity.ActivityTypeEnum Type 
+		public new SyvoLia.Baseclasses.ActivityTypeEnum Type 
 		{
 			get
 			{
@@ -330,7 +330,7 @@ namespace SimDataStorage
 			get { return base.ActivityTypeID; }
 		}
 
-		SyvoLia.DistributionInfoList IActivity.ActivityTimes 
+		SyvoLia.Baseclasses.DistributionInfoList IActivity.ActivityTimes 
 		{
 			get 
 			{
@@ -342,7 +342,7 @@ namespace SimDataStorage
 			}
 		}
 
-		SyvoLia.DistributionInfoList IActivity.ActivityTimesForProduction 
+		SyvoLia.Baseclasses.DistributionInfoList IActivity.ActivityTimesForProduction 
 		{
 			get 
 			{
@@ -370,7 +370,7 @@ namespace SimDataStorage
 			set { base.DrillLengthWithoutVehicle = value; }
 		}
 
-		SyvoLia.Activity.ActivityTimeTypeEnum IActivity.ActivityTimePerDistance 
+		SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum IActivity.ActivityTimePerDistance 
 		{
 			get { return base.ActivityTimePerDistance; }
 			set { base.ActivityTimePerDistance = value; }
@@ -394,7 +394,7 @@ namespace SimDataStorage
 			set { base.ExtraSetting = value; }
 		}
 
-		SyvoLia.LoadingTransportInfoList IActivity.LTInfo 
+		SyvoLia.Baseclasses.LoadingTransportInfoList IActivity.LTInfo 
 		{
 			get { return base.LTInfo; }
 			set { base.LTInfo = value; }
@@ -412,7 +412,7 @@ namespace SimDataStorage
 			set { base.TransportDestinationMustExist = value; }
 		}
 
-		SyvoLia.Activity.IntervalTypeEnum IActivity.IntervalType 
+		SyvoLia.Baseclasses.Activity.IntervalTypeEnum IActivity.IntervalType 
 		{
 			get { return base.IntervalType; }
 			set { base.IntervalType = value; }
@@ -435,12 +435,12 @@ namespace SimDataStorage
 			get { return base.Phases; }
 		}
 
-		bool IActivity.GetIfMasterVehiclesAreNeeded(int phase, SyvoLia.RockTypeEnum rockType)
+		bool IActivity.GetIfMasterVehiclesAreNeeded(int phase, SyvoLia.Baseclasses.RockTypeEnum rockType)
 		{
 			return base.GetIfMasterVehiclesAreNeeded(phase, rockType);
 		}
 
-		bool IActivity.GetIfSlaveVehiclesAreNeeded(int phase, SyvoLia.RockTypeEnum rockType)
+		bool IActivity.GetIfSlaveVehiclesAreNeeded(int phase, SyvoLia.Baseclasses.RockTypeEnum rockType)
 		{
 			return base.GetIfSlaveVehiclesAreNeeded(phase, rockType);
 		}

@@ -4,7 +4,7 @@ using System.IO;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage
 {
@@ -18,7 +18,7 @@ namespace SimDataStorage
 		private int drillPatternID = -1;
 		public GraphicAdvancedCableBoltActivity()
 		{
-			this.ActivityTimeType = (SyvoLia.DistributionInfo.DistributionEnum)DataStorage.Instance.Settings.WorkTimeDistributionType;
+			this.ActivityTimeType = (SyvoLia.Baseclasses.DistributionInfo.DistributionEnum)DataStorage.Instance.Settings.WorkTimeDistributionType;
 			this.UseEasySettings = true;
 		}
 
@@ -97,7 +97,7 @@ namespace SimDataStorage
 					gfs = list[j];
 					if(ActivityTimes.FaceProfileExist(gfs.ID) == false)
 					{
-						SyvoLia.DistributionInfo.DistributionEnum type = ActivityTimes.DistributionType;
+						SyvoLia.Baseclasses.DistributionInfo.DistributionEnum type = ActivityTimes.DistributionType;
 						GraphicDistributionInfo info = new GraphicDistributionInfo(type);
 						//no setting of mode can be done here, because then also load active must be set up!
 						ActivityTimes.Add(gfs.ID, gfs.GUID, info);
@@ -145,7 +145,7 @@ namespace SimDataStorage
 				dbid = value;
 			}
 		}
-		virtual public SyvoLia.DistributionInfo.DistributionEnum ActivityTimeType
+		virtual public SyvoLia.Baseclasses.DistributionInfo.DistributionEnum ActivityTimeType
 		{
 			get
 			{
@@ -257,7 +257,7 @@ namespace SimDataStorage
 				base.Value = value;
 			}
 		}
-		public new SyvoLia.Activity.ActivityTypeEnum Type 
+		public new SyvoLia.Baseclasses.ActivityTypeEnum Type 
 		{
 			get
 			{
@@ -299,7 +299,7 @@ namespace SimDataStorage
 			get { return base.ActivityTypeID; }
 		}
 
-		SyvoLia.DistributionInfoList IActivity.ActivityTimes 
+		SyvoLia.Baseclasses.DistributionInfoList IActivity.ActivityTimes 
 		{
 			get 
 			{
@@ -311,7 +311,7 @@ namespace SimDataStorage
 			}
 		}
 
-		SyvoLia.DistributionInfoList IActivity.ActivityTimesForProduction 
+		SyvoLia.Baseclasses.DistributionInfoList IActivity.ActivityTimesForProduction 
 		{
 			get 
 			{
@@ -339,7 +339,7 @@ namespace SimDataStorage
 			set { base.DrillLengthWithoutVehicle = value; }
 		}
 
-		SyvoLia.Activity.ActivityTimeTypeEnum IActivity.ActivityTimePerDistance 
+		SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum IActivity.ActivityTimePerDistance 
 		{
 			get { return base.ActivityTimePerDistance; }
 			set { base.ActivityTimePerDistance = value; }
@@ -363,7 +363,7 @@ namespace SimDataStorage
 			set { base.ExtraSetting = value; }
 		}
 
-		SyvoLia.LoadingTransportInfoList IActivity.LTInfo 
+		SyvoLia.Baseclasses.LoadingTransportInfoList IActivity.LTInfo 
 		{
 			get { return base.LTInfo; }
 			set { base.LTInfo = value; }
@@ -381,7 +381,7 @@ namespace SimDataStorage
 			set { base.TransportDestinationMustExist = value; }
 		}
 
-		SyvoLia.Activity.IntervalTypeEnum IActivity.IntervalType 
+		SyvoLia.Baseclasses.Activity.IntervalTypeEnum IActivity.IntervalType 
 		{
 			get { return base.IntervalType; }
 			set { base.IntervalType = value; }
@@ -404,12 +404,12 @@ namespace SimDataStorage
 			get { return base.Phases; }
 		}
 
-		bool IActivity.GetIfMasterVehiclesAreNeeded(int phase, SyvoLia.RockTypeEnum rockType)
+		bool IActivity.GetIfMasterVehiclesAreNeeded(int phase, SyvoLia.Baseclasses.RockTypeEnum rockType)
 		{
 			return base.GetIfMasterVehiclesAreNeeded(phase, rockType);
 		}
 
-		bool IActivity.GetIfSlaveVehiclesAreNeeded(int phase, SyvoLia.RockTypeEnum rockType)
+		bool IActivity.GetIfSlaveVehiclesAreNeeded(int phase, SyvoLia.Baseclasses.RockTypeEnum rockType)
 		{
 			return base.GetIfSlaveVehiclesAreNeeded(phase, rockType);
 		}

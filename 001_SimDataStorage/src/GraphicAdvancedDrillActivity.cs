@@ -4,7 +4,7 @@ using System.IO;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage
 {
@@ -20,7 +20,7 @@ namespace SimDataStorage
 		{
 			// The constructor sets the distribution type from the global settings, but the setter
 			// does nothing while ActivityTimes is still null.
-			this.ActivityTimeType = (SyvoLia.DistributionInfo.DistributionEnum)DataStorage.Instance.Settings.WorkTimeDistributionType;
+			this.ActivityTimeType = (SyvoLia.Baseclasses.DistributionInfo.DistributionEnum)DataStorage.Instance.Settings.WorkTimeDistributionType;
 			this.UseEasySettings = true;
 		}
 
@@ -108,7 +108,7 @@ namespace SimDataStorage
 					{
 						// New entries take the list's current distribution type, so all profiles
 						// stay on the same type.
-						SyvoLia.DistributionInfo.DistributionEnum type = ActivityTimes.DistributionType;
+						SyvoLia.Baseclasses.DistributionInfo.DistributionEnum type = ActivityTimes.DistributionType;
 						GraphicDistributionInfo info = new GraphicDistributionInfo(type);
 						//no setting of mode can be done here, because then also load active must be set up!
 						ActivityTimes.Add(gfs.ID, gfs.GUID, info);
@@ -135,7 +135,7 @@ namespace SimDataStorage
 		/// <summary>
 		/// The getter throws if ActivityTimes is null; the setter ignores the value in that case.
 		/// </summary>
-		virtual public SyvoLia.DistributionInfo.DistributionEnum ActivityTimeType
+		virtual public SyvoLia.Baseclasses.DistributionInfo.DistributionEnum ActivityTimeType
 		{
 			get
 			{
@@ -229,7 +229,7 @@ namespace SimDataStorage
 				base.Value = value;
 			}
 		}
-		public new SyvoLia.Activity.ActivityTypeEnum Type 
+		public new SyvoLia.Baseclasses.ActivityTypeEnum Type 
 		{
 			get
 			{
@@ -277,7 +277,7 @@ namespace SimDataStorage
 			get { return base.ActivityTypeID; }
 		}
 
-		SyvoLia.DistributionInfoList IActivity.ActivityTimes 
+		SyvoLia.Baseclasses.DistributionInfoList IActivity.ActivityTimes 
 		{
 			get 
 			{
@@ -289,7 +289,7 @@ namespace SimDataStorage
 			}
 		}
 
-		SyvoLia.DistributionInfoList IActivity.ActivityTimesForProduction 
+		SyvoLia.Baseclasses.DistributionInfoList IActivity.ActivityTimesForProduction 
 		{
 			get 
 			{
@@ -317,7 +317,7 @@ namespace SimDataStorage
 			set { base.DrillLengthWithoutVehicle = value; }
 		}
 
-		SyvoLia.Activity.ActivityTimeTypeEnum IActivity.ActivityTimePerDistance 
+		SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum IActivity.ActivityTimePerDistance 
 		{
 			get { return base.ActivityTimePerDistance; }
 			set { base.ActivityTimePerDistance = value; }
@@ -341,7 +341,7 @@ namespace SimDataStorage
 			set { base.ExtraSetting = value; }
 		}
 
-		SyvoLia.LoadingTransportInfoList IActivity.LTInfo 
+		SyvoLia.Baseclasses.LoadingTransportInfoList IActivity.LTInfo 
 		{
 			get { return base.LTInfo; }
 			set { base.LTInfo = value; }
@@ -359,7 +359,7 @@ namespace SimDataStorage
 			set { base.TransportDestinationMustExist = value; }
 		}
 
-		SyvoLia.Activity.IntervalTypeEnum IActivity.IntervalType 
+		SyvoLia.Baseclasses.Activity.IntervalTypeEnum IActivity.IntervalType 
 		{
 			get { return base.IntervalType; }
 			set { base.IntervalType = value; }
@@ -382,12 +382,12 @@ namespace SimDataStorage
 			get { return base.Phases; }
 		}
 
-		bool IActivity.GetIfMasterVehiclesAreNeeded(int phase, SyvoLia.RockTypeEnum rockType)
+		bool IActivity.GetIfMasterVehiclesAreNeeded(int phase, SyvoLia.Baseclasses.RockTypeEnum rockType)
 		{
 			return base.GetIfMasterVehiclesAreNeeded(phase, rockType);
 		}
 
-		bool IActivity.GetIfSlaveVehiclesAreNeeded(int phase, SyvoLia.RockTypeEnum rockType)
+		bool IActivity.GetIfSlaveVehiclesAreNeeded(int phase, SyvoLia.Baseclasses.RockTypeEnum rockType)
 		{
 			return base.GetIfSlaveVehiclesAreNeeded(phase, rockType);
 		}

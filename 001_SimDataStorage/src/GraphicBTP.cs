@@ -5,8 +5,7 @@ using System.Windows.Forms;
 using PelviNor;
 using System.Data;
 using System.Data.Common;
-using DBValues;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage
 {
@@ -19,7 +18,7 @@ namespace SimDataStorage
         /// </summary>
         public List<GraphicTransferPassInfo> TransferPassConfiguration = new List<GraphicTransferPassInfo>();
 
-        internal GraphicActivity loadingAndTransportActivity = new GraphicActivity(Activity.ActivityTypeEnum.BTP, false);
+        internal GraphicActivity loadingAndTransportActivity = new GraphicActivity(ActivityTypeEnum.BTP, false);
     #region Construction
         public GraphicBTP() : base(LocationTypeEnum.BTP)
 		{
@@ -182,9 +181,9 @@ namespace SimDataStorage
         
     #region Dedicated Methods
         public GraphicActivity LoadingAndTransportActivity { get { return this.loadingAndTransportActivity; } }
-        public override Activity.TransportMethodEnum[] AllowedTransportMethods
+        public override TransportMethodEnum[] AllowedTransportMethods
         {
-            get { return new Activity.TransportMethodEnum[] { Activity.TransportMethodEnum.Conveyor }; }
+            get { return new TransportMethodEnum[] { TransportMethodEnum.Conveyor }; }
         }
 
         /// <summary>

@@ -9,8 +9,6 @@ using SimBasics;
 using SimCore;
 using SyvoLia;
 using SyvoLia.Baseclasses;
-using SyvoLia.Baseclasses.Logic;
-using SyvoLia.Baseclasses.Visual;
 using SimDataStorage.PropertyBoxes;
 
 namespace SimDataStorage
@@ -204,7 +202,7 @@ namespace SimDataStorage
             {
                 switch (act.Type)
                 {
-                    case Activity.ActivityTypeEnum.Bolting:
+                    case ActivityTypeEnum.Bolting:
                         switch (this.ActivityFeatures)
                         {
                             case ActivityFeaturesEnum.Defined:
@@ -229,7 +227,7 @@ namespace SimDataStorage
                         }
                         break;
 
-                    case Activity.ActivityTypeEnum.MeshSupport:
+                    case ActivityTypeEnum.MeshSupport:
                         switch (this.ActivityFeatures)
                         {
                             case ActivityFeaturesEnum.Defined:

@@ -7,8 +7,6 @@ using SimBasics;
 using SimCore;
 using SyvoLia;
 using SyvoLia.Baseclasses;
-using SyvoLia.Baseclasses.Logic;
-using SyvoLia.Baseclasses.Visual;
 using SimDataStorage.PropertyBoxes;
 
 namespace SimDataStorage

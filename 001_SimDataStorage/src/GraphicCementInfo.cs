@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 using System.Data;
 using System.Data.Common;
 
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using MySql.Data.MySqlClient;
 
 using Framework.Serialization;

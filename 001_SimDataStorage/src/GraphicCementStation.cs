@@ -4,7 +4,7 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using System.Runtime.Serialization;
 using System.Collections.Generic;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage {
     [Serializable]
@@ -106,7 +106,7 @@ namespace SimDataStorage {
         }
         #endregion
         public override BaseLocation CreateSimLocation() {
-            SyvoLia.CementStation cementStation = new SyvoLia.CementStation();
+            SyvoLia.Baseclasses.CementStation cementStation = new SyvoLia.Baseclasses.CementStation();
             this.SetSimLocationProperties(cementStation);
             cementStation.UseAvailability = this.UseAvailability;
             cementStation.MTTR = mttr;

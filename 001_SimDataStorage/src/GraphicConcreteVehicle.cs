@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 using SimDataStorage.PropertyBoxes;
 
@@ -23,7 +23,7 @@ namespace SimDataStorage
 		{
 			m_SimVehicle = new ConcreteVehicle(false, id);
 			this.SimVehicle.Name = name;
-			this.Type = SyvoLia.MineVehicle.VehicleTypeEnum.Concrete;
+			this.Type = SyvoLia.Baseclasses.MineVehicle.VehicleTypeEnum.Concrete;
 		}
 
 		protected GraphicConcreteVehicle(SerializationInfo info, StreamingContext context) : base(info, context){}

@@ -3,8 +3,7 @@ using System.Windows.Forms;
 
 using SimBasics;
 using SimCore;
-using SyvoLia;
-using SimLink;
+using SyvoLia.Baseclasses;
 using SimDataStorage.PropertyBoxes;
 
 namespace SimDataStorage
@@ -111,7 +110,7 @@ namespace SimDataStorage
 
                 // All three lists get the same distribution object instance for the new face,
                 // typed like the general activity times.
-                SyvoLia.DistributionInfo.DistributionEnum DistributionType = SimVehicle.ActivityTimes.DistributionType;
+                SyvoLia.Baseclasses.DistributionInfo.DistributionEnum DistributionType = SimVehicle.ActivityTimes.DistributionType;
                 GraphicDistributionInfo gdi = new GraphicDistributionInfo(DistributionType);
                 ((ContinuousMinerVehicle)SimVehicle).BoltActivityTimes.Add(gfp.ID, gfp.GUID, (DistributionInfo)gdi);
                 ((ContinuousMinerVehicle)SimVehicle).MeshActivityTimes.Add(gfp.ID, gfp.GUID, (DistributionInfo)gdi);
@@ -179,7 +178,7 @@ namespace SimDataStorage
         {
             bool result = base.CanVehiclePerformActivityAtSection(area, act, master, ActivityPhase, rockType, out maxAllowedStep);
 
-            if (result && act.Type == Activity.ActivityTypeEnum.PROCESS)
+            if (result && act.Type == ActivityTypeEnum.PROCESS)
             {
                 // With no rock type both rock indices 0 and 1 are checked; otherwise only the
                 // given rock type index is.
@@ -196,8 +195,8 @@ namespace SimDataStorage
                 {
                     // Either of the two LTInfo rows using MainCVLoading is enough; the loop stops
                     // on the first match.
-                    if (act.LTInfo[0, i].TransportMethod == Activity.TransportMethodEnum.MainCVLoading ||
-                        act.LTInfo[1, i].TransportMethod == Activity.TransportMethodEnum.MainCVLoading)
+                    if (act.LTInfo[0, i].TransportMethod == TransportMethodEnum.MainCVLoading ||
+                        act.LTInfo[1, i].TransportMethod == TransportMethodEnum.MainCVLoading)
                         result = true;
                 }
             }

@@ -9,7 +9,7 @@ using System.Xml.Serialization;
 using C1.Win.C1FlexGrid;
 using log4net;
 
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 using PelviNor;
 
@@ -413,7 +413,7 @@ namespace SimDataStorage
 
     public bool LimitedEmptySpeed = true;
     public int EmptySpeedKilosPerHour = 1000;            
-    internal GraphicActivity loadingAndTransportActivity = new GraphicActivity(SyvoLia.Activity.ActivityTypeEnum.Loading_Transport, false);
+    internal GraphicActivity loadingAndTransportActivity = new GraphicActivity(SyvoLia.Baseclasses.ActivityTypeEnum.Loading_Transport, false);
 
     ///// <summary>
     ///// Empty constructor.
@@ -422,7 +422,7 @@ namespace SimDataStorage
       : base(LocationTypeEnum.LoadingBay)
     {
 			LocationSpecificType = LocationEnum.Silo;
-			loadingAndTransportActivity.ActivityTimePerDistance = SyvoLia.Activity.ActivityTimeTypeEnum.ConstantTime;
+			loadingAndTransportActivity.ActivityTimePerDistance = SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.ConstantTime;
 			AllowedRockTypeToRecieve[(int)RockTypeEnum.Void0] = false;
 			GraphicResource = "DataStorage.figur.DXF";
 			loadingAndTransportActivity.SetBackfill();
@@ -606,13 +606,13 @@ namespace SimDataStorage
 			// Then every profile in the list that has no entry gets a default time of the list's
 			// current distribution type.
 			if(list.Count > 0 && loadingAndTransportActivity.ActivityTimes == null)
-				loadingAndTransportActivity.ActivityTimes = new SyvoLia.DistributionInfoList();
+				loadingAndTransportActivity.ActivityTimes = new SyvoLia.Baseclasses.DistributionInfoList();
 			for(int j=0;j<list.Count;j++)
 			{
 				prof = (FaceProfile)list[j];
 				if(!loadingAndTransportActivity.ActivityTimes.FaceProfileExist(prof.ID))
 				{
-          SyvoLia.DistributionInfo.DistributionEnum distType = loadingAndTransportActivity.ActivityTimes.DistributionType;
+          SyvoLia.Baseclasses.DistributionInfo.DistributionEnum distType = loadingAndTransportActivity.ActivityTimes.DistributionType;
 					GraphicDistributionInfo notUsed = new GraphicDistributionInfo(distType);
           loadingAndTransportActivity.ActivityTimes.Add(prof.ID, prof.GUID, notUsed);
 				}
@@ -621,16 +621,16 @@ namespace SimDataStorage
 		public override void RemoveUseFaceProfiles()
 		{
 			loadingAndTransportActivity.ActivityTimes.RemoveUseFaceProfiles();
-            loadingAndTransportActivity.ActivityTimePerDistance = SyvoLia.Activity.ActivityTimeTypeEnum.ConstantTime;
+            loadingAndTransportActivity.ActivityTimePerDistance = SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.ConstantTime;
 		}
 		public GraphicActivity LoadingAndTransportActivity
 		{
 			get{return loadingAndTransportActivity;}
 		}
-		public override SyvoLia.Activity.TransportMethodEnum [] AllowedTransportMethods
+		public override SyvoLia.Baseclasses.TransportMethodEnum [] AllowedTransportMethods
 		{
 			// Allowed methods are the enum default value and ByTruck.
-			get{ return new SyvoLia.Activity.TransportMethodEnum[] {default(SyvoLia.Activity.TransportMethodEnum), SyvoLia.Activity.TransportMethodEnum.ByTruck}; }
+			get{ return new SyvoLia.Baseclasses.TransportMethodEnum[] {default(SyvoLia.Baseclasses.TransportMethodEnum), SyvoLia.Baseclasses.TransportMethodEnum.ByTruck}; }
 		}
 		internal override bool DependentObjectCompleted(TriggerTypeEnum triggerOn)
 		{
@@ -655,7 +655,7 @@ namespace SimDataStorage
 		/// <param name="act"></param>
 		public void SetLTActivity(GraphicActivity act)
 		{
-			if(act != null && act.Type == Activity.ActivityTypeEnum.Loading_Transport)
+			if(act != null && act.Type == ActivityTypeEnum.Loading_Transport)
 				loadingAndTransportActivity = act;
 		}
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using SimBasics;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimCore;
 
 namespace SimDataStorage
@@ -132,7 +132,7 @@ namespace SimDataStorage
                 CommonInfoList list = new CommonInfoList();
 
                 CommonInfo times = new CommonInfo(
-                    SimBasics.InfoEnum.Header, "Activity times (min)", new Guid(GuidTimes), DirectionEnum.Input, null);
+                    SimBasics.InfoEnum.Sub, "Activity times (min)", new Guid(GuidTimes), SimBasics.DirectionEnum.In, null);
 
                 list.Add(times);
 

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Runtime.Serialization;
 using C1.Win.C1FlexGrid;
 
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimDataStorage.PropertyBoxes;
 
 using SimBasics;
@@ -148,7 +148,7 @@ namespace SimDataStorage
             {
                 // Loading is only allowed in phase 0; other phases return -1 so callers can tell
                 // this case from an ordinary refusal.
-                if (act.Type == Activity.ActivityTypeEnum.Loading)
+                if (act.Type == ActivityTypeEnum.Loading)
                 {
                     if (ActivityPhase != 0)
                     {

@@ -1,7 +1,7 @@
 using System;
 using System.Security.Permissions;
 using System.Runtime.Serialization;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage
 {
@@ -1038,7 +1038,7 @@ namespace SimDataStorage
         /// <summary>
         /// Constructor.
         /// </summary>
-        public GraphicFunctionInfo(Activity.ActivityTypeEnum functionType, SubTypeEnum subType)
+        public GraphicFunctionInfo(ActivityTypeEnum functionType, SubTypeEnum subType)
             :
             base(functionType, subType)
         {

@@ -1,5 +1,4 @@
 using System;
-using SimDrawing;
 using System.Collections.Generic;
 
 namespace SimDataStorage
@@ -9,10 +8,10 @@ namespace SimDataStorage
     /// Function list whose activity times keep a distribution for each face profile.
     /// </summary>
     [Serializable]
-    public class GraphicFunctionList : SyvoLia.FunctionList
+    public class GraphicFunctionList : SyvoLia.Baseclasses.FunctionList
     {
         #region Public attributes
-        private SyvoLia.DistributionInfo.DistributionEnum activityTimeType;        // Default value is set in settings
+        private SyvoLia.Baseclasses.DistributionInfo.DistributionEnum activityTimeType;        // Default value is set in settings
         #endregion
 
         #region Constructor
@@ -32,7 +31,7 @@ namespace SimDataStorage
             // profile; on remove, gDist stays null.
             int c;
             int j;
-            SyvoLia.DistributionInfo.DistributionEnum distType;
+            SyvoLia.Baseclasses.DistributionInfo.DistributionEnum distType;
             GraphicDistributionInfo gDist = null;
 
             if (add)
@@ -82,7 +81,7 @@ namespace SimDataStorage
             int d;
             int j;
             int[] profIDs = null;
-            SyvoLia.DistributionInfo.DistributionEnum distType;
+            SyvoLia.Baseclasses.DistributionInfo.DistributionEnum distType;
             GraphicDistributionInfo gDist = null;
 
             for (j = 0; j < this.Count; j++)
@@ -147,7 +146,7 @@ namespace SimDataStorage
         #endregion
 
         #region Update distribution types
-        public SyvoLia.DistributionInfo.DistributionEnum ActivityTimeType
+        public SyvoLia.Baseclasses.DistributionInfo.DistributionEnum ActivityTimeType
         {
             get { return activityTimeType; }
             // Stores the type and applies it to every non-null activity time of every function.
@@ -198,14 +197,14 @@ namespace SimDataStorage
         /// </summary>
         public void DefinedActivitiesChanged(ActivityList list)
         {
-            List<SyvoLia.FunctionInfo> userDefinedFuncs = GetUserDefinedFunctions();
+            List<SyvoLia.Baseclasses.FunctionInfo> userDefinedFuncs = GetUserDefinedFunctions();
 
             for (int i = 0; i < userDefinedFuncs.Count; i++)
             {
-                if (list.FindActivity(SyvoLia.Activity.ActivityTypeEnum.UserDefined, userDefinedFuncs[i].TypeID) == null)
+                if (list.FindActivity(SyvoLia.Baseclasses.ActivityTypeEnum.UserDefined, userDefinedFuncs[i].TypeID) == null)
                 {
                     // The function is removed! Remove it from the list
-                    RemoveFunction(SyvoLia.Activity.ActivityTypeEnum.UserDefined, userDefinedFuncs[i].TypeID);
+                    RemoveFunction(SyvoLia.Baseclasses.ActivityTypeEnum.UserDefined, userDefinedFuncs[i].TypeID);
                 }
             }
         }
@@ -214,28 +213,28 @@ namespace SimDataStorage
         /// Returns a new graphic function for the activity type; only Shotcrete, Bolting and the
         /// fallback use subType, and Other gets type ID 0 with no name.
         /// </summary>
-        public SyvoLia.FunctionInfo CreateFunction(SyvoLia.Activity act, SyvoLia.FunctionInfo.SubTypeEnum subType)
+        public SyvoLia.Baseclasses.FunctionInfo CreateFunction(SyvoLia.Baseclasses.Activity act, SyvoLia.Baseclasses.FunctionInfo.SubTypeEnum subType)
         {
             
             switch (act.Type)
             {
-                case SyvoLia.Activity.ActivityTypeEnum.Drilling:
+                case SyvoLia.Baseclasses.ActivityTypeEnum.Drilling:
                     return new GraphicFunctionInfoDrilling();
-                case SyvoLia.Activity.ActivityTypeEnum.Charging:
+                case SyvoLia.Baseclasses.ActivityTypeEnum.Charging:
                     return new GraphicFunctionInfoCharging();
-                case SyvoLia.Activity.ActivityTypeEnum.Scaling:
+                case SyvoLia.Baseclasses.ActivityTypeEnum.Scaling:
                     return new GraphicFunctionInfoScaling();
-                case SyvoLia.Activity.ActivityTypeEnum.FaceScaling:
+                case SyvoLia.Baseclasses.ActivityTypeEnum.FaceScaling:
                     return new GraphicFunctionInfoFaceScaling();
-                case SyvoLia.Activity.ActivityTypeEnum.Shotcrete:
+                case SyvoLia.Baseclasses.ActivityTypeEnum.Shotcrete:
                     return new GraphicFunctionInfoShotcrete(subType);
-                case SyvoLia.Activity.ActivityTypeEnum.Bolting:
+                case SyvoLia.Baseclasses.ActivityTypeEnum.Bolting:
                     return new GraphicFunctionInfoBolting(subType);
-                case SyvoLia.Activity.ActivityTypeEnum.CableBolting:
+                case SyvoLia.Baseclasses.ActivityTypeEnum.CableBolting:
                     return new GraphicFunctionInfoCableBolting();
-                case SyvoLia.Activity.ActivityTypeEnum.Other:
+                case SyvoLia.Baseclasses.ActivityTypeEnum.Other:
                     return new GraphicFunctionInfoOther(0, null);
-                case SyvoLia.Activity.ActivityTypeEnum.UserDefined:
+                case SyvoLia.Baseclasses.ActivityTypeEnum.UserDefined:
                     return new GraphicFunctionInfoOther(act.ActivityTypeID, act.ActivityName);
                 default:
                     return new GraphicFunctionInfo(act.Type, subType);

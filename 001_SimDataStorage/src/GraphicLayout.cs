@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.Common;
 using System.Collections;
 using System.Drawing;
+using Graphics = System.Drawing.Graphics;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -13,11 +14,9 @@ using Framework.Serialization;
 using DriveDevelopment;
 
 using PelviNor;
-using Extensions;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimCore;
 using SimBasics;
-using ViewPort;
 
 namespace SimDataStorage
 {
@@ -49,14 +48,14 @@ namespace SimDataStorage
         // For printing purpose
         ActivityTypeFilterInfo[] Filter;
         private int FilterVehicleID = -1;
-        private SyvoLia.MineVehicle.VehicleTypeEnum FilterVehicleType;
+        private SyvoLia.Baseclasses.MineVehicle.VehicleTypeEnum FilterVehicleType;
         System.DateTime StartDate, EndDate;
         private System.Drawing.Rectangle PrintingBounds = Rectangle.Empty;
         private List<ISequenceStatistics> Items;
 
 
         public BaseGraphicLocation[] PossibleDestinations;
-        public SyvoLia.StatisticsList StatisticDateStatistics;
+        public SyvoLia.Baseclasses.StatisticsList StatisticDateStatistics;
         public List<ActivityTypeInfo> UniqueActivityTypesPerformed;
         /// <summary>
         /// Static, so one value governs every layout in the process, both when saving and when
@@ -122,7 +121,7 @@ namespace SimDataStorage
                         {
                             // Read only when the static SaveOutputData flag is already true, so
                             // the flag read just above controls this branch.
-                            StatisticDateStatistics = (SyvoLia.StatisticsList)info.GetValue("glSDS",typeof(SyvoLia.StatisticsList));
+                            StatisticDateStatistics = (SyvoLia.Baseclasses.StatisticsList)info.GetValue("glSDS",typeof(SyvoLia.Baseclasses.StatisticsList));
                             UniqueActivityTypesPerformed = (List<ActivityTypeInfo>)info.GetValue("glUAT", typeof(List<ActivityTypeInfo>));
                             IDs = (int[])info.GetValue("glPD", typeof(int[]));
                         }
@@ -290,7 +289,7 @@ namespace SimDataStorage
         {
             List<BaseGraphicLocation> locs = GetLocations();
             List<MineralInfoForLocation> mineralAmountInfo = new List<MineralInfoForLocation>();
-            GraphicMineralAmountList mineralList;
+            MineralAmountList mineralList;
             MineralInfo miner = null;
             MineralInfoForLocation ma = null;
             MineralStatInfo msi = null;
@@ -337,7 +336,7 @@ namespace SimDataStorage
                 aggregate = (periodDates[0]-DataStorage.Instance.OutputSimulationStartDate).TotalSeconds;
                 periodLength = (periodDates[1]-DataStorage.Instance.OutputSimulationStartDate).TotalSeconds;
             }
-            GraphicMineralAmountList mineralList2 = null;
+            MineralAmountList mineralList2 = null;
             List<double> amounts = null;
             double amount = 0;
 
@@ -435,7 +434,7 @@ namespace SimDataStorage
         /// Adds hauled mineral amounts of one location to mineralAmountInfo. A null loc pools
         /// everything under location ID -1 and area -1.
         /// </summary>
-        private void PopulateMineralsHauled(BaseGraphicLocation loc, GraphicMineralAmountList mineralList, List<AmountInfo> amountList, List<MineralInfoForLocation> mineralAmountInfo, int period)
+        private void PopulateMineralsHauled(BaseGraphicLocation loc, MineralAmountList mineralList, List<AmountInfo> amountList, List<MineralInfoForLocation> mineralAmountInfo, int period)
         {
             AmountInfo ai;
             MineralInfoForLocation ma = null;
@@ -801,7 +800,7 @@ namespace SimDataStorage
             ArrayList originalSections;
             DataStorage.Instance.SimLayout = this.createLayout(out originalSections);
             MineLayout sim = (MineLayout)SimCore.CBaseLayoutCollection.Instance.CurrentLayout;
-            SyvoLia.BaseLocation ml=null;
+            SyvoLia.Baseclasses.BaseLocation ml=null;
             // The shared current simulation layout is emptied, so only one model exists at a time.
             sim.ClearAll();
 
@@ -819,7 +818,7 @@ namespace SimDataStorage
                 // and be reported through the catch below.
                 if (vertex.getSpace().getPosition().isDisabled() == false)
                 {
-                    SyvoLia.BaseLocation sbl =  vertex.CreateSimLocation();
+                    SyvoLia.Baseclasses.BaseLocation sbl =  vertex.CreateSimLocation();
                     SLI.setLocationAt(vertex.getSpace().getPosition(), sbl);
                 }
             }
@@ -922,7 +921,7 @@ namespace SimDataStorage
                     ml = SLI.getLocationAt(start);
                     // Advanced production locations take the vertex ID directly. All others are
                     // reached through LocationTable.
-                    if (ml.Type == SyvoLia.BaseLocation.LocationTypeEnum.ProductionAdvanced)
+                    if (ml.Type == SyvoLia.Baseclasses.BaseLocation.LocationTypeEnum.ProductionAdvanced)
                     {
                         ml.SetID(start.ID);
                     }
@@ -930,8 +929,8 @@ namespace SimDataStorage
                     {
                         DataStorage.Instance.LocationTable.Add(ml.ID, 0, start.ID);
                     }
-                    SyvoLia.BaseLocation ml2 = SLI.getLocationAt(stop);
-                    if (ml2.Type == SyvoLia.BaseLocation.LocationTypeEnum.ProductionAdvanced)
+                    SyvoLia.Baseclasses.BaseLocation ml2 = SLI.getLocationAt(stop);
+                    if (ml2.Type == SyvoLia.Baseclasses.BaseLocation.LocationTypeEnum.ProductionAdvanced)
                     {
                         ml2.SetID(stop.ID);
                     }
@@ -947,7 +946,7 @@ namespace SimDataStorage
                     }
                     else
                     {
-                        SyvoLia.Section sim_section = section.CreateSimSection(ml, ml2);
+                        SyvoLia.Baseclasses.Section sim_section = section.CreateSimSection(ml, ml2);
                         // Ownership of the simulation section moves to the segment in the original
                         // layout, and the clone's reference is cleared.
                         secOrg.SimSection = section.SimSection;
@@ -973,8 +972,8 @@ namespace SimDataStorage
             #region - Check for dependent ojbects -
             // This section checks if any dependents exists. The slaves does already
             // exist, but the masters needs to be checked.
-            SyvoLia.Section simDependentSec = null;
-            SyvoLia.Section simDependentSec2 = null;
+            SyvoLia.Baseclasses.Section simDependentSec = null;
+            SyvoLia.Baseclasses.Section simDependentSec2 = null;
             ArrayList simSections = DataStorage.Instance.SimLayout.sections;
             GraphicSection sect = null;
             GraphicSection depSect = null;
@@ -987,8 +986,8 @@ namespace SimDataStorage
             setSections(originalSections);
             List<PredInfo> Preds = new List<PredInfo>();
             PredInfo pi = null;
-			SyvoLia.MineLocation loc = null;
-			SyvoLia.MineLocation depSimLoc;
+			SyvoLia.Baseclasses.MineLocation loc = null;
+			SyvoLia.Baseclasses.MineLocation depSimLoc;
 
             try
             {
@@ -1006,7 +1005,7 @@ namespace SimDataStorage
                             for (int j = 0; j < segments.Count;j++)
                             {
                                 GraphicSection gs = (GraphicSection)segments[j];
-                                if (gs.SimSection != null && gs.SimSection.Type != SyvoLia.Section.SectionTypeEnum.OutsideMine)
+                                if (gs.SimSection != null && gs.SimSection.Type != SyvoLia.Baseclasses.Section.SectionTypeEnum.OutsideMine)
                                 {
                                     gs.SimSection.StartDelayGroup = idGroups;
                                     idGroups.Add(gs.SimSection.ID, 0, IDGroupItem.IDTypeEnum.IDSection);
@@ -1027,8 +1026,8 @@ namespace SimDataStorage
                         simDependentSec = sect.SimSection;
                         if (simDependentSec != null)
                         {
-                            if (simDependentSec.Type == SyvoLia.Section.SectionTypeEnum.Dig ||
-                                 simDependentSec.Type == SyvoLia.Section.SectionTypeEnum.Ramp)
+                            if (simDependentSec.Type == SyvoLia.Baseclasses.Section.SectionTypeEnum.Dig ||
+                                 simDependentSec.Type == SyvoLia.Baseclasses.Section.SectionTypeEnum.Ramp)
                             {
                                 for (int j = 0; j < sect.DependentMasters.Count; j++)
                                 {
@@ -1057,8 +1056,8 @@ namespace SimDataStorage
                                                         simDependentSec2 = sim.FindSection(((GraphicSection)segments[k]).ID);
                                                         if (simDependentSec2 != null)
                                                         {
-                                                            if (simDependentSec2.Type == SyvoLia.Section.SectionTypeEnum.Dig ||
-                                                                        simDependentSec2.Type == SyvoLia.Section.SectionTypeEnum.Ramp)
+                                                            if (simDependentSec2.Type == SyvoLia.Baseclasses.Section.SectionTypeEnum.Dig ||
+                                                                        simDependentSec2.Type == SyvoLia.Baseclasses.Section.SectionTypeEnum.Ramp)
                                                                 pi.Predecessors.Add(simDependentSec2);
                                                         }
                                                     }
@@ -1071,30 +1070,30 @@ namespace SimDataStorage
                                             if (depLoc != null && depLoc.Disabled == false)
                                             {
                                                 depSimLoc = (MineLocation)sim.FindLocation(depLoc.ID);
-                                                SyvoLia.TriggerOnEnum depTriggerOn = SyvoLia.TriggerOnEnum.ObjectFinished;
+                                                SyvoLia.Baseclasses.TriggerOnEnum depTriggerOn = SyvoLia.Baseclasses.TriggerOnEnum.ObjectFinished;
                                                 // Start-to-start fires when the master starts;
                                                 // end-to-start, and any other link type, fires when
                                                 // it finishes.
                                                 switch (sect.DependentMasters[j].LinkType)
                                                 {
                                                     case DependentObject.LinkTypeEnum.StartToStart:
-                                                        depTriggerOn = SyvoLia.TriggerOnEnum.ObjectStarted;
+                                                        depTriggerOn = SyvoLia.Baseclasses.TriggerOnEnum.ObjectStarted;
                                                         break;
                                                     case DependentObject.LinkTypeEnum.EndToStart:
-                                                        depTriggerOn = SyvoLia.TriggerOnEnum.ObjectFinished;
+                                                        depTriggerOn = SyvoLia.Baseclasses.TriggerOnEnum.ObjectFinished;
                                                         break;
                                                 }
                                                 switch (sect.DependentMasters[j].DependentType)
                                                 {
                                                     case TriggerTypeEnum.DisableObject:
                                                         simDependentSec.AddDependentMaster(depSimLoc, null, depTriggerOn,
-                                                            SyvoLia.TriggerTypeEnum.DisableObject,
-                                                            SyvoLia.ModifyDependentEnum.Permanently, sect.DependentMasters[j].TimeFromEvent);
+                                                            SyvoLia.Baseclasses.TriggerTypeEnum.DisableObject,
+                                                            SyvoLia.Baseclasses.ModifyDependentEnum.Permanently, sect.DependentMasters[j].TimeFromEvent);
                                                         break;
                                                     case TriggerTypeEnum.EnableObject:
                                                         simDependentSec.AddDependentMaster(depSimLoc, null, depTriggerOn,
-                                                            SyvoLia.TriggerTypeEnum.EnableObject,
-                                                             SyvoLia.ModifyDependentEnum.Permanently, sect.DependentMasters[j].TimeFromEvent);
+                                                            SyvoLia.Baseclasses.TriggerTypeEnum.EnableObject,
+                                                             SyvoLia.Baseclasses.ModifyDependentEnum.Permanently, sect.DependentMasters[j].TimeFromEvent);
                                                         break;
                                                     default: throw new Exception("Not supported dependent type!");
 
@@ -1108,11 +1107,11 @@ namespace SimDataStorage
                                     if (sect.DependentMasters[j].ObjectTypeIsSection == true && pi != null)
                                     {
                                         List<int> ids = null;
-                                        SyvoLia.TriggerOnEnum triggerOn = SyvoLia.TriggerOnEnum.ObjectFinished;
+                                        SyvoLia.Baseclasses.TriggerOnEnum triggerOn = SyvoLia.Baseclasses.TriggerOnEnum.ObjectFinished;
                                         switch (sect.DependentMasters[j].LinkType)
                                         {
                                             case DependentObject.LinkTypeEnum.StartToStart:
-                                                triggerOn = SyvoLia.TriggerOnEnum.ObjectStarted;
+                                                triggerOn = SyvoLia.Baseclasses.TriggerOnEnum.ObjectStarted;
                                                 // For start-to-start every predecessor ID is passed
                                                 // along; end-to-start passes null.
                                                 ids = new List<int>();
@@ -1122,7 +1121,7 @@ namespace SimDataStorage
                                                 }
                                                 break;
                                             case DependentObject.LinkTypeEnum.EndToStart:
-                                                triggerOn = SyvoLia.TriggerOnEnum.ObjectFinished;
+                                                triggerOn = SyvoLia.Baseclasses.TriggerOnEnum.ObjectFinished;
                                                 break;
                                         }
                                         switch (sect.DependentMasters[j].DependentType)
@@ -1131,16 +1130,16 @@ namespace SimDataStorage
                                                 for (int k = 0; k < pi.Predecessors.Count; k++)
                                                 {
                                                     simDependentSec.AddDependentMaster(pi.Predecessors[k], ids, triggerOn,
-                                                        SyvoLia.TriggerTypeEnum.DisableObject,
-                                                         SyvoLia.ModifyDependentEnum.Permanently, sect.DependentMasters[j].TimeFromEvent);
+                                                        SyvoLia.Baseclasses.TriggerTypeEnum.DisableObject,
+                                                         SyvoLia.Baseclasses.ModifyDependentEnum.Permanently, sect.DependentMasters[j].TimeFromEvent);
                                                 }
                                                 break;
                                             case TriggerTypeEnum.EnableObject:
                                                 for (int k = 0; k < pi.Predecessors.Count; k++)
                                                 {
                                                     simDependentSec.AddDependentMaster(pi.Predecessors[k], ids, triggerOn,
-                                                        SyvoLia.TriggerTypeEnum.EnableObject,
-                                                        SyvoLia.ModifyDependentEnum.Permanently, sect.DependentMasters[j].TimeFromEvent);
+                                                        SyvoLia.Baseclasses.TriggerTypeEnum.EnableObject,
+                                                        SyvoLia.Baseclasses.ModifyDependentEnum.Permanently, sect.DependentMasters[j].TimeFromEvent);
                                                 }
                                                 break;
                                             default: throw new Exception("Not supported dependent type!");
@@ -1202,8 +1201,8 @@ namespace SimDataStorage
 												simDependentSec2 = sim.FindSection(((GraphicSection)segments[k]).ID);
 												if (simDependentSec2 != null)
 												{
-													if (simDependentSec2.Type == SyvoLia.Section.SectionTypeEnum.Dig ||
-																simDependentSec2.Type == SyvoLia.Section.SectionTypeEnum.Ramp)
+													if (simDependentSec2.Type == SyvoLia.Baseclasses.Section.SectionTypeEnum.Dig ||
+																simDependentSec2.Type == SyvoLia.Baseclasses.Section.SectionTypeEnum.Ramp)
 														pi.Predecessors.Add(simDependentSec2);
 												}
 											}
@@ -1216,23 +1215,23 @@ namespace SimDataStorage
 									if (depLoc != null && depLoc.Disabled == false)
 									{
 										depSimLoc = (MineLocation)sim.FindLocation(depLoc.ID);
-										SyvoLia.TriggerOnEnum depTriggerOn = SyvoLia.TriggerOnEnum.ObjectFinished;
+										SyvoLia.Baseclasses.TriggerOnEnum depTriggerOn = SyvoLia.Baseclasses.TriggerOnEnum.ObjectFinished;
 										switch (gl.dependentMasters[j].LinkType)
 										{
 											case DependentObject.LinkTypeEnum.StartToStart:
-												depTriggerOn = SyvoLia.TriggerOnEnum.ObjectStarted;
+												depTriggerOn = SyvoLia.Baseclasses.TriggerOnEnum.ObjectStarted;
 												break;
 											case DependentObject.LinkTypeEnum.EndToStart:
-												depTriggerOn = SyvoLia.TriggerOnEnum.ObjectFinished;
+												depTriggerOn = SyvoLia.Baseclasses.TriggerOnEnum.ObjectFinished;
 												break;
 										}
 										switch (gl.dependentMasters[j].DependentType)
 										{
 											case TriggerTypeEnum.DisableObject:
-												loc.AddDependentMaster(depSimLoc, null, depTriggerOn, SyvoLia.TriggerTypeEnum.DisableObject, SyvoLia.ModifyDependentEnum.Permanently, gl.dependentMasters[j].TimeFromEvent);
+												loc.AddDependentMaster(depSimLoc, null, depTriggerOn, SyvoLia.Baseclasses.TriggerTypeEnum.DisableObject, SyvoLia.Baseclasses.ModifyDependentEnum.Permanently, gl.dependentMasters[j].TimeFromEvent);
 												break;
 											case TriggerTypeEnum.EnableObject:
-												loc.AddDependentMaster(depSimLoc, null, depTriggerOn, SyvoLia.TriggerTypeEnum.EnableObject, SyvoLia.ModifyDependentEnum.Permanently, gl.dependentMasters[j].TimeFromEvent);
+												loc.AddDependentMaster(depSimLoc, null, depTriggerOn, SyvoLia.Baseclasses.TriggerTypeEnum.EnableObject, SyvoLia.Baseclasses.ModifyDependentEnum.Permanently, gl.dependentMasters[j].TimeFromEvent);
 												break;
 											default: throw new Exception("Not supported dependent type!");
 										}
@@ -1243,11 +1242,11 @@ namespace SimDataStorage
 							if (gl.dependentMasters[j].ObjectTypeIsSection == true && pi != null)
 							{
 								List<int> ids = null;
-								SyvoLia.TriggerOnEnum triggerOn = SyvoLia.TriggerOnEnum.ObjectFinished;
+								SyvoLia.Baseclasses.TriggerOnEnum triggerOn = SyvoLia.Baseclasses.TriggerOnEnum.ObjectFinished;
 								switch (gl.dependentMasters[j].LinkType)
 								{
 									case DependentObject.LinkTypeEnum.StartToStart:
-										triggerOn = SyvoLia.TriggerOnEnum.ObjectStarted;
+										triggerOn = SyvoLia.Baseclasses.TriggerOnEnum.ObjectStarted;
 										ids = new List<int>();
 										for (int k = 0; k < pi.Predecessors.Count; k++)
 										{
@@ -1255,7 +1254,7 @@ namespace SimDataStorage
 										}
 										break;
 									case DependentObject.LinkTypeEnum.EndToStart:
-										triggerOn = SyvoLia.TriggerOnEnum.ObjectFinished;
+										triggerOn = SyvoLia.Baseclasses.TriggerOnEnum.ObjectFinished;
 										break;
 								}
 								switch (gl.dependentMasters[j].DependentType)
@@ -1263,13 +1262,13 @@ namespace SimDataStorage
 									case TriggerTypeEnum.DisableObject:
 										for (int k = 0; k < pi.Predecessors.Count; k++)
 										{
-											loc.AddDependentMaster(pi.Predecessors[k], ids, triggerOn, SyvoLia.TriggerTypeEnum.DisableObject,SyvoLia.ModifyDependentEnum.Permanently, gl.dependentMasters[j].TimeFromEvent);
+											loc.AddDependentMaster(pi.Predecessors[k], ids, triggerOn, SyvoLia.Baseclasses.TriggerTypeEnum.DisableObject,SyvoLia.Baseclasses.ModifyDependentEnum.Permanently, gl.dependentMasters[j].TimeFromEvent);
 										}
 										break;
 									case TriggerTypeEnum.EnableObject:
 										for (int k = 0; k < pi.Predecessors.Count; k++)
 										{
-											loc.AddDependentMaster(pi.Predecessors[k], ids, triggerOn, SyvoLia.TriggerTypeEnum.EnableObject, SyvoLia.ModifyDependentEnum.Permanently, gl.dependentMasters[j].TimeFromEvent);
+											loc.AddDependentMaster(pi.Predecessors[k], ids, triggerOn, SyvoLia.Baseclasses.TriggerTypeEnum.EnableObject, SyvoLia.Baseclasses.ModifyDependentEnum.Permanently, gl.dependentMasters[j].TimeFromEvent);
 										}
 										break;
 									default: throw new Exception("Not supported dependent type!");
@@ -1473,7 +1472,7 @@ namespace SimDataStorage
         /// dependencies are cleared before it joins the scene, so copied sections never carry old
         /// links.
         /// </summary>
-        public override void addSection(SceneElement section)
+        public override void AddSection(SceneElement section)
         {
             ((BaseGraphicSection)section).Initialize();
             if (ProdLengthesCalculated == true)
@@ -1481,22 +1480,22 @@ namespace SimDataStorage
                 this.CalculateProductionDistances((GraphicSection)section);
             }
             ((GraphicSection)section).ClearAllDependentObjects();
-            base.addSection(section);
+            base.AddSection(section);
         }
 
-        public override void removeSection(int section)
+        public override void RemoveSection(int section)
         {
             // Events are switched off before CleanUp so that the teardown raises no handlers.
             BaseGraphicSection bgs = (BaseGraphicSection)this.getSection(section);
             bgs.Events = false;
             bgs.CleanUp();
-            base.removeSection(section);
+            base.RemoveSection(section);
         }
 
-        public override void removeSection(SceneElement section)
+        public override void RemoveSection(SceneElement section)
         {
             ((BaseGraphicSection)section).CleanUp();
-            base.removeSection(section);
+            base.RemoveSection(section);
         }
         #endregion
 
@@ -1569,7 +1568,7 @@ namespace SimDataStorage
                     {
                         // th[0] holds the two sections that form the through route; they are not
                         // shortened.
-                        if (test[j] != ((PelviNor.Section[])th[0])[0] && test[j] != ((PelviNor.Section[])th[0])[1])
+                        if (test[j] != ((SyvoLia.Baseclasses.Section[])th[0])[0] && test[j] != ((SyvoLia.Baseclasses.Section[])th[0])[1])
                         {
                             // The total shortening stops at the section length, so length + diff
                             // never goes below 0. E.g. width 6 removes 3 from a 10 m section (diff
@@ -1606,7 +1605,7 @@ namespace SimDataStorage
         }
         #endregion
         #region - Events -
-        public override void notify(SceneEvent action)
+        public override void Notify(SceneEvent action)
         {
             base.notify(action);
 
@@ -1897,7 +1896,7 @@ namespace SimDataStorage
                         {
                             gs.GANTStart = depSec.GANTEnd;
                         }
-                        depSec.AddDependentSlave(gs, TriggerTypeEnum.EnableObject, TriggerOnEnum.ObjectDone, DependentObject.LinkTypeEnum.EndToStart, 0, SyvoLia.ModifyDependentEnum.Permanently);
+                        depSec.AddDependentSlave(gs, TriggerTypeEnum.EnableObject, TriggerOnEnum.ObjectDone, DependentObject.LinkTypeEnum.EndToStart, 0, SyvoLia.Baseclasses.ModifyDependentEnum.Permanently);
                     }
                 }
             }
@@ -1927,7 +1926,7 @@ namespace SimDataStorage
                         }
                         else if (depSec.DependentSlaves.ObjectIDExist(gs.ID) == false)
                         {
-                            depSec.AddDependentSlave(gs, TriggerTypeEnum.EnableObject, TriggerOnEnum.ObjectDone, DependentObject.LinkTypeEnum.EndToStart, 0, SyvoLia.ModifyDependentEnum.Altered);
+                            depSec.AddDependentSlave(gs, TriggerTypeEnum.EnableObject, TriggerOnEnum.ObjectDone, DependentObject.LinkTypeEnum.EndToStart, 0, SyvoLia.Baseclasses.ModifyDependentEnum.Altered);
                         }
                     }
                 }
@@ -1942,7 +1941,7 @@ namespace SimDataStorage
                         }
                         else if (depSec.DependentMasters.ObjectIDExist(gs.ID) == false)
                         {
-                            depSec.AddDependentMaster(gs, TriggerTypeEnum.EnableObject, TriggerOnEnum.ObjectDone, DependentObject.LinkTypeEnum.EndToStart, 0, SyvoLia.ModifyDependentEnum.Altered);
+                            depSec.AddDependentMaster(gs, TriggerTypeEnum.EnableObject, TriggerOnEnum.ObjectDone, DependentObject.LinkTypeEnum.EndToStart, 0, SyvoLia.Baseclasses.ModifyDependentEnum.Altered);
                         }
                     }
                 }
@@ -2342,7 +2341,7 @@ namespace SimDataStorage
         /// The location releases its own references before it leaves the scene. Every other
         /// location is then told about the removal so it can drop references to it.
         /// </summary>
-        public override void removeObject(SceneElement station)
+        public override void RemoveObject(SceneElement station)
         {
             // Clean up objects in layout. Ref. etc.
             BaseGraphicLocation loc = (BaseGraphicLocation)station;
@@ -2475,7 +2474,7 @@ namespace SimDataStorage
 		/// scale, filters and bounds that HitInfo relies on afterwards.
 		/// </summary>
 		public void PrintSequence(GraphicLayout layout, Graphics gr, List<ISequenceStatistics> objectList, 
-            DateTime start, DateTime end, System.Drawing.Rectangle bounds, int scrolledYPos, SyvoLia.MineVehicle.VehicleTypeEnum vehTypeFilter, int filterVehicleID, ActivityTypeFilterInfo[] filter, int FilterSectionID)
+            DateTime start, DateTime end, System.Drawing.Rectangle bounds, int scrolledYPos, SyvoLia.Baseclasses.MineVehicle.VehicleTypeEnum vehTypeFilter, int filterVehicleID, ActivityTypeFilterInfo[] filter, int FilterSectionID)
 		{
 			int Y = 0, beforeY=0;
             Filter = filter;
@@ -2657,7 +2656,7 @@ namespace SimDataStorage
             {
                 if (Filter[i].Type == seq.Type)
                 {
-                    if (seq.Type == SyvoLia.Activity.ActivityTypeEnum.CircuitActivity)
+                    if (seq.Type == SyvoLia.Baseclasses.ActivityTypeEnum.CircuitActivity)
                     {
                         if (Filter[i].TypeName == seq.ActivityName)
                         {
@@ -2678,7 +2677,7 @@ namespace SimDataStorage
         /// <summary>
         /// Types missing from the filter are drawn red. Filter must be non-null here.
         /// </summary>
-        private Color GetColorForType(SyvoLia.Activity.ActivityTypeEnum type)
+        private Color GetColorForType(SyvoLia.Baseclasses.ActivityTypeEnum type)
         {
             for (int i = 0; i < Filter.Length;i++)
             {
@@ -2700,7 +2699,7 @@ namespace SimDataStorage
         /// Maps a pixel to the sequence drawn there, using the state of the last PrintSequence.
         /// Returns null for hidden or empty spots.
         /// </summary>
-        public SyvoLia.SequenceObject HitInfo(int x, int y)
+        public SyvoLia.Baseclasses.SequenceObject HitInfo(int x, int y)
         {
             // The same row pitch as the drawing, so clicks line up with the rows.
             int row = (y + ScrolledYPos - PrintingBounds.Top) / (ActivityHeight + SpaceBetweenBars);
@@ -2738,7 +2737,7 @@ namespace SimDataStorage
         #region - splitSection -
 
         //Splittar en section i flera sektioner
-        private ArrayList splitSection(PelviNor.Section original)
+        private ArrayList splitSection(SyvoLia.Baseclasses.Section original)
         {
             Console.WriteLine("LayoutGenerator.splitSection( " + original.description + " )");
             ArrayList retval = new ArrayList();
@@ -2752,7 +2751,7 @@ namespace SimDataStorage
             ArrayList link = chain(iter);
             while (link != null)
             {
-                PelviNor.Section splitted = (PelviNor.Section)original.instanceOf();
+                SyvoLia.Baseclasses.Section splitted = (SyvoLia.Baseclasses.Section)original.instanceOf();
                 splitted.setGraph(link);
                 ((DevelopmentSection)splitted).setStartpoint((Vertex)link[0]);
                 int order = retval.Count;
@@ -3018,13 +3017,13 @@ namespace SimDataStorage
         public class PredInfo
         {
             public int PredecessorID;
-            public List<SyvoLia.Section> Predecessors;
-            public SyvoLia.Section Master;
+            public List<SyvoLia.Baseclasses.Section> Predecessors;
+            public SyvoLia.Baseclasses.Section Master;
 
-            public PredInfo(int predID, SyvoLia.Section master)
+            public PredInfo(int predID, SyvoLia.Baseclasses.Section master)
             {
                 PredecessorID = predID;
-                Predecessors = new List<SyvoLia.Section>();
+                Predecessors = new List<SyvoLia.Baseclasses.Section>();
                 Master = master;
             }
         }
@@ -3051,7 +3050,7 @@ namespace SimDataStorage
                         dm = (IDependentMasterGraphic)this.FindSection(dl[j].DependentID);
                         if (dm != null)
                         {
-                            bgl.AddDependentMaster(dm, TriggerTypeEnum.DisableObject, TriggerOnEnum.ObjectDone, DependentObject.LinkTypeEnum.EndToStart, 0, SyvoLia.ModifyDependentEnum.Permanently);
+                            bgl.AddDependentMaster(dm, TriggerTypeEnum.DisableObject, TriggerOnEnum.ObjectDone, DependentObject.LinkTypeEnum.EndToStart, 0, SyvoLia.Baseclasses.ModifyDependentEnum.Permanently);
                         }
                     }
                 }
@@ -3170,7 +3169,7 @@ namespace SimDataStorage
 		private void DataStorage_RockProfileListChangedEvent(GraphicRockProfileList list)
 		{
 			GraphicSection gs=null;
-			SyvoLia.RockProfile rp;
+			SyvoLia.Baseclasses.RockProfile rp;
 			for (int i = 0; sections!=null && i < sections.Count; i++)
 			{
 			    if (sections[i] is GraphicSection)
@@ -3332,7 +3331,7 @@ namespace SimDataStorage
                         bool b = reader.ReadBoolean();
                         if (b == true)
                         {
-                            this.StatisticDateStatistics = (SyvoLia.StatisticsList)reader.ReadObject();
+                            this.StatisticDateStatistics = (SyvoLia.Baseclasses.StatisticsList)reader.ReadObject();
                         }
                         b = reader.ReadBoolean();
                         int nrOfDest;
@@ -3363,7 +3362,7 @@ namespace SimDataStorage
                         bool b = reader.ReadBoolean();
                         if (b == true)
                         {
-                            this.StatisticDateStatistics = (SyvoLia.StatisticsList)reader.ReadObject();
+                            this.StatisticDateStatistics = (SyvoLia.Baseclasses.StatisticsList)reader.ReadObject();
                         }
                         b = reader.ReadBoolean();
                         int nrOfDest;
@@ -3705,14 +3704,14 @@ namespace SimDataStorage
                     if (dataSet.Tables[DBTables.ActivityTypeInfoTable].Rows.Count > 0)
                     {
                         ActivityTypeInfo mli = null;
-                        SyvoLia.Activity.ActivityTypeEnum cname;
+                        SyvoLia.Baseclasses.ActivityTypeEnum cname;
                         int typeID;
                         string activityName;
                         
                         for (i = 0; i < dataSet.Tables[DBTables.ActivityTypeInfoTable].Rows.Count; i++)
                         {
                             dataRow2 = dataSet.Tables[DBTables.ActivityTypeInfoTable].Rows[i];
-                            cname = (SyvoLia.Activity.ActivityTypeEnum)Convert.ToInt32(dataRow2["ActivityType"]);
+                            cname = (SyvoLia.Baseclasses.ActivityTypeEnum)Convert.ToInt32(dataRow2["ActivityType"]);
                             typeID = Convert.ToInt32(dataRow2["TypeID"]);
                             activityName = Convert.ToString(dataRow2["ActivityName"]);
 
@@ -3785,7 +3784,7 @@ namespace SimDataStorage
                             dataRow2 = dataSet.Tables[DBTables.DateStatisticsTable].NewRow();
                             dataSet.Tables[DBTables.DateStatisticsTable].Rows.Add(dataRow2);
                             // Written with MasterID -1, the same key LoadFromDatabase reads.
-                            SyvoLia.StatisticInfo statInfo = ((SyvoLia.StatisticInfo)this.StatisticDateStatistics[i]);
+                            SyvoLia.Baseclasses.StatisticInfo statInfo = ((SyvoLia.Baseclasses.StatisticInfo)this.StatisticDateStatistics[i]);
                             dataRow2["MasterID"] = -1;
                             dataRow2["SaveID"] = saveID;
                             dataRow2["SimulationTime"] = statInfo.SimulationTime;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using SimBasics;
 using System.Windows.Forms;
 using System.Runtime.Serialization;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimCore;
 using PelviNor;
 using SimDataStorage.PropertyBoxes;
@@ -177,14 +177,14 @@ namespace SimDataStorage
         }
         public double[,] GetSpeeds()
         {
-            return ((SyvoLia.LoaderVehicle)m_SimVehicle).GetSpeeds();
+            return ((SyvoLia.Baseclasses.LoaderVehicle)m_SimVehicle).GetSpeeds();
         }
         /// <summary>
         /// The parameter name says the matrix is in metres per second; no conversion is done here.
         /// </summary>
         public void SetSpeeds(double[,] speedsInMetersPerSecond)
         {
-            ((SyvoLia.LoaderVehicle)m_SimVehicle).SetSpeeds(speedsInMetersPerSecond);
+            ((SyvoLia.Baseclasses.LoaderVehicle)m_SimVehicle).SetSpeeds(speedsInMetersPerSecond);
         }
         /// <summary>
         /// For add, faceObj is a GraphicFaceProfile; for remove, it is the boxed int face ID.
@@ -330,7 +330,7 @@ namespace SimDataStorage
         /// Gets/sets the way activity times are calculated as gaussian, poisson or constant.
         /// This should only be used before the vehicle is connected to a DT.
         /// </summary>
-        public override SyvoLia.DistributionInfo.DistributionEnum ActivityTimeType
+        public override SyvoLia.Baseclasses.DistributionInfo.DistributionEnum ActivityTimeType
         {
             get
             {
@@ -519,7 +519,7 @@ namespace SimDataStorage
                     for (i = 0; i < locList.Count; i++)
                     {
                         locStart = (MineLocation)ml.FindLocation(locList[i].ID);
-                        if (this.m_SimVehicle.CanVehicleWorkAtLocation(locStart, Activity.ActivityTypeEnum.Load, null, true))
+                        if (this.m_SimVehicle.CanVehicleWorkAtLocation(locStart, ActivityTypeEnum.Load, null, true))
                         {
                             act = null;
 
@@ -558,7 +558,7 @@ namespace SimDataStorage
                                 // read only row 0.
                                 for (j = 0; j < 2 && !use; j++)
                                 {
-                                    if (act.LTInfo[j, 0].TransportMethod == Activity.TransportMethodEnum.Self || act.LTInfo[j, 1].TransportMethod == Activity.TransportMethodEnum.Self)
+                                    if (act.LTInfo[j, 0].TransportMethod == TransportMethodEnum.Self || act.LTInfo[j, 1].TransportMethod == TransportMethodEnum.Self)
                                     {
                                         use = true;
                                     }
@@ -629,18 +629,18 @@ namespace SimDataStorage
         {
             get
             {
-                return ((SyvoLia.MineVehicle)this.m_SimVehicle).LTSettings;
+                return ((SyvoLia.Baseclasses.MineVehicle)this.m_SimVehicle).LTSettings;
             }
             set
             {
-                ((SyvoLia.MineVehicle)this.m_SimVehicle).LTSettings = value;
+                ((SyvoLia.Baseclasses.MineVehicle)this.m_SimVehicle).LTSettings = value;
             }
         }
         public LTStatistic LTStatistic
         {
             get
             {
-                return ((SyvoLia.MineVehicle)this.m_SimVehicle).LTStatistic;
+                return ((SyvoLia.Baseclasses.MineVehicle)this.m_SimVehicle).LTStatistic;
             }
         }
         #endregion

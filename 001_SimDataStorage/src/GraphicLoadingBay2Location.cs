@@ -21,7 +21,7 @@ namespace SimDataStorage
     private int timeForRequirements;
     // Activity containing transport and loading/dumping times
     private GraphicActivity loadingAndTransportActivity =
-      new GraphicActivity(SyvoLia.Activity.ActivityTypeEnum.Ltransport, false);
+      new GraphicActivity(SyvoLia.Baseclasses.ActivityTypeEnum.Ltransport, false);
     /// <summary>
     /// Create a new graphic loading bay2 location
     /// </summary>
@@ -38,7 +38,7 @@ namespace SimDataStorage
       LoadingAndTransportActivity.SetBackfill();
       // Activity times start as plain times, not per-distance values.
       loadingAndTransportActivity.ActivityTimePerDistance =
-         SyvoLia.Activity.ActivityTimeTypeEnum.Time;
+         SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.Time;
     }
 
     /// <summary>
@@ -104,20 +104,20 @@ namespace SimDataStorage
     /// Create real simulator location of this one
     /// </summary>
     /// <returns>Simulator location of this class</returns>
-    public override SyvoLia.BaseLocation CreateSimLocation()
+    public override SyvoLia.Baseclasses.BaseLocation CreateSimLocation()
     {
-      SyvoLia.LoadingBay2Location newLoc = new SyvoLia.LoadingBay2Location();
+      SyvoLia.Baseclasses.LoadingBay2Location newLoc = new SyvoLia.Baseclasses.LoadingBay2Location();
       SetSimLocationProperties(newLoc);
       // Transport activity
       newLoc.LoadingAndTransportActivity =
-          (SyvoLia.Activity)loadingAndTransportActivity.Clone();
+          (SyvoLia.Baseclasses.Activity)loadingAndTransportActivity.Clone();
       // Rocktype
       newLoc.MaximumCapacity = (double)MaximumCapacityKilo;
       // Each requested rock becomes a RockInfo built from its profile. The share added to the bay
       // is the part's percent.
-      SyvoLia.RockInfo rInfo = null;
+      SyvoLia.Baseclasses.RockInfo rInfo = null;
       // Find fillfactor id
-      SyvoLia.RockProfile rProfile=null;
+      SyvoLia.Baseclasses.RockProfile rProfile=null;
       int id;
       for (int i = 0; i < RockAtLocation.Length; i++)
       {
@@ -125,7 +125,7 @@ namespace SimDataStorage
         // existing profile.
         rProfile = DataStorage.Instance.DefinedRockProfiles.FindProfile(
           RockAtLocation[i].RockProfileID, out id);
-        rInfo = new SyvoLia.RockInfo(rProfile.Rocktype, rProfile.FillFactors);
+        rInfo = new SyvoLia.Baseclasses.RockInfo(rProfile.Rocktype, rProfile.FillFactors);
         rInfo.RockSubType = rProfile.SubType;
         newLoc.AddRequestRock(rInfo, RockAtLocation[i].PercentAmount);
       }
@@ -213,7 +213,7 @@ namespace SimDataStorage
       {
         // Every alternative has two transport entries, index 0 and 1. Both are remapped when a
         // destination id changes.
-        for (int i = 0; i < SyvoLia.Activity.Alternatives; i++)
+        for (int i = 0; i < SyvoLia.Baseclasses.Activity.Alternatives; i++)
         {
           if (LoadingAndTransportActivity.LTInfo[i,0].TransportDestinationID ==
             fromID)
@@ -232,7 +232,7 @@ namespace SimDataStorage
     {
       loadingAndTransportActivity.ActivityTimes.RemoveUseFaceProfiles();
       loadingAndTransportActivity.ActivityTimePerDistance =
-         SyvoLia.Activity.ActivityTimeTypeEnum.Time;
+         SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.Time;
     }
 
     #region Properties
@@ -251,17 +251,17 @@ namespace SimDataStorage
     /// <summary>
     /// Get allowed transport methods for this location
     /// </summary>
-    public override SyvoLia.Activity.TransportMethodEnum[] AllowedTransportMethods
+    public override SyvoLia.Baseclasses.TransportMethodEnum[] AllowedTransportMethods
     {
       get
       {
         // The bay offers three transport methods, including added loading time. The production
         // locations offer only the first two.
-        SyvoLia.Activity.TransportMethodEnum[] returnValue = 
-          new SyvoLia.Activity.TransportMethodEnum[ 3]{ 
-          SyvoLia.Activity.TransportMethodEnum.UseIfNotEmptyElseNothing,
-          SyvoLia.Activity.TransportMethodEnum.UseIfNotEmptyElseLoadingTime,
-          SyvoLia.Activity.TransportMethodEnum.UseIfNotEmptyElseLoadingTimeAdded};
+        SyvoLia.Baseclasses.TransportMethodEnum[] returnValue = 
+          new SyvoLia.Baseclasses.TransportMethodEnum[ 3]{ 
+          SyvoLia.Baseclasses.TransportMethodEnum.UseIfNotEmptyElseNothing,
+          SyvoLia.Baseclasses.TransportMethodEnum.UseIfNotEmptyElseLoadingTime,
+          SyvoLia.Baseclasses.TransportMethodEnum.UseIfNotEmptyElseLoadingTimeAdded};
         return returnValue;
       }
     }

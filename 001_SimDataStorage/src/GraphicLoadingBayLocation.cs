@@ -6,7 +6,7 @@ using System.Xml.Serialization;
 using System.Data;
 using System.Data.Common;
 
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using MySql.Data.MySqlClient;
 
 namespace SimDataStorage
@@ -21,7 +21,7 @@ namespace SimDataStorage
     /// <summary>
     /// Replaced when loading from a stream or the database, and by SetLTActivity.
     /// </summary>
-    internal GraphicActivity loadingAndTransportActivity = new GraphicActivity(Activity.ActivityTypeEnum.LoadingAndTransport, false);
+    internal GraphicActivity loadingAndTransportActivity = new GraphicActivity(ActivityTypeEnum.LoadingAndTransport, false);
     public int ExtraLoadingTimeInSeconds;
     /// <summary>
     /// Rock is handed to the sim location and saved only when this is above 0.
@@ -113,14 +113,14 @@ namespace SimDataStorage
       info.AddValue("grDNLFT", DoNotLoadFromThis);
     }
 
-    public override SyvoLia.BaseLocation CreateSimLocation()
+    public override SyvoLia.Baseclasses.BaseLocation CreateSimLocation()
     {
       LoadingBayLocation loadingBayLocation = new LoadingBayLocation();
       SetSimLocationProperties(loadingBayLocation);
 
       loadingBayLocation.LoadingIsDoneAtLocation = LoadingIsDoneAtLocation;
       // A clone, so the run cannot alter the layout's activity.
-      loadingBayLocation.LoadingAndTransportActivity = (SyvoLia.Activity)((GraphicActivity)loadingAndTransportActivity.Clone());
+      loadingBayLocation.LoadingAndTransportActivity = (SyvoLia.Baseclasses.Activity)((GraphicActivity)loadingAndTransportActivity.Clone());
 
       loadingBayLocation.ShallBeDeveloped = mShallBeDeveloped;
 
@@ -257,7 +257,7 @@ namespace SimDataStorage
       // An empty list leaves ActivityTimes null, and the loop below does not run.
       if (list.Count > 0 && loadingAndTransportActivity.ActivityTimes == null)
       {
-        loadingAndTransportActivity.ActivityTimes = new SyvoLia.DistributionInfoList();
+        loadingAndTransportActivity.ActivityTimes = new SyvoLia.Baseclasses.DistributionInfoList();
       }
 
       for (int i = 0; i < list.Count; i++)
@@ -266,7 +266,7 @@ namespace SimDataStorage
         if (!loadingAndTransportActivity.ActivityTimes.FaceProfileExist(profile.ID))
         {
           // New entries use the distribution type already in the list.
-          SyvoLia.DistributionInfo.DistributionEnum distType = loadingAndTransportActivity.ActivityTimes.DistributionType;
+          SyvoLia.Baseclasses.DistributionInfo.DistributionEnum distType = loadingAndTransportActivity.ActivityTimes.DistributionType;
           GraphicDistributionInfo dInfo = new GraphicDistributionInfo(distType);
           loadingAndTransportActivity.ActivityTimes.Add(profile.ID, profile.GUID, dInfo);
         }
@@ -303,13 +303,13 @@ namespace SimDataStorage
 
     #region ITransport Members
 
-    public override Activity.TransportMethodEnum[] AllowedTransportMethods
+    public override TransportMethodEnum[] AllowedTransportMethods
     {
       get
       {
         // Index 0 keeps the enum's default value; only index 1 is set to Foot.
-        SyvoLia.Activity.TransportMethodEnum[] methods = new Activity.TransportMethodEnum[2];
-        methods[1] = Activity.TransportMethodEnum.Foot;
+        SyvoLia.Baseclasses.TransportMethodEnum[] methods = new TransportMethodEnum[2];
+        methods[1] = TransportMethodEnum.Foot;
         return methods;
       }
     }
@@ -323,7 +323,7 @@ namespace SimDataStorage
         {
 
           case TriggerTypeEnum.DisableObject:
-            SimLocation.DependentMasterDone(null, SyvoLia.TriggerOnEnum.WhenEmpty, SyvoLia.TriggerTypeEnum.Disable);
+            SimLocation.DependentMasterDone(null, SyvoLia.Baseclasses.TriggerOnEnum.WhenEmpty, SyvoLia.Baseclasses.TriggerTypeEnum.Disable);
             break;
 
         }
@@ -339,7 +339,7 @@ namespace SimDataStorage
       if (act != null)
       {
         // Any other activity type is ignored without an error.
-        if (act.Type == Activity.ActivityTypeEnum.LoadingAndTransport)
+        if (act.Type == ActivityTypeEnum.LoadingAndTransport)
           loadingAndTransportActivity = act;
       }
     }

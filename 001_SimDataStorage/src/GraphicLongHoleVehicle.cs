@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimBasics;
 using SimCore;
 
@@ -27,13 +27,13 @@ namespace SimDataStorage
         {
             m_SimVehicle = new LongHoleVehicle(false, id);
             m_SimVehicle.Name = name;
-            Type = SyvoLia.MineVehicle.VehicleTypeEnum.LongHoleVehicle;
+            Type = SyvoLia.Baseclasses.MineVehicle.VehicleTypeEnum.LongHoleVehicle;
         }       
         
         /// <summary>
         /// Reads and writes the activity-time list on the wrapped simulation vehicle.
         /// </summary>
-        public SyvoLia.DistributionInfoList ActivityTimesForProduction
+        public SyvoLia.Baseclasses.DistributionInfoList ActivityTimesForProduction
         {
             get { return m_SimVehicle.ActivityTimesForProduction; }
             set { m_SimVehicle.ActivityTimesForProduction = value; }
@@ -43,7 +43,7 @@ namespace SimDataStorage
         /// Setting the type also pushes it into the production activity times, but only when that
         /// list already exists.
         /// </summary>
-        public override SyvoLia.DistributionInfo.DistributionEnum ActivityTimeType
+        public override SyvoLia.Baseclasses.DistributionInfo.DistributionEnum ActivityTimeType
         {
             get
             {

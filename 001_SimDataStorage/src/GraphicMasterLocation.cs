@@ -4,8 +4,8 @@ using System.Runtime.Serialization;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 
-using SimLink;
 using SimBasics;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage
 {
@@ -43,8 +43,8 @@ namespace SimDataStorage
             LocationSpecificType = LocationEnum.Master;
             this.AllowedRockTypeToRecieve[(int)RockTypeEnum.Waste] = false;
             canRecieveRock = false;
-            this.StartDelay = new SyvoLia.DistributionInfoList(false);
-            StartDelay.Add(new GraphicDistributionInfo(SyvoLia.DistributionInfo.DistributionEnum.Constant));
+            this.StartDelay = new SyvoLia.Baseclasses.DistributionInfoList(false);
+            StartDelay.Add(new GraphicDistributionInfo(SyvoLia.Baseclasses.DistributionInfo.DistributionEnum.Constant));
         }
 
         //Special constructor for serialization...
@@ -95,14 +95,14 @@ namespace SimDataStorage
             info.AddValue("gmlSR", startRoundForStartActivity);
         }
 
-        public override SyvoLia.BaseLocation CreateSimLocation()
+        public override SyvoLia.Baseclasses.BaseLocation CreateSimLocation()
         {
-            SyvoLia.MasterLocation simLocation = new SyvoLia.MasterLocation();
+            SyvoLia.Baseclasses.MasterLocation simLocation = new SyvoLia.Baseclasses.MasterLocation();
             simLocation.SlaveLocationID = SlaveLocationID;
 
             SetSimLocationProperties(simLocation);
 
-            simLocation.ProductionModules = new List<SyvoLia.IProductionModule>();
+            simLocation.ProductionModules = new List<SyvoLia.Baseclasses.IProductionModule>();
 
             // This order fixes the order of the simulation modules and of the start index count:
             // VCR cycles come before backfill cycles.

@@ -10,7 +10,7 @@ namespace SimDataStorage
         public GraphicRodMaterialInfo(int id, Guid guid, MaterialType type)
             : base(id, guid, type)
         {
-            SimulationMaterial = new SyvoLia.MaterialRodInfo(id, type);
+            SimulationMaterial = new SyvoLia.Baseclasses.MaterialRodInfo(id, type);
             CostType = CostUnitType.PerPiece;
         }
                 
@@ -106,7 +106,7 @@ namespace SimDataStorage
         /// </summary>
         public int LifeLengthDRM
         {
-            get { return ((SyvoLia.MaterialRodInfo)SimulationMaterial).LifeLengthDRM; }
+            get { return ((SyvoLia.Baseclasses.MaterialRodInfo)SimulationMaterial).LifeLengthDRM; }
             set
             {
                 // Zero is accepted; only negative values throw.
@@ -114,7 +114,7 @@ namespace SimDataStorage
                 {
                     throw new Exception("The life length must be above 0 DRM!");
                 }
-                ((SyvoLia.MaterialRodInfo)SimulationMaterial).LifeLengthDRM = value;
+                ((SyvoLia.Baseclasses.MaterialRodInfo)SimulationMaterial).LifeLengthDRM = value;
             }
         }
         #endregion
@@ -130,7 +130,7 @@ namespace SimDataStorage
         public GraphicBoltMaterialInfo(int id, Guid guid)
             : base(id, guid, MaterialType.Bolt)
         {
-            SimulationMaterial =  new SyvoLia.MaterialBoltInfo(id);
+            SimulationMaterial =  new SyvoLia.Baseclasses.MaterialBoltInfo(id);
             CostType = CostUnitType.PerPiece;
         }
 
@@ -146,7 +146,7 @@ namespace SimDataStorage
                 case MaterialType.CementBolt:
                 case MaterialType.BoltWithCement:
                 case MaterialType.Bolt:
-                    SimulationMaterial = new SyvoLia.MaterialBoltInfo(id, type);
+                    SimulationMaterial = new SyvoLia.Baseclasses.MaterialBoltInfo(id, type);
                     CostType = CostUnitType.PerPiece;
                     break;
                 default:
@@ -234,8 +234,8 @@ namespace SimDataStorage
         #region Other bolt values
         public bool UsedWithCement
         {
-            get { return ((SyvoLia.MaterialBoltInfo)SimulationMaterial).UsedWithCement; }
-            set { ((SyvoLia.MaterialBoltInfo)SimulationMaterial).UsedWithCement = value; }
+            get { return ((SyvoLia.Baseclasses.MaterialBoltInfo)SimulationMaterial).UsedWithCement; }
+            set { ((SyvoLia.Baseclasses.MaterialBoltInfo)SimulationMaterial).UsedWithCement = value; }
         }
 
         /// <summary>
@@ -243,7 +243,7 @@ namespace SimDataStorage
         /// </summary>
         public int Diameter
         {
-            get { return ((SyvoLia.MaterialBoltInfo)SimulationMaterial).Diameter; }
+            get { return ((SyvoLia.Baseclasses.MaterialBoltInfo)SimulationMaterial).Diameter; }
             set
             {
                 if (value < 0)
@@ -251,7 +251,7 @@ namespace SimDataStorage
                     throw new Exception("The diameter must be above 0!");
                 }
 
-                ((SyvoLia.MaterialBoltInfo)SimulationMaterial).Diameter = value;
+                ((SyvoLia.Baseclasses.MaterialBoltInfo)SimulationMaterial).Diameter = value;
             }
         }
         #endregion
@@ -266,7 +266,7 @@ namespace SimDataStorage
         public GraphicCementMaterialInfo(int id, Guid guid)
             : base(id, guid, MaterialType.Cement)
         {
-            SimulationMaterial =  new SyvoLia.MaterialCementInfo(id);
+            SimulationMaterial =  new SyvoLia.Baseclasses.MaterialCementInfo(id);
             CostType = CostUnitType.PerKilo;
         }
         
@@ -347,7 +347,7 @@ namespace SimDataStorage
         #region Other cement values
         public double WaterCement
         {
-            get { return ((SyvoLia.MaterialCementInfo)SimulationMaterial).WaterCement; }
+            get { return ((SyvoLia.Baseclasses.MaterialCementInfo)SimulationMaterial).WaterCement; }
             set
             {
                 // Zero is accepted; only negative water-cement factors throw.
@@ -356,7 +356,7 @@ namespace SimDataStorage
                     throw new Exception("The water-cement factor must be above 0!");
                 }
 
-                ((SyvoLia.MaterialCementInfo)SimulationMaterial).WaterCement = value;
+                ((SyvoLia.Baseclasses.MaterialCementInfo)SimulationMaterial).WaterCement = value;
             }
         }
 
@@ -436,7 +436,7 @@ namespace SimDataStorage
    
     #region BoltTimeData
     [Serializable]
-    public class GraphicBoltTimeDataList : SyvoLia.BoltTimeDataList
+    public class GraphicBoltTimeDataList : SyvoLia.Baseclasses.BoltTimeDataList
     {
         /// <summary>
         /// Finds bolt time data by material GUID, the first match or null, via the typed indexer.
@@ -464,7 +464,7 @@ namespace SimDataStorage
     }
 
     [Serializable]
-    public class GraphicBoltTimeData : SyvoLia.BoltTimeData, ISerializable
+    public class GraphicBoltTimeData : SyvoLia.Baseclasses.BoltTimeData, ISerializable
     {
         #region Public attributes
         private Guid guid;
@@ -508,7 +508,7 @@ namespace SimDataStorage
     
     #region PenetrationRateInfo
     [Serializable]
-    public class GraphicPenetrationRateInfoList : SyvoLia.PenetrationRateInfoList
+    public class GraphicPenetrationRateInfoList : SyvoLia.Baseclasses.PenetrationRateInfoList
     {
         #region Searching
         /// <summary>
@@ -570,7 +570,7 @@ namespace SimDataStorage
     }
 
     [Serializable]
-    public class GraphicPenetrationRateInfo : SyvoLia.PenetrationRateInfo
+    public class GraphicPenetrationRateInfo : SyvoLia.Baseclasses.PenetrationRateInfo
     {
         #region Public attributes
         private Guid guid;
@@ -594,7 +594,7 @@ namespace SimDataStorage
     #endregion // PenetrationRateInfo
 
     [Serializable]
-    public class GraphicDrillPattern : SyvoLia.DrillPattern, ISerializable
+    public class GraphicDrillPattern : SyvoLia.Baseclasses.DrillPattern, ISerializable
     {
         #region Public attributes
         public int DBID;
@@ -679,7 +679,7 @@ namespace SimDataStorage
     }
     
     [Serializable]
-    public class GraphicLoadAmountControlObject : SyvoLia.LoadAmountControlObject, ISerializable
+    public class GraphicLoadAmountControlObject : SyvoLia.Baseclasses.LoadAmountControlObject, ISerializable
     {
         #region Public attributes
         public int DBID;
@@ -711,7 +711,7 @@ namespace SimDataStorage
             : base(id)
         {
             // Get distribution type from settings
-            ActivityTimeType = (SyvoLia.DistributionInfo.DistributionEnum)DataStorage.Instance.Settings.WorkTimeDistributionType;
+            ActivityTimeType = (SyvoLia.Baseclasses.DistributionInfo.DistributionEnum)DataStorage.Instance.Settings.WorkTimeDistributionType;
 
             // Only an empty GUID is replaced; otherwise the guid argument is not stored here.
             if (guid == Guid.Empty)
@@ -722,7 +722,7 @@ namespace SimDataStorage
         #endregion // Constructor
 
         #region Properties
-        public SyvoLia.DistributionInfo.DistributionEnum ActivityTimeType
+        public SyvoLia.Baseclasses.DistributionInfo.DistributionEnum ActivityTimeType
         {
             get { return AllowedAmount.DistributionType; }
             set
@@ -737,7 +737,7 @@ namespace SimDataStorage
     }
 
     [Serializable]
-    public class GraphicWorkQueueControlObject : SyvoLia.WorkQueueControlObject, ISerializable
+    public class GraphicWorkQueueControlObject : SyvoLia.Baseclasses.WorkQueueControlObject, ISerializable
     {
         #region Public attributes
         public int DBID;

@@ -6,7 +6,7 @@ using System.IO;
 
 using Framework.Serialization;
 using SimCore;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage
 {
@@ -324,7 +324,7 @@ namespace SimDataStorage
         /// Some parameters is overlapping meaning that some actually isn't used, see the
         /// graphical implemementations for what's used.
         /// </summary>
-        protected SyvoLia.MaterialInfo SimulationMaterial;
+        protected SyvoLia.Baseclasses.MaterialInfo SimulationMaterial;
         #endregion
 
         #region Constructors
@@ -625,7 +625,7 @@ namespace SimDataStorage
         #region IOwnedDataSerializableAndRecreatable implementation ..
         #region IOwnedDataSerializable implementation ..
         /// <summary>
-        /// Passivates the SyvoLia.MaterialInfo class. The material elements and
+        /// Passivates the SyvoLia.Baseclasses.MaterialInfo class. The material elements and
         /// material element types are not passivated.
         /// </summary>
         /// <param name="writer"></param>
@@ -636,7 +636,7 @@ namespace SimDataStorage
         }
 
         /// <summary>
-        /// Initializes the SyvoLia.MaterialInfo instance.
+        /// Initializes the SyvoLia.Baseclasses.MaterialInfo instance.
         /// </summary>
         /// <param name="reader"></param>
         /// <param name="context"></param>

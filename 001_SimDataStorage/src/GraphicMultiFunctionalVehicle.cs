@@ -4,8 +4,7 @@ using System.Windows.Forms;
 
 using SimBasics;
 using SimCore;
-using SyvoLia;
-using SimLink;
+using SyvoLia.Baseclasses;
 using SimDataStorage.PropertyBoxes;
 
 namespace SimDataStorage
@@ -153,7 +152,7 @@ namespace SimDataStorage
                     Functions.Add((FunctionInfo)Cloner.Clone((FunctionInfo)gmfVeh.Functions[i]));
                     changed = true;
                 }
-                else if (fi.FunctionType == Activity.ActivityTypeEnum.BOLT && !(fi is FunctionInfoBolting))
+                else if (fi.FunctionType == ActivityTypeEnum.BOLT && !(fi is FunctionInfoBolting))
                     Functions[Functions.IndexOf(fi)] = (FunctionInfo)Cloner.Clone((FunctionInfo)gmfVeh.Functions[i]);
             }
 
@@ -244,7 +243,7 @@ namespace SimDataStorage
             set { if (value != null) ((MultiFunctionalVehicle)SimVehicle).Functions = value; }
         }
 
-        public override SyvoLia.DistributionInfo.DistributionEnum ActivityTimeType
+        public override SyvoLia.Baseclasses.DistributionInfo.DistributionEnum ActivityTimeType
         {
             get { return base.ActivityTimeType; }
             set

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Runtime.Serialization;
 using SimBasics;
 using PelviNor;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimDataStorage.PropertyBoxes;
 
 namespace SimDataStorage

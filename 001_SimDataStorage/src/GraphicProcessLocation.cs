@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Runtime.Serialization;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage
 {
@@ -108,11 +108,11 @@ namespace SimDataStorage
             get { return base.Events; }
         }
 
-        public override SyvoLia.Activity.TransportMethodEnum[] AllowedTransportMethods
+        public override SyvoLia.Baseclasses.TransportMethodEnum[] AllowedTransportMethods
         {
             get
             {
-                return new Activity.TransportMethodEnum[] {Activity.TransportMethodEnum.Pass};
+                return new TransportMethodEnum[] {TransportMethodEnum.Pass};
             }
         }
         #endregion

@@ -3,10 +3,9 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using C1.Win.C1FlexGrid;
-using ViewPort;
 using System.Diagnostics;
 using System.Data;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using System.Data.Common;
 
 namespace SimDataStorage
@@ -29,7 +28,7 @@ namespace SimDataStorage
     /// Activity that holds the transport and loading/dumping times.
     /// </summary>
     private GraphicActivity loadingAndTransportActivity = 
-      new GraphicActivity(Activity.ActivityTypeEnum.Ltransport, false);
+      new GraphicActivity(ActivityTypeEnum.Ltransport, false);
     // The amount of ore to be produced every x seconds
     private double amountPerTimeInKilos = 1000;
     // The time (seconds) between production
@@ -48,7 +47,7 @@ namespace SimDataStorage
       GraphicResource = "SimDataStorage.Resources.pyramid.DXF";
       LocationSpecificType = LocationEnum.ProductionEasy;
       loadingAndTransportActivity.ActivityTimePerDistance =
-         SyvoLia.Activity.ActivityTimeTypeEnum.Time;
+         SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.Time;
       canRecieveRock = false;
     }
 
@@ -157,17 +156,17 @@ namespace SimDataStorage
     /// Create real simulator location of this one
     /// </summary>
     /// <returns>Simulator location of this class</returns>
-    public override SyvoLia.BaseLocation CreateSimLocation()
+    public override SyvoLia.Baseclasses.BaseLocation CreateSimLocation()
     {
       // The profile is looked up by GUID. An empty or stale GUID hands on whatever FindProfile
       // returns for it.
-      SyvoLia.ProductionLocation newLoc = new SyvoLia.ProductionLocation();
+      SyvoLia.Baseclasses.ProductionLocation newLoc = new SyvoLia.Baseclasses.ProductionLocation();
       SetSimLocationProperties(newLoc);
       // Transport activity
       newLoc.LoadingAndTransportActivity =
-          (SyvoLia.Activity)loadingAndTransportActivity.Clone();
+          (SyvoLia.Baseclasses.Activity)loadingAndTransportActivity.Clone();
       // Find the rock to produce
-      SyvoLia.RockProfile rProfile=
+      SyvoLia.Baseclasses.RockProfile rProfile=
         DataStorage.Instance.DefinedRockProfiles.FindProfile(RockToProduceGUID);
       newLoc.RockToProduce = rProfile;
       newLoc.UnlimitedProduction = this.UnlimitedProduction;
@@ -201,7 +200,7 @@ namespace SimDataStorage
       base.UpdateTransportDestinations(fromID, toID);
       if (LoadingAndTransportActivity != null)
       {
-        for (int i = 0; i < SyvoLia.Activity.Alternatives; i++)
+        for (int i = 0; i < SyvoLia.Baseclasses.Activity.Alternatives; i++)
         {
           // Both transport entries of each alternative are remapped.
           if (LoadingAndTransportActivity.LTInfo[i,0].TransportDestinationID ==
@@ -244,7 +243,7 @@ namespace SimDataStorage
     {
       loadingAndTransportActivity.ActivityTimes.RemoveUseFaceProfiles();
       loadingAndTransportActivity.ActivityTimePerDistance =
-         SyvoLia.Activity.ActivityTimeTypeEnum.Time;
+         SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.Time;
     }
 
     #region Event handler
@@ -300,7 +299,7 @@ namespace SimDataStorage
         if (loadingAndTransportActivity.ActivityTimes.FaceProfileExist(face.ID) == false)
         {
           // New face entries use the same distribution type as the existing times.
-          SyvoLia.DistributionInfo.DistributionEnum ty =
+          SyvoLia.Baseclasses.DistributionInfo.DistributionEnum ty =
               loadingAndTransportActivity.ActivityTimes.DistributionType;
           GraphicDistributionInfo gInfo = new GraphicDistributionInfo(ty);
           loadingAndTransportActivity.ActivityTimes.Add(face.ID, face.GUID,
@@ -327,14 +326,14 @@ namespace SimDataStorage
     /// <summary>
     /// Get allowed transport methods for this location
     /// </summary>
-    public override SyvoLia.Activity.TransportMethodEnum[] AllowedTransportMethods
+    public override SyvoLia.Baseclasses.TransportMethodEnum[] AllowedTransportMethods
     {
       get
       {
-        SyvoLia.Activity.TransportMethodEnum[] returnValue = 
-          new SyvoLia.Activity.TransportMethodEnum[2]{ 
-          SyvoLia.Activity.TransportMethodEnum.UseIfNotEmptyElseNothing,
-          SyvoLia.Activity.TransportMethodEnum.UseIfNotEmptyElseLoadingTime};
+        SyvoLia.Baseclasses.TransportMethodEnum[] returnValue = 
+          new SyvoLia.Baseclasses.TransportMethodEnum[2]{ 
+          SyvoLia.Baseclasses.TransportMethodEnum.UseIfNotEmptyElseNothing,
+          SyvoLia.Baseclasses.TransportMethodEnum.UseIfNotEmptyElseLoadingTime};
         return returnValue;
       }
     }

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using SimCore;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using System.Data;
 using System.Data.Common;
 using C1.Win.C1FlexGrid;
@@ -42,8 +42,8 @@ namespace SimDataStorage
 		/// </summary>
 		public GraphicProductionPlan()
 		{
-			AddRockType(SyvoLia.RockTypeEnum.Easy);
-			AddRockType(SyvoLia.RockTypeEnum.Hard);
+			AddRockType(SyvoLia.Baseclasses.RockTypeEnum.Easy);
+			AddRockType(SyvoLia.Baseclasses.RockTypeEnum.Hard);
 			startdate = startdate.AddDays(-(startdate.Day - 1));
 			enddate = startdate.AddMonths(1);
 
@@ -86,35 +86,35 @@ namespace SimDataStorage
 							#region [Load from version 3]
 							Enabled = info.GetBoolean("ppEnable");
 							AlwaysRun = info.GetBoolean("ppAR");
-							SyvoLia.RockAmountSettings settings = (SyvoLia.RockAmountSettings)info.GetValue("ppRockInfo", typeof(SyvoLia.RockAmountSettings));
+							SyvoLia.Baseclasses.RockAmountSettings settings = (SyvoLia.Baseclasses.RockAmountSettings)info.GetValue("ppRockInfo", typeof(SyvoLia.Baseclasses.RockAmountSettings));
 							// The Easy and Hard rock types are added first so they take indexes 0
 							// and 1. The easy-rock branch below relies on those positions.
-							AddRockType(SyvoLia.RockTypeEnum.Easy);
-							AddRockType(SyvoLia.RockTypeEnum.Hard);
+							AddRockType(SyvoLia.Baseclasses.RockTypeEnum.Easy);
+							AddRockType(SyvoLia.Baseclasses.RockTypeEnum.Hard);
 							ProduceEasyRockTypes = settings.UseEasyRock;
-							intervalLength = (SyvoLia.ReportLengthEnum)info.GetValue("ppIVLength", typeof(SyvoLia.ReportLengthEnum));
+							intervalLength = (SyvoLia.Baseclasses.ReportLengthEnum)info.GetValue("ppIVLength", typeof(SyvoLia.Baseclasses.ReportLengthEnum));
 							startdate = info.GetDateTime("ppStart");
 							enddate = info.GetDateTime("ppEnd");
 							ArrayList al;
 							al = (ArrayList)info.GetValue("ppTimes", typeof(ArrayList));
 							if (al != null)
 							{
-								ProduceOnlyThesePeriods = new List<SyvoLia.ProductionPeriod>();
+								ProduceOnlyThesePeriods = new List<SyvoLia.Baseclasses.ProductionPeriod>();
 								for (int i = 0; i < al.Count; i++)
-									ProduceOnlyThesePeriods.Add((SyvoLia.ProductionPeriod)al[i]);
+									ProduceOnlyThesePeriods.Add((SyvoLia.Baseclasses.ProductionPeriod)al[i]);
 							}
 							al = (ArrayList)info.GetValue("ppIVData", typeof(ArrayList));
 							if (al != null)
 							{
 								ProductionPlanData = new List<GraphicIntervalInfo>();
-								SyvoLia.IntervalInfo simInfo = null;
+								SyvoLia.Baseclasses.IntervalInfo simInfo = null;
 								GraphicRockTypeInfo rt = null;
-								SyvoLia.RockProfileInfo rp = null;
+								SyvoLia.Baseclasses.RockProfileInfo rp = null;
 								GraphicRockProfile prof = null;
                                 double amount = 0;
 								for (int i = 0; i < al.Count; i++)
 								{
-									simInfo = (SyvoLia.IntervalInfo)al[i];
+									simInfo = (SyvoLia.Baseclasses.IntervalInfo)al[i];
 									if (settings.UseEasyRock)
 									{
 										if (settings.RockEasyAmounts[0, 0] < 0)
@@ -137,7 +137,7 @@ namespace SimDataStorage
 										for (int k = 0; k < settings.NumberOfRockTypes; k++)
 										{
 											rp = settings.RockAmounts[k];
-											prof = (GraphicRockProfile)((SyvoLia.RockProfileList)DataStorage.Instance.DefinedRockProfiles).FindProfile(rp.ID);
+											prof = (GraphicRockProfile)((SyvoLia.Baseclasses.RockProfileList)DataStorage.Instance.DefinedRockProfiles).FindProfile(rp.ID);
 											if (prof != null)
 											{
 												rt = new GraphicRockTypeInfo(prof.GUID);
@@ -191,13 +191,13 @@ namespace SimDataStorage
                     chansToCancelTurn = info.GetDouble("gppCCT");
                     RockTypesInProductionPlan = (List<GraphicRockTypeInfo>)info.GetValue("gppRTIPP", typeof(List<GraphicRockTypeInfo>));
                     ProductionPlanData = (List<GraphicIntervalInfo>)info.GetValue("gppPPD", typeof(List<GraphicIntervalInfo>));
-                    intervalLength = (SyvoLia.ReportLengthEnum)info.GetValue("gppIL", typeof(SyvoLia.ReportLengthEnum));
+                    intervalLength = (SyvoLia.Baseclasses.ReportLengthEnum)info.GetValue("gppIL", typeof(SyvoLia.Baseclasses.ReportLengthEnum));
                     startdate = info.GetDateTime("gppSD");
                     enddate = info.GetDateTime("gppED");
                     WeekdaysToUse = (bool[])info.GetValue("gppWD", typeof(bool[]));
                     DateExceptions = (ExceptionInfoList)info.GetValue("gppDEx", typeof(ExceptionInfoList));
                     ClearRequestAmountEachPeriod = info.GetBoolean("gppClear");
-                    ProduceOnlyThesePeriods = (List<SyvoLia.ProductionPeriod>)info.GetValue("gppPOTP", typeof(List<SyvoLia.ProductionPeriod>));
+                    ProduceOnlyThesePeriods = (List<SyvoLia.Baseclasses.ProductionPeriod>)info.GetValue("gppPOTP", typeof(List<SyvoLia.Baseclasses.ProductionPeriod>));
                     ActionAtEndOfPlan = (ActionAtEndOfPlanEnum)info.GetValue("gppAEOP", typeof(ActionAtEndOfPlanEnum));
                     // Some version-2 streams were written without gppDNPLD. The missing key is
                     // tolerated and the flag stays false.
@@ -219,13 +219,13 @@ namespace SimDataStorage
 					chansToCancelTurn = info.GetDouble("gppCCT");
 					RockTypesInProductionPlan = (List<GraphicRockTypeInfo>)info.GetValue("gppRTIPP", typeof(List<GraphicRockTypeInfo>));
 					ProductionPlanData = (List<GraphicIntervalInfo>)info.GetValue("gppPPD", typeof(List<GraphicIntervalInfo>));
-					intervalLength = (SyvoLia.ReportLengthEnum)info.GetValue("gppIL", typeof(SyvoLia.ReportLengthEnum));
+					intervalLength = (SyvoLia.Baseclasses.ReportLengthEnum)info.GetValue("gppIL", typeof(SyvoLia.Baseclasses.ReportLengthEnum));
 					startdate = info.GetDateTime("gppSD");
 					enddate = info.GetDateTime("gppED");
 					WeekdaysToUse = (bool[])info.GetValue("gppWD", typeof(bool[]));
 					DateExceptions = (ExceptionInfoList)info.GetValue("gppDEx", typeof(ExceptionInfoList));
 					ClearRequestAmountEachPeriod = info.GetBoolean("gppClear");
-					ProduceOnlyThesePeriods = (List<SyvoLia.ProductionPeriod>)info.GetValue("gppPOTP", typeof(List<SyvoLia.ProductionPeriod>));
+					ProduceOnlyThesePeriods = (List<SyvoLia.Baseclasses.ProductionPeriod>)info.GetValue("gppPOTP", typeof(List<SyvoLia.Baseclasses.ProductionPeriod>));
 					ActionAtEndOfPlan = (ActionAtEndOfPlanEnum)info.GetValue("gppAEOP", typeof(ActionAtEndOfPlanEnum));
 					// Unlike version 2, version 3 requires both gppDNPLD and gppPAFD and throws if
 					// either is missing.
@@ -346,7 +346,7 @@ namespace SimDataStorage
 		/// Return all periods
 		/// </summary>
 		/// <returns></returns>
-		public SyvoLia.ProductionPeriod[] GetAllPeriods()
+		public SyvoLia.Baseclasses.ProductionPeriod[] GetAllPeriods()
 		{
             if (ProduceOnlyThesePeriods == null)
                 return null;
@@ -357,10 +357,10 @@ namespace SimDataStorage
 		/// Add a production period
 		/// </summary>
 		/// <param name="period"></param>
-		public void AddProductionPeriod(SyvoLia.ProductionPeriod period)
+		public void AddProductionPeriod(SyvoLia.Baseclasses.ProductionPeriod period)
 		{
             if (ProduceOnlyThesePeriods == null)
-                ProduceOnlyThesePeriods = new List<SyvoLia.ProductionPeriod>();
+                ProduceOnlyThesePeriods = new List<SyvoLia.Baseclasses.ProductionPeriod>();
 
 			ProduceOnlyThesePeriods.Add(period);
 		}
@@ -454,11 +454,11 @@ namespace SimDataStorage
 		/// creates a simulation ProductionPlan object
 		/// </summary>
 		/// <returns></returns>
-		public SyvoLia.ProductionPlan CreateSimObject()
+		public SyvoLia.Baseclasses.ProductionPlan CreateSimObject()
 		{
 			if (Enabled)
 			{
-				SyvoLia.ProductionPlan sPlan = new SyvoLia.ProductionPlan();
+				SyvoLia.Baseclasses.ProductionPlan sPlan = new SyvoLia.Baseclasses.ProductionPlan();
 				sPlan.ProduceAllFirstDay = ProduceAllFirstDay;
 				// When ProduceAllFirstDay is set, the period list is ignored and the sim plan
 				// always runs.
@@ -482,10 +482,10 @@ namespace SimDataStorage
 				sPlan.Enabled = Enabled;
 				sPlan.Startdate = startdate;
 				sPlan.Enddate = enddate;
-				sPlan.RockTypesInProductionPlan = new List<SyvoLia.RockTypeInfo>();
+				sPlan.RockTypesInProductionPlan = new List<SyvoLia.Baseclasses.RockTypeInfo>();
 				sPlan.DoNotProduceAtLastDayInInterval = DoNotProduceAtLastDayInInterval;
-				SyvoLia.RockTypeInfo newInfo = null;
-				SyvoLia.RockProfile profile = null;
+				SyvoLia.Baseclasses.RockTypeInfo newInfo = null;
+				SyvoLia.Baseclasses.RockProfile profile = null;
 				for (int i = 0; i < RockTypesInProductionPlan.Count; i++)
 				{
 					// Easy mode passes on only the built-in (empty-guid) rock types, and profile
@@ -495,7 +495,7 @@ namespace SimDataStorage
 					{
 						if (RockTypesInProductionPlan[i].RockTypeGUID.Equals(Guid.Empty))
 						{
-							newInfo = new SyvoLia.RockTypeInfo(RockTypesInProductionPlan[i].RockType);
+							newInfo = new SyvoLia.Baseclasses.RockTypeInfo(RockTypesInProductionPlan[i].RockType);
 							newInfo.Unlimited = RockTypesInProductionPlan[i].Unlimited;
 							sPlan.RockTypesInProductionPlan.Add(newInfo);
 						}
@@ -505,7 +505,7 @@ namespace SimDataStorage
 						if (RockTypesInProductionPlan[i].RockTypeGUID.Equals(Guid.Empty) == false)
 						{
 							profile = DataStorage.Instance.DefinedRockProfiles.FindProfile(RockTypesInProductionPlan[i].RockTypeGUID);
-							newInfo = new SyvoLia.RockTypeInfo(profile);
+							newInfo = new SyvoLia.Baseclasses.RockTypeInfo(profile);
 							newInfo.Unlimited = RockTypesInProductionPlan[i].Unlimited;
 							sPlan.RockTypesInProductionPlan.Add(newInfo);
 						}
@@ -516,7 +516,7 @@ namespace SimDataStorage
 				if (sPlan.RockTypesInProductionPlan.Count == 0)
 					return null;
 
-				SyvoLia.IntervalInfo sInfo = null;
+				SyvoLia.Baseclasses.IntervalInfo sInfo = null;
 				sPlan.ProductionData = new List<IntervalInfo>();
 				List<long> amounts = null;
 				for (int i = 0; i < ProductionPlanData.Count; i++)
@@ -593,7 +593,7 @@ namespace SimDataStorage
 		/// Add rock type information
 		/// </summary>
 		/// <param name="rockType"></param>
-		private void AddRockType(SyvoLia.RockTypeEnum rockType)
+		private void AddRockType(SyvoLia.Baseclasses.RockTypeEnum rockType)
 		{
 			if (RockTypesInProductionPlan == null)
 				RockTypesInProductionPlan = new List<GraphicRockTypeInfo>();
@@ -660,19 +660,19 @@ namespace SimDataStorage
 			// Month % 3 equals 1. Daily keeps the day itself.
 			switch (intervalLength)
 			{
-				case SyvoLia.ReportLengthEnum.Monthly:
+				case SyvoLia.Baseclasses.ReportLengthEnum.Monthly:
 					dtStart = dtStart.AddDays(-(dtStart.Day - 1));
 					break;
-				case SyvoLia.ReportLengthEnum.Weekly:
+				case SyvoLia.Baseclasses.ReportLengthEnum.Weekly:
 					while (dtStart.DayOfWeek != DayOfWeek.Monday)
 						dtStart = dtStart.AddDays(-1);
 					break;
-				case SyvoLia.ReportLengthEnum.Quarterly:
+				case SyvoLia.Baseclasses.ReportLengthEnum.Quarterly:
 					dtStart = dtStart.AddDays(-(dtStart.Day - 1));
 					while (dtStart.Month % 3 != 1)
 						dtStart = dtStart.AddMonths(-1);
 					break;
-				case SyvoLia.ReportLengthEnum.Yearly:
+				case SyvoLia.Baseclasses.ReportLengthEnum.Yearly:
 					dtStart = dtStart.AddDays(-(dtStart.DayOfYear - 1));
 					break;
 			}
@@ -693,11 +693,11 @@ namespace SimDataStorage
 			{
 				switch (intervalLength)
 				{
-					case SyvoLia.ReportLengthEnum.Daily: dtEnd = dtStart.AddDays(1); break;
-					case SyvoLia.ReportLengthEnum.Monthly: dtEnd = dtStart.AddMonths(1); break;
-					case SyvoLia.ReportLengthEnum.Weekly: dtEnd = dtStart.AddDays(7); break;
-					case SyvoLia.ReportLengthEnum.Yearly: dtEnd = dtStart.AddMonths(12); break;
-					case SyvoLia.ReportLengthEnum.Quarterly: dtEnd = dtStart.AddMonths(3); break;
+					case SyvoLia.Baseclasses.ReportLengthEnum.Daily: dtEnd = dtStart.AddDays(1); break;
+					case SyvoLia.Baseclasses.ReportLengthEnum.Monthly: dtEnd = dtStart.AddMonths(1); break;
+					case SyvoLia.Baseclasses.ReportLengthEnum.Weekly: dtEnd = dtStart.AddDays(7); break;
+					case SyvoLia.Baseclasses.ReportLengthEnum.Yearly: dtEnd = dtStart.AddMonths(12); break;
+					case SyvoLia.Baseclasses.ReportLengthEnum.Quarterly: dtEnd = dtStart.AddMonths(3); break;
 				}
 
 				// A new interval is inserted wherever the expected start has no existing interval,
@@ -746,11 +746,11 @@ namespace SimDataStorage
 		/// <summary>
 		/// Dates that production plan will be made on (if Always = false)
 		/// </summary>
-		protected List<SyvoLia.ProductionPeriod> ProduceOnlyThesePeriods;
+		protected List<SyvoLia.Baseclasses.ProductionPeriod> ProduceOnlyThesePeriods;
 		/// <summary>
 		/// Dates that production plan does produce
 		/// </summary>
-		public SyvoLia.ExceptionInfoList DateExceptions;
+		public SyvoLia.Baseclasses.ExceptionInfoList DateExceptions;
 		/// <summary>
 		/// List response for ore from miner
 		/// </summary>
@@ -782,7 +782,7 @@ namespace SimDataStorage
 		/// <summary>
 		/// Length of each interval in the plan
 		/// </summary>
-		private SyvoLia.ReportLengthEnum intervalLength = SyvoLia.ReportLengthEnum.Monthly;
+		private SyvoLia.Baseclasses.ReportLengthEnum intervalLength = SyvoLia.Baseclasses.ReportLengthEnum.Monthly;
 		/// <summary>
 		/// Start date for total plan
 		/// </summary>
@@ -818,7 +818,7 @@ namespace SimDataStorage
 		/// <summary>
 		/// Set report length type
 		/// </summary>
-		public SyvoLia.ReportLengthEnum IntervalLength
+		public SyvoLia.Baseclasses.ReportLengthEnum IntervalLength
 		{
 			get { return intervalLength; }
 			set
@@ -942,7 +942,7 @@ namespace SimDataStorage
                 AlwaysRun = Convert.ToBoolean(dataRow["AlwaysRun"]);
                 ProduceEasyRockTypes = Convert.ToBoolean(dataRow["EasyRockTypes"]);
                 chansToCancelTurn = Convert.ToDouble(dataRow["ChansToCancelTurn"]);
-                intervalLength = (SyvoLia.ReportLengthEnum)Convert.ToInt32(dataRow["IntervalLength"]);
+                intervalLength = (SyvoLia.Baseclasses.ReportLengthEnum)Convert.ToInt32(dataRow["IntervalLength"]);
                 startdate = Convert.ToDateTime(dataRow["Startdate"]);
                 enddate = Convert.ToDateTime(dataRow["Enddate"]);
                 short weekDaysToUse = Convert.ToInt16(dataRow["WeekDaysToUse"]);
@@ -992,7 +992,7 @@ namespace SimDataStorage
                 da =
                     DatabaseFactory.CreateDataAdapter(string.Format("SELECT * FROM {0} WHERE PlanID = {1}", DBTables.PlanDataExceptionsTable, id), dc);
                 da.Fill(dataSet, DBTables.PlanDataExceptionsTable);
-                SyvoLia.ExceptionInfo exInfo = null;
+                SyvoLia.Baseclasses.ExceptionInfo exInfo = null;
                 if (dataSet.Tables[DBTables.PlanDataExceptionsTable].Rows.Count > 0)
                 {
                     DateExceptions = new ExceptionInfoList();
@@ -1131,7 +1131,7 @@ namespace SimDataStorage
                 // Save exceptions when Graphicplan is on
                 if (this.DateExceptions != null)
                 {
-                    SyvoLia.ExceptionInfo exInfo = null;
+                    SyvoLia.Baseclasses.ExceptionInfo exInfo = null;
                     for (i = 0; i < this.DateExceptions.Count; i++)
                     {
                         exInfo = this.DateExceptions[i];

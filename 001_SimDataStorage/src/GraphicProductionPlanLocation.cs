@@ -3,10 +3,9 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using C1.Win.C1FlexGrid;
-using ViewPort;
 using System.Diagnostics;
 using System.Data;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using System.Data.Common;
 
 namespace SimDataStorage
@@ -23,7 +22,7 @@ namespace SimDataStorage
     public GraphicProductionPlan ProdPlan = new GraphicProductionPlan();
     // Activity containing transport and loading/dumping times
     private GraphicActivity loadingAndTransportActivity = 
-      new GraphicActivity(Activity.ActivityTypeEnum.Ltransport, false);
+      new GraphicActivity(ActivityTypeEnum.Ltransport, false);
     
     /// <summary>
     /// Create new production plan location
@@ -37,7 +36,7 @@ namespace SimDataStorage
       GraphicResource = "SimDataStorage.Resources.square_line.DXF";
       LocationSpecificType = LocationEnum.ProductionAdvanced;
       loadingAndTransportActivity.ActivityTimePerDistance =
-         SyvoLia.Activity.ActivityTimeTypeEnum.Time;
+         SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.Time;
       canRecieveRock = false;
     }
 
@@ -95,12 +94,12 @@ namespace SimDataStorage
     /// Create real simulator location of this one
     /// </summary>
     /// <returns>Simulator location of this class</returns>
-    public override SyvoLia.BaseLocation CreateSimLocation()
+    public override SyvoLia.Baseclasses.BaseLocation CreateSimLocation()
     {
-      SyvoLia.ProductionPlanLocation newLoc = new SyvoLia.ProductionPlanLocation();
+      SyvoLia.Baseclasses.ProductionPlanLocation newLoc = new SyvoLia.Baseclasses.ProductionPlanLocation();
       SetSimLocationProperties(newLoc);
       newLoc.LoadingAndTransportActivity =
-          (SyvoLia.Activity)loadingAndTransportActivity.Clone();
+          (SyvoLia.Baseclasses.Activity)loadingAndTransportActivity.Clone();
       // The plan is converted into its simulator form each time a simulator location is created.
       newLoc.ProdPlan = this.ProdPlan.CreateSimObject();
       newLoc.LoadingIsDoneAtLocation = LoadingIsDoneAtLocation;
@@ -144,7 +143,7 @@ namespace SimDataStorage
       base.UpdateTransportDestinations(fromID, toID);
       if (LoadingAndTransportActivity != null)
       {
-        for (int i = 0; i < SyvoLia.Activity.Alternatives; i++)
+        for (int i = 0; i < SyvoLia.Baseclasses.Activity.Alternatives; i++)
         {
           // Both transport entries of each alternative are remapped.
           if (LoadingAndTransportActivity.LTInfo[i,0].TransportDestinationID ==
@@ -187,7 +186,7 @@ namespace SimDataStorage
     {
       loadingAndTransportActivity.ActivityTimes.RemoveUseFaceProfiles();
       loadingAndTransportActivity.ActivityTimePerDistance =
-         SyvoLia.Activity.ActivityTimeTypeEnum.Time;
+         SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.Time;
     }
 
     #region Properties
@@ -206,14 +205,14 @@ namespace SimDataStorage
     /// <summary>
     /// Get allowed transport methods for this location
     /// </summary>
-    public override SyvoLia.Activity.TransportMethodEnum[] AllowedTransportMethods
+    public override SyvoLia.Baseclasses.TransportMethodEnum[] AllowedTransportMethods
     {
       get
       {
-        SyvoLia.Activity.TransportMethodEnum[] returnValue = 
-          new SyvoLia.Activity.TransportMethodEnum[2]{ 
-          SyvoLia.Activity.TransportMethodEnum.UseIfNotEmptyElseNothing,
-          SyvoLia.Activity.TransportMethodEnum.UseIfNotEmptyElseLoadingTime};
+        SyvoLia.Baseclasses.TransportMethodEnum[] returnValue = 
+          new SyvoLia.Baseclasses.TransportMethodEnum[2]{ 
+          SyvoLia.Baseclasses.TransportMethodEnum.UseIfNotEmptyElseNothing,
+          SyvoLia.Baseclasses.TransportMethodEnum.UseIfNotEmptyElseLoadingTime};
         return returnValue;
       }
     }

@@ -11,9 +11,8 @@ using System.Data.Common;
 using System.Data.OleDb;
 
 using SimBasics;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
-using ViewFunctionality;
 using SimDataStorage.PropertyBoxes;
 
 namespace SimDataStorage
@@ -26,7 +25,7 @@ namespace SimDataStorage
 		/// setting of None made in the constructor is applied again by RemoveUseFaceProfiles.
 		/// </summary>
 		private GraphicActivity loadingAndTransportActivity = new
-			GraphicActivity(Activity.ActivityTypeEnum.Sequential, false);
+			GraphicActivity(ActivityTypeEnum.Sequential, false);
 
 		private int triggerFillLevel = 100;
 
@@ -264,15 +263,15 @@ namespace SimDataStorage
 			}
 		}
 
-		public override Activity.TransportMethodEnum[] AllowedTransportMethods
+		public override TransportMethodEnum[] AllowedTransportMethods
 		{
 			get
 			{
 				// Index 0 is never assigned, so it holds the enum's default value (the member
 				// equal to 0). Only slots 1 and 2 are set to Front and Back.
-				Activity.TransportMethodEnum[] retMethods	= new Activity.TransportMethodEnum[3];
-				retMethods[1]						= Activity.TransportMethodEnum.Front;
-				retMethods[2]						= Activity.TransportMethodEnum.Back;
+				TransportMethodEnum[] retMethods	= new TransportMethodEnum[3];
+				retMethods[1]						= TransportMethodEnum.Front;
+				retMethods[2]						= TransportMethodEnum.Back;
 
 				return retMethods;
 			}
@@ -413,7 +412,7 @@ namespace SimDataStorage
 		/// AllowedTransportMethods, which offers only Back.
 		/// </summary>
 		private GraphicActivity loadingAndTransportActivity = new
-			GraphicActivity(Activity.ActivityTypeEnum.Sequential, false);
+			GraphicActivity(ActivityTypeEnum.Sequential, false);
 
 		private int availability					= 100;
 		
@@ -448,8 +447,8 @@ namespace SimDataStorage
 			this.AllowNoRock();
 			this.GraphicResource					= "SimDataStorage.Resources.cylinder.DXF";
 			this.LocationSpecificType				= LocationEnum.BackfillPlant;
-			this.loadingAndTransportActivity.LTInfo[0, 2].TransportMethod = Activity.TransportMethodEnum.Back;
-			this.loadingAndTransportActivity.LTInfo[1, 2].TransportMethod = Activity.TransportMethodEnum.Back;
+			this.loadingAndTransportActivity.LTInfo[0, 2].TransportMethod = TransportMethodEnum.Back;
+			this.loadingAndTransportActivity.LTInfo[1, 2].TransportMethod = TransportMethodEnum.Back;
 		
 			this.VehicleDecidesDestination			= true;
 
@@ -687,12 +686,12 @@ namespace SimDataStorage
 			}
 		}
 
-		public override Activity.TransportMethodEnum[] AllowedTransportMethods
+		public override TransportMethodEnum[] AllowedTransportMethods
 		{
 			get
 			{
 				// Backfill can only be transported with Back.
-				return new Activity.TransportMethodEnum[]{Activity.TransportMethodEnum.Back};
+				return new TransportMethodEnum[]{TransportMethodEnum.Back};
 			}
 		}
 

@@ -5,8 +5,7 @@ using System.Data;
 using System.Data.Common;
 using System.Windows.Forms;
 using PelviNor;
-using DBValues;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage
 {
@@ -154,7 +153,7 @@ namespace SimDataStorage
 	#region Component Methods 
   		public override BaseLocation CreateSimLocation()
 		{
-			SyvoLia.RecipientLocation oc = new SyvoLia.RecipientLocation();
+			SyvoLia.Baseclasses.RecipientLocation oc = new SyvoLia.Baseclasses.RecipientLocation();
 
 			this.SetSimLocationProperties(oc);
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using Framework.Serialization;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimCore;
 
 namespace SimDataStorage

@@ -1,5 +1,5 @@
 using System;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 

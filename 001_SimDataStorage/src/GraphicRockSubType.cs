@@ -1,5 +1,5 @@
 using System;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using System.Windows.Forms;
 
 namespace SimDataStorage

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Runtime.Serialization;
 
 using SimCore;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimBasics;
 using SimDataStorage.PropertyBoxes;
 

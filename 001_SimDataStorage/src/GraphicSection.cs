@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using PelviNor;
+using SyvoLia.Baseclasses;
 using Framework.Serialization;
 using System.Data.Common;
 using System.Data;
@@ -108,7 +109,7 @@ namespace SimDataStorage
 		public bool Directed = false;
 		public double StartedTime = -1;
 		public double FinishTime = -1;
-		public SyvoLia.DirectionEnum TransportDirection = SyvoLia.DirectionEnum.None;
+		public SyvoLia.Baseclasses.DirectionEnum TransportDirection = SyvoLia.Baseclasses.DirectionEnum.None;
 		public bool StatisticsDevelopmentFromStartToEnd = true;
 		public bool HasBeenDeveloped = false;
 
@@ -117,11 +118,11 @@ namespace SimDataStorage
 		public double TotalActivityCycleTimeDone;
 
 		public GraphicStatisticsList StatisticDateStatistics;
-		public SyvoLia.InfoList StatisticWaitTimesForActivities;
+		public SyvoLia.Baseclasses.InfoList StatisticWaitTimesForActivities;
 		public int StatisticTotalDoneFaces;
 
-		public List<SyvoLia.InfoList> StatisticPeriodicWaitTimesForActivities;
-		public List<SyvoLia.ValueInfo> StatisticPeriodicLengthDone;
+		public List<SyvoLia.Baseclasses.InfoList> StatisticPeriodicWaitTimesForActivities;
+		public List<SyvoLia.Baseclasses.ValueInfo> StatisticPeriodicLengthDone;
 		public List<long[]> StatisticProducedKilosPerPeriod;
 		public double ProductionLengthDone;
 		
@@ -153,7 +154,7 @@ namespace SimDataStorage
 
         public bool LoadingIsDoneAtFace;
 
-		internal SyvoLia.DevelopmentSection SimSection;
+		internal SyvoLia.Baseclasses.DevelopmentSection SimSection;
 		
 		private GraphicMaterialList materialCosts = new GraphicMaterialList();
 		protected bool MustHaveActivityCycle = true;
@@ -161,15 +162,15 @@ namespace SimDataStorage
 		private int gANTStart = 0;
 		private Guid faceProfileGuid = Guid.Empty;
         
-        public SyvoLia.StartState StartInfo;
+        public SyvoLia.Baseclasses.StartState StartInfo;
 
-		private SyvoLia.SequenceStatistic statisticsSequence = null;
+		private SyvoLia.Baseclasses.SequenceStatistic statisticsSequence = null;
 
         private ItemInfoNode itemLink = null;
 
 		public bool EnableForWork = true;
         
-        public GraphicMineralAmountList MineralAmounts;
+        public MineralAmountList MineralAmounts;
 
         public List<DateTime[]> PlannedPeriodsNotAvailable = null;
 
@@ -204,11 +205,11 @@ namespace SimDataStorage
 
 			// New sections take their road and vehicle settings from the current general defaults
 			// rather than the field initializers.
-			mRollingResistance = SyvoLia.GeneralSettings.DefaultRollingResistance;
-			mSpeedLimitUpAndFlat = SyvoLia.GeneralSettings.DefaultSpeedLimitUp;
-			mSpeedLimitDown = SyvoLia.GeneralSettings.DefaultSpeedLimitDown;
-			DoubleLanes = SyvoLia.GeneralSettings.DefaultDoubleLanes;
-			AllowMeetingsBetweenVehicles = SyvoLia.GeneralSettings.DefaultAllowVehiclesToMeet;
+			mRollingResistance = SyvoLia.Baseclasses.GeneralSettings.DefaultRollingResistance;
+			mSpeedLimitUpAndFlat = SyvoLia.Baseclasses.GeneralSettings.DefaultSpeedLimitUp;
+			mSpeedLimitDown = SyvoLia.Baseclasses.GeneralSettings.DefaultSpeedLimitDown;
+			DoubleLanes = SyvoLia.Baseclasses.GeneralSettings.DefaultDoubleLanes;
+			AllowMeetingsBetweenVehicles = SyvoLia.Baseclasses.GeneralSettings.DefaultAllowVehiclesToMeet;
 		}
 		
 		#endregion
@@ -277,11 +278,11 @@ namespace SimDataStorage
 					}
 					// These versions did not store the vehicle and road settings, so the current
 					// general defaults are used.
-					this.mRollingResistance = SyvoLia.GeneralSettings.DefaultRollingResistance;
-					this.mSpeedLimitUpAndFlat = SyvoLia.GeneralSettings.DefaultSpeedLimitUp;
-					this.mSpeedLimitDown = SyvoLia.GeneralSettings.DefaultSpeedLimitDown;
-					this.DoubleLanes = SyvoLia.GeneralSettings.DefaultDoubleLanes;
-					this.AllowMeetingsBetweenVehicles = SyvoLia.GeneralSettings.DefaultAllowVehiclesToMeet;
+					this.mRollingResistance = SyvoLia.Baseclasses.GeneralSettings.DefaultRollingResistance;
+					this.mSpeedLimitUpAndFlat = SyvoLia.Baseclasses.GeneralSettings.DefaultSpeedLimitUp;
+					this.mSpeedLimitDown = SyvoLia.Baseclasses.GeneralSettings.DefaultSpeedLimitDown;
+					this.DoubleLanes = SyvoLia.Baseclasses.GeneralSettings.DefaultDoubleLanes;
+					this.AllowMeetingsBetweenVehicles = SyvoLia.Baseclasses.GeneralSettings.DefaultAllowVehiclesToMeet;
 					this.productionDistanceDiff = 0;
 					break;
 				case 2:
@@ -319,11 +320,11 @@ namespace SimDataStorage
 					}
 					this.m_UserPrio = info.GetInt32( "gsecUserPrio" );
 					this.m_Area = info.GetInt32( "gsecArea" );
-					this.mRollingResistance = SyvoLia.GeneralSettings.DefaultRollingResistance;
-					this.mSpeedLimitUpAndFlat = SyvoLia.GeneralSettings.DefaultSpeedLimitUp;
-					this.mSpeedLimitDown = SyvoLia.GeneralSettings.DefaultSpeedLimitDown;
-					this.DoubleLanes = SyvoLia.GeneralSettings.DefaultDoubleLanes;
-					this.AllowMeetingsBetweenVehicles = SyvoLia.GeneralSettings.DefaultAllowVehiclesToMeet;
+					this.mRollingResistance = SyvoLia.Baseclasses.GeneralSettings.DefaultRollingResistance;
+					this.mSpeedLimitUpAndFlat = SyvoLia.Baseclasses.GeneralSettings.DefaultSpeedLimitUp;
+					this.mSpeedLimitDown = SyvoLia.Baseclasses.GeneralSettings.DefaultSpeedLimitDown;
+					this.DoubleLanes = SyvoLia.Baseclasses.GeneralSettings.DefaultDoubleLanes;
+					this.AllowMeetingsBetweenVehicles = SyvoLia.Baseclasses.GeneralSettings.DefaultAllowVehiclesToMeet;
 					this.productionDistanceDiff = 0;
 					break;
 				case 3:
@@ -462,7 +463,7 @@ namespace SimDataStorage
 							if ( index > 0 )
 							{
 								if ( StartInfo == null )
-									StartInfo = new SyvoLia.StartState();
+									StartInfo = new SyvoLia.Baseclasses.StartState();
 								StartInfo.ActivityIndex = index;
 							}
 							this.ValidActivities = (string[])info.GetValue( "gsecValidAct", typeof( string[] ) );
@@ -568,7 +569,7 @@ namespace SimDataStorage
 							if ( index > 0 )
 							{
 								if ( StartInfo == null )
-									StartInfo = new SyvoLia.StartState();
+									StartInfo = new SyvoLia.Baseclasses.StartState();
 								StartInfo.ActivityIndex = index;
 							}
 							this.ValidActivities = (string[])info.GetValue( "gsecValidAct", typeof( string[] ) );
@@ -676,7 +677,7 @@ namespace SimDataStorage
                                 if (index > 0)
                                 {
                                     if (StartInfo == null)
-                                        StartInfo = new SyvoLia.StartState();
+                                        StartInfo = new SyvoLia.Baseclasses.StartState();
                                     StartInfo.ActivityIndex = index;
                                 }
                                 this.ValidActivities = (string[])info.GetValue("gsecValidAct", typeof(string[]));
@@ -695,27 +696,27 @@ namespace SimDataStorage
                                 this.StatisticTotalHauledKilos = (long[,])obj;
                                 this.TotalActivityCyclesDone = info.GetInt32("gsTotCycles");
                                 this.TotalActivityCycleTimeDone = info.GetDouble("gsTotCycleTime");
-                                SyvoLia.StatisticsList dtStats = (SyvoLia.StatisticsList)info.GetValue("gsDtStat", typeof(SyvoLia.StatisticsList));
+                                SyvoLia.Baseclasses.StatisticsList dtStats = (SyvoLia.Baseclasses.StatisticsList)info.GetValue("gsDtStat", typeof(SyvoLia.Baseclasses.StatisticsList));
                                 if (dtStats != null)
                                 {
                                     this.StatisticDateStatistics = new GraphicStatisticsList();
                                     this.StatisticDateStatistics.AddRange(dtStats);
                                 }
-                                this.StatisticWaitTimesForActivities = (SyvoLia.InfoList)info.GetValue("gsWT", typeof(SyvoLia.InfoList));
+                                this.StatisticWaitTimesForActivities = (SyvoLia.Baseclasses.InfoList)info.GetValue("gsWT", typeof(SyvoLia.Baseclasses.InfoList));
                                 this.StatisticTotalDoneFaces = info.GetInt32("gsFaces");
                                 this.StartedTime = info.GetDouble("gsST");
                                 this.FinishTime = info.GetDouble("gsFT");
-                                this.StatisticPeriodicWaitTimesForActivities = (List<SyvoLia.InfoList>)info.GetValue("gsStatPWT", typeof(List<SyvoLia.InfoList>));
+                                this.StatisticPeriodicWaitTimesForActivities = (List<SyvoLia.Baseclasses.InfoList>)info.GetValue("gsStatPWT", typeof(List<SyvoLia.Baseclasses.InfoList>));
 
                                 List<double> values = (List<double>)info.GetValue("gsStatPL", typeof(List<double>));
                                 if (values != null)
                                 {
-                                    this.StatisticPeriodicLengthDone = new List<SyvoLia.ValueInfo>();
+                                    this.StatisticPeriodicLengthDone = new List<SyvoLia.Baseclasses.ValueInfo>();
                                     for (int i = 0; i < values.Count; i++)
                                     {
                                         if (values[i] != 0.0)
                                         {
-                                            SyvoLia.ValueInfo info2 = new SyvoLia.ValueInfo(i, values[i]);
+                                            SyvoLia.Baseclasses.ValueInfo info2 = new SyvoLia.Baseclasses.ValueInfo(i, values[i]);
                                             this.StatisticPeriodicLengthDone.Add(info2);
                                         }
                                     }
@@ -725,7 +726,7 @@ namespace SimDataStorage
                                     }
                                 }
                                 this.StatisticProducedKilosPerPeriod = (List<long[]>)info.GetValue("gsStatPKPP", typeof(List<long[]>));
-                                this.StatisticsSequence = (SyvoLia.SequenceStatistic)info.GetValue("gsStatSeq", typeof(SyvoLia.SequenceStatistic));
+                                this.StatisticsSequence = (SyvoLia.Baseclasses.SequenceStatistic)info.GetValue("gsStatSeq", typeof(SyvoLia.Baseclasses.SequenceStatistic));
                                 this.ProductionLengthDone = info.GetDouble("gsPLD");
                                 this.SectionDone = info.GetBoolean("gsSD");
                             }
@@ -839,12 +840,12 @@ namespace SimDataStorage
             return null;
         }
 
-		public override SyvoLia.Section CreateSimSection( SyvoLia.BaseLocation loc1, SyvoLia.BaseLocation loc2 )
+		public override SyvoLia.Baseclasses.Section CreateSimSection( SyvoLia.Baseclasses.BaseLocation loc1, SyvoLia.Baseclasses.BaseLocation loc2 )
 		{
 			// Which simulation object is built depends on progress. A development section that has
 			// not yet reached its production distance becomes a development section in the
 			// simulation. A finished or non-development section becomes a plain section.
-			SyvoLia.MineLayout layout = ( SyvoLia.MineLayout ) SimCore.CBaseLayoutCollection.Instance.CurrentLayout;
+			SyvoLia.Baseclasses.MineLayout layout = ( SyvoLia.Baseclasses.MineLayout ) SimCore.CBaseLayoutCollection.Instance.CurrentLayout;
 			
 			if ( this.DevelopmentSection )
 			{
@@ -852,40 +853,40 @@ namespace SimDataStorage
 				// section counts as finished (45 is not below 45) and becomes a plain section.
 				if ( ( this.m_MetersDone == 0 ) || ( this.m_MetersDone < this.LengthForSimulation + productionDistanceDiff ) )
 				{
-					SyvoLia.DirectionEnum direction = SyvoLia.DirectionEnum.None;
+					SyvoLia.Baseclasses.DirectionEnum direction = SyvoLia.Baseclasses.DirectionEnum.None;
 					// Directed sections run Out, or In when reversed. Undirected sections use
 					// None, and then no transport direction is set.
 					if ( Directed )
 					{
 						if ( Reversed )
-							direction = SyvoLia.DirectionEnum.In;
+							direction = SyvoLia.Baseclasses.DirectionEnum.In;
 						else
-							direction = SyvoLia.DirectionEnum.Out;
+							direction = SyvoLia.Baseclasses.DirectionEnum.Out;
 					}
-					SyvoLia.DevelopmentSection sim = layout.CreateDevSection( loc1, loc2, direction );
+					SyvoLia.Baseclasses.DevelopmentSection sim = layout.CreateDevSection( loc1, loc2, direction );
 					switch ( this.Type )
 					{
 						case SectionType.INCA:
-							sim.SetType( SyvoLia.Section.SectionTypeEnum.Inca );
+							sim.SetType( SyvoLia.Baseclasses.Section.SectionTypeEnum.Inca );
 							// INCA sections get their type set, and then everything else is
 							// configured in the same way as a User section.
 							goto case SectionType.User;
 						case SectionType.User:
-							if ( direction != SyvoLia.DirectionEnum.None )
+							if ( direction != SyvoLia.Baseclasses.DirectionEnum.None )
 							{
 								// TransportDirection is relative to the section's own direction.
 								// Out keeps the section direction, and In takes the opposite one.
 								// Any other value leaves the simulation default in place.
 								switch ( this.TransportDirection )
 								{
-									case SyvoLia.DirectionEnum.Out:
+									case SyvoLia.Baseclasses.DirectionEnum.Out:
 										sim.TransportDirection = direction;
 										break;
-									case SyvoLia.DirectionEnum.In:
-										if ( direction == SyvoLia.DirectionEnum.Out )
-											sim.TransportDirection = SyvoLia.DirectionEnum.In;
+									case SyvoLia.Baseclasses.DirectionEnum.In:
+										if ( direction == SyvoLia.Baseclasses.DirectionEnum.Out )
+											sim.TransportDirection = SyvoLia.Baseclasses.DirectionEnum.In;
 										else
-											sim.TransportDirection = SyvoLia.DirectionEnum.Out;
+											sim.TransportDirection = SyvoLia.Baseclasses.DirectionEnum.Out;
 										break;
 								}
 							}
@@ -968,7 +969,7 @@ namespace SimDataStorage
 								// The simulation gets its own CementTypeInfo objects rather than
 								// the graphic ones. Material GUIDs are mapped to the materials'
 								// current IDs, and an entry with no material uses ID -1.
-								sim.CementData = new SyvoLia.CementTypeInfo[ this.CementData.Length ];
+								sim.CementData = new SyvoLia.Baseclasses.CementTypeInfo[ this.CementData.Length ];
 								
 								GraphicMaterialInfo mat = null;
 
@@ -979,7 +980,7 @@ namespace SimDataStorage
 										mat = DataStorage.Instance.DefinedMaterials.FindMaterial( this.CementData[ i ].CementGuid );
 										if ( mat != null )
 										{
-											sim.CementData[ i ] = new SyvoLia.CementTypeInfo( mat.ID, 0.0 );
+											sim.CementData[ i ] = new SyvoLia.Baseclasses.CementTypeInfo( mat.ID, 0.0 );
 											sim.CementData[i].Chans2Use = this.CementData[i].Chans2Use;
 											sim.CementData[ i ].LitresPerMeter = this.CementData[ i ].LitresPerMeter;
 										}
@@ -990,7 +991,7 @@ namespace SimDataStorage
 									}
 									else
 									{
-										sim.CementData[ i ] = new SyvoLia.CementTypeInfo( -1, 0.0 );
+										sim.CementData[ i ] = new SyvoLia.Baseclasses.CementTypeInfo( -1, 0.0 );
 										sim.CementData[ i ].Chans2Use = this.CementData[ i ].Chans2Use;
 										sim.CementData[ i ].LitresPerMeter = this.CementData[ i ].LitresPerMeter;
 									}
@@ -1030,29 +1031,29 @@ namespace SimDataStorage
 				}
 			}
 
-			SyvoLia.Section section = null;
+			SyvoLia.Baseclasses.Section section = null;
 			section = layout.CreateSection( loc1, loc2, this.LengthForSimulation );
 			section.SetID( this.ID );
-			SyvoLia.DirectionEnum dir = SyvoLia.DirectionEnum.None;
+			SyvoLia.Baseclasses.DirectionEnum dir = SyvoLia.Baseclasses.DirectionEnum.None;
 			if ( Directed )
 			{
 				if ( Reversed )
-					dir = SyvoLia.DirectionEnum.In;
+					dir = SyvoLia.Baseclasses.DirectionEnum.In;
 				else
-					dir = SyvoLia.DirectionEnum.Out;
+					dir = SyvoLia.Baseclasses.DirectionEnum.Out;
 			}
-			if ( dir != SyvoLia.DirectionEnum.None )
+			if ( dir != SyvoLia.Baseclasses.DirectionEnum.None )
 			{
 				switch ( this.TransportDirection )
 				{
-					case SyvoLia.DirectionEnum.Out:
+					case SyvoLia.Baseclasses.DirectionEnum.Out:
 						section.TransportDirection = dir;
 						break;
-					case SyvoLia.DirectionEnum.In:
-						if ( dir == SyvoLia.DirectionEnum.Out )
-							section.TransportDirection = SyvoLia.DirectionEnum.In;
+					case SyvoLia.Baseclasses.DirectionEnum.In:
+						if ( dir == SyvoLia.Baseclasses.DirectionEnum.Out )
+							section.TransportDirection = SyvoLia.Baseclasses.DirectionEnum.In;
 						else
-							section.TransportDirection = SyvoLia.DirectionEnum.Out;
+							section.TransportDirection = SyvoLia.Baseclasses.DirectionEnum.Out;
 						break;
 				}
 			}
@@ -1143,7 +1144,7 @@ namespace SimDataStorage
                 if ( this.DevelopmentSection )
                 {
                     int index;
-                    SyvoLia.Activity load = null;
+                    SyvoLia.Baseclasses.Activity load = null;
                     if ( MustHaveActivityCycle )
                     {
                         if ( this.ActivityCycle == null || ActivityCycle.Count == 0 )
@@ -1152,7 +1153,7 @@ namespace SimDataStorage
                         }
                         else
                         {
-                            load = this.ActivityCycle.FindActivity( SyvoLia.Activity.ActivityTypeEnum.Load, out index );
+                            load = this.ActivityCycle.FindActivity( SyvoLia.Baseclasses.ActivityTypeEnum.Load, out index );
                             string message;
                             if ( load != null && load.Verify( out message ) == false )
                             {
@@ -1165,10 +1166,10 @@ namespace SimDataStorage
                                 if ( load != null )
                                 {
                                     int blast;
-                                    load = this.ActivityCycle.FindActivity( SyvoLia.Activity.ActivityTypeEnum.Blast, out blast );
+                                    load = this.ActivityCycle.FindActivity( SyvoLia.Baseclasses.ActivityTypeEnum.Blast, out blast );
                                     if ( load == null )
                                     {
-                                        load = this.ActivityCycle.FindActivity( SyvoLia.Activity.ActivityTypeEnum.CrossCut, out blast );
+                                        load = this.ActivityCycle.FindActivity( SyvoLia.Baseclasses.ActivityTypeEnum.CrossCut, out blast );
                                     }
                                     // A blast, or a crosscut when there is no blast, must come
                                     // before the load in the cycle. For example, a load at index 2
@@ -1186,7 +1187,7 @@ namespace SimDataStorage
                             }
                             // Any cycle with a cement activity needs cement data. An empty array
                             // still passes this check; only null fails.
-                            load = this.ActivityCycle.FindActivity( SyvoLia.Activity.ActivityTypeEnum.Cement, out index );
+                            load = this.ActivityCycle.FindActivity( SyvoLia.Baseclasses.ActivityTypeEnum.Cement, out index );
                             if ( load != null )
                             {
                                 if ( this.CementData == null )
@@ -1223,12 +1224,12 @@ namespace SimDataStorage
 			base.UpdateTransportDestinations( fromID, toID );
 			if ( ActivityCycle != null )
 			{
-				SyvoLia.Activity activity = this.ActivityCycle.FindActivity( SyvoLia.Activity.ActivityTypeEnum.Load );
+				SyvoLia.Baseclasses.Activity activity = this.ActivityCycle.FindActivity( SyvoLia.Baseclasses.ActivityTypeEnum.Load );
 				if ( activity != null )
 				{
 					// Both LTInfo columns of every alternative are checked, so every reference to
 					// the old destination is redirected.
-					for ( int i = 0; i < SyvoLia.Activity.Alternatives; i++ )
+					for ( int i = 0; i < SyvoLia.Baseclasses.Activity.Alternatives; i++ )
 					{
 						if ( activity.LTInfo[ i, 0 ].TransportDestinationID == fromID )
 						{
@@ -1302,7 +1303,7 @@ namespace SimDataStorage
 				if ( startIndex > 0 )
 				{
 					if ( section.StartInfo == null )
-						section.StartInfo = new SyvoLia.StartState();
+						section.StartInfo = new SyvoLia.Baseclasses.StartState();
 					section.StartInfo.ActivityIndex = startIndex;
 				}
 			}
@@ -1387,7 +1388,7 @@ namespace SimDataStorage
 
 		#region Dependent Jobs concerning
 
-		public DependentObject AddDependentMaster( IDependentMasterGraphic master, TriggerTypeEnum depType, TriggerOnEnum triggerOn, DependentObject.LinkTypeEnum linkType, int timeFromEvent, SyvoLia.ModifyDependentEnum addInfo )
+		public DependentObject AddDependentMaster( IDependentMasterGraphic master, TriggerTypeEnum depType, TriggerOnEnum triggerOn, DependentObject.LinkTypeEnum linkType, int timeFromEvent, SyvoLia.Baseclasses.ModifyDependentEnum addInfo )
 		{
 			if ( this.dependentMasters == null )
 			{
@@ -1399,7 +1400,7 @@ namespace SimDataStorage
 			{
 				switch ( addInfo )
 				{
-					case SyvoLia.ModifyDependentEnum.Complete:
+					case SyvoLia.Baseclasses.ModifyDependentEnum.Complete:
 						DependentObject info = new DependentObject( master.ID, true, depType, linkType, timeFromEvent, master );
 						this.DependentMasters.Add( info );
 						// Setting GANTStart recomputes the start from all masters, so the assigned
@@ -1408,11 +1409,11 @@ namespace SimDataStorage
 							GANTStart = master.GANTEnd;
 						// OnlyCaller on the far side stops that side from calling back and adding
 						// the link twice.
-						master.AddDependentSlave( this, depType, triggerOn, linkType, timeFromEvent, SyvoLia.ModifyDependentEnum.OnlyCaller );
+						master.AddDependentSlave( this, depType, triggerOn, linkType, timeFromEvent, SyvoLia.Baseclasses.ModifyDependentEnum.OnlyCaller );
 						if ( predecessorChangedCallBack != null )
 							predecessorChangedCallBack( this, master.ID );
 						return info;
-					case SyvoLia.ModifyDependentEnum.OnlyCaller:
+					case SyvoLia.Baseclasses.ModifyDependentEnum.OnlyCaller:
 						info = new DependentObject( master.ID, true, depType, linkType, timeFromEvent, master );
 						this.DependentMasters.Add( info );
 						if ( master.GANTEnd > gANTStart )
@@ -1420,14 +1421,14 @@ namespace SimDataStorage
 						if ( predecessorChangedCallBack != null )
 							predecessorChangedCallBack( this, master.ID );
 						return info;
-					case SyvoLia.ModifyDependentEnum.OnlySlaves:
+					case SyvoLia.Baseclasses.ModifyDependentEnum.OnlySlaves:
 						if ( CanSlaveHaveMaster( master ) )
 						{
 							info = new DependentObject( master.ID, true, depType, linkType, timeFromEvent, master );
 							this.DependentMasters.Add( info );
 							if ( master.GANTEnd > gANTStart )
 								GANTStart = master.GANTEnd;
-							master.AddDependentSlave( this, depType, triggerOn, linkType, timeFromEvent, SyvoLia.ModifyDependentEnum.OnlyCaller );
+							master.AddDependentSlave( this, depType, triggerOn, linkType, timeFromEvent, SyvoLia.Baseclasses.ModifyDependentEnum.OnlyCaller );
 							if ( predecessorChangedCallBack != null )
 								predecessorChangedCallBack( this, master.ID );
 							return info;
@@ -1438,7 +1439,7 @@ namespace SimDataStorage
 			return null;
 		}
 		
-		public DependentObject AddDependentSlave( IDependentSlaveGraphic slave, TriggerTypeEnum depType, TriggerOnEnum triggerOn, DependentObject.LinkTypeEnum linkType, int timeFromEvent, SyvoLia.ModifyDependentEnum addInfo )
+		public DependentObject AddDependentSlave( IDependentSlaveGraphic slave, TriggerTypeEnum depType, TriggerOnEnum triggerOn, DependentObject.LinkTypeEnum linkType, int timeFromEvent, SyvoLia.Baseclasses.ModifyDependentEnum addInfo )
 		{
 			if ( this.dependentSlaves == null )
 			{
@@ -1448,19 +1449,19 @@ namespace SimDataStorage
 			{
 				switch ( addInfo )
 				{
-					case SyvoLia.ModifyDependentEnum.Complete:
+					case SyvoLia.Baseclasses.ModifyDependentEnum.Complete:
 						DependentObject info = new DependentObject( slave.ID, true, depType, linkType, timeFromEvent, slave );
 						this.dependentSlaves.Add( info );
-						slave.AddDependentMaster( this, depType, triggerOn, linkType, timeFromEvent, SyvoLia.ModifyDependentEnum.OnlyCaller );
+						slave.AddDependentMaster( this, depType, triggerOn, linkType, timeFromEvent, SyvoLia.Baseclasses.ModifyDependentEnum.OnlyCaller );
 						return info;
-					case SyvoLia.ModifyDependentEnum.OnlyCaller:
+					case SyvoLia.Baseclasses.ModifyDependentEnum.OnlyCaller:
 						info = new DependentObject( slave.ID, true, depType, linkType, timeFromEvent, slave );
 						this.dependentSlaves.Add( info );
 						return info;
-					case SyvoLia.ModifyDependentEnum.OnlySlaves:
+					case SyvoLia.Baseclasses.ModifyDependentEnum.OnlySlaves:
 						info = new DependentObject( slave.ID, true, depType, linkType, timeFromEvent, slave );
 						this.dependentSlaves.Add( info );
-						slave.AddDependentMaster( this, depType, triggerOn, linkType, timeFromEvent, SyvoLia.ModifyDependentEnum.OnlyCaller );
+						slave.AddDependentMaster( this, depType, triggerOn, linkType, timeFromEvent, SyvoLia.Baseclasses.ModifyDependentEnum.OnlyCaller );
 						return info;
 				}
 			}
@@ -1713,7 +1714,7 @@ namespace SimDataStorage
 			int i = 0;
 			for ( ; i < list.Count; i++ )
 			{
-				if ( list[ i ].Type == SyvoLia.MaterialInfo.MaterialType.Cement )
+				if ( list[ i ].Type == SyvoLia.Baseclasses.MaterialInfo.MaterialType.Cement )
 				{
 					if ( this.materialCosts.FindMaterial( list[ i ].GUID ) == null )
 					{
@@ -2021,7 +2022,7 @@ namespace SimDataStorage
 			get { return this.dependentSlaves; }
 		}
 
-		public SyvoLia.SequenceStatistic StatisticsSequence
+		public SyvoLia.Baseclasses.SequenceStatistic StatisticsSequence
 		{
 			get { return statisticsSequence; }
 			set { statisticsSequence = value; }
@@ -2240,11 +2241,11 @@ namespace SimDataStorage
                         // present.
                         if (this.StatisticPeriodicWaitTimesForActivities != null)
                         {
-                            writer.Write<SyvoLia.InfoList>(this.StatisticPeriodicWaitTimesForActivities);
+                            writer.Write<SyvoLia.Baseclasses.InfoList>(this.StatisticPeriodicWaitTimesForActivities);
                         }
                         if (this.StatisticPeriodicLengthDone != null)
                         {
-                            writer.Write<SyvoLia.ValueInfo>(this.StatisticPeriodicLengthDone);
+                            writer.Write<SyvoLia.Baseclasses.ValueInfo>(this.StatisticPeriodicLengthDone);
                         }
                         writer.Write(this.StartedTime);
                         writer.Write(this.FinishTime);
@@ -2315,7 +2316,7 @@ namespace SimDataStorage
                             {
                                 if (StartInfo == null)
                                 {
-                                    StartInfo = new SyvoLia.StartState();
+                                    StartInfo = new SyvoLia.Baseclasses.StartState();
                                 }
                                 StartInfo.ActivityIndex = startIndex;
                             }
@@ -2337,20 +2338,20 @@ namespace SimDataStorage
                                 this.TotalActivityCyclesDone = reader.ReadOptimizedInt32();
                                 this.TotalActivityCycleTimeDone = reader.ReadDouble();
 
-                                SyvoLia.StatisticsList dtStats = (SyvoLia.StatisticsList)reader.ReadObject();
+                                SyvoLia.Baseclasses.StatisticsList dtStats = (SyvoLia.Baseclasses.StatisticsList)reader.ReadObject();
                                 if (dtStats != null)
                                 {
                                     this.StatisticDateStatistics = new GraphicStatisticsList();
                                     this.StatisticDateStatistics.AddRange(dtStats);
                                 }
-                                this.StatisticWaitTimesForActivities = (SyvoLia.InfoList)reader.ReadObject();
+                                this.StatisticWaitTimesForActivities = (SyvoLia.Baseclasses.InfoList)reader.ReadObject();
                                 this.StatisticTotalDoneFaces = reader.ReadOptimizedInt32();
 
                                 this.StatisticProducedKilosPerPeriod = reader.ReadList<long[]>();
                                 // This list is still present in the stream for this version but is
                                 // no longer used. It is read only to move past it.
                                 reader.ReadList<double>();
-                                this.StatisticPeriodicWaitTimesForActivities = reader.ReadList<SyvoLia.InfoList>();
+                                this.StatisticPeriodicWaitTimesForActivities = reader.ReadList<SyvoLia.Baseclasses.InfoList>();
                                 
                                 // Before version 12, periodic length done was stored as one double
                                 // per period. Zeros are dropped and the list index becomes the
@@ -2359,12 +2360,12 @@ namespace SimDataStorage
                                 List<double> values = reader.ReadList<double>(); 
                                 if (values != null)
                                 {
-                                    this.StatisticPeriodicLengthDone = new List<SyvoLia.ValueInfo>();
+                                    this.StatisticPeriodicLengthDone = new List<SyvoLia.Baseclasses.ValueInfo>();
                                     for (int i = 0; i < values.Count; i++)
                                     {
                                         if (values[i] != 0.0)
                                         {
-                                            SyvoLia.ValueInfo info = new SyvoLia.ValueInfo(i, values[i]);
+                                            SyvoLia.Baseclasses.ValueInfo info = new SyvoLia.Baseclasses.ValueInfo(i, values[i]);
                                             this.StatisticPeriodicLengthDone.Add(info);
                                         }
                                     }
@@ -2380,7 +2381,7 @@ namespace SimDataStorage
                                 this.StartedTime = reader.ReadDouble();
                                 this.FinishTime = reader.ReadDouble();
                                 
-                                this.StatisticsSequence = (SyvoLia.SequenceStatistic)reader.ReadObject();
+                                this.StatisticsSequence = (SyvoLia.Baseclasses.SequenceStatistic)reader.ReadObject();
                                 this.ProductionLengthDone = reader.ReadDouble();
                                 this.SectionDone = flags[SectionDoneFlag];
                             }
@@ -2443,7 +2444,7 @@ namespace SimDataStorage
 							{
 								if ( StartInfo == null )
 								{
-									StartInfo = new SyvoLia.StartState();
+									StartInfo = new SyvoLia.Baseclasses.StartState();
 								}
 								StartInfo.ActivityIndex = startIndex;
 							}
@@ -2462,28 +2463,28 @@ namespace SimDataStorage
 								this.TotalActivityCyclesDone = reader.ReadOptimizedInt32();
 								this.TotalActivityCycleTimeDone = reader.ReadDouble();
 
-								SyvoLia.StatisticsList dtStats = (SyvoLia.StatisticsList)reader.ReadObject();
+								SyvoLia.Baseclasses.StatisticsList dtStats = (SyvoLia.Baseclasses.StatisticsList)reader.ReadObject();
 								if ( dtStats != null )
 								{
 									this.StatisticDateStatistics = new GraphicStatisticsList();
 									this.StatisticDateStatistics.AddRange( dtStats );
 								}
-								this.StatisticWaitTimesForActivities = (SyvoLia.InfoList)reader.ReadObject();
+								this.StatisticWaitTimesForActivities = (SyvoLia.Baseclasses.InfoList)reader.ReadObject();
 								this.StatisticTotalDoneFaces = reader.ReadOptimizedInt32();
 
 								this.StatisticProducedKilosPerPeriod = reader.ReadList<long[]>();
 								reader.ReadList<double>();
-								this.StatisticPeriodicWaitTimesForActivities = reader.ReadList<SyvoLia.InfoList>();
+								this.StatisticPeriodicWaitTimesForActivities = reader.ReadList<SyvoLia.Baseclasses.InfoList>();
 								
 								List<double> values = reader.ReadList<double>();
 								if ( values != null )
 								{
-									this.StatisticPeriodicLengthDone = new List< SyvoLia.ValueInfo >();
+									this.StatisticPeriodicLengthDone = new List< SyvoLia.Baseclasses.ValueInfo >();
 									for ( int i = 0; i < values.Count; i++ )
 									{
 										if ( values[ i ] != 0.0 )
 										{
-											SyvoLia.ValueInfo info = new SyvoLia.ValueInfo( i, values[ i ] );
+											SyvoLia.Baseclasses.ValueInfo info = new SyvoLia.Baseclasses.ValueInfo( i, values[ i ] );
 											this.StatisticPeriodicLengthDone.Add( info );
 										}
 									}
@@ -2496,7 +2497,7 @@ namespace SimDataStorage
 								this.StartedTime = reader.ReadDouble();
 								this.FinishTime = reader.ReadDouble();
 
-								this.StatisticsSequence = (SyvoLia.SequenceStatistic)reader.ReadObject();
+								this.StatisticsSequence = (SyvoLia.Baseclasses.SequenceStatistic)reader.ReadObject();
 								this.ProductionLengthDone = reader.ReadDouble();
 								this.SectionDone = flags[SectionDoneFlag];
 							}
@@ -2557,7 +2558,7 @@ namespace SimDataStorage
 							{
 								if ( StartInfo == null )
 								{
-									StartInfo = new SyvoLia.StartState();
+									StartInfo = new SyvoLia.Baseclasses.StartState();
 								}
 								StartInfo.ActivityIndex = startIndex;
 							}
@@ -2576,28 +2577,28 @@ namespace SimDataStorage
 								this.TotalActivityCyclesDone = reader.ReadOptimizedInt32();
 								this.TotalActivityCycleTimeDone = reader.ReadDouble();
 
-								SyvoLia.StatisticsList dtStats = (SyvoLia.StatisticsList)reader.ReadObject();
+								SyvoLia.Baseclasses.StatisticsList dtStats = (SyvoLia.Baseclasses.StatisticsList)reader.ReadObject();
 								if ( dtStats != null )
 								{
 									this.StatisticDateStatistics = new GraphicStatisticsList();
 									this.StatisticDateStatistics.AddRange( dtStats );
 								}
-								this.StatisticWaitTimesForActivities = (SyvoLia.InfoList)reader.ReadObject();
+								this.StatisticWaitTimesForActivities = (SyvoLia.Baseclasses.InfoList)reader.ReadObject();
 								this.StatisticTotalDoneFaces = reader.ReadOptimizedInt32();
 
 								this.StatisticProducedKilosPerPeriod = reader.ReadList<long[]>();
 								reader.ReadList<double>();
-								this.StatisticPeriodicWaitTimesForActivities = reader.ReadList<SyvoLia.InfoList>();
+								this.StatisticPeriodicWaitTimesForActivities = reader.ReadList<SyvoLia.Baseclasses.InfoList>();
 
 								List<double> values = reader.ReadList<double>();
 								if ( values != null )
 								{
-									this.StatisticPeriodicLengthDone = new List< SyvoLia.ValueInfo >();
+									this.StatisticPeriodicLengthDone = new List< SyvoLia.Baseclasses.ValueInfo >();
 									for ( int i = 0; i < values.Count; i++ )
 									{
 										if ( values[ i ] != 0.0 )
 										{
-											SyvoLia.ValueInfo info = new SyvoLia.ValueInfo( i, values[ i ] );
+											SyvoLia.Baseclasses.ValueInfo info = new SyvoLia.Baseclasses.ValueInfo( i, values[ i ] );
 											this.StatisticPeriodicLengthDone.Add( info );
 										}
 									}
@@ -2610,7 +2611,7 @@ namespace SimDataStorage
 								this.StartedTime = reader.ReadDouble();
 								this.FinishTime = reader.ReadDouble();
 
-								this.StatisticsSequence = (SyvoLia.SequenceStatistic)reader.ReadObject();
+								this.StatisticsSequence = (SyvoLia.Baseclasses.SequenceStatistic)reader.ReadObject();
 								this.ProductionLengthDone = reader.ReadDouble();
 								this.SectionDone = flags[SectionDoneFlag];
 							}
@@ -2679,7 +2680,7 @@ namespace SimDataStorage
                         // keeps its field default.
                         if (version >= 6)
                         {
-                            TransportDirection = (SyvoLia.DirectionEnum)reader.ReadOptimizedInt32();
+                            TransportDirection = (SyvoLia.Baseclasses.DirectionEnum)reader.ReadOptimizedInt32();
                         }
                         this.productionDistanceDiff = reader.ReadDouble();
                         this.m_UserPrio = reader.ReadOptimizedInt32();
@@ -2692,7 +2693,7 @@ namespace SimDataStorage
                             {
                                 if (StartInfo == null)
                                 {
-                                    StartInfo = new SyvoLia.StartState();
+                                    StartInfo = new SyvoLia.Baseclasses.StartState();
                                 }
                                 StartInfo.ActivityIndex = startIndex;
                             }
@@ -2710,7 +2711,7 @@ namespace SimDataStorage
                                 {
                                     if ( StartInfo == null )
                                     {
-                                        StartInfo = new SyvoLia.StartState();
+                                        StartInfo = new SyvoLia.Baseclasses.StartState();
                                     }
                                     StartInfo.ActivityProgress = progress;
                                 }
@@ -2733,31 +2734,31 @@ namespace SimDataStorage
                                 this.TotalActivityCyclesDone = reader.ReadOptimizedInt32();
                                 this.TotalActivityCycleTimeDone = reader.ReadDouble();
 
-                                SyvoLia.StatisticsList dtStats = (SyvoLia.StatisticsList)reader.ReadObject();
+                                SyvoLia.Baseclasses.StatisticsList dtStats = (SyvoLia.Baseclasses.StatisticsList)reader.ReadObject();
                                 if ( dtStats != null )
                                 {
                                     this.StatisticDateStatistics = new GraphicStatisticsList();
                                     this.StatisticDateStatistics.AddRange( dtStats );
                                 }
-                                this.StatisticWaitTimesForActivities = (SyvoLia.InfoList)reader.ReadObject();
+                                this.StatisticWaitTimesForActivities = (SyvoLia.Baseclasses.InfoList)reader.ReadObject();
                                 this.StatisticTotalDoneFaces = reader.ReadOptimizedInt32();
 
                                 this.StatisticProducedKilosPerPeriod = reader.ReadList<long[]>();
                                 if ( flags[ StatisticPeriodicWaitTimeStatExistFlag ] )
                                 {
-                                    this.StatisticPeriodicWaitTimesForActivities = reader.ReadList<SyvoLia.InfoList>();
+                                    this.StatisticPeriodicWaitTimesForActivities = reader.ReadList<SyvoLia.Baseclasses.InfoList>();
                                 }
                                 if ( flags[ StatisticPeriodicLengthDoneExistFlag ] )
                                 {
                                     List<double> values = reader.ReadList<double>();
                                     if ( values != null )
                                     {
-                                        this.StatisticPeriodicLengthDone = new List< SyvoLia.ValueInfo >();
+                                        this.StatisticPeriodicLengthDone = new List< SyvoLia.Baseclasses.ValueInfo >();
                                         for ( int i = 0; i < values.Count; i++ )
                                         {
                                             if ( values[ i ] != 0.0 )
                                             {
-                                                SyvoLia.ValueInfo info = new SyvoLia.ValueInfo( i, values[ i ] );
+                                                SyvoLia.Baseclasses.ValueInfo info = new SyvoLia.Baseclasses.ValueInfo( i, values[ i ] );
                                                 this.StatisticPeriodicLengthDone.Add( info );
                                             }
                                         }
@@ -2773,7 +2774,7 @@ namespace SimDataStorage
                                 this.FinishTime = reader.ReadDouble();
                                 if ( flags[ StatisticSequenceExistFlag ] )
                                 {
-                                    this.StatisticsSequence = (SyvoLia.SequenceStatistic)reader.ReadObject();
+                                    this.StatisticsSequence = (SyvoLia.Baseclasses.SequenceStatistic)reader.ReadObject();
                                 }
                                 this.ProductionLengthDone = reader.ReadDouble();
                                 this.SectionDone = flags[ SectionDoneFlag ];
@@ -2816,7 +2817,7 @@ namespace SimDataStorage
                             this.LoadingIsDoneAtFace = flags[LoadingIsDoneAtFaceFlag];
                             if ( flags[ MineralAmountsExistFlag ] )
                             {
-                                this.MineralAmounts = (GraphicMineralAmountList)reader.ReadObject();
+                                this.MineralAmounts = (MineralAmountList)reader.ReadObject();
                             }
                         }
                     }
@@ -2828,7 +2829,7 @@ namespace SimDataStorage
                         flags = reader.ReadBitVector32();
                         bool subSection = flags[IsSubSectionFlag];
                         this.DevelopmentSection = flags[DevelopmentSectionFlag];
-                        TransportDirection = (SyvoLia.DirectionEnum)reader.ReadOptimizedInt32();
+                        TransportDirection = (SyvoLia.Baseclasses.DirectionEnum)reader.ReadOptimizedInt32();
                         this.productionDistanceDiff = reader.ReadDouble();
                         this.m_UserPrio = reader.ReadOptimizedInt32();
                         this.m_Area = reader.ReadOptimizedInt32();
@@ -2840,7 +2841,7 @@ namespace SimDataStorage
                             {
                                 if (StartInfo == null)
                                 {
-                                    StartInfo = new SyvoLia.StartState();
+                                    StartInfo = new SyvoLia.Baseclasses.StartState();
                                 }
                                 StartInfo.ActivityIndex = startIndex;
                             }
@@ -2854,7 +2855,7 @@ namespace SimDataStorage
                             {
                                 if (StartInfo == null)
                                 {
-                                    StartInfo = new SyvoLia.StartState();
+                                    StartInfo = new SyvoLia.Baseclasses.StartState();
                                 }
                                 StartInfo.ActivityProgress = short1;
                             }
@@ -2872,30 +2873,30 @@ namespace SimDataStorage
                                 this.TotalActivityCyclesDone = reader.ReadOptimizedInt32();
                                 this.TotalActivityCycleTimeDone = reader.ReadDouble();
 
-                                SyvoLia.StatisticsList dtStats = (SyvoLia.StatisticsList)reader.ReadObject();
+                                SyvoLia.Baseclasses.StatisticsList dtStats = (SyvoLia.Baseclasses.StatisticsList)reader.ReadObject();
                                 if (dtStats != null)
                                 {
                                     this.StatisticDateStatistics = new GraphicStatisticsList();
                                     this.StatisticDateStatistics.AddRange(dtStats);
                                 }
-                                this.StatisticWaitTimesForActivities = (SyvoLia.InfoList)reader.ReadObject();
+                                this.StatisticWaitTimesForActivities = (SyvoLia.Baseclasses.InfoList)reader.ReadObject();
                                 this.StatisticTotalDoneFaces = reader.ReadOptimizedInt32();
                                 this.StatisticProducedKilosPerPeriod = reader.ReadList<long[]>();
                                 if (flags[StatisticPeriodicWaitTimeStatExistFlag])
                                 {
-                                    this.StatisticPeriodicWaitTimesForActivities = reader.ReadList<SyvoLia.InfoList>();
+                                    this.StatisticPeriodicWaitTimesForActivities = reader.ReadList<SyvoLia.Baseclasses.InfoList>();
                                 }
                                 if (flags[StatisticPeriodicLengthDoneExistFlag])
                                 {
                                     // From version 12 the (period, value) pairs are stored
                                     // directly, so no conversion from doubles is needed.
-                                    this.StatisticPeriodicLengthDone = reader.ReadList<SyvoLia.ValueInfo>();
+                                    this.StatisticPeriodicLengthDone = reader.ReadList<SyvoLia.Baseclasses.ValueInfo>();
                                 }
                                 this.StartedTime = reader.ReadDouble();
                                 this.FinishTime = reader.ReadDouble();
                                 if (flags[StatisticSequenceExistFlag])
                                 {
-                                    this.StatisticsSequence = (SyvoLia.SequenceStatistic)reader.ReadObject();
+                                    this.StatisticsSequence = (SyvoLia.Baseclasses.SequenceStatistic)reader.ReadObject();
                                 }
                                 this.ProductionLengthDone = reader.ReadDouble();
                                 this.SectionDone = flags[SectionDoneFlag];
@@ -2933,7 +2934,7 @@ namespace SimDataStorage
                             this.LoadingIsDoneAtFace = flags[LoadingIsDoneAtFaceFlag];
                             if (flags[MineralAmountsExistFlag])
                             {
-                                this.MineralAmounts = (GraphicMineralAmountList)reader.ReadObject();
+                                this.MineralAmounts = (MineralAmountList)reader.ReadObject();
                             }
                         }
                     }
@@ -2946,7 +2947,7 @@ namespace SimDataStorage
 						flags = reader.ReadBitVector32();
 						bool subSection = flags[IsSubSectionFlag];
 						this.DevelopmentSection = flags[DevelopmentSectionFlag];
-						TransportDirection = (SyvoLia.DirectionEnum)reader.ReadOptimizedInt32();
+						TransportDirection = (SyvoLia.Baseclasses.DirectionEnum)reader.ReadOptimizedInt32();
 						this.productionDistanceDiff = reader.ReadDouble();
 						this.m_UserPrio = reader.ReadOptimizedInt32();
 						this.m_Area = reader.ReadOptimizedInt32();
@@ -2963,7 +2964,7 @@ namespace SimDataStorage
 							// and not empty when saved.
 							if ( flags[ StartStateExistFlag ] )
 							{
-								StartInfo = new SyvoLia.StartState();
+								StartInfo = new SyvoLia.Baseclasses.StartState();
 								StartInfo.DeserializeOwnedData( reader, context );
 							}
 							// Version 13 has no planned periods, so this read is guarded by
@@ -2988,28 +2989,28 @@ namespace SimDataStorage
 								this.TotalActivityCyclesDone = reader.ReadOptimizedInt32();
 								this.TotalActivityCycleTimeDone = reader.ReadDouble();
 
-								SyvoLia.StatisticsList dtStats = (SyvoLia.StatisticsList)reader.ReadObject();
+								SyvoLia.Baseclasses.StatisticsList dtStats = (SyvoLia.Baseclasses.StatisticsList)reader.ReadObject();
 								if ( dtStats != null )
 								{
 									this.StatisticDateStatistics = new GraphicStatisticsList();
 									this.StatisticDateStatistics.AddRange( dtStats );
 								}
-								this.StatisticWaitTimesForActivities = (SyvoLia.InfoList)reader.ReadObject();
+								this.StatisticWaitTimesForActivities = (SyvoLia.Baseclasses.InfoList)reader.ReadObject();
 								this.StatisticTotalDoneFaces = reader.ReadOptimizedInt32();
 								this.StatisticProducedKilosPerPeriod = reader.ReadList<long[]>();
 								if ( flags[ StatisticPeriodicWaitTimeStatExistFlag ] )
 								{
-									this.StatisticPeriodicWaitTimesForActivities = reader.ReadList<SyvoLia.InfoList>();
+									this.StatisticPeriodicWaitTimesForActivities = reader.ReadList<SyvoLia.Baseclasses.InfoList>();
 								}
 								if ( flags[ StatisticPeriodicLengthDoneExistFlag ] )
 								{
-									this.StatisticPeriodicLengthDone = reader.ReadList<SyvoLia.ValueInfo>();
+									this.StatisticPeriodicLengthDone = reader.ReadList<SyvoLia.Baseclasses.ValueInfo>();
 								}
 								this.StartedTime = reader.ReadDouble();
 								this.FinishTime = reader.ReadDouble();
 								if ( flags[ StatisticSequenceExistFlag ] )
 								{
-									this.StatisticsSequence = (SyvoLia.SequenceStatistic)reader.ReadObject();
+									this.StatisticsSequence = (SyvoLia.Baseclasses.SequenceStatistic)reader.ReadObject();
 								}
 								this.ProductionLengthDone = reader.ReadDouble();
 								this.SectionDone = flags[ SectionDoneFlag ];
@@ -3047,7 +3048,7 @@ namespace SimDataStorage
 							this.LoadingIsDoneAtFace = flags[LoadingIsDoneAtFaceFlag];
 							if ( flags[ MineralAmountsExistFlag ] )
 							{
-								this.MineralAmounts = (GraphicMineralAmountList)reader.ReadObject();
+								this.MineralAmounts = (MineralAmountList)reader.ReadObject();
 							}
 						}
 					}
@@ -3374,7 +3375,7 @@ namespace SimDataStorage
 							tempRow = dataSet.Tables[ DBTables.DateStatisticsTable ].NewRow();
 							dataSet.Tables[ DBTables.DateStatisticsTable ].Rows.Add( tempRow );
 
-							SyvoLia.StatisticInfo info = (SyvoLia.StatisticInfo)StatisticDateStatistics[ ret ];
+							SyvoLia.Baseclasses.StatisticInfo info = (SyvoLia.Baseclasses.StatisticInfo)StatisticDateStatistics[ ret ];
 							tempRow[ "MasterID" ] = this.ID;
 							tempRow[ "SaveID" ] = saveID;
 							tempRow[ "SimulationTime" ] = info.SimulationTime;
@@ -3388,7 +3389,7 @@ namespace SimDataStorage
 							tempRow = dataSet.Tables[ DBTables.WaitStatisticsTable ].NewRow();
 							dataSet.Tables[ DBTables.WaitStatisticsTable ].Rows.Add( tempRow );
 
-							SyvoLia.Info info = StatisticWaitTimesForActivities[ ret ];
+							SyvoLia.Baseclasses.Info info = StatisticWaitTimesForActivities[ ret ];
 							tempRow[ "MasterID" ] = this.ID;
 							tempRow[ "SaveID" ] = saveID;
 							tempRow[ "Category" ] = info.Category;
@@ -3425,7 +3426,7 @@ namespace SimDataStorage
 								{
 									for ( j = 0; j < this.StatisticPeriodicWaitTimesForActivities[ i ].Count; j++ )
 									{
-										SyvoLia.Info info = this.StatisticPeriodicWaitTimesForActivities[ i ][ j ];
+										SyvoLia.Baseclasses.Info info = this.StatisticPeriodicWaitTimesForActivities[ i ][ j ];
 										if ( info != null )
 										{
 											tempRow = dataSet.Tables[ DBTables.WaitStatisticsTable ].NewRow();
@@ -3443,7 +3444,7 @@ namespace SimDataStorage
 							}
 						}
 
-						SyvoLia.SequenceObject seq = null;
+						SyvoLia.Baseclasses.SequenceObject seq = null;
 
 						if ( this.statisticsSequence != null )
 						{
@@ -3499,7 +3500,7 @@ namespace SimDataStorage
 				dataRow["CountNr"] = this.count;
 				dataRow["SectionType"] = this.Type;
 				
-				PelviNor.SectionGraphics sectionGraphicData = (PelviNor.SectionGraphics)this.getDrawingGraphics();
+				SyvoLia.Baseclasses.SectionGraphics sectionGraphicData = (SyvoLia.Baseclasses.SectionGraphics)this.getDrawingGraphics();
 				float[] cols = sectionGraphicData.getColour();
 				dataRow["Rcolour"] = cols[0];
 				dataRow["Gcolour"] = cols[1];

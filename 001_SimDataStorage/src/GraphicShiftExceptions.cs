@@ -4,7 +4,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 
 using SimCore;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage {
 	/// <summary>

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 using SimDataStorage.PropertyBoxes;
 
@@ -24,7 +24,7 @@ namespace SimDataStorage
 		{
 			m_SimVehicle = new ShotcreteVehicle(false, id);
 			this.SimVehicle.Name = name;
-			this.Type = SyvoLia.MineVehicle.VehicleTypeEnum.Shotcrete;
+			this.Type = SyvoLia.Baseclasses.MineVehicle.VehicleTypeEnum.Shotcrete;
 		}
 
 		protected GraphicShotcreteVehicle(SerializationInfo info, StreamingContext context) : base(info, context){}

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 
-using SimLink;
 using SimBasics;
 
 namespace SimDataStorage
@@ -28,8 +27,8 @@ namespace SimDataStorage
             LocationSpecificType = LocationEnum.Slave;
             this.AllowedRockTypeToRecieve[(int)RockTypeEnum.Waste] = false;
             canRecieveRock = false;
-            this.StartDelay = new SyvoLia.DistributionInfoList(false);
-            StartDelay.Add(new GraphicDistributionInfo(SyvoLia.DistributionInfo.DistributionEnum.Constant));
+            this.StartDelay = new SyvoLia.Baseclasses.DistributionInfoList(false);
+            StartDelay.Add(new GraphicDistributionInfo(SyvoLia.Baseclasses.DistributionInfo.DistributionEnum.Constant));
         }
 
         //Special constructor for serialization...
@@ -62,9 +61,9 @@ namespace SimDataStorage
             info.AddValue("gslML", MasterLocationID);
         }
 
-        public override SyvoLia.BaseLocation CreateSimLocation()
+        public override SyvoLia.Baseclasses.BaseLocation CreateSimLocation()
         {
-            SyvoLia.SlaveLocation simLocation = new SyvoLia.SlaveLocation();
+            SyvoLia.Baseclasses.SlaveLocation simLocation = new SyvoLia.Baseclasses.SlaveLocation();
             simLocation.MasterLocationID = this.MasterLocationID;
 
             SetSimLocationProperties(simLocation);

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using System.Runtime.Serialization;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 
@@ -87,7 +87,7 @@ namespace SimDataStorage
 
         private ArrayList[] Dependencies = new ArrayList[1];
         
-        private GraphicActivity loadingAndTransportActivity = new GraphicActivity(Activity.ActivityTypeEnum.SpecialPass, false); 
+        private GraphicActivity loadingAndTransportActivity = new GraphicActivity(ActivityTypeEnum.SpecialPass, false); 
         
         
         // The availability of being loaded by an external unit. Affects the emptying intervals so they get longer (for lower availability).
@@ -110,10 +110,10 @@ namespace SimDataStorage
         {
             AllowNoRock();
             LocationSpecificType = LocationEnum.SpecialPass;
-            loadingAndTransportActivity.LTInfo[0, 0].TransportMethod = Activity.TransportMethodEnum.Pass;
-            loadingAndTransportActivity.LTInfo[0, 1].TransportMethod = Activity.TransportMethodEnum.Pass;
-            loadingAndTransportActivity.LTInfo[1, 0].TransportMethod = Activity.TransportMethodEnum.Pass;
-            loadingAndTransportActivity.LTInfo[1, 1].TransportMethod = Activity.TransportMethodEnum.Pass;
+            loadingAndTransportActivity.LTInfo[0, 0].TransportMethod = TransportMethodEnum.Pass;
+            loadingAndTransportActivity.LTInfo[0, 1].TransportMethod = TransportMethodEnum.Pass;
+            loadingAndTransportActivity.LTInfo[1, 0].TransportMethod = TransportMethodEnum.Pass;
+            loadingAndTransportActivity.LTInfo[1, 1].TransportMethod = TransportMethodEnum.Pass;
             loadingAndTransportActivity.ActivityTimePerDistance = Activity.ActivityTimeTypeEnum.Time;
             Events = true;
             MaximumCapacityKilo = 100000;
@@ -645,9 +645,9 @@ namespace SimDataStorage
             get { return base.Events; }
         }
 
-        public override Activity.TransportMethodEnum[] AllowedTransportMethods
+        public override TransportMethodEnum[] AllowedTransportMethods
         {
-            get { return new Activity.TransportMethodEnum[] {Activity.TransportMethodEnum.Pass}; }
+            get { return new TransportMethodEnum[] {TransportMethodEnum.Pass}; }
         }
 
         public int Availability

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage
 {

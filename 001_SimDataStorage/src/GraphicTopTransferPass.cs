@@ -8,13 +8,13 @@ using System.Xml.Serialization;
 
 using MySql.Data.MySqlClient;
 
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage
 {
   /// <summary>
   /// Layout location for a top transfer pass; saved by binary serialization and to the database,
-  /// and turned into a SyvoLia.TopTransferPass for a run.
+  /// and turned into a SyvoLia.Baseclasses.TopTransferPass for a run.
   /// </summary>
   [Serializable()]
   public class GraphicTopTransferPass : BaseGraphicLocation, ISerializable
@@ -72,9 +72,9 @@ namespace SimDataStorage
       info.AddValue("gttTimeUntilOperational", timeUntilOperational);
     }
 
-    public override SyvoLia.BaseLocation CreateSimLocation()
+    public override SyvoLia.Baseclasses.BaseLocation CreateSimLocation()
     {
-      SyvoLia.TopTransferPass tTransferPass = new SyvoLia.TopTransferPass();
+      SyvoLia.Baseclasses.TopTransferPass tTransferPass = new SyvoLia.Baseclasses.TopTransferPass();
       // Common properties go first so the fields set below are the ones the sim object ends with.
       SetSimLocationProperties(tTransferPass);
 

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Runtime.Serialization;
 using SimBasics;
 using PelviNor;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimCore;
 using SimDataStorage.PropertyBoxes;
 

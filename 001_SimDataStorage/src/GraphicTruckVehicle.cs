@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Runtime.Serialization;
 using SimBasics;
 using PelviNor;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimCore;
 using SimDataStorage.PropertyBoxes;
 
@@ -318,7 +318,7 @@ namespace SimDataStorage
                         startloc = (MineLocation)layout.FindLocation(locList[i].ID);
                         // Locations the truck cannot load material at are skipped without an
                         // entry.
-                        if (SimVehicle.CanVehicleWorkAtLocation(startloc, Activity.ActivityTypeEnum.LoadMaterial, null, true))
+                        if (SimVehicle.CanVehicleWorkAtLocation(startloc, ActivityTypeEnum.LoadMaterial, null, true))
                         {
                             activity = null;
 
@@ -356,8 +356,8 @@ namespace SimDataStorage
                                 // taken from row 0.
                                 for (j = 0; j < 2 && !validFound; j++)
                                 {
-                                    if (activity.LTInfo[j, 0].TransportMethod == Activity.TransportMethodEnum.FixedDumpLocation ||
-                                        activity.LTInfo[j, 0].TransportMethod == Activity.TransportMethodEnum.DynamicDumpLocation)
+                                    if (activity.LTInfo[j, 0].TransportMethod == TransportMethodEnum.FixedDumpLocation ||
+                                        activity.LTInfo[j, 0].TransportMethod == TransportMethodEnum.DynamicDumpLocation)
                                     {
                                         validFound = true;
                                     }

@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 using PelviNor;
 using System.IO;
 using System.Drawing;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimBasics;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -85,7 +85,7 @@ namespace SimDataStorage
         public ImportStates ImportState;
         public int VehicleCategory;
         protected DirtyDelegate SetDirty;
-        protected SyvoLia.MineVehicle m_SimVehicle;
+        protected SyvoLia.Baseclasses.MineVehicle m_SimVehicle;
         private VehicleOutputCostInfo m_OutputCost;
         private double operatorCostEasy;
         private Guid typeGuid;
@@ -176,7 +176,7 @@ namespace SimDataStorage
             {
                 case 0:
                     {
-                        m_SimVehicle = (SyvoLia.MineVehicle)info.GetValue("Vehicle", typeof(SyvoLia.MineVehicle));
+                        m_SimVehicle = (SyvoLia.Baseclasses.MineVehicle)info.GetValue("Vehicle", typeof(SyvoLia.Baseclasses.MineVehicle));
                         m_DBID = info.GetInt32("DBID");
                         m_Active = info.GetBoolean("Active");
                         PMEnabled = info.GetBoolean("PMEnabled");
@@ -222,7 +222,7 @@ namespace SimDataStorage
                     break;
                 case 1:
                     {
-                        m_SimVehicle = (SyvoLia.MineVehicle)info.GetValue("Vehicle", typeof(SyvoLia.MineVehicle));
+                        m_SimVehicle = (SyvoLia.Baseclasses.MineVehicle)info.GetValue("Vehicle", typeof(SyvoLia.Baseclasses.MineVehicle));
                         m_DBID = info.GetInt32("DBID");
                         m_Active = info.GetBoolean("Active");
                         PMEnabled = info.GetBoolean("PMEnabled");
@@ -279,7 +279,7 @@ namespace SimDataStorage
                     break;
                 case 2:
                     {
-                        m_SimVehicle = (SyvoLia.MineVehicle)info.GetValue("Vehicle", typeof(SyvoLia.MineVehicle));
+                        m_SimVehicle = (SyvoLia.Baseclasses.MineVehicle)info.GetValue("Vehicle", typeof(SyvoLia.Baseclasses.MineVehicle));
                         m_DBID = info.GetInt32("DBID");
                         m_Active = info.GetBoolean("Active");
                         PMEnabled = info.GetBoolean("PMEnabled");
@@ -313,7 +313,7 @@ namespace SimDataStorage
                     break;
                 case 3:
                     {
-                        m_SimVehicle = (SyvoLia.MineVehicle)info.GetValue("Vehicle", typeof(SyvoLia.MineVehicle));
+                        m_SimVehicle = (SyvoLia.Baseclasses.MineVehicle)info.GetValue("Vehicle", typeof(SyvoLia.Baseclasses.MineVehicle));
                         m_DBID = info.GetInt32("DBID");
                         m_Active = info.GetBoolean("Active");
                         PMEnabled = info.GetBoolean("PMEnabled");
@@ -360,7 +360,7 @@ namespace SimDataStorage
                 case 4:
                 case 5:
                     {
-                        m_SimVehicle = (SyvoLia.MineVehicle)info.GetValue("Vehicle", typeof(SyvoLia.MineVehicle));
+                        m_SimVehicle = (SyvoLia.Baseclasses.MineVehicle)info.GetValue("Vehicle", typeof(SyvoLia.Baseclasses.MineVehicle));
                         m_DBID = info.GetInt32("DBID");
                         m_Active = info.GetBoolean("Active");
                         PMEnabled = info.GetBoolean("PMEnabled");
@@ -396,7 +396,7 @@ namespace SimDataStorage
                     break;
                 case 6:
                    {
-                       m_SimVehicle = (SyvoLia.MineVehicle)info.GetValue("Vehicle", typeof(SyvoLia.MineVehicle));
+                       m_SimVehicle = (SyvoLia.Baseclasses.MineVehicle)info.GetValue("Vehicle", typeof(SyvoLia.Baseclasses.MineVehicle));
                        m_DBID = info.GetInt32("DBID");
                        m_Active = info.GetBoolean("Active");
                        PMEnabled = info.GetBoolean("PMEnabled");
@@ -543,9 +543,9 @@ namespace SimDataStorage
         /// <param name="shiftGuid">Guid that specifies shift schedule to be assigned</param>
         /// <param name="shiftList">The shift schedule list</param>
         /// <param name="se">List of shift exceptions</param>
-        public void AssignShiftSchedule(Guid shiftGuid, SyvoLia.ShiftList shiftList, GraphicShiftExceptionsList se)
+        public void AssignShiftSchedule(Guid shiftGuid, SyvoLia.Baseclasses.ShiftList shiftList, GraphicShiftExceptionsList se)
         {
-            SyvoLia.Shift toAdd = null;
+            SyvoLia.Baseclasses.Shift toAdd = null;
             for (int i = 0; i < shiftList.Count; i++)
             {
                 if (((GraphicShift)shiftList[i]).GUID.Equals(shiftGuid))
@@ -814,7 +814,7 @@ namespace SimDataStorage
         public virtual void ChangeFaceProfiles(object faceObj, bool add)
         {
             GraphicFaceProfile gfp;
-            SyvoLia.DistributionInfo.DistributionEnum distType;
+            SyvoLia.Baseclasses.DistributionInfo.DistributionEnum distType;
             GraphicDistributionInfo gi;
             if (add)
             {
@@ -1441,12 +1441,12 @@ namespace SimDataStorage
                         if (dayNumber < 0)
                             dayNumber = 6;
 
-                        SyvoLia.ShiftExceptionItem exception = m_SimVehicle.CurrentShift.Exceptions.GetShiftException(DataStorage.Instance.OutputSimulationStartDate);
+                        SyvoLia.Baseclasses.ShiftExceptionItem exception = m_SimVehicle.CurrentShift.Exceptions.GetShiftException(DataStorage.Instance.OutputSimulationStartDate);
                         if (exception != null)
                         {
-                            if (exception.Type == SyvoLia.ShiftExceptionItem.ExceptionTypeEnum.Holiday)
+                            if (exception.Type == SyvoLia.Baseclasses.ShiftExceptionItem.ExceptionTypeEnum.Holiday)
                                 currentShift = null;
-                            else if (exception.Type == SyvoLia.ShiftExceptionItem.ExceptionTypeEnum.Alternation)
+                            else if (exception.Type == SyvoLia.Baseclasses.ShiftExceptionItem.ExceptionTypeEnum.Alternation)
                                 currentShift = DataStorage.Instance.DefinedShifts.FindShift(exception.ShiftScheduleID);
                         }
                         else if (shift.ShiftType == ShiftTypeEnum.Rolling)
@@ -1496,7 +1496,7 @@ namespace SimDataStorage
 
                     if (shift.ShiftType == ShiftTypeEnum.Weekly || dayNumber / 7 % rollingWeeks == week)
                     {
-                        SyvoLia.ShiftExceptionItem exception = null;
+                        SyvoLia.Baseclasses.ShiftExceptionItem exception = null;
                         if (m_SimVehicle.CurrentShift.Exceptions != null)
                         {
                             exception = m_SimVehicle.CurrentShift.Exceptions.GetShiftException(endDate);
@@ -1504,9 +1504,9 @@ namespace SimDataStorage
 
                         if (exception != null)
                         {
-                            if (exception.Type == SyvoLia.ShiftExceptionItem.ExceptionTypeEnum.Holiday)
+                            if (exception.Type == SyvoLia.Baseclasses.ShiftExceptionItem.ExceptionTypeEnum.Holiday)
                                 currentShift = null;
-                            else if (exception.Type == SyvoLia.ShiftExceptionItem.ExceptionTypeEnum.Alternation)
+                            else if (exception.Type == SyvoLia.Baseclasses.ShiftExceptionItem.ExceptionTypeEnum.Alternation)
                                 currentShift = DataStorage.Instance.DefinedShifts.FindShift(exception.ShiftScheduleID);
                         }
                         else if (shift.ShiftType == ShiftTypeEnum.Rolling)
@@ -1618,8 +1618,8 @@ namespace SimDataStorage
         {
             if (!shift.ShiftExceptionGUID.Equals(Guid.Empty))
             {
-                SyvoLia.ShiftScheduleExceptions tempExceptions = DataStorage.Instance.ShiftExceptionsList.FindExceptions(shift.ShiftExceptionGUID);
-                SyvoLia.ShiftExceptionItem sei = null;
+                SyvoLia.Baseclasses.ShiftScheduleExceptions tempExceptions = DataStorage.Instance.ShiftExceptionsList.FindExceptions(shift.ShiftExceptionGUID);
+                SyvoLia.Baseclasses.ShiftExceptionItem sei = null;
                 // shiftEndDate is the midnight starting the last (partial) day, so that day is
                 // left to the partial-day handling.
                 DateTime shiftEndDate = endDate.AddHours(-endDate.TimeOfDay.TotalHours);
@@ -1632,7 +1632,7 @@ namespace SimDataStorage
                         DateTime dayIndex = sei.StartDate;
 
                         // only performing on alternations
-                        if (exceptionHandling == ExceptionPerformType.DecreseWeekdays || sei.Type == SyvoLia.ShiftExceptionItem.ExceptionTypeEnum.Alternation)
+                        if (exceptionHandling == ExceptionPerformType.DecreseWeekdays || sei.Type == SyvoLia.Baseclasses.ShiftExceptionItem.ExceptionTypeEnum.Alternation)
                         {
                             // Takes exceptions overlapping the start, overlapping the end, or
                             // lying fully inside the range.
@@ -1717,8 +1717,8 @@ namespace SimDataStorage
             int index = 0;
             double workerTime = 0;
             double workTime = 0;
-            SyvoLia.ShiftTimeInfo ti = null;
-            SyvoLia.ShiftTimeInfo ti1 = null;
+            SyvoLia.Baseclasses.ShiftTimeInfo ti = null;
+            SyvoLia.Baseclasses.ShiftTimeInfo ti1 = null;
 
             // if the vehicle have extra workers for the shift
             if (shift.ExtraWorkerTime > 0)
@@ -1751,7 +1751,7 @@ namespace SimDataStorage
 
                 if (ti != null)
                 {
-                    if (shift.ExtraWorkerTime > 0 && ti.TimeType == SyvoLia.ShiftTimeTypeEnum.ShiftChange)
+                    if (shift.ExtraWorkerTime > 0 && ti.TimeType == SyvoLia.Baseclasses.ShiftTimeTypeEnum.ShiftChange)
                     {
                         workerTime = shift.ExtraWorkerTime;
                         workerTime = workerTime / 3600.0;
@@ -1787,7 +1787,7 @@ namespace SimDataStorage
                     else
                     {
                         ti1 = shift.GetTimeInfo(Day, index);
-                        if (ti1.TimeType == SyvoLia.ShiftTimeTypeEnum.Offline)
+                        if (ti1.TimeType == SyvoLia.Baseclasses.ShiftTimeTypeEnum.Offline)
                         {
                             // A following Offline event gives this segment zero length.
                             counter = time;
@@ -1798,7 +1798,7 @@ namespace SimDataStorage
                         }
                     }
 
-                    if (shift.ExtraWorkerTime > 0 && ti.TimeType == SyvoLia.ShiftTimeTypeEnum.ShiftChange)
+                    if (shift.ExtraWorkerTime > 0 && ti.TimeType == SyvoLia.Baseclasses.ShiftTimeTypeEnum.ShiftChange)
                     {
                         workerTime = shift.ExtraWorkerTime;
                         workerTime = workerTime / 3600.0;
@@ -1826,11 +1826,11 @@ namespace SimDataStorage
                         counter = EndTime;
 
                     // Column 0 collects work, 1 break and 2 everything else.
-                    if (ti.TimeType == SyvoLia.ShiftTimeTypeEnum.Work)
+                    if (ti.TimeType == SyvoLia.Baseclasses.ShiftTimeTypeEnum.Work)
                     {
                         index = 0;
                     }
-                    else if (ti.TimeType == SyvoLia.ShiftTimeTypeEnum.Break)
+                    else if (ti.TimeType == SyvoLia.Baseclasses.ShiftTimeTypeEnum.Break)
                     {
                         index = 1;
                     }
@@ -1879,7 +1879,7 @@ namespace SimDataStorage
         ///<summary>
         ///Gets or sets the time performance changes of the vehicle.
         ///</summary>
-        public SyvoLia.ChangeList TimePerformance
+        public SyvoLia.Baseclasses.ChangeList TimePerformance
         {
             get
             {
@@ -2079,7 +2079,7 @@ namespace SimDataStorage
         ///<summary>
         ///Gets the SimVehicle (simulator object) for this graphic vehicle.
         ///</summary>
-        public SyvoLia.MineVehicle SimVehicle
+        public SyvoLia.Baseclasses.MineVehicle SimVehicle
         {
             get { return m_SimVehicle; }
         }
@@ -2113,7 +2113,7 @@ namespace SimDataStorage
         ///<summary>
         ///Gets or sets the type of vehicle. Used to sort vehicles in lists.
         ///</summary>
-        public SyvoLia.MineVehicle.VehicleTypeEnum Type
+        public SyvoLia.Baseclasses.MineVehicle.VehicleTypeEnum Type
         {
             get { return m_SimVehicle.Type; }
             set { m_SimVehicle.Type = value; }
@@ -2181,7 +2181,7 @@ namespace SimDataStorage
         ///<summary>
         ///Gets or sets the availability collection used by this vehicle.
         ///</summary>
-        public SyvoLia.Availability MTBFCollection
+        public SyvoLia.Baseclasses.Availability MTBFCollection
         {
             get
             {
@@ -2205,7 +2205,7 @@ namespace SimDataStorage
         ///<summary>
         ///Gets the distribution times used by this vehicle.
         ///</summary>
-        public SyvoLia.DistributionInfoList ActivityTimes
+        public SyvoLia.Baseclasses.DistributionInfoList ActivityTimes
         {
             get
             {
@@ -2216,7 +2216,7 @@ namespace SimDataStorage
         ///<summary>
         ///Gets or sets the distribution type used by this vehicle.
         ///</summary>
-        public virtual SyvoLia.DistributionInfo.DistributionEnum ActivityTimeType
+        public virtual SyvoLia.Baseclasses.DistributionInfo.DistributionEnum ActivityTimeType
         {
             get
             {
@@ -2227,7 +2227,7 @@ namespace SimDataStorage
             {
                 if (this.SimVehicle.ActivityTimes == null)
                 {
-                    this.SimVehicle.ActivityTimes = new SyvoLia.DistributionInfoList(true);
+                    this.SimVehicle.ActivityTimes = new SyvoLia.Baseclasses.DistributionInfoList(true);
                 }
                 
                 if (this.SimVehicle.ActivityTimes != null)
@@ -2263,7 +2263,7 @@ namespace SimDataStorage
         ///<summary>
         ///Gets or sets the preventive maintenance schedule used by this vehicle.
         ///</summary>
-        public SyvoLia.PMSchedule PMschedule
+        public SyvoLia.Baseclasses.PMSchedule PMschedule
         {
             get { return m_SimVehicle.PMschedule; }
             set { m_SimVehicle.PMschedule = value; }
@@ -2327,7 +2327,7 @@ namespace SimDataStorage
         /// <summary>
         /// Gets and sets the preferred activity.
         /// </summary>
-        public SyvoLia.Activity.ActivityTypeEnum PreferredActivity
+        public SyvoLia.Baseclasses.ActivityTypeEnum PreferredActivity
         {
             get { return m_SimVehicle.PreferredActivity; }
             set { m_SimVehicle.PreferredActivity = value; }
@@ -2336,7 +2336,7 @@ namespace SimDataStorage
         /// <summary>
         /// Gets the possible activities.
         /// </summary>
-        public SyvoLia.Activity.ActivityTypeEnum[] PossibleActivities
+        public SyvoLia.Baseclasses.ActivityTypeEnum[] PossibleActivities
         {
             get { return m_SimVehicle.PossibleActivities; }
         }
@@ -2344,7 +2344,7 @@ namespace SimDataStorage
         /// <summary>
         /// Gets and sets the alloewd activities.
         /// </summary>
-        public List<SyvoLia.Activity.ActivityTypeEnum> AllowedActivities
+        public List<SyvoLia.Baseclasses.ActivityTypeEnum> AllowedActivities
         {
             get { return m_SimVehicle.AllowedActivities; }
             set { m_SimVehicle.AllowedActivities = value; }
@@ -2490,7 +2490,7 @@ namespace SimDataStorage
             get { return this.SimVehicle.MasterVehicle; }
         }
 
-        public SyvoLia.GeneralAvailabilityChanger AdvancedGeneralAvailability
+        public SyvoLia.Baseclasses.GeneralAvailabilityChanger AdvancedGeneralAvailability
         {
             get { return this.SimVehicle.AdvancedGeneralAvailability; }
             set { this.SimVehicle.AdvancedGeneralAvailability = value; }
@@ -2499,7 +2499,7 @@ namespace SimDataStorage
         /// <summary>
 		/// Gets or sets the WorkTimeSchedule
 		/// </summary>
-		public SyvoLia.TimeSchedule WorkTimeSchedule
+		public SyvoLia.Baseclasses.TimeSchedule WorkTimeSchedule
 		{
 			get { return m_SimVehicle.WorkTimeSchedule; }
 			set { m_SimVehicle.WorkTimeSchedule = value; }
@@ -2549,7 +2549,7 @@ namespace SimDataStorage
         /// <summary>
         /// Gets or sets the work rules of the vehicle
         /// </summary>
-        public SyvoLia.WorkConstraints WorkRules
+        public SyvoLia.Baseclasses.WorkConstraints WorkRules
         {
             get { return m_SimVehicle.WorkRules; }
             set { m_SimVehicle.WorkRules = value; }
@@ -2650,7 +2650,7 @@ namespace SimDataStorage
         /// Average time the vehicle has worked before break, and the average time for a break.
         /// Values are given in seconds.
         /// </summary>
-        public SyvoLia.SequenceStatistic StatisticsBreaks
+        public SyvoLia.Baseclasses.SequenceStatistic StatisticsBreaks
         {
             get { return m_SimVehicle.StatisticsBreaks; }
         }

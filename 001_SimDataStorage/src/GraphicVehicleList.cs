@@ -6,7 +6,8 @@ using System.Windows.Forms;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
-using SyvoLia;
+using SyvoLia.Baseclasses;
+using SimBasics;
 using System.Resources;
 
 namespace SimDataStorage

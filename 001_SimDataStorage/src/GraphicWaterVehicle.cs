@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimCore;
 using SimDataStorage.PropertyBoxes;
 
@@ -110,7 +110,7 @@ namespace SimDataStorage
 
                 // New faces copy the distribution type of the general activity times so all lists
                 // on the vehicle stay in step.
-                SyvoLia.DistributionInfo.DistributionEnum DistributionType = SimVehicle.ActivityTimes.DistributionType;
+                SyvoLia.Baseclasses.DistributionInfo.DistributionEnum DistributionType = SimVehicle.ActivityTimes.DistributionType;
                 GraphicDistributionInfo gdi = new GraphicDistributionInfo(DistributionType);
                 ((WaterVehicle)SimVehicle).WaterCleaningActivityTimes.Add(gfp.ID, gfp.GUID, (DistributionInfo)gdi);
             }

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage
 {
@@ -21,7 +21,7 @@ namespace SimDataStorage
         int DBID { get; set; }
         int ActivityTypeID { get; }
         int ActivityLevel { get; }
-        Activity.ActivityTypeEnum Type { get; }
+        ActivityTypeEnum Type { get; }
         DistributionInfoList ActivityTimes { get; set; }
         DistributionInfoList ActivityTimesForProduction { get; set; }
         bool VehicleNeeded { get; set; }

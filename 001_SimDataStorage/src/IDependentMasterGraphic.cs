@@ -1,3 +1,5 @@
+using SyvoLia.Baseclasses;
+
 namespace SimDataStorage
 {
     public interface IDependentMasterGraphic
@@ -6,7 +8,7 @@ namespace SimDataStorage
         /// Links a slave to this master; the trigger type, link type and time offset describe when
         /// the slave reacts.
         /// </summary>
-        DependentObject AddDependentSlave(IDependentSlaveGraphic slave, TriggerTypeEnum depType, TriggerOnEnum triggerOn, DependentObject.LinkTypeEnum linkType, int timeFromEvent, SyvoLia.ModifyDependentEnum addInfo);
+        DependentObject AddDependentSlave(IDependentSlaveGraphic slave, TriggerTypeEnum depType, TriggerOnEnum triggerOn, DependentObject.LinkTypeEnum linkType, int timeFromEvent, SyvoLia.Baseclasses.ModifyDependentEnum addInfo);
         void RemoveDependentSlave(IDependentSlaveGraphic slave);
         DependentObjectList DependentSlaves { get; }
         int ID { get; }

@@ -1,3 +1,5 @@
+using SyvoLia.Baseclasses;
+
 namespace SimDataStorage
 {
     public interface IDependentSlaveGraphic
@@ -5,7 +7,7 @@ namespace SimDataStorage
         /// <summary>
         /// Links this slave to a master; the mirror of the master side.
         /// </summary>
-        DependentObject AddDependentMaster(IDependentMasterGraphic master, TriggerTypeEnum depType, TriggerOnEnum triggerOn, DependentObject.LinkTypeEnum linkType, int timeFromEvent, SyvoLia.ModifyDependentEnum addInfo);
+        DependentObject AddDependentMaster(IDependentMasterGraphic master, TriggerTypeEnum depType, TriggerOnEnum triggerOn, DependentObject.LinkTypeEnum linkType, int timeFromEvent, SyvoLia.Baseclasses.ModifyDependentEnum addInfo);
         void RemoveDependentMaster(IDependentMasterGraphic master);
         void NewLength(int length);
         int ID { get; }

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.ServiceModel;
 using SyvoLia;
 using SyvoLia.Baseclasses;
-using SyvoLia.Core;
 using SimDataStorage;
 
 namespace SimDataStorage

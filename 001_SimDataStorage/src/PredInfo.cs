@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using SyvoLia;
 using SimCore;
 using SyvoLia.Baseclasses;
-using SyvoLia.Core;
 
 namespace SimDataStorage
 {

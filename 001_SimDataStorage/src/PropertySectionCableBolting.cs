@@ -94,7 +94,7 @@ namespace SimDataStorage
 				AdvancedGraphicSection firstSect=null;
 				AdvancedGraphicSection thisSect;
 
-                this.SectionColor = PelviNor.ViewPanel.getColour(((PelviNor.SectionGraphics)sections[0].getDrawingGraphics()).getColour());
+                this.SectionColor = PelviNor.ViewPanel.getColour(((SyvoLia.Baseclasses.SectionGraphics)sections[0].getDrawingGraphics()).getColour());
 
 				for(int i=0; i<sections.Length; i++)
 				{ 
@@ -141,7 +141,7 @@ namespace SimDataStorage
 							this.comboBoxActivityCycle.BackColor=ColorDifferent;
 					else
 					{
-						SyvoLia.ActivityCycle acList = thisSect.ActivityCycle;
+						SyvoLia.Baseclasses.ActivityCycle acList = thisSect.ActivityCycle;
 						if(acList==null)
 							this.comboBoxActivityCycle.SelectedIndex=0;
 						else
@@ -229,7 +229,7 @@ namespace SimDataStorage
 				for(i=0; i<DataStorage.Instance.DefinedRockProfiles.Count; i++)
 				{
 					// Coal profiles are left out of this list.
-					if((SyvoLia.RockTypeEnum) DataStorage.Instance.DefinedRockProfiles[ i ].Rocktype!=SyvoLia.RockTypeEnum.Coal)
+					if((SyvoLia.Baseclasses.RockTypeEnum) DataStorage.Instance.DefinedRockProfiles[ i ].Rocktype!=SyvoLia.Baseclasses.RockTypeEnum.Coal)
 					{
 						rockInfo = new RockProfileInfo((GraphicRockProfile) DataStorage.Instance.DefinedRockProfiles[ i ]);
 						comboBoxRockProfile.Items.Add(rockInfo);
@@ -244,7 +244,7 @@ namespace SimDataStorage
 				{				//Cable Bolt Activity Cycles
 					// The result is used only as a non-null gate. The loop then adds every defined
 					// cycle, cloned, so edits in this dialog do not change the global definitions.
-					ActivityList []lists=DataStorage.Instance.DefinedActivityCycles.FindCycle(SyvoLia.Activity.ActivityTypeEnum.CableBolt, 1);
+					ActivityList []lists=DataStorage.Instance.DefinedActivityCycles.FindCycle(SyvoLia.Baseclasses.ActivityTypeEnum.CableBolt, 1);
 					for(i=0;(lists!=null)  && i<DataStorage.Instance.DefinedActivityCycles.Count;i++)
 					{
 						// When a global cycle matches the first section's cycle, two entries are
@@ -354,7 +354,7 @@ namespace SimDataStorage
 							}
 //color change
 							if(buttonColor.Tag!=null)
-								((PelviNor.SectionGraphics)firstSection.getDrawingGraphics()).setColour(PelviNor.ViewPanel.getColour(SectionColor));
+								((SyvoLia.Baseclasses.SectionGraphics)firstSection.getDrawingGraphics()).setColour(PelviNor.ViewPanel.getColour(SectionColor));
 
 //mine area change
 							if(this.textBoxMineArea.Tag != null)
@@ -626,7 +626,7 @@ namespace SimDataStorage
 			/// </summary>
 			private void buttonColor_Click(object sender, EventArgs e)
 			{
-				float[] cols = ((PelviNor.SectionGraphics)SectionList[0].getDrawingGraphics()).getColour();
+				float[] cols = ((SyvoLia.Baseclasses.SectionGraphics)SectionList[0].getDrawingGraphics()).getColour();
 				Color col = PelviNor.ViewPanel.getColour(cols);
 				if(ChangeColor(ref col))
 				{

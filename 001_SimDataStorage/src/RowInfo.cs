@@ -16,6 +16,11 @@ namespace SimDataStorage
             get { return TheObject as CementFillInfo; }
         }
 
+        public SyvoLia.Baseclasses.ResourcePoolInformation PoolInfo
+        {
+            get { return TheObject as SyvoLia.Baseclasses.ResourcePoolInformation; }
+        }
+
         public RowInfo(object theObject)
         {
             TheObject = theObject;

@@ -3,8 +3,8 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using SyvoLia;
-using SyvoLia.Activity;
+using SyvoLia.Baseclasses;
+using static SyvoLia.Baseclasses.Activity;
 
 namespace SimDataStorage.Controls
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage.Controls
 {

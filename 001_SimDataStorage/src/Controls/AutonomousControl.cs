@@ -1,11 +1,7 @@
 using System;
 using System.Windows.Forms;
 using SyvoLia.Baseclasses;
-using SyvoLia.Graphics.Base;
-using SyvoLia.Gui.Common.XmlSettings;
-using SyvoLia.Gui.Common.DataStorage;
-using SyvoLia.Baseclasses.DistributionInfo;
-using SyvoLia.Interactive;
+using static SyvoLia.Baseclasses.DistributionInfo;
 
 namespace SimDataStorage.Controls
 {

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1Input;
 
@@ -275,7 +275,7 @@ namespace SimDataStorage.Controls
         {
             EnableDirtyFlag = false;
 
-            Activity.ActivityTypeEnum[] productionActivityTypes = { Activity.ActivityTypeEnum.Drill, Activity.ActivityTypeEnum.LHD, Activity.ActivityTypeEnum.Bolt };
+            ActivityTypeEnum[] productionActivityTypes = { ActivityTypeEnum.Drill, ActivityTypeEnum.LHD, ActivityTypeEnum.Bolt };
 
             // The production panel shows only for production work on Drill, LHD or Bolt; when
             // hidden, its height is taken off the control.
@@ -286,7 +286,7 @@ namespace SimDataStorage.Controls
             }
             // The per-meter checkbox shows only for Initialize; hiding it moves the label and grid
             // up by its 16 px height.
-            if (function.FunctionType != Activity.ActivityTypeEnum.Initialize)
+            if (function.FunctionType != ActivityTypeEnum.Initialize)
             {
                 labelCaption.Text = DataStorage.LanguageResource.GetString("Activity_" + function.FunctionType + "_Name") + " properties";
 
@@ -397,7 +397,7 @@ namespace SimDataStorage.Controls
                 TheFunction.MobilizationTimes[0] = Convert.ToInt32(textBoxPrepareTime.Value) * 60;
 
                 // Idle keeps its stored time type whatever the checkbox shows.
-                if (TheFunction.FunctionType != Activity.ActivityTypeEnum.Idle)
+                if (TheFunction.FunctionType != ActivityTypeEnum.Idle)
                 {
                     if (checkBoxTimePerDistance1.Checked == true)
                         TheFunction.ActivityTimeType = Activity.ActivityTimeTypeEnum.TimePerDistance;

@@ -18,16 +18,16 @@ namespace SimDataStorage.Controls
 		private System.Windows.Forms.Label labelTimeToFill;
 		public C1.Win.C1Input.C1NumericEdit textBoxTimeToFill;
 
-        public FunctionControlCharging(SyvoLia.FunctionInfo function, bool production, DirtyDelegate callback)
+        public FunctionControlCharging(SyvoLia.Baseclasses.FunctionInfo function, bool production, DirtyDelegate callback)
             : base(function, production, callback)
 		{
 			InitializeComponent();
             base.LoadData(function);
-            SyvoLia.FunctionInfoCharging f = (SyvoLia.FunctionInfoCharging)function;
+            SyvoLia.Baseclasses.FunctionInfoCharging f = (SyvoLia.Baseclasses.FunctionInfoCharging)function;
             LoadData(f);
 		}
 
-        public void LoadData(SyvoLia.FunctionInfoCharging function)
+        public void LoadData(SyvoLia.Baseclasses.FunctionInfoCharging function)
         {
             EnableDirtyFlag = false;
             // A capacity of -1 means unlimited. The count box then shows 1 as a placeholder.
@@ -52,14 +52,14 @@ namespace SimDataStorage.Controls
 			// When unlimited is checked, -1 is saved and the count box is ignored.
 			if (checkBoxUnlimitedCapacity.Checked)
 			{
-                ((SyvoLia.FunctionInfoCharging)TheFunction).Capacity = -1;
+                ((SyvoLia.Baseclasses.FunctionInfoCharging)TheFunction).Capacity = -1;
 			}
 			else
 			{
-                ((SyvoLia.FunctionInfoCharging)TheFunction).Capacity = Convert.ToInt32(textBoxCapacity.Value);
+                ((SyvoLia.Baseclasses.FunctionInfoCharging)TheFunction).Capacity = Convert.ToInt32(textBoxCapacity.Value);
 			}
 
-            ((SyvoLia.FunctionInfoCharging)TheFunction).TimeToFill = Convert.ToInt32(textBoxTimeToFill.Value) * 60; //Minutes to Seconds
+            ((SyvoLia.Baseclasses.FunctionInfoCharging)TheFunction).TimeToFill = Convert.ToInt32(textBoxTimeToFill.Value) * 60; //Minutes to Seconds
 		}
 
         /// <summary>

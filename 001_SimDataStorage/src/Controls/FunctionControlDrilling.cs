@@ -14,7 +14,7 @@ namespace SimDataStorage.Controls
 		public C1.Win.C1Input.C1NumericEdit textBoxDrillLength;
 		private System.Windows.Forms.Label labelDrillLength;
 
-        public FunctionControlDrilling(SyvoLia.FunctionInfo function, bool production, DirtyDelegate callback)
+        public FunctionControlDrilling(SyvoLia.Baseclasses.FunctionInfo function, bool production, DirtyDelegate callback)
             : base(function, production, callback)
 		{
 			InitializeComponent();
@@ -22,7 +22,7 @@ namespace SimDataStorage.Controls
             LoadData(function);
 		}
 
-        public void LoadData(SyvoLia.FunctionInfo function)
+        public void LoadData(SyvoLia.Baseclasses.FunctionInfo function)
         {
             // Turned off during load so that filling the box does not set Dirty or call the
             // callback.
@@ -30,7 +30,7 @@ namespace SimDataStorage.Controls
 
             // The length is stored in meters and shown in the chosen small-distance unit. SaveData
             // converts it back.
-            textBoxDrillLength.Value = DataStorage.Instance.Settings.Convert2SmallDistanceFromMeters(((SyvoLia.FunctionInfoDrilling)function).DrillLength);
+            textBoxDrillLength.Value = DataStorage.Instance.Settings.Convert2SmallDistanceFromMeters(((SyvoLia.Baseclasses.FunctionInfoDrilling)function).DrillLength);
 
             EnableDirtyFlag = true;
         }
@@ -39,7 +39,7 @@ namespace SimDataStorage.Controls
 		public override void SaveData()
 		{
 			base.SaveData();
-            ((SyvoLia.FunctionInfoDrilling)TheFunction).DrillLength = DataStorage.Instance.Settings.Convert2MetersFromSmallDistance(Convert.ToDouble(textBoxDrillLength.Value));
+            ((SyvoLia.Baseclasses.FunctionInfoDrilling)TheFunction).DrillLength = DataStorage.Instance.Settings.Convert2MetersFromSmallDistance(Convert.ToDouble(textBoxDrillLength.Value));
 		}
 
         private void textBoxDrillLength_ValueChanged(object sender, EventArgs e)

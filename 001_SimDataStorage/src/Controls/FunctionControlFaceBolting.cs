@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using SyvoLia.Baseclasses;
-using SyvoLia.Baseclasses.DistributionModels;
 using System.Diagnostics;
 
 namespace SimDataStorage.Controls

@@ -10,7 +10,7 @@ namespace SimDataStorage.Controls
     {
         private System.ComponentModel.IContainer components;
 
-		public FunctionControlFaceScaling(SyvoLia.FunctionInfo function, bool production, DirtyDelegate callback)
+		public FunctionControlFaceScaling(SyvoLia.Baseclasses.FunctionInfo function, bool production, DirtyDelegate callback)
             : base(function, production, callback)
         {
 			InitializeComponent();
@@ -19,7 +19,7 @@ namespace SimDataStorage.Controls
             LoadData(function);
         }
 
-        public void LoadData(SyvoLia.FunctionInfo function)
+        public void LoadData(SyvoLia.Baseclasses.FunctionInfo function)
         {
             // The dirty flag is off during loading and turned back on afterwards, so loading is
             // not reported as an edit.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimCore;
 
 namespace SimDataStorage.Controls

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.ComponentModel;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 namespace SimDataStorage.Controls
 {
     public class FunctionControlShotcrete : Controls.FunctionControl

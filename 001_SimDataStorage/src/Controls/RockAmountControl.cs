@@ -6,7 +6,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using C1.Win.C1FlexGrid;
 
 namespace SimDataStorage.Controls
@@ -40,7 +40,7 @@ namespace SimDataStorage.Controls
         }
 
 
-        private SyvoLia.RockAmountSettings theSettings;
+        private SyvoLia.Baseclasses.RockAmountSettings theSettings;
 		private bool EnableDirtyFlag = true;           // prevents dirty flag to be set if LoadData is executed
 		private bool dirty = false;
 		
@@ -403,7 +403,7 @@ namespace SimDataStorage.Controls
             this.EnableDirtyFlag = false;
             // Requires at least one defined rock profile. A new row always starts with the first
             // one.
-            SyvoLia.RockProfileInfo rpi = new RockProfileInfo((RockProfile)DataStorage.Instance.DefinedRockProfiles[0]);
+            SyvoLia.Baseclasses.RockProfileInfo rpi = new RockProfileInfo((RockProfile)DataStorage.Instance.DefinedRockProfiles[0]);
             this.TheSettings.RockAmounts.Add(rpi);
             this.PrintRockInfoRow(rpi, null);
             int oldheight = this.netFlexGridRockToProduce.Height;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using SyvoLia.Baseclasses;
 using System.ComponentModel;
 using System.Drawing;
-using SyvoLia.Baseclasses.DistributionModels;
 using System.Diagnostics;
 
 namespace SimDataStorage.Controls
@@ -128,13 +127,13 @@ namespace SimDataStorage.Controls
         {
             // The cost activity takes its caption from the language resource. Every other type is
             // looked up by TypeID among the user-defined productivity activities.
-            if (actInfo.TypeID == (int)Activity.ActivityTypeEnum.UserDefinedCost)
+            if (actInfo.TypeID == (int)ActivityTypeEnum.UserDefinedCost)
             {
-                labelCaption.Text = DataStorage.LanguageResource.GetString("Activity_" + Activity.ActivityTypeEnum.UserDefinedCost + "_Name");
+                labelCaption.Text = DataStorage.LanguageResource.GetString("Activity_" + ActivityTypeEnum.UserDefinedCost + "_Name");
             }
             else
             {
-                ActivityLocationInfo UserDefinedActInfo = ModelDataHolder.UserDefinedActivities.FindActivity(Activity.ActivityTypeEnum.UserDefinedProductivity, actInfo.TypeID);
+                ActivityLocationInfo UserDefinedActInfo = ModelDataHolder.UserDefinedActivities.FindActivity(ActivityTypeEnum.UserDefinedProductivity, actInfo.TypeID);
                 labelCaption.Text = UserDefinedActInfo.ActivityName;
             }
             // Setting Checked runs the handler and updates the unit label. Dirty stays false

@@ -8,17 +8,13 @@ using System.Text;
 using System.Windows.Forms;
 using System.Diagnostics;
 
-using SyvoLia;
-using SimDataStorage.Properties;
+using SyvoLia.Baseclasses;
 using SimDataStorage.Controls;
 using PelviNor;
-using SyvoLia.Activity;
-using SyvoLia.Structure;
-using SyvoLia.Performer;
 
-using MiningViewPort;
 
 using C1.Win.C1FlexGrid;
+using static SyvoLia.Baseclasses.Activity;
 
 namespace SimDataStorage.PropertyBoxes
 {
@@ -265,7 +261,7 @@ namespace SimDataStorage.PropertyBoxes
 				if (TheActivity.ActivityTimesForProduction == null)
 				{
 					TheActivity.ActivityTimesForProduction = new DistributionInfoList(false);
-					TheActivity.ActivityTimeType = (SyvoLia.DistributionInfo.DistributionEnum)DataStorage.Instance.Settings.WorkTimeDistributionType;
+					TheActivity.ActivityTimeType = (SyvoLia.Baseclasses.DistributionInfo.DistributionEnum)DataStorage.Instance.Settings.WorkTimeDistributionType;
 				}
 
                 if (TheActivity.Type == ActivityTypeEnum.Bolter ||
@@ -304,7 +300,7 @@ namespace SimDataStorage.PropertyBoxes
                 // A length of 0 or less counts as unset and shows the default face drill length.
                 if (TheActivity.DrillLengthWithoutVehicle > 0)
                     textBoxDrillLength.Value = DataStorage.Instance.Settings.Convert2SmallDistanceFromMeters(TheActivity.DrillLengthWithoutVehicle);
-                else textBoxDrillLength.Value = DataStorage.Instance.Settings.Convert2SmallDistanceFromMeters(SyvoLia.Activity.DefaultFaceDrillLength);
+                else textBoxDrillLength.Value = DataStorage.Instance.Settings.Convert2SmallDistanceFromMeters(SyvoLia.Baseclasses.Activity.DefaultFaceDrillLength);
             }
 
             // Set whether we need to compare activity times with percent of face length
@@ -1520,7 +1516,7 @@ namespace SimDataStorage.PropertyBoxes
                 // before the grid is shown.
                 if (TheActivity.ActivityTimes == null)
                 {
-                    TheActivity.ActivityTimeType = (SyvoLia.DistributionInfo.DistributionEnum)DataStorage.Instance.Settings.WorkTimeDistributionType;
+                    TheActivity.ActivityTimeType = (SyvoLia.Baseclasses.DistributionInfo.DistributionEnum)DataStorage.Instance.Settings.WorkTimeDistributionType;
                     TheActivity.SetActiveFaceProfiles(DataStorage.Instance.ActiveFaceProfiles);
                     ShowActivityGrid();
                 }
@@ -1581,13 +1577,13 @@ namespace SimDataStorage.PropertyBoxes
                     TheActivity.ActivityTimes = new DistributionInfoList(true);
                 else
                     TheActivity.ActivityTimes = new DistributionInfoList(false);
-                TheActivity.ActivityTimeType = (SyvoLia.DistributionInfo.DistributionEnum)DataStorage.Instance.Settings.WorkTimeDistributionType;
+                TheActivity.ActivityTimeType = (SyvoLia.Baseclasses.DistributionInfo.DistributionEnum)DataStorage.Instance.Settings.WorkTimeDistributionType;
                 TheActivity.SetActiveFaceProfiles(DataStorage.Instance.ActiveFaceProfiles);
                 ShowActivityGrid();
             }
             else if (Production)
             {
-                TheActivity.ActivityTimeType = (SyvoLia.DistributionInfo.DistributionEnum)DataStorage.Instance.Settings.WorkTimeDistributionType;
+                TheActivity.ActivityTimeType = (SyvoLia.Baseclasses.DistributionInfo.DistributionEnum)DataStorage.Instance.Settings.WorkTimeDistributionType;
                 ShowActivityGrid();
             }
             panelDontNeedVehicleSub1.Enabled = true;

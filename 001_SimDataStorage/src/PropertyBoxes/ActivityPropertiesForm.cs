@@ -3,7 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimDataStorage.Controls;
 
 namespace SimDataStorage.PropertyBoxes
@@ -91,11 +91,11 @@ namespace SimDataStorage.PropertyBoxes
         /// </summary>
         private bool ShallActivateVehicleNeeded()
         {
-            Activity.ActivityTypeEnum activityType = TheActivity.Type;
+            ActivityTypeEnum activityType = TheActivity.Type;
 
             switch (activityType)
             {
-                case Activity.ActivityTypeEnum.LOAD:
+                case ActivityTypeEnum.LOAD:
                     return true;
 
                 default:
@@ -261,7 +261,7 @@ namespace SimDataStorage.PropertyBoxes
             // 
             // activityControl1
             // 
-            this.activityControl1.CurrentType = SyvoLia.Activity.ActivityTypeEnum.Idle;
+            this.activityControl1.CurrentType = SyvoLia.Baseclasses.ActivityTypeEnum.Idle;
             this.activityControl1.GlobalEdit = false;
             this.activityControl1.Location = new System.Drawing.Point( 0, 0 );
             this.activityControl1.MinimumSize = new System.Drawing.Size( 288, 0 );

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using C1.Win.C1FlexGrid;
 
 namespace SimDataStorage.PropertyBoxes
@@ -70,7 +70,7 @@ namespace SimDataStorage.PropertyBoxes
             {
                 // Only vehicles of type Other get a row; all other types are left out of the grid
                 // and are never written to the allowed list.
-                if (DataStorage.Instance.SimulationVehicles[i].Type == SyvoLia.MineVehicle.VehicleTypeEnum.Other)
+                if (DataStorage.Instance.SimulationVehicles[i].Type == SyvoLia.Baseclasses.MineVehicle.VehicleTypeEnum.Other)
                 {
                     r = netFlexGridAllowedVehicles.Rows.Add();
                     r["Vehicle"] = DataStorage.Instance.SimulationVehicles[i].Name;

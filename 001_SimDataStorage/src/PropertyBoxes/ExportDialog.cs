@@ -7,7 +7,6 @@ using C1.Win.C1FlexGrid;
 
 using NETFlexGrid;
 
-using SyvoLia.Core;
 
 namespace SimDataStorage.PropertyBoxes {
     /// <summary>
@@ -19,7 +18,7 @@ namespace SimDataStorage.PropertyBoxes {
 
         private System.Windows.Forms.CheckBox[] Options;
         private System.Windows.Forms.RadioButton radioButtonNoSimulation;
-        private SyvoLia.Core.History CurrentSimulation;
+        private SimBasics.History CurrentSimulation;
         private int ExportFlags;
 
         #region Windows Form Designer.
@@ -55,7 +54,7 @@ namespace SimDataStorage.PropertyBoxes {
         /// The flags must be stored before Init reads them, and Init must pick a radio button
         /// before the grid is filled.
         /// </summary>
-        public ExportDialog(SyvoLia.Core.History currentSim, SyvoLia.Core.HistoryList list, int exportFlags) {
+        public ExportDialog(SimBasics.History currentSim, SimBasics.HistoryList list, int exportFlags) {
             InitializeComponent();
 
             this.CurrentSimulation = currentSim;
@@ -118,7 +117,7 @@ namespace SimDataStorage.PropertyBoxes {
             checkBoxDefinedVehicles.Checked = check;
         }
 
-        private void FillTable(SyvoLia.Core.HistoryList list) {
+        private void FillTable(SimBasics.HistoryList list) {
             Row row = null;
             // Rows with a negative SaveID are not listed. UserData keeps the History so
             // SelectedSimulations can return it.
@@ -138,12 +137,12 @@ namespace SimDataStorage.PropertyBoxes {
         /// Returns null for "No simulation" and also when no grid row is ticked, never an empty
         /// array.
         /// </summary>
-        public SyvoLia.Core.History[] SelectedSimulations {
+        public SimBasics.History[] SelectedSimulations {
             get {
                 if(this.radioButtonNoSimulation.Checked)
                     return null;
                 if(this.radioButtonCurrentSimulation.Checked)
-                    return new SyvoLia.Core.History[] { CurrentSimulation };
+                    return new SimBasics.History[] { CurrentSimulation };
 
                 // Row 0 is the grid header and column 0 holds the tick. A first pass counts the
                 // ticks to size the array, and a second pass fills it. An empty cell converts to
@@ -154,14 +153,14 @@ namespace SimDataStorage.PropertyBoxes {
                     if(System.Convert.ToBoolean(netFlexGridSimulations[i, 0]))
                         count++;
 
-                SyvoLia.Core.History[] list = null;
+                SimBasics.History[] list = null;
                 if(count > 0) {
-                    list = new SyvoLia.Core.History[count];
+                    list = new SimBasics.History[count];
                     i = 1;
                     count = 0;
                     for(; i < netFlexGridSimulations.Rows.Count; i++)
                         if(System.Convert.ToBoolean(netFlexGridSimulations[i, 0]))
-                            list[count++] = (SyvoLia.Core.History)netFlexGridSimulations.Rows[i].UserData;
+                            list[count++] = (SimBasics.History)netFlexGridSimulations.Rows[i].UserData;
                 }
                 return list;
             }

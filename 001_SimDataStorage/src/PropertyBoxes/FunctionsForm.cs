@@ -23,7 +23,7 @@ namespace SimDataStorage.PropertyBoxes {
         /// </summary>
         private bool EnableDirtyFlag = true;
 
-        public FunctionsForm(GraphicMultiFunctionalVehicle veh, SyvoLia.ActivityList activities, DirtyDelegate callback) {
+        public FunctionsForm(GraphicMultiFunctionalVehicle veh, ActivityList activities, DirtyDelegate callback) {
             InitializeComponent();
             Callback = callback;
             Init();
@@ -35,7 +35,7 @@ namespace SimDataStorage.PropertyBoxes {
             panelMain.BackColor = DataStorage.Instance.FrameBackgroundColor;
         }
 
-        private void LoadData(GraphicMultiFunctionalVehicle veh, SyvoLia.ActivityList activities) {
+        private void LoadData(GraphicMultiFunctionalVehicle veh, ActivityList activities) {
 
             EnableDirtyFlag = false;
             // Rows are stacked below the caption, each one text height plus 6 pixels lower than
@@ -50,7 +50,7 @@ namespace SimDataStorage.PropertyBoxes {
             // Measuring text with ascender and descender gives a row height that fits the current
             // font.
             Size textSize = this.CreateGraphics().MeasureString("Thg", this.Font).ToSize();
-            SyvoLia.FunctionInfo.SubTypeEnum[] types = (SyvoLia.FunctionInfo.SubTypeEnum[])Enum.GetValues(typeof(SyvoLia.FunctionInfo.SubTypeEnum));
+            SyvoLia.Baseclasses.FunctionInfo.SubTypeEnum[] types = (SyvoLia.Baseclasses.FunctionInfo.SubTypeEnum[])Enum.GetValues(typeof(SyvoLia.Baseclasses.FunctionInfo.SubTypeEnum));
 
             int subFunctionCount;
             bool multi;
@@ -61,9 +61,9 @@ namespace SimDataStorage.PropertyBoxes {
 
                 // This activity type is never offered in the list and gets no row, so indexes stay
                 // aligned only through count.
-                if (activities[i].Type == SyvoLia.Activity.ActivityTypeEnum.VideoKeepAlive)
+                if (activities[i].Type == SyvoLia.Baseclasses.ActivityTypeEnum.VideoKeepAlive)
                     continue;
-                subFunctionCount = SyvoLia.Activity.SubFunctionInfo(activities[i].Type, out multi, out gr);
+                subFunctionCount = SyvoLia.Baseclasses.Activity.SubFunctionInfo(activities[i].Type, out multi, out gr);
 
                 cb = new CheckBox();
                 cb.Tag = new ActivityInfo(activities[i]);
@@ -74,7 +74,7 @@ namespace SimDataStorage.PropertyBoxes {
                 // lets both be chosen.
                 if (subFunctionCount > 1) {
                     combo = new ComboBox();
-                    subFunctionNames = SyvoLia.Activity.GetSubFunctionNames(activities[i].Type);
+                    subFunctionNames = SyvoLia.Baseclasses.Activity.GetSubFunctionNames(activities[i].Type);
 
                     for (j = 0; j < subFunctionNames.Length; j++) {
                         combo.Items.Add(subFunctionNames[j]);                            
@@ -97,7 +97,7 @@ namespace SimDataStorage.PropertyBoxes {
                 if (veh.Functions.CanPerformActivity(activities[i].Type, activities[i].ActivityTypeID)) {
                     cb.Checked = true;
 
-                    SyvoLia.FunctionInfo fct = veh.Functions.GetFunction(activities[i].Type, activities[i].ActivityTypeID);
+                    SyvoLia.Baseclasses.FunctionInfo fct = veh.Functions.GetFunction(activities[i].Type, activities[i].ActivityTypeID);
                     // count, not i, indexes the lists because skipped activities add no entry.
                     if (ComboBoxes[count] != null)
                         ComboBoxes[count].SelectedIndex = (int)fct.SubFunctions;
@@ -118,17 +118,17 @@ namespace SimDataStorage.PropertyBoxes {
         private void SaveData() {
 
             ActivityInfo act = null;
-            SyvoLia.FunctionInfo fct = null;
+            SyvoLia.Baseclasses.FunctionInfo fct = null;
             Functions = new GraphicFunctionList();
 
-            SyvoLia.FunctionInfo.SubTypeEnum subType;
+            SyvoLia.Baseclasses.FunctionInfo.SubTypeEnum subType;
             for (int i = 0; i < CheckBoxes.Count; i++) {
                 if (CheckBoxes[i].Checked) {
                     act = (ActivityInfo)CheckBoxes[i].Tag;
                     if (ComboBoxes[i] != null)
-                        subType = (SyvoLia.FunctionInfo.SubTypeEnum)ComboBoxes[i].SelectedIndex;
+                        subType = (SyvoLia.Baseclasses.FunctionInfo.SubTypeEnum)ComboBoxes[i].SelectedIndex;
                     else
-                        subType = SyvoLia.FunctionInfo.SubTypeEnum.Both;
+                        subType = SyvoLia.Baseclasses.FunctionInfo.SubTypeEnum.Both;
                     fct = Functions.CreateFunction((GraphicActivity)act.Activity, subType);
                     Functions.Add(fct);
                 }

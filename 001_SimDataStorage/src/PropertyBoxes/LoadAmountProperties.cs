@@ -1,6 +1,6 @@
 using System;
 using NETFlexGrid;
-using SyvoLia.Activity;
+using static SyvoLia.Baseclasses.Activity;
 
 namespace SimDataStorage.PropertyBoxes
 {

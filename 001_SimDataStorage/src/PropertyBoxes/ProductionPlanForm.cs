@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 using C1.Win.C1FlexGrid;
 
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage.PropertyBoxes
 {
@@ -21,7 +21,7 @@ namespace SimDataStorage.PropertyBoxes
 		private GraphicProductionPlan thePlan;
 		private int	MinLeftHeight;
 		private int	MinRightHeight;
-		private SyvoLia.ReportLengthEnum	currentIntervalLength =  SyvoLia.ReportLengthEnum.EndMonth;
+		private SyvoLia.Baseclasses.ReportLengthEnum	currentIntervalLength =  SyvoLia.Baseclasses.ReportLengthEnum.EndMonth;
 		private System.Windows.Forms.CheckBox checkBoxEasyRock;
 		private System.Windows.Forms.Button buttonFullYear;
 		private SimDataStorage.Controls.RockAmountControl rockToProduceControl;
@@ -135,7 +135,7 @@ namespace SimDataStorage.PropertyBoxes
 			return true;
 		}
 
-		private void PrintProduction(SyvoLia.ReportLengthEnum oldLength, SyvoLia.ReportLengthEnum newLength)
+		private void PrintProduction(SyvoLia.Baseclasses.ReportLengthEnum oldLength, SyvoLia.Baseclasses.ReportLengthEnum newLength)
 		{
 		}
 
@@ -144,7 +144,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		}
 
-		private void PrintPeriodRow(SyvoLia.ProductionPeriod period)
+		private void PrintPeriodRow(SyvoLia.Baseclasses.ProductionPeriod period)
 		{
 			Row row = null;
 			row = netFlexGridPeriods.Rows.Add();
@@ -182,7 +182,7 @@ namespace SimDataStorage.PropertyBoxes
 			enableDirtyFlag = true;
 		}
 
-		private void PrintExceptionRow(SyvoLia.ExceptionInfo exception, Row row)
+		private void PrintExceptionRow(SyvoLia.Baseclasses.ExceptionInfo exception, Row row)
 		{
 			if(row == null)
 				row = netFlexGridDateExceptions.Rows.Add();
@@ -204,7 +204,7 @@ namespace SimDataStorage.PropertyBoxes
 			// Rows are inserted while the flag is off, so their CellChanged events are ignored.
 			// Dirty is set explicitly at the end instead.
 			enableDirtyFlag = false;
-			SyvoLia.ExceptionInfo info = new SyvoLia.ExceptionInfo(DateTime.Today, DateTime.Today.AddDays(1));
+			SyvoLia.Baseclasses.ExceptionInfo info = new SyvoLia.Baseclasses.ExceptionInfo(DateTime.Today, DateTime.Today.AddDays(1));
 			if(thePlan.DateExceptions == null)
 				thePlan.DateExceptions = new ExceptionInfoList();
 			int index = thePlan.DateExceptions.Add(info);
@@ -261,7 +261,7 @@ namespace SimDataStorage.PropertyBoxes
 			{
 				if(e.Row > 0 && e.Col > 0)
 				{
-					SyvoLia.ProductionPeriod period = (SyvoLia.ProductionPeriod)netFlexGridPeriods.Rows[e.Row].UserData;
+					SyvoLia.Baseclasses.ProductionPeriod period = (SyvoLia.Baseclasses.ProductionPeriod)netFlexGridPeriods.Rows[e.Row].UserData;
 					DateTime date;
 					switch(e.Col)
 					{
@@ -365,7 +365,7 @@ namespace SimDataStorage.PropertyBoxes
 		{
 			if(enableDirtyFlag && e.Row > 0)
 			{
-				SyvoLia.ExceptionInfo exception = (SyvoLia.ExceptionInfo)netFlexGridDateExceptions.Rows[e.Row].UserData;
+				SyvoLia.Baseclasses.ExceptionInfo exception = (SyvoLia.Baseclasses.ExceptionInfo)netFlexGridDateExceptions.Rows[e.Row].UserData;
 				switch(e.Col)
 				{
 					case 0:

@@ -183,10 +183,10 @@ namespace SimDataStorage.PropertyBoxes
 			}
 
 			// Penetration rates
-			SyvoLia.PenetrationRateInfo		rate = null;
+			SyvoLia.Baseclasses.PenetrationRateInfo		rate = null;
 			for(j = 1; j < netFlexGridPenetrationRate.Rows.Count; j++) 
 			{
-				rate				= (SyvoLia.PenetrationRateInfo)netFlexGridPenetrationRate.Rows[j].UserData;
+				rate				= (SyvoLia.Baseclasses.PenetrationRateInfo)netFlexGridPenetrationRate.Rows[j].UserData;
 				// The grid shows m/min, while DrillRate is stored per second. For example, 1.2
 				// m/min is stored as 0.02.
 				rate.DrillRate		= Convert.ToDouble(netFlexGridPenetrationRate[j,1])/60;
@@ -204,7 +204,7 @@ namespace SimDataStorage.PropertyBoxes
 			EnableEvents = false;
 
 			textBoxMake.Text					= veh.Name;
-			labelVehicleType.Text				= SyvoLia.MineVehicle.GetTypeName(veh.Type);
+			labelVehicleType.Text				= SyvoLia.Baseclasses.MineVehicle.GetTypeName(veh.Type);
 			// The speed is rounded to whole display units, so saving without an edit can change
 			// the stored speed slightly.
 			textBoxSpeed.Value					= Math.Round(DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp),0);
@@ -321,12 +321,12 @@ namespace SimDataStorage.PropertyBoxes
 			if(ThisVehicle.PenetrationRates.Count > 0) 
 			{
 				C1.Win.C1FlexGrid.Row		row = null;
-				SyvoLia.PenetrationRateInfo	rate = null;
+				SyvoLia.Baseclasses.PenetrationRateInfo	rate = null;
 				GraphicMaterialInfo		materialinfo = null;
 				int						i;
 				for(i = 0; i < ThisVehicle.PenetrationRates.Count; i++) 
 				{
-					rate					= ((SyvoLia.PenetrationRateInfo)ThisVehicle.PenetrationRates[i]);
+					rate					= ((SyvoLia.Baseclasses.PenetrationRateInfo)ThisVehicle.PenetrationRates[i]);
 					row						= netFlexGridPenetrationRate.Rows.Add();
 					materialinfo			= DataStorage.Instance.DefinedMaterials.FindMaterial(rate.DrillBitID);
 					row.UserData			= rate;
@@ -415,7 +415,7 @@ namespace SimDataStorage.PropertyBoxes
 		// -----------------------------------------------------------------
 		private void netFlexGridPenetrationRate_AfterEdit(object sender, C1.Win.C1FlexGrid.RowColEventArgs e)
 		{
-			SyvoLia.PenetrationRateInfo info = (SyvoLia.PenetrationRateInfo)netFlexGridPenetrationRate.Rows[e.Row].UserData;
+			SyvoLia.Baseclasses.PenetrationRateInfo info = (SyvoLia.Baseclasses.PenetrationRateInfo)netFlexGridPenetrationRate.Rows[e.Row].UserData;
 			try 
 			{
 				double tmp = Convert.ToDouble(netFlexGridPenetrationRate[e.Row,e.Col]);

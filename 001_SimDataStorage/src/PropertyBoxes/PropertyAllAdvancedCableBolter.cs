@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimDataStorage;
 using SimCore;
 

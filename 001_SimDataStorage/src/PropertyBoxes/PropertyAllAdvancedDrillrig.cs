@@ -5,7 +5,7 @@ using System.Data;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using SimCore;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage.PropertyBoxes
 {

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 using SimBasics;
 using SimCore;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using C1.Win.C1Input;
 namespace SimDataStorage.PropertyBoxes {
     /// <summary>

@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1Input;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage.PropertyBoxes
 {

@@ -1,5 +1,5 @@
 using SimCore;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using C1.Win.C1Input;
 using System;
 using System.Windows.Forms;

@@ -123,7 +123,7 @@ namespace SimDataStorage.PropertyBoxes
         private void LoadData(GraphicDrillRig veh)
         {
             textBoxMake.Text = veh.Name;
-            labelVehicleType.Text = SyvoLia.MineVehicle.GetTypeName(veh.Type);
+            labelVehicleType.Text = SyvoLia.Baseclasses.MineVehicle.GetTypeName(veh.Type);
             textBoxBoomLength.Value = DataStorage.Instance.Settings.Convert2SmallDistanceFromMeters(veh.BoomLength);
             textBoxAcceleration.Value = veh.Acceleration;
             textBoxDeceleration.Value = veh.Deceleration;

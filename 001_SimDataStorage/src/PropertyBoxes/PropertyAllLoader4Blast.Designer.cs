@@ -71,7 +71,7 @@ namespace SimDataStorage.PropertyBoxes {
 
         private void LoadData(GraphicLoader4Blast veh) {
             textBoxMake.Text = veh.Name;
-            labelVehicleType.Text = SyvoLia.MineVehicle.GetTypeName(veh.Type);
+            labelVehicleType.Text = SyvoLia.Baseclasses.MineVehicle.GetTypeName(veh.Type);
             textBoxAcceleration.Value = DataStorage.Instance.Settings.Convert2DistancePerSecond2FromMeterPerSecond2(veh.Acceleration);
             textBoxDeceleration.Value = DataStorage.Instance.Settings.Convert2DistancePerSecond2FromMeterPerSecond2(veh.Deceleration);
             textBoxSpeedUp.Value = System.Math.Round(DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp), 0);

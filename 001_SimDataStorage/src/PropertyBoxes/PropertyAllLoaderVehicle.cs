@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Data;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimCore;
 
 namespace SimDataStorage.PropertyBoxes

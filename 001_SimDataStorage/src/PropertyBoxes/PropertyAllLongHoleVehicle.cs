@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimCore;
 using C1.Win.C1Input;
 

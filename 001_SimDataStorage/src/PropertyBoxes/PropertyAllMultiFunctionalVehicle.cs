@@ -103,11 +103,11 @@ namespace SimDataStorage.PropertyBoxes
 			veh.Functions = this.Functions;
 
 			System.Collections.ArrayList act = new System.Collections.ArrayList();
-			// Every entry must be a SyvoLia.FunctionInfo, or the cast throws InvalidCastException.
+			// Every entry must be a SyvoLia.Baseclasses.FunctionInfo, or the cast throws InvalidCastException.
 			// Allowed activities follow the list order, and duplicates are kept.
 			for(int i = 0; i < this.Functions.Count; i++)
 			{
-				act.Add(((SyvoLia.FunctionInfo)this.Functions[i]).FunctionType);
+				act.Add(((SyvoLia.Baseclasses.FunctionInfo)this.Functions[i]).FunctionType);
 			}
 			veh.SetAllowedActivities(act);
 		}
@@ -143,7 +143,7 @@ namespace SimDataStorage.PropertyBoxes
 			this.Functions = (GraphicFunctionList)Cloner.Clone(veh.Functions);
 
 			textBoxMake.Text			= veh.Name;
-			this.labelVehicleType.Text = SyvoLia.MineVehicle.GetTypeName(veh.Type);
+			this.labelVehicleType.Text = SyvoLia.Baseclasses.MineVehicle.GetTypeName(veh.Type);
 			this.textBoxAcceleration.Value = DataStorage.Instance.Settings.Convert2DistancePerSecond2FromMeterPerSecond2(veh.Acceleration);
 			this.textBoxDeceleration.Value = DataStorage.Instance.Settings.Convert2DistancePerSecond2FromMeterPerSecond2(veh.Deceleration);
 			// Speeds are shown rounded to whole units while accelerations are not. A converted
@@ -438,7 +438,7 @@ namespace SimDataStorage.PropertyBoxes
 			ActivityList actLT = new ActivityList(-1,false,Guid.Empty);
 			
 			GraphicActivity an1 = null;
-			SyvoLia.Activity.ActivityTypeEnum[] objA = (SyvoLia.Activity.ActivityTypeEnum[])System.Enum.GetValues(typeof(SyvoLia.Activity.ActivityTypeEnum));
+			SyvoLia.Baseclasses.ActivityTypeEnum[] objA = (SyvoLia.Baseclasses.ActivityTypeEnum[])System.Enum.GetValues(typeof(SyvoLia.Baseclasses.ActivityTypeEnum));
 			string LocData = "";
 			int i = 0;
 
@@ -446,10 +446,10 @@ namespace SimDataStorage.PropertyBoxes
 			for(i = 0;i < objA.Length; i++) 
 			{ 
 				// These activity types are never offered as vehicle functions.
-				if (objA[i] != SyvoLia.Activity.ActivityTypeEnum.TireChain &&
-					objA[i] != SyvoLia.Activity.ActivityTypeEnum.None &&
-					objA[i] != SyvoLia.Activity.ActivityTypeEnum.Refuel &&
-					objA[i] != SyvoLia.Activity.ActivityTypeEnum.Fix) 
+				if (objA[i] != SyvoLia.Baseclasses.ActivityTypeEnum.TireChain &&
+					objA[i] != SyvoLia.Baseclasses.ActivityTypeEnum.None &&
+					objA[i] != SyvoLia.Baseclasses.ActivityTypeEnum.Refuel &&
+					objA[i] != SyvoLia.Baseclasses.ActivityTypeEnum.Fix) 
 				{
 					an1 = new GraphicActivity(objA[i]);
 					LocData=DataStorage.LanguageResource.GetString("Activity_" + objA[i].ToString() +  "_Name");
@@ -467,7 +467,7 @@ namespace SimDataStorage.PropertyBoxes
 			{	
 				for(i = 0;i < DataStorage.Instance.UserDefinedActivities.Count; i++)
 				{		
-					actLT.AddActivity((SyvoLia.Activity)DataStorage.Instance.UserDefinedActivities[i]);
+					actLT.AddActivity((SyvoLia.Baseclasses.Activity)DataStorage.Instance.UserDefinedActivities[i]);
 				}			
 			}
 

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using C1.Win.C1Input;
 using SimCore;
 namespace SimDataStorage.PropertyBoxes

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 using SimDataStorage;
 using SimCore;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage.PropertyBoxes
 {

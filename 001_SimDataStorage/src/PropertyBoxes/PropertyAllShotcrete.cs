@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using C1.Win.C1Input;
 using SimDataStorage;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimBasics;
 using SimCore;
 

@@ -2,11 +2,9 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using SimCore.Units;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimCore;
  
-using SyvoLia.TrainVehicles;
 
 namespace SimDataStorage.PropertyBoxes
 {

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using NETFlexGrid;
 using C1.Win.C1FlexGrid;
 
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimCore;
 
 namespace SimDataStorage.PropertyBoxes

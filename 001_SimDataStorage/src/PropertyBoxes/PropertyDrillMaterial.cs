@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using C1.Win.C1Input;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using log4net;
 
 #endregion Using Directives

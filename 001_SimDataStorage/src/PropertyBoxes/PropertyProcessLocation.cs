@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimCore;
 using SimBasics;
 using C1.Win.C1Input;

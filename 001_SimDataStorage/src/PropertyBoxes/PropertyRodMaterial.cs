@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using C1.Win.C1Input;
 using SimCore;
 namespace SimDataStorage.PropertyBoxes

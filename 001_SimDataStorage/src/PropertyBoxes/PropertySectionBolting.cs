@@ -4,10 +4,10 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using C1.Win.C1Input;
 
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimCore;
 using PelviNor;
-using SyvoLia.Activity;
+using static SyvoLia.Baseclasses.Activity;
 
 namespace SimDataStorage.PropertyBoxes{
 	public class PropertySectionBolting : System.Windows.Forms.Form{

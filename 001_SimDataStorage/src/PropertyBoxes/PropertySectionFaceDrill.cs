@@ -11,10 +11,10 @@ using ExtendedPanel;
 
 using SimCore;
 
-using SyvoLia.Activity;
 
 
 using PelviNor; 
+using static SyvoLia.Baseclasses.Activity;
 
 #pragma warning disable 1591
 namespace SimDataStorage.PropertyBoxes
@@ -128,7 +128,7 @@ namespace SimDataStorage.PropertyBoxes
 			SectionList				= sections;
 			AdvancedGraphicSection s1 = null, s2;
             RockProfileInfo rinfo;
-			SyvoLia.ActivityCycle act;
+			SyvoLia.Baseclasses.ActivityCycle act;
 			ActivityCycleInfo cinfo;
 			MaterialInformation minfo;
 
@@ -266,7 +266,7 @@ namespace SimDataStorage.PropertyBoxes
 			// Standard rock profiles
 			for (int i=0;i<DataStorage.Instance.DefinedRockProfiles.Count;i++)
 			{
-				if (DataStorage.Instance.DefinedRockProfiles[i].Rocktype != SyvoLia.RockTypeEnum.Salt)
+				if (DataStorage.Instance.DefinedRockProfiles[i].Rocktype != SyvoLia.Baseclasses.RockTypeEnum.Salt)
 				{
 					rinfo = new RockProfileInfo(DataStorage.Instance.DefinedRockProfiles[i]);
 					comboBoxRockProfile.Items.Add(rinfo);
@@ -280,7 +280,7 @@ namespace SimDataStorage.PropertyBoxes
 			{
                 // The result is only tested for null. When it is null, no defined cycles are
                 // listed.
-                ActivityList[] srcCycs = DataStorage.Instance.DefinedActivityCycles.FindCycle(SyvoLia.Activity.ActivityTypeEnum.Drill, 1);
+                ActivityList[] srcCycs = DataStorage.Instance.DefinedActivityCycles.FindCycle(SyvoLia.Baseclasses.ActivityTypeEnum.Drill, 1);
 
 				for (int i=0; srcCycs!=null && i<DataStorage.Instance.DefinedActivityCycles.Count;i++)
 				{
@@ -392,7 +392,7 @@ namespace SimDataStorage.PropertyBoxes
 								// turned into the error text by the catch below.
 								if (cinfo == null) throw new Exception("Must have a valid activity cycle!");
 								if (cinfo.Cycle == null) sect.ActivityCycle = null;
-								else sect.ActivityCycle	= cinfo.Cycle.Clone(-1) as SyvoLia.ActivityCycle;
+								else sect.ActivityCycle	= cinfo.Cycle.Clone(-1) as SyvoLia.Baseclasses.ActivityCycle;
 							}
 							// rock profile
 							if (comboBoxRockProfile.Tag != null)

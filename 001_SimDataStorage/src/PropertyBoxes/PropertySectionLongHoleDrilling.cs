@@ -146,7 +146,7 @@ namespace SimDataStorage.PropertyBoxes
                     comboBoxActivityCycle.BackColor = ColorDifferent;
                 else
                 {
-                    SyvoLia.ActivityCycle activityCycle = section.ActivityCycle;
+                    SyvoLia.Baseclasses.ActivityCycle activityCycle = section.ActivityCycle;
                     if (activityCycle == null)
                         comboBoxActivityCycle.SelectedIndex = 0;
                     else
@@ -247,7 +247,7 @@ namespace SimDataStorage.PropertyBoxes
             {
                 // Waste rock profiles are never offered.
                 if (DataStorage.Instance.DefinedRockProfiles[i].Rocktype !=
-                    SyvoLia.RockTypeEnum.Waste)
+                    SyvoLia.Baseclasses.RockTypeEnum.Waste)
                 {
                     info = new RockProfileInfo(DataStorage.Instance.DefinedRockProfiles[i]);
                     comboBoxRockProfile.Items.Add(info);
@@ -263,7 +263,7 @@ namespace SimDataStorage.PropertyBoxes
 			{
                 ActivityList[] foundACList;
                 foundACList = DataStorage.Instance.DefinedActivityCycles.FindCycle(
-                    SyvoLia.Activity.ActivityTypeEnum.LongHoleDrilling, 1);
+                    SyvoLia.Baseclasses.ActivityTypeEnum.LongHoleDrilling, 1);
 
 				// foundACList only gates the loop: when FindCycle returns null, no defined cycles
 				// are listed.

@@ -7,7 +7,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Resources;
 using C1.Win.C1Input;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using log4net;
 using C1.Win.C1FlexGrid;
 

@@ -1,12 +1,11 @@
 using C1.Win.C1FlexGrid;
 using NETFlexGrid;
 using SimBasics;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using ViewPort;
 
 namespace SimDataStorage.PropertyBoxes
 {

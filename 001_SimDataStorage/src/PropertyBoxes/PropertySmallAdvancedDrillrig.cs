@@ -9,10 +9,8 @@ using C1.Win.C1FlexGrid;
 using NETFlexGrid;
 
 using SimDataStorage;
-using SimDataStorage.Vehicles;
-using SimDataStorage.WindowsForms;
 
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage.PropertyBoxes
 {

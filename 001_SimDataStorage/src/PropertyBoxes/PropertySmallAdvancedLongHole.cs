@@ -6,10 +6,10 @@ using System.Windows;
 using System.Windows.Forms;
 using Microsoft.Win32;
 
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using C1.Win.C1FlexGrid;
 
-using GraphicVehicle = SyvoLia.BaseClasses.GraphicVehicle;
+using GraphicVehicle = SimDataStorage.GraphicVehicle;
 namespace SimDataStorage.PropertyBoxes
 {
     /// <summary>

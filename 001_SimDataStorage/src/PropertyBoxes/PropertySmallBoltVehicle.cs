@@ -7,11 +7,10 @@ using System.Windows.Forms;
 using System.Resources;
 
 using SyvoLia;
-using SyvoLia.Activity;
 using SyvoLia.Baseclasses;
 using C1.Win.C1Input;
 using C1.Win.C1Command;
-using SimCore.MDB;
+using static SyvoLia.Baseclasses.Activity;
 
 namespace SimDataStorage.PropertyBoxes
 {

@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 using SimCore;
-using SimLink;
 using SyvoLia.Baseclasses;
 
 
@@ -114,7 +113,7 @@ namespace SimDataStorage.PropertyBoxes
                 ThisVehicle.MobilizationTimes[0] = System.Convert.ToInt32(this.textBoxPrepareTime.Value) * 60; // min to sec
                 // The 60 matches the factor given to CreateActivityTimeTable in LoadData, so table
                 // values convert the same way in both directions.
-                DataStorage.Instance.SaveActivityTable(netFlexGridActivityTimes, SyvoLia.Activity.ActivityTimeTypeEnum.Simple, 60, null);
+                DataStorage.Instance.SaveActivityTable(netFlexGridActivityTimes, SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.Simple, 60, null);
                 ThisVehicle.VehicleHours = System.Convert.ToInt32(textBoxVehicleHours.Value);
                 ThisVehicle.GeneralAvailability = Convert.ToInt32(textBoxGeneralAvailability.Value);
                 ThisVehicle.UseStartDate = this.checkBoxUseStartDate.Checked;
@@ -155,7 +154,7 @@ namespace SimDataStorage.PropertyBoxes
             DrawButtonIcon(buttonColor, veh.VehicleColor);
             int extra = netFlexGridActivityTimes.Height;
             DataStorage.Instance.CreateActivityTimeTable(netFlexGridActivityTimes, veh.ActivityTimes, 
-                SyvoLia.Activity.ActivityTimeTypeEnum.Simple, true, 60, false, null);
+                SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.Simple, true, 60, false, null);
             // Grows the panel to fit every row the table created: rows times displayed row height,
             // minus the designer height captured before the table was built. E.g. 3 rows of 17
             // against a 24 high grid gives 51 - 24 = 27 extra pixels.
@@ -799,9 +798,9 @@ namespace SimDataStorage.PropertyBoxes
         {
             // A new ChangeList is only stored on the vehicle when the form reports a change, so
             // cancelling leaves a null performance null.
-            SyvoLia.ChangeList tp = ThisVehicle.TimePerformance;
+            SyvoLia.Baseclasses.ChangeList tp = ThisVehicle.TimePerformance;
             if (tp == null)
-                tp = new SyvoLia.ChangeList();
+                tp = new SyvoLia.Baseclasses.ChangeList();
             TimePerformanceForm f = new TimePerformanceForm(tp, TimePerformanceForm.DataTypeEnum.SingleIntegers, new DirtyDelegate(this.DirtyCallback));
             if (f.ShowDialog() == DialogResult.OK)
                 if (f.Dirty) { ThisVehicle.TimePerformance = tp; this.SetTimePerformance(); }
@@ -825,9 +824,9 @@ namespace SimDataStorage.PropertyBoxes
         private void buttonGeneralAvailability_Click(object sender, EventArgs e)
         {
             // As with time performance, a new changer is only kept when the form reports a change.
-            SyvoLia.GeneralAvailabilityChanger change = ThisVehicle.AdvancedGeneralAvailability;
+            SyvoLia.Baseclasses.GeneralAvailabilityChanger change = ThisVehicle.AdvancedGeneralAvailability;
             if (change == null)
-                change = new SyvoLia.GeneralAvailabilityChanger();
+                change = new SyvoLia.Baseclasses.GeneralAvailabilityChanger();
             GeneralAvailabilityForm f = new GeneralAvailabilityForm(change, new DirtyDelegate(this.DirtyCallback));
             if (f.ShowDialog() == DialogResult.OK)
                 if (f.Dirty) { ThisVehicle.AdvancedGeneralAvailability = change; this.SetGeneralAvailability(); }

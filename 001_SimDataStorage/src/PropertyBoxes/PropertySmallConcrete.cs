@@ -6,7 +6,7 @@ using C1.Win.C1FlexGrid;
 using System.ComponentModel;
 
 using SimBasics;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage.PropertyBoxes
 {

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using C1.Win.C1Input;
 using SimDataStorage.Controls;
 
@@ -189,13 +189,13 @@ namespace SimDataStorage.PropertyBoxes
                 ThisVehicle.KilosPerTurn = (int)Math.Round(DataStorage.Instance.Settings.Convert2KilosFromSmallWeight(Convert.ToInt32(textBoxAmountPerTurn.Value)), 0);
                 ThisVehicle.LengthPerTurn = DataStorage.Instance.Settings.Convert2MetersFromSmallDistance(Convert.ToDouble(textBoxLengthPerTurn.Value));
                 
-                DataStorage.Instance.SaveActivityTable(netFlexGridActivityTimes, SyvoLia.Activity.ActivityTimeTypeEnum.DevelopmentActivityTimes, 60, null);
-                DataStorage.Instance.SaveActivityTable(netFlexGridBoltingTimes, SyvoLia.Activity.ActivityTimeTypeEnum.DevelopmentActivityTimes, 60, null);
-                DataStorage.Instance.SaveActivityTable(netFlexGridWiringActivityTimes, SyvoLia.Activity.ActivityTimeTypeEnum.DevelopmentActivityTimes, 60, null);
-                DataStorage.Instance.SaveActivityTable(netFlexGridShotcreteActivityTimes, SyvoLia.Activity.ActivityTimeTypeEnum.ShotcreteActivityTimes, 60, null);
+                DataStorage.Instance.SaveActivityTable(netFlexGridActivityTimes, SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.DevelopmentActivityTimes, 60, null);
+                DataStorage.Instance.SaveActivityTable(netFlexGridBoltingTimes, SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.DevelopmentActivityTimes, 60, null);
+                DataStorage.Instance.SaveActivityTable(netFlexGridWiringActivityTimes, SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.DevelopmentActivityTimes, 60, null);
+                DataStorage.Instance.SaveActivityTable(netFlexGridShotcreteActivityTimes, SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.ShotcreteActivityTimes, 60, null);
                 // Load speed is scaled by the tonne conversion factor instead of the factor of 60
                 // the time tables use. LoadData must use the same factor.
-                DataStorage.Instance.SaveActivityTable(netFlexGridLoadActivitySpeed, SyvoLia.Activity.ActivityTimeTypeEnum.LoadSpeed, DataStorage.Instance.Settings.FactorMetricTonneToTonne, null);
+                DataStorage.Instance.SaveActivityTable(netFlexGridLoadActivitySpeed, SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.LoadSpeed, DataStorage.Instance.Settings.FactorMetricTonneToTonne, null);
 
                 ThisVehicle.AllowedActivities = allowedActivitiesControl1.AllowedActivities;
                 ThisVehicle.VehicleHours = Convert.ToInt32(textBoxVehicleHours.Value);
@@ -229,7 +229,7 @@ namespace SimDataStorage.PropertyBoxes
             DrawButtonIcon(buttonColor, veh.VehicleColor);
 
             int height = netFlexGridActivityTimes.Height;
-            DataStorage.Instance.CreateActivityTimeTable(netFlexGridActivityTimes, veh.ActivityTimes, SyvoLia.Activity.ActivityTimeTypeEnum.DevelopmentActivityTimes, true, 60, false, null);
+            DataStorage.Instance.CreateActivityTimeTable(netFlexGridActivityTimes, veh.ActivityTimes, SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.DevelopmentActivityTimes, true, 60, false, null);
             { // Calculate new size
                 // The change in height is rows times displayed row height minus the old grid
                 // height. For example, 5 rows of 17 px against 24 px gives 85 - 24 = 61 px, which
@@ -251,7 +251,7 @@ namespace SimDataStorage.PropertyBoxes
             }
 
             height = netFlexGridBoltingTimes.Height;
-            DataStorage.Instance.CreateActivityTimeTable(netFlexGridBoltingTimes, veh.BoltActivityTimes, SyvoLia.Activity.ActivityTimeTypeEnum.DevelopmentActivityTimes, true, 60, false, null);
+            DataStorage.Instance.CreateActivityTimeTable(netFlexGridBoltingTimes, veh.BoltActivityTimes, SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.DevelopmentActivityTimes, true, 60, false, null);
             { // Calculate new size
                 height = netFlexGridBoltingTimes.Rows[0].HeightDisplay * netFlexGridBoltingTimes.Rows.Count - height;
                 netFlexGridBoltingTimes.SetMaximumSize(new Size(netFlexGridBoltingTimes.Width + 4, netFlexGridBoltingTimes.Height + height + 4));
@@ -263,7 +263,7 @@ namespace SimDataStorage.PropertyBoxes
 
             {
                 height = netFlexGridWiringActivityTimes.Height;
-                DataStorage.Instance.CreateActivityTimeTable(netFlexGridWiringActivityTimes, veh.MeshActivityTimes, SyvoLia.Activity.ActivityTimeTypeEnum.DevelopmentActivityTimes, true, 60, false, null);
+                DataStorage.Instance.CreateActivityTimeTable(netFlexGridWiringActivityTimes, veh.MeshActivityTimes, SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.DevelopmentActivityTimes, true, 60, false, null);
                 // Calculate new size
                 height = netFlexGridWiringActivityTimes.Rows[0].HeightDisplay * netFlexGridWiringActivityTimes.Rows.Count - height;
                 netFlexGridWiringActivityTimes.SetMaximumSize(new Size(netFlexGridWiringActivityTimes.Width + 4, netFlexGridWiringActivityTimes.Height + height + 4));
@@ -274,7 +274,7 @@ namespace SimDataStorage.PropertyBoxes
             netFlexGridWiringActivityTimes.OnRowColChanged();
 
             height = netFlexGridShotcreteActivityTimes.Height;
-            DataStorage.Instance.CreateActivityTimeTable(netFlexGridShotcreteActivityTimes, veh.ShotcreteActivityTimes, SyvoLia.Activity.ActivityTimeTypeEnum.ShotcreteActivityTimes, true, 60, false, null);
+            DataStorage.Instance.CreateActivityTimeTable(netFlexGridShotcreteActivityTimes, veh.ShotcreteActivityTimes, SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.ShotcreteActivityTimes, true, 60, false, null);
             { // Calculate new size
                 height = netFlexGridShotcreteActivityTimes.Rows[0].HeightDisplay * netFlexGridShotcreteActivityTimes.Rows.Count - height;
                 netFlexGridShotcreteActivityTimes.SetMaximumSize(new Size(netFlexGridShotcreteActivityTimes.Width + 4, netFlexGridShotcreteActivityTimes.Height + height + 4));
@@ -284,10 +284,10 @@ namespace SimDataStorage.PropertyBoxes
             }
             netFlexGridShotcreteActivityTimes.OnRowColChanged();
 
-            SyvoLia.DistributionInfoList loadSpeedList = veh.LoadActivitySpeed;
+            SyvoLia.Baseclasses.DistributionInfoList loadSpeedList = veh.LoadActivitySpeed;
 
             // This table is not resized like the others, so its panel keeps its designer height.
-            DataStorage.Instance.CreateActivityTimeTable(netFlexGridLoadActivitySpeed, loadSpeedList, SyvoLia.Activity.ActivityTimeTypeEnum.LoadSpeed, true, DataStorage.Instance.Settings.FactorMetricTonneToTonne, false, "Load speed");
+            DataStorage.Instance.CreateActivityTimeTable(netFlexGridLoadActivitySpeed, loadSpeedList, SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.LoadSpeed, true, DataStorage.Instance.Settings.FactorMetricTonneToTonne, false, "Load speed");
             netFlexGridLoadActivitySpeed.OnRowColChanged();
 
             // Integer division back to minutes drops any remainder, so a stored 299 shows as 4.
@@ -492,7 +492,7 @@ namespace SimDataStorage.PropertyBoxes
             ChangeList cl = ThisVehicle.TimePerformance;
             if (cl == null)
                 cl = new ChangeList();
-            TimePerformanceForm frm = new TimePerformanceForm(cl, TimePerformanceForm.DataTypeEnum.SingleIntegers, new SyvoLia.DirtyDelegate(DirtyCallback));
+            TimePerformanceForm frm = new TimePerformanceForm(cl, TimePerformanceForm.DataTypeEnum.SingleIntegers, new SyvoLia.Baseclasses.DirtyDelegate(DirtyCallback));
             if (frm.ShowDialog() == DialogResult.OK)
             {
                 if (frm.Dirty)
@@ -510,7 +510,7 @@ namespace SimDataStorage.PropertyBoxes
             GeneralAvailabilityChanger gac = ThisVehicle.AdvancedGeneralAvailability;
             if (gac == null)
                 gac = new GeneralAvailabilityChanger();
-            GeneralAvailabilityForm frm = new GeneralAvailabilityForm(gac, new SyvoLia.DirtyDelegate(DirtyCallback));
+            GeneralAvailabilityForm frm = new GeneralAvailabilityForm(gac, new SyvoLia.Baseclasses.DirtyDelegate(DirtyCallback));
             if (frm.ShowDialog() == DialogResult.OK)
             {
                 if (frm.Dirty)
@@ -1296,7 +1296,7 @@ namespace SimDataStorage.PropertyBoxes
         /// This shows each activity panel only when its activity is allowed. A null list counts
         /// every possible activity as allowed.
         /// </summary>
-        private void allowedActivitiesControl1_AllowedActivitiesChangedEvent(List<SyvoLia.Activity.ActivityTypeEnum> allowedActivities)
+        private void allowedActivitiesControl1_AllowedActivitiesChangedEvent(List<SyvoLia.Baseclasses.ActivityTypeEnum> allowedActivities)
         {
             bool visible = true;
             
@@ -1310,10 +1310,10 @@ namespace SimDataStorage.PropertyBoxes
                 {
                     visible = false;
                 }
-                SyvoLia.Activity.ActivityTypeEnum a = ThisVehicle.PossibleActivities[i];
+                SyvoLia.Baseclasses.ActivityTypeEnum a = ThisVehicle.PossibleActivities[i];
                 switch (a)
                 {
-                    case SyvoLia.Activity.ActivityTypeEnum.Load:
+                    case SyvoLia.Baseclasses.ActivityTypeEnum.Load:
                         // The control height changes only when visibility actually flips, so
                         // calling this again with the same list leaves the height unchanged.
                         if (!panelLoadActivitySpeed.Visible && visible != false)
@@ -1323,7 +1323,7 @@ namespace SimDataStorage.PropertyBoxes
                         panelLoadActivitySpeed.Visible = visible;
                         break;
                     // The Drill activity maps to the first activity-times grid.
-                    case SyvoLia.Activity.ActivityTypeEnum.Drill:
+                    case SyvoLia.Baseclasses.ActivityTypeEnum.Drill:
                         if (!panelActivityTimes1.Visible && visible != false)
                             this.Height += panelActivityTimes1.Height;
                         else if (panelActivityTimes1.Visible && !visible)
@@ -1331,21 +1331,21 @@ namespace SimDataStorage.PropertyBoxes
                         panelActivityTimes1.Visible = visible;
                         break;
                     // The Blast activity maps to the bolting-times panel.
-                    case SyvoLia.Activity.ActivityTypeEnum.Blast:
+                    case SyvoLia.Baseclasses.ActivityTypeEnum.Blast:
                         if (!panelActivityTimes2.Visible && visible != false)
                             this.Height += panelActivityTimes2.Height;
                         else if (panelActivityTimes2.Visible && !visible)
                             this.Height -= panelActivityTimes2.Height;
                         panelActivityTimes2.Visible = visible;
                         break;
-                    case SyvoLia.Activity.ActivityTypeEnum.Wire:
+                    case SyvoLia.Baseclasses.ActivityTypeEnum.Wire:
                         if (!panelWiringActivityTimes.Visible && visible != false)
                             this.Height += panelWiringActivityTimes.Height;
                         else if (panelWiringActivityTimes.Visible && !visible)
                             this.Height -= panelWiringActivityTimes.Height;
                         panelWiringActivityTimes.Visible = visible;
                         break;
-                    case SyvoLia.Activity.ActivityTypeEnum.Shotcrete:
+                    case SyvoLia.Baseclasses.ActivityTypeEnum.Shotcrete:
                         if (!panelShotcreteActivityTimes.Visible && visible != false)
                             this.Height += panelShotcreteActivityTimes.Height;
                         else if (panelShotcreteActivityTimes.Visible && !visible)

@@ -8,9 +8,9 @@ using System.ComponentModel;
 
 using System.Text;
 using log4net;
+using SyvoLia.Baseclasses;
+using static SyvoLia.Baseclasses.Activity;
 
-using SimCore.FileHandling;
-using SyvoLia.Activity;
 
 namespace SimDataStorage.PropertyBoxes {
 	/// <summary>
@@ -559,11 +559,11 @@ namespace SimDataStorage.PropertyBoxes {
 		#region Time performance
 
 		private void buttonEditTimePerformance_Click(object sender, System.EventArgs e) {
-			SyvoLia.ChangeList dataList = ThisVehicle.TimePerformance;
+			SyvoLia.Baseclasses.ChangeList dataList = ThisVehicle.TimePerformance;
 			// A new list is created for editing but is only stored on the vehicle when the dialog
 			// returns OK with changes.
 			if (dataList == null)
-				dataList=new SyvoLia.ChangeList();
+				dataList=new SyvoLia.Baseclasses.ChangeList();
 
 			TimePerformanceForm frm = new TimePerformanceForm(dataList, TimePerformanceForm.DataTypeEnum.SingleIntegers, new DirtyDelegate(this.DirtyCallback));
 			if (frm.ShowDialog() == DialogResult.OK)
@@ -587,10 +587,10 @@ namespace SimDataStorage.PropertyBoxes {
 
 		#region Advanced general availability
 		private void buttonGeneralAvailability_Click(object sender, System.EventArgs e) {
-			SyvoLia.GeneralAvailabilityChanger dataList = ThisVehicle.AdvancedGeneralAvailability;
+			SyvoLia.Baseclasses.GeneralAvailabilityChanger dataList = ThisVehicle.AdvancedGeneralAvailability;
 			// A new changer is only stored on the vehicle when the dialog returns OK with changes.
 			if (dataList == null)
-				dataList=new SyvoLia.GeneralAvailabilityChanger();
+				dataList=new SyvoLia.Baseclasses.GeneralAvailabilityChanger();
 
 			GeneralAvailabilityForm frm = new GeneralAvailabilityForm(dataList, new DirtyDelegate(this.DirtyCallback));
 			if (frm.ShowDialog() == DialogResult.OK)

@@ -4,9 +4,9 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using C1.Win.C1Input;
 using C1.Win.C1FlexGrid;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using NETFlexGrid;
-using SyvoLia.Activity;
+using static SyvoLia.Baseclasses.Activity;
 
 namespace SimDataStorage.PropertyBoxes
 {

@@ -5,13 +5,13 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Text;
 
-using SyvoLia;
-using SyvoLia.Activity;
+using SyvoLia.Baseclasses;
 
 
 using NETFlexGrid;
 
 using C1.Win.C1FlexGrid;
+using static SyvoLia.Baseclasses.Activity;
 
 namespace SimDataStorage.PropertyBoxes
 {

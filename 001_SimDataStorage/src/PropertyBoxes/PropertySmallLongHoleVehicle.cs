@@ -12,7 +12,7 @@ namespace SimDataStorage.PropertyBoxes
 	/// <summary>
 	/// Property box for a long hole vehicle.
 	/// </summary>
-	public class PropertySmallLongHoleVehicle : SimDataStorage.PropertyBox
+	public class PropertySmallLongHoleVehicle : SimDataStorage.PropertyBoxes.PropertyBox
 	{
 		#region MemBers
 
@@ -136,7 +136,7 @@ namespace SimDataStorage.PropertyBoxes
 				// of a minute is not kept in seconds.
 				ThisVehicle.MobilizationTimes[0] = Convert.ToInt32(this.textBoxPrepareTime.Value)*60;
 
-				DataStorage.Instance.SaveActivityTable(netFlexGridDrillActivityTimes, SyvoLia.Activity.ActivityTimeTypeEnum.LoadTimes, 1.0, null);
+				DataStorage.Instance.SaveActivityTable(netFlexGridDrillActivityTimes, SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.LoadTimes, 1.0, null);
 
 				ThisVehicle.VehicleHours = Convert.ToInt32(textBoxVehicleHours.Value);			
 				ThisVehicle.GeneralAvailability = Convert.ToInt32(textBoxGeneralAvailability.Value);
@@ -147,13 +147,13 @@ namespace SimDataStorage.PropertyBoxes
 				aType = (ActivityTypeInfo)comboBoxAllowedActivities.Items[comboBoxAllowedActivities.SelectedIndex];
 				// No production is stored as a null list, not a one-item list;
 				// FillAllowedActivitiesList reads null back as index 0.
-				if(aType.Type == SyvoLia.Activity.ActivityTypeEnum.NoProduction)
+				if(aType.Type == SyvoLia.Baseclasses.ActivityTypeEnum.NoProduction)
 				{
 					ThisVehicle.AllowedActivities = null;
 				}
 				else
 				{
-					System.Collections.Generic.List<SyvoLia.Activity.ActivityTypeEnum> types = new System.Collections.Generic.List<SyvoLia.Activity.ActivityTypeEnum>();
+					System.Collections.Generic.List<SyvoLia.Baseclasses.ActivityTypeEnum> types = new System.Collections.Generic.List<SyvoLia.Baseclasses.ActivityTypeEnum>();
 					types.Add(aType.Type);
 					ThisVehicle.AllowedActivities = types;
 				}
@@ -207,13 +207,13 @@ namespace SimDataStorage.PropertyBoxes
 			// #1 TimeActivity
 			if(veh.ActivityTimesForProduction == null)
 			{
-				veh.ActivityTimesForProduction = new SyvoLia.DistributionInfoList(false);
+				veh.ActivityTimesForProduction = new SyvoLia.Baseclasses.DistributionInfoList(false);
 
 				// Only a vehicle without activity times gets the distribution type from the global
 				// settings; an existing list keeps its own type.
-				ThisVehicle.ActivityTimeType = (SyvoLia.DistributionInfo.DistributionEnum)DataStorage.Instance.Settings.WorkTimeDistributionType;
+				ThisVehicle.ActivityTimeType = (SyvoLia.Baseclasses.DistributionInfo.DistributionEnum)DataStorage.Instance.Settings.WorkTimeDistributionType;
 			}
-			DataStorage.Instance.CreateActivityTimeTable(netFlexGridDrillActivityTimes,veh.ActivityTimesForProduction,SyvoLia.Activity.ActivityTimeTypeEnum.LoadTimes,true,1.0,false,null);
+			DataStorage.Instance.CreateActivityTimeTable(netFlexGridDrillActivityTimes,veh.ActivityTimesForProduction,SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.LoadTimes,true,1.0,false,null);
 			// Grows the panel by the gap between the designer height of the grid and the height of
 			// all rows the table now holds. Example: 3 rows of 17 px against a 24 px grid adds 27
 			// px to the grid limit, the panel and this control.
@@ -287,7 +287,7 @@ namespace SimDataStorage.PropertyBoxes
 			// Depends on the allowed list already having a selection; with SelectedIndex at -1 the
 			// item lookup throws.
 			ActivityTypeInfo ati = (ActivityTypeInfo)this.comboBoxAllowedActivities.Items[comboBoxAllowedActivities.SelectedIndex];
-			SyvoLia.Activity.ActivityTypeEnum oldTypeSelection;
+			SyvoLia.Baseclasses.ActivityTypeEnum oldTypeSelection;
 
 			// first store any current setting, if selected
 			if(comboBoxPreferredActivity.SelectedIndex >= 0)
@@ -302,29 +302,29 @@ namespace SimDataStorage.PropertyBoxes
 			comboBoxPreferredActivity.Items.Clear();
 			string key = "";
 
-			key = string.Format("Activity_{0}_Name", SyvoLia.Activity.ActivityTypeEnum.NoProduction);
+			key = string.Format("Activity_{0}_Name", SyvoLia.Baseclasses.ActivityTypeEnum.NoProduction);
 			key = DataStorage.LanguageResource.GetString(key);
 			// Always add No production as preferred item if it was selected earlier
-			comboBoxPreferredActivity.Items.Add(new ActivityTypeInfo(SyvoLia.Activity.ActivityTypeEnum.NoProduction, 0, key));
-			if(ThisVehicle.PreferredActivity == SyvoLia.Activity.ActivityTypeEnum.NoProduction)
+			comboBoxPreferredActivity.Items.Add(new ActivityTypeInfo(SyvoLia.Baseclasses.ActivityTypeEnum.NoProduction, 0, key));
+			if(ThisVehicle.PreferredActivity == SyvoLia.Baseclasses.ActivityTypeEnum.NoProduction)
 			{
 				comboBoxPreferredActivity.SelectedIndex = 0;
 			}
 
-			SyvoLia.Activity.ActivityTypeEnum[] activities = null;
+			SyvoLia.Baseclasses.ActivityTypeEnum[] activities = null;
 
 			switch(ati.Type)
 			{
-				case SyvoLia.Activity.ActivityTypeEnum.NoProduction:
+				case SyvoLia.Baseclasses.ActivityTypeEnum.NoProduction:
 					// With no production allowed, the preferred list offers the enum default and
 					// long hole charging next to the No production entry added above.
-					activities = new SyvoLia.Activity.ActivityTypeEnum[]{default(SyvoLia.Activity.ActivityTypeEnum), SyvoLia.Activity.ActivityTypeEnum.LongholeCharging};
+					activities = new SyvoLia.Baseclasses.ActivityTypeEnum[]{default(SyvoLia.Baseclasses.ActivityTypeEnum), SyvoLia.Baseclasses.ActivityTypeEnum.LongholeCharging};
 					break;
-				case SyvoLia.Activity.ActivityTypeEnum.LongholeDrilling:
-					activities = new SyvoLia.Activity.ActivityTypeEnum[]{SyvoLia.Activity.ActivityTypeEnum.LongholeDrilling};
+				case SyvoLia.Baseclasses.ActivityTypeEnum.LongholeDrilling:
+					activities = new SyvoLia.Baseclasses.ActivityTypeEnum[]{SyvoLia.Baseclasses.ActivityTypeEnum.LongholeDrilling};
 					break;
-				case SyvoLia.Activity.ActivityTypeEnum.LongholeCharging:
-					activities = new SyvoLia.Activity.ActivityTypeEnum[]{SyvoLia.Activity.ActivityTypeEnum.LongholeCharging};
+				case SyvoLia.Baseclasses.ActivityTypeEnum.LongholeCharging:
+					activities = new SyvoLia.Baseclasses.ActivityTypeEnum[]{SyvoLia.Baseclasses.ActivityTypeEnum.LongholeCharging};
 					break;
 				default:
 					// Only the three types that FillAllowedActivitiesList adds can arrive here;
@@ -334,7 +334,7 @@ namespace SimDataStorage.PropertyBoxes
 
 			for(int i=0;i<activities.Length;i++)
 			{
-				if(activities[i] == SyvoLia.Activity.ActivityTypeEnum.BoltDrilling)
+				if(activities[i] == SyvoLia.Baseclasses.ActivityTypeEnum.BoltDrilling)
 				{
 					key = DataStorage.LanguageResource.GetString(string.Format("Activity_{0}_Name", "BoltDrilling"));
 				}
@@ -361,10 +361,10 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void FillAllowedActivitiesList()
 		{
-			string key = string.Format("Activity_{0}_Name", SyvoLia.Activity.ActivityTypeEnum.NoProduction);
+			string key = string.Format("Activity_{0}_Name", SyvoLia.Baseclasses.ActivityTypeEnum.NoProduction);
 			key = DataStorage.LanguageResource.GetString(key);
 
-			SyvoLia.Activity.ActivityTypeEnum[] activities = new SyvoLia.Activity.ActivityTypeEnum[]{SyvoLia.Activity.ActivityTypeEnum.NoProduction, SyvoLia.Activity.ActivityTypeEnum.LongholeDrilling, SyvoLia.Activity.ActivityTypeEnum.LongholeCharging};
+			SyvoLia.Baseclasses.ActivityTypeEnum[] activities = new SyvoLia.Baseclasses.ActivityTypeEnum[]{SyvoLia.Baseclasses.ActivityTypeEnum.NoProduction, SyvoLia.Baseclasses.ActivityTypeEnum.LongholeDrilling, SyvoLia.Baseclasses.ActivityTypeEnum.LongholeCharging};
 
 			for(int i=0;i<activities.Length;i++)
 			{
@@ -994,10 +994,10 @@ namespace SimDataStorage.PropertyBoxes
 		{
 			// A vehicle without time performance gets a new list only when the dialog returns OK
 			// with changes; otherwise the vehicle keeps null.
-			SyvoLia.ChangeList list = ThisVehicle.TimePerformance;
+			SyvoLia.Baseclasses.ChangeList list = ThisVehicle.TimePerformance;
 			if(list == null)
 			{
-				list = new SyvoLia.ChangeList();
+				list = new SyvoLia.Baseclasses.ChangeList();
 			}
 
 
@@ -1032,10 +1032,10 @@ namespace SimDataStorage.PropertyBoxes
 		{
 			// Same pattern as time performance: a new changer is attached to the vehicle only
 			// after a confirmed, changed dialog.
-			SyvoLia.GeneralAvailabilityChanger gen = ThisVehicle.AdvancedGeneralAvailability;
+			SyvoLia.Baseclasses.GeneralAvailabilityChanger gen = ThisVehicle.AdvancedGeneralAvailability;
 			if(gen == null)
 			{
-				gen = new SyvoLia.GeneralAvailabilityChanger();
+				gen = new SyvoLia.Baseclasses.GeneralAvailabilityChanger();
 			}
 
 
@@ -1067,7 +1067,7 @@ namespace SimDataStorage.PropertyBoxes
 			ActivityTypeInfo ati = (ActivityTypeInfo)this.comboBoxAllowedActivities.Items[comboBoxAllowedActivities.SelectedIndex];
 			switch(ati.Type)
 			{
-				case SyvoLia.Activity.ActivityTypeEnum.NoProduction:
+				case SyvoLia.Baseclasses.ActivityTypeEnum.NoProduction:
 					// The height changes only when visibility actually flips, so picking two
 					// activities that both show the grid does not add its height twice.
 					if(!panelActivityTimes.Visible)
@@ -1076,14 +1076,14 @@ namespace SimDataStorage.PropertyBoxes
 					}
 					panelActivityTimes.Visible = true;
 					break;
-				case SyvoLia.Activity.ActivityTypeEnum.LongholeDrilling:
+				case SyvoLia.Baseclasses.ActivityTypeEnum.LongholeDrilling:
 					if(!panelActivityTimes.Visible)
 					{
 						this.Height += panelActivityTimes.Height;
 					}
 					panelActivityTimes.Visible = true;
 					break;
-				case SyvoLia.Activity.ActivityTypeEnum.LongholeCharging:
+				case SyvoLia.Baseclasses.ActivityTypeEnum.LongholeCharging:
 					if(panelActivityTimes.Visible)
 					{
 						this.Height -= panelActivityTimes.Height;

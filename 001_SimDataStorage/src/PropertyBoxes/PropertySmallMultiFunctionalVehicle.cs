@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using C1.Win.C1Input;
 using C1.Win.C1FlexGrid;
 
@@ -232,39 +232,39 @@ namespace SimDataStorage.PropertyBoxes
             switch (function.FunctionType)
             {
                 // If function is drilling
-                case Activity.ActivityTypeEnum.Drilling:
+                case ActivityTypeEnum.Drilling:
                     return new SimDataStorage.Controls.FunctionControlDrilling(function, production, callback);
 
                 // If function is charging
-                case Activity.ActivityTypeEnum.Charging:
+                case ActivityTypeEnum.Charging:
                     return new SimDataStorage.Controls.FunctionControlCharging(function, production, callback);
 
                 // If function is scaling
-                case Activity.ActivityTypeEnum.Scaling:
+                case ActivityTypeEnum.Scaling:
                     return new SimDataStorage.Controls.FunctionControlScaling(function, production, callback);
 
                 // If function is face scaling
-                case Activity.ActivityTypeEnum.FaceScaling:
+                case ActivityTypeEnum.FaceScaling:
                     return new SimDataStorage.Controls.FunctionControlFaceScaling(function, production, callback);
 
                 // If function is shotcreting
-                case Activity.ActivityTypeEnum.Shotcrete:
+                case ActivityTypeEnum.Shotcrete:
                     return new SimDataStorage.Controls.FunctionControlShotcrete(function, production, callback);
 
                 // If function is roofbolting
-                case Activity.ActivityTypeEnum.RoofBolting:
+                case ActivityTypeEnum.RoofBolting:
                     return new SimDataStorage.Controls.FunctionControlBolting(function, production, callback);
 
                 // if function is cablebolting
-                case Activity.ActivityTypeEnum.CableBolting:
+                case ActivityTypeEnum.CableBolting:
                     return new SimDataStorage.Controls.FunctionControlCableBolting(function, production, callback);
 
                 // if function is energy absorption
-                case Activity.ActivityTypeEnum.EnergyAbsorption:
+                case ActivityTypeEnum.EnergyAbsorption:
                     return new SimDataStorage.Controls.FunctionControlOther(function, production, callback);
 
                 // if water sprinkling
-                case Activity.ActivityTypeEnum.WaterSprinkling:
+                case ActivityTypeEnum.WaterSprinkling:
                     return new SimDataStorage.Controls.FunctionControlOther(function, production, callback);
 
                 // Otherwise use a general function control

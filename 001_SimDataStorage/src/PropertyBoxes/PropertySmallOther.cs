@@ -6,12 +6,9 @@ using C1.Win.C1FlexGrid;
 using C1.Win.C1Input;
 
 using NETFlexGrid;
-using FastSerialization;
-using SyvoLia;
-using SyvoLia.Activity;
-using ParameterClasses;
+using SyvoLia.Baseclasses;
 using DriveDevelopment;
-using DataStorage.PropertyBoxes;
+using static SyvoLia.Baseclasses.Activity;
 
 
 

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using SimDataStorage;
 
 namespace SimDataStorage.PropertyBoxes
@@ -161,8 +161,8 @@ namespace SimDataStorage.PropertyBoxes
 
 				// The grids were built with the same scale factor 60 in LoadData; the factor must
 				// match on both sides or the table values shift by that ratio.
-				DataStorage.Instance.SaveActivityTable(this.netFlexGridActivityTimes, SyvoLia.Activity.ActivityTimeTypeEnum.workTime, 60, null);
-				DataStorage.Instance.SaveActivityTable(this.netFlexGridActivityTimes2, SyvoLia.Activity.ActivityTimeTypeEnum.levelTime, 60, null);
+				DataStorage.Instance.SaveActivityTable(this.netFlexGridActivityTimes, SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.workTime, 60, null);
+				DataStorage.Instance.SaveActivityTable(this.netFlexGridActivityTimes2, SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.levelTime, 60, null);
 
 				ThisVehicle.VehicleHours = Convert.ToInt32(textBoxVehicleHours.Value);
 				ThisVehicle.GeneralAvailability = Convert.ToInt32(textBoxGeneralAvailability.Value);
@@ -226,7 +226,7 @@ namespace SimDataStorage.PropertyBoxes
 
 			int orgHeight = this.netFlexGridActivityTimes.Height;
 
-			DataStorage.Instance.CreateActivityTimeTable(this.netFlexGridActivityTimes, veh.ActivityTimes, SyvoLia.Activity.ActivityTimeTypeEnum.workTime, true, 60, false, null);
+			DataStorage.Instance.CreateActivityTimeTable(this.netFlexGridActivityTimes, veh.ActivityTimes, SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.workTime, true, 60, false, null);
 			// Grows the grid so every row shows without scrolling. Example: 5 rows at 17 px
 			// against a 24 px grid gives 85 - 24 = 61 px, added to the grid, its panel and this
 			// control so the docked panels below move down.
@@ -240,7 +240,7 @@ namespace SimDataStorage.PropertyBoxes
 
 			orgHeight = this.netFlexGridActivityTimes2.Height;
 
-			DataStorage.Instance.CreateActivityTimeTable(this.netFlexGridActivityTimes2, veh.FaceScalingActivityTimes, SyvoLia.Activity.ActivityTimeTypeEnum.levelTime, true, 60, false, null);
+			DataStorage.Instance.CreateActivityTimeTable(this.netFlexGridActivityTimes2, veh.FaceScalingActivityTimes, SyvoLia.Baseclasses.Activity.ActivityTimeTypeEnum.levelTime, true, 60, false, null);
 			fixHeight = this.netFlexGridActivityTimes2.Rows[0].HeightDisplay * this.netFlexGridActivityTimes2.Rows.Count - orgHeight;
 			this.netFlexGridActivityTimes2.SetMaximumSize(new Size(this.netFlexGridActivityTimes2.Width + 4, this.netFlexGridActivityTimes2.Height + fixHeight + 4)); 
 			this.panelActivityTimes2.Height += fixHeight;

@@ -2,9 +2,9 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using C1.Win.C1Input;
-using SyvoLia;
-using SyvoLia.Activity;
+using SyvoLia.Baseclasses;
 using System.Collections.Generic;
+using static SyvoLia.Baseclasses.Activity;
 
 namespace SimDataStorage.PropertyBoxes
 {

@@ -5,11 +5,10 @@ using NETFlexGrid;
 using C1.Win.C1Input;
 using C1.Win.C1FlexGrid;
 using SyvoLia;
-using SyvoLia.Activity;
 using SyvoLia.Baseclasses;
 using SimBasics;
-using ViewPort;
 using PelviNor;
+using static SyvoLia.Baseclasses.Activity;
 
 namespace SimDataStorage.PropertyBoxes
 {

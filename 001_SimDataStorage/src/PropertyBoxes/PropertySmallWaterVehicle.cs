@@ -5,16 +5,15 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 
-using SimLink;
 
 using C1.Win.C1Input;
 using NETFlexGrid;
 
 using SimBasics;
-using SyvoLia;
-using SyvoLia.Activity;
+using SyvoLia.Baseclasses;
 using System.Data;
 using C1.Win.C1FlexGrid;
+using static SyvoLia.Baseclasses.Activity;
 
 namespace SimDataStorage.PropertyBoxes
 {

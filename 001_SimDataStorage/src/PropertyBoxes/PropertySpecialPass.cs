@@ -6,9 +6,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Data;
 using PelviNor;
-using SyvoLia;
-using SyvoLia.Activity;
+using SyvoLia.Baseclasses;
 using NETFlexGrid;
+using static SyvoLia.Baseclasses.Activity;
 
 namespace SimDataStorage.PropertyBoxes
 {
@@ -866,7 +866,7 @@ namespace SimDataStorage.PropertyBoxes
 			// activityLoadAndTransport
 			// 
 			this.activityLoadAndTransport.BackColor = System.Drawing.Color.Transparent;
-			this.activityLoadAndTransport.CurrentType = SyvoLia.Activity.ActivityTypeEnum.LoadAndTransport;
+			this.activityLoadAndTransport.CurrentType = SyvoLia.Baseclasses.ActivityTypeEnum.LoadAndTransport;
 			this.activityLoadAndTransport.GlobalEdit = false;
 			this.activityLoadAndTransport.Location = new System.Drawing.Point(1, 24);
 			this.activityLoadAndTransport.Name = "activityLoadAndTransport";

@@ -3,8 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using SimCore;
-using SyvoLia;
-using SyvoLia.EntityNetworks.MiningReserves;
+using SyvoLia.Baseclasses;
 using C1.Win.C1Input;
 using ExtendedPanel;
 
@@ -409,7 +408,7 @@ namespace SimDataStorage.PropertyBoxes
             // activityLoadAndTransport
             // 
             this.activityLoadAndTransport.BackColor = System.Drawing.Color.Transparent;
-            this.activityLoadAndTransport.CurrentType = SyvoLia.Activity.ActivityTypeEnum.LoadAndTransport;
+            this.activityLoadAndTransport.CurrentType = SyvoLia.Baseclasses.ActivityTypeEnum.LoadAndTransport;
             this.activityLoadAndTransport.GlobalEdit = false;
             this.activityLoadAndTransport.Location = new System.Drawing.Point(1, 24);
             this.activityLoadAndTransport.Name = "activityLoadAndTransport";

@@ -294,7 +294,7 @@ namespace SimDataStorage.PropertyBoxes
 				if (ResourcePools.FindPool(nerpf.SelectedResourcePool.GUID) == null)
 				{
 					ResourcePoolInformation pi = new ResourcePoolInformation(
-						nerpf.SelectedResourcePool.GUID, 1);
+						nerpf.SelectedResourcePool.GUID, 0, 1);
 
 					// The grid is shown before the first row is added, replacing the empty-list
 					// label.

@@ -7,9 +7,7 @@ namespace SimDataStorage.PropertyBoxes
 	using System.Windows.Forms;
 	using System.Diagnostics;
 	using PelviNor;
-	using SimCore.Activity;
-	using SyvoLia;
-	using SyvoLia.Database;
+	using SyvoLia.Baseclasses;
 	
 	public class SectionAdvancedBolting : BaseSectionProperties
 	{
@@ -480,7 +478,7 @@ namespace SimDataStorage.PropertyBoxes
 				for (int i=0; i<DataStorage.Instance.DefinedRockProfiles.Count; i++)
 				{
 					// Air profiles are never offered for a section.
-					if (DataStorage.Instance.DefinedRockProfiles[i].Rocktype != SyvoLia.RockTypeEnum.Air)
+					if (DataStorage.Instance.DefinedRockProfiles[i].Rocktype != SyvoLia.Baseclasses.RockTypeEnum.Air)
 					{
 						curProfile = new RockProfileInfo(DataStorage.Instance.DefinedRockProfiles[i]);
 						index = this.comboBoxRockProfile.Items.Add(curProfile);
@@ -523,7 +521,7 @@ namespace SimDataStorage.PropertyBoxes
 				// Then add the other possible
 				if (DataStorage.Instance.DefinedActivityCycles!=null)
 				{
-					ActivityList [] cycles = DataStorage.Instance.DefinedActivityCycles.FindCycle(SyvoLia.Activity.ActivityTypeEnum.Bolting, 1);
+					ActivityList [] cycles = DataStorage.Instance.DefinedActivityCycles.FindCycle(SyvoLia.Baseclasses.ActivityTypeEnum.Bolting, 1);
 					if (cycles != null)
 					{
 						for (int i=0; i<cycles.Length; i++)

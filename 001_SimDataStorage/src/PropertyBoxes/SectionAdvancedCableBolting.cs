@@ -3,12 +3,11 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using SyvoLia;
+using SyvoLia.Baseclasses;
 using PelviNor;
-using SyvoLia.Activity;
-using SyvoLia.Rocks;
 using C1.Win.C1Input;
 using SimCore;
+using static SyvoLia.Baseclasses.Activity;
 
 namespace SimDataStorage.PropertyBoxes
 {
@@ -513,7 +512,7 @@ namespace SimDataStorage.PropertyBoxes
 				// Add entries
 				if (DataStorage.Instance.DefinedActivityCycles != null)
 				{
-					ActivityList[] lists = DataStorage.Instance.DefinedActivityCycles.FindCycle(SyvoLia.Activity.ActivityTypeEnum.AdvancedCableBolting, 1);
+					ActivityList[] lists = DataStorage.Instance.DefinedActivityCycles.FindCycle(SyvoLia.Baseclasses.ActivityTypeEnum.AdvancedCableBolting, 1);
 					if (lists != null)
 					{
 						for (int i = 0; i < lists.Length; i++)

@@ -5,8 +5,8 @@ using System.ComponentModel;
 
 using SimCore;
 using PelviNor;
-using SyvoLia;
-using SyvoLia.Activity;
+using SyvoLia.Baseclasses;
+using static SyvoLia.Baseclasses.Activity;
 
 namespace SimDataStorage.PropertyBoxes
 {

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using SimCore;
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage.PropertyBoxes
 {
@@ -404,7 +404,7 @@ namespace SimDataStorage.PropertyBoxes
 				if(DataStorage.Instance.DefinedActivityCycles != null)
 				{
 					// Hardcoded to activity type 14, AdvancedGrouting only supports and uses this
-					ActivityList[] lists = DataStorage.Instance.DefinedActivityCycles.FindCycle(SyvoLia.Activity.ActivityTypeEnum.AdvancedGrouting, 1);
+					ActivityList[] lists = DataStorage.Instance.DefinedActivityCycles.FindCycle(SyvoLia.Baseclasses.ActivityTypeEnum.AdvancedGrouting, 1);
 					if(lists != null)
 					{
 						for(i = 0; i < lists.Length; i++)

@@ -6,13 +6,9 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using PelviNor;
 using SimBasics;
-using SyvoLia;
-using DriveDevelopment.Constants;
-using DriveDevelopment.Main.Progresses;
-using DriveDevelopment.Main;
+using SyvoLia.Baseclasses;
 using DriveDevelopment;
 using SimCore;
-using DriveDevelopment.FrameLogic;
 #endregion
 
 namespace SimDataStorage.PropertyBoxes
@@ -424,7 +420,7 @@ namespace SimDataStorage.PropertyBoxes
 				}
 				if (DataStorage.Instance.DefinedActivityCycles != null)
 				{
-					ActivityList[] lists = DataStorage.Instance.DefinedActivityCycles.FindCycle(SyvoLia.Activity.ActivityTypeEnum.AdvancedLongHoleActivity, 1);
+					ActivityList[] lists = DataStorage.Instance.DefinedActivityCycles.FindCycle(SyvoLia.Baseclasses.ActivityTypeEnum.AdvancedLongHoleActivity, 1);
 					if (lists != null)
 					{
 						for (i=0;i<lists.Length;i++)

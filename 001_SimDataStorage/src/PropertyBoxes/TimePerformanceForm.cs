@@ -3,8 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using C1.Win.C1Input;
-using SyvoLia;
-using ViewPort;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage.PropertyBoxes
 {

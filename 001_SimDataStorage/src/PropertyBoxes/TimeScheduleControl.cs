@@ -7,7 +7,7 @@ using C1.Win.C1FlexGrid;
 
 using System.Drawing.Drawing2D;
 
-using SyvoLia;
+using SyvoLia.Baseclasses;
 
 namespace SimDataStorage.PropertyBoxes
 {

@@ -109,14 +109,14 @@ namespace SimDataStorage.PropertyBoxes
 				checkBoxUseMethod1.Checked=true;
 
 			textBoxChansToBeCancelled.Value=schedule.ChansToCancelTurn;
-			System.Collections.Generic.List<TimeSchedulePeriod> p=schedule.GetAllPeriods();
+			System.Collections.Generic.List<TimeSchedulePeriod> p=new System.Collections.Generic.List<TimeSchedulePeriod>(schedule.GetAllPeriods());
 			// A schedule with no periods gets one at once, so CurrentPeriod and Schedule[0] have
 			// something to point at. It is added to the passed schedule before OK or Cancel.
 			if(p.Count==0)
 			{
 				TimeSchedulePeriod period=new TimeSchedulePeriod(checkBoxUseMethod1.Checked);
 				schedule.Add(period);
-				p=schedule.GetAllPeriods();
+				p=new System.Collections.Generic.List<TimeSchedulePeriod>(schedule.GetAllPeriods());
 			}
 			PrintPeriods(p);
 			EnableEvents=false;
@@ -162,7 +162,7 @@ namespace SimDataStorage.PropertyBoxes
 		}
 
 
-		private void PrintPeriods(System.Collections.Generic.List<TimeSchedulePeriod> periods)
+		private void PrintPeriods(System.Collections.Generic.IList<TimeSchedulePeriod> periods)
 		{
 			// Height is measured before the rows change. The change in the last row's bottom is
 			// then used to move and grow the controls below, the panel and the form; going from 1
@@ -202,7 +202,7 @@ namespace SimDataStorage.PropertyBoxes
 		{
 			Row row=null;
 			int height=netFlexGridTimes.Rows[netFlexGridTimes.Rows.Count-1].Bottom;
-			System.Collections.Generic.List<AllowedTimeStruct> times=period.GetAllTimes();
+			System.Collections.Generic.List<AllowedTimeStruct> times=new System.Collections.Generic.List<AllowedTimeStruct>(period.GetAllTimes());
 
 			if(netFlexGridTimes.Rows.Count!=times.Count+1)
 				netFlexGridTimes.Rows.Count=times.Count+1;
@@ -223,7 +223,7 @@ namespace SimDataStorage.PropertyBoxes
 		{
 			Row row=null;
 			int height=netFlexGridMethod2Data.Rows[netFlexGridMethod2Data.Rows.Count-1].Bottom;
-			System.Collections.Generic.List<double[]> values =period.Method2IntervalData;
+			System.Collections.Generic.List<double[]> values =new System.Collections.Generic.List<double[]>(period.Method2IntervalData);
 
 			if(netFlexGridMethod2Data.Rows.Count!=values.Count+1)
 				netFlexGridMethod2Data.Rows.Count=values.Count+1;
@@ -275,7 +275,7 @@ namespace SimDataStorage.PropertyBoxes
 				values[i][3]=Convert.ToDouble(netFlexGridMethod2Data[i+1,4])*3600;
 			}
 			if(period!=null)
-				period.Method2IntervalData=values;
+				period.Method2IntervalData=values.ToArray();
 		}
 
 		private void PrintMethod2(double[] values, Row row)

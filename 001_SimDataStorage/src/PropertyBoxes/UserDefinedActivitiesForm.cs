@@ -1,11 +1,8 @@
 using System;
 using System.Windows.Forms;
 using SyvoLia.Baseclasses;
-using SyvoLia.Interactive;
 using SimDataStorage.Controls;
 using System.Collections.Generic;
-using SyvoLia.Gui.Common.XmlSettings;
-using SyvoLia.Gui.Common.DataStorage;
 
 namespace SimDataStorage.PropertyBoxes
 {
