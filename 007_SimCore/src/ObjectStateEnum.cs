@@ -75,7 +75,6 @@ namespace SyvoLia.Baseclasses
         GoToBrokenState,
         WaitForShift,
         WorkShiftShouldBreak,
-        ReadyState,
         EstimatedBreakState,
         BreakState,
         FixingBoulder,
@@ -186,6 +185,7 @@ namespace SyvoLia.Baseclasses
         Lunch = OffShift,
         InEarlyShiftBreak = OffShift,
         AtBreak = OffShift,
-        DoProduction = Work
+        DoProduction = Work,
+        ReadyState = Idle
     }
 }

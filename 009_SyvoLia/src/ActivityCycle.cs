@@ -23,14 +23,14 @@ namespace SyvoLia.Baseclasses {
 			ActivitySequence,
 			CodedLocation,
 			MiningProduction,
-			MasterAndSlaveEachHandled,
-			MasterPerformesSlavesActivity,
 			PhaseRestricted,
 			ParallelLevel2,
 			BonusBreak,
 			Normal,
 			production,
-			SpecificSectionsList
+			SpecificSectionsList,
+			MasterAndSlaveEachHandled = Development,
+			MasterPerformesSlavesActivity = Production
 		}
 		public ActivityListTypeEnum ActivityListType;
 

@@ -42,9 +42,11 @@ namespace SyvoLia.Baseclasses
 						return;
 					}
 
-					// Vehicle work goes on only if a vehicle took the work and no boulder is
-					// waiting to be fixed right now.
-					if (InternalMode != InternalModeEnum.Free
+					// A vehicle that took the work wakes the location while it is still free
+					// (Reserve); the location then waits with it, unless a boulder is waiting to
+					// be fixed right now. A loading-and-transport location goes back on the list
+					// for its trucks instead.
+					if (InternalMode == InternalModeEnum.Free && currentActivityStatus.TheActivity.Type != ActivityTypeEnum.LoadingTransport
 						&&
 						(BoulderStatus == null ||
 						 !BoulderStatus.HasBoulder ||
