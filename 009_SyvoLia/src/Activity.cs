@@ -83,13 +83,11 @@ namespace SyvoLia.Baseclasses
       Loading,
       Move,
       SnubberDrill,
-      Development,
       WORK,
       LoadAndHaul,
       TransportAndLoading,
       DrillAndBlast,
       Cure,
-      BoltAndSprayconcrete,
       Sprayshot,
       ProductionDrill,
       CharmingDrilling,
@@ -109,10 +107,8 @@ namespace SyvoLia.Baseclasses
       LengthExpansion,
       Waiting,
       LoadAtLocation,
-      Primary,
       ATNoActivityType,
       ActivityNormal,
-      Spraybolt,
       BoltAndSprayconcreteFace,
       TB,
       Screen,
@@ -328,7 +324,11 @@ namespace SyvoLia.Baseclasses
       LoadTransport = LoadingTransport,
       Transport = LoadingTransport,
       Shovel = LoadingTransport,
-      Unknown = Any
+      Unknown = Any,
+      Development = Drilling,
+      BoltAndSprayconcrete = Bolting,
+      Spraybolt = Meshing,
+      Primary = Drilling
     }
 
     /// <summary>

@@ -1869,7 +1869,7 @@ namespace SyvoLia.Baseclasses
 
                         if (this.CurrentFace != null)
                         {
-                            this.CurrentFace.State = LocationStateEnum.Ready;
+                            this.CurrentFace.State = LocationStateEnum.WorkFinished;
                             List<MineVehicleProcess> vList = Simulator.Instance.Vehicles.GetVehiclesOnLocation(this.CurrentFace);
                             // Vehicles still at the face are moved back to the start location
                             // before the face is dropped.
