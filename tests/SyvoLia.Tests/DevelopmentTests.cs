@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using SimCore;
 using SyvoLia.Baseclasses;
@@ -9,9 +10,11 @@ namespace SyvoLia.Tests
     public class DevelopmentTests
     {
         /// <summary>
-        /// A 40 m drift to be developed from a junction, with a drilling cycle and a drill rig, held as the
-        /// program holds it and handed to the simulator through SetupSimulator; one day under each work mode
-        /// the general settings offer (0 to 4).
+        /// The face: a 40 m drift to be developed from a junction with the cycle Drilling,
+        /// LoadingBlast, Blasting, Bolting, a drill rig (drilling only, 4 m rounds in 2 h), a charger (1 h a
+        /// round) and a bolter (15 min a metre), held as the program holds it and handed to the simulator
+        /// through SetupSimulator; run until the drift is done under each work mode the general settings
+        /// offer (0 to 4).
         /// </summary>
         [Theory]
         [InlineData(WorkModeEnum.HighPrio)]
@@ -19,9 +22,9 @@ namespace SyvoLia.Tests
         [InlineData(WorkModeEnum.UserPrio)]
         [InlineData(WorkModeEnum.Longest)]
         [InlineData(WorkModeEnum.HighPrio2)]
-        public void DriftFaceAdvancesByRoundsUnderEachWorkMode(WorkModeEnum mode)
+        public void FaceAdvancesByRoundsThroughItsCycleToTheDriftsEndUnderEachWorkMode(WorkModeEnum mode)
         {
-            SmallMine mine = new SmallMine(1);
+            SmallMine mine = new SmallMine(20);
             ModelDataHolder model = new ModelDataHolder();
             ModelDataHolder.DefinedFaceProfiles.Clear();
             FaceProfile face = new FaceProfile(Guid.Empty);
@@ -36,23 +39,48 @@ namespace SyvoLia.Tests
             SectionData drift = new SectionData { Name = "drift", DevelopmentSection = true, FaceProfileGuid = face.GUID };
             drift.SetGraph(new Graph[] { a, new Edge(a, b), b });
             drift.ActivityCycle = new ActivityCycle(Guid.Empty);
-            drift.ActivityCycle.AddActivity(new Activity(ActivityTypeEnum.Drilling, Guid.Empty));
+            foreach (ActivityTypeEnum type in new[] { ActivityTypeEnum.Drilling, ActivityTypeEnum.LoadingBlast, ActivityTypeEnum.Blasting, ActivityTypeEnum.Bolting })
+                drift.ActivityCycle.AddActivity(new Activity(type, Guid.Empty));
             model.Layout.AddSection(drift);
-            MineVehicle drill = new DrillrigVehicle(false, Guid.Empty) { Name = "drill", Type = MineVehicle.VehicleTypeEnum.Drillrig, IdleLocationID = junction.ID };
-            drill.ShiftSchedule = mine.Loader.ShiftSchedule;
-            model.Vehicles.Add(drill);
+            DrillrigVehicle drill = new DrillrigVehicle(false, Guid.Empty) { Name = "drill", Type = MineVehicle.VehicleTypeEnum.Drillrig, ActivityTimes = Minutes(120) };
+            drill.AdvanceLength.ValueList[0] = 4;
+            drill.AllowedActivities = new List<ActivityTypeEnum> { ActivityTypeEnum.Drilling };
+            MineVehicle charger = new Load4BlastVehicle(false, Guid.Empty) { Name = "charger", Type = MineVehicle.VehicleTypeEnum.Loader4Blast, ActivityTimes = Minutes(60) };
+            MineVehicle bolter = new BoltVehicle(false, Guid.Empty) { Name = "bolter", Type = MineVehicle.VehicleTypeEnum.BoltDriller, ActivityTimes = Minutes(15) };
+            foreach (MineVehicle v in new[] { drill, charger, bolter })
+            {
+                v.IdleLocationID = junction.ID;
+                v.ShiftSchedule = mine.Loader.ShiftSchedule;
+                model.Vehicles.Add(v);
+            }
             model.Settings = mine.Sim.Settings;
             model.Settings.WorkModeInfo.WorkMode = (int)mode;
 
             model.SetupSimulator(mine.Sim, false);
             DevelopmentSectionData dev = Assert.IsType<DevelopmentSectionData>(mine.Sim.Layout.FindSections(MineSection.SectionTypeEnum.Development).Single());
-            mine.Run(1);
+            mine.Run(20);
             mine.WaitForEnd();
 
             Assert.Equal(SimulationFinishStateEnum.Ok, mine.Result);
-            Assert.True(dev.TotalActivityCyclesDone >= 2, "rounds " + dev.TotalActivityCyclesDone);
-            // Each round's drilled length is added to the drift.
-            Assert.InRange(dev.ProductionLengthDone, dev.TotalActivityCyclesDone, 40);
+            Assert.True(dev.SectionDone);
+            // Ten rounds of 4 m, each through the whole cycle, each activity by its own vehicle in its own time.
+            Assert.Equal(10, dev.TotalActivityCyclesDone);
+            Assert.Equal(40, dev.ProductionLengthDone, 3);
+            Assert.Equal(10 * 120 * 60, drill.StatisticTotalWorkTimeAtFaces, 3);
+            Assert.Equal(10 * 60 * 60, charger.StatisticTotalWorkTimeAtFaces, 3);
+            Assert.Equal(40 * 15 * 60, bolter.StatisticTotalWorkTimeAtFaces, 3);
+        }
+
+        /// <summary>
+        /// One constant time in seconds for every face profile, as a vehicle's time list holds it.
+        /// </summary>
+        private static DistributionInfoList Minutes(double minutes)
+        {
+            DistributionInfoList times = new DistributionInfoList(false);
+            DistributionInfo constant = new DistributionInfo(DistributionInfo.DistributionEnum.Constant);
+            constant.ValueList[0] = minutes * 60;
+            times.Add(constant);
+            return times;
         }
     }
 }
