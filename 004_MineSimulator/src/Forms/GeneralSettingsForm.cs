@@ -879,8 +879,9 @@ namespace MineSimulator.Forms
 				//look for other work modes in the plugins
 				this.comboBoxWorkMode.Items.Clear();
 				// The resource key uses the position i, while the item keeps the enum value. Both
-				// agree only while WorkModeEnum values run 0, 1, 2… in order.
-				int[] values = (int[])Enum.GetValues(typeof(SyvoLia.Baseclasses.WorkModeEnum));
+				// agree only while WorkModeEnum values run 0, 1, 2… in order. Each value is taken
+				// once: the enum's aliases share values.
+				int[] values = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Distinct((int[])Enum.GetValues(typeof(SyvoLia.Baseclasses.WorkModeEnum))));
 				for (int i = 0; i < values.Length; i++) {
 					// These two modes are never offered in the list.
 					if ((values[i] != (int)SyvoLia.Baseclasses.WorkModeEnum.HighPriorityHauling)
