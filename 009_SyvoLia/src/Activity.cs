@@ -120,7 +120,6 @@ namespace SyvoLia.Baseclasses
       Crosscutting,
       DevLoadAndTransport,
       CuttingRaising,
-      LT,
       Waste,
       InteractionWithOtherVehicle,
       BackfillExcavation,
@@ -328,7 +327,8 @@ namespace SyvoLia.Baseclasses
       Development = Drilling,
       BoltAndSprayconcrete = Bolting,
       Spraybolt = Meshing,
-      Primary = Drilling
+      Primary = Drilling,
+      LT = LoadingTransport
     }
 
     /// <summary>
