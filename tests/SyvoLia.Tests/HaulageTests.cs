@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using SimCore;
 using SyvoLia.Baseclasses;
 using Xunit;
@@ -48,9 +49,14 @@ namespace SyvoLia.Tests
 
             Assert.Equal(SimulationFinishStateEnum.Ok, mine.Result);
             long received = crusher.StatisticTotalRecievedKilos[(int)RockTypeEnum.Ore];
+            ProductionLocation stope = (ProductionLocation)mine.Sim.Layout.FindLocation(stopeData.ID);
             // The stope's first hour gives four truck loads; later hours' tonnes follow.
             Assert.True(received >= 20 * mine.Truck.TrammingCapacity, "received " + received);
             Assert.True(received <= 8 * 20000, "received " + received);
+            // Every tonne hauled from the stope reaches the crusher, but for what is still in the loader's
+            // bucket or in a truck when the shift ends (a bucket kept while the stope was empty included).
+            long underway = stope.RockInLoaderBucket.Amount + mine.Sim.Vehicles.OfType<TruckVehicleProcess>().Sum(t => t.CurrentAmount);
+            Assert.Equal(stope.StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore], received + underway);
             // Engine hours: the time each vehicle moved or worked, within the 8 h shift.
             foreach (MineVehicleProcess vp in mine.Sim.Vehicles)
                 Assert.InRange(vp.CurrentEngineOperatingSeconds, 600, 8 * 3600);
