@@ -192,6 +192,8 @@ namespace MineSimulator.Tests
             using (Host(screen))
             {
                 GeneralSettings.UnitEnum other = model.Settings.Unit == GeneralSettings.UnitEnum.Metric ? GeneralSettings.UnitEnum.Imperial : GeneralSettings.UnitEnum.Metric;
+                // The five work modes, each once though the enum has aliases.
+                Assert.Equal(new[] { 0, 1, 2, 3, 4 }, Find<ComboBox>(screen, "comboBoxWorkMode").Items.OfType<MineSimulator.Forms.WorkModeItem>().Where(i => i.PluginID == Guid.Empty).Select(i => i.ID));
                 Find<ComboBox>(screen, "comboBoxUnits").SelectedIndex = (int)other;
                 Assert.Equal(other, model.Settings.Unit);
                 Assert.True(screen.Dirty);
