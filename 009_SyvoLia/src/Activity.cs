@@ -83,13 +83,11 @@ namespace SyvoLia.Baseclasses
       Loading,
       Move,
       SnubberDrill,
-      Development,
       WORK,
       LoadAndHaul,
       TransportAndLoading,
       DrillAndBlast,
       Cure,
-      BoltAndSprayconcrete,
       Sprayshot,
       ProductionDrill,
       CharmingDrilling,
@@ -109,10 +107,8 @@ namespace SyvoLia.Baseclasses
       LengthExpansion,
       Waiting,
       LoadAtLocation,
-      Primary,
       ATNoActivityType,
       ActivityNormal,
-      Spraybolt,
       BoltAndSprayconcreteFace,
       TB,
       Screen,
@@ -124,7 +120,6 @@ namespace SyvoLia.Baseclasses
       Crosscutting,
       DevLoadAndTransport,
       CuttingRaising,
-      LT,
       Waste,
       InteractionWithOtherVehicle,
       BackfillExcavation,
@@ -328,7 +323,12 @@ namespace SyvoLia.Baseclasses
       LoadTransport = LoadingTransport,
       Transport = LoadingTransport,
       Shovel = LoadingTransport,
-      Unknown = Any
+      Unknown = Any,
+      Development = Drilling,
+      BoltAndSprayconcrete = Bolting,
+      Spraybolt = Meshing,
+      Primary = Drilling,
+      LT = LoadingTransport
     }
 
     /// <summary>
