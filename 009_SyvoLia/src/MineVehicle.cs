@@ -74,7 +74,6 @@ namespace SyvoLia.Baseclasses
 			Lorry,
 			Hauler,
 			NoType,
-			Empty,
 			ConcreteMixerTruck,
 			Bolter,
 			DrillBoomer,
@@ -103,7 +102,6 @@ namespace SyvoLia.Baseclasses
 			VehicleTypeLoadhaul,
 			VehicleTypeMultiFunctional,
 			VehicleTypeTruck,
-			VTAll,
 			None,
 			WATER_VEHICLE,
 			LongHoleVehicle,
@@ -151,7 +149,9 @@ namespace SyvoLia.Baseclasses
 			Locomotive = Train,
 			LHD = Loader,
 			LoadHaulDump = Loader,
-			CHARGER = Loader4Blast
+			CHARGER = Loader4Blast,
+			VTAll = All,
+			Empty = All
 		}
 
 		/// <summary>
