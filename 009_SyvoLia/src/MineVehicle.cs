@@ -1214,6 +1214,13 @@ namespace SyvoLia.Baseclasses
 							try
 							{
 								this.StatisticsBreaks = (SequenceStatistic)info.GetValue("StatSB", typeof(SequenceStatistic));
+								// Streams written before the per-period lists were kept end here.
+								StatisticsTimePerTimeTypePerPeriod = (TimeStatisticsInfoList)info.GetValue("StatTPP", typeof(TimeStatisticsInfoList));
+								StatisticsSubTimePerTimeTypePerPeriod = (TimeStatisticsInfoList)info.GetValue("StatSubTPP", typeof(TimeStatisticsInfoList));
+								StatisticsPeriodicWorkTimeAtLocations = (WorkAtLocationStatisticsList)info.GetValue("StatPWTL", typeof(WorkAtLocationStatisticsList));
+								StatisticsPeriodicWorkTimeAtSections = (WorkAtLocationStatisticsList)info.GetValue("StatPWTS", typeof(WorkAtLocationStatisticsList));
+								StatisticPeriodicTravelledDistance = (List<ValueInfo>)info.GetValue("StatPTD", typeof(List<ValueInfo>));
+								StatisticsPeriodicBrokenInfo = (List<InfoList>)info.GetValue("StatPBI", typeof(List<InfoList>));
 							}
 							catch
 							{
@@ -1294,6 +1301,12 @@ namespace SyvoLia.Baseclasses
 				info.AddValue("StatNOR", this.StatisticsNumberOfRounds);
 				info.AddValue("StatWTL", this.WorkTimeAtLocations);
 				info.AddValue("StatSB", this.StatisticsBreaks);
+				info.AddValue("StatTPP", this.StatisticsTimePerTimeTypePerPeriod);
+				info.AddValue("StatSubTPP", this.StatisticsSubTimePerTimeTypePerPeriod);
+				info.AddValue("StatPWTL", this.StatisticsPeriodicWorkTimeAtLocations);
+				info.AddValue("StatPWTS", this.StatisticsPeriodicWorkTimeAtSections);
+				info.AddValue("StatPTD", this.StatisticPeriodicTravelledDistance);
+				info.AddValue("StatPBI", this.StatisticsPeriodicBrokenInfo);
 			}
 		}
 		#endregion
