@@ -478,8 +478,17 @@ namespace MineSimulator
         return;
       }
       modelInfo.SubScreensForSimulation.Add(new Forms.OutputStatisticsForm(modelInfo.ModelData));
+      modelInfo.SubScreensForSimulation.Add(new OutputLocationStatisticsForm(modelInfo.ModelData));
+      modelInfo.SubScreensForSimulation.Add(new Output_forms.OutputSequenceForm(modelInfo.ModelData));
+      modelInfo.SubScreensForSimulation.Add(new OutputLocationSequenceForm(modelInfo.ModelData));
       modelInfo.SubScreensForSimulation.Add(new OutputVehicleStatisticsForm(modelInfo.ModelData));
+      modelInfo.SubScreensForSimulation.Add(new OutputMineralStatisticsForm(modelInfo.ModelData));
       modelInfo.SubScreensForSimulation.Add(new OutputProductionStatisticsForm(modelInfo.ModelData));
+      modelInfo.SubScreensForSimulation.Add(new OutputProductionLocationStatisticsForm(modelInfo.ModelData));
+      modelInfo.SubScreensForSimulation.Add(new OutputConveyorStatisticsForm(modelInfo.ModelData));
+      modelInfo.SubScreensForSimulation.Add(new Forms.OutputLoadingTransportStatisticsForm(modelInfo.ModelData));
+      modelInfo.SubScreensForSimulation.Add(new OutputResourceForm(modelInfo.ModelData));
+      modelInfo.SubScreensForSimulation.Add(new VehicleTotalCostForm(modelInfo.ModelData));
       modelInfo.SubScreensForSimulation.Add(new OutputLayoutStatisticsForm(modelInfo.ModelData));
       modelInfo.SubScreensForSimulation.Add(new Forms.OutputProduction(modelInfo.ModelData));
       modelInfo.SubScreensForSimulation.Add(new TotalCostOverviewForm(modelInfo.ModelData));

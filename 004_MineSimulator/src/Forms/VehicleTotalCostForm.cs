@@ -177,13 +177,13 @@ namespace MineSimulator.Forms
                 {
                     vCost = (VehicleCost)vehicle.Costs.FindCost(null, false);
 
-                    // A vehicle is listed only if at least one of these four costs is above zero.
+                    // A vehicle with a cost is listed only if one of these four costs is above zero.
                     // If all are zero or negative, it gets no row, no combo item and no chart
                     // label.
-                    if(vCost.SumAllHourCosts > 0 ||
+                    if(vCost != null && (vCost.SumAllHourCosts > 0 ||
                         vehicle.OutputCost.InvestmentCost > 0 ||
                         vehicle.OutputCost.OperatorCost > 0||
-                        vehicle.OutputCost.MaintenanceLabourCost > 0)
+                        vehicle.OutputCost.MaintenanceLabourCost > 0))
                     {
                         // Stores i, the position in the full list, not the row number.
                         ShownVehicles.Add(i);

@@ -124,7 +124,10 @@ namespace SyvoLia.Baseclasses
                 veh.OutputCost.TotalWorkHours = veh.StatisticTotalWorkTimeAtFaces / 3600.0;
                 if (cost == null)
                     continue;
-                veh.OutputCost.HourCostForWorkHours = new[] { veh.OutputCost.TotalWorkHours * cost.SumHourCostsNoMaintenance };
+                // One entry per diesel cost type (equipment, electric, fuel, tires, other, ...), as the cost screens list them.
+                veh.OutputCost.HourCostForWorkHours = new double[VehicleCost.DieselHourCostCount];
+                for (int i = 0; i < VehicleCost.DieselHourCostCount; i++)
+                    veh.OutputCost.HourCostForWorkHours[i] = veh.OutputCost.TotalWorkHours * cost.GetHourCost(VehicleCost.CostGroupEnum.DieselHours, (VehicleCost.CostTypeEnum)i);
                 veh.OutputCost.HourCostForDieselHours = new[] { veh.DieselTime / 3600.0 * cost.SumDieselHourCosts };
             }
         }
