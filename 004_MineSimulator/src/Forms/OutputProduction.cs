@@ -57,6 +57,7 @@ namespace MineSimulator.Forms
 
 
 			this.Text	=			MineSim.OutputProduction_MainCaption_Text ;
+			formName = MainForm.rm.GetString("OutputProduction_Text");
 
 			// headers
 			Productiontable.Rows[0].Height = 30;
@@ -109,6 +110,28 @@ namespace MineSimulator.Forms
 				long[] plannedWaste		= new long[ModelData.Results.ReportPeriods];
 				long[] outputOre		= new long[ModelData.Results.ReportPeriods];
 				long[] outputWaste		= new long[ModelData.Results.ReportPeriods];
+
+				// Hauled per period: what each receiving location received in it, in tonnes; the
+				// period rows follow the two rows CreatePeriodRows keeps.
+				TotalHauled = 0;
+				for (int j = 0; j < ModelData.Results.ReportPeriods; j++)
+				{
+					xOre[j] = j + 1;
+					foreach (LocationData loc in loadingUnits)
+					{
+						AmountInfo received = loc.StatisticPeriodicRecievedKilos == null ? null : loc.StatisticPeriodicRecievedKilos.Find(a => a.Period == j);
+						if (received != null)
+						{
+							outputOre[j] += received.Amount[(int)RockTypeEnum.Ore];
+							outputWaste[j] += received.Amount[(int)RockTypeEnum.Waste];
+						}
+					}
+					TotalHauled += outputOre[j] + outputWaste[j];
+					outputOre[j] = (long)ModelData.Results.Settings.Convert2TonneFromKilos(outputOre[j]);
+					outputWaste[j] = (long)ModelData.Results.Settings.Convert2TonneFromKilos(outputWaste[j]);
+					Productiontable[2 + j, "OutputOre"] = outputOre[j].ToString("#,#0");
+					Productiontable[2 + j, "OutputWaste"] = outputWaste[j].ToString("#,#0");
+				}
 
 				// set chart values
 				netChartProduction.ChartGroups.Group0.ChartData.SeriesList[0].X.CopyDataIn( xOre);
@@ -313,7 +336,7 @@ namespace MineSimulator.Forms
 			this.labelOutput.Name = "labelOutput";
 			this.labelOutput.Size = new System.Drawing.Size(136, 16);
 			this.labelOutput.TabIndex = 14;
-			this.labelOutput.Text = "label1";
+			this.labelOutput.Text = "Hauled (ton)";
 			// 
 			// labelPlanned
 			// 
@@ -321,7 +344,7 @@ namespace MineSimulator.Forms
 			this.labelPlanned.Name = "labelPlanned";
 			this.labelPlanned.Size = new System.Drawing.Size(136, 16);
 			this.labelPlanned.TabIndex = 15;
-			this.labelPlanned.Text = "label1";
+			this.labelPlanned.Text = "Planned (ton)";
 			// 
 			// labelSummary
 			// 
@@ -330,7 +353,7 @@ namespace MineSimulator.Forms
 			this.labelSummary.Name = "labelSummary";
 			this.labelSummary.Size = new System.Drawing.Size(136, 16);
 			this.labelSummary.TabIndex = 16;
-			this.labelSummary.Text = "label1";
+			this.labelSummary.Text = "Difference (ton)";
 			// 
 			// labelSummaryValue
 			// 
@@ -339,7 +362,7 @@ namespace MineSimulator.Forms
 			this.labelSummaryValue.Name = "labelSummaryValue";
 			this.labelSummaryValue.Size = new System.Drawing.Size(68, 16);
 			this.labelSummaryValue.TabIndex = 11;
-			this.labelSummaryValue.Text = "label1";
+			this.labelSummaryValue.Text = "0";
 			this.labelSummaryValue.TextAlign = System.Drawing.ContentAlignment.TopRight;
 			// 
 			// labelPlannedValue
@@ -348,7 +371,7 @@ namespace MineSimulator.Forms
 			this.labelPlannedValue.Name = "labelPlannedValue";
 			this.labelPlannedValue.Size = new System.Drawing.Size(68, 16);
 			this.labelPlannedValue.TabIndex = 12;
-			this.labelPlannedValue.Text = "label1";
+			this.labelPlannedValue.Text = "0";
 			this.labelPlannedValue.TextAlign = System.Drawing.ContentAlignment.TopRight;
 			// 
 			// labelOutputValue
@@ -357,7 +380,7 @@ namespace MineSimulator.Forms
 			this.labelOutputValue.Name = "labelOutputValue";
 			this.labelOutputValue.Size = new System.Drawing.Size(68, 16);
 			this.labelOutputValue.TabIndex = 13;
-			this.labelOutputValue.Text = "label1";
+			this.labelOutputValue.Text = "0";
 			this.labelOutputValue.TextAlign = System.Drawing.ContentAlignment.TopRight;
 			// 
 			// c1CommandHolder1
