@@ -238,6 +238,7 @@ namespace MineSimulator
 		internal static string OperatorCostForm_MainCaption_Text { get { return Text(); } }
 		internal static string OperatorCostForm_OperatorCostPropertiesCaption_Text { get { return Text(); } }
 		internal static string OutputConveyorStatisticsForm_Text { get { return Text(); } }
+		internal static string OutputLayoutStatisticsForm_Text { get { return Text(); } }
 		internal static string OutputLoadingTransportStatisticsForm_Text { get { return Text(); } }
 		internal static string OutputLocationSequenceForm_Text { get { return Text(); } }
 		internal static string OutputLocationStateStatisticsForm_Text { get { return Text(); } }
@@ -248,6 +249,7 @@ namespace MineSimulator
 		internal static string OutputPeriodicStatisticsForm_Text { get { return Text(); } }
 		internal static string OutputPeriodicStatisticsForm_TotalCosts_Text { get { return Text(); } }
 		internal static string OutputProduction_MainCaption_Text { get { return Text(); } }
+		internal static string OutputProduction_Text { get { return Text(); } }
 		internal static string OutputProductionLocationStatisticsForm_DrilledDistance_Text { get { return Text(); } }
 		internal static string OutputProductionLocStatisticsForm_Text { get { return Text(); } }
 		internal static string OutputProductionPeriodicStatisticsForm_BlastedOre_Text { get { return Text(); } }

@@ -57,7 +57,7 @@ namespace MineSimulator.Forms
         #region Override Methods
         private void Init()
         {
-            formName = MainForm.rm.GetString("OutputLayoutStatisticsForm_Text");
+            formName = MineSim.OutputLayoutStatisticsForm_Text;
             BackColor = DataStorage.Instance.BackgroundColor;
             panelViewMode.BackColor = DataStorage.Instance.BackgroundColor;
             panelPresentation.BackColor = DataStorage.Instance.FrameBackgroundColor;

@@ -57,7 +57,7 @@ namespace MineSimulator.Forms
 
 
 			this.Text	=			MineSim.OutputProduction_MainCaption_Text ;
-			formName = MainForm.rm.GetString("OutputProduction_Text");
+			formName = MineSim.OutputProduction_Text;
 
 			// headers
 			Productiontable.Rows[0].Height = 30;
