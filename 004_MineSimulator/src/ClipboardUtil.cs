@@ -15,7 +15,16 @@ namespace MineSimulator
   
 		public static string GetOpenClipboardWindowText()  
 		{ 
-			IntPtr hWnd = GetOpenClipboardWindow();
+			IntPtr hWnd;
+			try
+			{
+				hWnd = GetOpenClipboardWindow();
+			}
+			catch (EntryPointNotFoundException)
+			{
+				// Mono's user32 has no clipboard owner lookup: no window is named.
+				return null;
+			}
 			// Buffer holds 501 chars while only 500 are passed as the count, leaving room for the
 			// terminating null.
 			StringBuilder str = new StringBuilder(501);

@@ -130,11 +130,6 @@ namespace MineSimulator
                         // Is detailed loading and transport statistics exported to the file
                         if (dataType == DataInfoToExport.DataEnum.DetailedLoadingAndTransportStatistics)
                         {
-                            // Clearing here discards every sheet written so far, including tab
-                            // exports and any sheets loaded from an existing file, so only the
-                            // per-location sheets reach the saved workbook.
-                            book.Sheets.Clear();
-
                             if (modelInfo.ModelData.LoadingTransportStatInfo != null)
                             {
                                 // Find all locations whose amount change have been stored to the file
@@ -158,7 +153,9 @@ namespace MineSimulator
                                     // are measured from the cell values.
                                     AutoSizeColumns(sheet);
                                 }
-
+                                // No location collected them in the run: nothing to write.
+                                if (locs.Count == 0)
+                                    error += "No detailed statistics for amounts exist!\n";
                             }
                             else
                             {

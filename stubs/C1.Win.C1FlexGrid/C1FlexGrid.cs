@@ -388,17 +388,15 @@ namespace C1.Win.C1FlexGrid
                 CellRange sel = Selection;
                 bool colHeaders = ClipboardCopyMode != ClipboardCopyModeEnum.DataOnly && ClipboardCopyMode != ClipboardCopyModeEnum.DataAndRowHeaders;
                 bool rowHeaders = ClipboardCopyMode == ClipboardCopyModeEnum.DataAndRowHeaders || ClipboardCopyMode == ClipboardCopyModeEnum.DataAndAllHeaders || ClipboardCopyMode == ClipboardCopyModeEnum.IncludeHeadersNoTree;
-                var rs = Enumerable.Range(0, colHeaders ? rows.Fixed : 0).Concat(Enumerable.Range(sel.TopRow, Math.Max(0, sel.BottomRow - sel.TopRow + 1))).Where(r => r >= 0 && rows[r].IsVisible);
+                var rs = Enumerable.Range(0, colHeaders ? rows.Fixed : 0).Concat(Enumerable.Range(sel.TopRow, Math.Max(0, sel.BottomRow - sel.TopRow + 1))).Distinct().Where(r => r >= 0 && r < rows.Count && rows[r].IsVisible);
                 var cs = Enumerable.Range(0, rowHeaders ? cols.Fixed : 0).Concat(Enumerable.Range(sel.LeftCol, Math.Max(0, sel.RightCol - sel.LeftCol + 1))).Where(c => c >= 0 && cols[c].Visible).ToList();
-                StringBuilder sb = new StringBuilder();
-                foreach (int r in rs)
-                    sb.Append(string.Join("\t", cs.Select(c => GetDataDisplay(r, c)))).Append("\r\n");
-                return sb.ToString();
+                // Rows apart by a carriage return, as C1's ClipSeparators ("\t\r") say; none after the last.
+                return string.Join("\r", rs.Select(r => string.Join("\t", cs.Select(c => GetDataDisplay(r, c)))));
             }
             set
             {
                 if (row < 0 || col < 0 || value == null) return;
-                string[] lines = value.TrimEnd('\r', '\n').Split('\n');
+                string[] lines = value.Replace("\r\n", "\r").TrimEnd('\r', '\n').Split('\r', '\n');
                 int width = 0;
                 for (int i = 0; i < lines.Length && row + i < rows.Count; i++)
                 {

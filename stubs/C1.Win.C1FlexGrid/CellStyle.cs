@@ -208,8 +208,9 @@ namespace C1.Win.C1FlexGrid
 
         internal void Each(Action<int, int> a)
         {
-            for (int r = TopRow; r <= BottomRow; r++)
-                for (int c = LeftCol; c <= RightCol; c++)
+            // Only the cells the grid has: an empty grid's selection (-1) or one past its last row has none.
+            for (int r = Math.Max(TopRow, 0); r <= Math.Min(BottomRow, grid.Rows.Count - 1); r++)
+                for (int c = Math.Max(LeftCol, 0); c <= Math.Min(RightCol, grid.Cols.Count - 1); c++)
                     a(r, c);
         }
 
