@@ -1,0 +1,252 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
+using MineSimulator.Export;
+using MineSimulator.Forms;
+using SimDataStorage;
+using SyvoLia.Baseclasses;
+using Xunit;
+
+namespace MineSimulator.Tests
+{
+    /// <summary>
+    /// The main window with one model (a loading point, a junction and a dump joined by two drifts, a loader and two
+    /// trucks with an hour cost and an investment each), run as MainForm.StartSimulation runs it; at its end the window
+    /// has loaded the results into its output screens.
+    /// </summary>
+    public class RunInMainWindow : IDisposable
+    {
+        internal readonly ScratchDatabase Db = new ScratchDatabase();
+        internal readonly MainForm Window;
+        internal readonly SimulationModelInfo Model;
+
+        public RunInMainWindow()
+        {
+            Window = MainWindow.Create();
+            Model = SimulationTests.HaulingModel();
+            MineVehicle first = Model.ModelData.Vehicles.Cast<MineVehicle>().Last();
+            MineVehicle truck = DataStorage.CreateVehicle(MineVehicle.VehicleTypeEnum.Truck, "Truck 2", Guid.NewGuid());
+            truck.IdleLocationID = first.IdleLocationID;
+            truck.ShiftSchedule = first.ShiftSchedule;
+            truck.MechanicalAvailability = new Availability();
+            Model.ModelData.Vehicles.Add(truck);
+            // As typed on the vehicle cost screen: 100 an hour for fuel, 3 650 000 invested and written off in a year.
+            foreach (MineVehicle vehicle in Model.ModelData.Vehicles)
+            {
+                VehicleCost cost = new VehicleCost(-1) { InvestmentCost = 3650000 };
+                cost.SetHourCost(VehicleCost.CostGroupEnum.DieselHours, VehicleCost.CostTypeEnum.Fuel, 100);
+                vehicle.Costs.SetCost(null, cost);
+            }
+            DateTime start = Model.ModelData.Settings.SimStartDate, end = Model.ModelData.Settings.SimEndDate;
+            MainWindow.Call(Window, "AddSimulationModel", Model);
+            // The general settings screen shows the dates by the day; the run's hours as typed there.
+            Model.ModelData.Settings.SimStartDate = start;
+            Model.ModelData.Settings.SimEndDate = end;
+            ManualResetEvent done = new ManualResetEvent(false);
+            SimulationModelManager.SimulationFinishedDelegate finished = (state, id, onClient, error) =>
+            {
+                MainWindow.Call(Window, "SimulationFinished", state, id, onClient, error);
+                done.Set();
+            };
+            string msg;
+            if (SimulationModelManager.StartSimulation(Model.ModelData, (total, step, text) => { }, finished,
+                new SimulationStartInfo(true, false, Guid.Empty, true), out msg) == Guid.Empty)
+                throw new InvalidOperationException(msg);
+            MainWindow.Call(Window, "CreateOutputForms", Model);
+            while (!done.WaitOne(50))
+                Application.DoEvents();
+            // The end came from the simulator's thread: the window loads the results on its own.
+            for (int i = 0; i < 20; i++)
+                Application.DoEvents();
+        }
+
+        internal T Screen<T>() where T : SubScreenBase
+        {
+            return Model.SubScreensForSimulation.OfType<T>().Single();
+        }
+
+        public void Dispose()
+        {
+            // The window no longer hears the runs of the tests after it.
+            Simulator.SimulationStateChangedEvent -= (Simulator.SimulationStateChangedDelegate)
+                Delegate.CreateDelegate(typeof(Simulator.SimulationStateChangedDelegate), Window, "Simulator_SimulationStateChangedEvent");
+            SimulationModelManager.SimulationReadyEvent -= (SimulationModelManager.SimulationReadyDelegate)
+                Delegate.CreateDelegate(typeof(SimulationModelManager.SimulationReadyDelegate), Window, "SimulationReadyEvent");
+            Window.Dispose();
+            // The window's Load left an ambient transaction on this thread, in which the next test's database cannot be opened.
+            Type.GetType("System.Transactions.Transaction, System.Transactions, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089")
+                .GetProperty("Current").SetValue(null, null);
+            Db.Dispose();
+        }
+    }
+
+    public class OutputScreensTests : IClassFixture<RunInMainWindow>
+    {
+        private readonly RunInMainWindow run;
+
+        public OutputScreensTests(RunInMainWindow run)
+        {
+            this.run = run;
+        }
+
+        private static C1FlexGrid Grid(Control screen, string name)
+        {
+            return (C1FlexGrid)screen.Controls.Find(name, true)[0];
+        }
+
+        /// <summary>
+        /// The numbers of a grid column under the column header whose caption holds the given text (row 0 names the location).
+        /// </summary>
+        private static double[] Column(C1FlexGrid grid, string location, string caption)
+        {
+            int col = Enumerable.Range(0, grid.Cols.Count).First(c => Convert.ToString(grid[0, c]) == location && Convert.ToString(grid[1, c]).Contains(caption));
+            return Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Select(r => Convert.ToDouble(grid[r, col] ?? 0)).ToArray();
+        }
+
+        // Each output screen CreateOutputForms makes stands in a tab of the main window, captioned with its name.
+        [Fact]
+        public void EachOutputScreenHasACaptionedTab()
+        {
+            List<SubScreenBase> screens = run.Model.SubScreensForSimulation.Where(s => s.SubScreenType == SubScreenBase.SubScreenTypeEnum.Out).ToList();
+            Assert.Equal(18, screens.Count);
+            foreach (SubScreenBase screen in screens)
+            {
+                C1.Win.C1Command.C1DockingTabPage tab = Assert.IsType<C1.Win.C1Command.C1DockingTabPage>(screen.Parent);
+                Assert.False(string.IsNullOrEmpty(tab.Text), screen.GetType().Name);
+            }
+        }
+
+        // Locations: the dump received what the loading point produced and the trucks carried.
+        [Fact]
+        public void LocationStatisticsShowTheTonnesReceivedAndProduced()
+        {
+            C1FlexGrid grid = Grid(run.Screen<OutputLocationStatisticsForm>(), "netFlexGridPeriodicStatistics");
+            Assert.True(Column(grid, "dump", "Rec.ore").Last() > 0);
+            Assert.True(Column(grid, "load", "Prod.ore").Last() >= Column(grid, "dump", "Rec.ore").Last());
+        }
+
+        [Fact]
+        public void ProductionPerLocationShowsTheLoadingPointsTonnes()
+        {
+            C1FlexGrid grid = Grid(run.Screen<OutputProductionLocationStatisticsForm>(), "netFlexGridPeriodicStatistics");
+            Assert.True(Column(grid, "load", "Prod.ore").Last() > 0);
+        }
+
+        // Production, planned against hauled: the hauled ore of the period and in the summary is what the dump received.
+        [Fact]
+        public void ProductionShowsTheHauledTonnes()
+        {
+            OutputProduction screen = run.Screen<OutputProduction>();
+            double received = Column(Grid(run.Screen<OutputLocationStatisticsForm>(), "netFlexGridPeriodicStatistics"), "dump", "Rec.ore").Last();
+            C1FlexGrid table = Grid(screen, "Productiontable");
+            Assert.Equal(received, Convert.ToDouble(table[table.Rows.Count - 1, "OutputOre"]));
+            Assert.Equal(received, Convert.ToDouble(screen.Controls.Find("labelOutputValue", true)[0].Text));
+            Assert.Equal("Hauled (ton)", screen.Controls.Find("labelOutput", true)[0].Text);
+        }
+
+        // Vehicle costs: each vehicle's investment for the run's 6 hours of a year's write-off.
+        [Fact]
+        public void VehicleCostsShowTheInvestmentOfTheRunsHours()
+        {
+            C1FlexGrid table = Grid(run.Screen<VehicleTotalCostForm>(), "tableTotalCost");
+            string[] names = run.Model.ModelData.Vehicles.Cast<MineVehicle>().Select(v => v.Name).ToArray();
+            for (int r = table.Rows.Fixed; r < table.Rows.Fixed + names.Length; r++)
+            {
+                Assert.Equal(names[r - table.Rows.Fixed], table[r, 0]);
+                Assert.Equal(2500, Convert.ToDouble(table[r, "Investment"]));
+            }
+        }
+
+        // The location sequence lists the loading point worked in the run, from the run's first day.
+        [Fact]
+        public void LocationSequenceListsTheLoadingPoint()
+        {
+            C1FlexGrid grid = Grid(run.Screen<OutputLocationSequenceForm>(), "netFlexGridSections");
+            int row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Single(r => Convert.ToString(grid[r, 0]).StartsWith("load"));
+            Assert.Equal(run.Model.ModelData.Settings.SimStartDate.ToShortDateString(), grid[row, "Start date"]);
+        }
+
+        // Loading and transport: a column group for each vehicle of the run.
+        [Fact]
+        public void LoadingTransportListsTheRunsVehicles()
+        {
+            C1FlexGrid grid = Grid(run.Screen<OutputLoadingTransportStatisticsForm>(), "netFlexGridVehicleAmounts");
+            IEnumerable<string> captions = Enumerable.Range(0, grid.Cols.Count).Select(c => Convert.ToString(grid[0, c]));
+            Assert.Equal(run.Model.ModelData.Vehicles.Cast<MineVehicle>().Select(v => v.Name), captions.Skip(1).Distinct());
+        }
+
+        // The results carry each vehicle's state and sub-state times of the run's report period.
+        [Fact]
+        public void ResultsHoldTheVehiclesPeriodTimes()
+        {
+            foreach (MineVehicle vehicle in run.Model.ModelData.Results.Vehicles)
+            {
+                Assert.Equal(0, Assert.Single(vehicle.StatisticsTimePerTimeTypePerPeriod).Period);
+                Assert.Equal(0, Assert.Single(vehicle.StatisticsSubTimePerTimeTypePerPeriod).Period);
+            }
+        }
+
+        // The export guide's results step writes a book whose Total Cost Overview sheet lists each vehicle with the
+        // distance it travelled in the run, and no cell of any sheet starts with a line break.
+        [Fact]
+        public void ResultsExportWritesTheRunsFigures()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+            List<string> messages = new List<string>();
+            using (Form parentForm = new Form())
+            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                closer.Tick += (s, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
+                    {
+                        messages.Add(box.Text);
+                        box.Close();
+                    }
+                };
+                closer.Start();
+                ExportWizardControl wizard = new ExportWizardControl();
+                parentForm.Controls.Add(wizard);
+                // The ribbon's Export button offers this format with the window's own steps (behind a licence feature).
+                wizard.AddExportFormat(new ImportExportFormat("Export the results", "", (byte)ImportExportFormat.ComplexityEnum.Easy,
+                    (byte)ImportExportFormat.PopularityEnum.Medium, new List<int>(),
+                    (CreateStepControlDelegate)Delegate.CreateDelegate(typeof(CreateStepControlDelegate), run.Window, "CreateExportStepGui"),
+                    (PerformStepDelegate)Delegate.CreateDelegate(typeof(PerformStepDelegate), run.Window, "PerformExport")));
+                parentForm.Show();
+                Button next = wizard.Controls.OfType<Button>().First(b => b.Text == "Next >");
+                next.PerformClick();
+                Application.DoEvents();
+                Control step = wizard.Controls.OfType<Panel>().Single().Controls[0];
+                step.Controls.Find("textBoxExportFile", true)[0].Text = file;
+                foreach (CheckBox box in step.Controls.OfType<CheckBox>().Where(b => b.Tag is SubScreenBase.FormTypeEnum))
+                    typeof(CheckBox).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
+                next.PerformClick();
+                Application.DoEvents();
+            }
+            Assert.True(File.Exists(file), string.Join("; ", messages));
+            NPOI.XSSF.UserModel.XSSFWorkbook book = new NPOI.XSSF.UserModel.XSSFWorkbook(file);
+            File.Delete(file);
+            NPOI.SS.UserModel.ISheet sheet = book.GetSheet(run.Screen<TotalCostOverviewForm>().FormName);
+            C1FlexGrid summary = Grid(run.Screen<TotalCostOverviewForm>(), "netFlexGridVehicleSummary");
+            int distance = summary.Cols["TravelledDistance"].SafeIndex;
+            List<string> written = new List<string>();
+            for (int r = summary.Rows.Fixed; r < summary.Rows.Count; r++)
+            {
+                NPOI.SS.UserModel.IRow row = Enumerable.Range(0, sheet.LastRowNum + 1).Select(sheet.GetRow)
+                    .Single(x => x != null && x.Cells.Any(c => c.ToString() == (string)summary[r, "Vehicle"]));
+                written.Add(row.GetCell(distance).ToString());
+                Assert.Equal(summary.GetDataDisplay(r, distance), written.Last());
+            }
+            Assert.Equal(3, written.Count);
+            Assert.Contains(written, d => double.Parse(d) > 0);
+            for (int i = 0; i < book.NumberOfSheets; i++)
+                foreach (NPOI.SS.UserModel.IRow row in book.GetSheetAt(i))
+                    Assert.DoesNotContain(row.Cells, c => c.ToString().StartsWith("\n"));
+        }
+    }
+}
