@@ -972,6 +972,12 @@ namespace SimDataStorage {
             }
         }
 
+        internal static string textBoxDiameter_Tooltip_Text {
+            get {
+                return ResourceManager.GetString("textBoxDiameter_Tooltip_Text", resourceCulture);
+            }
+        }
+
         internal static string textBoxLifeLength_Tooltip_Text {
             get {
                 return ResourceManager.GetString("textBoxLifeLength_Tooltip_Text", resourceCulture);

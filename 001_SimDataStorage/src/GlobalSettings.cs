@@ -468,20 +468,22 @@ namespace SimDataStorage
 
         public VehicleTypeEnum GetAllowedVehicleType()
         {
+            // The vehicle types of these simulation types (TruckTep, MaintenanceVehicle, SimpleProduction,
+            // UnitOperations, TruckOre) are in no version of VehicleTypeEnum: each points at the type that carries that work.
             switch (DataStorage.Instance.Settings.SimulationType)
             {
                 case ActivityTypeEnum.LoggingTep:
-                    return VehicleTypeEnum.TruckTep;
+                    return VehicleTypeEnum.Truck;
                 case ActivityTypeEnum.PlannedMaintenance:
-                    return VehicleTypeEnum.MaintenanceVehicle;
+                    return VehicleTypeEnum.Other;
                 case ActivityTypeEnum.SimpleProduction:
-                    return VehicleTypeEnum.SimpleProduction;
+                    return VehicleTypeEnum.Other;
                 case ActivityTypeEnum.UnitOperations:
-                    return VehicleTypeEnum.UnitOperations;
+                    return VehicleTypeEnum.Other;
                 case ActivityTypeEnum.LoadingTep:
-                    return VehicleTypeEnum.TruckTep;
+                    return VehicleTypeEnum.Truck;
                 case ActivityTypeEnum.StateOre:
-                    return VehicleTypeEnum.TruckOre;
+                    return VehicleTypeEnum.OreHaulTruck;
                 default:
                     // Any simulation type not listed above throws.
                     throw new Exception(String.Format("Simulation type {0} isn't supported in fleet form!", DataStorage.Instance.Settings.SimulationType));

@@ -325,7 +325,7 @@ namespace SimDataStorage
 			set { base.ActivityName = value; }
 		}
 
-		int IActivity.ActivityTypeID 
+		Guid IActivity.ActivityTypeID 
 		{
 			get { return base.ActivityTypeID; }
 		}
@@ -400,7 +400,7 @@ namespace SimDataStorage
 			set { base.LTInfo = value; }
 		}
 
-		List<int> IActivity.AllowedPerformerIDs 
+		List<Guid> IActivity.AllowedPerformerIDs 
 		{
 			get { return base.AllowedPerformerIDs; }
 			set { base.AllowedPerformerIDs = value; }

@@ -272,7 +272,7 @@ namespace SimDataStorage
 			set { base.ActivityName = value; }
 		}
 
-		int IActivity.ActivityTypeID 
+		Guid IActivity.ActivityTypeID 
 		{
 			get { return base.ActivityTypeID; }
 		}
@@ -347,7 +347,7 @@ namespace SimDataStorage
 			set { base.LTInfo = value; }
 		}
 
-		List<int> IActivity.AllowedPerformerIDs 
+		List<Guid> IActivity.AllowedPerformerIDs 
 		{
 			get { return base.AllowedPerformerIDs; }
 			set { base.AllowedPerformerIDs = value; }

@@ -96,7 +96,7 @@ namespace SimDataStorage
                     {
                         for (int i = 0; i < profileids.Length; i++)
                         {
-                            if ((profile = list.FindProfile(profileids[i], out index)) == null)
+                            if ((profile = (GraphicFaceProfile)list.FindProfile(profileids[i], out index)) == null)
                             {
                                 this.ActivityTimes.Remove4Face(profileids[i]);
                             }
@@ -278,7 +278,7 @@ namespace SimDataStorage
             }
         }
 
-        int IActivity.ActivityTypeID
+        Guid IActivity.ActivityTypeID
         {
             get { return base.ActivityTypeID; }
         }
@@ -403,7 +403,7 @@ namespace SimDataStorage
             }
         }
 
-        List<int> IActivity.AllowedPerformerIDs
+        List<Guid> IActivity.AllowedPerformerIDs
         {
             get
             {

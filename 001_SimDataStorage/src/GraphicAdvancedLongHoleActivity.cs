@@ -110,7 +110,7 @@ namespace SimDataStorage
                         {
                             // Only the null test matters here; the found profile and its index are
                             // not used.
-                            if ((profile = list.FindProfile(profileids[i], out index)) == null)
+                            if ((profile = (GraphicFaceProfile)list.FindProfile(profileids[i], out index)) == null)
                             {
                                 this.ActivityTimes.Remove4Face(profileids[i]);
                             }
@@ -340,7 +340,7 @@ namespace SimDataStorage
             }
         }
 
-        int IActivity.ActivityTypeID
+        Guid IActivity.ActivityTypeID
         {
             get { return base.ActivityTypeID; }
         }
@@ -465,7 +465,7 @@ namespace SimDataStorage
             }
         }
 
-        List<int> IActivity.AllowedPerformerIDs
+        List<Guid> IActivity.AllowedPerformerIDs
         {
             get
             {

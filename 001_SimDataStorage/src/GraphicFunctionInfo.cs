@@ -897,7 +897,7 @@ namespace SimDataStorage
         /// <summary>
         /// Constructor.
         /// </summary>
-        public GraphicFunctionInfoOther(int typeID, string typeName)
+        public GraphicFunctionInfoOther(Guid typeID, string typeName)
             : base(typeID, typeName)
         {
         }

@@ -10,7 +10,7 @@ namespace SimDataStorage
         public GraphicRodMaterialInfo(int id, Guid guid, MaterialType type)
             : base(id, guid, type)
         {
-            SimulationMaterial = new SyvoLia.Baseclasses.MaterialRodInfo(id, type);
+            SimulationMaterial = new SyvoLia.Baseclasses.MaterialRodInfo(id, (SyvoLia.Baseclasses.MaterialInfo.MaterialType)type);
             CostType = CostUnitType.PerPiece;
         }
                 
@@ -146,7 +146,7 @@ namespace SimDataStorage
                 case MaterialType.CementBolt:
                 case MaterialType.BoltWithCement:
                 case MaterialType.Bolt:
-                    SimulationMaterial = new SyvoLia.Baseclasses.MaterialBoltInfo(id, type);
+                    SimulationMaterial = new SyvoLia.Baseclasses.MaterialBoltInfo(id, (SyvoLia.Baseclasses.MaterialInfo.MaterialType)type);
                     CostType = CostUnitType.PerPiece;
                     break;
                 default:

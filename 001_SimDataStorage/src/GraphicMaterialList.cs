@@ -339,7 +339,7 @@ namespace SimDataStorage
             cost = new CostInformationList();
 
             // Create simulation instance
-            SimulationMaterial = new MaterialInfo(id, type);
+            SimulationMaterial = new MaterialInfo(id, (MaterialInfo.MaterialType)type);
 
             // Declared as double so the entry is a boxed double, as the unbox in GetTotalCost
             // requires.
@@ -381,7 +381,7 @@ namespace SimDataStorage
                     CostType = CostUnitType.PerPiece;
 
                     // The simulation engine material which is the foundation for the graphical implementation. Some parameters is overlapping meaning that some actually isn't used, see the graphical implemementations for what's used.
-                    SimulationMaterial = new MaterialInfo(-1, MaterialInfo.MaterialType.SectionMaterial);
+                    SimulationMaterial = new MaterialInfo(-1, MaterialInfo.MaterialType.Other);
                     break;
 
                 case 1:
@@ -394,7 +394,7 @@ namespace SimDataStorage
                     }
                     catch
                     {
-                        SimulationMaterial = new MaterialInfo(-1, MaterialInfo.MaterialType.SectionMaterial);
+                        SimulationMaterial = new MaterialInfo(-1, MaterialInfo.MaterialType.Other);
                     }
 
                     m_Name = info.GetString("gmiName");
@@ -685,7 +685,7 @@ namespace SimDataStorage
         {
             // Replaces the MaterialInfo made by the base constructor, because the drill properties
             // cast SimulationMaterial to MaterialDrillInfo.
-            SimulationMaterial = new MaterialDrillInfo (id, type);
+            SimulationMaterial = new MaterialDrillInfo (id, (MaterialInfo.MaterialType)type);
             CostType = CostUnitType.PerPiece;
         }
 		#endregion

@@ -19,7 +19,7 @@ namespace SimDataStorage
         void SetActiveFaceProfiles(GraphicFaceProfileList activeFaceStates);
         string ActivityName { get; set; }
         int DBID { get; set; }
-        int ActivityTypeID { get; }
+        Guid ActivityTypeID { get; }
         int ActivityLevel { get; }
         ActivityTypeEnum Type { get; }
         DistributionInfoList ActivityTimes { get; set; }
@@ -33,7 +33,7 @@ namespace SimDataStorage
         double ExtraTime { get; set; }
         bool ExtraSetting { get; set; }
         LoadingTransportInfoList LTInfo { get; set; }
-        List<int> AllowedPerformerIDs { get; set; }
+        List<Guid> AllowedPerformerIDs { get; set; }
         bool TimePerFaceProfile { get; set; }
         bool TransportDestinationMustExist { get; set; }
         Activity.IntervalTypeEnum IntervalType { get; set; }

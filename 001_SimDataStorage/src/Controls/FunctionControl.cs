@@ -268,6 +268,17 @@ namespace SimDataStorage.Controls
         }
 
         /// <summary>
+        /// The model whose settings and face profiles a subclass's grids read.
+        /// </summary>
+        protected ModelDataHolder ModelData;
+
+        public FunctionControl(FunctionInfo function, ModelDataHolder modelData, bool production, DirtyDelegate callback)
+            : this(function, production, callback)
+        {
+            ModelData = modelData;
+        }
+
+        /// <summary>
         /// Heights are adjusted relative to their current values, so a second call shrinks and
         /// grows the layout again.
         /// </summary>

@@ -128,7 +128,7 @@ namespace SimDataStorage.Controls
         
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FunctionControlBolting));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FunctionControlFaceBolting));
             this.panelBoltActivityTimes = new System.Windows.Forms.Panel();
             this.labelBoltingCaption = new System.Windows.Forms.Label();
             this.netFlexGridBoltActivityTimes = new NETFlexGrid.NETFlexGrid();

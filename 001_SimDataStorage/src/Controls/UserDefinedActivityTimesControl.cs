@@ -126,14 +126,15 @@ namespace SimDataStorage.Controls
         private void LoadData(ActivityInfoForUserActivity actInfo, double timeFactor)
         {
             // The cost activity takes its caption from the language resource. Every other type is
-            // looked up by TypeID among the user-defined productivity activities.
-            if (actInfo.TypeID == (int)ActivityTypeEnum.UserDefinedCost)
+            // looked up by TypeID among the user-defined productivity activities. (Type ids are Guids:
+            // the cost activity is the user-defined activity of that type and id.)
+            if (ModelDataHolder.UserDefinedActivities.FindActivity(ActivityTypeEnum.UserDefinedCost, actInfo.TypeID) != null)
             {
                 labelCaption.Text = DataStorage.LanguageResource.GetString("Activity_" + ActivityTypeEnum.UserDefinedCost + "_Name");
             }
             else
             {
-                ActivityLocationInfo UserDefinedActInfo = ModelDataHolder.UserDefinedActivities.FindActivity(ActivityTypeEnum.UserDefinedProductivity, actInfo.TypeID);
+                Activity UserDefinedActInfo = ModelDataHolder.UserDefinedActivities.FindActivity(ActivityTypeEnum.UserDefinedProductivity, actInfo.TypeID);
                 labelCaption.Text = UserDefinedActInfo.ActivityName;
             }
             // Setting Checked runs the handler and updates the unit label. Dirty stays false
