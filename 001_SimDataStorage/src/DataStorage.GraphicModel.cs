@@ -17,9 +17,14 @@ namespace SimDataStorage
         private ModelDataHolder m_GraphicModel;
 
         /// <summary>
-        /// The model whose settings and active face profiles the older classes read (made on first use).
+        /// True shows the vehicles' work rules panels (a trial of the new shift handling, as TESTNEWDBSTRUCTURE); off.
         /// </summary>
-        private ModelDataHolder GraphicModel
+        public readonly bool TESTNEWSHIFT = false;
+
+        /// <summary>
+        /// The model whose settings, active face profiles and resource pools the older classes read (made on first use).
+        /// </summary>
+        public ModelDataHolder GraphicModel
         {
             get
             {
@@ -44,6 +49,26 @@ namespace SimDataStorage
         public GraphicFaceProfileList DefinedFaceProfiles = new GraphicFaceProfileList();
 
         public GraphicDrillPatternList DefinedDrillPatterns = new GraphicDrillPatternList();
+
+        public ResourcePoolDataList ResourcePools
+        {
+            get { return GraphicModel.ResourcePools; }
+        }
+
+        public OperatorCostList DefinedOperatorCosts
+        {
+            get { return ModelDataHolder.DefinedOperatorCosts; }
+        }
+
+        public VehicleList SimulationVehicles
+        {
+            get { return ModelDataHolder.DefinedVehicles; }
+        }
+
+        public double GetSimulatedYears()
+        {
+            return GraphicModel.GetSimulatedYears();
+        }
 
         public RockProfileList DefinedRockProfiles
         {
@@ -80,6 +105,48 @@ namespace SimDataStorage
         public DateTime OutputSimulationStartDate
         {
             get { return Simulator.Instance.SimulationStartDate; }
+        }
+
+        /// <summary>
+        /// End of the simulation whose output is shown: the simulator's end date.
+        /// </summary>
+        public DateTime OutputSimulationEndDate
+        {
+            get { return Simulator.Instance.SimulationEndDate; }
+        }
+
+        /// <summary>
+        /// Length of the report periods of the output: the settings' report period.
+        /// </summary>
+        public ReportLengthEnum OutputReportLength
+        {
+            get { return Settings.ReportPeriod; }
+        }
+
+        /// <summary>
+        /// Seconds that take the end of a first report period back to the calendar boundary of the
+        /// report length (Monday, the 1st of the month or of the quarter, 1 January); a day is not moved.
+        /// </summary>
+        public double AdjustReportDate(DateTime periodEnd)
+        {
+            DateTime boundary = periodEnd;
+            switch (OutputReportLength)
+            {
+                case ReportLengthEnum.Weekly:
+                    while (boundary.DayOfWeek != DayOfWeek.Monday) boundary = boundary.AddDays(-1);
+                    break;
+                case ReportLengthEnum.Monthly:
+                    boundary = boundary.AddDays(-(boundary.Day - 1));
+                    break;
+                case ReportLengthEnum.Quarterly:
+                    boundary = boundary.AddDays(-(boundary.Day - 1));
+                    while (boundary.Month % 3 != 1) boundary = boundary.AddMonths(-1);
+                    break;
+                case ReportLengthEnum.Yearly:
+                    boundary = boundary.AddDays(-(boundary.DayOfYear - 1));
+                    break;
+            }
+            return (boundary - periodEnd).TotalSeconds;
         }
 
         public void CreateActivityTimeTable(NETFlexGrid.NETFlexGrid nfg, DistributionInfoList list, Activity.ActivityTimeTypeEnum timeType, bool createNewTable, double timeFactor, bool showAll, string rowCaption)

@@ -563,6 +563,12 @@ namespace SimDataStorage {
             }
         }
 
+        internal static string Label_ScreeningActivityTimes_Text {
+            get {
+                return ResourceManager.GetString("Label_ScreeningActivityTimes_Text", resourceCulture);
+            }
+        }
+
         internal static string Label_labelProductionAmount_Text {
             get {
                 return ResourceManager.GetString("Label_labelProductionAmount_Text", resourceCulture);

@@ -23,7 +23,7 @@ namespace SimDataStorage
         #region GenAll
 
 
-        public GraphicCableBoltVehicle(string name, int id)
+        public GraphicCableBoltVehicle(string name, Guid id)
         {
             m_SimVehicle = new CableBoltVehicle(false, id);
             m_SimVehicle.Name = name;

@@ -19,7 +19,7 @@ namespace SimDataStorage
 		private PropertyAllConcrete pbAll = null;
 		private PropertySmallConcrete pbSmall = null;
 
-		public GraphicConcreteVehicle(string name, int id)
+		public GraphicConcreteVehicle(string name, Guid id)
 		{
 			m_SimVehicle = new ConcreteVehicle(false, id);
 			this.SimVehicle.Name = name;

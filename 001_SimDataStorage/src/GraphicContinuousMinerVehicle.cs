@@ -18,7 +18,7 @@ namespace SimDataStorage
         private PropertyAllContinuousMinerVehicle pbAll;
         private PropertySmallContinuousMinerVehicle pbSmall;
 
-        public GraphicContinuousMinerVehicle(string name, int id)
+        public GraphicContinuousMinerVehicle(string name, Guid id)
         {
             m_SimVehicle = new ContinuousMinerVehicle(false, id);
             ((CVehicleBase)m_SimVehicle).Name = name;

@@ -20,7 +20,7 @@ namespace SimDataStorage
 		private PropertyAllLoader4Blast pbAll = null;
 		private PropertySmallLoader4Blast pbSmall = null;
 
-		public GraphicLoader4Blast(string name, int id)
+		public GraphicLoader4Blast(string name, Guid id)
 		{
 			m_SimVehicle = new Load4BlastVehicle(false, id);
 			SimVehicle.Name = name;

@@ -694,7 +694,7 @@ namespace SimDataStorage
                             info = base.GetStructure(treeInfo, atIndex, reportType);
                             // Labelled Double although TrammingCapacity is an int; SetValue casts
                             // the value straight to int, so a boxed double would throw there.
-                            child = new CommonInfo(InfoEnum.Double, "Capacity (kg)", new Guid(GraphicLoaderVehicle.GuidCapacity), DirectionEnum.InputOutput, null);
+                            child = new CommonInfo(InfoEnum.BasicDouble, "Capacity (kg)", new Guid(GraphicLoaderVehicle.GuidCapacity), DirectionEnum.InputOutput, null);
                             info.Add(child);
 
                             return info;
@@ -711,7 +711,7 @@ namespace SimDataStorage
                         if (treeInfo == null || atIndex >= treeInfo.Count || treeInfo[atIndex].GUID == this.uniqueGuid)
                         {
                             info = base.GetStructure(treeInfo, atIndex, reportType);
-                            child = new CommonInfo(InfoEnum.Double, "Capacity (kg)", new Guid(GraphicLoaderVehicle.GuidCapacity), DirectionEnum.InputOutput, null);
+                            child = new CommonInfo(InfoEnum.BasicDouble, "Capacity (kg)", new Guid(GraphicLoaderVehicle.GuidCapacity), DirectionEnum.InputOutput, null);
                             info.Add(child);
                             return info;
                         }

@@ -17,7 +17,7 @@ namespace SimDataStorage
     {
         private PropertyAllOther pbAll = null;
         private PropertySmallOther pbSmall = null;
-        public GraphicOtherVehicle(string name, int id)
+        public GraphicOtherVehicle(string name, Guid id)
         {
             m_SimVehicle = new OtherVehicle(false, id);
             SimVehicle.Name = name;

@@ -19,7 +19,7 @@ namespace SimDataStorage
     {
         #region GenAll
 
-        public GraphicScalerVehicle(string name, int id)
+        public GraphicScalerVehicle(string name, Guid id)
         {
             m_SimVehicle = new ScalerVehicle(false, id);
             m_SimVehicle.Name = name;

@@ -20,7 +20,7 @@ namespace SimDataStorage
 		private PropertyAllShotcrete pbAll = null;
 		private PropertySmallShotcrete pbSmall = null;
 
-		public GraphicShotcreteVehicle(string name, int id)
+		public GraphicShotcreteVehicle(string name, Guid id)
 		{
 			m_SimVehicle = new ShotcreteVehicle(false, id);
 			this.SimVehicle.Name = name;

@@ -72,7 +72,7 @@ namespace SimDataStorage
         private double block;
         private Vertex direction;
         private VectorSpace PositionObject = new VectorSpace();
-        private VectorTransforms math = VectorSpace.linearAlgebra();
+        private VectorTransforms math = VectorSpace.LinearAlgebra();
 
         #endregion // Graphial
 
@@ -1063,7 +1063,7 @@ namespace SimDataStorage
             typeGuid = newGuid;
         }
 
-        public void SetID(int newID)
+        public void SetID(Guid newID)
         {
             m_SimVehicle.SetID(newID);
         }
@@ -1907,8 +1907,8 @@ namespace SimDataStorage
         {
             ArrayList al = new ArrayList();
             DXFReader dr = new DXFReader();
-            List<LayerInfo> list = null;
-            if (dr.open(fileName, null, ref list))
+            Dictionary<string, Guid> list = null;
+            if (dr.Open(fileName, null, list))
             {
                 this.Vehicle3DFaces = new ArrayList();
                 try
@@ -1916,7 +1916,7 @@ namespace SimDataStorage
                     int tempInt = 0;
                     int tempInt2 = 0;
 
-                    ArrayList temp = dr.readGraphicalObject(ref tempInt);
+                    ArrayList temp = dr.ReadGraphicalObject(out tempInt);
                     while (temp != null)
                     {
                         if (temp.Count > 0)
@@ -1925,14 +1925,14 @@ namespace SimDataStorage
                             Vertex tempVert = (Vertex)temp[0];
                             if (tempVert.section != null)
                             {
-                                ArrayList tempArr = tempVert.section.getGraph();
+                                GraphList tempArr = tempVert.section.GetGraph();
                                 this.Vehicle3DFaces.AddRange(tempArr);
                                 // The section is cleared once its faces are copied so they are not
                                 // added again.
                                 tempVert.section = null;
                             }
                         }
-                        temp = dr.readGraphicalObject(ref tempInt2);
+                        temp = dr.ReadGraphicalObject(out tempInt2);
                         if (temp != null)
                             tempInt = tempInt2;
                     }
@@ -1940,7 +1940,7 @@ namespace SimDataStorage
                 catch (NullReferenceException)
                 { }
             }
-            dr.close();
+            dr.Close();
             this.Vehicle3DGraph = al;
         }
 
@@ -1962,7 +1962,7 @@ namespace SimDataStorage
                 this.covered_distance = distance;
             }
 
-            return PositionObject.getPosition().coord;
+            return PositionObject.GetPosition().coord;
         }
 
         /** Prepare course and initial position. After the execution of the
@@ -1970,7 +1970,7 @@ namespace SimDataStorage
             pointing towards destination. */
         public void init(Vertex origin, Vertex destination)
         {
-            route = Route.shortestPath(origin, destination);
+            route = Route.ShortestPath(origin, destination);
 
             if (route == null)
             {
@@ -2001,15 +2001,15 @@ namespace SimDataStorage
         {
             VectorSpace pos = PositionObject;
 
-            pos.setPosition(destination);
-            pos.setPosition(0);
+            pos.SetPosition(destination);
+            pos.SetPosition(0);
         }
 
         public bool travel(double distance)
         {
             VectorSpace pos = PositionObject;
-            Vertex p = pos.getPosition();
-            double[] transform = pos.getTransform();
+            Vertex p = pos.GetPosition();
+            double[] transform = pos.GetTransform();
 
             double travelled = transform[3];
 
@@ -2019,8 +2019,8 @@ namespace SimDataStorage
             if (distance <= delta)
             {
                 VectorTransforms vt = new VectorTransforms();
-                double[] new_pos = vt.centrePoint(pos.getPosition().coord, direction.coord, (travelled + distance) / delta);
-                pos.setPosition(new Vertex(new_pos));
+                double[] new_pos = vt.CentrePoint(pos.GetPosition().coord, direction.coord, (travelled + distance) / delta);
+                pos.SetPosition(new Vertex(new_pos));
 
                 return true;
             }
@@ -2052,20 +2052,20 @@ namespace SimDataStorage
             this.direction = direction;
 
             VectorSpace pos = PositionObject;
-            pos.setPosition(base_pos);
+            pos.SetPosition(base_pos);
             // Calculate displacements and rotations.
-            double[] shift = pos.getTransform();
+            double[] shift = pos.GetTransform();
             shift[3] = distance;
-            double[] dir = math.sub(direction.coord, base_pos.coord);
-            this.block = math.abs(dir);
+            double[] dir = math.Sub(direction.coord, base_pos.coord);
+            this.block = math.Abs(dir);
 
             double[] proj = new double[] { dir[0], dir[1], 0 };
 
             // shift[0] is the elevation in degrees from the horizontal; shift[1] the heading from
             // the x axis, mirrored to 0 to 360 when y is negative.
-            shift[0] = 90 - math.degree(math.angle(dir, VectorSpace.z_axis));
+            shift[0] = 90 - math.Degree(math.Angle(dir, VectorSpace.z_axis));
 
-            shift[1] = math.degree(math.angle(proj, VectorSpace.x_axis));
+            shift[1] = math.Degree(math.Angle(proj, VectorSpace.x_axis));
             if (dir[1] < 0.0)
             {
                 shift[1] = 360 - shift[1];
@@ -2087,7 +2087,7 @@ namespace SimDataStorage
         ///<summary>
         ///Gets the id of this vehicle.
         ///</summary>
-        public int ID
+        public Guid ID
         {
             get { return m_SimVehicle.ID; }
         }
@@ -2428,7 +2428,7 @@ namespace SimDataStorage
         ///<summary>
 		///Gets or sets the idle position of the machine in the mine network
 		///</summary>
-        public int IdleLocationID
+        public Guid IdleLocationID
         {
             get { return m_SimVehicle.IdleLocationID; }
             set { m_SimVehicle.IdleLocationID = value; }
@@ -2698,9 +2698,9 @@ namespace SimDataStorage
                         if (treeInfo == null || atIndex >= treeInfo.Count || treeInfo[atIndex].GUID == this.TypeGUID)
                         {
                             CommonInfoList result = new CommonInfoList();
-                            CommonInfo dummy = new CommonInfo(InfoEnum.Int, "Shift utilization (%)", new Guid("98819d02-6553-4e2c-9771-b548524a7cf8"), DirectionEnum.Input, null);
+                            CommonInfo dummy = new CommonInfo(InfoEnum.BasicInt, "Shift utilization (%)", new Guid("98819d02-6553-4e2c-9771-b548524a7cf8"), SimBasics.DirectionEnum.In, null);
                             result.Add(dummy);
-                            dummy = new CommonInfo(InfoEnum.Double, "Work utilization (%)", new Guid(GuidOutputUtilization), DirectionEnum.Output, null);
+                            dummy = new CommonInfo(InfoEnum.BasicDouble, "Work utilization (%)", new Guid(GuidOutputUtilization), SimBasics.DirectionEnum.Out, null);
                             result.Add(dummy);
                             return result;
                         }
@@ -2714,9 +2714,9 @@ namespace SimDataStorage
                         if (treeInfo == null || atIndex >= treeInfo.Count || treeInfo[atIndex].GUID == this.uniqueGuid)
                         {
                             CommonInfoList result = new CommonInfoList();
-                            CommonInfo dummy = new CommonInfo(InfoEnum.Int, "Shift utilization (%)", new Guid("98819d02-6553-4e2c-9771-b548524a7cf8"), DirectionEnum.Input, null);
+                            CommonInfo dummy = new CommonInfo(InfoEnum.BasicInt, "Shift utilization (%)", new Guid("98819d02-6553-4e2c-9771-b548524a7cf8"), SimBasics.DirectionEnum.In, null);
                             result.Add(dummy);
-                            dummy = new CommonInfo(InfoEnum.Double, "Work utilization (%)", new Guid(GuidOutputUtilization), DirectionEnum.Output, null);
+                            dummy = new CommonInfo(InfoEnum.BasicDouble, "Work utilization (%)", new Guid(GuidOutputUtilization), SimBasics.DirectionEnum.Out, null);
                             result.Add(dummy);
                             return result;
                         }

@@ -14,10 +14,11 @@ namespace SimDataStorage
     [Serializable]
     public class GraphicWaterVehicle : GraphicVehicle
     {
-        private PropertyAllWaterVehicle pbAll;
+        // The water vehicle's panel is the one built under the name PropertyAllLongHoleVehicle (its designer names it PropertyAllWaterVehicle).
+        private PropertyAllLongHoleVehicle pbAll;
         private PropertySmallWaterVehicle pbSmall;
 
-        public GraphicWaterVehicle(string name, int id)
+        public GraphicWaterVehicle(string name, Guid id)
         {
             m_SimVehicle = new WaterVehicle(false, id);
             ((CVehicleBase)m_SimVehicle).Name = name;
@@ -39,7 +40,7 @@ namespace SimDataStorage
         {
             // Only one property box is live at a time: building the full box drops the small one,
             // so SaveData and Verify act on whichever was created last.
-            pbAll = new PropertyAllWaterVehicle(this, setDirty, toolTip, NameChange);
+            pbAll = new PropertyAllLongHoleVehicle(this, setDirty, toolTip, NameChange);
             SetDirty = setDirty;
             pbSmall = null;
             return pbAll;

@@ -46,11 +46,11 @@ namespace SimDataStorage
                         return 0;
                     }
                 case FieldTypeEnum.ID:
-                    if (g1.ID < g2.ID)
+                    if (g1.ID.CompareTo(g2.ID) < 0)
                     {
                         return -1;
                     }
-                    else if (g1.ID > g2.ID)
+                    else if (g1.ID.CompareTo(g2.ID) > 0)
                     {
                         return 1;
                     }

@@ -3,7 +3,12 @@ namespace SimBasics
     public enum ReportType
     {
         CompleteOptimization,
-        CurrentOptimization
+        CurrentOptimization,
+        /// <summary>
+        /// The structure of an object type (Baby) and of one object (Mom), which 001's older vehicles report.
+        /// </summary>
+        Baby,
+        Mom
     }
     public enum DataEnum
     {

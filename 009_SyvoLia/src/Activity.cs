@@ -445,7 +445,13 @@ namespace SyvoLia.Baseclasses
       TimePerVolume,
       DistanceAndTime,
       Volume,
-      Real
+      Real,
+      // Time types 001's older vehicle property boxes name.
+      Advanced,
+      Production,
+      Null,
+      LengthCovered,
+      ActivityTime
     };
 
     /// <summary>

@@ -20,7 +20,7 @@ namespace SimDataStorage.PropertyBoxes
         /// <summary>
         /// The vehicle is loaded once here; it is only written back when SaveData is called.
         /// </summary>
-        public PropertyAllLongHoleVehicle(GraphicLongHoleVehicle veh, DirtyDelegate dirtyCallback, ToolTip toolTip, GraphicVehicle.NameChangeDelegate nameChangeCallback)
+        public PropertyAllLongHoleVehicle(GraphicVehicle veh, DirtyDelegate dirtyCallback, ToolTip toolTip, GraphicVehicle.NameChangeDelegate nameChangeCallback)
         {
             InitializeComponent();
             DirtyCallback = dirtyCallback;
@@ -70,7 +70,7 @@ namespace SimDataStorage.PropertyBoxes
         /// Edited values are in display units and are converted back to meters per second and
         /// meters per second squared before storing.
         /// </summary>
-        public void SaveData(GraphicLongHoleVehicle veh)
+        public void SaveData(GraphicVehicle veh)
         {
             veh.Name = textBoxMake.Text;
             veh.SpeedUp = DataStorage.Instance.Settings.Convert2MetersPerSecond(Convert.ToDouble(textBoxSpeedUp.Value));
@@ -102,7 +102,7 @@ namespace SimDataStorage.PropertyBoxes
         /// Setting these values fires TextChanged, so loading also runs ControlValueChanged and the
         /// dirty callback.
         /// </summary>
-        private void LoadData(GraphicLongHoleVehicle veh)
+        private void LoadData(GraphicVehicle veh)
         {
             textBoxMake.Text = veh.Name;
             labelVehicleType.Text = MineVehicle.GetTypeName(veh.Type);

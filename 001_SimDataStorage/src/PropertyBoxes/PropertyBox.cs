@@ -14,6 +14,11 @@ namespace SimDataStorage.PropertyBoxes
         protected bool showAdvancedControls;
 
         /// <summary>
+        /// Set by a subclass once its data is loaded; until then it neither verifies nor saves.
+        /// </summary>
+        protected bool DataLoaded;
+
+        /// <summary>
         /// Shows or hides the advanced controls; a subclass resizes its panels and then sets this.
         /// </summary>
         public virtual bool ShowAdvancedControls

@@ -404,7 +404,7 @@ namespace SimDataStorage.PropertyBoxes{
 
 		void DrawButtonIcon(Button btn, System.Drawing.Color col){
 			Bitmap bmp = new Bitmap(16,16);
-			Graphics gPicture = System.Drawing.Graphics.FromImage(bmp);
+			System.Drawing.Graphics gPicture = System.Drawing.Graphics.FromImage(bmp);
 			using(Brush b = new SolidBrush(col)){
 				gPicture.FillRectangle(b, 0, 0, 15, 15);
 			}

@@ -8,6 +8,7 @@ using System.Resources;
 
 using SyvoLia;
 using SyvoLia.Baseclasses;
+using MineSimulator.Dialog_boxes;
 using C1.Win.C1Input;
 using C1.Win.C1Command;
 using static SyvoLia.Baseclasses.Activity;
@@ -464,7 +465,7 @@ namespace SimDataStorage.PropertyBoxes
         {
             // The bitmap is 16 by 16 and the fill covers pixels 0 to 14.
             Bitmap bmp = new Bitmap(16, 16);
-            Graphics grp = Graphics.FromImage(bmp);
+            System.Drawing.Graphics grp = System.Drawing.Graphics.FromImage(bmp);
             using (Brush brush = new SolidBrush(col))
             {
                 grp.FillRectangle(brush, 0, 0, 15, 15);
@@ -690,7 +691,7 @@ namespace SimDataStorage.PropertyBoxes
 		
         private void buttonResourcePools_Click(object sender, EventArgs e)
         {
-            ResourcePoolsForm form = new ResourcePoolsForm(ThisVehicle.ResourcePools);
+            ResourcePoolsForm form = new ResourcePoolsForm(DataStorage.Instance.GraphicModel, ThisVehicle.ResourcePools);
             if (form.ShowDialog() == DialogResult.OK)
             {
                 if (form.Dirty)

@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using SimCore;
 using SyvoLia.Baseclasses;
+using MineSimulator.Dialog_boxes;
 
 
 namespace SimDataStorage.PropertyBoxes
@@ -208,7 +209,7 @@ namespace SimDataStorage.PropertyBoxes
         private void DrawButtonIcon(Button btn, Color col)
         {
             Bitmap b = new Bitmap(16, 16);
-            Graphics g = Graphics.FromImage(b);
+            System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(b);
             using (Brush brush = new System.Drawing.SolidBrush(col))
             {
                 g.FillRectangle(brush, 0, 0, 15, 15);
@@ -785,7 +786,7 @@ namespace SimDataStorage.PropertyBoxes
 
         private void buttonResourcePools_Click(object sender, EventArgs e)
         {
-            ResourcePoolsForm f = new ResourcePoolsForm(this.ThisVehicle.ResourcePools);
+            ResourcePoolsForm f = new ResourcePoolsForm(DataStorage.Instance.GraphicModel, this.ThisVehicle.ResourcePools);
             if (f.ShowDialog() == DialogResult.OK)
             {
                 // The pools are written to the vehicle at once, not in SaveData, and no dirty

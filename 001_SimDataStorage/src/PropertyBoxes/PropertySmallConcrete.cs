@@ -179,7 +179,7 @@ namespace SimDataStorage.PropertyBoxes
         private void DrawButtonIcon(Button btn, Color col)
         {
             Bitmap bmp = new Bitmap(16, 16);
-            Graphics gr = Graphics.FromImage(bmp);
+            System.Drawing.Graphics gr = System.Drawing.Graphics.FromImage(bmp);
             using (Brush br = new SolidBrush(col))
             {
                 gr.FillRectangle(br, 0, 0, 15, 15);
@@ -699,7 +699,7 @@ namespace SimDataStorage.PropertyBoxes
         /// </summary>
         private void buttonResourcePools_Click(object sender, EventArgs e)
         {
-            ResourcePoolsForm form = new ResourcePoolsForm(ThisVehicle.ResourcePools);
+            ResourcePoolsForm form = new ResourcePoolsForm(DataStorage.Instance.GraphicModel, ThisVehicle.ResourcePools);
             if (form.ShowDialog() == DialogResult.OK)
             {
                 if(form.Dirty)

@@ -349,7 +349,7 @@ namespace SimDataStorage.PropertyBoxes
             // The 16x16 bitmap filled with the colour becomes the button image that shows the
             // vehicle colour.
             Bitmap bm = new Bitmap(16, 16);
-            Graphics g = Graphics.FromImage(bm);
+            System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bm);
             using (Brush sb = new SolidBrush(col))
             {
                 g.FillRectangle(sb, 0, 0, 15, 15);
@@ -428,7 +428,7 @@ namespace SimDataStorage.PropertyBoxes
 
         private void buttonEditTimeAffection_Click(object sender, EventArgs e)
         {
-            SimDataStorage.TimeAffectionForm frm = new SimDataStorage.TimeAffectionForm(ThisVehicle);
+            TimeAffectionForm frm = new TimeAffectionForm(ThisVehicle);
             if (frm.ShowDialog() == DialogResult.OK)
             {
                 if (frm.Dirty)
@@ -438,7 +438,7 @@ namespace SimDataStorage.PropertyBoxes
 
         private void buttonResourcePools_Click(object sender, EventArgs e)
         {
-            SimDataStorage.ResourcePoolsForm frm = new SimDataStorage.ResourcePoolsForm(ThisVehicle.ResourcePools);
+            ResourcePoolsForm frm = new ResourcePoolsForm(DataStorage.Instance.GraphicModel, ThisVehicle.ResourcePools);
             if (frm.ShowDialog() == DialogResult.OK)
             {
                 if (frm.Dirty)
@@ -492,7 +492,7 @@ namespace SimDataStorage.PropertyBoxes
             ChangeList cl = ThisVehicle.TimePerformance;
             if (cl == null)
                 cl = new ChangeList();
-            TimePerformanceForm frm = new TimePerformanceForm(cl, TimePerformanceForm.DataTypeEnum.SingleIntegers, new SyvoLia.Baseclasses.DirtyDelegate(DirtyCallback));
+            TimePerformanceForm frm = new TimePerformanceForm(cl, TimePerformanceForm.DataTypeEnum.SingleIntegers, new DirtyDelegate(DirtyCallback));
             if (frm.ShowDialog() == DialogResult.OK)
             {
                 if (frm.Dirty)
@@ -510,7 +510,7 @@ namespace SimDataStorage.PropertyBoxes
             GeneralAvailabilityChanger gac = ThisVehicle.AdvancedGeneralAvailability;
             if (gac == null)
                 gac = new GeneralAvailabilityChanger();
-            GeneralAvailabilityForm frm = new GeneralAvailabilityForm(gac, new SyvoLia.Baseclasses.DirtyDelegate(DirtyCallback));
+            GeneralAvailabilityForm frm = new GeneralAvailabilityForm(gac, new DirtyDelegate(DirtyCallback));
             if (frm.ShowDialog() == DialogResult.OK)
             {
                 if (frm.Dirty)

@@ -9,6 +9,7 @@ using System.ComponentModel;
 using System.Text;
 using log4net;
 using SyvoLia.Baseclasses;
+using MineSimulator.Dialog_boxes;
 using static SyvoLia.Baseclasses.Activity;
 
 
@@ -400,7 +401,7 @@ namespace SimDataStorage.PropertyBoxes {
 		/// <param name="col">The color</param>
 		private void DrawButtonIcon(Button btn, Color col) {
 			Bitmap bmp = new Bitmap(16,16);
-			Graphics g = System.Drawing.Graphics.FromImage(bmp);
+			System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp);
 			// A 15 by 15 fill inside the 16 by 16 bitmap leaves the last row and column
 			// transparent.
 			using (Brush b = new SolidBrush(col))
@@ -498,7 +499,7 @@ namespace SimDataStorage.PropertyBoxes {
 		}
 
 		private void buttonResourcePools_Click(object sender, System.EventArgs e) {
-			ResourcePoolsForm frm = new ResourcePoolsForm(ThisVehicle.ResourcePools);
+			ResourcePoolsForm frm = new ResourcePoolsForm(DataStorage.Instance.GraphicModel, ThisVehicle.ResourcePools);
 			if (frm.ShowDialog() == DialogResult.OK) {
 				if (frm.Dirty) {
 					// The edited list replaces the vehicle's pools only when the dialog reports a

@@ -5,6 +5,7 @@ using System.Diagnostics;
 using C1.Win.C1Input;
 using C1.Win.C1FlexGrid;
 using SyvoLia.Baseclasses;
+using MineSimulator.Dialog_boxes;
 using NETFlexGrid;
 using static SyvoLia.Baseclasses.Activity;
 
@@ -347,7 +348,7 @@ namespace SimDataStorage.PropertyBoxes
 		private void DrawButtonIcon(Button btn, Color col)
 		{
 			Bitmap bmp = new Bitmap(16, 16);
-			Graphics g = Graphics.FromImage(bmp);
+			System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp);
 			using (Brush b = new SolidBrush(col))
 			{
 				g.FillRectangle(b, 0, 0, 15, 15);
@@ -517,7 +518,7 @@ namespace SimDataStorage.PropertyBoxes
 		{
 			// Pools are stored only when the dialog returns OK and reports a change. No dirty
 			// callback is made here.
-			ResourcePoolsForm form = new ResourcePoolsForm(ThisVehicle.ResourcePools);
+			ResourcePoolsForm form = new ResourcePoolsForm(DataStorage.Instance.GraphicModel, ThisVehicle.ResourcePools);
 			if (form.ShowDialog() == DialogResult.OK && form.Dirty)
 			{
 				ThisVehicle.ResourcePools = form.ConfiguredList;

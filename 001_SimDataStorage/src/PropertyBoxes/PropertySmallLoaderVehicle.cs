@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Text;
 
 using SyvoLia.Baseclasses;
+using MineSimulator.Dialog_boxes;
 
 
 using NETFlexGrid;
@@ -598,7 +599,7 @@ namespace SimDataStorage.PropertyBoxes
 
         private void buttonResourcePools_Click_1(object sender, EventArgs e)
         {
-            ResourcePoolsForm frm = new ResourcePoolsForm(ThisVehicle.ResourcePools);
+            ResourcePoolsForm frm = new ResourcePoolsForm(DataStorage.Instance.GraphicModel, ThisVehicle.ResourcePools);
             if (frm.ShowDialog() == DialogResult.OK)
             {
                 if (frm.Dirty)
@@ -1409,7 +1410,7 @@ namespace SimDataStorage.PropertyBoxes
 
         private void buttonResourcePools_Click(object sender, EventArgs e)
         {
-            ResourcePoolsForm frm = new ResourcePoolsForm(ThisVehicle.ResourcePools);
+            ResourcePoolsForm frm = new ResourcePoolsForm(DataStorage.Instance.GraphicModel, ThisVehicle.ResourcePools);
             if (frm.ShowDialog() == DialogResult.OK)
             {
                 if (frm.Dirty)

@@ -454,7 +454,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void buttonEditTimeAffection_Click(object sender, System.EventArgs e)
 		{
-			SimDataStorage.TimeAffectionForm aff = new SimDataStorage.TimeAffectionForm(ThisVehicle);
+			TimeAffectionForm aff = new TimeAffectionForm(ThisVehicle);
 			if(aff.ShowDialog() == DialogResult.OK && aff.Dirty)
 			{
 				DirtyCallback();
@@ -524,7 +524,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void buttonResourcePools_Click(object sender, System.EventArgs e)
 		{
-			SimDataStorage.ResourcePoolsForm form = new SimDataStorage.ResourcePoolsForm(this.ThisVehicle.ResourcePools);
+			ResourcePoolsForm form = new ResourcePoolsForm(DataStorage.Instance.GraphicModel, this.ThisVehicle.ResourcePools);
 			if(form.ShowDialog() == DialogResult.OK && form.Dirty)
 			{
 				// The vehicle takes the pool list only when the dialog is confirmed with changes;

@@ -404,7 +404,7 @@ namespace SimDataStorage.PropertyBoxes
 
         private void buttonResourcePools_Click(object sender, EventArgs e)
         {
-            ResourcePoolsForm rpf = new ResourcePoolsForm(ThisVehicle.ResourcePools);
+            ResourcePoolsForm rpf = new ResourcePoolsForm(DataStorage.Instance.GraphicModel, ThisVehicle.ResourcePools);
             if (rpf.ShowDialog() == DialogResult.OK && rpf.Dirty == true)
             {
                 // The list is replaced only when the dialog returns OK and reports a change; a

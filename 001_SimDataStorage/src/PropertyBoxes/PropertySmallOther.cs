@@ -7,6 +7,7 @@ using C1.Win.C1Input;
 
 using NETFlexGrid;
 using SyvoLia.Baseclasses;
+using MineSimulator.Dialog_boxes;
 using DriveDevelopment;
 using static SyvoLia.Baseclasses.Activity;
 
@@ -267,7 +268,7 @@ namespace SimDataStorage.PropertyBoxes
             // A 16x16 bitmap filled with the colour is used as the button image; it is replaced on
             // each colour change.
             bitmap = new Bitmap(16, 16);
-            Graphics graphics = Graphics.FromImage(bitmap);
+            System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap);
             using(Brush brush = new SolidBrush(col))
             {
                 graphics.FillRectangle(brush, 0, 0, 15, 15);
@@ -417,7 +418,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void buttonResourcePools_Click(object sender, System.EventArgs e)
 		{
-			ResourcePoolsForm Pools = new ResourcePoolsForm(ThisVehicle.ResourcePools);
+			ResourcePoolsForm Pools = new ResourcePoolsForm(DataStorage.Instance.GraphicModel, ThisVehicle.ResourcePools);
 
 			if(Pools.ShowDialog()== DialogResult.OK)
 			{

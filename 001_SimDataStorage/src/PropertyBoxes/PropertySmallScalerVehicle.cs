@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using SyvoLia.Baseclasses;
+using MineSimulator.Dialog_boxes;
 using SimDataStorage;
 
 namespace SimDataStorage.PropertyBoxes
@@ -297,7 +298,7 @@ namespace SimDataStorage.PropertyBoxes
 			Bitmap bmap = new Bitmap(16, 16);
 			// The bitmap is not disposed here because the button keeps it as its image; filling 15
 			// by 15 leaves a one-pixel edge on a 16 by 16 icon.
-			Graphics g = Graphics.FromImage(bmap);
+			System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmap);
 			using (Brush brush = new SolidBrush(col))
 			{
 				g.FillRectangle(brush, 0, 0, 15, 15);
@@ -438,7 +439,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void buttonResourcePools_Click(object sender, System.EventArgs e)
 		{
-			ResourcePoolsForm rpf = new ResourcePoolsForm(this.ThisVehicle.ResourcePools);
+			ResourcePoolsForm rpf = new ResourcePoolsForm(DataStorage.Instance.GraphicModel, this.ThisVehicle.ResourcePools);
 			if (rpf.ShowDialog() == DialogResult.OK)
 			{
 				if (rpf.Dirty)

@@ -240,7 +240,7 @@ namespace SimDataStorage.PropertyBoxes
             // Draws a 16x16 swatch of the colour as the button image. The fill covers 15x15,
             // leaving a one pixel edge.
             Bitmap img = new Bitmap(16, 16);
-            Graphics graphics = Graphics.FromImage(img);
+            System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(img);
 
             using(Brush br = new SolidBrush(col))
             {
@@ -387,7 +387,7 @@ namespace SimDataStorage.PropertyBoxes
         {
             // Resource pool edits are applied to the vehicle right away, not in SaveData. The
             // dirty callback is not called here.
-            ResourcePoolsForm form = new ResourcePoolsForm(ThisVehicle.ResourcePools);
+            ResourcePoolsForm form = new ResourcePoolsForm(DataStorage.Instance.GraphicModel, ThisVehicle.ResourcePools);
             if(form.ShowDialog() == DialogResult.OK && form.Dirty)
             {
                 ThisVehicle.ResourcePools = form.ConfiguredList;

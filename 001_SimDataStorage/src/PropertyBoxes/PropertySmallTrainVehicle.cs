@@ -386,7 +386,7 @@ namespace SimDataStorage.PropertyBoxes
 			Bitmap bmp;
 			Graphics g1;
 			bmp = new Bitmap(16, 16);
-			g1 = Graphics.FromImage(bmp);
+			g1 = System.Drawing.Graphics.FromImage(bmp);
 			Brush b;
 			b=new SolidBrush(col);
 			g1.FillRectangle(b, 0, 0, 15, 15);
@@ -479,7 +479,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void buttonResourcePools_Click(object sender, System.EventArgs e)
 		{
-			ResourcePoolsForm frm = new ResourcePoolsForm(ThisVehicle.ResourcePools);
+			ResourcePoolsForm frm = new ResourcePoolsForm(DataStorage.Instance.GraphicModel, ThisVehicle.ResourcePools);
 			DialogResult res=frm.ShowDialog();
 			if ( res == DialogResult.OK && frm.Dirty ) 
 			{

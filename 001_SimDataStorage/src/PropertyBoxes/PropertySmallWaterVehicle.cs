@@ -11,6 +11,7 @@ using NETFlexGrid;
 
 using SimBasics;
 using SyvoLia.Baseclasses;
+using MineSimulator.Dialog_boxes;
 using System.Data;
 using C1.Win.C1FlexGrid;
 using static SyvoLia.Baseclasses.Activity;
@@ -388,7 +389,7 @@ namespace SimDataStorage.PropertyBoxes
 
         private void buttonResourcePools_Click(object sender, EventArgs e)
         {
-            ResourcePoolsForm rpf = new ResourcePoolsForm(ThisVehicle.ResourcePools);
+            ResourcePoolsForm rpf = new ResourcePoolsForm(DataStorage.Instance.GraphicModel, ThisVehicle.ResourcePools);
             if (rpf.ShowDialog() == DialogResult.OK)
             {                
                 if (rpf.Dirty)

@@ -756,7 +756,7 @@ namespace SimDataStorage.PropertyBoxes
 		{
 			// Make a bitmap to put in the button
 			Bitmap bmp = new Bitmap(16,16);
-			Graphics gfx = System.Drawing.Graphics.FromImage(bmp);
+			System.Drawing.Graphics gfx = System.Drawing.Graphics.FromImage(bmp);
 			System.Drawing.Brush brush = new System.Drawing.SolidBrush(col);
 			gfx.FillRectangle(brush, 0,0,15,15);
 

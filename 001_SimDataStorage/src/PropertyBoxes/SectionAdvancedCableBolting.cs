@@ -668,7 +668,7 @@ namespace SimDataStorage.PropertyBoxes
 		private void DrawButtonIcon(Button btn, Color col)
 		{
 			Bitmap bitmap = new Bitmap(16,16);
-			Graphics g = Graphics.FromImage(bitmap);
+			System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bitmap);
 			Brush b = new SolidBrush(col);
 			g.FillRectangle(b, 0,0,15,15);			
 			btn.Image = bitmap;

@@ -498,7 +498,7 @@ namespace SimDataStorage.PropertyBoxes
 		{
 			// A 16x16 swatch is drawn for the colour button's image.
 			Bitmap mp = new Bitmap(16,16);
-			Graphics g = Graphics.FromImage(mp);
+			System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(mp);
 			Brush br = new SolidBrush(col);
 			g.FillRectangle(br,0,0,15,15);
 			btn.Image = mp;

@@ -570,7 +570,7 @@ namespace SimDataStorage.PropertyBoxes
 		private void DrawButtonIcon(Button btn, System.Drawing.Color col)
 		{
 			Bitmap img = new Bitmap(16,16);
-			Graphics grp = Graphics.FromImage(img);
+			System.Drawing.Graphics grp = System.Drawing.Graphics.FromImage(img);
 			System.Drawing.Brush brus = new SolidBrush(col);
 
 			// Fills 15x15 of the 16x16 bitmap, which leaves a one-pixel edge on the right and
