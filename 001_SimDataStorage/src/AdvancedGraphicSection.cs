@@ -244,7 +244,7 @@ namespace SimDataStorage
 		/// activity set and a cycle; all other sections become a plain section with only the road
 		/// data.
 		/// </summary>
-		public override SyvoLia.Baseclasses.Section CreateSimSection(SyvoLia.Baseclasses.BaseLocation loc1, SyvoLia.Baseclasses.BaseLocation loc2)
+		public override MineSection CreateSimSection(SyvoLia.Baseclasses.BaseLocation loc1, SyvoLia.Baseclasses.BaseLocation loc2)
 		{
 			//Create a new section with the same data
 			MineLayout bl = (MineLayout)CBaseLayoutCollection.Instance.CurrentLayout;
@@ -254,9 +254,9 @@ namespace SimDataStorage
 				DirectionEnum d = DirectionEnum.Free;
 				// An undirected section stays Free. A directed section is Negative when reversed
 				// and Positive otherwise.
-				if (this.isDirected())
+				if (this.IsDirected())
 				{
-					if (this.isReversed())
+					if (this.IsReversed())
 					{
 						d = DirectionEnum.Negative;
 					}
@@ -265,7 +265,11 @@ namespace SimDataStorage
 						d = DirectionEnum.Positive;
 					}
 				}
-				AdvancedDevelopmentSection csa = bl.CreateAdvancedDevSection(loc1, loc2, d);
+				// Built as MineLayout.CreateDevSection builds a development section (the layout has no
+				// method of its own for the advanced one).
+				AdvancedDevelopmentSection csa = new AdvancedDevelopmentSection(this as SectionData, loc1, loc2, length);
+				csa.AllowedDevelopmentDirection = d;
+				bl.AddSection(csa);
 				// The rock profile ID is resolved from the GUID only once, when no ID is set yet.
 				// It is then cached in RockPropertyIDForSimulation for later calls.
 				if (((this.RockPropertyIDForSimulation < 0) && (!this.rockPropertyGUID.Equals(Guid.Empty))))
@@ -426,7 +430,7 @@ namespace SimDataStorage
 			}
 			else
 			{
-				SyvoLia.Baseclasses.Section cs = bl.CreateSection(loc1, loc2, length);
+				MineSection cs = bl.CreateSection(this as SectionData, loc1, loc2, length, Guid.Empty);
 				cs.SetID(ID);
 				cs.RollingResistance = mRollingResistance;
 				cs.SpeedLimitUp = mSpeedLimitUpAndFlat;
@@ -709,7 +713,7 @@ namespace SimDataStorage
 			{
 				//There is no simulation section - this section is never used in the sim!
 				HasBeenDeveloped = false;
-				ArrayList segments = getSegments();
+				ArrayList segments = GetSegments();
 				if (segments != null)
 				{
 					for (int i = 0; i < segments.Count; i++)

@@ -1008,7 +1008,7 @@ namespace SimDataStorage
             loc.SetID(ID);
             loc.Name = this.description;
             loc.Area = area;
-            loc.Zelevation = (int)getSpace().getPosition().coord[2];
+            loc.Zelevation = (int)GetSpace().GetPosition().coord[2];
             loc.ExtraLoadingTimeInSeconds = ExtraLoadingTimeInSeconds;
             loc.AllowedRockTypeToRecieve = AllowedRockTypeToRecieve;
             loc.Enable = Enable;
@@ -1102,6 +1102,17 @@ namespace SimDataStorage
 		public LTStatisticSettings LTSettings
 		{
 			get{return lTSettings;}
+			set{lTSettings=value;}
+		}
+
+		/// <summary>
+		/// Starts a new loading/transport statistic period on the simulation location, when it keeps them.
+		/// </summary>
+		public void NewLoadingTransportStatisticPeriod()
+		{
+			ILoadingTransportStatisticsPeriod period = SimLocation as ILoadingTransportStatisticsPeriod;
+			if (period != null)
+				period.NewLoadingTransportStatisticPeriod();
 		}
 
 		/// <summary>
@@ -1269,7 +1280,7 @@ namespace SimDataStorage
                 MeanValueBetweenFailure = Convert.ToInt32(dataRow["MeanValueBetweenFailure"]);
                 MeanTimeToRepair = Convert.ToInt32(dataRow["MeanTimeToRepair"]);
 
-                VectorSpace space = getSpace();
+                VectorSpace space = GetSpace();
                 double[] transform = new double[4];
                 transform[0] = Convert.ToDouble(dataRow["lcsTilt"]);
                 transform[1] = Convert.ToDouble(dataRow["lcsRotation"]);
@@ -1293,13 +1304,13 @@ namespace SimDataStorage
                 colour[2] = Convert.ToSingle(dataRow["Bcolour"]);
                 colour[3] = Convert.ToSingle(dataRow["Acolour"]);
                 SectionGraphics lineColour = new SectionGraphics(new Line(), colour);
-                ColouredGraphics objectGraphics = lineColour.getGraphics();
-                objectGraphics.setColour(colour);
-                objectGraphics.setBlend(Convert.ToBoolean(dataRow["Blending"]));
-                objectGraphics.setLight(Convert.ToBoolean(dataRow["Lightning"]));
+                ColouredGraphics objectGraphics = lineColour.GetGraphics();
+                objectGraphics.SetColour(colour);
+                objectGraphics.SetBlend(Convert.ToBoolean(dataRow["Blending"]));
+                objectGraphics.SetLight(Convert.ToBoolean(dataRow["Lightning"]));
 
                 ObjectGraphics graphics = new ObjectGraphics(lineColour);
-                this.setDrawingGraphics(graphics);
+                this.SetDrawingGraphics(graphics);
 
                 bool statisticExist = Convert.ToBoolean(dataRow["OutputDataExist"]);
 
@@ -1386,7 +1397,7 @@ namespace SimDataStorage
                         face = new Face(vertexArray);
                         faces.Add(face);
                     }
-                    this.setFaces(faces);
+                    this.SetFaces(faces);
                 }
                 if (dataSet.Tables.Contains(DBTables.ObjectTimesTable))
                     dataSet.Tables[DBTables.ObjectTimesTable].Clear();
@@ -1568,13 +1579,13 @@ namespace SimDataStorage
             dataRow["GantStart"] = gANTStart;
             dataRow["ExtraLoadingTime"] = ExtraLoadingTimeInSeconds;
             dataRow["Enable"] = Enable;
-            VectorSpace temp5 = getSpace();
-            dataRow["lcsTilt"] = temp5.getTransform()[0];
-            dataRow["lcsRotation"] = temp5.getTransform()[1];
-            dataRow["lcsScale"] = temp5.getTransform()[2];
-            dataRow["lcsMovement"] = temp5.getTransform()[3];
+            VectorSpace temp5 = GetSpace();
+            dataRow["lcsTilt"] = temp5.GetTransform()[0];
+            dataRow["lcsRotation"] = temp5.GetTransform()[1];
+            dataRow["lcsScale"] = temp5.GetTransform()[2];
+            dataRow["lcsMovement"] = temp5.GetTransform()[3];
             dataRow["FixedPos"] = IsFixedPosition();
-            Vertex temp3 = temp5.getPosition();
+            Vertex temp3 = temp5.GetPosition();
             dataRow["PositionID"] = temp3.ID;
             dataRow["Disabled"] = Disabled;
             dataRow["GraphicsExist"] = (graphics == null) ? false : true;
@@ -1584,15 +1595,15 @@ namespace SimDataStorage
             dataRow["MeanValueBetweenFailure"] = MeanValueBetweenFailure;
             dataRow["FailureUsesTonnage"] = true;
             dataRow["MeanTimeToRepair"] = MeanTimeToRepair;
-            ObjectGraphics temp = (ObjectGraphics)getDrawingGraphics();
-            ColouredGraphics objectGraphics = ((SectionGraphics)temp.getGraphics()).getGraphics();
-            float[] currentColour = objectGraphics.getColour();
+            ObjectGraphics temp = (ObjectGraphics)GetDrawingGraphics();
+            ColouredGraphics objectGraphics = ((SectionGraphics)temp.GetGraphics()).GetGraphics();
+            float[] currentColour = objectGraphics.GetColour();
             dataRow["Rcolour"] = currentColour[0];
             dataRow["Gcolour"] = currentColour[1];
             dataRow["Bcolour"] = currentColour[2];
             dataRow["Acolour"] = currentColour[3];
-            dataRow["Lightning"] = objectGraphics.lights();
-            dataRow["Blending"] = objectGraphics.blend();
+            dataRow["Lightning"] = objectGraphics.Lights();
+            dataRow["Blending"] = objectGraphics.Blend();
             if (GraphicLayout.SaveOutputData)
             {
                 dataRow["OutputDataExist"] = GraphicLayout.SaveOutputData;
@@ -1670,7 +1681,7 @@ namespace SimDataStorage
                 }
             }
 
-            ArrayList mFaces = this.getFaces();
+            ArrayList mFaces = this.GetFaces();
             dataRow["FacesExist"] = (mFaces == null) ? false : true;
             if (mFaces != null)
             {
@@ -1678,17 +1689,17 @@ namespace SimDataStorage
                 for (rowIndex = 0; rowIndex < mFaces.Count; rowIndex++)
                 {
                     faceItem = (Face)mFaces[rowIndex];
-                    int vertices = faceItem.getVertexCount();
+                    int vertices = faceItem.GetVertexCount();
 
                     dataRow = dataSet.Tables[DBTables.FacesTable].NewRow();
                     dataSet.Tables[DBTables.FacesTable].Rows.Add(dataRow);
                     dataRow["ObjectID"] = objectID;
-                    dataRow["Vertex1ID"] = faceItem.getVertex(0).ID;
-                    dataRow["Vertex2ID"] = faceItem.getVertex(1).ID;
-                    dataRow["Vertex3ID"] = faceItem.getVertex(2).ID;
+                    dataRow["Vertex1ID"] = faceItem.GetVertex(0).ID;
+                    dataRow["Vertex2ID"] = faceItem.GetVertex(1).ID;
+                    dataRow["Vertex3ID"] = faceItem.GetVertex(2).ID;
                     // Faces have 3 or 4 vertices; the fourth column stays null for triangles.
                     if (vertices == 4)
-                        dataRow["Vertex4ID"] = faceItem.getVertex(3).ID;
+                        dataRow["Vertex4ID"] = faceItem.GetVertex(3).ID;
                 }
             }
             if (StartDelay != null && StartDelay.Count > 0)

@@ -70,12 +70,12 @@ namespace SimDataStorage
 			return  clonedObj;
 		}
 
-        public virtual Section CreateSimSection(BaseLocation loc1, BaseLocation loc2)
+        public virtual MineSection CreateSimSection(BaseLocation loc1, BaseLocation loc2)
         {
 			// Assumes the current layout is a MineLayout; any other layout type throws an
 			// InvalidCastException.
 			MineLayout minelayout = (MineLayout)CBaseLayoutCollection.Instance.CurrentLayout;
-			Section s = minelayout.CreateSection(loc1, loc2, length);
+			MineSection s = minelayout.CreateSection(this as SectionData, loc1, loc2, length, Guid.Empty);
 			return s;
         }
 

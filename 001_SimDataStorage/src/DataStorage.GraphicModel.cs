@@ -44,11 +44,46 @@ namespace SimDataStorage
             get { return (GraphicFaceProfileList)GraphicModel.ActiveFaceProfiles; }
         }
 
-        public GraphicMaterialList DefinedMaterials = new GraphicMaterialList();
+        public delegate void MaterialListChangedDelegate(GraphicMaterialList list);
+        public delegate void FaceProfileListChangedDelegate(GraphicFaceProfileList list);
+        public delegate void DrillPatternListChangedDelegate(GraphicDrillPatternList list);
 
-        public GraphicFaceProfileList DefinedFaceProfiles = new GraphicFaceProfileList();
+        /// <summary>
+        /// Raised when DefinedMaterials is given a new list.
+        /// </summary>
+        public static event MaterialListChangedDelegate MaterialListChangedEvent;
+        /// <summary>
+        /// Raised when DefinedFaceProfiles is given a new list.
+        /// </summary>
+        public static event FaceProfileListChangedDelegate FaceProfileListChangedEvent;
+        /// <summary>
+        /// Raised when DefinedDrillPatterns is given a new list.
+        /// </summary>
+        public static event DrillPatternListChangedDelegate DrillPatternListChangedEvent;
 
-        public GraphicDrillPatternList DefinedDrillPatterns = new GraphicDrillPatternList();
+        private GraphicMaterialList m_DefinedMaterials = new GraphicMaterialList();
+        private GraphicFaceProfileList m_DefinedFaceProfiles = new GraphicFaceProfileList();
+        private GraphicDrillPatternList m_DefinedDrillPatterns = new GraphicDrillPatternList();
+
+        public GraphicMaterialList DefinedMaterials
+        {
+            get { return m_DefinedMaterials; }
+            set { m_DefinedMaterials = value; if (MaterialListChangedEvent != null) MaterialListChangedEvent(value); }
+        }
+
+        public GraphicFaceProfileList DefinedFaceProfiles
+        {
+            get { return m_DefinedFaceProfiles; }
+            set { m_DefinedFaceProfiles = value; if (FaceProfileListChangedEvent != null) FaceProfileListChangedEvent(value); }
+        }
+
+        public GraphicDrillPatternList DefinedDrillPatterns
+        {
+            get { return m_DefinedDrillPatterns; }
+            set { m_DefinedDrillPatterns = value; if (DrillPatternListChangedEvent != null) DrillPatternListChangedEvent(value); }
+        }
+
+
 
         public ResourcePoolDataList ResourcePools
         {
@@ -74,6 +109,7 @@ namespace SimDataStorage
         {
             get { return ModelDataHolder.DefinedRockProperties; }
         }
+
 
         public delegate void ShiftScheduleListChangedDelegate(GraphicShiftScheduleList list);
 

@@ -181,7 +181,7 @@ namespace SimDataStorage
 							gl = DataStorage.Instance.Layout.FindLocation(LTInfo[i,j].TransportDestinationID);
 							if(gl == null)
 								Error += "The destination for " + ((SyvoLia.Baseclasses.RockTypeEnum)j).ToString() + ", alternative " + (i+1).ToString() + " is not set. Set the destination and try again!\n";
-                            else if (gl.getSpace().getPosition().isDisabled())
+                            else if (gl.GetSpace().GetPosition().isDisabled())
 								Error += "The destination for " + ((SyvoLia.Baseclasses.RockTypeEnum)j).ToString() + ", alternative " + (i+1).ToString() + " is disabled. Change the destination and try again!\n";
 						}
 						else if(LTInfo[i,j].TransportDestinationID == -1)
@@ -656,7 +656,7 @@ namespace SimDataStorage
 			set {base.ActivityName = value;} 
 		}
 
-		int IActivity.ActivityTypeID 
+		Guid IActivity.ActivityTypeID 
 		{ 
 			get{return base.ActivityTypeID;} 
 		}
@@ -721,7 +721,7 @@ namespace SimDataStorage
 			set{base.LTInfo = value;} 
 		}
 
-		List<int> IActivity.AllowedPerformerIDs 
+		List<Guid> IActivity.AllowedPerformerIDs 
 		{ 
 			get{return base.AllowedPerformerIDs;}
 			set{base.AllowedPerformerIDs = value;} 

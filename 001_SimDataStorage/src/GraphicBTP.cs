@@ -69,8 +69,8 @@ namespace SimDataStorage
 		{
 			int X, Y;
 
-			X = (int)x.getSpace().getPosition().coord[2];
-			Y = (int)y.getSpace().getPosition().coord[2];
+			X = (int)x.GetSpace().GetPosition().coord[2];
+			Y = (int)y.GetSpace().GetPosition().coord[2];
 
 			// Depth is truncated to an int before subtracting, so passes less than one unit apart
 			// compare as equal.

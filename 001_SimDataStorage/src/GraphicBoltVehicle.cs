@@ -34,7 +34,7 @@ namespace SimDataStorage
         /// BoltVehicle in this class relies on this constructor or on deserialisation having set
         /// it.
         /// </summary>
-        public GraphicBoltVehicle(string name, int id)
+        public GraphicBoltVehicle(string name, Guid id)
         {
             m_SimVehicle = new BoltVehicle(false, id);
             m_SimVehicle.Name = name;
@@ -439,7 +439,7 @@ namespace SimDataStorage
                         infos = base.GetStructure(treeInfo, atIndex, reportType);
 
                         info = new CommonInfo(InfoEnum.List, string.Format( "Bolting times",1 ),
-                            new Guid(GuidBoltTimes), DirectionEnum.Decrease, null);
+                            new Guid(GuidBoltTimes), SimBasics.DirectionEnum.Decrease, null);
                         infos.Add(info);
                         return infos;
                     }
@@ -456,7 +456,7 @@ namespace SimDataStorage
                             {
                                 (SimVehicle as BoltVehicle).BoltActivityTimes = new DistributionInfoList();
                             }
-                            DistributionInfo[] dists = BoltActivityTimes.GetAllDistributions(false, ref faceIDs);
+                            DistributionInfo[] dists = BoltActivityTimes.GetAllDistributions(false, out faceIDs);
                             if (dists == null)
                             {
                                 return null;
@@ -469,7 +469,7 @@ namespace SimDataStorage
                                 // prof is used without a null check.
                                 prof = (GraphicFaceProfile)DataStorage.Instance.DefinedFaceProfiles.FindProfile(faceIDs[i], out index);
                                 info = new CommonInfo(InfoEnum.FaceTime, string.Format("Bolting times for face {0} {1}",faceIDs[i],i), 
-                                    prof.GUID, DirectionEnum.Decrease, null);
+                                    prof.GUID, SimBasics.DirectionEnum.Decrease, null);
                                 infos.Add(info);
                             }                            
                             return infos;                            

@@ -833,7 +833,7 @@ namespace SimDataStorage
       loc.Name = description;
       loc.Area = area;
       // The third position coordinate is taken as the height and truncated to int.
-      loc.Zelevation = (int)getSpace().getPosition().coord[2];
+      loc.Zelevation = (int)GetSpace().GetPosition().coord[2];
       return loc;
     }
     /// <summary>

@@ -27,7 +27,7 @@ namespace SimDataStorage
         private PropertyAllDrillrig pbAll = null;
         private PropertySmallDrillrig pbSmall = null;
 
-        public GraphicDrillRig(string name, int id)
+        public GraphicDrillRig(string name, Guid id)
         {
             m_SimVehicle = new DrillrigVehicle(false, id);
             SimVehicle.Name = name;
@@ -263,7 +263,7 @@ namespace SimDataStorage
             if (treeInfo == null || atIndex >= treeInfo.Count || treeInfo[atIndex].GUID == TypeGUID || treeInfo[atIndex].GUID == UniqueGuid)
             {
                 CommonInfoList lst = base.GetStructure(treeInfo, atIndex, reportType);
-                CommonInfo val = new CommonInfo(InfoEnum.Floating_point, "Boom length", new Guid(GuidBoomLength));
+                CommonInfo val = new CommonInfo(InfoEnum.Floating_point, "Boom length", new Guid(GuidBoomLength), SimBasics.DirectionEnum.In, null);
                 lst.Add(val);
                 return lst;
             }

@@ -196,7 +196,7 @@ namespace SimDataStorage
         /// section with that name exist.
         public BaseGraphicSection FindSection(string name)
         {
-            ArrayList sects = getSections();
+            ArrayList sects = GetSections();
             BaseGraphicSection bgs = null;
 
             for (int i = 0; i < sects.Count; i++)
@@ -222,14 +222,14 @@ namespace SimDataStorage
         /// section with that ID exist.
         public BaseGraphicSection FindSubSection(int ID)
         {
-            ArrayList sects = getSections();
+            ArrayList sects = GetSections();
             ArrayList segs = null;
             BaseGraphicSection bgs = null;
 
             for (int i = 0; i < sects.Count; i++)
             {
                 bgs = (BaseGraphicSection)sects[i];
-                segs = bgs.getSegments();
+                segs = bgs.GetSegments();
                 for (int j = 0; j < segs.Count;j++)
                 {
                     bgs = (BaseGraphicSection)segs[j];
@@ -252,14 +252,14 @@ namespace SimDataStorage
         /// section with that name exist.
         public BaseGraphicSection FindSubSection(string name)
         {
-            ArrayList sects = getSections();
+            ArrayList sects = GetSections();
             ArrayList segs = null;
             BaseGraphicSection bgs = null;
 
             for (int i = 0; i < sects.Count; i++)
             {
                 bgs = (BaseGraphicSection)sects[i];
-                segs = bgs.getSegments();
+                segs = bgs.GetSegments();
                 for (int j = 0; j < segs.Count;j++)
                 {
                     bgs = (BaseGraphicSection)segs[j];
@@ -550,7 +550,7 @@ namespace SimDataStorage
          * (with temporary position and orientation).*/
         public double[] GetPosition(GraphicSection segment, bool fromStartToEnd, double distance)
         {
-            ArrayList graph_points = segment.getGraph();
+            ArrayList graph_points = segment.GetGraph();
 
             Vertex start = null;
             Vertex end = null;
@@ -586,7 +586,7 @@ namespace SimDataStorage
                 travelled = distance;
             }
 
-            return pi.PositionObject.getPosition().coord;
+            return pi.PositionObject.GetPosition().coord;
         }
 
         /* (re)calculates shortest route from origin to destination.
@@ -625,8 +625,8 @@ namespace SimDataStorage
             // The object is placed on the vertex and then reset to offset 0 along its block;
             // orientation is left as it was.
             VectorSpace teleporter = positionObject;
-            teleporter.setPosition(destination);
-            teleporter.setPosition(0);
+            teleporter.SetPosition(destination);
+            teleporter.SetPosition(0);
         }
 
         /* Sets position, moving in direction, from base_pos, distance units*/
@@ -638,18 +638,18 @@ namespace SimDataStorage
             pi.Direction = direction;
 
             VectorSpace pos = pi.PositionObject;
-            pos.setPosition(base_pos);
-            double[] foo = pos.getTransform();
+            pos.SetPosition(base_pos);
+            double[] foo = pos.GetTransform();
             foo[3] = distance;
-            double[] direction_vector = LOP.sub(direction.coord, base_pos.coord);
-            pi.BlockLength = LOP.abs(direction_vector);
+            double[] direction_vector = LOP.Sub(direction.coord, base_pos.coord);
+            pi.BlockLength = LOP.Abs(direction_vector);
             double[] xy_plane = { direction_vector[0],
                                       direction_vector[1],
                                       0 };
             // Elevation is 90 minus the angle to the z axis, so a flat block gives 0 and a
             // vertical one 90.
-            foo[0] = 90 - LOP.degree(LOP.angle(direction_vector, VectorSpace.z_axis));
-            foo[1] = LOP.degree(LOP.angle(xy_plane, VectorSpace.x_axis));
+            foo[0] = 90 - LOP.Degree(LOP.Angle(direction_vector, VectorSpace.z_axis));
+            foo[1] = LOP.Degree(LOP.Angle(xy_plane, VectorSpace.x_axis));
             // The angle to the x axis is 0 to 180 only, so blocks pointing toward negative y are
             // mirrored into 180 to 360. E.g. direction (1,-1,0) gives 45 and then 315.
             if (direction_vector[1] < 0)
@@ -664,8 +664,8 @@ namespace SimDataStorage
         private bool Travel(PositionInfo pi, double distance)
         {
             VectorSpace pos = pi.PositionObject;
-            Vertex where = pos.getPosition();
-            double[] step = pos.getTransform();
+            Vertex where = pos.GetPosition();
+            double[] step = pos.GetTransform();
             double last_distance = step[3];
             double remaining = pi.BlockLength - last_distance;
 
@@ -674,10 +674,10 @@ namespace SimDataStorage
                 VectorTransforms LOP = new VectorTransforms();
                 // Interpolates from the current point toward the block end by the share of the
                 // distance that remains.
-                double[] destination = LOP.centrePoint(pos.getPosition().coord,
+                double[] destination = LOP.CentrePoint(pos.GetPosition().coord,
                                                         pi.Direction.coord,
                                                         (last_distance + distance) / remaining);
-                pos.setPosition(new Vertex(destination));
+                pos.SetPosition(new Vertex(destination));
                 return true;
             }
 
@@ -714,7 +714,7 @@ namespace SimDataStorage
         /// </summary>
         public BaseGraphicSection FindSection(int ID)
         {
-            ArrayList sects = getSections();
+            ArrayList sects = GetSections();
             BaseGraphicSection bgs = null;
 
             for (int i = 0; i < sects.Count; i++)
@@ -734,7 +734,7 @@ namespace SimDataStorage
 
         public BaseGraphicLocation FindLocation(int ID)
         {
-            ArrayList objs = getObjects();
+            ArrayList objs = GetObjects();
             BaseGraphicLocation gl = null;
 
             for (int i = 0; i < objs.Count;i++)
@@ -754,7 +754,7 @@ namespace SimDataStorage
         /// </summary>
         public BaseGraphicLocation FindLocation(Type locationType)
         {
-            ArrayList objs = getObjects();
+            ArrayList objs = GetObjects();
             BaseGraphicLocation gl = null;
             for (int i = 0; i < objs.Count;i++)
             {
@@ -809,17 +809,17 @@ namespace SimDataStorage
             SimLayout SLI = new SimLayout(sim);
 
             PelviNor.VectorTransforms lop = new PelviNor.VectorTransforms();
-            ArrayList V = DataStorage.Instance.SimLayout.getObjects();
+            ArrayList V = DataStorage.Instance.SimLayout.GetObjects();
             int i;
             for (i = 0; i < V.Count; i++)
             {
                 BaseGraphicLocation vertex = (BaseGraphicLocation)V[i];
                 // Disabled vertices get no simulation location. Sections that end on one will fail
                 // and be reported through the catch below.
-                if (vertex.getSpace().getPosition().isDisabled() == false)
+                if (vertex.GetSpace().GetPosition().isDisabled() == false)
                 {
                     SyvoLia.Baseclasses.BaseLocation sbl =  vertex.CreateSimLocation();
-                    SLI.setLocationAt(vertex.getSpace().getPosition(), sbl);
+                    SLI.setLocationAt(vertex.GetSpace().GetPosition(), sbl);
                 }
             }
 
@@ -830,8 +830,8 @@ namespace SimDataStorage
 
             #region - Create sim sections -
 
-            ArrayList Vd = DataStorage.Instance.SimLayout.getSections();
-            ArrayList Vd2 = DataStorage.Instance.Layout.getSections();
+            ArrayList Vd = DataStorage.Instance.SimLayout.GetSections();
+            ArrayList Vd2 = DataStorage.Instance.Layout.GetSections();
             GraphicSection secOrg = null;
             int maxCount = Vd.Count;
             int stepCount = 0;
@@ -854,7 +854,7 @@ namespace SimDataStorage
                     // The parent briefly takes the segment's ID so that the simulation section
                     // gets the segment ID. The parent's own ID is restored at the end of the
                     // iteration.
-                    section.resetID(secOrg.ID);
+                    section.ResetID(secOrg.ID);
                     section.LengthForSimulation = secOrg.length;
                     if (section.LengthForSimulation == 0)
                     {
@@ -893,10 +893,10 @@ namespace SimDataStorage
                         secOrg.dependentMasters = section.DependentMasters;
                         secOrg.Area = section.Area;
                     }
-                    section.Directed = secOrg.isDirected();
-                    section.Reversed = secOrg.isReversed();
+                    section.Directed = secOrg.IsDirected();
+                    section.Reversed = secOrg.IsReversed();
 
-                    ArrayList vertices = secOrg.getGraph();
+                    ArrayList vertices = secOrg.GetGraph();
                     Vertex start = (Vertex)vertices[0];
                     Vertex stop = start;
                     // The graph list mixes vertices and edges; the search from the end finds the
@@ -912,10 +912,10 @@ namespace SimDataStorage
 
                     // When the list does not begin at the section's start point, the ends are
                     // swapped so the simulation section runs from the start point.
-                    if (start != secOrg.getStartpoint())
+                    if (start != secOrg.GetStartpoint())
                     {
                         stop = start;
-                        start = secOrg.getStartpoint();
+                        start = secOrg.GetStartpoint();
                     }
 
                     ml = SLI.getLocationAt(start);
@@ -953,7 +953,7 @@ namespace SimDataStorage
                         section.SimSection = null;
                         sim_section.Name = section.description;
                     }
-                    section.resetID(stepCount); // Återställ originalID, det skall inte användas senare!
+                    section.ResetID(stepCount); // Återställ originalID, det skall inte användas senare!
                     // Activity cycles on the original segments are dropped after conversion.
                     secOrg.ActivityCycle = null;
                 }
@@ -979,11 +979,11 @@ namespace SimDataStorage
             GraphicSection depSect = null;
             BaseGraphicLocation depLoc = null;
             ArrayList segments = null;
-            ArrayList allSections = getSections();
+            ArrayList allSections = GetSections();
 
             // The original segmented list is put in place so FindSection below sees the segments.
             // The full list is restored before returning.
-            setSections(originalSections);
+            SetSections(originalSections);
             List<PredInfo> Preds = new List<PredInfo>();
             PredInfo pi = null;
 			SyvoLia.Baseclasses.MineLocation loc = null;
@@ -998,7 +998,7 @@ namespace SimDataStorage
                     sect = (GraphicSection)DataStorage.Instance.TempGraphicSections[i];
                     if (sect.DevelopmentSection == true && sect.StartDelayInSeconds > 0)
                     {
-                        segments = ((SegmentedSection)sect).getSegments();
+                        segments = ((SegmentedSection)sect).GetSegments();
                         if (segments.Count > 1)
                         {
                             IDGroupList idGroups = new IDGroupList(IDGroupList.GroupTypeEnum.AndGroup);
@@ -1050,7 +1050,7 @@ namespace SimDataStorage
                                                 // predecessors.
                                                 if (depSect.DevelopmentSection == true)
                                                 {
-                                                    segments = ((SegmentedSection)depSect).getSegments();
+                                                    segments = ((SegmentedSection)depSect).GetSegments();
                                                     for (int k = 0; k < segments.Count; k++)
                                                     {
                                                         simDependentSec2 = sim.FindSection(((GraphicSection)segments[k]).ID);
@@ -1195,7 +1195,7 @@ namespace SimDataStorage
 
 										if (sect.DevelopmentSection == true)
 										{
-											segments = ((SegmentedSection)sect).getSegments();
+											segments = ((SegmentedSection)sect).GetSegments();
 											for (int k = 0; k < segments.Count; k++)
 											{
 												simDependentSec2 = sim.FindSection(((GraphicSection)segments[k]).ID);
@@ -1297,7 +1297,7 @@ namespace SimDataStorage
             #endregion
 
 			// Restores the full section list saved before the dependency pass.
-			this.setSections(allSections);
+			this.SetSections(allSections);
 			if (error == "")
 			{
 				return true;
@@ -1350,7 +1350,7 @@ namespace SimDataStorage
         /// All matching locations, or null if none.
         public List<BaseGraphicLocation> GetDestinations(bool backfill)
         {
-            ArrayList locs = getObjects();
+            ArrayList locs = GetObjects();
             List<BaseGraphicLocation> retVal = new List<BaseGraphicLocation>();
             BaseGraphicLocation bgl = null;
 
@@ -1382,7 +1382,7 @@ namespace SimDataStorage
         {
             Error = "";
             string error = "";
-            ArrayList sect = getSections();
+            ArrayList sect = GetSections();
             GraphicSection gs = null;
             ActivityCycleList actCycles = new ActivityCycleList();
 
@@ -1400,7 +1400,7 @@ namespace SimDataStorage
             }
 
 
-            ArrayList obj = getObjects();
+            ArrayList obj = GetObjects();
             List<LocationRequirementInfo> addLocTypes = new List<LocationRequirementInfo>();
 
             for (int i = 0; i < obj.Count && Error == ""; i++)
@@ -1486,7 +1486,7 @@ namespace SimDataStorage
         public override void RemoveSection(int section)
         {
             // Events are switched off before CleanUp so that the teardown raises no handlers.
-            BaseGraphicSection bgs = (BaseGraphicSection)this.getSection(section);
+            BaseGraphicSection bgs = (BaseGraphicSection)this.GetSection(section);
             bgs.Events = false;
             bgs.CleanUp();
             base.RemoveSection(section);
@@ -1516,11 +1516,11 @@ namespace SimDataStorage
             ArrayList crossings;
             if (onlyThis == null)
             {
-                crossings = getIntersections();
+                crossings = GetIntersections();
             }
             else
             {
-                crossings = getIntersections(onlyThis);
+                crossings = GetIntersections(onlyThis);
             }
 
             Vertex v;
@@ -1547,7 +1547,7 @@ namespace SimDataStorage
                 {
                     v = (Vertex)crossings[i];
 
-                    test = this.getSegmentsAt(v);
+                    test = this.GetSegmentsAt(v);
 
                     max = GetMaximumWidth(test, out th);
                     // Without two sections of a common widest profile, width 5 is used and all
@@ -1561,7 +1561,7 @@ namespace SimDataStorage
                     {
                         sections = th;
                     }
-                    th = this.getThoroughfare(v, sections);
+                    th = this.GetThoroughfare(v, sections);
                     sections.Clear();
 
                     for (j = 0; j < test.Count; j++)
@@ -1593,7 +1593,7 @@ namespace SimDataStorage
             for (j = 0; j < secs.Count; j++)
             {
                 max = 0;
-                test = ((SegmentedSection)(GraphicSection)secs[j]).getSegments(false);
+                test = ((SegmentedSection)(GraphicSection)secs[j]).GetSegments(false);
                 for (i = 0; i < test.Count; i++)
                 {
                     max += ((GraphicSection)test[i]).ProductionDistanceDiff;
@@ -1609,13 +1609,13 @@ namespace SimDataStorage
         {
             base.notify(action);
 
-            int n = action.actionPerformed();
+            int n = action.ActionPerformed();
             switch (n)
             {
                 // Action 2 on a section triggers a recalculation of its production distance and
                 // clears the dependencies of all its segments.
                 case 2:
-                    object o = action.getObject();
+                    object o = action.GetObject();
                     if (o is GraphicSection)
                     {
                         GraphicSection section = (GraphicSection)o;
@@ -1662,7 +1662,7 @@ namespace SimDataStorage
                     {
                         cycle = sec.ActivityCycle;
                         j = sec.ActivityCycle.Count;
-                        segments = ((SegmentedSection)sec).getSegments();
+                        segments = ((SegmentedSection)sec).GetSegments();
                         for (i = 0; i < segments.Count; i++)
                         {
                             sec = (GraphicSection)segments[i];
@@ -1763,7 +1763,7 @@ namespace SimDataStorage
         public BaseGraphicLocation[] GetIdleLocations()
         {
 
-            ArrayList objects = this.getObjects();
+            ArrayList objects = this.GetObjects();
 
             if (objects == null || objects.Count == 0)
             {
@@ -1786,7 +1786,7 @@ namespace SimDataStorage
         /// </summary>
         public void UpdateObjects(UpdateEnum what2Update, object oldValue, object newValue)
         {
-            ArrayList sectionArray = getSections();
+            ArrayList sectionArray = GetSections();
             GraphicSection gs = null;
 
             switch (what2Update)
@@ -1890,7 +1890,7 @@ namespace SimDataStorage
                     for (int j = 0; j < gs.DependentMasters.Count; j++)
                     {
                         depSec = (GraphicSection)this.FindSection(gs.DependentMasters[j].DependentID);
-                        gs.DependentMasters[j].theObject = depSec;
+                        gs.DependentMasters[j].TheObject = depSec;
                         // Assumes every master ID resolves to a section.
                         if (depSec.GANTEnd > gs.GANTStart)
                         {
@@ -1995,7 +1995,7 @@ namespace SimDataStorage
 				{
 					((GraphicSection)sections[i]).CopyStatisticsFromSimSection();
 				}
-				ArrayList locs = getObjects();
+				ArrayList locs = GetObjects();
 				if (locs!=null)
 				{
 					for (i = 0; i < locs.Count; i++)
@@ -2128,7 +2128,7 @@ namespace SimDataStorage
                     {
                         if (((GraphicSection)sections[i]).DevelopmentSection == true)
                         {
-                            segs = ((SegmentedSection)(GraphicSection)sections[i]).getSegments();
+                            segs = ((SegmentedSection)(GraphicSection)sections[i]).GetSegments();
                             for (int j = 0; j < segs.Count; j++)
                             {
                                 if (((GraphicSection)segs[j]).HasBeenDeveloped == true)
@@ -2156,7 +2156,7 @@ namespace SimDataStorage
         public List<BaseGraphicLocation> FindLocations(LocationEnum locationType)
         {
             List<BaseGraphicLocation> retVal = new List<BaseGraphicLocation>();
-            ArrayList objs = this.getObjects();
+            ArrayList objs = this.GetObjects();
             BaseGraphicLocation gl = null;
 
             for (int i = 0; i < objs.Count; i++)
@@ -2174,7 +2174,7 @@ namespace SimDataStorage
         public List<BaseGraphicLocation> FindLocations(LocationEnum[] locationTypes)
         {
             List<BaseGraphicLocation> retVal = new List<BaseGraphicLocation>();
-            ArrayList objs = this.getObjects();
+            ArrayList objs = this.GetObjects();
             BaseGraphicLocation gl = null;
 
             for (int i = 0; i < objs.Count; i++)
@@ -2192,7 +2192,7 @@ namespace SimDataStorage
         #region - Update materials -
         public void UpdateMaterials(GraphicMaterialList list)
         {
-            ArrayList secs = this.getSections();
+            ArrayList secs = this.GetSections();
             for (int i = 0; i < secs.Count; i++)
             {
                 ((GraphicSection)secs[i]).MaterialListChanged(list);
@@ -2224,7 +2224,7 @@ namespace SimDataStorage
                     // Hashtable.Add throws on a duplicate old ID. The catch below then skips all
                     // remaining sections.
                     dictionary.Add(oldID, sect.ID);
-                    segments = sect.getSegments();
+                    segments = sect.GetSegments();
                     if (segments != null)
                     {
                         for (j = 0; j < segments.Count; j++)
@@ -2273,7 +2273,7 @@ namespace SimDataStorage
             }
 
 
-            ArrayList locs = this.getObjects();
+            ArrayList locs = this.GetObjects();
             BaseGraphicLocation loc = null;
             for (i = 0; i < locs.Count; i++)
             {
@@ -2292,7 +2292,7 @@ namespace SimDataStorage
                 }
             }
 
-            ElementList el = getGraph();
+            ElementList el = GetGraph();
             for (i = 0; i < el.Count; i++)
             {
                 el[i].GenerateNewID();
@@ -2360,7 +2360,7 @@ namespace SimDataStorage
         public List<BaseGraphicLocation> GetLocations()
         {
             List<BaseGraphicLocation> retValue = new List<BaseGraphicLocation>();
-            ArrayList locs = this.getObjects();
+            ArrayList locs = this.GetObjects();
 
             if (locs != null)
             {
@@ -2376,7 +2376,7 @@ namespace SimDataStorage
         public List<GraphicSection> GetSections()
         {
             List<GraphicSection> retValue = new List<GraphicSection>();
-            ArrayList sects = this.getSections();
+            ArrayList sects = this.GetSections();
             if (sects != null)
             {
                 for (int i = 0; i < sects.Count; i++)
@@ -2391,7 +2391,7 @@ namespace SimDataStorage
         #region - FaceProfiles -
         public void ActiveFaceProfilesChanged(GraphicFaceProfileList list)
         {
-            ArrayList sects = this.getSections();
+            ArrayList sects = this.GetSections();
 
             for (int i = 0; i < sects.Count; i++)
             {
@@ -2406,7 +2406,7 @@ namespace SimDataStorage
         public static void RecalculateUniqueConsumables()
         {
             SimulationType simType = DataStorage.Instance.Settings.SimulationType;
-            ArrayList secs = DataStorage.Instance.Layout.getSections();
+            ArrayList secs = DataStorage.Instance.Layout.GetSections();
             if (secs != null)
             {
                 GraphicSection gs = null;
@@ -2743,26 +2743,26 @@ namespace SimDataStorage
             ArrayList retval = new ArrayList();
 
             GraphIterator iter = GraphIterator.depthFirstSearch();
-            iter.confineTo(original);
-            Vertex point = ((DevelopmentSection)original).getStartpoint();
+            iter.ConfineTo(original);
+            Vertex point = ((DevelopmentSection)original).GetStartpoint();
             Console.WriteLine("    using startpoint: " + point.handle);
-            iter.open(point);
-            iter.next();
+            iter.Open(point);
+            iter.Next();
             ArrayList link = chain(iter);
             while (link != null)
             {
-                SyvoLia.Baseclasses.Section splitted = (SyvoLia.Baseclasses.Section)original.instanceOf();
-                splitted.setGraph(link);
-                ((DevelopmentSection)splitted).setStartpoint((Vertex)link[0]);
+                SyvoLia.Baseclasses.Section splitted = (SyvoLia.Baseclasses.Section)original.InstanceOf();
+                splitted.SetGraph(link);
+                ((DevelopmentSection)splitted).SetStartpoint((Vertex)link[0]);
                 int order = retval.Count;
                 retval.Add(splitted);
                 if (order > 0)
                 {
-                    ((DevelopmentSection)splitted).setAvailability(false);
+                    ((DevelopmentSection)splitted).SetAvailability(false);
                 }
                 link = chain(iter);
             }
-            iter.close();
+            iter.Close();
 
             return retval;
         }
@@ -2770,13 +2770,13 @@ namespace SimDataStorage
         //Skapar nya länkar
         private ArrayList chain(GraphIterator iter)
         {
-            if (iter.hasNext() == true)
+            if (iter.HasNext() == true)
             {
                 ArrayList link = new ArrayList();
                 bool exit = false;
-                while (iter.hasNext() && exit == false)
+                while (iter.HasNext() && exit == false)
                 {
-                    Graph g = iter.next();
+                    Graph g = iter.Next();
                     link.Add(g);
                     if (g is Vertex)
                     {
@@ -2835,11 +2835,11 @@ namespace SimDataStorage
 
             this.SavedSectionList = gl.sections;
 
-            ArrayList sects = gl.getSections();
+            ArrayList sects = gl.GetSections();
 
             ArrayList secs = new ArrayList();
-            gl.segment(true, false);
-            originalSections = gl.getSections();
+            gl.Segment(true, false);
+            originalSections = gl.GetSections();
 
             // Create segmented sections.
             try
@@ -2854,32 +2854,32 @@ namespace SimDataStorage
                         // simulation is run.
                         flerDel.FaceProfileIDForSimulation = -1;
                         flerDel.RockPropertyIDForSimulation = -1;
-                        ArrayList sec2s = ((SegmentedSection)flerDel).getSegments();
+                        ArrayList sec2s = ((SegmentedSection)flerDel).GetSegments();
 
                         for (int j = 0; j < sec2s.Count; j++)
                         {
                             GraphicSection sec = (GraphicSection)sec2s[j];
 
-                            if (sec.align())
+                            if (sec.Align())
                             {
-                                int count = sec.getElementCount();
+                                int count = sec.GetElementCount();
                                 // A closed loop (first element equals last) is split in two at
                                 // roughly its middle. Elements alternate vertex and edge, so the
                                 // parity test picks a vertex: count 9 gives element 4, count 7
                                 // gives element 4.
-                                if (count > 3 && sec.getElementAt(0) == sec.getElementAt(count - 1))
+                                if (count > 3 && sec.GetElementAt(0) == sec.GetElementAt(count - 1))
                                 {
                                     ArrayList alsoNew = new ArrayList();
                                     // Segment at point that's the furthest away from original segment.
                                     if (((count - 1) / 2) % 2 == 0)
                                     {
-                                        alsoNew.Add(sec.getElementAt((count - 1) / 2));
+                                        alsoNew.Add(sec.GetElementAt((count - 1) / 2));
                                     }
                                     else
                                     {
-                                        alsoNew.Add(sec.getElementAt(((count + 1)) / 2));
+                                        alsoNew.Add(sec.GetElementAt(((count + 1)) / 2));
                                     }
-                                    ((SegmentedSection)flerDel).segmentAt(sec, alsoNew);
+                                    ((SegmentedSection)flerDel).SegmentAt(sec, alsoNew);
                                     // Segmenting replaced the entry, so it is read again.
                                     sec = (GraphicSection)sec2s[j];
                                 }
@@ -2897,15 +2897,15 @@ namespace SimDataStorage
 
             now = System.DateTime.Now;
             // Store graphic segments in temp variabel to be able to find all sections in simulation.
-            DataStorage.Instance.TempGraphicSections = gl.getSections();
-            DataStorage.Instance.OriginalGraphList = gl.getGraph();
+            DataStorage.Instance.TempGraphicSections = gl.GetSections();
+            DataStorage.Instance.OriginalGraphList = gl.GetGraph();
             if (ProdLengthesCalculated == true)
             {
                 gl.CalculateProductionDistances(null);
             }
 
             // Sections are replaced after the distance calculation, which worked on the full list.
-            gl.setSections(secs);
+            gl.SetSections(secs);
             return gl;
         }
         #endregion
@@ -2998,7 +2998,7 @@ namespace SimDataStorage
         public void ResetProductionLength(GraphicSection sec)
         {
             sec.ProductionDistanceDiff = 0;
-            ArrayList secs = ((SegmentedSection)sec).getSegments(false);
+            ArrayList secs = ((SegmentedSection)sec).GetSegments(false);
             for (int i = 0; i < secs.Count; i++)
             {
                 ((GraphicSection)secs[i]).ProductionDistanceDiff = 0;
@@ -3040,7 +3040,7 @@ namespace SimDataStorage
             IDependentMasterGraphic dm = null;
             for (int i = 0; i < this.ObjectCount; i++)
             {
-                bgl = (BaseGraphicLocation)this.getObject(i);
+                bgl = (BaseGraphicLocation)this.GetObject(i);
                 if (bgl.dependentMasters != null)
                 {
                     dl = bgl.dependentMasters;
@@ -3063,7 +3063,7 @@ namespace SimDataStorage
         /// </summary>
         internal void CheckActivityDistributions()
         {
-            ArrayList sectionList = this.getSections();
+            ArrayList sectionList = this.GetSections();
             GraphicSection gs;
             GraphicActivity ga;
             int someNonZero;
@@ -3134,7 +3134,7 @@ namespace SimDataStorage
                         DataStorage.ShiftScheduleListChangedEvent -= new DataStorage.ShiftScheduleListChangedDelegate(DataStorage_ShiftScheduleListChangedEvent);
                     }
                     {
-                        ArrayList locs = this.getObjects();
+                        ArrayList locs = this.GetObjects();
                         if (locs != null)
                         {
                             try
@@ -3148,7 +3148,7 @@ namespace SimDataStorage
                             {
                             }
                         }
-                        locs = this.getSections();
+                        locs = this.GetSections();
                         if (locs != null)
                         {
                             try
@@ -3202,7 +3202,7 @@ namespace SimDataStorage
 		private void DevManager_objectRemoved(SceneEvent action)
 		{
             GraphicSection gs = null;
-            BaseGraphicLocation rem = (BaseGraphicLocation)action.getObject();
+            BaseGraphicLocation rem = (BaseGraphicLocation)action.GetObject();
             for (int i = 0; sections != null && i < sections.Count; i++)
             {
                 if (sections[i] is GraphicSection)
@@ -3214,7 +3214,7 @@ namespace SimDataStorage
                     }
                 }
             }
-            ArrayList locs = getObjects();
+            ArrayList locs = GetObjects();
             if (locs != null)
             {
                 for (int i = 0; i < locs.Count; i++)
@@ -3231,7 +3231,7 @@ namespace SimDataStorage
 
 		private void DataStorage_FaceProfileListChangedEvent(GraphicFaceProfileList list)
 		{
-            ArrayList sectsa = this.getSections();
+            ArrayList sectsa = this.GetSections();
             int i = 0;
             for (i = 0; i < sectsa.Count; i++)
             {
@@ -3245,7 +3245,7 @@ namespace SimDataStorage
 
         private void GlobalSettings_WorkTimeTypeChangedEvent(int newIndex)
         {
-            ArrayList sectsa = this.getSections();
+            ArrayList sectsa = this.GetSections();
             for (int i = 0; i < sectsa.Count; i++)
             {
                 if (((GraphicSection)sectsa[i]).ActivityCycle != null)
@@ -3470,7 +3470,7 @@ namespace SimDataStorage
                         {
                             v.loadedSectionID = Convert.ToInt32(o);
                         }
-                        v.setVisible(!Convert.ToBoolean(dataRow["Unreal"]));
+                        v.SetVisible(!Convert.ToBoolean(dataRow["Unreal"]));
 
 
                         // The ID table is cleared for each vertex, so it holds only that vertex's
@@ -3528,7 +3528,7 @@ namespace SimDataStorage
                         {
                             l.loadedSectionID = Convert.ToInt32(o);
                         }
-                        l.setVisible(!Convert.ToBoolean(dataRow["Unreal"]));
+                        l.SetVisible(!Convert.ToBoolean(dataRow["Unreal"]));
 
                         sgraph.Add(l);
                     }
@@ -3556,42 +3556,42 @@ namespace SimDataStorage
                             case LocationEnum.Recipient:
                                 loc = new GraphicRecipientLocation();
                                 loc.LoadFromDatabase(dc, dataSet, dataRow, saveID, layoutID, out info);
-                                addObject(loc);
+                                AddObject(loc);
                                 break;
                             case LocationEnum.LoadingBay1:
                                 loc = new GraphicLoadingBayLocation();
                                 loc.LoadFromDatabase(dc, dataSet, dataRow, saveID, layoutID, out info);
-                                addObject(loc);
+                                AddObject(loc);
                                 break;
                             case LocationEnum.CementStation:
                                 loc = new GraphicCementStation();
                                 loc.LoadFromDatabase(dc, dataSet, dataRow, saveID, layoutID, out info);
-                                addObject(loc);
+                                AddObject(loc);
                                 break;
                             case LocationEnum.TTP:
                                 loc = new GraphicTopTransferPass();
                                 loc.LoadFromDatabase(dc, dataSet, dataRow, saveID, layoutID, out info);
-                                addObject(loc);
+                                AddObject(loc);
                                 break;
                             case LocationEnum.BackfillPlant:
                                 loc = new GraphicBackfillPlantLocation();
                                 loc.LoadFromDatabase(dc, dataSet, dataRow, saveID, layoutID, out info);
-                                addObject(loc);
+                                AddObject(loc);
                                 break;
                             case LocationEnum.BackfillRecipient:
                                 loc = new GraphicBackfillRecipientLocation();
                                 loc.LoadFromDatabase(dc, dataSet, dataRow, saveID, layoutID, out info);
-                                addObject(loc);
+                                AddObject(loc);
                                 break;
                             case LocationEnum.ProductionEasy:
                                 loc = new GraphicProductionLocation();
                                 loc.LoadFromDatabase(dc, dataSet, dataRow, saveID, layoutID, out info);
-                                addObject(loc);
+                                AddObject(loc);
                                 break;
 							case LocationEnum.ProductionAdvanced:
 								loc = new GraphicProductionPlanLocation();
 								loc.LoadFromDatabase(dc, dataSet, dataRow, saveID, layoutID, out info);
-								addObject(loc);
+								AddObject(loc);
 								break;
 							default: throw new Exception("Location type is not supported to load from database!");
                         }
@@ -3624,7 +3624,7 @@ namespace SimDataStorage
                         if (isSeg == false)
                         {
                             secAccept = sec;
-                            addSection(secAccept);
+                            AddSection(secAccept);
                         }
                         else
                         {
@@ -3835,7 +3835,7 @@ namespace SimDataStorage
                 dcom.ExecuteNonQuery();
 
 
-                ElementList el = base.getGraph();
+                ElementList el = base.GetGraph();
                 Vertex v = null;
                 Edge l = null;
 
@@ -3859,7 +3859,7 @@ namespace SimDataStorage
                             {
                                 dataRow["SectionID"] = v.section.ID;
                             }
-                            dataRow["Unreal"] = !v.isVisible();
+                            dataRow["Unreal"] = !v.IsVisible();
                             for (j = 0; j < v.connections.Count; j++)
                             {
                                 dataRow = dataSet.Tables[DBTables.IDTable].NewRow();
@@ -3883,7 +3883,7 @@ namespace SimDataStorage
                             {
                                 dataRow["SectionID"] = l.section.ID;
                             }
-                            dataRow["Unreal"] = !l.isVisible();
+                            dataRow["Unreal"] = !l.IsVisible();
                         }
 
                     }

@@ -23,7 +23,7 @@ namespace SimDataStorage
         /// The id is passed straight to the LongHoleVehicle, and the vehicle type is fixed to
         /// LongHoleVehicle.
         /// </summary>
-        public GraphicLongHoleVehicle(string name, int id)
+        public GraphicLongHoleVehicle(string name, Guid id)
         {
             m_SimVehicle = new LongHoleVehicle(false, id);
             m_SimVehicle.Name = name;

@@ -154,7 +154,7 @@ namespace SimDataStorage
 
         public bool LoadingIsDoneAtFace;
 
-		internal SyvoLia.Baseclasses.DevelopmentSection SimSection;
+		internal DevelopmentSectionData SimSection;
 		
 		private GraphicMaterialList materialCosts = new GraphicMaterialList();
 		protected bool MustHaveActivityCycle = true;
@@ -840,7 +840,7 @@ namespace SimDataStorage
             return null;
         }
 
-		public override SyvoLia.Baseclasses.Section CreateSimSection( SyvoLia.Baseclasses.BaseLocation loc1, SyvoLia.Baseclasses.BaseLocation loc2 )
+		public override MineSection CreateSimSection( SyvoLia.Baseclasses.BaseLocation loc1, SyvoLia.Baseclasses.BaseLocation loc2 )
 		{
 			// Which simulation object is built depends on progress. A development section that has
 			// not yet reached its production distance becomes a development section in the
@@ -863,11 +863,11 @@ namespace SimDataStorage
 						else
 							direction = SyvoLia.Baseclasses.DirectionEnum.Out;
 					}
-					SyvoLia.Baseclasses.DevelopmentSection sim = layout.CreateDevSection( loc1, loc2, direction );
+					DevelopmentSectionData sim = layout.CreateDevSection( this as SectionData, loc1, loc2, direction, this.LengthForSimulation, Guid.Empty );
 					switch ( this.Type )
 					{
 						case SectionType.INCA:
-							sim.SetType( SyvoLia.Baseclasses.Section.SectionTypeEnum.Inca );
+							sim.SetType( MineSection.SectionTypeEnum.Inca );
 							// INCA sections get their type set, and then everything else is
 							// configured in the same way as a User section.
 							goto case SectionType.User;
@@ -1031,8 +1031,8 @@ namespace SimDataStorage
 				}
 			}
 
-			SyvoLia.Baseclasses.Section section = null;
-			section = layout.CreateSection( loc1, loc2, this.LengthForSimulation );
+			MineSection section = null;
+			section = layout.CreateSection( this as SectionData, loc1, loc2, this.LengthForSimulation, Guid.Empty );
 			section.SetID( this.ID );
 			SyvoLia.Baseclasses.DirectionEnum dir = SyvoLia.Baseclasses.DirectionEnum.None;
 			if ( Directed )
@@ -1272,9 +1272,9 @@ namespace SimDataStorage
 		/// Meters done and the start activity of the split section are handed out to the new
 		/// segments in order. For example, 12 meters over three 5 m segments gives 5, 5 and 2.
 		/// </summary>
-		public override ArrayList segmentAt( Section subsection, ArrayList segmentation_points )
+		public override ArrayList SegmentAt( Section subsection, ArrayList segmentation_points )
 		{
-			ArrayList list = base.segmentAt( subsection, segmentation_points );
+			ArrayList list = base.SegmentAt( subsection, segmentation_points );
 			int count = list.Count;
 			double metersDone = ( (GraphicSection) subsection ).MetersDone;
 			int startIndex = 0;
@@ -1287,7 +1287,7 @@ namespace SimDataStorage
             for (int i = 0; i < count && (metersDone > 0.0 || startIndex > 1); i++)
 			{
 				GraphicSection section = (GraphicSection)list[i];
-				double length = section.getLength();
+				double length = section.GetLength();
 
 				if ( metersDone > length )
 				{
@@ -1312,7 +1312,7 @@ namespace SimDataStorage
 		
 		public void SetValidActivities4Segments()
 		{
-			ArrayList list = base.getSegments();
+			ArrayList list = base.GetSegments();
 			if ( list != null )
 			{
 				string[] valAct = CreateActivityTypeList( this.m_ActivityCycle );
@@ -1367,7 +1367,7 @@ namespace SimDataStorage
 				
 				ArrayList list = null;
 				
-				if ( ( list = base.getSegments() ) != null )
+				if ( ( list = base.GetSegments() ) != null )
 				{
 					for ( int i = 0; i < list.Count; i++ )
 					{
@@ -1670,7 +1670,7 @@ namespace SimDataStorage
 			else
 			{
 				this.HasBeenDeveloped = false;
-				ArrayList list = base.getSegments();
+				ArrayList list = base.GetSegments();
 				if ( list != null )
 				{
 					for ( int i = 0; i < list.Count; i++ )
@@ -1755,11 +1755,11 @@ namespace SimDataStorage
 			}
 			// Stations are placed in absolute meters along the section. The scale converts from
 			// model length. Auto-placed stations from an earlier run are removed first.
-			double scale = this.getAbsoluteLength() / this.length;
+			double scale = this.GetAbsoluteLength() / this.length;
 			// The template location is marked as auto-placed only while the new stations are
 			// created, so only the copies carry the mark.
 			loc.AutoPlaced = true;
-			DataStorage.Instance.Layout.CreateStationsAtEvenIntervals( this, this.getStartpoint(), scale, loc, meterInterval );
+			DataStorage.Instance.Layout.CreateStationsAtEvenIntervals( this, this.GetStartpoint(), scale, loc, meterInterval );
 			loc.AutoPlaced = false;
 		}
 
@@ -1810,7 +1810,7 @@ namespace SimDataStorage
 						m_ActivityCycle = null;
 					}
 
-					ArrayList list = base.getSegments();
+					ArrayList list = base.GetSegments();
 
 					if ( list != null )
 					{
@@ -1878,7 +1878,7 @@ namespace SimDataStorage
 			// this section.
 			set { this.m_UserPrio = value;
 			
-				ArrayList list = base.getSegments();
+				ArrayList list = base.GetSegments();
 
 				if ( list != null )
 				{
@@ -2117,7 +2117,7 @@ namespace SimDataStorage
 
 		public List<GraphicSection> GetSegments()
 		{
-			ArrayList list = base.getSegments();
+			ArrayList list = base.GetSegments();
 			List< GraphicSection > sections = new List<GraphicSection>( list.Count );
 			for ( int i = 0; i < list.Count; i++ )
 			{
@@ -3307,7 +3307,7 @@ namespace SimDataStorage
                     dataRow["StartDelay"] = StartDelayInSeconds;
 					dataRow["GantStart"] = this.gANTStart;
 
-					Vertex vert = this.getStartpoint();
+					Vertex vert = this.GetStartpoint();
 					dataRow["StartPointExist"] = ( vert != null );
 					if ( vert != null )
 					{
@@ -3327,7 +3327,7 @@ namespace SimDataStorage
 
 					// Segments are saved as rows of the same layout (parentID), not as children of
 					// this row.
-					ArrayList list = base.getSegments();
+					ArrayList list = base.GetSegments();
 					for ( int i = 0; i < list.Count; i++ )
 					{
 						((GraphicSection)list[i]).SaveToDatabase( dc, dataSet, null, saveID, parentID, saveOutput );
@@ -3488,20 +3488,20 @@ namespace SimDataStorage
 					
 				}
 				
-				dataRow["OneWay"] = this.isDirected();
-				dataRow["Reversed"] = this.isReversed();
-				dataRow["Available"] = this.isAvailable();
+				dataRow["OneWay"] = this.IsDirected();
+				dataRow["Reversed"] = this.IsReversed();
+				dataRow["Available"] = this.IsAvailable();
 				dataRow["Disabled"] = this.Disabled;
 				
 				dataRow["SaveGraphData"] = this.SaveGraphData;
 				
-				dataRow["FixedLength"] = this.isFixedLength();
+				dataRow["FixedLength"] = this.IsFixedLength();
 				dataRow["Length"] = this.length;
 				dataRow["CountNr"] = this.count;
 				dataRow["SectionType"] = this.Type;
 				
-				SyvoLia.Baseclasses.SectionGraphics sectionGraphicData = (SyvoLia.Baseclasses.SectionGraphics)this.getDrawingGraphics();
-				float[] cols = sectionGraphicData.getColour();
+				SyvoLia.Baseclasses.SectionGraphics sectionGraphicData = (SyvoLia.Baseclasses.SectionGraphics)this.GetDrawingGraphics();
+				float[] cols = sectionGraphicData.GetColour();
 				dataRow["Rcolour"] = cols[0];
 				dataRow["Gcolour"] = cols[1];
 				dataRow["Bcolour"] = cols[2];

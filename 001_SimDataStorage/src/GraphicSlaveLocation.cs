@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
+using SyvoLia.Baseclasses;
 
 using SimBasics;
 

@@ -1903,6 +1903,16 @@ namespace SimDataStorage
             }
         }
 
+        /// <summary>
+        /// Starts a new loading/transport statistic period on the simulation vehicle, when it keeps them.
+        /// </summary>
+        public void NewLoadingTransportStatisticPeriod()
+        {
+            ILoadingTransportStatisticsPeriod period = m_SimVehicle as ILoadingTransportStatisticsPeriod;
+            if (period != null)
+                period.NewLoadingTransportStatisticPeriod();
+        }
+
         public void SetVehicleGraph(string fileName)
         {
             ArrayList al = new ArrayList();

@@ -461,8 +461,8 @@ namespace SimDataStorage
                 }
                 if (Error == "")
                 {
-                    ArrayList locList = DataStorage.Instance.Layout.getObjects();
-                    ArrayList sectionList = DataStorage.Instance.Layout.getSections();
+                    ArrayList locList = DataStorage.Instance.Layout.GetObjects();
+                    ArrayList sectionList = DataStorage.Instance.Layout.GetSections();
 
                     GraphicSection s = null;
                     ActivityList actCycle = null;

@@ -94,7 +94,7 @@ namespace SimDataStorage
 				AdvancedGraphicSection firstSect=null;
 				AdvancedGraphicSection thisSect;
 
-                this.SectionColor = PelviNor.ViewPanel.getColour(((SyvoLia.Baseclasses.SectionGraphics)sections[0].getDrawingGraphics()).getColour());
+                this.SectionColor = PelviNor.ViewPanel.GetColour(((SyvoLia.Baseclasses.SectionGraphics)sections[0].GetDrawingGraphics()).GetColour());
 
 				for(int i=0; i<sections.Length; i++)
 				{ 
@@ -354,7 +354,7 @@ namespace SimDataStorage
 							}
 //color change
 							if(buttonColor.Tag!=null)
-								((SyvoLia.Baseclasses.SectionGraphics)firstSection.getDrawingGraphics()).setColour(PelviNor.ViewPanel.getColour(SectionColor));
+								((SyvoLia.Baseclasses.SectionGraphics)firstSection.GetDrawingGraphics()).SetColour(PelviNor.ViewPanel.GetColour(SectionColor));
 
 //mine area change
 							if(this.textBoxMineArea.Tag != null)
@@ -626,8 +626,8 @@ namespace SimDataStorage
 			/// </summary>
 			private void buttonColor_Click(object sender, EventArgs e)
 			{
-				float[] cols = ((SyvoLia.Baseclasses.SectionGraphics)SectionList[0].getDrawingGraphics()).getColour();
-				Color col = PelviNor.ViewPanel.getColour(cols);
+				float[] cols = ((SyvoLia.Baseclasses.SectionGraphics)SectionList[0].GetDrawingGraphics()).GetColour();
+				Color col = PelviNor.ViewPanel.GetColour(cols);
 				if(ChangeColor(ref col))
 				{
 					DrawButtonIcon((Button) sender, col);

@@ -11,7 +11,11 @@ namespace SimBasics
     {
         In,
         Out,
-        InOut
+        InOut,
+        /// <summary>
+        /// A value the optimisation should decrease, as 001's older bolt vehicle reports its bolting times.
+        /// </summary>
+        Decrease
     }
     public enum CategoryEnum
     {

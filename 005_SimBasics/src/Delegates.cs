@@ -8,7 +8,12 @@ namespace SimBasics
         /// The structure of an object type (Baby) and of one object (Mom), which 001's older vehicles report.
         /// </summary>
         Baby,
-        Mom
+        Mom,
+        /// <summary>
+        /// The structure below an object (Descendant) and a plain list (List), which 001's older bolt vehicle reports.
+        /// </summary>
+        Descendant,
+        List
     }
     public enum DataEnum
     {

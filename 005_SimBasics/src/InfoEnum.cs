@@ -11,6 +11,13 @@ namespace SimBasics
         ArrayInt,
         ArrayDouble,
         CombiArray,
-        BasicEnum
+        BasicEnum,
+        /// <summary>
+        /// Kinds 001's older vehicles report: a list of values (List), the times of a face profile
+        /// (FaceTime), a floating-point value (Floating_point, the BasicDouble of this version).
+        /// </summary>
+        List,
+        FaceTime,
+        Floating_point = BasicDouble
     }
 }

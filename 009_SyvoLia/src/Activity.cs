@@ -451,7 +451,8 @@ namespace SyvoLia.Baseclasses
       Production,
       Null,
       LengthCovered,
-      ActivityTime
+      ActivityTime,
+      AbsoluteTime
     };
 
     /// <summary>

@@ -88,7 +88,7 @@ namespace SimDataStorage.PropertyBoxes{
 			AdvancedGraphicSection last = null;
 			AdvancedGraphicSection act = null;
 
-			SectionColor = ViewPanel.getColour(((PelviNor.SectionGraphics)sections[0].getDrawingGraphics()).getColour()); 
+			SectionColor = ViewPanel.GetColour(((PelviNor.SectionGraphics)sections[0].GetDrawingGraphics()).GetColour()); 
 			for(int i=0; i<sections.Length; i++){
 				act = (AdvancedGraphicSection)sections[i];
 				
@@ -316,7 +316,7 @@ namespace SimDataStorage.PropertyBoxes{
 								section.description = String.Format("{0}_{1}", desc, i);
 						}
 						if(this.buttonColor.Tag != null)
-							((SectionGraphics)section.getDrawingGraphics()).setColour(ViewPanel.getColour(SectionColor));
+							((SectionGraphics)section.GetDrawingGraphics()).SetColour(ViewPanel.GetColour(SectionColor));
 
 						if(this.textBoxMineArea.Tag != null)
 							section.Area = Convert.ToInt32(this.textBoxMineArea.Value);
@@ -542,8 +542,8 @@ namespace SimDataStorage.PropertyBoxes{
 		{
 			// The starting colour is read from the first section, not from SectionColor, so a
 			// colour picked earlier in this dialog is not the dialog's starting colour.
-			float[] col = ((SectionGraphics)SectionList[0].getDrawingGraphics()).getColour();
-			Color c = ViewPanel.getColour(col);
+			float[] col = ((SectionGraphics)SectionList[0].GetDrawingGraphics()).GetColour();
+			Color c = ViewPanel.GetColour(col);
 			if(this.ChangeColor(ref c)){
 				this.DrawButtonIcon((Button)sender, c);
 				this.SectionColor = c;

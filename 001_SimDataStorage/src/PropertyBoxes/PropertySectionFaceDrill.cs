@@ -134,7 +134,7 @@ namespace SimDataStorage.PropertyBoxes
 
 			// The colour is always taken from the first section, even when the selection has
 			// several colours.
-			SectionColor = ViewPanel.getColour(((SectionGraphics)sections[0].getDrawingGraphics()).getColour());
+			SectionColor = ViewPanel.GetColour(((SectionGraphics)sections[0].GetDrawingGraphics()).GetColour());
 
 			// set the values for the dialog
 			for (int j=0; j<sections.Length; j++)
@@ -371,7 +371,7 @@ namespace SimDataStorage.PropertyBoxes
 							else sect.description = string.Format("{0}_{1}",name,i);
 						}
 						// color
-						if (buttonColor.Tag != null) ((SectionGraphics)sect.getDrawingGraphics()).setColour(ViewPanel.getColour(SectionColor));
+						if (buttonColor.Tag != null) ((SectionGraphics)sect.GetDrawingGraphics()).SetColour(ViewPanel.GetColour(SectionColor));
 						// Mine area
 						if (textBoxMineArea.Tag != null) sect.Area = Convert.ToInt32(textBoxMineArea.Value);
 						// small holes
@@ -612,8 +612,8 @@ namespace SimDataStorage.PropertyBoxes
 		{
 			// The colour dialog starts from the first section's stored colour, not from the colour
 			// already picked in this dialog.
-			float[] colorData = ((SectionGraphics)SectionList[0].getDrawingGraphics()).getColour();
-			Color icol = ViewPanel.getColour(colorData);
+			float[] colorData = ((SectionGraphics)SectionList[0].GetDrawingGraphics()).GetColour();
+			Color icol = ViewPanel.GetColour(colorData);
 			if (ChangeColor(ref icol))
 			{
 				DrawButtonIcon((Button)sender,icol);

@@ -89,8 +89,8 @@ namespace SimDataStorage.PropertyBoxes
             AdvancedGraphicSection initSection = null;
             AdvancedGraphicSection section = null;
 
-            this.SectionColor = PelviNor.ViewPanel.getColour(
-                ((PelviNor.SectionGraphics)(sections[0].getDrawingGraphics())).getColour());
+            this.SectionColor = PelviNor.ViewPanel.GetColour(
+                ((PelviNor.SectionGraphics)(sections[0].GetDrawingGraphics())).GetColour());
             for (int index = 0; index < sections.Length; index++)
             {
                 section = (AdvancedGraphicSection)sections[index];
@@ -379,8 +379,8 @@ namespace SimDataStorage.PropertyBoxes
                             section.description = String.Format("{0}_{1}", listUI,(i));                            
                         }
                         if (this.buttonColor.Tag != null)
-                            ((PelviNor.SectionGraphics)section.getDrawingGraphics()).setColour(
-                                PelviNor.ViewPanel.getColour(this.SectionColor));
+                            ((PelviNor.SectionGraphics)section.GetDrawingGraphics()).SetColour(
+                                PelviNor.ViewPanel.GetColour(this.SectionColor));
                         if (this.textBoxMineArea.Tag != null)
                             section.Area = Convert.ToInt32(textBoxMineArea.Value);
                         //parametros
@@ -676,8 +676,8 @@ namespace SimDataStorage.PropertyBoxes
         {
             // The colour dialog always starts from the first section's stored colour, not from
             // SectionColor.
-            float[] inicial = ((PelviNor.SectionGraphics)this.SectionList[0].getDrawingGraphics()).getColour();
-            System.Drawing.Color initialColor = PelviNor.ViewPanel.getColour(inicial);
+            float[] inicial = ((PelviNor.SectionGraphics)this.SectionList[0].GetDrawingGraphics()).GetColour();
+            System.Drawing.Color initialColor = PelviNor.ViewPanel.GetColour(inicial);
 
             if (this.ChangeColor(ref initialColor))
             {

@@ -207,14 +207,14 @@ namespace SimDataStorage.PropertyBoxes
                 ActivityTypeInfo act = (ActivityTypeInfo)comboBoxAllowedActivity.Items[comboBoxAllowedActivity.SelectedIndex];
                 // "Activity" is stored as null, meaning no restriction. Any other choice is stored
                 // as a single-entry list.
-                if (act.Type == ActivityTypeEnum.Activity)
+                if (act.ActivityType == ActivityTypeEnum.Activity)
                 {
                     ThisVehicle.AllowedActivities = null;
                 }
                 else
                 {
                     List<ActivityTypeEnum> actTypeList = new List<ActivityTypeEnum>();
-                    actTypeList.Add(act.Type);
+                    actTypeList.Add(act.ActivityType);
                     ThisVehicle.AllowedActivities = actTypeList;
                 }
 
@@ -305,7 +305,7 @@ namespace SimDataStorage.PropertyBoxes
             name = DataStorage.LanguageResource.GetString(name);
             // "Activity" is always item 0 and stands for "any activity". A null AllowedActivities
             // selects it, and SaveData turns it back into null, so the two sides round-trip.
-            this.comboBoxAllowedActivity.Items.Add(new ActivityTypeInfo(ActivityTypeEnum.Activity, 0, name));
+            this.comboBoxAllowedActivity.Items.Add(new ActivityTypeInfo(ActivityTypeEnum.Activity, Guid.Empty, name));
             if (veh.AllowedActivities == null)
             {
                 // Setting SelectedIndex raises the allowed-activity change event. That fills the
@@ -317,7 +317,7 @@ namespace SimDataStorage.PropertyBoxes
                 name = String.Format("Activity_{0}_Name", veh.PossibleActivities[i]);
                 name = DataStorage.LanguageResource.GetString(name);
                 /// Second argument in constructor is not used for this
-                this.comboBoxAllowedActivity.Items.Add(new ActivityTypeInfo(veh.PossibleActivities[i], 0, name));
+                this.comboBoxAllowedActivity.Items.Add(new ActivityTypeInfo(veh.PossibleActivities[i], Guid.Empty, name));
                 // Only the first entry of AllowedActivities is matched. A list that holds a type
                 // absent from PossibleActivities leaves "Activity" selected only if the list was
                 // null. Otherwise nothing is selected here.
@@ -573,7 +573,7 @@ namespace SimDataStorage.PropertyBoxes
             switch (currFeature.FeatureType)
             {
                 case ActivityFeaturesEnum.DrillBolt:
-										if (allowedActivity.Type == ActivityTypeEnum.ActivityBoltWiring)
+										if (allowedActivity.ActivityType == ActivityTypeEnum.ActivityBoltWiring)
 										{
 											this.panelActivityTimes1.Visible = false;
 											this.panelActivityTimes2.Visible = false;
@@ -592,8 +592,8 @@ namespace SimDataStorage.PropertyBoxes
                     break;
 
 								case ActivityFeaturesEnum.Wiring:
-									if (allowedActivity.Type == ActivityTypeEnum.ActivityBoltDrilling ||
-										allowedActivity.Type == ActivityTypeEnum.Activity)
+									if (allowedActivity.ActivityType == ActivityTypeEnum.ActivityBoltDrilling ||
+										allowedActivity.ActivityType == ActivityTypeEnum.Activity)
 									{
 										this.panelActivityTimes1.Visible = true;
 										this.panelActivityTimes2.Visible = true;
@@ -610,21 +610,21 @@ namespace SimDataStorage.PropertyBoxes
 									break;
 
                 case ActivityFeaturesEnum.DrillBoltWiring:
-                    if (allowedActivity.Type == ActivityTypeEnum.Activity)
+                    if (allowedActivity.ActivityType == ActivityTypeEnum.Activity)
                     {
 											this.panelActivityTimes1.Visible = true;
 											this.panelActivityTimes2.Visible = true;
 											this.panelWiringActivityTimes.Visible = true;
 											this.Height = OriginalHeight;
                     }
-										else if (allowedActivity.Type == ActivityTypeEnum.ActivityBoltWiring)
+										else if (allowedActivity.ActivityType == ActivityTypeEnum.ActivityBoltWiring)
 										{
 											this.panelActivityTimes1.Visible = false;
 											this.panelActivityTimes2.Visible = false;
 											this.panelWiringActivityTimes.Visible = true;
 											this.Height = OriginalHeight - (this.panelActivityTimes1.Height + this.panelActivityTimes2.Height);
 										}
-										else if (allowedActivity.Type == ActivityTypeEnum.ActivityBoltDrilling)
+										else if (allowedActivity.ActivityType == ActivityTypeEnum.ActivityBoltDrilling)
 										{
 											this.panelActivityTimes1.Visible = true;
 											this.panelActivityTimes2.Visible = true;
@@ -634,21 +634,21 @@ namespace SimDataStorage.PropertyBoxes
 										break;
 
 								case ActivityFeaturesEnum.Bolting:
-									if (allowedActivity.Type == ActivityTypeEnum.Activity)
+									if (allowedActivity.ActivityType == ActivityTypeEnum.Activity)
 									{
 										this.panelActivityTimes1.Visible = false;
 										this.panelActivityTimes2.Visible = false;
 										this.panelWiringActivityTimes.Visible = true;
 										this.Height = OriginalHeight;
 									}
-									else if (allowedActivity.Type == ActivityTypeEnum.ActivityBoltWiring)
+									else if (allowedActivity.ActivityType == ActivityTypeEnum.ActivityBoltWiring)
 									{
 										this.panelActivityTimes1.Visible = false;
 										this.panelActivityTimes2.Visible = false;
 										this.panelWiringActivityTimes.Visible = true;
 										this.Height = OriginalHeight - (this.panelActivityTimes1.Height + this.panelActivityTimes2.Height);
 									}
-									else if (allowedActivity.Type == ActivityTypeEnum.ActivityBoltDrilling)
+									else if (allowedActivity.ActivityType == ActivityTypeEnum.ActivityBoltDrilling)
 									{
 										this.panelActivityTimes1.Visible = false;
 										this.panelActivityTimes2.Visible = false;
@@ -671,7 +671,7 @@ namespace SimDataStorage.PropertyBoxes
             ActivityTypeInfo currActivity = (ActivityTypeInfo)this.comboBoxAllowedActivity.Items[comboBoxAllowedActivity.SelectedIndex];
 
             /// Update features
-            FillFeaturesList(currActivity.Type);
+            FillFeaturesList(currActivity.ActivityType);
 
             /// Set modified
             ControlValueChanged(sender, e);

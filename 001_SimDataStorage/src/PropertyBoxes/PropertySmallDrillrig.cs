@@ -167,7 +167,7 @@ namespace SimDataStorage.PropertyBoxes {
 				// FillPreferredActivityList always leaves an item selected, with idle at index 0
 				// as the fallback, so SelectedIndex is valid here once data is loaded.
 				ActivityTypeInfo ati = (ActivityTypeInfo)comboBoxPreferredActivity.Items[comboBoxPreferredActivity.SelectedIndex];
-				ThisVehicle.PreferredActivity = ati.Type;
+				ThisVehicle.PreferredActivity = ati.ActivityType;
 				ThisVehicle.AllowedActivities = allowedActivitiesControl1.AllowedActivities;
 				ThisVehicle.VehicleHours = Convert.ToInt32(textBoxVehicleHours.Value);
 				ThisVehicle.GeneralAvailability=Convert.ToInt32(textBoxGeneralAvailability.Value);
@@ -315,7 +315,7 @@ namespace SimDataStorage.PropertyBoxes {
 			// yet, so the vehicle's stored preference is used instead.
 			if (comboBoxPreferredActivity.SelectedIndex >= 0) {
 				ActivityTypeInfo ati = (ActivityTypeInfo)comboBoxPreferredActivity.Items[comboBoxPreferredActivity.SelectedIndex];
-				oldValue = ati.Type;
+				oldValue = ati.ActivityType;
 			} else {
 				oldValue = ThisVehicle.PreferredActivity;
 			}
@@ -328,7 +328,7 @@ namespace SimDataStorage.PropertyBoxes {
 			text = string.Format("Activity_{0}_Name", ActivityTypeEnum.MachineIdle);
 			text = DataStorage.LanguageResource.GetString(text);
 			// Idle is always offered first, so index 0 is always a valid fallback.
-			comboBoxPreferredActivity.Items.Add(new ActivityTypeInfo(ActivityTypeEnum.MachineIdle, 0, text));
+			comboBoxPreferredActivity.Items.Add(new ActivityTypeInfo(ActivityTypeEnum.MachineIdle, Guid.Empty, text));
 			if (ThisVehicle.PreferredActivity == ActivityTypeEnum.MachineIdle)
 				comboBoxPreferredActivity.SelectedIndex = 0;
 
@@ -371,7 +371,7 @@ namespace SimDataStorage.PropertyBoxes {
 				} else {
 					text=DataStorage.LanguageResource.GetString(string.Format("Activity_{0}_Name", lst[i]));
 				}
-				comboBoxPreferredActivity.Items.Add(new ActivityTypeInfo(lst[i], 0, text));
+				comboBoxPreferredActivity.Items.Add(new ActivityTypeInfo(lst[i], Guid.Empty, text));
 				// The previous choice is selected again only if it is still in the list.
 				if (oldValue == lst[i])
 					comboBoxPreferredActivity.SelectedIndex = comboBoxPreferredActivity.Items.Count-1;

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using C1.Win.C1Input;
 using C1.Win.C1FlexGrid;
+using SyvoLia.Baseclasses;
 
 using NETFlexGrid;
 
@@ -142,19 +143,19 @@ namespace SimDataStorage.PropertyBoxes
 				ThisVehicle.GeneralAvailability = Convert.ToInt32(textBoxGeneralAvailability.Value);
 
 				ActivityTypeInfo aType= (ActivityTypeInfo)comboBoxPreferredActivity.Items[comboBoxPreferredActivity.SelectedIndex];
-				ThisVehicle.PreferredActivity = aType.Type;
+				ThisVehicle.PreferredActivity = aType.ActivityType;
 
 				aType = (ActivityTypeInfo)comboBoxAllowedActivities.Items[comboBoxAllowedActivities.SelectedIndex];
 				// No production is stored as a null list, not a one-item list;
 				// FillAllowedActivitiesList reads null back as index 0.
-				if(aType.Type == SyvoLia.Baseclasses.ActivityTypeEnum.NoProduction)
+				if(aType.ActivityType == SyvoLia.Baseclasses.ActivityTypeEnum.NoProduction)
 				{
 					ThisVehicle.AllowedActivities = null;
 				}
 				else
 				{
 					System.Collections.Generic.List<SyvoLia.Baseclasses.ActivityTypeEnum> types = new System.Collections.Generic.List<SyvoLia.Baseclasses.ActivityTypeEnum>();
-					types.Add(aType.Type);
+					types.Add(aType.ActivityType);
 					ThisVehicle.AllowedActivities = types;
 				}
 
@@ -292,7 +293,7 @@ namespace SimDataStorage.PropertyBoxes
 			// first store any current setting, if selected
 			if(comboBoxPreferredActivity.SelectedIndex >= 0)
 			{
-				oldTypeSelection = (((ActivityTypeInfo)comboBoxPreferredActivity.Items[ comboBoxPreferredActivity.SelectedIndex ]).Type);
+				oldTypeSelection = (((ActivityTypeInfo)comboBoxPreferredActivity.Items[ comboBoxPreferredActivity.SelectedIndex ]).ActivityType);
 			}
 			else
 			{
@@ -305,7 +306,7 @@ namespace SimDataStorage.PropertyBoxes
 			key = string.Format("Activity_{0}_Name", SyvoLia.Baseclasses.ActivityTypeEnum.NoProduction);
 			key = DataStorage.LanguageResource.GetString(key);
 			// Always add No production as preferred item if it was selected earlier
-			comboBoxPreferredActivity.Items.Add(new ActivityTypeInfo(SyvoLia.Baseclasses.ActivityTypeEnum.NoProduction, 0, key));
+			comboBoxPreferredActivity.Items.Add(new ActivityTypeInfo(SyvoLia.Baseclasses.ActivityTypeEnum.NoProduction, Guid.Empty, key));
 			if(ThisVehicle.PreferredActivity == SyvoLia.Baseclasses.ActivityTypeEnum.NoProduction)
 			{
 				comboBoxPreferredActivity.SelectedIndex = 0;
@@ -313,7 +314,7 @@ namespace SimDataStorage.PropertyBoxes
 
 			SyvoLia.Baseclasses.ActivityTypeEnum[] activities = null;
 
-			switch(ati.Type)
+			switch(ati.ActivityType)
 			{
 				case SyvoLia.Baseclasses.ActivityTypeEnum.NoProduction:
 					// With no production allowed, the preferred list offers the enum default and
@@ -329,7 +330,7 @@ namespace SimDataStorage.PropertyBoxes
 				default:
 					// Only the three types that FillAllowedActivitiesList adds can arrive here;
 					// any other type means the combo was filled elsewhere.
-					throw new Exception("The activity " + ati.Type + " isn't supported for the drillrig vehicle!");
+					throw new Exception("The activity " + ati.ActivityType + " isn't supported for the drillrig vehicle!");
 			}
 
 			for(int i=0;i<activities.Length;i++)
@@ -343,7 +344,7 @@ namespace SimDataStorage.PropertyBoxes
 					key = DataStorage.LanguageResource.GetString(string.Format("Activity_{0}_Name", activities[i]));
 				}
 
-				comboBoxPreferredActivity.Items.Add(new ActivityTypeInfo(activities[i], 0, key));
+				comboBoxPreferredActivity.Items.Add(new ActivityTypeInfo(activities[i], Guid.Empty, key));
 				if(oldTypeSelection ==activities[i])
 				{
 					comboBoxPreferredActivity.SelectedIndex = comboBoxPreferredActivity.Items.Count -1;
@@ -370,7 +371,7 @@ namespace SimDataStorage.PropertyBoxes
 			{
 				key = DataStorage.LanguageResource.GetString(string.Format("Activity_{0}_Name", activities[i]));
 
-				comboBoxAllowedActivities.Items.Add(new ActivityTypeInfo(activities[i], 0, key));
+				comboBoxAllowedActivities.Items.Add(new ActivityTypeInfo(activities[i], Guid.Empty, key));
 				// Only the first entry of AllowedActivities decides the selection, since SaveData
 				// always writes at most one.
 				if(ThisVehicle.AllowedActivities != null && ThisVehicle.AllowedActivities[0] == activities[i])
@@ -1065,7 +1066,7 @@ namespace SimDataStorage.PropertyBoxes
 		private void comboBoxAllowedActivities_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			ActivityTypeInfo ati = (ActivityTypeInfo)this.comboBoxAllowedActivities.Items[comboBoxAllowedActivities.SelectedIndex];
-			switch(ati.Type)
+			switch(ati.ActivityType)
 			{
 				case SyvoLia.Baseclasses.ActivityTypeEnum.NoProduction:
 					// The height changes only when visibility actually flips, so picking two

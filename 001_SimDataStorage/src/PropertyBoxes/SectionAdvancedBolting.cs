@@ -133,7 +133,7 @@ namespace SimDataStorage.PropertyBoxes
 			// The button colour is taken from the first section only, with gray when nothing is
 			// selected.
 			if (sections != null) 
-				SectionColor = ViewPanel.getColour(((SectionGraphics)sections[0].getDrawingGraphics()).getColour());
+				SectionColor = ViewPanel.GetColour(((SectionGraphics)sections[0].GetDrawingGraphics()).GetColour());
 			else
 				SectionColor = Color.Gray;
 

@@ -143,7 +143,7 @@ namespace SimDataStorage.PropertyBoxes
 			{
 				// The colour button always shows the first section's colour, even when several
 				// sections are selected.
-				SectionColor = ViewPanel.getColour(((SectionGraphics)sections[0].getDrawingGraphics()).getColour());
+				SectionColor = ViewPanel.GetColour(((SectionGraphics)sections[0].GetDrawingGraphics()).GetColour());
 			}
 			else
 			{
@@ -780,8 +780,8 @@ namespace SimDataStorage.PropertyBoxes
 		/// </summary>
 		private void buttonColor_Click(object sender, EventArgs e)
 		{
-			float[] col = ((SectionGraphics)SectionList[0].getDrawingGraphics()).getColour();
-			Color oldColor = ViewPanel.getColour(col);
+			float[] col = ((SectionGraphics)SectionList[0].GetDrawingGraphics()).GetColour();
+			Color oldColor = ViewPanel.GetColour(col);
 
 			if (ChangeColor(ref oldColor) == true)
 			{
@@ -794,7 +794,7 @@ namespace SimDataStorage.PropertyBoxes
 				{
 					editSection = (AdvancedGraphicSection)SectionList[i];
 
-					((SectionGraphics)editSection.getDrawingGraphics()).setColour(ViewPanel.getColour(SectionColor));
+					((SectionGraphics)editSection.GetDrawingGraphics()).SetColour(ViewPanel.GetColour(SectionColor));
 				}
 			}
 		}

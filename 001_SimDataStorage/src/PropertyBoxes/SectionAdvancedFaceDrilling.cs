@@ -130,7 +130,7 @@ namespace SimDataStorage.PropertyBoxes
 			if(sections!=null) { // Create color from first section
 				// Only the first section's colour is shown. A non-null array must therefore hold
 				// at least one section.
-				this.SectionColor = ViewPanel.getColour(((SectionGraphics)sections[0].getDrawingGraphics()).getColour());
+				this.SectionColor = ViewPanel.GetColour(((SectionGraphics)sections[0].GetDrawingGraphics()).GetColour());
 			} else {
 				this.SectionColor = System.Drawing.Color.Gray;
 			}
@@ -559,7 +559,7 @@ namespace SimDataStorage.PropertyBoxes
 
 						// Check color --
 						if(buttonColor.Tag!=null) {
-							((SectionGraphics)((SceneElement)clone).getDrawingGraphics()).setColour(ViewPanel.getColour(SectionColor));
+							((SectionGraphics)((SceneElement)clone).GetDrawingGraphics()).SetColour(ViewPanel.GetColour(SectionColor));
 						}
 
 						// Check area --
@@ -734,8 +734,8 @@ namespace SimDataStorage.PropertyBoxes
 		{
 			// The dialog starts from the first section's colour. The chosen colour is then written
 			// to every selected section.
-			float[] col = ((SectionGraphics)((SceneElement)SectionList[0]).getDrawingGraphics()).getColour();
-			Color cc = ViewPanel.getColour(col);
+			float[] col = ((SectionGraphics)((SceneElement)SectionList[0]).GetDrawingGraphics()).GetColour();
+			Color cc = ViewPanel.GetColour(col);
 			if(this.ChangeColor(ref cc)) {
 				DrawButtonIcon((Button)sender,cc);
 				SectionColor = cc;
@@ -743,7 +743,7 @@ namespace SimDataStorage.PropertyBoxes
 				AdvancedGraphicSection curSection = null;
 				for(int i=0;i<SectionList.Length;i++) {
 					curSection = (AdvancedGraphicSection)SectionList[i];
-					((SectionGraphics)((SceneElement)curSection).getDrawingGraphics()).setColour(ViewPanel.getColour(SectionColor));
+					((SectionGraphics)((SceneElement)curSection).GetDrawingGraphics()).SetColour(ViewPanel.GetColour(SectionColor));
 				}
 			}
 		}

@@ -133,7 +133,7 @@ namespace SimDataStorage.PropertyBoxes
 			if(sections != null)
 			{
 				// The colour shown on the button comes from the first section only.
-				SectionColor = PelviNor.ViewPanel.getColour(sections[0].getDrawingGraphics().getColour());
+				SectionColor = PelviNor.ViewPanel.GetColour(sections[0].GetDrawingGraphics().GetColour());
 			}
 			else
 			{
@@ -569,7 +569,7 @@ namespace SimDataStorage.PropertyBoxes
 	
 						if(buttonColor.Tag != null)
 						{
-							clonedSection.getDrawingGraphics().setColour(PelviNor.ViewPanel.getColour(this.SectionColor));
+							clonedSection.GetDrawingGraphics().SetColour(PelviNor.ViewPanel.GetColour(this.SectionColor));
 						}
 	
 						if(textBoxMineArea.Tag != null)
@@ -775,8 +775,8 @@ namespace SimDataStorage.PropertyBoxes
 		/// </summary>
 		void buttonColor_Click(object sender, EventArgs e)
 		{
-			float[] olddd = SectionList[0].getDrawingGraphics().getColour();
-			System.Drawing.Color c = PelviNor.ViewPanel.getColour(olddd);
+			float[] olddd = SectionList[0].GetDrawingGraphics().GetColour();
+			System.Drawing.Color c = PelviNor.ViewPanel.GetColour(olddd);
 			
 			if(ChangeColor(ref c))
 			{
@@ -786,7 +786,7 @@ namespace SimDataStorage.PropertyBoxes
 				for(int i = 0; i < SectionList.Length; i++)
 				{
 					curSection = (AdvancedGraphicSection)SectionList[i];
-					curSection.getDrawingGraphics().setColour(PelviNor.ViewPanel.getColour(SectionColor));
+					curSection.GetDrawingGraphics().SetColour(PelviNor.ViewPanel.GetColour(SectionColor));
 				}
 			}
 

@@ -102,7 +102,7 @@ namespace SimDataStorage.PropertyBoxes
 			{
 				// The button colour is taken from the first section only; sections must not be
 				// empty here, since index 0 is read.
-				SectionColor = (System.Drawing.Color)PelviNor.ViewPanel.getColour(((SectionGraphics)sections[0].getDrawingGraphics()).getColour());
+				SectionColor = (System.Drawing.Color)PelviNor.ViewPanel.GetColour(((SectionGraphics)sections[0].GetDrawingGraphics()).GetColour());
 			}
 			else
 			{
@@ -675,8 +675,8 @@ namespace SimDataStorage.PropertyBoxes
 		private void buttonColor_Click(object sender, System.EventArgs e)
 		{			
 			// Works only with a selection loaded, since SectionList[0] is read.
-			float[] flts = ((SectionGraphics)SectionList[0].getDrawingGraphics()).getColour();
-			System.Drawing.Color col = PelviNor.ViewPanel.getColour(flts);
+			float[] flts = ((SectionGraphics)SectionList[0].GetDrawingGraphics()).GetColour();
+			System.Drawing.Color col = PelviNor.ViewPanel.GetColour(flts);
 			if (ChangeColor(ref col) == true)
 			{
 				DrawButtonIcon((Button)sender, col);
@@ -685,7 +685,7 @@ namespace SimDataStorage.PropertyBoxes
 				for (int i=0;i<SectionList.Length;i++)
 				{
 					section = (AdvancedGraphicSection)SectionList[i];
-					((SectionGraphics)section.getDrawingGraphics()).setColour(ViewPanel.getColour(SectionColor));
+					((SectionGraphics)section.GetDrawingGraphics()).SetColour(ViewPanel.GetColour(SectionColor));
 				}
 			}
 		}
