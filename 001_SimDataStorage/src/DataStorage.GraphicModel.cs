@@ -44,46 +44,11 @@ namespace SimDataStorage
             get { return (GraphicFaceProfileList)GraphicModel.ActiveFaceProfiles; }
         }
 
-        public delegate void MaterialListChangedDelegate(GraphicMaterialList list);
-        public delegate void FaceProfileListChangedDelegate(GraphicFaceProfileList list);
-        public delegate void DrillPatternListChangedDelegate(GraphicDrillPatternList list);
+        public GraphicMaterialList DefinedMaterials = new GraphicMaterialList();
 
-        /// <summary>
-        /// Raised when DefinedMaterials is given a new list.
-        /// </summary>
-        public static event MaterialListChangedDelegate MaterialListChangedEvent;
-        /// <summary>
-        /// Raised when DefinedFaceProfiles is given a new list.
-        /// </summary>
-        public static event FaceProfileListChangedDelegate FaceProfileListChangedEvent;
-        /// <summary>
-        /// Raised when DefinedDrillPatterns is given a new list.
-        /// </summary>
-        public static event DrillPatternListChangedDelegate DrillPatternListChangedEvent;
+        public GraphicFaceProfileList DefinedFaceProfiles = new GraphicFaceProfileList();
 
-        private GraphicMaterialList m_DefinedMaterials = new GraphicMaterialList();
-        private GraphicFaceProfileList m_DefinedFaceProfiles = new GraphicFaceProfileList();
-        private GraphicDrillPatternList m_DefinedDrillPatterns = new GraphicDrillPatternList();
-
-        public GraphicMaterialList DefinedMaterials
-        {
-            get { return m_DefinedMaterials; }
-            set { m_DefinedMaterials = value; if (MaterialListChangedEvent != null) MaterialListChangedEvent(value); }
-        }
-
-        public GraphicFaceProfileList DefinedFaceProfiles
-        {
-            get { return m_DefinedFaceProfiles; }
-            set { m_DefinedFaceProfiles = value; if (FaceProfileListChangedEvent != null) FaceProfileListChangedEvent(value); }
-        }
-
-        public GraphicDrillPatternList DefinedDrillPatterns
-        {
-            get { return m_DefinedDrillPatterns; }
-            set { m_DefinedDrillPatterns = value; if (DrillPatternListChangedEvent != null) DrillPatternListChangedEvent(value); }
-        }
-
-
+        public GraphicDrillPatternList DefinedDrillPatterns = new GraphicDrillPatternList();
 
         public ResourcePoolDataList ResourcePools
         {
@@ -109,7 +74,6 @@ namespace SimDataStorage
         {
             get { return ModelDataHolder.DefinedRockProperties; }
         }
-
 
         public delegate void ShiftScheduleListChangedDelegate(GraphicShiftScheduleList list);
 

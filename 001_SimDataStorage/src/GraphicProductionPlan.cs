@@ -533,7 +533,7 @@ namespace SimDataStorage
 				}
 
 				sPlan.WeekdaysToUse = WeekdaysToUse;
-				sPlan.ActionAtEndOfPlan = ActionAtEndOfPlan;
+				sPlan.ActionAtEndOfPlan = (ProductionPlan.ActionAtEndOfPlanEnum)ActionAtEndOfPlan;
 
 				return sPlan;
 			}
