@@ -563,6 +563,12 @@ namespace SimDataStorage {
             }
         }
 
+        internal static string Label_ScreeningActivityTimes_Text {
+            get {
+                return ResourceManager.GetString("Label_ScreeningActivityTimes_Text", resourceCulture);
+            }
+        }
+
         internal static string Label_labelProductionAmount_Text {
             get {
                 return ResourceManager.GetString("Label_labelProductionAmount_Text", resourceCulture);
@@ -969,6 +975,12 @@ namespace SimDataStorage {
         internal static string textBoxLengthToAdvance_Tooltip_Text {
             get {
                 return ResourceManager.GetString("textBoxLengthToAdvance_Tooltip_Text", resourceCulture);
+            }
+        }
+
+        internal static string textBoxDiameter_Tooltip_Text {
+            get {
+                return ResourceManager.GetString("textBoxDiameter_Tooltip_Text", resourceCulture);
             }
         }
 

@@ -3,7 +3,17 @@ namespace SimBasics
     public enum ReportType
     {
         CompleteOptimization,
-        CurrentOptimization
+        CurrentOptimization,
+        /// <summary>
+        /// The structure of an object type (Baby) and of one object (Mom), which 001's older vehicles report.
+        /// </summary>
+        Baby,
+        Mom,
+        /// <summary>
+        /// The structure below an object (Descendant) and a plain list (List), which 001's older bolt vehicle reports.
+        /// </summary>
+        Descendant,
+        List
     }
     public enum DataEnum
     {

@@ -8,6 +8,7 @@ using System.Resources;
 
 using SyvoLia;
 using SyvoLia.Baseclasses;
+using MineSimulator.Dialog_boxes;
 using C1.Win.C1Input;
 using C1.Win.C1Command;
 using static SyvoLia.Baseclasses.Activity;
@@ -206,14 +207,14 @@ namespace SimDataStorage.PropertyBoxes
                 ActivityTypeInfo act = (ActivityTypeInfo)comboBoxAllowedActivity.Items[comboBoxAllowedActivity.SelectedIndex];
                 // "Activity" is stored as null, meaning no restriction. Any other choice is stored
                 // as a single-entry list.
-                if (act.Type == ActivityTypeEnum.Activity)
+                if (act.ActivityType == ActivityTypeEnum.Activity)
                 {
                     ThisVehicle.AllowedActivities = null;
                 }
                 else
                 {
                     List<ActivityTypeEnum> actTypeList = new List<ActivityTypeEnum>();
-                    actTypeList.Add(act.Type);
+                    actTypeList.Add(act.ActivityType);
                     ThisVehicle.AllowedActivities = actTypeList;
                 }
 
@@ -304,7 +305,7 @@ namespace SimDataStorage.PropertyBoxes
             name = DataStorage.LanguageResource.GetString(name);
             // "Activity" is always item 0 and stands for "any activity". A null AllowedActivities
             // selects it, and SaveData turns it back into null, so the two sides round-trip.
-            this.comboBoxAllowedActivity.Items.Add(new ActivityTypeInfo(ActivityTypeEnum.Activity, 0, name));
+            this.comboBoxAllowedActivity.Items.Add(new ActivityTypeInfo(ActivityTypeEnum.Activity, Guid.Empty, name));
             if (veh.AllowedActivities == null)
             {
                 // Setting SelectedIndex raises the allowed-activity change event. That fills the
@@ -316,7 +317,7 @@ namespace SimDataStorage.PropertyBoxes
                 name = String.Format("Activity_{0}_Name", veh.PossibleActivities[i]);
                 name = DataStorage.LanguageResource.GetString(name);
                 /// Second argument in constructor is not used for this
-                this.comboBoxAllowedActivity.Items.Add(new ActivityTypeInfo(veh.PossibleActivities[i], 0, name));
+                this.comboBoxAllowedActivity.Items.Add(new ActivityTypeInfo(veh.PossibleActivities[i], Guid.Empty, name));
                 // Only the first entry of AllowedActivities is matched. A list that holds a type
                 // absent from PossibleActivities leaves "Activity" selected only if the list was
                 // null. Otherwise nothing is selected here.
@@ -464,7 +465,7 @@ namespace SimDataStorage.PropertyBoxes
         {
             // The bitmap is 16 by 16 and the fill covers pixels 0 to 14.
             Bitmap bmp = new Bitmap(16, 16);
-            Graphics grp = Graphics.FromImage(bmp);
+            System.Drawing.Graphics grp = System.Drawing.Graphics.FromImage(bmp);
             using (Brush brush = new SolidBrush(col))
             {
                 grp.FillRectangle(brush, 0, 0, 15, 15);
@@ -572,7 +573,7 @@ namespace SimDataStorage.PropertyBoxes
             switch (currFeature.FeatureType)
             {
                 case ActivityFeaturesEnum.DrillBolt:
-										if (allowedActivity.Type == ActivityTypeEnum.ActivityBoltWiring)
+										if (allowedActivity.ActivityType == ActivityTypeEnum.ActivityBoltWiring)
 										{
 											this.panelActivityTimes1.Visible = false;
 											this.panelActivityTimes2.Visible = false;
@@ -591,8 +592,8 @@ namespace SimDataStorage.PropertyBoxes
                     break;
 
 								case ActivityFeaturesEnum.Wiring:
-									if (allowedActivity.Type == ActivityTypeEnum.ActivityBoltDrilling ||
-										allowedActivity.Type == ActivityTypeEnum.Activity)
+									if (allowedActivity.ActivityType == ActivityTypeEnum.ActivityBoltDrilling ||
+										allowedActivity.ActivityType == ActivityTypeEnum.Activity)
 									{
 										this.panelActivityTimes1.Visible = true;
 										this.panelActivityTimes2.Visible = true;
@@ -609,21 +610,21 @@ namespace SimDataStorage.PropertyBoxes
 									break;
 
                 case ActivityFeaturesEnum.DrillBoltWiring:
-                    if (allowedActivity.Type == ActivityTypeEnum.Activity)
+                    if (allowedActivity.ActivityType == ActivityTypeEnum.Activity)
                     {
 											this.panelActivityTimes1.Visible = true;
 											this.panelActivityTimes2.Visible = true;
 											this.panelWiringActivityTimes.Visible = true;
 											this.Height = OriginalHeight;
                     }
-										else if (allowedActivity.Type == ActivityTypeEnum.ActivityBoltWiring)
+										else if (allowedActivity.ActivityType == ActivityTypeEnum.ActivityBoltWiring)
 										{
 											this.panelActivityTimes1.Visible = false;
 											this.panelActivityTimes2.Visible = false;
 											this.panelWiringActivityTimes.Visible = true;
 											this.Height = OriginalHeight - (this.panelActivityTimes1.Height + this.panelActivityTimes2.Height);
 										}
-										else if (allowedActivity.Type == ActivityTypeEnum.ActivityBoltDrilling)
+										else if (allowedActivity.ActivityType == ActivityTypeEnum.ActivityBoltDrilling)
 										{
 											this.panelActivityTimes1.Visible = true;
 											this.panelActivityTimes2.Visible = true;
@@ -633,21 +634,21 @@ namespace SimDataStorage.PropertyBoxes
 										break;
 
 								case ActivityFeaturesEnum.Bolting:
-									if (allowedActivity.Type == ActivityTypeEnum.Activity)
+									if (allowedActivity.ActivityType == ActivityTypeEnum.Activity)
 									{
 										this.panelActivityTimes1.Visible = false;
 										this.panelActivityTimes2.Visible = false;
 										this.panelWiringActivityTimes.Visible = true;
 										this.Height = OriginalHeight;
 									}
-									else if (allowedActivity.Type == ActivityTypeEnum.ActivityBoltWiring)
+									else if (allowedActivity.ActivityType == ActivityTypeEnum.ActivityBoltWiring)
 									{
 										this.panelActivityTimes1.Visible = false;
 										this.panelActivityTimes2.Visible = false;
 										this.panelWiringActivityTimes.Visible = true;
 										this.Height = OriginalHeight - (this.panelActivityTimes1.Height + this.panelActivityTimes2.Height);
 									}
-									else if (allowedActivity.Type == ActivityTypeEnum.ActivityBoltDrilling)
+									else if (allowedActivity.ActivityType == ActivityTypeEnum.ActivityBoltDrilling)
 									{
 										this.panelActivityTimes1.Visible = false;
 										this.panelActivityTimes2.Visible = false;
@@ -670,7 +671,7 @@ namespace SimDataStorage.PropertyBoxes
             ActivityTypeInfo currActivity = (ActivityTypeInfo)this.comboBoxAllowedActivity.Items[comboBoxAllowedActivity.SelectedIndex];
 
             /// Update features
-            FillFeaturesList(currActivity.Type);
+            FillFeaturesList(currActivity.ActivityType);
 
             /// Set modified
             ControlValueChanged(sender, e);
@@ -690,7 +691,7 @@ namespace SimDataStorage.PropertyBoxes
 		
         private void buttonResourcePools_Click(object sender, EventArgs e)
         {
-            ResourcePoolsForm form = new ResourcePoolsForm(ThisVehicle.ResourcePools);
+            ResourcePoolsForm form = new ResourcePoolsForm(DataStorage.Instance.GraphicModel, ThisVehicle.ResourcePools);
             if (form.ShowDialog() == DialogResult.OK)
             {
                 if (form.Dirty)

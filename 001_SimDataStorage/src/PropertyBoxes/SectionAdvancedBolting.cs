@@ -133,7 +133,7 @@ namespace SimDataStorage.PropertyBoxes
 			// The button colour is taken from the first section only, with gray when nothing is
 			// selected.
 			if (sections != null) 
-				SectionColor = ViewPanel.getColour(((SectionGraphics)sections[0].getDrawingGraphics()).getColour());
+				SectionColor = ViewPanel.GetColour(((SectionGraphics)sections[0].GetDrawingGraphics()).GetColour());
 			else
 				SectionColor = Color.Gray;
 
@@ -756,7 +756,7 @@ namespace SimDataStorage.PropertyBoxes
 		{
 			// Make a bitmap to put in the button
 			Bitmap bmp = new Bitmap(16,16);
-			Graphics gfx = System.Drawing.Graphics.FromImage(bmp);
+			System.Drawing.Graphics gfx = System.Drawing.Graphics.FromImage(bmp);
 			System.Drawing.Brush brush = new System.Drawing.SolidBrush(col);
 			gfx.FillRectangle(brush, 0,0,15,15);
 
