@@ -470,7 +470,6 @@ namespace SyvoLia.Baseclasses
       Probability,
       ExtraTimeAndIntervalRunning,
       ExtraTimeRunning,
-      Drillings,
       ExtraTimeFixed,
       OnIdle,
       Trigger,
@@ -495,6 +494,7 @@ namespace SyvoLia.Baseclasses
       Random,
       Constant,
       Rounds = Round,
+      Drillings = Round,
       Meters = Meter,
       MeterIntervalWithProbability = MeterWithProbability
     };

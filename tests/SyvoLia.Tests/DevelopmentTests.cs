@@ -66,6 +66,8 @@ namespace SyvoLia.Tests
             // Ten rounds of 4 m, each through the whole cycle, each activity by its own vehicle in its own time.
             Assert.Equal(10, dev.TotalActivityCyclesDone);
             Assert.Equal(40, dev.ProductionLengthDone, 3);
+            Assert.Equal(40, drill.StatisticsMetersDeveloped, 3);
+            Assert.Equal(10, drill.StatisticsNumberOfRounds);
             Assert.Equal(10 * 120 * 60, drill.StatisticTotalWorkTimeAtFaces, 3);
             Assert.Equal(10 * 60 * 60, charger.StatisticTotalWorkTimeAtFaces, 3);
             Assert.Equal(40 * 15 * 60, bolter.StatisticTotalWorkTimeAtFaces, 3);
