@@ -301,6 +301,19 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
+        /// Bolting draws the drilling phase from ActivityTimes and the bolting phase from its own
+        /// field, as does meshing.
+        /// </summary>
+        internal override DistributionInfoList DevelopmentActivityTimes(ActivityTypeEnum type, int phase, DistributionInfoList times)
+        {
+            if (type == ActivityTypeEnum.Bolting && phase == 1)
+                return times == null ? BoltActivityTimes : (BoltActivityTimes = times);
+            if (type == ActivityTypeEnum.Meshing)
+                return times == null ? MeshActivityTimes : (MeshActivityTimes = times);
+            return base.DevelopmentActivityTimes(type, phase, times);
+        }
+
+        /// <summary>
         /// Only the bolt times are reset. MeshActivityTimes keeps its state.
         /// </summary>
         public override void reset()

@@ -853,6 +853,25 @@ namespace SyvoLia.Baseclasses
             return first == ActivityTypeEnum.Loading && second == ActivityTypeEnum.LoadingAndTransport;
         }
 
+        /// <summary>
+        /// Loading, bolting, meshing and shotcreting draw from their own fields.
+        /// </summary>
+        internal override DistributionInfoList DevelopmentActivityTimes(ActivityTypeEnum type, int phase, DistributionInfoList times)
+        {
+            switch (type)
+            {
+                case ActivityTypeEnum.LoadingTransport:
+                    return times == null ? LoadActivitySpeed : (LoadActivitySpeed = times);
+                case ActivityTypeEnum.Bolting:
+                    return times == null ? BoltActivityTimes : (BoltActivityTimes = times);
+                case ActivityTypeEnum.Meshing:
+                    return times == null ? MeshActivityTimes : (MeshActivityTimes = times);
+                case ActivityTypeEnum.Shotcreting:
+                    return times == null ? ShotcreteActivityTimes : (ShotcreteActivityTimes = times);
+            }
+            return base.DevelopmentActivityTimes(type, phase, times);
+        }
+
         public override void reset()
         {
             base.reset();

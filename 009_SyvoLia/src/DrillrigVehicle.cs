@@ -403,6 +403,21 @@ namespace SyvoLia.Baseclasses
 
             return ret_val;
         }
+
+        /// <summary>
+        /// Bolting and grouting draw their times from their own fields.
+        /// </summary>
+        internal override DistributionInfoList DevelopmentActivityTimes(ActivityTypeEnum type, int phase, DistributionInfoList times)
+        {
+            switch (type)
+            {
+                case ActivityTypeEnum.Bolting:
+                    return times == null ? BoltActivityTimes : (BoltActivityTimes = times);
+                case ActivityTypeEnum.Grouting:
+                    return times == null ? GroutingActivityTimes : (GroutingActivityTimes = times);
+            }
+            return base.DevelopmentActivityTimes(type, phase, times);
+        }
         #endregion
 
         #region Mining specific properties

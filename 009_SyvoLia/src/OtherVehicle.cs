@@ -17,9 +17,10 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public List<ActivityTimeInfo> ActivityTimesPerType;
         /// <summary>
-        /// Times of the Other activity.
+        /// Times of the Other activity: <see cref="MineVehicle.ActivityTimes"/>, from which
+        /// CalculateWorkTime times every development activity of the vehicle.
         /// </summary>
-        public DistributionInfoList OtherActivityTimes { get { return ActivityTimesOf(ActivityTypeEnum.Other, 0); } }
+        public DistributionInfoList OtherActivityTimes { get { return ActivityTimes; } }
         #endregion ================ Variables
 
         #region ================ Methods

@@ -12,7 +12,8 @@ namespace SyvoLia.Tests
         /// <summary>
         /// The face: a 40 m drift to be developed from a junction with the cycle Drilling,
         /// LoadingBlast, Blasting, Bolting, a drill rig (drilling only, 4 m rounds in 2 h), a charger (1 h a
-        /// round) and a bolter (15 min a metre), held as the program holds it and handed to the simulator
+        /// round) and a bolter (15 min a metre), their times set as the vehicle screen sets them, held as
+        /// the program holds it and handed to the simulator
         /// through SetupSimulator; run until the drift is done under each work mode the general settings
         /// offer (0 to 4).
         /// </summary>
@@ -42,11 +43,14 @@ namespace SyvoLia.Tests
             foreach (ActivityTypeEnum type in new[] { ActivityTypeEnum.Drilling, ActivityTypeEnum.LoadingBlast, ActivityTypeEnum.Blasting, ActivityTypeEnum.Bolting })
                 drift.ActivityCycle.AddActivity(new Activity(type, Guid.Empty));
             model.Layout.AddSection(drift);
-            DrillrigVehicle drill = new DrillrigVehicle(false, Guid.Empty) { Name = "drill", Type = MineVehicle.VehicleTypeEnum.Drillrig, ActivityTimes = Minutes(120) };
+            DrillrigVehicle drill = new DrillrigVehicle(false, Guid.Empty) { Name = "drill", Type = MineVehicle.VehicleTypeEnum.Drillrig };
+            SetMinutes(drill, ActivityTypeEnum.Drilling, face, 120);
             drill.AdvanceLength.ValueList[0] = 4;
             drill.AllowedActivities = new List<ActivityTypeEnum> { ActivityTypeEnum.Drilling };
-            MineVehicle charger = new Load4BlastVehicle(false, Guid.Empty) { Name = "charger", Type = MineVehicle.VehicleTypeEnum.Loader4Blast, ActivityTimes = Minutes(60) };
-            MineVehicle bolter = new BoltVehicle(false, Guid.Empty) { Name = "bolter", Type = MineVehicle.VehicleTypeEnum.BoltDriller, ActivityTimes = Minutes(15) };
+            MineVehicle charger = new Load4BlastVehicle(false, Guid.Empty) { Name = "charger", Type = MineVehicle.VehicleTypeEnum.Loader4Blast };
+            SetMinutes(charger, ActivityTypeEnum.LoadingBlast, face, 60);
+            MineVehicle bolter = new BoltVehicle(false, Guid.Empty) { Name = "bolter", Type = MineVehicle.VehicleTypeEnum.BoltDriller };
+            SetMinutes(bolter, ActivityTypeEnum.Bolting, face, 15);
             foreach (MineVehicle v in new[] { drill, charger, bolter })
             {
                 v.IdleLocationID = junction.ID;
@@ -74,15 +78,14 @@ namespace SyvoLia.Tests
         }
 
         /// <summary>
-        /// One constant time in seconds for every face profile, as a vehicle's time list holds it.
+        /// One constant time in seconds for the face profile, put where the vehicle screen's time grid
+        /// puts it: into the first time list of the activity that the vehicle gives its time page.
         /// </summary>
-        private static DistributionInfoList Minutes(double minutes)
+        private static void SetMinutes(MineVehicle vehicle, ActivityTypeEnum type, FaceProfile face, double minutes)
         {
-            DistributionInfoList times = new DistributionInfoList(false);
             DistributionInfo constant = new DistributionInfo(DistributionInfo.DistributionEnum.Constant);
             constant.ValueList[0] = minutes * 60;
-            times.Add(constant);
-            return times;
+            vehicle.GetActivityTimes(ActivityCategoryEnum.Development, type, Guid.Empty).ActivityTimes[0].AddToList(face.GUID, constant);
         }
     }
 }

@@ -32,6 +32,11 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public IList<DistributionInfoList> ActivityTimes;
         /// <summary>
+        /// The vehicle whose fields hold the times of a development activity, which a time list
+        /// put into <see cref="ActivityTimes"/> is handed on to; null for the other activities.
+        /// </summary>
+        public MineVehicle Vehicle;
+        /// <summary>
         /// Free for the page that shows the activity.
         /// </summary>
         public object UserData;
@@ -54,6 +59,10 @@ namespace SyvoLia.Baseclasses
             for (int i = 0; i < ActivityTimes.Count && i < dest.ActivityTimes.Count; i++)
             {
                 dest.ActivityTimes[i] = (DistributionInfoList)Cloner.Clone(ActivityTimes[i]);
+                if (dest.Vehicle != null)
+                {
+                    dest.Vehicle.DevelopmentActivityTimes(dest.ActivityType, i, dest.ActivityTimes[i]);
+                }
             }
             dest.ValueBasis = ValueBasis;
             if (Function != null && dest.Function != null)

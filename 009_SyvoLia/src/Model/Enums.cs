@@ -330,7 +330,8 @@ namespace SyvoLia.Baseclasses
         Drilling,
         Production,
         Development,
-        Productive, NonProductive, Infrastructure, Hauling, Scooping, Operation, Vehicle, Time, Undefined
+        Infrastructure, Hauling, Scooping, Operation, Vehicle, Time, Undefined,
+        Productive = Production, NonProductive = Development
     }
 
     /// <summary>

@@ -40,8 +40,10 @@ namespace SyvoLia.Baseclasses
 
         /// <summary>
         /// The times of an activity for the vehicle pages: a function's times on a multi-functional
-        /// vehicle, a user-defined activity's times, else the activity's entry in
-        /// <see cref="ActivityInfoList"/> (created with one time list per phase when missing).
+        /// vehicle, a user-defined activity's times, a development activity's times in the fields
+        /// its process draws them from (<see cref="DevelopmentActivityTimes"/>, created when
+        /// missing), else the production activity's entry in <see cref="ActivityInfoList"/>
+        /// (created with one time list per phase when missing).
         /// Null for a user-defined activity the vehicle does not have.
         /// </summary>
         public ActivityTypeInfoForPresentation GetActivityTimes(ActivityCategoryEnum category, ActivityTypeEnum type, Guid typeID)
@@ -67,6 +69,25 @@ namespace SyvoLia.Baseclasses
                 }
                 return new ActivityTypeInfoForPresentation(category, type, typeID, new DistributionInfoList[] { ua.ActivityTimes });
             }
+            if (category != ActivityCategoryEnum.Production)
+            {
+                bool sequenced, useFaceProfiles;
+                int phases = Activity.SubFunctionInfo(type, out sequenced, out useFaceProfiles);
+                List<DistributionInfoList> times = new List<DistributionInfoList>();
+                for (int i = 0; i < phases; i++)
+                {
+                    // Phases drawn from one field show it once.
+                    DistributionInfoList phaseTimes = DevelopmentActivityTimes(type, i, null) ?? DevelopmentActivityTimes(type, i, new DistributionInfoList(useFaceProfiles));
+                    if (times.Contains(phaseTimes))
+                    {
+                        break;
+                    }
+                    times.Add(phaseTimes);
+                }
+                ActivityTypeInfoForPresentation di = new ActivityTypeInfoForPresentation(category, type, typeID, times);
+                di.Vehicle = this;
+                return di;
+            }
             if (ActivityInfoList == null)
             {
                 ActivityInfoList = new ActivityInfoList();
@@ -84,6 +105,16 @@ namespace SyvoLia.Baseclasses
                 }
             }
             return new ActivityTypeInfoForPresentation(category, type, typeID, info.ActivityTimes);
+        }
+
+        /// <summary>
+        /// The field the vehicle's process draws the times of a phase (0 the first) of a development
+        /// activity from: <see cref="ActivityTimes"/> unless the vehicle type keeps the activity in
+        /// a field of its own. Given times are first put into that field.
+        /// </summary>
+        internal virtual DistributionInfoList DevelopmentActivityTimes(ActivityTypeEnum type, int phase, DistributionInfoList times)
+        {
+            return times == null ? ActivityTimes : (ActivityTimes = times);
         }
 
         /// <summary>
