@@ -20,8 +20,6 @@ namespace SyvoLia.Baseclasses {
 			Development,
 			Production,
 			Drilling,
-			ActivitySequence,
-			CodedLocation,
 			MiningProduction,
 			PhaseRestricted,
 			ParallelLevel2,
@@ -30,7 +28,9 @@ namespace SyvoLia.Baseclasses {
 			production,
 			SpecificSectionsList,
 			MasterAndSlaveEachHandled = Development,
-			MasterPerformesSlavesActivity = Production
+			MasterPerformesSlavesActivity = Production,
+			ActivitySequence = Development,
+			CodedLocation = Production
 		}
 		public ActivityListTypeEnum ActivityListType;
 

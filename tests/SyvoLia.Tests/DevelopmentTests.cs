@@ -12,10 +12,10 @@ namespace SyvoLia.Tests
         /// <summary>
         /// The face: a 40 m drift to be developed from a junction with the cycle Drilling,
         /// LoadingBlast, Blasting, Bolting, a drill rig (drilling only, 4 m rounds in 2 h), a charger (1 h a
-        /// round) and a bolter (15 min a metre), their times set as the vehicle screen sets them, held as
-        /// the program holds it and handed to the simulator
-        /// through SetupSimulator; run until the drift is done under each work mode the general settings
-        /// offer (0 to 4).
+        /// round), a blaster's vehicle (an Other vehicle, 10 min a round: the cycle asks a vehicle for each
+        /// activity) and a bolter (15 min a metre), their times set as the vehicle screen sets them, held as
+        /// the program holds it and handed to the simulator through SetupSimulator; run until the drift is
+        /// done under each work mode the general settings offer (0 to 4).
         /// </summary>
         [Theory]
         [InlineData(WorkModeEnum.HighPrio)]
@@ -41,7 +41,7 @@ namespace SyvoLia.Tests
             drift.SetGraph(new Graph[] { a, new Edge(a, b), b });
             drift.ActivityCycle = new ActivityCycle(Guid.Empty);
             foreach (ActivityTypeEnum type in new[] { ActivityTypeEnum.Drilling, ActivityTypeEnum.LoadingBlast, ActivityTypeEnum.Blasting, ActivityTypeEnum.Bolting })
-                drift.ActivityCycle.AddActivity(new Activity(type, Guid.Empty));
+                drift.ActivityCycle.AddActivity(new Activity(type, Guid.Empty) { VehicleNeeded = true });
             model.Layout.AddSection(drift);
             DrillrigVehicle drill = new DrillrigVehicle(false, Guid.Empty) { Name = "drill", Type = MineVehicle.VehicleTypeEnum.Drillrig };
             SetMinutes(drill, ActivityTypeEnum.Drilling, face, 120);
@@ -51,7 +51,9 @@ namespace SyvoLia.Tests
             SetMinutes(charger, ActivityTypeEnum.LoadingBlast, face, 60);
             MineVehicle bolter = new BoltVehicle(false, Guid.Empty) { Name = "bolter", Type = MineVehicle.VehicleTypeEnum.BoltDriller };
             SetMinutes(bolter, ActivityTypeEnum.Bolting, face, 15);
-            foreach (MineVehicle v in new[] { drill, charger, bolter })
+            MineVehicle blaster = new OtherVehicle(false, Guid.Empty) { Name = "blaster", Type = MineVehicle.VehicleTypeEnum.Other };
+            SetMinutes(blaster, ActivityTypeEnum.Blasting, face, 10);
+            foreach (MineVehicle v in new[] { drill, charger, bolter, blaster })
             {
                 v.IdleLocationID = junction.ID;
                 v.ShiftSchedule = mine.Loader.ShiftSchedule;
