@@ -477,7 +477,6 @@ namespace SyvoLia.Baseclasses
       Probability,
       ExtraTimeAndIntervalRunning,
       ExtraTimeRunning,
-      Drillings,
       ExtraTimeFixed,
       OnIdle,
       Trigger,
@@ -502,6 +501,7 @@ namespace SyvoLia.Baseclasses
       Random,
       Constant,
       Rounds = Round,
+      Drillings = Round,
       Meters = Meter,
       MeterIntervalWithProbability = MeterWithProbability
     };
