@@ -217,7 +217,7 @@ namespace SyvoLia.Baseclasses
         public bool UnlimitedCapacityMethod2 = true;
         public double CapacityKilosPerSecond;
 
-        public ConveyorLocationData() { }
+        public ConveyorLocationData() { LocationSpecificType = LocationEnum.Conveyor; }
         protected ConveyorLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
@@ -328,7 +328,7 @@ namespace SyvoLia.Baseclasses
         public ProductionAmountSettings ProductionAmountSettings = new ProductionAmountSettings();
         public Activity LoadingAndTransportActivity;
 
-        public ProductionPlanLocationData() { }
+        public ProductionPlanLocationData() { LocationSpecificType = LocationEnum.ProductionAdvanced; }
         protected ProductionPlanLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
