@@ -186,13 +186,13 @@ namespace MineSimulator.Property_boxes
 
           int diff = netFlexGridStartDelay.Height;
 
-          // A workshop without a distribution gets a fixed value of type NONE, so the grid always
+          // A workshop without a distribution gets a fixed constant value, so the grid always
           // has a list to bind to and save into.
           if (location.StartDelay == null)
           {
             this.StartDelay = new DistributionInfoList(ValueBasisEnum.VALUE_FIXED, false)
             {
-              DistributionType = DistributionInfo.DistributionEnum.NONE
+              DistributionType = DistributionInfo.DistributionEnum.Constant
             };
           }
           else
