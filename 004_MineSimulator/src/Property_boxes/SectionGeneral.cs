@@ -60,6 +60,15 @@ namespace MineSimulator.Property_boxes
 		}
 
 		/// <summary>
+		/// Shows the development page when the first selected section is a development section.
+		/// </summary>
+		public override void Initialize()
+		{
+			if (SectionList[0].DevelopmentSection)
+				PropertyForm.AlterOtherTab(PropertyTabTypeEnum.Development, TabStateEnum.Show);
+		}
+
+		/// <summary>
 		/// Shows the first section's values; a value the selected sections do not share is coloured.
 		/// </summary>
 		private void LoadData()
