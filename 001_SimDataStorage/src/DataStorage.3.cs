@@ -145,7 +145,7 @@ namespace SimDataStorage
                         #region adapt potential globals to skip
                         // Kinds with an empty guid list are dropped here. This keeps the count
                         // written later equal to the number of keys that follow it.
-                        simulationGuidsForGlobals = simulationGuidsForGlobals.Where(o => o.Value.Count > 0).ToDictionary(o => o.Key, o => o.Value);
+                        simulationGuidsForGlobals = simulationGuidsForGlobals?.Where(o => o.Value.Count > 0).ToDictionary(o => o.Key, o => o.Value);
                         // A selected kind whose model collection is null is removed, so its data
                         // is never written. The list belongs to the caller, so the caller's
                         // selection is changed too.

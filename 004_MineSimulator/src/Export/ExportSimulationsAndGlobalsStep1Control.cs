@@ -106,6 +106,10 @@ namespace MineSimulator.Export
 					}
 				}
 			}
+
+			foreach ( CheckBox chk in checkBoxes )
+				if ( chk.Checked )
+					simAndGlobalsInfo.SelectedGlobalsToExport.Add( ( GlobalsDataEnum ) chk.Tag );
 		}
 
 		#endregion
@@ -162,6 +166,23 @@ namespace MineSimulator.Export
 		private void ExportResultsStep1Control_Load( object sender, System.EventArgs e )
 		{
 			loadComplete = true;
+
+			// One check box per kind of global data the export file holds, in a strip below the
+			// simulations.
+			FlowLayoutPanel panelGlobals = new FlowLayoutPanel();
+			panelGlobals.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+			panelGlobals.SetBounds( panelSimulations.Left, Height - 100, panelSimulations.Width, 96 );
+			panelSimulations.Height -= 100;
+			for ( GlobalsDataEnum type = GlobalsDataEnum.Vehicles; type <= GlobalsDataEnum.UserDefinedActivities; type++ )
+			{
+				CheckBox chk = new CheckBox();
+				chk.Width = 150;
+				chk.Text = MainForm.rm.GetString( string.Format( "Globals_{0}_Text", type ) );
+				chk.Tag = type;
+				panelGlobals.Controls.Add( chk );
+				checkBoxes.Add( chk );
+			}
+			Controls.Add( panelGlobals );
 
 			this.PrintData();
 		}
