@@ -188,6 +188,9 @@ namespace SimDataStorage
                     {
                         ModelDataHolder.DefinedVehicles = new VehicleList();
                     }
+                    // New to this database: SaveGlobal writes only vehicles marked modified, as a row of its own.
+                    newData[ind].DBID = 0;
+                    newData[ind].ModifiedNotSaved = true;
                     ModelDataHolder.DefinedVehicles.Add(newData[ind]);
                     changed = true;
                 }
