@@ -28,8 +28,8 @@ namespace MineSimulator.Export
         {
         }
         /// <summary>
-        /// Only checks that the text is a well-formed path. GetFullPath throws on invalid
-        /// characters or format, and that becomes the error. The file does not have to exist.
+        /// Checks that the text is a well-formed path of an existing file. GetFullPath throws on
+        /// invalid characters or format, and that becomes the error.
         /// </summary>
         public bool Verify(out string error)
         {
@@ -37,6 +37,8 @@ namespace MineSimulator.Export
             try
             {
                 string tempFile = Path.GetFullPath(this.textBoxImportFile.Text);
+                if (!File.Exists(tempFile))
+                    error = "The supplied file does not exist!";
             } 
             catch 
             {
