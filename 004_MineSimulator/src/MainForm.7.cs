@@ -681,23 +681,24 @@ namespace MineSimulator
       switch (format.Name)
       {
         case ExportInputsFormat:
+          DataToExportInfo inputs = info.UserData as DataToExportInfo;
+          if (inputs == null || inputs.DataTypesToExport == null || inputs.DataTypesToExport.Count == 0)
+          {
+            error = "No data to export is chosen!";
+            return false;
+          }
           C1.C1Excel.C1XLBook book = new C1.C1Excel.C1XLBook();
           book.Sheets.Clear();
-          foreach (SubScreenBase screen in CurrentModel.SubScreensForSimulation)
+          ExportToExcelInfo excelInfo = new ExportToExcelInfo(ExportToExcelInfo.ExportTypeEnum.ExportResultsToExcel);
+          excelInfo.CreateCaptionStyle(book);
+          foreach (DataInfoToExport data in inputs.DataTypesToExport)
           {
-            string tabError;
-            ExportToExcelInfo excelInfo = new ExportToExcelInfo(ExportToExcelInfo.ExportTypeEnum.ExportResultsToExcel);
-            excelInfo.CreateCaptionStyle(book);
-            if (screen.SubScreenType == SubScreenBase.SubScreenTypeEnum.In && !screen.ExportData(excelInfo, info.FileName, book, out tabError))
-            {
-              error += tabError;
-            }
+            // Global data is the model's general settings; vehicle data its vehicles.
+            WriteProperties(book.Sheets.Add(data.DataType.ToString()), excelInfo,
+              data.DataType == DataInfoToExport.DataEnum.GlobalData ? new object[] { CurrentModel.ModelData.Settings } : CurrentModel.ModelData.Vehicles.Cast<object>());
           }
-          if (book.Sheets.Count > 0)
-          {
-            book.Save(info.FileName);
-          }
-          return error == "";
+          book.Save(info.FileName);
+          return true;
         case ExportSimulationsFormat:
           return DataStorage.Instance.ExportSyvoLiaExportFile((SimulationsAndGlobalsInfo)info.UserData, CurrentModel.ModelData,
             CurrentModel.SaveInfo, info.FileName, LoadSaveStepCallback, out error);
@@ -709,6 +710,39 @@ namespace MineSimulator
           break;
       }
       return new ExportResults(CurrentModel).DoExport(info, step, out error);
+    }
+
+    /// <summary>
+    /// Writes a row per object under a caption row: a column for each public field or settable property that holds a
+    /// plain value (number, text, date, yes/no or choice).
+    /// </summary>
+    private static void WriteProperties(C1.C1Excel.XLSheet sheet, ExportToExcelInfo excelInfo, IEnumerable<object> objects)
+    {
+      List<string> columns = new List<string>();
+      int row = 1;
+      foreach (object item in objects)
+      {
+        foreach (MemberInfo member in item.GetType().GetMembers(BindingFlags.Public | BindingFlags.Instance))
+        {
+          System.Reflection.FieldInfo field = member as System.Reflection.FieldInfo;
+          PropertyInfo property = member as PropertyInfo;
+          Type type = field != null ? field.FieldType : property != null && property.CanRead && property.GetSetMethod() != null && property.GetIndexParameters().Length == 0 ? property.PropertyType : null;
+          if (type == null || !(type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(DateTime) || type == typeof(decimal)))
+          {
+            continue;
+          }
+          int col = columns.IndexOf(member.Name);
+          if (col < 0)
+          {
+            col = columns.Count;
+            columns.Add(member.Name);
+            sheet[0, col].Value = member.Name;
+            sheet[0, col].Style = excelInfo.StyleCaption;
+          }
+          sheet[row, col].Value = field != null ? field.GetValue(item) : property.GetValue(item);
+        }
+        row++;
+      }
     }
   }
 }

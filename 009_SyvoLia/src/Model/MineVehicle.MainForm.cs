@@ -33,11 +33,12 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
-        /// The distribution type of the vehicle's activity times; setting it retypes the production times too.
+        /// The distribution type of the vehicle's activity times (NONE for a vehicle without them); setting it retypes
+        /// the production times too.
         /// </summary>
         public DistributionInfo.DistributionEnum ActivityTimeType
         {
-            get { return ActivityTimes.DistributionType; }
+            get { return ActivityTimes == null ? DistributionInfo.DistributionEnum.NONE : ActivityTimes.DistributionType; }
             set
             {
                 if (ActivityTimes != null)
