@@ -186,6 +186,11 @@ namespace MineSimulator.Property_boxes
 
 		private void ControlValueChanged(object sender, System.EventArgs e)
 		{
+			if (EnableEvents)
+			{
+				((Control)sender).Tag = 1;
+				dirty = true;
+			}
 		}
 
 		/// <summary> 
@@ -251,6 +256,7 @@ namespace MineSimulator.Property_boxes
             this.textBoxMineArea.Tag = null;
             this.textBoxMineArea.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.textBoxMineArea.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
+            this.textBoxMineArea.TextChanged += new System.EventHandler(this.ControlValueChanged);
             // 
             // labelMineAreaInfo
             // 
