@@ -24,17 +24,17 @@ namespace MineSimulator.Tests
         }
 
         /// <summary>
-        /// Opens the guide with its ribbon button and walks the format's steps: each step is filled, then Next/Finish
-        /// is pressed. Without a licence key the guide lists no format, so the format is added as the button adds it
-        /// under a licence (with the window's step handlers). Gives back the texts of the message boxes shown.
+        /// Runs the job, which opens a modal dialog, while two timers answer as a user would: one acts once on the first
+        /// visible form the match picks, the other closes the message boxes and keeps their texts (two timers: under
+        /// Mono a timer does not tick again while its own tick runs). A failure of the act closes the dialog and is
+        /// thrown after the job.
         /// </summary>
-        private List<string> Guide(string button, string format, string createStep, string performStep, params Action<Control>[] steps)
+        internal static List<string> Answering(Action job, Func<Form, bool> match, Action<Form> act)
         {
             List<string> messages = new List<string>();
-            // Two timers: under Mono a timer does not tick again while its own tick runs (the walk, with the guide's
-            // message boxes open in it).
+            Exception failure = null;
             using (Timer closer = new Timer { Interval = 100 })
-            using (Timer walker = new Timer { Interval = 100 })
+            using (Timer actor = new Timer { Interval = 100 })
             {
                 closer.Tick += (s, e) =>
                 {
@@ -44,32 +44,55 @@ namespace MineSimulator.Tests
                         box.Close();
                     }
                 };
-                walker.Tick += (s, e) =>
+                actor.Tick += (s, e) =>
                 {
-                    Form guide = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text.EndsWith(" guide") && f.Visible);
-                    if (guide == null)
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f));
+                    if (dialog == null)
                         return;
-                    walker.Stop();
-                    ImportWizardControl wizard = guide.Controls.OfType<ImportWizardControl>().Single();
-                    wizard.AddImportFormat(new ImportExportFormat(format, "", (byte)ImportExportFormat.ComplexityEnum.Intermediate,
-                        (byte)ImportExportFormat.PopularityEnum.Many, new List<int>(),
-                        (CreateStepControlDelegate)Delegate.CreateDelegate(typeof(CreateStepControlDelegate), main, createStep),
-                        (PerformStepDelegate)Delegate.CreateDelegate(typeof(PerformStepDelegate), main, performStep)));
-                    Button next = wizard.Controls.OfType<Button>().First(b => b.Text == "Next >");
-                    next.PerformClick();
-                    foreach (Action<Control> fill in steps)
+                    actor.Stop();
+                    try
                     {
-                        Application.DoEvents();
-                        fill(wizard.Controls.OfType<Panel>().Single().Controls[0]);
-                        next.PerformClick();
+                        act(dialog);
                     }
-                    guide.Close();
+                    catch (Exception ex)
+                    {
+                        failure = ex;
+                        dialog.Close();
+                    }
                 };
                 closer.Start();
-                walker.Start();
-                MainWindow.Call(main, button, null, EventArgs.Empty);
+                actor.Start();
+                job();
             }
+            if (failure != null)
+                throw new InvalidOperationException("Answering the dialog failed", failure);
             return messages;
+        }
+
+        /// <summary>
+        /// Opens the guide with its ribbon button and walks the format's steps: each step is filled, then Next/Finish
+        /// is pressed. Without a licence key the guide lists no format, so the format is added as the button adds it
+        /// under a licence (with the window's step handlers). Gives back the texts of the message boxes shown.
+        /// </summary>
+        private List<string> Guide(string button, string format, string createStep, string performStep, params Action<Control>[] steps)
+        {
+            return Answering(() => MainWindow.Call(main, button, null, EventArgs.Empty), f => f.Text.EndsWith(" guide"), guide =>
+            {
+                ImportWizardControl wizard = guide.Controls.OfType<ImportWizardControl>().Single();
+                wizard.AddImportFormat(new ImportExportFormat(format, "", (byte)ImportExportFormat.ComplexityEnum.Intermediate,
+                    (byte)ImportExportFormat.PopularityEnum.Many, new List<int>(),
+                    (CreateStepControlDelegate)Delegate.CreateDelegate(typeof(CreateStepControlDelegate), main, createStep),
+                    (PerformStepDelegate)Delegate.CreateDelegate(typeof(PerformStepDelegate), main, performStep)));
+                Button next = wizard.Controls.OfType<Button>().First(b => b.Text == "Next >");
+                next.PerformClick();
+                foreach (Action<Control> fill in steps)
+                {
+                    Application.DoEvents();
+                    fill(wizard.Controls.OfType<Panel>().Single().Controls[0]);
+                    next.PerformClick();
+                }
+                guide.Close();
+            });
         }
 
         // Vehicles, face profiles and shift schedules exported as global data (no simulation) and imported through

@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
+using C1.Win.C1Command;
+using Extensions;
+using MineSimulator.Forms;
+using MineSimulator.Property_boxes;
+using PelviNor;
+using SimDataStorage;
+using SyvoLia.Baseclasses;
+using Xunit;
+
+namespace MineSimulator.Tests
+{
+    public class PropertyBoxTests : IDisposable
+    {
+        private readonly ScratchDatabase db = new ScratchDatabase();
+        private readonly MainForm main = MainWindow.Create();
+        private readonly ModelDataHolder model;
+        private readonly PlanningForm planning;
+
+        public PropertyBoxTests()
+        {
+            SimulationModelInfo modelInfo = (SimulationModelInfo)MainWindow.Get(main, "CurrentModel");
+            model = modelInfo.ModelData;
+            planning = (PlanningForm)modelInfo.SubScreensForSimulation.Single(s => s is PlanningForm);
+            // The planning screen's tab is shown, as the user opens it.
+            C1DockingTab tabs = (C1DockingTab)MainWindow.Get(main, "c1DockingTab1");
+            tabs.SelectedIndex = tabs.TabPages.Cast<C1DockingTabPage>().ToList().FindIndex(p => SubScreenBase.FormTypeEnum.Planning.Equals(p.Tag));
+            Application.DoEvents();
+        }
+
+        public void Dispose()
+        {
+            main.Dispose();
+            db.Dispose();
+        }
+
+        /// <summary>
+        /// Runs the job that opens a property box, makes the edit on it and presses OK; gives back the box's caption
+        /// and name box, and the texts of the message boxes shown.
+        /// </summary>
+        private static string Box(Action open, Action<Form> edit)
+        {
+            string shown = null;
+            List<string> messages = GuidesTests.Answering(open, f => f is PropertyForm, f =>
+            {
+                shown = f.Text + ": " + f.Controls.Find("textBoxName", true)[0].Text;
+                edit(f);
+                // OK is clicked: the focus moves to it.
+                Button ok = (Button)f.Controls.Find("buttonOK", true)[0];
+                ok.Focus();
+                Application.DoEvents();
+                ok.PerformClick();
+            });
+            return string.Join("; ", new[] { shown }.Concat(messages));
+        }
+
+        /// <summary>
+        /// Types the text into the box as a user does: the box has the focus while its text changes.
+        /// </summary>
+        private static void Type(Control box, string text)
+        {
+            box.Focus();
+            Application.DoEvents();
+            (box.Controls.OfType<TextBox>().SingleOrDefault() ?? box).Text = text;
+        }
+
+        private static T Find<T>(Form form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true)[0];
+        }
+
+        // The planning screen's ShowObjectProperties opens the box of each kind of location on it; an edit on the box
+        // reaches the location on OK.
+        [Fact]
+        public void LocationBoxesOpenOnTheirLocationAndTakeAnEdit()
+        {
+            RecipientLocationData dump = new RecipientLocationData { Name = "dump" };
+            WorkshopData workshop = new WorkshopData { Name = "workshop" };
+            MeetingLocationData meeting = new MeetingLocationData { Name = "meeting" };
+            ConveyorLocationData conveyor = new ConveyorLocationData { Name = "conveyor" };
+            ProductionPlanLocationData plan = new ProductionPlanLocationData { Name = "plan" };
+            var cases = new[]
+            {
+                Tuple.Create<LocationData, Action<Form>, Func<bool>>(dump, box => Toggle(box, "checkBoxUnlimitedCrusherSpeed"), () => !dump.UnlimitedCrusherSpeed),
+                Tuple.Create<LocationData, Action<Form>, Func<bool>>(workshop, box => Toggle(box, "checkBoxUseStartDelay"), () => workshop.UseStartDelay),
+                Tuple.Create<LocationData, Action<Form>, Func<bool>>(meeting, box => Type(Show(box, "textBoxMineArea"), "7"), () => meeting.Area == 7),
+                // The conveyor made an end location, whose speed is then typed.
+                Tuple.Create<LocationData, Action<Form>, Func<bool>>(conveyor, box =>
+                {
+                    ComboBox type = (ComboBox)Show(box, "comboBoxLocationType");
+                    type.SelectedIndex = type.Items.Count - 1;
+                    Type(box.Controls.Find("textBoxSpeed", true)[0], "7");
+                }, () => conveyor.LocationMode == ConveyorLocationData.ModeEnum.CONVEYORENDLOCATION && conveyor.SpeedInMetersPerSecond == 7),
+                Tuple.Create<LocationData, Action<Form>, Func<bool>>(plan, box => Toggle(box, "checkBoxUseBlastSchedule"), () => plan.ProductionAmountSettings.UseBlastSchedule),
+            };
+            for (int i = 0; i < cases.Length; i++)
+            {
+                LocationData location = cases[i].Item1;
+                Vertex at = new Vertex(100 * i, 0, 0);
+                model.Layout.AddGraph(new[] { at });
+                location.GetSpace().SetPosition(at);
+                model.Layout.AddObject(location);
+                string shown = Box(() => MainWindow.Call(planning, "ShowObjectProperties", new List<LocationData> { location }), cases[i].Item2);
+                Assert.EndsWith("(1 locations selected): " + location.Name, shown);
+                Assert.True(cases[i].Item3(), shown);
+            }
+        }
+
+        /// <summary>
+        /// Shows the page of the box that holds the named control.
+        /// </summary>
+        private static Control Show(Form box, string name)
+        {
+            Control control = box.Controls.Find(name, true)[0];
+            ((TabControl)box.Controls.Find("tabControlMain", true)[0]).SelectedTab = (TabPage)Ancestors(control).First(c => c is TabPage);
+            Application.DoEvents();
+            return control;
+        }
+
+        private static void Toggle(Form box, string name)
+        {
+            ((CheckBox)Show(box, name)).Checked ^= true;
+        }
+
+        private static IEnumerable<Control> Ancestors(Control control)
+        {
+            for (Control c = control.Parent; c != null; c = c.Parent)
+                yield return c;
+        }
+
+        // A drift drawn in the planning screen's editor, opened from its section list (Properties): a rolling
+        // resistance typed on its General page and a choice on its Development page reach the section on OK.
+        [Fact]
+        public void DriftBoxTakesTheValuesOfEachPage()
+        {
+            DeveloperGUI gui = Descendants(planning).OfType<DeveloperGUI>().First();
+            ViewPanel view = gui.ModelView.GetViews()[0];
+            CommandListener listener = (CommandListener)gui.ModelView.GetListener();
+            listener.ActionPerformed(CommandsAndStates.DrawLines);
+            foreach (int x in new[] { 100, 200 })
+            {
+                listener.MouseMoved(view, new MouseEventArgs(MouseButtons.None, 0, x, 100, 0));
+                listener.MousePressed(view, new MouseEventArgs(MouseButtons.Left, 1, x, 100, 0));
+                listener.MouseReleased(view, new MouseEventArgs(MouseButtons.Left, 1, x, 100, 0));
+            }
+            listener.ActionPerformed(CommandsAndStates.ObjectSelect);
+            SectionData drift = model.Layout.Sections.Single();
+            drift.DevelopmentSection = true;
+            ((TabControl)planning.Controls.Find("tabControlDesignMode", true)[0]).SelectedIndex = 1;
+            Application.DoEvents();
+            PlanningPart list = (PlanningPart)MainWindow.Get(planning, "planningPart2");
+            C1FlexGrid grid = (C1FlexGrid)list.Controls.Find("netFlexGridSections", true)[0];
+            grid.Rows.Cast<Row>().First(r => r.UserData is ItemInfoNode && ((ItemInfoNode)r.UserData).IsMainObject).Selected = true;
+            string shown = Box(() => MainWindow.Call(list, "cProperties_Click", null, null), box =>
+            {
+                TabControl pages = (TabControl)box.Controls.Find("tabControlMain", true)[0];
+                // The first box of the General page, typed in.
+                NumericUpDown rollingResistance = Descendants(pages.TabPages[0]).OfType<NumericUpDown>().First();
+                Type(rollingResistance, "7.03");
+                pages.SelectedIndex = 1;
+                Application.DoEvents();
+                Find<CheckBox>(box, "checkBoxPrioritizedFace").Checked ^= true;
+            });
+            Assert.StartsWith("Section properties (1 sections selected)", shown);
+            Assert.Equal(7.03, drift.RollingResistance);
+            Assert.True(drift.PrioritizedLocationForLTandCleaning);
+        }
+
+        private static IEnumerable<Control> Descendants(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in Descendants(c))
+                    yield return d;
+            }
+        }
+    }
+}
