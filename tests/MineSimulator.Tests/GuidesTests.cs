@@ -25,7 +25,7 @@ namespace MineSimulator.Tests
 
         /// <summary>
         /// Runs the job, which opens a modal dialog, while two timers answer as a user would: one acts once on the first
-        /// visible form the match picks, the other closes the message boxes and keeps their texts (two timers: under
+        /// visible form the match picks, the other closes the message boxes (and the program's MessageDialog) and keeps their texts (two timers: under
         /// Mono a timer does not tick again while its own tick runs). A failure of the act closes the dialog and is
         /// thrown after the job.
         /// </summary>
@@ -38,9 +38,9 @@ namespace MineSimulator.Tests
             {
                 closer.Tick += (s, e) =>
                 {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox") || f is MessageDialog).ToList())
                     {
-                        messages.Add((string)MainWindow.Get(box, "msgbox_text"));
+                        messages.Add(box is MessageDialog ? box.Controls.Find("labelText", true)[0].Text : (string)MainWindow.Get(box, "msgbox_text"));
                         box.Close();
                     }
                 };
@@ -163,6 +163,26 @@ namespace MineSimulator.Tests
             XLSheet vehicles = written.Sheets["VehicleData"];
             int name = Column(vehicles, "Name");
             Assert.Equal(new[] { "Loader 1", "Truck 1" }, new[] { vehicles[1, name].Text, vehicles[2, name].Text });
+        }
+
+        // The save dialog (Save as) and the file properties dialog report an empty name through the program's message
+        // box and stay open.
+        [Fact]
+        public void SaveAndPropertiesDialogsReportAnEmptyName()
+        {
+            foreach (string button in new[] { "ribbonButtonSaveAs_Click", "ribbonButtonProperties_Click" })
+            {
+                List<string> messages = Answering(() => MainWindow.Call(main, button, null, EventArgs.Empty), f => f is FileDialog, f =>
+                {
+                    FileDialog dialog = (FileDialog)f;
+                    dialog.Controls.Find("textBoxName", true)[0].Text = "";
+                    dialog.OK.PerformClick();
+                    Application.DoEvents();
+                    Assert.True(dialog.Visible, button);
+                    dialog.Cancel.PerformClick();
+                });
+                Assert.Equal(new[] { MainForm.rm.GetString("Dialog_labelName_Text") + " must be entered!\n" }, messages);
+            }
         }
 
         private static int Column(XLSheet sheet, string caption)
