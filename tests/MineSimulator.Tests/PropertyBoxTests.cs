@@ -44,10 +44,16 @@ namespace MineSimulator.Tests
         /// </summary>
         private static string Box(Action open, Action<Form> edit)
         {
+            return Box(open, f => f is PropertyForm, edit);
+        }
+
+        private static string Box(Action open, Func<Form, bool> match, Action<Form> edit)
+        {
             string shown = null;
-            List<string> messages = GuidesTests.Answering(open, f => f is PropertyForm, f =>
+            List<string> messages = GuidesTests.Answering(open, match, f =>
             {
-                shown = f.Text + ": " + f.Controls.Find("textBoxName", true)[0].Text;
+                Control[] name = f.Controls.Find("textBoxName", true);
+                shown = f.Text + (name.Length > 0 ? ": " + name[0].Text : "");
                 edit(f);
                 // OK is clicked: the focus moves to it.
                 Button ok = (Button)f.Controls.Find("buttonOK", true)[0];
@@ -168,6 +174,112 @@ namespace MineSimulator.Tests
             Assert.StartsWith("Section properties (1 sections selected)", shown);
             Assert.Equal(7.03, drift.RollingResistance);
             Assert.True(drift.PrioritizedLocationForLTandCleaning);
+        }
+
+        // A production plan location's plan is edited from its box (Production plan): a date exception added in the
+        // plan dialog is in the location's plan when both are closed with OK.
+        [Fact]
+        public void ProductionPlanOfAPlanLocationTakesAnEdit()
+        {
+            ProductionPlanLocationData plan = new ProductionPlanLocationData { Name = "plan" };
+            Vertex at = new Vertex(0, 0, 0);
+            model.Layout.AddGraph(new[] { at });
+            plan.GetSpace().SetPosition(at);
+            model.Layout.AddObject(plan);
+            List<string> planMessages = null;
+            string shown = Box(() => MainWindow.Call(planning, "ShowObjectProperties", new List<LocationData> { plan }), box =>
+            {
+                ((RadioButton)Show(box, "radioButtonProductionPlan")).Checked = true;
+                planMessages = GuidesTests.Answering(() => Find<Button>(box, "buttonProductionPlan").PerformClick(), f => f is Dialog_boxes.ProductionPlanForm, f =>
+                {
+                    Find<TabControl>(f, "tabControl1").SelectedTab = Find<TabPage>(f, "tabPageExceptions");
+                    Application.DoEvents();
+                    Find<Button>(f, "buttonAddException").PerformClick();
+                    Find<Button>(f, "buttonOK").PerformClick();
+                });
+            });
+            Assert.EndsWith(": plan", shown);
+            Assert.Empty(planMessages);
+            Assert.Equal(ProductionPlanLocationData.ProductionModeEnum.UseProductionPlan, plan.ProductionMode);
+            Assert.Single(plan.ProdPlan.DateExceptions);
+        }
+
+        // The activity cycles screen (from its ribbon button) opens an activity's properties (Properties); the activity
+        // set to need no vehicle is so in the cycle after OK.
+        [Fact]
+        public void ActivityPropertiesTakeAnEdit()
+        {
+            MainWindow.Call(main, "ribbonButtonActivityCycles_Click", null, EventArgs.Empty);
+            SimulationModelInfo modelInfo = (SimulationModelInfo)MainWindow.Get(main, "CurrentModel");
+            ActivityForm cycles = (ActivityForm)modelInfo.SubScreensForSimulation.Single(s => s is ActivityForm);
+            Application.DoEvents();
+            GuidesTests.Answering(() => ((Button)cycles.Controls.Find("buttonNew", true)[0]).PerformClick(), f => f is InputForm, f =>
+            {
+                f.Controls.Find("textBoxAnswer", true)[0].Text = "T1";
+                ((Button)f.AcceptButton).PerformClick();
+            });
+            ((ListBox)cycles.Controls.Find("listBoxAvailableActivities", true)[0]).SelectedIndex = 0;
+            ((Button)cycles.Controls.Find("buttonAdd2Cycle", true)[0]).PerformClick();
+            ListView inCycle = (ListView)cycles.Controls.Find("listBoxActivitiesInCycle", true)[0];
+            inCycle.Items[0].Selected = true;
+            Application.DoEvents();
+            string shown = Box(() => ((Button)cycles.Controls.Find("buttonProperties", true)[0]).PerformClick(), f => f is ActivityProperties.ActivityPropertiesForm,
+                box =>
+                {
+                    Assert.True(Find<RadioButton>(box, "radioButtonNeedVehicle").Checked);
+                    Find<RadioButton>(box, "radioButtonDontNeedVehicle").Checked = true;
+                });
+            ActivityCycle cycle = (ActivityCycle)MainWindow.Get(cycles, "CurrentCycle");
+            Assert.EndsWith(cycle[0].ActivityName + " properties", shown);
+            Assert.False(cycle[0].AreVehiclesNeeded);
+        }
+
+        // The fleet screen shows the property control of the vehicle selected in its table, for each vehicle type the
+        // new-vehicle dialog makes; a preparation time typed on its General page reaches the vehicle when the screen
+        // is saved.
+        [Fact]
+        public void FleetVehiclePropertiesOfEachTypeTakeAnEdit()
+        {
+            SimulationModelInfo modelInfo = (SimulationModelInfo)MainWindow.Get(main, "CurrentModel");
+            FleetForm fleet = (FleetForm)modelInfo.SubScreensForSimulation.Single(s => s is FleetForm);
+            C1DockingTab tabs = (C1DockingTab)MainWindow.Get(main, "c1DockingTab1");
+            tabs.SelectedIndex = tabs.TabPages.Cast<C1DockingTabPage>().ToList().FindIndex(p => SubScreenBase.FormTypeEnum.Fleet.Equals(p.Tag));
+            List<MineVehicle> vehicles = new List<MineVehicle>();
+            foreach (MineVehicle.VehicleTypeEnum type in Enum.GetValues(typeof(MineVehicle.VehicleTypeEnum)).Cast<MineVehicle.VehicleTypeEnum>().Distinct())
+            {
+                try
+                {
+                    vehicles.Add(DataStorage.CreateVehicle(type, MineVehicle.GetTypeName(type), Guid.NewGuid()));
+                }
+                catch (Exception)
+                {
+                    // A type the new-vehicle dialog does not make.
+                }
+            }
+            foreach (MineVehicle vehicle in vehicles)
+            {
+                // As the fleet screen adds a vehicle.
+                vehicle.MechanicalAvailability = new Availability();
+                model.Vehicles.Add(vehicle);
+            }
+            fleet.LoadData(model);
+            Application.DoEvents();
+            C1FlexGrid table = (C1FlexGrid)fleet.Controls.Find("machineTable", true)[0];
+            foreach (MineVehicle vehicle in vehicles)
+            {
+                // The vehicle's row is clicked: it alone is selected and becomes the current row.
+                Row row = table.Rows.Cast<Row>().First(r => r.UserData is FleetForm.UserDataInfo && ((FleetForm.UserDataInfo)r.UserData).Vehicle == vehicle);
+                foreach (Row r in table.Rows)
+                    r.Selected = r == row;
+                table.Select(row.SafeIndex, table.Cols.Fixed);
+                Application.DoEvents();
+                Control prepareTime = fleet.Controls.Find("textBoxPrepareTime", true).Single();
+                ((TabControl)Ancestors(prepareTime).First(c => c is TabControl)).SelectedTab = (TabPage)Ancestors(prepareTime).First(c => c is TabPage);
+                Type(prepareTime, "15");
+                fleet.SaveData();
+                Assert.True(15 * 60 == vehicle.GetMobilizationTime(MobilizeEnum.InitializationJobSite), vehicle.Name);
+            }
+            Assert.Equal(15, vehicles.Count);
         }
 
         private static IEnumerable<Control> Descendants(Control parent)
