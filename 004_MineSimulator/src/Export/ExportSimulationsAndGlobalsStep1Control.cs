@@ -171,12 +171,13 @@ namespace MineSimulator.Export
 			// simulations.
 			FlowLayoutPanel panelGlobals = new FlowLayoutPanel();
 			panelGlobals.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+			panelGlobals.AutoScroll = true;
 			panelGlobals.SetBounds( panelSimulations.Left, Height - 100, panelSimulations.Width, 96 );
 			panelSimulations.Height -= 100;
 			for ( GlobalsDataEnum type = GlobalsDataEnum.Vehicles; type <= GlobalsDataEnum.UserDefinedActivities; type++ )
 			{
 				CheckBox chk = new CheckBox();
-				chk.Width = 150;
+				chk.AutoSize = true;
 				chk.Text = MainForm.rm.GetString( string.Format( "Globals_{0}_Text", type ) );
 				chk.Tag = type;
 				panelGlobals.Controls.Add( chk );
