@@ -933,7 +933,7 @@ namespace MineSimulator.Forms
 
             // Unfocused nodes get a green background so the selection stays visible when focus is
             // elsewhere.
-            if (!treeViewVehicles.Focused) e.Node.BackColor = Color.Green;
+            if (!treeViewVehicles.Focused && e.Node.BackColor != Color.Green) e.Node.BackColor = Color.Green;
 
             if (e.Node.Tag != null)
             {
