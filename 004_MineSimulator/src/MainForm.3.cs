@@ -244,9 +244,14 @@ namespace MineSimulator
                     {
                         simInfo.Dirty = true;
                         // Verify takes in what a setup screen still holds in its boxes (the item
-                        // being edited), which SaveData alone leaves out.
+                        // being edited), which SaveData alone leaves out; a screen that fails it is
+                        // reported as its OK button reports it, and is not saved.
                         string error;
-                        simInfo.SubScreensForSimulation[ i ].Verify( out error );
+                        if( !simInfo.SubScreensForSimulation[ i ].Verify( out error ) )
+                        {
+                            MessageDialog.Show( this, String.Format( "Error in form:{0}", error ), simInfo.SubScreensForSimulation[ i ].FormName, MessageBoxButtons.OK, MessageBoxIcon.Error );
+                            continue;
+                        }
                     }
                     simInfo.SubScreensForSimulation[ i ].SaveData();
                 }

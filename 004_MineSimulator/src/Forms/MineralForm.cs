@@ -175,7 +175,8 @@ namespace MineSimulator.Forms
                             mineral.MeasurementType = (MineralInfo.MeasurementTypeEnum)Convert.ToInt32(val);
 
                             val = netFlexGridMinerals[r, 2];
-                            if (val == null) error += String.Format("At row {0}, the mineral value is invalid", r+1);
+                            double value;
+                            if (val == null || !double.TryParse(Convert.ToString(val), out value)) error += String.Format("At row {0}, the mineral value is invalid", r+1);
                             else
                             {
                                 mineral.ValuePerKiloInSetCurrency = Convert.ToDouble(val);
