@@ -715,6 +715,8 @@ namespace MineSimulator.Forms
         {
             LoadComplete = true;
 			PrintData();
+			// The first fill runs with events off; from here on a typed cost reaches the vehicle.
+			EnableEvents = true;
         }
     }
 
