@@ -165,13 +165,14 @@ namespace SyvoLia.Baseclasses
         private void Serialize(SerializationWriter writer, object context)
         {
             // The leading short is a format marker; Deserialize reads it and discards it.
-            writer.WriteOptimized((short)2);
+            writer.WriteOptimized((short)3);
 
             writer.Write(m_ID);
 
             writer.WriteOptimized((int)type);
             writer.Write(m_GUID);
             writer.Write(m_Name);
+            Cost.SerializeOwnedData(writer, context);
         }
 
         /// <summary>
@@ -188,6 +189,10 @@ namespace SyvoLia.Baseclasses
             {
                 m_GUID = reader.ReadGuid();
                 m_Name = reader.ReadString();
+            }
+            if (ver >= 3)
+            {
+                Cost.DeserializeOwnedData(reader, context);
             }
 
             SimCore.CUniqueID.Instance.SetMinID(m_ID);

@@ -74,6 +74,9 @@ namespace SyvoLia.Baseclasses
             Attributes = (Dictionary<Guid, string>)info.GetValue("sdAtt", typeof(Dictionary<Guid, string>));
             DependentMasters = (DependentObjectList)info.GetValue("sdDM", typeof(DependentObjectList));
             GUID = (Guid)info.GetValue("sdG", typeof(Guid));
+            foreach (SerializationEntry entry in info)
+                if (entry.Name == "sdMC")
+                    materialCosts = (MaterialList)entry.Value;
             ReadResults(info);
         }
 
@@ -97,6 +100,7 @@ namespace SyvoLia.Baseclasses
             info.AddValue("sdAtt", Attributes);
             info.AddValue("sdDM", DependentMasters);
             info.AddValue("sdG", GUID);
+            info.AddValue("sdMC", materialCosts);
             AddResults(info);
         }
 
