@@ -934,6 +934,8 @@ namespace MineSimulator.Forms
             // Unfocused nodes get a green background so the selection stays visible when focus is
             // elsewhere.
             if (!treeViewVehicles.Focused && e.Node.BackColor != Color.Green) e.Node.BackColor = Color.Green;
+            // Under Mono the tree paints no background behind owner-drawn text: the selected node's is painted here.
+            if ((e.State & TreeNodeStates.Selected) != 0) e.Graphics.FillRectangle(treeViewVehicles.Focused ? SystemBrushes.Highlight : new SolidBrush(e.Node.BackColor), e.Bounds);
 
             if (e.Node.Tag != null)
             {
