@@ -1,0 +1,245 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
+using MineSimulator.Forms;
+using SimBasics;
+using SimDataStorage;
+using SyvoLia.Baseclasses;
+using Xunit;
+
+namespace MineSimulator.Tests
+{
+    /// <summary>
+    /// The setup screens opened from their ribbon buttons on the main window (built behind the licence check), edited as a
+    /// user edits them and saved as MainForm saves a model's screens (SaveDirtyForms).
+    /// </summary>
+    public class SetupScreensJobsTests : IDisposable
+    {
+        private readonly ScratchDatabase db = new ScratchDatabase();
+        private readonly MainForm window;
+
+        public SetupScreensJobsTests()
+        {
+            window = MainWindow.Create();
+        }
+
+        public void Dispose()
+        {
+            window.Dispose();
+            db.Dispose();
+        }
+
+        private SimulationModelInfo Model => (SimulationModelInfo)MainWindow.Get(window, "CurrentModel");
+
+        /// <summary>Presses the ribbon button and gives back the screen it shows.</summary>
+        private T Open<T>(string ribbonButton) where T : SubScreenBase
+        {
+            MainWindow.Call(window, ribbonButton + "_Click", null, EventArgs.Empty);
+            Application.DoEvents();
+            return Model.SubScreensForSimulation.OfType<T>().Single();
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true)[0];
+
+        /// <summary>Clicks the button; the first open form of type TDialog is answered by answer (which may press its button).</summary>
+        private static void Click<TDialog>(Control screen, string button, Action<TDialog> answer) where TDialog : Form
+        {
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    TDialog dialog = Application.OpenForms.OfType<TDialog>().FirstOrDefault(f => f.Visible);
+                    if (dialog != null)
+                    {
+                        timer.Stop();
+                        answer(dialog);
+                    }
+                };
+                timer.Start();
+                Find<Button>(screen, button).PerformClick();
+            }
+        }
+
+        /// <summary>Saves the model's screens as MainForm does; each message the program's box shows is closed and given back.</summary>
+        private string[] SaveDirtyForms() => Messages(() => MainWindow.Call(window, "SaveDirtyForms", Model));
+
+        /// <summary>Runs the action; each message the program's box shows meanwhile is closed and given back.</summary>
+        private static string[] Messages(Action action)
+        {
+            List<string> messages = new List<string>();
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (MessageDialog dialog in Application.OpenForms.OfType<MessageDialog>().Where(f => f.Visible).ToList())
+                    {
+                        messages.Add(Find<Label>(dialog, "labelText").Text);
+                        dialog.Close();
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return messages.ToArray();
+        }
+
+        private static void ClickNew(Control screen, string name) =>
+            Click<InputForm>(screen, "buttonNew", d => { Find<Control>(d, "textBoxAnswer").Text = name; ((Button)d.AcceptButton).PerformClick(); });
+
+        // A loader and a truck added through the new-vehicle dialog are saved and come back when the database is opened again.
+        [Fact]
+        public void NewLoaderAndTruckAreSavedAndReadBack()
+        {
+            MachineForm screen = Open<MachineForm>("ribbonButtonVehicles");
+            foreach (string type in new[] { "Loader", "Truck" })
+                Click<NewMachine>(screen, "buttonNew", d =>
+                {
+                    Find<TextBox>(d, "textBoxMake").Text = "My " + type;
+                    ComboBox types = Find<ComboBox>(d, "comboBoxType");
+                    types.SelectedIndex = types.FindStringExact(type);
+                    ((Button)d.AcceptButton).PerformClick();
+                });
+            Assert.Empty(SaveDirtyForms());
+            Reopen();
+            Assert.Equal(new[] { "Loader", "Truck" }, ModelDataHolder.DefinedVehicles.Cast<MineVehicle>().Where(v => v.Name.StartsWith("My "))
+                .Select(v => MineVehicle.GetTypeName(v.Type)).OrderBy(n => n));
+        }
+
+        // Two cycles, each with an activity, are saved to the database and come back when it is opened again.
+        [Fact]
+        public void TwoActivityCyclesAreSavedAndReadBack()
+        {
+            ActivityForm screen = Open<ActivityForm>("ribbonButtonActivityCycles");
+            foreach (string name in new[] { "Cycle A", "Cycle B" })
+            {
+                ClickNew(screen, name);
+                Find<ListBox>(screen, "listBoxAvailableActivities").SelectedIndex = 0;
+                Find<Button>(screen, "buttonAdd2Cycle").PerformClick();
+            }
+            Assert.Empty(SaveDirtyForms());
+            Reopen();
+            Assert.Equal(new[] { 1, 1 }, new[] { "Cycle A", "Cycle B" }.Select(n => ModelDataHolder.DefinedActivityCycles.Cast<ActivityCycle>().Single(c => c.Name == n).Count));
+        }
+
+        // "abc" typed as a mineral's value is reported when the model's screens are saved; the screen opened after it is still saved.
+        [Fact]
+        public void BadMineralValueIsReported()
+        {
+            MineralForm minerals = Open<MineralForm>("ribbonButtonMinerals");
+            AttributeForm attributes = Open<AttributeForm>("ribbonButtonAttributes");
+            C1FlexGrid grid = Find<C1FlexGrid>(minerals, "netFlexGridMinerals");
+            Type(grid, grid.Rows.Count - 1, 0, "Gold");
+            Type(grid, 1, 2, "abc");
+            ClickNew(attributes, "Zone");
+            string message = Assert.Single(SaveDirtyForms());
+            Assert.Contains("At row 2, the mineral value is invalid", message);
+            Assert.Contains(ModelDataHolder.DefinedAttributes.Cast<AttributeDefinition>(), a => a.Name == "Zone");
+        }
+
+        // A haul model opened; a seed, a vehicle name, an investment cost and a drift's material cost typed into the general
+        // settings, fleet, vehicle cost and material cost screens and saved from the ribbon are in the model and in the model
+        // opened again.
+        [Fact]
+        public void SubScreenEditsReachTheModelAndTheSavedModel()
+        {
+            MaterialInfo wagon = new MaterialInfo(Guid.NewGuid(), MaterialInfo.MaterialType.transportMaterial) { Name = "Wagon" };
+            ModelDataHolder.DefinedMaterials.Add(wagon);
+            try
+            {
+                EditSubScreens(wagon);
+            }
+            finally
+            {
+                ModelDataHolder.DefinedMaterials.Remove(wagon);
+            }
+        }
+
+        private void EditSubScreens(MaterialInfo wagon)
+        {
+            SimulationModelInfo haul = SimulationTests.HaulingModel();
+            object outArg;
+            string error;
+            Assert.True(DataStorage.Instance.SaveData(db, new object[] { haul.ModelData, new History(-1, "Haulage", "Mine", "User", DateTime.Today), false, false }, out outArg, out error), error);
+            OpenSaved();
+
+            GeneralSettingsForm general = Tab<GeneralSettingsForm>();
+            TypeInto(Find<C1.Win.C1Input.C1TextBox>(general, "textBoxMCGSeed"), "4711");
+            FleetForm fleet = Tab<FleetForm>();
+            C1FlexGrid machines = Find<C1FlexGrid>(fleet, "machineTable");
+            string truck = Model.ModelData.Vehicles.Cast<MineVehicle>().Single(v => v.Type == MineVehicle.VehicleTypeEnum.Truck).Name;
+            int truckRow = Enumerable.Range(machines.Rows.Fixed, machines.Rows.Count - machines.Rows.Fixed).Single(r => Equals(machines[r, "VehicleName"], truck));
+            Type(machines, truckRow, machines.Cols["VehicleName"].SafeIndex, "Hauler");
+            VehicleCostForm vehicleCosts = Tab<VehicleCostForm>();
+            C1FlexGrid costs = Find<C1FlexGrid>(vehicleCosts, "netFlexGridCosts");
+            int costRow = Enumerable.Range(costs.Rows.Fixed, costs.Rows.Count - costs.Rows.Fixed).Single(r => Equals(costs[r, "VehicleName"], "Hauler"));
+            Type(costs, costRow, costs.Cols["InvCost"].SafeIndex, "500000");
+            MaterialCostForm materialCosts = Tab<MaterialCostForm>();
+            C1FlexGrid perDrift = Find<C1FlexGrid>(materialCosts, "netFlexGridCosts");
+            Type(perDrift, perDrift.Rows.Count - 1, perDrift.Cols.Count - 1, "12");
+            string driftName = ((SectionData)perDrift.Cols[perDrift.Cols.Count - 1].UserData).Name;
+
+            Assert.Empty(Messages(() => MainWindow.Call(window, "ribbonButtonSave_Click", null, EventArgs.Empty)));
+            foreach (ModelDataHolder model in new[] { Model.ModelData, OpenSaved().ModelData })
+            {
+                Assert.Equal(4711, model.Settings.MGSeed);
+                MineVehicle hauler = model.Vehicles.Cast<MineVehicle>().Single(v => v.Type == MineVehicle.VehicleTypeEnum.Truck);
+                Assert.Equal("Hauler", hauler.Name);
+                Assert.Equal(500000, ((VehicleCost)hauler.Costs.FindCost(null, false)).InvestmentCost);
+                SectionData drift = model.Layout.GetSections().Cast<SectionData>().Single(d => d.Name == driftName);
+                Assert.Equal(12, Convert.ToDouble(drift.MaterialCosts.FindMaterial(wagon.GUID).Cost.FindCost(null, true)), 6);
+            }
+        }
+
+        /// <summary>Clicks the current model's tab of the screen type and gives back the screen.</summary>
+        private T Tab<T>() where T : SubScreenBase
+        {
+            T screen = Model.SubScreensForSimulation.OfType<T>().Single();
+            C1.Win.C1Command.C1DockingTab tabs = (C1.Win.C1Command.C1DockingTab)MainWindow.Get(window, "c1DockingTab1");
+            tabs.SelectedIndex = tabs.TabPages.Cast<C1.Win.C1Command.C1DockingTabPage>().ToList().FindIndex(p => screen.FormType.Equals(p.Tag));
+            Application.DoEvents();
+            Assert.True(screen.Visible, typeof(T).Name);
+            return screen;
+        }
+
+        /// <summary>Opens the saved model as LoadDialog opens the history chosen in its file dialog, and gives back the current model.</summary>
+        private SimulationModelInfo OpenSaved()
+        {
+            History history = DataStorage.Instance.GetHistory(false).Cast<History>().Single();
+            object outArg;
+            string error;
+            Assert.True(DataStorage.Instance.OpenData(db, new object[] { history }, out outArg, out error), error);
+            MainWindow.Call(window, "AddSimulationModel", new SimulationModelInfo((ModelDataHolder)outArg, history.Savename) { SaveInfo = history });
+            Application.DoEvents();
+            return Model;
+        }
+
+        /// <summary>Types text into a box and presses Enter, as a user does.</summary>
+        private static void TypeInto(C1.Win.C1Input.C1TextBox box, string text)
+        {
+            box.Focus();
+            box.Text = text;
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyEventArgs(Keys.Enter) });
+        }
+
+        /// <summary>Types text into a grid cell, as a key press there starts the edit.</summary>
+        private static void Type(C1FlexGrid grid, int row, int col, string text)
+        {
+            grid.Select(row, col);
+            typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new KeyPressEventArgs(text[0]) });
+            grid.Editor.Text = text;
+            grid.FinishEditing();
+        }
+
+        private static void Reopen()
+        {
+            DataStorage.DatabaseSettings settings = DataStorage.CurrentDataBase;
+            ModelDataHolder.DefinedVehicles = null;
+            ModelDataHolder.DefinedActivityCycles = null;
+            string error;
+            Assert.True(DataStorage.Instance.SetDatabase(settings, true, out error), error);
+        }
+    }
+}
