@@ -145,7 +145,10 @@ namespace SimDataStorage
                 Guid attID;
                 Guid[] final = new Guid[set.Tables[0].Rows.Count - notThese.Length];
                 if (final.Length == 0)
+                {
+                    CloseDatabaseConnection(conn);
                     return;
+                }
                 
                 if (set.Tables[0].Rows.Count > 0)
                 {
