@@ -380,7 +380,11 @@ namespace SimDataStorage
                         UpdateAnimationEvent(modelData.ModelID, new List<SimEvent>(events));
                 };
                 Host = new ServiceHost(Server);
-                Host.AddServiceEndpoint(typeof(ISimulationManager), new NetTcpBinding(SecurityMode.None), GetServiceUri());
+                // The manager flows no transactions; under Mono the binding's transaction flow element opens a
+                // transaction scope on the opening (UI) thread that every later database connection enlists in.
+                System.ServiceModel.Channels.CustomBinding binding = new System.ServiceModel.Channels.CustomBinding(new NetTcpBinding(SecurityMode.None));
+                binding.Elements.Remove<System.ServiceModel.Channels.TransactionFlowBindingElement>();
+                Host.AddServiceEndpoint(typeof(ISimulationManager), binding, GetServiceUri());
                 Host.Open();
             }
             catch (Exception ex)

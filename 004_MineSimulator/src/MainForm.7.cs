@@ -235,7 +235,11 @@ namespace MineSimulator
         error += "No database is configured or it cannot be reached.";
         return false;
       }
-      NewDialog();
+      // After a database switch CloseModel has left a new model in place of the closed ones.
+      if (CurrentModel == null)
+      {
+        NewDialog();
+      }
       return CurrentModel != null;
     }
 
