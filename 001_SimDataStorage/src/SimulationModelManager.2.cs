@@ -76,7 +76,8 @@ namespace SimDataStorage
             {
                 if (FindSimulation(modelData.ModelID) == null)
                 {
-                    Simulations.Add(new SimulationInfo(modelData, Guid.Empty));
+                    // A model the program holds is ready to start (MainForm starts Initialized, Stopped and Finished models).
+                    Simulations.Add(new SimulationInfo(modelData, Guid.Empty) { SimulationState = SimulationStateEnum.Initialized });
                 }
             }
         }
@@ -206,7 +207,7 @@ namespace SimDataStorage
         }
 
         /// <summary>
-        /// Resumes a paused or armed run. severalModels tells that the start is one of a start-all.
+        /// Resumes a paused or armed run, or runs a finished model again. severalModels tells that the start is one of a start-all.
         /// </summary>
         public static bool StartSimulation(Guid modelID, bool severalModels)
         {
@@ -215,6 +216,10 @@ namespace SimDataStorage
                 return false;
             if (si.SimulationRunningRemotely)
                 return SetClientState(si, ClientStatusEnum.SimulationStarted, false);
+            // A finished run is started again (MainForm's Start on a Finished model).
+            string error;
+            if (si.SimulationState == SimulationStateEnum.Finished)
+                return !StartSimulation(si.ModelData, null, FinishedCallbacks[si.SimulationID], new SimulationStartInfo(true, severalModels, Guid.Empty, true), out error).Equals(Guid.Empty);
             return DataStorage.Instance.Start();
         }
 

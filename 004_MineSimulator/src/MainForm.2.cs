@@ -251,6 +251,9 @@ namespace MineSimulator
                     break;
 
                 case SimulationStateEnum.EditLoaded:
+                case SimulationStateEnum.Initialized:
+                case SimulationStateEnum.Stopped:
+                case SimulationStateEnum.Finished:
                     ribbonButtonStartSimulation.LargeImage = MineSim.StartArrow32x32;
                     ribbonButtonStartSimulation.SmallImage = MineSim.StartArrow16x16;
                     ribbonButtonStartAllSimulations.LargeImage = MineSim.startmultiple_32x32;
