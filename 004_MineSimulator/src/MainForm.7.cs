@@ -286,7 +286,10 @@ namespace MineSimulator
         modelInfo.SubScreensForSimulation = null;
       }
       SimulationModelInfoList.Remove(modelInfo);
+      // Under Mono, removing an item above the selected one first selects the item being removed.
+      comboboxControlHost1.Combobox.SelectedIndex = -1;
       comboboxControlHost1.Combobox.Items.Remove(modelInfo);
+      comboboxControlHost1.Combobox.SelectedItem = CurrentModel;
       if (SimulationModelInfoList.Count == 0)
       {
         CurrentModel = null;

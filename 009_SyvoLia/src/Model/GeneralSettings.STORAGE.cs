@@ -29,6 +29,7 @@ namespace SyvoLia.Baseclasses
 
         void AddStorageValues(SerializationInfo info)
         {
+            info.AddValue("stStart", SimStartDate);
             info.AddValue("stEnd", SimEndDate);
             info.AddValue("stRep", ReportPeriod);
             info.AddValue("stUntilFinished", SimulateUntilFinished);
@@ -47,6 +48,7 @@ namespace SyvoLia.Baseclasses
             {
                 switch (entry.Name)
                 {
+                    case "stStart": SimStartDate = (DateTime)entry.Value; break;
                     case "stEnd": SimEndDate = (DateTime)entry.Value; break;
                     case "stRep": ReportPeriod = (ReportLengthEnum)entry.Value; break;
                     case "stUntilFinished": SimulateUntilFinished = (bool)entry.Value; break;
