@@ -593,7 +593,8 @@ namespace MineSimulator
         MessageDialog.Show(this, "There are no results to save.", "Save results", MessageBoxButtons.OK, MessageBoxIcon.Information);
         return;
       }
-      LayoutData.SaveOutputData = true;
+      // SaveDataAs (a model never saved) reads the output flag from the save info.
+      modelInfo.SaveInfo.SavedOutput = LayoutData.SaveOutputData = true;
       SaveData(modelInfo, true);
     }
 
