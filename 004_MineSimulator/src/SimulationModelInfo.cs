@@ -40,10 +40,14 @@ namespace MineSimulator
       BinaryFormatter formatter = new BinaryFormatter();
       using (MemoryStream stream = new MemoryStream())
       {
+        // As LayoutData.Clone copies the layout: the drifts keep their geometry.
+        ModelData.Layout.ResetBeforeSave();
         formatter.Serialize(stream, ModelData);
         stream.Position = 0;
         ModelDataHolder copy = (ModelDataHolder)formatter.Deserialize(stream);
+        copy.Layout.SetReferences(false);
         copy.ModelID = Guid.NewGuid();
+        SimDataStorage.SimulationModelManager.AddModel(copy);
         return new SimulationModelInfo(copy, ModelName);
       }
     }
