@@ -395,7 +395,7 @@ namespace MineSimulator
     }
 
     /// <summary>
-    /// The setup screens the ribbon opens; each saves its list as the global list.
+    /// The setup screens the ribbon opens; each saves its list as the global list, but the controller objects screen edits the model's own.
     /// </summary>
     private SubScreenBase CreateSetupForm(SubScreenBase.FormTypeEnum formType, ModelDataHolder modelData)
     {
@@ -436,6 +436,8 @@ namespace MineSimulator
           return new AttributeForm(modelData, list => SaveGlobal(() => ModelDataHolder.DefinedAttributes = list, GlobalsDataEnum.Attributes));
         case SubScreenBase.FormTypeEnum.PrecheckConfigurations:
           return new PrecheckConfigurationsForm(modelData, list => SaveGlobal(() => ModelDataHolder.DefinedActivityPrecheckInfos = list, GlobalsDataEnum.ActivityPrecheckInfos));
+        case SubScreenBase.FormTypeEnum.ControllerObjects:
+          return new ControllerObjectsForm(modelData);
       }
       return null;
     }

@@ -1,0 +1,106 @@
+using System;
+using System.Windows.Forms;
+using SyvoLia.Baseclasses;
+
+namespace MineSimulator.Forms
+{
+	/// <summary>
+	/// The model's controller objects (load amount and work queue controllers): listed, added, renamed and
+	/// removed in the model's own list, which is saved with the model.
+	/// </summary>
+	public class ControllerObjectsForm : SubScreenBase
+	{
+		private ListBox listBoxControllers;
+		private Button buttonNewLoadAmount;
+		private Button buttonNewWorkQueue;
+		private Button buttonRename;
+		private Button buttonRemove;
+
+		public ControllerObjectsForm(ModelDataHolder modelData) : base(FormTypeEnum.ControllerObjects)
+		{
+			formName = "Controller objects";
+			listBoxControllers = new ListBox();
+			listBoxControllers.DisplayMember = "Name";
+			listBoxControllers.SetBounds(8, 8, 240, 240);
+			buttonNewLoadAmount = AddButton("New load amount controller", 8);
+			buttonNewWorkQueue = AddButton("New work queue", 40);
+			buttonRename = AddButton("Rename", 72);
+			buttonRemove = AddButton("Remove", 104);
+			buttonNewLoadAmount.Click += new EventHandler(buttonNew_Click);
+			buttonNewWorkQueue.Click += new EventHandler(buttonNew_Click);
+			buttonRename.Click += new EventHandler(buttonRename_Click);
+			buttonRemove.Click += new EventHandler(buttonRemove_Click);
+			Controls.Add(listBoxControllers);
+			LoadData(modelData);
+		}
+
+		private Button AddButton(string text, int top)
+		{
+			Button button = new Button();
+			button.Text = text;
+			button.SetBounds(256, top, 180, 24);
+			Controls.Add(button);
+			return button;
+		}
+
+		public override void LoadData(ModelDataHolder modelData)
+		{
+			base.LoadData(modelData);
+			listBoxControllers.Items.Clear();
+			foreach (IControlObject controller in ModelData.ControllerObjects)
+			{
+				listBoxControllers.Items.Add(controller);
+			}
+			dirty = false;
+			EnableEvents = true;
+		}
+
+		/// <summary>
+		/// The name the user gives in the input dialog; null when cancelled.
+		/// </summary>
+		private string AskName(string current)
+		{
+			InputForm f = new InputForm(current, "Enter a name for the controller object.", "Controller object name", InputForm.InputModeEnum.Normal);
+			return f.ShowDialog(this) == DialogResult.OK ? f.Answer : null;
+		}
+
+		private void buttonNew_Click(object sender, EventArgs e)
+		{
+			string name = AskName(((Button)sender).Text);
+			if (name == null)
+			{
+				return;
+			}
+			IControlObject controller = sender == buttonNewLoadAmount ? (IControlObject)new LoadAmountControlObject(-1) : new WorkQueueControlObject(-1, 1);
+			controller.Name = name;
+			ModelData.ControllerObjects.Add(controller);
+			listBoxControllers.SelectedIndex = listBoxControllers.Items.Add(controller);
+			dirty = true;
+		}
+
+		private void buttonRename_Click(object sender, EventArgs e)
+		{
+			IControlObject controller = listBoxControllers.SelectedItem as IControlObject;
+			string name = controller == null ? null : AskName(controller.Name);
+			if (name == null)
+			{
+				return;
+			}
+			controller.Name = name;
+			// Set again so the list shows the new name.
+			listBoxControllers.Items[listBoxControllers.SelectedIndex] = controller;
+			dirty = true;
+		}
+
+		private void buttonRemove_Click(object sender, EventArgs e)
+		{
+			if (listBoxControllers.SelectedIndex < 0)
+			{
+				return;
+			}
+			ModelData.ControllerObjects.Remove(listBoxControllers.SelectedItem);
+			listBoxControllers.Items.RemoveAt(listBoxControllers.SelectedIndex);
+			dirty = true;
+		}
+	}
+}
