@@ -141,14 +141,16 @@ namespace IMOService
                         inputProcessingServiceFactory.Credentials.Windows.ClientCredential.Password = passWord;
                     }
 
-                    IOptimizerWcfService inputProcessingServiceChannel = inputProcessingServiceFactory.CreateChannel();
-
-                    Communication = (ICommunicationObject)inputProcessingServiceChannel;
-                    Communication.Faulted += new EventHandler(Communication_Faulted);
-                    Communication.Closed += new EventHandler(Communication_Closed);
                     int attempts = 3;
                     try
                     {
+                        // Inside the try: under Mono the channel connects as it is created, and a service
+                        // that is not running refuses it here.
+                        IOptimizerWcfService inputProcessingServiceChannel = inputProcessingServiceFactory.CreateChannel();
+
+                        Communication = (ICommunicationObject)inputProcessingServiceChannel;
+                        Communication.Faulted += new EventHandler(Communication_Faulted);
+                        Communication.Closed += new EventHandler(Communication_Closed);
                         attempts = 3;
                         maxTimeout = timeout;
                         Uid = Guid.NewGuid();
@@ -211,8 +213,11 @@ namespace IMOService
                             ErrorMessage = ex.Message;
                         }
                     }
-                    Communication.Faulted -= new EventHandler(Communication_Faulted);
-                    Communication.Closed -= new EventHandler(Communication_Closed);
+                    if (Communication != null)
+                    {
+                        Communication.Faulted -= new EventHandler(Communication_Faulted);
+                        Communication.Closed -= new EventHandler(Communication_Closed);
+                    }
                     Communication = null;
                     // Always signalled, even after an exception, so Schedule never blocks on a
                     // failed cycle.
