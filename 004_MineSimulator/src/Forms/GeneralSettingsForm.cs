@@ -953,9 +953,9 @@ namespace MineSimulator.Forms
 			if ((modelData == null) || (modelData.Settings == null)) {
 				return;
 			}
-			// Only the shared ControlValueChanged(sender, e) handler honours this flag. The
-			// specific handlers still run while the controls are filled and write their values
-			// back to ModelData, which is why dirty is cleared at the end.
+			// Only the shared ControlValueChanged(sender, e) handler and the date handlers honour
+			// this flag. The other specific handlers still run while the controls are filled and
+			// write their values back to ModelData, which is why dirty is cleared at the end.
 			this.EnableEvents = false;
 			if (ModelData.Settings.BasicSetup) {
 				this.radioButtonBasicSetup.Checked = true;
@@ -1268,6 +1268,9 @@ namespace MineSimulator.Forms
 
 		private void dateTimePickerStart_ValueChanged(object sender, EventArgs e)
 		{
+			// The dates LoadData shows are not written back at midnight (a run of hours would end at its start).
+			if (!this.EnableEvents)
+				return;
 			// Strips the time of day so only the date is stored. For 14:30, TotalHours is 14.5,
 			// and subtracting 14.5 hours leaves midnight of the same day.
 			DateTime value = dateTimePickerStart.Value.AddHours(-1 * dateTimePickerStart.Value.TimeOfDay.TotalHours);
@@ -1277,6 +1280,8 @@ namespace MineSimulator.Forms
 
 		private void dateTimePickerEnd_ValueChanged(object sender, EventArgs e)
 		{
+			if (!this.EnableEvents)
+				return;
 			// Works like the start date: the end date is stored at midnight of the picked day.
 			DateTime value = dateTimePickerEnd.Value.AddHours(-1 * dateTimePickerEnd.Value.TimeOfDay.TotalHours);
 			ModelData.Settings.SimEndDate = value;
