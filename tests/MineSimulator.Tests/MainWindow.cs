@@ -39,10 +39,18 @@ namespace MineSimulator.Tests
                 throw new InvalidOperationException("InitializeDatabase: " + args[0]);
             Call(form, "LoadWorkManagerPlugins");
             Call(form, "LoadLogSettings");
-            SyvoLia.Baseclasses.Simulator.SimulationStateChangedEvent += (SyvoLia.Baseclasses.Simulator.SimulationStateChangedDelegate)
+            SyvoLia.Baseclasses.Simulator.SimulationStateChangedDelegate stateChanged = (SyvoLia.Baseclasses.Simulator.SimulationStateChangedDelegate)
                 Delegate.CreateDelegate(typeof(SyvoLia.Baseclasses.Simulator.SimulationStateChangedDelegate), form, "Simulator_SimulationStateChangedEvent");
-            SimDataStorage.SimulationModelManager.SimulationReadyEvent += (SimDataStorage.SimulationModelManager.SimulationReadyDelegate)
+            SimDataStorage.SimulationModelManager.SimulationReadyDelegate ready = (SimDataStorage.SimulationModelManager.SimulationReadyDelegate)
                 Delegate.CreateDelegate(typeof(SimDataStorage.SimulationModelManager.SimulationReadyDelegate), form, "SimulationReadyEvent");
+            SyvoLia.Baseclasses.Simulator.SimulationStateChangedEvent += stateChanged;
+            SimDataStorage.SimulationModelManager.SimulationReadyEvent += ready;
+            // The process ends with the program's one window; a test's window leaves the static events when disposed.
+            form.Disposed += (s, e) =>
+            {
+                SyvoLia.Baseclasses.Simulator.SimulationStateChangedEvent -= stateChanged;
+                SimDataStorage.SimulationModelManager.SimulationReadyEvent -= ready;
+            };
             Set(form, "doLoadEvent", true);
             form.Show();
             Application.DoEvents();

@@ -1,0 +1,298 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
+using C1.Win.C1Ribbon;
+using MineSimulator.Forms;
+using SimDataStorage;
+using SyvoLia.Baseclasses;
+using Xunit;
+using Timer = System.Windows.Forms.Timer;
+
+namespace MineSimulator.Tests
+{
+    /// <summary>
+    /// The main window's jobs from its buttons and keys, on a window built as its constructor builds it after the licence check.
+    /// </summary>
+    public class MainWindowJobsTests : IDisposable
+    {
+        private readonly ScratchDatabase db = new ScratchDatabase();
+
+        public MainWindowJobsTests()
+        {
+            // The window's manager service on a port of its own (another test process may hold the usual one).
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            SimulationModelManager.ServerAddress = "127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+        }
+
+        public void Dispose()
+        {
+            db.Dispose();
+        }
+
+        /// <summary>
+        /// Runs the job while a timer answers the dialogs it opens in the given order, as a user would; gives back
+        /// each answered dialog's type and message.
+        /// </summary>
+        private static List<string> Answering(Action job, params Tuple<Type, Action<Form>>[] answers)
+        {
+            List<string> seen = new List<string>();
+            Queue<Tuple<Type, Action<Form>>> left = new Queue<Tuple<Type, Action<Form>>>(answers);
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Form f = left.Count == 0 ? null : Application.OpenForms.Cast<Form>().LastOrDefault(o => o.Visible && left.Peek().Item1.IsInstanceOfType(o));
+                    if (f != null)
+                    {
+                        seen.Add(f.GetType().Name + ": " + string.Join(" ", f.Controls.Find("labelText", true).Select(c => c.Text)));
+                        Action<Form> answer = left.Dequeue().Item2;
+                        f.BeginInvoke(answer, f);
+                    }
+                };
+                timer.Start();
+                job();
+            }
+            return seen;
+        }
+
+        private static Tuple<Type, Action<Form>> On<T>(Action<T> answer) where T : Form
+        {
+            return Tuple.Create<Type, Action<Form>>(typeof(T), f => answer((T)f));
+        }
+
+        /// <summary>
+        /// Clicks the message box's button at the index (Yes, No, Cancel in that order).
+        /// </summary>
+        private static void Press(MessageDialog d, int index)
+        {
+            ((Button)d.Controls.Find("panelButtons", true)[0].Controls[index]).PerformClick();
+        }
+
+        private static void Click(MainForm form, string handler)
+        {
+            MainWindow.Call(form, handler, null, EventArgs.Empty);
+        }
+
+        private static SimulationModelInfo Current(MainForm form)
+        {
+            return (SimulationModelInfo)MainWindow.Get(form, "CurrentModel");
+        }
+
+        private static void FillSaveDialog(FileDialog d, string name)
+        {
+            d.Controls.Find("textBoxName", true)[0].Text = name;
+            d.OK.PerformClick();
+        }
+
+        private static void WaitFor(Func<bool> done)
+        {
+            DateTime until = DateTime.Now.AddSeconds(60);
+            while (DateTime.Now < until && !done())
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(done(), "timed out");
+        }
+
+        /// <summary>
+        /// Starts the model's run as StartSimulation does once its licence check has passed (the HASP stand-in finds no
+        /// key, so the Start button stops at the check); SimulationFinished unlocks the model at the end.
+        /// </summary>
+        private static void RunBehindTheLicenceCheck(MainForm form, SimulationModelInfo model)
+        {
+            string msg;
+            Guid id = SimulationModelManager.StartSimulation(model.ModelData,
+                (SimBasics.StepDelegate)Delegate.CreateDelegate(typeof(SimBasics.StepDelegate), form, "StartStepCallback"),
+                (SimulationModelManager.SimulationFinishedDelegate)Delegate.CreateDelegate(typeof(SimulationModelManager.SimulationFinishedDelegate), form, "SimulationFinished"),
+                new SimulationStartInfo(true, false, Guid.Empty, true), out msg);
+            Assert.True(id == model.ModelData.ModelID, msg);
+            MainWindow.Call(form, "CreateOutputForms", model);
+            MainWindow.Call(form, "LockInterface", model, LockTypeEnum.NoChanges);
+        }
+
+        /// <summary>
+        /// The haulage model of SimulationTests (six hours, two drifts, a loader and a truck) as the current model, as New
+        /// gives a model and the user draws it.
+        /// </summary>
+        private static SimulationModelInfo Haulage(MainForm form)
+        {
+            SimulationModelInfo model = SimulationTests.HaulingModel();
+            MainWindow.Call(form, "AddSimulationModel", model);
+            return model;
+        }
+
+        [Fact]
+        public void SaveWithAnEmptyNameIsReportedThroughTheMessageBox()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                // Opening the manager service left no transaction for the database connections to join.
+                Assert.Null(System.Transactions.Transaction.Current);
+                List<string> seen = Answering(() => Click(form, "ribbonButtonSave_Click"),
+                    On<FileDialog>(d => FillSaveDialog(d, "")), On<MessageDialog>(d => Press(d, 0)), On<FileDialog>(d => d.Cancel.PerformClick()));
+                Assert.Equal(3, seen.Count);
+                Assert.Contains("must be entered", seen[1]);
+                Assert.Equal(-1, Current(form).SaveInfo.SaveID);
+            }
+        }
+
+        [Fact]
+        public void NewSaveAsOpenAndCloseKeepTheModelBoxInStep()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                ComboBox box = ((Controls.ComboboxControlHost)MainWindow.Get(form, "comboboxControlHost1")).Combobox;
+                Click(form, "ribbonButtonNew_Click");
+                SimulationModelInfo model = Current(form);
+                Assert.Equal(2, box.Items.Count);
+                model.ModelData.Settings.SimStartDate = new DateTime(2024, 1, 1, 6, 0, 0);
+                Answering(() => Click(form, "ribbonButtonSaveAs_Click"), On<FileDialog>(d => FillSaveDialog(d, "Haulage")));
+                Assert.NotEqual(-1, model.SaveInfo.SaveID);
+
+                Answering(() => Click(form, "ribbonButtonOpen_Click"), On<FileDialog>(d => d.OK.PerformClick()));
+                SimulationModelInfo opened = Current(form);
+                Assert.Equal("Haulage", opened.ModelName);
+                Assert.Same(opened, box.SelectedItem);
+                Assert.DoesNotContain(model, box.Items.Cast<object>());
+                Assert.Equal(new DateTime(2024, 1, 1, 6, 0, 0), opened.ModelData.Settings.SimStartDate);
+
+                Click(form, "ribbonButtonCloseModel_Click");
+                Assert.Single(box.Items);
+                Assert.Same(Current(form), box.SelectedItem);
+            }
+        }
+
+        [Fact]
+        public void StartStopsAtTheLicenceCheckAndARunModelStartsAgain()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                SimulationModelInfo model = Haulage(form);
+                // The settings screen shows the dates without moving them to midnight (the run would end as it starts).
+                Assert.Equal(TimeSpan.FromHours(6), model.ModelData.Settings.SimEndDate - model.ModelData.Settings.SimStartDate);
+                // Without a key the program shows the message and ends from this thread.
+                MainWindow.Set(form, "DoneThread", new Thread(() => { }));
+                Click(form, "ribbonButtonStartSimulation_Click");
+                Assert.Equal("No valid hardware key found!", MainWindow.Get(form, "message"));
+
+                RunBehindTheLicenceCheck(form, model);
+                WaitFor(() => model.InterfaceLocked == LockTypeEnum.None);
+                Assert.True(((RibbonButton)MainWindow.Get(form, "ribbonButtonStartSimulation")).Enabled);
+                model.ModelData.Results = null;
+                List<string> seen = Answering(() =>
+                {
+                    Click(form, "ribbonButtonStartSimulation_Click");
+                    WaitFor(() => model.ModelData.Results != null && ((RibbonButton)MainWindow.Get(form, "ribbonButtonStartSimulation")).Enabled);
+                }, On<MessageDialog>(d => Press(d, 0)));
+                Assert.Empty(seen);
+            }
+        }
+
+        [Fact]
+        public void SaveResultsOfANeverSavedModelSavesThemWithIt()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                SimulationModelInfo model = Haulage(form);
+                RunBehindTheLicenceCheck(form, model);
+                WaitFor(() => model.InterfaceLocked == LockTypeEnum.None);
+                Answering(() => Click(form, "ribbonButtonSaveResults_Click"), On<FileDialog>(d => FillSaveDialog(d, "Results")));
+                Assert.True(DataStorage.Instance.GetHistory(false).Single().SavedOutput);
+            }
+        }
+
+        [Fact]
+        public void StopEndsTheRunAndUnlocksTheModel()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                SimulationModelInfo model = Haulage(form);
+                model.ModelData.Settings.SimEndDate = model.ModelData.Settings.SimStartDate.AddYears(1);
+                RunBehindTheLicenceCheck(form, model);
+                WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Running);
+                Click(form, "ribbonButtonStopSimulation_Click");
+                Assert.Equal(LockTypeEnum.None, model.InterfaceLocked);
+                WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Finished
+                    && ((RibbonButton)MainWindow.Get(form, "ribbonButtonStartSimulation")).Enabled);
+                Assert.True(Simulator.Instance.CurrentSimulationDate < model.ModelData.Settings.SimEndDate);
+            }
+        }
+
+        // With several simulations allowed (the window's multi-simulation level) a run opens the view and is listed in it.
+        [Fact]
+        public void RunningSimulationsViewListsTheRun()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                SimulationModelInfo model = Haulage(form);
+                MainWindow.Set(form, "AllowSeveralSimulations", true);
+                RunBehindTheLicenceCheck(form, model);
+                C1.Win.C1FlexGrid.C1FlexGrid grid = (C1.Win.C1FlexGrid.C1FlexGrid)((Control)MainWindow.Get(form, "SimulationsRunning")).Controls.Find("netFlexGridSimulations", true)[0];
+                Assert.Equal(model.ModelName, grid[grid.Rows.Fixed, "Name"]);
+                WaitFor(() => model.InterfaceLocked == LockTypeEnum.None);
+            }
+        }
+
+        // The Clone button clones a run paused at a report period's end; the simulator does not pause there yet
+        // (PauseAtNextReportInterval is never read), so this starts at what the button then calls.
+        [Fact]
+        public void CloneKeepsTheDriftsAndGetsItsScreens()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                SimulationModelInfo model = Haulage(form);
+                List<string> seen = Answering(() => MainWindow.Call(form, "CloneModelAsNewModel", model), On<Form>(d => d.Close()));
+                SimulationModelInfo clone = Current(form);
+                Assert.Empty(seen);
+                Assert.Equal("New model (1)", clone.ModelName);
+                Assert.Equal(new[] { 500.0, 500.0 }, clone.ModelData.Layout.Sections.Select(s => Math.Round(s.GetLength())));
+                Assert.Contains(clone.SubScreensForSimulation, s => s is PlanningForm);
+                Assert.Equal(SimulationStateEnum.Initialized, SimulationModelManager.GetSimulationState(clone.ModelData.ModelID));
+            }
+        }
+
+        [Fact]
+        public void ControllerObjectsAreAddedRenamedRemovedAndSavedWithTheModel()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                SimulationModelInfo model = Current(form);
+                Click(form, "ribbonButtonControllerObjects_Click");
+                ControllerObjectsForm screen = model.SubScreensForSimulation.OfType<ControllerObjectsForm>().Single();
+                Action<string, string> press = (button, name) => Answering(() => screen.Controls.Cast<Control>().OfType<Button>().Single(b => b.Text == button).PerformClick(),
+                    On<InputForm>(f => { f.Controls.Find("textBoxAnswer", true)[0].Text = name; ((Button)f.Controls.Find("buttonOK", true)[0]).PerformClick(); }));
+                press("New load amount controller", "Loader");
+                press("Rename", "OreLimit");
+                press("New work queue", "Queue");
+                press("Remove", null);
+                Assert.Equal(new[] { "OreLimit" }, model.ModelData.ControllerObjects.Cast<IControlObject>().Select(c => c.Name));
+
+                Answering(() => Click(form, "ribbonButtonSave_Click"), On<FileDialog>(d => FillSaveDialog(d, "Controllers")));
+                Answering(() => Click(form, "ribbonButtonOpen_Click"), On<FileDialog>(d => d.OK.PerformClick()));
+                Assert.IsType<LoadAmountControlObject>(Current(form).ModelData.ControllerObjects.Cast<IControlObject>().Single(c => c.Name == "OreLimit"));
+            }
+        }
+
+        [Fact]
+        public void SchedulerKeyWithNoOptimizerRunningKeepsTheProgram()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                IMOService.WorkManagement plugin = (IMOService.WorkManagement)((List<SyvoLia.WorkManagement.IWorkManager>)MainWindow.Get(form, "WorkManagerPlugins"))[0];
+                // The plug-in set to a server where no optimizer listens (the stand-in's address is 127.0.0.1).
+                MainWindow.Set(plugin, "ServerBaseAddress", "127.0.0.2");
+                MainWindow.Call(plugin, "TestImoService", new object[] { null });
+                MainWindow.Call(form, "MainForm_KeyUp", form, new KeyEventArgs(Keys.F5 | Keys.Control | Keys.Alt));
+                Assert.Contains("refused", (string)MainWindow.Get(plugin.schedulerClient, "ErrorMessage"), StringComparison.OrdinalIgnoreCase);
+                plugin.schedulerClient.StopProcessing();
+            }
+        }
+    }
+}
