@@ -235,7 +235,11 @@ namespace MineSimulator
         error += "No database is configured or it cannot be reached.";
         return false;
       }
-      NewDialog();
+      // After a database switch CloseModel has left a new model in place of the closed ones.
+      if (CurrentModel == null)
+      {
+        NewDialog();
+      }
       return CurrentModel != null;
     }
 
@@ -282,7 +286,10 @@ namespace MineSimulator
         modelInfo.SubScreensForSimulation = null;
       }
       SimulationModelInfoList.Remove(modelInfo);
+      // Under Mono, removing an item above the selected one first selects the item being removed.
+      comboboxControlHost1.Combobox.SelectedIndex = -1;
       comboboxControlHost1.Combobox.Items.Remove(modelInfo);
+      comboboxControlHost1.Combobox.SelectedItem = CurrentModel;
       if (SimulationModelInfoList.Count == 0)
       {
         CurrentModel = null;
@@ -388,7 +395,7 @@ namespace MineSimulator
     }
 
     /// <summary>
-    /// The setup screens the ribbon opens; each saves its list as the global list.
+    /// The setup screens the ribbon opens; each saves its list as the global list, but the controller objects screen edits the model's own.
     /// </summary>
     private SubScreenBase CreateSetupForm(SubScreenBase.FormTypeEnum formType, ModelDataHolder modelData)
     {
@@ -429,6 +436,8 @@ namespace MineSimulator
           return new AttributeForm(modelData, list => SaveGlobal(() => ModelDataHolder.DefinedAttributes = list, GlobalsDataEnum.Attributes));
         case SubScreenBase.FormTypeEnum.PrecheckConfigurations:
           return new PrecheckConfigurationsForm(modelData, list => SaveGlobal(() => ModelDataHolder.DefinedActivityPrecheckInfos = list, GlobalsDataEnum.ActivityPrecheckInfos));
+        case SubScreenBase.FormTypeEnum.ControllerObjects:
+          return new ControllerObjectsForm(modelData);
       }
       return null;
     }
@@ -595,7 +604,8 @@ namespace MineSimulator
         MessageDialog.Show(this, "There are no results to save.", "Save results", MessageBoxButtons.OK, MessageBoxIcon.Information);
         return;
       }
-      LayoutData.SaveOutputData = true;
+      // SaveDataAs (a model never saved) reads the output flag from the save info.
+      modelInfo.SaveInfo.SavedOutput = LayoutData.SaveOutputData = true;
       SaveData(modelInfo, true);
     }
 
