@@ -236,8 +236,8 @@ namespace MineSimulator.Tests
         private static void Reopen()
         {
             DataStorage.DatabaseSettings settings = DataStorage.CurrentDataBase;
-            ModelDataHolder.DefinedVehicles = null;
-            ModelDataHolder.DefinedActivityCycles = null;
+            ModelDataHolder.DefinedVehicles = new VehicleList();
+            ModelDataHolder.DefinedActivityCycles = new ActivityCycleList();
             string error;
             Assert.True(DataStorage.Instance.SetDatabase(settings, true, out error), error);
         }
