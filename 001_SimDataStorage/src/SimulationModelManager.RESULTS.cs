@@ -27,11 +27,6 @@ namespace SimDataStorage
                 return;
             try
             {
-                // The run's last report period ends with it: the locations and vehicles close their figures for it first.
-                foreach (BaseLocation loc in Simulator.Instance.Layout.GetAllStations())
-                    (loc as MineLocation)?.CollectStatistics();
-                foreach (MineVehicleProcess vehicle in Simulator.Instance.Vehicles)
-                    vehicle.CollectStatistics();
                 si.ModelData.Results = OutputData.FromSimulation(si.ModelData, Simulator.Instance, si.CurrentStatus.CurrentSimulationTime);
             }
             catch (System.Exception ex)

@@ -1573,6 +1573,12 @@ namespace SyvoLia.Baseclasses
             }
             else
                 Hold((SimulationEndDate - SimulationStartDate).TotalSeconds - CurrentSimulationTime);
+            // The run's last report period ends with it: the locations and vehicles close their figures for it
+            // while the clock still reads the run's end (the teardown below sets it back to 0).
+            foreach (BaseLocation loc in Layout.GetAllStations())
+                (loc as MineLocation)?.CollectStatistics();
+            foreach (MineVehicleProcess vehicle in Vehicles)
+                vehicle.CollectStatistics();
             ExitSimulation();
         }
 
