@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace SyvoLia.Baseclasses
 {
@@ -114,14 +115,17 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
-        /// Work hours of each vehicle and their hourly costs, from its collected statistics.
+        /// Work hours of each vehicle (its Work state time over the report periods), its utilization (the share of
+        /// its state time in Work) and their hourly costs.
         /// </summary>
         public void CalculateStatistics()
         {
             foreach (MineVehicle veh in this)
             {
                 VehicleCost cost = (VehicleCost)veh.Costs.FindCost(null, false);
-                veh.OutputCost.TotalWorkHours = veh.StatisticTotalWorkTimeAtFaces / 3600.0;
+                veh.OutputCost.TotalWorkHours = veh.StatisticsTimePerTimeTypePerPeriod.Sum(p => p.GetTimeForType((int)ObjectStateEnum.Work)) / 3600.0;
+                double stateHours = veh.StatisticsTimePerTimeTypePerPeriod.Sum(p => p.Times.Sum()) / 3600.0;
+                veh.StatisticsUtilization = stateHours > 0 ? veh.OutputCost.TotalWorkHours / stateHours : 0;
                 if (cost == null)
                     continue;
                 // One entry per diesel cost type (equipment, electric, fuel, tires, other, ...), as the cost screens list them.
