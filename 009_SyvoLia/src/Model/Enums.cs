@@ -229,7 +229,6 @@ namespace SyvoLia.Baseclasses
         StoppedAtLocation,
         Traveling,
         Undefined,
-        MovingLoaded,
         WaitAtBusyArea,
         WaitAtDestination,
         Break,
@@ -251,7 +250,8 @@ namespace SyvoLia.Baseclasses
         Queing,
         WaitingOnLoaderForTruck,
         InTraffic = TrafficTime,
-        QueueingLoad = WaitTime
+        QueueingLoad = WaitTime,
+        MovingLoaded = TravelTime
     }
 
     public enum PeriodicStatisticTypeEnum

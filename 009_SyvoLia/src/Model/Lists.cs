@@ -505,7 +505,10 @@ namespace SyvoLia.Baseclasses
     [Serializable]
     public class TimeStatisticsInfo
     {
-        public enum TimeTypeEnum { Action }
+        /// <summary>
+        /// Action: in a vehicle's sub-state times, the time it travels.
+        /// </summary>
+        public enum TimeTypeEnum { Action = (int)VehicleSubStateEnum.TravelTime }
 
         public int Period;
         public double[] Times;
