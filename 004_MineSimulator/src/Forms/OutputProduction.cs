@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 using NETFlexGrid;
 using SyvoLia.Baseclasses;
@@ -112,11 +113,43 @@ namespace MineSimulator.Forms
 				long[] outputWaste		= new long[ModelData.Results.ReportPeriods];
 
 				// Hauled per period: what each receiving location received in it, in tonnes; the
-				// period rows follow the two rows CreatePeriodRows keeps.
+				// period rows follow the two rows CreatePeriodRows keeps. Planned per period: what the
+				// production plans of the plan locations ask for in it, each plan interval's amount
+				// spread evenly over the interval.
 				TotalHauled = 0;
 				for (int j = 0; j < ModelData.Results.ReportPeriods; j++)
 				{
 					xOre[j] = j + 1;
+					DateTime start = ModelData.Results.PeriodStartDates[j];
+					DateTime end = ModelData.Results.GetDateForReportPeriod(j + 1);
+					if (end > ModelData.Results.Settings.SimEndDate)
+						end = ModelData.Results.Settings.SimEndDate;
+					foreach (ProductionPlanLocationData plan in ModelData.Results.Layout.Locations.OfType<ProductionPlanLocationData>())
+					{
+						if (plan.ProductionMode != ProductionPlanLocationData.ProductionModeEnum.UseProductionPlan || plan.ProdPlan == null || plan.ProdPlan.RockTypesInProductionPlan == null)
+							continue;
+						DateTime from = plan.ProdPlan.Startdate;
+						for (int interval = 0; from <= plan.ProdPlan.Enddate; interval++)
+						{
+							DateTime to = DateUtil.AdvanceDateOnePeriod(from, plan.ProdPlan.IntervalLength);
+							double share = Math.Max(0, ((to < end ? to : end) - (from > start ? from : start)).TotalSeconds) / (to - from).TotalSeconds;
+							foreach (RockTypeInfo rock in plan.ProdPlan.RockTypesInProductionPlan)
+							{
+								if (rock.ProductionData == null || interval >= rock.ProductionData.Count)
+									continue;
+								if (rock.RockType == RockTypeEnum.Ore)
+									plannedOre[j] += (long)(rock.ProductionData[interval] * share);
+								else
+									plannedWaste[j] += (long)(rock.ProductionData[interval] * share);
+							}
+							from = to;
+						}
+					}
+					totalPlanned += plannedOre[j] + plannedWaste[j];
+					plannedOre[j] = (long)ModelData.Results.Settings.Convert2TonneFromKilos(plannedOre[j]);
+					plannedWaste[j] = (long)ModelData.Results.Settings.Convert2TonneFromKilos(plannedWaste[j]);
+					Productiontable[2 + j, "PlannedOre"] = plannedOre[j].ToString("#,#0");
+					Productiontable[2 + j, "PlannedWaste"] = plannedWaste[j].ToString("#,#0");
 					foreach (LocationData loc in loadingUnits)
 					{
 						AmountInfo received = loc.StatisticPeriodicRecievedKilos == null ? null : loc.StatisticPeriodicRecievedKilos.Find(a => a.Period == j);
