@@ -84,6 +84,9 @@ namespace SyvoLia.Baseclasses
                 vp.AssignShiftSchedule(veh.ShiftSchedule);
                 sim.Vehicles.Add(vp);
             }
+            // The detailed amount statistics set for the model start their collector with the run.
+            LoadingTransportStatCollectorInfo lt = LoadingTransportStatInfo;
+            sim.LoadingTransportCollector = lt != null && lt.Enabled ? new LoadingTransportStatCollector(lt.TimeBetweenMeasure, lt.RunAlways, lt.Startdate, lt.Enddate) : null;
         }
 
         /// <summary>
