@@ -91,9 +91,14 @@ namespace C1.C1Excel
                 for (int c = 0; c < sheet.Columns.Count; c++)
                     if (sheet.Columns[c].Width >= 0)
                         target.SetColumnWidth(c, Math.Min(255 * 256, (int)(sheet.Columns[c].Width * WidthPerTwip)));
+                // A cell is merged once: a range over cells already merged (a sheet written again after its file was
+                // loaded merges its caption anew) keeps the first merge.
                 foreach (XLCellRange range in sheet.MergedCells)
-                    if (range.RowFrom != range.RowTo || range.ColumnFrom != range.ColumnTo)
-                        target.AddMergedRegion(new CellRangeAddress(range.RowFrom, range.RowTo, range.ColumnFrom, range.ColumnTo));
+                {
+                    CellRangeAddress region = new CellRangeAddress(range.RowFrom, range.RowTo, range.ColumnFrom, range.ColumnTo);
+                    if (region.NumberOfCells > 1 && !target.MergedRegions.Exists(region.Intersects))
+                        target.AddMergedRegion(region);
+                }
             }
             return workbook;
         }
