@@ -16,8 +16,8 @@ namespace MineSimulator.Tests
 {
     /// <summary>
     /// The main window with one model (a loading point, a junction and a dump joined by two drifts, a loader and two
-    /// trucks with an hour cost and an investment each), run as MainForm.StartSimulation runs it; at its end the window
-    /// has loaded the results into its output screens.
+    /// trucks with an hour cost and an investment each, the dump's detailed amount statistics on), run as
+    /// MainForm.StartSimulation runs it; at its end the window has loaded the results into its output screens.
     /// </summary>
     public class RunInMainWindow : IDisposable
     {
@@ -42,6 +42,10 @@ namespace MineSimulator.Tests
                 cost.SetHourCost(VehicleCost.CostGroupEnum.DieselHours, VehicleCost.CostTypeEnum.Fuel, 100);
                 vehicle.Costs.SetCost(null, cost);
             }
+            // As set in the detailed amount statistics dialog (hourly, the whole run) and the dump's property box.
+            Model.ModelData.LoadingTransportStatInfo = new LoadingTransportStatCollectorInfo { Enabled = true, RunAlways = true, TimeBetweenMeasure = 3600 };
+            LTStatisticSettings dumpStatistics = Model.ModelData.Layout.Locations.Single(l => l.Name == "dump").LTSettings;
+            dumpStatistics.Enable = dumpStatistics.ReceivedAmount = true;
             DateTime start = Model.ModelData.Settings.SimStartDate, end = Model.ModelData.Settings.SimEndDate;
             MainWindow.Call(Window, "AddSimulationModel", Model);
             // The general settings screen shows the dates by the day; the run's hours as typed there.
@@ -149,7 +153,7 @@ namespace MineSimulator.Tests
             Assert.Equal("Hauled (ton)", screen.Controls.Find("labelOutput", true)[0].Text);
         }
 
-        // Vehicle costs: each vehicle's investment for the run's 6 hours of a year's write-off.
+        // Vehicle costs: each vehicle's investment for the run's 6 hours of a year's write-off, and a cost of its work hours.
         [Fact]
         public void VehicleCostsShowTheInvestmentOfTheRunsHours()
         {
@@ -159,6 +163,7 @@ namespace MineSimulator.Tests
             {
                 Assert.Equal(names[r - table.Rows.Fixed], table[r, 0]);
                 Assert.Equal(2500, Convert.ToDouble(table[r, "Investment"]));
+                Assert.True(Convert.ToDouble(table[r, "Cost"]) > 0, "work-hour cost of " + names[r - table.Rows.Fixed]);
             }
         }
 
@@ -180,23 +185,43 @@ namespace MineSimulator.Tests
             Assert.Equal(run.Model.ModelData.Vehicles.Cast<MineVehicle>().Select(v => v.Name), captions.Skip(1).Distinct());
         }
 
-        // The results carry each vehicle's state and sub-state times of the run's report period.
+        // The results carry each vehicle's state and sub-state times of the run's report period, its 6 hours in all;
+        // the vehicle resources screen lists each vehicle with its share of them, some of it in work.
         [Fact]
         public void ResultsHoldTheVehiclesPeriodTimes()
         {
             foreach (MineVehicle vehicle in run.Model.ModelData.Results.Vehicles)
             {
-                Assert.Equal(0, Assert.Single(vehicle.StatisticsTimePerTimeTypePerPeriod).Period);
+                TimeStatisticsInfo times = Assert.Single(vehicle.StatisticsTimePerTimeTypePerPeriod);
+                Assert.Equal(0, times.Period);
+                Assert.Equal(6 * 3600, times.Times.Sum(), 3);
                 Assert.Equal(0, Assert.Single(vehicle.StatisticsSubTimePerTimeTypePerPeriod).Period);
+            }
+            C1FlexGrid grid = Grid(run.Screen<VehicleResourceForm>(), "netFlexGridResourceData");
+            int waitingAtFace = grid.Cols["WaitingAtFace"].SafeIndex;
+            Assert.Equal(run.Model.ModelData.Vehicles.Cast<MineVehicle>().Select(v => v.Name).OrderBy(n => n),
+                Enumerable.Range(grid.Rows.Fixed, 3).Select(r => (string)grid[r, 0]).OrderBy(n => n));
+            for (int r = grid.Rows.Fixed; r < grid.Rows.Fixed + 3; r++)
+            {
+                Assert.True(Convert.ToDouble(grid[r, "Work"]) > 0);
+                Assert.Equal(1, Enumerable.Range(1, waitingAtFace).Sum(c => Convert.ToDouble(grid[r, c])), 6);
             }
         }
 
-        // The export guide's results step writes a book whose Total Cost Overview sheet lists each vehicle with the
-        // distance it travelled in the run, and no cell of any sheet starts with a line break.
+        // The total cost overview shows each vehicle's travel time, a part of its work hours.
         [Fact]
-        public void ResultsExportWritesTheRunsFigures()
+        public void TotalCostOverviewShowsTheTravelTimes()
         {
-            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+            C1FlexGrid summary = Grid(run.Screen<TotalCostOverviewForm>(), "netFlexGridVehicleSummary");
+            for (int r = summary.Rows.Fixed; r < summary.Rows.Count; r++)
+                Assert.InRange(Convert.ToDouble(summary[r, "DieselHours"]), 0.001, Convert.ToDouble(summary[r, "WorkHours"]));
+        }
+
+        /// <summary>
+        /// Goes through the export guide's results step into the file with the data boxes whose tags are of the given kinds checked.
+        /// </summary>
+        private List<string> Export(string file, params Type[] tagTypes)
+        {
             List<string> messages = new List<string>();
             using (Form parentForm = new Form())
             using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 50 })
@@ -223,12 +248,24 @@ namespace MineSimulator.Tests
                 Application.DoEvents();
                 Control step = wizard.Controls.OfType<Panel>().Single().Controls[0];
                 step.Controls.Find("textBoxExportFile", true)[0].Text = file;
-                foreach (CheckBox box in step.Controls.OfType<CheckBox>().Where(b => b.Tag is SubScreenBase.FormTypeEnum))
+                foreach (CheckBox box in step.Controls.OfType<CheckBox>().Where(b => tagTypes.Any(t => t.IsInstanceOfType(b.Tag))))
                     typeof(CheckBox).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
                 next.PerformClick();
                 Application.DoEvents();
             }
+            return messages;
+        }
+
+        // The export guide's results step writes a book whose Total Cost Overview sheet lists each vehicle with the
+        // distance it travelled in the run, and no cell of any sheet starts with a line break; a second export into the
+        // same file, with the detailed loading/transport statistics, writes the sheets again and adds the dump's amounts.
+        [Fact]
+        public void ResultsExportWritesTheRunsFigures()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+            List<string> messages = Export(file, typeof(SubScreenBase.FormTypeEnum));
             Assert.True(File.Exists(file), string.Join("; ", messages));
+            messages = Export(file, typeof(SubScreenBase.FormTypeEnum), typeof(DataInfoToExport.DataEnum));
             NPOI.XSSF.UserModel.XSSFWorkbook book = new NPOI.XSSF.UserModel.XSSFWorkbook(file);
             File.Delete(file);
             NPOI.SS.UserModel.ISheet sheet = book.GetSheet(run.Screen<TotalCostOverviewForm>().FormName);
@@ -244,6 +281,7 @@ namespace MineSimulator.Tests
             }
             Assert.Equal(3, written.Count);
             Assert.Contains(written, d => double.Parse(d) > 0);
+            Assert.True(book.GetSheet("dump Amount")?.LastRowNum >= 2, string.Join("; ", messages));
             for (int i = 0; i < book.NumberOfSheets; i++)
                 foreach (NPOI.SS.UserModel.IRow row in book.GetSheetAt(i))
                     Assert.DoesNotContain(row.Cells, c => c.ToString().StartsWith("\n"));

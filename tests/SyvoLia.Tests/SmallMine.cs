@@ -91,9 +91,12 @@ namespace SyvoLia.Tests
             Simulator.SimulationStateChangedEvent += arm;
         }
 
+        /// <summary>
+        /// The vehicle's state times of the period CollectStatisticsAt closed (the run's end closes the next one).
+        /// </summary>
         public double[] StateTimes(MineVehicleProcess vehicle)
         {
-            Assert.Single(vehicle.TheVehicle.StatisticsTimePerTimeTypePerPeriod);
+            Assert.Equal(2, vehicle.TheVehicle.StatisticsTimePerTimeTypePerPeriod.Count);
             return vehicle.TheVehicle.StatisticsTimePerTimeTypePerPeriod[0].Times;
         }
 
