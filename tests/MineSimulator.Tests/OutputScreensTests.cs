@@ -153,6 +153,21 @@ namespace MineSimulator.Tests
             Assert.Equal("Hauled (ton)", screen.Controls.Find("labelOutput", true)[0].Text);
         }
 
+        // Production, planned against hauled: a plan location's plan of 40 t ore a day counts a quarter for the run's 6 hours.
+        [Fact]
+        public void ProductionShowsThePlannedTonnes()
+        {
+            DateTime day = run.Model.ModelData.Settings.SimStartDate.Date;
+            ProductionPlanLocationData plan = new ProductionPlanLocationData { ProdPlan = new ProductionPlanData { IntervalLength = ReportLengthEnum.OneDay, Startdate = day, Enddate = day } };
+            plan.ProdPlan.RockTypesInProductionPlan = new List<RockTypeInfo> { new RockTypeInfo(RockTypeEnum.Ore) { ProductionData = new List<long> { 40000 } } };
+            run.Model.ModelData.Results.Layout.AddObject(plan);
+            using (OutputProduction screen = new OutputProduction(run.Model.ModelData))
+            {
+                run.Model.ModelData.Results.Layout.RemoveObject(plan);
+                Assert.Equal("10", Grid(screen, "Productiontable")[2, "PlannedOre"]);
+            }
+        }
+
         // Vehicle costs: each vehicle's investment for the run's 6 hours of a year's write-off, and a cost of its work hours.
         [Fact]
         public void VehicleCostsShowTheInvestmentOfTheRunsHours()
