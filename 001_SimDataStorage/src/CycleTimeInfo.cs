@@ -8,11 +8,11 @@ namespace SimDataStorage
     [Serializable]
     public struct CycleTimeInfo
     {
-        public int SourceLocID;
+        public Guid SourceLocID;
         public double CycleTimeOre;
         public double CycleTimeWaste;
 
-        public CycleTimeInfo(int sourceLocID, double cycleTimeOre, double cycleTimeWaste)
+        public CycleTimeInfo(Guid sourceLocID, double cycleTimeOre, double cycleTimeWaste)
         {
             SourceLocID = sourceLocID;
             CycleTimeOre = cycleTimeOre;

@@ -43,32 +43,6 @@ namespace SimDataStorage
         }
     }
 
-    public class ControlObjectInfo
-    {
-        IControlObject TheObject;
-
-        public ControlObjectInfo(IControlObject obj)
-        {
-            TheObject = obj;
-        }
-
-        public override string ToString()
-        {
-            return TheObject == null ? "None" : TheObject.Name;
-        }
-
-        public int ID
-        {
-            get { return TheObject == null ? -1 : TheObject.ID; }
-        }
-
-        public Guid GUID
-        {
-            get { return TheObject == null ? Guid.Empty : TheObject.GUID; }
-        }
-    }
-
-
     [Serializable]
     public class GraphicBlastInfo : BlastInfo
     {
@@ -223,41 +197,6 @@ namespace SimDataStorage
         }
 
         #endregion
-    }
-
-    public class ActivityInfo
-    {
-        public IActivity Activity;
-        public bool Extra; //does the activity have extra settings?
-        string Name;
-
-        public ActivityInfo(IActivity ga)
-        {
-            Activity = ga;
-        }
-        public ActivityInfo(IActivity ga, string name)
-        {
-            Activity = ga;
-            Name = name;
-        }
-
-        #region overrides
-        public override string ToString()
-        {
-            // An explicit name takes priority; otherwise the activity name is used, with " (User)"
-            // added for user-defined activities.
-            if (Name == null)
-            {
-                if (Activity.Type == SyvoLia.Baseclasses.ActivityTypeEnum.User)
-                {
-                    return Activity.ActivityName + " (User)";
-                }
-                return Activity.ActivityName;
-            }
-            return Name;
-        }
-        #endregion
-
     }
 
     public class RockProfileInfo

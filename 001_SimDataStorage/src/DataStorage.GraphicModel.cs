@@ -173,5 +173,49 @@ namespace SimDataStorage
         {
             GridUtil.SaveActivityTable(settings, nfg, timeType, timeFactor, copyTo);
         }
+
+        /// <summary>
+        /// The captions of the value columns of a distribution of the settings' work time type.
+        /// </summary>
+        public string[] ValueCaptions
+        {
+            get { return GridUtil.ValueCaptions(Settings, Guid.Empty); }
+        }
+
+        /// <summary>
+        /// The model's layout (its locations and sections).
+        /// </summary>
+        public LayoutData Layout
+        {
+            get { return GraphicModel.Layout; }
+        }
+
+        public ControllerObjectList DefinedControllerObjects
+        {
+            get { return GraphicModel.ControllerObjects; }
+        }
+
+        public delegate void DefinedUserActivitiesChangedDelegate(ActivityList list);
+
+        /// <summary>
+        /// Raised when UserDefinedActivities is given a new list.
+        /// </summary>
+        public static event DefinedUserActivitiesChangedDelegate DefinedUserActivitiesChangedEvent;
+
+        private ActivityList m_UserDefinedActivities = new ActivityList();
+
+        /// <summary>
+        /// The user-defined activities the older rock profiles and multi-functional vehicles offer.
+        /// </summary>
+        public ActivityList UserDefinedActivities
+        {
+            get { return m_UserDefinedActivities; }
+            set
+            {
+                m_UserDefinedActivities = value;
+                if (DefinedUserActivitiesChangedEvent != null)
+                    DefinedUserActivitiesChangedEvent(value);
+            }
+        }
     }
 }

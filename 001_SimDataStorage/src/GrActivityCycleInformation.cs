@@ -113,10 +113,10 @@ namespace SimDataStorage
             aci.Burden = Burden;
             aci.TotalProductionLength = TotalProductionLength;
 
-            GraphicRockProfile rp = DataStorage.Instance.DefinedRockProfiles.FindProfile(RockToProduce);
+            RockProfile rp = DataStorage.Instance.DefinedRockProfiles.FindProfile(RockToProduce);
             // An unknown rock GUID leaves the simulation default in place.
             if (rp != null)
-                aci.RockToProduce = rp;
+                aci.RockToProduce = rp.GUID;
             return aci;
         }
         public bool Verify(ref ActivityCycleList checkedCycles, ProductionTypeEnum prodType, out string error)

@@ -166,25 +166,25 @@ namespace SimDataStorage
 			if(toReturn && (this.Type == ActivityTypeEnum.TransportMaterial)) //Check that the destinations are verified and correct.
 			{
 				int i, j;
-				BaseGraphicLocation gl = null;
+				LocationData gl = null;
                 // Index 0 and 1 are the two alternative destinations; the second dimension is
                 // indexed by rock type.
                 for (i = 0; i < 2; i++)
 				{
 					for(j = 0; j < LTInfo.GetLength(1); j++)
 					{
-						// Positive ids are location ids and must exist in the layout and not be
-						// disabled. -1 means no destination is chosen. Other values, such as -8
-						// for backfill, are accepted without a check.
-						if(LTInfo[i,j].TransportDestinationID > 0)
+						// Set ids are location ids and must exist in the layout and not be
+						// disabled. An empty id for a location destination means none is chosen.
+						// Other destination kinds, such as backfill, are accepted without a check.
+						if(LTInfo[i,j].TransportDestinationID != Guid.Empty)
 						{
 							gl = DataStorage.Instance.Layout.FindLocation(LTInfo[i,j].TransportDestinationID);
 							if(gl == null)
 								Error += "The destination for " + ((SyvoLia.Baseclasses.RockTypeEnum)j).ToString() + ", alternative " + (i+1).ToString() + " is not set. Set the destination and try again!\n";
-                            else if (gl.GetSpace().GetPosition().isDisabled())
+                            else if (gl.GetSpace().GetPosition().IsDisabled())
 								Error += "The destination for " + ((SyvoLia.Baseclasses.RockTypeEnum)j).ToString() + ", alternative " + (i+1).ToString() + " is disabled. Change the destination and try again!\n";
 						}
-						else if(LTInfo[i,j].TransportDestinationID == -1)
+						else if(LTInfo[i,j].TransportDestinationType == DestinationEnum.Location)
 							Error += "The destination for " + ((SyvoLia.Baseclasses.RockTypeEnum)j).ToString() + ", alternative " + (i+1).ToString() + " is not set. Set the destination and try again!\n";
 					}
 				}
@@ -205,8 +205,8 @@ namespace SimDataStorage
 				base.LTInfo[0,2].TransportMethod = TransportMethodEnum.Direct;
 				base.LTInfo[1,2].TransportMethod = TransportMethodEnum.Direct;
 				// Rock type index 2 is always sent directly to backfill, for both alternatives.
-				base.LTInfo[0,2].TransportDestinationID = -8; //-8 is backfill
-				base.LTInfo[1,2].TransportDestinationID = -8; //-8 is backfill
+				base.LTInfo[0,2].TransportDestinationType = DestinationEnum.Backfill;
+				base.LTInfo[1,2].TransportDestinationType = DestinationEnum.Backfill;
 			}
 		}
 
@@ -434,7 +434,7 @@ namespace SimDataStorage
                 this.Interval = Convert.ToInt32(dataRow["IntervalValue"]);
                 this.ExtraTime = Convert.ToDouble(dataRow["ExtraTime"]);
                 this.ActivityName = Convert.ToString(dataRow["ActivityName"]);
-                this.activityTypeID = Convert.ToInt32(dataRow["TypeID"]);
+                this.activityTypeID = OldTypeID(base.Type, Convert.ToInt32(dataRow["TypeID"]));
                 this.DrillLengthWithoutVehicle = Convert.ToDouble(dataRow["DrillLength"]);
                 this.Chans2PerformActivity = Convert.ToInt32(dataRow["ChansToPerform"]);
                 this.MinMetersFromFace = Convert.ToInt32(dataRow["MetersFromFace"]);
@@ -522,7 +522,7 @@ namespace SimDataStorage
                             // OrderID. Example: OrderID 5 gives alternative 1 of rock type 2.
                             orderIndex = orderIndex % 2;
 
-                            LTInfo[orderIndex, ltIndex].TransportDestinationID = Convert.ToInt32(dataRow["TransportDest"]);
+                            LTInfo[orderIndex, ltIndex].TransportDestinationID = LoadingTransportInfo.OldDestinationID(Convert.ToInt32(dataRow["TransportDest"]));
                             LTInfo[orderIndex, ltIndex].TransportMethod = (TransportMethodEnum)Convert.ToInt32(dataRow["TransportMethod"]);
                             LTInfo[orderIndex, ltIndex].OnlyWithinSameArea = Convert.ToBoolean(dataRow["SameArea"]);
                             if (orderIndex == 1)

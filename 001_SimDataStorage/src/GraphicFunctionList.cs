@@ -233,7 +233,7 @@ namespace SimDataStorage
                 case SyvoLia.Baseclasses.ActivityTypeEnum.CableBolting:
                     return new GraphicFunctionInfoCableBolting();
                 case SyvoLia.Baseclasses.ActivityTypeEnum.Other:
-                    return new GraphicFunctionInfoOther(0, null);
+                    return new GraphicFunctionInfoOther(Guid.Empty, null);
                 case SyvoLia.Baseclasses.ActivityTypeEnum.UserDefined:
                     return new GraphicFunctionInfoOther(act.ActivityTypeID, act.ActivityName);
                 default:

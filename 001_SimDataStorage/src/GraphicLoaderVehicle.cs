@@ -7,6 +7,7 @@ using SyvoLia.Baseclasses;
 using SimCore;
 using PelviNor;
 using SimDataStorage.PropertyBoxes;
+using Cloner = SyvoLia.Baseclasses.Cloner;
 
 namespace SimDataStorage
 {
@@ -47,7 +48,7 @@ namespace SimDataStorage
         /// </summary>
         /// <param name="name"></param>
         /// <param name="id"></param>
-        public GraphicLoaderVehicle(string name, int id)
+        public GraphicLoaderVehicle(string name, Guid id)
         {
             this.m_SimVehicle = new LoaderVehicle(false, id);
             ((SimCore.CVehicleBase)this.m_SimVehicle).Name = name;
@@ -495,9 +496,9 @@ namespace SimDataStorage
         /// and does its own transport for at least one row. An empty locList sets the list to null
         /// rather than empty.
         /// </summary>
-        internal void CalculateCycleTimes(List<BaseGraphicLocation> locList)
+        internal void CalculateCycleTimes(List<LocationData> locList)
         {
-            MineLayout ml = (MineLayout)CBaseLayoutCollection.Instance.CurrentLayout;
+            MineLayout ml = Simulator.Instance.Layout;
 
             if (locList.Count > 0)
             {
@@ -534,7 +535,7 @@ namespace SimDataStorage
                                     act = ((LoadingBay2Location)locStart).LoadingAndTransportActivity;
                                     break;
                                 case LocationEnum.ProductionAdvanced:
-                                    act = ((ProductionPlanLocation)locStart).LoadingAndTransportActivity;
+                                    act = ((ProductionPlanLocationData)locList[i]).LoadingAndTransportActivity;
                                     break;
                                 case LocationEnum.ProductionEasy:
                                     act = ((ProductionLocation)locStart).LoadingAndTransportActivity;
@@ -566,9 +567,9 @@ namespace SimDataStorage
                                 if (use)
                                 {
                                     tripHome = tripOut = 0;
-                                    // A negative destination ID means none is set, and that trip
+                                    // An empty destination ID means none is set, and that trip
                                     // stays 0.
-                                    if (act.LTInfo[0, 0].TransportDestinationID >= 0)
+                                    if (act.LTInfo[0, 0].TransportDestinationID != Guid.Empty)
                                     {
                                         locEnd = (MineLocation)ml.FindLocation(act.LTInfo[0, 0].TransportDestinationID);
                                     }
@@ -583,7 +584,7 @@ namespace SimDataStorage
                                         // and dump plus a 30 s TurnAroundTime gives 360 s.
                                         tripHome += GeneralSettings.TurnAroundTime * 2;
                                     }
-                                    if (act.LTInfo[0, 1].TransportDestinationID >= 0)
+                                    if (act.LTInfo[0, 1].TransportDestinationID != Guid.Empty)
                                     {
                                         locEnd = (MineLocation)ml.FindLocation(act.LTInfo[0, 1].TransportDestinationID);
                                     }
@@ -640,7 +641,7 @@ namespace SimDataStorage
         {
             get
             {
-                return ((SyvoLia.Baseclasses.MineVehicle)this.m_SimVehicle).LTStatistic;
+                return ((LoaderVehicle)this.m_SimVehicle).LTStatistic;
             }
         }
         #endregion
@@ -684,7 +685,7 @@ namespace SimDataStorage
             CommonInfo child;
             switch (reportType)
             {
-                case ReportType.RT001_Computer:
+                case ReportType.Baby:
                     {
                         // A null tree or an index past its end means the top of this item, so the
                         // full structure is returned; a key that is not this type gives an
@@ -694,7 +695,7 @@ namespace SimDataStorage
                             info = base.GetStructure(treeInfo, atIndex, reportType);
                             // Labelled Double although TrammingCapacity is an int; SetValue casts
                             // the value straight to int, so a boxed double would throw there.
-                            child = new CommonInfo(InfoEnum.BasicDouble, "Capacity (kg)", new Guid(GraphicLoaderVehicle.GuidCapacity), DirectionEnum.InputOutput, null);
+                            child = new CommonInfo(InfoEnum.BasicDouble, "Capacity (kg)", new Guid(GraphicLoaderVehicle.GuidCapacity), SimBasics.DirectionEnum.InOut, null);
                             info.Add(child);
 
                             return info;
@@ -704,14 +705,14 @@ namespace SimDataStorage
                             throw new Exception("Undefined index for get structure!");
                         }
                     }
-                case ReportType.RT002_Engineer:
+                case ReportType.Mom:
                     {
                         // The engineer report matches on this instance's uniqueGuid, while the
                         // computer report matches on TypeGUID.
                         if (treeInfo == null || atIndex >= treeInfo.Count || treeInfo[atIndex].GUID == this.uniqueGuid)
                         {
                             info = base.GetStructure(treeInfo, atIndex, reportType);
-                            child = new CommonInfo(InfoEnum.BasicDouble, "Capacity (kg)", new Guid(GraphicLoaderVehicle.GuidCapacity), DirectionEnum.InputOutput, null);
+                            child = new CommonInfo(InfoEnum.BasicDouble, "Capacity (kg)", new Guid(GraphicLoaderVehicle.GuidCapacity), SimBasics.DirectionEnum.InOut, null);
                             info.Add(child);
                             return info;
                         }

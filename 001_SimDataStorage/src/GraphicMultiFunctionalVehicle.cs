@@ -6,6 +6,7 @@ using SimBasics;
 using SimCore;
 using SyvoLia.Baseclasses;
 using SimDataStorage.PropertyBoxes;
+using Cloner = SyvoLia.Baseclasses.Cloner;
 
 namespace SimDataStorage
 {
@@ -19,7 +20,7 @@ namespace SimDataStorage
         private PropertyAllMultiFunctionalVehicle pbAll;
         private PropertySmallMultiFunctionalVehicle pbSmall;
 
-        public GraphicMultiFunctionalVehicle(string name, int id)
+        public GraphicMultiFunctionalVehicle(string name, Guid id)
         {
             m_SimVehicle = new MultiFunctionalVehicle(false, id);
             ((CVehicleBase)m_SimVehicle).Name = name;

@@ -19,7 +19,7 @@ namespace SimDataStorage
     {
         private PropertyAllTrainVehicle pbAll = null;
         private PropertySmallTrainVehicle pbSmall = null;
-        public GraphicTrainVehicle(string name, int id)
+        public GraphicTrainVehicle(string name, Guid id)
         {
             m_SimVehicle = new TrainVehicle(false, id);
             SimVehicle.Name = name;
@@ -236,23 +236,23 @@ namespace SimDataStorage
         {
             switch (reportType)
             {
-                case ReportType.OutputTree:
+                case ReportType.Baby:
                     // An index at or past the end of treeInfo also counts as a match and returns
                     // the structure.
                     if (treeInfo == null || atIndex >= treeInfo.Count || treeInfo[atIndex].GUID == TypeGUID)
                     {
                         CommonInfoList cil = base.GetStructure(treeInfo, atIndex, reportType);
-                        CommonInfo ci = new CommonInfo(InfoEnum.DoubleValue, "Capacitet per wagon (kg)", new Guid(GuidCapacity), DirectionEnum.ReadOnly, null);
+                        CommonInfo ci = new CommonInfo(InfoEnum.BasicDouble, "Capacitet per wagon (kg)", new Guid(GuidCapacity), SimBasics.DirectionEnum.Out, null);
                         cil.Add(ci);
                         return cil;
                     }
                     else
                         throw new Exception("Undefined index for get structure!");
-                case ReportType.DisplayTree:
+                case ReportType.Mom:
                     if (treeInfo == null || atIndex >= treeInfo.Count || treeInfo[atIndex].GUID == uniqueGuid)
                     {
                         CommonInfoList cil = base.GetStructure(treeInfo, atIndex, reportType);
-                        CommonInfo ci = new CommonInfo(InfoEnum.DoubleValue, "Capacitet per wagon (kg)", new Guid(GuidCapacity), DirectionEnum.ReadOnly, null);
+                        CommonInfo ci = new CommonInfo(InfoEnum.BasicDouble, "Capacitet per wagon (kg)", new Guid(GuidCapacity), SimBasics.DirectionEnum.Out, null);
                         cil.Add(ci);
                         return cil;
                     }

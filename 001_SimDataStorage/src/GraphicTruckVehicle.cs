@@ -8,6 +8,7 @@ using PelviNor;
 using SyvoLia.Baseclasses;
 using SimCore;
 using SimDataStorage.PropertyBoxes;
+using Cloner = SyvoLia.Baseclasses.Cloner;
 
 namespace SimDataStorage
 {
@@ -36,7 +37,7 @@ namespace SimDataStorage
 
         private PropertyAllTruckVehicle pbAll = null;
         private PropertySmallTruckVehicle pbSmall = null;
-        public GraphicTruckVehicle(string name, int id)
+        public GraphicTruckVehicle(string name, Guid id)
         {
             m_SimVehicle = new TruckVehicle(false, id);
             SimVehicle.Name = name;
@@ -293,9 +294,9 @@ namespace SimDataStorage
         /// and second destination plus two turn-around times. An empty input leaves the list null,
         /// not empty.
         /// </summary>
-        internal void CalculateCycleTimes(List<BaseGraphicLocation> locList)
+        internal void CalculateCycleTimes(List<LocationData> locList)
         {
-            MineLayout layout = (MineLayout)CBaseLayoutCollection.Instance.CurrentLayout;
+            MineLayout layout = Simulator.Instance.Layout;
             if (locList.Count > 0)
             {
                 CycleTimeList = new List<CycleTimeInfo>();
@@ -333,7 +334,7 @@ namespace SimDataStorage
                                     activity = ((LoadingBay2Location)startloc).LoadingAndTransportActivity;
                                     break;
                                 case LocationEnum.ProductionAdvanced:
-                                    activity = ((ProductionPlanLocation)startloc).LoadingAndTransportActivity;
+                                    activity = ((ProductionPlanLocationData)locList[i]).LoadingAndTransportActivity;
                                     break;
                                 case LocationEnum.ProductionEasy:
                                     activity = ((ProductionLocation)startloc).LoadingAndTransportActivity;
@@ -365,9 +366,9 @@ namespace SimDataStorage
                                 if (validFound)
                                 {
                                     first = second = 0;
-                                    // A negative destination ID means no destination, and that
+                                    // An empty destination ID means no destination, and that
                                     // time stays 0.
-                                    if (activity.LTInfo[0, 0].TransportDestinationID >= 0)
+                                    if (activity.LTInfo[0, 0].TransportDestinationID != Guid.Empty)
                                         nextloc = (MineLocation)layout.FindLocation(activity.LTInfo[0, 0].TransportDestinationID);
                                     else
                                         nextloc = null;
@@ -379,7 +380,7 @@ namespace SimDataStorage
                                         first += GeneralSettings.TurnAroundTime*2;
                                     }
 
-                                    if (activity.LTInfo[0, 1].TransportDestinationID >= 0)
+                                    if (activity.LTInfo[0, 1].TransportDestinationID != Guid.Empty)
                                         nextloc = (MineLocation)layout.FindLocation(activity.LTInfo[0, 1].TransportDestinationID);
                                     else
                                         nextloc = null;
@@ -430,23 +431,23 @@ namespace SimDataStorage
         {
             switch (reportType)
             {
-                case ReportType.OutputTree:
+                case ReportType.Baby:
                     // The base structure gets a read-only capacity entry added. OutputTree matches
                     // on TypeGUID and DisplayTree on uniqueGuid.
                     if (treeInfo == null || atIndex <= treeInfo.Count || treeInfo[atIndex].GUID == TypeGUID)
                     {
                         CommonInfoList cil = base.GetStructure(treeInfo, atIndex, reportType);
-                        CommonInfo ci = new CommonInfo(InfoEnum.DoubleValue, "Capacity (kg)", new Guid(GuidCapacity), DirectionEnum.ReadOnly, null);
+                        CommonInfo ci = new CommonInfo(InfoEnum.BasicDouble, "Capacity (kg)", new Guid(GuidCapacity), SimBasics.DirectionEnum.Out, null);
                         cil.Add(ci);
                         return cil;
                     }
                     else
                         throw new Exception("Undefined index for get structure!");
-                case ReportType.DisplayTree:
+                case ReportType.Mom:
                     if (treeInfo == null || atIndex <= treeInfo.Count || treeInfo[atIndex].GUID == uniqueGuid)
                     {
                         CommonInfoList cil = base.GetStructure(treeInfo, atIndex, reportType);
-                        CommonInfo ci = new CommonInfo(InfoEnum.DoubleValue, "Capacity (kg)", new Guid(GuidCapacity), DirectionEnum.ReadOnly, null);
+                        CommonInfo ci = new CommonInfo(InfoEnum.BasicDouble, "Capacity (kg)", new Guid(GuidCapacity), SimBasics.DirectionEnum.Out, null);
                         cil.Add(ci);
                         return cil;
                     }

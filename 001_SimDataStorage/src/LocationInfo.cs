@@ -1,3 +1,4 @@
+using System;
 using SyvoLia.Baseclasses;
 
 namespace SimDataStorage
@@ -20,6 +21,20 @@ namespace SimDataStorage
         {
             Destination = destination;
             this.name = name;
+        }
+
+        public LocationInfo(LocationData location, DestinationEnum destination)
+        {
+            TheLocation = location;
+            Destination = destination;
+        }
+
+        /// <summary>
+        /// The location's ID; empty when no location is given.
+        /// </summary>
+        public Guid LocID
+        {
+            get { return TheLocation == null ? Guid.Empty : TheLocation.ID; }
         }
 
         /// <summary>

@@ -452,7 +452,10 @@ namespace SyvoLia.Baseclasses
       Null,
       LengthCovered,
       ActivityTime,
-      AbsoluteTime
+      AbsoluteTime,
+      Default,
+      TimeClass,
+      Amount
     };
 
     /// <summary>

@@ -27,6 +27,8 @@ namespace SyvoLia.Baseclasses {
 			Normal,
 			production,
 			SpecificSectionsList,
+			/// <summary>A load, haul and dump cycle of 001's older activity list (its activities but Spot at a constant interval).</summary>
+			Load_Haul_Dump,
 			MasterAndSlaveEachHandled = Development,
 			MasterPerformesSlavesActivity = Production,
 			ActivitySequence = Development,

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using C1.Win.C1Input;
+using Cloner = SyvoLia.Baseclasses.Cloner;
 
 namespace SimDataStorage.PropertyBoxes
 {
@@ -471,7 +472,7 @@ namespace SimDataStorage.PropertyBoxes
 				}			
 			}
 
-			FunctionsForm Functionss = new FunctionsForm((GraphicVehicle)TheVehicle, actLT, DirtyCallback);
+			FunctionsForm Functionss = new FunctionsForm(TheVehicle, actLT, DirtyCallback);
 			// The dialog result is applied only when it is confirmed and reports a change. The
 			// distribution list is built before the list is stored.
 			if(Functionss.ShowDialog() == DialogResult.OK && Functionss.Dirty)

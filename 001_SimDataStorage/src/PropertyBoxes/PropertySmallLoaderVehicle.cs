@@ -123,7 +123,7 @@ namespace SimDataStorage.PropertyBoxes
                 // Needs a selected item. FillPreferredActivityList always ends with index 0 or
                 // higher whenever the list has items, and it always adds tramming first.
                 info = (ActivityTypeInfo)comboBoxPreferredActivity.Items[comboBoxPreferredActivity.SelectedIndex];
-                ThisVehicle.PreferredActivity = ((ActivityTypeInfo)info).Type;
+                ThisVehicle.PreferredActivity = ((ActivityTypeInfo)info).ActivityType;
 
                 ThisVehicle.PrioritizeFaces = checkBoxPrioritizeLoadingAtFace.Checked;
                 ThisVehicle.PrioritiseAreas = checkBoxPrioritiseAreas.Checked;
@@ -389,7 +389,7 @@ namespace SimDataStorage.PropertyBoxes
             // Store previous selection
             if (comboBoxPreferredActivity.SelectedIndex >= 0)
             {
-                currentSetting = ((ActivityTypeInfo)comboBoxPreferredActivity.Items[comboBoxPreferredActivity.SelectedIndex]).Type;
+                currentSetting = ((ActivityTypeInfo)comboBoxPreferredActivity.Items[comboBoxPreferredActivity.SelectedIndex]).ActivityType;
             }
             else
             {
@@ -403,7 +403,7 @@ namespace SimDataStorage.PropertyBoxes
             tmpString = string.Format("Activity_{0}_Name", ActivityTypeEnum.Tramming);
             tmpString = DataStorage.LanguageResource.GetString(tmpString);
             // Tramming is always the first item, so index 0 is a valid fallback.
-            comboBoxPreferredActivity.Items.Add(new ActivityTypeInfo(ActivityTypeEnum.Tramming, 0, tmpString));
+            comboBoxPreferredActivity.Items.Add(new ActivityTypeInfo(ActivityTypeEnum.Tramming, Guid.Empty, tmpString));
             if (ThisVehicle.PreferredActivity == ActivityTypeEnum.Tramming)
             {
                 comboBoxPreferredActivity.SelectedIndex = 0;
@@ -455,7 +455,7 @@ namespace SimDataStorage.PropertyBoxes
                 {
                     tmpString = DataStorage.LanguageResource.GetString(string.Format("Activity_{0}_Name", addActivities[i]));
                 }
-                comboBoxPreferredActivity.Items.Add(new ActivityTypeInfo((ActivityTypeEnum)addActivities[i], 0, tmpString));
+                comboBoxPreferredActivity.Items.Add(new ActivityTypeInfo((ActivityTypeEnum)addActivities[i], Guid.Empty, tmpString));
                 // Return preferred setting
                 if (currentSetting == addActivities[i])
                 {

@@ -253,7 +253,7 @@ namespace SimDataStorage.PropertyBoxes
 
                 // If function is roofbolting
                 case ActivityTypeEnum.RoofBolting:
-                    return new SimDataStorage.Controls.FunctionControlBolting(function, production, callback);
+                    return new SimDataStorage.Controls.FunctionControlFaceBolting(function, DataStorage.Instance.GraphicModel, production, callback);
 
                 // if function is cablebolting
                 case ActivityTypeEnum.CableBolting:

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using NETFlexGrid;
@@ -288,17 +289,17 @@ namespace SimDataStorage.PropertyBoxes
 			textBoxVehicleHours.Value=veh.VehicleHours;
 			textBoxGeneralAvailability.Value=veh.GeneralAvailability;
 
-			BaseGraphicLocation[] locs=DataStorage.Instance.Layout.GetIdleLocations();
+			List<LocationData> locs=DataStorage.Instance.Layout.GetIdleLocations();
 
 			LocationInfo li1=new LocationInfo(null, DestinationEnum.DUMP);
 			comboBoxIdleLocation.Items.Add(li1);
-			// The placeholder is selected only for IDs of 0 or below. A positive ID that is not
-			// among the idle locations leaves the combo box without a selection.
-			if ( veh.IdleLocationID <= 0 ) comboBoxIdleLocation.SelectedIndex=0;
+			// The placeholder is selected only for an empty ID. An ID that is not among the idle
+			// locations leaves the combo box without a selection.
+			if ( veh.IdleLocationID == Guid.Empty ) comboBoxIdleLocation.SelectedIndex=0;
 
 			if ( locs != null ) 
 			{
-				for ( i = 0; i < locs.Length; i++ ) 
+				for ( i = 0; i < locs.Count; i++ ) 
 				{
 					comboBoxIdleLocation.Items.Add(new LocationInfo(locs[i], DestinationEnum.DUMP));
 					// The offset of 1 accounts for the placeholder item at index 0.
@@ -384,7 +385,7 @@ namespace SimDataStorage.PropertyBoxes
 		private void DrawButtonIcon(Button btn, Color col)
 		{
 			Bitmap bmp;
-			Graphics g1;
+			System.Drawing.Graphics g1;
 			bmp = new Bitmap(16, 16);
 			g1 = System.Drawing.Graphics.FromImage(bmp);
 			Brush b;

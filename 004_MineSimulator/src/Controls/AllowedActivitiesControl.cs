@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using SyvoLia.Baseclasses;
 using SimDataStorage;
+using ActivityInfo = SyvoLia.Baseclasses.ActivityInfo;
 
 namespace MineSimulator.Controls
 {
