@@ -1647,6 +1647,14 @@ namespace SyvoLia.Baseclasses
                 if (StopPending)
                 {
                     StopPending = false;
+                    // A stopped run's last report period ends where it stopped, as Body closes it at the run's end.
+                    if (CurrentSimulationTime > 0)
+                    {
+                        foreach (BaseLocation loc in Layout.GetAllStations())
+                            (loc as MineLocation)?.CollectStatistics();
+                        foreach (MineVehicleProcess vehicle in Vehicles)
+                            vehicle.CollectStatistics();
+                    }
                     if (newState == SimulationStateEnum.ReadyForRestart || newState == SimulationStateEnum.Stopped)
                     {
                         // The force flag makes the teardown run even though the state is already

@@ -216,12 +216,17 @@ namespace MineSimulator.Tests
                 SimulationModelInfo model = Haulage(form);
                 model.ModelData.Settings.SimEndDate = model.ModelData.Settings.SimStartDate.AddYears(1);
                 RunBehindTheLicenceCheck(form, model);
-                WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Running);
+                WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Running && Simulator.Instance.CurrentSimulationTime > 0);
                 Click(form, "ribbonButtonStopSimulation_Click");
                 Assert.Equal(LockTypeEnum.None, model.InterfaceLocked);
                 WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Finished
                     && ((RibbonButton)MainWindow.Get(form, "ribbonButtonStartSimulation")).Enabled);
                 Assert.True(Simulator.Instance.CurrentSimulationDate < model.ModelData.Settings.SimEndDate);
+                // The stopped run's results hold each vehicle's times up to where it stopped.
+                WaitFor(() => model.ModelData.Results != null);
+                double[] booked = model.ModelData.Results.Vehicles.Cast<MineVehicle>().Select(v => Assert.Single(v.StatisticsTimePerTimeTypePerPeriod).Times.Sum()).ToArray();
+                Assert.True(booked[0] > 0);
+                Assert.All(booked, t => Assert.Equal(booked[0], t, 3));
             }
         }
 
