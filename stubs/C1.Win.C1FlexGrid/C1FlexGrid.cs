@@ -126,6 +126,8 @@ namespace C1.Win.C1FlexGrid
             {
                 Type u = Nullable.GetUnderlyingType(t) ?? t;
                 if (u.IsEnum) return value is string es ? Enum.Parse(u, es) : Enum.ToObject(u, value);
+                // A number written with the culture's group separators ("2,500") is read as C1 reads it.
+                if (value is string ns && u.IsPrimitive && u != typeof(bool) && u != typeof(char)) value = double.Parse(ns, NumberStyles.Any, CultureInfo.CurrentCulture);
                 if (value is IConvertible && typeof(IConvertible).IsAssignableFrom(u)) return Convert.ChangeType(value, u, CultureInfo.CurrentCulture);
                 TypeConverter tc = TypeDescriptor.GetConverter(u);
                 return tc.CanConvertFrom(value.GetType()) ? tc.ConvertFrom(null, CultureInfo.CurrentCulture, value) : value;

@@ -168,7 +168,8 @@ namespace MineSimulator.Tests
             }
         }
 
-        // Vehicle costs: each vehicle's investment for the run's 6 hours of a year's write-off, and a cost of its work hours.
+        // Vehicle costs: each vehicle's investment for the run's 6 hours of a year's write-off, and a cost of its work hours;
+        // the Total row sums them.
         [Fact]
         public void VehicleCostsShowTheInvestmentOfTheRunsHours()
         {
@@ -180,6 +181,11 @@ namespace MineSimulator.Tests
                 Assert.Equal(2500, Convert.ToDouble(table[r, "Investment"]));
                 Assert.True(Convert.ToDouble(table[r, "Cost"]) > 0, "work-hour cost of " + names[r - table.Rows.Fixed]);
             }
+            // The Total row adds up the vehicles' figures.
+            int total = table.Rows.Fixed + names.Length;
+            Assert.Equal("Total", table[total, 0]);
+            Assert.Equal(names.Length * 2500, Convert.ToDouble(table[total, "Investment"]));
+            Assert.Equal(Enumerable.Range(table.Rows.Fixed, names.Length).Sum(r => Convert.ToDouble(table[r, "Total"])), Convert.ToDouble(table[total, "Total"]));
         }
 
         // The location sequence lists the loading point worked in the run, from the run's first day.
