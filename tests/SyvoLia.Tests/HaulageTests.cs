@@ -44,6 +44,7 @@ namespace SyvoLia.Tests
 
             model.SetupSimulator(mine.Sim, false);
             RecipientLocation crusher = (RecipientLocation)mine.Sim.Layout.FindLocation(crusherData.ID);
+            mine.CollectStatisticsAt(4 * 3600);
             mine.Run(1.0 / 3);
             mine.WaitForEnd();
 
@@ -60,6 +61,12 @@ namespace SyvoLia.Tests
             // Engine hours: the time each vehicle moved or worked, within the 8 h shift.
             foreach (MineVehicleProcess vp in mine.Sim.Vehicles)
                 Assert.InRange(vp.CurrentEngineOperatingSeconds, 600, 8 * 3600);
+            // The stope's 20 t an hour keep the trucks working in the shift's second half as in its first (a quarter
+            // of their time or so: the two trucks could carry about four times that).
+            double[] work = Enumerable.Range(0, 2).Select(p => mine.Sim.Vehicles.OfType<TruckVehicleProcess>()
+                .Sum(t => t.TheVehicle.StatisticsTimePerTimeTypePerPeriod[p].Times[(int)ObjectStateEnum.Work])).ToArray();
+            Assert.InRange(work[0], 0.15 * 2 * 4 * 3600, 0.4 * 2 * 4 * 3600);
+            Assert.InRange(work[1], 0.8 * work[0], 1.25 * work[0]);
         }
     }
 }

@@ -86,7 +86,7 @@ namespace SyvoLia.Tests
                 if (s != SimulationStateEnum.Running)
                     return;
                 Simulator.SimulationStateChangedEvent -= arm;
-                Sim.AddTimeEvent(Guid.NewGuid(), 1, null, u => { CollectedAt = Sim.CurrentSimulationTime; ReceivedAtCollect = Received; Loader.CollectStatistics(); Truck.CollectStatistics(); }, seconds);
+                Sim.AddTimeEvent(Guid.NewGuid(), 1, null, u => { CollectedAt = Sim.CurrentSimulationTime; ReceivedAtCollect = Received; foreach (MineVehicleProcess vp in Sim.Vehicles) vp.CollectStatistics(); }, seconds);
             };
             Simulator.SimulationStateChangedEvent += arm;
         }
