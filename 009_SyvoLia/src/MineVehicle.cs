@@ -42,8 +42,6 @@ namespace SyvoLia.Baseclasses
 			HaulTruck,
 			Invalid,
 			EquipmentCarrier,
-			Lasteapparat,
-			Rakbil,
 			ShuttleCar,
 			WaterTruck,
 			EmptyHaulTruck,
@@ -151,7 +149,9 @@ namespace SyvoLia.Baseclasses
 			LoadHaulDump = Loader,
 			CHARGER = Loader4Blast,
 			VTAll = All,
-			Empty = All
+			Empty = All,
+			Lasteapparat = Loader,
+			Rakbil = Truck
 		}
 
 		/// <summary>

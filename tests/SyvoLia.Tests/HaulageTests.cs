@@ -16,33 +16,9 @@ namespace SyvoLia.Tests
         public void StopeTonnesReachTheCrusherOverSeveralLoadsAndTheVehiclesRunTheirEngines()
         {
             SmallMine mine = new SmallMine(1.0 / 3);
-            ModelDataHolder model = new ModelDataHolder();
-            RecipientLocationData crusherData = new RecipientLocationData { Name = "crusher", AllowAmountMode = RecipientLocationData.AllowEnum.Consumer, AllowedRockTypeToRecieve = new[] { true, true, false } };
             ProductionLocationData stopeData = new ProductionLocationData { Name = "stope", RockToProduceGUID = ModelDataHolder.DefinedRockProperties[0].GUID, UnlimitedProduction = false, AmountPerTimeInKilos = 20000 };
-            stopeData.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportMethod = TransportMethodEnum.Loader2Truck;
-            stopeData.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID = crusherData.ID;
-            LocationData[] at = { crusherData, new LocationData { Name = "junction", Type = BaseLocation.LocationTypeEnum.HP }, stopeData };
-            Vertex[] vertices = { new Vertex(0, 0, 0), new Vertex(500, 0, 0), new Vertex(1000, 0, 0) };
-            for (int i = 0; i < at.Length; i++)
-            {
-                at[i].GetSpace().SetPosition(vertices[i]);
-                model.Layout.AddObject(at[i]);
-            }
-            for (int i = 0; i < 2; i++)
-            {
-                SectionData drift = new SectionData();
-                drift.SetGraph(new Graph[] { vertices[i], new Edge(vertices[i], vertices[i + 1]), vertices[i + 1] });
-                model.Layout.AddSection(drift);
-            }
-            foreach (MineVehicle v in new[] { mine.Loader.TheVehicle, mine.Truck.TheVehicle, new TruckVehicle(false, Guid.Empty) { Name = "truck 2", Type = MineVehicle.VehicleTypeEnum.Truck } })
-            {
-                v.IdleLocationID = crusherData.ID;
-                v.ShiftSchedule = mine.Loader.ShiftSchedule;
-                model.Vehicles.Add(v);
-            }
-            model.Settings = mine.Sim.Settings;
-
-            model.SetupSimulator(mine.Sim, false);
+            RecipientLocationData crusherData = SetUp(mine, new[] { stopeData }, new[] { new Vertex(1000, 0, 0) },
+                mine.Loader.TheVehicle, mine.Truck.TheVehicle, new TruckVehicle(false, Guid.Empty) { Name = "truck 2", Type = MineVehicle.VehicleTypeEnum.Truck });
             RecipientLocation crusher = (RecipientLocation)mine.Sim.Layout.FindLocation(crusherData.ID);
             mine.CollectStatisticsAt(4 * 3600);
             mine.Run(1.0 / 3);
@@ -67,6 +43,64 @@ namespace SyvoLia.Tests
                 .Sum(t => t.TheVehicle.StatisticsTimePerTimeTypePerPeriod[p].Times[(int)ObjectStateEnum.Work])).ToArray();
             Assert.InRange(work[0], 0.15 * 2 * 4 * 3600, 0.4 * 2 * 4 * 3600);
             Assert.InRange(work[1], 0.8 * work[0], 1.25 * work[0]);
+        }
+
+        /// <summary>
+        /// A loader set to prioritize faces loads at the stope marked prioritized, though the other stope comes
+        /// first in the layout (the work list keeps loaders and trucks by their vehicle type).
+        /// </summary>
+        [Fact]
+        public void LoaderThatPrioritizesFacesLoadsAtThePrioritizedStope()
+        {
+            SmallMine mine = new SmallMine(1.0 / 12);
+            ProductionLocationData[] stopes = Enumerable.Range(0, 2).Select(i => new ProductionLocationData { Name = "stope " + i, RockToProduceGUID = ModelDataHolder.DefinedRockProperties[0].GUID, UnlimitedProduction = true, PrioritizedLocation = i == 1 }).ToArray();
+            ((LoaderVehicle)mine.Loader.TheVehicle).PrioritizeFaces = true;
+            SetUp(mine, stopes, new[] { new Vertex(1000, 0, 0), new Vertex(500, 500, 0) }, mine.Loader.TheVehicle, mine.Truck.TheVehicle);
+            mine.Run(1.0 / 12);
+            mine.WaitForEnd();
+
+            long[] hauled = stopes.Select(s => ((ProductionLocation)mine.Sim.Layout.FindLocation(s.ID)).StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore]).ToArray();
+            Assert.Equal(0, hauled[0]);
+            Assert.True(hauled[1] >= 4 * mine.Truck.TrammingCapacity, "hauled " + hauled[1]);
+        }
+
+        /// <summary>
+        /// A crusher, a junction 500 m from it and the stopes (each at its point, reached from the junction, hauled
+        /// from by loader to truck to the crusher), the vehicles on the small mine's shift, held as the program holds
+        /// them and set up through SetupSimulator.
+        /// </summary>
+        private static RecipientLocationData SetUp(SmallMine mine, ProductionLocationData[] stopes, Vertex[] stopeAt, params MineVehicle[] vehicles)
+        {
+            ModelDataHolder model = new ModelDataHolder();
+            RecipientLocationData crusherData = new RecipientLocationData { Name = "crusher", AllowAmountMode = RecipientLocationData.AllowEnum.Consumer, AllowedRockTypeToRecieve = new[] { true, true, false } };
+            LocationData[] at = new LocationData[] { crusherData, new LocationData { Name = "junction", Type = BaseLocation.LocationTypeEnum.HP } }.Concat(stopes).ToArray();
+            Vertex[] vertices = new[] { new Vertex(0, 0, 0), new Vertex(500, 0, 0) }.Concat(stopeAt).ToArray();
+            foreach (ProductionLocationData stopeData in stopes)
+            {
+                stopeData.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportMethod = TransportMethodEnum.Loader2Truck;
+                stopeData.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID = crusherData.ID;
+            }
+            for (int i = 0; i < at.Length; i++)
+            {
+                at[i].GetSpace().SetPosition(vertices[i]);
+                model.Layout.AddObject(at[i]);
+            }
+            for (int i = 1; i < at.Length; i++)
+            {
+                Vertex from = vertices[i == 1 ? 0 : 1];
+                SectionData drift = new SectionData();
+                drift.SetGraph(new Graph[] { from, new Edge(from, vertices[i]), vertices[i] });
+                model.Layout.AddSection(drift);
+            }
+            foreach (MineVehicle v in vehicles)
+            {
+                v.IdleLocationID = crusherData.ID;
+                v.ShiftSchedule = mine.Loader.ShiftSchedule;
+                model.Vehicles.Add(v);
+            }
+            model.Settings = mine.Sim.Settings;
+            model.SetupSimulator(mine.Sim, false);
+            return crusherData;
         }
     }
 }
