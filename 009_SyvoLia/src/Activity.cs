@@ -362,7 +362,6 @@ namespace SyvoLia.Baseclasses
       CrusherDump,
       BoundedTransport,
       AutoBackAndForth,
-      Replenish,
       Simple,
       Conveyor,
       Routing,
@@ -386,7 +385,8 @@ namespace SyvoLia.Baseclasses
       LoaderToTruck = Loader2Truck,
       NoTransport = None,
       TruckTransport = Truck,
-      ByTruck = Truck
+      ByTruck = Truck,
+      Replenish = Loader2Truck
     }
 
   /// <summary>
