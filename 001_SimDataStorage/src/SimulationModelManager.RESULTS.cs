@@ -28,10 +28,7 @@ namespace SimDataStorage
             try
             {
                 // The run's last report period ends with it: the locations and vehicles close their figures for it first.
-                foreach (BaseLocation loc in Simulator.Instance.Layout.GetAllStations())
-                    (loc as MineLocation)?.CollectStatistics();
-                foreach (MineVehicleProcess vehicle in Simulator.Instance.Vehicles)
-                    vehicle.CollectStatistics();
+                Simulator.Instance.CloseReportPeriod();
                 si.ModelData.Results = OutputData.FromSimulation(si.ModelData, Simulator.Instance, si.CurrentStatus.CurrentSimulationTime);
             }
             catch (System.Exception ex)

@@ -1552,8 +1552,9 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// The simulator's own process: starts all processes, hands the headings to the work
         /// manager plug-in and waits until the end date or, when simulating until finished, until
-        /// all work is done (checked at each midnight). The callback thread reports the result
-        /// once this thread has ended.
+        /// all work is done (checked at each midnight). Until the end date it closes each report
+        /// period at its end and pauses there when PauseAtNextReportInterval is set. The callback
+        /// thread reports the result once this thread has ended.
         /// </summary>
         public override void Body()
         {
@@ -1564,6 +1565,7 @@ namespace SyvoLia.Baseclasses
             Scheduler.scheduler().Resume();
             // The scheduler's pause flag was never set before the first start, so its callback stays silent.
             PausedChanged(false);
+            CurrentPeriod = 0;
             StartAllSimulationProcesses(out locList, out secList);
             InitializeAllLocationsToPlugin();
             if (simulationSettings.SimulateUntilFinished)
@@ -1572,8 +1574,37 @@ namespace SyvoLia.Baseclasses
                     Hold(86400.0 - CurrentSimulationDate.TimeOfDay.TotalSeconds);
             }
             else
+            {
+                // A period is closed after the processes due at its end (the day's statistics); the run's end closes the last.
+                for (DateTime report = DateUtil.AdvanceDateOnePeriod(SimulationStartDate, Settings.ReportPeriod); report < SimulationEndDate; report = DateUtil.AdvanceDateOnePeriod(report, Settings.ReportPeriod))
+                {
+                    Hold((NextReportTime = (report - SimulationStartDate).TotalSeconds) - CurrentSimulationTime);
+                    Hold(0);
+                    CloseReportPeriod();
+                    if (PauseAtNextReportInterval)
+                    {
+                        // The run waits here, at the period's end, until it is started again.
+                        PauseAtNextReportInterval = false;
+                        Pause();
+                        Hold(0);
+                    }
+                }
                 Hold((SimulationEndDate - SimulationStartDate).TotalSeconds - CurrentSimulationTime);
+            }
             ExitSimulation();
+        }
+
+        /// <summary>
+        /// Closes the current report period: the locations and vehicles put their figures of it
+        /// under CurrentPeriod, and the next period begins.
+        /// </summary>
+        public void CloseReportPeriod()
+        {
+            foreach (BaseLocation loc in Layout.GetAllStations())
+                (loc as MineLocation)?.CollectStatistics();
+            foreach (MineVehicleProcess vehicle in Vehicles)
+                vehicle.CollectStatistics();
+            CurrentPeriod++;
         }
 
         private bool WaitForSimulation2Finish()

@@ -240,21 +240,38 @@ namespace MineSimulator.Tests
             }
         }
 
-        // The Clone button clones a run paused at a report period's end; the simulator does not pause there yet
-        // (PauseAtNextReportInterval is never read), so this starts at what the button then calls.
+        // The Clone button on a run the user paused: the run first goes on to its next report period's end (the
+        // message box's Yes), closes the period and pauses there; the button then clones the model.
         [Fact]
-        public void CloneKeepsTheDriftsAndGetsItsScreens()
+        public void CloneOfARunPausedAtTheEndOfAReportPeriodKeepsTheDriftsAndGetsItsScreens()
         {
             using (MainForm form = MainWindow.Create())
             {
                 SimulationModelInfo model = Haulage(form);
-                List<string> seen = Answering(() => MainWindow.Call(form, "CloneModelAsNewModel", model), On<Form>(d => d.Close()));
-                SimulationModelInfo clone = Current(form);
-                Assert.Empty(seen);
-                Assert.Equal("New model (1)", clone.ModelName);
-                Assert.Equal(new[] { 500.0, 500.0 }, clone.ModelData.Layout.Sections.Select(s => Math.Round(s.GetLength())));
-                Assert.Contains(clone.SubScreensForSimulation, s => s is PlanningForm);
-                Assert.Equal(SimulationStateEnum.Initialized, SimulationModelManager.GetSimulationState(clone.ModelData.ModelID));
+                model.ModelData.Settings.ReportPeriod = ReportLengthEnum.OneDay;
+                model.ModelData.Settings.SimEndDate = model.ModelData.Settings.SimStartDate.AddYears(1);
+                RibbonButton clone = (RibbonButton)MainWindow.Get(form, "ribbonButtonCloneModel");
+                RunBehindTheLicenceCheck(form, model);
+                // Paused by the user once the run is under way.
+                WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Running && Simulator.Instance.CurrentSimulationTime > 0);
+                Click(form, "ribbonButtonStartSimulation_Click");
+                WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Paused && clone.Enabled);
+                List<string> seen = Answering(() => Click(form, "ribbonButtonCloneModel_Click"),
+                    On<Form>(d => d.Controls.OfType<Button>().Single(b => b.Text == "Yes").PerformClick()));
+                Assert.Single(seen);
+                WaitFor(() => SimulationModelManager.IsSimulationPausedAtReportIntervalTime(model.ModelData.ModelID) && clone.Enabled);
+                // Paused at a day's end, with the days before it closed as periods of their own.
+                Assert.Equal(model.ModelData.Settings.SimStartDate.AddDays(Simulator.Instance.CurrentPeriod), Simulator.Instance.CurrentSimulationDate);
+                Assert.Equal(Enumerable.Range(0, Simulator.Instance.CurrentPeriod), model.ModelData.Vehicles.Cast<MineVehicle>().First().StatisticsTimePerTimeTypePerPeriod.Select(p => p.Period));
+
+                Click(form, "ribbonButtonCloneModel_Click");
+                SimulationModelInfo copy = Current(form);
+                Assert.Equal("New model (1)", copy.ModelName);
+                Assert.Equal(new[] { 500.0, 500.0 }, copy.ModelData.Layout.Sections.Select(s => Math.Round(s.GetLength())));
+                Assert.Contains(copy.SubScreensForSimulation, s => s is PlanningForm);
+                Assert.Equal(SimulationStateEnum.Initialized, SimulationModelManager.GetSimulationState(copy.ModelData.ModelID));
+                SimulationModelManager.StopSimulation(model.ModelData.ModelID, Guid.Empty);
+                WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Finished);
             }
         }
 
