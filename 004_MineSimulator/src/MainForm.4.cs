@@ -229,6 +229,7 @@ namespace MineSimulator
           {
             CreateFormsForSimulationModel(CurrentModel);
             DisplayFormsForModel(CurrentModel);
+            LoadNewModelData(CurrentModel);
 
             if (!UseDockableControls)
             {

@@ -260,6 +260,7 @@ namespace MineSimulator
       {
         CreateFormsForSimulationModel(modelInfo);
         DisplayFormsForModel(modelInfo);
+        LoadNewModelData(modelInfo);
       }
       comboboxControlHost1.Combobox.SelectedItem = modelInfo;
     }

@@ -297,18 +297,29 @@ namespace MineSimulator.Tests
             }
         }
 
+        // The window initialises the work-manager plug-in with the model it loads; pointed at a server where no optimizer
+        // listens (the stand-in's address is 127.0.0.1), the scheduler call reports the refusal.
         [Fact]
         public void SchedulerKeyWithNoOptimizerRunningKeepsTheProgram()
         {
-            using (MainForm form = MainWindow.Create())
+            System.Configuration.ApplicationSettingsBase settings = (System.Configuration.ApplicationSettingsBase)typeof(IMOService.WorkManagement).Assembly
+                .GetType("IMOService.IMOSettings").GetProperty("Default").GetValue(null);
+            settings["BaseAddress"] = "127.0.0.2";
+            try
             {
-                IMOService.WorkManagement plugin = (IMOService.WorkManagement)((List<SyvoLia.WorkManagement.IWorkManager>)MainWindow.Get(form, "WorkManagerPlugins"))[0];
-                // The plug-in set to a server where no optimizer listens (the stand-in's address is 127.0.0.1).
-                MainWindow.Set(plugin, "ServerBaseAddress", "127.0.0.2");
-                MainWindow.Call(plugin, "TestImoService", new object[] { null });
-                MainWindow.Call(form, "MainForm_KeyUp", form, new KeyEventArgs(Keys.F5 | Keys.Control | Keys.Alt));
-                Assert.Contains("refused", (string)MainWindow.Get(plugin.schedulerClient, "ErrorMessage"), StringComparison.OrdinalIgnoreCase);
-                plugin.schedulerClient.StopProcessing();
+                using (MainForm form = MainWindow.Create())
+                {
+                    IMOService.WorkManagement plugin = (IMOService.WorkManagement)((List<SyvoLia.WorkManagement.IWorkManager>)MainWindow.Get(form, "WorkManagerPlugins"))[0];
+                    Assert.Same(plugin, Current(form).ModelData.WorkManagerPlugin);
+                    WaitFor(() => plugin.schedulerClient != null);
+                    MainWindow.Call(form, "MainForm_KeyUp", form, new KeyEventArgs(Keys.F5 | Keys.Control | Keys.Alt));
+                    Assert.Contains("refused", (string)MainWindow.Get(plugin.schedulerClient, "ErrorMessage"), StringComparison.OrdinalIgnoreCase);
+                    plugin.schedulerClient.StopProcessing();
+                }
+            }
+            finally
+            {
+                settings.Reload();
             }
         }
     }
