@@ -486,11 +486,12 @@ namespace MineSimulator
 	}
 
 	/// <summary>
-	/// Answers every resource name with the name in words: "Activity_Loading_Name" reads "Loading".
+	/// Answers every resource name with the name in words: "Activity_Loading_Name" reads "Loading",
+	/// a screen's "FleetForm_MainCaption_Text" reads "Fleet Form".
 	/// </summary>
 	internal class NameResourceManager : ResourceManager
 	{
-		private static readonly string[] Suffixes = { "Text", "Name", "Caption", "ToolTip", "Tooltip" };
+		private static readonly string[] Suffixes = { "Text", "Name", "Caption", "MainCaption", "ToolTip", "Tooltip" };
 
 		public override string GetString(string name)
 		{

@@ -275,6 +275,22 @@ namespace MineSimulator.Tests
             }
         }
 
+        // Each screen of the window as built and each setup screen its ribbon opens stands in a tab named for it.
+        [Fact]
+        public void EachScreensTabIsNamedForIt()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                foreach (string button in new[] { "Vehicles", "FaceProfiles", "ActivityCycles", "ShiftSchedules", "RockProperties", "OperatorCosts",
+                    "Materials", "Minerals", "Disturbances", "Attributes", "PrecheckConfigurations", "ControllerObjects" })
+                    Click(form, "ribbonButton" + button + "_Click");
+                List<string> names = ((C1.Win.C1Command.C1DockingTab)MainWindow.Get(form, "c1DockingTab1")).TabPages.Cast<C1.Win.C1Command.C1DockingTabPage>().Select(p => p.Text).ToList();
+                Assert.Equal(Current(form).SubScreensForSimulation.Count, names.Count);
+                Assert.DoesNotContain(names, string.IsNullOrEmpty);
+                Assert.Equal(names, names.Distinct());
+            }
+        }
+
         [Fact]
         public void ControllerObjectsAreAddedRenamedRemovedAndSavedWithTheModel()
         {
