@@ -245,21 +245,54 @@ namespace MineSimulator.Tests
             }
         }
 
-        // The Clone button clones a run paused at a report period's end; the simulator does not pause there yet
-        // (PauseAtNextReportInterval is never read), so this starts at what the button then calls.
+        // The Clone button on a run the user paused: the run first goes on to its next report period's end (the
+        // message box's Yes), closes the period and pauses there; the button then clones the model.
         [Fact]
-        public void CloneKeepsTheDriftsAndGetsItsScreens()
+        public void CloneOfARunPausedAtTheEndOfAReportPeriodKeepsTheDriftsAndGetsItsScreens()
         {
             using (MainForm form = MainWindow.Create())
             {
                 SimulationModelInfo model = Haulage(form);
-                List<string> seen = Answering(() => MainWindow.Call(form, "CloneModelAsNewModel", model), On<Form>(d => d.Close()));
-                SimulationModelInfo clone = Current(form);
-                Assert.Empty(seen);
-                Assert.Equal("New model (1)", clone.ModelName);
-                Assert.Equal(new[] { 500.0, 500.0 }, clone.ModelData.Layout.Sections.Select(s => Math.Round(s.GetLength())));
-                Assert.Contains(clone.SubScreensForSimulation, s => s is PlanningForm);
-                Assert.Equal(SimulationStateEnum.Initialized, SimulationModelManager.GetSimulationState(clone.ModelData.ModelID));
+                model.ModelData.Settings.ReportPeriod = ReportLengthEnum.OneDay;
+                model.ModelData.Settings.SimEndDate = model.ModelData.Settings.SimStartDate.AddYears(1);
+                RibbonButton clone = (RibbonButton)MainWindow.Get(form, "ribbonButtonCloneModel");
+                RunBehindTheLicenceCheck(form, model);
+                // Paused by the user once the run is under way.
+                WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Running && Simulator.Instance.CurrentSimulationTime > 0);
+                Click(form, "ribbonButtonStartSimulation_Click");
+                WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Paused && clone.Enabled);
+                List<string> seen = Answering(() => Click(form, "ribbonButtonCloneModel_Click"),
+                    On<Form>(d => d.Controls.OfType<Button>().Single(b => b.Text == "Yes").PerformClick()));
+                Assert.Single(seen);
+                WaitFor(() => SimulationModelManager.IsSimulationPausedAtReportIntervalTime(model.ModelData.ModelID) && clone.Enabled);
+                // Paused at a day's end, with the days before it closed as periods of their own.
+                Assert.Equal(model.ModelData.Settings.SimStartDate.AddDays(Simulator.Instance.CurrentPeriod), Simulator.Instance.CurrentSimulationDate);
+                Assert.Equal(Enumerable.Range(0, Simulator.Instance.CurrentPeriod), model.ModelData.Vehicles.Cast<MineVehicle>().First().StatisticsTimePerTimeTypePerPeriod.Select(p => p.Period));
+
+                Click(form, "ribbonButtonCloneModel_Click");
+                SimulationModelInfo copy = Current(form);
+                Assert.Equal("New model (1)", copy.ModelName);
+                Assert.Equal(new[] { 500.0, 500.0 }, copy.ModelData.Layout.Sections.Select(s => Math.Round(s.GetLength())));
+                Assert.Contains(copy.SubScreensForSimulation, s => s is PlanningForm);
+                Assert.Equal(SimulationStateEnum.Initialized, SimulationModelManager.GetSimulationState(copy.ModelData.ModelID));
+                SimulationModelManager.StopSimulation(model.ModelData.ModelID, Guid.Empty);
+                WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Finished);
+            }
+        }
+
+        // Each screen of the window as built and each setup screen its ribbon opens stands in a tab named for it.
+        [Fact]
+        public void EachScreensTabIsNamedForIt()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                foreach (string button in new[] { "Vehicles", "FaceProfiles", "ActivityCycles", "ShiftSchedules", "RockProperties", "OperatorCosts",
+                    "Materials", "Minerals", "Disturbances", "Attributes", "PrecheckConfigurations", "ControllerObjects" })
+                    Click(form, "ribbonButton" + button + "_Click");
+                List<string> names = ((C1.Win.C1Command.C1DockingTab)MainWindow.Get(form, "c1DockingTab1")).TabPages.Cast<C1.Win.C1Command.C1DockingTabPage>().Select(p => p.Text).ToList();
+                Assert.Equal(Current(form).SubScreensForSimulation.Count, names.Count);
+                Assert.DoesNotContain(names, string.IsNullOrEmpty);
+                Assert.Equal(names, names.Distinct());
             }
         }
 
@@ -285,18 +318,29 @@ namespace MineSimulator.Tests
             }
         }
 
+        // The window initialises the work-manager plug-in with the model it loads; pointed at a server where no optimizer
+        // listens (the stand-in's address is 127.0.0.1), the scheduler call reports the refusal.
         [Fact]
         public void SchedulerKeyWithNoOptimizerRunningKeepsTheProgram()
         {
-            using (MainForm form = MainWindow.Create())
+            System.Configuration.ApplicationSettingsBase settings = (System.Configuration.ApplicationSettingsBase)typeof(IMOService.WorkManagement).Assembly
+                .GetType("IMOService.IMOSettings").GetProperty("Default").GetValue(null);
+            settings["BaseAddress"] = "127.0.0.2";
+            try
             {
-                IMOService.WorkManagement plugin = (IMOService.WorkManagement)((List<SyvoLia.WorkManagement.IWorkManager>)MainWindow.Get(form, "WorkManagerPlugins"))[0];
-                // The plug-in set to a server where no optimizer listens (the stand-in's address is 127.0.0.1).
-                MainWindow.Set(plugin, "ServerBaseAddress", "127.0.0.2");
-                MainWindow.Call(plugin, "TestImoService", new object[] { null });
-                MainWindow.Call(form, "MainForm_KeyUp", form, new KeyEventArgs(Keys.F5 | Keys.Control | Keys.Alt));
-                Assert.Contains("refused", (string)MainWindow.Get(plugin.schedulerClient, "ErrorMessage"), StringComparison.OrdinalIgnoreCase);
-                plugin.schedulerClient.StopProcessing();
+                using (MainForm form = MainWindow.Create())
+                {
+                    IMOService.WorkManagement plugin = (IMOService.WorkManagement)((List<SyvoLia.WorkManagement.IWorkManager>)MainWindow.Get(form, "WorkManagerPlugins"))[0];
+                    Assert.Same(plugin, Current(form).ModelData.WorkManagerPlugin);
+                    WaitFor(() => plugin.schedulerClient != null);
+                    MainWindow.Call(form, "MainForm_KeyUp", form, new KeyEventArgs(Keys.F5 | Keys.Control | Keys.Alt));
+                    Assert.Contains("refused", (string)MainWindow.Get(plugin.schedulerClient, "ErrorMessage"), StringComparison.OrdinalIgnoreCase);
+                    plugin.schedulerClient.StopProcessing();
+                }
+            }
+            finally
+            {
+                settings.Reload();
             }
         }
     }
