@@ -106,7 +106,6 @@ namespace SyvoLia.Baseclasses
       FaceAdvance,
       LengthExpansion,
       Waiting,
-      LoadAtLocation,
       ATNoActivityType,
       ActivityNormal,
       BoltAndSprayconcreteFace,
@@ -328,7 +327,8 @@ namespace SyvoLia.Baseclasses
       BoltAndSprayconcrete = Bolting,
       Spraybolt = Meshing,
       Primary = Drilling,
-      LT = LoadingTransport
+      LT = LoadingTransport,
+      LoadAtLocation = LoadingTransport
     }
 
     /// <summary>
