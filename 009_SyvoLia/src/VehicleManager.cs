@@ -497,8 +497,13 @@ namespace SyvoLia.Baseclasses
                 case MineVehicle.VehicleTypeEnum.Loader:
                     switch (prevState)
                     {
-                        // A loader leaving Free leaves the priority list.
+                        // A loader leaving Free leaves the priority list, but for one waiting for more
+                        // trucks: it keeps its place, with its location, for the trucks that come free.
                         case VehicleModeEnum.Free:
+                            if (LoadersInfoList[veh.ID].LoaderState == LoaderStateEnum.WaitMoreTrucks)
+                            {
+                                break;
+                            }
                             PriorityListForLoaders.Remove(veh.ID);
                             ((ILoaderVehicle)veh).TimeAtPriorityList = -1;
                             break;
@@ -1862,9 +1867,10 @@ namespace SyvoLia.Baseclasses
                     }
                     break;
 
-                // WaitMoreTrucks keeps the loader's current place on the priority list.
+                // WaitMoreTrucks keeps the loader's current place on the priority list (a loader
+                // not on it joins it, as for WaitRequest).
                 case LoaderStateEnum.WaitMoreTrucks:
-                    break;
+                    goto case LoaderStateEnum.WaitRequest;
 
                 case LoaderStateEnum.None:
                     PriorityListForLoaders.Remove(loader.ID);

@@ -65,6 +65,28 @@ namespace SyvoLia.Tests
         }
 
         /// <summary>
+        /// An unlimited stope set to always look for new work when done: its loader looks for trucks anew after each
+        /// load and the trucks leave it when they have dumped, so both trucks keep hauling to the shift's end only
+        /// when a truck that comes free finds the loader still waiting for more trucks.
+        /// </summary>
+        [Fact]
+        public void BothTrucksHaulToTheShiftsEndFromAStopeThatLooksForNewWorkWhenDone()
+        {
+            SmallMine mine = new SmallMine(1.0 / 3);
+            ProductionLocationData stopeData = new ProductionLocationData { Name = "stope", RockToProduceGUID = ModelDataHolder.DefinedRockProperties[0].GUID, UnlimitedProduction = true, CheckForNewWorkWhenDone = true };
+            SetUp(mine, new[] { stopeData }, new[] { new Vertex(1000, 0, 0) },
+                mine.Loader.TheVehicle, mine.Truck.TheVehicle, new TruckVehicle(false, Guid.Empty) { Name = "truck 2", Type = MineVehicle.VehicleTypeEnum.Truck });
+            mine.CollectStatisticsAt(4 * 3600);
+            mine.Run(1.0 / 3);
+            mine.WaitForEnd();
+
+            Assert.Equal(SimulationFinishStateEnum.Ok, mine.Result);
+            // Loads each truck carried in the shift's second half (about 30 each; it stopped after one load each).
+            foreach (TruckVehicle truck in mine.Sim.Vehicles.OfType<TruckVehicleProcess>().Select(t => (TruckVehicle)t.TheVehicle))
+                Assert.True(truck.StatisticsRunTurns[1][(int)RockTypeEnum.Ore] >= 10, truck.Name + ": " + truck.StatisticsRunTurns[1][(int)RockTypeEnum.Ore]);
+        }
+
+        /// <summary>
         /// A crusher, a junction 500 m from it and the stopes (each at its point, reached from the junction, hauled
         /// from by loader to truck to the crusher), the vehicles on the small mine's shift, held as the program holds
         /// them and set up through SetupSimulator.
