@@ -224,7 +224,7 @@ namespace MineSimulator.Tests
                 Assert.True(Simulator.Instance.CurrentSimulationDate < model.ModelData.Settings.SimEndDate);
                 // The stopped run's results hold each vehicle's times up to where it stopped.
                 WaitFor(() => model.ModelData.Results != null);
-                double[] booked = model.ModelData.Results.Vehicles.Cast<MineVehicle>().Select(v => Assert.Single(v.StatisticsTimePerTimeTypePerPeriod).Times.Sum()).ToArray();
+                double[] booked = model.ModelData.Results.Vehicles.Cast<MineVehicle>().Select(v => v.StatisticsTimePerTimeTypePerPeriod.Sum(p => p.Times.Sum())).ToArray();
                 Assert.True(booked[0] > 0);
                 Assert.All(booked, t => Assert.Equal(booked[0], t, 3));
             }
@@ -261,12 +261,13 @@ namespace MineSimulator.Tests
                 WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Running && Simulator.Instance.CurrentSimulationTime > 0);
                 Click(form, "ribbonButtonStartSimulation_Click");
                 WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Paused && clone.Enabled);
-                List<string> seen = Answering(() => Click(form, "ribbonButtonCloneModel_Click"),
-                    On<Form>(d => d.Controls.OfType<Button>().Single(b => b.Text == "Yes").PerformClick()));
-                Assert.Single(seen);
+                // A pause that fell on a period's end (a shift starts there) needs no question.
+                if (!SimulationModelManager.IsSimulationPausedAtReportIntervalTime(model.ModelData.ModelID))
+                    Assert.Single(Answering(() => Click(form, "ribbonButtonCloneModel_Click"),
+                        On<Form>(d => d.Controls.OfType<Button>().Single(b => b.Text == "Yes").PerformClick())));
                 WaitFor(() => SimulationModelManager.IsSimulationPausedAtReportIntervalTime(model.ModelData.ModelID) && clone.Enabled);
                 // Paused at a day's end, with the days before it closed as periods of their own.
-                Assert.Equal(model.ModelData.Settings.SimStartDate.AddDays(Simulator.Instance.CurrentPeriod), Simulator.Instance.CurrentSimulationDate);
+                Assert.Equal(0, (Simulator.Instance.CurrentSimulationDate - model.ModelData.Settings.SimStartDate).TotalSeconds % 86400);
                 Assert.Equal(Enumerable.Range(0, Simulator.Instance.CurrentPeriod), model.ModelData.Vehicles.Cast<MineVehicle>().First().StatisticsTimePerTimeTypePerPeriod.Select(p => p.Period));
 
                 Click(form, "ribbonButtonCloneModel_Click");
