@@ -37,31 +37,7 @@ namespace SimDataStorage
             public static ResourceSet LanguageResource;
             public static Color ColorDifferent = Color.LightPink;
             public static Icon DialogIcon;
-            public static Color[] ActivityColors = new Color[]
-            {
-                Color.FromArgb(184, 183, 00),   //Drilling activity
-                Color.FromArgb(138, 184, 00),	//scaling
-                Color.FromArgb(186, 46, 00),	//Bolting
-                Color.FromArgb(245, 184, 00),   //shotfiring
-                Color.FromArgb(51, 102, 255),   //Transport material
-                Color.FromArgb(00, 184, 138),	//Clean up
-                Color.FromArgb(00, 138, 184),	//Shotcrete
-                Color.FromArgb(00, 184, 92),	//Survey
-                Color.FromArgb(153, 102, 0),
-                Color.FromArgb(214, 143, 0),
-                Color.FromArgb(184, 183,  0),
-                Color.FromArgb(128, 153,  0),
-                Color.FromArgb(153, 102,  0),
-                Color.FromArgb(150, 100, 100),
-                Color.FromArgb(170, 90, 90),
-                Color.FromArgb(85, 107, 47),
-                Color.FromArgb(10, 200, 20),
-                Color.FromArgb(50, 100, 20),
-                Color.FromArgb(100, 255, 20),
-                Color.FromArgb(255, 102, 204),
-                Color.FromArgb(139, 00, 139),
-                Color.FromArgb(255, 05, 05)
-            };
+            public static Color[] ActivityColors = GraphicActivity.ActivityColors;
             public static EventLog ApplicationLog;
             private static bool enableApplicationLog;
             private const bool TESTNEWDBSTRUCTURE = false;
