@@ -98,6 +98,16 @@ namespace C1.Win.C1Command
         public int Id { get; set; }
         public DockingStyle DockingStyle { get; set; }
 
+        /// <summary>
+        /// A docking tab fills the area that holds it.
+        /// </summary>
+        protected override void OnControlAdded(ControlEventArgs e)
+        {
+            base.OnControlAdded(e);
+            if (e.Control is C1DockingTab)
+                e.Control.Dock = DockStyle.Fill;
+        }
+
         public void BeginInit()
         {
         }
