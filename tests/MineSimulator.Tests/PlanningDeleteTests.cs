@@ -18,12 +18,9 @@ namespace MineSimulator.Tests
         public void RemoveButtonDeletesTheDriftFromThePlan()
         {
             SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
-            PlanningForm planning = new PlanningForm(modelInfo.ModelData, modelInfo.VisibleItemsLists) { Dock = DockStyle.Fill };
-            Form form = new Form { ClientSize = new System.Drawing.Size(800, 600) };
-            form.Controls.Add(planning);
-            form.Show();
-            Application.DoEvents();
-            DeveloperGUI gui = Guis(planning).First();
+            Form form;
+            PlanningForm planning = Ribbon3DCommandsTests.Open(modelInfo, out form);
+            DeveloperGUI gui = Ribbon3DCommandsTests.Guis(planning).First();
             ViewPanel view = gui.ModelView.GetViews()[0];
             CommandListener listener = (CommandListener)gui.ModelView.GetListener();
             listener.ActionPerformed(CommandsAndStates.DrawLines);
@@ -54,17 +51,6 @@ namespace MineSimulator.Tests
             listener.MouseMoved(view, new MouseEventArgs(MouseButtons.None, 0, x, 100, 0));
             listener.MousePressed(view, new MouseEventArgs(MouseButtons.Left, 1, x, 100, 0));
             listener.MouseReleased(view, new MouseEventArgs(MouseButtons.Left, 1, x, 100, 0));
-        }
-
-        private static System.Collections.Generic.IEnumerable<DeveloperGUI> Guis(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                if (c is DeveloperGUI)
-                    yield return (DeveloperGUI)c;
-                foreach (DeveloperGUI gui in Guis(c))
-                    yield return gui;
-            }
         }
     }
 }

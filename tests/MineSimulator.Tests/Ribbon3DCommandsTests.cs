@@ -53,7 +53,7 @@ namespace MineSimulator.Tests
         }
 
         // As MainForm's CreateFormsForSimulationModel makes the planning screen.
-        private static PlanningForm Open(SimulationModelInfo modelInfo, out Form form)
+        internal static PlanningForm Open(SimulationModelInfo modelInfo, out Form form)
         {
             PlanningForm planning = new PlanningForm(modelInfo.ModelData, modelInfo.VisibleItemsLists) { Dock = DockStyle.Fill };
             form = new Form { ClientSize = new Size(800, 600) };
@@ -75,7 +75,7 @@ namespace MineSimulator.Tests
             typeof(RibbonButton).GetMethod("PerformClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(button, null);
         }
 
-        private static System.Collections.Generic.IEnumerable<DeveloperGUI> Guis(Control parent)
+        internal static System.Collections.Generic.IEnumerable<DeveloperGUI> Guis(Control parent)
         {
             foreach (Control c in parent.Controls)
             {
