@@ -16,8 +16,8 @@ namespace Extensions.Tests
 {
 	public class EditorToolbarTests
 	{
-		// A click on the editor's toolbar button of this command text, as the user clicks it.
-		private static void Press(Control parent, string text)
+		// A click on the editor's toolbar button of this command text, as the user clicks it; the button.
+		private static ToolStripItem Press(Control parent, string text)
 		{
 			foreach (Control c in parent.Controls)
 			{
@@ -27,10 +27,13 @@ namespace Extensions.Tests
 					if (bar.CommandLinks[i].Command.Text == text)
 					{
 						buttons[i].PerformClick();
-						return;
+						return buttons[i];
 					}
-				Press(c, text);
+				ToolStripItem found = Press(c, text);
+				if (found != null)
+					return found;
 			}
+			return null;
 		}
 
 		// The pointer moves to (x, y) of the first view and presses and releases a button there.
@@ -83,6 +86,23 @@ namespace Extensions.Tests
 			Assert.Equal(zoom * Math.Exp(0.1), view.GetScale(), 6);
 			Click(gui, MouseButtons.Right, 200, 200);
 			Assert.Equal(zoom, view.GetScale(), 6);
+			form.Close();
+		}
+
+		// Snap to point and Snap to sections each switch snapping on and off again; the button shows it.
+		[Fact]
+		public void SnapButtonsSwitchSnappingOnAndOff()
+		{
+			Form form;
+			DeveloperGUI gui = EditorTests.Open(out form);
+			ViewGraphics marker = gui.ModelView.GetViews()[0].GetGraphics(ViewFeatures.Snap);
+			foreach (string text in new[] { "Snap to point", "Snap to sections" })
+			{
+				ToolStripButton snap = (ToolStripButton)Press(gui, text);
+				Assert.True(snap.Checked && marker.IsVisible());
+				Press(gui, text);
+				Assert.False(snap.Checked || marker.IsVisible());
+			}
 			form.Close();
 		}
 

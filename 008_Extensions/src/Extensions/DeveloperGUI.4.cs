@@ -44,10 +44,10 @@ namespace Extensions
                 case CommandsAndStates.ZoomWindow:
                     Mark(c1CommandZoomWindow);
                     break;   
-  				case CommandsAndStates.Select:
+  				case CommandsAndStates.SnapToGrid:
                     MarkSnap(c1CommandSnap);
 					break;
-                case CommandsAndStates.SectionSelect:
+                case CommandsAndStates.SnapToSectionGrid:
                     MarkSnap(c1CommandSnapSection);
 					break;
 				case CommandsAndStates.Section:
