@@ -8,7 +8,11 @@ namespace PelviNor
 		CompleteObjects,
 		PartialObjects,	
 		KeyPoints,
-		Point, Section, SectionElement, Station, Subsection, Connection, Vertex,
-		ELEMENT, DRAWING, TRIPATH, VERTEX
+		Section, SectionElement, Station, Subsection, Connection, Vertex,
+		ELEMENT, DRAWING, TRIPATH, VERTEX,
+		/// <summary>
+		/// The listener's Lines/Points level: the points and lines under the pointer, as Connection picks them.
+		/// </summary>
+		Point = Connection
 	}
 }

@@ -36,6 +36,12 @@ namespace Extensions.Tests
 			return null;
 		}
 
+		// A form of the editor's that holds a control of this type.
+		private static T Window<T>() where T : Control
+		{
+			return Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<T>()).Single();
+		}
+
 		// The pointer moves to (x, y) of the first view and presses and releases a button there.
 		private static void Click(DeveloperGUI gui, MouseButtons button, int x, int y)
 		{
@@ -103,6 +109,29 @@ namespace Extensions.Tests
 				Press(gui, text);
 				Assert.False(snap.Checked || marker.IsVisible());
 			}
+			form.Close();
+		}
+
+		// Select line (the Lines/Points level): a click on a vertex picks it and a drag round two
+		// picks both; Show distance (as its menu item sends it) measures between them.
+		[Fact]
+		public void PickedPointsAreMeasured()
+		{
+			Form form;
+			DeveloperGUI gui = EditorTests.Open(out form);
+			Edge ab = EditorTests.Draw(gui).Lines[0];
+			Press(gui, "Select line");
+			Click(gui, MouseButtons.Left, 100, 100);
+			Assert.Equal(new[] { ab.Begin }, gui.ModelContent.GetSelection().Points);
+			ViewPanel view = gui.ModelView.GetViews()[0];
+			CommandListener listener = (CommandListener)gui.ModelView.GetListener();
+			listener.MousePressed(view, new MouseEventArgs(MouseButtons.Left, 1, 60, 60, 0));
+			listener.MouseMoved(view, new MouseEventArgs(MouseButtons.Left, 0, 240, 130, 0));
+			listener.MouseReleased(view, new MouseEventArgs(MouseButtons.Left, 1, 240, 130, 0));
+			Assert.Equal(2, gui.ModelContent.GetSelection().Points.Count);
+			gui.TriggerEvent(CommandsAndStates.ObjectDistance);
+			Assert.Contains(Window<DistanceControl>().Controls[0].Controls.OfType<Label>(), l => l.Text == string.Format("Straight: {0:0.00} m", ab.Length));
+			Window<DistanceControl>().FindForm().Close();
 			form.Close();
 		}
 
