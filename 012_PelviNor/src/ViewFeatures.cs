@@ -16,12 +16,12 @@ namespace PelviNor
 		DISTANCE,
 		COMPARISON,
 		ROUTEDIRECTION,
-		Location,
 		Axis = AXIS,
 		Grid = GRID,
 		Snap = SNAP,
 		Area = ZOOM,
 		RubberbandingSurface = ZOOM,
-		SECTIONDIRECTION = WEATHER_VANE
+		SECTIONDIRECTION = WEATHER_VANE,
+		Location = PROGRESS
 	}
 }

@@ -135,6 +135,20 @@ namespace Extensions.Tests
 			form.Close();
 		}
 
+		// Show/hide progressbar for locations shows the view's location progress and hides it again.
+		[Fact]
+		public void LocationProgressBarButtonTogglesTheBar()
+		{
+			Form form;
+			DeveloperGUI gui = EditorTests.Open(out form);
+			ViewGraphics bar = gui.ModelView.GetViews()[0].GetGraphics(ViewFeatures.Location);
+			ToolStripButton button = (ToolStripButton)Press(gui, "Show/hide progressbar for locations");
+			Assert.True(button.Checked && bar.IsVisible());
+			Press(gui, "Show/hide progressbar for locations");
+			Assert.False(button.Checked || bar.IsVisible());
+			form.Close();
+		}
+
 		// A drag with Translate moves the scene with the pointer, by the whole drag once.
 		[Fact]
 		public void TranslateDragPansTheView()
