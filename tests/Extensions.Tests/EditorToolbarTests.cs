@@ -95,6 +95,22 @@ namespace Extensions.Tests
 			form.Close();
 		}
 
+		// A wheel notch forward zooms in by the discrete zoom step, a notch back out by as much.
+		[Fact]
+		public void WheelZoomsInAndBack()
+		{
+			Form form;
+			DeveloperGUI gui = EditorTests.Open(out form);
+			ViewPanel view = gui.ModelView.GetViews()[0];
+			CommandListener listener = (CommandListener)gui.ModelView.GetListener();
+			double zoom = view.GetScale();
+			listener.MouseWheel(view, new MouseEventArgs(MouseButtons.None, 0, 200, 200, 120));
+			Assert.Equal(zoom * Math.Exp(0.1), view.GetScale(), 6);
+			listener.MouseWheel(view, new MouseEventArgs(MouseButtons.None, 0, 200, 200, -120));
+			Assert.Equal(zoom, view.GetScale(), 6);
+			form.Close();
+		}
+
 		// Snap to point and Snap to sections each switch snapping on and off again; the button shows it.
 		[Fact]
 		public void SnapButtonsSwitchSnappingOnAndOff()

@@ -2156,9 +2156,8 @@ namespace Extensions
             // gives -1. Integer division drops any part below a whole notch, so a Delta of 60
             // gives step 0 and a zero zoom.
             int step = e.Delta / 120;
-            // The step is passed to the view's conversion as a vertical window distance. The Y
-            // component of the result is used as the zoom amount.
-            double zoom = currentView.ToOglDistance(0, step)[1];
+            // Each notch forward zooms in by the discrete zoom step, each notch back out by as much.
+            double zoom = step * ZoomDiscreteIncrements;
             handler.ZoomBy(currentView, pos, (float)zoom);
             display.Repaint(currentView);
         }
