@@ -52,6 +52,26 @@ namespace MineSimulator.Tests
             form.Close();
         }
 
+        // 3D settings, its View layout page and Four views: the editor's four views fill its view area.
+        [Fact]
+        public void FourViewLayoutIsApplied()
+        {
+            Form form;
+            PlanningForm planning = Open(new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model"), out form);
+            DeveloperGUI gui = Guis(planning).First();
+            Click(planning.GetCommandsFor3D(PlanningForm.MenuType.Visualization).Items.OfType<RibbonButton>().Single(b => b.Text == "3D settings"));
+            SettingsMultiControl settings = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<SettingsMultiControl>()).Single();
+            TreeView pages = settings.Controls.OfType<TreeView>().Single();
+            pages.SelectedNode = pages.Nodes.Cast<TreeNode>().Single(n => n.Text == "View layout");
+            settings.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<ViewLayoutControl>()).Single()
+                .Controls[0].Controls.OfType<RadioButton>().Single(r => r.Text == "Four views").PerformClick();
+            Control[] views = gui.GetViewArea().Controls.Cast<Control>().ToArray();
+            Assert.Equal(gui.ModelView.GetViews(), views);
+            Assert.Equal(4, views.Select(v => v.Bounds).Distinct().Count());
+            settings.FindForm().Close();
+            form.Close();
+        }
+
         // As MainForm's CreateFormsForSimulationModel makes the planning screen.
         internal static PlanningForm Open(SimulationModelInfo modelInfo, out Form form)
         {

@@ -952,14 +952,9 @@ namespace Extensions
 			}
 			if(layoutGUI != null)
 			{
-				ViewLayout select = ViewLayout.FOURPANELS;
-				// With auto-layout on, the layout control always shows four panels, whatever
-				// ViewArea currently displays.
-				if(!autoLayout)
-				{
-					select = ViewArea.GetDisplayMode();
-				}
-				layoutGUI.SetViewCollection(select);
+				// The layout page shows what ViewArea displays; four panels are a layout of
+				// their own, not auto-layout's.
+				layoutGUI.SetViewCollection(ViewArea.GetDisplayMode());
 			}
 			if(gridGUI != null)
 			{
@@ -1263,6 +1258,9 @@ namespace Extensions
 							case ViewLayout.TWOPANELS:
 								SetViewCollection(ViewLayout.TWOPANELS);
 								autoLayout = false;
+								break;
+							case ViewLayout.FOURPANELS:
+								SetViewCollection(ViewLayout.FOURPANELS);
 								break;
 							default:
 								// Any other choice turns auto-layout back on and reapplies the

@@ -22,13 +22,18 @@ namespace Extensions
 			panel.FlowDirection = FlowDirection.TopDown;
 			panel.Controls.AddRange(new Control[] { radioOne, radioTwo, radioFour });
 			Controls.Add(panel);
+			// The layout the user chooses is applied at once; the ones shown by SetViewCollection are not.
+			foreach (RadioButton radio in panel.Controls)
+				radio.CheckedChanged += delegate (object sender, System.EventArgs e) { if (IsEnabled() && ((RadioButton)sender).Checked) Accept(); };
 		}
 
 		public void SetViewCollection(ViewLayout layout)
 		{
+			Disable();
 			radioOne.Checked = layout == ViewLayout.ONEPANEL;
 			radioTwo.Checked = layout == ViewLayout.TWOPANELS;
 			radioFour.Checked = layout == ViewLayout.FOURPANELS;
+			Enable();
 		}
 
 		public ViewLayout GetViewCollection()
