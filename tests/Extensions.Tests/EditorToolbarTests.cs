@@ -165,6 +165,34 @@ namespace Extensions.Tests
 			form.Close();
 		}
 
+		// 3D File > Import... (its command sends SessionOpen) reads the chosen drawing file into the editor.
+		[Fact]
+		public void ImportMenuReadsADrawing()
+		{
+			Form form;
+			DeveloperGUI gui = EditorTests.Open(out form);
+			EditorTests.Draw(gui);
+			string file = System.IO.Path.GetTempFileName() + ".dxf";
+			EditorTests.RunWizard(gui.ManageTool(ManageToolInfo.DefinedTools.ExportDesign, ManageToolInfo.Action.SupportedFormatInfo).ExportFormats[0], file);
+			form.Close();
+			gui = EditorTests.Open(out form);
+			System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 100 };
+			answer.Tick += (s, e) =>
+			{
+				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Open");
+				if (dialog == null)
+					return;
+				answer.Stop();
+				dialog.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle != ComboBoxStyle.DropDownList).Text = file;
+				dialog.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+			};
+			answer.Start();
+			gui.TriggerEvent(CommandsAndStates.SessionOpen);
+			answer.Dispose();
+			Assert.Equal(2, gui.ModelContent.GetGraph().Count(g => g.Value is Edge));
+			form.Close();
+		}
+
 		// A drag with Translate moves the scene with the pointer, by the whole drag once.
 		[Fact]
 		public void TranslateDragPansTheView()

@@ -699,6 +699,12 @@ namespace Extensions
                 case CommandsAndStates.SaveFile:
                     display.SetDisplayMode(DevManager.Display.SaveFile);
                     break;
+                // 3D File > Import: the chosen drawing file is read in as SetGraph reads it.
+                case CommandsAndStates.SessionOpen:
+                    using (OpenFileDialog openDialog = new OpenFileDialog { Filter = "AutoCAD (*.dxf)|*.dxf" })
+                        if (openDialog.ShowDialog() == DialogResult.OK)
+                            ((DevManager)display).SetGraph(openDialog.FileName, null);
+                    break;
                 // Display items:
                 case CommandsAndStates.ShowAxis:
                     handler.ShowAxis(currentView);
