@@ -33,14 +33,18 @@ namespace MineSimulator.Tests
             form.Close();
         }
 
-        // Layers opens the layer window: New adds a layer to the model's layout, unticking it hides it.
+        // Layers opens the layer window, again after it was closed: New adds a layer to the model's
+        // layout, unticking it hides it.
         [Fact]
         public void LayersButtonOpensTheLayerWindow()
         {
             SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
             Form form;
             PlanningForm planning = Open(modelInfo, out form);
-            Click(planning.GetCommandsFor3D(PlanningForm.MenuType.Visualization).Items.OfType<RibbonButton>().Single(b => b.Text == "Layers"));
+            RibbonButton layers = planning.GetCommandsFor3D(PlanningForm.MenuType.Visualization).Items.OfType<RibbonButton>().Single(b => b.Text == "Layers");
+            Click(layers);
+            Application.OpenForms.Cast<Form>().Single(f => f.Controls.OfType<LayerControl>().Any()).Close();
+            Click(layers);
             LayerControl window = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<LayerControl>()).Single();
             Control.ControlCollection buttons = window.Controls.OfType<FlowLayoutPanel>().Single().Controls;
             buttons.OfType<Button>().Single(b => b.Text == "New").PerformClick();

@@ -67,9 +67,8 @@ namespace PelviNor
                 {
                     Form layerFrame;
                     layerFrame = mainControl.CreateSubForm(layerGUI, layerGUI.GetText(), false, true);
-                    // Closing the frame closes the control too, but layerGUI is not nulled here,
-                    // so OpenLayer will not build a new window afterwards.
-                    layerFrame.Closed += layerGUI.Close;
+                    // Closing the frame drops the window, so the next OpenLayer builds a new one.
+                    layerFrame.Closed += delegate { layerGUI = null; dm.LayerGUI = null; };
                 }
                 
                 dm.LayerGUI = layerGUI;
