@@ -16,8 +16,8 @@ namespace Extensions.Tests
 {
 	public class EditorToolbarTests
 	{
-		// A click on the editor's toolbar button of this command text, as the user clicks it.
-		private static void Press(Control parent, string text)
+		// A click on the editor's toolbar button of this command text, as the user clicks it; the button.
+		private static ToolStripItem Press(Control parent, string text)
 		{
 			foreach (Control c in parent.Controls)
 			{
@@ -27,10 +27,19 @@ namespace Extensions.Tests
 					if (bar.CommandLinks[i].Command.Text == text)
 					{
 						buttons[i].PerformClick();
-						return;
+						return buttons[i];
 					}
-				Press(c, text);
+				ToolStripItem found = Press(c, text);
+				if (found != null)
+					return found;
 			}
+			return null;
+		}
+
+		// A form of the editor's that holds a control of this type.
+		private static T Window<T>() where T : Control
+		{
+			return Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<T>()).Single();
 		}
 
 		// The pointer moves to (x, y) of the first view and presses and releases a button there.
@@ -83,6 +92,104 @@ namespace Extensions.Tests
 			Assert.Equal(zoom * Math.Exp(0.1), view.GetScale(), 6);
 			Click(gui, MouseButtons.Right, 200, 200);
 			Assert.Equal(zoom, view.GetScale(), 6);
+			form.Close();
+		}
+
+		// A wheel notch forward zooms in by the discrete zoom step, a notch back out by as much.
+		[Fact]
+		public void WheelZoomsInAndBack()
+		{
+			Form form;
+			DeveloperGUI gui = EditorTests.Open(out form);
+			ViewPanel view = gui.ModelView.GetViews()[0];
+			CommandListener listener = (CommandListener)gui.ModelView.GetListener();
+			double zoom = view.GetScale();
+			listener.MouseWheel(view, new MouseEventArgs(MouseButtons.None, 0, 200, 200, 120));
+			Assert.Equal(zoom * Math.Exp(0.1), view.GetScale(), 6);
+			listener.MouseWheel(view, new MouseEventArgs(MouseButtons.None, 0, 200, 200, -120));
+			Assert.Equal(zoom, view.GetScale(), 6);
+			form.Close();
+		}
+
+		// Snap to point and Snap to sections each switch snapping on and off again; the button shows it.
+		[Fact]
+		public void SnapButtonsSwitchSnappingOnAndOff()
+		{
+			Form form;
+			DeveloperGUI gui = EditorTests.Open(out form);
+			ViewGraphics marker = gui.ModelView.GetViews()[0].GetGraphics(ViewFeatures.Snap);
+			foreach (string text in new[] { "Snap to point", "Snap to sections" })
+			{
+				ToolStripButton snap = (ToolStripButton)Press(gui, text);
+				Assert.True(snap.Checked && marker.IsVisible());
+				Press(gui, text);
+				Assert.False(snap.Checked || marker.IsVisible());
+			}
+			form.Close();
+		}
+
+		// Select line (the Lines/Points level): a click on a vertex picks it and a drag round two
+		// picks both; Show distance (as its menu item sends it) measures between them.
+		[Fact]
+		public void PickedPointsAreMeasured()
+		{
+			Form form;
+			DeveloperGUI gui = EditorTests.Open(out form);
+			Edge ab = EditorTests.Draw(gui).Lines[0];
+			Press(gui, "Select line");
+			Click(gui, MouseButtons.Left, 100, 100);
+			Assert.Equal(new[] { ab.Begin }, gui.ModelContent.GetSelection().Points);
+			ViewPanel view = gui.ModelView.GetViews()[0];
+			CommandListener listener = (CommandListener)gui.ModelView.GetListener();
+			listener.MousePressed(view, new MouseEventArgs(MouseButtons.Left, 1, 60, 60, 0));
+			listener.MouseMoved(view, new MouseEventArgs(MouseButtons.Left, 0, 240, 130, 0));
+			listener.MouseReleased(view, new MouseEventArgs(MouseButtons.Left, 1, 240, 130, 0));
+			Assert.Equal(2, gui.ModelContent.GetSelection().Points.Count);
+			gui.TriggerEvent(CommandsAndStates.ObjectDistance);
+			Assert.Contains(Window<DistanceControl>().Controls[0].Controls.OfType<Label>(), l => l.Text == string.Format("Straight: {0:0.00} m", ab.Length));
+			Window<DistanceControl>().FindForm().Close();
+			form.Close();
+		}
+
+		// Show/hide progressbar for locations shows the view's location progress and hides it again.
+		[Fact]
+		public void LocationProgressBarButtonTogglesTheBar()
+		{
+			Form form;
+			DeveloperGUI gui = EditorTests.Open(out form);
+			ViewGraphics bar = gui.ModelView.GetViews()[0].GetGraphics(ViewFeatures.Location);
+			ToolStripButton button = (ToolStripButton)Press(gui, "Show/hide progressbar for locations");
+			Assert.True(button.Checked && bar.IsVisible());
+			Press(gui, "Show/hide progressbar for locations");
+			Assert.False(button.Checked || bar.IsVisible());
+			form.Close();
+		}
+
+		// 3D File > Import... (its command sends SessionOpen) reads the chosen drawing file into the editor.
+		[Fact]
+		public void ImportMenuReadsADrawing()
+		{
+			Form form;
+			DeveloperGUI gui = EditorTests.Open(out form);
+			EditorTests.Draw(gui);
+			string file = System.IO.Path.GetTempFileName() + ".dxf";
+			EditorTests.RunWizard(gui.ManageTool(ManageToolInfo.DefinedTools.ExportDesign, ManageToolInfo.Action.SupportedFormatInfo).ExportFormats[0], file);
+			form.Close();
+			gui = EditorTests.Open(out form);
+			System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 100 };
+			answer.Tick += (s, e) =>
+			{
+				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Open");
+				if (dialog == null)
+					return;
+				answer.Stop();
+				dialog.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle != ComboBoxStyle.DropDownList).Text = file;
+				dialog.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+			};
+			answer.Start();
+			gui.TriggerEvent(CommandsAndStates.SessionOpen);
+			answer.Dispose();
+			Assert.Equal(2, gui.ModelContent.GetGraph().Count(g => g.Value is Edge));
 			form.Close();
 		}
 

@@ -33,14 +33,18 @@ namespace MineSimulator.Tests
             form.Close();
         }
 
-        // Layers opens the layer window: New adds a layer to the model's layout, unticking it hides it.
+        // Layers opens the layer window, again after it was closed: New adds a layer to the model's
+        // layout, unticking it hides it.
         [Fact]
         public void LayersButtonOpensTheLayerWindow()
         {
             SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
             Form form;
             PlanningForm planning = Open(modelInfo, out form);
-            Click(planning.GetCommandsFor3D(PlanningForm.MenuType.Visualization).Items.OfType<RibbonButton>().Single(b => b.Text == "Layers"));
+            RibbonButton layers = planning.GetCommandsFor3D(PlanningForm.MenuType.Visualization).Items.OfType<RibbonButton>().Single(b => b.Text == "Layers");
+            Click(layers);
+            Application.OpenForms.Cast<Form>().Single(f => f.Controls.OfType<LayerControl>().Any()).Close();
+            Click(layers);
             LayerControl window = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<LayerControl>()).Single();
             Control.ControlCollection buttons = window.Controls.OfType<FlowLayoutPanel>().Single().Controls;
             buttons.OfType<Button>().Single(b => b.Text == "New").PerformClick();
@@ -49,6 +53,26 @@ namespace MineSimulator.Tests
             Assert.True(list.GetItemChecked(0) && layer.IsVisible());
             list.SetItemChecked(0, false);
             Assert.False(layer.IsVisible());
+            form.Close();
+        }
+
+        // 3D settings, its View layout page and Four views: the editor's four views fill its view area.
+        [Fact]
+        public void FourViewLayoutIsApplied()
+        {
+            Form form;
+            PlanningForm planning = Open(new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model"), out form);
+            DeveloperGUI gui = Guis(planning).First();
+            Click(planning.GetCommandsFor3D(PlanningForm.MenuType.Visualization).Items.OfType<RibbonButton>().Single(b => b.Text == "3D settings"));
+            SettingsMultiControl settings = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<SettingsMultiControl>()).Single();
+            TreeView pages = settings.Controls.OfType<TreeView>().Single();
+            pages.SelectedNode = pages.Nodes.Cast<TreeNode>().Single(n => n.Text == "View layout");
+            settings.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<ViewLayoutControl>()).Single()
+                .Controls[0].Controls.OfType<RadioButton>().Single(r => r.Text == "Four views").PerformClick();
+            Control[] views = gui.GetViewArea().Controls.Cast<Control>().ToArray();
+            Assert.Equal(gui.ModelView.GetViews(), views);
+            Assert.Equal(4, views.Select(v => v.Bounds).Distinct().Count());
+            settings.FindForm().Close();
             form.Close();
         }
 

@@ -699,6 +699,12 @@ namespace Extensions
                 case CommandsAndStates.SaveFile:
                     display.SetDisplayMode(DevManager.Display.SaveFile);
                     break;
+                // 3D File > Import: the chosen drawing file is read in as SetGraph reads it.
+                case CommandsAndStates.SessionOpen:
+                    using (OpenFileDialog openDialog = new OpenFileDialog { Filter = "AutoCAD (*.dxf)|*.dxf" })
+                        if (openDialog.ShowDialog() == DialogResult.OK)
+                            ((DevManager)display).SetGraph(openDialog.FileName, null);
+                    break;
                 // Display items:
                 case CommandsAndStates.ShowAxis:
                     handler.ShowAxis(currentView);
@@ -2156,9 +2162,8 @@ namespace Extensions
             // gives -1. Integer division drops any part below a whole notch, so a Delta of 60
             // gives step 0 and a zero zoom.
             int step = e.Delta / 120;
-            // The step is passed to the view's conversion as a vertical window distance. The Y
-            // component of the result is used as the zoom amount.
-            double zoom = currentView.ToOglDistance(0, step)[1];
+            // Each notch forward zooms in by the discrete zoom step, each notch back out by as much.
+            double zoom = step * ZoomDiscreteIncrements;
             handler.ZoomBy(currentView, pos, (float)zoom);
             display.Repaint(currentView);
         }
