@@ -193,6 +193,23 @@ namespace MineSimulator.Tests
             }
         }
 
+        // An operator cost whose second period starts at 7:45, saved with the model from the ribbon, reads 07:45 on the
+        // screen of the model opened again.
+        [Fact]
+        public void OperatorCostTimeIsSavedAndReadBack()
+        {
+            object outArg;
+            string error;
+            Assert.True(DataStorage.Instance.SaveData(db, new object[] { Model.ModelData, new History(-1, "Costs", "Mine", "User", DateTime.Today), false, false }, out outArg, out error), error);
+            OpenSaved();
+            OperatorCostForm screen = Open<OperatorCostForm>("ribbonButtonOperatorCosts");
+            ClickNew(screen, "Night");
+            Type(Find<C1FlexGrid>(screen, "netFlexGridCosts"), 2, 1, "7:45");
+            Assert.Empty(Messages(() => MainWindow.Call(window, "ribbonButtonSave_Click", null, EventArgs.Empty)));
+            OpenSaved();
+            Assert.Equal("07:45", Find<C1FlexGrid>(Open<OperatorCostForm>("ribbonButtonOperatorCosts"), "netFlexGridCosts")[2, "StartTime"]);
+        }
+
         /// <summary>Clicks the current model's tab of the screen type and gives back the screen.</summary>
         private T Tab<T>() where T : SubScreenBase
         {
