@@ -102,7 +102,7 @@ namespace MineSimulator.Tests
         {
             ModelDataHolder.DefinedVehicles.Add(DataStorage.CreateVehicle(MineVehicle.VehicleTypeEnum.Truck, "Export truck", Guid.NewGuid()));
             ModelDataHolder.DefinedFaceProfiles.Add(new FaceProfile(Guid.NewGuid()) { Name = "Export face" });
-            ModelDataHolder.DefinedShiftSchedules.Add(new Shift(ShiftTypeEnum.Adjusted, Guid.NewGuid()) { Name = "Export shift" });
+            ModelDataHolder.DefinedShiftSchedules.Add(new Shift(ShiftTypeEnum.Adjusted, Guid.NewGuid()) { Name = "Export shift", ExtraWorkerTime = 1800 });
             GlobalsDataEnum[] chosen = { GlobalsDataEnum.Vehicles, GlobalsDataEnum.FaceProfiles, GlobalsDataEnum.ShiftSchedules };
             List<string> messages = Guide("ribbonButtonExport_Click", "Export simulations and global data", "CreateExportStepGui", "PerformExport", step =>
             {
@@ -114,6 +114,7 @@ namespace MineSimulator.Tests
 
             db.Dispose();
             db = new ScratchDatabase();
+            ModelDataHolder.DefinedShiftSchedules = new ShiftList();
             Assert.DoesNotContain(ModelDataHolder.DefinedVehicles.Cast<MineVehicle>(), v => v.Name == "Export truck");
             messages = Guide("ribbonButtonImport_Click", "Import simulations and global data", "CreateImportStepGui", "PerformImport",
                 step => step.Controls.Find("textBoxImportFile", true)[0].Text = file + ".missing");
@@ -121,9 +122,9 @@ namespace MineSimulator.Tests
             messages = Guide("ribbonButtonImport_Click", "Import simulations and global data", "CreateImportStepGui", "PerformImport",
                 step => step.Controls.Find("textBoxImportFile", true)[0].Text = file, step => { });
             Assert.Equal(new[] { "Done." }, messages);
-            // Shift schedules are kept with the models (not global data in the database); vehicles and face profiles
-            // are read back from the other database.
-            Assert.Contains(ModelDataHolder.DefinedShiftSchedules.Cast<Shift>(), s => s.Name == "Export shift");
+            // Shift schedules are kept with the models (not global data in the database): the imported one has its name and
+            // extra worker time; vehicles and face profiles are read back from the other database.
+            Assert.Contains(ModelDataHolder.DefinedShiftSchedules.Cast<Shift>(), s => s.Name == "Export shift" && s.ExtraWorkerTime == 1800);
             ModelDataHolder.DefinedVehicles = new VehicleList();
             ModelDataHolder.DefinedFaceProfiles = new FaceProfileList();
             string error;
