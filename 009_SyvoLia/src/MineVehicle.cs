@@ -149,9 +149,7 @@ namespace SyvoLia.Baseclasses
 			LoadHaulDump = Loader,
 			CHARGER = Loader4Blast,
 			VTAll = All,
-			Empty = All,
-			Lasteapparat = Loader,
-			Rakbil = Truck
+			Empty = All
 		}
 
 		/// <summary>

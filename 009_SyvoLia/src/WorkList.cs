@@ -417,7 +417,7 @@ namespace SyvoLia.Baseclasses {
         }
         if (!workFound) {
           if (locationToSearch == null) {
-            if (veh.TheVehicle.Type == MineVehicle.VehicleTypeEnum.Lasteapparat) {
+            if (veh.TheVehicle.Type == MineVehicle.VehicleTypeEnum.Loader) {
               if (((LoaderVehicle)veh.TheVehicle).PrioritizeFaces) {
                 if (PrioritizedLocations != null && PrioritizedLocations.Count > 0) {
                   if (veh.CanVehiclePerformActivity(-1, ActivityTypeEnum.Transport, Guid.Empty, veh.TheVehicle.MasterVehicle, 1, false) || veh.CanVehiclePerformActivity(-1, ActivityTypeEnum.Cleaning, Guid.Empty, veh.TheVehicle.MasterVehicle, 1, false)) {
@@ -708,7 +708,7 @@ namespace SyvoLia.Baseclasses {
         }
       } else if (!Simulator.Instance.Settings.WorkModeInfo.IsFromPlugin) {
         //Check if another vehicle wouldn't be better for the work
-        if (Look4BetterVehicle && rWorkLocation.Activity.TheActivity.Type != ActivityTypeEnum.Transport && veh.TheVehicle.Type != MineVehicle.VehicleTypeEnum.Rakbil) {
+        if (Look4BetterVehicle && rWorkLocation.Activity.TheActivity.Type != ActivityTypeEnum.Transport && veh.TheVehicle.Type != MineVehicle.VehicleTypeEnum.Truck) {
           MineLayout ml = Simulator.Instance.Layout;
           if (veh.CurrentLocation != rWorkLocation.Loc) {
             MineSection dirTlPath = ml.FindWithCreateRouteBetween(veh.CurrentLocation, rWorkLocation.Loc, true);
@@ -780,10 +780,10 @@ namespace SyvoLia.Baseclasses {
 
       for (var i = 0; i < Simulator.Instance.Vehicles.Count; i++) {
         switch (Simulator.Instance.Vehicles[i].TheVehicle.Type) { 
-          case MineVehicle.VehicleTypeEnum.Lasteapparat:
+          case MineVehicle.VehicleTypeEnum.Loader:
             loaderList.Add((LoaderVehicleProcess)Simulator.Instance.Vehicles[i]);
             break;
-          case MineVehicle.VehicleTypeEnum.Rakbil:
+          case MineVehicle.VehicleTypeEnum.Truck:
             truckList.Add((TruckVehicleProcess)Simulator.Instance.Vehicles[i]);
             break;
         }

@@ -210,7 +210,7 @@ namespace MineSimulator.Forms
                                     {
                                         col = netFlexGridResourceData.Cols.Add();
                                         col.UserData = (int)list[i].Type;
-                                        col[0] = list[i].Type;
+                                        col[0] = MineVehicle.GetTypeName(list[i].Type);
                                         col.Format = "N1";
                                     }
                                     break;
