@@ -132,7 +132,7 @@ namespace SimDataStorage
                         if (shift == null)
                             continue;
                         shift.Name = row["ShiftName"].ToString();
-                        shift.ExtraWorkerTime = Convert.ToDouble(row["ExtraWorkerTime"]);
+                        shift.ExtraWorkerTime = Convert.ToInt32(row["ExtraWorkerTime"]);
                         shift.MealBreakVariation = Convert.ToInt32(row["BreakStartVarianceTime"]);
                         shift.ShiftEndVariation = Convert.ToInt32(row["ShiftEndVarianceTime"]);
                         shifts.Add(shift);

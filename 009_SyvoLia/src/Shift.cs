@@ -178,7 +178,7 @@ namespace SyvoLia.Baseclasses
                 ShiftExceptionGUID = (Guid)info.GetValue("ssGD", typeof(Guid));
                 ShiftScheduleIDs= (List<int>)info.GetValue("ssRSIDs", typeof(List<int>));
                 foreach (System.Runtime.Serialization.SerializationEntry e in info) if (e.Name == "ssG") GUID = (Guid)e.Value;
-                foreach (System.Runtime.Serialization.SerializationEntry e in info) if (e.Name == "ssN") Name = (string)e.Value; else if (e.Name == "ssEWT") ExtraWorkerTime = (double)e.Value;
+                foreach (System.Runtime.Serialization.SerializationEntry e in info) if (e.Name == "ssN") Name = (string)e.Value; else if (e.Name == "ssEWT") ExtraWorkerTime = (int)e.Value;
                 CUniqueID.Instance.SetMinID(ID);
             }
             catch

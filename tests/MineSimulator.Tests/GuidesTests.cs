@@ -122,9 +122,15 @@ namespace MineSimulator.Tests
             messages = Guide("ribbonButtonImport_Click", "Import simulations and global data", "CreateImportStepGui", "PerformImport",
                 step => step.Controls.Find("textBoxImportFile", true)[0].Text = file, step => { });
             Assert.Equal(new[] { "Done." }, messages);
-            // Shift schedules are kept with the models (not global data in the database): the imported one has its name and
-            // extra worker time; vehicles and face profiles are read back from the other database.
-            Assert.Contains(ModelDataHolder.DefinedShiftSchedules.Cast<Shift>(), s => s.Name == "Export shift" && s.ExtraWorkerTime == 1800);
+            // Shift schedules are kept with the models (not global data in the database): the shift schedules screen lists
+            // the imported one by its name with its extra worker time; vehicles and face profiles are read back from the
+            // other database.
+            MainWindow.Call(main, "ribbonButtonShiftSchedules_Click", null, EventArgs.Empty);
+            Control shifts = ((SimulationModelInfo)MainWindow.Get(main, "CurrentModel")).SubScreensForSimulation.OfType<ShiftScheduleForm>().Single();
+            ListBox list = (ListBox)shifts.Controls.Find("listBoxShiftSchedules", true)[0];
+            list.SelectedIndex = list.FindStringExact("Export shift");
+            Assert.Equal("Export shift", list.Text);
+            Assert.Equal("00:30", shifts.Controls.Find("textBoxExtraWorkerTime", true)[0].Text);
             ModelDataHolder.DefinedVehicles = new VehicleList();
             ModelDataHolder.DefinedFaceProfiles = new FaceProfileList();
             string error;

@@ -93,7 +93,7 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// Time the workers work beyond the shift.
         /// </summary>
-        public double ExtraWorkerTime;
+        public int ExtraWorkerTime;
     }
 
     public partial class DebugInfo
