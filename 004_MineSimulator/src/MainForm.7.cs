@@ -35,7 +35,7 @@ namespace MineSimulator
     private bool MainTabsCreated = false;
     private object SimulationStartLock = new object();
     private ManualResetEvent mre = new ManualResetEvent(false);
-    private bool animation = false;
+    private bool animation = true;
     private FunctionalityLevelEnum functionalityLevel = FunctionalityLevelEnum.Basic;
     private LogHandler Logger;
     internal static CultureInfo culture = CultureInfo.CurrentCulture;

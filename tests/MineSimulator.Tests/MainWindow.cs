@@ -25,6 +25,7 @@ namespace MineSimulator.Tests
             Set(form, "LogSetting", new LogSettings());
             Set(form, "SimulationStartLock", new object());
             Set(form, "mre", new ManualResetEvent(false));
+            Set(form, "animation", true);
             Set(form, "functionalityLevel", Enum.Parse(typeof(MainForm).GetNestedType("FunctionalityLevelEnum", Any), "Basic"));
             typeof(Form).GetConstructor(Type.EmptyTypes).Invoke(form, null);
             Call(form, "InitializeComponent");

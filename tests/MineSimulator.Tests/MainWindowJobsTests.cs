@@ -195,6 +195,19 @@ namespace MineSimulator.Tests
             }
         }
 
+        // The button shows pressed as the window is built: animation is on, and the first click turns it off.
+        [Fact]
+        public void UseAnimationFollowsItsButtonFromTheFirstClick()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                RibbonToggleButton button = (RibbonToggleButton)MainWindow.Get(form, "ribbonButtonAnimation");
+                Assert.True(button.Pressed && (bool)MainWindow.Get(form, "Animation"));
+                Ribbon3DCommandsTests.Press(button);
+                Assert.False(button.Pressed || (bool)MainWindow.Get(form, "Animation"));
+            }
+        }
+
         [Fact]
         public void SaveResultsOfANeverSavedModelSavesThemWithIt()
         {

@@ -64,7 +64,7 @@ namespace MineSimulator.Tests
         }
 
         // A click on a toggle button: it flips, then raises Click.
-        private static void Press(RibbonToggleButton button)
+        internal static void Press(RibbonToggleButton button)
         {
             button.Pressed = !button.Pressed;
             Click(button);
