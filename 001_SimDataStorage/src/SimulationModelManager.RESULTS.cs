@@ -14,7 +14,15 @@ namespace SimDataStorage
             foreach (LocationData loc in modelData.Layout.Locations)
                 loc.StatisticsTimePerTimeTypePerPeriod = null;
             foreach (MineVehicle veh in modelData.Vehicles)
+            {
+                // The start condition empties the period lists of the vehicle's kind (a loader's loaded amounts and turns ...).
+                veh.reset();
                 veh.StatisticsTimePerTimeTypePerPeriod = new TimeStatisticsInfoList();
+                veh.StatisticsSubTimePerTimeTypePerPeriod = new TimeStatisticsInfoList();
+                veh.StatisticsPeriodicWorkTimeAtLocations = veh.StatisticsPeriodicWorkTimeAtSections = null;
+                veh.StatisticPeriodicTravelledDistance = null;
+                veh.StatisticsPeriodicBrokenInfo = null;
+            }
         }
 
         /// <summary>

@@ -259,6 +259,11 @@ namespace MineSimulator
       if (doLoadEvent)
       {
         CreateFormsForSimulationModel(modelInfo);
+        // A model whose forms could not be made has been closed there.
+        if (modelInfo.SubScreensForSimulation == null)
+        {
+          return;
+        }
         DisplayFormsForModel(modelInfo);
         LoadNewModelData(modelInfo);
       }

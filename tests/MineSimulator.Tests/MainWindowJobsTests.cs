@@ -74,6 +74,15 @@ namespace MineSimulator.Tests
             ((Button)d.Controls.Find("panelButtons", true)[0].Controls[index]).PerformClick();
         }
 
+        /// <summary>
+        /// Clicks the named button of a MessageBox.Show box (a form of its own under Mono).
+        /// </summary>
+        private static Tuple<Type, Action<Form>> OnMessageBox(string button)
+        {
+            return Tuple.Create<Type, Action<Form>>(typeof(MessageBox).GetNestedType("MessageBoxForm", System.Reflection.BindingFlags.NonPublic),
+                f => f.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick());
+        }
+
         private static void Click(MainForm form, string handler)
         {
             MainWindow.Call(form, handler, null, EventArgs.Empty);
@@ -205,6 +214,26 @@ namespace MineSimulator.Tests
                 Assert.True(button.Pressed && (bool)MainWindow.Get(form, "Animation"));
                 Ribbon3DCommandsTests.Press(button);
                 Assert.False(button.Pressed || (bool)MainWindow.Get(form, "Animation"));
+            }
+        }
+
+        // A second start runs the model afresh: its results hold that run's one period and open again with their screens.
+        [Fact]
+        public void ResultsSavedAfterASecondStartOpenAgain()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                SimulationModelInfo model = Haulage(form);
+                RunBehindTheLicenceCheck(form, model);
+                WaitFor(() => model.InterfaceLocked == LockTypeEnum.None);
+                model.ModelData.Results = null;
+                Click(form, "ribbonButtonStartSimulation_Click");
+                WaitFor(() => model.ModelData.Results != null && ((RibbonButton)MainWindow.Get(form, "ribbonButtonStartSimulation")).Enabled);
+                Answering(() => Click(form, "ribbonButtonSaveResults_Click"), On<FileDialog>(d => FillSaveDialog(d, "Results")));
+                Assert.Single(Answering(() => Click(form, "ribbonButtonOpen_Click"), On<FileDialog>(d => d.OK.PerformClick()), OnMessageBox("OK")));
+                SimulationModelInfo opened = Current(form);
+                Assert.Equal("Results", opened.ModelName);
+                Assert.Contains(opened.SubScreensForSimulation, s => s is Forms.OutputLoadingTransportStatisticsForm);
             }
         }
 
