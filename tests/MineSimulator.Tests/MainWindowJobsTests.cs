@@ -237,6 +237,22 @@ namespace MineSimulator.Tests
             }
         }
 
+        // A model saved and opened again books its vehicles' six hours in a run, as a new model does.
+        [Fact]
+        public void ARunOfAnOpenedModelBooksTheVehiclesTime()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                Haulage(form);
+                Answering(() => Click(form, "ribbonButtonSaveAs_Click"), On<FileDialog>(d => FillSaveDialog(d, "Haul P")));
+                Answering(() => Click(form, "ribbonButtonOpen_Click"), On<FileDialog>(d => d.OK.PerformClick()));
+                SimulationModelInfo opened = Current(form);
+                RunBehindTheLicenceCheck(form, opened);
+                WaitFor(() => opened.InterfaceLocked == LockTypeEnum.None && opened.ModelData.Results != null);
+                Assert.All(opened.ModelData.Results.Vehicles.Cast<MineVehicle>(), v => Assert.Equal(6 * 3600, v.StatisticsTimePerTimeTypePerPeriod.Sum(p => p.Times.Sum()), 3));
+            }
+        }
+
         [Fact]
         public void SaveResultsOfANeverSavedModelSavesThemWithIt()
         {

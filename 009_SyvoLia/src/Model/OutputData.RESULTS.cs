@@ -35,6 +35,9 @@ namespace SyvoLia.Baseclasses
                 results.Layout.CopyStatisticsFromSimulation(sim.Layout);
             results.ResourceStatistics = (ResourcePoolDataList)Cloner.Clone(model.ResourcePools);
 
+            // The copy is serialized: a saved or opened model's vehicles were last written without their figures.
+            foreach (MineVehicle veh in model.Vehicles)
+                veh.SaveOutputData = true;
             results.Vehicles = (VehicleList)Cloner.Clone(model.Vehicles);
             for (int i = results.Vehicles.Count - 1; i >= 0; i--)
                 if (!results.Vehicles[i].IsActive)
