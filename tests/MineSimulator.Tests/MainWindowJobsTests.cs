@@ -377,6 +377,23 @@ namespace MineSimulator.Tests
             }
         }
 
+        // An empty name is refused with the setup screens' message and the name is asked again.
+        [Fact]
+        public void AnEmptyControllerNameIsRefused()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                SimulationModelInfo model = Current(form);
+                Click(form, "ribbonButtonControllerObjects_Click");
+                ControllerObjectsForm screen = model.SubScreensForSimulation.OfType<ControllerObjectsForm>().Single();
+                List<string> seen = Answering(() => screen.Controls.OfType<Button>().Single(b => b.Text == "New load amount controller").PerformClick(),
+                    On<InputForm>(f => { f.Controls.Find("textBoxAnswer", true)[0].Text = ""; ((Button)f.Controls.Find("buttonOK", true)[0]).PerformClick(); }),
+                    OnMessageBox("OK"), On<InputForm>(f => ((Button)f.Controls.Find("buttonCancel", true)[0]).PerformClick()));
+                Assert.Equal(3, seen.Count);
+                Assert.Empty(model.ModelData.ControllerObjects);
+            }
+        }
+
         // The window initialises the work-manager plug-in with the model it loads; pointed at a server where no optimizer
         // listens (the stand-in's address is 127.0.0.1), the scheduler call reports the refusal.
         [Fact]

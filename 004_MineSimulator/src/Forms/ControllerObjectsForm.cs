@@ -56,12 +56,20 @@ namespace MineSimulator.Forms
 		}
 
 		/// <summary>
-		/// The name the user gives in the input dialog; null when cancelled.
+		/// The name the user gives in the input dialog, asked again until it is valid; null when cancelled.
 		/// </summary>
 		private string AskName(string current)
 		{
 			InputForm f = new InputForm(current, "Enter a name for the controller object.", "Controller object name", InputForm.InputModeEnum.Normal);
-			return f.ShowDialog(this) == DialogResult.OK ? f.Answer : null;
+			while (f.ShowDialog(this) == DialogResult.OK)
+			{
+				if (SimCore.CHelper.Instance.CheckString(f.Answer))
+				{
+					return f.Answer;
+				}
+				MessageBox.Show(String.Format("The name {0} isn't a valid controller object name!", f.Answer), "Name error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			}
+			return null;
 		}
 
 		private void buttonNew_Click(object sender, EventArgs e)
