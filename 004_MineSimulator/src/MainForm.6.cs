@@ -67,7 +67,7 @@ namespace MineSimulator
 
     /// <summary>
     /// Nothing happens unless the dialog returns OK and reports a change. Models are closed only
-    /// when the stored database location differs from the one currently open.
+    /// when the stored database location differs from the one currently open or none is open.
     /// </summary>
     private void ribbonButtonDatabase_Click(object sender, EventArgs e)
     {
@@ -75,7 +75,7 @@ namespace MineSimulator
       if (settingsForm.ShowDialog((IWin32Window) this) != DialogResult.OK || !settingsForm.Dirty)
         return;
       string error = "";
-      if (DataStorage.CurrentDataBase.DataBase != SyvoLiaSettings.Default.DatabaseLocation)
+      if (DataStorage.CurrentDataBase.DataBase != SyvoLiaSettings.Default.DatabaseLocation || !DataStorage.Instance.Initialized)
       {
         if (MainForm.DebugLevel != SyvoLia.Baseclasses.DebugLevelEnum.None && (MainForm.DebugLevel & SyvoLia.Baseclasses.DebugLevelEnum.HighLevel) != SyvoLia.Baseclasses.DebugLevelEnum.None)
           MainForm._logger.InfoFormat("New database selected. Start to close all open models!");

@@ -224,8 +224,8 @@ namespace MineSimulator
     private bool InitializeDatabase(out string error)
     {
       error = "";
-      // A database chosen in the settings dialog replaces the open one.
-      if (SyvoLiaSettings.Default.DatabaseLocation != "" && (DataStorage.CurrentDataBase == null ||
+      // A database chosen in the settings dialog replaces the open one (or is tried again when none is open).
+      if (SyvoLiaSettings.Default.DatabaseLocation != "" && (DataStorage.CurrentDataBase == null || !DataStorage.Instance.Initialized ||
         DataStorage.CurrentDataBase.DataBase != SyvoLiaSettings.Default.DatabaseLocation))
       {
         DataStorage.Instance.SetDatabase(DataStorage.LoadDatabaseSettings(DataStorage.RegistryRoot), true, out error);

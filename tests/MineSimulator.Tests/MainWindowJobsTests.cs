@@ -394,6 +394,43 @@ namespace MineSimulator.Tests
             }
         }
 
+        // A wrong password leaves the program without a database; the right one, typed again for the same database, opens it.
+        [Fact]
+        public void DatabaseOpensWhenItsPasswordIsTypedAgain()
+        {
+            string database = DataStorage.CurrentDataBase.DataBase;
+            System.Configuration.ApplicationSettingsBase settings = (System.Configuration.ApplicationSettingsBase)typeof(MainForm).Assembly
+                .GetType("MineSimulator.SyvoLiaSettings").GetProperty("Default").GetValue(null);
+            string location = (string)settings["DatabaseLocation"];
+            DataStorage.DatabaseSettings registry = DataStorage.LoadDatabaseSettings(DataStorage.RegistryRoot);
+            try
+            {
+                // The window opens on another database.
+                using (new ScratchDatabase())
+                using (MainForm form = MainWindow.Create())
+                {
+                    Action<string, Tuple<Type, Action<Form>>[]> choose = (password, more) => Answering(() => Click(form, "ribbonButtonDatabase_Click"),
+                        new[] { On<Dialog_boxes.SettingsForm>(d =>
+                        {
+                            foreach (var box in new[] { Tuple.Create("textBoxServer", "127.0.0.1"), Tuple.Create("textBoxDatabase", database), Tuple.Create("textBoxUser", "minesim"), Tuple.Create("textBoxPassword", password) })
+                                ((TextBox)MainWindow.Get(d, box.Item1)).Text = box.Item2;
+                            d.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                        }) }.Concat(more).ToArray());
+                    choose("wrong", new[] { OnMessageBox("OK") });
+                    Assert.False(DataStorage.Instance.Initialized);
+                    choose("minesim", new Tuple<Type, Action<Form>>[0]);
+                    Assert.True(DataStorage.Instance.Initialized);
+                    Assert.Equal(database, DataStorage.CurrentDataBase.DataBase);
+                }
+            }
+            finally
+            {
+                settings["DatabaseLocation"] = location;
+                settings.Save();
+                DataStorage.SaveDatabaseSettings(DataStorage.RegistryRoot, registry);
+            }
+        }
+
         // The window initialises the work-manager plug-in with the model it loads; pointed at a server where no optimizer
         // listens (the stand-in's address is 127.0.0.1), the scheduler call reports the refusal.
         [Fact]

@@ -50,7 +50,7 @@ namespace MineSimulator.Dialog_boxes
             DataStorage.DatabaseSettings settings = new DataStorage.DatabaseSettings((DataStorage.DatabaseSettings.DatabaseTypeEnum)comboBoxType.SelectedItem,
                 0, textBoxServer.Text.Trim(), textBoxDatabase.Text.Trim(), textBoxUser.Text, textBoxPassword.Text);
             DataStorage.SaveDatabaseSettings(DataStorage.RegistryRoot, settings);
-            Dirty = settings.DataBase != SyvoLiaSettings.Default.DatabaseLocation;
+            Dirty = settings.DataBase != SyvoLiaSettings.Default.DatabaseLocation || !DataStorage.Instance.Initialized;
             SyvoLiaSettings.Default.DatabaseLocation = settings.DataBase;
             SyvoLiaSettings.Default.Save();
             return true;
