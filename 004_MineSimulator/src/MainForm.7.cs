@@ -35,7 +35,7 @@ namespace MineSimulator
     private bool MainTabsCreated = false;
     private object SimulationStartLock = new object();
     private ManualResetEvent mre = new ManualResetEvent(false);
-    private bool animation = false;
+    private bool animation = true;
     private FunctionalityLevelEnum functionalityLevel = FunctionalityLevelEnum.Basic;
     private LogHandler Logger;
     internal static CultureInfo culture = CultureInfo.CurrentCulture;
@@ -224,8 +224,8 @@ namespace MineSimulator
     private bool InitializeDatabase(out string error)
     {
       error = "";
-      // A database chosen in the settings dialog replaces the open one.
-      if (SyvoLiaSettings.Default.DatabaseLocation != "" && (DataStorage.CurrentDataBase == null ||
+      // A database chosen in the settings dialog replaces the open one (or is tried again when none is open).
+      if (SyvoLiaSettings.Default.DatabaseLocation != "" && (DataStorage.CurrentDataBase == null || !DataStorage.Instance.Initialized ||
         DataStorage.CurrentDataBase.DataBase != SyvoLiaSettings.Default.DatabaseLocation))
       {
         DataStorage.Instance.SetDatabase(DataStorage.LoadDatabaseSettings(DataStorage.RegistryRoot), true, out error);
@@ -259,6 +259,11 @@ namespace MineSimulator
       if (doLoadEvent)
       {
         CreateFormsForSimulationModel(modelInfo);
+        // A model whose forms could not be made has been closed there.
+        if (modelInfo.SubScreensForSimulation == null)
+        {
+          return;
+        }
         DisplayFormsForModel(modelInfo);
         LoadNewModelData(modelInfo);
       }

@@ -74,6 +74,15 @@ namespace MineSimulator.Tests
             ((Button)d.Controls.Find("panelButtons", true)[0].Controls[index]).PerformClick();
         }
 
+        /// <summary>
+        /// Clicks the named button of a MessageBox.Show box (a form of its own under Mono).
+        /// </summary>
+        private static Tuple<Type, Action<Form>> OnMessageBox(string button)
+        {
+            return Tuple.Create<Type, Action<Form>>(typeof(MessageBox).GetNestedType("MessageBoxForm", System.Reflection.BindingFlags.NonPublic),
+                f => f.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick());
+        }
+
         private static void Click(MainForm form, string handler)
         {
             MainWindow.Call(form, handler, null, EventArgs.Empty);
@@ -192,6 +201,55 @@ namespace MineSimulator.Tests
                     WaitFor(() => model.ModelData.Results != null && ((RibbonButton)MainWindow.Get(form, "ribbonButtonStartSimulation")).Enabled);
                 }, On<MessageDialog>(d => Press(d, 0)));
                 Assert.Empty(seen);
+            }
+        }
+
+        // The button shows pressed as the window is built: animation is on, and the first click turns it off.
+        [Fact]
+        public void UseAnimationFollowsItsButtonFromTheFirstClick()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                RibbonToggleButton button = (RibbonToggleButton)MainWindow.Get(form, "ribbonButtonAnimation");
+                Assert.True(button.Pressed && (bool)MainWindow.Get(form, "Animation"));
+                Ribbon3DCommandsTests.Press(button);
+                Assert.False(button.Pressed || (bool)MainWindow.Get(form, "Animation"));
+            }
+        }
+
+        // A second start runs the model afresh: its results hold that run's one period and open again with their screens.
+        [Fact]
+        public void ResultsSavedAfterASecondStartOpenAgain()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                SimulationModelInfo model = Haulage(form);
+                RunBehindTheLicenceCheck(form, model);
+                WaitFor(() => model.InterfaceLocked == LockTypeEnum.None);
+                model.ModelData.Results = null;
+                Click(form, "ribbonButtonStartSimulation_Click");
+                WaitFor(() => model.ModelData.Results != null && ((RibbonButton)MainWindow.Get(form, "ribbonButtonStartSimulation")).Enabled);
+                Answering(() => Click(form, "ribbonButtonSaveResults_Click"), On<FileDialog>(d => FillSaveDialog(d, "Results")));
+                Assert.Single(Answering(() => Click(form, "ribbonButtonOpen_Click"), On<FileDialog>(d => d.OK.PerformClick()), OnMessageBox("OK")));
+                SimulationModelInfo opened = Current(form);
+                Assert.Equal("Results", opened.ModelName);
+                Assert.Contains(opened.SubScreensForSimulation, s => s is Forms.OutputLoadingTransportStatisticsForm);
+            }
+        }
+
+        // A model saved and opened again books its vehicles' six hours in a run, as a new model does.
+        [Fact]
+        public void ARunOfAnOpenedModelBooksTheVehiclesTime()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                Haulage(form);
+                Answering(() => Click(form, "ribbonButtonSaveAs_Click"), On<FileDialog>(d => FillSaveDialog(d, "Haul P")));
+                Answering(() => Click(form, "ribbonButtonOpen_Click"), On<FileDialog>(d => d.OK.PerformClick()));
+                SimulationModelInfo opened = Current(form);
+                RunBehindTheLicenceCheck(form, opened);
+                WaitFor(() => opened.InterfaceLocked == LockTypeEnum.None && opened.ModelData.Results != null);
+                Assert.All(opened.ModelData.Results.Vehicles.Cast<MineVehicle>(), v => Assert.Equal(6 * 3600, v.StatisticsTimePerTimeTypePerPeriod.Sum(p => p.Times.Sum()), 3));
             }
         }
 
@@ -316,6 +374,60 @@ namespace MineSimulator.Tests
                 Answering(() => Click(form, "ribbonButtonSave_Click"), On<FileDialog>(d => FillSaveDialog(d, "Controllers")));
                 Answering(() => Click(form, "ribbonButtonOpen_Click"), On<FileDialog>(d => d.OK.PerformClick()));
                 Assert.IsType<LoadAmountControlObject>(Current(form).ModelData.ControllerObjects.Cast<IControlObject>().Single(c => c.Name == "OreLimit"));
+            }
+        }
+
+        // An empty name is refused with the setup screens' message and the name is asked again.
+        [Fact]
+        public void AnEmptyControllerNameIsRefused()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                SimulationModelInfo model = Current(form);
+                Click(form, "ribbonButtonControllerObjects_Click");
+                ControllerObjectsForm screen = model.SubScreensForSimulation.OfType<ControllerObjectsForm>().Single();
+                List<string> seen = Answering(() => screen.Controls.OfType<Button>().Single(b => b.Text == "New load amount controller").PerformClick(),
+                    On<InputForm>(f => { f.Controls.Find("textBoxAnswer", true)[0].Text = ""; ((Button)f.Controls.Find("buttonOK", true)[0]).PerformClick(); }),
+                    OnMessageBox("OK"), On<InputForm>(f => ((Button)f.Controls.Find("buttonCancel", true)[0]).PerformClick()));
+                Assert.Equal(3, seen.Count);
+                Assert.Empty(model.ModelData.ControllerObjects);
+            }
+        }
+
+        // A wrong password leaves the program without a database; the right one, typed again for the same database, opens it.
+        [Fact]
+        public void DatabaseOpensWhenItsPasswordIsTypedAgain()
+        {
+            string database = DataStorage.CurrentDataBase.DataBase;
+            System.Configuration.ApplicationSettingsBase settings = (System.Configuration.ApplicationSettingsBase)typeof(MainForm).Assembly
+                .GetType("MineSimulator.SyvoLiaSettings").GetProperty("Default").GetValue(null);
+            string location = (string)settings["DatabaseLocation"];
+            DataStorage.DatabaseSettings registry = DataStorage.LoadDatabaseSettings(DataStorage.RegistryRoot);
+            try
+            {
+                // The window opens on another database.
+                using (new ScratchDatabase())
+                using (MainForm form = MainWindow.Create())
+                {
+                    Action<string, Tuple<Type, Action<Form>>[]> choose = (password, more) => Answering(() => Click(form, "ribbonButtonDatabase_Click"),
+                        new[] { On<Dialog_boxes.SettingsForm>(d =>
+                        {
+                            foreach (var box in new[] { Tuple.Create("textBoxServer", "127.0.0.1"), Tuple.Create("textBoxDatabase", database), Tuple.Create("textBoxUser", "minesim"), Tuple.Create("textBoxPassword", password) })
+                                ((TextBox)MainWindow.Get(d, box.Item1)).Text = box.Item2;
+                            d.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                        }) }.Concat(more).ToArray());
+                    choose("wrong", new[] { OnMessageBox("OK") });
+                    Assert.False(DataStorage.Instance.Initialized);
+                    choose("minesim", new Tuple<Type, Action<Form>>[0]);
+                    Assert.True(DataStorage.Instance.Initialized);
+                    Assert.Equal(database, DataStorage.CurrentDataBase.DataBase);
+                }
+            }
+            finally
+            {
+                settings["DatabaseLocation"] = location;
+                settings.Save();
+                DataStorage.SaveDatabaseSettings(DataStorage.RegistryRoot, registry);
             }
         }
 
