@@ -953,15 +953,16 @@ namespace MineSimulator
                     }
                     this.ShiftSchedules.Add(shift);
                     ShiftScheduleInfo info = new ShiftScheduleInfo(shift, null);
-                    // The list box is sorted, so Add returns the shift's sorted position, and that
-                    // position is what gets selected.
-                    int index = this.listBoxShiftSchedules.Items.Add(info);
-                    this.listBoxAvailableShifts.Items.Add(info);
-                    // The previously selected shift is saved before the switch.
+                    // The previously selected shift is saved before the add: under Mono, adding
+                    // to the sorted list raises SelectedIndexChanged with -1, which drops it.
                     if (this.SelectedShiftListIndex >= 0)
                     {
                         this.SaveShiftSchedule();
                     }
+                    // The list box is sorted, so Add returns the shift's sorted position, and that
+                    // position is what gets selected.
+                    int index = this.listBoxShiftSchedules.Items.Add(info);
+                    this.listBoxAvailableShifts.Items.Add(info);
                     // The stored index is reset to -1 so the selection handler always sees a
                     // change.
                     this.SelectedShiftListIndex = -1;
@@ -1036,6 +1037,11 @@ namespace MineSimulator
                     }
                     this.ShiftSchedules.Add(shift);
                     ShiftScheduleInfo info = new ShiftScheduleInfo(shift, null);
+                    // Pending edits of the selected shift are saved before the add, as in New.
+                    if (CurrentShiftDirty)
+                    {
+                        this.SaveShiftSchedule();
+                    }
                     int index = this.listBoxShiftSchedules.Items.Add(info);
                     // Rolling shifts are not added to listBoxAvailableShifts, so a rolling shift
                     // is never offered as part of another one.

@@ -124,6 +124,47 @@ namespace MineSimulator.Tests
             Assert.Equal(new[] { 1, 1 }, new[] { "Cycle A", "Cycle B" }.Select(n => ModelDataHolder.DefinedActivityCycles.Cast<ActivityCycle>().Single(c => c.Name == n).Count));
         }
 
+        // New pressed over an item whose edit is still in the screen keeps the edit and selects the new item, whose edit is
+        // kept too; the screens save without an error (face profiles, rock properties, shift schedules, operator costs).
+        [Fact]
+        public void NewOverAnEditedItemKeepsTheEdit()
+        {
+            string[] names = { "A", "B" };
+            FaceProfileForm faces = Open<FaceProfileForm>("ribbonButtonFaceProfiles");
+            foreach (string name in names)
+            {
+                ClickNew(faces, "Face " + name);
+                TypeInto(Find<C1.Win.C1Input.C1TextBox>(faces, "textBoxArea"), name == "B" ? "33" : "22");
+            }
+            RockProfileForm rocks = Open<RockProfileForm>("ribbonButtonRockProperties");
+            foreach (string name in names)
+            {
+                ClickNew(rocks, "Rock " + name);
+                TypeInto(Find<C1.Win.C1Input.C1TextBox>(rocks, "textBoxFillFactorBucket"), name == "B" ? "77" : "66");
+            }
+            ShiftScheduleForm shifts = Open<ShiftScheduleForm>("ribbonButtonShiftSchedules");
+            C1FlexGrid shiftTimes = Find<C1FlexGrid>(shifts, "netFlexGridShiftData");
+            foreach (string name in names)
+            {
+                ClickNew(shifts, "Shift " + name);
+                TypeInto(Find<C1.Win.C1Input.C1TextBox>(shifts, "textBoxShiftBreakVariation"), name == "B" ? "7" : "6");
+                Type(shiftTimes, shiftTimes.Rows.Fixed, shiftTimes.Cols.Fixed, "6:00");
+                Type(shiftTimes, shiftTimes.Rows.Fixed, shiftTimes.Cols.Fixed + 1, "14:00");
+            }
+            OperatorCostForm costs = Open<OperatorCostForm>("ribbonButtonOperatorCosts");
+            C1FlexGrid costGrid = Find<C1FlexGrid>(costs, "netFlexGridCosts");
+            foreach (string name in names)
+            {
+                ClickNew(costs, "Cost " + name);
+                Type(costGrid, costGrid.Rows.Fixed, costGrid.Cols["Cost"].SafeIndex, name == "B" ? "55" : "44");
+            }
+            Assert.Empty(SaveDirtyForms());
+            Assert.Equal(new[] { 22.0, 33.0 }, new[] { "A", "B" }.Select(n => ModelDataHolder.DefinedFaceProfiles.Single(f => f.Name == "Face " + n).Area));
+            Assert.Equal(new[] { 66, 77 }, new[] { "A", "B" }.Select(n => ModelDataHolder.DefinedRockProperties.Cast<RockProfile>().Single(r => r.Name == "Rock " + n).GetFillFactor(true)));
+            Assert.Equal(new[] { 360, 420 }, new[] { "A", "B" }.Select(n => ModelDataHolder.DefinedShiftSchedules.Single(s => s.Name == "Shift " + n).MealBreakVariation));
+            Assert.Equal(new[] { 44.0, 55.0 }, new[] { "A", "B" }.Select(n => ModelDataHolder.DefinedOperatorCosts.Cast<OperatorCost>().Single(c => c.Name == "Cost " + n).CostData[0, 2]));
+        }
+
         // "abc" typed as a mineral's value is reported when the model's screens are saved; the screen opened after it is still saved.
         [Fact]
         public void BadMineralValueIsReported()

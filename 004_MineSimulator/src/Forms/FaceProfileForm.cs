@@ -404,8 +404,13 @@ namespace MineSimulator.Forms
         FaceProfiles.Add(Face);
         FaceProfileList.EventsEnabled = true;
         FaceProfileInfo ProfileInfo = new FaceProfileInfo(Face);
-        // With Sorted set, Add returns the sorted position. Selecting it saves pending edits of
-        // the previous profile first.
+        // Pending edits of the previous profile are saved first: under Mono, adding to the sorted
+        // list raises SelectedIndexChanged with -1, which drops the previous profile's index.
+        if (this.CurrentFaceDirty)
+        {
+          this.SaveFaceProfile();
+        }
+        // With Sorted set, Add returns the sorted position.
         int Index = this.listBoxFaceProfiles.Items.Add(ProfileInfo);
         this.listBoxFaceProfiles.SelectedIndex = Index;
 

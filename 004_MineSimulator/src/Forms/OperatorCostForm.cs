@@ -417,6 +417,12 @@ namespace MineSimulator.Forms
 				}
 				this.OperatorCosts.Add(operatorCost);
 				OperatorCostInfo operatorCostInfo = new OperatorCostInfo(operatorCost);
+				// Pending edits of the previous cost are saved first: under Mono, adding to the
+				// sorted list raises SelectedIndexChanged with -1, which drops the previous index.
+				if (this.CurrentCostDirty)
+				{
+					this.SaveOperatorCost();
+				}
 				int num = this.listBoxOperatorCosts.Items.Add(operatorCostInfo);
 				// The list is sorted, so the new item may land on the index that is already
 				// selected. Setting the same index raises no SelectedIndexChanged, so the

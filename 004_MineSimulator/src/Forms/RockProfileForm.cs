@@ -1010,10 +1010,18 @@ namespace MineSimulator.Forms
                 }
                 this.RockProfiles.Add(newProfile);
                 SyvoLia.Baseclasses.RockProfileInfo newinfo = new SyvoLia.Baseclasses.RockProfileInfo(newProfile);
-                int newIndex = this.listBoxRockProfiles.Items.Add(newinfo);
-                // The list is sorted, so Add returns the sorted position. If that equals the old
-                // selection, setting SelectedIndex may raise no change, so the profile is printed
-                // directly.
+                // Pending edits of the previous profile are saved first: under Mono, adding to the
+                // sorted list raises SelectedIndexChanged with -1, which drops the previous index.
+                if (this.CurrentRockDirty)
+                {
+                    this.SaveRockProfile();
+                }
+                this.listBoxRockProfiles.Items.Add(newinfo);
+                // The list is sorted, so the new profile's position is looked up: Mono's Add gives
+                // back the first item that Equals it (any profile of the same rock type and subtype).
+                int newIndex = this.listBoxRockProfiles.Items.Cast<object>().TakeWhile(item => item != newinfo).Count();
+                // If that equals the old selection, setting SelectedIndex may raise no change, so
+                // the profile is printed directly.
                 if (oldIndex != newIndex)
                 {
                     this.listBoxRockProfiles.SelectedIndex = newIndex;
