@@ -165,6 +165,26 @@ namespace MineSimulator.Tests
             Assert.Equal(new[] { 44.0, 55.0 }, new[] { "A", "B" }.Select(n => ModelDataHolder.DefinedOperatorCosts.Cast<OperatorCost>().Single(c => c.Name == "Cost " + n).CostData[0, 2]));
         }
 
+        // Two disturbance configurations, each with a window, are listed by their names, saved and read back.
+        [Fact]
+        public void TwoDisturbanceConfigurationsAreSavedAndReadBack()
+        {
+            LightVehicleDisturbanceForm screen = Open<LightVehicleDisturbanceForm>("ribbonButtonDisturbances");
+            C1FlexGrid windows = Find<C1FlexGrid>(screen, "netFlexGridDisturbanceData");
+            foreach (string name in new[] { "Config A", "Config B" })
+            {
+                ClickNew(screen, name);
+                Find<Button>(screen, "buttonAddNewTime").PerformClick();
+                Type(windows, 1, windows.Cols["Frequency"].SafeIndex, name == "Config B" ? "600" : "900");
+            }
+            ListBox list = Find<ListBox>(screen, "listBoxConfigurations");
+            Assert.Equal(new[] { "Config A", "Config B" }, list.Items.Cast<object>().Select(list.GetItemText));
+            Assert.Empty(SaveDirtyForms());
+            Reopen();
+            Assert.Equal(new[] { 900.0, 600.0 }, new[] { "Config A", "Config B" }
+                .Select(n => ModelDataHolder.DefinedLightVehicleDisturbances.Single(c => c.Name == n).Single().TimeBetweenDisturbancesInSeconds));
+        }
+
         // "abc" typed as a mineral's value is reported when the model's screens are saved; the screen opened after it is still saved.
         [Fact]
         public void BadMineralValueIsReported()

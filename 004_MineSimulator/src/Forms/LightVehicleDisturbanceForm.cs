@@ -556,6 +556,14 @@ namespace MineSimulator.Forms
 
 			if( result == DialogResult.OK )
 			{
+				// Grid edits of the shown configuration are saved first: under Mono, adding to the
+				// sorted list raises SelectedIndexChanged with -1, which drops the previous index.
+				string error;
+				if( CurrentConfigurationDirty && !SaveConfiguration(out error) )
+				{
+					MessageBox.Show("Error when saving current configuration:" + error, "Configuration error", MessageBoxButtons.OK, MessageBoxIcon.Error );
+					return;
+				}
 				int prevIndex = listBoxConfigurations.SelectedIndex;
 
 				newConfiguration.Name = form.Answer;

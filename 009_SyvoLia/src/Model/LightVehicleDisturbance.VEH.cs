@@ -43,6 +43,14 @@ namespace SyvoLia.Baseclasses
             GUID = guid == Guid.Empty ? Guid.NewGuid() : guid;
             Name = name;
         }
+
+        /// <summary>
+        /// The name, as the configurations list shows it.
+        /// </summary>
+        public override string ToString()
+        {
+            return Name;
+        }
     }
 
     [Serializable]
