@@ -185,6 +185,29 @@ namespace MineSimulator.Tests
                 .Select(n => ModelDataHolder.DefinedLightVehicleDisturbances.Single(c => c.Name == n).Single().TimeBetweenDisturbancesInSeconds));
         }
 
+        // Add on the fleet after the face profiles screen was saved with every profile active (the model's active list
+        // null) adds the vehicle.
+        [Fact]
+        public void FleetAddsAVehicleAfterTheFaceProfilesWereSaved()
+        {
+            ClickNew(Open<FaceProfileForm>("ribbonButtonFaceProfiles"), "Face A");
+            Click<NewMachine>(Open<MachineForm>("ribbonButtonVehicles"), "buttonNew", d =>
+            {
+                Find<TextBox>(d, "textBoxMake").Text = "Hauler";
+                ComboBox types = Find<ComboBox>(d, "comboBoxType");
+                types.SelectedIndex = types.FindStringExact("Truck");
+                ((Button)d.AcceptButton).PerformClick();
+            });
+            Assert.Empty(SaveDirtyForms());
+            Assert.Null(Model.ModelData.ActiveFaceProfiles);
+            Click<AddVehicles>(Tab<FleetForm>(), "buttonAdd", d =>
+            {
+                d.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<DataGridView>()).Single().Rows[0].Cells[1].Value = 1;
+                ((Button)d.AcceptButton).PerformClick();
+            });
+            Assert.Equal(new[] { "Hauler-1" }, Model.ModelData.Vehicles.Cast<MineVehicle>().Select(v => v.Name));
+        }
+
         // "abc" typed as a mineral's value is reported when the model's screens are saved; the screen opened after it is still saved.
         [Fact]
         public void BadMineralValueIsReported()

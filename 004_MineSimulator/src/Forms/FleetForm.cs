@@ -499,7 +499,8 @@ namespace MineSimulator.Forms
 
             // Update tho vehicles face-profiles
             veh.FaceProfileListChange(ModelDataHolder.DefinedFaceProfiles);
-            veh.ChangeActiveFaceProfiles(ModelData.ActiveFaceProfiles);
+            // A null active list means every defined profile is active.
+            veh.ChangeActiveFaceProfiles(ModelData.ActiveFaceProfiles ?? ModelDataHolder.DefinedFaceProfiles);
 
             Vehicles.Add(veh);
 
