@@ -188,6 +188,17 @@ namespace MineSimulator.Tests
             Assert.Equal(Enumerable.Range(table.Rows.Fixed, names.Length).Sum(r => Convert.ToDouble(table[r, "Total"])), Convert.ToDouble(table[total, "Total"]));
         }
 
+        // The periodic statistics and production statistics screens show the run's total cost: the vehicles' total.
+        [Fact]
+        public void PeriodicStatisticsShowTheTotalCosts()
+        {
+            C1FlexGrid vehicles = Grid(run.Screen<VehicleTotalCostForm>(), "tableTotalCost");
+            double total = Convert.ToDouble(vehicles[vehicles.Rows.Count - 1, "Total"]);
+            Assert.True(total > 0);
+            foreach (SubScreenBase screen in new SubScreenBase[] { run.Screen<OutputStatisticsForm>(), run.Screen<OutputProductionStatisticsForm>() })
+                Assert.Equal(total, Convert.ToDouble(Grid(screen, "netFlexGridPeriodicStatistics")[2, "Costs"]), 0);
+        }
+
         // The location sequence lists the loading point worked in the run, from the run's first day.
         [Fact]
         public void LocationSequenceListsTheLoadingPoint()

@@ -133,6 +133,12 @@ namespace SyvoLia.Baseclasses
                 for (int i = 0; i < VehicleCost.DieselHourCostCount; i++)
                     veh.OutputCost.HourCostForWorkHours[i] = veh.OutputCost.TotalWorkHours * cost.GetHourCost(VehicleCost.CostGroupEnum.DieselHours, (VehicleCost.CostTypeEnum)i);
                 veh.OutputCost.HourCostForDieselHours = new[] { veh.DieselTime / 3600.0 * cost.SumDieselHourCosts };
+                // Each report period's total cost, as 001's GraphicVehicle works it out: its share of the investment
+                // (by its length) and the cost of its work hours.
+                veh.OutputCost.PeriodicTotalCost = new double[veh.StatisticsTimePerTimeTypePerPeriod.Select(p => p.Period + 1).DefaultIfEmpty(0).Max()];
+                foreach (TimeStatisticsInfo p in veh.StatisticsTimePerTimeTypePerPeriod)
+                    veh.OutputCost.PeriodicTotalCost[p.Period] += (stateHours > 0 ? p.Times.Sum() / 3600.0 / stateHours * veh.OutputCost.InvestmentCost : 0)
+                        + p.GetTimeForType((int)ObjectStateEnum.Work) / 3600.0 * cost.SumDieselHourCosts;
             }
         }
     }
