@@ -136,6 +136,8 @@ namespace C1.Win.C1FlexGrid
             set
             {
                 if (value == items.Count) return;
+                // A count below the fixed rows or columns lowers them, as C1 does.
+                if (fix > value) fix = value;
                 bool added = value > items.Count;
                 while (items.Count < value) Place(items.Count, Create());
                 if (items.Count > value) Take(value, items.Count - value);

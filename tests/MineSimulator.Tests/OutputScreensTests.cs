@@ -217,6 +217,17 @@ namespace MineSimulator.Tests
             Assert.Equal(run.Model.ModelData.Vehicles.Cast<MineVehicle>().Select(v => v.Name), captions.Skip(1).Distinct());
         }
 
+        // Loading and transport, as chosen in the screen's list: the cost statistics open with their columns (no vehicle
+        // kept work times per location in this run).
+        [Fact]
+        public void LoadingTransportViewsListTheirLocations()
+        {
+            OutputLoadingTransportStatisticsForm screen = run.Screen<OutputLoadingTransportStatisticsForm>();
+            ComboBox choice = (ComboBox)screen.Controls.Find("comboBoxStatisticsType", true)[0];
+            choice.SelectedIndex = choice.FindStringExact("Cost statistics");
+            Assert.Equal("Ton/h", Grid(screen, "netFlexGridLocationCosts")[0, 2]);
+        }
+
         // The results carry each vehicle's state and sub-state times of the run's report period, its 6 hours in all;
         // the vehicle resources screen lists each vehicle with its share of them, some of it in work.
         [Fact]
