@@ -218,7 +218,8 @@ namespace MineSimulator.Tests
         }
 
         // Loading and transport, as chosen in the screen's list: the cost statistics open with their columns (no vehicle
-        // kept work times per location in this run).
+        // kept work times per location in this run), the detailed statistics list the dump (whose amounts they collected)
+        // with what it received.
         [Fact]
         public void LoadingTransportViewsListTheirLocations()
         {
@@ -226,6 +227,11 @@ namespace MineSimulator.Tests
             ComboBox choice = (ComboBox)screen.Controls.Find("comboBoxStatisticsType", true)[0];
             choice.SelectedIndex = choice.FindStringExact("Cost statistics");
             Assert.Equal("Ton/h", Grid(screen, "netFlexGridLocationCosts")[0, 2]);
+            choice.SelectedIndex = choice.FindStringExact("Detailed Loading & Transport statistics");
+            C1FlexGrid detailed = (C1FlexGrid)((Control)MainWindow.Get(screen, "LoadingTransportDetailedStatistics")).Controls[0];
+            double received = Column(Grid(run.Screen<OutputLocationStatisticsForm>(), "netFlexGridPeriodicStatistics"), "dump", "Rec.ore").Last();
+            Assert.StartsWith("dump ore", (string)detailed[0, 1]);
+            Assert.Equal(received, Convert.ToDouble(detailed[1, 1]), 1);
         }
 
         // The results carry each vehicle's state and sub-state times of the run's report period, its 6 hours in all;

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using SyvoLia.Baseclasses;
@@ -6,7 +8,8 @@ using SyvoLia.Baseclasses;
 namespace MineSimulator.Forms
 {
     /// <summary>
-    /// Ore and waste hauled from each location per report period (rows), in tonnes: two columns per location.
+    /// Ore and waste received at each location with detailed loading/transport statistics per report period (rows),
+    /// in tonnes: two columns per location.
     /// </summary>
     public class OutputDetailedLTStatisticsControl : SubFormBaseControl
     {
@@ -42,17 +45,28 @@ namespace MineSimulator.Forms
                 Row row = (Row)BaseForm.AddPeriod(netFlexGridDetailedLT, null, true, per, 1);
                 if (row == null)
                     continue;
+                DateTime from = ModelData.Results.PeriodStartDates[per], to = DateUtil.GetPeriodDates(from, 1, ModelData.Results.ReportLength)[0];
                 foreach (LocationData loc in ModelData.Results.Layout.GetLocations())
                 {
-                    if (loc.StatisticPeriodicHauledKilos == null)
+                    if (loc.LTStatistic == null)
                         continue;
-                    AmountInfo amount = loc.StatisticPeriodicHauledKilos.Find(a => a.Period == per);
+                    // The amounts received in the measuring intervals that end in the period (timed as the export times them).
+                    List<AmountInfo> amounts = loc.LTStatistic.StatisticPeriodReceivedAmountInfo.FindAll(a => IntervalEnd(a.Period) > from && IntervalEnd(a.Period) <= to);
                     int col = FindOrAddColumns(loc);
-                    row[col] = ModelData.Settings.Convert2TonneFromKilos(amount == null ? 0 : amount.Amount[0]);
-                    row[col + 1] = ModelData.Settings.Convert2TonneFromKilos(amount == null ? 0 : amount.Amount[1]);
+                    row[col] = ModelData.Settings.Convert2TonneFromKilos(amounts.Sum(a => a.Amount[0]));
+                    row[col + 1] = ModelData.Settings.Convert2TonneFromKilos(amounts.Sum(a => a.Amount[1]));
                 }
             }
             netFlexGridDetailedLT.AutoSizeCols();
+        }
+
+        /// <summary>
+        /// End of the given measuring interval of the detailed statistics, counted from their start.
+        /// </summary>
+        private DateTime IntervalEnd(int interval)
+        {
+            LoadingTransportStatCollectorInfo info = ModelData.Results.LoadingTransportStatInfo;
+            return (info.RunAlways ? ModelData.Results.Settings.SimStartDate : info.Startdate).AddSeconds(info.TimeBetweenMeasure * interval);
         }
 
         /// <summary>
