@@ -307,7 +307,8 @@ namespace MineSimulator.Tests
 
         // The export guide's results step writes a book whose Total Cost Overview sheet lists each vehicle with the
         // distance it travelled in the run, and no cell of any sheet starts with a line break; a second export into the
-        // same file, with the detailed loading/transport statistics, writes the sheets again and adds the dump's amounts.
+        // same file, with the detailed loading/transport statistics, writes the sheets again and adds the dump's hourly
+        // amounts, up to the run's end.
         [Fact]
         public void ResultsExportWritesTheRunsFigures()
         {
@@ -330,7 +331,12 @@ namespace MineSimulator.Tests
             }
             Assert.Equal(3, written.Count);
             Assert.Contains(written, d => double.Parse(d) > 0);
-            Assert.True(book.GetSheet("dump Amount")?.LastRowNum >= 2, string.Join("; ", messages));
+            // The dump's hourly amounts up to the run's end, the last hour too: all it received.
+            NPOI.SS.UserModel.ISheet amounts = book.GetSheet("dump Amount");
+            Assert.True(amounts?.LastRowNum >= 2, string.Join("; ", messages));
+            Assert.Equal(run.Model.ModelData.Results.Settings.SimEndDate.ToString(), amounts.GetRow(amounts.LastRowNum).GetCell(4).ToString());
+            Assert.Equal(Column(Grid(run.Screen<OutputLocationStatisticsForm>(), "netFlexGridPeriodicStatistics"), "dump", "Rec.ore").Last(),
+                Enumerable.Range(2, amounts.LastRowNum - 1).Sum(r => amounts.GetRow(r).GetCell(5).NumericCellValue), 1);
             for (int i = 0; i < book.NumberOfSheets; i++)
                 foreach (NPOI.SS.UserModel.IRow row in book.GetSheetAt(i))
                     Assert.DoesNotContain(row.Cells, c => c.ToString().StartsWith("\n"));
