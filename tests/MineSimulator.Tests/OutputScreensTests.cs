@@ -15,9 +15,9 @@ using Xunit;
 namespace MineSimulator.Tests
 {
     /// <summary>
-    /// The main window with one model (a loading point, a junction and a dump joined by two drifts, a loader and two
-    /// trucks with an hour cost and an investment each, the dump's detailed amount statistics on), run as
-    /// MainForm.StartSimulation runs it; at its end the window has loaded the results into its output screens.
+    /// The main window with one model (a loading point, a junction and a dump joined by two drifts, a production plan
+    /// location, a loader and two trucks with an hour cost and an investment each, the dump's detailed amount statistics
+    /// on), run as MainForm.StartSimulation runs it; at its end the window has loaded the results into its output screens.
     /// </summary>
     public class RunInMainWindow : IDisposable
     {
@@ -46,6 +46,14 @@ namespace MineSimulator.Tests
             Model.ModelData.LoadingTransportStatInfo = new LoadingTransportStatCollectorInfo { Enabled = true, RunAlways = true, TimeBetweenMeasure = 3600 };
             LTStatisticSettings dumpStatistics = Model.ModelData.Layout.Locations.Single(l => l.Name == "dump").LTSettings;
             dumpStatistics.Enable = dumpStatistics.ReceivedAmount = true;
+            // A production plan location as the planning screen places it, with a plan of 40 t ore a day set in its box.
+            DateTime day = Model.ModelData.Settings.SimStartDate.Date;
+            ProductionPlanLocationData plan = new ProductionPlanLocationData { Name = "Prod.plan", ProdPlan = new ProductionPlanData { IntervalLength = ReportLengthEnum.OneDay, Startdate = day, Enddate = day } };
+            plan.ProdPlan.RockTypesInProductionPlan = new List<RockTypeInfo> { new RockTypeInfo(RockTypeEnum.Ore) { ProductionData = new List<long> { 40000 } } };
+            Vertex point = new Vertex(500, 100, 0);
+            plan.GetSpace().SetPosition(point);
+            Model.ModelData.Layout.AddGraph(new[] { point });
+            Model.ModelData.Layout.AddObject(plan);
             DateTime start = Model.ModelData.Settings.SimStartDate, end = Model.ModelData.Settings.SimEndDate;
             MainWindow.Call(Window, "AddSimulationModel", Model);
             // The general settings screen shows the dates by the day; the run's hours as typed there.
@@ -153,19 +161,12 @@ namespace MineSimulator.Tests
             Assert.Equal("Hauled (ton)", screen.Controls.Find("labelOutput", true)[0].Text);
         }
 
-        // Production, planned against hauled: a plan location's plan of 40 t ore a day counts a quarter for the run's 6 hours.
+        // Production, planned against hauled: the run with a plan location ends, and its plan of 40 t ore a day counts a
+        // quarter for the run's 6 hours.
         [Fact]
         public void ProductionShowsThePlannedTonnes()
         {
-            DateTime day = run.Model.ModelData.Settings.SimStartDate.Date;
-            ProductionPlanLocationData plan = new ProductionPlanLocationData { ProdPlan = new ProductionPlanData { IntervalLength = ReportLengthEnum.OneDay, Startdate = day, Enddate = day } };
-            plan.ProdPlan.RockTypesInProductionPlan = new List<RockTypeInfo> { new RockTypeInfo(RockTypeEnum.Ore) { ProductionData = new List<long> { 40000 } } };
-            run.Model.ModelData.Results.Layout.AddObject(plan);
-            using (OutputProduction screen = new OutputProduction(run.Model.ModelData))
-            {
-                run.Model.ModelData.Results.Layout.RemoveObject(plan);
-                Assert.Equal("10", Grid(screen, "Productiontable")[2, "PlannedOre"]);
-            }
+            Assert.Equal("10", Grid(run.Screen<OutputProduction>(), "Productiontable")[2, "PlannedOre"]);
         }
 
         // Vehicle costs: each vehicle's investment for the run's 6 hours of a year's write-off, and a cost of its work hours;

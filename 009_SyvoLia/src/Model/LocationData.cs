@@ -326,7 +326,7 @@ namespace SyvoLia.Baseclasses
         public ProductionModeEnum ProductionMode;
         public ProductionPlanData ProdPlan;
         public ProductionAmountSettings ProductionAmountSettings = new ProductionAmountSettings();
-        public Activity LoadingAndTransportActivity;
+        public Activity LoadingAndTransportActivity = new Activity(ActivityTypeEnum.LoadingAndTransport, Guid.Empty);
 
         public ProductionPlanLocationData() { LocationSpecificType = LocationEnum.ProductionAdvanced; }
         protected ProductionPlanLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
