@@ -15,9 +15,9 @@ using Xunit;
 namespace MineSimulator.Tests
 {
     /// <summary>
-    /// The main window with one model (a loading point, a junction and a dump joined by two drifts, a loader and two
-    /// trucks with an hour cost and an investment each, the dump's detailed amount statistics on), run as
-    /// MainForm.StartSimulation runs it; at its end the window has loaded the results into its output screens.
+    /// The main window with one model (a loading point, a junction and a dump joined by two drifts, a production plan
+    /// location, a loader and two trucks with an hour cost and an investment each, the dump's detailed amount statistics
+    /// on), run as MainForm.StartSimulation runs it; at its end the window has loaded the results into its output screens.
     /// </summary>
     public class RunInMainWindow : IDisposable
     {
@@ -46,6 +46,14 @@ namespace MineSimulator.Tests
             Model.ModelData.LoadingTransportStatInfo = new LoadingTransportStatCollectorInfo { Enabled = true, RunAlways = true, TimeBetweenMeasure = 3600 };
             LTStatisticSettings dumpStatistics = Model.ModelData.Layout.Locations.Single(l => l.Name == "dump").LTSettings;
             dumpStatistics.Enable = dumpStatistics.ReceivedAmount = true;
+            // A production plan location as the planning screen places it, with a plan of 40 t ore a day set in its box.
+            DateTime day = Model.ModelData.Settings.SimStartDate.Date;
+            ProductionPlanLocationData plan = new ProductionPlanLocationData { Name = "Prod.plan", ProdPlan = new ProductionPlanData { IntervalLength = ReportLengthEnum.OneDay, Startdate = day, Enddate = day } };
+            plan.ProdPlan.RockTypesInProductionPlan = new List<RockTypeInfo> { new RockTypeInfo(RockTypeEnum.Ore) { ProductionData = new List<long> { 40000 } } };
+            Vertex point = new Vertex(500, 100, 0);
+            plan.GetSpace().SetPosition(point);
+            Model.ModelData.Layout.AddGraph(new[] { point });
+            Model.ModelData.Layout.AddObject(plan);
             DateTime start = Model.ModelData.Settings.SimStartDate, end = Model.ModelData.Settings.SimEndDate;
             MainWindow.Call(Window, "AddSimulationModel", Model);
             // The general settings screen shows the dates by the day; the run's hours as typed there.
@@ -153,19 +161,12 @@ namespace MineSimulator.Tests
             Assert.Equal("Hauled (ton)", screen.Controls.Find("labelOutput", true)[0].Text);
         }
 
-        // Production, planned against hauled: a plan location's plan of 40 t ore a day counts a quarter for the run's 6 hours.
+        // Production, planned against hauled: the run with a plan location ends, and its plan of 40 t ore a day counts a
+        // quarter for the run's 6 hours.
         [Fact]
         public void ProductionShowsThePlannedTonnes()
         {
-            DateTime day = run.Model.ModelData.Settings.SimStartDate.Date;
-            ProductionPlanLocationData plan = new ProductionPlanLocationData { ProdPlan = new ProductionPlanData { IntervalLength = ReportLengthEnum.OneDay, Startdate = day, Enddate = day } };
-            plan.ProdPlan.RockTypesInProductionPlan = new List<RockTypeInfo> { new RockTypeInfo(RockTypeEnum.Ore) { ProductionData = new List<long> { 40000 } } };
-            run.Model.ModelData.Results.Layout.AddObject(plan);
-            using (OutputProduction screen = new OutputProduction(run.Model.ModelData))
-            {
-                run.Model.ModelData.Results.Layout.RemoveObject(plan);
-                Assert.Equal("10", Grid(screen, "Productiontable")[2, "PlannedOre"]);
-            }
+            Assert.Equal("10", Grid(run.Screen<OutputProduction>(), "Productiontable")[2, "PlannedOre"]);
         }
 
         // Vehicle costs: each vehicle's investment for the run's 6 hours of a year's write-off, and a cost of its work hours;
@@ -188,6 +189,17 @@ namespace MineSimulator.Tests
             Assert.Equal(Enumerable.Range(table.Rows.Fixed, names.Length).Sum(r => Convert.ToDouble(table[r, "Total"])), Convert.ToDouble(table[total, "Total"]));
         }
 
+        // The periodic statistics and production statistics screens show the run's total cost: the vehicles' total.
+        [Fact]
+        public void PeriodicStatisticsShowTheTotalCosts()
+        {
+            C1FlexGrid vehicles = Grid(run.Screen<VehicleTotalCostForm>(), "tableTotalCost");
+            double total = Convert.ToDouble(vehicles[vehicles.Rows.Count - 1, "Total"]);
+            Assert.True(total > 0);
+            foreach (SubScreenBase screen in new SubScreenBase[] { run.Screen<OutputStatisticsForm>(), run.Screen<OutputProductionStatisticsForm>() })
+                Assert.Equal(total, Convert.ToDouble(Grid(screen, "netFlexGridPeriodicStatistics")[2, "Costs"]), 0);
+        }
+
         // The location sequence lists the loading point worked in the run, from the run's first day.
         [Fact]
         public void LocationSequenceListsTheLoadingPoint()
@@ -204,6 +216,23 @@ namespace MineSimulator.Tests
             C1FlexGrid grid = Grid(run.Screen<OutputLoadingTransportStatisticsForm>(), "netFlexGridVehicleAmounts");
             IEnumerable<string> captions = Enumerable.Range(0, grid.Cols.Count).Select(c => Convert.ToString(grid[0, c]));
             Assert.Equal(run.Model.ModelData.Vehicles.Cast<MineVehicle>().Select(v => v.Name), captions.Skip(1).Distinct());
+        }
+
+        // Loading and transport, as chosen in the screen's list: the cost statistics open with their columns (no vehicle
+        // kept work times per location in this run), the detailed statistics list the dump (whose amounts they collected)
+        // with what it received.
+        [Fact]
+        public void LoadingTransportViewsListTheirLocations()
+        {
+            OutputLoadingTransportStatisticsForm screen = run.Screen<OutputLoadingTransportStatisticsForm>();
+            ComboBox choice = (ComboBox)screen.Controls.Find("comboBoxStatisticsType", true)[0];
+            choice.SelectedIndex = choice.FindStringExact("Cost statistics");
+            Assert.Equal("Ton/h", Grid(screen, "netFlexGridLocationCosts")[0, 2]);
+            choice.SelectedIndex = choice.FindStringExact("Detailed Loading & Transport statistics");
+            C1FlexGrid detailed = (C1FlexGrid)((Control)MainWindow.Get(screen, "LoadingTransportDetailedStatistics")).Controls[0];
+            double received = Column(Grid(run.Screen<OutputLocationStatisticsForm>(), "netFlexGridPeriodicStatistics"), "dump", "Rec.ore").Last();
+            Assert.StartsWith("dump ore", (string)detailed[0, 1]);
+            Assert.Equal(received, Convert.ToDouble(detailed[1, 1]), 1);
         }
 
         // The results carry each vehicle's state and sub-state times of the run's report period, its 6 hours in all;
@@ -279,7 +308,8 @@ namespace MineSimulator.Tests
 
         // The export guide's results step writes a book whose Total Cost Overview sheet lists each vehicle with the
         // distance it travelled in the run, and no cell of any sheet starts with a line break; a second export into the
-        // same file, with the detailed loading/transport statistics, writes the sheets again and adds the dump's amounts.
+        // same file, with the detailed loading/transport statistics, writes the sheets again and adds the dump's hourly
+        // amounts, up to the run's end.
         [Fact]
         public void ResultsExportWritesTheRunsFigures()
         {
@@ -302,7 +332,12 @@ namespace MineSimulator.Tests
             }
             Assert.Equal(3, written.Count);
             Assert.Contains(written, d => double.Parse(d) > 0);
-            Assert.True(book.GetSheet("dump Amount")?.LastRowNum >= 2, string.Join("; ", messages));
+            // The dump's hourly amounts up to the run's end, the last hour too: all it received.
+            NPOI.SS.UserModel.ISheet amounts = book.GetSheet("dump Amount");
+            Assert.True(amounts?.LastRowNum >= 2, string.Join("; ", messages));
+            Assert.Equal(run.Model.ModelData.Results.Settings.SimEndDate.ToString(), amounts.GetRow(amounts.LastRowNum).GetCell(4).ToString());
+            Assert.Equal(Column(Grid(run.Screen<OutputLocationStatisticsForm>(), "netFlexGridPeriodicStatistics"), "dump", "Rec.ore").Last(),
+                Enumerable.Range(2, amounts.LastRowNum - 1).Sum(r => amounts.GetRow(r).GetCell(5).NumericCellValue), 1);
             for (int i = 0; i < book.NumberOfSheets; i++)
                 foreach (NPOI.SS.UserModel.IRow row in book.GetSheetAt(i))
                     Assert.DoesNotContain(row.Cells, c => c.ToString().StartsWith("\n"));
