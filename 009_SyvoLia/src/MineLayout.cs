@@ -1070,9 +1070,7 @@ namespace SyvoLia.Baseclasses
 			DevelopmentSectionData subSec = null;
 			MineSection sec = null;
 			// first search all all sections
-			secs = FindSections(MineSection.SectionTypeEnum.Development);
-			// FindSections returns null when no development section exists, so this loop needs at
-			// least one.
+			secs = FindSections(MineSection.SectionTypeEnum.Development) ?? new List<MineSection>();
 			for (int i = 0; i < secs.Count; i++)
 			{
 				dsec = (DevelopmentSectionData)secs[i];

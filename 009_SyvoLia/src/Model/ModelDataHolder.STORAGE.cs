@@ -17,6 +17,7 @@ namespace SyvoLia.Baseclasses
             sim.Settings = Settings;
             sim.ResourcePools = ResourcePools;
             sim.FaceProfiles = DefinedFaceProfiles;
+            sim.WorkManagerPlugin = WorkManagerPlugin;
             if (sim.SimulationSettings == null)
                 sim.SimulationSettings = new SimulationSettings();
             if (sim.Layout == null)
