@@ -496,6 +496,7 @@ namespace SyvoLia.Baseclasses
 			this.PossibleDestinations = null;
 			RemovedProcessLocations = null;
 			this.ProcessLocations = null;
+			AllMineAreas = null;
 			// A fresh list replaces the old one instead of clearing it, so anyone still holding
 			// the previous StatisticsList keeps its data; if the field is null it stays null.
 			if (StatisticDateStatistics != null)
@@ -1034,8 +1035,8 @@ namespace SyvoLia.Baseclasses
 		/// <returns></returns>
 		public List<int> GetAllAreas()
 		{
-			// The area list is built once and cached; sections or locations added later are not
-			// included unless AllMineAreas is reset, and Reset does not reset it.
+			// The area list is built once and cached until Reset; sections or locations added later
+			// are not included.
 			if (AllMineAreas == null)
 			{
 				AllMineAreas = new List<int>(10);

@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using C1.Win.C1Ribbon;
 using MineSimulator.Forms;
+using Newtonsoft.Json;
 using SimDataStorage;
 using SyvoLia.Baseclasses;
 using Xunit;
@@ -342,6 +343,66 @@ namespace MineSimulator.Tests
             finally
             {
                 settings.Reload();
+            }
+        }
+
+        // Runs in the work-manager plug-in's work mode (the plug-in's work method on the general settings screen,
+        // each vehicle paired with the server's equipment through Match Vehicle) end with results: the haulage
+        // model's, and with its first drift an LV heading for a drill rig the next, whose requests and tasks are
+        // on the IMO server stand-in.
+        [Fact]
+        public void RunsInThePluginsWorkModeEndWithResultsAndLeaveTheHeadingsTasksOnTheServer()
+        {
+            IMOServer.Server server = new IMOServer.Server(80);
+            server.Start();
+            server.SetEquipment("[{\"Name\":\"Loader\"},{\"Name\":\"Truck\"},{\"Name\":\"Drill\"}]");
+            try
+            {
+                using (MainForm form = MainWindow.Create())
+                {
+                    SimulationModelInfo model = Haulage(form);
+                    SectionData drift = model.ModelData.Layout.Sections.First();
+                    drift.Name = "LV 100";
+                    drift.ActivityCycle = new ActivityCycle(Guid.Empty) { Name = "Drilling" };
+                    drift.ActivityCycle.AddActivity(new Activity(ActivityTypeEnum.Drilling, Guid.Empty));
+                    MineVehicle loader = (MineVehicle)model.ModelData.Vehicles[0];
+                    DrillrigVehicle drill = (DrillrigVehicle)DataStorage.CreateVehicle(MineVehicle.VehicleTypeEnum.Drillrig, "Drill", Guid.NewGuid());
+                    drill.IdleLocationID = loader.IdleLocationID;
+                    drill.ShiftSchedule = loader.ShiftSchedule;
+                    drill.MechanicalAvailability = new Availability();
+                    drill.AdvanceLength.ValueList[0] = 4;
+                    model.ModelData.Vehicles.Add(drill);
+
+                    IMOService.WorkManagement plugin = (IMOService.WorkManagement)model.ModelData.WorkManagerPlugin;
+                    WaitFor(() => plugin.CommunicationState == SyvoLia.WorkManagement.CommunicationStateEnum.Connected);
+                    // Each vehicle's row given the equipment of the same place in the list.
+                    Answering(() => Ribbon3DCommandsTests.Click(((RibbonGroup)plugin.GetRibbonGroup()).Items.OfType<RibbonButton>().Single(b => b.Text == "Match Vehicle")),
+                        On<IMOService.Form1>(d =>
+                        {
+                            foreach (DataGridViewRow row in ((DataGridView)d.Controls.OfType<TabControl>().Single().TabPages[1].Controls[0]).Rows)
+                                row.Cells[1].Value = ((DataGridViewComboBoxCell)row.Cells[1]).Items[row.Index + 1];
+                            d.AcceptButton.PerformClick();
+                        }));
+                    ComboBox modes = (ComboBox)model.SubScreensForSimulation.OfType<GeneralSettingsForm>().Single().Controls.Find("comboBoxWorkMode", true)[0];
+                    modes.SelectedItem = modes.Items.OfType<Forms.WorkModeItem>().Single(i => i.Text == "DRAVEVIO work engine");
+                    foreach (bool heading in new[] { false, true })
+                    {
+                        drift.DevelopmentSection = heading;
+                        model.ModelData.Results = null;
+                        Assert.Empty(GuidesTests.Answering(() =>
+                        {
+                            RunBehindTheLicenceCheck(form, model);
+                            WaitFor(() => model.InterfaceLocked == LockTypeEnum.None && model.ModelData.Results != null);
+                        }, f => false, f => { }));
+                    }
+                    using (WebClient client = new WebClient())
+                        Assert.Equal(new[] { "LV 100.1", "LV 100.2", "LV 100.3", "LV 100.4", "LV 100.5" }, JsonConvert.DeserializeAnonymousType(
+                            client.DownloadString("http://127.0.0.1/imo/api/OperatorStation/tasks/forequipmentandstatus/-1"), new[] { new { OrderNumber = "" } }).Select(t => t.OrderNumber));
+                }
+            }
+            finally
+            {
+                server.Stop();
             }
         }
     }

@@ -70,7 +70,7 @@ namespace MineSimulator.Tests
             Click(button);
         }
 
-        private static void Click(RibbonButton button)
+        internal static void Click(RibbonButton button)
         {
             typeof(RibbonButton).GetMethod("PerformClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(button, null);
         }
