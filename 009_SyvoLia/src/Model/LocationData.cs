@@ -190,7 +190,7 @@ namespace SyvoLia.Baseclasses
     [Serializable]
     public partial class BackfillPlantLocationData : LocationData
     {
-        public BackfillPlantLocationData() { }
+        public BackfillPlantLocationData() { LocationSpecificType = LocationEnum.BackfillPlant; }
         protected BackfillPlantLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
@@ -199,7 +199,7 @@ namespace SyvoLia.Baseclasses
     {
         public double AmountToRecieve;
 
-        public BackfillRecipientLocationData() { }
+        public BackfillRecipientLocationData() { LocationSpecificType = LocationEnum.BackfillRecipient; }
         protected BackfillRecipientLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
@@ -230,7 +230,7 @@ namespace SyvoLia.Baseclasses
         public long EmptySpeedKilosPerHour = 1000;
         public bool ConnectDirectlyToEndLocation;
 
-        public SiloLocationData() { }
+        public SiloLocationData() { LocationSpecificType = LocationEnum.Silo; }
         protected SiloLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
@@ -270,7 +270,7 @@ namespace SyvoLia.Baseclasses
     [Serializable]
     public partial class LoadingBayLocationData : LocationData
     {
-        public LoadingBayLocationData() { }
+        public LoadingBayLocationData() { LocationSpecificType = LocationEnum.LoadingBay1; }
         protected LoadingBayLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
@@ -381,7 +381,7 @@ namespace SyvoLia.Baseclasses
         public Guid EndLocationID = Guid.Empty;
         public double TimeUntilOperational;
 
-        public TopTransferPassData() { }
+        public TopTransferPassData() { LocationSpecificType = LocationEnum.TTP; }
         protected TopTransferPassData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
@@ -396,7 +396,7 @@ namespace SyvoLia.Baseclasses
         public double StartTime = 6 * SECONDSINHOUR;
         public double EndTime = 18 * SECONDSINHOUR;
 
-        public CementStationData() { }
+        public CementStationData() { LocationSpecificType = LocationEnum.CementStation; }
         protected CementStationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 }
