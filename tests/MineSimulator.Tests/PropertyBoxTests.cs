@@ -89,6 +89,12 @@ namespace MineSimulator.Tests
             MeetingLocationData meeting = new MeetingLocationData { Name = "meeting" };
             ConveyorLocationData conveyor = new ConveyorLocationData { Name = "conveyor" };
             ProductionPlanLocationData plan = new ProductionPlanLocationData { Name = "plan" };
+            SiloLocationData silo = new SiloLocationData { Name = "silo" };
+            CementStationData cement = new CementStationData { Name = "cement station" };
+            TopTransferPassData ttp = new TopTransferPassData { Name = "top transfer pass" };
+            LoadingBayLocationData bay = new LoadingBayLocationData { Name = "loading bay" };
+            BackfillPlantLocationData plant = new BackfillPlantLocationData { Name = "backfill plant" };
+            BackfillRecipientLocationData backfill = new BackfillRecipientLocationData { Name = "backfill recipient" };
             var cases = new[]
             {
                 Tuple.Create<LocationData, Action<Form>, Func<bool>>(dump, box => Toggle(box, "checkBoxUnlimitedCrusherSpeed"), () => !dump.UnlimitedCrusherSpeed),
@@ -102,6 +108,12 @@ namespace MineSimulator.Tests
                     Type(box.Controls.Find("textBoxSpeed", true)[0], "7");
                 }, () => conveyor.LocationMode == ConveyorLocationData.ModeEnum.CONVEYORENDLOCATION && conveyor.SpeedInMetersPerSecond == 7),
                 Tuple.Create<LocationData, Action<Form>, Func<bool>>(plan, box => Toggle(box, "checkBoxUseBlastSchedule"), () => plan.ProductionAmountSettings.UseBlastSchedule),
+                Tuple.Create<LocationData, Action<Form>, Func<bool>>(silo, box => Type(Show(box, "textBoxTimeUntilOperational"), "2"), () => silo.StartDelay.GetDistribution(Guid.Empty).ValueList[0] == 7200),
+                Tuple.Create<LocationData, Action<Form>, Func<bool>>(cement, box => Toggle(box, "checkBoxAlwaysWorking"), () => !cement.WorkAlways),
+                Tuple.Create<LocationData, Action<Form>, Func<bool>>(ttp, box => Type(Show(box, "textBoxMineArea"), "7"), () => ttp.Area == 7),
+                Tuple.Create<LocationData, Action<Form>, Func<bool>>(bay, box => Type(Show(box, "textBoxMineArea"), "7"), () => bay.Area == 7),
+                Tuple.Create<LocationData, Action<Form>, Func<bool>>(plant, box => Type(Show(box, "textBoxMineArea"), "7"), () => plant.Area == 7),
+                Tuple.Create<LocationData, Action<Form>, Func<bool>>(backfill, box => Toggle(box, "checkBoxUseStartDelay"), () => backfill.UseStartDelay),
             };
             for (int i = 0; i < cases.Length; i++)
             {

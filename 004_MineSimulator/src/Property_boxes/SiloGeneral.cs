@@ -279,13 +279,14 @@ namespace MineSimulator.Property_boxes
                 else
                 {
                     // This changes the loaded data itself, forcing the start delay to a
-                    // Distribution type so that the Guid.Empty entry read below exists.
-                    if (location.StartDelay.DistributionType != DistributionInfo.DistributionEnum.Distribution)
+                    // Constant type; a silo with no Guid.Empty entry of it shows no time.
+                    if (location.StartDelay.DistributionType != DistributionInfo.DistributionEnum.Constant)
                     {
-                        location.StartDelay.DistributionType = DistributionInfo.DistributionEnum.Distribution;
+                        location.StartDelay.DistributionType = DistributionInfo.DistributionEnum.Constant;
                     }
                     DistributionInfo d = location.StartDelay.GetDistribution(Guid.Empty);
-                    textBoxTimeUntilOperational.Value = d.ValueList[0] / 3600;
+                    if (d != null)
+                        textBoxTimeUntilOperational.Value = d.ValueList[0] / 3600;
                 }
 
                 if ((mainDataHolder != null) && (mainDataHolder.AvailableDate != location.AvailableDate))
@@ -393,7 +394,7 @@ namespace MineSimulator.Property_boxes
                     checkBoxConnectDirectlyToLocation.Checked = location.ConnectDirectlyToEndLocation;
                 }
 
-                if ((mainDataHolder != null) && (mainDataHolder.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Total] != location.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Total]))
+                if ((mainDataHolder != null) && (mainDataHolder.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore] != location.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore]))
                 {
                     comboBoxLoadingTransportConnection.BackColor = ColorDifferent;
                 }
@@ -402,7 +403,7 @@ namespace MineSimulator.Property_boxes
                     // Any destination type other than Location maps to Guid.Empty. If no entry in
                     // possibleDestinations has a matching LocID, Find returns null and the combo
                     // box shows no selection.
-                    Guid destinationID = (location.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Total].TransportDestinationType != DestinationEnum.Location) ? Guid.Empty : location.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Total].TransportDestinationID;
+                    Guid destinationID = (location.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationType != DestinationEnum.Location) ? Guid.Empty : location.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID;
                     comboBoxLoadingTransportConnection.SelectedItem = possibleDestinations.Find(o => o.LocID == destinationID);
                 }
 

@@ -230,7 +230,7 @@ namespace SyvoLia.Baseclasses
         public long EmptySpeedKilosPerHour = 1000;
         public bool ConnectDirectlyToEndLocation;
 
-        public SiloLocationData() { LocationSpecificType = LocationEnum.Silo; }
+        public SiloLocationData() { LocationSpecificType = LocationEnum.Silo; StartDelay = new DistributionInfoList(false); }
         protected SiloLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
