@@ -637,7 +637,7 @@ namespace NETFlexGrid
                     ScrollInfoStruct si = new ScrollInfoStruct();
                     si.fMask = SIF_ALL;
                     si.cbSize = Marshal.SizeOf(si);
-                    GetScrollInfo(this.Handle, 1, ref si);
+                    GetScrollInfo(IsHandleCreated ? this.Handle : IntPtr.Zero, 1, ref si);
                     mVscrollPos = si.nPos;
                 }
                 else
@@ -657,7 +657,7 @@ namespace NETFlexGrid
             ScrollInfoStruct si = new ScrollInfoStruct();
             si.fMask = SIF_ALL;
             si.cbSize = Marshal.SizeOf(si);
-            GetScrollInfo(this.Handle, 1, ref si);
+            GetScrollInfo(IsHandleCreated ? this.Handle : IntPtr.Zero, 1, ref si);
             // Scrolled fires only when the stored position really changed, so a resize that keeps
             // the view in place raises no event.
             if (mVscrollPos != si.nPos)

@@ -165,6 +165,23 @@ namespace MineSimulator.Tests
             Assert.Equal(new[] { 44.0, 55.0 }, new[] { "A", "B" }.Select(n => ModelDataHolder.DefinedOperatorCosts.Cast<OperatorCost>().Single(c => c.Name == "Cost " + n).CostData[0, 2]));
         }
 
+        // The shift and operator cost screens' time grids stand in their screens, large enough to show their first day,
+        // once a new item shows them.
+        [Fact]
+        public void TimeGridsStandInTheirScreens()
+        {
+            SubScreenBase shifts = Open<ShiftScheduleForm>("ribbonButtonShiftSchedules");
+            ClickNew(shifts, "Shift A");
+            SubScreenBase costs = Open<OperatorCostForm>("ribbonButtonOperatorCosts");
+            ClickNew(costs, "Cost A");
+            Application.DoEvents();
+            foreach (C1FlexGrid grid in new[] { Find<C1FlexGrid>(shifts, "netFlexGridShiftData"), Find<C1FlexGrid>(costs, "netFlexGridCosts") })
+            {
+                Assert.True(grid.Parent.RectangleToScreen(grid.Bounds).Contains(grid.RectangleToScreen(grid.ClientRectangle)), grid.Name);
+                Assert.True(grid.ClientSize.Height > grid.Rows[grid.Rows.Fixed].Bottom, grid.Name);
+            }
+        }
+
         // Two disturbance configurations, each with a window, are listed by their names, saved and read back.
         [Fact]
         public void TwoDisturbanceConfigurationsAreSavedAndReadBack()
