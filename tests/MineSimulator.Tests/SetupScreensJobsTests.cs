@@ -295,7 +295,7 @@ namespace MineSimulator.Tests
         }
 
         // An operator cost whose second period starts at 7:45, saved with the model from the ribbon, reads 07:45 on the
-        // screen of the model opened again.
+        // screen of the model opened again, once chosen in its list (the screen shows the first cost by name).
         [Fact]
         public void OperatorCostTimeIsSavedAndReadBack()
         {
@@ -308,7 +308,10 @@ namespace MineSimulator.Tests
             Type(Find<C1FlexGrid>(screen, "netFlexGridCosts"), 2, 1, "7:45");
             Assert.Empty(Messages(() => MainWindow.Call(window, "ribbonButtonSave_Click", null, EventArgs.Empty)));
             OpenSaved();
-            Assert.Equal("07:45", Find<C1FlexGrid>(Open<OperatorCostForm>("ribbonButtonOperatorCosts"), "netFlexGridCosts")[2, "StartTime"]);
+            screen = Open<OperatorCostForm>("ribbonButtonOperatorCosts");
+            ListBox list = Find<ListBox>(screen, "listBoxOperatorCosts");
+            list.SelectedIndex = list.FindStringExact("Night");
+            Assert.Equal("07:45", Find<C1FlexGrid>(screen, "netFlexGridCosts")[2, "StartTime"]);
         }
 
         /// <summary>Clicks the current model's tab of the screen type and gives back the screen.</summary>
