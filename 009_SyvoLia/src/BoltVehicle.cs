@@ -320,7 +320,7 @@ namespace SyvoLia.Baseclasses
         {
             base.reset();
 
-            BoltActivityTimes.reset();
+            BoltActivityTimes?.reset();
         }
 
         /// <summary>

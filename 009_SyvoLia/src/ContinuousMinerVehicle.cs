@@ -876,10 +876,10 @@ namespace SyvoLia.Baseclasses
         {
             base.reset();
 
-            LoadActivitySpeed.reset();
-            BoltActivityTimes.reset();
-            MeshActivityTimes.reset();
-            ShotcreteActivityTimes.reset();
+            LoadActivitySpeed?.reset();
+            BoltActivityTimes?.reset();
+            MeshActivityTimes?.reset();
+            ShotcreteActivityTimes?.reset();
             StatisticsMetersDeveloped = 0.0;
         }
 

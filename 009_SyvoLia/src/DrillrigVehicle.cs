@@ -237,9 +237,9 @@ namespace SyvoLia.Baseclasses
         public override void reset()
         {
             base.reset();
-            // BoltActivityTimes is reset without a null check, unlike the grouting times, which
-            // may be null in data older than version 2.
-            BoltActivityTimes.reset();
+            // The bolt and grouting times are null until set on the vehicle's times page (the
+            // grouting times also in data older than version 2).
+            BoltActivityTimes?.reset();
             if (GroutingActivityTimes != null)
                 GroutingActivityTimes.reset();
             StatisticsMetersDeveloped = 0;
