@@ -517,7 +517,7 @@ namespace MineSimulator
             elements.Add(section.ID, devHandler.InitDevelopment(section, false));
           }
 
-          List<Vertex> endpoints = layout.GetAllEndpoints();
+          List<Vertex> endpoints = layout.Points.FindAll(v => v.IsEndpoint() || locationLookupTable.GetLocIDFromVertexID(v.ID) != Guid.Empty);
           Vertex vertex = null;
           MovingObject location = null;
           Guid ID = Guid.Empty;

@@ -460,8 +460,8 @@ namespace MineSimulator.Tests
 
         // Runs in the work-manager plug-in's work mode (the plug-in's work method on the general settings screen,
         // each vehicle paired with the server's equipment through Match Vehicle) end with results: the haulage
-        // model's, and with its first drift an LV heading for a drill rig the next, whose requests and tasks are
-        // on the IMO server stand-in.
+        // model's, and with its second drift an LV heading for a drill rig (from the end of the first, where the
+        // animated run takes it up) the next, whose requests and tasks are on the IMO server stand-in.
         [Fact]
         public void RunsInThePluginsWorkModeEndWithResultsAndLeaveTheHeadingsTasksOnTheServer()
         {
@@ -473,7 +473,7 @@ namespace MineSimulator.Tests
                 using (MainForm form = MainWindow.Create())
                 {
                     SimulationModelInfo model = Haulage(form);
-                    SectionData drift = model.ModelData.Layout.Sections.First();
+                    SectionData drift = model.ModelData.Layout.Sections.Last();
                     drift.Name = "LV 100";
                     drift.ActivityCycle = new ActivityCycle(Guid.Empty) { Name = "Drilling" };
                     drift.ActivityCycle.AddActivity(new Activity(ActivityTypeEnum.Drilling, Guid.Empty));

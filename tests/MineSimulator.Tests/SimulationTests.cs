@@ -35,6 +35,9 @@ namespace MineSimulator.Tests
             {
                 SectionData drift = new SectionData(model.Settings) { Name = "drift " + i };
                 Edge edge = new Edge(vertices[i], vertices[i + 1]);
+                // Its ends know it, as the editor leaves a drift.
+                vertices[i].Connections.Add(edge);
+                vertices[i + 1].Connections.Add(edge);
                 model.Layout.AddGraph(edge);
                 drift.SetGraph(new Graph[0]);
                 drift.AddGraphElement(edge);
