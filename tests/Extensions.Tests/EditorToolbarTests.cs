@@ -111,19 +111,22 @@ namespace Extensions.Tests
 			form.Close();
 		}
 
-		// Snap to point and Snap to sections each switch snapping on and off again; the button shows it.
+		// Snap to point, Snap to sections and Show/hide progressbar for locations each switch their
+		// feature of the view on and off again; the button shows it.
 		[Fact]
-		public void SnapButtonsSwitchSnappingOnAndOff()
+		public void ToggleButtonsSwitchTheirFeatureOnAndOff()
 		{
 			Form form;
 			DeveloperGUI gui = EditorTests.Open(out form);
-			ViewGraphics marker = gui.ModelView.GetViews()[0].GetGraphics(ViewFeatures.Snap);
-			foreach (string text in new[] { "Snap to point", "Snap to sections" })
+			ViewPanel view = gui.ModelView.GetViews()[0];
+			foreach (Tuple<string, ViewFeatures> toggle in new[] { Tuple.Create("Snap to point", ViewFeatures.Snap),
+				Tuple.Create("Snap to sections", ViewFeatures.Snap), Tuple.Create("Show/hide progressbar for locations", ViewFeatures.Location) })
 			{
-				ToolStripButton snap = (ToolStripButton)Press(gui, text);
-				Assert.True(snap.Checked && marker.IsVisible());
-				Press(gui, text);
-				Assert.False(snap.Checked || marker.IsVisible());
+				ViewGraphics feature = view.GetGraphics(toggle.Item2);
+				ToolStripButton button = (ToolStripButton)Press(gui, toggle.Item1);
+				Assert.True(button.Checked && feature.IsVisible(), toggle.Item1);
+				Press(gui, toggle.Item1);
+				Assert.False(button.Checked || feature.IsVisible(), toggle.Item1);
 			}
 			form.Close();
 		}
@@ -148,20 +151,6 @@ namespace Extensions.Tests
 			gui.TriggerEvent(CommandsAndStates.ObjectDistance);
 			Assert.Contains(Window<DistanceControl>().Controls[0].Controls.OfType<Label>(), l => l.Text == string.Format("Straight: {0:0.00} m", ab.Length));
 			Window<DistanceControl>().FindForm().Close();
-			form.Close();
-		}
-
-		// Show/hide progressbar for locations shows the view's location progress and hides it again.
-		[Fact]
-		public void LocationProgressBarButtonTogglesTheBar()
-		{
-			Form form;
-			DeveloperGUI gui = EditorTests.Open(out form);
-			ViewGraphics bar = gui.ModelView.GetViews()[0].GetGraphics(ViewFeatures.Location);
-			ToolStripButton button = (ToolStripButton)Press(gui, "Show/hide progressbar for locations");
-			Assert.True(button.Checked && bar.IsVisible());
-			Press(gui, "Show/hide progressbar for locations");
-			Assert.False(button.Checked || bar.IsVisible());
 			form.Close();
 		}
 
