@@ -79,9 +79,10 @@ namespace Extensions.Tests
 			form.Close();
 		}
 
-		// In discrete zoom a left click zooms in by a step, a right click out by as much.
+		// In discrete zoom a left click zooms in by a step, a right click out by as much; a wheel notch
+		// forward zooms in by the same step, a notch back out by as much.
 		[Fact]
-		public void DiscreteZoomStepsInAndOut()
+		public void DiscreteZoomAndWheelStepInAndOut()
 		{
 			Form form;
 			DeveloperGUI gui = EditorTests.Open(out form);
@@ -92,18 +93,7 @@ namespace Extensions.Tests
 			Assert.Equal(zoom * Math.Exp(0.1), view.GetScale(), 6);
 			Click(gui, MouseButtons.Right, 200, 200);
 			Assert.Equal(zoom, view.GetScale(), 6);
-			form.Close();
-		}
-
-		// A wheel notch forward zooms in by the discrete zoom step, a notch back out by as much.
-		[Fact]
-		public void WheelZoomsInAndBack()
-		{
-			Form form;
-			DeveloperGUI gui = EditorTests.Open(out form);
-			ViewPanel view = gui.ModelView.GetViews()[0];
 			CommandListener listener = (CommandListener)gui.ModelView.GetListener();
-			double zoom = view.GetScale();
 			listener.MouseWheel(view, new MouseEventArgs(MouseButtons.None, 0, 200, 200, 120));
 			Assert.Equal(zoom * Math.Exp(0.1), view.GetScale(), 6);
 			listener.MouseWheel(view, new MouseEventArgs(MouseButtons.None, 0, 200, 200, -120));
