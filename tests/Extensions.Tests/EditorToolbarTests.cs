@@ -64,6 +64,24 @@ namespace Extensions.Tests
 			form.Close();
 		}
 
+		// View layout, Draw line, Section profile and 3D properties (the commands their buttons send)
+		// open their window again after it was closed with its close box.
+		[Fact]
+		public void WindowsOpenAgainAfterClosing()
+		{
+			Form form;
+			DeveloperGUI gui = EditorTests.Open(out form);
+			foreach (Tuple<CommandsAndStates, Type> window in new[] { Tuple.Create(CommandsAndStates.SessionClear, typeof(ViewLayoutControl)),
+				Tuple.Create(CommandsAndStates.ObjectDraw, typeof(PositionControl)), Tuple.Create(CommandsAndStates.SectionGraphicsMenu, typeof(SectionGraphicsControl)),
+				Tuple.Create(CommandsAndStates.Setting3DProperties, typeof(SettingsMultiControl)) })
+				for (int i = 0; i < 2; i++)
+				{
+					gui.TriggerEvent(window.Item1);
+					Assert.Single(form.OwnedForms, f => f.Controls.Cast<Control>().Any(window.Item2.IsInstanceOfType)).Close();
+				}
+			form.Close();
+		}
+
 		// Insert point, a click on a drift and the right button: the drift gets a point there.
 		[Fact]
 		public void InsertPointSplitsTheDrift()

@@ -470,6 +470,7 @@ namespace Extensions
                     display.SetDisplayMode(DevManager.Display.OpenSectionGraphics);
                     display.Repaint();
                     break;
+                case CommandsAndStates.Settings3DChanged:
                 case CommandsAndStates.CancelDisplaySurface:
                     display.SetDisplayMode(DevManager.Display.CloseSectionGraphics);
                     break;

@@ -43,5 +43,10 @@ namespace Extensions
 		{
 			buttonAddPoint.Enabled = enable;
 		}
+
+		public override void Close()
+		{
+			Close(CommandsAndStates.CloseLineProperties);
+		}
 	}
 }

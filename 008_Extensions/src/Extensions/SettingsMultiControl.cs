@@ -154,6 +154,12 @@ namespace Extensions
 				settingControls[i].Cancel();
 		}
 
+		public override void Close()
+		{
+			// The drawing tools close as the properties do: that close clears every panel either fills.
+			Close(CommandsAndStates.Close3DViewProperties);
+		}
+
         /// <summary>
         /// Adds a settings control to this panel.
         /// </summary>

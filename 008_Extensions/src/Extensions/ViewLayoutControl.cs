@@ -48,5 +48,10 @@ namespace Extensions
 			if (eventManager != null)
 				eventManager.ActionPerformed(CommandsAndStates.AcceptViewLayout);
 		}
+
+		public override void Close()
+		{
+			Close(CommandsAndStates.CancelViewLayout);
+		}
 	}
 }
