@@ -234,7 +234,7 @@ namespace SimDataStorage
         }
 
         /// <summary>
-        /// Stops the run of the model; a simulationID other than Guid.Empty must match the run.
+        /// Stops the run of the model (a finished run stays finished); a simulationID other than Guid.Empty must match the run.
         /// </summary>
         public static bool StopSimulation(Guid modelID, Guid simulationID)
         {
@@ -245,6 +245,8 @@ namespace SimDataStorage
                 return false;
             if (si.SimulationRunningRemotely)
                 return SetClientState(si, ClientStatusEnum.ClientStopped, false);
+            if (si.SimulationState == SimulationStateEnum.Finished)
+                return true;
             si.SimulationState = SimulationStateEnum.Stopping;
             return Simulator.Instance.Stop(true);
         }

@@ -205,6 +205,22 @@ namespace MineSimulator.Tests
             }
         }
 
+        // The user closes the animation window of a finished run and presses Start: the model runs again.
+        [Fact]
+        public void StartAfterTheAnimationWindowOfAFinishedRunIsClosedRunsAgain()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                SimulationModelInfo model = Haulage(form);
+                RunBehindTheLicenceCheck(form, model);
+                WaitFor(() => model.InterfaceLocked == LockTypeEnum.None);
+                ((Form)MainWindow.Get(form, "AnimationWindow")).Close();
+                model.ModelData.Results = null;
+                Click(form, "ribbonButtonStartSimulation_Click");
+                WaitFor(() => model.ModelData.Results != null && ((RibbonButton)MainWindow.Get(form, "ribbonButtonStartSimulation")).Enabled);
+            }
+        }
+
         // The button shows pressed as the window is built: animation is on, and the first click turns it off.
         [Fact]
         public void UseAnimationFollowsItsButtonFromTheFirstClick()
