@@ -203,6 +203,7 @@ namespace SimDataStorage
                 si.SimulationState = SimulationStateEnum.Stopped;
                 return Guid.Empty;
             }
+            if (stepCallback != null) stepCallback(3, 3, "Simulation started");
             return modelData.ModelID;
         }
 

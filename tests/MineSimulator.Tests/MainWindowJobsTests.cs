@@ -221,6 +221,20 @@ namespace MineSimulator.Tests
             }
         }
 
+        // The "Starting simulation" window StartSimulation opens before the start is gone once the run has started.
+        [Fact]
+        public void StartingProgressWindowClosesOnceTheRunHasStarted()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                SimulationModelInfo model = Haulage(form);
+                MainWindow.Set(form, "ProgressWindow", Activator.CreateInstance(typeof(MainForm).GetNestedType("ProgressClass", System.Reflection.BindingFlags.NonPublic), form, 8, "Starting simulation"));
+                RunBehindTheLicenceCheck(form, model);
+                Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is ProgressForm);
+                WaitFor(() => model.InterfaceLocked == LockTypeEnum.None);
+            }
+        }
+
         // The button shows pressed as the window is built: animation is on, and the first click turns it off.
         [Fact]
         public void UseAnimationFollowsItsButtonFromTheFirstClick()
