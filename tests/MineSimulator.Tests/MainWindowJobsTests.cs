@@ -205,6 +205,36 @@ namespace MineSimulator.Tests
             }
         }
 
+        // The user closes the animation window of a finished run and presses Start: the model runs again.
+        [Fact]
+        public void StartAfterTheAnimationWindowOfAFinishedRunIsClosedRunsAgain()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                SimulationModelInfo model = Haulage(form);
+                RunBehindTheLicenceCheck(form, model);
+                WaitFor(() => model.InterfaceLocked == LockTypeEnum.None);
+                ((Form)MainWindow.Get(form, "AnimationWindow")).Close();
+                model.ModelData.Results = null;
+                Click(form, "ribbonButtonStartSimulation_Click");
+                WaitFor(() => model.ModelData.Results != null && ((RibbonButton)MainWindow.Get(form, "ribbonButtonStartSimulation")).Enabled);
+            }
+        }
+
+        // The "Starting simulation" window StartSimulation opens before the start is gone once the run has started.
+        [Fact]
+        public void StartingProgressWindowClosesOnceTheRunHasStarted()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                SimulationModelInfo model = Haulage(form);
+                MainWindow.Set(form, "ProgressWindow", Activator.CreateInstance(typeof(MainForm).GetNestedType("ProgressClass", System.Reflection.BindingFlags.NonPublic), form, 8, "Starting simulation"));
+                RunBehindTheLicenceCheck(form, model);
+                Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is ProgressForm);
+                WaitFor(() => model.InterfaceLocked == LockTypeEnum.None);
+            }
+        }
+
         // The button shows pressed as the window is built: animation is on, and the first click turns it off.
         [Fact]
         public void UseAnimationFollowsItsButtonFromTheFirstClick()
