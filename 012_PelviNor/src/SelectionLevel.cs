@@ -8,11 +8,15 @@ namespace PelviNor
 		CompleteObjects,
 		PartialObjects,	
 		KeyPoints,
-		Section, SectionElement, Station, Subsection, Connection, Vertex,
+		Section, Station, Subsection, Connection, Vertex,
 		ELEMENT, DRAWING, TRIPATH, VERTEX,
 		/// <summary>
 		/// The listener's Lines/Points level: the points and lines under the pointer, as Connection picks them.
 		/// </summary>
-		Point = Connection
+		Point = Connection,
+		/// <summary>
+		/// The listener's Segments level: the subsections/segments under the pointer, as Subsection picks them.
+		/// </summary>
+		SectionElement = Subsection
 	}
 }

@@ -207,6 +207,14 @@ namespace C1.Win.C1Command
                 if (liveItem != null && value != null)
                 {
                     ToolStripItem item = liveItem;
+                    ToolStrip owner = item.Owner;
+                    if (value is C1CommandMenu && owner != null)
+                    {
+                        // A menu takes a drop-down in place of the button made before it was set.
+                        owner.Items.Insert(owner.Items.IndexOf(item), CreateItem(false, ButtonLookFlags.Default, true));
+                        owner.Items.Remove(item);
+                        return;
+                    }
                     Show(item);
                     value.Changed += (s, e) => Show(item);
                 }

@@ -46,7 +46,7 @@ namespace MineSimulator.Tests
             form.Close();
         }
 
-        private static void Click(CommandListener listener, ViewPanel view, int x)
+        internal static void Click(CommandListener listener, ViewPanel view, int x)
         {
             listener.MouseMoved(view, new MouseEventArgs(MouseButtons.None, 0, x, 100, 0));
             listener.MousePressed(view, new MouseEventArgs(MouseButtons.Left, 1, x, 100, 0));

@@ -1,9 +1,11 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Extensions;
 using MineSimulator.Forms;
 using PelviNor;
 using SimDataStorage;
+using SyvoLia.Baseclasses;
 using Xunit;
 
 namespace MineSimulator.Tests
@@ -33,6 +35,26 @@ namespace MineSimulator.Tests
                 listener.MouseReleased(view, new MouseEventArgs(MouseButtons.Left, 1, x, 100, 0));
             }
             Assert.Single(modelInfo.ModelData.Layout.Sections);
+            form.Close();
+        }
+
+        // A drift drawn on the planning screen, Segments chosen in the editor's Select list and the
+        // drift clicked: its segment is selected.
+        [Fact]
+        public void SegmentsLevelSelectsTheClickedSegment()
+        {
+            Form form;
+            DeveloperGUI gui = FindGui(Ribbon3DCommandsTests.Open(new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model"), out form));
+            ViewPanel view = gui.ModelView.GetViews()[0];
+            CommandListener listener = (CommandListener)gui.ModelView.GetListener();
+            listener.ActionPerformed(CommandsAndStates.DrawLines);
+            foreach (int x in new[] { 100, 200 })
+                PlanningDeleteTests.Click(listener, view, x);
+            ToolStripDropDownButton menu = ((ToolStrip)gui.Controls.Find("c1ToolBarTop", true)[0]).Items.OfType<ToolStripDropDownButton>().Single(b => b.Text == "Select");
+            menu.ShowDropDown();
+            menu.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Segments").PerformClick();
+            PlanningDeleteTests.Click(listener, view, 150);
+            Assert.True(((SegmentedSection)gui.ModelContent.GetSection(0)).Contains(Assert.Single(gui.ModelContent.GetSelection().GetSections().Cast<Section>())));
             form.Close();
         }
 
