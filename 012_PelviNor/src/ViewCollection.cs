@@ -247,7 +247,7 @@ namespace PelviNor
 
         /// <summary>
         /// This method shows a specified number of viewports.  Acceptable values
-        /// are ViewCollection.SingleView and ViewCollection.QuadView.
+        /// are ViewCollection.SingleView, ViewCollection.TWOPANELS and ViewCollection.QuadView.
         /// </summary>
         /// <param name="mode">
         ///     The number of viewports to show.
@@ -268,6 +268,11 @@ namespace PelviNor
                     viewArea.Controls.Clear();
                     // Quad layout places Controls[0..3], so views must hold at least four panels.
                     viewArea.Controls.AddRange(views);
+                    break;
+                case ViewLayout.TWOPANELS:
+                    padding = 1;
+                    viewArea.Controls.Clear();
+                    viewArea.Controls.AddRange(new Control[] { views[0], views[1] });
                     break;
             }
             this.state = mode;
@@ -655,13 +660,16 @@ namespace PelviNor
         {
             switch (state)
             {
-                // When state matches neither layout, nothing is resized, but a repaint still
+                // When state matches no layout, nothing is resized, but a repaint still
                 // happens.
                 case ViewLayout.SingleView:
                     this.SetSingleViewSize(viewArea);
                     break;
                 case ViewLayout.QuadView:
                     this.SetQuadViewSize(viewArea);
+                    break;
+                case ViewLayout.TWOPANELS:
+                    this.SetTwoViewSize(viewArea);
                     break;
             }
             this.RepaintAll();
@@ -712,6 +720,22 @@ namespace PelviNor
             viewArea.Controls[1].SetBounds(width + (4 * padding), 2 * padding, width, height);
             viewArea.Controls[2].SetBounds(2 * padding, height + (4 * padding), width, height);
             viewArea.Controls[3].SetBounds(width + (4 * padding), height + (4 * padding), width, height);
+        }
+
+        /// <summary>
+        /// This method resizes the two viewports side by side to the window manager, as the quad
+        /// view places its top row at full height.
+        /// </summary>
+        /// <param name="viewArea">
+        ///     The window manager size.
+        /// </param>
+        private void SetTwoViewSize(Panel viewArea)
+        {
+            int width = (viewArea.ClientSize.Width/2)-(3 * padding);
+            int height = viewArea.ClientSize.Height-(4 * padding);
+
+            viewArea.Controls[0].SetBounds(2 * padding, 2 * padding, width, height);
+            viewArea.Controls[1].SetBounds(width + (4 * padding), 2 * padding, width, height);
         }
 
         #endregion

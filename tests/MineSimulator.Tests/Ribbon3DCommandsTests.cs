@@ -56,9 +56,10 @@ namespace MineSimulator.Tests
             form.Close();
         }
 
-        // 3D settings, its View layout page and Four views: the editor's four views fill its view area.
+        // 3D settings, its View layout page, Two views and Four views: the editor's two views stand side
+        // by side, then its four views fill its view area.
         [Fact]
-        public void FourViewLayoutIsApplied()
+        public void TwoAndFourViewLayoutsAreApplied()
         {
             Form form;
             PlanningForm planning = Open(new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model"), out form);
@@ -67,8 +68,11 @@ namespace MineSimulator.Tests
             SettingsMultiControl settings = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<SettingsMultiControl>()).Single();
             TreeView pages = settings.Controls.OfType<TreeView>().Single();
             pages.SelectedNode = pages.Nodes.Cast<TreeNode>().Single(n => n.Text == "View layout");
-            settings.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<ViewLayoutControl>()).Single()
-                .Controls[0].Controls.OfType<RadioButton>().Single(r => r.Text == "Four views").PerformClick();
+            Control.ControlCollection radios = settings.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<ViewLayoutControl>()).Single().Controls[0].Controls;
+            radios.OfType<RadioButton>().Single(r => r.Text == "Two views").PerformClick();
+            Control[] two = gui.GetViewArea().Controls.Cast<Control>().ToArray();
+            Assert.True(two.Length == 2 && two[1].Size == two[0].Size && two[1].Left > two[0].Right && two[1].Top == two[0].Top);
+            radios.OfType<RadioButton>().Single(r => r.Text == "Four views").PerformClick();
             Control[] views = gui.GetViewArea().Controls.Cast<Control>().ToArray();
             Assert.Equal(gui.ModelView.GetViews(), views);
             Assert.Equal(4, views.Select(v => v.Bounds).Distinct().Count());
