@@ -175,40 +175,40 @@ namespace SimDataStorage
                         return new AdvancedDrillrigVehicle(false, id) { Name = name, Type = type };
                     else
                         return new DrillrigVehicle(false, id) { Name = name, Type = type };
-                case MineVehicle.VehicleTypeEnum.FrontEndLoader:
+                case MineVehicle.VehicleTypeEnum.Loader4Blast:
                     return new Load4BlastVehicle(false, id) { Name = name, Type = type };
-                case MineVehicle.VehicleTypeEnum.ShootcreteSpray:
+                case MineVehicle.VehicleTypeEnum.ShotCrete:
                     return new ShotcreteVehicle(false, id) { Name = name, Type = type };
-                case MineVehicle.VehicleTypeEnum.Concretes:
+                case MineVehicle.VehicleTypeEnum.Concrete:
                     return new ConcreteVehicle(false, id) { Name = name, Type = type };
-                case MineVehicle.VehicleTypeEnum.RoofBolting:
+                case MineVehicle.VehicleTypeEnum.BoltDriller:
                     if (SyvoLia.Baseclasses.VehicleList.UseAdvancedVehicles)
                         return new AdvancedBoltVehicle(false, id) { Name = name, Type = type };
                     else
                         return new BoltVehicle(false, id) { Name = name, Type = type };
-                case MineVehicle.VehicleTypeEnum.CableBolting:
+                case MineVehicle.VehicleTypeEnum.CableBolter:
                     if (SyvoLia.Baseclasses.VehicleList.UseAdvancedVehicles)
                         return new AdvancedCableBoltVehicle(false, id) { Name = name, Type = type };
                     else
                         return new CableBoltVehicle(false, id) { Name = name, Type = type };
                 case MineVehicle.VehicleTypeEnum.Scaler:
                     return new ScalerVehicle(false, id) { Name = name, Type = type };
-                case MineVehicle.VehicleTypeEnum.Load_AND_Haul:
+                case MineVehicle.VehicleTypeEnum.Loader:
                     return new LoaderVehicle(false, id) { Name = name, Type = type };
                 case MineVehicle.VehicleTypeEnum.Truck:
                     return new TruckVehicle(false, id) { Name = name, Type = type };
                 case MineVehicle.VehicleTypeEnum.Train:
                     return new TrainVehicle(false, id) { Name = name, Type = type };
-                case MineVehicle.VehicleTypeEnum.Water:
+                case MineVehicle.VehicleTypeEnum.WaterVehicle:
                     return new WaterVehicle(false, id) { Name = name, Type = type };
                 case MineVehicle.VehicleTypeEnum.Other:
                     return new OtherVehicle(false, id) { Name = name, Type = type };
-                case MineVehicle.VehicleTypeEnum.Longhole:
+                case MineVehicle.VehicleTypeEnum.LongHole:
                     if (SyvoLia.Baseclasses.VehicleList.UseAdvancedVehicles)
                         return new AdvancedLongHoleVehicle(false, id) { Name = name, Type = type };
                     else
                         return new LongHoleVehicle(false, id) { Name = name, Type = type };
-                 case MineVehicle.VehicleTypeEnum.Multi_Functional:
+                 case MineVehicle.VehicleTypeEnum.MultiFunctional:
                     return new MultiFunctionalVehicle(false, id) { Name = name, Type = type };
                 case MineVehicle.VehicleTypeEnum.ContinuousMiner:
                     return new ContinuousMinerVehicle(false, id) { Name = name, Type = type };

@@ -483,7 +483,7 @@ namespace SimDataStorage
                 case ActivityTypeEnum.LoadingTep:
                     return VehicleTypeEnum.Truck;
                 case ActivityTypeEnum.StateOre:
-                    return VehicleTypeEnum.OreHaulTruck;
+                    return VehicleTypeEnum.Truck;
                 default:
                     // Any simulation type not listed above throws.
                     throw new Exception(String.Format("Simulation type {0} isn't supported in fleet form!", DataStorage.Instance.Settings.SimulationType));

@@ -38,7 +38,7 @@ namespace SimDataStorage
         {
             m_SimVehicle = new BoltVehicle(false, id);
             m_SimVehicle.Name = name;
-            Type = MineVehicle.VehicleTypeEnum.Bolt;
+            Type = MineVehicle.VehicleTypeEnum.BoltDriller;
         }
 
         protected GraphicBoltVehicle(SerializationInfo info, StreamingContext context)

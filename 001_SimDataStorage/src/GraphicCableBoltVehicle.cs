@@ -27,7 +27,7 @@ namespace SimDataStorage
         {
             m_SimVehicle = new CableBoltVehicle(false, id);
             m_SimVehicle.Name = name;
-            Type = MineVehicle.VehicleTypeEnum.CableBolt;
+            Type = MineVehicle.VehicleTypeEnum.CableBolter;
         }
 
         protected GraphicCableBoltVehicle(SerializationInfo info, StreamingContext context)

@@ -22,7 +22,7 @@ namespace SimDataStorage
         {
             m_SimVehicle = new ContinuousMinerVehicle(false, id);
             ((CVehicleBase)m_SimVehicle).Name = name;
-            Type = MineVehicle.VehicleTypeEnum.CONTINUOUS_MINER;
+            Type = MineVehicle.VehicleTypeEnum.ContinuousMiner;
         }
 
         protected GraphicContinuousMinerVehicle(System.Runtime.Serialization.SerializationInfo info,

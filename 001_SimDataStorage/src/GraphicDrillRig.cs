@@ -31,7 +31,7 @@ namespace SimDataStorage
         {
             m_SimVehicle = new DrillrigVehicle(false, id);
             SimVehicle.Name = name;
-            this.Type = MineVehicle.VehicleTypeEnum.Drill_Rig;
+            this.Type = MineVehicle.VehicleTypeEnum.Drillrig;
         }
 
         protected GraphicDrillRig(SerializationInfo info, StreamingContext context)

@@ -52,7 +52,7 @@ namespace SimDataStorage
         {
             this.m_SimVehicle = new LoaderVehicle(false, id);
             ((SimCore.CVehicleBase)this.m_SimVehicle).Name = name;
-            this.Type = MineVehicle.VehicleTypeEnum.LoadHaulDump;
+            this.Type = MineVehicle.VehicleTypeEnum.Loader;
         }
         protected GraphicLoaderVehicle(SerializationInfo info, StreamingContext context)//de-serialisation
             : base(info, context)

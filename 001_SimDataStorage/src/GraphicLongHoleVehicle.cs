@@ -27,7 +27,7 @@ namespace SimDataStorage
         {
             m_SimVehicle = new LongHoleVehicle(false, id);
             m_SimVehicle.Name = name;
-            Type = SyvoLia.Baseclasses.MineVehicle.VehicleTypeEnum.LongHoleVehicle;
+            Type = SyvoLia.Baseclasses.MineVehicle.VehicleTypeEnum.LongHole;
         }       
         
         /// <summary>

@@ -26,7 +26,7 @@ namespace SimDataStorage
             ((CVehicleBase)m_SimVehicle).Name = name;
             // A fresh vehicle starts with an empty GraphicFunctionList so Functions is never null
             // after construction.
-            Type = MineVehicle.VehicleTypeEnum.MP_VEHICLE;
+            Type = MineVehicle.VehicleTypeEnum.MultiFunctional;
             ((MultiFunctionalVehicle)m_SimVehicle).Functions = new GraphicFunctionList();
         }
 

@@ -24,7 +24,7 @@ namespace SimDataStorage
 		{
 			m_SimVehicle = new ShotcreteVehicle(false, id);
 			this.SimVehicle.Name = name;
-			this.Type = SyvoLia.Baseclasses.MineVehicle.VehicleTypeEnum.Shotcrete;
+			this.Type = SyvoLia.Baseclasses.MineVehicle.VehicleTypeEnum.ShotCrete;
 		}
 
 		protected GraphicShotcreteVehicle(SerializationInfo info, StreamingContext context) : base(info, context){}

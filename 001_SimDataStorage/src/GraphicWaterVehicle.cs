@@ -22,7 +22,7 @@ namespace SimDataStorage
         {
             m_SimVehicle = new WaterVehicle(false, id);
             ((CVehicleBase)m_SimVehicle).Name = name;
-            Type = MineVehicle.VehicleTypeEnum.WATER_VEHICLE;
+            Type = MineVehicle.VehicleTypeEnum.WaterVehicle;
         }
 
         protected GraphicWaterVehicle(System.Runtime.Serialization.SerializationInfo info,

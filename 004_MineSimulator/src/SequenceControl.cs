@@ -682,7 +682,7 @@ namespace MineSimulator
 		/// <summary>
 		/// Variable for the vehicletype that shouldn't be shown.
 		/// </summary>
-		private MineVehicle.VehicleTypeEnum FilterVehicleType = MineVehicle.VehicleTypeEnum.Empty;
+		private MineVehicle.VehicleTypeEnum FilterVehicleType = MineVehicle.VehicleTypeEnum.All;
 		
 		/// <summary>
 		/// Variable tha will be set to the vehicleID is we only 
@@ -923,7 +923,7 @@ namespace MineSimulator
                 else filter = true;
             }
 			//if we filter by a vehicles type insted of the vehicle itself
-            else if (this.FilterVehicleType != MineVehicle.VehicleTypeEnum.Empty)
+            else if (this.FilterVehicleType != MineVehicle.VehicleTypeEnum.All)
             {
                 // Hidden unless at least one performer has the filtered type.
                 filter = true;

@@ -500,7 +500,7 @@ namespace SyvoLia.Baseclasses
                                             // trucks.
                                             if (locInfo.Loc.WaitList.Current == 0 && locInfo.Loc.CheckForNewWorkWhenDone)
                                             {
-                                                List<MineVehicleProcess> list = Simulator.Instance.Works.GetVehicleListWorkAtLocation(locInfo.Loc, MineVehicle.VehicleTypeEnum.SLH);
+                                                List<MineVehicleProcess> list = Simulator.Instance.Works.GetVehicleListWorkAtLocation(locInfo.Loc, MineVehicle.VehicleTypeEnum.Truck);
 
                                                 // There should al ways be slaves
                                                 int k = 0;
@@ -540,7 +540,7 @@ namespace SyvoLia.Baseclasses
                                                 }
                                                 else
                                                 {
-                                                    List<MineVehicleProcess> list = Simulator.Instance.Works.GetVehicleListWorkAtLocation(locInfo.Loc, MineVehicle.VehicleTypeEnum.SLH);
+                                                    List<MineVehicleProcess> list = Simulator.Instance.Works.GetVehicleListWorkAtLocation(locInfo.Loc, MineVehicle.VehicleTypeEnum.Truck);
                                                     if (list != null)
                                                     {
                                                         long shovelCap = 0;
@@ -587,7 +587,7 @@ namespace SyvoLia.Baseclasses
                                         {
                                             long loadCapBasedOnSlaveSizeAtLoc = 0;
                                             LoaderVehicleProcess slv = null;
-                                            List<MineVehicleProcess> list = Simulator.Instance.Works.GetVehicleListWorkAtLocation(locInfo.Loc, MineVehicle.VehicleTypeEnum.LHD);
+                                            List<MineVehicleProcess> list = Simulator.Instance.Works.GetVehicleListWorkAtLocation(locInfo.Loc, MineVehicle.VehicleTypeEnum.Loader);
 
                                             int j = 0;
                                             if (list != null)
@@ -965,7 +965,7 @@ namespace SyvoLia.Baseclasses
                 // We need to find the capacity of the slv:s working aswell as the capacity of this loader
                 int fillFactor = rock.GetFillFactor(false);
 
-                long capacityAtSlaves = Simulator.Instance.Vehicles.GetFreeCapacity4VehiclesAtLocation(locInfo.Loc, this, MineVehicle.VehicleTypeEnum.LHD, fillFactor);
+                long capacityAtSlaves = Simulator.Instance.Vehicles.GetFreeCapacity4VehiclesAtLocation(locInfo.Loc, this, MineVehicle.VehicleTypeEnum.Loader, fillFactor);
 
                 // Then we add our own capacity
                 capacityAtSlaves += this.GetLoadAmountLeft(fillFactor);
@@ -1112,7 +1112,7 @@ namespace SyvoLia.Baseclasses
                     if (actStatus.TheActivity.CanSeveralMastersWorkWithActivity)
                     {
                         int nSlaves = actStatus.SlaveVehiclesNeeded;
-                        int freeSlaves = Simulator.Instance.Vehicles.GetFreeVehicles(MineVehicle.VehicleTypeEnum.SLH);
+                        int freeSlaves = Simulator.Instance.Vehicles.GetFreeVehicles(MineVehicle.VehicleTypeEnum.Truck);
                         if (freeSlaves > 0 && nSlaves > actStatus.SlaveVehiclesWorking)
                         {
                             var lst = Simulator.Instance.TruckManager.RequestTrucks(this, 0, nSlaves - actStatus.SlaveVehiclesWorking, value, false);
@@ -1511,7 +1511,7 @@ namespace SyvoLia.Baseclasses
                     for (int i = 0; i < WorkLocation.Loc.WaitList.Current; i++)
                     {
                         MineVehicleProcess waitingVehicle = (MineVehicleProcess)WorkLocation.Loc.WaitList[i];
-                        if (waitingVehicle.TheVehicle.Type == MineVehicle.VehicleTypeEnum.SLH &&
+                        if (waitingVehicle.TheVehicle.Type == MineVehicle.VehicleTypeEnum.Truck &&
                             !waitingVehicle.VehicleLocks.HasLocks)
                         {
                             WorkLocation.Loc.WaitList.Order(WorkLocation.Loc.WaitList[i]);
@@ -1951,12 +1951,12 @@ namespace SyvoLia.Baseclasses
             // full.
             switch (lockedTruck.SlaveVehicle.TheVehicle.Type)
             {
-                case MineVehicle.VehicleTypeEnum.SLH:
+                case MineVehicle.VehicleTypeEnum.Truck:
                     TruckVehicleProcess truckToCheck = (TruckVehicleProcess)lockedTruck.SlaveVehicle;
                     spaceLeftInTruck = truckToCheck.GetLoadAmountLeft(fillFactorBox, true);
                     lastVehicleDumpedTo = truckToCheck;
                     break;
-                case MineVehicle.VehicleTypeEnum.Locomotive:
+                case MineVehicle.VehicleTypeEnum.Train:
                     break;
                 default:
                     // Only trucks (SLH) and locomotives can be dumped into; any other locked
@@ -1975,13 +1975,13 @@ namespace SyvoLia.Baseclasses
 
             switch (lockedTruck.SlaveVehicle.TheVehicle.Type)
             {
-                case MineVehicle.VehicleTypeEnum.SLH:
+                case MineVehicle.VehicleTypeEnum.Truck:
                     TruckVehicleProcess truck = (TruckVehicleProcess)lockedTruck.SlaveVehicle;
                     truck.CurrentLoad.AddAmount(amount);
                     truck.CurrentLoad.RockType = CurrentLoad.RockType;
                     truck.CurrentLoad.RockSubType = CurrentLoad.RockSubType;
                     break;
-                case MineVehicle.VehicleTypeEnum.Locomotive:
+                case MineVehicle.VehicleTypeEnum.Train:
                     TrainVehicleProcess train = (TrainVehicleProcess)lockedTruck.SlaveVehicle;
                     train.CurrentLoad.AddAmount(amount);
                     train.CurrentLoad.RockType = CurrentLoad.RockType;
@@ -2443,7 +2443,7 @@ namespace SyvoLia.Baseclasses
                             switch (WorkLocation.Activity.CurrentTransportMethod)
                             {
                                 case TransportMethodEnum.LoaderToTruck:
-                                    lVehicle = Simulator.Instance.Works.GetVehicleListWorkAtLocation(WorkLocation.Loc, MineVehicle.VehicleTypeEnum.SLH);
+                                    lVehicle = Simulator.Instance.Works.GetVehicleListWorkAtLocation(WorkLocation.Loc, MineVehicle.VehicleTypeEnum.Truck);
                                     // The estimate divides the rock by the summed tramming rates.
                                     // For example, 600 tons at 120 + 80 t/h gives 10800 s. If
                                     // those rates sum to zero, it is infinite.
@@ -2454,7 +2454,7 @@ namespace SyvoLia.Baseclasses
                                     estimatedTime = ((double)rock.Amount / (double)loadersWorking) * 3600;
                                     break;
                                 default:
-                                    lVehicle = Simulator.Instance.Works.GetVehicleListWorkAtLocation(WorkLocation.Loc, MineVehicle.VehicleTypeEnum.LHD);
+                                    lVehicle = Simulator.Instance.Works.GetVehicleListWorkAtLocation(WorkLocation.Loc, MineVehicle.VehicleTypeEnum.Loader);
                                     for (int i = 0; i < lVehicle.Count; i++)
                                     {
                                         loadersWorking += ((LoaderVehicleProcess)lVehicle[i]).TrammingRateAtCurrentWorkLocation;

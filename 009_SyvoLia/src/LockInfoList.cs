@@ -474,7 +474,7 @@ namespace SyvoLia.Baseclasses
                         // want to know it.
                         switch (li[i].TheVehicle.TheVehicle.Type)
                         {
-                            case MineVehicle.VehicleTypeEnum.Multifunctional:
+                            case MineVehicle.VehicleTypeEnum.MultiFunctional:
                                 // exact look up and find the function
                                 if (!((SyvoLia.Baseclasses.MultiFunctionalVehicle)li[i].TheVehicle.TheVehicle).HasFunction(
                                     actType, objectType, System.Guid.Empty))

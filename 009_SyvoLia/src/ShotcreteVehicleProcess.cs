@@ -190,7 +190,7 @@ namespace SyvoLia.Baseclasses
                                     // Either way the next sprayer in the queue, if it heads the
                                     // queue, is released to continue.
                                     if (WorkLocation.Loc.WaitList.Current > 0 &&
-                                        ((MineVehicleProcess)WorkLocation.Loc.WaitList.First()).TheVehicle.Type == MineVehicle.VehicleTypeEnum.SHOTCRETE)
+                                        ((MineVehicleProcess)WorkLocation.Loc.WaitList.First()).TheVehicle.Type == MineVehicle.VehicleTypeEnum.ShotCrete)
                                     {
                                         WorkLocation.Loc.WaitList.Order(false);
                                     }
@@ -200,7 +200,7 @@ namespace SyvoLia.Baseclasses
                                 else //done shotcrete
                                 {
                                     if (WorkLocation.Loc.WaitList.Current > 0 &&
-                                        ((MineVehicleProcess)WorkLocation.Loc.WaitList.First()).TheVehicle.Type == MineVehicle.VehicleTypeEnum.SHOTCRETE)
+                                        ((MineVehicleProcess)WorkLocation.Loc.WaitList.First()).TheVehicle.Type == MineVehicle.VehicleTypeEnum.ShotCrete)
                                     {
                                         WorkLocation.Loc.WaitList.Order(false);
                                     }

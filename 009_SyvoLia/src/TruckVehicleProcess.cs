@@ -692,7 +692,7 @@ namespace SyvoLia.Baseclasses
             {
                 RockInfo orgRock = locInfo.Loc.RockData.RockInfoList[0];
                 int fillFactor = orgRock.GetFillFactor(false);
-                long freeCap = Simulator.Instance.Vehicles.GetFreeCapacity4VehiclesAtLocation( locInfo.Loc, this, MineVehicle.VehicleTypeEnum.Dumper, fillFactor );
+                long freeCap = Simulator.Instance.Vehicles.GetFreeCapacity4VehiclesAtLocation( locInfo.Loc, this, MineVehicle.VehicleTypeEnum.Truck, fillFactor );
                 // In load-until-empty mode the truck is refused unless the face holds more than
                 // the free capacity of the dumpers there plus this truck's own room. orgRock is
                 // dereferenced one line above, so the null test here never helps.
@@ -1010,7 +1010,7 @@ namespace SyvoLia.Baseclasses
                     case MineVehicle.VehicleTypeEnum.Loader:
                         totalTime += ((SyvoLia.Baseclasses.LoaderVehicleProcess)WorkLocation.Loc.LastMasterVehicleWorkingAtLoc).GetTotalLoadingTimeToSlave(TrammingCapacity, WorkLocation.Loc); // the time the shoveler itself needs to push enough ore onto the bench
                         break;
-                    case MineVehicle.VehicleTypeEnum.ShovelContinuous:
+                    case MineVehicle.VehicleTypeEnum.ContinuousMiner:
                         totalTime += ((ContinuousMinerVehicleProcess)WorkLocation.Loc.LastMasterVehicleWorkingAtLoc).GetTotalLoadingTimeToSlave(TrammingCapacity, WorkLocation.Loc);
                         break;
                 }

@@ -591,7 +591,7 @@ namespace SyvoLia.Baseclasses
                     break;
 
                 case MineVehicle.VehicleTypeEnum.DrillMachine:
-                    if (veh.TheVehicle.Type != MineVehicle.VehicleTypeEnum.MultiFunctionalVehicle || ((MultiFunctionalVehicle)veh.TheVehicle).HasFunction(ActivityTypeEnum.Cleaning, ObjectTypeEnum.Slave, Guid.Empty))
+                    if (veh.TheVehicle.Type != MineVehicle.VehicleTypeEnum.MultiFunctional || ((MultiFunctionalVehicle)veh.TheVehicle).HasFunction(ActivityTypeEnum.Cleaning, ObjectTypeEnum.Slave, Guid.Empty))
                     {
                         switch (newState)
                         {
@@ -1053,7 +1053,7 @@ namespace SyvoLia.Baseclasses
 
                             if ((clearVehicle.State == ObjectStateEnum.Available) && (clearVehicle.TheVehicle.Type == vehTypeToSearch))
                             {
-                                if (vehTypeToSearch != MineVehicle.VehicleTypeEnum.MultiFunctionalVehicle || ((MultiFunctionalVehicleProcess)clearVehicle).GetObjectTypeForActivity(locInfo.Activity) != ObjectTypeEnum.Slave)
+                                if (vehTypeToSearch != MineVehicle.VehicleTypeEnum.MultiFunctional || ((MultiFunctionalVehicleProcess)clearVehicle).GetObjectTypeForActivity(locInfo.Activity) != ObjectTypeEnum.Slave)
                                 {
                                     if (clearVehicle.CanWorkAtLocNow(locInfo, false))
                                     {
@@ -1069,10 +1069,10 @@ namespace SyvoLia.Baseclasses
                         switch (vehTypeToSearch)
                         {
                             case MineVehicle.VehicleTypeEnum.BulldozerEquipment:
-                                vehTypeToSearch = MineVehicle.VehicleTypeEnum.MultiFunctionalVehicle;
+                                vehTypeToSearch = MineVehicle.VehicleTypeEnum.MultiFunctional;
                                 break;
 
-                            case MineVehicle.VehicleTypeEnum.MultiFunctionalVehicle:
+                            case MineVehicle.VehicleTypeEnum.MultiFunctional:
                                 vehTypeToSearch = MineVehicle.VehicleTypeEnum.Invalid;
                                 break;
                         }

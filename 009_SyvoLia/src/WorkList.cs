@@ -350,7 +350,7 @@ namespace SyvoLia.Baseclasses {
 
       for (int i = 0; i < Simulator.Instance.Vehicles.Count; i++) {
         theVeh = Simulator.Instance.Vehicles[i];
-        if (vt == MineVehicle.VehicleTypeEnum.Unknown || vt == theVeh.TheVehicle.Type) {
+        if (vt == MineVehicle.VehicleTypeEnum.All || vt == theVeh.TheVehicle.Type) {
           if (theVeh.IsCurrentlyWorking) {
             if ((theVeh.WorkLocation != null && theVeh.WorkLocation.Loc == loc) ||
               (theVeh.WorkLocation == null && theVeh.FirstReservedLocation != null && theVeh.FirstReservedLocation.Loc == loc)) {

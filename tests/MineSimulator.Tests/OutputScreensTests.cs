@@ -198,6 +198,8 @@ namespace MineSimulator.Tests
             Assert.True(total > 0);
             foreach (SubScreenBase screen in new SubScreenBase[] { run.Screen<OutputStatisticsForm>(), run.Screen<OutputProductionStatisticsForm>() })
                 Assert.Equal(total, Convert.ToDouble(Grid(screen, "netFlexGridPeriodicStatistics")[2, "Costs"]), 0);
+            // The periodic statistics' ton km: the trucks' loads over their hauls.
+            Assert.True(Convert.ToDouble(Grid(run.Screen<OutputStatisticsForm>(), "netFlexGridPeriodicStatistics")[2, "TonKm"]) > 0);
         }
 
         // The location sequence lists the loading point worked in the run, from the run's first day.
@@ -207,6 +209,15 @@ namespace MineSimulator.Tests
             C1FlexGrid grid = Grid(run.Screen<OutputLocationSequenceForm>(), "netFlexGridSections");
             int row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Single(r => Convert.ToString(grid[r, 0]).StartsWith("load"));
             Assert.Equal(run.Model.ModelData.Settings.SimStartDate.ToShortDateString(), grid[row, "Start date"]);
+        }
+
+        // The vehicle group lists of the sequence tabs: each of the program's types once, by its name.
+        [Fact]
+        public void SequenceTabsListTheVehicleTypes()
+        {
+            string[] types = Enumerable.Range(0, 16).Select(t => MineVehicle.GetTypeName((MineVehicle.VehicleTypeEnum)t)).ToArray();
+            foreach (Control screen in new Control[] { run.Screen<Output_forms.OutputSequenceForm>(), run.Screen<OutputLocationSequenceForm>() })
+                Assert.Equal(types, ((ComboBox)screen.Controls.Find("comboBoxVehicleGroup", true)[0]).Items.Cast<object>().Select(Convert.ToString));
         }
 
         // Loading and transport: a column group for each vehicle of the run.

@@ -62,9 +62,9 @@ namespace SyvoLia.Tests
         {
             Simulator.Initialize();
             ModelDataHolder model = new ModelDataHolder();
-            // The vehicle screens' names: LoadHaulDump (GraphicLoaderVehicle) and CHARGER (FleetForm).
-            model.Vehicles.Add(new LoaderVehicle(false, Guid.Empty) { Name = "lhd", Type = MineVehicle.VehicleTypeEnum.LoadHaulDump });
-            model.Vehicles.Add(new Load4BlastVehicle(false, Guid.Empty) { Name = "charger", Type = MineVehicle.VehicleTypeEnum.CHARGER });
+            // The types the vehicle screens give (GraphicLoaderVehicle, FleetForm).
+            model.Vehicles.Add(new LoaderVehicle(false, Guid.Empty) { Name = "lhd", Type = MineVehicle.VehicleTypeEnum.Loader });
+            model.Vehicles.Add(new Load4BlastVehicle(false, Guid.Empty) { Name = "charger", Type = MineVehicle.VehicleTypeEnum.Loader4Blast });
             model.SetupSimulator(Simulator.Instance, false);
             Assert.IsType<LoaderVehicleProcess>(Simulator.Instance.Vehicles[0]);
             Assert.IsType<Load4BlastVehicleProcess>(Simulator.Instance.Vehicles[1]);

@@ -23,9 +23,9 @@ namespace MineSimulator.Dialog_boxes
 		private Label labelVehiclesToChange;
 
 		/// <summary>
-		/// None comes first so that index 0, the default selection, means every vehicle type.
+		/// All comes first so that index 0, the default selection, means every vehicle type.
 		/// </summary>
-		MineVehicle.VehicleTypeEnum[] types = new MineVehicle.VehicleTypeEnum[] { MineVehicle.VehicleTypeEnum.None, MineVehicle.VehicleTypeEnum.Truck, MineVehicle.VehicleTypeEnum.Crusher, MineVehicle.VehicleTypeEnum.Loader };
+		MineVehicle.VehicleTypeEnum[] types = new MineVehicle.VehicleTypeEnum[] { MineVehicle.VehicleTypeEnum.All, MineVehicle.VehicleTypeEnum.Truck, MineVehicle.VehicleTypeEnum.Crusher, MineVehicle.VehicleTypeEnum.Loader };
 
 		public AdjustAvailabilityForm(ModelDataHolder modelData)
 		{
@@ -68,9 +68,9 @@ namespace MineSimulator.Dialog_boxes
 						int value;
 						for (int i = 0; i < ModelData.Vehicles.Count; i++)
 						{
-							// None matches every vehicle; any other entry matches only vehicles of
+							// All matches every vehicle; any other entry matches only vehicles of
 							// that type.
-							if (selectedType == MineVehicle.VehicleTypeEnum.None || 
+							if (selectedType == MineVehicle.VehicleTypeEnum.All || 
 								ModelData.Vehicles[i].Type == selectedType)
 							{
 								if (ModelData.Settings.UseEasyAvailability)

@@ -764,7 +764,7 @@ namespace MineSimulator.Forms
 			// too short adds 0.
 			for (int i = 0; i < this.TonkmVehicles.Count; i++)
 			{
-				if (this.TonkmVehicles[i].Type == MineVehicle.VehicleTypeEnum.TruckHaul 
+				if (this.TonkmVehicles[i].Type == MineVehicle.VehicleTypeEnum.Truck 
 					&& ((TruckVehicle)this.TonkmVehicles[i]).StatisticTonKmPerPeriod.Count > period)
 				{
 					tonKm += ((TruckVehicle)this.TonkmVehicles[i]).StatisticTonKmPerPeriod[period];
@@ -786,7 +786,7 @@ namespace MineSimulator.Forms
 					TonkmVehicles = new List<MineVehicle>();
 					for (int i = 0; i < this.ModelData.Results.Vehicles.Count; i++)
 					{
-						if (this.ModelData.Results.Vehicles[i].Type == MineVehicle.VehicleTypeEnum.TruckHaul)
+						if (this.ModelData.Results.Vehicles[i].Type == MineVehicle.VehicleTypeEnum.Truck)
 						{
 							TonkmVehicles.Add(this.ModelData.Results.Vehicles[i]);
 						}

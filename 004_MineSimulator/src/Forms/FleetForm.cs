@@ -960,29 +960,29 @@ namespace MineSimulator.Forms
                 {
                     switch (firstSelectedVehicle.Type)
                     {
-                        case (MineVehicle.VehicleTypeEnum.DRILL):
+                        case (MineVehicle.VehicleTypeEnum.Drillrig):
                             machineSpecificPage = new DrillrigPropertyControl("Drill");
                             break;
-                        case (MineVehicle.VehicleTypeEnum.TRUCK):
+                        case (MineVehicle.VehicleTypeEnum.Truck):
                             machineSpecificPage = new TruckPropertyControl("Truck");
                             break;
-                        case (MineVehicle.VehicleTypeEnum.LOADER):
+                        case (MineVehicle.VehicleTypeEnum.Loader):
                             machineSpecificPage = new LoaderPropertyControl("Loader");
                             break;
-                        case (MineVehicle.VehicleTypeEnum.CHARGER):
+                        case (MineVehicle.VehicleTypeEnum.Loader4Blast):
                             machineSpecificPage = new ChargerPropertyControl("Charger");
                             break;
-                        case (MineVehicle.VehicleTypeEnum.CONCRETE):
+                        case (MineVehicle.VehicleTypeEnum.Concrete):
                             machineSpecificPage = new ConcretePropertyControl("Concreter");
                             break;
 
-                        case (MineVehicle.VehicleTypeEnum.BOLT):
+                        case (MineVehicle.VehicleTypeEnum.BoltDriller):
                             machineSpecificPage = new BoltPropertyControl("Bolt");
                             break;
-                        case (MineVehicle.VehicleTypeEnum.WATER):
+                        case (MineVehicle.VehicleTypeEnum.WaterVehicle):
                             machineSpecificPage = new WaterVehiclePropertyControl("Water");
                             break;
-                        case (MineVehicle.VehicleTypeEnum.CM):
+                        case (MineVehicle.VehicleTypeEnum.ContinuousMiner):
                             machineSpecificPage = new ContinuousMinerPropertyControl("CM");
                             break;
                     }

@@ -350,36 +350,29 @@ namespace MineSimulator.Forms
                 case MineVehicle.VehicleTypeEnum.VehicleTypeConveyor:
                 case MineVehicle.VehicleTypeEnum.VehicleTypeRoadheader:
                 case MineVehicle.VehicleTypeEnum.VehicleTypeRockdrill:
-                case MineVehicle.VehicleTypeEnum.VehicleTypeMiscMachine:
-                case MineVehicle.VehicleTypeEnum.VehicleTypeBolter:
+                case MineVehicle.VehicleTypeEnum.Other:
+                case MineVehicle.VehicleTypeEnum.BoltDriller:
                 case MineVehicle.VehicleTypeEnum.VehicleTypeShearer:
                 case MineVehicle.VehicleTypeEnum.VehicleTypeMPF:
                 case MineVehicle.VehicleTypeEnum.Loader4Blast:
                 case MineVehicle.VehicleTypeEnum.Concrete:
                 case MineVehicle.VehicleTypeEnum.ShotCrete:
-                case MineVehicle.VehicleTypeEnum.BoltDriller:
                 case MineVehicle.VehicleTypeEnum.Scaler:
-                case MineVehicle.VehicleTypeEnum.Other:
                 case MineVehicle.VehicleTypeEnum.CableBolter:
                 case MineVehicle.VehicleTypeEnum.LongHole:
                 case MineVehicle.VehicleTypeEnum.Train:
                 case MineVehicle.VehicleTypeEnum.WaterVehicle:
                     return new PropertyVehicleDefinitionBase(veh, ModelData, new ModelDataHolder.VehicleChangedNameDelegate(this.NameChanged));
-                case MineVehicle.VehicleTypeEnum.VehicleTypeContinuousMiner:
                 case MineVehicle.VehicleTypeEnum.ContinuousMiner:
                     return new PropertyVehicleDefinitionContinuousMiner(veh, ModelData, new ModelDataHolder.VehicleChangedNameDelegate(this.NameChanged));
                 
-                case MineVehicle.VehicleTypeEnum.VehicleTypeDrillrig:
                 case MineVehicle.VehicleTypeEnum.Drillrig:
                     return new PropertyVehicleDefinitionDrillrig(veh,ModelData, new ModelDataHolder.VehicleChangedNameDelegate(this.NameChanged));
                     
-                case MineVehicle.VehicleTypeEnum.VehicleTypeLoadhaul:
                 case MineVehicle.VehicleTypeEnum.Loader:
                     return new PropertyVehicleDefinitionLoader(veh,  ModelData, new ModelDataHolder.VehicleChangedNameDelegate(this.NameChanged));
-                case MineVehicle.VehicleTypeEnum.VehicleTypeMultiFunctional:
                 case MineVehicle.VehicleTypeEnum.MultiFunctional:
                     return new PropertyVehicleDefinitionMultiFunctional(veh, ModelData, new ModelDataHolder.VehicleChangedNameDelegate(this.NameChanged));
-                case MineVehicle.VehicleTypeEnum.VehicleTypeTruck:
                 case MineVehicle.VehicleTypeEnum.Truck:
                     return new PropertyVehicleDefinitionTruck(veh,  ModelData, new ModelDataHolder.VehicleChangedNameDelegate(this.NameChanged));
                 default:

@@ -117,9 +117,9 @@ namespace MineSimulator.Forms
             extendedPanelCommon.BackColor = DataStorage.Instance.FrameBackgroundColor;
             sequenceControl.CaptionBackColor = DataStorage.Instance.FrameBackgroundColor;
 			
-			// This assumes VehicleTypeEnum values run from 0 to count-1, since each index is cast
-			// straight to the enum.
-			int count = System.Enum.GetValues(typeof(MineVehicle.VehicleTypeEnum)).Length;
+			// The program's types run from 0 to ContinuousMiner, since each index is cast
+			// straight to the enum; the names after them are no type of this program.
+			int count = (int)MineVehicle.VehicleTypeEnum.ContinuousMiner + 1;
 
 			for(int i=0;i<count;i++)
 			{
@@ -977,9 +977,9 @@ namespace MineSimulator.Forms
 			{
 				TypeInfo vehType = (TypeInfo) this.comboBoxVehicleGroup.Items[this.comboBoxVehicleGroup.SelectedIndex];
 
-				// For Scraper, the single-vehicle list is disabled and reset to its first entry
+				// For All, the single-vehicle list is disabled and reset to its first entry
 				// without being refilled, and the filter covers the whole type.
-				if (vehType.Type == MineVehicle.VehicleTypeEnum.Scraper)
+				if (vehType.Type == MineVehicle.VehicleTypeEnum.All)
 				{
 					this.comboBoxSingleVehicle.Enabled = false;
 
@@ -1033,7 +1033,7 @@ namespace MineSimulator.Forms
 			}
 			else
 			{
-				this.sequenceControl.SetVehicleFilter(MineVehicle.VehicleTypeEnum.Scraper, info.theVehicle.ID);
+				this.sequenceControl.SetVehicleFilter(MineVehicle.VehicleTypeEnum.All, info.theVehicle.ID);
 			}
 		}
 

@@ -549,7 +549,7 @@ namespace MineSimulator.Forms
 				this.listBoxVehicleTypes.Items.Clear();
 
 				TypeInfo type = null;
-                int typesCount = Enum.GetValues(typeof(MineVehicle.VehicleTypeEnum)).Length;
+                int typesCount = (int)MineVehicle.VehicleTypeEnum.ContinuousMiner + 1;
                 int currentIndex = 0;
                 for (int i = 0; i < typesCount; i++)
                 {

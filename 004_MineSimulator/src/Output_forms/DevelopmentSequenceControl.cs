@@ -70,9 +70,9 @@ namespace MineSimulator.Output_forms
 
             int i;
 
-            // The enum values are assumed to run from 0 without gaps, because each index is cast
-            // back to VehicleTypeEnum.
-            for (i = 0; i < Enum.GetValues(typeof(SyvoLia.Baseclasses.MineVehicle.VehicleTypeEnum)).Length; i++)
+            // The program's types run from 0 (All) to ContinuousMiner without gaps, because each
+            // index is cast back to VehicleTypeEnum; the names after them are no type of this program.
+            for (i = 0; i <= (int)SyvoLia.Baseclasses.MineVehicle.VehicleTypeEnum.ContinuousMiner; i++)
             {
                 // first filter combo
                 this.comboBoxVehicleGroup.Items.Add(new TypeInfo((SyvoLia.Baseclasses.MineVehicle.VehicleTypeEnum)i));
@@ -607,7 +607,7 @@ namespace MineSimulator.Output_forms
                 TypeInfo type = (TypeInfo)this.comboBoxVehicleGroup.Items[this.comboBoxVehicleGroup.SelectedIndex];
 
                 // all vehicles or a single vehicle?
-                if (type.Type == MineVehicle.VehicleTypeEnum.VTAll)
+                if (type.Type == MineVehicle.VehicleTypeEnum.All)
                 {
                     this.comboBoxSingleVehicle.Enabled = false;
                     if (this.comboBoxSingleVehicle.Items.Count > 0)
@@ -657,7 +657,7 @@ namespace MineSimulator.Output_forms
             info = (VehicleInfo)this.comboBoxSingleVehicle.Items[this.comboBoxSingleVehicle.SelectedIndex];
 
             // The empty entry filters by the chosen group. A concrete vehicle filters by its ID
-            // with type VTAll, so the group itself no longer restricts the view.
+            // with type All, so the group itself no longer restricts the view.
             if (info.theVehicle == null)
             {
                 // no selection
@@ -666,7 +666,7 @@ namespace MineSimulator.Output_forms
             }
             else
             {
-                this.sequenceControl.SetVehicleFilter(MineVehicle.VehicleTypeEnum.VTAll, info.theVehicle.ID);
+                this.sequenceControl.SetVehicleFilter(MineVehicle.VehicleTypeEnum.All, info.theVehicle.ID);
             }
         }
 

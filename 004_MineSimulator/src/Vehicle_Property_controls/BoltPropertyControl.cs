@@ -47,7 +47,7 @@ namespace MineSimulator.Vehicle_Property_controls
 			this.ResetBackgroundColor(null);
 			for(int i=0; i<HostControl.Vehicles.Count; i++)
 			{
-				if(HostControl.Vehicles[i].Type==MineVehicle.VehicleTypeEnum.Bolter)
+				if(HostControl.Vehicles[i].Type==MineVehicle.VehicleTypeEnum.BoltDriller)
 				{
 					vV = (BoltVehicle)HostControl.Vehicles[i];
 					if(v1==null)
@@ -92,7 +92,7 @@ namespace MineSimulator.Vehicle_Property_controls
 				BoltVehicle v1 = null;
 				for(int i=0; i<HostControl.Vehicles.Count; i++)
 				{
-					if(HostControl.Vehicles[i].Type==MineVehicle.VehicleTypeEnum.Bolter)
+					if(HostControl.Vehicles[i].Type==MineVehicle.VehicleTypeEnum.BoltDriller)
 					{
 						v1 = (BoltVehicle)HostControl.Vehicles[i];
 						// Only an edited combo is written, and then the same choice goes to every

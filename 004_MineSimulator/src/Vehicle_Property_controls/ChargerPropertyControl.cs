@@ -49,7 +49,7 @@ namespace MineSimulator.Vehicle_Property_controls
 			this.ResetBackgroundColor(null);
 			for(int i=0; i<HostControl.Vehicles.Count; i++)
 			{
-				if(HostControl.Vehicles[i].Type==MineVehicle.VehicleTypeEnum.Load4Blast)
+				if(HostControl.Vehicles[i].Type==MineVehicle.VehicleTypeEnum.Loader4Blast)
 				{
 					vV = (Load4BlastVehicle)HostControl.Vehicles[i];
 					if(v1==null)
@@ -116,7 +116,7 @@ namespace MineSimulator.Vehicle_Property_controls
 				Load4BlastVehicle v1 = null;
 				for(int i=0; i<HostControl.Vehicles.Count; i++)
 				{
-					if(HostControl.Vehicles[i].Type==MineVehicle.VehicleTypeEnum.Load4Blast)
+					if(HostControl.Vehicles[i].Type==MineVehicle.VehicleTypeEnum.Loader4Blast)
 					{
 						v1 = (Load4BlastVehicle)HostControl.Vehicles[i];
 						// If the checkbox was edited, checked stores -1 and untags the box so its

@@ -53,7 +53,7 @@ namespace MineSimulator.Vehicle_Property_controls
 			// With no concrete trucks selected, the fields keep their previous values.
 			for (int i = 0; i < HostControl.Vehicles.Count; i++)
 			{
-				if (HostControl.Vehicles[i].Type != SyvoLia.Baseclasses.MineVehicle.VehicleTypeEnum.ConcreteMixerTruck) continue;
+				if (HostControl.Vehicles[i].Type != SyvoLia.Baseclasses.MineVehicle.VehicleTypeEnum.Concrete) continue;
 
 				SyvoLia.Baseclasses.ConcreteVehicle veh = (SyvoLia.Baseclasses.ConcreteVehicle)(object)HostControl.Vehicles[i];
 
@@ -97,7 +97,7 @@ namespace MineSimulator.Vehicle_Property_controls
 
 			for (int i = 0; i < HostControl.Vehicles.Count; i++)
 			{
-				if (HostControl.Vehicles[i].Type != SyvoLia.Baseclasses.MineVehicle.VehicleTypeEnum.ConcreteMixerTruck) continue;
+				if (HostControl.Vehicles[i].Type != SyvoLia.Baseclasses.MineVehicle.VehicleTypeEnum.Concrete) continue;
 
 				veh = (SyvoLia.Baseclasses.ConcreteVehicle)(object)HostControl.Vehicles[i];
 

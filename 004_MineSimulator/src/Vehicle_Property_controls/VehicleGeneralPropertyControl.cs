@@ -252,7 +252,7 @@ namespace MineSimulator.Vehicle_Property_controls
                 {
                     // A DrillRig hides the development activities panel and a MiningShovel hides
                     // the preparation panel. All other types show both.
-                    case MineVehicle.VehicleTypeEnum.DrillRig:
+                    case MineVehicle.VehicleTypeEnum.Drillrig:
                         panelAllowedActivitiesDevelopment.Visible = false;
                         panelPreparation.Visible = true;
                         break;

@@ -41,7 +41,7 @@ namespace MineSimulator.Vehicle_Property_controls
 			for (int index = 0; index < HostControl.Vehicles.Count; index++)
 			{
 				// Non-water vehicles in the selection are skipped, both here and on save.
-				if (HostControl.Vehicles[index].Type == SyvoLia.Baseclasses.MineVehicle.VehicleTypeEnum.Watervehicle)
+				if (HostControl.Vehicles[index].Type == SyvoLia.Baseclasses.MineVehicle.VehicleTypeEnum.WaterVehicle)
 				{
 					vehicle = (SyvoLia.Baseclasses.WaterVehicle) HostControl.Vehicles[index];
 
@@ -89,7 +89,7 @@ namespace MineSimulator.Vehicle_Property_controls
 
 				for (int index = 0; index < HostControl.Vehicles.Count; index++)
 				{
-					if (HostControl.Vehicles[index].Type == SyvoLia.Baseclasses.MineVehicle.VehicleTypeEnum.Watervehicle)
+					if (HostControl.Vehicles[index].Type == SyvoLia.Baseclasses.MineVehicle.VehicleTypeEnum.WaterVehicle)
 					{
 						vehicle = (SyvoLia.Baseclasses.WaterVehicle) HostControl.Vehicles[index];
 
