@@ -48,6 +48,8 @@ namespace SyvoLia.Baseclasses
             this.RunAlways = runAlways;
             Startdate = start;
             Enddate = end;
+            // Ahead of the processes due at the same moment, so an interval due at the run's end closes before the run does.
+            Priority = 127;
         }
 
         /// <summary>

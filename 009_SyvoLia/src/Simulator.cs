@@ -1590,8 +1590,6 @@ namespace SyvoLia.Baseclasses
                     }
                 }
                 Hold((SimulationEndDate - SimulationStartDate).TotalSeconds - CurrentSimulationTime);
-                // As at a period's end, the processes due at the run's end (the detailed statistics' last interval) come first.
-                Hold(0);
             }
             // The run's last report period ends with it, while the clock still reads the run's end (the teardown
             // below sets it back to 0).

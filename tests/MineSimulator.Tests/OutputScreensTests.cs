@@ -142,11 +142,13 @@ namespace MineSimulator.Tests
             Assert.True(Column(grid, "load", "Prod.ore").Last() >= Column(grid, "dump", "Rec.ore").Last());
         }
 
+        // The loading point's 20 t an hour for the run's 6 hours, from the batch at its start to the last before its end.
         [Fact]
         public void ProductionPerLocationShowsTheLoadingPointsTonnes()
         {
             C1FlexGrid grid = Grid(run.Screen<OutputProductionLocationStatisticsForm>(), "netFlexGridPeriodicStatistics");
-            Assert.True(Column(grid, "load", "Prod.ore").Last() > 0);
+            Assert.Equal(120, Column(grid, "load", "Prod.ore").Last());
+            Assert.Equal(120, Column(Grid(run.Screen<OutputLocationStatisticsForm>(), "netFlexGridPeriodicStatistics"), "load", "Prod.ore").Last());
         }
 
         // Production, planned against hauled: the hauled ore of the period and in the summary is what the dump received.
