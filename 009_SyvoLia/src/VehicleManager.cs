@@ -498,9 +498,9 @@ namespace SyvoLia.Baseclasses
                     switch (prevState)
                     {
                         // A loader leaving Free leaves the priority list, but for one waiting for more
-                        // trucks: it keeps its place, with its location, for the trucks that come free.
+                        // trucks that gets busy: it keeps its place, with its location, for the trucks that come free.
                         case VehicleModeEnum.Free:
-                            if (LoadersInfoList[veh.ID].LoaderState == LoaderStateEnum.WaitMoreTrucks)
+                            if (LoadersInfoList[veh.ID].LoaderState == LoaderStateEnum.WaitMoreTrucks && newState == VehicleModeEnum.Busy)
                             {
                                 break;
                             }
@@ -509,9 +509,9 @@ namespace SyvoLia.Baseclasses
                             break;
 
                         case VehicleModeEnum.Busy:
-                            // A loader that leaves Busy without a work location stops waiting for
-                            // trucks.
-                            if (veh.WorkLocation == null)
+                            // A loader that leaves Busy without a work location, or for a break, stops
+                            // waiting for trucks.
+                            if (veh.WorkLocation == null || newState == VehicleModeEnum.ToBeFree)
                             {
                                 SetLoaderWaitState((ILoaderVehicle)veh, LoaderStateEnum.None, 0, null);
                             }

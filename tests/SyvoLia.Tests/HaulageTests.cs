@@ -46,6 +46,25 @@ namespace SyvoLia.Tests
         }
 
         /// <summary>
+        /// The same stope, loader and trucks run for three days with daily report periods: the crusher receives ore
+        /// on each day's shift, not on the first only.
+        /// </summary>
+        [Fact]
+        public void StopeTonnesReachTheCrusherOnEachDayOfARunOfSeveralDays()
+        {
+            SmallMine mine = new SmallMine(3);
+            mine.Sim.Settings.ReportPeriod = ReportLengthEnum.OneDay;
+            ProductionLocationData stopeData = new ProductionLocationData { Name = "stope", RockToProduceGUID = ModelDataHolder.DefinedRockProperties[0].GUID, UnlimitedProduction = false, AmountPerTimeInKilos = 20000 };
+            RecipientLocationData crusherData = SetUp(mine, new[] { stopeData }, new[] { new Vertex(1000, 0, 0) },
+                mine.Loader.TheVehicle, mine.Truck.TheVehicle, new TruckVehicle(false, Guid.Empty) { Name = "truck 2", Type = MineVehicle.VehicleTypeEnum.Truck });
+            mine.Run(3);
+            mine.WaitForEnd();
+
+            RecipientLocation crusher = (RecipientLocation)mine.Sim.Layout.FindLocation(crusherData.ID);
+            Assert.Equal(new[] { 0, 1, 2 }, crusher.StatisticPeriodicRecievedKilos.Select(a => a.Period));
+        }
+
+        /// <summary>
         /// A loader set to prioritize faces loads at the stope marked prioritized, though the other stope comes
         /// first in the layout (the work list keeps loaders and trucks by their vehicle type).
         /// </summary>
