@@ -1575,11 +1575,11 @@ namespace SyvoLia.Baseclasses
             }
             else
             {
-                // A period is closed after the processes due at its end (the day's statistics); the run's end closes the last.
+                // A period is closed at its end before the processes then due (a batch due then is the next period's; the detailed
+                // statistics' intervals come first by their priority); the run's end closes the last.
                 for (DateTime report = DateUtil.AdvanceDateOnePeriod(SimulationStartDate, Settings.ReportPeriod); report < SimulationEndDate; report = DateUtil.AdvanceDateOnePeriod(report, Settings.ReportPeriod))
                 {
                     Hold((NextReportTime = (report - SimulationStartDate).TotalSeconds) - CurrentSimulationTime);
-                    Hold(0);
                     CloseReportPeriod();
                     if (PauseAtNextReportInterval)
                     {

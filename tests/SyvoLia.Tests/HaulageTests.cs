@@ -47,7 +47,7 @@ namespace SyvoLia.Tests
 
         /// <summary>
         /// The same stope, loader and trucks run for three days with daily report periods: the crusher receives ore
-        /// on each day's shift, not on the first only.
+        /// on each day's shift, not on the first only, and the stope's 20 t an hour make 480 t in each day.
         /// </summary>
         [Fact]
         public void StopeTonnesReachTheCrusherOnEachDayOfARunOfSeveralDays()
@@ -62,6 +62,7 @@ namespace SyvoLia.Tests
 
             RecipientLocation crusher = (RecipientLocation)mine.Sim.Layout.FindLocation(crusherData.ID);
             Assert.Equal(new[] { 0, 1, 2 }, crusher.StatisticPeriodicRecievedKilos.Select(a => a.Period));
+            Assert.Equal(new[] { 480000L, 480000L, 480000L }, ((MineLocation)mine.Sim.Layout.FindLocation(stopeData.ID)).StatisticPeriodicRecievedKilos.Select(a => a.Amount[0]));
         }
 
         /// <summary>
