@@ -25,7 +25,12 @@ namespace MineSimulator.Tests
         internal readonly MainForm Window;
         internal readonly SimulationModelInfo Model;
 
-        public RunInMainWindow()
+        public RunInMainWindow() : this(true)
+        {
+        }
+
+        /// <param name="useProduction">False as the Start button runs the model with animation on: the run leaves the plan location out.</param>
+        internal RunInMainWindow(bool useProduction)
         {
             Window = MainWindow.Create();
             Model = SimulationTests.HaulingModel();
@@ -67,7 +72,7 @@ namespace MineSimulator.Tests
             };
             string msg;
             if (SimulationModelManager.StartSimulation(Model.ModelData, (total, step, text) => { }, finished,
-                new SimulationStartInfo(true, false, Guid.Empty, true), out msg) == Guid.Empty)
+                new SimulationStartInfo(useProduction, false, Guid.Empty, true), out msg) == Guid.Empty)
                 throw new InvalidOperationException(msg);
             MainWindow.Call(Window, "CreateOutputForms", Model);
             while (!done.WaitOne(50))
@@ -354,6 +359,37 @@ namespace MineSimulator.Tests
             for (int i = 0; i < book.NumberOfSheets; i++)
                 foreach (NPOI.SS.UserModel.IRow row in book.GetSheetAt(i))
                     Assert.DoesNotContain(row.Cells, c => c.ToString().StartsWith("\n"));
+        }
+    }
+
+    /// <summary>
+    /// The shared run's model run with animation on, as the window is built (MainForm.StartSimulation's useProduction false).
+    /// </summary>
+    public class AnimatedRunInMainWindow : RunInMainWindow
+    {
+        public AnimatedRunInMainWindow() : base(false)
+        {
+        }
+    }
+
+    public class AnimatedRunOutputScreensTests : IClassFixture<AnimatedRunInMainWindow>
+    {
+        private readonly RunInMainWindow run;
+
+        public AnimatedRunOutputScreensTests(AnimatedRunInMainWindow run)
+        {
+            this.run = run;
+        }
+
+        // Loading and transport's cost statistics, chosen in the screen's list, open with their columns though the run
+        // left the model's plan location out.
+        [Fact]
+        public void CostStatisticsOpenWithThePlanLocationLeftOutOfTheRun()
+        {
+            OutputLoadingTransportStatisticsForm screen = run.Screen<OutputLoadingTransportStatisticsForm>();
+            ComboBox choice = (ComboBox)screen.Controls.Find("comboBoxStatisticsType", true)[0];
+            choice.SelectedIndex = choice.FindStringExact("Cost statistics");
+            Assert.Equal("Ton/h", ((C1FlexGrid)screen.Controls.Find("netFlexGridLocationCosts", true)[0])[0, 2]);
         }
     }
 }

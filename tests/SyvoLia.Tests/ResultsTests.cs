@@ -31,7 +31,7 @@ namespace SyvoLia.Tests
             Assert.NotSame(mine.LoadingPoint.LocationData, loading);
             Assert.True(mine.Hauled > 0);
             Assert.Equal(mine.Hauled, loading.StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore]);
-            Assert.Null(mine.LoadingPoint.LocationData.StatisticTotalHauledKilos);
+            Assert.Equal(0, mine.LoadingPoint.LocationData.StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore]);
             Assert.Equal(2, results.Layout.Sections.Count);
             Assert.All(results.Layout.Sections, s => Assert.True(s.SectionDone));
             Assert.False(model.Layout.Sections[0].SectionDone);

@@ -9,7 +9,7 @@ namespace SyvoLia.Baseclasses
         public List<AmountInfo> StatisticPeriodicHauledKilos;
         public List<AmountInfo> StatisticPeriodicDrilledMeters;
         public List<InfoList> StatisticPeriodicWaitTimesForActivities;
-        public long[,] StatisticTotalHauledKilos;
+        public long[,] StatisticTotalHauledKilos = new long[2, 3];
         /// <summary>
         /// Simulation seconds when the location was first worked and when it was finished; -1 when not.
         /// </summary>
