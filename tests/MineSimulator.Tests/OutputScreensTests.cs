@@ -196,7 +196,8 @@ namespace MineSimulator.Tests
             Assert.Equal(Enumerable.Range(table.Rows.Fixed, names.Length).Sum(r => Convert.ToDouble(table[r, "Total"])), Convert.ToDouble(table[total, "Total"]));
         }
 
-        // The periodic statistics and production statistics screens show the run's total cost: the vehicles' total.
+        // The periodic statistics and production statistics screens show the run's total cost: the vehicles' total, in
+        // whole numbers.
         [Fact]
         public void PeriodicStatisticsShowTheTotalCosts()
         {
@@ -204,7 +205,10 @@ namespace MineSimulator.Tests
             double total = Convert.ToDouble(vehicles[vehicles.Rows.Count - 1, "Total"]);
             Assert.True(total > 0);
             foreach (SubScreenBase screen in new SubScreenBase[] { run.Screen<OutputStatisticsForm>(), run.Screen<OutputProductionStatisticsForm>() })
-                Assert.Equal(total, Convert.ToDouble(Grid(screen, "netFlexGridPeriodicStatistics")[2, "Costs"]), 0);
+            {
+                C1FlexGrid grid = Grid(screen, "netFlexGridPeriodicStatistics");
+                Assert.Equal(total.ToString("f0"), grid.GetDataDisplay(2, grid.Cols["Costs"].SafeIndex));
+            }
             // The periodic statistics' ton km: the trucks' loads over their hauls.
             Assert.True(Convert.ToDouble(Grid(run.Screen<OutputStatisticsForm>(), "netFlexGridPeriodicStatistics")[2, "TonKm"]) > 0);
         }
