@@ -25,7 +25,12 @@ namespace MineSimulator.Tests
         internal readonly MainForm Window;
         internal readonly SimulationModelInfo Model;
 
-        public RunInMainWindow()
+        public RunInMainWindow() : this(true)
+        {
+        }
+
+        /// <param name="useProduction">False as the Start button runs the model with animation on: the run leaves the plan location out.</param>
+        internal RunInMainWindow(bool useProduction)
         {
             Window = MainWindow.Create();
             Model = SimulationTests.HaulingModel();
@@ -67,7 +72,7 @@ namespace MineSimulator.Tests
             };
             string msg;
             if (SimulationModelManager.StartSimulation(Model.ModelData, (total, step, text) => { }, finished,
-                new SimulationStartInfo(true, false, Guid.Empty, true), out msg) == Guid.Empty)
+                new SimulationStartInfo(useProduction, false, Guid.Empty, true), out msg) == Guid.Empty)
                 throw new InvalidOperationException(msg);
             MainWindow.Call(Window, "CreateOutputForms", Model);
             while (!done.WaitOne(50))
@@ -191,7 +196,8 @@ namespace MineSimulator.Tests
             Assert.Equal(Enumerable.Range(table.Rows.Fixed, names.Length).Sum(r => Convert.ToDouble(table[r, "Total"])), Convert.ToDouble(table[total, "Total"]));
         }
 
-        // The periodic statistics and production statistics screens show the run's total cost: the vehicles' total.
+        // The periodic statistics and production statistics screens show the run's total cost: the vehicles' total, in
+        // whole numbers.
         [Fact]
         public void PeriodicStatisticsShowTheTotalCosts()
         {
@@ -199,7 +205,10 @@ namespace MineSimulator.Tests
             double total = Convert.ToDouble(vehicles[vehicles.Rows.Count - 1, "Total"]);
             Assert.True(total > 0);
             foreach (SubScreenBase screen in new SubScreenBase[] { run.Screen<OutputStatisticsForm>(), run.Screen<OutputProductionStatisticsForm>() })
-                Assert.Equal(total, Convert.ToDouble(Grid(screen, "netFlexGridPeriodicStatistics")[2, "Costs"]), 0);
+            {
+                C1FlexGrid grid = Grid(screen, "netFlexGridPeriodicStatistics");
+                Assert.Equal(total.ToString("f0"), grid.GetDataDisplay(2, grid.Cols["Costs"].SafeIndex));
+            }
             // The periodic statistics' ton km: the trucks' loads over their hauls.
             Assert.True(Convert.ToDouble(Grid(run.Screen<OutputStatisticsForm>(), "netFlexGridPeriodicStatistics")[2, "TonKm"]) > 0);
         }
@@ -354,6 +363,37 @@ namespace MineSimulator.Tests
             for (int i = 0; i < book.NumberOfSheets; i++)
                 foreach (NPOI.SS.UserModel.IRow row in book.GetSheetAt(i))
                     Assert.DoesNotContain(row.Cells, c => c.ToString().StartsWith("\n"));
+        }
+    }
+
+    /// <summary>
+    /// The shared run's model run with animation on, as the window is built (MainForm.StartSimulation's useProduction false).
+    /// </summary>
+    public class AnimatedRunInMainWindow : RunInMainWindow
+    {
+        public AnimatedRunInMainWindow() : base(false)
+        {
+        }
+    }
+
+    public class AnimatedRunOutputScreensTests : IClassFixture<AnimatedRunInMainWindow>
+    {
+        private readonly RunInMainWindow run;
+
+        public AnimatedRunOutputScreensTests(AnimatedRunInMainWindow run)
+        {
+            this.run = run;
+        }
+
+        // Loading and transport's cost statistics, chosen in the screen's list, open with their columns though the run
+        // left the model's plan location out.
+        [Fact]
+        public void CostStatisticsOpenWithThePlanLocationLeftOutOfTheRun()
+        {
+            OutputLoadingTransportStatisticsForm screen = run.Screen<OutputLoadingTransportStatisticsForm>();
+            ComboBox choice = (ComboBox)screen.Controls.Find("comboBoxStatisticsType", true)[0];
+            choice.SelectedIndex = choice.FindStringExact("Cost statistics");
+            Assert.Equal("Ton/h", ((C1FlexGrid)screen.Controls.Find("netFlexGridLocationCosts", true)[0])[0, 2]);
         }
     }
 }
