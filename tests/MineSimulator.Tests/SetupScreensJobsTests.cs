@@ -203,7 +203,7 @@ namespace MineSimulator.Tests
         }
 
         // Add on the fleet after the face profiles screen was saved with every profile active (the model's active list
-        // null) adds the vehicle.
+        // null) adds the vehicle, whose Type cell names its defined vehicle.
         [Fact]
         public void FleetAddsAVehicleAfterTheFaceProfilesWereSaved()
         {
@@ -223,6 +223,8 @@ namespace MineSimulator.Tests
                 ((Button)d.AcceptButton).PerformClick();
             });
             Assert.Equal(new[] { "Hauler-1" }, Model.ModelData.Vehicles.Cast<MineVehicle>().Select(v => v.Name));
+            C1FlexGrid machines = Find<C1FlexGrid>(Tab<FleetForm>(), "machineTable");
+            Assert.Equal("Truck (Hauler)", machines[machines.Rows.Fixed, "Type"]);
         }
 
         // "abc" typed as a mineral's value is reported when the model's screens are saved; the screen opened after it is still saved.

@@ -87,11 +87,11 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
-        /// Gives the vehicle a new id and type id, as for a new defined vehicle.
+        /// Gives the vehicle a new id; its type id stays.
         /// </summary>
         public void GenerateNewUniqueIdentifier()
         {
-            SetGUID(Guid.NewGuid(), Guid.NewGuid());
+            SetGUID(Guid.NewGuid(), TypeGUID);
         }
 
         void AddStorageValues(SerializationInfo info)
