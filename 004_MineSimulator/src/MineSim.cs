@@ -509,7 +509,7 @@ namespace MineSimulator
 			{
 				parts.RemoveAt(0);
 			}
-			string words = Regex.Replace(string.Join(" ", parts), "(?<=[a-z])(?=[A-Z])", " ");
+			string words = Regex.Replace(Regex.Replace(string.Join(" ", parts), "(?<=.)Caption$", ""), "(?<=[a-z])(?=[A-Z])", " ");
 			return words.Length > 0 ? char.ToUpper(words[0]) + words.Substring(1) : words;
 		}
 	}

@@ -80,7 +80,7 @@ namespace MineSimulator.Tests
         }
 
         // The planning screen's ShowObjectProperties opens the box of each kind of location on it; an edit on the box
-        // reaches the location on OK.
+        // reaches the location on OK. The silo box's loading and transport page is captioned so.
         [Fact]
         public void LocationBoxesOpenOnTheirLocationAndTakeAnEdit()
         {
@@ -95,6 +95,7 @@ namespace MineSimulator.Tests
             LoadingBayLocationData bay = new LoadingBayLocationData { Name = "loading bay" };
             BackfillPlantLocationData plant = new BackfillPlantLocationData { Name = "backfill plant" };
             BackfillRecipientLocationData backfill = new BackfillRecipientLocationData { Name = "backfill recipient" };
+            string[] siloPages = null;
             var cases = new[]
             {
                 Tuple.Create<LocationData, Action<Form>, Func<bool>>(dump, box => Toggle(box, "checkBoxUnlimitedCrusherSpeed"), () => !dump.UnlimitedCrusherSpeed),
@@ -108,7 +109,11 @@ namespace MineSimulator.Tests
                     Type(box.Controls.Find("textBoxSpeed", true)[0], "7");
                 }, () => conveyor.LocationMode == ConveyorLocationData.ModeEnum.CONVEYORENDLOCATION && conveyor.SpeedInMetersPerSecond == 7),
                 Tuple.Create<LocationData, Action<Form>, Func<bool>>(plan, box => Toggle(box, "checkBoxUseBlastSchedule"), () => plan.ProductionAmountSettings.UseBlastSchedule),
-                Tuple.Create<LocationData, Action<Form>, Func<bool>>(silo, box => Type(Show(box, "textBoxTimeUntilOperational"), "2"), () => silo.StartDelay.GetDistribution(Guid.Empty).ValueList[0] == 7200),
+                Tuple.Create<LocationData, Action<Form>, Func<bool>>(silo, box =>
+                {
+                    siloPages = Find<TabControl>(box, "tabControlMain").TabPages.Cast<TabPage>().Select(p => p.Text).ToArray();
+                    Type(Show(box, "textBoxTimeUntilOperational"), "2");
+                }, () => silo.StartDelay.GetDistribution(Guid.Empty).ValueList[0] == 7200),
                 Tuple.Create<LocationData, Action<Form>, Func<bool>>(cement, box => Toggle(box, "checkBoxAlwaysWorking"), () => !cement.WorkAlways),
                 Tuple.Create<LocationData, Action<Form>, Func<bool>>(ttp, box => Type(Show(box, "textBoxMineArea"), "7"), () => ttp.Area == 7),
                 Tuple.Create<LocationData, Action<Form>, Func<bool>>(bay, box => Type(Show(box, "textBoxMineArea"), "7"), () => bay.Area == 7),
@@ -126,6 +131,7 @@ namespace MineSimulator.Tests
                 Assert.EndsWith("(1 locations selected): " + location.Name, shown);
                 Assert.True(cases[i].Item3(), shown);
             }
+            Assert.Contains("Loading And Transport", siloPages);
         }
 
         /// <summary>
