@@ -724,9 +724,9 @@ namespace C1.Win.C1FlexGrid
                     value = ed is ComboBox cb && cb.SelectedItem != null ? cb.SelectedItem : ed.Text;
                     IDictionary map = (IDictionary)Look(null, editRow, editCol, s => s.dataMap);
                     if (map != null) value = map.Keys.Cast<object>().FirstOrDefault(k => Equals(map[k], value)) ?? value;
-                    Type t = DataTypeOf(editRow, editCol);
-                    if (value is string s && s.Length > 0 && t != null && t != typeof(string) && !t.IsInstanceOfType(Coerce(value, editRow, editCol))) return false;
                 }
+                Type t = DataTypeOf(editRow, editCol);
+                if (value is string s && s.Length > 0 && t != null && t != typeof(string) && !t.IsInstanceOfType(Coerce(value, editRow, editCol))) return false;
                 ValidateEditEventArgs ve = new ValidateEditEventArgs(editRow, editCol, CheckEnum.None);
                 OnValidateEdit(ve);
                 if (ve.Cancel) return false;

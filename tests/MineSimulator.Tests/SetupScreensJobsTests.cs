@@ -182,7 +182,8 @@ namespace MineSimulator.Tests
             }
         }
 
-        // Two disturbance configurations, each with a window, are listed by their names, saved and read back.
+        // Two disturbance configurations, each with a window, are listed by their names, saved and read back; the days picked
+        // in a window's Weekdays drop-down show in its cell and are read back.
         [Fact]
         public void TwoDisturbanceConfigurationsAreSavedAndReadBack()
         {
@@ -194,12 +195,15 @@ namespace MineSimulator.Tests
                 Find<Button>(screen, "buttonAddNewTime").PerformClick();
                 Type(windows, 1, windows.Cols["Frequency"].SafeIndex, name == "Config B" ? "600" : "900");
             }
+            PickDays(windows, 1, DayOfWeek.Monday, DayOfWeek.Wednesday);
+            Assert.Equal("Mon,Wed", windows.GetDataDisplay(1, windows.Cols["Weekdays"].SafeIndex));
             ListBox list = Find<ListBox>(screen, "listBoxConfigurations");
             Assert.Equal(new[] { "Config A", "Config B" }, list.Items.Cast<object>().Select(list.GetItemText));
             Assert.Empty(SaveDirtyForms());
             Reopen();
             Assert.Equal(new[] { 900.0, 600.0 }, new[] { "Config A", "Config B" }
                 .Select(n => ModelDataHolder.DefinedLightVehicleDisturbances.Single(c => c.Name == n).Single().TimeBetweenDisturbancesInSeconds));
+            Assert.Equal(new[] { "Monday", "Wednesday" }, ModelDataHolder.DefinedLightVehicleDisturbances.Single(c => c.Name == "Config B").Single().ValidDays.Select(d => d.ToString()));
         }
 
         // Add on the fleet after the face profiles screen was saved with every profile active (the model's active list
@@ -354,6 +358,28 @@ namespace MineSimulator.Tests
             typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new KeyPressEventArgs(text[0]) });
             grid.Editor.Text = text;
             grid.FinishEditing();
+        }
+
+        /// <summary>Opens the row's Weekdays drop-down as a key press there does, leaves only the days' boxes checked and closes it.</summary>
+        private static void PickDays(C1FlexGrid grid, int row, params DayOfWeek[] days)
+        {
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Control control = (Control)MainWindow.Get(MainWindow.Get(grid.Cols["Weekdays"].Editor, "editor"), "WeekdayControl");
+                    if (!(control.Parent is ToolStripDropDown))
+                        return;
+                    timer.Stop();
+                    foreach (CheckBox box in control.Controls.OfType<CheckBox>())
+                        box.Checked = days.Contains((DayOfWeek)((box.Name.Last() - '0') % 7));
+                    ((ToolStripDropDown)control.Parent).Close();
+                };
+                timer.Start();
+                grid.Select(row, grid.Cols["Weekdays"].SafeIndex);
+                typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new KeyPressEventArgs(' ') });
+                Application.DoEvents();
+            }
         }
 
         private static void Reopen()

@@ -56,5 +56,12 @@ namespace SyvoLia.Baseclasses
     [Serializable]
     public class WeekdaysList : List<DayOfWeek>
     {
+        /// <summary>
+        /// The days' abbreviated names in the current culture, as the Weekdays column's editor writes them ("Mon,Wed").
+        /// </summary>
+        public override string ToString()
+        {
+            return string.Join(",", ConvertAll(d => System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.AbbreviatedDayNames[(int)d]));
+        }
     }
 }
