@@ -656,13 +656,14 @@ namespace C1.Win.C1FlexGrid
             editor = ed;
             ed.Font = (Font)Look(null, row, col, s => s.font) ?? Font;
             ed.Bounds = ed is ComboBox ? rc : Rectangle.Inflate(rc, -2, -2);
+            // On the grid before it starts, so an editor that opens its drop-down later has the grid's window to post to.
+            if (!Controls.Contains(ed)) Controls.Add(ed);
             if (ed is IC1EmbeddedEditor em)
             {
                 em.C1EditorInitialize(value, new Hashtable { { "Font", ed.Font }, { "BackColor", styles.Normal.BackColor }, { "ForeColor", styles.Normal.ForeColor } });
                 em.C1EditorUpdateBounds(rc);
             }
             SetupEditor?.Invoke(this, e);
-            if (!Controls.Contains(ed)) Controls.Add(ed);
             ed.PreviewKeyDown += EditorPreviewKeyDown;
             ed.KeyDown += EditorKeyDown;
             ed.Leave += EditorLeave;

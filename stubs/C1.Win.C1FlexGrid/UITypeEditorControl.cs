@@ -43,7 +43,6 @@ namespace C1.Win.C1FlexGrid
         {
             this.value = value;
             Text = Convert.ToString(value);
-            if (!IsHandleCreated) CreateHandle();
             BeginInvoke((Action)RunEditor);
         }
 
