@@ -196,8 +196,8 @@ namespace MineSimulator.Tests
             Assert.Equal(Enumerable.Range(table.Rows.Fixed, names.Length).Sum(r => Convert.ToDouble(table[r, "Total"])), Convert.ToDouble(table[total, "Total"]));
         }
 
-        // The periodic statistics and production statistics screens show the run's total cost: the vehicles' total, in
-        // whole numbers.
+        // The periodic statistics and production statistics screens show the run's total cost (the vehicles' total, in
+        // whole numbers) and the trucks' ton km.
         [Fact]
         public void PeriodicStatisticsShowTheTotalCosts()
         {
@@ -209,8 +209,10 @@ namespace MineSimulator.Tests
                 C1FlexGrid grid = Grid(screen, "netFlexGridPeriodicStatistics");
                 Assert.Equal(total.ToString("f0"), grid.GetDataDisplay(2, grid.Cols["Costs"].SafeIndex));
             }
-            // The periodic statistics' ton km: the trucks' loads over their hauls.
-            Assert.True(Convert.ToDouble(Grid(run.Screen<OutputStatisticsForm>(), "netFlexGridPeriodicStatistics")[2, "TonKm"]) > 0);
+            // The trucks' loads over their hauls.
+            double tonKm = Convert.ToDouble(Grid(run.Screen<OutputStatisticsForm>(), "netFlexGridPeriodicStatistics")[2, "TonKm"]);
+            Assert.True(tonKm > 0);
+            Assert.Equal(tonKm, Convert.ToDouble(Grid(run.Screen<OutputProductionStatisticsForm>(), "netFlexGridPeriodicStatistics")[2, "TonKm"]));
         }
 
         // The location sequence lists the loading point worked in the run, from the run's first day.

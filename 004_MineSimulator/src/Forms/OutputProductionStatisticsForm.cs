@@ -280,9 +280,8 @@ namespace MineSimulator.Forms
 
         private void CheckAndCreateTonKmVehicles()
         {
-            // Only builds the list while it is null. An existing list is kept as it is.
-            if( TonkmVehicles == null && 
-                ModelData.Results != null && 
+            // Builds the list again from the results' trucks; without results the list is kept.
+            if( ModelData.Results != null && 
                 ModelData.Results.Vehicles != null )
             {
                 TonkmVehicles = new List<MineVehicle>();
