@@ -139,6 +139,25 @@ namespace MineSimulator.Tests
             Assert.Contains(ModelDataHolder.DefinedFaceProfiles.Cast<FaceProfile>(), f => f.Name == "Export face");
         }
 
+        // The import guide closed with Cancel over a model with drifts, before and after its planning screen was first
+        // shown: the planning screen's Planning page lists each drift once.
+        [Fact]
+        public void ImportGuideClosedOverAModelWithDrifts()
+        {
+            MainWindow.Call(main, "AddSimulationModel", SimulationTests.HaulingModel());
+            Forms.PlanningForm planning = ((SimulationModelInfo)MainWindow.Get(main, "CurrentModel")).SubScreensForSimulation.OfType<Forms.PlanningForm>().Single();
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.Empty(Answering(() => MainWindow.Call(main, "ribbonButtonImport_Click", null, EventArgs.Empty), f => f.Text.EndsWith(" guide"),
+                    guide => guide.Controls.OfType<ImportWizardControl>().Single().Controls.OfType<Button>().Single(b => b.Text == "Cancel").PerformClick()));
+                ((TabControl)planning.Parent.Parent).SelectedTab = (TabPage)planning.Parent;
+                ((TabControl)planning.Controls.Find("tabControlDesignMode", true)[0]).SelectedIndex = 1;
+                Application.DoEvents();
+                C1.Win.C1FlexGrid.C1FlexGrid sections = (C1.Win.C1FlexGrid.C1FlexGrid)planning.Controls.Find("netFlexGridSections", true)[0];
+                Assert.Equal(new[] { "drift 0 (0)", "drift 1 (0)" }, Enumerable.Range(0, sections.Rows.Count).Select(r => sections.GetDataDisplay(r, 0)).Where(t => t.StartsWith("drift")));
+            }
+        }
+
         // "Export inputs" writes a sheet for each data type chosen in its step: the model's general settings and its
         // vehicles, a row each; with nothing chosen it writes nothing and says so.
         [Fact]

@@ -1188,10 +1188,10 @@ namespace MineSimulator.Forms
 		{
 			planningPart2.EndUpdate();
 			enablemodifiedEvents = true;
-			// This rebuilds what was skipped: it saves the import tables, copies section
-			// attributes to segments and reloads the grid. Then every section is added again.
-			DesignControl_LayoutImportedFromExternalSourceEvent();
+			// This rebuilds what was skipped: every section is added again, then it saves the
+			// import tables, copies section attributes to segments and reloads the grid from them.
 			RefreshData();
+			DesignControl_LayoutImportedFromExternalSourceEvent();
 		}
 
 		#endregion
@@ -2079,9 +2079,10 @@ namespace MineSimulator.Forms
 			SimDataStorage.ItemInfoNode root;
 
 			// Only the visible list is cleared here. AddObject appends the sections to
-			// SectionInfoList again.
+			// SectionInfoList again. As in PrintData, nothing is added before the Load handler
+			// has registered SectionInfoList with the visible list; Load then lists every section.
 			VisibleItemsList.Clear();
-			if (ModelData.Layout != null && ModelData.Layout.SectionCount > 0)
+			if (LoadComplete && ModelData.Layout != null && ModelData.Layout.SectionCount > 0)
 			{
 				List<SectionData> sList = ModelData.Layout.GetSectionList();
 
