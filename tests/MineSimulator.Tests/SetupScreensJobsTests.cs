@@ -231,6 +231,44 @@ namespace MineSimulator.Tests
             Assert.Equal("Truck (Hauler)", machines[machines.Rows.Fixed, "Type"]);
         }
 
+        // A loader and a truck added to the fleet from their defined vehicles, their investment and fuel costs typed on the
+        // vehicle cost screen and saved from the ribbon: the screen of the model opened again shows them.
+        [Fact]
+        public void FleetVehicleCostsAreSavedAndReadBack()
+        {
+            foreach (string type in new[] { "Loader", "Truck" })
+                Click<NewMachine>(Open<MachineForm>("ribbonButtonVehicles"), "buttonNew", d =>
+                {
+                    Find<TextBox>(d, "textBoxMake").Text = type == "Loader" ? "LHD-1" : "TRK-1";
+                    ComboBox types = Find<ComboBox>(d, "comboBoxType");
+                    types.SelectedIndex = types.FindStringExact(type);
+                    ((Button)d.AcceptButton).PerformClick();
+                });
+            Assert.Empty(SaveDirtyForms());
+            object outArg;
+            string error;
+            Assert.True(DataStorage.Instance.SaveData(db, new object[] { Model.ModelData, new History(-1, "Costs", "Mine", "User", DateTime.Today), false, false }, out outArg, out error), error);
+            OpenSaved();
+            Click<AddVehicles>(Tab<FleetForm>(), "buttonAdd", d =>
+            {
+                foreach (DataGridViewRow row in d.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<DataGridView>()).Single().Rows)
+                    row.Cells[1].Value = 1;
+                ((Button)d.AcceptButton).PerformClick();
+            });
+            string[] names = { "LHD-1-1", "TRK-1-1" };
+            C1FlexGrid costs = Find<C1FlexGrid>(Tab<VehicleCostForm>(), "netFlexGridCosts");
+            Func<string, int> row = name => Enumerable.Range(costs.Rows.Fixed, costs.Rows.Count - costs.Rows.Fixed).Single(r => Equals(costs[r, "VehicleName"], name));
+            foreach (string name in names)
+            {
+                Type(costs, row(name), costs.Cols["InvCost"].SafeIndex, name == "LHD-1-1" ? "500000" : "750000");
+                Type(costs, row(name), costs.Cols["Fuel"].SafeIndex, name == "LHD-1-1" ? "40" : "55");
+            }
+            Assert.Empty(Messages(() => MainWindow.Call(window, "ribbonButtonSave_Click", null, EventArgs.Empty)));
+            OpenSaved();
+            costs = Find<C1FlexGrid>(Tab<VehicleCostForm>(), "netFlexGridCosts");
+            Assert.Equal(new[] { "500000/40", "750000/55" }, names.Select(n => costs[row(n), "InvCost"] + "/" + costs[row(n), "Fuel"]));
+        }
+
         // "abc" typed as a mineral's value is reported when the model's screens are saved; the screen opened after it is still saved.
         [Fact]
         public void BadMineralValueIsReported()

@@ -56,7 +56,8 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
-        /// Gives each vehicle the costs of the library vehicle of its type; returns how many were updated.
+        /// Gives each vehicle the speeds of the library vehicle of its type (a loader's or truck's speed table and loaded
+        /// speeds, and a loader's, truck's or train's acceleration too); its costs stay its own. Returns how many were updated.
         /// </summary>
         public int UpdateVehiclesFromOtherVehicles(VehicleList list)
         {
@@ -66,7 +67,27 @@ namespace SyvoLia.Baseclasses
                 MineVehicle other = list.FindVehicleWithTypeGuid(veh.TypeGUID);
                 if (other != null && other != veh)
                 {
-                    veh.Costs = other.Costs;
+                    veh.SpeedFlatAndDown = other.SpeedFlatAndDown;
+                    veh.SpeedUp = other.SpeedUp;
+                    if (veh is LoaderVehicle loader && other is LoaderVehicle loaderFrom)
+                    {
+                        loader.SetSpeeds(loaderFrom.GetSpeeds());
+                        loader.UseEasySpeed = loaderFrom.UseEasySpeed;
+                        loader.SpeedFlatAndDownLoaded = loaderFrom.SpeedFlatAndDownLoaded;
+                        loader.SpeedUpLoaded = loaderFrom.SpeedUpLoaded;
+                    }
+                    if (veh is TruckVehicle truck && other is TruckVehicle truckFrom)
+                    {
+                        truck.SetSpeeds(truckFrom.GetSpeeds());
+                        truck.UseEasySpeed = truckFrom.UseEasySpeed;
+                        truck.SpeedFlatAndDownLoaded = truckFrom.SpeedFlatAndDownLoaded;
+                        truck.SpeedUpLoaded = truckFrom.SpeedUpLoaded;
+                    }
+                    if (veh is LoaderVehicle || veh is TruckVehicle || veh is TrainVehicle)
+                    {
+                        veh.Acceleration = other.Acceleration;
+                        veh.Deceleration = other.Deceleration;
+                    }
                     count++;
                 }
             }
