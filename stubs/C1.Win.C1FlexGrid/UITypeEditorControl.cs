@@ -25,7 +25,7 @@ namespace C1.Win.C1FlexGrid
     /// <summary>
     /// Edits a cell with a UITypeEditor: shows the value and opens the editor's drop-down or dialog at once.
     /// </summary>
-    public class UITypeEditorControl : Control, IC1EmbeddedEditor, IWindowsFormsEditorService, IServiceProvider
+    public class UITypeEditorControl : Control, IC1EmbeddedEditor, IWindowsFormsEditorService, IServiceProvider, IMessageFilter
     {
         readonly UITypeEditor editor;
         object value;
@@ -68,20 +68,34 @@ namespace C1.Win.C1FlexGrid
 
         void IWindowsFormsEditorService.DropDownControl(Control control)
         {
-            ToolStripControlHost host = new ToolStripControlHost(control) { AutoSize = false, Size = control.Size, Margin = Padding.Empty, Padding = Padding.Empty };
-            dropDown = new ToolStripDropDown { Padding = Padding.Empty };
+            // The host holds the whole control (the extent of its children) in the cell's font.
+            ToolStripControlHost host = new ToolStripControlHost(control) { AutoSize = false, Size = control.PreferredSize, Margin = Padding.Empty, Padding = Padding.Empty };
+            dropDown = new ToolStripDropDown { Padding = Padding.Empty, Font = Font };
             dropDown.Items.Add(host);
             bool closed = false;
             dropDown.Closed += (s, e) => closed = true;
             dropDown.Show(this, new Point(0, Height));
+            // DoEvents passes by the application loop that closes a drop-down on an outside click or a key: the filter does that here.
+            Application.AddMessageFilter(this);
             while (!closed && !IsDisposed)
             {
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
+            Application.RemoveMessageFilter(this);
             dropDown.Items.Clear();
             dropDown.Dispose();
             dropDown = null;
+        }
+
+        /// <summary>While the drop-down is open, a click outside it, Enter or Escape closes it, as a grid's drop-down does; the keys go no further.</summary>
+        bool IMessageFilter.PreFilterMessage(ref Message m)
+        {
+            Control target = FromChildHandle(m.HWnd);
+            bool key = m.Msg == 0x100 && ((Keys)m.WParam == Keys.Enter || (Keys)m.WParam == Keys.Escape);
+            if (key || (m.Msg == 0x201 || m.Msg == 0x204 || m.Msg == 0xA1) && target != dropDown && !dropDown.Contains(target))
+                dropDown.Close();
+            return key;
         }
 
         void IWindowsFormsEditorService.CloseDropDown() => dropDown?.Close();

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using MineSimulator.Forms;
@@ -183,7 +184,8 @@ namespace MineSimulator.Tests
         }
 
         // Two disturbance configurations, each with a window, are listed by their names, saved and read back; the days picked
-        // in a window's Weekdays drop-down show in its cell and are read back.
+        // in a window's Weekdays drop-down, which shows every day and closes on a click outside it, show in its cell and are
+        // read back.
         [Fact]
         public void TwoDisturbanceConfigurationsAreSavedAndReadBack()
         {
@@ -360,27 +362,47 @@ namespace MineSimulator.Tests
             grid.FinishEditing();
         }
 
-        /// <summary>Opens the row's Weekdays drop-down as a key press there does, leaves only the days' boxes checked and closes it.</summary>
+        /// <summary>Opens the row's Weekdays drop-down as a key press there does, leaves only the days' boxes checked and closes it
+        /// with a click on the column's header, as the X server hands on a user's click; every day's box shows whole in it. A
+        /// drop-down the click leaves open is closed after two seconds and fails the test.</summary>
         private static void PickDays(C1FlexGrid grid, int row, params DayOfWeek[] days)
         {
+            int ticks = 0;
+            bool whole = false;
             using (Timer timer = new Timer { Interval = 50 })
             {
                 timer.Tick += (s, e) =>
                 {
                     Control control = (Control)MainWindow.Get(MainWindow.Get(grid.Cols["Weekdays"].Editor, "editor"), "WeekdayControl");
-                    if (!(control.Parent is ToolStripDropDown))
+                    if (!(control.Parent is ToolStripDropDown dropDown))
                         return;
-                    timer.Stop();
+                    if (++ticks == 40)
+                        dropDown.Close();
+                    if (ticks > 1)
+                        return;
+                    whole = control.Controls.OfType<CheckBox>().All(b => dropDown.RectangleToScreen(dropDown.ClientRectangle).Contains(b.RectangleToScreen(b.ClientRectangle)));
                     foreach (CheckBox box in control.Controls.OfType<CheckBox>())
                         box.Checked = days.Contains((DayOfWeek)((box.Name.Last() - '0') % 7));
-                    ((ToolStripDropDown)control.Parent).Close();
+                    System.Drawing.Point header = grid.PointToScreen(grid.GetCellRect(0, grid.Cols["Weekdays"].SafeIndex).Location + new System.Drawing.Size(10, 5));
+                    IntPtr display = XOpenDisplay(IntPtr.Zero);
+                    XTestFakeMotionEvent(display, -1, header.X, header.Y, 0);
+                    XTestFakeButtonEvent(display, 1, true, 0);
+                    XTestFakeButtonEvent(display, 1, false, 0);
+                    XCloseDisplay(display);
                 };
                 timer.Start();
                 grid.Select(row, grid.Cols["Weekdays"].SafeIndex);
                 typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new KeyPressEventArgs(' ') });
                 Application.DoEvents();
             }
+            Assert.True(whole, "a day's box lies outside the drop-down");
+            Assert.InRange(ticks, 1, 39);
         }
+
+        [DllImport("libX11.so.6")] private static extern IntPtr XOpenDisplay(IntPtr name);
+        [DllImport("libX11.so.6")] private static extern int XCloseDisplay(IntPtr display);
+        [DllImport("libXtst.so.6")] private static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, ulong delay);
+        [DllImport("libXtst.so.6")] private static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, ulong delay);
 
         private static void Reopen()
         {
