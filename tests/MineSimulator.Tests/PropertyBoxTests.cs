@@ -194,6 +194,24 @@ namespace MineSimulator.Tests
             Assert.True(drift.PrioritizedLocationForLTandCleaning);
         }
 
+        // A drift drawn in the planning screen's editor, chosen with Select section and a click: the editor's
+        // Properties button opens its box.
+        [Fact]
+        public void PropertiesButtonOpensTheChosenDriftsBox()
+        {
+            DeveloperGUI gui = Descendants(planning).OfType<DeveloperGUI>().First();
+            ViewPanel view = gui.ModelView.GetViews()[0];
+            CommandListener listener = (CommandListener)gui.ModelView.GetListener();
+            listener.ActionPerformed(CommandsAndStates.DrawLines);
+            foreach (int x in new[] { 100, 200 })
+                PlanningDeleteTests.Click(listener, view, x);
+            ToolStripItem[] buttons = ((ToolStrip)gui.Controls.Find("c1ToolBarTop", true)[0]).Items.Cast<ToolStripItem>().ToArray();
+            buttons.Single(b => b.Text == "Select section").PerformClick();
+            PlanningDeleteTests.Click(listener, view, 150);
+            string shown = Box(() => buttons.Single(b => b.Text == "Properties").PerformClick(), box => { });
+            Assert.StartsWith("Section properties (1 sections selected)", shown);
+        }
+
         // A production plan location's plan is edited from its box (Production plan): a date exception added in the
         // plan dialog is in the location's plan when both are closed with OK.
         [Fact]

@@ -279,7 +279,7 @@ namespace MineSimulator.Controls
 			// scene's current selection.
 			if (tData)
 			{
-				SceneEvent ev = new SceneEvent( SceneEvent.EventSet.Selection, SceneEvent.EventType.Add, vehs[0]);
+				SceneEvent ev = new SceneEvent( SceneEvent.EventSet.VEHICLE, SceneEvent.EventType.ADD, vehs[0]);
 				ModelControl.ApplySelectionEvent(ev);
 			}
 			else
@@ -351,7 +351,7 @@ namespace MineSimulator.Controls
 						
 						ModelControl.SetVehicles(objs);
 
-						SceneEvent ev = new SceneEvent(SceneEvent.EventSet.Selection, SceneEvent.EventType.Add, objs[0]);
+						SceneEvent ev = new SceneEvent(SceneEvent.EventSet.VEHICLE, SceneEvent.EventType.ADD, objs[0]);
 						ModelControl.ApplySelectionEvent(ev);
 
 						ModelControl.TriggerEvent(CommandsAndStates.VehicleDesign);

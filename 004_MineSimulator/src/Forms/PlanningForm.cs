@@ -1660,7 +1660,7 @@ namespace MineSimulator.Forms
 					if (processDialog.ShowDialog(this) == DialogResult.OK)
 					{
 						for (i = 0; i < locList.Count; i++) // Update all items visually
-							DeveloperGUI_ObjectModified(new SceneEvent(SceneEvent.EventSet.Location, SceneEvent.EventType.Modified, locList[i]));
+							DeveloperGUI_ObjectModified(new SceneEvent(SceneEvent.EventSet.OBJECT, SceneEvent.EventType.MODIFY, locList[i]));
 					}
 					break;
 				case LocationEnum.BTP:
@@ -2183,14 +2183,14 @@ namespace MineSimulator.Forms
 			List<LocationData> lList = null;
 			switch (scope)
 			{
-				case SceneEvent.EventSet.Section:
+				case SceneEvent.EventSet.SECTION:
 					tmpSections = new List<SectionData>();
 					for (i = 0; i < list.Count; i++) // Collect all of them
 						tmpSections.Add((SectionData)list[i]);
 					ShowSectionProperties(tmpSections);
 					break;
 
-				case SceneEvent.EventSet.Location:
+				case SceneEvent.EventSet.OBJECT:
 					// Only locations of the same type as the first one are shown. The rest of the
 					// selection is dropped.
 					refType = ((LocationData)list[0]).LocationSpecificType; // First type in list
@@ -2623,10 +2623,10 @@ namespace MineSimulator.Forms
 		{
 			switch (action.SubjectScope)
 			{
-				case SceneEvent.EventSet.Section:
+				case SceneEvent.EventSet.SECTION:
 					switch (action.ActionPerformed)
 					{
-						case SceneEvent.EventType.Modified:
+						case SceneEvent.EventType.MODIFY:
 							// A section change reports a null Subject when it completes. The form
 							// then rebuilds all lists from the layout.
 							if(action.Subject == null) // Final operation OK (else cancel)

@@ -1106,19 +1106,19 @@ namespace Extensions
 					// then block models. Only the first kind present is shown.
 					if(selection.ContainsInstallations)
 					{
-						gui.ShowProperties(SceneEvent.EventSet.Stations, 
+						gui.ShowProperties(SceneEvent.EventSet.OBJECT, 
 							selection.GetObjects());
 					}
 					else if(selection.ContainsSections)
 					{
-						gui.ShowProperties( SceneEvent.EventSet.Sections, 
+						gui.ShowProperties( SceneEvent.EventSet.SECTION, 
 							selection.GetSections());
 						// After section properties are shown, the handler's graphics are reset.
 						handler.ResetGraphics();
 					}
 					else if(selection.ContainsSurroundings)
 					{
-						gui.ShowProperties( SceneEvent.EventSet.Images, 
+						gui.ShowProperties( SceneEvent.EventSet.StaticImage, 
 							selection.GetImages());
 					}
 					else if(selection.ContainsBlockModels)

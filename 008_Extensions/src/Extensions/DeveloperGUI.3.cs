@@ -460,7 +460,7 @@ namespace Extensions {
 		/// </summary>
 		/// <param name="section"></param>
 		public void Unselect(Section section) {
-			SceneEvent unselect = new SceneEvent(SceneEvent.EventSet.SECTION, SceneEvent.EventType.REMOVE, section);
+			SceneEvent unselect = new SceneEvent(SceneEvent.EventSet.SECTION, SceneEvent.EventType.DELETE, section);
 			ApplySelectionEvent(unselect);
 		}
 
@@ -469,7 +469,7 @@ namespace Extensions {
 		/// </summary>
 		/// <param name="station">Station to be marked.</param>
 		public void Select(MovingObject station) {
-			SceneEvent select = new SceneEvent(SceneEvent.EventSet.STATION, SceneEvent.EventType.ADD, station);
+			SceneEvent select = new SceneEvent(SceneEvent.EventSet.OBJECT, SceneEvent.EventType.ADD, station);
 			ApplySelectionEvent(select);
 		}
 
@@ -478,7 +478,7 @@ namespace Extensions {
 		/// </summary>
 		/// <param name="station"></param>
 		public void Unselect(MovingObject station) {
-			SceneEvent unselect = new SceneEvent(SceneEvent.EventSet.STATION, SceneEvent.EventType.REMOVE, station);
+			SceneEvent unselect = new SceneEvent(SceneEvent.EventSet.OBJECT, SceneEvent.EventType.DELETE, station);
 			ApplySelectionEvent(unselect);
 		}
 
@@ -496,7 +496,7 @@ namespace Extensions {
 		/// </summary>
 		/// <param name="vehicle"></param>
 		public void UnselectVehicle(MovingObject vehicle) {
-			SceneEvent unselect = new SceneEvent(SceneEvent.EventSet.VEHICLE, SceneEvent.EventType.REMOVE, vehicle);
+			SceneEvent unselect = new SceneEvent(SceneEvent.EventSet.VEHICLE, SceneEvent.EventType.DELETE, vehicle);
 			ApplySelectionEvent(unselect);
 		}
 

@@ -37,12 +37,12 @@ namespace PelviNor {
 		/// <summary>
 		/// The kind of element an event is about.
 		/// </summary>
-		public enum EventSet { SECTION, OBJECT, STATION, VEHICLE, MAINGRAPH, DIRTY, Section, Sections, Object, Location, Stations, Image, Images, StaticImage, Intersection, Selection, BlockModels }
+		public enum EventSet { SECTION, OBJECT, VEHICLE, MAINGRAPH, DIRTY, StaticImage, Selection, BlockModels }
 
 		/// <summary>
 		/// What happened to the element.
 		/// </summary>
-		public enum EventType { ADD, REMOVE, DELETE, MODIFY, CLEAR, Add, Added, Removed, Modified, Validate }
+		public enum EventType { ADD, DELETE, MODIFY, CLEAR, Validate }
 
 		private static readonly EventSet[] codeSet = { EventSet.SECTION, EventSet.SECTION, EventSet.SECTION, EventSet.OBJECT, EventSet.OBJECT, EventSet.OBJECT, EventSet.MAINGRAPH };
 		private static readonly EventType[] codeType = { EventType.ADD, EventType.DELETE, EventType.MODIFY, EventType.ADD, EventType.DELETE, EventType.MODIFY, EventType.CLEAR };
@@ -61,8 +61,8 @@ namespace PelviNor {
 			SubjectScope = scope;
 			ActionPerformed = type;
 			this.subject = subject;
-			int first = scope == EventSet.SECTION ? SECTION_ADDED : scope == EventSet.OBJECT || scope == EventSet.STATION || scope == EventSet.VEHICLE ? OBJECT_ADDED : -1;
-			int step = type == EventType.ADD ? 0 : type == EventType.REMOVE || type == EventType.DELETE ? 1 : type == EventType.MODIFY ? 2 : -1;
+			int first = scope == EventSet.SECTION ? SECTION_ADDED : scope == EventSet.OBJECT || scope == EventSet.VEHICLE ? OBJECT_ADDED : -1;
+			int step = type == EventType.ADD ? 0 : type == EventType.DELETE ? 1 : type == EventType.MODIFY ? 2 : -1;
 			action = type == EventType.CLEAR ? CLEAR : first < 0 || step < 0 ? -1 : first + step;
 		}
 
