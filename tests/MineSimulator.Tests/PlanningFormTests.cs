@@ -58,6 +58,36 @@ namespace MineSimulator.Tests
             form.Close();
         }
 
+        // Selection region on the editor's toolbar is checked, and a drag over part of a drift then selects nothing
+        // (the region must hold the whole drift); pressed again, it is unchecked and the same drag selects the drift.
+        [Fact]
+        public void SelectionRegionTogglesWholeOrPartDrag()
+        {
+            Form form;
+            DeveloperGUI gui = FindGui(Ribbon3DCommandsTests.Open(new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model"), out form));
+            ViewPanel view = gui.ModelView.GetViews()[0];
+            CommandListener listener = (CommandListener)gui.ModelView.GetListener();
+            listener.ActionPerformed(CommandsAndStates.DrawLines);
+            foreach (int x in new[] { 100, 200 })
+                PlanningDeleteTests.Click(listener, view, x);
+            ToolStrip bar = (ToolStrip)gui.Controls.Find("c1ToolBarTop", true)[0];
+            ToolStripDropDownButton menu = bar.Items.OfType<ToolStripDropDownButton>().Single(b => b.Text == "Select");
+            menu.ShowDropDown();
+            menu.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Sections/Objects").PerformClick();
+            ToolStripButton region = bar.Items.OfType<ToolStripButton>().Single(b => b.Text == "Selection region");
+            foreach (bool on in new[] { true, false })
+            {
+                region.PerformClick();
+                listener.MouseMoved(view, new MouseEventArgs(MouseButtons.None, 0, 80, 80, 0));
+                listener.MousePressed(view, new MouseEventArgs(MouseButtons.Left, 1, 80, 80, 0));
+                listener.MouseMoved(view, new MouseEventArgs(MouseButtons.Left, 0, 150, 120, 0));
+                listener.MouseReleased(view, new MouseEventArgs(MouseButtons.Left, 1, 150, 120, 0));
+                Assert.Equal(on, region.Checked);
+                Assert.Equal(on ? 0 : 1, gui.ModelContent.GetSelection().SectionCount);
+            }
+            form.Close();
+        }
+
         private static DeveloperGUI FindGui(Control parent)
         {
             foreach (Control c in parent.Controls)

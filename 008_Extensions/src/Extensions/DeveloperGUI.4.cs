@@ -139,7 +139,7 @@ namespace Extensions
                 case CommandsAndStates.DoneInsertingPoints:
                     MarkSubscreen(null);
 					break;
-                case CommandsAndStates.RegionSelection:
+                case CommandsAndStates.SelectAreaSensitivity:
                     if(c1CommandSelectionRegion.Checked)
                     {
                        c1CommandSelectionRegion.Checked = false;

@@ -235,7 +235,7 @@ namespace Extensions
             C1Command cm = (C1Command)sender;
             // Unlike Snap and SnapSection, this passes the command's Checked state as it stands,
             // not its inverse.
-            eventManager.ActionPerformed(CommandsAndStates.SelectionRegionSensitivity, cm.Checked);
+            eventManager.ActionPerformed(CommandsAndStates.SelectAreaSensitivity, cm.Checked);
         }        
 
         private void c1CommandRotateObject_Click(object sender, ClickEventArgs e)
