@@ -1,18 +1,20 @@
 namespace PelviNor
 {
 	/// <summary>
-	/// The overlay graphics a view can show.
+	/// The overlay graphics a view can show. Each value is the overlay's place in the feature set the editor
+	/// registers (DevManager.InitGraphics; its large axis at 1 is an AXIS too), by which the editor's view
+	/// settings read that set.
 	/// </summary>
 	public enum ViewFeatures
 	{
 		AXIS,
-		GRID,
+		GRID = 2,
+		WEATHER_VANE,
 		SNAP,
 		ZOOM,
+		WEATHER_VANE_SELECTED,
 		PROGRESS,
 		PIVOT_POINT,
-		WEATHER_VANE,
-		WEATHER_VANE_SELECTED,
 		DISTANCE,
 		COMPARISON,
 		ROUTEDIRECTION,

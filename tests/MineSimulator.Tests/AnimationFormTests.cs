@@ -68,6 +68,8 @@ namespace MineSimulator.Tests
             Assert.Same(shown.FindVector(a.ID), vehicle.GetSpace().GetPosition());
             Assert.InRange(vehicle.GetSpace().GetTransform()[3], 1, 20000);
             window.Close();
+            // Closing the window keeps its view configuration for the model.
+            Assert.NotNull(model.UserData[101]);
             planning.Close();
         }
     }
