@@ -88,6 +88,31 @@ namespace MineSimulator.Tests
             form.Close();
         }
 
+        // Place new object on the layout: the New object window lists the objects by name; closed with its close box,
+        // it leaves the Select list and Draw polyline on, and a click on a drift selects it again.
+        [Fact]
+        public void NewObjectWindowListsNamesAndItsCloseEndsPlacing()
+        {
+            Form form;
+            DeveloperGUI gui = FindGui(Ribbon3DCommandsTests.Open(new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model"), out form));
+            ViewPanel view = gui.ModelView.GetViews()[0];
+            CommandListener listener = (CommandListener)gui.ModelView.GetListener();
+            listener.ActionPerformed(CommandsAndStates.DrawLines);
+            foreach (int x in new[] { 100, 200 })
+                PlanningDeleteTests.Click(listener, view, x);
+            ToolStripItem[] buttons = ((ToolStrip)gui.Controls.Find("c1ToolBarTop", true)[0]).Items.Cast<ToolStripItem>().ToArray();
+            buttons.Single(b => b.Text == "Select section").PerformClick();
+            buttons.Single(b => b.Text == "Place new object on the layout").PerformClick();
+            Form window = form.OwnedForms.Single(f => f.Controls.OfType<ObjectControl>().Any());
+            ListBox list = window.Controls.OfType<ObjectControl>().Single().Controls.OfType<ListBox>().Single();
+            Assert.Contains("Crusher", list.Items.Cast<object>().Select(i => i.ToString()));
+            window.Close();
+            Assert.True(buttons.Single(b => b.Text == "Select").Enabled && buttons.Single(b => b.Text == "Draw polyline").Enabled);
+            PlanningDeleteTests.Click(listener, view, 150);
+            Assert.Equal(1, gui.ModelContent.GetSelection().SectionCount);
+            form.Close();
+        }
+
         private static DeveloperGUI FindGui(Control parent)
         {
             foreach (Control c in parent.Controls)

@@ -136,6 +136,7 @@ namespace Extensions
                 case CommandsAndStates.NewCube:
                     MarkSubscreen(null);
 					break;
+                case CommandsAndStates.CancelInsertStation:
                 case CommandsAndStates.DoneInsertingPoints:
                     MarkSubscreen(null);
 					break;

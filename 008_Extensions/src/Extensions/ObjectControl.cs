@@ -25,7 +25,7 @@ namespace Extensions
 
 		public void AddObject(LocationData location)
 		{
-			listBoxObjects.Items.Add(location);
+			listBoxObjects.Items.Add(location.Name);
 		}
 
 		/// <summary>
@@ -47,7 +47,7 @@ namespace Extensions
 
 		public override void Close()
 		{
-			Trigger(CommandsAndStates.InsertObject, -1);
+			Trigger(CommandsAndStates.CancelInsertStation);
 		}
 	}
 }
