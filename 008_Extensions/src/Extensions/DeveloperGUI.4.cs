@@ -136,10 +136,11 @@ namespace Extensions
                 case CommandsAndStates.NewCube:
                     MarkSubscreen(null);
 					break;
+                case CommandsAndStates.CancelInsertStation:
                 case CommandsAndStates.DoneInsertingPoints:
                     MarkSubscreen(null);
 					break;
-                case CommandsAndStates.RegionSelection:
+                case CommandsAndStates.SelectAreaSensitivity:
                     if(c1CommandSelectionRegion.Checked)
                     {
                        c1CommandSelectionRegion.Checked = false;
