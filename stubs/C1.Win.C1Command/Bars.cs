@@ -95,6 +95,14 @@ namespace C1.Win.C1Command
     /// </summary>
     public class C1CommandDock : Panel, ISupportInitialize
     {
+        private int height;
+
+        public C1CommandDock()
+        {
+            Dock = DockStyle.Top;
+            AutoSize = true;
+        }
+
         public int Id { get; set; }
         public DockingStyle DockingStyle { get; set; }
 
@@ -106,6 +114,24 @@ namespace C1.Win.C1Command
             base.OnControlAdded(e);
             if (e.Control is C1DockingTab)
                 e.Control.Dock = DockStyle.Fill;
+        }
+
+        /// <summary>
+        /// Sized to its controls: the dock keeps its height while one of them shows and takes no room otherwise.
+        /// </summary>
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            foreach (Control c in Controls)
+                if (c.Visible)
+                    return new Size(Width, height);
+            return new Size(Width, 0);
+        }
+
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            if ((specified & BoundsSpecified.Height) != 0)
+                this.height = height;
+            base.SetBoundsCore(x, y, width, height, specified);
         }
 
         public void BeginInit()

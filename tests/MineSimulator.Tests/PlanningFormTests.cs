@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using C1.Win.C1Command;
 using Extensions;
 using MineSimulator.Forms;
 using PelviNor;
@@ -56,6 +57,26 @@ namespace MineSimulator.Tests
             PlanningDeleteTests.Click(listener, view, 150);
             Assert.True(((SegmentedSection)gui.ModelContent.GetSection(0)).Contains(Assert.Single(gui.ModelContent.GetSelection().GetSections().Cast<Section>())));
             form.Close();
+        }
+
+        // The main window's planning screen: the layout editor's top toolbar lies above its view, and no other part
+        // of the editor covers any of it.
+        [Fact]
+        public void EditorToolbarLiesAboveTheView()
+        {
+            using (new ScratchDatabase())
+            using (MainForm main = MainWindow.Create())
+            {
+                C1DockingTab tabs = (C1DockingTab)MainWindow.Get(main, "c1DockingTab1");
+                tabs.SelectedIndex = tabs.TabPages.Cast<C1DockingTabPage>().ToList().FindIndex(p => SubScreenBase.FormTypeEnum.Planning.Equals(p.Tag));
+                Application.DoEvents();
+                SimulationModelInfo modelInfo = (SimulationModelInfo)MainWindow.Get(main, "CurrentModel");
+                DeveloperGUI gui = FindGui((PlanningForm)modelInfo.SubScreensForSimulation.Single(s => s is PlanningForm));
+                Control dock = gui.Controls.Find("c1ToolBarTop", true)[0].Parent;
+                ViewPanel view = gui.ModelView.GetViews()[0];
+                Assert.True(view.RectangleToScreen(view.ClientRectangle).Top >= dock.RectangleToScreen(dock.ClientRectangle).Bottom);
+                Assert.DoesNotContain(gui.Controls.Cast<Control>(), c => c != dock && c.Visible && c.Bounds.IntersectsWith(dock.Bounds));
+            }
         }
 
         private static DeveloperGUI FindGui(Control parent)
