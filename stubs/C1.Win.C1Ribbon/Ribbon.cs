@@ -106,13 +106,18 @@ namespace C1.Win.C1Ribbon
         public string Name { get; set; }
         public object Tag { get; set; }
 
-        public string Text { get { return text; } set { text = value; View.Text = value; } }
+        public string Text { get { return text; } set { text = value; ShowText(); } }
         public bool Visible { get { return visible; } set { visible = value; View.Visible = value; } }
         public bool Enabled { get { return enabled; } set { enabled = value; View.Enabled = value; } }
 
         internal Control View => view ?? (view = CreateView());
 
         protected abstract Control CreateView();
+
+        internal virtual void ShowText()
+        {
+            View.Text = text;
+        }
     }
 
     public class RibbonLabel : RibbonItem
@@ -133,6 +138,19 @@ namespace C1.Win.C1Ribbon
         private void ShowImage()
         {
             ((ButtonBase)View).Image = largeImage ?? smallImage;
+            ShowText();
+        }
+
+        /// <summary>
+        /// A large button shows its text under the image in two lines, broken at the space nearest the middle.
+        /// </summary>
+        internal override void ShowText()
+        {
+            int best = -1;
+            for (int i = Text.IndexOf(' '); i >= 0; i = Text.IndexOf(' ', i + 1))
+                if (best < 0 || Math.Abs(2 * i - Text.Length) < Math.Abs(2 * best - Text.Length))
+                    best = i;
+            View.Text = largeImage == null || best < 0 ? Text : Text.Remove(best, 1).Insert(best, "\n");
         }
 
         protected override Control CreateView()
@@ -196,11 +214,12 @@ namespace C1.Win.C1Ribbon
     }
 
     /// <summary>
-    /// A captioned box of items in a tab.
+    /// A captioned box of items in a tab: the items run down its height and on in further columns, and the box
+    /// is as wide as their columns.
     /// </summary>
     public class RibbonGroup : RibbonItem
     {
-        private readonly FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true, WrapContents = false };
+        private readonly FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown };
 
         public RibbonGroup()
         {
@@ -211,9 +230,18 @@ namespace C1.Win.C1Ribbon
 
         protected override Control CreateView()
         {
-            GroupBox box = new GroupBox { AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Dock = DockStyle.Left };
+            GroupBox box = new GroupView { AutoSize = true, Dock = DockStyle.Left };
             box.Controls.Add(panel);
             return box;
+        }
+
+        private class GroupView : GroupBox
+        {
+            public override Size GetPreferredSize(Size proposedSize)
+            {
+                Size border = Size - DisplayRectangle.Size;
+                return new Size(Controls[0].GetPreferredSize(new Size(0, proposedSize.Height - border.Height)).Width + border.Width, proposedSize.Height);
+            }
         }
     }
 

@@ -248,6 +248,27 @@ namespace MineSimulator.Tests
             }
         }
 
+        // At the window's 1600x1000 each item of the Start tab's groups lies inside its group's box, and each box on the tab.
+        [Fact]
+        public void StartTabItemsLieInsideTheirGroups()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                form.Bounds = new System.Drawing.Rectangle(0, 0, 1600, 1000);
+                Application.DoEvents();
+                RibbonTab start = (RibbonTab)MainWindow.Get(form, "ribbonTabStart");
+                Control page = (Control)MainWindow.Get(start, "View");
+                foreach (RibbonGroup group in start.Groups.Where(g => g.Visible))
+                {
+                    Control box = (Control)MainWindow.Get(group, "View");
+                    System.Drawing.Rectangle shown = box.RectangleToScreen(box.ClientRectangle);
+                    Assert.True(page.RectangleToScreen(page.ClientRectangle).Contains(shown), group.Text);
+                    foreach (Control item in group.Items.Where(i => i.Visible).Select(i => (Control)MainWindow.Get(i, "View")))
+                        Assert.True(shown.Contains(item.RectangleToScreen(item.ClientRectangle)), group.Text + ": " + item.Text);
+                }
+            }
+        }
+
         // A second start runs the model afresh: its results hold that run's one period and open again with their screens.
         [Fact]
         public void ResultsSavedAfterASecondStartOpenAgain()
