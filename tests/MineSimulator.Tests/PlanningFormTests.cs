@@ -58,6 +58,37 @@ namespace MineSimulator.Tests
             form.Close();
         }
 
+        // Two 200 m drifts whose ends are 3 m apart, Attach on the ribbon and the distance set to 5: the
+        // gap and both drifts are listed, OK joins them; the joined point picked, Detach parts them again.
+        [Fact]
+        public void AttachJoinsAGapAndDetachPartsIt()
+        {
+            SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
+            Vertex b = new Vertex(200, 0, 0), c = new Vertex(203, 0, 0);
+            Drifts.Add(modelInfo.ModelData.Layout, new Vertex(0, 0, 0), b).Name = "West";
+            Drifts.Add(modelInfo.ModelData.Layout, c, new Vertex(403, 0, 0)).Name = "East";
+            Form form;
+            PlanningForm planning = Ribbon3DCommandsTests.Open(modelInfo, out form);
+            DeveloperGUI gui = FindGui(planning);
+            Ribbon3DCommandsTests.Click(planning.GetCommandsFor3D(PlanningForm.MenuType.Visualization).Items.OfType<C1.Win.C1Ribbon.RibbonButton>().Single(x => x.Text == "Attach"));
+            Control.ControlCollection dialog = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<AttachControl>()).Single().Controls[0].Controls;
+            dialog.OfType<NumericUpDown>().Single().Value = 5;
+            Assert.Equal(new object[] { "3.000 m" }, dialog.OfType<CheckedListBox>().Single().Items.Cast<object>());
+            Assert.Equal(new object[] { "West", "East" }, dialog.OfType<ListBox>().Single(l => !(l is CheckedListBox)).Items.Cast<object>());
+            dialog.OfType<Button>().Single(x => x.Text == "OK").PerformClick();
+            Assert.True(b.ConnectsTo(c));
+            ViewPanel view = gui.ModelView.GetViews()[0];
+            CommandListener listener = (CommandListener)gui.ModelView.GetListener();
+            int[] at = view.Project(200, 0, 0);
+            listener.ActionPerformed(CommandsAndStates.SelectLine);
+            listener.MouseMoved(view, new MouseEventArgs(MouseButtons.None, 0, at[0], view.Height - at[1], 0));
+            listener.MousePressed(view, new MouseEventArgs(MouseButtons.Left, 1, at[0], view.Height - at[1], 0));
+            listener.MouseReleased(view, new MouseEventArgs(MouseButtons.Left, 1, at[0], view.Height - at[1], 0));
+            gui.TriggerEvent(CommandsAndStates.ObjectUnAttachFromPrevNext);
+            Assert.False(b.ConnectsTo(c));
+            form.Close();
+        }
+
         private static DeveloperGUI FindGui(Control parent)
         {
             foreach (Control c in parent.Controls)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using PelviNor;
 using SyvoLia.Baseclasses.Collections;
@@ -25,10 +26,14 @@ namespace Extensions
 		public AttachControl()
 		{
 			numericDistance.DecimalPlaces = 3;
+			// A negative distance (the right-click Attach) finds the gaps among the selected elements only.
+			numericDistance.Minimum = -1;
 			numericDistance.Maximum = 10000;
 			numericDistance.ValueChanged += delegate { Changed(); };
 			comboBoxMode.DropDownStyle = ComboBoxStyle.DropDownList;
-			comboBoxMode.DataSource = Enum.GetValues(typeof(AttachMode));
+			foreach (AttachMode mode in Enum.GetValues(typeof(AttachMode)))
+				comboBoxMode.Items.Add(mode);
+			comboBoxMode.SelectedIndex = 0;
 			comboBoxMode.SelectedIndexChanged += delegate { Changed(); };
 			labelWarning.Text = "The drawing has hidden parts; their gaps are not shown.";
 			labelWarning.Visible = false;
@@ -50,8 +55,8 @@ namespace Extensions
 
 		public void Init(ActionListener eventManager, double distance)
 		{
-			this.eventManager = eventManager;
 			numericDistance.Value = (decimal)distance;
+			this.eventManager = eventManager;
 		}
 
 		public double GetDistance()
@@ -70,13 +75,13 @@ namespace Extensions
 		}
 
 		/// <summary>
-		/// Lists the gap candidates; all start checked.
+		/// Lists the gap candidates by their lengths; all start checked.
 		/// </summary>
 		public void SetDrawingGaps(OrderedDictionary<Guid, Graph> gaps)
 		{
 			listBoxGaps.Items.Clear();
 			foreach (KeyValuePair<Guid, Graph> gap in gaps)
-				listBoxGaps.Items.Add(gap.Value, true);
+				listBoxGaps.Items.Add(string.Format("{0:0.000} m", ((Edge)gap.Value).Length), true);
 		}
 
 		public bool[] GetDrawingGaps()
@@ -87,11 +92,14 @@ namespace Extensions
 			return selected;
 		}
 
+		/// <summary>
+		/// Lists the loose fragments by the names of the sections their elements belong to.
+		/// </summary>
 		public void SetDrawingFragments(ArrayList sections)
 		{
 			listBoxFragments.Items.Clear();
-			foreach (object section in sections)
-				listBoxFragments.Items.Add(section);
+			foreach (Section section in sections)
+				listBoxFragments.Items.Add(string.Join(", ", section.GetGraph().Where(g => g.Section != null).Select(g => g.Section.Name).Distinct()));
 		}
 
 		public void buttonCancel_Click(object sender, EventArgs e)
@@ -99,16 +107,21 @@ namespace Extensions
 			Finish(false);
 		}
 
+		/// <summary>
+		/// A new distance or mode: the repaint searches the gaps again and lists them.
+		/// </summary>
 		private void Changed()
 		{
-			if (eventManager != null)
-				eventManager.ActionPerformed(CommandsAndStates.SelectDrawingFragment);
+			Trigger(CommandsAndStates.UpdateUserInterface, true);
 		}
 
 		private void Finish(bool accept)
 		{
 			ActionListener em = eventManager;
 			eventManager = null;
+			// The checked gaps are made the ones the accepted attachment closes.
+			if (em != null && accept)
+				em.ActionPerformed(CommandsAndStates.SelectDrawingFragment);
 			if (em != null)
 				em.ActionPerformed(CommandsAndStates.CloseManualAttachment, accept);
 		}
