@@ -443,7 +443,7 @@ namespace PelviNor
 			double[] d = new double[3];
 			for (int i = 0; i < 3; i++) d[i] = centre[i] - rotCentre[i];
 			for (int i = 0; i < 3; i++)
-				centre[i] = rotCentre[i] + m[i * 3] * d[0] + m[i * 3 + 1] * d[1] + m[i * 3 + 2] * d[2];
+				centre[i] = rotCentre[i] + m[i] * d[0] + m[3 + i] * d[1] + m[6 + i] * d[2];
 			rot = r;
 			if (!fixedProjection || projection != Projection.NotFixed) projection = Projection.Modified;
 			Invalidate();
@@ -592,9 +592,19 @@ namespace PelviNor
 			return fixedProjection;
 		}
 
+		/// <summary>
+		/// Sets the rotation centre at the model point under a window position (y from the bottom):
+		/// the nearest vertex picked there, else the point in the plane through the view centre.
+		/// </summary>
 		public void SetRotCenter(double x, double y)
 		{
-			SetRotCenter(x, y, rotCentre[2]);
+			rotCentre = Unproject((int)x, (int)y);
+			foreach (Guid id in SelectGraphElements((int)x, (int)y, true))
+				if (drawingModel.GetGraph()[id] is Vertex)
+				{
+					rotCentre = (double[])((Vertex)drawingModel.GetGraph()[id]).coord.Clone();
+					break;
+				}
 		}
 
 		public void ApplyZoom()

@@ -89,6 +89,30 @@ namespace MineSimulator.Tests
             form.Close();
         }
 
+        // Set new rotation center, a click on a drift's end and a rotate drag: the view turns about that
+        // end, which keeps its place in the view.
+        [Fact]
+        public void RotateDragTurnsAboutTheNewRotationCenter()
+        {
+            SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
+            Drifts.Add(modelInfo.ModelData.Layout, new Vertex(0, 0, 0), new Vertex(200, 0, 0));
+            Drifts.Add(modelInfo.ModelData.Layout, new Vertex(0, 0, 0), new Vertex(0, 100, 50));
+            Form form;
+            DeveloperGUI gui = FindGui(Ribbon3DCommandsTests.Open(modelInfo, out form));
+            ViewPanel view = gui.ModelView.GetViews()[0];
+            CommandListener listener = (CommandListener)gui.ModelView.GetListener();
+            int[] end = view.Project(200, 0, 0), far = view.Project(0, 100, 50);
+            gui.TriggerEvent(CommandsAndStates.SetRotationalCenter);
+            listener.MousePressed(view, new MouseEventArgs(MouseButtons.Left, 1, end[0], view.Height - end[1], 0));
+            listener.MouseReleased(view, new MouseEventArgs(MouseButtons.Left, 1, end[0], view.Height - end[1], 0));
+            listener.MousePressed(view, new MouseEventArgs(MouseButtons.Left, 1, 100, 100, 0));
+            listener.MouseMoved(view, new MouseEventArgs(MouseButtons.Left, 0, 160, 130, 0));
+            listener.MouseReleased(view, new MouseEventArgs(MouseButtons.Left, 1, 160, 130, 0));
+            Assert.Equal(end, view.Project(200, 0, 0));
+            Assert.NotEqual(far, view.Project(0, 100, 50));
+            form.Close();
+        }
+
         private static DeveloperGUI FindGui(Control parent)
         {
             foreach (Control c in parent.Controls)
