@@ -146,8 +146,8 @@ namespace PelviNor
 		}
 
 		/// <summary>
-		/// Turns the view to look at the model from a fixed side; Modified and NotFixed keep the
-		/// current rotation.
+		/// Turns the view to look at the model from a fixed side, which makes it a fixed view, or
+		/// in perspective, which does not; Modified and NotFixed keep the current rotation.
 		/// </summary>
 		public void SetProjection(Projection projection)
 		{
@@ -175,6 +175,7 @@ namespace PelviNor
 			{
 				double[] z = { x[1] * y[2] - x[2] * y[1], x[2] * y[0] - x[0] * y[2], x[0] * y[1] - x[1] * y[0] };
 				rot = new double[] { x[0], x[1], x[2], y[0], y[1], y[2], z[0], z[1], z[2] };
+				fixedProjection = projection != Projection.Isometric && projection != Projection.Perspective && projection != Projection.PERSP_SIM;
 			}
 			this.projection = projection;
 			Invalidate();
@@ -182,8 +183,8 @@ namespace PelviNor
 
 		public void SetProjection(Projection projection, bool fixedProjection)
 		{
-			this.fixedProjection = fixedProjection;
 			SetProjection(projection);
+			this.fixedProjection = fixedProjection;
 		}
 
 		public void SetFixedProjection(Projection projection, bool fixedProjection)

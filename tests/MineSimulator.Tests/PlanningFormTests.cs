@@ -113,6 +113,31 @@ namespace MineSimulator.Tests
             form.Close();
         }
 
+        // A rotate drag, then Show front and Draw polyline (the commands their buttons send): the front
+        // view takes the polyline, as a fixed view (else Draw polyline is refused in a message box).
+        [Fact]
+        public void DrawPolylineInTheFrontViewAfterARotateDrag()
+        {
+            SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
+            Form form;
+            DeveloperGUI gui = FindGui(Ribbon3DCommandsTests.Open(modelInfo, out form));
+            ViewPanel view = gui.ModelView.GetViews()[0];
+            CommandListener listener = (CommandListener)gui.ModelView.GetListener();
+            listener.ActionPerformed(CommandsAndStates.RotateHorizontal);
+            listener.MousePressed(view, new MouseEventArgs(MouseButtons.Left, 1, 100, 100, 0));
+            listener.MouseMoved(view, new MouseEventArgs(MouseButtons.Left, 0, 160, 130, 0));
+            listener.MouseReleased(view, new MouseEventArgs(MouseButtons.Left, 1, 160, 130, 0));
+            listener.ActionPerformed(CommandsAndStates.ViewFront);
+            Assert.True(view.IsFixedProjection());
+            listener.ActionPerformed(CommandsAndStates.ObjectDrawPoly);
+            foreach (int x in new[] { 100, 200 })
+                PlanningDeleteTests.Click(listener, view, x);
+            listener.MousePressed(view, new MouseEventArgs(MouseButtons.Right, 1, 200, 100, 0));
+            listener.MouseReleased(view, new MouseEventArgs(MouseButtons.Right, 1, 200, 100, 0));
+            Assert.Single(modelInfo.ModelData.Layout.Sections);
+            form.Close();
+        }
+
         private static DeveloperGUI FindGui(Control parent)
         {
             foreach (Control c in parent.Controls)
