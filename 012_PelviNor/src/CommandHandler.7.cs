@@ -885,11 +885,13 @@ namespace PelviNor
         // start the list of vertices in boundary.
 
         /// <summary>
-        /// Marks the selected vertex as a boundary when mark is set.
+        /// While a section is drawn or expanded, routes its marked boundary anew: the path from the
+        /// first to the last marker becomes the candidate that EndSection makes the section of.
         /// </summary>
-        public void MarkBoundary(bool mark)
+        public void MarkBoundary(bool expanding)
         {
-            if (mark) MarkBoundary();
+            if (this.vertices != null && this.AlternateRoutes != null)
+                this.CreateRoute();
         }
 
         public void MarkBoundary()

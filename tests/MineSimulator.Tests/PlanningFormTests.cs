@@ -138,6 +138,33 @@ namespace MineSimulator.Tests
             form.Close();
         }
 
+        // New section on a polyline of three drifts' length: each of two vertices picked (left click) and
+        // taken as a boundary (right click), then OK: the path between them becomes a section of its own.
+        [Fact]
+        public void NewSectionTakesThePathBetweenTwoMarkedVertices()
+        {
+            SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
+            Form form;
+            DeveloperGUI gui = FindGui(Ribbon3DCommandsTests.Open(modelInfo, out form));
+            ViewPanel view = gui.ModelView.GetViews()[0];
+            CommandListener listener = (CommandListener)gui.ModelView.GetListener();
+            listener.ActionPerformed(CommandsAndStates.ObjectDrawPoly);
+            foreach (int x in new[] { 100, 200, 300, 400 })
+                PlanningDeleteTests.Click(listener, view, x);
+            listener.MousePressed(view, new MouseEventArgs(MouseButtons.Right, 1, 400, 100, 0));
+            listener.ActionPerformed(CommandsAndStates.SectionNewBegin);
+            foreach (int x in new[] { 200, 300 })
+            {
+                PlanningDeleteTests.Click(listener, view, x);
+                listener.MousePressed(view, new MouseEventArgs(MouseButtons.Right, 1, x, 100, 0));
+            }
+            Control.ControlCollection dialog = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<SectionControl>()).Single().Controls;
+            Assert.Equal(new object[] { gui.ModelContent.GetSection(0).Name }, dialog.OfType<ListBox>().Single().Items.Cast<object>());
+            dialog.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+            Assert.Single(modelInfo.ModelData.Layout.Sections.Cast<Section>().Last().GetGraph().OfType<Edge>());
+            form.Close();
+        }
+
         private static DeveloperGUI FindGui(Control parent)
         {
             foreach (Control c in parent.Controls)

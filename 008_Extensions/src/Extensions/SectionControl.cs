@@ -1,6 +1,8 @@
 using System.Collections;
+using System.Linq;
 using System.Windows.Forms;
 using PelviNor;
+using SyvoLia.Baseclasses;
 
 namespace Extensions
 {
@@ -36,13 +38,13 @@ namespace Extensions
 		}
 
 		/// <summary>
-		/// Lists the sections the new section runs along.
+		/// Lists the sections the new section runs along: each candidate by the names of the sections of its elements.
 		/// </summary>
 		public void SetRoute(ArrayList sections)
 		{
 			listBoxRoute.Items.Clear();
-			foreach (object section in sections)
-				listBoxRoute.Items.Add(section);
+			foreach (Section section in sections)
+				listBoxRoute.Items.Add(string.Join(", ", section.GetGraph().Where(g => g.Section != null).Select(g => g.Section.Name).Distinct()));
 		}
 
 		/// <summary>
