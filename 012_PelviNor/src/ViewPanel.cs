@@ -146,8 +146,8 @@ namespace PelviNor
 		}
 
 		/// <summary>
-		/// Turns the view to look at the model from a fixed side; Modified and NotFixed keep the
-		/// current rotation.
+		/// Turns the view to look at the model from a fixed side, which makes it a fixed view, or
+		/// in perspective, which does not; Modified and NotFixed keep the current rotation.
 		/// </summary>
 		public void SetProjection(Projection projection)
 		{
@@ -175,6 +175,7 @@ namespace PelviNor
 			{
 				double[] z = { x[1] * y[2] - x[2] * y[1], x[2] * y[0] - x[0] * y[2], x[0] * y[1] - x[1] * y[0] };
 				rot = new double[] { x[0], x[1], x[2], y[0], y[1], y[2], z[0], z[1], z[2] };
+				fixedProjection = projection != Projection.Isometric && projection != Projection.Perspective && projection != Projection.PERSP_SIM;
 			}
 			this.projection = projection;
 			Invalidate();
@@ -182,8 +183,8 @@ namespace PelviNor
 
 		public void SetProjection(Projection projection, bool fixedProjection)
 		{
-			this.fixedProjection = fixedProjection;
 			SetProjection(projection);
+			this.fixedProjection = fixedProjection;
 		}
 
 		public void SetFixedProjection(Projection projection, bool fixedProjection)
@@ -443,7 +444,7 @@ namespace PelviNor
 			double[] d = new double[3];
 			for (int i = 0; i < 3; i++) d[i] = centre[i] - rotCentre[i];
 			for (int i = 0; i < 3; i++)
-				centre[i] = rotCentre[i] + m[i * 3] * d[0] + m[i * 3 + 1] * d[1] + m[i * 3 + 2] * d[2];
+				centre[i] = rotCentre[i] + m[i] * d[0] + m[3 + i] * d[1] + m[6 + i] * d[2];
 			rot = r;
 			if (!fixedProjection || projection != Projection.NotFixed) projection = Projection.Modified;
 			Invalidate();
@@ -592,9 +593,19 @@ namespace PelviNor
 			return fixedProjection;
 		}
 
+		/// <summary>
+		/// Sets the rotation centre at the model point under a window position (y from the bottom):
+		/// the nearest vertex picked there, else the point in the plane through the view centre.
+		/// </summary>
 		public void SetRotCenter(double x, double y)
 		{
-			SetRotCenter(x, y, rotCentre[2]);
+			rotCentre = Unproject((int)x, (int)y);
+			foreach (Guid id in SelectGraphElements((int)x, (int)y, true))
+				if (drawingModel.GetGraph()[id] is Vertex)
+				{
+					rotCentre = (double[])((Vertex)drawingModel.GetGraph()[id]).coord.Clone();
+					break;
+				}
 		}
 
 		public void ApplyZoom()

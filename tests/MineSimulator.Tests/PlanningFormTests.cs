@@ -134,6 +134,113 @@ namespace MineSimulator.Tests
             }
         }
 
+        // Two 200 m drifts whose ends are 3 m apart, Attach on the ribbon and the distance set to 5: the
+        // gap and both drifts are listed, OK joins them; the joined point picked, Detach parts them again.
+        [Fact]
+        public void AttachJoinsAGapAndDetachPartsIt()
+        {
+            SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
+            Vertex b = new Vertex(200, 0, 0), c = new Vertex(203, 0, 0);
+            Drifts.Add(modelInfo.ModelData.Layout, new Vertex(0, 0, 0), b).Name = "West";
+            Drifts.Add(modelInfo.ModelData.Layout, c, new Vertex(403, 0, 0)).Name = "East";
+            Form form;
+            PlanningForm planning = Ribbon3DCommandsTests.Open(modelInfo, out form);
+            DeveloperGUI gui = FindGui(planning);
+            Ribbon3DCommandsTests.Click(planning.GetCommandsFor3D(PlanningForm.MenuType.Visualization).Items.OfType<C1.Win.C1Ribbon.RibbonButton>().Single(x => x.Text == "Attach"));
+            Control.ControlCollection dialog = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<AttachControl>()).Single().Controls[0].Controls;
+            dialog.OfType<NumericUpDown>().Single().Value = 5;
+            Assert.Equal(new object[] { "3.000 m" }, dialog.OfType<CheckedListBox>().Single().Items.Cast<object>());
+            Assert.Equal(new object[] { "West", "East" }, dialog.OfType<ListBox>().Single(l => !(l is CheckedListBox)).Items.Cast<object>());
+            dialog.OfType<Button>().Single(x => x.Text == "OK").PerformClick();
+            Assert.True(b.ConnectsTo(c));
+            ViewPanel view = gui.ModelView.GetViews()[0];
+            CommandListener listener = (CommandListener)gui.ModelView.GetListener();
+            int[] at = view.Project(200, 0, 0);
+            listener.ActionPerformed(CommandsAndStates.SelectLine);
+            listener.MouseMoved(view, new MouseEventArgs(MouseButtons.None, 0, at[0], view.Height - at[1], 0));
+            listener.MousePressed(view, new MouseEventArgs(MouseButtons.Left, 1, at[0], view.Height - at[1], 0));
+            listener.MouseReleased(view, new MouseEventArgs(MouseButtons.Left, 1, at[0], view.Height - at[1], 0));
+            gui.TriggerEvent(CommandsAndStates.ObjectUnAttachFromPrevNext);
+            Assert.False(b.ConnectsTo(c));
+            form.Close();
+        }
+
+        // Set new rotation center, a click on a drift's end and a rotate drag: the view turns about that
+        // end, which keeps its place in the view.
+        [Fact]
+        public void RotateDragTurnsAboutTheNewRotationCenter()
+        {
+            SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
+            Drifts.Add(modelInfo.ModelData.Layout, new Vertex(0, 0, 0), new Vertex(200, 0, 0));
+            Drifts.Add(modelInfo.ModelData.Layout, new Vertex(0, 0, 0), new Vertex(0, 100, 50));
+            Form form;
+            DeveloperGUI gui = FindGui(Ribbon3DCommandsTests.Open(modelInfo, out form));
+            ViewPanel view = gui.ModelView.GetViews()[0];
+            CommandListener listener = (CommandListener)gui.ModelView.GetListener();
+            int[] end = view.Project(200, 0, 0), far = view.Project(0, 100, 50);
+            gui.TriggerEvent(CommandsAndStates.SetRotationalCenter);
+            listener.MousePressed(view, new MouseEventArgs(MouseButtons.Left, 1, end[0], view.Height - end[1], 0));
+            listener.MouseReleased(view, new MouseEventArgs(MouseButtons.Left, 1, end[0], view.Height - end[1], 0));
+            listener.MousePressed(view, new MouseEventArgs(MouseButtons.Left, 1, 100, 100, 0));
+            listener.MouseMoved(view, new MouseEventArgs(MouseButtons.Left, 0, 160, 130, 0));
+            listener.MouseReleased(view, new MouseEventArgs(MouseButtons.Left, 1, 160, 130, 0));
+            Assert.Equal(end, view.Project(200, 0, 0));
+            Assert.NotEqual(far, view.Project(0, 100, 50));
+            form.Close();
+        }
+
+        // A rotate drag, then Show front and Draw polyline (the commands their buttons send): the front
+        // view takes the polyline, as a fixed view (else Draw polyline is refused in a message box).
+        [Fact]
+        public void DrawPolylineInTheFrontViewAfterARotateDrag()
+        {
+            SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
+            Form form;
+            DeveloperGUI gui = FindGui(Ribbon3DCommandsTests.Open(modelInfo, out form));
+            ViewPanel view = gui.ModelView.GetViews()[0];
+            CommandListener listener = (CommandListener)gui.ModelView.GetListener();
+            listener.ActionPerformed(CommandsAndStates.RotateHorizontal);
+            listener.MousePressed(view, new MouseEventArgs(MouseButtons.Left, 1, 100, 100, 0));
+            listener.MouseMoved(view, new MouseEventArgs(MouseButtons.Left, 0, 160, 130, 0));
+            listener.MouseReleased(view, new MouseEventArgs(MouseButtons.Left, 1, 160, 130, 0));
+            listener.ActionPerformed(CommandsAndStates.ViewFront);
+            Assert.True(view.IsFixedProjection());
+            listener.ActionPerformed(CommandsAndStates.ObjectDrawPoly);
+            foreach (int x in new[] { 100, 200 })
+                PlanningDeleteTests.Click(listener, view, x);
+            listener.MousePressed(view, new MouseEventArgs(MouseButtons.Right, 1, 200, 100, 0));
+            listener.MouseReleased(view, new MouseEventArgs(MouseButtons.Right, 1, 200, 100, 0));
+            Assert.Single(modelInfo.ModelData.Layout.Sections);
+            form.Close();
+        }
+
+        // New section on a polyline of three drifts' length: each of two vertices picked (left click) and
+        // taken as a boundary (right click), then OK: the path between them becomes a section of its own.
+        [Fact]
+        public void NewSectionTakesThePathBetweenTwoMarkedVertices()
+        {
+            SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
+            Form form;
+            DeveloperGUI gui = FindGui(Ribbon3DCommandsTests.Open(modelInfo, out form));
+            ViewPanel view = gui.ModelView.GetViews()[0];
+            CommandListener listener = (CommandListener)gui.ModelView.GetListener();
+            listener.ActionPerformed(CommandsAndStates.ObjectDrawPoly);
+            foreach (int x in new[] { 100, 200, 300, 400 })
+                PlanningDeleteTests.Click(listener, view, x);
+            listener.MousePressed(view, new MouseEventArgs(MouseButtons.Right, 1, 400, 100, 0));
+            listener.ActionPerformed(CommandsAndStates.SectionNewBegin);
+            foreach (int x in new[] { 200, 300 })
+            {
+                PlanningDeleteTests.Click(listener, view, x);
+                listener.MousePressed(view, new MouseEventArgs(MouseButtons.Right, 1, x, 100, 0));
+            }
+            Control.ControlCollection dialog = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<SectionControl>()).Single().Controls;
+            Assert.Equal(new object[] { gui.ModelContent.GetSection(0).Name }, dialog.OfType<ListBox>().Single().Items.Cast<object>());
+            dialog.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+            Assert.Single(modelInfo.ModelData.Layout.Sections.Cast<Section>().Last().GetGraph().OfType<Edge>());
+            form.Close();
+        }
+
         private static DeveloperGUI FindGui(Control parent)
         {
             foreach (Control c in parent.Controls)
