@@ -45,12 +45,9 @@ namespace MineSimulator.Tests
         public void SegmentsLevelSelectsTheClickedSegment()
         {
             Form form;
-            DeveloperGUI gui = FindGui(Ribbon3DCommandsTests.Open(new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model"), out form));
-            ViewPanel view = gui.ModelView.GetViews()[0];
-            CommandListener listener = (CommandListener)gui.ModelView.GetListener();
-            listener.ActionPerformed(CommandsAndStates.DrawLines);
-            foreach (int x in new[] { 100, 200 })
-                PlanningDeleteTests.Click(listener, view, x);
+            ViewPanel view;
+            CommandListener listener;
+            DeveloperGUI gui = EditorWithADrift(out form, out view, out listener);
             ToolStripDropDownButton menu = ((ToolStrip)gui.Controls.Find("c1ToolBarTop", true)[0]).Items.OfType<ToolStripDropDownButton>().Single(b => b.Text == "Select");
             menu.ShowDropDown();
             menu.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Segments").PerformClick();
@@ -65,12 +62,9 @@ namespace MineSimulator.Tests
         public void SelectionRegionTogglesWholeOrPartDrag()
         {
             Form form;
-            DeveloperGUI gui = FindGui(Ribbon3DCommandsTests.Open(new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model"), out form));
-            ViewPanel view = gui.ModelView.GetViews()[0];
-            CommandListener listener = (CommandListener)gui.ModelView.GetListener();
-            listener.ActionPerformed(CommandsAndStates.DrawLines);
-            foreach (int x in new[] { 100, 200 })
-                PlanningDeleteTests.Click(listener, view, x);
+            ViewPanel view;
+            CommandListener listener;
+            DeveloperGUI gui = EditorWithADrift(out form, out view, out listener);
             ToolStrip bar = (ToolStrip)gui.Controls.Find("c1ToolBarTop", true)[0];
             ToolStripDropDownButton menu = bar.Items.OfType<ToolStripDropDownButton>().Single(b => b.Text == "Select");
             menu.ShowDropDown();
@@ -95,12 +89,9 @@ namespace MineSimulator.Tests
         public void NewObjectWindowListsNamesAndItsCloseEndsPlacing()
         {
             Form form;
-            DeveloperGUI gui = FindGui(Ribbon3DCommandsTests.Open(new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model"), out form));
-            ViewPanel view = gui.ModelView.GetViews()[0];
-            CommandListener listener = (CommandListener)gui.ModelView.GetListener();
-            listener.ActionPerformed(CommandsAndStates.DrawLines);
-            foreach (int x in new[] { 100, 200 })
-                PlanningDeleteTests.Click(listener, view, x);
+            ViewPanel view;
+            CommandListener listener;
+            DeveloperGUI gui = EditorWithADrift(out form, out view, out listener);
             ToolStripItem[] buttons = ((ToolStrip)gui.Controls.Find("c1ToolBarTop", true)[0]).Items.Cast<ToolStripItem>().ToArray();
             buttons.Single(b => b.Text == "Select section").PerformClick();
             buttons.Single(b => b.Text == "Place new object on the layout").PerformClick();
@@ -239,6 +230,18 @@ namespace MineSimulator.Tests
             dialog.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
             Assert.Single(modelInfo.ModelData.Layout.Sections.Cast<Section>().Last().GetGraph().OfType<Edge>());
             form.Close();
+        }
+
+        /// <summary>The planning screen's editor of a new model, with a drift drawn from x 100 to 200.</summary>
+        private static DeveloperGUI EditorWithADrift(out Form form, out ViewPanel view, out CommandListener listener)
+        {
+            DeveloperGUI gui = FindGui(Ribbon3DCommandsTests.Open(new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model"), out form));
+            view = gui.ModelView.GetViews()[0];
+            listener = (CommandListener)gui.ModelView.GetListener();
+            listener.ActionPerformed(CommandsAndStates.DrawLines);
+            foreach (int x in new[] { 100, 200 })
+                PlanningDeleteTests.Click(listener, view, x);
+            return gui;
         }
 
         private static DeveloperGUI FindGui(Control parent)
