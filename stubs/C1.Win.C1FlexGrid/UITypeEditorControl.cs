@@ -75,6 +75,8 @@ namespace C1.Win.C1FlexGrid
             bool closed = false;
             dropDown.Closed += (s, e) => closed = true;
             dropDown.Show(this, new Point(0, Height));
+            // The control has the keyboard while it is open, and the cell's editor again after.
+            control.Focus();
             // DoEvents passes by the application loop that closes a drop-down on an outside click or a key: the filter does that here.
             Application.AddMessageFilter(this);
             while (!closed && !IsDisposed)
@@ -83,17 +85,22 @@ namespace C1.Win.C1FlexGrid
                 Thread.Sleep(10);
             }
             Application.RemoveMessageFilter(this);
+            Focus();
+            // Close leaves Mono's keyboard capture on the drop-down (the next key or click in a dialog's loop reached it disposed): Escape dismisses it.
+            Message escape = Message.Create(dropDown.Handle, 0x100, (IntPtr)Keys.Escape, IntPtr.Zero);
+            dropDown.PreProcessMessage(ref escape);
             dropDown.Items.Clear();
             dropDown.Dispose();
             dropDown = null;
         }
 
-        /// <summary>While the drop-down is open, a click outside it, Enter or Escape closes it, as a grid's drop-down does; the keys go no further.</summary>
+        /// <summary>While the drop-down is open, a click on a form outside it (a combo box's list is a window of its own), Enter or Escape closes it, as a
+        /// grid's drop-down does, unless a cell editor or an open list in it takes the key; the keys that close it go no further.</summary>
         bool IMessageFilter.PreFilterMessage(ref Message m)
         {
             Control target = FromChildHandle(m.HWnd);
-            bool key = m.Msg == 0x100 && ((Keys)m.WParam == Keys.Enter || (Keys)m.WParam == Keys.Escape);
-            if (key || (m.Msg == 0x201 || m.Msg == 0x204 || m.Msg == 0xA1) && target != dropDown && !dropDown.Contains(target))
+            bool key = m.Msg == 0x100 && ((Keys)m.WParam == Keys.Enter || (Keys)m.WParam == Keys.Escape) && !(target is TextBoxBase || target is ComboBox box && box.DroppedDown);
+            if (key || (m.Msg == 0x201 || m.Msg == 0x204 || m.Msg == 0xA1) && target?.TopLevelControl is Form)
                 dropDown.Close();
             return key;
         }

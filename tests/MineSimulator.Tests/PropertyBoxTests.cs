@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1Command;
@@ -133,6 +135,92 @@ namespace MineSimulator.Tests
             }
             Assert.Contains("Loading And Transport", siloPages);
         }
+
+        // The recipient's box, Recipient receive schema page, Edit... (a button the page keeps hidden): in the receive
+        // configurations dialog a configuration is named in the new row, and its active time cell's drop-down takes the type
+        // after Uniform in its list (Down, Enter) and a value typed (Enter ends it; the drop-down stays open); Enter closes
+        // it. The dialog's OK is clicked and the box's OK puts the configuration on the location.
+        [Fact]
+        public void ReceiveConfigurationWithAnActiveTimeReachesTheRecipient()
+        {
+            RecipientLocationData dump = new RecipientLocationData { Name = "dump" };
+            Vertex at = new Vertex(0, 0, 0);
+            model.Layout.AddGraph(new[] { at });
+            dump.GetSpace().SetPosition(at);
+            model.Layout.AddObject(dump);
+            bool open = false;
+            string display = null;
+            List<string> messages = null;
+            string shown = Box(() => MainWindow.Call(planning, "ShowObjectProperties", new List<LocationData> { dump }), box =>
+            {
+                PropertyTab page = Ancestors(Show(box, "buttonEditReceiveConfigurations")).OfType<PropertyTab>().First();
+                messages = GuidesTests.Answering(() => MainWindow.Call(page, "buttonEditReceiveConfigurations_Click", null, EventArgs.Empty),
+                    f => f is Dialog_boxes.ReceiveConfigurationsForm, dialog =>
+                {
+                    C1FlexGrid grid = Find<C1FlexGrid>(dialog, "netFlexGridConfigurations");
+                    int time = grid.Cols["TimeSettings"].SafeIndex;
+                    Func<Control> dropDown = () => (Control)MainWindow.Get(MainWindow.Get(grid.Cols["TimeSettings"].Editor, "editor"), "DistrControl");
+                    Func<Control> types = () => dropDown().Controls.Find("comboBoxDistributionType", false)[0];
+                    Func<C1FlexGrid> values = () => (C1FlexGrid)dropDown().Controls.Find("netFlexGridTime", false)[0];
+                    Queue<Action> steps = new Queue<Action>(new Action[]
+                    {
+                        () => Click(grid, grid.GetCellRect(1, grid.Cols["Name"].SafeIndex)), () => Key("a"), () => Key("Return"),
+                        () => Click(grid, grid.GetCellRect(1, time)), () => Key("space"),
+                        () => Click(types(), new Rectangle(types().Width - 10, 0, 10, types().Height)), () => Key("Down"), () => Key("Return"),
+                        () => Click(values(), values().GetCellRect(1, 1)), () => Key("7"), () => Key("Return"),
+                        () => { open = dropDown().Visible; Key("Return"); },
+                        () => { display = grid.GetDataDisplay(1, time); Click((Control)dialog.AcceptButton, ((Control)dialog.AcceptButton).ClientRectangle); },
+                    });
+                    Timer timer = new Timer { Interval = 200 };
+                    timer.Tick += (s, e) =>
+                    {
+                        if (steps.Count == 0 || !dialog.Visible)
+                            timer.Dispose();
+                        else
+                            steps.Dequeue()();
+                    };
+                    timer.Start();
+                });
+            });
+            Assert.EndsWith(": dump", shown);
+            Assert.Empty(messages);
+            ReceiveConfiguration configuration = dump.ReceiveSettings.ReceiveConfigurations.Single();
+            DistributionInfo activeTime = configuration.ActiveTime.GetDistribution(Guid.Empty);
+            Assert.Equal("a", configuration.Name);
+            Assert.True(open);
+            Assert.Equal(DistributionInfo.DistributionEnum.Constant, activeTime.DistributionType);
+            Assert.Equal(new[] { 420.0 }, activeTime.ValueList);
+            Assert.Equal(activeTime.DistributionType + " (7)", display);
+        }
+
+        /// <summary>
+        /// Clicks the middle of the control's rectangle through the X server, as a user's click.
+        /// </summary>
+        private static void Click(Control control, Rectangle at)
+        {
+            Point p = control.PointToScreen(new Point(at.X + at.Width / 2, at.Y + at.Height / 2));
+            IntPtr display = SetupScreensJobsTests.XOpenDisplay(IntPtr.Zero);
+            SetupScreensJobsTests.XTestFakeMotionEvent(display, -1, p.X, p.Y, 0);
+            SetupScreensJobsTests.XTestFakeButtonEvent(display, 1, true, 0);
+            SetupScreensJobsTests.XTestFakeButtonEvent(display, 1, false, 0);
+            SetupScreensJobsTests.XCloseDisplay(display);
+        }
+
+        /// <summary>
+        /// Presses and releases the key (an X key name) through the X server.
+        /// </summary>
+        private static void Key(string name)
+        {
+            IntPtr display = SetupScreensJobsTests.XOpenDisplay(IntPtr.Zero);
+            uint key = XKeysymToKeycode(display, XStringToKeysym(name));
+            XTestFakeKeyEvent(display, key, true, 0);
+            XTestFakeKeyEvent(display, key, false, 0);
+            SetupScreensJobsTests.XCloseDisplay(display);
+        }
+
+        [DllImport("libX11.so.6")] private static extern IntPtr XStringToKeysym(string name);
+        [DllImport("libX11.so.6")] private static extern byte XKeysymToKeycode(IntPtr display, IntPtr keysym);
+        [DllImport("libXtst.so.6")] private static extern int XTestFakeKeyEvent(IntPtr display, uint keycode, bool press, ulong delay);
 
         /// <summary>
         /// Shows the page of the box that holds the named control.

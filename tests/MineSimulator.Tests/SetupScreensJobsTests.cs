@@ -437,10 +437,10 @@ namespace MineSimulator.Tests
             Assert.InRange(ticks, 1, 39);
         }
 
-        [DllImport("libX11.so.6")] private static extern IntPtr XOpenDisplay(IntPtr name);
-        [DllImport("libX11.so.6")] private static extern int XCloseDisplay(IntPtr display);
-        [DllImport("libXtst.so.6")] private static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, ulong delay);
-        [DllImport("libXtst.so.6")] private static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, ulong delay);
+        [DllImport("libX11.so.6")] internal static extern IntPtr XOpenDisplay(IntPtr name);
+        [DllImport("libX11.so.6")] internal static extern int XCloseDisplay(IntPtr display);
+        [DllImport("libXtst.so.6")] internal static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, ulong delay);
+        [DllImport("libXtst.so.6")] internal static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, ulong delay);
 
         private static void Reopen()
         {

@@ -61,6 +61,7 @@ namespace MineSimulator.Controls
 			InitializeComponent();
 
 			EditorService = editorService;
+			FillDistributionTypes();
 		}
 
 		#endregion

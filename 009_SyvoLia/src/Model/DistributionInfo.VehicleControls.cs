@@ -44,6 +44,14 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
+        /// The type and the values as an editor shows them, e.g. "Uniform (5, 7)", for a grid cell that holds the distribution.
+        /// </summary>
+        public override string ToString()
+        {
+            return ToString(true, PresentationFactor);
+        }
+
+        /// <summary>
         /// Scales all values so the mean becomes newMean; a distribution with mean 0 gets newMean
         /// as every value.
         /// </summary>
