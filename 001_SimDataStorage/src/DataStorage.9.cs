@@ -177,7 +177,7 @@ namespace SimDataStorage
                     newRow["DistributionType"] = diList.DistributionType;
                     newRow["UseFaceProfiles"] = diList.UseFaceProfiles;
                     newRow["ValueBasis"] = (short)diList.ValueBasis;
-                    if (diList.DistributionType == DistributionInfo.DistributionEnum.User)
+                    if (diList.DistributionType == DistributionInfo.DistributionEnum.UserDefined)
                     {
                         newRow["UserDistributionID"] = diList.UserDefinedDistributionID.ToString();
                     }
@@ -248,7 +248,7 @@ namespace SimDataStorage
                 newRow["SaveID"] = saveID;
                 newRow["DistributionsID"] = distributionsID;
                 newRow["DistributionType"] = (int)di.DistributionType;
-                if (di.DistributionType == DistributionInfo.DistributionEnum.User)
+                if (di.DistributionType == DistributionInfo.DistributionEnum.UserDefined)
                 {
                     newRow["UserDistributionID"] = di.UserDefinedDistributionID.ToString();
                 }
@@ -305,7 +305,7 @@ namespace SimDataStorage
                     ret = new DistributionInfoList(valuebases, useFaceProfiles);
 
                     DistributionInfo.DistributionEnum dType = (DistributionInfo.DistributionEnum)Convert.ToInt32(row["DistributionType"]);
-                    if (dType == DistributionInfo.DistributionEnum.User)
+                    if (dType == DistributionInfo.DistributionEnum.UserDefined)
                     {
                         ret.UserDefinedDistributionID = new Guid(Convert.ToString(row["UserDistributionID"]));
                     }
@@ -326,7 +326,7 @@ namespace SimDataStorage
                         dType = (DistributionInfo.DistributionEnum)Convert.ToInt32(row["DistributionType"]);
 
                         di = new DistributionInfo(dType);
-                        if (dType == DistributionInfo.DistributionEnum.User)
+                        if (dType == DistributionInfo.DistributionEnum.UserDefined)
                         {
                             di.UserDefinedDistributionID = new Guid(Convert.ToString(row["UserDistributionID"]));
                         }

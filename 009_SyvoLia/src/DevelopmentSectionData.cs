@@ -2194,7 +2194,7 @@ namespace SyvoLia.Baseclasses
                     testDevelopmentCycle = new ActivityCycle(Guid.Empty);
                     Activity a = new Activity(ActivityTypeEnum.ProductionCycle, Guid.Empty);
                     a.AreVehiclesNeeded = false;
-                    DistributionInfo dTest = new DistributionInfo(DistributionInfo.DistributionEnum.Fixed);
+                    DistributionInfo dTest = new DistributionInfo(DistributionInfo.DistributionEnum.Constant);
                     // The test cycle uses a fixed duration of 60 for each active face profile.
                     dTest.ValueList[0] = dTest.ValueList[1] = dTest.ValueList[2] = 60;
                     a.ActivityTimePerDistance = Activity.ActivityTimeTypeEnum.AsSet;

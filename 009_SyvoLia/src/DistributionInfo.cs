@@ -13,9 +13,10 @@ namespace SyvoLia.Baseclasses
     {
         /// <summary>
         /// The numeric values are written by Serialize, so existing members must keep their
-        /// numbers.
+        /// numbers. UserDefined draws from a plug-in's distribution (UserDefinedDistributionID);
+        /// Unknown is no type.
         /// </summary>
-        public enum DistributionEnum { Triangular = 0, LogNormal = 1, Normal = 2, Exponential = 3, Uniform = 4, Constant = 5, UserDefined, ConstantValueWork, Plugin, CONSTANT_EXP, UserDefinedFraction, AlleAktiviteten, Constant_Material_Model, Distribution, NONE, Value, User, BackFillDelay, Unknown, Fixed = Constant, Lognormal = LogNormal, CONSTANT = Constant, Fix = Constant, Triangle = Triangular };
+        public enum DistributionEnum { Triangular = 0, LogNormal = 1, Normal = 2, Exponential = 3, Uniform = 4, Constant = 5, UserDefined, Unknown };
         /// <summary>
         /// Parameter layout per type: Constant and Exponential use one value, Normal, LogNormal and
         /// Uniform use two, Triangular uses three with the mode at index 1.

@@ -46,7 +46,7 @@ namespace SyvoLia.Baseclasses
                     case DistributionInfo.DistributionEnum.Exponential:
                         tempVal = Distribution.Exponential(di.ValueList[0]);
                         return tempVal; //fall out of switch
-                    case DistributionInfo.DistributionEnum.Lognormal:
+                    case DistributionInfo.DistributionEnum.LogNormal:
                         // ValueList holds the arithmetic mean and standard deviation; they are
                         // turned into the log-space mu and sigma that Lognormal2 expects.
                         double[] ValueList = GetLognormalValues(di);

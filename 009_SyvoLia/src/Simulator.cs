@@ -2046,7 +2046,7 @@ namespace SyvoLia.Baseclasses
             m_Vehicles.Clear();
             // One constant distribution is shared by the drill and the charger, so a value set for
             // a case applies to both.
-            DistributionInfo dist = new DistributionInfo(DistributionInfo.DistributionEnum.ConstantValueWork);
+            DistributionInfo dist = new DistributionInfo(DistributionInfo.DistributionEnum.Constant);
 
             FaceProfile fp;
             // Makes sure at least one face profile exists, since the activity times below are

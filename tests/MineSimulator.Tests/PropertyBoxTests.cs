@@ -137,9 +137,10 @@ namespace MineSimulator.Tests
         }
 
         // The recipient's box, Recipient receive schema page, Edit... (a button the page keeps hidden): in the receive
-        // configurations dialog a configuration is named in the new row, and its active time cell's drop-down takes the type
-        // after Uniform in its list (Down, Enter) and a value typed (Enter ends it; the drop-down stays open); Enter closes
-        // it. The dialog's OK is clicked and the box's OK puts the configuration on the location.
+        // configurations dialog a configuration is named in the new row, and its active time cell's drop-down lists each
+        // distribution type once, takes Normal (Up twice from Uniform, Enter: its two value columns), then the type after
+        // Uniform (Down three times, Enter) and a value typed (Enter ends it; the drop-down stays open); Enter closes it.
+        // The dialog's OK is clicked and the box's OK puts the configuration on the location.
         [Fact]
         public void ReceiveConfigurationWithAnActiveTimeReachesTheRecipient()
         {
@@ -150,6 +151,7 @@ namespace MineSimulator.Tests
             model.Layout.AddObject(dump);
             bool open = false;
             string display = null;
+            string[] listed = null, normal = null;
             List<string> messages = null;
             string shown = Box(() => MainWindow.Call(planning, "ShowObjectProperties", new List<LocationData> { dump }), box =>
             {
@@ -166,7 +168,9 @@ namespace MineSimulator.Tests
                     {
                         () => Click(grid, grid.GetCellRect(1, grid.Cols["Name"].SafeIndex)), () => Key("a"), () => Key("Return"),
                         () => Click(grid, grid.GetCellRect(1, time)), () => Key("space"),
-                        () => Click(types(), new Rectangle(types().Width - 10, 0, 10, types().Height)), () => Key("Down"), () => Key("Return"),
+                        () => Click(types(), new Rectangle(types().Width - 10, 0, 10, types().Height)), () => Key("Up"), () => Key("Up"), () => Key("Return"),
+                        () => { listed = ((ComboBox)types()).Items.Cast<object>().Select(Convert.ToString).ToArray(); normal = values().Cols.Cast<Column>().Skip(1).Select(c => c.Caption).ToArray(); },
+                        () => Click(types(), new Rectangle(types().Width - 10, 0, 10, types().Height)), () => Key("Down"), () => Key("Down"), () => Key("Down"), () => Key("Return"),
                         () => Click(values(), values().GetCellRect(1, 1)), () => Key("7"), () => Key("Return"),
                         () => { open = dropDown().Visible; Key("Return"); },
                         () => { display = grid.GetDataDisplay(1, time); Click((Control)dialog.AcceptButton, ((Control)dialog.AcceptButton).ClientRectangle); },
@@ -188,6 +192,8 @@ namespace MineSimulator.Tests
             DistributionInfo activeTime = configuration.ActiveTime.GetDistribution(Guid.Empty);
             Assert.Equal("a", configuration.Name);
             Assert.True(open);
+            Assert.Equal(new[] { "Triangular", "LogNormal", "Normal", "Exponential", "Uniform", "Constant" }, listed);
+            Assert.Equal(new[] { "Mean", "distr" }, normal);
             Assert.Equal(DistributionInfo.DistributionEnum.Constant, activeTime.DistributionType);
             Assert.Equal(new[] { 420.0 }, activeTime.ValueList);
             Assert.Equal(activeTime.DistributionType + " (7)", display);

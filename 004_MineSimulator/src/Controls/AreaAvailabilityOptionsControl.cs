@@ -196,12 +196,13 @@ namespace MineSimulator.Controls
       comboBoxDistributionMttr.Items.Clear();
       string[] names = Enum.GetNames(typeof(DistributionInfo.DistributionEnum));
       DistributionInfo.DistributionEnum t;
-      for (int i = 0; i < names.Length; i++)
+      // The program's types run from 0 to UserDefined; Unknown after them is no type.
+      for (int i = 0; i <= (int)DistributionInfo.DistributionEnum.UserDefined; i++)
       {
         t = (DistributionInfo.DistributionEnum)Enum.Parse(typeof(DistributionInfo.DistributionEnum), names[i]);
-        // CONSTANT_EXP is never offered in either combo. A stored list of that type leaves its
+        // UserDefined is never offered in either combo. A stored list of that type leaves its
         // combo with no selection.
-        if (names[i] != DistributionInfo.DistributionEnum.CONSTANT_EXP.ToString())
+        if (names[i] != DistributionInfo.DistributionEnum.UserDefined.ToString())
         {
           comboBoxDistributionMtbf.Items.Add(new DistributionInfoForPresentation(t, names[i]));
           comboBoxDistributionMttr.Items.Add(new DistributionInfoForPresentation(t, names[i]));
@@ -225,7 +226,7 @@ namespace MineSimulator.Controls
         TheList = new AreaAvailabilityList();
         // A new list starts with a constant MTTR distribution. The MTBF type keeps the list's own
         // default.
-        TheList.DistributionTypeMttr = DistributionInfo.DistributionEnum.CONSTANT;
+        TheList.DistributionTypeMttr = DistributionInfo.DistributionEnum.Constant;
       }
       // Events stay off while the combos are preselected, so their SelectedIndexChanged handlers
       // do not save and redraw during loading.

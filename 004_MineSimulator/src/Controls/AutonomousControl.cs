@@ -44,7 +44,7 @@ namespace MineSimulator.Controls
             if (AutonomousSettings.ExtraRepairTimeWhenBrokenInAutonomousOperation == null)
             {
                 AutonomousSettings.ExtraRepairTimeWhenBrokenInAutonomousOperation = new DistributionInfoList(default(ValueBasisEnum), false);
-                AutonomousSettings.ExtraRepairTimeWhenBrokenInAutonomousOperation.DistributionType = DistributionInfo.DistributionEnum.AlleAktiviteten;
+                AutonomousSettings.ExtraRepairTimeWhenBrokenInAutonomousOperation.DistributionType = DistributionInfo.DistributionEnum.Constant;
             }
             PrintData();
             // This is reset after PrintData, because filling the controls can raise change events
@@ -148,8 +148,9 @@ namespace MineSimulator.Controls
         private void FillDistributionTypes()
         {
             Array arr = System.Enum.GetValues(typeof(DistributionInfo.DistributionEnum));
-            for (int i = 0; i < arr.Length; i++)
-                if ((int)arr.GetValue(i) != (int)DistributionInfo.DistributionEnum.Constant_Material_Model)
+            // The program's types run from 0 to UserDefined; Unknown after them is no type.
+            for (int i = 0; i <= (int)DistributionInfo.DistributionEnum.UserDefined; i++)
+                if ((int)arr.GetValue(i) != (int)DistributionInfo.DistributionEnum.UserDefined)
                     this.comboBoxDistributionType.Items.Add(new DistributionInfoForPresentation((DistributionInfo.DistributionEnum)arr.GetValue(i),
                         ((DistributionInfo.DistributionEnum)arr.GetValue(i)).ToString()));
         }

@@ -60,8 +60,8 @@ namespace MineSimulator.Controls
         private void FillDistributionTypes()
         {
             foreach (DistributionInfo.DistributionEnum type in System.Enum.GetValues(typeof(DistributionInfo.DistributionEnum)))
-                // Aliases (Fixed, Fix, CONSTANT ...) give the same value again and are listed once.
-                if (type != DistributionInfo.DistributionEnum.Constant_Material_Model && !this.comboBoxDistributionType.Items.Contains(type))
+                // The types up to Constant (UserDefined needs a plug-in distribution's id, Unknown is no type).
+                if (type <= DistributionInfo.DistributionEnum.Constant)
                     this.comboBoxDistributionType.Items.Add(type);
         }
 

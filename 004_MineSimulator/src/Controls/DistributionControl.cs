@@ -245,7 +245,7 @@ namespace MineSimulator.Controls
 					{
 						Dirty = true;
 						// For a user-defined entry only its ID is assigned.
-						if (dfp.DistributionType == DistributionInfo.DistributionEnum.UserDefinedFraction)
+						if (dfp.DistributionType == DistributionInfo.DistributionEnum.UserDefined)
 						{
 							theDistribution.UserDefinedDistributionID = dfp.DistributionID;
 						}
@@ -275,11 +275,12 @@ namespace MineSimulator.Controls
 		{
             // This cast is allowed only because the enum's underlying type is int.
             var distTypes = (int[])Enum.GetValues(typeof(DistributionInfo.DistributionEnum));
-		    for (var loop = 0; loop < distTypes.Length; loop++)
+            // The program's types run from 0 to UserDefined; Unknown after them is no type.
+		    for (var loop = 0; loop <= (int)DistributionInfo.DistributionEnum.UserDefined; loop++)
 		    {
                 // User-defined entries need an ID, so they are added one per distribution by
                 // AddUserDefinedDistributions, not here.
-                if (distTypes[loop] != (int)DistributionInfo.DistributionEnum.UserDefinedFraction)
+                if (distTypes[loop] != (int)DistributionInfo.DistributionEnum.UserDefined)
                     comboBoxDistributionType.Items.Add(new DistributionInfoForPresentation((DistributionInfo.DistributionEnum)distTypes[loop], ((DistributionInfo.DistributionEnum)distTypes[loop]).ToString()));
 		    }
 		}
@@ -294,8 +295,8 @@ namespace MineSimulator.Controls
 				{
 					// Built-in types match on type alone. User-defined entries must also match the
 					// ID. If nothing matches, the selection stays as it was.
-					if ((dfp.DistributionType != DistributionInfo.DistributionEnum.UserDefinedFraction) ||
-						((dfp.DistributionType == DistributionInfo.DistributionEnum.UserDefinedFraction) &&
+					if ((dfp.DistributionType != DistributionInfo.DistributionEnum.UserDefined) ||
+						((dfp.DistributionType == DistributionInfo.DistributionEnum.UserDefined) &&
 						 (dfp.DistributionID.Equals(distributionID))))
 					{
 						comboBoxDistributionType.SelectedIndex = loop;

@@ -19,7 +19,7 @@ namespace MineSimulator.Controls
         }
 
         public DistributionInfoForPresentation(Guid distributionID, string name)
-            : this(DistributionInfo.DistributionEnum.UserDefinedFraction, name)
+            : this(DistributionInfo.DistributionEnum.UserDefined, name)
         {
             DistributionID = distributionID;
         }

@@ -85,11 +85,11 @@ namespace MineSimulator.Controls
 
         private void FillDistributionTypes()
         {
-            // Combo items follow the enum's declared order, one per value, labelled with the enum
-            // name.
+            // Combo items follow the enum's declared order, one per type up to Constant (UserDefined
+            // needs a plug-in distribution's id, Unknown is no type), labelled with the enum name.
             int[] values =
                 (int[]) Enum.GetValues(typeof (DistributionInfo.DistributionEnum));
-            for (int i = 0; i < values.Length; i++)
+            for (int i = 0; i <= (int)DistributionInfo.DistributionEnum.Constant; i++)
             {
                 this.comboBoxDistributionType.Items.Add(
                     new DistributionInfoForPresentation(

@@ -33,7 +33,7 @@ namespace MineSimulator.Controls
 				ActivitySwitchTime=(DistributionInfoList)Cloner.Clone(ModelData.Settings.ActivitySwitchTimeForVehicles);
 			else {
 				ActivitySwitchTime=new DistributionInfoList(ValueBasisEnum.Time,false);
-				this.ActivitySwitchTime.DistributionType=DistributionInfo.DistributionEnum.Fix;
+				this.ActivitySwitchTime.DistributionType=DistributionInfo.DistributionEnum.Constant;
 			}
 			
 		    this.timeControl1.LoadData(ref ActivitySwitchTime,this.ModelData,60);

@@ -871,8 +871,9 @@ namespace MineSimulator.Forms
 				// populate other work time distribution methods
 				this.comboBoxWorkTimeDistribution.Items.Clear();
 				string[] sDist = Enum.GetNames(typeof(SyvoLia.Baseclasses.DistributionInfo.DistributionEnum));
-				for (int i = 0; i < sDist.Length; i++) {
-					if (sDist[i] != SyvoLia.Baseclasses.DistributionInfo.DistributionEnum.Plugin.ToString()) {
+				// The program's types run from 0 to UserDefined; Unknown after them is no type.
+				for (int i = 0; i <= (int)SyvoLia.Baseclasses.DistributionInfo.DistributionEnum.UserDefined; i++) {
+					if (sDist[i] != SyvoLia.Baseclasses.DistributionInfo.DistributionEnum.UserDefined.ToString()) {
 						comboBoxWorkTimeDistribution.Items.Add(sDist[i]);
 					}
 				}

@@ -43,7 +43,7 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
-        /// The plug-in distribution of the list; setting it makes the list's type User.
+        /// The plug-in distribution of the list; setting it makes the list's type UserDefined.
         /// </summary>
         public Guid UserDefinedDistributionID
         {
@@ -51,7 +51,7 @@ namespace SyvoLia.Baseclasses
             set
             {
                 m_UserDefinedDistributionID = value;
-                m_DistributionType = DistributionInfo.DistributionEnum.User;
+                m_DistributionType = DistributionInfo.DistributionEnum.UserDefined;
             }
         }
 

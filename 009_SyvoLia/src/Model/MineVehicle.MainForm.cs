@@ -33,12 +33,12 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
-        /// The distribution type of the vehicle's activity times (NONE for a vehicle without them); setting it retypes
+        /// The distribution type of the vehicle's activity times (Unknown for a vehicle without them); setting it retypes
         /// the production times too.
         /// </summary>
         public DistributionInfo.DistributionEnum ActivityTimeType
         {
-            get { return ActivityTimes == null ? DistributionInfo.DistributionEnum.NONE : ActivityTimes.DistributionType; }
+            get { return ActivityTimes == null ? DistributionInfo.DistributionEnum.Unknown : ActivityTimes.DistributionType; }
             set
             {
                 if (ActivityTimes != null)

@@ -26,10 +26,10 @@ namespace SyvoLia.Baseclasses
                 case DistributionInfo.DistributionEnum.LogNormal:
                     return new string[] { "Mean", "Sigma" };
                     
-                case DistributionInfo.DistributionEnum.Value:
+                case DistributionInfo.DistributionEnum.Normal:
                     return new string[] { "Mean", "distr" };
 
-                case DistributionInfo.DistributionEnum.Triangle:
+                case DistributionInfo.DistributionEnum.Triangular:
                     return new string[] { "Min", "Mode", "Max" };
 
                 case DistributionInfo.DistributionEnum.Uniform:
@@ -69,10 +69,10 @@ namespace SyvoLia.Baseclasses
                 case DistributionInfo.DistributionEnum.LogNormal:
                     return new string[] { "Mean", "Sigma" };
                     
-                case DistributionInfo.DistributionEnum.Value:
+                case DistributionInfo.DistributionEnum.Normal:
                     return new string[] { "Mean", "distr" };
 
-                case DistributionInfo.DistributionEnum.Triangle:
+                case DistributionInfo.DistributionEnum.Triangular:
                     return new string[] { "Min", "Mode", "Max" };
 
                 case DistributionInfo.DistributionEnum.Uniform:
@@ -413,7 +413,7 @@ namespace SyvoLia.Baseclasses
                             }
                             break;
 
-                        case DistributionInfo.DistributionEnum.Value:
+                        case DistributionInfo.DistributionEnum.Normal:
                             if (values[0] < 0)
                             {
                                 if (useFaceProfile == true)
@@ -438,7 +438,7 @@ namespace SyvoLia.Baseclasses
                             }
                             break;
 
-                        case DistributionInfo.DistributionEnum.Triangle:
+                        case DistributionInfo.DistributionEnum.Triangular:
                             if (values[0] < 0)
                             {
                                 if (useFaceProfile == true)
@@ -654,10 +654,10 @@ namespace SyvoLia.Baseclasses
                 case DistributionInfo.DistributionEnum.LogNormal:
                     return new string[] { "Mean", "Sigma" };
                     
-                case DistributionInfo.DistributionEnum.Value:
+                case DistributionInfo.DistributionEnum.Normal:
                     return new string[] { "Mean", "distr" };
 
-                case DistributionInfo.DistributionEnum.Triangle:
+                case DistributionInfo.DistributionEnum.Triangular:
                     return new string[] { "Min", "Mode", "Max" };
 
                 case DistributionInfo.DistributionEnum.Uniform:
@@ -1070,7 +1070,7 @@ namespace SyvoLia.Baseclasses
                             }
                             break;
 
-                        case DistributionInfo.DistributionEnum.Value:
+                        case DistributionInfo.DistributionEnum.Normal:
                             if (values[0] < 0)
                             {
                                 if (useFaceProfile == true)
@@ -1095,7 +1095,7 @@ namespace SyvoLia.Baseclasses
                             }
                             break;
 
-                        case DistributionInfo.DistributionEnum.Triangle:
+                        case DistributionInfo.DistributionEnum.Triangular:
                             if (values[0] < 0)
                             {
                                 if (useFaceProfile == true)
