@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
 using System.Threading;
 using System.Windows.Forms;
@@ -103,5 +104,38 @@ namespace MineSimulator.Tests
                     return m.Invoke(target, args);
             throw new MissingMethodException(target.GetType().Name, name);
         }
+
+        /// <summary>
+        /// Clicks the middle of the control's rectangle through the X server, as a user's click.
+        /// </summary>
+        internal static void Click(Control control, System.Drawing.Rectangle at)
+        {
+            System.Drawing.Point p = control.PointToScreen(new System.Drawing.Point(at.X + at.Width / 2, at.Y + at.Height / 2));
+            IntPtr display = XOpenDisplay(IntPtr.Zero);
+            XTestFakeMotionEvent(display, -1, p.X, p.Y, 0);
+            XTestFakeButtonEvent(display, 1, true, 0);
+            XTestFakeButtonEvent(display, 1, false, 0);
+            XCloseDisplay(display);
+        }
+
+        /// <summary>
+        /// Presses and releases the key (an X key name) through the X server.
+        /// </summary>
+        internal static void Key(string name)
+        {
+            IntPtr display = XOpenDisplay(IntPtr.Zero);
+            uint key = XKeysymToKeycode(display, XStringToKeysym(name));
+            XTestFakeKeyEvent(display, key, true, 0);
+            XTestFakeKeyEvent(display, key, false, 0);
+            XCloseDisplay(display);
+        }
+
+        [DllImport("libX11.so.6")] private static extern IntPtr XStringToKeysym(string name);
+        [DllImport("libX11.so.6")] private static extern byte XKeysymToKeycode(IntPtr display, IntPtr keysym);
+        [DllImport("libXtst.so.6")] private static extern int XTestFakeKeyEvent(IntPtr display, uint keycode, bool press, ulong delay);
+        [DllImport("libX11.so.6")] private static extern IntPtr XOpenDisplay(IntPtr name);
+        [DllImport("libX11.so.6")] private static extern int XCloseDisplay(IntPtr display);
+        [DllImport("libXtst.so.6")] private static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, ulong delay);
+        [DllImport("libXtst.so.6")] private static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, ulong delay);
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1Command;
@@ -166,14 +165,14 @@ namespace MineSimulator.Tests
                     Func<C1FlexGrid> values = () => (C1FlexGrid)dropDown().Controls.Find("netFlexGridTime", false)[0];
                     Queue<Action> steps = new Queue<Action>(new Action[]
                     {
-                        () => Click(grid, grid.GetCellRect(1, grid.Cols["Name"].SafeIndex)), () => Key("a"), () => Key("Return"),
-                        () => Click(grid, grid.GetCellRect(1, time)), () => Key("space"),
-                        () => Click(types(), new Rectangle(types().Width - 10, 0, 10, types().Height)), () => Key("Up"), () => Key("Up"), () => Key("Return"),
+                        () => MainWindow.Click(grid, grid.GetCellRect(1, grid.Cols["Name"].SafeIndex)), () => MainWindow.Key("a"), () => MainWindow.Key("Return"),
+                        () => MainWindow.Click(grid, grid.GetCellRect(1, time)), () => MainWindow.Key("space"),
+                        () => MainWindow.Click(types(), new Rectangle(types().Width - 10, 0, 10, types().Height)), () => MainWindow.Key("Up"), () => MainWindow.Key("Up"), () => MainWindow.Key("Return"),
                         () => { listed = ((ComboBox)types()).Items.Cast<object>().Select(Convert.ToString).ToArray(); normal = values().Cols.Cast<Column>().Skip(1).Select(c => c.Caption).ToArray(); },
-                        () => Click(types(), new Rectangle(types().Width - 10, 0, 10, types().Height)), () => Key("Down"), () => Key("Down"), () => Key("Down"), () => Key("Return"),
-                        () => Click(values(), values().GetCellRect(1, 1)), () => Key("7"), () => Key("Return"),
-                        () => { open = dropDown().Visible; Key("Return"); },
-                        () => { display = grid.GetDataDisplay(1, time); Click((Control)dialog.AcceptButton, ((Control)dialog.AcceptButton).ClientRectangle); },
+                        () => MainWindow.Click(types(), new Rectangle(types().Width - 10, 0, 10, types().Height)), () => MainWindow.Key("Down"), () => MainWindow.Key("Down"), () => MainWindow.Key("Down"), () => MainWindow.Key("Return"),
+                        () => MainWindow.Click(values(), values().GetCellRect(1, 1)), () => MainWindow.Key("7"), () => MainWindow.Key("Return"),
+                        () => { open = dropDown().Visible; MainWindow.Key("Return"); },
+                        () => { display = grid.GetDataDisplay(1, time); MainWindow.Click((Control)dialog.AcceptButton, ((Control)dialog.AcceptButton).ClientRectangle); },
                     });
                     Timer timer = new Timer { Interval = 200 };
                     timer.Tick += (s, e) =>
@@ -198,35 +197,6 @@ namespace MineSimulator.Tests
             Assert.Equal(new[] { 420.0 }, activeTime.ValueList);
             Assert.Equal(activeTime.DistributionType + " (7)", display);
         }
-
-        /// <summary>
-        /// Clicks the middle of the control's rectangle through the X server, as a user's click.
-        /// </summary>
-        private static void Click(Control control, Rectangle at)
-        {
-            Point p = control.PointToScreen(new Point(at.X + at.Width / 2, at.Y + at.Height / 2));
-            IntPtr display = SetupScreensJobsTests.XOpenDisplay(IntPtr.Zero);
-            SetupScreensJobsTests.XTestFakeMotionEvent(display, -1, p.X, p.Y, 0);
-            SetupScreensJobsTests.XTestFakeButtonEvent(display, 1, true, 0);
-            SetupScreensJobsTests.XTestFakeButtonEvent(display, 1, false, 0);
-            SetupScreensJobsTests.XCloseDisplay(display);
-        }
-
-        /// <summary>
-        /// Presses and releases the key (an X key name) through the X server.
-        /// </summary>
-        private static void Key(string name)
-        {
-            IntPtr display = SetupScreensJobsTests.XOpenDisplay(IntPtr.Zero);
-            uint key = XKeysymToKeycode(display, XStringToKeysym(name));
-            XTestFakeKeyEvent(display, key, true, 0);
-            XTestFakeKeyEvent(display, key, false, 0);
-            SetupScreensJobsTests.XCloseDisplay(display);
-        }
-
-        [DllImport("libX11.so.6")] private static extern IntPtr XStringToKeysym(string name);
-        [DllImport("libX11.so.6")] private static extern byte XKeysymToKeycode(IntPtr display, IntPtr keysym);
-        [DllImport("libXtst.so.6")] private static extern int XTestFakeKeyEvent(IntPtr display, uint keycode, bool press, ulong delay);
 
         /// <summary>
         /// Shows the page of the box that holds the named control.

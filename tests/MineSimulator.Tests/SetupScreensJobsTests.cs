@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using MineSimulator.Forms;
@@ -421,12 +420,7 @@ namespace MineSimulator.Tests
                     whole = control.Controls.OfType<CheckBox>().All(b => dropDown.RectangleToScreen(dropDown.ClientRectangle).Contains(b.RectangleToScreen(b.ClientRectangle)));
                     foreach (CheckBox box in control.Controls.OfType<CheckBox>())
                         box.Checked = days.Contains((DayOfWeek)((box.Name.Last() - '0') % 7));
-                    System.Drawing.Point header = grid.PointToScreen(grid.GetCellRect(0, grid.Cols["Weekdays"].SafeIndex).Location + new System.Drawing.Size(10, 5));
-                    IntPtr display = XOpenDisplay(IntPtr.Zero);
-                    XTestFakeMotionEvent(display, -1, header.X, header.Y, 0);
-                    XTestFakeButtonEvent(display, 1, true, 0);
-                    XTestFakeButtonEvent(display, 1, false, 0);
-                    XCloseDisplay(display);
+                    MainWindow.Click(grid, grid.GetCellRect(0, grid.Cols["Weekdays"].SafeIndex));
                 };
                 timer.Start();
                 grid.Select(row, grid.Cols["Weekdays"].SafeIndex);
@@ -436,11 +430,6 @@ namespace MineSimulator.Tests
             Assert.True(whole, "a day's box lies outside the drop-down");
             Assert.InRange(ticks, 1, 39);
         }
-
-        [DllImport("libX11.so.6")] internal static extern IntPtr XOpenDisplay(IntPtr name);
-        [DllImport("libX11.so.6")] internal static extern int XCloseDisplay(IntPtr display);
-        [DllImport("libXtst.so.6")] internal static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, ulong delay);
-        [DllImport("libXtst.so.6")] internal static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, ulong delay);
 
         private static void Reopen()
         {
