@@ -888,7 +888,7 @@ namespace PelviNor
         /// While a section is drawn or expanded, routes its marked boundary anew: the path from the
         /// first to the last marker becomes the candidate that EndSection makes the section of.
         /// </summary>
-        public void MarkBoundary(bool expanding)
+        public void MarkBoundary(bool mark)
         {
             if (this.vertices != null && this.AlternateRoutes != null)
                 this.CreateRoute();
