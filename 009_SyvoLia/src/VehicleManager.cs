@@ -635,7 +635,7 @@ namespace SyvoLia.Baseclasses
             List<TruckInfo> trucksFound = null;
             int count = 0;
             bool onlyOne = required == 0;
-            long totalNeed = (long)locInfo.Loc.TotalAmount;
+            double totalNeed = locInfo.Loc.TotalAmount;
 
             // Check for specified trucks.
             if (onlyOne == false && locInfo.Loc.LockList.LockedForSpecificSlaveVehicleExist)
