@@ -55,5 +55,61 @@ namespace MineSimulator.Tests
             }
             SimulationModelManager.ClearAll();
         }
+
+        // A study with results: a double-click on its Results node shows a row per run with the
+        // run's days and engine hours; View > Show Results hides the outputs and shows them again.
+        [Fact]
+        public void ResultsNodeShowsEachRunsInputAndOutputs()
+        {
+            SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
+            using (Form host = new Form { ClientSize = new System.Drawing.Size(800, 600) })
+            {
+                SimStatForm screen = new SimStatForm(modelInfo.ModelData);
+                screen.Dock = DockStyle.Fill;
+                host.Controls.Add(screen);
+                host.Show();
+                Application.DoEvents();
+                ControlPanel panel = screen.Controls.OfType<ControlPanel>().Single();
+                TreeView tree = (TreeView)panel.Controls.Find("treeSelClasses", true)[0];
+                SimStatConfiguration study = new SimStatConfiguration { Name = "days" };
+                InDataItem days = new InDataItem { name = "days", InfoType = InfoEnum.BasicInt };
+                days.list.AddRange(new[] { 1, 2, 3 });
+                study.ParamList.Add(days);
+                OutDataItem engine = new OutDataItem("engine hours", 1);
+                engine.steps.AddRange(new[] { 3.97, 12.03, 12.16 });
+                study.ResultList.Add(engine);
+                study.CreateTreeItem(study, tree);
+                panel.ConfigurationList.Add(study);
+                tree.ExpandAll();
+                List<string> shown = new List<string>();
+                GuidesTests.Answering(() =>
+                {
+                    MainWindow.Click(tree, study.resultNode.Bounds);
+                    MainWindow.Click(tree, study.resultNode.Bounds);
+                    for (int i = 0; i < 100 && shown.Count == 0; i++)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(50);
+                    }
+                }, f => f is StepsForm, steps =>
+                {
+                    C1.Win.C1FlexGrid.C1FlexGridBase grid = (C1.Win.C1FlexGrid.C1FlexGridBase)steps.Controls.Find("dtSteps", true)[0];
+                    Func<string> rows = () => string.Join(" | ", Enumerable.Range(0, grid.Rows.Count).Select(r => string.Join(";", Enumerable.Range(0, grid.Cols.Count).Select(c => grid[r, c]))));
+                    shown.Add(rows());
+                    steps.Menu.MenuItems[2].MenuItems[0].PerformClick();
+                    shown.Add(rows());
+                    steps.Menu.MenuItems[2].MenuItems[0].PerformClick();
+                    shown.Add(rows());
+                    steps.Close();
+                });
+                Assert.Equal(new[]
+                {
+                    "; ;days;engine hours;Result | Step 1;False;1;3.97;1 | Step 2;False;2;12.03;2 | Step 3;False;3;12.16;3",
+                    "; ;days | Step 1;False;1 | Step 2;False;2 | Step 3;False;3",
+                    "; ;days;engine hours;Result | Step 1;False;1;3.97;1 | Step 2;False;2;12.03;2 | Step 3;False;3;12.16;3",
+                }, shown);
+            }
+            SimulationModelManager.ClearAll();
+        }
     }
 }

@@ -108,8 +108,76 @@ namespace SimStat
 			Modified = false;
 		}
 
+		/// <summary>
+		/// Builds the grid's table: the tick column, one column per input (an array input one per
+		/// element) and one unticked row per step, then the outputs and Result through
+		/// ShowResults. Without inputs (step mode) the rows come from the results, so -2 is
+		/// returned while there are none.
+		/// </summary>
 		public int FillForm(ref string s)
 		{
+			dt = new DataTable();
+			if( inpars!=null )
+			{
+				dt.Columns.Add(new DataColumn(" ",typeof(bool)));
+				for( int j=0;j<inpars.Count;j++ )
+				{
+					Type t = inpars[j].IsInt() ? typeof(int) : typeof(double);
+					if( inpars[j].IsArray() || inpars[j].InfoType==SimBasics.InfoEnum.CombiArray )
+					{
+						int m = inpars[j].IsArray() ? inpars[j].list.Count : ((ArrayList)((ArrayList)inpars[j].list[1])[0]).Count;
+						for( int g=0;g<m;g++ )
+						{
+							dt.Columns.Add(new DataColumn(String.Format("{0}[{1}]",inpars[j].name,g+1),t));
+						}
+					} else
+					{
+						dt.Columns.Add(new DataColumn(inpars[j].name,t));
+					}
+				}
+				for( int i=0;i<inpars[0].steps.Count;i++ )
+				{
+					DataRow r = dt.NewRow();
+					int n = 1;
+					r[0] = false;
+					for( int j=0;j<inpars.Count;j++ )
+					{
+						if( inpars[j].steps[i] is ArrayList )
+						{
+							foreach( object o in (ArrayList)inpars[j].steps[i] )
+							{
+								r[n++] = o;
+							}
+						} else
+						{
+							r[n++] = inpars[j].steps[i];
+						}
+					}
+					dt.Rows.Add(r);
+				}
+			} else if( results.Count==0 || results[0].steps.Count==0 )
+			{
+				return -2;
+			}
+			dtSteps.DataSource = new DataView(dt);
+			ShowResults(false);
+
+			// Row labels as OnShowResults gives them.
+			for( int j=0;j<dt.Rows.Count;j++ )
+			{
+				dtSteps[j+1,0] = String.Format("Step {0}",j+1);
+				for( int k=0;k<errors.Count;k++ )
+				{
+					if( j==errors[k] )
+					{
+						dtSteps[j+1,0] = String.Format("ERROR");
+					}
+					if( -j==errors[k] )
+					{
+						dtSteps[j+1,0] = String.Format("TIMEOUT");
+					}
+				}
+			}
 			return 0; //если OK, то 0
 		}
 
