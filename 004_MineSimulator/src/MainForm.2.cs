@@ -539,6 +539,7 @@ namespace MineSimulator
             else
             {
                 DisplayFormsForModel(modelInfo);
+                this.ShowMenusFor3D(modelInfo);
             }
             SimDataStorage.DataStorage.Instance.SetFaceProfileActiveStateInGlobalList(
                 CurrentModel.ModelData.ActiveFaceProfiles);

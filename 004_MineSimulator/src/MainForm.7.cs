@@ -265,6 +265,7 @@ namespace MineSimulator
           return;
         }
         DisplayFormsForModel(modelInfo);
+        ShowMenusFor3D(modelInfo);
         LoadNewModelData(modelInfo);
       }
       comboboxControlHost1.Combobox.SelectedItem = modelInfo;

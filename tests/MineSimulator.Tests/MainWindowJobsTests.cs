@@ -179,6 +179,20 @@ namespace MineSimulator.Tests
             }
         }
 
+        // After New the Start tab's Visualization group works on the new model's editor: White background turns its planning view white.
+        [Fact]
+        public void WhiteBackgroundAfterNewTurnsTheNewModelsViewWhite()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                Click(form, "ribbonButtonNew_Click");
+                RibbonGroup group = ((RibbonTab)MainWindow.Get(form, "ribbonTabStart")).Groups.Single(g => g.Tag != null);
+                Ribbon3DCommandsTests.Press(group.Items.OfType<RibbonToggleButton>().Single(b => b.Text == "White background"));
+                Extensions.DeveloperGUI gui = (Extensions.DeveloperGUI)MainWindow.Get(Current(form).SubScreensForSimulation.OfType<PlanningForm>().Single(), "DesignControl");
+                Assert.Equal(System.Drawing.Color.White.ToArgb(), gui.ModelView.GetViews()[0].GetBackground().ToArgb());
+            }
+        }
+
         [Fact]
         public void StartStopsAtTheLicenceCheckAndARunModelStartsAgain()
         {
