@@ -16,7 +16,6 @@ namespace PelviNor
 		Bottom,
 		Isometric,
 		NotFixed,
-		PERSP_SIM,
 		YX,
 		ZY,
 		ZX,
@@ -30,6 +29,7 @@ namespace PelviNor
 		ORTHO_RIGHT = Right,
 		ORTHO_PLAN = Top,
 		PERSPECTIVE = Perspective,
+		PERSP_SIM = Perspective,
 		ORTHO_BACK = Back,
 		ORTHO_LEFT = Left,
 		ORTHO_BOTTOM = Bottom

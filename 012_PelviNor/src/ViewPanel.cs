@@ -167,7 +167,6 @@ namespace PelviNor
 				case Projection.ZXFlipX: x = new double[] { 0, 0, 1 }; y = new double[] { -1, 0, 0 }; break;
 				case Projection.Isometric:
 				case Projection.Perspective:
-				case Projection.PERSP_SIM:
 					double s = Math.Sqrt(0.5), t = Math.Sqrt(1.0 / 6.0);
 					x = new double[] { s, s, 0 }; y = new double[] { -t, t, 2 * t }; break;
 			}

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Extensions;
 using PelviNor;
@@ -70,6 +72,42 @@ namespace MineSimulator.Tests
             window.Close();
             // Closing the window keeps its view configuration for the model.
             Assert.NotNull(model.UserData[101]);
+            planning.Close();
+        }
+
+        // The grid's line interval set on the 3D properties' Background grid page of a model's animation
+        // window, the window closed and opened again: it applies the view configuration it was closed
+        // with, grid settings and all, and logs no warning.
+        [Fact]
+        public void AnimationWindowOpenedAgainAppliesItsSavedViewConfiguration()
+        {
+            SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
+            // MainForm made the model's planning screen first.
+            Form planning;
+            Ribbon3DCommandsTests.Open(modelInfo, out planning);
+            Func<DeveloperGUI> open = () =>
+            {
+                AnimationForm window = new AnimationForm(false, null);
+                window.AddSimulationModel(modelInfo, Guid.NewGuid(), SimulationModelManager.CreateAnimationLayout(modelInfo.ModelData), new MovingObject[0], new Dictionary<Guid, object>());
+                window.Show();
+                return Ribbon3DCommandsTests.Guis(window).Single();
+            };
+            DeveloperGUI gui = open();
+            gui.TriggerEvent(CommandsAndStates.Setting3DProperties);
+            SettingsMultiControl settings = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<SettingsMultiControl>()).Single();
+            TreeView pages = settings.Controls.OfType<TreeView>().Single();
+            pages.SelectedNode = pages.Nodes.Cast<TreeNode>().Single(n => n.Text == "Background grid");
+            settings.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<GridControl>()).Single().Controls[0].Controls.OfType<NumericUpDown>().ElementAt(1).Value = 25;
+            ((Button)settings.Controls.Find("buttonAccept", true)[0]).PerformClick();
+            gui.FindForm().Close();
+            TextWriter console = Console.Out;
+            StringWriter log = new StringWriter();
+            Console.SetOut(log);
+            gui = open();
+            Console.SetOut(console);
+            Assert.Equal(25, ((Grid)gui.ModelView.ViewFeatureSet[(int)ViewFeatures.GRID]).GetLineInterval());
+            Assert.DoesNotContain("Warning", log.ToString());
+            gui.FindForm().Close();
             planning.Close();
         }
     }
