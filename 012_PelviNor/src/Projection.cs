@@ -29,7 +29,6 @@ namespace PelviNor
 		ORTHO_RIGHT = Right,
 		ORTHO_PLAN = Top,
 		PERSPECTIVE = Perspective,
-		PERSP_SIM = Perspective,
 		ORTHO_BACK = Back,
 		ORTHO_LEFT = Left,
 		ORTHO_BOTTOM = Bottom

@@ -174,7 +174,7 @@ namespace PelviNor
 			{
 				double[] z = { x[1] * y[2] - x[2] * y[1], x[2] * y[0] - x[0] * y[2], x[0] * y[1] - x[1] * y[0] };
 				rot = new double[] { x[0], x[1], x[2], y[0], y[1], y[2], z[0], z[1], z[2] };
-				fixedProjection = projection != Projection.Isometric && projection != Projection.Perspective && projection != Projection.PERSP_SIM;
+				fixedProjection = projection != Projection.Isometric && projection != Projection.Perspective;
 			}
 			this.projection = projection;
 			Invalidate();

@@ -249,7 +249,7 @@ namespace Extensions {
 						try {
 							// Probes the restored grid; a NullReferenceException here leaves the
 							// existing grid object in place instead of replacing it.
-							backupGridSettings.IsVisible(Projection.PERSP_SIM);
+							backupGridSettings.IsVisible(Projection.Perspective);
 							features[(int)ViewFeatures.GRID] = backupGridSettings;
 						} catch (System.NullReferenceException) {	//No further action, because backup grid
 							//must not be applied.
