@@ -270,6 +270,22 @@ namespace MineSimulator.Tests
             Assert.Equal(new[] { "500000/40", "750000/55" }, names.Select(n => costs[row(n), "InvCost"] + "/" + costs[row(n), "Fuel"]));
         }
 
+        // Normal chosen as the general settings' work time distribution, saved from the ribbon, is the one the screen of
+        // the model opened again shows.
+        [Fact]
+        public void WorkTimeDistributionIsSavedAndReadBack()
+        {
+            object outArg;
+            string error;
+            Assert.True(DataStorage.Instance.SaveData(db, new object[] { Model.ModelData, new History(-1, "Settings", "Mine", "User", DateTime.Today), false, false }, out outArg, out error), error);
+            OpenSaved();
+            ComboBox types = Find<ComboBox>(Tab<GeneralSettingsForm>(), "comboBoxWorkTimeDistribution");
+            types.SelectedIndex = types.FindStringExact("Normal");
+            Assert.Empty(Messages(() => MainWindow.Call(window, "ribbonButtonSave_Click", null, EventArgs.Empty)));
+            OpenSaved();
+            Assert.Equal("Normal", Find<ComboBox>(Tab<GeneralSettingsForm>(), "comboBoxWorkTimeDistribution").Text);
+        }
+
         // "abc" typed as a mineral's value is reported when the model's screens are saved; the screen opened after it is still saved.
         [Fact]
         public void BadMineralValueIsReported()

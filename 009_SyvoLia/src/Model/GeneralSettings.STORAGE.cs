@@ -37,6 +37,7 @@ namespace SyvoLia.Baseclasses
             info.AddValue("stUnit", Unit);
             info.AddValue("stCurrency", Currency);
             info.AddValue("stBasic", BasicSetup);
+            info.AddValue("stWorkTimeDistr", WorkTimeDistributionType);
         }
 
         /// <summary>
@@ -56,6 +57,7 @@ namespace SyvoLia.Baseclasses
                     case "stUnit": Unit = (UnitEnum)entry.Value; break;
                     case "stCurrency": Currency = (string)entry.Value; break;
                     case "stBasic": BasicSetup = (bool)entry.Value; break;
+                    case "stWorkTimeDistr": WorkTimeDistributionType = (int)entry.Value; break;
                 }
             }
         }
