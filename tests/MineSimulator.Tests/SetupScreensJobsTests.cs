@@ -286,6 +286,44 @@ namespace MineSimulator.Tests
             Assert.Equal("Normal", Find<ComboBox>(Tab<GeneralSettingsForm>(), "comboBoxWorkTimeDistribution").Text);
         }
 
+        // A truck added to the fleet of a saved model, "Can work autonomous" ticked on its Advanced page and its extra repair
+        // time made Normal, 30 and 5 minutes, saved from the ribbon: the page of the model opened again shows them.
+        [Fact]
+        public void AutonomousSettingsAreSavedAndReadBack()
+        {
+            Click<NewMachine>(Open<MachineForm>("ribbonButtonVehicles"), "buttonNew", d =>
+            {
+                Find<TextBox>(d, "textBoxMake").Text = "TRK-1";
+                ComboBox types = Find<ComboBox>(d, "comboBoxType");
+                types.SelectedIndex = types.FindStringExact("Truck");
+                ((Button)d.AcceptButton).PerformClick();
+            });
+            Assert.Empty(SaveDirtyForms());
+            object outArg;
+            string error;
+            Assert.True(DataStorage.Instance.SaveData(db, new object[] { Model.ModelData, new History(-1, "Autonomous", "Mine", "User", DateTime.Today), false, false }, out outArg, out error), error);
+            OpenSaved();
+            Click<AddVehicles>(Tab<FleetForm>(), "buttonAdd", d =>
+            {
+                d.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<DataGridView>()).Single().Rows[0].Cells[1].Value = 1;
+                ((Button)d.AcceptButton).PerformClick();
+            });
+            Control autonomous = FleetVehiclePage("Advanced");
+            Find<CheckBox>(autonomous, "checkBoxAutonomous").Checked = true;
+            ComboBox distributions = Find<ComboBox>(autonomous, "comboBoxDistributionType");
+            distributions.SelectedIndex = distributions.FindStringExact("Normal");
+            C1FlexGrid time = Find<C1FlexGrid>(autonomous, "netFlexGridFixTime");
+            Type(time, 1, 1, "30");
+            Type(time, 1, 2, "5");
+            Assert.Empty(Messages(() => MainWindow.Call(window, "ribbonButtonSave_Click", null, EventArgs.Empty)));
+            OpenSaved();
+            autonomous = FleetVehiclePage("Advanced");
+            time = Find<C1FlexGrid>(autonomous, "netFlexGridFixTime");
+            Assert.True(Find<CheckBox>(autonomous, "checkBoxAutonomous").Checked);
+            Assert.Equal("Normal", Find<ComboBox>(autonomous, "comboBoxDistributionType").Text);
+            Assert.Equal("30/5", time[1, 1] + "/" + time[1, 2]);
+        }
+
         // "abc" typed as a mineral's value is reported when the model's screens are saved; the screen opened after it is still saved.
         [Fact]
         public void BadMineralValueIsReported()
@@ -384,6 +422,19 @@ namespace MineSimulator.Tests
             Application.DoEvents();
             Assert.True(screen.Visible, typeof(T).Name);
             return screen;
+        }
+
+        /// <summary>Chooses the fleet's first vehicle as a click on its row does and shows the vehicle's page of that name.</summary>
+        private Control FleetVehiclePage(string name)
+        {
+            C1FlexGrid machines = Find<C1FlexGrid>(Tab<FleetForm>(), "machineTable");
+            machines.Rows[machines.Rows.Fixed].Selected = true;
+            machines.Select(machines.Rows.Fixed, machines.Cols["VehicleName"].SafeIndex);
+            Application.DoEvents();
+            TabControl pages = Find<TabControl>(Tab<FleetForm>(), "c1DockingTab1");
+            pages.SelectedIndex = pages.TabPages.Cast<TabPage>().ToList().FindIndex(p => p.Text == name);
+            Application.DoEvents();
+            return pages.SelectedTab;
         }
 
         /// <summary>Opens the saved model as LoadDialog opens the history chosen in its file dialog, and gives back the current model.</summary>

@@ -110,6 +110,7 @@ namespace SyvoLia.Baseclasses
             info.AddValue("stCosts", Costs);
             info.AddValue("stOutputCost", OutputCost);
             info.AddValue("stPools", ResourcePools);
+            info.AddValue("stAutomation", AutomationSettings);
         }
 
         void GetStorageValues(SerializationInfo info)
@@ -128,6 +129,7 @@ namespace SyvoLia.Baseclasses
             Costs = (CostInformationList)info.GetValue("stCosts", typeof(CostInformationList));
             OutputCost = (VehicleOutputCostInfo)info.GetValue("stOutputCost", typeof(VehicleOutputCostInfo));
             ResourcePools = (ResourcePoolInformationList)info.GetValue("stPools", typeof(ResourcePoolInformationList));
+            AutomationSettings = (AutomationInfo)info.GetValue("stAutomation", typeof(AutomationInfo));
         }
     }
 }
