@@ -318,19 +318,19 @@ namespace SimDataStorage
 						results.PeriodStartDates.Add(start);
 						switch (mdh.Results.Settings.ReportPeriod)
 						{
-							case ReportLengthEnum.REP_Daily:
+							case ReportLengthEnum.OneDay:
 								start = start.AddDays(1.0);
 								break;
-							case ReportLengthEnum.REP_Monthly:
+							case ReportLengthEnum.OneMonth:
 								start = start.AddMonths(1);
 								break;
-							case ReportLengthEnum.REP_Weekly:
+							case ReportLengthEnum.OneWeek:
 								start = start.AddDays(7.0);
 								break;
-							case ReportLengthEnum.REP_Yearly:
+							case ReportLengthEnum.OneYear:
 								start = start.AddMonths(12);
 								break;
-							case ReportLengthEnum.REP_Quarterly:
+							case ReportLengthEnum.ThreeMonth:
 								start = start.AddMonths(3);
 								break;
 						}

@@ -132,17 +132,17 @@ namespace SimDataStorage
             DateTime boundary = periodEnd;
             switch (OutputReportLength)
             {
-                case ReportLengthEnum.Weekly:
+                case ReportLengthEnum.OneWeek:
                     while (boundary.DayOfWeek != DayOfWeek.Monday) boundary = boundary.AddDays(-1);
                     break;
-                case ReportLengthEnum.Monthly:
+                case ReportLengthEnum.OneMonth:
                     boundary = boundary.AddDays(-(boundary.Day - 1));
                     break;
-                case ReportLengthEnum.Quarterly:
+                case ReportLengthEnum.ThreeMonth:
                     boundary = boundary.AddDays(-(boundary.Day - 1));
                     while (boundary.Month % 3 != 1) boundary = boundary.AddMonths(-1);
                     break;
-                case ReportLengthEnum.Yearly:
+                case ReportLengthEnum.OneYear:
                     boundary = boundary.AddDays(-(boundary.DayOfYear - 1));
                     break;
             }

@@ -660,19 +660,19 @@ namespace SimDataStorage
 			// Month % 3 equals 1. Daily keeps the day itself.
 			switch (intervalLength)
 			{
-				case SyvoLia.Baseclasses.ReportLengthEnum.Monthly:
+				case SyvoLia.Baseclasses.ReportLengthEnum.OneMonth:
 					dtStart = dtStart.AddDays(-(dtStart.Day - 1));
 					break;
-				case SyvoLia.Baseclasses.ReportLengthEnum.Weekly:
+				case SyvoLia.Baseclasses.ReportLengthEnum.OneWeek:
 					while (dtStart.DayOfWeek != DayOfWeek.Monday)
 						dtStart = dtStart.AddDays(-1);
 					break;
-				case SyvoLia.Baseclasses.ReportLengthEnum.Quarterly:
+				case SyvoLia.Baseclasses.ReportLengthEnum.ThreeMonth:
 					dtStart = dtStart.AddDays(-(dtStart.Day - 1));
 					while (dtStart.Month % 3 != 1)
 						dtStart = dtStart.AddMonths(-1);
 					break;
-				case SyvoLia.Baseclasses.ReportLengthEnum.Yearly:
+				case SyvoLia.Baseclasses.ReportLengthEnum.OneYear:
 					dtStart = dtStart.AddDays(-(dtStart.DayOfYear - 1));
 					break;
 			}
@@ -693,11 +693,11 @@ namespace SimDataStorage
 			{
 				switch (intervalLength)
 				{
-					case SyvoLia.Baseclasses.ReportLengthEnum.Daily: dtEnd = dtStart.AddDays(1); break;
-					case SyvoLia.Baseclasses.ReportLengthEnum.Monthly: dtEnd = dtStart.AddMonths(1); break;
-					case SyvoLia.Baseclasses.ReportLengthEnum.Weekly: dtEnd = dtStart.AddDays(7); break;
-					case SyvoLia.Baseclasses.ReportLengthEnum.Yearly: dtEnd = dtStart.AddMonths(12); break;
-					case SyvoLia.Baseclasses.ReportLengthEnum.Quarterly: dtEnd = dtStart.AddMonths(3); break;
+					case SyvoLia.Baseclasses.ReportLengthEnum.OneDay: dtEnd = dtStart.AddDays(1); break;
+					case SyvoLia.Baseclasses.ReportLengthEnum.OneMonth: dtEnd = dtStart.AddMonths(1); break;
+					case SyvoLia.Baseclasses.ReportLengthEnum.OneWeek: dtEnd = dtStart.AddDays(7); break;
+					case SyvoLia.Baseclasses.ReportLengthEnum.OneYear: dtEnd = dtStart.AddMonths(12); break;
+					case SyvoLia.Baseclasses.ReportLengthEnum.ThreeMonth: dtEnd = dtStart.AddMonths(3); break;
 				}
 
 				// A new interval is inserted wherever the expected start has no existing interval,
@@ -782,7 +782,7 @@ namespace SimDataStorage
 		/// <summary>
 		/// Length of each interval in the plan
 		/// </summary>
-		private SyvoLia.Baseclasses.ReportLengthEnum intervalLength = SyvoLia.Baseclasses.ReportLengthEnum.Monthly;
+		private SyvoLia.Baseclasses.ReportLengthEnum intervalLength = SyvoLia.Baseclasses.ReportLengthEnum.OneMonth;
 		/// <summary>
 		/// Start date for total plan
 		/// </summary>
@@ -862,19 +862,19 @@ namespace SimDataStorage
                 TimeSpan ts;
                 switch (intervalLength)
                 {
-                    case ReportLengthEnum.Monthly:
+                    case ReportLengthEnum.OneMonth:
                         dtStart = dtStart.AddDays(-(dtStart.Day - 1));
                         break;
-                    case ReportLengthEnum.Weekly:
+                    case ReportLengthEnum.OneWeek:
                         while (dtStart.DayOfWeek != DayOfWeek.Monday)
                             dtStart = dtStart.AddDays(-1);
                         break;
-                    case ReportLengthEnum.Quarterly:
+                    case ReportLengthEnum.ThreeMonth:
                         dtStart = dtStart.AddDays(-(dtStart.Day - 1));
                         while (dtStart.Month % 3 != 1)
                             dtStart = dtStart.AddMonths(-1);
                         break;
-                    case ReportLengthEnum.Yearly:
+                    case ReportLengthEnum.OneYear:
                         dtStart = dtStart.AddDays(-(dtStart.DayOfYear - 1));
                         break;
                 }
@@ -884,31 +884,31 @@ namespace SimDataStorage
                     // Daily counts whole days from the unaligned startdate. The other lengths
                     // count aligned steps until enddate is reached, so a range from 15 Jan to 1
                     // Mar under Monthly gives 2.
-                    case ReportLengthEnum.Daily:
+                    case ReportLengthEnum.OneDay:
                         ts = enddate - startdate;
                         return (int)ts.TotalDays;
-                    case ReportLengthEnum.Monthly:
+                    case ReportLengthEnum.OneMonth:
                         while (dtStart < enddate)
                         {
                             count++;
                             dtStart = dtStart.AddMonths(1);
                         }
                         return count;
-                    case ReportLengthEnum.Weekly:
+                    case ReportLengthEnum.OneWeek:
                         while (dtStart < enddate)
                         {
                             count++;
                             dtStart = dtStart.AddDays(7);
                         }
                         return count;
-                    case ReportLengthEnum.Yearly:
+                    case ReportLengthEnum.OneYear:
                         while (dtStart < enddate)
                         {
                             count++;
                             dtStart = dtStart.AddMonths(12);
                         }
                         return count;
-                    case ReportLengthEnum.Quarterly:
+                    case ReportLengthEnum.ThreeMonth:
                         while (dtStart < enddate)
                         {
                             count++;

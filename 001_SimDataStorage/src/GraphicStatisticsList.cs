@@ -45,27 +45,27 @@ namespace SimDataStorage
             simEndTime = Simulator.Instance.SimulationStartDate.AddSeconds(Simulator.Instance.OutputSimulationTime);
             switch (reportLength)
             {
-                case ReportLengthEnum.Daily:
+                case ReportLengthEnum.OneDay:
                     // Daily buckets are 24 hours long from the start time and are not aligned to
                     // midnight.
                     dIntervalEnd = dIntervalStart.AddDays(1);
                     break;
-                case ReportLengthEnum.Weekly:
+                case ReportLengthEnum.OneWeek:
                     dIntervalEnd = dIntervalStart.AddDays(7);
                     while (dIntervalEnd.DayOfWeek != DayOfWeek.Monday) dIntervalEnd = dIntervalEnd.AddDays(-1);
                     break;
-                case ReportLengthEnum.Monthly:
+                case ReportLengthEnum.OneMonth:
                     dIntervalEnd = dIntervalStart.AddMonths(1);
                     // The monthly end snaps to the 1st of the month. Example: a start of 15 March
                     // gives 15 April, then 1 April.
                     dIntervalEnd = dIntervalEnd.AddDays(-(dIntervalEnd.Day - 1));
                     break;
-                case ReportLengthEnum.Yearly:
+                case ReportLengthEnum.OneYear:
                     dIntervalEnd = dIntervalStart.AddYears(1);
                     // The yearly end snaps to 1 January of the following year.
                     dIntervalEnd = dIntervalEnd.AddDays(-(dIntervalEnd.DayOfYear - 1));
                     break;
-                case ReportLengthEnum.Quartally:
+                case ReportLengthEnum.ThreeMonth:
                     dIntervalEnd = dIntervalStart.AddMonths(3);
                     dIntervalEnd = dIntervalEnd.AddDays(-(dIntervalEnd.Day - 1));
                     while (dIntervalEnd.Month % 3 != 1) dIntervalEnd = dIntervalEnd.AddMonths(-1);
@@ -99,19 +99,19 @@ namespace SimDataStorage
                         // bucket only needs to advance by one whole period.
                         switch (reportLength)
                         {
-                            case ReportLengthEnum.Daily:
+                            case ReportLengthEnum.OneDay:
                                 dIntervalEnd = dIntervalStart.AddDays(1);
                                 break;
-                            case ReportLengthEnum.Weekly:
+                            case ReportLengthEnum.OneWeek:
                                 dIntervalEnd = dIntervalStart.AddDays(7);
                                 break;
-                            case ReportLengthEnum.Monthly:
+                            case ReportLengthEnum.OneMonth:
                                 dIntervalEnd = dIntervalStart.AddMonths(1);
                                 break;
-                            case ReportLengthEnum.Yearly:
+                            case ReportLengthEnum.OneYear:
                                 dIntervalEnd = dIntervalStart.AddYears(1);
                                 break;
-                            case ReportLengthEnum.Quartally:
+                            case ReportLengthEnum.ThreeMonth:
                                 dIntervalEnd = dIntervalStart.AddMonths(3);
                                 break;
                         }

@@ -716,24 +716,24 @@ namespace SimDataStorage
                 // determin end date
                 switch (reportLength)
                 {
-                    case ReportLengthEnum.Daily:
+                    case ReportLengthEnum.OneDay:
                         {
                             tempLoc = startloc.AddDays(1);
                         }; break;
 
-                    case ReportLengthEnum.Monthly:
+                    case ReportLengthEnum.OneMonth:
                         {
                             tempLoc = startloc.AddMonths(1);
                         }; break;
-                    case ReportLengthEnum.Weekly:
+                    case ReportLengthEnum.OneWeek:
                         {
                             tempLoc = startloc.AddDays(7);
                         }; break;
-                    case ReportLengthEnum.Yearly:
+                    case ReportLengthEnum.OneYear:
                         {
                             tempLoc = startloc.AddYears(1);
                         }; break;
-                    case ReportLengthEnum.Quarterly:
+                    case ReportLengthEnum.ThreeMonth:
                         {
                             tempLoc = startloc.AddMonths(3);
                         }; break;
@@ -985,11 +985,11 @@ namespace SimDataStorage
                         {                         
                             switch (reportLength)
                             {
-                                case ReportLengthEnum.Daily: tempDate = tempDate.AddDays(1); break;
-                                case ReportLengthEnum.Monthly: tempDate = tempDate.AddMonths(1); break;
-                                case ReportLengthEnum.Weekly: tempDate = tempDate.AddDays(7); break;
-                                case ReportLengthEnum.Yearly: tempDate = tempDate.AddMonths(12); break;
-                                case ReportLengthEnum.Quarterly: tempDate = tempDate.AddMonths(3); break;
+                                case ReportLengthEnum.OneDay: tempDate = tempDate.AddDays(1); break;
+                                case ReportLengthEnum.OneMonth: tempDate = tempDate.AddMonths(1); break;
+                                case ReportLengthEnum.OneWeek: tempDate = tempDate.AddDays(7); break;
+                                case ReportLengthEnum.OneYear: tempDate = tempDate.AddMonths(12); break;
+                                case ReportLengthEnum.ThreeMonth: tempDate = tempDate.AddMonths(3); break;
                                 // An unknown report length never advances tempDate, so this loop
                                 // would not end.
                                 default: break;
@@ -1019,11 +1019,11 @@ namespace SimDataStorage
                         {
                             switch (reportLength)
                             {
-                                case ReportLengthEnum.Daily: tempDate = tempDate.AddDays(1); break;
-                                case ReportLengthEnum.Monthly: tempDate = tempDate.AddMonths(1); break;
-                                case ReportLengthEnum.Weekly: tempDate = tempDate.AddDays(7); break;
-                                case ReportLengthEnum.Yearly: tempDate = tempDate.AddMonths(12); break;
-                                case ReportLengthEnum.Quarterly: tempDate = tempDate.AddMonths(3); break;
+                                case ReportLengthEnum.OneDay: tempDate = tempDate.AddDays(1); break;
+                                case ReportLengthEnum.OneMonth: tempDate = tempDate.AddMonths(1); break;
+                                case ReportLengthEnum.OneWeek: tempDate = tempDate.AddDays(7); break;
+                                case ReportLengthEnum.OneYear: tempDate = tempDate.AddMonths(12); break;
+                                case ReportLengthEnum.ThreeMonth: tempDate = tempDate.AddMonths(3); break;
                                 default: break;
                             }
                             index++;

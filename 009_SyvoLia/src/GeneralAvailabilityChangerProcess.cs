@@ -137,9 +137,9 @@ namespace SyvoLia.Baseclasses
             double time=0;
             switch (GeneralAvailabilityData.PeriodLength)
             {
-                case SyvoLia.Baseclasses.ReportLengthEnum.Day:
+                case SyvoLia.Baseclasses.ReportLengthEnum.OneDay:
                     return (periods * 24 * 60 * 60);
-                case SyvoLia.Baseclasses.ReportLengthEnum.Month:
+                case SyvoLia.Baseclasses.ReportLengthEnum.OneMonth:
                     DateTime d = now;
                     for (int i = 0; i < periods; i++)
                     {
@@ -148,9 +148,9 @@ namespace SyvoLia.Baseclasses
                     }
                 
                     break;
-                case SyvoLia.Baseclasses.ReportLengthEnum.Week:
+                case SyvoLia.Baseclasses.ReportLengthEnum.OneWeek:
                     return (periods * 7 * 24 * 60 * 60);
-                case SyvoLia.Baseclasses.ReportLengthEnum.Year:
+                case SyvoLia.Baseclasses.ReportLengthEnum.OneYear:
                     d = now;
                     for (int i = 0; i < periods; i++)
                     {
@@ -158,7 +158,7 @@ namespace SyvoLia.Baseclasses
                         d = d.AddMonths(12);
                     }
                     break;
-                case SyvoLia.Baseclasses.ReportLengthEnum.Quarter:
+                case SyvoLia.Baseclasses.ReportLengthEnum.ThreeMonth:
                     d = now;
                     for (int i = 0; i < periods; i++)
                     {

@@ -500,7 +500,7 @@ namespace SyvoLia.Baseclasses
 					}
 					return;
 				}
-				if (PlanData.IntervalLength != ReportLengthEnum.Daily)
+				if (PlanData.IntervalLength != ReportLengthEnum.OneDay)
 				{
 					prodDays = SetDayProduction(currentPeriod, productionInterval, exceptionDays);
 				}

@@ -28,7 +28,7 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// The report length setting. Determines how many reporting periods will be included in the simulation report.
         /// </summary>
-        public ReportLengthEnum ReportLength = ReportLengthEnum.Weeks;
+        public ReportLengthEnum ReportLength = ReportLengthEnum.OneWeek;
         /// <summary>
         /// Contains all the simulation features the user wants to have.
         /// </summary>

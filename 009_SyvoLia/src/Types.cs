@@ -291,30 +291,7 @@ namespace SyvoLia.Baseclasses
         OneMonth,
         ThreeMonth,
         OneYear,
-        Log10min,
-        EndMonth,
-        Day = OneDay,
-        Month = OneMonth,
-        Week = OneWeek,
-        Year = OneYear,
-        Quarter = ThreeMonth,
-        Daily = OneDay,
-        Weeks = OneWeek,
-        E_RES_Weekly = OneWeek,
-        E_RES_Daily = OneDay,
-        E_RES_Monthly = OneMonth,
-        E_RES_Quarterly = ThreeMonth,
-        E_RES_Annually = OneYear,
-        Weekly = OneWeek,
-        Monthly = OneMonth,
-        Yearly = OneYear,
-        Quarterly = ThreeMonth,
-        REP_Daily = OneDay,
-        REP_Monthly = OneMonth,
-        REP_Weekly = OneWeek,
-        REP_Yearly = OneYear,
-        REP_Quarterly = ThreeMonth,
-        Quartally = ThreeMonth
+        Log10min        // ten minutes, the older GlobalSettings' default; no period of the report lists
     } 
     public enum SimulationFinishStateEnum
     {

@@ -286,6 +286,14 @@ namespace MineSimulator.Tests
             Assert.Equal("Normal", Find<ComboBox>(Tab<GeneralSettingsForm>(), "comboBoxWorkTimeDistribution").Text);
         }
 
+        // The general settings' Report period list names each report period once.
+        [Fact]
+        public void ReportPeriodListShowsEachPeriodOnce()
+        {
+            ComboBox periods = Find<ComboBox>(Tab<GeneralSettingsForm>(), "comboBoxReportLength");
+            Assert.Equal(new[] { "One Day", "One Week", "One Month", "Three Month", "One Year" }, periods.Items.Cast<object>().Select(periods.GetItemText));
+        }
+
         // A truck added to the fleet of a saved model, "Can work autonomous" ticked on its Advanced page and its extra repair
         // time made Normal, 30 and 5 minutes, saved from the ribbon: the page of the model opened again shows them.
         [Fact]

@@ -38,7 +38,7 @@ namespace SimDataStorage.PropertyBoxes
             // from marking the form dirty.
             EnableEvents = false;
             string[] ReportLengthValues = Enum.GetNames(typeof(SyvoLia.Baseclasses.ReportLengthEnum));
-            for (int i = 0; i < ReportLengthValues.Length; i++)
+            for (int i = 0; i <= (int)SyvoLia.Baseclasses.ReportLengthEnum.OneYear; i++)
             {
                 comboBoxReportLength.Items.Add(ReportLengthValues[i]);
             }

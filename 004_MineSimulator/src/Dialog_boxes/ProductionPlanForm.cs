@@ -55,7 +55,7 @@ namespace MineSimulator.Dialog_boxes
 
 		private System.Windows.Forms.CheckBox checkBoxEasyRock;
 		private System.Windows.Forms.Button buttonFullYear;
-		private ReportLengthEnum CurrentIntervalLength = ReportLengthEnum.Weekly;
+		private ReportLengthEnum CurrentIntervalLength = ReportLengthEnum.OneWeek;
 		private CheckBox checkBoxClearAmountEachPeriod;
 		private Panel panelRockType;
 		private RadioButton radioButtonAdvancedRockTypes;
@@ -156,7 +156,7 @@ namespace MineSimulator.Dialog_boxes
             var eValues = (ReportLengthEnum[])Enum.GetValues(typeof(ReportLengthEnum));
 			GeneralItemInfo item = null;
 			string caption = "";
-			for (i = 0; i < eValues.Length; i++)
+			for (i = 0; i <= (int)ReportLengthEnum.OneYear; i++)
 			{
 				caption = DataStorage.LanguageResource.GetString("ReportName." + eValues[i].ToString() + ".Text");
 				item = new GeneralItemInfo(caption, (int)eValues[i]);

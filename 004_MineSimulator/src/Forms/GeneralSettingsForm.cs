@@ -1046,7 +1046,8 @@ namespace MineSimulator.Forms
 			this.comboBoxReportLength.Items.Clear();
 			SyvoLia.Baseclasses.ReportLengthEnum[] reportValues = (SyvoLia.Baseclasses.ReportLengthEnum[])Enum.GetValues(typeof(SyvoLia.Baseclasses.ReportLengthEnum));
 			string name = "";
-			for (int i = 0; i < reportValues.Length; i++) {
+			// The report periods run from 0 to OneYear; Log10min after them is none of them.
+			for (int i = 0; i <= (int)SyvoLia.Baseclasses.ReportLengthEnum.OneYear; i++) {
 				// Formatting the enum gives its name, so each report period needs a
 				// ReportName_<name>_Text resource.
 				name = MainForm.rm.GetString(string.Format("ReportName_{0}_Text", reportValues[i]));

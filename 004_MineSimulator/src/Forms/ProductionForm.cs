@@ -412,11 +412,11 @@ namespace MineSimulator.Forms
             // throws.
             switch (periodLength)
             {
-                case ReportLengthEnum.Week: start = start.AddDays(7); end = start.AddDays(7); break;
-                case ReportLengthEnum.Day: start = start.AddDays(1); end = start.AddDays(1); break;
-                case ReportLengthEnum.Month: start = start.AddMonths(1); end = start.AddMonths(1); break;
-                case ReportLengthEnum.Quarter: start = start.AddMonths(3); end = start.AddMonths(3); break;
-                case ReportLengthEnum.Year: start = start.AddMonths(12); end = start.AddMonths(12); break;
+                case ReportLengthEnum.OneWeek: start = start.AddDays(7); end = start.AddDays(7); break;
+                case ReportLengthEnum.OneDay: start = start.AddDays(1); end = start.AddDays(1); break;
+                case ReportLengthEnum.OneMonth: start = start.AddMonths(1); end = start.AddMonths(1); break;
+                case ReportLengthEnum.ThreeMonth: start = start.AddMonths(3); end = start.AddMonths(3); break;
+                case ReportLengthEnum.OneYear: start = start.AddMonths(12); end = start.AddMonths(12); break;
                 default:
                     // invalid enum
                     throw new Exception("Time length resolution out of bounds!");

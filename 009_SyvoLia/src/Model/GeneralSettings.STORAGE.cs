@@ -17,7 +17,7 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// Length of the periods results are reported in.
         /// </summary>
-        public ReportLengthEnum ReportPeriod = ReportLengthEnum.REP_Monthly;
+        public ReportLengthEnum ReportPeriod = ReportLengthEnum.OneMonth;
         /// <summary>
         /// True to simulate until all work is done instead of until SimEndDate.
         /// </summary>
