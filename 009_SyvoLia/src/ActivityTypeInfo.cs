@@ -20,6 +20,10 @@ namespace SyvoLia.Baseclasses {
 			}
 		}
 
+		public override string ToString() {
+			return ActivityName;
+		}
+
 		public int CompareTo(object obj) {
 			return ActivityName.CompareTo(((ActivityTypeInfo)obj).ActivityName);
 		}

@@ -332,6 +332,27 @@ namespace MineSimulator.Tests
             Assert.Equal("30/5", time[1, 1] + "/" + time[1, 2]);
         }
 
+        // The Preferred activity list on a fleet loader's General page names each activity it offers.
+        [Fact]
+        public void PreferredActivityListNamesTheActivities()
+        {
+            Click<NewMachine>(Open<MachineForm>("ribbonButtonVehicles"), "buttonNew", d =>
+            {
+                Find<TextBox>(d, "textBoxMake").Text = "LHD-1";
+                ComboBox types = Find<ComboBox>(d, "comboBoxType");
+                types.SelectedIndex = types.FindStringExact("Loader");
+                ((Button)d.AcceptButton).PerformClick();
+            });
+            Assert.Empty(SaveDirtyForms());
+            Click<AddVehicles>(Tab<FleetForm>(), "buttonAdd", d =>
+            {
+                d.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<DataGridView>()).Single().Rows[0].Cells[1].Value = 1;
+                ((Button)d.AcceptButton).PerformClick();
+            });
+            ComboBox preferred = Find<ComboBox>(FleetVehiclePage("General"), "comboBoxPreferredActivity");
+            Assert.Equal(new[] { "NoActivity", "LoadingTransport", "FaceCleaning", "Cleaning" }, preferred.Items.Cast<object>().Select(preferred.GetItemText));
+        }
+
         // "abc" typed as a mineral's value is reported when the model's screens are saved; the screen opened after it is still saved.
         [Fact]
         public void BadMineralValueIsReported()
