@@ -366,7 +366,9 @@ namespace SimDataStorage
             SimulationInfo si = Simulations.Find(s => s.SimulationID.Equals(simulationID));
             if (si == null || si.SimulationState == SimulationStateEnum.Finished)
                 return;
-            si.CurrentStatus.CurrentSimulationTime = Simulator.Instance.CurrentSimulationTime;
+            // A paused run's stop reports its end after the teardown has set the clock back to 0; the time kept at the pause stays.
+            if (Simulator.Instance.CurrentSimulationTime > 0)
+                si.CurrentStatus.CurrentSimulationTime = Simulator.Instance.CurrentSimulationTime;
             si.SimulationState = newState == SimulationStateEnum.ReadyForRestart ? SimulationStateEnum.Stopped : newState;
         }
 

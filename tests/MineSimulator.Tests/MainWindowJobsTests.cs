@@ -340,6 +340,29 @@ namespace MineSimulator.Tests
             }
         }
 
+        // A run paused and then stopped lists on the production screen the months it ran, not the 360 planned. The manager's lock
+        // is held over the Stop click, so the run's end is taken after the stop's change of state has been reported, as it was at times.
+        [Fact]
+        public void APausedRunStoppedListsTheMonthsItRan()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                SimulationModelInfo model = Haulage(form);
+                model.ModelData.Settings.SimEndDate = model.ModelData.Settings.SimStartDate.AddYears(30);
+                RunBehindTheLicenceCheck(form, model);
+                WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Running && Simulator.Instance.CurrentSimulationTime > 0);
+                Click(form, "ribbonButtonStartSimulation_Click");
+                WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Paused);
+                DateTime paused = Simulator.Instance.CurrentSimulationDate;
+                lock (typeof(SimulationModelManager).GetField("LockObject", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))
+                    Click(form, "ribbonButtonStopSimulation_Click");
+                C1.Win.C1FlexGrid.C1FlexGrid grid = (C1.Win.C1FlexGrid.C1FlexGrid)model.SubScreensForSimulation.OfType<OutputProductionStatisticsForm>().Single().Controls.Find("netFlexGridPeriodicStatistics", true)[0];
+                WaitFor(() => grid.Rows.Count > grid.Rows.Fixed);
+                // A row for each month from January 2024 to the month it stopped in, and the total.
+                Assert.Equal(grid.Rows.Fixed + 12 * (paused.Year - 2024) + paused.Month + 1, grid.Rows.Count);
+            }
+        }
+
         // With several simulations allowed (the window's multi-simulation level) a run opens the view and is listed in it.
         [Fact]
         public void RunningSimulationsViewListsTheRun()
