@@ -309,7 +309,8 @@ namespace SimDataStorage
                 if (ci != null) ci.WcfCallback.SetAnimationUpdateInterval(interval);
                 return;
             }
-            Simulator.Instance.Set3DEngineUpdates(interval, interval >= 0);
+            // Updates turned off keep the interval they had: the simulator takes none of 0 or less.
+            Simulator.Instance.Set3DEngineUpdates(interval >= 0 ? interval : Simulator.Instance.Current3DUpdateInterval, interval >= 0);
         }
 
         public static bool Set3DEngine(Guid modelID, SyvoLia.Baseclasses.I3DEngine engine)

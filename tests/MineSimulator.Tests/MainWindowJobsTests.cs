@@ -221,6 +221,25 @@ namespace MineSimulator.Tests
             }
         }
 
+        // The user closes the animation window while the model runs: the run goes on without it, Use animation stays on as its
+        // button shows, and Stop ends the run.
+        [Fact]
+        public void StopEndsARunWhoseAnimationWindowWasClosed()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                SimulationModelInfo model = Haulage(form);
+                model.ModelData.Settings.SimEndDate = model.ModelData.Settings.SimStartDate.AddYears(1);
+                RunBehindTheLicenceCheck(form, model);
+                WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Running && Simulator.Instance.CurrentSimulationTime > 0);
+                ((Form)MainWindow.Get(form, "AnimationWindow")).Close();
+                Assert.True(((RibbonToggleButton)MainWindow.Get(form, "ribbonButtonAnimation")).Pressed && (bool)MainWindow.Get(form, "Animation"));
+                Ribbon3DCommandsTests.Click((RibbonButton)MainWindow.Get(form, "ribbonButtonStopSimulation"));
+                WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Finished);
+                Assert.True(SimulationModelManager.GetSimulatedTime(model.ModelData.ModelID) < 365 * 86400.0);
+            }
+        }
+
         // The "Starting simulation" window StartSimulation opens before the start is gone once the run has started.
         [Fact]
         public void StartingProgressWindowClosesOnceTheRunHasStarted()
