@@ -309,7 +309,8 @@ namespace SimDataStorage
                 if (ci != null) ci.WcfCallback.SetAnimationUpdateInterval(interval);
                 return;
             }
-            Simulator.Instance.Set3DEngineUpdates(interval, interval >= 0);
+            // Updates turned off keep the interval they had: the simulator takes none of 0 or less.
+            Simulator.Instance.Set3DEngineUpdates(interval >= 0 ? interval : Simulator.Instance.Current3DUpdateInterval, interval >= 0);
         }
 
         public static bool Set3DEngine(Guid modelID, SyvoLia.Baseclasses.I3DEngine engine)
@@ -366,7 +367,9 @@ namespace SimDataStorage
             SimulationInfo si = Simulations.Find(s => s.SimulationID.Equals(simulationID));
             if (si == null || si.SimulationState == SimulationStateEnum.Finished)
                 return;
-            si.CurrentStatus.CurrentSimulationTime = Simulator.Instance.CurrentSimulationTime;
+            // A paused run's stop reports its end after the teardown has set the clock back to 0; the time kept at the pause stays.
+            if (Simulator.Instance.CurrentSimulationTime > 0)
+                si.CurrentStatus.CurrentSimulationTime = Simulator.Instance.CurrentSimulationTime;
             si.SimulationState = newState == SimulationStateEnum.ReadyForRestart ? SimulationStateEnum.Stopped : newState;
         }
 

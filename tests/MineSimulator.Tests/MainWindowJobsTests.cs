@@ -235,6 +235,25 @@ namespace MineSimulator.Tests
             }
         }
 
+        // The user closes the animation window while the model runs: the run goes on without it, Use animation stays on as its
+        // button shows, and Stop ends the run.
+        [Fact]
+        public void StopEndsARunWhoseAnimationWindowWasClosed()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                SimulationModelInfo model = Haulage(form);
+                model.ModelData.Settings.SimEndDate = model.ModelData.Settings.SimStartDate.AddYears(1);
+                RunBehindTheLicenceCheck(form, model);
+                WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Running && Simulator.Instance.CurrentSimulationTime > 0);
+                ((Form)MainWindow.Get(form, "AnimationWindow")).Close();
+                Assert.True(((RibbonToggleButton)MainWindow.Get(form, "ribbonButtonAnimation")).Pressed && (bool)MainWindow.Get(form, "Animation"));
+                Ribbon3DCommandsTests.Click((RibbonButton)MainWindow.Get(form, "ribbonButtonStopSimulation"));
+                WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Finished);
+                Assert.True(SimulationModelManager.GetSimulatedTime(model.ModelData.ModelID) < 365 * 86400.0);
+            }
+        }
+
         // The "Starting simulation" window StartSimulation opens before the start is gone once the run has started.
         [Fact]
         public void StartingProgressWindowClosesOnceTheRunHasStarted()
@@ -351,6 +370,29 @@ namespace MineSimulator.Tests
                 double[] booked = model.ModelData.Results.Vehicles.Cast<MineVehicle>().Select(v => v.StatisticsTimePerTimeTypePerPeriod.Sum(p => p.Times.Sum())).ToArray();
                 Assert.True(booked[0] > 0);
                 Assert.All(booked, t => Assert.Equal(booked[0], t, 3));
+            }
+        }
+
+        // A run paused and then stopped lists on the production screen the months it ran, not the 360 planned. The manager's lock
+        // is held over the Stop click, so the run's end is taken after the stop's change of state has been reported, as it was at times.
+        [Fact]
+        public void APausedRunStoppedListsTheMonthsItRan()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                SimulationModelInfo model = Haulage(form);
+                model.ModelData.Settings.SimEndDate = model.ModelData.Settings.SimStartDate.AddYears(30);
+                RunBehindTheLicenceCheck(form, model);
+                WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Running && Simulator.Instance.CurrentSimulationTime > 0);
+                Click(form, "ribbonButtonStartSimulation_Click");
+                WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Paused);
+                DateTime paused = Simulator.Instance.CurrentSimulationDate;
+                lock (typeof(SimulationModelManager).GetField("LockObject", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))
+                    Click(form, "ribbonButtonStopSimulation_Click");
+                C1.Win.C1FlexGrid.C1FlexGrid grid = (C1.Win.C1FlexGrid.C1FlexGrid)model.SubScreensForSimulation.OfType<OutputProductionStatisticsForm>().Single().Controls.Find("netFlexGridPeriodicStatistics", true)[0];
+                WaitFor(() => grid.Rows.Count > grid.Rows.Fixed);
+                // A row for each month from January 2024 to the month it stopped in, and the total.
+                Assert.Equal(grid.Rows.Fixed + 12 * (paused.Year - 2024) + paused.Month + 1, grid.Rows.Count);
             }
         }
 
