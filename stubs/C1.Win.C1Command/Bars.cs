@@ -41,6 +41,11 @@ namespace C1.Win.C1Command
         public bool DropDownArrows { get; set; } = true;
         public bool ShowToolTips { get { return ShowItemToolTips; } set { ShowItemToolTips = value; } }
 
+        /// <summary>
+        /// The dock places its toolbars: an anchor undocks a toolbar, as it does any control, and leaves it where it is put.
+        /// </summary>
+        public new AnchorStyles Anchor { get { return base.Anchor; } set { Dock = DockStyle.None; } }
+
         public ButtonLayoutEnum ButtonLayoutHorz
         {
             get { return layoutHorz; }
@@ -57,6 +62,17 @@ namespace C1.Win.C1Command
         {
             get { return minButtonSize; }
             set { minButtonSize = value; Rebuild(); }
+        }
+
+        /// <summary>
+        /// In a dock a toolbar ends at the dock's right edge; the links that do not fit go on its overflow.
+        /// </summary>
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            Size size = base.GetPreferredSize(proposedSize);
+            if (Parent is C1CommandDock)
+                size.Width = Math.Min(size.Width, Parent.Width - Left);
+            return size;
         }
 
         private void Rebuild()

@@ -256,6 +256,8 @@ namespace C1.Win.C1Command
             {
                 if (look == ButtonLookFlags.Default)
                     look = ButtonLook != ButtonLookFlags.Default ? ButtonLook : Command?.ShownImage != null ? ButtonLookFlags.Image : ButtonLookFlags.Text;
+                if (look == ButtonLookFlags.Image && Command?.ShownImage == null)
+                    look = ButtonLookFlags.Text;
                 item.DisplayStyle = look == ButtonLookFlags.Image ? ToolStripItemDisplayStyle.Image : look == ButtonLookFlags.Text ? ToolStripItemDisplayStyle.Text : ToolStripItemDisplayStyle.ImageAndText;
             }
             Show(item);

@@ -125,6 +125,31 @@ namespace MineSimulator.Tests
             }
         }
 
+        // The main window's planning screen at 1600x1000: each item of the layout editor's bottom Display and Show toolbars
+        // lies inside the dock that holds them, or behind its toolbar's overflow button there; the top toolbar's Select list
+        // shows its name.
+        [Fact]
+        public void EditorBottomToolbarsLieInsideTheirDock()
+        {
+            using (new ScratchDatabase())
+            using (MainForm main = MainWindow.Create())
+            {
+                main.Bounds = new System.Drawing.Rectangle(0, 0, 1600, 1000);
+                C1DockingTab tabs = (C1DockingTab)MainWindow.Get(main, "c1DockingTab1");
+                tabs.SelectedIndex = tabs.TabPages.Cast<C1DockingTabPage>().ToList().FindIndex(p => SubScreenBase.FormTypeEnum.Planning.Equals(p.Tag));
+                Application.DoEvents();
+                SimulationModelInfo modelInfo = (SimulationModelInfo)MainWindow.Get(main, "CurrentModel");
+                PlanningForm planning = (PlanningForm)modelInfo.SubScreensForSimulation.Single(s => s is PlanningForm);
+                Control dock = planning.Controls.Find("c1ToolBarBottom", true)[0].Parent;
+                System.Drawing.Rectangle shown = dock.RectangleToScreen(dock.ClientRectangle);
+                foreach (ToolStrip bar in new[] { "c1ToolBarBottom", "c1ToolBarShow" }.Select(name => (ToolStrip)dock.Controls[name]))
+                    foreach (ToolStripItem item in bar.Items.Cast<ToolStripItem>().Where(i => i.Available))
+                        Assert.True(shown.Contains(bar.RectangleToScreen((item.IsOnOverflow ? bar.OverflowButton : item).Bounds)), item.Text);
+                ToolStrip top = (ToolStrip)FindGui(planning).Controls.Find("c1ToolBarTop", true)[0];
+                Assert.Equal(ToolStripItemDisplayStyle.Text, top.Items.OfType<ToolStripDropDownButton>().Single(b => b.Text == "Select").DisplayStyle);
+            }
+        }
+
         // Two 200 m drifts whose ends are 3 m apart, Attach on the ribbon and the distance set to 5: the
         // gap and both drifts are listed, OK joins them; the joined point picked, Detach parts them again.
         [Fact]
