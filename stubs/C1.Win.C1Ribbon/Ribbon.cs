@@ -191,6 +191,8 @@ namespace C1.Win.C1Ribbon
         internal override ButtonBase CreateButton()
         {
             CheckBox box = new CheckBox { Appearance = Appearance.Button };
+            // Mono draws a flat check-box button alike checked or not: a pressed toggle is drawn on a darker colour.
+            box.CheckedChanged += (s, e) => box.BackColor = box.Checked ? SystemColors.ControlDark : Color.Empty;
             box.CheckedChanged += (s, e) => PressedChanged?.Invoke(this, e);
             return box;
         }

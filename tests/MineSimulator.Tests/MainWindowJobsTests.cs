@@ -269,6 +269,29 @@ namespace MineSimulator.Tests
             }
         }
 
+        // At 1600x1000 Use animation, pressed as the window opens, is drawn otherwise than Record simulation, which is not.
+        [Fact]
+        public void PressedToggleIsDrawnPressed()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                form.Bounds = new System.Drawing.Rectangle(0, 0, 1600, 1000);
+                Application.DoEvents();
+                System.Drawing.Color[] seen = new[] { "ribbonButtonAnimation", "ribbonButtonRecord" }.Select(name =>
+                {
+                    Control view = (Control)MainWindow.Get(MainWindow.Get(form, name), "View");
+                    using (System.Drawing.Bitmap pixel = new System.Drawing.Bitmap(1, 1))
+                    {
+                        using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(pixel))
+                            g.CopyFromScreen(view.PointToScreen(new System.Drawing.Point(2, 2)), System.Drawing.Point.Empty, pixel.Size);
+                        return pixel.GetPixel(0, 0);
+                    }
+                }).ToArray();
+                Assert.True(((RibbonToggleButton)MainWindow.Get(form, "ribbonButtonAnimation")).Pressed);
+                Assert.NotEqual(seen[0], seen[1]);
+            }
+        }
+
         // A second start runs the model afresh: its results hold that run's one period and open again with their screens.
         [Fact]
         public void ResultsSavedAfterASecondStartOpenAgain()
