@@ -227,7 +227,12 @@ namespace C1.Win.C1Command
 
         public new C1DockingTabPages TabPages { get; }
         public new C1DockingTabPage SelectedTab => (C1DockingTabPage)base.SelectedTab;
-        public bool MultiLine { get { return Multiline; } set { Multiline = value; } }
+
+        /// <summary>
+        /// With MultiLine the control draws its tabs and takes their clicks itself, in rows that wrap within its width
+        /// (Mono's rows keep the tab that passes the right edge in its row).
+        /// </summary>
+        public bool MultiLine { get { return Multiline; } set { Multiline = value; SetStyle(ControlStyles.UserPaint, value); } }
         public TabSizeModeEnum TabSizeMode { get; set; }
         public BorderStyle BorderStyle { get; set; }
         public bool CanMoveTabs { get; set; }
@@ -240,6 +245,54 @@ namespace C1.Win.C1Command
         public VisualStyle VisualStyle { get; set; }
         public VisualStyle VisualStyleBase { get; set; }
 
+        public override Rectangle DisplayRectangle
+        {
+            get
+            {
+                if (!Multiline || TabCount == 0)
+                    return base.DisplayRectangle;
+                int top = GetTabRect(TabCount - 1).Bottom;
+                return new Rectangle(0, top, Width, Math.Max(0, Height - top));
+            }
+        }
+
+        /// <summary>
+        /// A tab's header; with MultiLine a tab that would pass the right edge starts the next row.
+        /// </summary>
+        public new Rectangle GetTabRect(int index)
+        {
+            if (!Multiline)
+                return base.GetTabRect(index);
+            Rectangle header = Rectangle.Empty;
+            for (int i = 0; i <= index; i++)
+            {
+                int width = TextRenderer.MeasureText(base.TabPages[i].Text, Font).Width + 2 * Padding.X;
+                header = header.Right > 0 && header.Right + width > Width ? new Rectangle(0, header.Bottom, width, ItemSize.Height) : new Rectangle(header.Right, header.Top, width, ItemSize.Height);
+            }
+            return header;
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            for (int i = 0; Multiline && i < TabCount; i++)
+            {
+                Rectangle header = GetTabRect(i);
+                e.Graphics.FillRectangle(i == SelectedIndex ? SystemBrushes.Window : SystemBrushes.Control, header);
+                e.Graphics.DrawRectangle(SystemPens.ControlDark, header.X, header.Y, header.Width - 1, header.Height - 1);
+                TextRenderer.DrawText(e.Graphics, base.TabPages[i].Text, Font, header, ForeColor);
+            }
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            if (!Multiline)
+                base.OnMouseDown(e);
+            for (int i = 0; Multiline && i < TabCount; i++)
+                if (GetTabRect(i).Contains(e.Location))
+                    SelectedIndex = i;
+        }
+
         protected override void OnSelecting(TabControlCancelEventArgs e)
         {
             SelectedIndexChangingEventArgs args = new SelectedIndexChangingEventArgs(e.TabPageIndex);
@@ -251,6 +304,7 @@ namespace C1.Win.C1Command
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
             base.OnSelectedIndexChanged(e);
+            Invalidate();
             SelectedTabChanged?.Invoke(this, e);
         }
 

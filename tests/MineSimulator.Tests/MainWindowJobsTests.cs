@@ -292,6 +292,24 @@ namespace MineSimulator.Tests
             }
         }
 
+        // At 1600x1000 every screen's tab header lies inside the main window's docking tab, above the pages; a click on the
+        // Production periodic statistics header shows that screen.
+        [Fact]
+        public void EveryTabHeaderLiesInsideTheDockingTab()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                form.Bounds = new System.Drawing.Rectangle(0, 0, 1600, 1000);
+                Application.DoEvents();
+                C1.Win.C1Command.C1DockingTab tabs = (C1.Win.C1Command.C1DockingTab)MainWindow.Get(form, "c1DockingTab1");
+                for (int i = 0; i < tabs.TabCount; i++)
+                    Assert.True(new System.Drawing.Rectangle(0, 0, tabs.Width, tabs.SelectedTab.Top).Contains(tabs.GetTabRect(i)), tabs.TabPages[i].Text);
+                int production = tabs.TabPages.Cast<C1.Win.C1Command.C1DockingTabPage>().ToList().FindIndex(p => SubScreenBase.FormTypeEnum.OutputProductionStatistics.Equals(p.Tag));
+                MainWindow.Click(tabs, tabs.GetTabRect(production));
+                WaitFor(() => tabs.SelectedIndex == production);
+            }
+        }
+
         // A second start runs the model afresh: its results hold that run's one period and open again with their screens.
         [Fact]
         public void ResultsSavedAfterASecondStartOpenAgain()
