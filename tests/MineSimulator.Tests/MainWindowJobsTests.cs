@@ -302,6 +302,47 @@ namespace MineSimulator.Tests
             }
         }
 
+        // At 1600x1000 Use animation, pressed as the window opens, is drawn otherwise than Record simulation, which is not.
+        [Fact]
+        public void PressedToggleIsDrawnPressed()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                form.Bounds = new System.Drawing.Rectangle(0, 0, 1600, 1000);
+                Application.DoEvents();
+                System.Drawing.Color[] seen = new[] { "ribbonButtonAnimation", "ribbonButtonRecord" }.Select(name =>
+                {
+                    Control view = (Control)MainWindow.Get(MainWindow.Get(form, name), "View");
+                    using (System.Drawing.Bitmap pixel = new System.Drawing.Bitmap(1, 1))
+                    {
+                        using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(pixel))
+                            g.CopyFromScreen(view.PointToScreen(new System.Drawing.Point(2, 2)), System.Drawing.Point.Empty, pixel.Size);
+                        return pixel.GetPixel(0, 0);
+                    }
+                }).ToArray();
+                Assert.True(((RibbonToggleButton)MainWindow.Get(form, "ribbonButtonAnimation")).Pressed);
+                Assert.NotEqual(seen[0], seen[1]);
+            }
+        }
+
+        // At 1600x1000 every screen's tab header lies inside the main window's docking tab, above the pages; a click on the
+        // Production periodic statistics header shows that screen.
+        [Fact]
+        public void EveryTabHeaderLiesInsideTheDockingTab()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                form.Bounds = new System.Drawing.Rectangle(0, 0, 1600, 1000);
+                Application.DoEvents();
+                C1.Win.C1Command.C1DockingTab tabs = (C1.Win.C1Command.C1DockingTab)MainWindow.Get(form, "c1DockingTab1");
+                for (int i = 0; i < tabs.TabCount; i++)
+                    Assert.True(new System.Drawing.Rectangle(0, 0, tabs.Width, tabs.SelectedTab.Top).Contains(tabs.GetTabRect(i)), tabs.TabPages[i].Text);
+                int production = tabs.TabPages.Cast<C1.Win.C1Command.C1DockingTabPage>().ToList().FindIndex(p => SubScreenBase.FormTypeEnum.OutputProductionStatistics.Equals(p.Tag));
+                MainWindow.Click(tabs, tabs.GetTabRect(production));
+                WaitFor(() => tabs.SelectedIndex == production);
+            }
+        }
+
         // A second start runs the model afresh: its results hold that run's one period and open again with their screens.
         [Fact]
         public void ResultsSavedAfterASecondStartOpenAgain()
