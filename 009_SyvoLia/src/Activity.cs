@@ -311,7 +311,6 @@ namespace SyvoLia.Baseclasses
       Shotcrete = Shotcreting,
       Drill = Drilling,
       CableBolting = Cablebolting,
-      BackFill = Backfill,
       Curing = Cure,
       ContinousMining = ContinuousMining,
       Loading_Transport = LoadingTransport,

@@ -206,7 +206,7 @@ namespace SyvoLia.Baseclasses
 							}
 							break;
 
-						case ActivityTypeEnum.BackFill:
+						case ActivityTypeEnum.Backfill:
 							// On backfill mudding is only done in third iteration. If this iteration is not ready we are ready
 							if(actStat.CurrentPhase == 3 && actStat.TheActivity.ExtraTime > 0)
 							{

@@ -270,6 +270,36 @@ namespace MineSimulator.Tests
             Assert.Equal(new[] { "500000/40", "750000/55" }, names.Select(n => costs[row(n), "InvCost"] + "/" + costs[row(n), "Fuel"]));
         }
 
+        // A loader and a truck added to the fleet from their defined vehicles: each one chosen, its General page names the
+        // allowed activities beside their check boxes.
+        [Fact]
+        public void FleetVehicleGeneralPageNamesItsActivities()
+        {
+            foreach (string type in new[] { "Loader", "Truck" })
+                Click<NewMachine>(Open<MachineForm>("ribbonButtonVehicles"), "buttonNew", d =>
+                {
+                    Find<TextBox>(d, "textBoxMake").Text = type == "Loader" ? "LHD-1" : "TRK-1";
+                    ComboBox types = Find<ComboBox>(d, "comboBoxType");
+                    types.SelectedIndex = types.FindStringExact(type);
+                    ((Button)d.AcceptButton).PerformClick();
+                });
+            Assert.Empty(SaveDirtyForms());
+            FleetForm fleet = Tab<FleetForm>();
+            Click<AddVehicles>(fleet, "buttonAdd", d =>
+            {
+                foreach (DataGridViewRow row in d.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<DataGridView>()).Single().Rows)
+                    row.Cells[1].Value = 1;
+                ((Button)d.AcceptButton).PerformClick();
+            });
+            C1FlexGrid machines = Find<C1FlexGrid>(fleet, "machineTable");
+            foreach (string name in new[] { "TRK-1-1", "LHD-1-1" })
+            {
+                VehicleTimesTests.Choose(machines, Enumerable.Range(machines.Rows.Fixed, machines.Rows.Count - machines.Rows.Fixed).Single(r => Equals(machines[r, "VehicleName"], name)));
+                Assert.Equal(name == "LHD-1-1" ? new[] { "All", "Loading Transport", "Face Cleaning", "Cleaning" } : new[] { "All", "Loading Transport", "Backfill" },
+                    Find<Controls.AllowedActivitiesControl>(fleet, "allowedActivitiesControlDevelopment").Controls.OfType<CheckBox>().Select(b => b.Text));
+            }
+        }
+
         // "abc" typed as a mineral's value is reported when the model's screens are saved; the screen opened after it is still saved.
         [Fact]
         public void BadMineralValueIsReported()

@@ -94,7 +94,7 @@ namespace MineSimulator.Tests
         /// <summary>
         /// Chooses the vehicle in the row as a click on it does.
         /// </summary>
-        private static void Choose(C1FlexGridBase vehicles, int row)
+        internal static void Choose(C1FlexGridBase vehicles, int row)
         {
             for (int i = vehicles.Rows.Fixed; i < vehicles.Rows.Count; i++)
                 vehicles.Rows[i].Selected = i == row;
