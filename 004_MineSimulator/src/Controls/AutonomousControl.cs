@@ -355,7 +355,6 @@ namespace MineSimulator.Controls
             this.comboBoxDistributionType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboBoxDistributionType.Enabled = false;
             this.comboBoxDistributionType.FormattingEnabled = true;
-            this.comboBoxDistributionType.ItemHeight = 13;
             this.comboBoxDistributionType.Location = new System.Drawing.Point(105, 99);
             this.comboBoxDistributionType.Name = "comboBoxDistributionType";
             this.comboBoxDistributionType.Size = new System.Drawing.Size(121, 21);
