@@ -165,9 +165,9 @@ namespace SimDataStorage
                     if (a != null)
                     {
                         int ord = 0;
-                        a = al.FindActivity(SyvoLia.Baseclasses.ActivityTypeEnum.Blast, out ord);
+                        a = al.FindActivity(SyvoLia.Baseclasses.ActivityTypeEnum.Blasting, out ord);
                         if (a == null)
-                            a = al.FindActivity(SyvoLia.Baseclasses.ActivityTypeEnum.ContinousMining, out ord); 
+                            a = al.FindActivity(SyvoLia.Baseclasses.ActivityTypeEnum.ContinuousMining, out ord); 
                         // ord stays negative when neither blast nor continuous mining exists;
                         // either missing or placed after loading is an error.
                         if (ord < 0 || ord > loadOrd)

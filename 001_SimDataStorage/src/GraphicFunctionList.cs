@@ -201,10 +201,10 @@ namespace SimDataStorage
 
             for (int i = 0; i < userDefinedFuncs.Count; i++)
             {
-                if (list.FindActivity(SyvoLia.Baseclasses.ActivityTypeEnum.UserDefined, userDefinedFuncs[i].TypeID) == null)
+                if (list.FindActivity(SyvoLia.Baseclasses.ActivityTypeEnum.User, userDefinedFuncs[i].TypeID) == null)
                 {
                     // The function is removed! Remove it from the list
-                    RemoveFunction(SyvoLia.Baseclasses.ActivityTypeEnum.UserDefined, userDefinedFuncs[i].TypeID);
+                    RemoveFunction(SyvoLia.Baseclasses.ActivityTypeEnum.User, userDefinedFuncs[i].TypeID);
                 }
             }
         }
@@ -226,15 +226,15 @@ namespace SimDataStorage
                     return new GraphicFunctionInfoScaling();
                 case SyvoLia.Baseclasses.ActivityTypeEnum.FaceScaling:
                     return new GraphicFunctionInfoFaceScaling();
-                case SyvoLia.Baseclasses.ActivityTypeEnum.Shotcrete:
+                case SyvoLia.Baseclasses.ActivityTypeEnum.Shotcreting:
                     return new GraphicFunctionInfoShotcrete(subType);
                 case SyvoLia.Baseclasses.ActivityTypeEnum.Bolting:
                     return new GraphicFunctionInfoBolting(subType);
-                case SyvoLia.Baseclasses.ActivityTypeEnum.CableBolting:
+                case SyvoLia.Baseclasses.ActivityTypeEnum.Cablebolting:
                     return new GraphicFunctionInfoCableBolting();
                 case SyvoLia.Baseclasses.ActivityTypeEnum.Other:
                     return new GraphicFunctionInfoOther(Guid.Empty, null);
-                case SyvoLia.Baseclasses.ActivityTypeEnum.UserDefined:
+                case SyvoLia.Baseclasses.ActivityTypeEnum.User:
                     return new GraphicFunctionInfoOther(act.ActivityTypeID, act.ActivityName);
                 default:
                     return new GraphicFunctionInfo(act.Type, subType);

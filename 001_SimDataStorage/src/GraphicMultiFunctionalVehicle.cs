@@ -153,7 +153,7 @@ namespace SimDataStorage
                     Functions.Add((FunctionInfo)Cloner.Clone((FunctionInfo)gmfVeh.Functions[i]));
                     changed = true;
                 }
-                else if (fi.FunctionType == ActivityTypeEnum.BOLT && !(fi is FunctionInfoBolting))
+                else if (fi.FunctionType == ActivityTypeEnum.Bolting && !(fi is FunctionInfoBolting))
                     Functions[Functions.IndexOf(fi)] = (FunctionInfo)Cloner.Clone((FunctionInfo)gmfVeh.Functions[i]);
             }
 

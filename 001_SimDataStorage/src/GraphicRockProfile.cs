@@ -125,7 +125,7 @@ namespace SimDataStorage
 
 			for (int i = 0; i < this.Affection.Length; i++)
 			{
-				if (this.Affection[i].ActivityType == ActivityTypeEnum.UserDefined)
+				if (this.Affection[i].ActivityType == ActivityTypeEnum.User)
 				{
 					if (list.FindActivity(this.Affection[i].ActivityType,this.Affection[i].ActivityTypeID) == null)
 					{

@@ -613,7 +613,7 @@ namespace MineSimulator
 						System.DateTime simStart = ModelData.Results.Settings.SimStartDate;
 						// User-defined activities show their own name; all others show the enum
 						// name.
-						if(hitSeq.Type == ActivityTypeEnum.UserDefined)
+						if(hitSeq.Type == ActivityTypeEnum.User)
 							tipText = string.Format("{0}\n{1} - {2}\n{3}-{4}", hitSeq.ActivityName,
 								simStart.AddSeconds(hitSeq.StartTime).ToString(), simStart.AddSeconds(hitSeq.EndTime).ToString(),
 								hitSeq.StartTime, hitSeq.EndTime);
@@ -960,7 +960,7 @@ namespace MineSimulator
 			{
 				if(this.Filter[i].Type == seq.Type)
 				{
-					if(seq.Type == ActivityTypeEnum.UserDefined)
+					if(seq.Type == ActivityTypeEnum.User)
 					{
 						if(this.Filter[i].TypeName == seq.ActivityName)
 							return !this.Filter[i].Show;

@@ -108,7 +108,7 @@ namespace SyvoLia.Baseclasses
             {
                 this.Add(CreateActivityStatus(cycle[i]));
                 // Only the first loading-and-transport activity is remembered.
-                if (cycle[i].Type == ActivityTypeEnum.LoadingAndTransport && LoadingAndTransportActivity == null)
+                if (cycle[i].Type == ActivityTypeEnum.LoadingTransport && LoadingAndTransportActivity == null)
                 {
                     LoadingAndTransportActivity = this[i];
                 }
@@ -118,7 +118,7 @@ namespace SyvoLia.Baseclasses
             this[CurrentActivityIndex].ActivatedTime = Simulator.Instance.CurrentSimulationTime;
             // The drill activity is the first Primary activity, or the first Mixed one if none;
             // with neither, DrillIndex stays -1 and advances are spread by the default length.
-            ActivityStatus actStatus = FindActivity(ActivityTypeEnum.Primary);
+            ActivityStatus actStatus = FindActivity(ActivityTypeEnum.Drilling);
             if (actStatus == null)
             {
                 actStatus = FindActivity(ActivityTypeEnum.Mixed);
@@ -159,7 +159,7 @@ namespace SyvoLia.Baseclasses
             for (int i = 0; i < cycle.Count; i++)
             {
                 this.Add(CreateActivityStatus(cycle[i]));
-                if (cycle[i].Type == ActivityTypeEnum.LoadingAndTransport && LoadingAndTransportActivity == null)
+                if (cycle[i].Type == ActivityTypeEnum.LoadingTransport && LoadingAndTransportActivity == null)
                 {
                     LoadingAndTransportActivity = this[i];
                 }
@@ -169,7 +169,7 @@ namespace SyvoLia.Baseclasses
             this[CurrentActivityIndex].ActivatedTime = Simulator.Instance.CurrentSimulationTime;
             // Only Primary is searched here; with none, the given index is used as is, without a
             // range check.
-            ActivityStatus actStatus = FindActivity(ActivityTypeEnum.Primary);
+            ActivityStatus actStatus = FindActivity(ActivityTypeEnum.Drilling);
             if (actStatus != null)
             {
                 DrillIndex = IndexOf(actStatus);
@@ -202,7 +202,7 @@ namespace SyvoLia.Baseclasses
             // Needs the index set above, because CurrentStatus reads this[CurrentActivityIndex].
             CurrentStatus.LTStatus.AllowTransportAlways = allowTransportAlways;
             this[CurrentActivityIndex].ActivatedTime = Simulator.Instance.CurrentSimulationTime;
-            if (act.Type == ActivityTypeEnum.LoadingAndTransport)
+            if (act.Type == ActivityTypeEnum.LoadingTransport)
             {
                 LoadingAndTransportActivity = this[0];
             }
@@ -885,7 +885,7 @@ namespace SyvoLia.Baseclasses
                 // redefined (not done in the status' ResetBetweenRounds
                 // because it is impossible to tell/know what activities
                 // will be deleted in the cycle, there can be several loading/transport activities.)
-                if (this[i].TheActivity.Type == ActivityTypeEnum.LoadingAndTransport)
+                if (this[i].TheActivity.Type == ActivityTypeEnum.LoadingTransport)
                 {
                     this[i].LTStatus.LoadingTransportLockMode = LoadingTransportLockMode;
                 }

@@ -75,7 +75,7 @@ namespace SyvoLia.Baseclasses
                     ActivityStatus actStat = WorkLocation.Loc.CurrentActivityStatus;
                     switch (actStat.TheActivity.Type)
                     {
-                        case ActivityTypeEnum.BoltAndSprayconcrete:
+                        case ActivityTypeEnum.Bolting:
                             //drill at (round), bolting at round, spray concrete at round
                             switch(actStat.CurrentPhase)
                             {                                
@@ -99,7 +99,7 @@ namespace SyvoLia.Baseclasses
                                     break;
                             }
                             break;
-                        case ActivityTypeEnum.Spraybolt:
+                        case ActivityTypeEnum.Meshing:
                             //single sequence
                             break;
                     }
@@ -140,7 +140,7 @@ namespace SyvoLia.Baseclasses
 
                 switch (locInfo.Activity.TheActivity.Type)
                 {
-                    case ActivityTypeEnum.BoltAndSprayconcrete:
+                    case ActivityTypeEnum.Bolting:
                     case ActivityTypeEnum.BoltAndSprayconcreteFace:
                         byte CurrentPhase = locInfo.Activity.CurrentPhase;
                         // Phase 1 bolting needs a bolt feature, and a self-cleaning vehicle cannot
@@ -187,7 +187,7 @@ namespace SyvoLia.Baseclasses
 
                 switch (act.Type)
                 {
-                    case ActivityTypeEnum.BoltAndSprayconcrete:
+                    case ActivityTypeEnum.Bolting:
                         // Here phases count from 0, while CheckWork counts them from 1.
                         if (ActivityPhase == 0 && veh.BoltFeatures == ActivityFeaturesEnum.NoFeature)
                         {
@@ -216,7 +216,7 @@ namespace SyvoLia.Baseclasses
 
             switch (locInfo.Activity.TheActivity.Type)
             {
-                case ActivityTypeEnum.BoltAndSprayconcrete:
+                case ActivityTypeEnum.Bolting:
 
                     switch (locInfo.Activity.CurrentPhase)
                     {
@@ -231,7 +231,7 @@ namespace SyvoLia.Baseclasses
                             break;
                     }                    
                     break;
-                case ActivityTypeEnum.Spraybolt:
+                case ActivityTypeEnum.Meshing:
                     VehicleWorkTime = this.CalculateWorkTimeAtFace(locInfo, veh.MeshActivityTimes, DrilledLength,
                         false, locInfo.Activity.TheActivity.ActivityTimeBasis);
                     break;

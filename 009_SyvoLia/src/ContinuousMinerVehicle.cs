@@ -850,7 +850,7 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public override bool CanActivitiesRunInParalell(ActivityTypeEnum first, ActivityTypeEnum second)
         {
-            return first == ActivityTypeEnum.Loading && second == ActivityTypeEnum.LoadingAndTransport;
+            return first == ActivityTypeEnum.Loading && second == ActivityTypeEnum.LoadingTransport;
         }
 
         /// <summary>

@@ -99,7 +99,7 @@ namespace SyvoLia.Baseclasses
 
             bool autoStarted = false;
 
-            if (actStat.TheActivity.Type == ActivityTypeEnum.LoadingAndTransport && InitLoadingTransportOperation(actStat) == true)
+            if (actStat.TheActivity.Type == ActivityTypeEnum.LoadingTransport && InitLoadingTransportOperation(actStat) == true)
             {
                 WorkLocation.Loc.ActivityCycleStatus.CanAbortAtThisTime = Simulator.Instance.CurrentSimulationTime;
                 if (CurrentLocation != WorkLocation.Loc)
@@ -109,7 +109,7 @@ namespace SyvoLia.Baseclasses
                 WorkPhase = WorkPhaseEnum.AtWorkLoc;
                 WorkLocation.Loc.ActivityCycleStatus.CanAbortAtThisTime = -1;
             }
-            else if (actStat.TheActivity.Type != ActivityTypeEnum.LoadingAndTransport)
+            else if (actStat.TheActivity.Type != ActivityTypeEnum.LoadingTransport)
             {
                 WorkLocation.Loc.ActivityCycleStatus.CanAbortAtThisTime = Simulator.Instance.CurrentSimulationTime;
                 if (CurrentLocation != WorkLocation.Loc)
@@ -240,7 +240,7 @@ namespace SyvoLia.Baseclasses
                         {
                             // When the cut is finished and this miner may not load, the transport
                             // activity is opened to any loader.
-                            if (LastActivityDone.ActivityStatus.ActivityFinished == true && TheVehicle.AllowedActivities != null && TheVehicle.AllowedActivities.Contains(ActivityTypeEnum.LoadingAndTransport) == false)
+                            if (LastActivityDone.ActivityStatus.ActivityFinished == true && TheVehicle.AllowedActivities != null && TheVehicle.AllowedActivities.Contains(ActivityTypeEnum.LoadingTransport) == false)
                             {
                                 ActivityStatus transportActivity = WorkLocation.Loc.ActivityCycleStatus.LoadingAndTransportActivity;
                                 if (transportActivity != null)
@@ -293,7 +293,7 @@ namespace SyvoLia.Baseclasses
                             } while (done2 == false);
                         }
                         break;
-                    case ActivityTypeEnum.LoadingAndTransport:
+                    case ActivityTypeEnum.LoadingTransport:
                         done = true;
                         PerformLoading(actStat, null);
                         break;
@@ -314,7 +314,7 @@ namespace SyvoLia.Baseclasses
                             case ActivityTypeEnum.Screen:
                                 prepTime = DistributionStatus.GetNextValue(veh.MeshActivityTimes, loc.FaceProfileID);
                                 break;
-                            case ActivityTypeEnum.Shotcrete:
+                            case ActivityTypeEnum.Shotcreting:
                                 break;
                         }
                         double metersLeftToDrill = 0;
@@ -328,7 +328,7 @@ namespace SyvoLia.Baseclasses
                                 metersLeftToDrill = ((DevelopmentLocation)WorkLocation.Loc).GetDrilledLengthNotWorkedAt(actStat);
                                 prepTime *= metersLeftToDrill;
                                 break;
-                            case ActivityTypeEnum.Shotcrete: //Sprutning
+                            case ActivityTypeEnum.Shotcreting: //Sprutning
 
                                 if (ShallBreak() == false)
                                 {
@@ -527,7 +527,7 @@ namespace SyvoLia.Baseclasses
                 {
                     switch (locInfo.Activity.TheActivity.Type)
                     {
-                        case ActivityTypeEnum.Shotcrete:
+                        case ActivityTypeEnum.Shotcreting:
                             // Only one master may spray shotcrete at a time. A slave concrete
                             // vehicle must be free to reserve when none is working.
                             if (locInfo.Activity.MasterVehiclesWorking != 0)
@@ -536,14 +536,14 @@ namespace SyvoLia.Baseclasses
                             }
                             else if (locInfo.Activity.SlaveVehiclesWorking == 0)
                             {
-                                List<VehicleStateInfo> slaves = Simulator.Instance.TruckManager.RequestAndReserveSlaveVehicle(ActivityTypeEnum.Shotcrete, locInfo, false);
+                                List<VehicleStateInfo> slaves = Simulator.Instance.TruckManager.RequestAndReserveSlaveVehicle(ActivityTypeEnum.Shotcreting, locInfo, false);
                                 if (slaves == null)
                                 {
                                     result = -1;
                                 }
                             }
                             break;
-                        case ActivityTypeEnum.LoadingAndTransport:
+                        case ActivityTypeEnum.LoadingTransport:
                             List<TruckInfo> trucks = null;
                             // The miner loads only trucks, and only when the lock mode is not
                             // traditional.
@@ -670,7 +670,7 @@ namespace SyvoLia.Baseclasses
                             {
                                 switch (nextAct.TheActivity.Type)
                                 {
-                                    case ActivityTypeEnum.LoadingAndTransport:
+                                    case ActivityTypeEnum.LoadingTransport:
                                         // With no destination ever found (status 2), one is made from a gallery rock
                                         // entry of amount 100 that takes the location's rock type
                                         // when one is set.
@@ -770,7 +770,7 @@ namespace SyvoLia.Baseclasses
                 case ActivityTypeEnum.Loading:
                     PerformCutting(actStat, procInfo);
                     break;
-                case ActivityTypeEnum.LoadingAndTransport:
+                case ActivityTypeEnum.LoadingTransport:
                     PerformLoading(actStat, procInfo);
                     break;
             }
@@ -806,7 +806,7 @@ namespace SyvoLia.Baseclasses
 
                 switch (actStat.TheActivity.Type)
                 {
-                    case ActivityTypeEnum.LoadingAndTransport:
+                    case ActivityTypeEnum.LoadingTransport:
                         if (workLocation.Loc.WaitList.Current > 0)
                         {
                             MineVehicleProcess vehicle = workLocation.Loc.GetVehicleInWaitList(0);
@@ -836,7 +836,7 @@ namespace SyvoLia.Baseclasses
                 return;
             switch (actStat.TheActivity.Type)
             {
-                case ActivityTypeEnum.LoadingAndTransport:
+                case ActivityTypeEnum.LoadingTransport:
                     ActivityProcess actProc = ParalellProcessesRunning.Find(ap => ap.ActivityToPerform == actStat);
                     if (actProc != null)
                     {
@@ -858,7 +858,7 @@ namespace SyvoLia.Baseclasses
             {
                 // Parallel loading must complete unless no one waits or a shuttle car is first in
                 // the list.
-                if (ParalellProcessesRunning[i].ActivityType == ActivityTypeEnum.LoadingAndTransport)//Has to complete parallel activities of type lastning or cutting.
+                if (ParalellProcessesRunning[i].ActivityType == ActivityTypeEnum.LoadingTransport)//Has to complete parallel activities of type lastning or cutting.
                 {
                     if (workLocation.Loc.WaitList.Current <= 0)
                     {
@@ -1558,7 +1558,7 @@ namespace SyvoLia.Baseclasses
                     }
                     wi.TimeLeft = time;
                     break;
-                case ActivityTypeEnum.Shotcrete: //Sprutning
+                case ActivityTypeEnum.Shotcreting: //Sprutning
 
                     double metersLeftToDrill = ((DevelopmentLocation)locInfo.Loc).GetDrilledLengthNotWorkedAt(locInfo.Activity);
                     double cement = ((DevelopmentLocation)locInfo.Loc).ThisSection.CementAmountPerMeterForCurrentCement * metersLeftToDrill;
@@ -1784,7 +1784,7 @@ namespace SyvoLia.Baseclasses
             WorkInfo wi = null;
             switch (workLocation.Loc.CurrentActivityStatus.TheActivity.Type)
             {
-                case ActivityTypeEnum.LoadingAndTransport:
+                case ActivityTypeEnum.LoadingTransport:
                     if (workLocation.Loc.State == LocationStateEnum.IdleAndNoRockAtLocation && workLocation.Activity.TimeStarted == -1)
                     {
                         workLocation.Activity.TimeStarted = Simulator.Instance.CurrentSimulationTime;
@@ -1830,13 +1830,13 @@ namespace SyvoLia.Baseclasses
             {
                 loadSpeed *= 1000;
                 loadSpeed /= 3600;
-                LoadTimeInfoForWorkLocation = new WorkTimeInfo(loadSpeed, 0, locationID, ActivityTypeEnum.LoadingAndTransport, Guid.Empty, round, 0);
+                LoadTimeInfoForWorkLocation = new WorkTimeInfo(loadSpeed, 0, locationID, ActivityTypeEnum.LoadingTransport, Guid.Empty, round, 0);
             }
             else
             {
                 // A missing or zero speed is stored as double.MaxValue, which callers take to mean
                 // an instant load with no hold.
-                LoadTimeInfoForWorkLocation = new WorkTimeInfo(double.MaxValue, 0, locationID, ActivityTypeEnum.LoadingAndTransport, Guid.Empty, round, 0);
+                LoadTimeInfoForWorkLocation = new WorkTimeInfo(double.MaxValue, 0, locationID, ActivityTypeEnum.LoadingTransport, Guid.Empty, round, 0);
             }
             return LoadTimeInfoForWorkLocation.WorkTime;
         }

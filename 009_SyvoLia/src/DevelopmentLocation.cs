@@ -116,7 +116,7 @@ namespace SyvoLia.Baseclasses {
                         break;
                     // A blast keeps its BlastOverride so DoBlasting can use it. Every other
                     // activity type clears it.
-                    case ActivityTypeEnum.Blast:
+                    case ActivityTypeEnum.Blasting:
                         break;
                     default:
                         this.BlastOverride = null;
@@ -124,7 +124,7 @@ namespace SyvoLia.Baseclasses {
                 }
                 // On restart, rock from the last blast has to be put back at the face before the
                 // loop starts, unless loading for it has already been passed.
-                blastingActivity = ActivityCycleStatus.FindActivity(ActivityTypeEnum.LoadAndTransport);
+                blastingActivity = ActivityCycleStatus.FindActivity(ActivityTypeEnum.LoadingTransport);
                 if (blastingActivity != null && ActivityCycleStatus.IndexOf(blastingActivity) >= ActivityCycleStatus.CurrentActivityIndex) {
                     int i = ActivityCycleStatus.IndexOf(blastingActivity);
                     if (i == ActivityCycleStatus.CurrentActivityIndex) {
@@ -143,7 +143,7 @@ namespace SyvoLia.Baseclasses {
                         }
                     }
                     else {
-                        ActivityStatus blastingActivity2 = ActivityCycleStatus.FindActivity(ActivityTypeEnum.Blast);
+                        ActivityStatus blastingActivity2 = ActivityCycleStatus.FindActivity(ActivityTypeEnum.Blasting);
                         // Rock is added again only when the blast sits earlier in the cycle than
                         // the current activity, which means the round was blasted but not yet
                         // loaded.
@@ -232,7 +232,7 @@ namespace SyvoLia.Baseclasses {
                 actCycleDone = false;
 
                 //hangover LA-locations
-                if (currentActivityStatus.TheActivity.Type==ActivityTypeEnum.LoadAndTransport) {
+                if (currentActivityStatus.TheActivity.Type==ActivityTypeEnum.LoadingTransport) {
                     if (State == LocationStateEnum.WaitingForWork) {
                         //all material must be loaded, even if we are to switch to other part of the layout
                         newActivity = !LoaderToTruckOparationOngoing;
@@ -322,7 +322,7 @@ namespace SyvoLia.Baseclasses {
                 }
 
                 switch (currentActivityStatus.TheActivity.Type) {
-                    case ActivityTypeEnum.Blast:
+                    case ActivityTypeEnum.Blasting:
                         if (currentActivityStatus.PhaseDone) {
                             DoBlasting(this.BlastOverride);
                             this.BlastOverride = null;
@@ -411,7 +411,7 @@ namespace SyvoLia.Baseclasses {
                     else {
                       blastingActivity = ActivityCycleStatus.NextActivity(this.currentWorkCyclesDone, false, null, out actCycleDone);
                     }
-                    if (currentActivityStatus.TheActivity.Type == ActivityTypeEnum.Blast || currentActivityStatus.TheActivity.Type == ActivityTypeEnum.SnubberDrill) {
+                    if (currentActivityStatus.TheActivity.Type == ActivityTypeEnum.Blasting || currentActivityStatus.TheActivity.Type == ActivityTypeEnum.SnubberDrill) {
                         // The blast length is taken before the round is reset, so the rock added
                         // afterwards matches what was really blasted.
                         lastblasted = currentActivityStatus.DoneLengthThisRound;
@@ -454,7 +454,7 @@ namespace SyvoLia.Baseclasses {
                     //reset so we can start over, not for fan environments since time counts during entire loop
                     this.ActivityCycleStatus.ResetBetweenRounds(this.currentWorkCyclesDone - 1, false);
                     CurrentActivityStatus = blastingActivity;
-                    if (doneActivityType == ActivityTypeEnum.Blast || doneActivityType == ActivityTypeEnum.SnubberDrill) {
+                    if (doneActivityType == ActivityTypeEnum.Blasting || doneActivityType == ActivityTypeEnum.SnubberDrill) {
                         if(State!=LocationStateEnum.WorkFinished) {
                             // With no rock left at the face the state is set to waiting, so that
                             // adding the blasted rock can wake the loading.
@@ -466,7 +466,7 @@ namespace SyvoLia.Baseclasses {
                         ThisSection.StatisticCurrentRounds += 1;
                     }
                     switch (currentActivityStatus.TheActivity.Type) {
-                        case ActivityTypeEnum.LoadAndTransport:
+                        case ActivityTypeEnum.LoadingTransport:
                             if (ActivityCycleStatus.TransportDestinationNeeded) {
                                 if (RockData.RockInfoList != null && RockData.RockInfoList.Count > 0) {
                                     if (TransportDestination == null) {
@@ -505,7 +505,7 @@ namespace SyvoLia.Baseclasses {
                     }
                     
                     //if Transporting -> unlock one node in intersection (we are out of the intersection, locked alrdy when we started transp.)
-                    if (prevActivity.TheActivity.AreVehiclesNeeded && doneActivityType==ActivityTypeEnum.LoadAndTransport) {
+                    if (prevActivity.TheActivity.AreVehiclesNeeded && doneActivityType==ActivityTypeEnum.LoadingTransport) {
                         if (ClosestValidIntersection != null) {
                             this.ClosestValidIntersection.ReleaseBlockedLoadingAndTransportLocationsAtIntersection(this);
                         }
@@ -522,7 +522,7 @@ namespace SyvoLia.Baseclasses {
                             Simulator.Instance.Works.RemoveLocation(this, currentActivityStatus);
                         }
                         CurrentActivityStatus = blastingActivity;
-                        if (doneActivityType == ActivityTypeEnum.Blast || doneActivityType == ActivityTypeEnum.SnubberDrill) {
+                        if (doneActivityType == ActivityTypeEnum.Blasting || doneActivityType == ActivityTypeEnum.SnubberDrill) {
                             if (RockData.RockInfoList == null || RockData.RockInfoList.Count == 0) {
                                 this.State = LocationStateEnum.WaitingForWork;
                             }
@@ -532,7 +532,7 @@ namespace SyvoLia.Baseclasses {
                             ThisSection.StatisticCurrentRounds += 1;
                         }
                         switch (currentActivityStatus.TheActivity.Type) {
-                            case ActivityTypeEnum.LoadAndTransport:
+                            case ActivityTypeEnum.LoadingTransport:
                                 if (ActivityCycleStatus.TransportDestinationNeeded && RockData.RockInfoList != null && RockData.RockInfoList.Count > 0) {
                                     if (TransportDestination == null) {
                                         SetTransportDestination(currentActivityStatus, RockData.RockInfoList[0], null);
@@ -559,7 +559,7 @@ namespace SyvoLia.Baseclasses {
                         }
                         
                         //if Transporting -> unlock one node in intersection (we are out of the intersection, locked alrdy when we started transp.)
-                        if (prevActivity.TheActivity.AreVehiclesNeeded && doneActivityType == ActivityTypeEnum.LoadAndTransport) {
+                        if (prevActivity.TheActivity.AreVehiclesNeeded && doneActivityType == ActivityTypeEnum.LoadingTransport) {
                             if (this.ClosestValidIntersection != null) {
                                 this.ClosestValidIntersection.ReleaseBlockedLoadingAndTransportLocationsAtIntersection(this);
                             }
@@ -659,7 +659,7 @@ namespace SyvoLia.Baseclasses {
 
         public override void ReturnRock(RockInfo rock, int transportAlternative)
         {
-            if (this.currentActivityStatus.TheActivity.Type == ActivityTypeEnum.LoadAndTransport)
+            if (this.currentActivityStatus.TheActivity.Type == ActivityTypeEnum.LoadingTransport)
             {
                 int alt = transportAlternative;
                 if (alt >= 0)
@@ -676,7 +676,7 @@ namespace SyvoLia.Baseclasses {
                 // Returned rock that wakes a waiting priority face signals that it should trigger
                 // again.
                 if (prevState == LocationStateEnum.WaitingForWork && State != LocationStateEnum.WaitingForWork && PrioritizedLocationForLTandCleaning
-                    && currentActivityStatus.TheActivity.Type == ActivityTypeEnum.LoadAndTransport)
+                    && currentActivityStatus.TheActivity.Type == ActivityTypeEnum.LoadingTransport)
                 {
                     PrioritizedLocationShallTrigger = true;
                 }

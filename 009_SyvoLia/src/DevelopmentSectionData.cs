@@ -1337,7 +1337,7 @@ namespace SyvoLia.Baseclasses
                     }
                     break;
 
-                case ActivityTypeEnum.LoadingAndTransport:
+                case ActivityTypeEnum.LoadingTransport:
                     if (this.ActivityCycleStatus.LoadingAndTransportActivity != null)
                     {
                         info += "L&T status:";

@@ -64,7 +64,7 @@ namespace SyvoLia.Baseclasses
 							WorkLocation.Loc.AllowInteruption = false;
 						}
 						ActivityTypeEnum actType = WorkLocation.Loc.CurrentActivityStatus.TheActivity.Type;
-						if (actType == ActivityTypeEnum.Development)
+						if (actType == ActivityTypeEnum.Drilling)
 						{
 							// This cast assumes CustomData is set for development work; it is read
 							// before the null check below.
@@ -102,7 +102,7 @@ namespace SyvoLia.Baseclasses
 					{
 						// LastActivityDone is the one just completed by PerformActivity, so its
 						// length this round is the metres just developed.
-						if (LastActivityDone.ActivityStatus.TheActivity.Type == ActivityTypeEnum.Development)
+						if (LastActivityDone.ActivityStatus.TheActivity.Type == ActivityTypeEnum.Drilling)
 						{
 							TheVehicle.StatisticsMetersDeveloped += LastActivityDone.ActivityStatus.DoneLengthThisRound;
 						}
@@ -226,7 +226,7 @@ namespace SyvoLia.Baseclasses
             double workTime = 0d;
             switch (locInfo.Activity.TheActivity.Type)
             {
-                case ActivityTypeEnum.Development:
+                case ActivityTypeEnum.Drilling:
                     // Base times are drawn per face profile; for the development, bolting and
                     // grouting cases they are scaled by length further down.
                     workTime = DistributionStatus.GetNextValue(TheVehicle.ActivityTimes, devLoc.FaceProfileID);
@@ -254,7 +254,7 @@ namespace SyvoLia.Baseclasses
             bool workPossible = false;
             switch (locInfo.Activity.TheActivity.Type)
             {
-                case ActivityTypeEnum.Development:
+                case ActivityTypeEnum.Drilling:
                     lengthNotWorkedAt = ((DevelopmentLocation)locInfo.Loc).ThisSection.ProductionDistance
                                         - ((DevelopmentLocation)locInfo.Loc).ThisSection.ProductionLengthDone;
                     // Length already credited to a finished activity this round is not drilled

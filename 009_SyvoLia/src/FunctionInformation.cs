@@ -498,7 +498,7 @@ namespace SyvoLia.Baseclasses
 
             // Developed metres are credited only when the location reports an update and the last
             // activity done was development.
-            if (updateTheActivity && veh.LastActivityDone.ActivityStatus.TheActivity.Type == ActivityTypeEnum.Development)
+            if (updateTheActivity && veh.LastActivityDone.ActivityStatus.TheActivity.Type == ActivityTypeEnum.Drilling)
             {
                 fd.StatisticsMetersDeveloped += veh.LastActivityDone.ActivityStatus.DoneLengthThisRound;
                 veh.TheVehicle.StatisticsMetersDeveloped += veh.LastActivityDone.ActivityStatus.DoneLengthThisRound;

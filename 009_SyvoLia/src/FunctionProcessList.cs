@@ -33,7 +33,7 @@ namespace SyvoLia.Baseclasses
                         break;
                     case ActivityTypeEnum.FaceMeshing: this.Add(new FunctionInfoFaceMeshingProcess(fl[i]));
                         break;
-                    case ActivityTypeEnum.CableBolting: this.Add(new FunctionInfoCableBoltingProcess(fl[i]));
+                    case ActivityTypeEnum.Cablebolting: this.Add(new FunctionInfoCableBoltingProcess(fl[i]));
                         break;
                     case ActivityTypeEnum.Drilling: this.Add(new FunctionInfoDrillingProcess(fl[i]));
                         break;
@@ -47,7 +47,7 @@ namespace SyvoLia.Baseclasses
                         break;
                     case ActivityTypeEnum.Other: this.Add(new FunctionInfoOtherProcess(fl[i]));
                         break;
-                    case ActivityTypeEnum.UserDefined: this.Add(new FunctionInfoOtherProcess(fl[i]));
+                    case ActivityTypeEnum.User: this.Add(new FunctionInfoOtherProcess(fl[i]));
                         break; //FunctionInfoOtherProcess so that UserDefined activities can be modified rather than only overwritten
                     // Any activity type without its own case, including ones added to the enum
                     // later, gets the base FunctionInfoProcess and no type specific behaviour.
@@ -77,7 +77,7 @@ namespace SyvoLia.Baseclasses
             {
 
                 //If the activity type is user defined, we have to look at the typeID as well
-                if (actType == ActivityTypeEnum.UserDefined)
+                if (actType == ActivityTypeEnum.User)
                 {
 
                     //If the type and the typeid match, return true
@@ -121,7 +121,7 @@ namespace SyvoLia.Baseclasses
         {
 
             //Cycle through the list
-            if (actType != ActivityTypeEnum.UserDefined)
+            if (actType != ActivityTypeEnum.User)
             {
                 // Only the first function of the type is returned, so a second function of the
                 // same type can never be reached through this method.
@@ -163,7 +163,7 @@ namespace SyvoLia.Baseclasses
             //Cycle through the list
             for (int i = 0; i < this.Count; i++)
             {
-                if (this[i].TheFunction.FunctionType == ActivityTypeEnum.UserDefined)
+                if (this[i].TheFunction.FunctionType == ActivityTypeEnum.User)
                 {
                     userDefined.Add(this[i]);
                 }
@@ -189,7 +189,7 @@ namespace SyvoLia.Baseclasses
                 if (this[i].TheFunction.FunctionType == type)
                 {
                     //If its user defined, check th typeID
-                    if (type == ActivityTypeEnum.UserDefined)
+                    if (type == ActivityTypeEnum.User)
                     {
                         //if the type id match, remove it & return true
                         if (this[i].TheFunction.TypeID == typeID)

@@ -469,7 +469,7 @@ namespace SyvoLia.Baseclasses
                 }
                 bool wasReset = false;
                 actSt = face.ActivityCycleStatus.NextActivityFromIndex(beginIndex, face.CurrentWorkCyclesDone, out wasReset);
-                if (actSt.TheActivity.Type == ActivityTypeEnum.Transport)
+                if (actSt.TheActivity.Type == ActivityTypeEnum.LoadingTransport)
                 {
                     return -1.0d;
                 }

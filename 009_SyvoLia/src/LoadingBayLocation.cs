@@ -21,7 +21,7 @@ namespace SyvoLia.Baseclasses
         /// Type of activity that exist at a loadingbay location.
         /// </summary>
         private Activity loadingAndTransportActivity = 
-            new Activity(ActivityTypeEnum.LoadingTruck, Guid.Empty);
+            new Activity(ActivityTypeEnum.LoadingTransport, Guid.Empty);
         /// <summary>
         /// What was the last time an activity was used? -> when did it start?
         /// </summary>
@@ -368,7 +368,7 @@ namespace SyvoLia.Baseclasses
                     {
                         // Work is started only with a destination set for loading trucks and a
                         // need below Several vehicles; otherwise the bay is marked not available.
-                        if ((currentActivityStatus.TheActivity.Type != ActivityTypeEnum.LoadingTruck ||
+                        if ((currentActivityStatus.TheActivity.Type != ActivityTypeEnum.LoadingTransport ||
                             TransportDestination != null) &&
                             currentActivityStatus.GetVehiclesNeededAsEnum(currentActivityStatus.CurrentPhase) != ActivityStatus.AmountEnum.Several)
                         {
@@ -388,7 +388,7 @@ namespace SyvoLia.Baseclasses
                         //to "work" when the limited activity time is reached, 
                         //the above statement will actually never allow a removing
                         //from the order list.
-                        if (currentActivityStatus.TheActivity.Type == ActivityTypeEnum.LoadingTruck &&
+                        if (currentActivityStatus.TheActivity.Type == ActivityTypeEnum.LoadingTransport &&
                             TransportDestination == null)
                             Simulator.Instance.Works.RemoveLocation(this);
                     }
@@ -400,7 +400,7 @@ namespace SyvoLia.Baseclasses
                     //to "work" when the limited activity time is reached, 
                     //the above statement will actually never allow a removing
                     //from the order list.
-                    if (currentActivityStatus.TheActivity.Type == ActivityTypeEnum.LoadingTruck &&
+                    if (currentActivityStatus.TheActivity.Type == ActivityTypeEnum.LoadingTransport &&
                         TransportDestination == null)
                         Simulator.Instance.Works.RemoveLocation(this);
 
@@ -498,7 +498,7 @@ namespace SyvoLia.Baseclasses
                         long amount = 0;
                         switch (currentActivityStatus.TheActivity.Type)
                         {
-                            case ActivityTypeEnum.LoadingTruck:
+                            case ActivityTypeEnum.LoadingTransport:
                                 if (ActivityCycleStatus.TransportDestinationNeeded &&
                                     TransportDestination != null && !TransportDestination.UnlimitedAmount)
                                 {
@@ -633,7 +633,7 @@ namespace SyvoLia.Baseclasses
             }
             set
             {
-                if (value != null && value.Type == ActivityTypeEnum.LoadingTruck)
+                if (value != null && value.Type == ActivityTypeEnum.LoadingTransport)
                     loadingAndTransportActivity = value;
                 else
                     throw new Exception("Cannot set the loading and thansport activity for a loading bay to another activity type!");

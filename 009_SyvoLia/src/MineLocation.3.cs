@@ -30,7 +30,7 @@ namespace SyvoLia.Baseclasses
                 byte[] aa = WorkId.ToByteArray();
                 byte[] bb = new Guid(currentActivityStatus.TheActivity.ID, 0, 0, new byte[8]).ToByteArray();
 
-                if (currentActivityStatus.TheActivity.Type == ActivityTypeEnum.Transport)
+                if (currentActivityStatus.TheActivity.Type == ActivityTypeEnum.LoadingTransport)
                 {
                     // For transport, the alternative, rock type, transport method and loader
                     // checkpoint are folded into the first three bytes, so different transport
@@ -522,7 +522,7 @@ namespace SyvoLia.Baseclasses
                         }
                     }
 
-                    if (currentActivityStatus.TheActivity.Type == ActivityTypeEnum.Transport && currentSequence.MetaData != lastMetaData)
+                    if (currentActivityStatus.TheActivity.Type == ActivityTypeEnum.LoadingTransport && currentSequence.MetaData != lastMetaData)
                     {
                         string lastSequenceMetaData = lastMetaData;
                         lastMetaData = null;
@@ -650,7 +650,7 @@ namespace SyvoLia.Baseclasses
             // negative is the phase left unfinished. Transport with rock remaining and
             // crosscutting with drilled length not yet worked stay negative.
             sbyte activityCompleted = (sbyte)actStat.CurrentPhase;
-            if (actStat.TheActivity.Type == ActivityTypeEnum.Transport && RockData.RockInfoList != null && RockData.RockInfoList.Count > 0)
+            if (actStat.TheActivity.Type == ActivityTypeEnum.LoadingTransport && RockData.RockInfoList != null && RockData.RockInfoList.Count > 0)
             {
                 activityCompleted = (sbyte)-actStat.CurrentPhase;
             }
@@ -751,7 +751,7 @@ namespace SyvoLia.Baseclasses
 
                 switch (actStat.TheActivity.Type)
                 {
-                    case ActivityTypeEnum.Transport:
+                    case ActivityTypeEnum.LoadingTransport:
                         {
                             // When transport ends at a Used location, a free location orders new
                             // work and boulder handling is flagged. When the location is Full, the

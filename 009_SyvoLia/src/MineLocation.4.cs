@@ -84,7 +84,7 @@ namespace SyvoLia.Baseclasses
 					// With a plugin work mode, the plugin starts the task. The first phase of a
 					// Development activity is excluded.
 					if ((Simulator.Instance.Settings.WorkModeInfo.IsFromPlugin) &&
-						(currentActivityStatus.TheActivity.Type != ActivityTypeEnum.Development
+						(currentActivityStatus.TheActivity.Type != ActivityTypeEnum.Drilling
 						 || currentActivityStatus.CurrentPhase != 1))
 					{
 						Hold(0);

@@ -198,7 +198,7 @@ namespace SyvoLia.Baseclasses
 							break;
 
 						case ActivityTypeEnum.Dumping:
-						case ActivityTypeEnum.LoadAndTransport:
+						case ActivityTypeEnum.LoadingTransport:
 							// On dumping deep dump is only done in second iteration. If this iteration is not ready we are ready
 							if(actStat.CurrentPhase == 2  && actStat.TheActivity.ExtraTime > 0)
 							{

@@ -420,7 +420,7 @@ namespace SyvoLia.Baseclasses
             {
                 // This reads currentActivityStatus, which has to be set whenever
                 // ActivityCycleStatus is set.
-                if (currentActivityStatus.TheActivity.Type == ActivityTypeEnum.Curing)
+                if (currentActivityStatus.TheActivity.Type == ActivityTypeEnum.Cure)
                 {
                     if (currentActivityStatus.CurrentPhase != 2 || currentActivityStatus.TimeStarted < 0)
                     {

@@ -266,7 +266,7 @@ namespace SyvoLia.Baseclasses
                 if (setDestination)
                 {
                     if (currentActivityStatus != null)
-                        if (currentActivityStatus.TheActivity.Type == ActivityTypeEnum.Transport)
+                        if (currentActivityStatus.TheActivity.Type == ActivityTypeEnum.LoadingTransport)
                         {
                             RockInfo oreType = new RockInfo(AutomaticTransferStatus.CurrentIncomingRockType, 100);
                             setDestinationCalled = SetTransportDestination(currentActivityStatus, oreType, null);
@@ -446,7 +446,7 @@ namespace SyvoLia.Baseclasses
                     {
                         // A transport without a destination reopens the location logic; other
                         // activities are put back in the work list.
-                        if (CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.Transport && TransportDestination == null)
+                        if (CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.LoadingTransport && TransportDestination == null)
                             olLogic.Order();
                         else
                         {
@@ -630,7 +630,7 @@ namespace SyvoLia.Baseclasses
 
             switch (currentActivityStatus.TheActivity.Type)
             {
-                case ActivityTypeEnum.Drill:
+                case ActivityTypeEnum.Drilling:
                 case ActivityTypeEnum.Blasting:
                     // On the first drilling or blasting pass the length drilled without a vehicle
                     // is used; otherwise a zero advance falls back to the cycle default.

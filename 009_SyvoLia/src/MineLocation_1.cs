@@ -623,7 +623,7 @@ ActivityCycleStatus.LoadingAndTransportActivity != null &&
 				act = ActivityCycleStatus.LoadingAndTransportActivity;
 				// During an L&T activity the destination is picked again at once. For other
 				// activities it is simply cleared.
-				if ((act != null && currentActivityStatus.TheActivity.Type == SyvoLia.Baseclasses.ActivityTypeEnum.LT))
+				if ((act != null && currentActivityStatus.TheActivity.Type == SyvoLia.Baseclasses.ActivityTypeEnum.LoadingTransport))
 				{
 					MineLocation dest;
 					dest = act.GetTransportLoc();
@@ -780,7 +780,7 @@ ActivityCycleStatus.LoadingAndTransportActivity != null &&
 		{
 			// Returned rock is taken back only during an L&T activity. The hauled statistics are
 			// rolled back, and receive statistics are not updated.
-			if (currentActivityStatus.TheActivity.Type == SyvoLia.Baseclasses.ActivityTypeEnum.LT)
+			if (currentActivityStatus.TheActivity.Type == SyvoLia.Baseclasses.ActivityTypeEnum.LoadingTransport)
 			{
 				if (transportAlternative >= 0)
 				{

@@ -467,7 +467,7 @@ namespace SyvoLia.Baseclasses
             }
             else
             {
-                if (actType == ActivityTypeEnum.UserDefined)
+                if (actType == ActivityTypeEnum.User)
                 {
                     // When no user-defined list exists, the vehicle's flag decides whether all
                     // user-defined activities are allowed. When a list exists, the activity must

@@ -24,7 +24,7 @@ namespace SyvoLia.Baseclasses
         /// Type of activity that exist at a production site.
         /// </summary>
         private Activity loadingAndTransportActivity =
-            new Activity(ActivityTypeEnum.LoadingTruck, Guid.Empty);
+            new Activity(ActivityTypeEnum.LoadingTransport, Guid.Empty);
         #endregion private members
 
         #region public methods
@@ -217,7 +217,7 @@ namespace SyvoLia.Baseclasses
             }
             set
             {
-                if (value != null && value.Type == ActivityTypeEnum.LoadingTruck)
+                if (value != null && value.Type == ActivityTypeEnum.LoadingTransport)
                     loadingAndTransportActivity = value;
                 else
                     throw new Exception("Cannot set the loading and transport activity for a special pass location to another activity type!");

@@ -19,7 +19,7 @@ namespace SyvoLia.Baseclasses
         public int TimeBetweenEmpty = 60;
 
         // Activity for silo conects loading and transport activity
-        private Baseclasses.Activity loadingAndTransportActivity = new Baseclasses.Activity(ActivityTypeEnum.LoadingAndTransport, Guid.Empty);
+        private Baseclasses.Activity loadingAndTransportActivity = new Baseclasses.Activity(ActivityTypeEnum.LoadingTransport, Guid.Empty);
         
 
         /// <summary>
@@ -852,7 +852,7 @@ namespace SyvoLia.Baseclasses
             }
             set
             {
-                if (value != null && value.Type == ActivityTypeEnum.LoadingAndTransport)
+                if (value != null && value.Type == ActivityTypeEnum.LoadingTransport)
                 {
                     loadingAndTransportActivity = value;
                 }

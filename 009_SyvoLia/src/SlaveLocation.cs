@@ -363,7 +363,7 @@ namespace SyvoLia.Baseclasses
                                 case ActivityTypeEnum.Charging:
                                     PerformExtraTimeAfterPhase(2);
                                     break;
-                                case ActivityTypeEnum.Drill:
+                                case ActivityTypeEnum.Drilling:
                                     // Drill meters finished here are added to the master's
                                     // accumulated length so that later activities can be limited
                                     // by it.
@@ -574,7 +574,7 @@ namespace SyvoLia.Baseclasses
                                 SetTransportDestination(currentActivityStatus, RockData.RockInfoList[0], null);
                             }
                             break;
-                        case ActivityTypeEnum.Drill:
+                        case ActivityTypeEnum.Drilling:
                             if (currentActivityStatus.GetVehiclesNeededAsNumber(currentActivityStatus.CurrentPhase) == 0)
                             {
                                 // A drill step with no vehicles gets its meters from the master's
@@ -607,7 +607,7 @@ namespace SyvoLia.Baseclasses
                             SetTransportDestination(currentActivityStatus, RockData.RockInfoList[0], null);
                         }
                         break;
-                    case ActivityTypeEnum.Drill:
+                    case ActivityTypeEnum.Drilling:
 
                         if (currentActivityStatus.GetVehiclesNeededAsNumber(currentActivityStatus.CurrentPhase) == 0)
                         {

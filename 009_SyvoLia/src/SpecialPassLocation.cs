@@ -41,7 +41,7 @@ namespace SyvoLia.Baseclasses
 
         public bool AllowedToTransport = true;
 
-        private Activity loadingAndTransportActivity = new Activity(ActivityTypeEnum.LoadingAndTransport, Guid.Empty);
+        private Activity loadingAndTransportActivity = new Activity(ActivityTypeEnum.LoadingTransport, Guid.Empty);
         #endregion
 
         public SpecialPassLocation(LocationData locationData) : base(LocationTypeEnum.BTP, locationData, false)
@@ -740,7 +740,7 @@ namespace SyvoLia.Baseclasses
             get { return loadingAndTransportActivity; }
             set
             {
-                if (value != null && value.Type == ActivityTypeEnum.LoadingAndTransport)
+                if (value != null && value.Type == ActivityTypeEnum.LoadingTransport)
                 {
                     loadingAndTransportActivity = value;
                 }

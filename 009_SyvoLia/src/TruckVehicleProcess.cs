@@ -1035,7 +1035,7 @@ namespace SyvoLia.Baseclasses
             {
                 switch (locInfo.Activity.TheActivity.Type)
                 {
-                    case ActivityTypeEnum.Shovel:
+                    case ActivityTypeEnum.LoadingTransport:
                         {
                             if (locInfo.Activity.CurrentTransportMethod == TransportMethodEnum.Shuffling)
                             {

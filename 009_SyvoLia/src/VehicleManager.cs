@@ -218,7 +218,7 @@ namespace SyvoLia.Baseclasses
                 if (prevState == VehicleModeEnum.Busy && veh.WorkLocation != null && TruckInfoList[veh.ID].ReservedAmount != null && TruckInfoList[veh.ID].ReservedAmount.Amount > 0 && TruckInfoList[veh.ID].ReservedAmount.IsAmountResrvedAtLocation(veh.WorkLocation))
                 {
                     ActivityStatus actStat = veh.LastActivityDone == null ? veh.WorkLocation.Loc.CurrentActivityStatus : veh.LastActivityDone.ActivityStatus;
-                    if (actStat.TheActivity.Type == ActivityTypeEnum.LoadAtLocation)
+                    if (actStat.TheActivity.Type == ActivityTypeEnum.LoadingTransport)
                     {
                         actStat.LTStatus.ReservedAmountByTrucksAtLocation -= TruckInfoList[veh.ID].ReservedAmount.Amount;
 
@@ -1020,7 +1020,7 @@ namespace SyvoLia.Baseclasses
         {
             switch (locInfo.Activity.TheActivity.Type)
             {
-                case ActivityTypeEnum.LoadAtLocation:
+                case ActivityTypeEnum.LoadingTransport:
                     LoaderInfo loaderInfo = null;
 
                     for (int count = 0; count < PriorityListForLoaders.Count; count++)
@@ -1663,7 +1663,7 @@ namespace SyvoLia.Baseclasses
                                     MineLocation loc = pair.Value.Vehicle.WorkLocation.Loc;
                                     RockInfo amountAtLoc = loc.GetRockAtLoc(-1);
 
-                                    if (amountAtLoc != null && amountAtLoc.Amount > 0 && loc.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.LoadAtLocation)
+                                    if (amountAtLoc != null && amountAtLoc.Amount > 0 && loc.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.LoadingTransport)
                                     {
                                         // Check time until truck is at destination.
                                         int sum = 0;

@@ -181,7 +181,7 @@ namespace SyvoLia.Baseclasses {
           if (Simulator.SimulationDebugLevel != Simulator.SimulationDebugLevelEnum.None && (Simulator.SimulationDebugLevel & Simulator.SimulationDebugLevelEnum.WorkSearchActivities) != 0 && Simulator.DebugFilters.ShallDebugLocation(loc)) {
             Simulator._logger.InfoFormat("Time:{0}; Added {1} to work list. Activity:{2}. {3}", Simulator.Instance.CurrentSimulationTime, loc.Name, theActivity.TheActivity.Type, reservationOnly ? "Reservation" : "");
           }
-          if (theActivity.TheActivity.Type == ActivityTypeEnum.Transport) {
+          if (theActivity.TheActivity.Type == ActivityTypeEnum.LoadingTransport) {
             if (Simulator.Instance.SimulationSettings.Features.BlockLoadingAndTransportFacesWhenTheyShareSameIntersection && theActivity.VehiclesWorking == 0 && loc.ClosestValidIntersection != null && !loc.LockList.LockedAndRemoved) {
               loc.ClosestValidIntersection.CheckAndBlockLoadingAndTransportForOneLocation(loc);
             }
@@ -206,7 +206,7 @@ namespace SyvoLia.Baseclasses {
           }
           loc.PrecheckConfigurationInWorkList = locInfo;
           // Uses act rather than theActivity, so reservation-only calls pass a non-null act.
-          if (act.TheActivity.Type == ActivityTypeEnum.Transport) {
+          if (act.TheActivity.Type == ActivityTypeEnum.LoadingTransport) {
             RockInfo rock = loc.GetRockAtLoc(-1);
             if (rock == null || rock.Amount == 0) {
               return false;
@@ -239,7 +239,7 @@ namespace SyvoLia.Baseclasses {
         }
         if (!loc.LockList.LockedAndRemoved) {
           if (theActivity.TheActivity.Type == ActivityTypeEnum.Cleaning ||
-            theActivity.TheActivity.Type == ActivityTypeEnum.Transport) {
+            theActivity.TheActivity.Type == ActivityTypeEnum.LoadingTransport) {
             if (loc.PrioritizedLocationForLTandCleaning) {
               if (!PrioritizedLocations.ContainsLocation(loc)) {
                 SortLocation(locInfo, PrioritizedLocations);
@@ -260,7 +260,7 @@ namespace SyvoLia.Baseclasses {
             if (loc.PriorityChanged) {
               WorkLocations.RemoveAt(index);
               index = -1;
-              if (loc.ShallCheckMoreWork() && theActivity.TheActivity.Type != ActivityTypeEnum.Transport) {
+              if (loc.ShallCheckMoreWork() && theActivity.TheActivity.Type != ActivityTypeEnum.LoadingTransport) {
                 olWait.Order();
               }
               SortLocation(locInfo, WorkLocations);
@@ -296,7 +296,7 @@ namespace SyvoLia.Baseclasses {
               if (loc.PrioritizedLocationForLTandCleaning) {
                 if (loc.PrioritizedLocationShallTrigger) {
                   if (theActivity.TheActivity.Type == ActivityTypeEnum.Cleaning ||
-                    theActivity.TheActivity.Type == ActivityTypeEnum.Transport) {
+                    theActivity.TheActivity.Type == ActivityTypeEnum.LoadingTransport) {
                     loc.PrioritizedLocationShallTrigger = false;
                     //Check for other vehicles with a prioritized location as preferred activity
                     canPrioritizedFaceStart = Simulator.Instance.TruckManager.PrioritizedFaceIsAvailable(loc);
@@ -304,7 +304,7 @@ namespace SyvoLia.Baseclasses {
                 }
               }
               if (!canPrioritizedFaceStart) {
-                if (theActivity.TheActivity.Type != ActivityTypeEnum.Transport) {
+                if (theActivity.TheActivity.Type != ActivityTypeEnum.LoadingTransport) {
                   olWait.Order();
                 } else {
                   // Transport work is matched directly to loaders and trucks instead of waking the
@@ -420,7 +420,7 @@ namespace SyvoLia.Baseclasses {
             if (veh.TheVehicle.Type == MineVehicle.VehicleTypeEnum.Loader) {
               if (((LoaderVehicle)veh.TheVehicle).PrioritizeFaces) {
                 if (PrioritizedLocations != null && PrioritizedLocations.Count > 0) {
-                  if (veh.CanVehiclePerformActivity(-1, ActivityTypeEnum.Transport, Guid.Empty, veh.TheVehicle.MasterVehicle, 1, false) || veh.CanVehiclePerformActivity(-1, ActivityTypeEnum.Cleaning, Guid.Empty, veh.TheVehicle.MasterVehicle, 1, false)) {
+                  if (veh.CanVehiclePerformActivity(-1, ActivityTypeEnum.LoadingTransport, Guid.Empty, veh.TheVehicle.MasterVehicle, 1, false) || veh.CanVehiclePerformActivity(-1, ActivityTypeEnum.Cleaning, Guid.Empty, veh.TheVehicle.MasterVehicle, 1, false)) {
                     rWorkLocation = Look4WorkAtPrioritizedLocations(veh);
                     if (rWorkLocation != null) {
                       workFound = true;
@@ -445,16 +445,16 @@ namespace SyvoLia.Baseclasses {
               if ((locationToSearch != null && locationToSearch == rWorkLocation.Loc) ||
                 (locationToSearch == null && (!rWorkLocation.Loc.LockList.LockedForSpecificVehicleExist || rWorkLocation.Loc.LockList.HasLock(veh, LockInfo.LockTypeEnum.LockedToSpecificVehicle, true)))) {
                 if (Simulator.Instance.Works.ExistInList(rWorkLocation)) {
-                  if (tempSearchLT || rWorkLocation.Activity.TheActivity.Type != ActivityTypeEnum.Transport) {
+                  if (tempSearchLT || rWorkLocation.Activity.TheActivity.Type != ActivityTypeEnum.LoadingTransport) {
                     if (veh.LockList.HasLockForWork(rWorkLocation, null, LockInfoList.WorkLockTypesEnum.Both)) {
                       // The work lock is removed before the check so that CanVehicleWorkAtLocation
                       // is not refused by the lock itself. It is re-added when the vehicle still
                       // cannot work there.
                       veh.LockList.RemoveLock(rWorkLocation, LockInfo.LockTypeEnum.Work);
-                      if (veh.CanVehicleWorkAtLocation(rWorkLocation, ActivityTypeEnum.Unknown, rWorkLocation.Production, false) == WorkPossibilityEnum.Ok) {
+                      if (veh.CanVehicleWorkAtLocation(rWorkLocation, ActivityTypeEnum.Any, rWorkLocation.Production, false) == WorkPossibilityEnum.Ok) {
                         if (CheckResourceNeeds(veh, rWorkLocation.Loc)) {
                           resourcesAreAvailable = false;
-                          if (veh.CheckWork(rWorkLocation, ActivityTypeEnum.Unknown, true, true, out resultCode) >= 0) {
+                          if (veh.CheckWork(rWorkLocation, ActivityTypeEnum.Any, true, true, out resultCode) >= 0) {
                             // Accept activity from first in list
                             if (veh.ResourcePoolRequirements == null || veh.ResourcePoolRequirements.ReserveResources(rWorkLocation.Activity.TheActivity, veh, true)) {
                               workFound = true;
@@ -499,7 +499,7 @@ namespace SyvoLia.Baseclasses {
                 if (!rWorkLocation.Loc.LockList.LockedAndRemoved) {
                   if (!rWorkLocation.Loc.LockList.LockedForSpecificVehicleExist || rWorkLocation.Loc.LockList.HasLock(veh, LockInfo.LockTypeEnum.LockedToSpecificVehicle, true)) {
                     if (rWorkLocation.Activity != null) {
-                      if (tempSearchLT || rWorkLocation.Activity.TheActivity.Type != ActivityTypeEnum.Transport) {
+                      if (tempSearchLT || rWorkLocation.Activity.TheActivity.Type != ActivityTypeEnum.LoadingTransport) {
                         if (rWorkLocation.Loc.LockedBy == null && veh.LockList.Count > 0 && !veh.LockList.LockedForSpecificVehicleExist) {
                           veh.LockList.RemoveAllLocks();
                         }
@@ -510,7 +510,7 @@ namespace SyvoLia.Baseclasses {
                               //Check also other faces that are in the list
                               eWorkLocationInfo = rWorkLocation;
                               if (veh.LastActivityDone != null && veh.LastActivityDone.ActivityStatus.TheActivity.Type == rWorkLocation.Activity.TheActivity.Type) { 
-                                workFound = veh.CheckWork(rWorkLocation, ActivityTypeEnum.Unknown, false, false, out resultCode) >= 0;
+                                workFound = veh.CheckWork(rWorkLocation, ActivityTypeEnum.Any, false, false, out resultCode) >= 0;
                               } else { 
                                 workFound = veh.CheckWork(rWorkLocation, currentActivityTypeToTest, false, false, out resultCode) >= 0;
                               }
@@ -531,7 +531,7 @@ namespace SyvoLia.Baseclasses {
                           // Masters and plain vehicles, and slaves only on an unstaffed transport,
                           // invalidate the activity so it is re-evaluated. A slave on a
                           // single-vehicle phase instead releases the location's wait list.
-                          if (!workFound && (veh.TheVehicle.MasterVehicle == ObjectTypeEnum.Master || veh.TheVehicle.MasterVehicle == ObjectTypeEnum.Vehicle || (veh.TheVehicle.MasterVehicle == ObjectTypeEnum.Slave && rWorkLocation.Activity != null && rWorkLocation.Activity.TheActivity.Type == ActivityTypeEnum.Transport && rWorkLocation.Activity.SlaveVehiclesWorking == 0))) {
+                          if (!workFound && (veh.TheVehicle.MasterVehicle == ObjectTypeEnum.Master || veh.TheVehicle.MasterVehicle == ObjectTypeEnum.Vehicle || (veh.TheVehicle.MasterVehicle == ObjectTypeEnum.Slave && rWorkLocation.Activity != null && rWorkLocation.Activity.TheActivity.Type == ActivityTypeEnum.LoadingTransport && rWorkLocation.Activity.SlaveVehiclesWorking == 0))) {
                             if (veh.TheVehicle.MasterVehicle == ObjectTypeEnum.Slave && rWorkLocation.Activity.GetVehiclesNeededAsEnum(rWorkLocation.Activity.CurrentPhase) != ActivityStatus.AmountEnum.Several) {
                               rWorkLocation.Loc.WaitList.Order();
                             } else {
@@ -595,7 +595,7 @@ namespace SyvoLia.Baseclasses {
                         if ((locationToSearch != null && locationToSearch == rWorkLocation.Loc) ||
                           (locationToSearch == null && (!rWorkLocation.Loc.LockList.LockedForSpecificVehicleExist || rWorkLocation.Loc.LockList.HasLock(veh, LockInfo.LockTypeEnum.LockedToSpecificVehicle, true)))) {
                           if (testCurrentLocationArea == -1 || rWorkLocation.Loc.Area == veh.TheVehicle.AllowedMineAreas[testCurrentLocationArea]) {
-                            if (tempSearchLT || rWorkLocation.Activity.TheActivity.Type != ActivityTypeEnum.Transport) {
+                            if (tempSearchLT || rWorkLocation.Activity.TheActivity.Type != ActivityTypeEnum.LoadingTransport) {
                               // Without allLocations only the location that triggered the search
                               // is considered, unless no trigger location was set.
                               if (allLocations || WorkSearchSettings.LocID2Search == Guid.Empty || rWorkLocation.Loc.ID == WorkSearchSettings.LocID2Search) {
@@ -685,10 +685,10 @@ namespace SyvoLia.Baseclasses {
 
               // Two passes: first restricted to the preferred activity, then with Unknown (any
               // activity). After the second pass the outer loop ends.
-              if (currentActivityTypeToTest == ActivityTypeEnum.Unknown) {
+              if (currentActivityTypeToTest == ActivityTypeEnum.Any) {
                 testBoulderingIfPreferredActivityIsLoadingOrCleaning = false;
               } else {
-                currentActivityTypeToTest = ActivityTypeEnum.Unknown;
+                currentActivityTypeToTest = ActivityTypeEnum.Any;
               }
             }
           }
@@ -708,7 +708,7 @@ namespace SyvoLia.Baseclasses {
         }
       } else if (!Simulator.Instance.Settings.WorkModeInfo.IsFromPlugin) {
         //Check if another vehicle wouldn't be better for the work
-        if (Look4BetterVehicle && rWorkLocation.Activity.TheActivity.Type != ActivityTypeEnum.Transport && veh.TheVehicle.Type != MineVehicle.VehicleTypeEnum.Truck) {
+        if (Look4BetterVehicle && rWorkLocation.Activity.TheActivity.Type != ActivityTypeEnum.LoadingTransport && veh.TheVehicle.Type != MineVehicle.VehicleTypeEnum.Truck) {
           MineLayout ml = Simulator.Instance.Layout;
           if (veh.CurrentLocation != rWorkLocation.Loc) {
             MineSection dirTlPath = ml.FindWithCreateRouteBetween(veh.CurrentLocation, rWorkLocation.Loc, true);
@@ -869,7 +869,7 @@ namespace SyvoLia.Baseclasses {
     }
 
     public void TriggerWorkSearch(WorkLocationInfo locInfo) {
-      if (locInfo.Activity.TheActivity.Type == ActivityTypeEnum.Transport) {
+      if (locInfo.Activity.TheActivity.Type == ActivityTypeEnum.LoadingTransport) {
         SearchWorkForLocationWithLoadingAndTransport(locInfo);
       }
     }
@@ -1046,7 +1046,7 @@ namespace SyvoLia.Baseclasses {
       int index = WorkLocations.FindLocationIndex(loc, theActivity);
       if (index >= 0) {
         WorkLocationInfo locInfo = WorkLocations[index];
-        if (theActivity.TheActivity.Type == ActivityTypeEnum.Cleaning || theActivity.TheActivity.Type == ActivityTypeEnum.Transport) {
+        if (theActivity.TheActivity.Type == ActivityTypeEnum.Cleaning || theActivity.TheActivity.Type == ActivityTypeEnum.LoadingTransport) {
           if (loc.PrioritizedLocationForLTandCleaning) {
             PrioritizedLocations.RemoveLocation(loc);
           }
@@ -1083,7 +1083,7 @@ namespace SyvoLia.Baseclasses {
           loc.BlockInfoInInsection.BlockStatus = BlockInfo.BlockStatusEnum.Active;
           loc.BlockInfoInInsection.WorkHasCommenced = true;
         }
-        if (theActivity.TheActivity.Type == ActivityTypeEnum.Transport && Simulator.Instance.SimulationSettings.Features.BlockLoadingAndTransportFacesWhenTheyShareSameIntersection && loc.ClosestValidIntersection != null) {
+        if (theActivity.TheActivity.Type == ActivityTypeEnum.LoadingTransport && Simulator.Instance.SimulationSettings.Features.BlockLoadingAndTransportFacesWhenTheyShareSameIntersection && loc.ClosestValidIntersection != null) {
           loc.ClosestValidIntersection.CheckAndBlockLoadingAndTransportFromOtherLocations(loc);
         }
       }
@@ -1125,7 +1125,7 @@ namespace SyvoLia.Baseclasses {
 
       if (ExistInList(locInfo) && CanLocationStartWithConcurrentLimit(locInfo.Loc)) {
         WorkPossibilityEnum resultCode;
-        workFound = veh.CheckWork(locInfo, ActivityTypeEnum.Unknown, false, false, out resultCode) >= 0;
+        workFound = veh.CheckWork(locInfo, ActivityTypeEnum.Any, false, false, out resultCode) >= 0;
         if (workFound && !Simulator.Instance.Layout.DoesPathExistBetweenLocations(veh.CurrentLocation, locInfo.Loc)) {
           workFound = false;
         }
@@ -1302,8 +1302,8 @@ namespace SyvoLia.Baseclasses {
         if (PrioritizedLocations.ContainsLocation(locInfo.Loc) && WorkLocations.ContainsLocation(locInfo.Loc)) {
           if (veh.LockList.HasLockForWork(locInfo, null, LockInfoList.WorkLockTypesEnum.WorkOnly)) {
             veh.LockList.RemoveLock(locInfo, LockInfo.LockTypeEnum.Work);
-            if (veh.CanVehicleWorkAtLocation(veh.FirstReservedLocation, ActivityTypeEnum.Unknown, veh.FirstReservedLocation.Production, false) == WorkPossibilityEnum.Ok) {
-              if (veh.CheckWork(veh.FirstReservedLocation, ActivityTypeEnum.Unknown, true, true, out resultCode) >= 0) {
+            if (veh.CanVehicleWorkAtLocation(veh.FirstReservedLocation, ActivityTypeEnum.Any, veh.FirstReservedLocation.Production, false) == WorkPossibilityEnum.Ok) {
+              if (veh.CheckWork(veh.FirstReservedLocation, ActivityTypeEnum.Any, true, true, out resultCode) >= 0) {
                 // Accept activity from first in list
                 if (veh.ResourcePoolRequirements == null || veh.ResourcePoolRequirements.ReserveResources(locInfo.Loc.CurrentActivityStatus.TheActivity, veh, true)) {
                   workFound = true;
@@ -1354,7 +1354,7 @@ namespace SyvoLia.Baseclasses {
                 i--;
               } else if (locInfo.Loc.LockedBy == null || locInfo.Loc.LockedBy == veh) {
                 if (CanLocationStartWithConcurrentLimit(locInfo.Loc)) {
-                  if (veh.CheckWork(locInfo, ActivityTypeEnum.Unknown, true, false, out resultCode) >= 0) {
+                  if (veh.CheckWork(locInfo, ActivityTypeEnum.Any, true, false, out resultCode) >= 0) {
                     if (veh.ResourcePoolRequirements == null || veh.ResourcePoolRequirements.ReserveResources(locInfo.Loc.CurrentActivityStatus.TheActivity, veh, true)) {
                       workFound = true;
                     } else {

@@ -353,15 +353,15 @@ namespace MineSimulator.Tests
             Assert.Equal(new[] { "NoActivity", "LoadingTransport", "FaceCleaning", "Cleaning" }, preferred.Items.Cast<object>().Select(preferred.GetItemText));
         }
 
-        // A loader and a truck added to the fleet from their defined vehicles: each one chosen, its General page names the
-        // allowed activities beside their check boxes.
+        // A loader, a truck and a continuous miner added to the fleet from their defined vehicles: each one chosen, its General
+        // page names the allowed activities beside their check boxes.
         [Fact]
         public void FleetVehicleGeneralPageNamesItsActivities()
         {
-            foreach (string type in new[] { "Loader", "Truck" })
+            foreach (string type in new[] { "Loader", "Truck", "Continuous miner" })
                 Click<NewMachine>(Open<MachineForm>("ribbonButtonVehicles"), "buttonNew", d =>
                 {
-                    Find<TextBox>(d, "textBoxMake").Text = type == "Loader" ? "LHD-1" : "TRK-1";
+                    Find<TextBox>(d, "textBoxMake").Text = type == "Loader" ? "LHD-1" : type == "Truck" ? "TRK-1" : "CM-1";
                     ComboBox types = Find<ComboBox>(d, "comboBoxType");
                     types.SelectedIndex = types.FindStringExact(type);
                     ((Button)d.AcceptButton).PerformClick();
@@ -375,10 +375,11 @@ namespace MineSimulator.Tests
                 ((Button)d.AcceptButton).PerformClick();
             });
             C1FlexGrid machines = Find<C1FlexGrid>(fleet, "machineTable");
-            foreach (string name in new[] { "TRK-1-1", "LHD-1-1" })
+            foreach (string name in new[] { "TRK-1-1", "LHD-1-1", "CM-1-1" })
             {
                 VehicleTimesTests.Choose(machines, Enumerable.Range(machines.Rows.Fixed, machines.Rows.Count - machines.Rows.Fixed).Single(r => Equals(machines[r, "VehicleName"], name)));
-                Assert.Equal(name == "LHD-1-1" ? new[] { "All", "Loading Transport", "Face Cleaning", "Cleaning" } : new[] { "All", "Loading Transport", "Backfill" },
+                Assert.Equal(name == "LHD-1-1" ? new[] { "All", "Loading Transport", "Face Cleaning", "Cleaning" } : name == "TRK-1-1" ? new[] { "All", "Loading Transport", "Backfill" }
+                    : new[] { "All", "Continuous Mining", "Loading Transport", "Bolting", "Meshing", "Shotcreting" },
                     Find<Controls.AllowedActivitiesControl>(fleet, "allowedActivitiesControlDevelopment").Controls.OfType<CheckBox>().Select(b => b.Text));
             }
         }

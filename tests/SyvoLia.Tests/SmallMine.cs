@@ -49,7 +49,7 @@ namespace SyvoLia.Tests
             DumpPoint.AllowedRockTypeToRecieve = new[] { true, true, false };
             MineLocation hp = new MineLocation(BaseLocation.LocationTypeEnum.HP, null, false);
             LoadingPoint = new ProductionLocation(new ProductionLocationData { RockToProduceGUID = ore.GUID });
-            LoadingPoint.LoadingAndTransportActivity = new Activity(ActivityTypeEnum.LoadingTruck, Guid.Empty);
+            LoadingPoint.LoadingAndTransportActivity = new Activity(ActivityTypeEnum.LoadingTransport, Guid.Empty);
             LoadingTransportInfo haul = LoadingPoint.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore];
             haul.TransportMethod = TransportMethodEnum.Loader2Truck;
             haul.TransportDestinationID = DumpPoint.ID;

@@ -286,7 +286,7 @@ namespace SimDataStorage.Controls
         {
             EnableDirtyFlag = false;
 
-            ActivityTypeEnum[] productionActivityTypes = { ActivityTypeEnum.Drill, ActivityTypeEnum.LHD, ActivityTypeEnum.Bolt };
+            ActivityTypeEnum[] productionActivityTypes = { ActivityTypeEnum.Drilling, ActivityTypeEnum.LHD, ActivityTypeEnum.Bolting };
 
             // The production panel shows only for production work on Drill, LHD or Bolt; when
             // hidden, its height is taken off the control.

@@ -1323,7 +1323,7 @@ namespace SimDataStorage.PropertyBoxes
                         panelLoadActivitySpeed.Visible = visible;
                         break;
                     // The Drill activity maps to the first activity-times grid.
-                    case SyvoLia.Baseclasses.ActivityTypeEnum.Drill:
+                    case SyvoLia.Baseclasses.ActivityTypeEnum.Drilling:
                         if (!panelActivityTimes1.Visible && visible != false)
                             this.Height += panelActivityTimes1.Height;
                         else if (panelActivityTimes1.Visible && !visible)
@@ -1331,7 +1331,7 @@ namespace SimDataStorage.PropertyBoxes
                         panelActivityTimes1.Visible = visible;
                         break;
                     // The Blast activity maps to the bolting-times panel.
-                    case SyvoLia.Baseclasses.ActivityTypeEnum.Blast:
+                    case SyvoLia.Baseclasses.ActivityTypeEnum.Blasting:
                         if (!panelActivityTimes2.Visible && visible != false)
                             this.Height += panelActivityTimes2.Height;
                         else if (panelActivityTimes2.Visible && !visible)
@@ -1345,7 +1345,7 @@ namespace SimDataStorage.PropertyBoxes
                             this.Height -= panelWiringActivityTimes.Height;
                         panelWiringActivityTimes.Visible = visible;
                         break;
-                    case SyvoLia.Baseclasses.ActivityTypeEnum.Shotcrete:
+                    case SyvoLia.Baseclasses.ActivityTypeEnum.Shotcreting:
                         if (!panelShotcreteActivityTimes.Visible && visible != false)
                             this.Height += panelShotcreteActivityTimes.Height;
                         else if (panelShotcreteActivityTimes.Visible && !visible)

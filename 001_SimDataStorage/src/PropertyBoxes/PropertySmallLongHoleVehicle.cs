@@ -321,8 +321,8 @@ namespace SimDataStorage.PropertyBoxes
 					// long hole charging next to the No production entry added above.
 					activities = new SyvoLia.Baseclasses.ActivityTypeEnum[]{default(SyvoLia.Baseclasses.ActivityTypeEnum), SyvoLia.Baseclasses.ActivityTypeEnum.LongholeCharging};
 					break;
-				case SyvoLia.Baseclasses.ActivityTypeEnum.LongholeDrilling:
-					activities = new SyvoLia.Baseclasses.ActivityTypeEnum[]{SyvoLia.Baseclasses.ActivityTypeEnum.LongholeDrilling};
+				case SyvoLia.Baseclasses.ActivityTypeEnum.LongHoleDrilling:
+					activities = new SyvoLia.Baseclasses.ActivityTypeEnum[]{SyvoLia.Baseclasses.ActivityTypeEnum.LongHoleDrilling};
 					break;
 				case SyvoLia.Baseclasses.ActivityTypeEnum.LongholeCharging:
 					activities = new SyvoLia.Baseclasses.ActivityTypeEnum[]{SyvoLia.Baseclasses.ActivityTypeEnum.LongholeCharging};
@@ -365,7 +365,7 @@ namespace SimDataStorage.PropertyBoxes
 			string key = string.Format("Activity_{0}_Name", SyvoLia.Baseclasses.ActivityTypeEnum.NoProduction);
 			key = DataStorage.LanguageResource.GetString(key);
 
-			SyvoLia.Baseclasses.ActivityTypeEnum[] activities = new SyvoLia.Baseclasses.ActivityTypeEnum[]{SyvoLia.Baseclasses.ActivityTypeEnum.NoProduction, SyvoLia.Baseclasses.ActivityTypeEnum.LongholeDrilling, SyvoLia.Baseclasses.ActivityTypeEnum.LongholeCharging};
+			SyvoLia.Baseclasses.ActivityTypeEnum[] activities = new SyvoLia.Baseclasses.ActivityTypeEnum[]{SyvoLia.Baseclasses.ActivityTypeEnum.NoProduction, SyvoLia.Baseclasses.ActivityTypeEnum.LongHoleDrilling, SyvoLia.Baseclasses.ActivityTypeEnum.LongholeCharging};
 
 			for(int i=0;i<activities.Length;i++)
 			{
@@ -1077,7 +1077,7 @@ namespace SimDataStorage.PropertyBoxes
 					}
 					panelActivityTimes.Visible = true;
 					break;
-				case SyvoLia.Baseclasses.ActivityTypeEnum.LongholeDrilling:
+				case SyvoLia.Baseclasses.ActivityTypeEnum.LongHoleDrilling:
 					if(!panelActivityTimes.Visible)
 					{
 						this.Height += panelActivityTimes.Height;

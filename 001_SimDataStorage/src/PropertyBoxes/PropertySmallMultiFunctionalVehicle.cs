@@ -248,7 +248,7 @@ namespace SimDataStorage.PropertyBoxes
                     return new SimDataStorage.Controls.FunctionControlFaceScaling(function, production, callback);
 
                 // If function is shotcreting
-                case ActivityTypeEnum.Shotcrete:
+                case ActivityTypeEnum.Shotcreting:
                     return new SimDataStorage.Controls.FunctionControlShotcrete(function, production, callback);
 
                 // If function is roofbolting
@@ -256,7 +256,7 @@ namespace SimDataStorage.PropertyBoxes
                     return new SimDataStorage.Controls.FunctionControlFaceBolting(function, DataStorage.Instance.GraphicModel, production, callback);
 
                 // if function is cablebolting
-                case ActivityTypeEnum.CableBolting:
+                case ActivityTypeEnum.Cablebolting:
                     return new SimDataStorage.Controls.FunctionControlCableBolting(function, production, callback);
 
                 // if function is energy absorption

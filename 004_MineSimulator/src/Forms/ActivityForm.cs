@@ -207,7 +207,7 @@ namespace MineSimulator.Forms
                         int Pos1;
                         ActivityCycles[i].FindActivity(ActivityTypeEnum.Drilling, out Pos1);
                         int Pos2;
-                        ActivityCycles[i].FindActivity(ActivityTypeEnum.ContinousMining, out Pos2);
+                        ActivityCycles[i].FindActivity(ActivityTypeEnum.ContinuousMining, out Pos2);
                         // With no drilling step, the continuous mining position is used instead.
                         // When both exist, an error is added and the drilling position is still
                         // used for the order check.
@@ -370,8 +370,8 @@ namespace MineSimulator.Forms
                                                                 ActivityTypeEnum.ChargingAndBlasting,ActivityTypeEnum.Drilling,ActivityTypeEnum.Bolting,
                                                                 ActivityTypeEnum.Shotcreting,ActivityTypeEnum.Hauling,ActivityTypeEnum.Dumping,
                                                                 ActivityTypeEnum.MaxSpeedMove,ActivityTypeEnum.Shoveling,ActivityTypeEnum.OperatorRunning,
-                                                                ActivityTypeEnum.UserDefined,ActivityTypeEnum.Waiting,ActivityTypeEnum.AutoDoorsOuter,
-                                                                ActivityTypeEnum.AutoDoorsInner,ActivityTypeEnum.ContinousMining,ActivityTypeEnum.AuxiliaryFanOff,
+                                                                ActivityTypeEnum.User,ActivityTypeEnum.Waiting,ActivityTypeEnum.AutoDoorsOuter,
+                                                                ActivityTypeEnum.AutoDoorsInner,ActivityTypeEnum.ContinuousMining,ActivityTypeEnum.AuxiliaryFanOff,
                                                                 ActivityTypeEnum.MineExtensionExtent, ActivityTypeEnum.UnloadToCrusher};
                 }
                 else
@@ -379,7 +379,7 @@ namespace MineSimulator.Forms
                     accepted = new ActivityTypeEnum[] { ActivityTypeEnum.Loading, ActivityTypeEnum.Production_Move, 
                                                             ActivityTypeEnum.Hauling,
                                                             ActivityTypeEnum.Dumping,ActivityTypeEnum.MaxSpeedMove, ActivityTypeEnum.OperatorRunning,
-                                                            ActivityTypeEnum.UserDefined,ActivityTypeEnum.InitialDumping, 
+                                                            ActivityTypeEnum.User,ActivityTypeEnum.InitialDumping, 
                                                             ActivityTypeEnum.InitialLoading};
                 }
 
@@ -655,7 +655,7 @@ namespace MineSimulator.Forms
                 if (listBoxAvailableActivities.SelectedIndex >= 0)
                 {
                     ActivityInfoForuGUI aInfo = (ActivityInfoForuGUI)(listBoxAvailableActivities.Items[listBoxAvailableActivities.SelectedIndex]);
-                    buttonDeleteUserDefined.Enabled = (aInfo.Activity.Type == ActivityTypeEnum.UserDefined);
+                    buttonDeleteUserDefined.Enabled = (aInfo.Activity.Type == ActivityTypeEnum.User);
                 }
                 else
                     buttonDeleteUserDefined.Enabled = false;
@@ -996,7 +996,7 @@ namespace MineSimulator.Forms
                         UserDefinedActivities = new ActivityCycle(Guid.Empty);
 
                     // Empty GUIDs are passed for the new user-defined activity.
-                    Activity a = new Activity(ActivityTypeEnum.UserDefined, Guid.Empty, dlg.Answer, Guid.Empty);
+                    Activity a = new Activity(ActivityTypeEnum.User, Guid.Empty, dlg.Answer, Guid.Empty);
                     UserDefinedActivities.AddActivity(a);
                     listBoxAvailableActivities.Items.Add(new ActivityInfoForuGUI(a));
                     dirty = true;

@@ -571,7 +571,7 @@ namespace MineSimulator.Forms
                                         }
 
 						                //set the activity name and the user data
-                                        if (actType == ActivityTypeEnum.UserDefined)
+                                        if (actType == ActivityTypeEnum.User)
 						                {
 							                act = ModelDataHolder.UserDefinedActivities.FindActivity(actType, item.ID);
 							                // A user-defined activity no longer found in the
@@ -958,7 +958,7 @@ namespace MineSimulator.Forms
 									if (currType == ActivityTypeEnum.Filling)
 									{
 										currType = section.ActivityCycle[foundIndex].Type;
-										if (currType == ActivityTypeEnum.UserDefined)
+										if (currType == ActivityTypeEnum.User)
 										{
 											currTypeID = section.ActivityCycle[c].ActivityTypeID;
 										} 
@@ -987,8 +987,8 @@ namespace MineSimulator.Forms
 										if (addCycleTime)
 										{
 											//new cycle time for cycle 
-											if (curremtSequenceObject.Type != ActivityTypeEnum.UserDefined && (curremtSequenceObject.Type == currType) || 
-												(curremtSequenceObject.Type == ActivityTypeEnum.UserDefined && curremtSequenceObject.TypeID  == currTypeID))
+											if (curremtSequenceObject.Type != ActivityTypeEnum.User && (curremtSequenceObject.Type == currType) || 
+												(curremtSequenceObject.Type == ActivityTypeEnum.User && curremtSequenceObject.TypeID  == currTypeID))
 											{
 												itemCycle.AddEntry(timeAll);
 												
@@ -1220,7 +1220,7 @@ namespace MineSimulator.Forms
 							row = netFlexGridCycleTimeStatistics.Rows.Insert(e.Row + 1);
 							row.IsNode = true;
 							row.Node.Level = netFlexGridCycleTimeStatistics.Rows[e.Row].Node.Level + 1;
-							if (ri.TimeInfoList[i].ActType != ActivityTypeEnum.UserDefined)
+							if (ri.TimeInfoList[i].ActType != ActivityTypeEnum.User)
 							{
 								actName = MainForm.rm.GetString(string.Format("Activity_{0}_Name", ri.TimeInfoList[i].ActType));
 							}

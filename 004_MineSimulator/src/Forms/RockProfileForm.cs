@@ -550,7 +550,7 @@ namespace MineSimulator.Forms
             {
                 // None and UserDefined have no row of their own. User-defined activities are
                 // listed one by one after the loop.
-                if ((activityArray[i] != ActivityTypeEnum.None) && (activityArray[i] != ActivityTypeEnum.UserDefined))
+                if ((activityArray[i] != ActivityTypeEnum.None) && (activityArray[i] != ActivityTypeEnum.User))
                 {
                     netFlexGridAffection.Rows[j++].Caption = MainForm.rm.GetString(string.Format("Activity_{0}_Name", activityArray[i]));
                 }
@@ -762,7 +762,7 @@ namespace MineSimulator.Forms
                 int j;
                 for (j = 0; j < tempArray.Length; j++)
                 {
-                    if ((tempArray[j] != ActivityTypeEnum.None) && (tempArray[j] != ActivityTypeEnum.UserDefined))
+                    if ((tempArray[j] != ActivityTypeEnum.None) && (tempArray[j] != ActivityTypeEnum.User))
                     {
                         for (i = 0; i < rock.Affection.Length && rock.Affection[i].ActivityType != tempArray[j]; i++) ;
 
@@ -801,7 +801,7 @@ namespace MineSimulator.Forms
             // Affection index i is shown in grid row i + 1, because row 0 is the caption row.
             for (int i = 0; i < rock.Affection.Length; i++)
             {
-                if (rock.Affection[i].ActivityType == ActivityTypeEnum.UserDefined)
+                if (rock.Affection[i].ActivityType == ActivityTypeEnum.User)
                 {
                     this.netFlexGridAffection.Rows[i + 1].Caption = ModelDataHolder.UserDefinedActivities.FindActivity(rock.Affection[i].ActivityType, rock.Affection[i].ActivityTypeID).ActivityName;
                 }
@@ -859,7 +859,7 @@ namespace MineSimulator.Forms
             try
             {
                 string name1;
-                if (ai1.ActivityType == ActivityTypeEnum.UserDefined)
+                if (ai1.ActivityType == ActivityTypeEnum.User)
                 {
                     name1 = ModelDataHolder.UserDefinedActivities.FindActivity(ai1.ActivityType, ai1.ActivityTypeID).ActivityName;
                 }
@@ -868,7 +868,7 @@ namespace MineSimulator.Forms
                     name1 = Enum.GetName(typeof(ActivityTypeEnum), ai1.ActivityType);
                 }
                 string name2;
-                if (ai2.ActivityType == ActivityTypeEnum.UserDefined)
+                if (ai2.ActivityType == ActivityTypeEnum.User)
                 {
                     name2 = ModelDataHolder.UserDefinedActivities.FindActivity(ai2.ActivityType, ai2.ActivityTypeID).ActivityName;
                 }

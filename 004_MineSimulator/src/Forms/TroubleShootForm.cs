@@ -154,7 +154,7 @@ namespace MineSimulator.Forms
             row["WaitTime"] = string.Format("{0:00}d.{1:00}:{2:00}", (int)timeTotal.TotalDays, timeTotal.Hours % 24, timeTotal.Minutes);
             // Only transport steps get a cause. For other activities, and when a destination
             // accepting the rock was found, the Cause cell stays empty.
-            if (sec.StatisticsActivityStatus.ActivityType == ActivityTypeEnum.Transport) {
+            if (sec.StatisticsActivityStatus.ActivityType == ActivityTypeEnum.LoadingTransport) {
                 String cause = null;
                 switch (sec.StatisticsActivityStatus.LastDestinationStatus)
                 {

@@ -255,7 +255,7 @@ namespace MineSimulator.Property_boxes
 			// 
 			// activityLoadAndTransport
 			// 
-			this.activityLoadAndTransport.ActivityTypeToShow = SyvoLia.Baseclasses.ActivityTypeEnum.LoadingAndTransport;
+			this.activityLoadAndTransport.ActivityTypeToShow = SyvoLia.Baseclasses.ActivityTypeEnum.LoadingTransport;
 			this.activityLoadAndTransport.BackColor = System.Drawing.Color.Transparent;
 			this.activityLoadAndTransport.Dirty = false;
 			this.activityLoadAndTransport.GlobalEdit = false;

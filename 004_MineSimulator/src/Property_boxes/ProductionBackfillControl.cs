@@ -541,7 +541,7 @@ namespace MineSimulator.Property_boxes
 						{
 							// Transport and tip activities are timed by distance; load and unload
 							// activities by time.
-							if(act[i].Type == ActivityTypeEnum.Transport ||
+							if(act[i].Type == ActivityTypeEnum.LoadingTransport ||
 								act[i].Type==ActivityTypeEnum.Tip)
 							{
 								act[i].ActivityTimeBasis										= Activity.ActivityTimeTypeEnum.Distance;

@@ -205,7 +205,7 @@ namespace MineSimulator.Property_boxes
                             LoadingTransportActivityIndex = i;
                         activityControlLoadingTransport.LoadData(list, list[i], null, ModelData);
                     }
-                        if (list[i].Type == ActivityTypeEnum.Shotcrete)
+                        if (list[i].Type == ActivityTypeEnum.Shotcreting)
                         {
                             ShotcreteActivityIndex = i;
                             this.shotcreteAmount1.LoadData(ModelData,SectionList[0].CementData);

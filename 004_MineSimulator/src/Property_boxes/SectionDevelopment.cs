@@ -785,13 +785,13 @@ namespace MineSimulator.Property_boxes
 			Activity oldActivity = null;
 			if (oldCycle != null)
 			{
-				oldActivity = oldCycle.FindActivity(ActivityTypeEnum.LoadingTruck);
+				oldActivity = oldCycle.FindActivity(ActivityTypeEnum.LoadingTransport);
 			}
 
 			Activity newActivity = null;
 			if (newCycle != null)
 			{
-				newActivity = newCycle.FindActivity(ActivityTypeEnum.LoadingTruck);
+				newActivity = newCycle.FindActivity(ActivityTypeEnum.LoadingTransport);
 			}
 			if (newActivity != null)
 			{

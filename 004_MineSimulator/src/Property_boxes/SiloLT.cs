@@ -292,7 +292,7 @@ namespace MineSimulator.Property_boxes
             // activityLoadAndTransport
             // 
             activityLoadAndTransport.BackColor = Color.Transparent;
-            activityLoadAndTransport.ActivityTypeToShow = ActivityTypeEnum.LoadingAndTransport;
+            activityLoadAndTransport.ActivityTypeToShow = ActivityTypeEnum.LoadingTransport;
             activityLoadAndTransport.GlobalEdit = false;
             activityLoadAndTransport.Location = new Point(6, 16);
             activityLoadAndTransport.MinimumSize = new Size(288, 0);

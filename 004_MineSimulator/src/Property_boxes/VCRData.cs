@@ -570,7 +570,7 @@ namespace MineSimulator.Property_boxes
             EnableEvents = true;
 
             // Drill length and tonnage can be edited only for cycles with a Drill activity.
-            if (aci.Cycle.FindActivity(ActivityTypeEnum.Drill) == null)
+            if (aci.Cycle.FindActivity(ActivityTypeEnum.Drilling) == null)
             {
                 this.textBoxDrillLength.Enabled = false;
                 this.textBoxTotalTon.Enabled = false;
@@ -924,7 +924,7 @@ namespace MineSimulator.Property_boxes
                             // time.
                             for (q = 0; q < al.Count; q++)
                             {
-                                if (al[q].Type == ActivityTypeEnum.Drill || al[q].Type == ActivityTypeEnum.LHDLoad)
+                                if (al[q].Type == ActivityTypeEnum.Drilling || al[q].Type == ActivityTypeEnum.LHDLoad)
                                 {
                                     al[q].ActivityTimeBasis = Activity.ActivityTimeTypeEnum.Kg;
                                 }

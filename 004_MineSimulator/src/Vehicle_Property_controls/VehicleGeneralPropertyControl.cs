@@ -377,7 +377,7 @@ namespace MineSimulator.Vehicle_Property_controls
 				switch(actList[i])
 				{
 					// User-defined activities are never offered as the preferred activity.
-					case ActivityTypeEnum.UserDefined:	// don't even bother showing props
+					case ActivityTypeEnum.User:	// don't even bother showing props
 						continue;
                     // Bolt drilling uses one fixed resource key, so both of its variants share one
                     // translation.
@@ -506,7 +506,7 @@ namespace MineSimulator.Vehicle_Property_controls
                     {
                         if (activity.Allowed)
                         {
-                            if (activity.ActivityType != ActivityTypeEnum.UserDefined)
+                            if (activity.ActivityType != ActivityTypeEnum.User)
                             {
                                 actName = MainForm.rm.GetString(string.Format("Activity_{0}_Name", activity.ActivityType));
                                 if (string.IsNullOrEmpty(actName))
@@ -520,7 +520,7 @@ namespace MineSimulator.Vehicle_Property_controls
                             {    // lookup user activity
                                 // A user-defined activity is named from the model's user activity
                                 // list. If no match is found, actName stays null.
-                                activity1 = ModelDataHolder.UserDefinedActivities.FindActivity(ActivityTypeEnum.UserDefined, activity.TypeID);
+                                activity1 = ModelDataHolder.UserDefinedActivities.FindActivity(ActivityTypeEnum.User, activity.TypeID);
                                 if (activity1 != null)
                                 {
                                     actName = activity1.ActivityName;
@@ -596,7 +596,7 @@ namespace MineSimulator.Vehicle_Property_controls
                         {
                             // Built-in activities use fixed planned-hourly times and Guid.Empty as
                             // their id.
-                            if (vehicle.PossibleActivities[i] != ActivityTypeEnum.UserDefined)
+                            if (vehicle.PossibleActivities[i] != ActivityTypeEnum.User)
                                 actName = MainForm.rm.GetString(string.Format("Activity_{0}_Name", vehicle.PossibleActivities[i]));
                             else
                                 actName = "Missing";
@@ -642,7 +642,7 @@ namespace MineSimulator.Vehicle_Property_controls
                             if (allowedUserDefinedActivities.Find(match) != null)
                                 continue;
                         }
-                        HostControl.RemoveActivityTimes(ActivityTypeEnum.UserDefined, vehicleUserDefinedActivties[ii].TypeID, actCategory);
+                        HostControl.RemoveActivityTimes(ActivityTypeEnum.User, vehicleUserDefinedActivties[ii].TypeID, actCategory);
                     }
                 }
 
@@ -655,11 +655,11 @@ namespace MineSimulator.Vehicle_Property_controls
                     // work type (but not mobility on which it can be done.
                     if (allowedUserDefinedActivities[i].Allowed)
                     {
-                        activity = ModelDataHolder.UserDefinedActivities.FindActivity(ActivityTypeEnum.UserDefined, allowedUserDefinedActivities[i].TypeID);
+                        activity = ModelDataHolder.UserDefinedActivities.FindActivity(ActivityTypeEnum.User, allowedUserDefinedActivities[i].TypeID);
                         if (activity != null)
                         {
                             actName = activity.ActivityName;
-                            HostControl.ShowActivityTimes(ActivityTypeEnum.UserDefined, 
+                            HostControl.ShowActivityTimes(ActivityTypeEnum.User, 
                                 allowedUserDefinedActivities[i].TypeID, 
                                 actCategory,
                                 allowedUserDefinedActivities[i].TimeType, 
@@ -668,7 +668,7 @@ namespace MineSimulator.Vehicle_Property_controls
                     }
                     else
                     {
-                        HostControl.RemoveActivityTimes(ActivityTypeEnum.UserDefined, allowedUserDefinedActivities[i].TypeID, actCategory);
+                        HostControl.RemoveActivityTimes(ActivityTypeEnum.User, allowedUserDefinedActivities[i].TypeID, actCategory);
                     }
                 }
             }
@@ -691,7 +691,7 @@ namespace MineSimulator.Vehicle_Property_controls
                     userActivityInfo = new ActivityInfoForUserActivity(ModelDataHolder.UserDefinedActivities[i].ActivityTypeID);
                     if (HostControl != null)
                     {
-                        this.HostControl.RemoveActivityTimes(ActivityTypeEnum.UserDefined, userActivityInfo.TypeID, actCategory);
+                        this.HostControl.RemoveActivityTimes(ActivityTypeEnum.User, userActivityInfo.TypeID, actCategory);
                     }                    
                 }
             }
@@ -721,7 +721,7 @@ namespace MineSimulator.Vehicle_Property_controls
 
                     for (int i = 0; i < zeroTimeActivityDefinitions.Count; i++)
                     {
-                        this.HostControl.RemoveActivityTimes(ActivityTypeEnum.UserDefined, 
+                        this.HostControl.RemoveActivityTimes(ActivityTypeEnum.User, 
                             zeroTimeActivityDefinitions[i].TypeID, actCategory);
                     }
                 }
@@ -733,7 +733,7 @@ namespace MineSimulator.Vehicle_Property_controls
                     {
                         if (configuredUserDefinedActivities[i].Allowed)
                         {
-                            activity = ModelDataHolder.UserDefinedActivities.FindActivity(ActivityTypeEnum.UserDefined, configuredUserDefinedActivities[i].TypeID);
+                            activity = ModelDataHolder.UserDefinedActivities.FindActivity(ActivityTypeEnum.User, configuredUserDefinedActivities[i].TypeID);
                             if (activity != null)
                             {
                                 // Only activities found in the model are added as allowed. Every
@@ -742,7 +742,7 @@ namespace MineSimulator.Vehicle_Property_controls
                                 vehicle.AddAllowedActivity(configuredUserDefinedActivities[i]);
                             }
                         }
-                        HostControl.ShowActivityTimes(ActivityTypeEnum.UserDefined, 
+                        HostControl.ShowActivityTimes(ActivityTypeEnum.User, 
                             configuredUserDefinedActivities[i].TypeID, 
                             actCategory, 
                             configuredUserDefinedActivities[i].TimeType,

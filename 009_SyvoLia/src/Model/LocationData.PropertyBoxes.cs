@@ -177,28 +177,28 @@ namespace SyvoLia.Baseclasses
 
     public partial class SiloLocationData : ILTobject
     {
-        public Activity LoadingAndTransportActivity { get; set; } = new Activity(ActivityTypeEnum.LoadingAndTransport, Guid.Empty);
+        public Activity LoadingAndTransportActivity { get; set; } = new Activity(ActivityTypeEnum.LoadingTransport, Guid.Empty);
 
         /// <summary>
         /// Takes the activity only when it is a loading and transport activity; any other is ignored.
         /// </summary>
         public void SetLTActivity(Activity act)
         {
-            if (act != null && act.Type == ActivityTypeEnum.LoadingAndTransport)
+            if (act != null && act.Type == ActivityTypeEnum.LoadingTransport)
                 LoadingAndTransportActivity = act;
         }
     }
 
     public partial class LoadingBayLocationData : ILTobject
     {
-        public Activity LoadingAndTransportActivity { get; set; } = new Activity(ActivityTypeEnum.LoadingAndTransport, Guid.Empty);
+        public Activity LoadingAndTransportActivity { get; set; } = new Activity(ActivityTypeEnum.LoadingTransport, Guid.Empty);
 
         /// <summary>
         /// Takes the activity only when it is a loading and transport activity; any other is ignored.
         /// </summary>
         public void SetLTActivity(Activity act)
         {
-            if (act != null && act.Type == ActivityTypeEnum.LoadingAndTransport)
+            if (act != null && act.Type == ActivityTypeEnum.LoadingTransport)
                 LoadingAndTransportActivity = act;
         }
     }

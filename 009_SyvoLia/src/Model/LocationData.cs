@@ -297,7 +297,7 @@ namespace SyvoLia.Baseclasses
     public partial class ProductionLocationData : LocationData, ILTobject
     {
         public Guid RockToProduceGUID = Guid.Empty;
-        public Activity LoadingAndTransportActivity { get; set; } = new Activity(ActivityTypeEnum.LoadingTruck, Guid.Empty);
+        public Activity LoadingAndTransportActivity { get; set; } = new Activity(ActivityTypeEnum.LoadingTransport, Guid.Empty);
         public bool UnlimitedProduction = true;
         public double AmountPerTimeInKilos = 1000;
         public int TimeBetweenAmountInSeconds = 3600;
@@ -326,7 +326,7 @@ namespace SyvoLia.Baseclasses
         public ProductionModeEnum ProductionMode;
         public ProductionPlanData ProdPlan;
         public ProductionAmountSettings ProductionAmountSettings = new ProductionAmountSettings();
-        public Activity LoadingAndTransportActivity = new Activity(ActivityTypeEnum.LoadingAndTransport, Guid.Empty);
+        public Activity LoadingAndTransportActivity = new Activity(ActivityTypeEnum.LoadingTransport, Guid.Empty);
 
         public ProductionPlanLocationData() { LocationSpecificType = LocationEnum.ProductionAdvanced; }
         protected ProductionPlanLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }

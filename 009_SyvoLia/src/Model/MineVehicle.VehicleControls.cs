@@ -56,7 +56,7 @@ namespace SyvoLia.Baseclasses
                 fi.Function = function;
                 return fi;
             }
-            if (type == ActivityTypeEnum.UserDefined)
+            if (type == ActivityTypeEnum.User)
             {
                 ActivityInfoForUserActivity ua = UserDefinedActivities == null ? null : UserDefinedActivities.Find(a => a.TypeID == typeID);
                 if (ua == null)
