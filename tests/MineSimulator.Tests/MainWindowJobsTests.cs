@@ -509,6 +509,31 @@ namespace MineSimulator.Tests
             }
         }
 
+        // Segment length (Ctrl+F9) with "abc" typed as a drift's production length: OK shows the dialog's own message and
+        // the dialog stays open.
+        [Fact]
+        public void SegmentLengthReportsAProductionLengthThatIsNoNumber()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                Haulage(form);
+                bool open = false;
+                List<string> messages = GuidesTests.Answering(() => MainWindow.Call(form, "MainForm_KeyUp", form, new KeyEventArgs(Keys.F9 | Keys.Control)),
+                    f => f is Dialog_boxes.SegmentLength, d =>
+                    {
+                        DataGridView grid = d.Controls[0].Controls.OfType<DataGridView>().Single();
+                        grid.CurrentCell = grid[2, 0];
+                        grid.BeginEdit(true);
+                        grid.EditingControl.Text = "abc";
+                        ((Button)d.AcceptButton).PerformClick();
+                        open = d.Visible;
+                        ((Button)d.CancelButton).PerformClick();
+                    });
+                Assert.Equal(new[] { "The production length of drift 0 must be a number of zero or more." }, messages);
+                Assert.True(open);
+            }
+        }
+
         // Runs in the work-manager plug-in's work mode (the plug-in's work method on the general settings screen,
         // each vehicle paired with the server's equipment through Match Vehicle) end with results: the haulage
         // model's, and with its second drift an LV heading for a drill rig (from the end of the first, where the

@@ -32,11 +32,12 @@ namespace MineSimulator.Dialog_boxes
 
         protected override bool Accept()
         {
-            gridSections.EndEdit();
+            // The grid refuses a text that is no number and keeps it in its editor: that row is reported.
+            int refused = gridSections.EndEdit() ? -1 : gridSections.CurrentCell.RowIndex;
             for (int i = 0; i < Sections.Count; i++)
             {
                 double production;
-                if (!double.TryParse(Convert.ToString(gridSections[2, i].Value), out production) || production < 0)
+                if (i == refused || !double.TryParse(Convert.ToString(gridSections[2, i].Value), out production) || production < 0)
                 {
                     MessageBox.Show(this, string.Format("The production length of {0} must be a number of zero or more.", Sections[i].Name),
                         Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
