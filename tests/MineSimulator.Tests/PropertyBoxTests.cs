@@ -135,6 +135,45 @@ namespace MineSimulator.Tests
             Assert.Contains("Loading And Transport", siloPages);
         }
 
+        // The backfill recipient's box: "Use start delay" ticked shows its start delay, 3 h typed into it reaches the
+        // location on OK and comes back with the model saved and opened again.
+        [Fact]
+        public void BackfillRecipientsStartDelayIsEditedSavedAndReadBack()
+        {
+            BackfillRecipientLocationData backfill = new BackfillRecipientLocationData { Name = "backfill recipient" };
+            Vertex at = new Vertex(0, 0, 0);
+            model.Layout.AddGraph(new[] { at });
+            backfill.GetSpace().SetPosition(at);
+            model.Layout.AddObject(backfill);
+            string shown = null;
+            Box(() => MainWindow.Call(planning, "ShowObjectProperties", new List<LocationData> { backfill }), box =>
+            {
+                Toggle(box, "checkBoxUseStartDelay");
+                C1FlexGrid delay = Find<C1FlexGrid>(box, "netFlexGridStartDelay");
+                // Without the grid there is nothing to type into; OK closes the box and shown stays null.
+                if (!delay.Visible)
+                    return;
+                foreach (Action step in new Action[] { () => MainWindow.Click(delay, delay.GetCellRect(1, 1)), () => MainWindow.Key("3"), () => MainWindow.Key("Return") })
+                {
+                    step();
+                    for (int i = 0; i < 10; i++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
+                }
+                shown = delay.GetDataDisplay(1, 0) + ": " + delay.GetDataDisplay(1, 1);
+            });
+            Assert.Equal("Time: 3", shown);
+            object outArg;
+            string error;
+            Assert.True(DataStorage.Instance.SaveData(db, new object[] { model, new SimBasics.History(-1, "Backfill", "Mine", "User", DateTime.Today), false, false }, out outArg, out error), error);
+            Assert.True(DataStorage.Instance.OpenData(db, new object[] { DataStorage.Instance.GetHistory(false).Cast<SimBasics.History>().Single() }, out outArg, out error), error);
+            BackfillRecipientLocationData opened = ((ModelDataHolder)outArg).Layout.Locations.OfType<BackfillRecipientLocationData>().Single();
+            Assert.True(opened.UseStartDelay);
+            Assert.Equal(new[] { 3 * 3600.0 }, opened.StartDelay.GetDistribution(Guid.Empty).ValueList);
+        }
+
         // The recipient's box, Recipient receive schema page, Edit... (a button the page keeps hidden): in the receive
         // configurations dialog a configuration is named in the new row, and its active time cell's drop-down lists each
         // distribution type once, takes Normal (Up twice from Uniform, Enter: its two value columns), then the type after

@@ -199,7 +199,7 @@ namespace SyvoLia.Baseclasses
     {
         public double AmountToRecieve;
 
-        public BackfillRecipientLocationData() { LocationSpecificType = LocationEnum.BackfillRecipient; }
+        public BackfillRecipientLocationData() { LocationSpecificType = LocationEnum.BackfillRecipient; StartDelay = new DistributionInfoList(false); StartDelay.Add(new DistributionInfo(DistributionInfo.DistributionEnum.Constant)); }
         protected BackfillRecipientLocationData(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 
