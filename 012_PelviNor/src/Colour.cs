@@ -50,9 +50,12 @@ namespace PelviNor
 			return (rgb[0] == rgb[1] && rgb[1] == rgb[2] && (rgb[0] == 0 || rgb[0] == 255));
 		}
 
+		/// <summary>
+		/// An element without a colour of its own (null) counts as one, so its caller gives it red.
+		/// </summary>
 		public static bool IsBlackOrWhite(float[] rgb)
 		{
-			return (rgb[0] == rgb[1] && rgb[1] == rgb[2] && (rgb[0] == 0 || rgb[0] == 1));
+			return rgb == null || (rgb[0] == rgb[1] && rgb[1] == rgb[2] && (rgb[0] == 0 || rgb[0] == 1));
 		}
 
 		/// <summary>

@@ -8,8 +8,8 @@ namespace PelviNor
         SingleView,
         QuadView,
         TWOPANELS,
-        FitHorizontal,
         ONEPANEL = SingleView,
+        FitHorizontal = SingleView,
         FOURPANELS = QuadView
     }
 }

@@ -446,6 +446,68 @@ namespace MineSimulator.Tests
             }
         }
 
+        // The Vehicles screen's 3D model button (shown as MachineForm_Load shows it under licence object 23, the truck's
+        // animation states listed as MainForm_Load allows them under their feature) shows a new truck's model view beside
+        // the screen in a window wide enough, with its toolbar uncovered: Import object takes a DXF's face as the truck's
+        // shape, Reset (Yes) gives the placeholder back, and the state picked under Object state is the one checked.
+        [Fact]
+        public void VehicleModelViewImportsResetsAndPicksAState()
+        {
+            // A polyface mesh: four corners and one face on them.
+            string dxf = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".dxf");
+            string[] corners = { "0\n20\n0\n30\n0", "4\n20\n0\n30\n0", "4\n20\n2\n30\n0", "0\n20\n2\n30\n2" };
+            System.IO.File.WriteAllText(dxf, "0\nSECTION\n2\nENTITIES\n0\nPOLYLINE\n70\n64\n" + string.Concat(corners.Select(c => "0\nVERTEX\n10\n" + c + "\n70\n192\n"))
+                + "0\nVERTEX\n10\n0\n20\n0\n30\n0\n70\n128\n71\n1\n72\n2\n73\n3\n74\n4\n0\nSEQEND\n0\nENDSEC\n0\nEOF\n");
+            PelviNor.AdvancedFeatures.EnableVehicleAnimationStates = true;
+            try
+            {
+                using (MainForm form = MainWindow.Create())
+                {
+                    // Wide enough for the view beside the screen's 820 pixels.
+                    form.Width = 1200;
+                    Click(form, "ribbonButtonVehicles_Click");
+                    MachineForm screen = Current(form).SubScreensForSimulation.OfType<MachineForm>().Single();
+                    Answering(() => ((Button)screen.Controls.Find("buttonNew", true)[0]).PerformClick(), On<NewMachine>(d =>
+                    {
+                        d.Controls.Find("textBoxMake", true)[0].Text = "TRK";
+                        ComboBox types = (ComboBox)d.Controls.Find("comboBoxType", true)[0];
+                        types.SelectedIndex = types.FindStringExact("Truck");
+                        ((Button)d.AcceptButton).PerformClick();
+                    }));
+                    CheckBox button = (CheckBox)screen.Controls.Find("buttonObjectModel", true)[0];
+                    // As MachineForm_Load shows it when licence object 23 is there.
+                    button.Visible = true;
+                    Assert.Empty(GuidesTests.Answering(() => MainWindow.Call(button, "OnClick", EventArgs.Empty), f => false, f => { }));
+                    Controls.Object3DControl view = (Controls.Object3DControl)screen.Controls.Find("Object3DControl", true)[0];
+                    ToolStrip bar = (ToolStrip)view.Controls.Find("c1ToolBar1", true)[0];
+                    Assert.True(view.Visible && view.Width > 0);
+                    Assert.DoesNotContain(view.Controls.Cast<Control>(), c => c != bar.Parent && c.Visible && c.Bounds.IntersectsWith(bar.Parent.Bounds));
+                    Func<string, ToolStripItem> item = text => bar.Items.Cast<ToolStripItem>().Single(i => i.Text == text);
+
+                    Answering(() => item("Import av object from DXF").PerformClick(), Tuple.Create<Type, Action<Form>>(typeof(CommonDialog).GetNestedType("DialogForm", System.Reflection.BindingFlags.NonPublic), d =>
+                    {
+                        d.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = dxf;
+                        d.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+                    }));
+                    Assert.Single(view.TheVehicle.Vehicle3DModelData.VehicleGraphics.GetFaces());
+                    Answering(() => item("Reset object's form").PerformClick(), OnMessageBox("Yes"));
+                    Assert.Null(view.TheVehicle.Vehicle3DModelData.VehicleGraphics.GetFaces());
+
+                    ToolStripDropDownButton states = (ToolStripDropDownButton)item("Choose state for object");
+                    states.ShowDropDown();
+                    states.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Broken").PerformClick();
+                    states.ShowDropDown();
+                    Assert.Equal(new[] { "Broken" }, states.DropDownItems.OfType<ToolStripMenuItem>().Where(i => i.Checked).Select(i => i.Text));
+                    states.HideDropDown();
+                }
+            }
+            finally
+            {
+                PelviNor.AdvancedFeatures.EnableVehicleAnimationStates = false;
+                System.IO.File.Delete(dxf);
+            }
+        }
+
         // A wrong password leaves the program without a database; the right one, typed again for the same database, opens it.
         [Fact]
         public void DatabaseOpensWhenItsPasswordIsTypedAgain()

@@ -141,6 +141,9 @@ namespace MineSimulator.Controls
             ModelControl.FrameBackColor = DataStorage.Instance.BackgroundColor;
 
             this.Controls.Add(ModelControl);
+            // In front of the docks it fills the room between them; behind them it covered
+            // their toolbars where the window system stacks the last made child on top (Mono).
+            ModelControl.BringToFront();
 
 			ModelControl.EnableDevelopment = false;
 			ModelControl.EnableDrawing = false;
