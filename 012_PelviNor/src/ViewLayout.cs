@@ -9,7 +9,6 @@ namespace PelviNor
         QuadView,
         TWOPANELS,
         ONEPANEL = SingleView,
-        FitHorizontal = SingleView,
         FOURPANELS = QuadView
     }
 }

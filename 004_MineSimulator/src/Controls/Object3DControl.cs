@@ -166,7 +166,7 @@ namespace MineSimulator.Controls
 
 			ModelControl.ColourCodeTable = ReadColourTable();
 
-			ModelControl.SetViewDisplayPattern(PelviNor.ViewLayout.FitHorizontal);
+			ModelControl.SetViewDisplayPattern(PelviNor.ViewLayout.SingleView);
 
 			ModelControl.ModelContent = Scene;
 
