@@ -659,7 +659,8 @@ namespace PelviNor
 			foreach (object o in elements)
 			{
 				double best = -1;
-				if (o is Section)
+				// A section without a graph (a vehicle's placeholder shape) has nothing to hit.
+				if (o is Section && ((Section)o).GetGraph() != null)
 				{
 					foreach (object g in ((Section)o).GetGraph())
 					{

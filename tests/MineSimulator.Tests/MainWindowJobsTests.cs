@@ -546,7 +546,8 @@ namespace MineSimulator.Tests
         // The Vehicles screen's 3D model button (shown as MachineForm_Load shows it under licence object 23, the truck's
         // animation states listed as MainForm_Load allows them under their feature) shows a new truck's model view beside
         // the screen in a window wide enough, with its toolbar uncovered: Import object takes a DXF's face as the truck's
-        // shape, Reset (Yes) gives the placeholder back, and the state picked under Object state is the one checked.
+        // shape, Reset (Yes) gives the placeholder back, a click in the view picks nothing of it, and the state picked under
+        // Object state is the one checked.
         [Fact]
         public void VehicleModelViewImportsResetsAndPicksAState()
         {
@@ -589,6 +590,8 @@ namespace MineSimulator.Tests
                     Assert.Single(view.TheVehicle.Vehicle3DModelData.VehicleGraphics.GetFaces());
                     Answering(() => item("Reset object's form").PerformClick(), OnMessageBox("Yes"));
                     Assert.Null(view.TheVehicle.Vehicle3DModelData.VehicleGraphics.GetFaces());
+                    PelviNor.ViewPanel panel = view.ModelControl.ModelView.GetViews()[0];
+                    PlanningDeleteTests.Click((Extensions.CommandListener)view.ModelControl.ModelView.GetListener(), panel, panel.Width / 2);
 
                     ToolStripDropDownButton states = (ToolStripDropDownButton)item("Choose state for object");
                     states.ShowDropDown();
