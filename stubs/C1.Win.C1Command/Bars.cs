@@ -245,6 +245,9 @@ namespace C1.Win.C1Command
         public VisualStyle VisualStyle { get; set; }
         public VisualStyle VisualStyleBase { get; set; }
 
+        /// <summary>
+        /// With MultiLine the pages lie under the last row of headers.
+        /// </summary>
         public override Rectangle DisplayRectangle
         {
             get

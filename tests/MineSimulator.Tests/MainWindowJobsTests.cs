@@ -128,6 +128,15 @@ namespace MineSimulator.Tests
         }
 
         /// <summary>
+        /// Starts the model's run behind the licence check and waits until its clock has moved.
+        /// </summary>
+        private static void RunUnderWay(MainForm form, SimulationModelInfo model)
+        {
+            RunBehindTheLicenceCheck(form, model);
+            WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Running && Simulator.Instance.CurrentSimulationTime > 0);
+        }
+
+        /// <summary>
         /// The haulage model of SimulationTests (six hours, two drifts, a loader and a truck) as the current model, as New
         /// gives a model and the user draws it.
         /// </summary>
@@ -244,8 +253,7 @@ namespace MineSimulator.Tests
             {
                 SimulationModelInfo model = Haulage(form);
                 model.ModelData.Settings.SimEndDate = model.ModelData.Settings.SimStartDate.AddYears(1);
-                RunBehindTheLicenceCheck(form, model);
-                WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Running && Simulator.Instance.CurrentSimulationTime > 0);
+                RunUnderWay(form, model);
                 ((Form)MainWindow.Get(form, "AnimationWindow")).Close();
                 Assert.True(((RibbonToggleButton)MainWindow.Get(form, "ribbonButtonAnimation")).Pressed && (bool)MainWindow.Get(form, "Animation"));
                 Ribbon3DCommandsTests.Click((RibbonButton)MainWindow.Get(form, "ribbonButtonStopSimulation"));
@@ -399,8 +407,7 @@ namespace MineSimulator.Tests
             {
                 SimulationModelInfo model = Haulage(form);
                 model.ModelData.Settings.SimEndDate = model.ModelData.Settings.SimStartDate.AddYears(1);
-                RunBehindTheLicenceCheck(form, model);
-                WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Running && Simulator.Instance.CurrentSimulationTime > 0);
+                RunUnderWay(form, model);
                 Click(form, "ribbonButtonStopSimulation_Click");
                 Assert.Equal(LockTypeEnum.None, model.InterfaceLocked);
                 WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Finished
@@ -423,8 +430,7 @@ namespace MineSimulator.Tests
             {
                 SimulationModelInfo model = Haulage(form);
                 model.ModelData.Settings.SimEndDate = model.ModelData.Settings.SimStartDate.AddYears(30);
-                RunBehindTheLicenceCheck(form, model);
-                WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Running && Simulator.Instance.CurrentSimulationTime > 0);
+                RunUnderWay(form, model);
                 Click(form, "ribbonButtonStartSimulation_Click");
                 WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Paused);
                 DateTime paused = Simulator.Instance.CurrentSimulationDate;
@@ -463,9 +469,8 @@ namespace MineSimulator.Tests
                 model.ModelData.Settings.ReportPeriod = ReportLengthEnum.OneDay;
                 model.ModelData.Settings.SimEndDate = model.ModelData.Settings.SimStartDate.AddYears(1);
                 RibbonButton clone = (RibbonButton)MainWindow.Get(form, "ribbonButtonCloneModel");
-                RunBehindTheLicenceCheck(form, model);
+                RunUnderWay(form, model);
                 // Paused by the user once the run is under way.
-                WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Running && Simulator.Instance.CurrentSimulationTime > 0);
                 Click(form, "ribbonButtonStartSimulation_Click");
                 WaitFor(() => SimulationModelManager.GetSimulationState(model.ModelData.ModelID) == SimulationStateEnum.Paused && clone.Enabled);
                 // A pause that fell on a period's end (a shift starts there) needs no question.

@@ -13,6 +13,17 @@ namespace MineSimulator.Tests
 {
     public class SimStatStudyTests
     {
+        /// <summary>The model's SimStat sub-screen shown in the host; gives back its control panel.</summary>
+        private static ControlPanel Show(SimulationModelInfo modelInfo, Form host)
+        {
+            SimStatForm screen = new SimStatForm(modelInfo.ModelData);
+            screen.Dock = DockStyle.Fill;
+            host.Controls.Add(screen);
+            host.Show();
+            Application.DoEvents();
+            return screen.Controls.OfType<ControlPanel>().Single();
+        }
+
         // The SimStat sub-screen of the hauling model runs a study of its days (3, 1, 2) with the
         // simulated hours and the truck's engine hours as outputs: three runs of the same model.
         [Fact]
@@ -21,12 +32,7 @@ namespace MineSimulator.Tests
             SimulationModelInfo modelInfo = SimulationTests.HaulingModel();
             using (Form host = new Form())
             {
-                SimStatForm screen = new SimStatForm(modelInfo.ModelData);
-                screen.Dock = DockStyle.Fill;
-                host.Controls.Add(screen);
-                host.Show();
-                Application.DoEvents();
-                ControlPanel panel = screen.Controls.OfType<ControlPanel>().Single();
+                ControlPanel panel = Show(modelInfo, host);
                 CommonInfoList tree = DataStorage.Instance.GetStructure(new List<CommonInfo>(), 0, ReportType.CompleteOptimization);
                 Guid truckID = modelInfo.ModelData.Vehicles.Cast<SyvoLia.Baseclasses.MineVehicle>().Single(v => v.Type == SyvoLia.Baseclasses.MineVehicle.VehicleTypeEnum.Truck).ID;
                 CommonInfo run = tree[0], truck = tree.Single(c => c.GUID == truckID);
@@ -64,12 +70,7 @@ namespace MineSimulator.Tests
             SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
             using (Form host = new Form { ClientSize = new System.Drawing.Size(800, 600) })
             {
-                SimStatForm screen = new SimStatForm(modelInfo.ModelData);
-                screen.Dock = DockStyle.Fill;
-                host.Controls.Add(screen);
-                host.Show();
-                Application.DoEvents();
-                ControlPanel panel = screen.Controls.OfType<ControlPanel>().Single();
+                ControlPanel panel = Show(modelInfo, host);
                 TreeView tree = (TreeView)panel.Controls.Find("treeSelClasses", true)[0];
                 SimStatConfiguration study = new SimStatConfiguration { Name = "days" };
                 InDataItem days = new InDataItem { name = "days", InfoType = InfoEnum.BasicInt };

@@ -161,23 +161,7 @@ namespace SimStat
 			}
 			dtSteps.DataSource = new DataView(dt);
 			ShowResults(false);
-
-			// Row labels as OnShowResults gives them.
-			for( int j=0;j<dt.Rows.Count;j++ )
-			{
-				dtSteps[j+1,0] = String.Format("Step {0}",j+1);
-				for( int k=0;k<errors.Count;k++ )
-				{
-					if( j==errors[k] )
-					{
-						dtSteps[j+1,0] = String.Format("ERROR");
-					}
-					if( -j==errors[k] )
-					{
-						dtSteps[j+1,0] = String.Format("TIMEOUT");
-					}
-				}
-			}
+			LabelSteps(dt.Rows.Count);
 			return 0; //если OK, то 0
 		}
 
@@ -546,15 +530,22 @@ namespace SimStat
 		}
 		
 		/// <summary>
-		/// Fills the first grid column with a label for each run. A step index j in errors marks
-		/// the run as ERROR, and its negation -j marks it as TIMEOUT. When both appear, the later
-		/// entry in the list wins. Grid row j+1 holds step j because row 0 is the header.
+		/// Toggles the output columns and labels the runs.
 		/// </summary>
 		private void OnShowResults()
 		{
 			ShowResults(true);
+			LabelSteps(inpars[0].steps.Count);
+		}
 
-			for( int j=0;j<inpars[0].steps.Count;j++ ) 
+		/// <summary>
+		/// Fills the first grid column with a label for each run. A step index j in errors marks
+		/// the run as ERROR, and its negation -j marks it as TIMEOUT. When both appear, the later
+		/// entry in the list wins. Grid row j+1 holds step j because row 0 is the header.
+		/// </summary>
+		private void LabelSteps(int count)
+		{
+			for( int j=0;j<count;j++ ) 
 			{
 				int flag = 0;
 				int k;
