@@ -44,6 +44,18 @@ namespace MineSimulator.Tests
 
         private static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true)[0];
 
+        /// <summary>Defines a vehicle of the type and make with the Vehicles screen's New dialog.</summary>
+        private static void DefineVehicle(MachineForm screen, string make, string type)
+        {
+            Click<NewMachine>(screen, "buttonNew", d =>
+            {
+                Find<TextBox>(d, "textBoxMake").Text = make;
+                ComboBox types = Find<ComboBox>(d, "comboBoxType");
+                types.SelectedIndex = types.FindStringExact(type);
+                ((Button)d.AcceptButton).PerformClick();
+            });
+        }
+
         /// <summary>Clicks the button; the first open form of type TDialog is answered by answer (which may press its button).</summary>
         private static void Click<TDialog>(Control screen, string button, Action<TDialog> answer) where TDialog : Form
         {
@@ -95,13 +107,7 @@ namespace MineSimulator.Tests
         {
             MachineForm screen = Open<MachineForm>("ribbonButtonVehicles");
             foreach (string type in new[] { "Loader", "Truck" })
-                Click<NewMachine>(screen, "buttonNew", d =>
-                {
-                    Find<TextBox>(d, "textBoxMake").Text = "My " + type;
-                    ComboBox types = Find<ComboBox>(d, "comboBoxType");
-                    types.SelectedIndex = types.FindStringExact(type);
-                    ((Button)d.AcceptButton).PerformClick();
-                });
+                DefineVehicle(screen, "My " + type, type);
             Assert.Empty(SaveDirtyForms());
             Reopen();
             Assert.Equal(new[] { "Loader", "Truck" }, ModelDataHolder.DefinedVehicles.Cast<MineVehicle>().Where(v => v.Name.StartsWith("My "))
@@ -213,13 +219,7 @@ namespace MineSimulator.Tests
         public void FleetAddsAVehicleAfterTheFaceProfilesWereSaved()
         {
             ClickNew(Open<FaceProfileForm>("ribbonButtonFaceProfiles"), "Face A");
-            Click<NewMachine>(Open<MachineForm>("ribbonButtonVehicles"), "buttonNew", d =>
-            {
-                Find<TextBox>(d, "textBoxMake").Text = "Hauler";
-                ComboBox types = Find<ComboBox>(d, "comboBoxType");
-                types.SelectedIndex = types.FindStringExact("Truck");
-                ((Button)d.AcceptButton).PerformClick();
-            });
+            DefineVehicle(Open<MachineForm>("ribbonButtonVehicles"), "Hauler", "Truck");
             Assert.Empty(SaveDirtyForms());
             Assert.Null(Model.ModelData.ActiveFaceProfiles);
             Click<AddVehicles>(Tab<FleetForm>(), "buttonAdd", d =>
@@ -238,13 +238,7 @@ namespace MineSimulator.Tests
         public void FleetVehicleCostsAreSavedAndReadBack()
         {
             foreach (string type in new[] { "Loader", "Truck" })
-                Click<NewMachine>(Open<MachineForm>("ribbonButtonVehicles"), "buttonNew", d =>
-                {
-                    Find<TextBox>(d, "textBoxMake").Text = type == "Loader" ? "LHD-1" : "TRK-1";
-                    ComboBox types = Find<ComboBox>(d, "comboBoxType");
-                    types.SelectedIndex = types.FindStringExact(type);
-                    ((Button)d.AcceptButton).PerformClick();
-                });
+                DefineVehicle(Open<MachineForm>("ribbonButtonVehicles"), type == "Loader" ? "LHD-1" : "TRK-1", type);
             Assert.Empty(SaveDirtyForms());
             object outArg;
             string error;
@@ -299,13 +293,7 @@ namespace MineSimulator.Tests
         [Fact]
         public void AutonomousSettingsAreSavedAndReadBack()
         {
-            Click<NewMachine>(Open<MachineForm>("ribbonButtonVehicles"), "buttonNew", d =>
-            {
-                Find<TextBox>(d, "textBoxMake").Text = "TRK-1";
-                ComboBox types = Find<ComboBox>(d, "comboBoxType");
-                types.SelectedIndex = types.FindStringExact("Truck");
-                ((Button)d.AcceptButton).PerformClick();
-            });
+            DefineVehicle(Open<MachineForm>("ribbonButtonVehicles"), "TRK-1", "Truck");
             Assert.Empty(SaveDirtyForms());
             object outArg;
             string error;
@@ -336,13 +324,7 @@ namespace MineSimulator.Tests
         [Fact]
         public void PreferredActivityListNamesTheActivities()
         {
-            Click<NewMachine>(Open<MachineForm>("ribbonButtonVehicles"), "buttonNew", d =>
-            {
-                Find<TextBox>(d, "textBoxMake").Text = "LHD-1";
-                ComboBox types = Find<ComboBox>(d, "comboBoxType");
-                types.SelectedIndex = types.FindStringExact("Loader");
-                ((Button)d.AcceptButton).PerformClick();
-            });
+            DefineVehicle(Open<MachineForm>("ribbonButtonVehicles"), "LHD-1", "Loader");
             Assert.Empty(SaveDirtyForms());
             Click<AddVehicles>(Tab<FleetForm>(), "buttonAdd", d =>
             {
@@ -359,13 +341,7 @@ namespace MineSimulator.Tests
         public void FleetVehicleGeneralPageNamesItsActivities()
         {
             foreach (string type in new[] { "Loader", "Truck", "Continuous miner" })
-                Click<NewMachine>(Open<MachineForm>("ribbonButtonVehicles"), "buttonNew", d =>
-                {
-                    Find<TextBox>(d, "textBoxMake").Text = type == "Loader" ? "LHD-1" : type == "Truck" ? "TRK-1" : "CM-1";
-                    ComboBox types = Find<ComboBox>(d, "comboBoxType");
-                    types.SelectedIndex = types.FindStringExact(type);
-                    ((Button)d.AcceptButton).PerformClick();
-                });
+                DefineVehicle(Open<MachineForm>("ribbonButtonVehicles"), type == "Loader" ? "LHD-1" : type == "Truck" ? "TRK-1" : "CM-1", type);
             Assert.Empty(SaveDirtyForms());
             FleetForm fleet = Tab<FleetForm>();
             Click<AddVehicles>(fleet, "buttonAdd", d =>
