@@ -1287,8 +1287,37 @@ namespace SimStat
 				OnStopUpdate();
 			mre2.Set();
 		}
+		void OnStopSave(string error)
+		{
+			StepForm.OnStop();
+			ThreadIsRunning = false;
+			if (error != "")
+				MessageBox.Show(error, "Save", MessageBoxButtons.OK, MessageBoxIcon.Error);
+		}
+
+		/// <summary>
+		/// Saves each run in SimToSave as a simulation of the model with the run's inputs, named
+		/// SaveName with the next number of that name among the saved simulations (HistoryList);
+		/// then hides the wait window of StepForm and tells of a save that failed.
+		/// </summary>
 		private void ThreadProc2()
 		{
+			SimStatConfiguration model = SelectedConfiguration;
+			SimStatStructureHandler hand = new SimStatStructureHandler(ModelData, StructureTypeEnum.ManualCombinations);
+			string prefix = SaveName.TrimEnd("0123456789".ToCharArray());
+			string error, errors = "";
+			object outArg;
+			foreach (int k in SimToSave)
+			{
+				InDataList pars = model.Steps != null ? model.Steps[k] : model.ParamList;
+				for (int j = 0; j < pars.Count; j++)
+					hand.SetValue(pars[j].coord, GetRunValue(model, pars, j, k));
+				History hist = new History(-1, prefix + DataStorage.Instance.GetHistory(false).GetNextSequenceNumber(SaveName),
+					"Mine", Environment.UserName, DateTime.Today);
+				if (!DataStorage.Instance.SaveData(null, new object[] { ModelData, hist, false, false }, out outArg, out error))
+					errors += error;
+			}
+			Invoke(new DelegateStopAll(delegate { OnStopSave(errors); }));
 		}
 
 		private int RunAll(string param)
