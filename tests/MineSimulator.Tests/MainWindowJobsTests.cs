@@ -676,28 +676,38 @@ namespace MineSimulator.Tests
             }
         }
 
-        // Segment length (Ctrl+F9) with "abc" typed as a drift's production length: OK shows the dialog's own message and
-        // the dialog stays open.
+        // Segment length (Ctrl+F9), its rows sorted by two clicks on the Section header (drift 1 on top), with "abc" typed
+        // as the top row's production length: OK shows the dialog's own message for drift 1 and the dialog stays open;
+        // 700 typed instead goes to drift 1.
         [Fact]
         public void SegmentLengthReportsAProductionLengthThatIsNoNumber()
         {
             using (MainForm form = MainWindow.Create())
             {
-                Haulage(form);
+                SimulationModelInfo model = Haulage(form);
                 bool open = false;
                 List<string> messages = GuidesTests.Answering(() => MainWindow.Call(form, "MainForm_KeyUp", form, new KeyEventArgs(Keys.F9 | Keys.Control)),
                     f => f is Dialog_boxes.SegmentLength, d =>
                     {
                         DataGridView grid = d.Controls[0].Controls.OfType<DataGridView>().Single();
+                        foreach (SortOrder order in new[] { SortOrder.Ascending, SortOrder.Descending })
+                        {
+                            // Apart by more than the double-click time, as a user's two clicks.
+                            Thread.Sleep(SystemInformation.DoubleClickTime);
+                            MainWindow.Click(grid, grid.GetCellDisplayRectangle(0, -1, false));
+                            WaitFor(() => grid.SortOrder == order);
+                        }
                         grid.CurrentCell = grid[2, 0];
                         grid.BeginEdit(true);
                         grid.EditingControl.Text = "abc";
                         ((Button)d.AcceptButton).PerformClick();
                         open = d.Visible;
-                        ((Button)d.CancelButton).PerformClick();
+                        grid.EditingControl.Text = "700";
+                        ((Button)d.AcceptButton).PerformClick();
                     });
-                Assert.Equal(new[] { "The production length of drift 0 must be a number of zero or more." }, messages);
+                Assert.Equal(new[] { "The production length of drift 1 must be a number of zero or more." }, messages);
                 Assert.True(open);
+                Assert.Equal(new[] { 500.0, 700.0 }, model.ModelData.Layout.GetSectionList().Select(s => s.Length + s.ProductionDistanceDiff));
             }
         }
 

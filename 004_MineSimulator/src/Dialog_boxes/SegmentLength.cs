@@ -26,7 +26,7 @@ namespace MineSimulator.Dialog_boxes
             gridSections.Columns.Add("Production", "Production length (m)");
             gridSections.Columns[0].ReadOnly = gridSections.Columns[1].ReadOnly = true;
             foreach (SectionData sec in Sections)
-                gridSections.Rows.Add(sec.Name, Math.Round(sec.Length, 2), Math.Round(sec.Length + sec.ProductionDistanceDiff, 2));
+                gridSections.Rows[gridSections.Rows.Add(sec.Name, Math.Round(sec.Length, 2), Math.Round(sec.Length + sec.ProductionDistanceDiff, 2))].Tag = sec;
             panelContent.Controls.Add(gridSections);
         }
 
@@ -36,15 +36,17 @@ namespace MineSimulator.Dialog_boxes
             int refused = gridSections.EndEdit() ? -1 : gridSections.CurrentCell.RowIndex;
             for (int i = 0; i < Sections.Count; i++)
             {
+                // A click on a column header sorts the rows: each row keeps its section.
+                SectionData section = (SectionData)gridSections.Rows[i].Tag;
                 double production;
                 if (i == refused || !double.TryParse(Convert.ToString(gridSections[2, i].Value), out production) || production < 0)
                 {
-                    MessageBox.Show(this, string.Format("The production length of {0} must be a number of zero or more.", Sections[i].Name),
+                    MessageBox.Show(this, string.Format("The production length of {0} must be a number of zero or more.", section.Name),
                         Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return false;
                 }
-                if (Math.Abs(production - Math.Round(Sections[i].Length + Sections[i].ProductionDistanceDiff, 2)) > 0.001)
-                    Sections[i].ProductionDistanceDiff = production - Sections[i].Length;
+                if (Math.Abs(production - Math.Round(section.Length + section.ProductionDistanceDiff, 2)) > 0.001)
+                    section.ProductionDistanceDiff = production - section.Length;
             }
             return true;
         }
