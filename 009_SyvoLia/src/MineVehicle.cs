@@ -472,9 +472,12 @@ namespace SyvoLia.Baseclasses
 		/// </summary>
 		public AutomationInfo AutomationSettings = new AutomationInfo();
 		/// <summary>
-		/// Whether the vehicle may work autonomously.
+		/// Whether the vehicle may work autonomously, as ticked on its Advanced page (<see cref="AutomationInfo.Enable"/>).
 		/// </summary>
-		public bool IsAutonomousEnabled = false;
+		public bool IsAutonomousEnabled
+		{
+			get { return AutomationSettings.Enable; }
+		}
 		/// <summary>
 		/// The user-defined activities the vehicle may perform, null if none is specified.
 		/// </summary>

@@ -30,19 +30,7 @@ namespace SyvoLia.Tests
             ModelDataHolder.DefinedFaceProfiles.Clear();
             FaceProfile face = new FaceProfile(Guid.Empty);
             ModelDataHolder.DefinedFaceProfiles.Add(face);
-            LocationData junction = new LocationData { Name = "junction", Type = BaseLocation.LocationTypeEnum.HP };
-            LocationData end = new LocationData { Name = "end", Type = BaseLocation.LocationTypeEnum.HP };
-            Vertex a = new Vertex(0, 0, 0), b = new Vertex(40, 0, 0);
-            junction.GetSpace().SetPosition(a);
-            end.GetSpace().SetPosition(b);
-            model.Layout.AddObject(junction);
-            model.Layout.AddObject(end);
-            SectionData drift = new SectionData { Name = "drift", DevelopmentSection = true, FaceProfileGuid = face.GUID };
-            drift.SetGraph(new Graph[] { a, new Edge(a, b), b });
-            drift.ActivityCycle = new ActivityCycle(Guid.Empty);
-            foreach (ActivityTypeEnum type in new[] { ActivityTypeEnum.Drilling, ActivityTypeEnum.LoadingBlast, ActivityTypeEnum.Blasting, ActivityTypeEnum.Bolting })
-                drift.ActivityCycle.AddActivity(new Activity(type, Guid.Empty) { VehicleNeeded = true });
-            model.Layout.AddSection(drift);
+            LocationData junction = Drift(model, face, 40, ActivityTypeEnum.Drilling, ActivityTypeEnum.LoadingBlast, ActivityTypeEnum.Blasting, ActivityTypeEnum.Bolting);
             DrillrigVehicle drill = new DrillrigVehicle(false, Guid.Empty) { Name = "drill", Type = MineVehicle.VehicleTypeEnum.Drillrig };
             SetMinutes(drill, ActivityTypeEnum.Drilling, face, 120);
             drill.AdvanceLength.ValueList[0] = 4;
@@ -77,6 +65,72 @@ namespace SyvoLia.Tests
             Assert.Equal(10 * 120 * 60, drill.StatisticTotalWorkTimeAtFaces, 3);
             Assert.Equal(10 * 60 * 60, charger.StatisticTotalWorkTimeAtFaces, 3);
             Assert.Equal(40 * 15 * 60, bolter.StatisticTotalWorkTimeAtFaces, 3);
+        }
+
+        /// <summary>
+        /// A drill rig drilling a 4 m drift in one round of 3 h, on a shift from 06:00 to 14:00 with a meal break from 07:00
+        /// to 08:00, run to 09:30, once with "Can work autonomous" unticked and once ticked as the fleet vehicle's Advanced
+        /// page sets it (AutomationSettings.Enable, no automation shift): unticked, the rig stops drilling through the break
+        /// and the round is not done by 09:30; ticked, it drills on through the break, which its statistics show as the
+        /// sub-state OnBreakAutomation for the break's hour, and the round is done.
+        /// </summary>
+        [Fact]
+        public void DrillRigTickedToWorkAutonomousDrillsOnThroughTheShiftBreak()
+        {
+            foreach (bool ticked in new[] { false, true })
+            {
+                SmallMine mine = new SmallMine(3.5 / 24);
+                ModelDataHolder model = new ModelDataHolder();
+                ModelDataHolder.DefinedFaceProfiles.Clear();
+                FaceProfile face = new FaceProfile(Guid.Empty);
+                ModelDataHolder.DefinedFaceProfiles.Add(face);
+                LocationData junction = Drift(model, face, 4, ActivityTypeEnum.Drilling);
+                DrillrigVehicle drill = new DrillrigVehicle(false, Guid.Empty) { Name = "drill", Type = MineVehicle.VehicleTypeEnum.Drillrig, IdleLocationID = junction.ID };
+                SetMinutes(drill, ActivityTypeEnum.Drilling, face, 180);
+                drill.AdvanceLength.ValueList[0] = 4;
+                drill.AllowedActivities = new List<ActivityTypeEnum> { ActivityTypeEnum.Drilling };
+                drill.AutomationSettings.Enable = ticked;
+                drill.ShiftSchedule = new Shift(ShiftTypeEnum.Adjusted, Guid.Empty);
+                for (int day = 0; day < 7; day++)
+                {
+                    drill.ShiftSchedule.SetTime(day, 0, new ShiftTimeInfo(6 * 3600, ShiftTimeTypeEnum.Start));
+                    drill.ShiftSchedule.SetTime(day, 1, new ShiftTimeInfo(7 * 3600, ShiftTimeTypeEnum.MealBreak));
+                    drill.ShiftSchedule.SetTime(day, 2, new ShiftTimeInfo(8 * 3600, ShiftTimeTypeEnum.Start));
+                    drill.ShiftSchedule.SetTime(day, 3, new ShiftTimeInfo(14 * 3600, ShiftTimeTypeEnum.ShiftEnd));
+                }
+                model.Vehicles.Add(drill);
+                model.Settings = mine.Sim.Settings;
+                model.SetupSimulator(mine.Sim, false);
+                DevelopmentSectionData dev = Assert.IsType<DevelopmentSectionData>(mine.Sim.Layout.FindSections(MineSection.SectionTypeEnum.Development).Single());
+                mine.Run(3.5 / 24);
+                mine.WaitForEnd();
+
+                Assert.Equal(SimulationFinishStateEnum.Ok, mine.Result);
+                Assert.Equal(ticked ? 1 : 0, dev.TotalActivityCyclesDone);
+                Assert.Equal(ticked ? 3600 : 0, drill.StatisticsSubTimePerTimeTypePerPeriod.Sum(p => p.Times[(int)VehicleSubStateEnum.OnBreakAutomation]), 3);
+            }
+        }
+
+        /// <summary>
+        /// A drift of the length from a junction to its end, in the face profile, to be developed through a cycle of the
+        /// activities, each needing a vehicle, laid into the model; gives back the junction.
+        /// </summary>
+        private static LocationData Drift(ModelDataHolder model, FaceProfile face, double length, params ActivityTypeEnum[] cycle)
+        {
+            LocationData junction = new LocationData { Name = "junction", Type = BaseLocation.LocationTypeEnum.HP };
+            LocationData end = new LocationData { Name = "end", Type = BaseLocation.LocationTypeEnum.HP };
+            Vertex a = new Vertex(0, 0, 0), b = new Vertex(length, 0, 0);
+            junction.GetSpace().SetPosition(a);
+            end.GetSpace().SetPosition(b);
+            model.Layout.AddObject(junction);
+            model.Layout.AddObject(end);
+            SectionData drift = new SectionData { Name = "drift", DevelopmentSection = true, FaceProfileGuid = face.GUID };
+            drift.SetGraph(new Graph[] { a, new Edge(a, b), b });
+            drift.ActivityCycle = new ActivityCycle(Guid.Empty);
+            foreach (ActivityTypeEnum type in cycle)
+                drift.ActivityCycle.AddActivity(new Activity(type, Guid.Empty) { VehicleNeeded = true });
+            model.Layout.AddSection(drift);
+            return junction;
         }
 
         /// <summary>
