@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace C1.Win.C1Command
@@ -31,6 +32,7 @@ namespace C1.Win.C1Command
 
         public C1CommandLinks CommandLinks { get; }
         public C1CommandHolder CommandHolder { get; set; }
+        internal Point Put { get; private set; }
         public VisualStyle VisualStyle { get; set; }
         public VisualStyle VisualStyleBase { get; set; }
         public CustomizeOptionsFlags CustomizeOptions { get; set; }
@@ -65,14 +67,13 @@ namespace C1.Win.C1Command
         }
 
         /// <summary>
-        /// In a dock a toolbar ends at the dock's right edge; the links that do not fit go on its overflow.
+        /// Where the toolbar is put: the dock that holds it keeps it there as far as the room allows.
         /// </summary>
-        public override Size GetPreferredSize(Size proposedSize)
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
         {
-            Size size = base.GetPreferredSize(proposedSize);
-            if (Parent is C1CommandDock)
-                size.Width = Math.Min(size.Width, Parent.Width - Left);
-            return size;
+            if (specified == BoundsSpecified.Location)
+                Put = new Point(x, y);
+            base.SetBoundsCore(x, y, width, height, specified);
         }
 
         private void Rebuild()
@@ -123,13 +124,39 @@ namespace C1.Win.C1Command
         public DockingStyle DockingStyle { get; set; }
 
         /// <summary>
-        /// A docking tab fills the area that holds it.
+        /// A docking tab fills the area that holds it; a toolbar stands where it is put.
         /// </summary>
         protected override void OnControlAdded(ControlEventArgs e)
         {
             base.OnControlAdded(e);
             if (e.Control is C1DockingTab)
                 e.Control.Dock = DockStyle.Fill;
+            else if (e.Control is C1ToolBar)
+                e.Control.Dock = DockStyle.None;
+        }
+
+        /// <summary>
+        /// The toolbars put at one height inside the dock share that row in the order they are put: each takes its width, or an
+        /// equal share of the room those needing less leave, and stands where it is put, further left only as far as the toolbars
+        /// after it need to end inside the dock, and never over the one before; it ends at the dock's bottom edge, and the links
+        /// that do not fit go on its overflow.
+        /// </summary>
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            base.OnLayout(e);
+            foreach (IGrouping<int, C1ToolBar> row in Controls.OfType<C1ToolBar>().Where(b => b.Visible && b.Put.Y < height).GroupBy(b => b.Put.Y))
+            {
+                C1ToolBar[] bars = row.OrderBy(b => b.Put.X).ToArray();
+                int[] widths = new int[bars.Length];
+                int room = ClientSize.Width, count = bars.Length, left = 0;
+                foreach (int i in Enumerable.Range(0, bars.Length).OrderBy(i => bars[i].PreferredSize.Width))
+                    room -= widths[i] = Math.Min(bars[i].PreferredSize.Width, room / count--);
+                for (int i = 0; i < bars.Length; left += widths[i++])
+                {
+                    left = Math.Max(left, Math.Min(bars[i].Put.X, ClientSize.Width - widths.Skip(i).Sum()));
+                    bars[i].SetBounds(left, bars[i].Put.Y, widths[i], Math.Min(bars[i].Height, height - bars[i].Put.Y));
+                }
+            }
         }
 
         /// <summary>

@@ -100,7 +100,7 @@ namespace MineSimulator.Tests
             d.OK.PerformClick();
         }
 
-        private static void WaitFor(Func<bool> done)
+        internal static void WaitFor(Func<bool> done)
         {
             DateTime until = DateTime.Now.AddSeconds(60);
             while (DateTime.Now < until && !done())

@@ -125,9 +125,11 @@ namespace MineSimulator.Tests
             }
         }
 
-        // The main window's planning screen at 1600x1000: each item of the layout editor's bottom Display and Show toolbars
-        // lies inside the dock that holds them, or behind its toolbar's overflow button there; the top toolbar's Select list
-        // shows its name.
+        // The main window's planning screen at 1600x1000 and at 1024x768: each item of the layout editor's bottom Display, Show,
+        // Show/hide objects and Show transport destination toolbars lies inside the dock that holds them, or behind its
+        // toolbar's overflow button there, and no toolbar lies over another; clicked through the X server at each size,
+        // Show/hide objects hides the layout's objects, then shows them, and Show transport destination turns the marking of
+        // the next selection's destinations on, then off. The top toolbar's Select list shows its name.
         [Fact]
         public void EditorBottomToolbarsLieInsideTheirDock()
         {
@@ -140,11 +142,26 @@ namespace MineSimulator.Tests
                 Application.DoEvents();
                 SimulationModelInfo modelInfo = (SimulationModelInfo)MainWindow.Get(main, "CurrentModel");
                 PlanningForm planning = (PlanningForm)modelInfo.SubScreensForSimulation.Single(s => s is PlanningForm);
+                LocationData crusher = new LocationData { Name = "crusher" };
+                modelInfo.ModelData.Layout.AddObject(crusher);
                 Control dock = planning.Controls.Find("c1ToolBarBottom", true)[0].Parent;
-                System.Drawing.Rectangle shown = dock.RectangleToScreen(dock.ClientRectangle);
-                foreach (ToolStrip bar in new[] { "c1ToolBarBottom", "c1ToolBarShow" }.Select(name => (ToolStrip)dock.Controls[name]))
-                    foreach (ToolStripItem item in bar.Items.Cast<ToolStripItem>().Where(i => i.Available))
-                        Assert.True(shown.Contains(bar.RectangleToScreen((item.IsOnOverflow ? bar.OverflowButton : item).Bounds)), item.Text);
+                ToolStrip[] bars = new[] { "c1ToolBarBottom", "c1ToolBarShow", "c1ToolBarShowHide", "c1ToolBar2" }.Select(name => (ToolStrip)dock.Controls[name]).ToArray();
+                foreach (System.Drawing.Size size in new[] { new System.Drawing.Size(1600, 1000), new System.Drawing.Size(1024, 768) })
+                {
+                    main.Bounds = new System.Drawing.Rectangle(System.Drawing.Point.Empty, size);
+                    Application.DoEvents();
+                    System.Drawing.Rectangle shown = dock.RectangleToScreen(dock.ClientRectangle);
+                    foreach (ToolStrip bar in bars)
+                    {
+                        Assert.DoesNotContain(bars, other => other != bar && other.Bounds.IntersectsWith(bar.Bounds));
+                        foreach (ToolStripItem item in bar.Items.Cast<ToolStripItem>().Where(i => i.Available))
+                            Assert.True(shown.Contains(bar.RectangleToScreen((item.IsOnOverflow ? bar.OverflowButton : item).Bounds)), item.Text);
+                    }
+                    MainWindow.Click(bars[2], bars[2].Items[0].Bounds);
+                    MainWindow.Click(bars[3], bars[3].Items[0].Bounds);
+                    bool second = size.Width < 1600;
+                    MainWindowJobsTests.WaitFor(() => ((SceneElement)crusher).Visible == second && ((int)MainWindow.Get(planning, "SelectionInfoToShow") & 1) == (second ? 0 : 1));
+                }
                 ToolStrip top = (ToolStrip)FindGui(planning).Controls.Find("c1ToolBarTop", true)[0];
                 Assert.Equal(ToolStripItemDisplayStyle.Text, top.Items.OfType<ToolStripDropDownButton>().Single(b => b.Text == "Select").DisplayStyle);
             }

@@ -22,6 +22,7 @@ namespace Extensions
 			numericGround.Maximum = 100000;
 			numericGround.DecimalPlaces = 1;
 			checkBoxAuto.Text = "Size to the drawing";
+			checkBoxAuto.AutoSize = true;
 			TableLayoutPanel panel = new TableLayoutPanel();
 			panel.Dock = DockStyle.Fill;
 			panel.ColumnCount = 2;
@@ -31,6 +32,7 @@ namespace Extensions
 				new Label { Text = "Ground level" }, numericGround,
 				checkBoxAuto });
 			Controls.Add(panel);
+			Dock = DockStyle.Fill;
 		}
 
 		/// <summary>
