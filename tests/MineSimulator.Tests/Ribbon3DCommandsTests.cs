@@ -80,21 +80,25 @@ namespace MineSimulator.Tests
             form.Close();
         }
 
-        // 3D settings and its Background grid page: each of the page's fields (the Size, Line interval and Ground level boxes
-        // and their names, Size to the drawing) lies whole inside the settings area, at least as wide as its text.
+        // 3D settings and its Background grid, Direction indicator and Point properties pages: each of a page's fields (the
+        // Size, Line interval and Ground level boxes and their names, Size to the drawing; Size, Size relative to the section;
+        // Size, Size type, View type) lies whole inside the settings area, at least as wide as its text.
         [Fact]
-        public void BackgroundGridPageShowsItsFieldsWhole()
+        public void SettingsPagesShowTheirFieldsWhole()
         {
             Form form;
             PlanningForm planning = Open(new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model"), out form);
             Click(planning.GetCommandsFor3D(PlanningForm.MenuType.Visualization).Items.OfType<RibbonButton>().Single(b => b.Text == "3D settings"));
             SettingsMultiControl settings = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<SettingsMultiControl>()).Single();
             TreeView pages = settings.Controls.OfType<TreeView>().Single();
-            pages.SelectedNode = pages.Nodes.Cast<TreeNode>().Single(n => n.Text == "Background grid");
-            GridControl page = settings.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<GridControl>()).Single();
-            Rectangle shown = Rectangle.Intersect(page.RectangleToScreen(page.ClientRectangle), page.Parent.RectangleToScreen(page.Parent.ClientRectangle));
-            foreach (Control field in page.Controls[0].Controls)
-                Assert.True(shown.Contains(field.RectangleToScreen(field.ClientRectangle)) && field.Width >= TextRenderer.MeasureText(field.Text, field.Font).Width, field.Text);
+            foreach (string name in new[] { "Background grid", "Direction indicator", "Point properties" })
+            {
+                pages.SelectedNode = pages.Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+                Control page = settings.Controls.OfType<Panel>().Single(p => p.Dock == DockStyle.Fill).Controls[0];
+                Rectangle shown = Rectangle.Intersect(page.RectangleToScreen(page.ClientRectangle), page.Parent.RectangleToScreen(page.Parent.ClientRectangle));
+                foreach (Control field in page.Controls[0].Controls)
+                    Assert.True(shown.Contains(field.RectangleToScreen(field.ClientRectangle)) && field.Width >= TextRenderer.MeasureText(field.Text, field.Font).Width, name + ": " + field.Text);
+            }
             settings.FindForm().Close();
             form.Close();
         }

@@ -18,10 +18,12 @@ namespace Extensions
 			numericSize.DecimalPlaces = 1;
 			numericSize.Maximum = 1000;
 			checkBoxRelative.Text = "Size relative to the section";
+			checkBoxRelative.AutoSize = true;
 			FlowLayoutPanel panel = new FlowLayoutPanel();
 			panel.Dock = DockStyle.Fill;
 			panel.Controls.AddRange(new Control[] { new Label { Text = "Size" }, numericSize, checkBoxRelative });
 			Controls.Add(panel);
+			Dock = DockStyle.Fill;
 		}
 
 		public void ShowDirection(Direction direction)

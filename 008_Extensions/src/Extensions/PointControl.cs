@@ -22,6 +22,7 @@ namespace Extensions
 				new Label { Text = "Size type" }, numericSizeType,
 				new Label { Text = "View type" }, numericViewType });
 			Controls.Add(panel);
+			Dock = DockStyle.Fill;
 		}
 
 		public int PointSize
