@@ -127,7 +127,7 @@ namespace MineSimulator.Tests
 
         // The main window's planning screen at 1600x1000 and at 1024x768: each item of the layout editor's bottom Display, Show,
         // Show/hide objects and Show transport destination toolbars lies inside the dock that holds them, or behind its
-        // toolbar's overflow button there, and no toolbar lies over another; clicked through the X server at each size,
+        // toolbar's overflow button there, and no toolbar lies over another; clicked through the X server at 1024x768,
         // Show/hide objects hides the layout's objects, then shows them, and Show transport destination turns the marking of
         // the next selection's destinations on, then off. The top toolbar's Select list shows its name.
         [Fact]
@@ -157,9 +157,12 @@ namespace MineSimulator.Tests
                         foreach (ToolStripItem item in bar.Items.Cast<ToolStripItem>().Where(i => i.Available))
                             Assert.True(shown.Contains(bar.RectangleToScreen((item.IsOnOverflow ? bar.OverflowButton : item).Bounds)), item.Text);
                     }
+                }
+                // Clicked in the window the X screen (1280x1024 under xvfb-run) shows whole.
+                foreach (bool second in new[] { false, true })
+                {
                     MainWindow.Click(bars[2], bars[2].Items[0].Bounds);
                     MainWindow.Click(bars[3], bars[3].Items[0].Bounds);
-                    bool second = size.Width < 1600;
                     MainWindowJobsTests.WaitFor(() => ((SceneElement)crusher).Visible == second && ((int)MainWindow.Get(planning, "SelectionInfoToShow") & 1) == (second ? 0 : 1));
                 }
                 ToolStrip top = (ToolStrip)FindGui(planning).Controls.Find("c1ToolBarTop", true)[0];
