@@ -112,7 +112,7 @@ namespace C1.Win.C1Command
     /// </summary>
     public class C1CommandDock : Panel, ISupportInitialize
     {
-        private int height;
+        private int height, rows;
 
         public C1CommandDock()
         {
@@ -139,13 +139,15 @@ namespace C1.Win.C1Command
         /// The toolbars put at one height inside the dock share that row in the order they are put: each takes its width, or an
         /// equal share of the room those needing less leave, and stands where it is put, further left only as far as the toolbars
         /// after it need to end inside the dock, and never over the one before; it ends at the dock's bottom edge, and the links
-        /// that do not fit go on its overflow.
+        /// that do not fit go on its overflow. Toolbars put below the dock share a row of their own under its rows.
         /// </summary>
         protected override void OnLayout(LayoutEventArgs e)
         {
             base.OnLayout(e);
-            foreach (IGrouping<int, C1ToolBar> row in Controls.OfType<C1ToolBar>().Where(b => b.Visible && b.Put.Y < height).GroupBy(b => b.Put.Y))
+            rows = height;
+            foreach (IGrouping<int, C1ToolBar> row in Controls.OfType<C1ToolBar>().Where(b => b.Visible).GroupBy(b => b.Put.Y).OrderBy(r => r.Key))
             {
+                int top = row.Key < height ? row.Key : rows, bottom = row.Key < height ? height : rows += row.Max(b => b.Height);
                 C1ToolBar[] bars = row.OrderBy(b => b.Put.X).ToArray();
                 int[] widths = new int[bars.Length];
                 int room = ClientSize.Width, count = bars.Length, left = 0;
@@ -154,25 +156,28 @@ namespace C1.Win.C1Command
                 for (int i = 0; i < bars.Length; left += widths[i++])
                 {
                     left = Math.Max(left, Math.Min(bars[i].Put.X, ClientSize.Width - widths.Skip(i).Sum()));
-                    bars[i].SetBounds(left, bars[i].Put.Y, widths[i], Math.Min(bars[i].Height, height - bars[i].Put.Y));
+                    bars[i].SetBounds(left, top, widths[i], Math.Min(bars[i].Height, bottom - top));
                 }
             }
         }
 
         /// <summary>
-        /// Sized to its controls: the dock keeps its height while one of them shows and takes no room otherwise.
+        /// Sized to its controls: the dock keeps its height, grown by the rows under it, while one of them shows and takes no room otherwise.
         /// </summary>
         public override Size GetPreferredSize(Size proposedSize)
         {
             foreach (Control c in Controls)
                 if (c.Visible)
-                    return new Size(Width, height);
+                    return new Size(Width, Math.Max(height, rows));
             return new Size(Width, 0);
         }
 
+        /// <summary>
+        /// The height the dock is given is its own; the one it grew to for the rows under it is not.
+        /// </summary>
         protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
         {
-            if ((specified & BoundsSpecified.Height) != 0)
+            if ((specified & BoundsSpecified.Height) != 0 && height != rows)
                 this.height = height;
             base.SetBoundsCore(x, y, width, height, specified);
         }

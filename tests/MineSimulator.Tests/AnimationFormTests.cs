@@ -64,6 +64,18 @@ namespace MineSimulator.Tests
             ready(Guid.NewGuid(), model, table);
             // The window opens at the size it was saved with, which the form's auto-scaling would widen.
             Assert.Equal(Convert.ToInt32(SyvoLia.Core.Settings.SettingsRepository.Read("Animation", "WindowWidth", 576)), window.Width);
+            // Each item of the four toolbars at the window's bottom lies inside their dock, or behind its toolbar's overflow
+            // button there; clicked through the X server, Show top, then Show front turn the animation view.
+            Control dock = window.Controls.Find("c1CommandDockTools", true)[0];
+            foreach (ToolStrip bar in dock.Controls.OfType<ToolStrip>())
+                foreach (ToolStripItem item in bar.Items.Cast<ToolStripItem>().Where(i => i.Available))
+                    Assert.True(dock.RectangleToScreen(dock.ClientRectangle).Contains(bar.RectangleToScreen((item.IsOnOverflow ? bar.OverflowButton : item).Bounds)), item.Text);
+            ToolStrip show = (ToolStrip)dock.Controls["c1ToolBarShow"];
+            foreach (Projection side in new[] { Projection.Top, Projection.Front })
+            {
+                MainWindow.Click(show, show.Items[side == Projection.Top ? 2 : 0].Bounds);
+                MainWindowJobsTests.WaitFor(() => Ribbon3DCommandsTests.Guis(window).Single().ModelView.GetViews()[0].GetProjection() == side);
+            }
             window.UpdateAnimation(model.ModelID, new[] { new SimEvent(SimEvent.EventTypeEnum.Truck, SimEvent.SimEventEnum.VehicleMove, truck.ID) { ID2 = dump.ID, ID3 = idle.ID, Data = 5000.0 } });
             Application.DoEvents();
             Assert.Contains(vehicle, shown.GetVehicles());
