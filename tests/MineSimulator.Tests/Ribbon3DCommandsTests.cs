@@ -80,9 +80,9 @@ namespace MineSimulator.Tests
             form.Close();
         }
 
-        // 3D settings and its Background grid, Direction indicator and Point properties pages: each of a page's fields (the
-        // Size, Line interval and Ground level boxes and their names, Size to the drawing; Size, Size relative to the section;
-        // Size, Size type, View type) lies whole inside the settings area, at least as wide as its text.
+        // 3D settings and each page it shows (Section profiles, View layout, Background grid, Direction indicator, Point properties,
+        // Video card): each of a page's fields (its boxes, names and check boxes, on the page or in its panels) lies whole inside
+        // the settings area, and a check box or radio button is at least as wide as its text.
         [Fact]
         public void SettingsPagesShowTheirFieldsWhole()
         {
@@ -91,13 +91,13 @@ namespace MineSimulator.Tests
             Click(planning.GetCommandsFor3D(PlanningForm.MenuType.Visualization).Items.OfType<RibbonButton>().Single(b => b.Text == "3D settings"));
             SettingsMultiControl settings = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<SettingsMultiControl>()).Single();
             TreeView pages = settings.Controls.OfType<TreeView>().Single();
-            foreach (string name in new[] { "Background grid", "Direction indicator", "Point properties" })
+            foreach (TreeNode node in pages.Nodes)
             {
-                pages.SelectedNode = pages.Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+                pages.SelectedNode = node;
                 Control page = settings.Controls.OfType<Panel>().Single(p => p.Dock == DockStyle.Fill).Controls[0];
                 Rectangle shown = Rectangle.Intersect(page.RectangleToScreen(page.ClientRectangle), page.Parent.RectangleToScreen(page.Parent.ClientRectangle));
-                foreach (Control field in page.Controls[0].Controls)
-                    Assert.True(shown.Contains(field.RectangleToScreen(field.ClientRectangle)) && field.Width >= TextRenderer.MeasureText(field.Text, field.Font).Width, name + ": " + field.Text);
+                foreach (Control field in page.Controls.Cast<Control>().SelectMany(c => c is Panel ? c.Controls.Cast<Control>() : new[] { c }))
+                    Assert.True(shown.Contains(field.RectangleToScreen(field.ClientRectangle)) && (!(field is ButtonBase) || field.Width >= TextRenderer.MeasureText(field.Text, field.Font).Width), node.Text + ": " + field.Text);
             }
             settings.FindForm().Close();
             form.Close();

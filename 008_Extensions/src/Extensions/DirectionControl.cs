@@ -23,7 +23,6 @@ namespace Extensions
 			panel.Dock = DockStyle.Fill;
 			panel.Controls.AddRange(new Control[] { new Label { Text = "Size" }, numericSize, checkBoxRelative });
 			Controls.Add(panel);
-			Dock = DockStyle.Fill;
 		}
 
 		public void ShowDirection(Direction direction)

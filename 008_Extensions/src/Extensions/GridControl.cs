@@ -32,7 +32,6 @@ namespace Extensions
 				new Label { Text = "Ground level" }, numericGround,
 				checkBoxAuto });
 			Controls.Add(panel);
-			Dock = DockStyle.Fill;
 		}
 
 		/// <summary>

@@ -22,7 +22,6 @@ namespace Extensions
 				new Label { Text = "Size type" }, numericSizeType,
 				new Label { Text = "View type" }, numericViewType });
 			Controls.Add(panel);
-			Dock = DockStyle.Fill;
 		}
 
 		public int PointSize

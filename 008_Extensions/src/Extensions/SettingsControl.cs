@@ -16,6 +16,14 @@ namespace Extensions
 		private bool enabled = true;
 
 		/// <summary>
+		/// The panel fills where it is shown: its page of the settings dialog or its own window.
+		/// </summary>
+		public SettingsControl()
+		{
+			Dock = DockStyle.Fill;
+		}
+
+		/// <summary>
 		/// Initializes this control with a manager and caption.
 		/// </summary>
 		/// <param name="eventManager">The ActionListener to pass events to.</param>
