@@ -381,7 +381,6 @@ namespace SyvoLia.Baseclasses
         BreakEnd,
         BreakReplacement,
         Null,
-        Time,
         Custom,
         ShiftChange,
         Offline,
@@ -395,7 +394,8 @@ namespace SyvoLia.Baseclasses
         ShiftCon = Start,
         WorkOn = Start,
         WorkBreak = MealBreak,
-        WorkOut = ShiftEnd
+        WorkOut = ShiftEnd,
+        Time = Start
     } 
 
     /// <summary>

@@ -733,7 +733,7 @@ namespace MineSimulator.Tests
                     MineVehicle loader = (MineVehicle)model.ModelData.Vehicles[0];
                     DrillrigVehicle drill = (DrillrigVehicle)DataStorage.CreateVehicle(MineVehicle.VehicleTypeEnum.Drillrig, "Drill", Guid.NewGuid());
                     drill.IdleLocationID = loader.IdleLocationID;
-                    drill.ShiftSchedule = loader.ShiftSchedule;
+                    drill.ShiftScheduleGUID = loader.ShiftScheduleGUID;
                     drill.MechanicalAvailability = new Availability();
                     drill.AdvanceLength.ValueList[0] = 4;
                     model.ModelData.Vehicles.Add(drill);

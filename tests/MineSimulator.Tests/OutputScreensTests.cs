@@ -37,7 +37,7 @@ namespace MineSimulator.Tests
             MineVehicle first = Model.ModelData.Vehicles.Cast<MineVehicle>().Last();
             MineVehicle truck = DataStorage.CreateVehicle(MineVehicle.VehicleTypeEnum.Truck, "Truck 2", Guid.NewGuid());
             truck.IdleLocationID = first.IdleLocationID;
-            truck.ShiftSchedule = first.ShiftSchedule;
+            truck.ShiftScheduleGUID = first.ShiftScheduleGUID;
             truck.MechanicalAvailability = new Availability();
             Model.ModelData.Vehicles.Add(truck);
             // As typed on the vehicle cost screen: 100 an hour for fuel, 3 650 000 invested and written off in a year.

@@ -49,11 +49,14 @@ namespace MineSimulator.Tests
                 shift.SetTime(day, 0, new ShiftTimeInfo(6 * 3600, ShiftTimeTypeEnum.Start));
                 shift.SetTime(day, 1, new ShiftTimeInfo(14 * 3600, ShiftTimeTypeEnum.ShiftEnd));
             }
+            // As the shift screen defines it and the fleet screen gives it to each vehicle, in advanced shift mode.
+            ModelDataHolder.DefinedShiftSchedules.Add(shift);
+            model.Settings.UseEasyShiftScheduling = false;
             foreach (MineVehicle.VehicleTypeEnum type in new[] { MineVehicle.VehicleTypeEnum.Loader, MineVehicle.VehicleTypeEnum.Truck })
             {
                 MineVehicle vehicle = DataStorage.CreateVehicle(type, type.ToString(), Guid.NewGuid());
                 vehicle.IdleLocationID = dump.ID;
-                vehicle.ShiftSchedule = shift;
+                vehicle.ShiftScheduleGUID = shift.GUID;
                 // As the fleet screen adds a vehicle.
                 vehicle.MechanicalAvailability = new Availability();
                 model.Vehicles.Add(vehicle);

@@ -44,7 +44,7 @@ namespace SyvoLia.Tests
             foreach (MineVehicle v in new[] { drill, charger, bolter, blaster })
             {
                 v.IdleLocationID = junction.ID;
-                v.ShiftSchedule = mine.Loader.ShiftSchedule;
+                v.ShiftScheduleGUID = mine.Loader.ShiftSchedule.GUID;
                 model.Vehicles.Add(v);
             }
             model.Settings = mine.Sim.Settings;
@@ -90,14 +90,16 @@ namespace SyvoLia.Tests
                 drill.AdvanceLength.ValueList[0] = 4;
                 drill.AllowedActivities = new List<ActivityTypeEnum> { ActivityTypeEnum.Drilling };
                 drill.AutomationSettings.Enable = ticked;
-                drill.ShiftSchedule = new Shift(ShiftTypeEnum.Adjusted, Guid.Empty);
+                Shift shift = new Shift(ShiftTypeEnum.Adjusted, Guid.Empty);
                 for (int day = 0; day < 7; day++)
                 {
-                    drill.ShiftSchedule.SetTime(day, 0, new ShiftTimeInfo(6 * 3600, ShiftTimeTypeEnum.Start));
-                    drill.ShiftSchedule.SetTime(day, 1, new ShiftTimeInfo(7 * 3600, ShiftTimeTypeEnum.MealBreak));
-                    drill.ShiftSchedule.SetTime(day, 2, new ShiftTimeInfo(8 * 3600, ShiftTimeTypeEnum.Start));
-                    drill.ShiftSchedule.SetTime(day, 3, new ShiftTimeInfo(14 * 3600, ShiftTimeTypeEnum.ShiftEnd));
+                    shift.SetTime(day, 0, new ShiftTimeInfo(6 * 3600, ShiftTimeTypeEnum.Start));
+                    shift.SetTime(day, 1, new ShiftTimeInfo(7 * 3600, ShiftTimeTypeEnum.MealBreak));
+                    shift.SetTime(day, 2, new ShiftTimeInfo(8 * 3600, ShiftTimeTypeEnum.Start));
+                    shift.SetTime(day, 3, new ShiftTimeInfo(14 * 3600, ShiftTimeTypeEnum.ShiftEnd));
                 }
+                ModelDataHolder.DefinedShiftSchedules.Add(shift);
+                drill.ShiftScheduleGUID = shift.GUID;
                 model.Vehicles.Add(drill);
                 model.Settings = mine.Sim.Settings;
                 model.SetupSimulator(mine.Sim, false);

@@ -137,7 +137,7 @@ namespace SyvoLia.Tests
             foreach (MineVehicle v in vehicles)
             {
                 v.IdleLocationID = crusherData.ID;
-                v.ShiftSchedule = mine.Loader.ShiftSchedule;
+                v.ShiftScheduleGUID = mine.Loader.ShiftSchedule.GUID;
                 model.Vehicles.Add(v);
             }
             model.Settings = mine.Sim.Settings;

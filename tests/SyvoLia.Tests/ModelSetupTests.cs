@@ -41,7 +41,7 @@ namespace SyvoLia.Tests
             model.Layout.AddSection(Drift(hpAt, loadAt));
             model.Vehicles.Add(mine.Loader.TheVehicle);
             model.Vehicles.Add(mine.Truck.TheVehicle);
-            mine.Loader.TheVehicle.ShiftSchedule = mine.Truck.TheVehicle.ShiftSchedule = mine.Loader.ShiftSchedule;
+            mine.Loader.TheVehicle.ShiftScheduleGUID = mine.Truck.TheVehicle.ShiftScheduleGUID = mine.Loader.ShiftSchedule.GUID;
             model.Settings = mine.Sim.Settings;
 
             model.SetupSimulator(mine.Sim, false);
@@ -55,6 +55,38 @@ namespace SyvoLia.Tests
             mine.WaitForEnd();
             Assert.Equal(SimulationFinishStateEnum.Ok, mine.Result);
             Assert.True(dump.StatisticTotalRecievedKilos[(int)RockTypeEnum.Ore] >= 20 * truck.TrammingCapacity, "received " + dump.StatisticTotalRecievedKilos[(int)RockTypeEnum.Ore]);
+        }
+
+        /// <summary>
+        /// A truck with nothing to do, run a day from midnight through SetupSimulator: in advanced shift mode on a schedule typed as
+        /// the shift screen types it (06:00, meal break 10:00, 10:30, 14:00 marked shift end) it takes its meal break and is off
+        /// shift 16 h; in easy mode, on the fleet's 10 hours per shift, it works from midnight to 10:00 and is off shift 14 h.
+        /// </summary>
+        [Fact]
+        public void TruckRunsOnTheShiftTheScreensGiveIt()
+        {
+            foreach (bool easy in new[] { false, true })
+            {
+                SmallMine mine = new SmallMine(1) { StartDate = new DateTime(2024, 1, 1) };
+                ModelDataHolder model = new ModelDataHolder { Settings = mine.Sim.Settings };
+                model.Settings.UseEasyShiftScheduling = easy;
+                model.Vehicles.HoursPerShift = 10;
+                Shift typed = new Shift(ShiftTypeEnum.Valid, Guid.Empty);
+                for (int day = 0; day < 7; day++)
+                    for (int i = 0; i < 4; i++)
+                        typed.SetTime(day, i, new ShiftTimeInfo(new[] { 6, 10, 10.5, 14 }[i] * 3600, i == 3 ? ShiftTimeTypeEnum.ShiftEnd : i == 1 ? ShiftTimeTypeEnum.MealBreak : ShiftTimeTypeEnum.Time));
+                ModelDataHolder.DefinedShiftSchedules.Add(typed);
+                LocationData hp = new LocationData { Name = "hp", Type = BaseLocation.LocationTypeEnum.HP };
+                hp.GetSpace().SetPosition(new Vertex(0, 0, 0));
+                model.Layout.AddObject(hp);
+                model.Vehicles.Add(new TruckVehicle(false, Guid.Empty) { Name = "truck", Type = MineVehicle.VehicleTypeEnum.Truck, IdleLocationID = hp.ID, ShiftScheduleGUID = typed.GUID });
+                model.SetupSimulator(mine.Sim, false);
+                mine.Run(1);
+                mine.WaitForEnd();
+                double[] times = mine.Sim.Vehicles[0].TheVehicle.StatisticsTimePerTimeTypePerPeriod[0].Times;
+                Assert.Equal((easy ? 14 : 16) * 3600, times[(int)ObjectStateEnum.OffShift], 3);
+                Assert.Equal(easy, times[(int)ObjectStateEnum.MealBreak] == 0);
+            }
         }
 
         [Fact]

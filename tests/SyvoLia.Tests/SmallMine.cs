@@ -73,6 +73,9 @@ namespace SyvoLia.Tests
             }
             foreach (MineVehicleProcess vp in Sim.Vehicles)
                 vp.AssignShiftSchedule(shift);
+            // A model's vehicles name the shift as the shift and fleet screens set it: a defined schedule, in advanced shift mode.
+            ModelDataHolder.DefinedShiftSchedules.Add(shift);
+            Sim.Settings.UseEasyShiftScheduling = false;
         }
 
         /// <summary>
