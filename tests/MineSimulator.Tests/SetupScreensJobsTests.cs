@@ -264,20 +264,36 @@ namespace MineSimulator.Tests
             Assert.Equal(new[] { "500000/40", "750000/55" }, names.Select(n => costs[row(n), "InvCost"] + "/" + costs[row(n), "Fuel"]));
         }
 
-        // Normal chosen as the general settings' work time distribution, saved from the ribbon, is the one the screen of
-        // the model opened again shows.
+        // Normal chosen as the general settings' work time distribution, advanced shift schedules and availability and the search
+        // for the closest vehicle ticked, the third work mode chosen and an LG seed typed, saved from the ribbon, are what the
+        // screen of the model opened again shows, after the search and the seed, which all models share, went back to a new
+        // start's.
         [Fact]
-        public void WorkTimeDistributionIsSavedAndReadBack()
+        public void GeneralSettingsAreSavedAndReadBack()
         {
             object outArg;
             string error;
             Assert.True(DataStorage.Instance.SaveData(db, new object[] { Model.ModelData, new History(-1, "Settings", "Mine", "User", DateTime.Today), false, false }, out outArg, out error), error);
             OpenSaved();
-            ComboBox types = Find<ComboBox>(Tab<GeneralSettingsForm>(), "comboBoxWorkTimeDistribution");
+            GeneralSettingsForm screen = Tab<GeneralSettingsForm>();
+            ComboBox types = Find<ComboBox>(screen, "comboBoxWorkTimeDistribution");
             types.SelectedIndex = types.FindStringExact("Normal");
+            string[] boxes = { "checkBoxUseAdvancedShiftScheduling", "checkBoxUseAdvancedAvailability", "checkBoxSearchForClosestVehicle" };
+            foreach (string box in boxes)
+                Find<CheckBox>(screen, box).Checked = true;
+            Find<ComboBox>(screen, "comboBoxWorkMode").SelectedIndex = 2;
+            Find<C1.Win.C1Input.C1NumericEdit>(screen, "textBoxLGSeed").Value = 12345;
             Assert.Empty(Messages(() => MainWindow.Call(window, "ribbonButtonSave_Click", null, EventArgs.Empty)));
+            GeneralSettings.SearchForBestVehicle = false;
+            SimCore.CDistribution.LCGSeed = 0;
             OpenSaved();
-            Assert.Equal("Normal", Find<ComboBox>(Tab<GeneralSettingsForm>(), "comboBoxWorkTimeDistribution").Text);
+            screen = Tab<GeneralSettingsForm>();
+            Assert.Equal("Normal", Find<ComboBox>(screen, "comboBoxWorkTimeDistribution").Text);
+            Assert.All(boxes, box => Assert.True(Find<CheckBox>(screen, box).Checked, box));
+            Assert.Equal(2, Find<ComboBox>(screen, "comboBoxWorkMode").SelectedIndex);
+            Assert.Equal(12345L, Convert.ToInt64(Find<C1.Win.C1Input.C1NumericEdit>(screen, "textBoxLGSeed").Value));
+            GeneralSettings.SearchForBestVehicle = false;
+            SimCore.CDistribution.LCGSeed = 0;
         }
 
         // The general settings' Report period list names each report period once.

@@ -1034,7 +1034,7 @@ namespace MineSimulator.Forms
 			}
 			this.textBoxGeneralLength.Value = (int)Math.Round(ModelData.Settings.Convert2SmallDistanceFromMeters(SyvoLia.Baseclasses.GeneralSettings.GeneralLength), 0);
 			// SearchForBestVehicle is static on GeneralSettings, so it is shared by every model
-			// rather than stored in ModelData.Settings.
+			// open; ModelData.Settings saves it, and opening a model sets it.
 			this.checkBoxSearchForClosestVehicle.Checked = SyvoLia.Baseclasses.GeneralSettings.SearchForBestVehicle;
 			for (int i = 0; i < this.comboBoxLightVehicleDisturbance.Items.Count; i++) {
 				if (((SimDataStorage.ListItemInfo)this.comboBoxLightVehicleDisturbance.Items[i]).GUID.Equals(ModelData.Settings.LightVehicleDisturbance)) {

@@ -38,6 +38,13 @@ namespace SyvoLia.Baseclasses
             info.AddValue("stCurrency", Currency);
             info.AddValue("stBasic", BasicSetup);
             info.AddValue("stWorkTimeDistr", WorkTimeDistributionType);
+            info.AddValue("stEasyShift", UseEasyShiftScheduling);
+            info.AddValue("stEasyAvail", UseEasyAvailability);
+            info.AddValue("stNonVehShift", ShiftForNonVehicleActivties);
+            info.AddValue("stWorkMode", WorkModeInfo);
+            info.AddValue("stBestVeh", SearchForBestVehicle);
+            info.AddValue("stLCGSeed", LCGSeed);
+            info.AddValue("stMGSeed", MGSeed);
         }
 
         /// <summary>
@@ -58,6 +65,13 @@ namespace SyvoLia.Baseclasses
                     case "stCurrency": Currency = (string)entry.Value; break;
                     case "stBasic": BasicSetup = (bool)entry.Value; break;
                     case "stWorkTimeDistr": WorkTimeDistributionType = (int)entry.Value; break;
+                    case "stEasyShift": UseEasyShiftScheduling = (bool)entry.Value; break;
+                    case "stEasyAvail": UseEasyAvailability = (bool)entry.Value; break;
+                    case "stNonVehShift": ShiftForNonVehicleActivties = (Guid)entry.Value; break;
+                    case "stWorkMode": WorkModeInfo = (WorkModeInformation)entry.Value; break;
+                    case "stBestVeh": SearchForBestVehicle = (bool)entry.Value; break;
+                    case "stLCGSeed": LCGSeed = (long)entry.Value; break;
+                    case "stMGSeed": MGSeed = (long)entry.Value; break;
                 }
             }
         }
