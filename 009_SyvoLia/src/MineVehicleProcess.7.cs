@@ -432,6 +432,10 @@ namespace SyvoLia.Baseclasses
         {
             lastShiftTime = Simulator.Instance.CurrentSimulationTime;
 
+            // Working, given when the shift is on as it is set up, is being at work.
+            if (timeType == ShiftTimeTypeEnum.Working)
+                timeType = ShiftTimeTypeEnum.WorkOn;
+
             // WorkBreakNoWork is treated as a normal break, but it also pauses any running PM. Any
             // later event resumes a PM that was stopped.
             if (timeType == ShiftTimeTypeEnum.WorkBreakNoWork)
@@ -606,6 +610,7 @@ namespace SyvoLia.Baseclasses
                     break;
 
 
+                case ShiftTimeTypeEnum.Working:
                 case ShiftTimeTypeEnum.WorkOn:
 
                     AutomationEnabled = true;

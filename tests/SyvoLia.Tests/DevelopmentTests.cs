@@ -72,11 +72,13 @@ namespace SyvoLia.Tests
         /// to 08:00, run to 09:30, once with "Can work autonomous" unticked and once ticked as the fleet vehicle's Advanced
         /// page sets it (AutomationSettings.Enable, no automation shift): unticked, the rig stops drilling through the break
         /// and the round is not done by 09:30; ticked, it drills on through the break, which its statistics show as the
-        /// sub-state OnBreakAutomation for the break's hour, and the round is done.
+        /// sub-state OnBreakAutomation for the break's hour, and the round is done. The same with an automation shift from
+        /// 05:00 to 12:00 chosen on the page, which is on when the run starts.
         /// </summary>
         [Fact]
         public void DrillRigTickedToWorkAutonomousDrillsOnThroughTheShiftBreak()
         {
+            foreach (bool automationShift in new[] { false, true })
             foreach (bool ticked in new[] { false, true })
             {
                 SmallMine mine = new SmallMine(3.5 / 24);
@@ -90,6 +92,17 @@ namespace SyvoLia.Tests
                 drill.AdvanceLength.ValueList[0] = 4;
                 drill.AllowedActivities = new List<ActivityTypeEnum> { ActivityTypeEnum.Drilling };
                 drill.AutomationSettings.Enable = ticked;
+                if (automationShift)
+                {
+                    Shift automation = new Shift(ShiftTypeEnum.Adjusted, Guid.Empty);
+                    for (int day = 0; day < 7; day++)
+                    {
+                        automation.SetTime(day, 0, new ShiftTimeInfo(5 * 3600, ShiftTimeTypeEnum.Start));
+                        automation.SetTime(day, 1, new ShiftTimeInfo(12 * 3600, ShiftTimeTypeEnum.ShiftEnd));
+                    }
+                    ModelDataHolder.DefinedShiftSchedules.Add(automation);
+                    drill.AutomationSettings.ShiftID = automation.GUID;
+                }
                 Shift shift = new Shift(ShiftTypeEnum.Adjusted, Guid.Empty);
                 for (int day = 0; day < 7; day++)
                 {

@@ -60,12 +60,15 @@ namespace SyvoLia.Tests
         /// <summary>
         /// A truck with nothing to do, run a day from midnight through SetupSimulator: in advanced shift mode on a schedule typed as
         /// the shift screen types it (06:00, meal break 10:00, 10:30, 14:00 marked shift end) it takes its meal break and is off
-        /// shift 16 h; in easy mode, on the fleet's 10 hours per shift, it works from midnight to 10:00 and is off shift 14 h.
+        /// shift 16 h; on a night shift typed as 06:00 marked shift end and 22:00, it works from midnight to 06:00, is off shift
+        /// 16 h and works again from 22:00; in easy mode, on the fleet's 10 hours per shift, it works from midnight to 10:00 and
+        /// is off shift 14 h.
         /// </summary>
         [Fact]
         public void TruckRunsOnTheShiftTheScreensGiveIt()
         {
             foreach (bool easy in new[] { false, true })
+            foreach (bool night in new[] { false, true })
             {
                 SmallMine mine = new SmallMine(1) { StartDate = new DateTime(2024, 1, 1) };
                 ModelDataHolder model = new ModelDataHolder { Settings = mine.Sim.Settings };
@@ -73,8 +76,14 @@ namespace SyvoLia.Tests
                 model.Vehicles.HoursPerShift = 10;
                 Shift typed = new Shift(ShiftTypeEnum.Valid, Guid.Empty);
                 for (int day = 0; day < 7; day++)
-                    for (int i = 0; i < 4; i++)
-                        typed.SetTime(day, i, new ShiftTimeInfo(new[] { 6, 10, 10.5, 14 }[i] * 3600, i == 3 ? ShiftTimeTypeEnum.ShiftEnd : i == 1 ? ShiftTimeTypeEnum.MealBreak : ShiftTimeTypeEnum.Time));
+                    if (night)
+                    {
+                        typed.SetTime(day, 0, new ShiftTimeInfo(6 * 3600, ShiftTimeTypeEnum.ShiftEnd));
+                        typed.SetTime(day, 1, new ShiftTimeInfo(22 * 3600, ShiftTimeTypeEnum.Time));
+                    }
+                    else
+                        for (int i = 0; i < 4; i++)
+                            typed.SetTime(day, i, new ShiftTimeInfo(new[] { 6, 10, 10.5, 14 }[i] * 3600, i == 3 ? ShiftTimeTypeEnum.ShiftEnd : i == 1 ? ShiftTimeTypeEnum.MealBreak : ShiftTimeTypeEnum.Time));
                 ModelDataHolder.DefinedShiftSchedules.Add(typed);
                 LocationData hp = new LocationData { Name = "hp", Type = BaseLocation.LocationTypeEnum.HP };
                 hp.GetSpace().SetPosition(new Vertex(0, 0, 0));
@@ -85,7 +94,7 @@ namespace SyvoLia.Tests
                 mine.WaitForEnd();
                 double[] times = mine.Sim.Vehicles[0].TheVehicle.StatisticsTimePerTimeTypePerPeriod[0].Times;
                 Assert.Equal((easy ? 14 : 16) * 3600, times[(int)ObjectStateEnum.OffShift], 3);
-                Assert.Equal(easy, times[(int)ObjectStateEnum.MealBreak] == 0);
+                Assert.Equal(easy || night, times[(int)ObjectStateEnum.MealBreak] == 0);
             }
         }
 
