@@ -495,6 +495,9 @@ namespace SyvoLia.Baseclasses
         private void ProcessFailed(Exception ex)
         {
             ErrorResult = ex.Message;
+            // The failing process is still the current one. With the ready queue emptied first, it
+            // hands control to no other process when the teardown terminates it.
+            CGlobal.ReadyQueue.Clear();
             ExitSimulation();
         }
         #endregion init and startup

@@ -21,6 +21,7 @@ namespace SyvoLia.Tests
         public readonly List<string> Errors = new List<string>();
         public readonly ManualResetEvent Done = new ManualResetEvent(false);
         public SimulationFinishStateEnum Result = SimulationFinishStateEnum.Error;
+        public string Message;
         public RecipientLocation DumpPoint;
         public ProductionLocation LoadingPoint;
         public LoaderVehicleProcess Loader;
@@ -109,7 +110,7 @@ namespace SyvoLia.Tests
 
         public void Run(double days)
         {
-            Assert.True(Sim.Start(StartDate, StartDate.AddDays(days), (s, id, msg) => { Result = s; Done.Set(); }, true, Guid.NewGuid()));
+            Assert.True(Sim.Start(StartDate, StartDate.AddDays(days), (s, id, msg) => { Result = s; Message = msg; Done.Set(); }, true, Guid.NewGuid()));
         }
 
         public void WaitForEnd()
@@ -212,6 +213,40 @@ namespace SyvoLia.Tests
             {
                 Hold(3600);
                 throw new InvalidOperationException("process failed");
+            }
+        }
+
+        /// <summary>
+        /// A run of three vehicles, the first a truck that throws an hour in, ends as Error with the truck's message and
+        /// leaves the simulator ready for the next run, run after run (the teardown's thread timing varies).
+        /// </summary>
+        [Fact]
+        public void FailingVehicleEndsTheRunWithItsError()
+        {
+            for (int run = 0; run < 20; run++)
+            {
+                SmallMine mine = new SmallMine(0.25);
+                mine.Sim.Vehicles.Insert(0, new FailingTruck(mine.DumpPoint.ID));
+                mine.Run(0.25);
+                Assert.True(mine.Done.WaitOne(TimeSpan.FromSeconds(20)), "the run did not end");
+                Assert.Equal(SimulationFinishStateEnum.Error, mine.Result);
+                Assert.Equal("truck failed", mine.Message);
+                Assert.Contains("truck failed", Assert.Single(mine.Errors));
+                Assert.Equal(SimulationStateEnum.ReadyForRestart, mine.Sim.State);
+            }
+        }
+
+        private class FailingTruck : TruckVehicleProcess
+        {
+            public FailingTruck(Guid idleAt)
+                : base(false, new TruckVehicle(false, Guid.Empty) { Name = "failing", Type = MineVehicle.VehicleTypeEnum.Truck, IdleLocationID = idleAt })
+            {
+            }
+
+            protected override bool Init()
+            {
+                Hold(3600);
+                throw new InvalidOperationException("truck failed");
             }
         }
 
