@@ -15,8 +15,10 @@ namespace SyvoLia.Baseclasses
                     continue;
                 if (info.Areas == null || info.Areas.Count == 0)
                     error += "An area availability has no areas.\n";
-                if (!info.Mtbf.Verify(out listError) || !info.Mttr.Verify(out listError))
-                    error += listError;
+                foreach (DistributionInfoList list in new[] { info.Mtbf, info.Mttr })
+                    foreach (DistributionInfo distribution in list)
+                        if (!distribution.Verify(out listError))
+                            error += listError + "\n";
             }
             return error == "";
         }

@@ -126,8 +126,8 @@ namespace SyvoLia.Baseclasses
         public Guid Id = Guid.NewGuid();
         public bool Enable = true;
         public List<int> Areas;
-        public DistributionInfoList Mtbf = new DistributionInfoList();
-        public DistributionInfoList Mttr = new DistributionInfoList();
+        public DistributionInfoList Mtbf = new DistributionInfoList(false);
+        public DistributionInfoList Mttr = new DistributionInfoList(false);
     }
 
     [Serializable]
