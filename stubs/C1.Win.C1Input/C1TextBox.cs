@@ -94,7 +94,8 @@ namespace C1.Win.C1Input
             {
                 bool percent = text.EndsWith(CultureInfo.CurrentCulture.NumberFormat.PercentSymbol);
                 decimal d = decimal.Parse(percent ? text.Substring(0, text.Length - 1) : text, NumberStyles.Any, CultureInfo.CurrentCulture);
-                return System.Convert.ChangeType(percent ? d / 100 : d, dataType, CultureInfo.CurrentCulture);
+                // A quoted '%' of a custom format ("#0.# '%'") is text: the value was shown unscaled.
+                return System.Convert.ChangeType(percent && !CustomFormat.Contains("'%'") ? d / 100 : d, dataType, CultureInfo.CurrentCulture);
             }
             return TypeDescriptor.GetConverter(dataType).ConvertFromString(null, CultureInfo.CurrentCulture, text);
         }
