@@ -78,7 +78,7 @@ namespace MineSimulator.Tests
         /// <summary>Saves the model's screens as MainForm does; each message the program's box shows is closed and given back.</summary>
         private string[] SaveDirtyForms() => Messages(() => MainWindow.Call(window, "SaveDirtyForms", Model));
 
-        /// <summary>Runs the action; each message the program's box shows meanwhile is closed and given back.</summary>
+        /// <summary>Runs the action; each message the program's box or a MessageBox shows meanwhile is closed and given back.</summary>
         private static string[] Messages(Action action)
         {
             List<string> messages = new List<string>();
@@ -86,9 +86,9 @@ namespace MineSimulator.Tests
             {
                 timer.Tick += (s, e) =>
                 {
-                    foreach (MessageDialog dialog in Application.OpenForms.OfType<MessageDialog>().Where(f => f.Visible).ToList())
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Visible && (f is MessageDialog || f.GetType().Name == "MessageBoxForm")).ToList())
                     {
-                        messages.Add(Find<Label>(dialog, "labelText").Text);
+                        messages.Add(dialog is MessageDialog ? Find<Label>(dialog, "labelText").Text : (string)MainWindow.Get(dialog, "msgbox_text"));
                         dialog.Close();
                     }
                 };
@@ -267,7 +267,11 @@ namespace MineSimulator.Tests
         // Normal chosen as the general settings' work time distribution, advanced shift schedules and availability and the search
         // for the closest vehicle ticked, the third work mode chosen and an LG seed typed, saved from the ribbon, are what the
         // screen of the model opened again shows, after the search and the seed, which all models share, went back to a new
-        // start's.
+        // start's. So is a value set on each page of the Model options dialog its Edit button opens, OK'd: time data collected
+        // during travel; area 1's availability, constant MTBF 100 h and MTTR 2 h, enabled; the middle CM work option, idling
+        // away from the current location, the development sequence tested, locations not released during breaks and the
+        // shortest distance searched; a 5 minute activity switch time; 3 trucks at most, switched instantly, and a 20 s
+        // penalty; the second meeting mode, the rolling resistance (3 %) passed on the way.
         [Fact]
         public void GeneralSettingsAreSavedAndReadBack()
         {
@@ -283,6 +287,43 @@ namespace MineSimulator.Tests
                 Find<CheckBox>(screen, box).Checked = true;
             Find<ComboBox>(screen, "comboBoxWorkMode").SelectedIndex = 2;
             Find<C1.Win.C1Input.C1NumericEdit>(screen, "textBoxLGSeed").Value = 12345;
+            string[] refused = null;
+            Click<Dialog_boxes.OptionDialog>(screen, "buttonEditModelOptions", d =>
+            {
+                Find<CheckBox>(OptionsPage(d, "Statistics"), "checkBoxCollectTimeDataDuringTravel").Checked = true;
+                Control page = OptionsPage(d, "Area availability");
+                foreach (ComboBox distributions in new[] { Find<ComboBox>(page, "comboBoxDistributionMtbf"), Find<ComboBox>(page, "comboBoxDistributionMttr") })
+                    distributions.SelectedIndex = distributions.FindStringExact("Constant");
+                C1FlexGrid areas = Find<C1FlexGrid>(page, "netFlexGridAreaAvailabilities");
+                Type(areas, 2, areas.Cols["MineArea"].SafeIndex, "1");
+                Type(areas, 2, 2, "100");
+                Type(areas, 2, 3, "2");
+                MainWindow.Click(areas, areas.GetCellRect(2, areas.Cols["Enable"].SafeIndex));
+                MainWindowJobsTests.WaitFor(() => Equals(areas[2, "Enable"], true));
+                page = OptionsPage(d, "Sim. logic");
+                Find<TrackBar>(page, "trackBarWorkOptionWhenAlone").Value = 1;
+                Find<CheckBox>(page, "checkBoxPerformIdleAtCurrentLocation").Checked = false;
+                Find<CheckBox>(page, "checkBoxTestDevelopmentSequence").Checked = true;
+                Find<ComboBox>(page, "comboBoxLockMode").SelectedIndex = 1;
+                Find<CheckBox>(page, "checkBoxSearchShortestDistanceWithinSamePriority").Checked = true;
+                page = OptionsPage(d, "Sim. logic2");
+                Find<CheckBox>(page, "checkBoxEnableActivitySwitchTime").Checked = true;
+                Type(Find<C1FlexGrid>(page, "netFlexGridTime"), 1, 1, "5");
+                page = OptionsPage(d, "Truck settings");
+                Find<CheckBox>(page, "checkBoxUnlimitedTrucksPerLocation").Checked = false;
+                TypeInto(Find<C1.Win.C1Input.C1NumericEdit>(page, "textBoxMaximumTrucksToAssign"), "3");
+                Find<CheckBox>(page, "checkBoxTruckSwitchIsInstant").Checked = true;
+                TypeInto(Find<C1.Win.C1Input.C1NumericEdit>(page, "textBoxTimePeneltyPerLoaderWhenMultipleLoadersPerTrucksAreUsed"), "20");
+                page = OptionsPage(d, "Haulway settings");
+                Find<Control>(page, "textBoxRolling").Focus();
+                Find<ComboBox>(page, "comboBoxMeetingModeForVehicles").Focus();
+                Find<ComboBox>(page, "comboBoxMeetingModeForVehicles").SelectedIndex = 1;
+                refused = Messages(() => ((Button)d.AcceptButton).PerformClick());
+                // A page that refuses OK keeps the dialog open: it is cancelled, and the test fails on the page's message.
+                if (d.DialogResult != DialogResult.OK)
+                    d.DialogResult = DialogResult.Cancel;
+            });
+            Assert.Empty(refused);
             Assert.Empty(Messages(() => MainWindow.Call(window, "ribbonButtonSave_Click", null, EventArgs.Empty)));
             GeneralSettings.SearchForBestVehicle = false;
             SimCore.CDistribution.LCGSeed = 0;
@@ -292,6 +333,22 @@ namespace MineSimulator.Tests
             Assert.All(boxes, box => Assert.True(Find<CheckBox>(screen, box).Checked, box));
             Assert.Equal(2, Find<ComboBox>(screen, "comboBoxWorkMode").SelectedIndex);
             Assert.Equal(12345L, Convert.ToInt64(Find<C1.Win.C1Input.C1NumericEdit>(screen, "textBoxLGSeed").Value));
+            string shown = null;
+            Click<Dialog_boxes.OptionDialog>(screen, "buttonEditModelOptions", d =>
+            {
+                Control logic = OptionsPage(d, "Sim. logic"), truck = OptionsPage(d, "Truck settings");
+                C1FlexGrid areas = Find<C1FlexGrid>(OptionsPage(d, "Area availability"), "netFlexGridAreaAvailabilities");
+                shown = string.Join(" ", Find<CheckBox>(OptionsPage(d, "Statistics"), "checkBoxCollectTimeDataDuringTravel").Checked,
+                    areas[2, "Enable"], areas[2, "MineArea"], areas[2, 2], areas[2, 3], Find<TrackBar>(logic, "trackBarWorkOptionWhenAlone").Value,
+                    Find<CheckBox>(logic, "checkBoxPerformIdleAtCurrentLocation").Checked, Find<CheckBox>(logic, "checkBoxTestDevelopmentSequence").Checked,
+                    Find<ComboBox>(logic, "comboBoxLockMode").SelectedIndex, Find<CheckBox>(logic, "checkBoxSearchShortestDistanceWithinSamePriority").Checked,
+                    Find<CheckBox>(OptionsPage(d, "Sim. logic2"), "checkBoxEnableActivitySwitchTime").Checked, Find<C1FlexGrid>(OptionsPage(d, "Sim. logic2"), "netFlexGridTime")[1, 1],
+                    Find<CheckBox>(truck, "checkBoxUnlimitedTrucksPerLocation").Checked, Find<C1.Win.C1Input.C1NumericEdit>(truck, "textBoxMaximumTrucksToAssign").Value,
+                    Find<CheckBox>(truck, "checkBoxTruckSwitchIsInstant").Checked, Find<C1.Win.C1Input.C1NumericEdit>(truck, "textBoxTimePeneltyPerLoaderWhenMultipleLoadersPerTrucksAreUsed").Value,
+                    Find<ComboBox>(OptionsPage(d, "Haulway settings"), "comboBoxMeetingModeForVehicles").SelectedIndex, Find<Control>(OptionsPage(d, "Haulway settings"), "textBoxRolling").Text);
+                ((Button)d.CancelButton).PerformClick();
+            });
+            Assert.Equal("True True 1 100 2 1 False True 1 True True 5 False 3 True 20 1 3 %", shown);
             GeneralSettings.SearchForBestVehicle = false;
             SimCore.CDistribution.LCGSeed = 0;
         }
@@ -484,6 +541,15 @@ namespace MineSimulator.Tests
             machines.Select(machines.Rows.Fixed, machines.Cols["VehicleName"].SafeIndex);
             Application.DoEvents();
             TabControl pages = Find<TabControl>(Tab<FleetForm>(), "c1DockingTab1");
+            pages.SelectedIndex = pages.TabPages.Cast<TabPage>().ToList().FindIndex(p => p.Text == name);
+            Application.DoEvents();
+            return pages.SelectedTab;
+        }
+
+        /// <summary>Shows the Model options dialog's page of that name, as a click on its tab does.</summary>
+        private static Control OptionsPage(Form dialog, string name)
+        {
+            TabControl pages = dialog.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<TabControl>()).Single();
             pages.SelectedIndex = pages.TabPages.Cast<TabPage>().ToList().FindIndex(p => p.Text == name);
             Application.DoEvents();
             return pages.SelectedTab;

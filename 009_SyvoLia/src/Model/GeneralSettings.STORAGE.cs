@@ -45,6 +45,16 @@ namespace SyvoLia.Baseclasses
             info.AddValue("stBestVeh", SearchForBestVehicle);
             info.AddValue("stLCGSeed", LCGSeed);
             info.AddValue("stMGSeed", MGSeed);
+            info.AddValue("stSpentTimeStat", CollectSpentTimeStatisticsPerSection);
+            info.AddValue("stCMWorkLevel", WorkSimplificationLevelForCM);
+            info.AddValue("stIdleAtLoc", PerformIdleAtCurrentLocation);
+            info.AddValue("stTestDevSeq", TestDevelopmentSequence);
+            info.AddValue("stLockMode", LocationLockMode);
+            info.AddValue("stShortestDist", FindWorkWithShortestDistanceWithinSamePriority);
+            info.AddValue("stSwitchTimes", EnableActivitySwitchTimes);
+            info.AddValue("stSwitchTime", ActivitySwitchTimeForVehicles);
+            info.AddValue("stTruck", TruckSettings);
+            info.AddValue("stMeetMode", DefaultMeetingModeForVehicles);
         }
 
         /// <summary>
@@ -72,6 +82,16 @@ namespace SyvoLia.Baseclasses
                     case "stBestVeh": SearchForBestVehicle = (bool)entry.Value; break;
                     case "stLCGSeed": LCGSeed = (long)entry.Value; break;
                     case "stMGSeed": MGSeed = (long)entry.Value; break;
+                    case "stSpentTimeStat": CollectSpentTimeStatisticsPerSection = (bool)entry.Value; break;
+                    case "stCMWorkLevel": WorkSimplificationLevelForCM = (WorkSimplificationLevelForCMEnum)entry.Value; break;
+                    case "stIdleAtLoc": PerformIdleAtCurrentLocation = (bool)entry.Value; break;
+                    case "stTestDevSeq": TestDevelopmentSequence = (bool)entry.Value; break;
+                    case "stLockMode": LocationLockMode = (LocationLockModeEnum)entry.Value; break;
+                    case "stShortestDist": FindWorkWithShortestDistanceWithinSamePriority = (bool)entry.Value; break;
+                    case "stSwitchTimes": EnableActivitySwitchTimes = (bool)entry.Value; break;
+                    case "stSwitchTime": ActivitySwitchTimeForVehicles = (DistributionInfoList)entry.Value; break;
+                    case "stTruck": TruckSettings = (TruckSettingsInfo)entry.Value; break;
+                    case "stMeetMode": DefaultMeetingModeForVehicles = (MeetingModeEnum)entry.Value; break;
                 }
             }
         }
