@@ -497,6 +497,7 @@ namespace SyvoLia.Baseclasses
 			RemovedProcessLocations = null;
 			this.ProcessLocations = null;
 			AllMineAreas = null;
+			BlockedAreas.Clear();
 			// A fresh list replaces the old one instead of clearing it, so anyone still holding
 			// the previous StatisticsList keeps its data; if the field is null it stays null.
 			if (StatisticDateStatistics != null)

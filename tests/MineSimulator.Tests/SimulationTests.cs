@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using MineSimulator.Forms;
@@ -96,6 +98,41 @@ namespace MineSimulator.Tests
                 // The production screen finds the dump among the results' locations and shows its figures.
                 Assert.False(screens[4].Controls.Find("labelNoData", true)[0].Visible);
             }
+        }
+
+        /// <summary>
+        /// Runs the model as MainForm.StartSimulation starts it and gives the ore hauled from its loading point.
+        /// </summary>
+        private static long HauledOre(ModelDataHolder model)
+        {
+            ManualResetEvent done = new ManualResetEvent(false);
+            SimulationFinishStateEnum result = SimulationFinishStateEnum.Error;
+            string msg;
+            Assert.True(SimulationModelManager.StartSimulation(model, (total, step, text) => { }, (state, simID, onClient, error) => { result = state; done.Set(); },
+                new SimulationStartInfo(true, false, Guid.Empty, true), out msg) == model.ModelID, msg);
+            Assert.True(done.WaitOne(TimeSpan.FromSeconds(60)), "the run did not end");
+            Assert.Equal(SimulationFinishStateEnum.OK, result);
+            return model.Results.Layout.Locations.Single(l => l.Name == "load").StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore];
+        }
+
+        // An enabled availability of area 0, where the vehicles work, as the Model options' Area availability page sets it
+        // (constant, hours stored in seconds): out of service from the run's first hour to its fourth and from its fifth to
+        // its end. The same model run again without it starts with the area in service.
+        [Fact]
+        public void AreaOutOfServiceGetsLessHauled()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            AreaAvailabilityInfo area = new AreaAvailabilityInfo { Areas = new List<int> { 0 } };
+            DistributionInfo mtbf = new DistributionInfo(DistributionInfo.DistributionEnum.Constant), mttr = new DistributionInfo(DistributionInfo.DistributionEnum.Constant);
+            mtbf.ValueList[0] = 3600;
+            mttr.ValueList[0] = 3 * 3600;
+            area.Mtbf.AddToList(mtbf);
+            area.Mttr.AddToList(mttr);
+            model.AreaAvailabilities.Add(area);
+            long left = HauledOre(model);
+            model.AreaAvailabilities.Clear();
+            long hauled = HauledOre(model);
+            Assert.True(left > 0 && left < hauled, left + " of " + hauled);
         }
     }
 }

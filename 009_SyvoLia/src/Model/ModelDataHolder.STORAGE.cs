@@ -91,6 +91,8 @@ namespace SyvoLia.Baseclasses
             // The detailed amount statistics set for the model start their collector with the run.
             LoadingTransportStatCollectorInfo lt = LoadingTransportStatInfo;
             sim.LoadingTransportCollector = lt != null && lt.Enabled ? new LoadingTransportStatCollector(lt.TimeBetweenMeasure, lt.RunAlways, lt.Startdate, lt.Enddate) : null;
+            // The model's area availabilities take their areas out of service and back during the run.
+            sim.AreaAvailability = new AreaAvailabilityProcess(AreaAvailabilities);
         }
 
         /// <summary>
