@@ -134,5 +134,14 @@ namespace MineSimulator.Tests
             long hauled = HauledOre(model);
             Assert.True(left > 0 && left < hauled, left + " of " + hauled);
         }
+
+        // The truck unticked in the fleet screen's Active column: the loader has no truck to fill.
+        [Fact]
+        public void InactiveTruckHaulsNothing()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            model.Vehicles.Cast<MineVehicle>().Single(v => v.Type == MineVehicle.VehicleTypeEnum.Truck).IsActive = false;
+            Assert.Equal(0, HauledOre(model));
+        }
     }
 }

@@ -10,7 +10,7 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// Fills the simulator from this model: the settings, the resource pools, a MineLayout with one
         /// location per LocationData and one section per SectionData between the locations at its end
-        /// vertices (a development section for a drift to be developed), and one process per vehicle on the vehicle's shift: its easy shift in easy shift mode, else the defined schedule its id names. Without production, production plan locations are left out.
+        /// vertices (a development section for a drift to be developed), and one process per active vehicle on the vehicle's shift: its easy shift in easy shift mode, else the defined schedule its id names. Without production, production plan locations are left out.
         /// </summary>
         public void SetupSimulator(Simulator sim, bool useProduction)
         {
@@ -81,6 +81,8 @@ namespace SyvoLia.Baseclasses
             sim.Vehicles = new VehicleListProcess();
             foreach (MineVehicle veh in Vehicles)
             {
+                if (!veh.IsActive)
+                    continue;
                 MineVehicleProcess vp = CreateProcess(veh);
                 if (Settings.UseEasyShiftScheduling)
                     vp.AssignShiftSchedule(veh.ShiftUtilization, Vehicles.HoursPerShift, Vehicles.ShiftsPerWeek);
