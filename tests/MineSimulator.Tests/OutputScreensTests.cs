@@ -197,13 +197,15 @@ namespace MineSimulator.Tests
         }
 
         // The periodic statistics and production statistics screens show the run's total cost (the vehicles' total, in
-        // whole numbers) and the trucks' ton km.
+        // whole numbers; the vehicle cost screen's Total row adds up the vehicles' totals, not their rounded rows) and the
+        // trucks' ton km.
         [Fact]
         public void PeriodicStatisticsShowTheTotalCosts()
         {
             C1FlexGrid vehicles = Grid(run.Screen<VehicleTotalCostForm>(), "tableTotalCost");
             double total = Convert.ToDouble(vehicles[vehicles.Rows.Count - 1, "Total"]);
             Assert.True(total > 0);
+            Assert.Equal(run.Model.ModelData.Results.Vehicles.Cast<MineVehicle>().Sum(v => v.OutputCost.TotalCostWithWorkHour), total, 6);
             foreach (SubScreenBase screen in new SubScreenBase[] { run.Screen<OutputStatisticsForm>(), run.Screen<OutputProductionStatisticsForm>() })
             {
                 C1FlexGrid grid = Grid(screen, "netFlexGridPeriodicStatistics");

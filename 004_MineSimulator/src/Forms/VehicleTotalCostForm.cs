@@ -81,10 +81,13 @@ namespace MineSimulator.Forms
             tableTotalCost.Rows[0].Height = 30;
             tableTotalCost[0, 0] = MineSim.TotalCostForm_TableCol0_Text;
 
-            // i.GetType() is always typeof(int), so every non-fixed column is typed as integer and
-            // Subtotal can add the values.
+            // Every non-fixed column holds the figures as numbers, shown whole, so Subtotal adds the
+            // figures themselves and not their rounded text.
             for (int i = tableTotalCost.Cols.Fixed; i < tableTotalCost.Cols.Count; i++)
-                tableTotalCost.Cols[i].DataType = i.GetType();
+            {
+                tableTotalCost.Cols[i].DataType = typeof(double);
+                tableTotalCost.Cols[i].Format = "#,##0";
+            }
 
             labelVehicleCostsCaption.Text = MineSim.TotalCostForm_groupBoxCost_Text;
             radioButtonChart.Text = MineSim.TotalCostForm_radioButtonChart_Text;
@@ -356,15 +359,14 @@ namespace MineSimulator.Forms
                     // Maps the shown entry back to its position in the full vehicle list.
                     vehiclenr = (int)ShownVehicles[k];
                     vehicle = vehicles[vehiclenr];
-                    tableTotalCost[startRow, "Cost"] = String.Format("{0:#,#0}", vehicle.OutputCost.TotalWorkHourCost);
-                    tableTotalCost[startRow, "Maintenance"] = String.Format("{0:#,#0}", vehicle.OutputCost.MaintenanceLabourCost);
-                    tableTotalCost[startRow, "Operator"] = String.Format("{0:#,#0}", vehicle.OutputCost.OperatorCost);
-                    tableTotalCost[startRow, "Investment"] = String.Format("{0:#,#0}", vehicle.OutputCost.InvestmentCost);
-                    tableTotalCost[startRow, "Total"] = String.Format("{0:#,##0}",
-                                                                       vehicle.OutputCost.TotalWorkHourCost +
-                                                                       vehicle.OutputCost.MaintenanceLabourCost +
-                                                                       vehicle.OutputCost.OperatorCost +
-                                                                       vehicle.OutputCost.InvestmentCost);
+                    tableTotalCost[startRow, "Cost"] = vehicle.OutputCost.TotalWorkHourCost;
+                    tableTotalCost[startRow, "Maintenance"] = vehicle.OutputCost.MaintenanceLabourCost;
+                    tableTotalCost[startRow, "Operator"] = vehicle.OutputCost.OperatorCost;
+                    tableTotalCost[startRow, "Investment"] = vehicle.OutputCost.InvestmentCost;
+                    tableTotalCost[startRow, "Total"] = vehicle.OutputCost.TotalWorkHourCost +
+                                                        vehicle.OutputCost.MaintenanceLabourCost +
+                                                        vehicle.OutputCost.OperatorCost +
+                                                        vehicle.OutputCost.InvestmentCost;
                     // The int casts drop fractions, so the chart can differ from the table by less
                     // than one unit per item.
                     yValues0[startRow - tableTotalCost.Rows.Fixed] = (int)vehicle.OutputCost.TotalWorkHourCost;
