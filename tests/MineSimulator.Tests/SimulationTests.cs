@@ -17,10 +17,12 @@ namespace MineSimulator.Tests
         {
             SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
             ModelDataHolder model = modelInfo.ModelData;
-            if (ModelDataHolder.DefinedRockProperties.Count == 0)
-                ModelDataHolder.DefinedRockProperties.Add(new RockProfile(1));
+            // A rock of its own: the first of the shared list may be one a test run before left there (a 66 % bucket fill
+            // factor, with which the run hauls otherwise).
+            RockProfile rock = new RockProfile(1);
+            ModelDataHolder.DefinedRockProperties.Add(rock);
             RecipientLocationData dump = new RecipientLocationData { Name = "dump", Type = BaseLocation.LocationTypeEnum.Recipient, AllowAmountMode = RecipientLocationData.AllowEnum.Consumer, AllowedRockTypeToRecieve = new[] { true, true, false } };
-            ProductionLocationData load = new ProductionLocationData { Name = "load", RockToProduceGUID = ModelDataHolder.DefinedRockProperties[0].GUID, UnlimitedProduction = false, AmountPerTimeInKilos = 20000 };
+            ProductionLocationData load = new ProductionLocationData { Name = "load", RockToProduceGUID = rock.GUID, UnlimitedProduction = false, AmountPerTimeInKilos = 20000 };
             load.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportMethod = TransportMethodEnum.Loader2Truck;
             load.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID = dump.ID;
             LocationData[] at = { dump, new LocationData { Name = "hp", Type = BaseLocation.LocationTypeEnum.HP }, load };
