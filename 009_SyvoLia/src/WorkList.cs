@@ -307,9 +307,13 @@ namespace SyvoLia.Baseclasses {
                 if (theActivity.TheActivity.Type != ActivityTypeEnum.LoadingTransport) {
                   olWait.Order();
                 } else {
-                  // Transport work is matched directly to loaders and trucks instead of waking the
-                  // general search.
-                  return SearchWorkForLocationWithLoadingAndTransport(locInfo);
+                  // Transport work is matched directly to loaders and trucks. When that starts none and
+                  // nobody works here, the free vehicles search all activities, this one included.
+                  bool started = SearchWorkForLocationWithLoadingAndTransport(locInfo);
+                  if (!started && theActivity.VehiclesWorking == 0) {
+                    TriggerWorkSearch(true, false);
+                  }
+                  return started;
                 }
               }
             }

@@ -34,12 +34,7 @@ namespace MineSimulator.Tests
         {
             Window = MainWindow.Create();
             Model = SimulationTests.HaulingModel();
-            MineVehicle first = Model.ModelData.Vehicles.Cast<MineVehicle>().Last();
-            MineVehicle truck = DataStorage.CreateVehicle(MineVehicle.VehicleTypeEnum.Truck, "Truck 2", Guid.NewGuid());
-            truck.IdleLocationID = first.IdleLocationID;
-            truck.ShiftScheduleGUID = first.ShiftScheduleGUID;
-            truck.MechanicalAvailability = new Availability();
-            Model.ModelData.Vehicles.Add(truck);
+            SimulationTests.AddTruck(Model.ModelData);
             // As typed on the vehicle cost screen: 100 an hour for fuel, 3 650 000 invested and written off in a year.
             foreach (MineVehicle vehicle in Model.ModelData.Vehicles)
             {

@@ -70,6 +70,19 @@ namespace MineSimulator.Tests
             return modelInfo;
         }
 
+        /// <summary>
+        /// Adds "Truck 2" to the fleet, on the idle place and shift of the model's last vehicle.
+        /// </summary>
+        internal static void AddTruck(ModelDataHolder model)
+        {
+            MineVehicle first = model.Vehicles.Cast<MineVehicle>().Last();
+            MineVehicle truck = DataStorage.CreateVehicle(MineVehicle.VehicleTypeEnum.Truck, "Truck 2", Guid.NewGuid());
+            truck.IdleLocationID = first.IdleLocationID;
+            truck.ShiftScheduleGUID = first.ShiftScheduleGUID;
+            truck.MechanicalAvailability = new Availability();
+            model.Vehicles.Add(truck);
+        }
+
         // Started as MainForm.StartSimulation starts it, with the output screens of CreateOutputForms;
         // at the end they load the model's results as SimulationFinished has LoadNewResults do.
         [Fact]
@@ -135,6 +148,18 @@ namespace MineSimulator.Tests
             model.AreaAvailabilities.Clear();
             long hauled = HauledOre(model);
             Assert.True(left > 0 && left < hauled, left + " of " + hauled);
+        }
+
+        // A second truck, and the loading point producing 15 t every hour: each batch that arrives at the emptied point gets
+        // the free loader to it again, so the ore is hauled on through the run (it stopped at 30 t after two hours).
+        [Fact]
+        public void LimitedProductionIsHauledOnWithTwoTrucks()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            AddTruck(model);
+            model.Layout.Locations.OfType<ProductionLocationData>().Single().AmountPerTimeInKilos = 15000;
+            long hauled = HauledOre(model);
+            Assert.True(hauled >= 75000, hauled.ToString());
         }
 
         // The truck unticked in the fleet screen's Active column: the loader has no truck to fill.
