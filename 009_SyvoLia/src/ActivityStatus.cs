@@ -968,6 +968,7 @@ namespace SyvoLia.Baseclasses
             switch (TheActivity.Type)
             {
                 case ActivityTypeEnum.Loading:
+                case ActivityTypeEnum.LoadingTransport:
                     if (!TheActivity.AreVehiclesNeeded)
                     { return 0; }
                     if (LTStatus.CurrentTransportRock == null)
@@ -983,6 +984,7 @@ namespace SyvoLia.Baseclasses
                             // -1 means an open-ended number of vehicles; GetVehiclesNeededAsEnum
                             // maps it to Several.
                             return -1;
+                        case TransportMethodEnum.Loader2Truck:
                         case TransportMethodEnum.Truck:
                             return -1;
                         case TransportMethodEnum.Manual:
@@ -1011,7 +1013,7 @@ namespace SyvoLia.Baseclasses
 
         public AmountEnum GetVehiclesNeededAsEnum(byte activityPhase)
         {
-            if (TheActivity.Type == ActivityTypeEnum.Loading)
+            if (TheActivity.Type == ActivityTypeEnum.Loading || TheActivity.Type == ActivityTypeEnum.LoadingTransport)
             {
                 // Uses CurrentPhase, not the activityPhase argument; for loading the phase does
                 // not affect the result.
@@ -1026,6 +1028,7 @@ namespace SyvoLia.Baseclasses
                         if (!TheActivity.CanSeveralMastersWorkWithActivity)
                         { return AmountEnum.One; }
                         return AmountEnum.Several;
+                    case TransportMethodEnum.Loader2Truck:
                     case TransportMethodEnum.Truck:
                         return AmountEnum.Several;
                     case TransportMethodEnum.Manual:

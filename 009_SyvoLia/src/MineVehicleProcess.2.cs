@@ -806,7 +806,7 @@ namespace SyvoLia.Baseclasses {
             // During activity switch time, only the location's pre-check wait is ended.
             if (this.State == ObjectStateEnum.ActivitySwitchTime) {
                 this.WorkLocation.Loc.EndWaitForPrecheckActivity(this);
-            } else if (stopType == StopActivityMethodEnum.ForceStop || stopType == StopActivityMethodEnum.ForceAndFindNewWork || CanActivityStop() && (PreparationState == PreparationStateEnum.Ongoing || ((LastActivityDone.ActivityStatus.TheActivity.AllowInteruption && (CanWorkIndependent(this.WorkLocation.Loc))) || (this.WorkLocation.Loc.WaitList.Current > 0 && this.WorkLocation.Loc.WaitListContains(this) && !VehicleLocks.HasLocks)))) {
+            } else if (stopType == StopActivityMethodEnum.ForceStop || stopType == StopActivityMethodEnum.ForceAndFindNewWork || CanActivityStop() && (PreparationState == PreparationStateEnum.Ongoing || ((LastActivityDone != null && LastActivityDone.ActivityStatus.TheActivity.AllowInteruption && (CanWorkIndependent(this.WorkLocation.Loc))) || (this.WorkLocation.Loc.WaitList.Current > 0 && this.WorkLocation.Loc.WaitListContains(this) && !VehicleLocks.HasLocks)))) {
                 #region let now the unit stop with the current activity...
                 if (stopType == StopActivityMethodEnum.ForceAndFindNewWork) {
                     ForgetWorkLocation = true;

@@ -162,6 +162,19 @@ namespace MineSimulator.Tests
             Assert.True(hauled >= 75000, hauled.ToString());
         }
 
+        // The loading point left unlimited, as its box makes it: the loader fills a second truck while the first is on its
+        // way, so more is hauled than with one truck (the second stood free all the run).
+        [Fact]
+        public void SecondTruckHaulsFromAnUnlimitedLoadingPoint()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            model.Layout.Locations.OfType<ProductionLocationData>().Single().UnlimitedProduction = true;
+            long oneTruck = HauledOre(model);
+            AddTruck(model);
+            long twoTrucks = HauledOre(model);
+            Assert.True(twoTrucks > oneTruck * 3 / 2, oneTruck + " with one truck, " + twoTrucks + " with two");
+        }
+
         // The truck unticked in the fleet screen's Active column: the loader has no truck to fill.
         [Fact]
         public void InactiveTruckHaulsNothing()
