@@ -990,7 +990,8 @@ namespace SyvoLia.Baseclasses
                         case TransportMethodEnum.Manual:
                             return -1;
                         default:
-                            return 0;
+                            // LoadingTransport by this version's Loader method, which a new loading point holds: one vehicle, the loader.
+                            return TheActivity.Type == ActivityTypeEnum.LoadingTransport ? 1 : 0;
                     }
                 case ActivityTypeEnum.Shotcreting:
                     if (TheActivity.AreVehiclesNeeded && activityPhase < 2)

@@ -175,6 +175,15 @@ namespace MineSimulator.Tests
             Assert.True(twoTrucks > oneTruck * 3 / 2, oneTruck + " with one truck, " + twoTrucks + " with two");
         }
 
+        // Loader, the method a new loading point holds: the loader carries the ore to the dump itself (the run stood still at its start).
+        [Fact]
+        public void LoaderCarriesTheOreItself()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            model.Layout.Locations.OfType<ProductionLocationData>().Single().LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportMethod = TransportMethodEnum.Loader;
+            Assert.True(HauledOre(model) > 0);
+        }
+
         // The truck unticked in the fleet screen's Active column: the loader has no truck to fill.
         [Fact]
         public void InactiveTruckHaulsNothing()
