@@ -67,7 +67,14 @@ namespace SyvoLia.Baseclasses
         }
         public LoadingTransportInfo this[int alternative, RockTypeEnum rockType]
         {
-            get { return this[alternative, (int)rockType]; }
+            get
+            {
+                // Stamped as this[int index] stamps it: the row controls read the alternative.
+                LoadingTransportInfo lti = this[alternative, (int)rockType];
+                lti.Alternative = alternative;
+                lti.RockType = rockType;
+                return lti;
+            }
         }
 
         /// <summary>

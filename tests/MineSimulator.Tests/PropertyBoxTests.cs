@@ -135,6 +135,36 @@ namespace MineSimulator.Tests
             Assert.Contains("Loading And Transport", siloPages);
         }
 
+        // A new loading point's Loading And Transport page shows each rock's transport method and destination lists; the
+        // dump chosen in the ore row's first alternative is the loading point's destination for ore after OK.
+        [Fact]
+        public void LoadingPointsOreDestinationIsChosenOnItsPage()
+        {
+            RecipientLocationData dump = new RecipientLocationData { Name = "dump" };
+            ProductionLocationData load = new ProductionLocationData { Name = "load" };
+            foreach (LocationData location in new LocationData[] { dump, load })
+            {
+                Vertex at = new Vertex(100 * model.Layout.Locations.Count, 0, 0);
+                model.Layout.AddGraph(new[] { at });
+                location.GetSpace().SetPosition(at);
+                model.Layout.AddObject(location);
+            }
+            Box(() => MainWindow.Call(planning, "ShowObjectProperties", new List<LocationData> { load }), box =>
+            {
+                Show(box, "activityLoadAndTransport");
+                Control ore = box.Controls.Find("labelRockType", true).Where(l => l.Text == RockTypeEnum.Ore.ToString())
+                    .Select(l => Ancestors(l).OfType<ActivityProperties.LoadingTransportRockTypeControl>().First()).SingleOrDefault();
+                // Without the rows there is nothing to choose; OK closes the box.
+                if (ore == null)
+                    return;
+                Control first = ore.Controls.OfType<ActivityProperties.LoadingTransportAlternativeControl>().OrderBy(a => a.Top).First();
+                ComboBox destination = (ComboBox)first.Controls.Find("comboBoxDestination", true)[0];
+                destination.Focus();
+                destination.SelectedIndex = destination.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf("dump");
+            });
+            Assert.Equal(dump.ID, load.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID);
+        }
+
         // The backfill recipient's box: "Use start delay" ticked shows its start delay, 3 h typed into it reaches the
         // location on OK and comes back with the model saved and opened again.
         [Fact]

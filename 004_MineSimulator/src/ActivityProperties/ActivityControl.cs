@@ -244,7 +244,7 @@ namespace MineSimulator.ActivityProperties
 
                         bool areVehiclesNeeded = true;
 
-                        if (activityTypeToShow == ActivityTypeEnum.Truckloading ||
+                        if (activityTypeToShow == ActivityTypeEnum.LoadingTransport ||
                             activityTypeToShow == ActivityTypeEnum.LoadingBackfill)
                         {
                             // For these two types the radio button is hidden, and the checkbox
@@ -297,7 +297,7 @@ namespace MineSimulator.ActivityProperties
 
                         switch (TheActivity.Type)
                         {
-                            case ActivityTypeEnum.Truckloading:
+                            case ActivityTypeEnum.LoadingTransport:
                                 if (loadingTransportControl1.Dirty)
                                 {
                                     loadingTransportControl1.SaveData(out error);
@@ -394,23 +394,23 @@ namespace MineSimulator.ActivityProperties
 
                 switch (TheActivity.Type)
                 {
-                    case ActivityTypeEnum.Truckloading:
+                    case ActivityTypeEnum.LoadingTransport:
                         if (TheLocation != null)
                         {
                             // Rock types can be added only when the location allows receiving the
                             // rock type at index 2.
                             if (TheLocation.AllowedRockTypeToRecieve[2])
                             {
-                                LoadingTransportMode = LoadingTransportModeEnum.LocationsCanAddRocktypes;
+                                LoadingTransportMode = LoadingTransportModeEnum.MixedLoadingAndTransport;
                             }
                             else
                             {
-                                LoadingTransportMode = LoadingTransportModeEnum.None;
+                                LoadingTransportMode = LoadingTransportModeEnum.OneLoadingUnitAndTransportEfficiency;
                             }
                         }
                         else
                         {
-                            LoadingTransportMode = LoadingTransportModeEnum.None;
+                            LoadingTransportMode = LoadingTransportModeEnum.OneLoadingUnitAndTransportEfficiency;
                         }
                         break;
                     case ActivityTypeEnum.LoadingBackfill:
@@ -483,7 +483,7 @@ namespace MineSimulator.ActivityProperties
                     }
                 }
 
-                if (TheActivity.Type == ActivityTypeEnum.Truckloading)
+                if (TheActivity.Type == ActivityTypeEnum.LoadingTransport)
                 {
                     FillLoadingTransport();
                 }
@@ -587,7 +587,7 @@ namespace MineSimulator.ActivityProperties
             // Only truck loading returns true.
             switch (TheActivity.Type)
             {
-                case ActivityTypeEnum.Truckloading:
+                case ActivityTypeEnum.LoadingTransport:
                     return true;
             }
 
@@ -1317,7 +1317,7 @@ namespace MineSimulator.ActivityProperties
                             this.panelExtraTime.Visible = false;
                             break;
 
-                        case ActivityTypeEnum.Truckloading:
+                        case ActivityTypeEnum.LoadingTransport:
                         case ActivityTypeEnum.LoadingBackfill:
                             // The radio button is hidden for these types; the checkbox decides
                             // instead.
@@ -1495,7 +1495,7 @@ namespace MineSimulator.ActivityProperties
                 }
 
                 // The need-vehicle panel is never shown for truck loading.
-                if (ActivityTypeToShow == ActivityTypeEnum.Truckloading)
+                if (ActivityTypeToShow == ActivityTypeEnum.LoadingTransport)
                 {
                     panelNeedVehicle.Visible = false;
                 }
@@ -1504,7 +1504,7 @@ namespace MineSimulator.ActivityProperties
                 {
                     case ShowModeEnum.Normal:
                         panelDontNeedVehicle.Visible = true;
-                        if (ActivityTypeToShow != ActivityTypeEnum.Truckloading)
+                        if (ActivityTypeToShow != ActivityTypeEnum.LoadingTransport)
                         {
                             panelNeedVehicle.Visible = true;
                         }
@@ -1521,7 +1521,7 @@ namespace MineSimulator.ActivityProperties
                             panelDontNeedVehicleSub2.Top += panelDontNeedVehicleSub1.Height;
                         }
 
-                        if (ActivityTypeToShow == ActivityTypeEnum.Truckloading)
+                        if (ActivityTypeToShow == ActivityTypeEnum.LoadingTransport)
                         {
                             this.panelLoadingTransport.Visible = true;
                         }
@@ -1541,7 +1541,7 @@ namespace MineSimulator.ActivityProperties
                             panelDontNeedVehicleSub2.Top -= panelDontNeedVehicleSub1.Height;
                         }
 
-                        if (ActivityTypeToShow == ActivityTypeEnum.Truckloading)
+                        if (ActivityTypeToShow == ActivityTypeEnum.LoadingTransport)
                         {
                             this.panelLoadingTransport.Visible = true;
                         }
@@ -1554,7 +1554,7 @@ namespace MineSimulator.ActivityProperties
                     // Destinations-only mode changes the layout only for truck loading. Other
                     // types keep their current panels.
                     case ShowModeEnum.DestinationsOnly:
-                        if (ActivityTypeToShow == ActivityTypeEnum.Truckloading)
+                        if (ActivityTypeToShow == ActivityTypeEnum.LoadingTransport)
                         {
                             panelNeedVehicle.Visible = false;
                             panelDontNeedVehicle.Visible = false;
@@ -1641,7 +1641,7 @@ namespace MineSimulator.ActivityProperties
                 {
                     // For truck loading in destinations-only mode the interval panel can be hidden
                     // but never shown again.
-                    if (this.activityTypeToShow == ActivityTypeEnum.Truckloading && this.showMode == ShowModeEnum.DestinationsOnly)
+                    if (this.activityTypeToShow == ActivityTypeEnum.LoadingTransport && this.showMode == ShowModeEnum.DestinationsOnly)
                     {
                         if (value) return;
                     }
@@ -1670,7 +1670,7 @@ namespace MineSimulator.ActivityProperties
 
                     // The loading and transport panel is recalculated only for truck loading,
                     // because only that type shows it.
-                    if (ActivityTypeToShow == ActivityTypeEnum.Truckloading)
+                    if (ActivityTypeToShow == ActivityTypeEnum.LoadingTransport)
                     {
                         this.loadingTransportControl1_SizeChanged(this.panelLoadingTransport, null);
                     }
@@ -1689,7 +1689,7 @@ namespace MineSimulator.ActivityProperties
                 {
                     this.maximumHeightOnLoadingTransportPanel = value;
 
-                    if (ActivityTypeToShow == ActivityTypeEnum.Truckloading)
+                    if (ActivityTypeToShow == ActivityTypeEnum.LoadingTransport)
                     {
                         this.loadingTransportControl1_SizeChanged(this.panelLoadingTransport, null);
                     }
@@ -1709,14 +1709,14 @@ namespace MineSimulator.ActivityProperties
                 // Choosing the radio updates the working activity at once, not only when saving.
                 this.TheActivity.AreVehiclesNeeded = true;
 
-                if (TheActivity.Type == ActivityTypeEnum.Truckloading)
+                if (TheActivity.Type == ActivityTypeEnum.LoadingTransport)
                 {
                     this.extendedPanelLoadingTransport.Enabled = true;
                 }
             }
             else
             {
-                if (TheActivity.Type == ActivityTypeEnum.Truckloading)
+                if (TheActivity.Type == ActivityTypeEnum.LoadingTransport)
                 {
                     this.extendedPanelLoadingTransport.Enabled = true;
                 }

@@ -43,8 +43,8 @@ namespace MineSimulator.ActivityProperties
             #region Constructor
 
             /// <summary>
-            /// Name is built from the enum value. For example, Manual gives
-            /// "Transport_Manual_Name". Only Manual, Automatic and TruckEC get an image, and Image
+            /// Name is built from the enum value. For example, Loader gives
+            /// "Transport_Loader_Name". Only Loader, Loader2Truck and Truck get an image, and Image
             /// stays null for any other value.
             /// </summary>
             public TransportMethodInfo(TransportMethodEnum type)
@@ -53,13 +53,13 @@ namespace MineSimulator.ActivityProperties
                 Name = string.Format("Transport_{0}_Name", type);
                 switch (Type)
                 {
-                    case TransportMethodEnum.Manual:
+                    case TransportMethodEnum.Loader:
                         Image = new Bitmap(MineSim.LTMethod_Loader);
                         break;
-                    case TransportMethodEnum.Automatic:
+                    case TransportMethodEnum.Loader2Truck:
                         Image = new Bitmap(MineSim.LTMethod_Loader_to_truck);
                         break;
-                    case TransportMethodEnum.TruckEC:
+                    case TransportMethodEnum.Truck:
                         Image = new Bitmap(MineSim.LTMethod_Truck);
                         break;
                 }
