@@ -174,6 +174,42 @@ namespace MineSimulator.Tests
             Assert.Equal(new[] { 3 * 3600.0 }, opened.StartDelay.GetDistribution(Guid.Empty).ValueList);
         }
 
+        // The box of a loading point that produces by a plan (the plain loading point's box has no dependency pages), its
+        // Depends On page: the drift chosen in the first row's Object cell and 2 typed as its delay (h) are put on the
+        // location by OK, End to start. The page threw "No column named DependObject" when shown.
+        [Fact]
+        public void DependsOnPageOfAPlanLoadingPointTakesADependency()
+        {
+            ProductionPlanLocationData plan = new ProductionPlanLocationData { Name = "plan" };
+            Vertex at = new Vertex(0, 0, 0);
+            model.Layout.AddGraph(new[] { at });
+            plan.GetSpace().SetPosition(at);
+            model.Layout.AddObject(plan);
+            SectionData drift = new SectionData(model.Settings) { Name = "drift" };
+            model.Layout.AddSection(drift);
+            Box(() => MainWindow.Call(planning, "ShowObjectProperties", new List<LocationData> { plan }), box =>
+            {
+                TabControl pages = Find<TabControl>(box, "tabControlMain");
+                pages.SelectedTab = pages.TabPages.Cast<TabPage>().Single(p => p.Text == "Depends On");
+                C1FlexGrid grid = (C1FlexGrid)pages.SelectedTab.Controls.Find("netFlexGridDependsOn", true)[0];
+                foreach (Action step in new Action[] { () => MainWindow.Click(grid, grid.GetCellRect(1, 1)), () => MainWindow.Click(grid, grid.GetCellRect(1, 1)),
+                    () => MainWindow.Key("Down"), () => MainWindow.Key("Return"), () => MainWindow.Click(grid, grid.GetCellRect(1, 3)), () => MainWindow.Key("2"),
+                    () => MainWindow.Key("Return") })
+                {
+                    step();
+                    for (int i = 0; i < 10; i++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
+                }
+            });
+            DependentObject dependency = Assert.Single(plan.DependentMasters);
+            Assert.Same(drift, model.Layout.FindSection(dependency.DependentID));
+            Assert.Equal(DependentObject.LinkTypeEnum.FromEnd, dependency.LinkType);
+            Assert.Equal(7200, dependency.TimeFromEvent);
+        }
+
         // The recipient's box, Recipient receive schema page, Edit... (a button the page keeps hidden): in the receive
         // configurations dialog a configuration is named in the new row, and its active time cell's drop-down lists each
         // distribution type once, takes Normal (Up twice from Uniform, Enter: its two value columns), then the type after
