@@ -75,6 +75,22 @@ namespace MineSimulator.Tests
             (box.Controls.OfType<TextBox>().SingleOrDefault() ?? box).Text = text;
         }
 
+        /// <summary>
+        /// Takes each step as a user does, letting the window handle it before the next.
+        /// </summary>
+        private static void Steps(params Action[] steps)
+        {
+            foreach (Action step in steps)
+            {
+                step();
+                for (int i = 0; i < 10; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
+            }
+        }
+
         private static T Find<T>(Form form, string name) where T : Control
         {
             return (T)form.Controls.Find(name, true)[0];
@@ -183,15 +199,7 @@ namespace MineSimulator.Tests
                 // Without the grid there is nothing to type into; OK closes the box and shown stays null.
                 if (!delay.Visible)
                     return;
-                foreach (Action step in new Action[] { () => MainWindow.Click(delay, delay.GetCellRect(1, 1)), () => MainWindow.Key("3"), () => MainWindow.Key("Return") })
-                {
-                    step();
-                    for (int i = 0; i < 10; i++)
-                    {
-                        Application.DoEvents();
-                        System.Threading.Thread.Sleep(20);
-                    }
-                }
+                Steps(() => MainWindow.Click(delay, delay.GetCellRect(1, 1)), () => MainWindow.Key("3"), () => MainWindow.Key("Return"));
                 shown = delay.GetDataDisplay(1, 0) + ": " + delay.GetDataDisplay(1, 1);
             });
             Assert.Equal("Time: 3", shown);
@@ -222,17 +230,9 @@ namespace MineSimulator.Tests
                 TabControl pages = Find<TabControl>(box, "tabControlMain");
                 pages.SelectedTab = pages.TabPages.Cast<TabPage>().Single(p => p.Text == "Depends On");
                 C1FlexGrid grid = (C1FlexGrid)pages.SelectedTab.Controls.Find("netFlexGridDependsOn", true)[0];
-                foreach (Action step in new Action[] { () => MainWindow.Click(grid, grid.GetCellRect(1, 1)), () => MainWindow.Click(grid, grid.GetCellRect(1, 1)),
+                Steps(() => MainWindow.Click(grid, grid.GetCellRect(1, 1)), () => MainWindow.Click(grid, grid.GetCellRect(1, 1)),
                     () => MainWindow.Key("Down"), () => MainWindow.Key("Return"), () => MainWindow.Click(grid, grid.GetCellRect(1, 3)), () => MainWindow.Key("2"),
-                    () => MainWindow.Key("Return") })
-                {
-                    step();
-                    for (int i = 0; i < 10; i++)
-                    {
-                        Application.DoEvents();
-                        System.Threading.Thread.Sleep(20);
-                    }
-                }
+                    () => MainWindow.Key("Return"));
             });
             DependentObject dependency = Assert.Single(plan.DependentMasters);
             Assert.Same(drift, model.Layout.FindSection(dependency.DependentID));
