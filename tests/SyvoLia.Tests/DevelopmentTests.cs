@@ -26,36 +26,11 @@ namespace SyvoLia.Tests
         public void FaceAdvancesByRoundsThroughItsCycleToTheDriftsEndUnderEachWorkMode(WorkModeEnum mode)
         {
             SmallMine mine = new SmallMine(20);
-            ModelDataHolder model = new ModelDataHolder();
-            ModelDataHolder.DefinedFaceProfiles.Clear();
-            FaceProfile face = new FaceProfile(Guid.Empty);
-            ModelDataHolder.DefinedFaceProfiles.Add(face);
-            LocationData junction = Drift(model, face, 40, ActivityTypeEnum.Drilling, ActivityTypeEnum.LoadingBlast, ActivityTypeEnum.Blasting, ActivityTypeEnum.Bolting);
-            DrillrigVehicle drill = new DrillrigVehicle(false, Guid.Empty) { Name = "drill", Type = MineVehicle.VehicleTypeEnum.Drillrig };
-            SetMinutes(drill, ActivityTypeEnum.Drilling, face, 120);
-            drill.AdvanceLength.ValueList[0] = 4;
-            drill.AllowedActivities = new List<ActivityTypeEnum> { ActivityTypeEnum.Drilling };
-            MineVehicle charger = new Load4BlastVehicle(false, Guid.Empty) { Name = "charger", Type = MineVehicle.VehicleTypeEnum.Loader4Blast };
-            SetMinutes(charger, ActivityTypeEnum.LoadingBlast, face, 60);
-            MineVehicle bolter = new BoltVehicle(false, Guid.Empty) { Name = "bolter", Type = MineVehicle.VehicleTypeEnum.BoltDriller };
-            SetMinutes(bolter, ActivityTypeEnum.Bolting, face, 15);
-            MineVehicle blaster = new OtherVehicle(false, Guid.Empty) { Name = "blaster", Type = MineVehicle.VehicleTypeEnum.Other };
-            SetMinutes(blaster, ActivityTypeEnum.Blasting, face, 10);
-            foreach (MineVehicle v in new[] { drill, charger, bolter, blaster })
-            {
-                v.IdleLocationID = junction.ID;
-                v.ShiftScheduleGUID = mine.Loader.ShiftSchedule.GUID;
-                model.Vehicles.Add(v);
-            }
-            model.Settings = mine.Sim.Settings;
+            ModelDataHolder model = DevelopmentModel(mine);
             model.Settings.WorkModeInfo.WorkMode = (int)mode;
+            DevelopmentSectionData dev = Run(mine, model, 20);
+            MineVehicle drill = model.Vehicles[0], charger = model.Vehicles[1], bolter = model.Vehicles[2];
 
-            model.SetupSimulator(mine.Sim, false);
-            DevelopmentSectionData dev = Assert.IsType<DevelopmentSectionData>(mine.Sim.Layout.FindSections(MineSection.SectionTypeEnum.Development).Single());
-            mine.Run(20);
-            mine.WaitForEnd();
-
-            Assert.Equal(SimulationFinishStateEnum.Ok, mine.Result);
             Assert.True(dev.SectionDone);
             // Ten rounds of 4 m, each through the whole cycle, each activity by its own vehicle in its own time.
             Assert.Equal(10, dev.TotalActivityCyclesDone);
@@ -124,6 +99,123 @@ namespace SyvoLia.Tests
                 Assert.Equal(ticked ? 1 : 0, dev.TotalActivityCyclesDone);
                 Assert.Equal(ticked ? 3600 : 0, drill.StatisticsSubTimePerTimeTypePerPeriod.Sum(p => p.Times[(int)VehicleSubStateEnum.OnBreakAutomation]), 3);
             }
+        }
+
+        /// <summary>
+        /// The drift's start date ticked on its Development page, three days after the run's start: its face starts then
+        /// and is done in ten rounds of 4 m within the ten days (the run stopped at its start).
+        /// </summary>
+        [Fact]
+        public void DriftsFaceStartsAtItsStartDate()
+        {
+            SmallMine mine = new SmallMine(10);
+            ModelDataHolder model = DevelopmentModel(mine);
+            model.Layout.Sections[0].UseStartdate = true;
+            model.Layout.Sections[0].StartDate = mine.StartDate.AddDays(3);
+            DevelopmentSectionData dev = Run(mine, model, 10);
+            Assert.Equal(3 * 86400, dev.StartedTime);
+            Assert.Equal(10, dev.TotalActivityCyclesDone);
+            Assert.Equal(40, dev.ProductionLengthDone, 3);
+        }
+
+        /// <summary>
+        /// A max drill length of 2 m on the drift's Development page: the 4 m drill rig drills 2 m rounds, twenty of them.
+        /// </summary>
+        [Fact]
+        public void MaxDrillLengthOfTheDriftLimitsEachRound()
+        {
+            SmallMine mine = new SmallMine(10);
+            ModelDataHolder model = DevelopmentModel(mine);
+            model.Layout.Sections[0].MaxDrillLength = 2;
+            DevelopmentSectionData dev = Run(mine, model, 10);
+            Assert.Equal(20, dev.TotalActivityCyclesDone);
+            Assert.Equal(40, dev.ProductionLengthDone, 3);
+        }
+
+        /// <summary>
+        /// A start delay of 72 h (constant, in seconds) on the drift's Development page: drilling starts 72 h into the run.
+        /// </summary>
+        [Fact]
+        public void StartDelayOfTheDriftHoldsItsFace()
+        {
+            SmallMine mine = new SmallMine(10);
+            ModelDataHolder model = DevelopmentModel(mine);
+            DistributionInfo delay = new DistributionInfo(DistributionInfo.DistributionEnum.Constant);
+            delay.ValueList[0] = 72 * 3600;
+            model.Layout.Sections[0].StartDelay = new DistributionInfoList(false);
+            model.Layout.Sections[0].StartDelay.AddToList(delay);
+            DevelopmentSectionData dev = Run(mine, model, 10);
+            Assert.Equal(72 * 3600, dev.StartedTime);
+            Assert.Equal(10, dev.TotalActivityCyclesDone);
+        }
+
+        /// <summary>
+        /// The drift in Mine Area 2 on its Development page and an area availability of area 2 (constant: in service for
+        /// the run's first hour, then out for 30 days): the face stops in its first round, whose drilling under way is
+        /// finished; the charger never comes.
+        /// </summary>
+        [Fact]
+        public void FaceStopsWhileItsAreaIsOut()
+        {
+            SmallMine mine = new SmallMine(10);
+            ModelDataHolder model = DevelopmentModel(mine);
+            model.Layout.Sections[0].Area = 2;
+            AreaAvailabilityInfo area = new AreaAvailabilityInfo { Areas = new List<int> { 2 } };
+            DistributionInfo mtbf = new DistributionInfo(DistributionInfo.DistributionEnum.Constant), mttr = new DistributionInfo(DistributionInfo.DistributionEnum.Constant);
+            mtbf.ValueList[0] = 3600;
+            mttr.ValueList[0] = 30 * 86400;
+            area.Mtbf.AddToList(mtbf);
+            area.Mttr.AddToList(mttr);
+            model.AreaAvailabilities.Add(area);
+            DevelopmentSectionData dev = Run(mine, model, 10);
+            Assert.Equal(2, dev.Area);
+            Assert.Equal(0, dev.TotalActivityCyclesDone);
+            Assert.Equal(0, model.Vehicles[1].StatisticTotalWorkTimeAtFaces, 3);
+        }
+
+        /// <summary>
+        /// The development model of the first test: its drift is the layout's section, its vehicles the drill rig,
+        /// charger, bolter and blaster in that order, on the small mine's shift.
+        /// </summary>
+        private static ModelDataHolder DevelopmentModel(SmallMine mine)
+        {
+            ModelDataHolder model = new ModelDataHolder();
+            ModelDataHolder.DefinedFaceProfiles.Clear();
+            FaceProfile face = new FaceProfile(Guid.Empty);
+            ModelDataHolder.DefinedFaceProfiles.Add(face);
+            LocationData junction = Drift(model, face, 40, ActivityTypeEnum.Drilling, ActivityTypeEnum.LoadingBlast, ActivityTypeEnum.Blasting, ActivityTypeEnum.Bolting);
+            DrillrigVehicle drill = new DrillrigVehicle(false, Guid.Empty) { Name = "drill", Type = MineVehicle.VehicleTypeEnum.Drillrig };
+            SetMinutes(drill, ActivityTypeEnum.Drilling, face, 120);
+            drill.AdvanceLength.ValueList[0] = 4;
+            drill.AllowedActivities = new List<ActivityTypeEnum> { ActivityTypeEnum.Drilling };
+            MineVehicle charger = new Load4BlastVehicle(false, Guid.Empty) { Name = "charger", Type = MineVehicle.VehicleTypeEnum.Loader4Blast };
+            SetMinutes(charger, ActivityTypeEnum.LoadingBlast, face, 60);
+            MineVehicle bolter = new BoltVehicle(false, Guid.Empty) { Name = "bolter", Type = MineVehicle.VehicleTypeEnum.BoltDriller };
+            SetMinutes(bolter, ActivityTypeEnum.Bolting, face, 15);
+            MineVehicle blaster = new OtherVehicle(false, Guid.Empty) { Name = "blaster", Type = MineVehicle.VehicleTypeEnum.Other };
+            SetMinutes(blaster, ActivityTypeEnum.Blasting, face, 10);
+            foreach (MineVehicle v in new[] { drill, charger, bolter, blaster })
+            {
+                v.IdleLocationID = junction.ID;
+                v.ShiftScheduleGUID = mine.Loader.ShiftSchedule.GUID;
+                model.Vehicles.Add(v);
+            }
+            model.Settings = mine.Sim.Settings;
+            return model;
+        }
+
+        /// <summary>
+        /// Hands the model to the simulator through SetupSimulator, runs it for the days to its end and gives back the
+        /// drift's development section.
+        /// </summary>
+        private static DevelopmentSectionData Run(SmallMine mine, ModelDataHolder model, double days)
+        {
+            model.SetupSimulator(mine.Sim, false);
+            DevelopmentSectionData dev = Assert.IsType<DevelopmentSectionData>(mine.Sim.Layout.FindSections(MineSection.SectionTypeEnum.Development).Single());
+            mine.Run(days);
+            mine.WaitForEnd();
+            Assert.Equal(SimulationFinishStateEnum.Ok, mine.Result);
+            return dev;
         }
 
         /// <summary>

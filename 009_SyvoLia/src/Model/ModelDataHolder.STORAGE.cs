@@ -40,7 +40,8 @@ namespace SyvoLia.Baseclasses
                 loc.SetID(null, ld.ID);
                 loc.Name = ld.Name;
                 loc.Area = ld.Area;
-                loc.AllowedRockTypeToRecieve = ld.AllowedRockTypeToRecieve;
+                // A junction (HP) takes no rock, as the junctions the engine makes: it is no process location.
+                loc.AllowedRockTypeToRecieve = ld.Type != BaseLocation.LocationTypeEnum.HP ? ld.AllowedRockTypeToRecieve : null;
                 loc.CanOnlyRecieveSpecificRockID = ld.SpecificAllowedRockTypeToRecieveGuid;
                 loc.RockAtStart = ld.RockAtStart;
                 loc.ExtraLoadingTimeInSeconds = ld.ExtraLoadingTimeInSeconds;
@@ -76,6 +77,10 @@ namespace SyvoLia.Baseclasses
                 dev.FaceID = sd.FaceProfileGuid;
                 dev.ProductionDistance = sd.ProductionDistance;
                 dev.SectionDone = false;
+                // The drift's Development page: area, max drill length, start delay.
+                dev.Area = sd.Area;
+                dev.MaxDrillLength = sd.MaxDrillLength;
+                dev.StartDelay = sd.StartDelay;
             }
 
             sim.Vehicles = new VehicleListProcess();
