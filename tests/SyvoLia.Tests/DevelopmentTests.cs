@@ -174,6 +174,27 @@ namespace SyvoLia.Tests
         }
 
         /// <summary>
+        /// 8 m done at start typed in the drift's segment row of the planning list, and Randomize start activities (the
+        /// ribbon) clicked until it draws an activity after drilling: the face starts at that activity and 8 m in, so the
+        /// drift is done after that round and eight drilled ones.
+        /// </summary>
+        [Fact]
+        public void FaceStartsAtItsLengthDoneAndItsRandomStartActivity()
+        {
+            SmallMine mine = new SmallMine(10);
+            ModelDataHolder model = DevelopmentModel(mine);
+            SectionData segment = model.Layout.Sections[0].GetSegmentList().Single();
+            segment.MetersDoneAtStart = 8;
+            do
+                model.Layout.SetRandomStartActivity();
+            while (segment.StartInfo.ActivityIndex == 0);
+            DevelopmentSectionData dev = Run(mine, model, 10);
+            Assert.Equal(9, dev.TotalActivityCyclesDone);
+            Assert.Equal(8, model.Vehicles[0].StatisticsNumberOfRounds);
+            Assert.Equal(40, dev.ProductionLengthDone, 3);
+        }
+
+        /// <summary>
         /// The development model of the first test: its drift is the layout's section, its vehicles the drill rig,
         /// charger, bolter and blaster in that order, on the small mine's shift.
         /// </summary>
@@ -232,7 +253,11 @@ namespace SyvoLia.Tests
             model.Layout.AddObject(junction);
             model.Layout.AddObject(end);
             SectionData drift = new SectionData { Name = "drift", DevelopmentSection = true, FaceProfileGuid = face.GUID };
-            drift.SetGraph(new Graph[] { a, new Edge(a, b), b });
+            Edge edge = new Edge(a, b);
+            // Its ends know it, as the editor leaves a drift.
+            a.Connections.Add(edge);
+            b.Connections.Add(edge);
+            drift.SetGraph(new Graph[] { a, edge, b });
             drift.ActivityCycle = new ActivityCycle(Guid.Empty);
             foreach (ActivityTypeEnum type in cycle)
                 drift.ActivityCycle.AddActivity(new Activity(type, Guid.Empty) { VehicleNeeded = true });

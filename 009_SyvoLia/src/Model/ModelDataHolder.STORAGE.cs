@@ -77,10 +77,16 @@ namespace SyvoLia.Baseclasses
                 dev.FaceID = sd.FaceProfileGuid;
                 dev.ProductionDistance = sd.ProductionDistance;
                 dev.SectionDone = false;
-                // The drift's Development page: area, max drill length, start delay.
+                // The drift's Development page (area, max drill length, start delay) and its segments' rows in the planning
+                // list (length done at start, the start activity that Randomize start activities draws).
                 dev.Area = sd.Area;
                 dev.MaxDrillLength = sd.MaxDrillLength;
                 dev.StartDelay = sd.StartDelay;
+                foreach (SectionData segment in sd.GetSegmentList().FindAll(s => s.MetersDoneAtStart > 0))
+                {
+                    dev.ProductionLengthDone += segment.MetersDoneAtStart;
+                    dev.StartInfo = segment.StartInfo;
+                }
             }
 
             sim.Vehicles = new VehicleListProcess();
