@@ -184,6 +184,22 @@ namespace MineSimulator.Tests
             Assert.True(HauledOre(model) > 0);
         }
 
+        // The truck's availability switched on (Enable in its availability box; its easy availability 75 %, as the fleet screen
+        // gives it, a failure after each 30 h of travel), five days run: the truck is broken for a while and less is hauled
+        // (nothing broke: the run started no breakdown process). The random streams seeded first: the start seeds none.
+        [Fact]
+        public void TruckWithAvailabilityBreaksDown()
+        {
+            Simulator.Instance.Reset(11, 13);
+            ModelDataHolder model = HaulingModel().ModelData;
+            model.Settings.SimEndDate = model.Settings.SimStartDate.AddDays(5);
+            long hauled = HauledOre(model);
+            model.Vehicles.Cast<MineVehicle>().Single(v => v.Type == MineVehicle.VehicleTypeEnum.Truck).MechanicalAvailability.Enabled = true;
+            Assert.True(HauledOre(model) < hauled);
+            MineVehicle truck = model.Results.Vehicles.Cast<MineVehicle>().Single(v => v.Type == MineVehicle.VehicleTypeEnum.Truck);
+            Assert.True(truck.StatisticsTimePerTimeTypePerPeriod.Sum(p => p.Times[(int)ObjectStateEnum.Broken]) > 0);
+        }
+
         // The truck unticked in the fleet screen's Active column: the loader has no truck to fill.
         [Fact]
         public void InactiveTruckHaulsNothing()

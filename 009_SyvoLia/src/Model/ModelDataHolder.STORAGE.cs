@@ -84,6 +84,7 @@ namespace SyvoLia.Baseclasses
                 if (!veh.IsActive)
                     continue;
                 MineVehicleProcess vp = CreateProcess(veh);
+                vp.MTBFEnabled = Vehicles.AvailabilityEnabled;
                 if (Settings.UseEasyShiftScheduling)
                     vp.AssignShiftSchedule(veh.ShiftUtilization, Vehicles.HoursPerShift, Vehicles.ShiftsPerWeek);
                 else
