@@ -200,6 +200,22 @@ namespace MineSimulator.Tests
             Assert.True(truck.StatisticsTimePerTimeTypePerPeriod.Sum(p => p.Times[(int)ObjectStateEnum.Broken]) > 0);
         }
 
+        // A light vehicle disturbance of 10 min on average every 30 min, all day, as the Disturbances screen saves it, named in
+        // the General settings: the truck waits for it on the drifts (it never did). The random streams seeded first.
+        [Fact]
+        public void TruckWaitsForTheLightVehicleDisturbance()
+        {
+            Simulator.Instance.Reset(11, 13);
+            ModelDataHolder model = HaulingModel().ModelData;
+            LightVehicleDisturbanceConfiguration disturbance = new LightVehicleDisturbanceConfiguration(Guid.Empty, "Traffic");
+            disturbance.Add(new LightVehicleDisturbanceInfo(Guid.Empty) { TimeBetweenDisturbancesInSeconds = 1800, TimePerDisturbance = 600 });
+            ModelDataHolder.DefinedLightVehicleDisturbances.Add(disturbance);
+            model.Settings.LightVehicleDisturbance = disturbance.GUID;
+            HauledOre(model);
+            MineVehicle truck = model.Results.Vehicles.Cast<MineVehicle>().Single(v => v.Type == MineVehicle.VehicleTypeEnum.Truck);
+            Assert.True(truck.StatisticsSubTimePerTimeTypePerPeriod.Sum(p => p.Times[(int)VehicleSubStateEnum.WaitAtBusyArea]) > 0);
+        }
+
         // The truck unticked in the fleet screen's Active column: the loader has no truck to fill.
         [Fact]
         public void InactiveTruckHaulsNothing()

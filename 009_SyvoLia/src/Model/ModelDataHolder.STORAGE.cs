@@ -64,9 +64,11 @@ namespace SyvoLia.Baseclasses
                 MineLocation loc1, loc2;
                 if (first == null || last == null || !locations.TryGetValue(first.ID, out loc1) || !locations.TryGetValue(last.ID, out loc2))
                     continue;
+                // The section's own light vehicle disturbance configuration, else the one the general settings name.
+                LightVehicleDisturbanceConfiguration lvd = DefinedLightVehicleDisturbances.Find(c => c.GUID == sd.LightVehicleDisturbanceConfiguration) ?? DefinedLightVehicleDisturbances.Find(c => c.GUID == Settings.LightVehicleDisturbance);
                 if (!sd.DevelopmentSection)
                 {
-                    sim.Layout.CreateSection(sd, loc1, loc2, sd.GetLength(), sd.GUID);
+                    sim.Layout.CreateSection(sd, loc1, loc2, sd.GetLength(), sd.GUID).LightVehicleDisturbance = lvd;
                     continue;
                 }
                 // A drift still to be developed: its faces advance by the section's activity cycle, from either end unless directed.
@@ -76,6 +78,7 @@ namespace SyvoLia.Baseclasses
                 dev.FaceID = sd.FaceProfileGuid;
                 dev.ProductionDistance = sd.ProductionDistance;
                 dev.SectionDone = false;
+                dev.LightVehicleDisturbance = lvd;
             }
 
             sim.Vehicles = new VehicleListProcess();
