@@ -216,6 +216,24 @@ namespace MineSimulator.Tests
             Assert.True(truck.StatisticsSubTimePerTimeTypePerPeriod.Sum(p => p.Times[(int)VehicleSubStateEnum.WaitAtBusyArea]) > 0);
         }
 
+        // A load amount controller (Model options > Controller objects) over the dump and a second dump, switching every 40 t
+        // as its properties panel stores it: the dump is closed after its first 40 t and the second opened, so 40 t are hauled
+        // where 120 t were (the controller did nothing).
+        [Fact]
+        public void LoadAmountControllerClosesTheDumpAfterItsAmount()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            LocationData dump = model.Layout.Locations.Single(l => l.Name == "dump");
+            RecipientLocationData second = new RecipientLocationData { Name = "dump 2", AllowedRockTypeToRecieve = new[] { true, true, false } };
+            second.GetSpace().SetPosition(new Vertex(0, 500, 0));
+            model.Layout.AddObject(second);
+            Drifts.Add(model.Layout, (Vertex)dump.GetSpace().GetPosition(), (Vertex)second.GetSpace().GetPosition());
+            LoadAmountControlObject controller = new LoadAmountControlObject(-1) { Name = "OreLimit", AmountBetweenAvailabilitySwicthInKilos = 40000 };
+            controller.ControlledObjects = new List<Guid> { dump.ID, second.ID };
+            model.ControllerObjects.Add(controller);
+            Assert.Equal(40000, HauledOre(model));
+        }
+
         // The truck unticked in the fleet screen's Active column: the loader has no truck to fill.
         [Fact]
         public void InactiveTruckHaulsNothing()

@@ -99,6 +99,8 @@ namespace SyvoLia.Baseclasses
             sim.LoadingTransportCollector = lt != null && lt.Enabled ? new LoadingTransportStatCollector(lt.TimeBetweenMeasure, lt.RunAlways, lt.Startdate, lt.Enddate) : null;
             // The model's area availabilities take their areas out of service and back during the run.
             sim.AreaAvailability = new AreaAvailabilityProcess(AreaAvailabilities);
+            // Each load amount controller of the model runs as its process (none when a model opened has none).
+            sim.ControllerObjects = ControllerObjects?.OfType<LoadAmountControlObject>().Select(c => (IControlObjectProcess)new LoadAmountControlObjectProcess(c)).ToList();
         }
 
         /// <summary>
