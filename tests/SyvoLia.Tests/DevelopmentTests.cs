@@ -127,6 +127,44 @@ namespace SyvoLia.Tests
         }
 
         /// <summary>
+        /// A drill rig drilling a round in 2 h and a charger charging it in 1 h, both at the junction, and the precheck
+        /// configuration "Check60" (LoadingBlast 60 min ahead, as the Precheck configurations screen saves it) chosen for the
+        /// drift, run until the drilling ends at 2 h: the charger is sent to the face an hour ahead and waits there its last
+        /// hour (it stood at the junction).
+        /// </summary>
+        [Fact]
+        public void PrecheckSendsTheChargerToTheFaceAnHourAhead()
+        {
+            SmallMine mine = new SmallMine(2.0 / 24);
+            ModelDataHolder model = new ModelDataHolder();
+            ModelDataHolder.DefinedFaceProfiles.Clear();
+            FaceProfile face = new FaceProfile(Guid.Empty);
+            ModelDataHolder.DefinedFaceProfiles.Add(face);
+            LocationData junction = Drift(model, face, 8, ActivityTypeEnum.Drilling, ActivityTypeEnum.LoadingBlast);
+            DrillrigVehicle drill = new DrillrigVehicle(false, Guid.Empty) { Name = "drill", Type = MineVehicle.VehicleTypeEnum.Drillrig };
+            SetMinutes(drill, ActivityTypeEnum.Drilling, face, 120);
+            drill.AdvanceLength.ValueList[0] = 4;
+            drill.AllowedActivities = new List<ActivityTypeEnum> { ActivityTypeEnum.Drilling };
+            MineVehicle charger = new Load4BlastVehicle(false, Guid.Empty) { Name = "charger", Type = MineVehicle.VehicleTypeEnum.Loader4Blast };
+            SetMinutes(charger, ActivityTypeEnum.LoadingBlast, face, 60);
+            foreach (MineVehicle v in new[] { drill, charger })
+            {
+                v.IdleLocationID = junction.ID;
+                v.ShiftScheduleGUID = mine.Loader.ShiftSchedule.GUID;
+                model.Vehicles.Add(v);
+            }
+            ActivityPrecheckInfoList check = new ActivityPrecheckInfoList("Check60", Guid.Empty) { new ActivityPrecheckInfo(ActivityTypeEnum.LoadingBlast, Guid.Empty) { PrecheckAmount = 3600 } };
+            ModelDataHolder.DefinedActivityPrecheckInfos.Add(check);
+            model.Layout.Sections.Single().ActivityPrecheckConfiguration = check.ID;
+            model.Settings = mine.Sim.Settings;
+            model.SetupSimulator(mine.Sim, false);
+            mine.Run(2.0 / 24);
+            mine.WaitForEnd();
+
+            Assert.Equal(3600, charger.StatisticsTimePerTimeTypePerPeriod[0].Times[(int)ObjectStateEnum.WaitForLocationPrecheck], 0);
+        }
+
+        /// <summary>
         /// A drift of the length from a junction to its end, in the face profile, to be developed through a cycle of the
         /// activities, each needing a vehicle, laid into the model; gives back the junction.
         /// </summary>

@@ -79,6 +79,7 @@ namespace SyvoLia.Baseclasses
                 dev.ProductionDistance = sd.ProductionDistance;
                 dev.SectionDone = false;
                 dev.LightVehicleDisturbance = lvd;
+                dev.ActivityPrecheckConfiguration = sd.ActivityPrecheckConfiguration;
             }
 
             sim.Vehicles = new VehicleListProcess();
