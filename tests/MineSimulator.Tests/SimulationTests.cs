@@ -184,6 +184,56 @@ namespace MineSimulator.Tests
             Assert.True(HauledOre(model) > 0);
         }
 
+        // The truck's availability switched on (Enable in its availability box; its easy availability 75 %, as the fleet screen
+        // gives it, a failure after each 30 h of travel), five days run: the truck is broken for a while and less is hauled
+        // (nothing broke: the run started no breakdown process). The random streams seeded first: the start seeds none.
+        [Fact]
+        public void TruckWithAvailabilityBreaksDown()
+        {
+            Simulator.Instance.Reset(11, 13);
+            ModelDataHolder model = HaulingModel().ModelData;
+            model.Settings.SimEndDate = model.Settings.SimStartDate.AddDays(5);
+            long hauled = HauledOre(model);
+            model.Vehicles.Cast<MineVehicle>().Single(v => v.Type == MineVehicle.VehicleTypeEnum.Truck).MechanicalAvailability.Enabled = true;
+            Assert.True(HauledOre(model) < hauled);
+            MineVehicle truck = model.Results.Vehicles.Cast<MineVehicle>().Single(v => v.Type == MineVehicle.VehicleTypeEnum.Truck);
+            Assert.True(truck.StatisticsTimePerTimeTypePerPeriod.Sum(p => p.Times[(int)ObjectStateEnum.Broken]) > 0);
+        }
+
+        // A light vehicle disturbance of 10 min on average every 30 min, all day, as the Disturbances screen saves it, named in
+        // the General settings: the truck waits for it on the drifts (it never did). The random streams seeded first.
+        [Fact]
+        public void TruckWaitsForTheLightVehicleDisturbance()
+        {
+            Simulator.Instance.Reset(11, 13);
+            ModelDataHolder model = HaulingModel().ModelData;
+            LightVehicleDisturbanceConfiguration disturbance = new LightVehicleDisturbanceConfiguration(Guid.Empty, "Traffic");
+            disturbance.Add(new LightVehicleDisturbanceInfo(Guid.Empty) { TimeBetweenDisturbancesInSeconds = 1800, TimePerDisturbance = 600 });
+            ModelDataHolder.DefinedLightVehicleDisturbances.Add(disturbance);
+            model.Settings.LightVehicleDisturbance = disturbance.GUID;
+            HauledOre(model);
+            MineVehicle truck = model.Results.Vehicles.Cast<MineVehicle>().Single(v => v.Type == MineVehicle.VehicleTypeEnum.Truck);
+            Assert.True(truck.StatisticsSubTimePerTimeTypePerPeriod.Sum(p => p.Times[(int)VehicleSubStateEnum.WaitAtBusyArea]) > 0);
+        }
+
+        // A load amount controller (Model options > Controller objects) over the dump and a second dump, switching every 40 t
+        // as its properties panel stores it: the dump is closed after its first 40 t and the second opened, so 40 t are hauled
+        // where 120 t were (the controller did nothing).
+        [Fact]
+        public void LoadAmountControllerClosesTheDumpAfterItsAmount()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            LocationData dump = model.Layout.Locations.Single(l => l.Name == "dump");
+            RecipientLocationData second = new RecipientLocationData { Name = "dump 2", AllowedRockTypeToRecieve = new[] { true, true, false } };
+            second.GetSpace().SetPosition(new Vertex(0, 500, 0));
+            model.Layout.AddObject(second);
+            Drifts.Add(model.Layout, (Vertex)dump.GetSpace().GetPosition(), (Vertex)second.GetSpace().GetPosition());
+            LoadAmountControlObject controller = new LoadAmountControlObject(-1) { Name = "OreLimit", AmountBetweenAvailabilitySwicthInKilos = 40000 };
+            controller.ControlledObjects = new List<Guid> { dump.ID, second.ID };
+            model.ControllerObjects.Add(controller);
+            Assert.Equal(40000, HauledOre(model));
+        }
+
         // The truck unticked in the fleet screen's Active column: the loader has no truck to fill.
         [Fact]
         public void InactiveTruckHaulsNothing()

@@ -240,6 +240,24 @@ namespace SyvoLia.Tests
         }
 
         /// <summary>
+        /// The development model (drilling 2 h, charging 1 h, the vehicles at the junction) and the precheck
+        /// configuration "Check60" (LoadingBlast 60 min ahead, as the Precheck configurations screen saves it) chosen for the
+        /// drift, run until the drilling ends at 2 h: the charger is sent to the face an hour ahead and waits there its last
+        /// hour (it stood at the junction).
+        /// </summary>
+        [Fact]
+        public void PrecheckSendsTheChargerToTheFaceAnHourAhead()
+        {
+            SmallMine mine = new SmallMine(2.0 / 24);
+            ModelDataHolder model = DevelopmentModel(mine);
+            ActivityPrecheckInfoList check = new ActivityPrecheckInfoList("Check60", Guid.Empty) { new ActivityPrecheckInfo(ActivityTypeEnum.LoadingBlast, Guid.Empty) { PrecheckAmount = 3600 } };
+            ModelDataHolder.DefinedActivityPrecheckInfos.Add(check);
+            model.Layout.Sections[0].ActivityPrecheckConfiguration = check.ID;
+            Run(mine, model, 2.0 / 24);
+            Assert.Equal(3600, model.Vehicles[1].StatisticsTimePerTimeTypePerPeriod[0].Times[(int)ObjectStateEnum.WaitForLocationPrecheck], 0);
+        }
+
+        /// <summary>
         /// A drift of the length from a junction to its end, in the face profile, to be developed through a cycle of the
         /// activities, each needing a vehicle, laid into the model; gives back the junction.
         /// </summary>

@@ -65,9 +65,11 @@ namespace SyvoLia.Baseclasses
                 MineLocation loc1, loc2;
                 if (first == null || last == null || !locations.TryGetValue(first.ID, out loc1) || !locations.TryGetValue(last.ID, out loc2))
                     continue;
+                // The section's own light vehicle disturbance configuration, else the one the general settings name.
+                LightVehicleDisturbanceConfiguration lvd = DefinedLightVehicleDisturbances.Find(c => c.GUID == sd.LightVehicleDisturbanceConfiguration) ?? DefinedLightVehicleDisturbances.Find(c => c.GUID == Settings.LightVehicleDisturbance);
                 if (!sd.DevelopmentSection)
                 {
-                    sim.Layout.CreateSection(sd, loc1, loc2, sd.GetLength(), sd.GUID);
+                    sim.Layout.CreateSection(sd, loc1, loc2, sd.GetLength(), sd.GUID).LightVehicleDisturbance = lvd;
                     continue;
                 }
                 // A drift still to be developed: its faces advance by the section's activity cycle, from either end unless directed.
@@ -87,6 +89,8 @@ namespace SyvoLia.Baseclasses
                     dev.ProductionLengthDone += segment.MetersDoneAtStart;
                     dev.StartInfo = segment.StartInfo;
                 }
+                dev.LightVehicleDisturbance = lvd;
+                dev.ActivityPrecheckConfiguration = sd.ActivityPrecheckConfiguration;
             }
 
             sim.Vehicles = new VehicleListProcess();
@@ -95,6 +99,7 @@ namespace SyvoLia.Baseclasses
                 if (!veh.IsActive)
                     continue;
                 MineVehicleProcess vp = CreateProcess(veh);
+                vp.MTBFEnabled = Vehicles.AvailabilityEnabled;
                 if (Settings.UseEasyShiftScheduling)
                     vp.AssignShiftSchedule(veh.ShiftUtilization, Vehicles.HoursPerShift, Vehicles.ShiftsPerWeek);
                 else
@@ -106,6 +111,8 @@ namespace SyvoLia.Baseclasses
             sim.LoadingTransportCollector = lt != null && lt.Enabled ? new LoadingTransportStatCollector(lt.TimeBetweenMeasure, lt.RunAlways, lt.Startdate, lt.Enddate) : null;
             // The model's area availabilities take their areas out of service and back during the run.
             sim.AreaAvailability = new AreaAvailabilityProcess(AreaAvailabilities);
+            // Each load amount controller of the model runs as its process (none when a model opened has none).
+            sim.ControllerObjects = ControllerObjects?.OfType<LoadAmountControlObject>().Select(c => (IControlObjectProcess)new LoadAmountControlObjectProcess(c)).ToList();
         }
 
         /// <summary>
