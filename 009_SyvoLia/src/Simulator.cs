@@ -1601,13 +1601,16 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
-        /// Closes the current report period: the locations and vehicles put their figures of it
-        /// under CurrentPeriod, and the next period begins.
+        /// Closes the current report period: the locations, sections, layout (its blasts) and vehicles
+        /// put their figures of it under CurrentPeriod, and the next period begins.
         /// </summary>
         public void CloseReportPeriod()
         {
             foreach (BaseLocation loc in Layout.GetAllStations())
                 (loc as MineLocation)?.CollectStatistics();
+            foreach (MineSection section in Layout.GetAllSectionsWithoutRoute())
+                section.CollectStatistics();
+            Layout.NewStatisticsPeriod();
             foreach (MineVehicleProcess vehicle in Vehicles)
                 vehicle.CollectStatistics();
             CurrentPeriod++;

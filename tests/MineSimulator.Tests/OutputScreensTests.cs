@@ -30,30 +30,15 @@ namespace MineSimulator.Tests
         }
 
         /// <param name="useProduction">False as the Start button runs the model with animation on: the run leaves the plan location out.</param>
-        internal RunInMainWindow(bool useProduction)
+        internal RunInMainWindow(bool useProduction) : this(useProduction, HaulageWithCosts)
+        {
+        }
+
+        /// <param name="model">Builds the model run, once the window stands.</param>
+        internal RunInMainWindow(bool useProduction, Func<SimulationModelInfo> model)
         {
             Window = MainWindow.Create();
-            Model = SimulationTests.HaulingModel();
-            SimulationTests.AddTruck(Model.ModelData);
-            // As typed on the vehicle cost screen: 100 an hour for fuel, 3 650 000 invested and written off in a year.
-            foreach (MineVehicle vehicle in Model.ModelData.Vehicles)
-            {
-                VehicleCost cost = new VehicleCost(-1) { InvestmentCost = 3650000 };
-                cost.SetHourCost(VehicleCost.CostGroupEnum.DieselHours, VehicleCost.CostTypeEnum.Fuel, 100);
-                vehicle.Costs.SetCost(null, cost);
-            }
-            // As set in the detailed amount statistics dialog (hourly, the whole run) and the dump's property box.
-            Model.ModelData.LoadingTransportStatInfo = new LoadingTransportStatCollectorInfo { Enabled = true, RunAlways = true, TimeBetweenMeasure = 3600 };
-            LTStatisticSettings dumpStatistics = Model.ModelData.Layout.Locations.Single(l => l.Name == "dump").LTSettings;
-            dumpStatistics.Enable = dumpStatistics.ReceivedAmount = true;
-            // A production plan location as the planning screen places it, with a plan of 40 t ore a day set in its box.
-            DateTime day = Model.ModelData.Settings.SimStartDate.Date;
-            ProductionPlanLocationData plan = new ProductionPlanLocationData { Name = "Prod.plan", ProdPlan = new ProductionPlanData { IntervalLength = ReportLengthEnum.OneDay, Startdate = day, Enddate = day } };
-            plan.ProdPlan.RockTypesInProductionPlan = new List<RockTypeInfo> { new RockTypeInfo(RockTypeEnum.Ore) { ProductionData = new List<long> { 40000 } } };
-            Vertex point = new Vertex(500, 100, 0);
-            plan.GetSpace().SetPosition(point);
-            Model.ModelData.Layout.AddGraph(new[] { point });
-            Model.ModelData.Layout.AddObject(plan);
+            Model = model();
             DateTime start = Model.ModelData.Settings.SimStartDate, end = Model.ModelData.Settings.SimEndDate;
             MainWindow.Call(Window, "AddSimulationModel", Model);
             // The general settings screen shows the dates by the day; the run's hours as typed there.
@@ -75,6 +60,43 @@ namespace MineSimulator.Tests
             // The end came from the simulator's thread: the window loads the results on its own.
             for (int i = 0; i < 20; i++)
                 Application.DoEvents();
+        }
+
+        /// <summary>
+        /// The haulage model with a second truck, the costs, statistics and plan location said above.
+        /// </summary>
+        private static SimulationModelInfo HaulageWithCosts()
+        {
+            SimulationModelInfo modelInfo = SimulationTests.HaulingModel();
+            ModelDataHolder model = modelInfo.ModelData;
+            SimulationTests.AddTruck(model);
+            AddCosts(model);
+            // As set in the detailed amount statistics dialog (hourly, the whole run) and the dump's property box.
+            model.LoadingTransportStatInfo = new LoadingTransportStatCollectorInfo { Enabled = true, RunAlways = true, TimeBetweenMeasure = 3600 };
+            LTStatisticSettings dumpStatistics = model.Layout.Locations.Single(l => l.Name == "dump").LTSettings;
+            dumpStatistics.Enable = dumpStatistics.ReceivedAmount = true;
+            // A production plan location as the planning screen places it, with a plan of 40 t ore a day set in its box.
+            DateTime day = model.Settings.SimStartDate.Date;
+            ProductionPlanLocationData plan = new ProductionPlanLocationData { Name = "Prod.plan", ProdPlan = new ProductionPlanData { IntervalLength = ReportLengthEnum.OneDay, Startdate = day, Enddate = day } };
+            plan.ProdPlan.RockTypesInProductionPlan = new List<RockTypeInfo> { new RockTypeInfo(RockTypeEnum.Ore) { ProductionData = new List<long> { 40000 } } };
+            Vertex point = new Vertex(500, 100, 0);
+            plan.GetSpace().SetPosition(point);
+            model.Layout.AddGraph(new[] { point });
+            model.Layout.AddObject(plan);
+            return modelInfo;
+        }
+
+        /// <summary>
+        /// Each vehicle's cost as typed on the vehicle cost screen: 100 an hour for fuel, 3 650 000 invested and written off in a year.
+        /// </summary>
+        internal static void AddCosts(ModelDataHolder model)
+        {
+            foreach (MineVehicle vehicle in model.Vehicles)
+            {
+                VehicleCost cost = new VehicleCost(-1) { InvestmentCost = 3650000 };
+                cost.SetHourCost(VehicleCost.CostGroupEnum.DieselHours, VehicleCost.CostTypeEnum.Fuel, 100);
+                vehicle.Costs.SetCost(null, cost);
+            }
         }
 
         internal T Screen<T>() where T : SubScreenBase
@@ -106,7 +128,7 @@ namespace MineSimulator.Tests
             this.run = run;
         }
 
-        private static C1FlexGrid Grid(Control screen, string name)
+        internal static C1FlexGrid Grid(Control screen, string name)
         {
             return (C1FlexGrid)screen.Controls.Find(name, true)[0];
         }
@@ -393,6 +415,82 @@ namespace MineSimulator.Tests
             ComboBox choice = (ComboBox)screen.Controls.Find("comboBoxStatisticsType", true)[0];
             choice.SelectedIndex = choice.FindStringExact("Cost statistics");
             Assert.Equal("Ton/h", ((C1FlexGrid)screen.Controls.Find("netFlexGridLocationCosts", true)[0])[0, 2]);
+        }
+    }
+
+    /// <summary>
+    /// The development model in the main window: a 40 m drift from a junction, developed by the cycle Drilling,
+    /// LoadingBlast, Blasting, Bolting with a drill rig limited to drilling (4 m rounds in 2 h), a charger (1 h a round) and
+    /// a bolter (15 min a metre), each with the haulage model's costs, on the fleet's easy shifts, 10 days in daily report
+    /// periods.
+    /// </summary>
+    public class DevelopmentRunInMainWindow : RunInMainWindow
+    {
+        public DevelopmentRunInMainWindow() : base(true, DevelopmentModel)
+        {
+        }
+
+        private static SimulationModelInfo DevelopmentModel()
+        {
+            SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
+            ModelDataHolder model = modelInfo.ModelData;
+            FaceProfile face = new FaceProfile(Guid.Empty);
+            ModelDataHolder.DefinedFaceProfiles.Add(face);
+            LocationData junction = new LocationData { Name = "junction", Type = BaseLocation.LocationTypeEnum.HP };
+            LocationData end = new LocationData { Name = "end", Type = BaseLocation.LocationTypeEnum.HP };
+            junction.GetSpace().SetPosition(new Vertex(0, 0, 0));
+            end.GetSpace().SetPosition(new Vertex(40, 0, 0));
+            model.Layout.AddObject(junction);
+            model.Layout.AddObject(end);
+            SectionData drift = Drifts.Add(model.Layout, (Vertex)junction.GetSpace().GetPosition(), (Vertex)end.GetSpace().GetPosition());
+            drift.Name = "drift";
+            drift.DevelopmentSection = true;
+            drift.FaceProfileGuid = face.GUID;
+            drift.ActivityCycle = new ActivityCycle(Guid.Empty);
+            foreach (ActivityTypeEnum type in new[] { ActivityTypeEnum.Drilling, ActivityTypeEnum.LoadingBlast, ActivityTypeEnum.Blasting, ActivityTypeEnum.Bolting })
+                drift.ActivityCycle.AddActivity(new Activity(type, Guid.Empty));
+            foreach (var work in new[] { Tuple.Create(MineVehicle.VehicleTypeEnum.Drillrig, ActivityTypeEnum.Drilling, 120.0),
+                Tuple.Create(MineVehicle.VehicleTypeEnum.Loader4Blast, ActivityTypeEnum.LoadingBlast, 60.0), Tuple.Create(MineVehicle.VehicleTypeEnum.BoltDriller, ActivityTypeEnum.Bolting, 15.0) })
+            {
+                MineVehicle vehicle = DataStorage.CreateVehicle(work.Item1, work.Item1.ToString(), Guid.NewGuid());
+                vehicle.IdleLocationID = junction.ID;
+                vehicle.MechanicalAvailability = new Availability();
+                DistributionInfo minutes = new DistributionInfo(DistributionInfo.DistributionEnum.Constant);
+                minutes.ValueList[0] = work.Item3 * 60;
+                vehicle.GetActivityTimes(ActivityCategoryEnum.Development, work.Item2, Guid.Empty).ActivityTimes[0].AddToList(face.GUID, minutes);
+                vehicle.AllowedActivities = new List<ActivityTypeEnum> { work.Item2 };
+                model.Vehicles.Add(vehicle);
+            }
+            AddCosts(model);
+            ((DrillrigVehicle)model.Vehicles[0]).AdvanceLength.ValueList[0] = 4;
+            model.Settings.ReportPeriod = ReportLengthEnum.OneDay;
+            model.Settings.SimStartDate = new DateTime(2024, 1, 1);
+            model.Settings.SimEndDate = model.Settings.SimStartDate.AddDays(10);
+            return modelInfo;
+        }
+    }
+
+    public class DevelopmentOutputScreensTests : IClassFixture<DevelopmentRunInMainWindow>
+    {
+        private readonly RunInMainWindow run;
+
+        public DevelopmentOutputScreensTests(DevelopmentRunInMainWindow run)
+        {
+            this.run = run;
+        }
+
+        // The periodic statistics show the 40 m developed by the day (two rounds of 4 m a day, one on the first and the last),
+        // and the cost overview the run's 304 000 over them, 7 600 a metre (0 m and "Infinity" before).
+        [Fact]
+        public void PeriodicStatisticsAndCostOverviewShowTheMetresDeveloped()
+        {
+            C1FlexGrid grid = OutputScreensTests.Grid(run.Screen<OutputStatisticsForm>(), "netFlexGridPeriodicStatistics");
+            int metres = Enumerable.Range(0, grid.Cols.Count).First(c => Convert.ToString(grid[0, c]) == "Dev Distance");
+            Assert.Equal(new double[] { 4, 8, 8, 8, 8, 4, 0, 0, 0, 0, 40 },
+                Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Select(r => Convert.ToDouble(grid[r, metres])));
+            Control overview = run.Screen<TotalCostOverviewForm>();
+            Assert.Equal(304000.ToString("#,##0"), overview.Controls.Find("labelTotalCostValue", true)[0].Text);
+            Assert.Equal(7600.ToString("#,##0"), overview.Controls.Find("labelTotalCostPerDistanceDoneAllCostsValue", true)[0].Text);
         }
     }
 }
