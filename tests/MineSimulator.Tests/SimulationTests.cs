@@ -184,6 +184,23 @@ namespace MineSimulator.Tests
             Assert.True(HauledOre(model) > 0);
         }
 
+        // Operator costs of 100 an hour all day, every day (Setup global data), chosen for the loader and the truck, which have
+        // no vehicle cost: the total cost overview counts each one's operator for the run's 6 hours of its shift (it showed 0).
+        [Fact]
+        public void OperatorCostsReachTheCostOverview()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            OperatorCost operators = new OperatorCost(Guid.Empty);
+            operators.CostData[2, 2] = operators.CostData[5, 2] = operators.CostData[8, 2] = 100;
+            ModelDataHolder.DefinedOperatorCosts.Add(operators);
+            foreach (MineVehicle vehicle in model.Vehicles)
+                vehicle.OperatorCostGUID = operators.GUID;
+            HauledOre(model);
+            ModelDataHolder.DefinedOperatorCosts.Remove(operators);
+            using (TotalCostOverviewForm overview = new TotalCostOverviewForm(model))
+                Assert.Equal(1200.ToString("#,##0"), overview.Controls.Find("labelTotalCostValue", true)[0].Text);
+        }
+
         // The truck unticked in the fleet screen's Active column: the loader has no truck to fill.
         [Fact]
         public void InactiveTruckHaulsNothing()

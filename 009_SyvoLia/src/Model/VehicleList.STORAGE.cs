@@ -117,7 +117,7 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
-        /// Investment cost of each vehicle over the part of start-end it was in use.
+        /// Investment and operator cost of each vehicle over the part of start-end it was in use.
         /// </summary>
         public void CalculateOutputCosts(DateTime start, DateTime end, double simulatedYears, SimulationResultsInfo info,
             OperatorCostList operatorCosts, ShiftList shifts, ShiftExceptionsList exceptions)
@@ -128,11 +128,56 @@ namespace SyvoLia.Baseclasses
                 DateTime from = veh.UseStartDate && veh.StartDate > start ? veh.StartDate : start;
                 DateTime to = veh.UseEndDate && veh.EndDate < end ? veh.EndDate : end;
                 VehicleCost cost = (VehicleCost)veh.Costs.FindCost(null, false);
-                if (to <= from || cost == null)
+                if (to <= from)
+                    continue;
+                // A vehicle of resource pools has its operators in the pools.
+                if (veh.ResourcePools == null || veh.ResourcePools.Count == 0)
+                    veh.OutputCost.OperatorCost = CalculateOperatorCost(veh, from, to, info, operatorCosts, shifts, exceptions);
+                if (cost == null)
                     continue;
                 double years = simulatedYears - ((from - start).TotalDays + (end - to).TotalDays) / 365.0;
                 veh.OutputCost.InvestmentCost = Math.Min(years, cost.WriteoffPeriod) * cost.AnnualWriteoff;
             }
+        }
+
+        /// <summary>
+        /// The operator cost of the vehicle from one date to the other, as 001's GraphicVehicle works it out: with easy shifts
+        /// its easy operator cost an hour over the fleet's shift hours a week; otherwise each hour its shift schedule works
+        /// (from a start to the next time of the day; a shift exception's other schedule, or none), at the hour cost of the
+        /// line of its operator cost (Monday to Friday, Saturday, Sunday: three lines each) that holds the hour; both at the
+        /// general availability.
+        /// </summary>
+        private static double CalculateOperatorCost(MineVehicle veh, DateTime from, DateTime to, SimulationResultsInfo info,
+            OperatorCostList operatorCosts, ShiftList shifts, ShiftExceptionsList exceptions)
+        {
+            if (info.UseEasyShiftScheduling)
+                return veh.OperatorCostEasy * (to - from).TotalDays / 7 * info.ShiftsPerWeek * info.HoursPerShift * info.GeneralAvailability / 100;
+            double cost = 0;
+            OperatorCost opCost = operatorCosts.FindOperatorCost(veh.OperatorCostGUID);
+            Shift shift = shifts.FindShift(veh.ShiftScheduleGUID);
+            for (DateTime day = from.Date; opCost != null && shift != null && day < to; day = day.AddDays(1))
+            {
+                Shift today = shift.ShiftType == ShiftTypeEnum.RollingShift && shift.ShiftScheduleIDs != null && shift.ShiftScheduleIDs.Count > 0
+                    ? shifts.FindShift(shift.ShiftScheduleIDs[(int)(day - info.StartDate.Date).TotalDays / 7 % shift.ShiftScheduleIDs.Count]) : shift;
+                ShiftExceptionItem exception = exceptions.FindExceptions(shift.ShiftExceptionGUID)?.GetShiftException(day);
+                if (exception != null)
+                    today = exception.Type == ShiftExceptionItem.ExceptionTypeEnum.OtherShiftSchedule ? shifts.FindShift(exception.ShiftScheduleID) : null;
+                // Monday is the schedule's day 0.
+                int weekday = ((int)day.DayOfWeek + 6) % 7, firstLine = Math.Max(0, weekday - 4) * 3;
+                for (int i = 0; today != null && i < today.GetTimesDuringDay(weekday); i++)
+                {
+                    ShiftTimeInfo time = today.GetTimeInfo(weekday, i), next = today.GetTimeInfo(weekday, i + 1);
+                    if (time.TimeType != ShiftTimeTypeEnum.Start)
+                        continue;
+                    double workStart = Math.Max(time.ShiftTimeInSeconds, (from - day).TotalSeconds);
+                    double workEnd = Math.Min(next == null ? 86400 : next.ShiftTimeInSeconds, (to - day).TotalSeconds);
+                    // A day's last line may end at 00:00, the day's end.
+                    for (int line = firstLine; line < firstLine + 3; line++)
+                        cost += Math.Max(0, Math.Min(workEnd, (line % 3 == 2 && opCost.CostData[line, 1] == 0 ? 24 : opCost.CostData[line, 1]) * 3600)
+                            - Math.Max(workStart, opCost.CostData[line, 0] * 3600)) / 3600 * opCost.CostData[line, 2];
+                }
+            }
+            return cost * info.GeneralAvailability / 100;
         }
 
         /// <summary>
@@ -147,6 +192,12 @@ namespace SyvoLia.Baseclasses
                 veh.OutputCost.TotalWorkHours = veh.StatisticsTimePerTimeTypePerPeriod.Sum(p => p.GetTimeForType((int)ObjectStateEnum.Work)) / 3600.0;
                 double stateHours = veh.StatisticsTimePerTimeTypePerPeriod.Sum(p => p.Times.Sum()) / 3600.0;
                 veh.StatisticsUtilization = stateHours > 0 ? veh.OutputCost.TotalWorkHours / stateHours : 0;
+                // Each report period's total cost, as 001's GraphicVehicle works it out: its share of the investment and
+                // of the operator cost (by its length) and the cost of its work hours.
+                veh.OutputCost.PeriodicTotalCost = new double[veh.StatisticsTimePerTimeTypePerPeriod.Select(p => p.Period + 1).DefaultIfEmpty(0).Max()];
+                foreach (TimeStatisticsInfo p in veh.StatisticsTimePerTimeTypePerPeriod)
+                    veh.OutputCost.PeriodicTotalCost[p.Period] += (stateHours > 0 ? p.Times.Sum() / 3600.0 / stateHours * (veh.OutputCost.InvestmentCost + veh.OutputCost.OperatorCost) : 0)
+                        + (cost == null ? 0 : p.GetTimeForType((int)ObjectStateEnum.Work) / 3600.0 * cost.SumDieselHourCosts);
                 if (cost == null)
                     continue;
                 // One entry per diesel cost type (equipment, electric, fuel, tires, other, ...), as the cost screens list them.
@@ -154,12 +205,6 @@ namespace SyvoLia.Baseclasses
                 for (int i = 0; i < VehicleCost.DieselHourCostCount; i++)
                     veh.OutputCost.HourCostForWorkHours[i] = veh.OutputCost.TotalWorkHours * cost.GetHourCost(VehicleCost.CostGroupEnum.DieselHours, (VehicleCost.CostTypeEnum)i);
                 veh.OutputCost.HourCostForDieselHours = new[] { veh.DieselTime / 3600.0 * cost.SumDieselHourCosts };
-                // Each report period's total cost, as 001's GraphicVehicle works it out: its share of the investment
-                // (by its length) and the cost of its work hours.
-                veh.OutputCost.PeriodicTotalCost = new double[veh.StatisticsTimePerTimeTypePerPeriod.Select(p => p.Period + 1).DefaultIfEmpty(0).Max()];
-                foreach (TimeStatisticsInfo p in veh.StatisticsTimePerTimeTypePerPeriod)
-                    veh.OutputCost.PeriodicTotalCost[p.Period] += (stateHours > 0 ? p.Times.Sum() / 3600.0 / stateHours * veh.OutputCost.InvestmentCost : 0)
-                        + p.GetTimeForType((int)ObjectStateEnum.Work) / 3600.0 * cost.SumDieselHourCosts;
             }
         }
     }
