@@ -331,7 +331,7 @@ namespace SyvoLia.Baseclasses
             }
             StatisticCurrentRecievedKilos = new long[3];
 
-            if (Type == LocationTypeEnum.Master || Type == LocationTypeEnum.Slave)
+            if (Type == LocationTypeEnum.Master || Type == LocationTypeEnum.Slave || Type == LocationTypeEnum.Production)
             {
                 long[] arr = new long[StatisticCurrentHauledKilos.GetLength(1)];
                 bool hasValues = false;

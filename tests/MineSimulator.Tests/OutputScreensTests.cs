@@ -83,6 +83,10 @@ namespace MineSimulator.Tests
             plan.GetSpace().SetPosition(point);
             model.Layout.AddGraph(new[] { point });
             model.Layout.AddObject(plan);
+            // Cu in percent on the minerals screen, 2 % of the loading point's rock (its grades as the model holds them).
+            MineralInfo copper = new MineralInfo(-1) { Name = "Cu", MeasurementType = MineralInfo.MeasurementTypeEnum.Percent };
+            ModelDataHolder.DefinedMinerals.Add(copper);
+            model.Layout.Locations.Single(l => l.Name == "load").MineralAmounts = new MineralAmountList { new MineralAmount(copper.GUID, 2) };
             return modelInfo;
         }
 
@@ -112,6 +116,8 @@ namespace MineSimulator.Tests
             SimulationModelManager.SimulationReadyEvent -= (SimulationModelManager.SimulationReadyDelegate)
                 Delegate.CreateDelegate(typeof(SimulationModelManager.SimulationReadyDelegate), Window, "SimulationReadyEvent");
             Window.Dispose();
+            // Cu leaves the shared list of minerals, which the minerals setup screen test lists whole.
+            ModelDataHolder.DefinedMinerals.RemoveAll(m => m.Name == "Cu");
             // The window's Load left an ambient transaction on this thread, in which the next test's database cannot be opened.
             Type.GetType("System.Transactions.Transaction, System.Transactions, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089")
                 .GetProperty("Current").SetValue(null, null);
@@ -232,6 +238,17 @@ namespace MineSimulator.Tests
             double tonKm = Convert.ToDouble(Grid(run.Screen<OutputStatisticsForm>(), "netFlexGridPeriodicStatistics")[2, "TonKm"]);
             Assert.True(tonKm > 0);
             Assert.Equal(tonKm, Convert.ToDouble(Grid(run.Screen<OutputProductionStatisticsForm>(), "netFlexGridPeriodicStatistics")[2, "TonKm"]));
+        }
+
+        // Output Minerals: the Cu of the ore hauled from the loading point, 2 % of it (no mineral was listed).
+        [Fact]
+        public void MineralsShowTheCopperOfTheHauledOre()
+        {
+            C1FlexGrid grid = Grid(run.Screen<OutputMineralStatisticsForm>(), "netFlexGridMineralsHauled");
+            int copper = Enumerable.Range(0, grid.Cols.Count).Single(c => Convert.ToString(grid[0, c]) == "Cu amount (kg)");
+            long hauled = run.Model.ModelData.Results.Layout.Locations.Single(l => l.Name == "load").StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore];
+            Assert.True(hauled > 0);
+            Assert.Equal(hauled * 0.02, Convert.ToDouble(grid[grid.Rows.Fixed, copper]), 6);
         }
 
         // The location sequence lists the loading point worked in the run, from the run's first day.

@@ -49,9 +49,9 @@ namespace SyvoLia.Baseclasses
                         msi = new MineralStatInfo(grade.MineralID);
                         ma.Minerals.Add(msi);
                     }
-                    // Grams per ton count as given; percent grades are scaled by one tenth.
+                    // Kilos of rock at kilos per ton give grams; at a percent, ten grams a kilo and percent.
                     msi.TotalAmountInGrams += mineral.MeasurementType == MineralInfo.MeasurementTypeEnum.Percent
-                        ? ai.Amount[0] * grade.Amount / 10 : ai.Amount[0] * grade.Amount;
+                        ? ai.Amount[0] * grade.Amount * 10 : ai.Amount[0] * grade.Amount;
                 }
             }
         }
