@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using MineSimulator.Forms;
+using PelviNor;
 using SimDataStorage;
 using SyvoLia.Baseclasses;
 using Xunit;
@@ -128,6 +129,29 @@ namespace MineSimulator.Tests
             Assert.True(done.WaitOne(TimeSpan.FromSeconds(60)), "the run did not end");
             Assert.Equal(SimulationFinishStateEnum.OK, result);
             return model.Results.Layout.Locations.Single(l => l.Name == "load").StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore];
+        }
+
+        /// <summary>
+        /// Puts the location on the layout at (500, y), on a drift of its own from the crossing "hp".
+        /// </summary>
+        private static T OnDrift<T>(ModelDataHolder model, T location, double y) where T : LocationData
+        {
+            Vertex at = new Vertex(500, y, 0);
+            model.Layout.AddGraph(new[] { at });
+            location.GetSpace().SetPosition(at);
+            model.Layout.AddObject(location);
+            Drifts.Add(model.Layout, (Vertex)model.Layout.Locations.Single(l => l.Name == "hp").GetSpace().GetPosition(), at);
+            return location;
+        }
+
+        // A second dump, the loading point's ore sent to it: the run stopped at its start with "Not a valid truck load location type!".
+        [Fact]
+        public void SecondDumpTakesTheOre()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            RecipientLocationData dump = OnDrift(model, new RecipientLocationData { Name = "dump 2", AllowAmountMode = RecipientLocationData.AllowEnum.Consumer }, 500);
+            model.Layout.Locations.OfType<ProductionLocationData>().Single().LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID = dump.ID;
+            Assert.True(HauledOre(model) > 0);
         }
 
         // An enabled availability of area 0, where the vehicles work, as the Model options' Area availability page sets it
