@@ -125,9 +125,9 @@ namespace SyvoLia.Baseclasses
             }
             else
             {
-                // StayKindOfRock is passed regardless of the rockType argument, so fetching never
-                // changes the rock kind left in the bay.
-                rockFetched = base.FetchAmount(amount, spot, transportAlternative, RockTypeEnum.StayKindOfRock);
+                // None (-1: the rock type stays) is passed regardless of the rockType argument, so
+                // fetching never changes the rock kind left in the bay.
+                rockFetched = base.FetchAmount(amount, spot, transportAlternative, RockTypeEnum.None);
           
                 if (State == LocationStateEnum.Empty)
                 {

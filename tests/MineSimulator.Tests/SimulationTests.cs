@@ -154,6 +154,20 @@ namespace MineSimulator.Tests
             Assert.True(HauledOre(model) > 0);
         }
 
+        // The loading point's ore to a loading bay, whose loader fills the truck for the dump: the bay took no ore.
+        [Fact]
+        public void LoadingBayPassesTheOreOn()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            LoadingBayLocationData bay = OnDrift(model, new LoadingBayLocationData { Name = "bay" }, 500);
+            LoadingTransportInfo toDump = bay.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore];
+            toDump.TransportMethod = TransportMethodEnum.Loader2Truck;
+            toDump.TransportDestinationID = model.Layout.Locations.Single(l => l.Name == "dump").ID;
+            model.Layout.Locations.OfType<ProductionLocationData>().Single().LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID = bay.ID;
+            HauledOre(model);
+            Assert.True(model.Results.Layout.Locations.Single(l => l.Name == "bay").StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore] > 0);
+        }
+
         // An enabled availability of area 0, where the vehicles work, as the Model options' Area availability page sets it
         // (constant, hours stored in seconds): out of service from the run's first hour to its fourth and from its fifth to
         // its end. The same model run again without it starts with the area in service.
