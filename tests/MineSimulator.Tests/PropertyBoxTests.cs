@@ -152,7 +152,8 @@ namespace MineSimulator.Tests
         }
 
         // A new loading point's Loading And Transport page shows each rock's transport method and destination lists; the
-        // dump chosen in the ore row's first alternative is the loading point's destination for ore after OK.
+        // method (Loader2Truck, the second of the list: the list offered Loader and Truck) and the dump chosen in the ore row's
+        // first alternative are the loading point's for ore after OK.
         [Fact]
         public void LoadingPointsOreDestinationIsChosenOnItsPage()
         {
@@ -174,11 +175,14 @@ namespace MineSimulator.Tests
                 if (ore == null)
                     return;
                 Control first = ore.Controls.OfType<ActivityProperties.LoadingTransportAlternativeControl>().OrderBy(a => a.Top).First();
+                ComboBox method = (ComboBox)first.Controls.Find("comboBoxMethod", true)[0];
+                Steps(() => MainWindow.Click(method, method.ClientRectangle), () => MainWindow.Key("Down"), () => MainWindow.Key("Return"));
                 ComboBox destination = (ComboBox)first.Controls.Find("comboBoxDestination", true)[0];
                 destination.Focus();
                 destination.SelectedIndex = destination.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf("dump");
             });
             Assert.Equal(dump.ID, load.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID);
+            Assert.Equal(TransportMethodEnum.Loader2Truck, load.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportMethod);
         }
 
         // The backfill recipient's box: "Use start delay" ticked shows its start delay, 3 h typed into it reaches the

@@ -79,7 +79,7 @@ namespace SyvoLia.Baseclasses
 
         public virtual TransportMethodEnum[] AllowedTransportMethods
         {
-            get { return new[] { TransportMethodEnum.Loader, TransportMethodEnum.Truck }; }
+            get { return new[] { TransportMethodEnum.Loader, TransportMethodEnum.Loader2Truck, TransportMethodEnum.Truck }; }
         }
 
         /// <summary>
