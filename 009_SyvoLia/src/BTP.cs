@@ -37,7 +37,7 @@ namespace SyvoLia.Baseclasses {
             if (DependentMasterObjects != null && !DependentMasterObjects.IsAllDoneForType(LinkActionTypeEnum.Location))
                 olLogic.Wait(this);
 
-            State = LocationStateEnum.Working;
+            State = LocationStateEnum.Released;
 
             // Setup which pass should be used first = firstTtpConfig
             firstTtp = (from o in TransferPassConfiguration where o.Value.Index == 0 select o).FirstOrDefault().Value;
@@ -78,7 +78,7 @@ namespace SyvoLia.Baseclasses {
 
                     // Each wake-up that finishes an activity counts one work cycle and resets the
                     // status before waiting again.
-                    while (State == LocationStateEnum.Working && currentActivityStatus.CanLoadingAndTransportFinishNow(false)) {
+                    while (State == LocationStateEnum.Released && currentActivityStatus.CanLoadingAndTransportFinishNow(false)) {
                         InternalMode = InternalModeEnum.LoadingHalted;
                         Simulator.Instance.Works.RemoveLocation(this);
                         olLogic.Wait(this);
@@ -164,7 +164,7 @@ namespace SyvoLia.Baseclasses {
             } else {
                 ri = base.FetchAmount(amount, spot, transportAlternative, RockTypeEnum.None);
 
-                if (State == LocationStateEnum.Working && InternalMode == InternalModeEnum.Free && currentActivityStatus.CanLoadingAndTransportFinishNow(false))
+                if (State == LocationStateEnum.Released && InternalMode == InternalModeEnum.Free && currentActivityStatus.CanLoadingAndTransportFinishNow(false))
                     olLogic.Order();
 
                 CalculatePriority();

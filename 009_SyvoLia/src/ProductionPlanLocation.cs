@@ -48,7 +48,7 @@ namespace SyvoLia.Baseclasses
 			// ProdPlanProcess.
 			InitLocation();
 
-			State = LocationStateEnum.Working;
+			State = LocationStateEnum.Released;
 
 			InternalMode = InternalModeEnum.Free;
 			this.ActivityCycleStatus = new ActivityCycleStatus(LocationDataForProductionPlan.LoadingAndTransportActivity, AllowTransportAlways, LoadingTransportLockModeEnum.Traditional);
@@ -111,7 +111,7 @@ namespace SyvoLia.Baseclasses
 
 				// While loading and transport could finish now the site waits for more rock,
 				// unless all production is done.
-				while (!AllProductionDone && State == LocationStateEnum.Working &&
+				while (!AllProductionDone && State == LocationStateEnum.Released &&
 					currentActivityStatus.CanLoadingAndTransportFinishNow(false))
 				{
 					switch (LocationDataForProductionPlan.ProductionMode)
@@ -170,7 +170,7 @@ namespace SyvoLia.Baseclasses
 			}
 			// Done is set before cleanup and the finished check, so CheckIfFinished sees this
 			// location as done.
-			State = LocationStateEnum.Done;
+			State = LocationStateEnum.Depleted;
 
 			CleanUpWhenDone();
 
@@ -203,7 +203,7 @@ namespace SyvoLia.Baseclasses
 			}
 
 			// A free, working location that could now finish loading is woken after the fetch.
-			if (State == LocationStateEnum.Working && InternalMode == InternalModeEnum.Free && currentActivityStatus.CanLoadingAndTransportFinishNow(false))
+			if (State == LocationStateEnum.Released && InternalMode == InternalModeEnum.Free && currentActivityStatus.CanLoadingAndTransportFinishNow(false))
 				olLogic.Order();
 
 			return infoFetched;

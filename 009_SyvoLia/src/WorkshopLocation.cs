@@ -28,12 +28,12 @@ namespace SyvoLia.Baseclasses
 
 			if (DependentMasterObjects != null && !DependentMasterObjects.IsAllDoneForType(LinkActionTypeEnum.Location))
 				olLogic.Wait(this);
-			State = LocationStateEnum.Working;
+			State = LocationStateEnum.Released;
 
 			CheckAndPerformStartDelay();
 
 			InternalMode = InternalModeEnum.Free;
-			State = LocationStateEnum.Working;
+			State = LocationStateEnum.Released;
 
 			terminate();
 		}

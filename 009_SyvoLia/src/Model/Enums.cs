@@ -131,11 +131,6 @@ namespace SyvoLia.Baseclasses
     public enum LocationStateEnum
     {
         Working,
-        Open,
-        DoubleClosed,
-        Started,
-        Waiting,
-        Ended,
         NotAvail,
         OK,
         Broken,
@@ -144,7 +139,6 @@ namespace SyvoLia.Baseclasses
         Stopped,
         IdleAndNoRockAtLocation,
         Free,
-        Inactive,
         Ready,
         HighPriorityPrepared,
         TransportingFrom,
@@ -165,7 +159,6 @@ namespace SyvoLia.Baseclasses
         OutOfService,
         Done,
         End,
-        ForcedWait,
         Initializing,
         WorkingDone,
         Cancelled,
@@ -179,7 +172,14 @@ namespace SyvoLia.Baseclasses
         Input = Released,
         Output = OK,
         WorkFinished = Depleted,
-        WaitingForWork = Released
+        WaitingForWork = Released,
+        Open = OK,
+        Started = OK,
+        Ended = Depleted,
+        Waiting = Broken,
+        DoubleClosed = Broken,
+        ForcedWait = Released,
+        Inactive = Released
     }
 
     public enum LocationStateEnum2
