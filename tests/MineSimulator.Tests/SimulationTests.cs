@@ -168,6 +168,20 @@ namespace MineSimulator.Tests
             Assert.True(model.Results.Layout.Locations.Single(l => l.Name == "bay").StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore] > 0);
         }
 
+        // A conveyor, its start and end each on a drift of its own, the end passing the rock to the dump: the loading point's
+        // ore sent to the start reaches the dump (the run stopped with "Not a valid truck load location type!").
+        [Fact]
+        public void ConveyorCarriesTheOreToTheDump()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            ConveyorLocationData end = new ConveyorLocationData { Name = "conveyor end" };
+            ConveyorLocationData start = OnDrift(model, new ConveyorLocationData { Name = "conveyor start", EndLocationID = end.ID, LocationMode = ConveyorLocationData.ModeEnum.CONVEYORSTARTLOCATION }, 500);
+            OnDrift(model, end, -500).SetTransferToLocationID(model.Layout, model.Layout.Locations.Single(l => l.Name == "dump").ID);
+            model.Layout.Locations.OfType<ProductionLocationData>().Single().LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID = start.ID;
+            HauledOre(model);
+            Assert.True(model.Results.Layout.Locations.Single(l => l.Name == "dump").StatisticPeriodicRecievedKilos.Sum(a => a.Amount[(int)RockTypeEnum.Ore]) > 0);
+        }
+
         // An enabled availability of area 0, where the vehicles work, as the Model options' Area availability page sets it
         // (constant, hours stored in seconds): out of service from the run's first hour to its fourth and from its fifth to
         // its end. The same model run again without it starts with the area in service.

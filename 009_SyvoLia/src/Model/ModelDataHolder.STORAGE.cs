@@ -109,7 +109,13 @@ namespace SyvoLia.Baseclasses
                 case ProductionPlanLocationData pd: return new ProductionPlanLocation(pd);
                 case BackfillPlantLocationData bd: return new BackfillPlantLocation(bd);
                 case BackfillRecipientLocationData _: return new BackfillRecipientLocation(ld);
-                case ConveyorLocationData cd: return cd.EndLocationID != Guid.Empty ? (MineLocation)new ConveyorStartLocation(ld) : new ConveyorEndLocation(ld);
+                case ConveyorLocationData cd:
+                    if (cd.EndLocationID != Guid.Empty)
+                        return new ConveyorStartLocation(ld);
+                    // The end carries the rock of each start location that names it, over that start's length.
+                    ConveyorEndLocation end = new ConveyorEndLocation(ld);
+                    end.ConveyorConfiguration.AddRange(Layout.Locations.OfType<ConveyorLocationData>().Where(c => c.EndLocationID == ld.ID).Select(c => new ConveyorConnectionInfo(c.ID, (int)c.LengthToEndLocationInMeters)));
+                    return end;
                 case SiloLocationData _: return new SiloLocation(ld);
                 case HoistLocationData hd: return hd.HoistTopConfig != null ? (MineLocation)new HoistTop(ld, Layout.Locations.OfType<HoistLocationData>().Where(h => h.HoistLoadConfig != null && h.HoistLoadConfig.HoistTopLocationId == ld.ID).ToList()) : new HoistLoadPoint(ld);
                 case LoadingBay2LocationData _: return new LoadingBay2Location(ld);
