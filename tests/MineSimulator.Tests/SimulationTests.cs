@@ -24,7 +24,8 @@ namespace MineSimulator.Tests
             // factor, with which the run hauls otherwise).
             RockProfile rock = new RockProfile(1);
             ModelDataHolder.DefinedRockProperties.Add(rock);
-            RecipientLocationData dump = new RecipientLocationData { Name = "dump", Type = BaseLocation.LocationTypeEnum.Recipient, AllowAmountMode = RecipientLocationData.AllowEnum.Consumer, AllowedRockTypeToRecieve = new[] { true, true, false } };
+            // The dump's receive mode left as the place list gives it (unlimited).
+            RecipientLocationData dump = new RecipientLocationData { Name = "dump", Type = BaseLocation.LocationTypeEnum.Recipient, AllowedRockTypeToRecieve = new[] { true, true, false } };
             ProductionLocationData load = new ProductionLocationData { Name = "load", RockToProduceGUID = rock.GUID, UnlimitedProduction = false, AmountPerTimeInKilos = 20000 };
             load.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportMethod = TransportMethodEnum.Loader2Truck;
             load.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID = dump.ID;
@@ -149,7 +150,7 @@ namespace MineSimulator.Tests
         public void SecondDumpTakesTheOre()
         {
             ModelDataHolder model = HaulingModel().ModelData;
-            RecipientLocationData dump = OnDrift(model, new RecipientLocationData { Name = "dump 2", AllowAmountMode = RecipientLocationData.AllowEnum.Consumer }, 500);
+            RecipientLocationData dump = OnDrift(model, new RecipientLocationData { Name = "dump 2" }, 500);
             model.Layout.Locations.OfType<ProductionLocationData>().Single().LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID = dump.ID;
             Assert.True(HauledOre(model) > 0);
         }

@@ -166,7 +166,7 @@ namespace SyvoLia.Baseclasses
     [Serializable]
     public partial class RecipientLocationData : LocationData
     {
-        public enum AllowEnum { UnlimitedAmount, EasyRequest, RequestSchedule, ProductionPlan, FixedAmountPeriod, ActiveConfiguration, Consumer, Plan = ProductionPlan }
+        public enum AllowEnum { UnlimitedAmount, EasyRequest, RequestSchedule, ProductionPlan, FixedAmountPeriod, ActiveConfiguration, Plan = ProductionPlan, Consumer = UnlimitedAmount }
 
         public AllowEnum AllowAmountMode;
         public ProductionPlanData RequestSchedule;
