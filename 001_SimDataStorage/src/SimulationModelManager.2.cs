@@ -170,6 +170,8 @@ namespace SimDataStorage
                     Simulator.SimulationStateChangedEvent += Simulator_SimulationStateChangedEvent;
                     SimulatorInitialized = true;
                 }
+                // The random streams start anew from the seeds of the model's General settings, so equal seeds give equal runs.
+                Simulator.Instance.Reset(modelData.Settings.LCGSeed, modelData.Settings.MGSeed);
                 si.CurrentStatus.StartDate = modelData.Settings.SimStartDate;
                 si.CurrentStatus.EndDate = modelData.Settings.SimEndDate;
                 si.CurrentStatus.StartDirectly = startInfo.StartDirectly;

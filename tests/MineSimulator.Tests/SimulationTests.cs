@@ -184,13 +184,35 @@ namespace MineSimulator.Tests
             Assert.True(HauledOre(model) > 0);
         }
 
-        // The truck unticked in the fleet screen's Active column: the loader has no truck to fill.
+        // The truck unticked in the fleet screen's Active column stays out of the run and books no time; the loader, with no
+        // truck in its area, carries the ore to the dump itself (Simulator.GetSlaveVehicleNeeds needs no truck without one).
         [Fact]
         public void InactiveTruckHaulsNothing()
         {
             ModelDataHolder model = HaulingModel().ModelData;
-            model.Vehicles.Cast<MineVehicle>().Single(v => v.Type == MineVehicle.VehicleTypeEnum.Truck).IsActive = false;
-            Assert.Equal(0, HauledOre(model));
+            MineVehicle truck = model.Vehicles.Cast<MineVehicle>().Single(v => v.Type == MineVehicle.VehicleTypeEnum.Truck);
+            truck.IsActive = false;
+            HauledOre(model);
+            Assert.Empty(truck.StatisticsTimePerTimeTypePerPeriod);
+        }
+
+        // The loader's load and dump-to-truck times Normal (30 s, 6 s), seeds typed in General settings: the run ends, the
+        // same seeds give the vehicles the same state times again and the default seeds other times (it stopped at the first draw).
+        [Fact]
+        public void RandomTimesAreDrawnFromTheModelsSeeds()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            AddTruck(model);
+            LoaderVehicle loader = model.Vehicles.OfType<LoaderVehicle>().Single();
+            loader.LoadTimes.Add(new DistributionInfo(DistributionInfo.DistributionEnum.Normal) { ValueList = new double[] { 30, 6 } });
+            loader.DumpTimes2Truck.Add(new DistributionInfo(DistributionInfo.DistributionEnum.Normal) { ValueList = new double[] { 30, 6 } });
+            model.Settings.LCGSeed = 12345678;
+            model.Settings.MGSeed = 33554433;
+            Func<double[]> times = () => { HauledOre(model); return model.Results.Vehicles.Cast<MineVehicle>().SelectMany(v => v.StatisticsTimePerTimeTypePerPeriod.SelectMany(p => p.Times)).ToArray(); };
+            double[] first = times();
+            Assert.Equal(first, times());
+            model.Settings.LCGSeed = model.Settings.MGSeed = 0;
+            Assert.NotEqual(first, times());
         }
     }
 }
