@@ -181,6 +181,7 @@ namespace SimDataStorage
                 Simulator.Instance.ResourcePools = modelData.ResourcePools;
                 ClearRunFigures(modelData);
                 Simulator.Instance.Shifts = ModelDataHolder.DefinedShiftSchedules;
+                Simulator.Instance.ShiftExceptionsList = ModelDataHolder.DefinedShiftExceptions;
                 if (stepCallback != null) stepCallback(3, 1, "Creating layout and vehicles");
                 modelData.SetupSimulator(Simulator.Instance, startInfo.UseProduction);
                 RaiseSimulationReady(si);

@@ -47,7 +47,7 @@ namespace MineSimulator.Tests
                 drift.AddGraphElement(edge);
                 model.Layout.AddSection(drift);
             }
-            Shift shift = new Shift(ShiftTypeEnum.Adjusted, Guid.Empty) { Name = "Day" };
+            Shift shift = new Shift(ShiftTypeEnum.Valid, Guid.Empty) { Name = "Day" };
             for (int day = 0; day < 7; day++)
             {
                 shift.SetTime(day, 0, new ShiftTimeInfo(6 * 3600, ShiftTimeTypeEnum.Start));
@@ -213,6 +213,24 @@ namespace MineSimulator.Tests
             Assert.Equal(first, times());
             model.Settings.LCGSeed = model.Settings.MGSeed = 0;
             Assert.NotEqual(first, times());
+        }
+
+        // Advanced shift mode, 72 h reported by the day, day 2 off (an exception of type Free on the shift screen, chosen for
+        // the shift): the dump receives ore on days 1 and 3 only (the run stopped at its start).
+        [Fact]
+        public void DayOffInTheShiftsExceptionsIsNotWorked()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            model.Settings.SimEndDate = model.Settings.SimStartDate.AddHours(72);
+            model.Settings.ReportPeriod = ReportLengthEnum.OneDay;
+            ShiftExceptions exceptions = new ShiftExceptions(Guid.NewGuid());
+            ShiftExceptionItem dayOff = new ShiftExceptionItem { Type = ShiftExceptionItem.ExceptionTypeEnum.Free };
+            dayOff.SetDates(new DateTime(2024, 1, 2), new DateTime(2024, 1, 3));
+            exceptions.Add(dayOff);
+            ModelDataHolder.DefinedShiftExceptions.Add(exceptions);
+            ModelDataHolder.DefinedShiftSchedules.FindShift(model.Vehicles[0].ShiftScheduleGUID).ShiftExceptionGUID = exceptions.GUID;
+            HauledOre(model);
+            Assert.Equal(new[] { 0, 2 }, model.Results.Layout.Locations.Single(l => l.Name == "dump").StatisticPeriodicRecievedKilos.Select(a => a.Period));
         }
     }
 }
