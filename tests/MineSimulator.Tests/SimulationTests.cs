@@ -232,5 +232,17 @@ namespace MineSimulator.Tests
             HauledOre(model);
             Assert.Equal(new[] { 0, 2 }, model.Results.Layout.Locations.Single(l => l.Name == "dump").StatisticPeriodicRecievedKilos.Select(a => a.Period));
         }
+
+        // A resource pool "Crew" with no crew in it (the resource screen) and the loader needing one of it (its pools box):
+        // the loader waits for a crew and nothing is hauled (it hauled as without the pool).
+        [Fact]
+        public void LoaderWithoutACrewHaulsNothing()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            ResourcePoolData crew = new ResourcePoolData(Guid.Empty) { Name = "Crew" };
+            model.ResourcePools.Add(crew);
+            model.Vehicles.OfType<LoaderVehicle>().Single().ResourcePools.Add(new ResourcePoolInformation(crew.GUID, 0, 1));
+            Assert.Equal(0, HauledOre(model));
+        }
     }
 }

@@ -84,6 +84,13 @@ namespace SyvoLia.Baseclasses
                 if (!veh.IsActive)
                     continue;
                 MineVehicleProcess vp = CreateProcess(veh);
+                // The resource pools the vehicle needs (its pools box) go with its process.
+                if (veh.ResourcePools != null && veh.ResourcePools.Count > 0)
+                {
+                    vp.ResourcePoolRequirements = new ResourceRequirementInfoList();
+                    foreach (ResourcePoolInformation pool in veh.ResourcePools)
+                        vp.ResourcePoolRequirements.Add(new ResourceRequirementInfo(ResourcePools.FindPool(pool.ResourcePoolGuid), pool.Count, pool.Desired));
+                }
                 if (Settings.UseEasyShiftScheduling)
                     vp.AssignShiftSchedule(veh.ShiftUtilization, Vehicles.HoursPerShift, Vehicles.ShiftsPerWeek);
                 else
