@@ -1601,13 +1601,15 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
-        /// Closes the current report period: the locations and vehicles put their figures of it
+        /// Closes the current report period: the locations, sections and vehicles put their figures of it
         /// under CurrentPeriod, and the next period begins.
         /// </summary>
         public void CloseReportPeriod()
         {
             foreach (BaseLocation loc in Layout.GetAllStations())
                 (loc as MineLocation)?.CollectStatistics();
+            foreach (MineSection sec in Layout.GetAllSectionsWithoutRoute())
+                sec.CollectStatistics();
             foreach (MineVehicleProcess vehicle in Vehicles)
                 vehicle.CollectStatistics();
             CurrentPeriod++;

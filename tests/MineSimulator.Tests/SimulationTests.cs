@@ -244,5 +244,20 @@ namespace MineSimulator.Tests
             model.Vehicles.OfType<LoaderVehicle>().Single().ResourcePools.Add(new ResourcePoolInformation(crew.GUID, 0, 1));
             Assert.Equal(0, HauledOre(model));
         }
+
+        // Both options of Model options > Statistics ticked: Output Layout Statistics shows the hours spent on each drift and
+        // the vehicles keep their work time per location (the screen showed only its Date column, and none was kept).
+        [Fact]
+        public void StatisticsOptionsCollectTheTimePerDriftAndLocation()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            model.Settings.CollectSpentTimeStatisticsPerSection = model.Vehicles.CollectLocationWorkStatistics = true;
+            HauledOre(model);
+            OutputLayoutStatisticsForm screen = new OutputLayoutStatisticsForm(model);
+            screen.LoadData(model);
+            C1.Win.C1FlexGrid.C1FlexGrid grid = (C1.Win.C1FlexGrid.C1FlexGrid)screen.Controls.Find("netFlexGridStatistics", true)[0];
+            Assert.Equal(new[] { "Date", "drift 0 - 1", "drift 1 - 1" }, Enumerable.Range(0, grid.Cols.Count).Select(c => Convert.ToString(grid[0, c])));
+            Assert.All(model.Results.Vehicles.Cast<MineVehicle>(), v => Assert.NotEmpty(v.StatisticsPeriodicWorkTimeAtLocations));
+        }
     }
 }

@@ -84,6 +84,9 @@ namespace SyvoLia.Baseclasses
                 if (!veh.IsActive)
                     continue;
                 MineVehicleProcess vp = CreateProcess(veh);
+                // The statistics options of Model options > Statistics.
+                veh.CollectSpentTimeStatisticsPerSection = Settings.CollectSpentTimeStatisticsPerSection;
+                veh.WorkTimeAtLocationsStatisticEnable = Vehicles.CollectLocationWorkStatistics;
                 // The resource pools the vehicle needs (its pools box) go with its process.
                 if (veh.ResourcePools != null && veh.ResourcePools.Count > 0)
                 {

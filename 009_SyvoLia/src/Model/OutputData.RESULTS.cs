@@ -30,7 +30,7 @@ namespace SyvoLia.Baseclasses
             results.LoadingTransportStatPeriods = LoadingTransportStatCollector.CurrentStatCollectorPeriod;
             results.LoadingTransportStatInfo = model.LoadingTransportStatInfo;
 
-            results.Layout = (LayoutData)Cloner.Clone(model.Layout);
+            results.Layout = model.Layout.Clone();
             if (sim.Layout != null)
                 results.Layout.CopyStatisticsFromSimulation(sim.Layout);
             results.ResourceStatistics = (ResourcePoolDataList)Cloner.Clone(model.ResourcePools);
