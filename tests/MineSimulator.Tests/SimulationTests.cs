@@ -49,7 +49,7 @@ namespace MineSimulator.Tests
                 drift.AddGraphElement(edge);
                 model.Layout.AddSection(drift);
             }
-            Shift shift = new Shift(ShiftTypeEnum.Adjusted, Guid.Empty) { Name = "Day" };
+            Shift shift = new Shift(ShiftTypeEnum.Valid, Guid.Empty) { Name = "Day" };
             for (int day = 0; day < 7; day++)
             {
                 shift.SetTime(day, 0, new ShiftTimeInfo(6 * 3600, ShiftTimeTypeEnum.Start));
@@ -239,11 +239,10 @@ namespace MineSimulator.Tests
 
         // The truck's availability switched on (Enable in its availability box; its easy availability 75 %, as the fleet screen
         // gives it, a failure after each 30 h of travel), five days run: the truck is broken for a while and less is hauled
-        // (nothing broke: the run started no breakdown process). The random streams seeded first: the start seeds none.
+        // (nothing broke: the run started no breakdown process).
         [Fact]
         public void TruckWithAvailabilityBreaksDown()
         {
-            Simulator.Instance.Reset(11, 13);
             ModelDataHolder model = HaulingModel().ModelData;
             model.Settings.SimEndDate = model.Settings.SimStartDate.AddDays(5);
             long hauled = HauledOre(model);
@@ -254,11 +253,10 @@ namespace MineSimulator.Tests
         }
 
         // A light vehicle disturbance of 10 min on average every 30 min, all day, as the Disturbances screen saves it, named in
-        // the General settings: the truck waits for it on the drifts (it never did). The random streams seeded first.
+        // the General settings: the truck waits for it on the drifts (it never did).
         [Fact]
         public void TruckWaitsForTheLightVehicleDisturbance()
         {
-            Simulator.Instance.Reset(11, 13);
             ModelDataHolder model = HaulingModel().ModelData;
             LightVehicleDisturbanceConfiguration disturbance = new LightVehicleDisturbanceConfiguration(Guid.Empty, "Traffic");
             disturbance.Add(new LightVehicleDisturbanceInfo(Guid.Empty) { TimeBetweenDisturbancesInSeconds = 1800, TimePerDisturbance = 600 });
@@ -304,13 +302,80 @@ namespace MineSimulator.Tests
                 Assert.Equal(1200.ToString("#,##0"), overview.Controls.Find("labelTotalCostValue", true)[0].Text);
         }
 
-        // The truck unticked in the fleet screen's Active column: the loader has no truck to fill.
+        // The truck unticked in the fleet screen's Active column stays out of the run and books no time; the loader, with no
+        // truck in its area, carries the ore to the dump itself (Simulator.GetSlaveVehicleNeeds needs no truck without one).
         [Fact]
         public void InactiveTruckHaulsNothing()
         {
             ModelDataHolder model = HaulingModel().ModelData;
-            model.Vehicles.Cast<MineVehicle>().Single(v => v.Type == MineVehicle.VehicleTypeEnum.Truck).IsActive = false;
+            MineVehicle truck = model.Vehicles.Cast<MineVehicle>().Single(v => v.Type == MineVehicle.VehicleTypeEnum.Truck);
+            truck.IsActive = false;
+            HauledOre(model);
+            Assert.Empty(truck.StatisticsTimePerTimeTypePerPeriod);
+        }
+
+        // The loader's load and dump-to-truck times Normal (30 s, 6 s), seeds typed in General settings: the run ends, the
+        // same seeds give the vehicles the same state times again and the default seeds other times (it stopped at the first draw).
+        [Fact]
+        public void RandomTimesAreDrawnFromTheModelsSeeds()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            AddTruck(model);
+            LoaderVehicle loader = model.Vehicles.OfType<LoaderVehicle>().Single();
+            loader.LoadTimes.Add(new DistributionInfo(DistributionInfo.DistributionEnum.Normal) { ValueList = new double[] { 30, 6 } });
+            loader.DumpTimes2Truck.Add(new DistributionInfo(DistributionInfo.DistributionEnum.Normal) { ValueList = new double[] { 30, 6 } });
+            model.Settings.LCGSeed = 12345678;
+            model.Settings.MGSeed = 33554433;
+            Func<double[]> times = () => { HauledOre(model); return model.Results.Vehicles.Cast<MineVehicle>().SelectMany(v => v.StatisticsTimePerTimeTypePerPeriod.SelectMany(p => p.Times)).ToArray(); };
+            double[] first = times();
+            Assert.Equal(first, times());
+            model.Settings.LCGSeed = model.Settings.MGSeed = 0;
+            Assert.NotEqual(first, times());
+        }
+
+        // Advanced shift mode, 72 h reported by the day, day 2 off (an exception of type Free on the shift screen, chosen for
+        // the shift): the dump receives ore on days 1 and 3 only (the run stopped at its start).
+        [Fact]
+        public void DayOffInTheShiftsExceptionsIsNotWorked()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            model.Settings.SimEndDate = model.Settings.SimStartDate.AddHours(72);
+            model.Settings.ReportPeriod = ReportLengthEnum.OneDay;
+            ShiftExceptions exceptions = new ShiftExceptions(Guid.NewGuid());
+            ShiftExceptionItem dayOff = new ShiftExceptionItem { Type = ShiftExceptionItem.ExceptionTypeEnum.Free };
+            dayOff.SetDates(new DateTime(2024, 1, 2), new DateTime(2024, 1, 3));
+            exceptions.Add(dayOff);
+            ModelDataHolder.DefinedShiftExceptions.Add(exceptions);
+            ModelDataHolder.DefinedShiftSchedules.FindShift(model.Vehicles[0].ShiftScheduleGUID).ShiftExceptionGUID = exceptions.GUID;
+            HauledOre(model);
+            Assert.Equal(new[] { 0, 2 }, model.Results.Layout.Locations.Single(l => l.Name == "dump").StatisticPeriodicRecievedKilos.Select(a => a.Period));
+        }
+
+        // A resource pool "Crew" with no crew in it (the resource screen) and the loader needing one of it (its pools box):
+        // the loader waits for a crew and nothing is hauled (it hauled as without the pool).
+        [Fact]
+        public void LoaderWithoutACrewHaulsNothing()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            ResourcePoolData crew = new ResourcePoolData(Guid.Empty) { Name = "Crew" };
+            model.ResourcePools.Add(crew);
+            model.Vehicles.OfType<LoaderVehicle>().Single().ResourcePools.Add(new ResourcePoolInformation(crew.GUID, 0, 1));
             Assert.Equal(0, HauledOre(model));
+        }
+
+        // Both options of Model options > Statistics ticked: Output Layout Statistics shows the hours spent on each drift and
+        // the vehicles keep their work time per location (the screen showed only its Date column, and none was kept).
+        [Fact]
+        public void StatisticsOptionsCollectTheTimePerDriftAndLocation()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            model.Settings.CollectSpentTimeStatisticsPerSection = model.Vehicles.CollectLocationWorkStatistics = true;
+            HauledOre(model);
+            OutputLayoutStatisticsForm screen = new OutputLayoutStatisticsForm(model);
+            screen.LoadData(model);
+            C1.Win.C1FlexGrid.C1FlexGrid grid = (C1.Win.C1FlexGrid.C1FlexGrid)screen.Controls.Find("netFlexGridStatistics", true)[0];
+            Assert.Equal(new[] { "Date", "drift 0 - 1", "drift 1 - 1" }, Enumerable.Range(0, grid.Cols.Count).Select(c => Convert.ToString(grid[0, c])));
+            Assert.All(model.Results.Vehicles.Cast<MineVehicle>(), v => Assert.NotEmpty(v.StatisticsPeriodicWorkTimeAtLocations));
         }
     }
 }

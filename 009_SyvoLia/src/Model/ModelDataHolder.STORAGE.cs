@@ -100,6 +100,16 @@ namespace SyvoLia.Baseclasses
                     continue;
                 MineVehicleProcess vp = CreateProcess(veh);
                 vp.MTBFEnabled = Vehicles.AvailabilityEnabled;
+                // The statistics options of Model options > Statistics.
+                veh.CollectSpentTimeStatisticsPerSection = Settings.CollectSpentTimeStatisticsPerSection;
+                veh.WorkTimeAtLocationsStatisticEnable = Vehicles.CollectLocationWorkStatistics;
+                // The resource pools the vehicle needs (its pools box) go with its process.
+                if (veh.ResourcePools != null && veh.ResourcePools.Count > 0)
+                {
+                    vp.ResourcePoolRequirements = new ResourceRequirementInfoList();
+                    foreach (ResourcePoolInformation pool in veh.ResourcePools)
+                        vp.ResourcePoolRequirements.Add(new ResourceRequirementInfo(ResourcePools.FindPool(pool.ResourcePoolGuid), pool.Count, pool.Desired));
+                }
                 if (Settings.UseEasyShiftScheduling)
                     vp.AssignShiftSchedule(veh.ShiftUtilization, Vehicles.HoursPerShift, Vehicles.ShiftsPerWeek);
                 else
