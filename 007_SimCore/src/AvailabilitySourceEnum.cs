@@ -14,7 +14,6 @@ namespace SimCore
 		ProgramAvailableInClock,
 		Clock,
 		All,
-		AllReasons,
 		TimeBasedFailures,
 		Available,
 		Tonnage = Tonnes

@@ -214,7 +214,7 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public int Alternative;
         public DestinationEnum TransportDestinationType = DestinationEnum.Location;
-        public DestinationEnum TruckLoadingLocationType = DestinationEnum.Normal;
+        public DestinationEnum TruckLoadingLocationType = DestinationEnum.None;
         public Guid TruckLoadingLocation = Guid.Empty;
         public LoaderToTruckWorkModeEnum LoaderToTruckWorkMode = LoaderToTruckWorkModeEnum.Normal;
         public DestinationAreaLoadingSearchOptionEnum DestinationSearchOption = DestinationAreaLoadingSearchOptionEnum.Default;

@@ -226,7 +226,7 @@ namespace SyvoLia.Baseclasses {
 
                 // Check if we can add to that one
                 if (!IsBroken && Enable && AvailableToRecieveRock) {
-                    if (RecieveState == RecieveStatusEnum.All || (RecieveState == RecieveStatusEnum.OnlyFromOneArea && fromArea == LocationData.AllowRockOnlyFromArea)) {
+                    if (RecieveState == RecieveStatusEnum.Default || (RecieveState == RecieveStatusEnum.OnlyFromOneArea && fromArea == LocationData.AllowRockOnlyFromArea)) {
                         // If this balance only can recieve rock types with a specific ID then only return true for that one, during custom_fillalt_dumpalt processing
                         if (CanOnlyRecieveSpecificRockID != Guid.Empty && CanOnlyRecieveSpecificRockID != rock.RockPropertyID)
                             return TransportDestinationStatus.NoAvailableForThisTransport;

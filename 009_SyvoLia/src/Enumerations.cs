@@ -72,10 +72,7 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         Default,
         OnlyFromOneArea,
-        None,
-        AvailableForAllAreas,
-        All,
-        NotInitialized
+        None
     }
     public enum TriggerOnEnum
     {

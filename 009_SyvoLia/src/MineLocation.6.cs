@@ -343,7 +343,7 @@ namespace SyvoLia.Baseclasses
             {
                 if (ActivityCycleStatus.LoadingAndTransportActivity != null)
                 {
-                    if (!LoadingToTruckIsDoneAtLocation && ActivityCycleStatus.LoadingAndTransportActivity.CurrentTransportMethod == TransportMethodEnum.Truck && ActivityCycleStatus.LoadingAndTransportActivity.CurrentLoadingTransportInfo.TruckLoadingLocationType != DestinationEnum.Normal)
+                    if (!LoadingToTruckIsDoneAtLocation && ActivityCycleStatus.LoadingAndTransportActivity.CurrentTransportMethod == TransportMethodEnum.Truck && ActivityCycleStatus.LoadingAndTransportActivity.CurrentLoadingTransportInfo.TruckLoadingLocationType != DestinationEnum.None)
                     {
                         LocationInfoForTransportAlternative lifta = ActivityCycleStatus.LoadingAndTransportActivity.LTStatus.GetTruckLoadLocation(ActivityCycleStatus.LoadingAndTransportActivity.CurrentTransportAlternative, ActivityCycleStatus.LoadingAndTransportActivity.LTStatus.CurrentTransportRock.RockType);
 

@@ -67,7 +67,7 @@ namespace SyvoLia.Baseclasses
             }
         }
 
-        private RecieveStatusEnum recieveState = RecieveStatusEnum.NotInitialized;
+        private RecieveStatusEnum recieveState = RecieveStatusEnum.Default;
 
         public LoadAmountModeEnum LoadUntilEmptyMode = LoadAmountModeEnum.UseDefault;
 
@@ -93,7 +93,7 @@ namespace SyvoLia.Baseclasses
         public DateTime DisableDate = DateTime.MaxValue;
         public bool[] AllowedRockTypeToRecieve;
         public bool IsBackfillRecipient;
-        public AvailabilitySourceEnum AvailableStateForTonnageBasedFailures = AvailabilitySourceEnum.AllReasons;
+        public AvailabilitySourceEnum AvailableStateForTonnageBasedFailures = AvailabilitySourceEnum.None;
         public Guid CanOnlyRecieveSpecificRockID = Guid.Empty;
         public List<AmountInfo> StatisticPeriodicRecievedKilos = null;
         public List<AmountInfo> StatisticPeriodicDrilledMeters = null;

@@ -642,7 +642,7 @@ ActivityCycleStatus.LoadingAndTransportActivity != null &&
 		{
 			// A rock can be accepted now only if every condition here holds. The code below then
 			// separates permanent refusals from temporary ones.
-			if (((OperationalStatus == SyvoLia.Baseclasses.LocationOperationalStatus.Running) && !IsBroken && Enable && AvailableToRecieveRock && AllowedRockTypeToRecieve != null && AllowedRockTypeToRecieve[(int) rock.RockType] && ((RecieveState == RecieveStatusEnum.AvailableForAllAreas || (RecieveState == RecieveStatusEnum.OnlyFromOneArea && fromArea == LocationData.AllowRockOnlyFromArea)))))
+			if (((OperationalStatus == SyvoLia.Baseclasses.LocationOperationalStatus.Running) && !IsBroken && Enable && AvailableToRecieveRock && AllowedRockTypeToRecieve != null && AllowedRockTypeToRecieve[(int) rock.RockType] && ((RecieveState == RecieveStatusEnum.Default || (RecieveState == RecieveStatusEnum.OnlyFromOneArea && fromArea == LocationData.AllowRockOnlyFromArea)))))
 			{
 				if (CanOnlyRecieveSpecificRockID != System.Guid.Empty && CanOnlyRecieveSpecificRockID != rock.RockPropertyID)
 				{
@@ -845,7 +845,7 @@ ActivityCycleStatus.LoadingAndTransportActivity != null &&
 		}
 		public bool CanRecieveRockNormally(SyvoLia.Baseclasses.RockInfo rock, int fromArea)
 		{
-			if (AvailableInLayout && Enable && AllowedRockTypeToRecieve != null && AllowedRockTypeToRecieve[(int) rock.RockType] && ((RecieveState == RecieveStatusEnum.AvailableForAllAreas || (RecieveState == RecieveStatusEnum.OnlyFromOneArea && fromArea == LocationData.AllowRockOnlyFromArea))))
+			if (AvailableInLayout && Enable && AllowedRockTypeToRecieve != null && AllowedRockTypeToRecieve[(int) rock.RockType] && ((RecieveState == RecieveStatusEnum.Default || (RecieveState == RecieveStatusEnum.OnlyFromOneArea && fromArea == LocationData.AllowRockOnlyFromArea))))
 			{
 				if (CanOnlyRecieveSpecificRockID != System.Guid.Empty && CanOnlyRecieveSpecificRockID != rock.RockPropertyID)
 				{

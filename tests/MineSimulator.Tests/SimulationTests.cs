@@ -192,5 +192,46 @@ namespace MineSimulator.Tests
             model.Vehicles.Cast<MineVehicle>().Single(v => v.Type == MineVehicle.VehicleTypeEnum.Truck).IsActive = false;
             Assert.Equal(0, HauledOre(model));
         }
+
+        /// <summary>
+        /// Puts the location on a drift of its own from the crossing "hp", as an object placed from the planning screen's list.
+        /// </summary>
+        private static T OnDrift<T>(ModelDataHolder model, T location, double y) where T : LocationData
+        {
+            Vertex at = new Vertex(500, y, 0);
+            location.GetSpace().SetPosition(at);
+            model.Layout.AddObject(location);
+            model.Layout.AddGraph(new[] { at });
+            Drifts.Add(model.Layout, model.Layout.Locations.Single(l => l.Name == "hp").GetSpace().GetPosition(), at);
+            return location;
+        }
+
+        /// <summary>
+        /// Sends the rock of the activity's first alternative to the location, loader to truck, as the Loading And Transport page sets it.
+        /// </summary>
+        private static void Send(Activity lt, RockTypeEnum rock, string to, ModelDataHolder model)
+        {
+            lt.LTInfo[0, rock].TransportMethod = TransportMethodEnum.Loader2Truck;
+            lt.LTInfo[0, rock].TransportDestinationID = model.Layout.Locations.Single(l => l.Name == to).ID;
+        }
+
+        private static LocationData Result(ModelDataHolder model, string name)
+        {
+            return model.Results.Layout.Locations.Single(l => l.Name == name);
+        }
+
+        // The objects of the planning screen's list, each on a drift of its own beside the hauling model, with the settings
+        // their boxes offer; each run stopped at its start ("State error at location!!", "Cannot set state NotAvail when
+        // simulation is started!" or a NullReferenceException).
+        [Fact]
+        public void SiloTakesTheOreOnToTheDump()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            SiloLocationData silo = OnDrift(model, new SiloLocationData { Name = "silo" }, 500);
+            Send(silo.LoadingAndTransportActivity, RockTypeEnum.Ore, "dump", model);
+            Send(model.Layout.Locations.OfType<ProductionLocationData>().Single().LoadingAndTransportActivity, RockTypeEnum.Ore, "silo", model);
+            long toSilo = HauledOre(model);
+            Assert.True(toSilo > 0 && Result(model, "silo").StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore] == toSilo, toSilo + " kg to the silo");
+        }
     }
 }
