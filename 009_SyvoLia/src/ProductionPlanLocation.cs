@@ -308,7 +308,7 @@ namespace SyvoLia.Baseclasses
 		private void Fill(object amountInKilos)
 		{
 			long amount = (long)amountInKilos;
-			RockInfo rockInfo = new RockInfo(RockTypeEnum.RockType1, 100);
+			RockInfo rockInfo = new RockInfo(RockTypeEnum.Ore, 100);
 			rockInfo.Amount = amount;
 			AddRock(rockInfo, 1);
 

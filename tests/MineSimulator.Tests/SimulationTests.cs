@@ -233,5 +233,16 @@ namespace MineSimulator.Tests
             long toSilo = HauledOre(model);
             Assert.True(toSilo > 0 && Result(model, "silo").StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore] == toSilo, toSilo + " kg to the silo");
         }
+
+        [Fact]
+        public void ProductionPlanLocationFillsAndIsHauled()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            ProductionPlanLocationData plan = OnDrift(model, new ProductionPlanLocationData { Name = "plan", ProductionMode = ProductionPlanLocationData.ProductionModeEnum.FillLocationDirect }, 500);
+            plan.ProductionAmountSettings = new ProductionAmountSettings { AmountToProducePerTurnInKilos = 20000, TimeBetweenProduction = 3600, NumberOfProductionTurns = 4 };
+            Send(plan.LoadingAndTransportActivity, RockTypeEnum.Ore, "dump", model);
+            HauledOre(model);
+            Assert.True(Result(model, "plan").StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore] >= 60000);
+        }
     }
 }
