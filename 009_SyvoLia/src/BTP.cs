@@ -13,7 +13,7 @@ namespace SyvoLia.Baseclasses {
         private TransferPassInfo currentTtpfilling;
         private TransferPassInfo lowerTtp;
         private TransferPassInfo firstTtp;
-        private Activity loadingAndTransportActivity = new Activity(ActivityTypeEnum.ActivityNormal, Guid.Empty);
+        private Activity loadingAndTransportActivity = new Activity(ActivityTypeEnum.LoadingTransport, Guid.Empty);
 
         public BTP(LocationData locationData)
 			: base(LocationTypeEnum.BTP, locationData, false) {
@@ -276,7 +276,7 @@ namespace SyvoLia.Baseclasses {
             get { return loadingAndTransportActivity; }
             set {
                 // Only a normal activity may be assigned; null or any other type throws.
-                if (value != null && value.Type == ActivityTypeEnum.ActivityNormal)
+                if (value != null && value.Type == ActivityTypeEnum.LoadingTransport)
                     loadingAndTransportActivity = value;
                 else
                     throw new Exception("Cannot set the loading and thansport activity for a loading bay to another activity type!");

@@ -244,5 +244,30 @@ namespace MineSimulator.Tests
             HauledOre(model);
             Assert.True(Result(model, "plan").StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore] >= 60000);
         }
+
+        [Fact]
+        public void CementStationIsOpenForFills()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            OnDrift(model, new CementStationData { Name = "cement" }, 500);
+            HauledOre(model);
+            Assert.True(((CementStation)Simulator.Instance.Layout.FindLocation(BaseLocation.LocationTypeEnum.CementStation, null, true)).Working);
+        }
+
+        // The loading point's waste sent to the top transfer pass, which drops it into its chute (the pass's box names the
+        // chute); the chute's Loading And Transport page sends it to the dump. A pass takes no ore (BTP.cs:224).
+        [Fact]
+        public void TopTransferPassFillsItsChute()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            BTPData chute = OnDrift(model, new BTPData { Name = "chute" }, -500);
+            Send(chute.LoadingAndTransportActivity, RockTypeEnum.Waste, "dump", model);
+            OnDrift(model, new TopTransferPassData { Name = "pass", EndLocationID = chute.ID }, 500);
+            ProductionLocationData load = model.Layout.Locations.OfType<ProductionLocationData>().Single();
+            ModelDataHolder.DefinedRockProperties.FindProfile(load.RockToProduceGUID).Rocktype = RockTypeEnum.Waste;
+            Send(load.LoadingAndTransportActivity, RockTypeEnum.Waste, "pass", model);
+            HauledOre(model);
+            Assert.True(Result(model, "chute").StatisticTotalHauledKilos[0, (int)RockTypeEnum.Waste] > 0);
+        }
     }
 }

@@ -124,7 +124,7 @@ namespace SyvoLia.Baseclasses
     public class BTPData : LocationData, ILTobject
     {
         public Guid ShiftScheduleGUID = Guid.Empty;
-        public Activity LoadingAndTransportActivity { get; set; } = new Activity(ActivityTypeEnum.ActivityNormal, Guid.Empty);
+        public Activity LoadingAndTransportActivity { get; set; } = new Activity(ActivityTypeEnum.LoadingTransport, Guid.Empty);
 
         public BTPData()
         {

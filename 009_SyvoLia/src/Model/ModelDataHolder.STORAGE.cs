@@ -118,6 +118,14 @@ namespace SyvoLia.Baseclasses
                 case SlaveLocationData _: return new SlaveLocation(ld);
                 case SpecialPassLocationData _: return new SpecialPassLocation(ld);
                 case TentLocationData _: return new TentLocation(ld);
+                case CementStationData _: return new CementStation(ld);
+                case TopTransferPassData _: return new TopTransferPass(ld);
+                case BTPData btd:
+                    // Its top transfer passes, the lowest first, as it fills them; a pass of unlimited capacity holds -1.
+                    BTP btp = new BTP(ld) { LoadingAndTransportActivity = btd.LoadingAndTransportActivity };
+                    foreach (TopTransferPassData ttp in Layout.Locations.OfType<TopTransferPassData>().Where(t => t.EndLocationID == ld.ID).OrderBy(t => t.GetSpace().GetPosition()?.coord[2] ?? 0))
+                        btp.TransferPassConfiguration.Add(ttp.ID, new TransferPassInfo(ttp.ID, btp.TransferPassConfiguration.Count, ttp.UnlimitedCapacity ? -1 : ttp.MaximumCapacityKilo));
+                    return btp;
             }
             switch (ld.Type)
             {
