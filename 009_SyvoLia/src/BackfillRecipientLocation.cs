@@ -82,12 +82,12 @@ namespace SyvoLia.Baseclasses
                 if (BackfillMethods == null)
                 {
                     BackfillMethods = new List<BackfillMethodInfo>();
-                    BackfillMethods.Add(new BackfillMethodInfo(BackfillMethodEnum.Continious));
+                    BackfillMethods.Add(new BackfillMethodInfo(BackfillMethodEnum.WasteFill));
                 }
 
                 // A load activity with direct backfill transport to this location itself, so fill
                 // is counted as received here.
-                Activity a = new Activity(ActivityTypeEnum.Load, Guid.Empty);
+                Activity a = new Activity(ActivityTypeEnum.LoadingTransport, Guid.Empty);
                 if (!a.LTInfo.DoesConfigExist(RockTypeEnum.Backfill, 0))
                 {
                     LoadingTransportInfo lti = new LoadingTransportInfo(RockTypeEnum.Backfill, 0);
@@ -127,7 +127,7 @@ namespace SyvoLia.Baseclasses
                         switch (CurrentMethod.Method)
                         {
                             #region ContiniousMode
-                            case BackfillMethodEnum.Continious:
+                            case BackfillMethodEnum.WasteFill:
                                 ServiceState = ServiceStateEnum.Serviced;
                                 // Index 1 is opened for receiving only while the process waits,
                                 // and it is closed again after each wake-up.
@@ -143,7 +143,7 @@ namespace SyvoLia.Baseclasses
                                 break;
                             #endregion
                             #region PressuredMode
-                            case BackfillMethodEnum.Pressured:
+                            case BackfillMethodEnum.PasteFill:
                                 // Any plant with a free manual recipient slot is taken; which one
                                 // depends on the layout's list order.
                                 BackfillPlantLocation bpl = GetFreePlant();
@@ -325,8 +325,8 @@ namespace SyvoLia.Baseclasses
                 // Received kilos from all three rock types count toward the share, minus the
                 // snapshot taken when the method began.
                 return (TotalAmountToRecieveForCurrentMethod - (
-                    StatisticTotalRecievedKilos[(int)RockTypeEnum.Hardrock] +
-                    StatisticTotalRecievedKilos[(int)RockTypeEnum.Limestone] +
+                    StatisticTotalRecievedKilos[(int)RockTypeEnum.Ore] +
+                    StatisticTotalRecievedKilos[(int)RockTypeEnum.Waste] +
                     StatisticTotalRecievedKilos[(int)RockTypeEnum.Backfill] - AmountReceivedAtStartOfMethod));
             }
         }

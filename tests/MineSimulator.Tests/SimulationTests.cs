@@ -245,6 +245,32 @@ namespace MineSimulator.Tests
             Assert.True(Result(model, "plan").StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore] >= 60000);
         }
 
+        // Paste fill by the plant itself (the recipient's Method page, Auto fill; the plant's Auto fill mode and speed); the
+        // recipient's start delay on, 0 h.
+        [Fact]
+        public void BackfillPlantFillsItsRecipient()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            OnDrift(model, new BackfillPlantLocationData { Name = "plant", AutoFillMode = BackfillPlantLocationData.AutoFillModeEnum.NoConcurrency, AutomaticPasteFillSpeed = 20000 }, 500);
+            OnDrift(model, new BackfillRecipientLocationData { Name = "stope", AmountToRecieve = 50000, UseStartDelay = true, BackfillMethods = new List<BackfillMethodInfo> { new BackfillMethodInfo(BackfillMethodEnum.PasteFill) { AutoFill = true } } }, -500);
+            HauledOre(model);
+            Assert.Equal(50000, Result(model, "stope").StatisticPeriodicRecievedKilos.Sum(a => a.Amount[(int)RockTypeEnum.Backfill]));
+        }
+
+        // Waste fill, the recipient's default method: the loading point's waste sent to it.
+        [Fact]
+        public void BackfillRecipientTakesWasteFill()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            OnDrift(model, new BackfillRecipientLocationData { Name = "stope", AmountToRecieve = 50000, UseStartDelay = true }, -500);
+            ProductionLocationData load = model.Layout.Locations.OfType<ProductionLocationData>().Single();
+            ModelDataHolder.DefinedRockProperties.FindProfile(load.RockToProduceGUID).Rocktype = RockTypeEnum.Waste;
+            Send(load.LoadingAndTransportActivity, RockTypeEnum.Waste, "stope", model);
+            HauledOre(model);
+            LocationData stope = Result(model, "stope");
+            Assert.True(stope.StatisticPeriodicRecievedKilos.Sum(a => a.Amount[(int)RockTypeEnum.Waste]) == 50000 && stope.FinishTime > 0);
+        }
+
         [Fact]
         public void CementStationIsOpenForFills()
         {

@@ -107,8 +107,11 @@ namespace SyvoLia.Baseclasses
                 case RecipientLocationData _: return new RecipientLocation(ld);
                 case ProductionLocationData _: return new ProductionLocation(ld);
                 case ProductionPlanLocationData pd: return new ProductionPlanLocation(pd);
-                case BackfillPlantLocationData bd: return new BackfillPlantLocation(bd);
-                case BackfillRecipientLocationData _: return new BackfillRecipientLocation(ld);
+                case BackfillPlantLocationData bd:
+                    // Its automatic paste fill as its box sets it: none, one fill at a time or any number at once.
+                    return new BackfillPlantLocation(bd) { AutomaticPasteFillSpeed = bd.AutomaticPasteFillSpeed, AutoFillFeature = bd.AutoFillMode == BackfillPlantLocationData.AutoFillModeEnum.None ? BackfillPlantLocation.AutoFillFeatureEnum.NoAutoFill : BackfillPlantLocation.AutoFillFeatureEnum.AutoFill,
+                        ConcurrentlyAutoFills = bd.AutoFillMode == BackfillPlantLocationData.AutoFillModeEnum.Concurrency ? -1 : 1 };
+                case BackfillRecipientLocationData brd: return new BackfillRecipientLocation(ld) { BackfillMethods = brd.BackfillMethods, TimeDelayWhenFinished = brd.UseTimeDelayWhenFinished ? brd.TimeDelayWhenFinished : null };
                 case ConveyorLocationData cd: return cd.EndLocationID != Guid.Empty ? (MineLocation)new ConveyorStartLocation(ld) : new ConveyorEndLocation(ld);
                 case SiloLocationData _: return new SiloLocation(ld);
                 case HoistLocationData hd: return hd.HoistTopConfig != null ? (MineLocation)new HoistTop(ld, Layout.Locations.OfType<HoistLocationData>().Where(h => h.HoistLoadConfig != null && h.HoistLoadConfig.HoistTopLocationId == ld.ID).ToList()) : new HoistLoadPoint(ld);
