@@ -245,6 +245,16 @@ namespace MineSimulator.Tests
             Assert.True(Result(model, "plan").StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore] >= 60000);
         }
 
+        // The workshop is the place a broken vehicle is sent to (the layout's nearest available workshop).
+        [Fact]
+        public void WorkshopIsOpenToTheVehicles()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            OnDrift(model, new WorkshopData { Name = "workshop" }, 500);
+            HauledOre(model);
+            Assert.Equal("workshop", Simulator.Instance.Layout.FindLocation(BaseLocation.LocationTypeEnum.WorkShop, null, true).Name);
+        }
+
         // Paste fill by the plant itself (the recipient's Method page, Auto fill; the plant's Auto fill mode and speed); the
         // recipient's start delay on, 0 h.
         [Fact]
