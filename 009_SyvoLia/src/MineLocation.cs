@@ -67,7 +67,7 @@ namespace SyvoLia.Baseclasses
             }
         }
 
-        private RecieveStatusEnum recieveState = RecieveStatusEnum.NotInitialized;
+        private RecieveStatusEnum recieveState = RecieveStatusEnum.Default;
 
         public LoadAmountModeEnum LoadUntilEmptyMode = LoadAmountModeEnum.UseDefault;
 

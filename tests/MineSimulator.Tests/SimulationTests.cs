@@ -145,13 +145,27 @@ namespace MineSimulator.Tests
             return location;
         }
 
+        /// <summary>
+        /// Sends the rock of the activity's first alternative to the location, loader to truck, as the Loading And Transport page sets it.
+        /// </summary>
+        private static void Send(Activity lt, RockTypeEnum rock, string to, ModelDataHolder model)
+        {
+            lt.LTInfo[0, rock].TransportMethod = TransportMethodEnum.Loader2Truck;
+            lt.LTInfo[0, rock].TransportDestinationID = model.Layout.Locations.Single(l => l.Name == to).ID;
+        }
+
+        private static LocationData Result(ModelDataHolder model, string name)
+        {
+            return model.Results.Layout.Locations.Single(l => l.Name == name);
+        }
+
         // A second dump, the loading point's ore sent to it: the run stopped at its start with "Not a valid truck load location type!".
         [Fact]
         public void SecondDumpTakesTheOre()
         {
             ModelDataHolder model = HaulingModel().ModelData;
-            RecipientLocationData dump = OnDrift(model, new RecipientLocationData { Name = "dump 2" }, 500);
-            model.Layout.Locations.OfType<ProductionLocationData>().Single().LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID = dump.ID;
+            OnDrift(model, new RecipientLocationData { Name = "dump 2" }, 500);
+            Send(model.Layout.Locations.OfType<ProductionLocationData>().Single().LoadingAndTransportActivity, RockTypeEnum.Ore, "dump 2", model);
             Assert.True(HauledOre(model) > 0);
         }
 
@@ -161,12 +175,10 @@ namespace MineSimulator.Tests
         {
             ModelDataHolder model = HaulingModel().ModelData;
             LoadingBayLocationData bay = OnDrift(model, new LoadingBayLocationData { Name = "bay" }, 500);
-            LoadingTransportInfo toDump = bay.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore];
-            toDump.TransportMethod = TransportMethodEnum.Loader2Truck;
-            toDump.TransportDestinationID = model.Layout.Locations.Single(l => l.Name == "dump").ID;
-            model.Layout.Locations.OfType<ProductionLocationData>().Single().LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID = bay.ID;
+            Send(bay.LoadingAndTransportActivity, RockTypeEnum.Ore, "dump", model);
+            Send(model.Layout.Locations.OfType<ProductionLocationData>().Single().LoadingAndTransportActivity, RockTypeEnum.Ore, "bay", model);
             HauledOre(model);
-            Assert.True(model.Results.Layout.Locations.Single(l => l.Name == "bay").StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore] > 0);
+            Assert.True(Result(model, "bay").StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore] > 0);
         }
 
         // A conveyor, its start and end each on a drift of its own, the end passing the rock to the dump: the loading point's
@@ -176,11 +188,11 @@ namespace MineSimulator.Tests
         {
             ModelDataHolder model = HaulingModel().ModelData;
             ConveyorLocationData end = new ConveyorLocationData { Name = "conveyor end" };
-            ConveyorLocationData start = OnDrift(model, new ConveyorLocationData { Name = "conveyor start", EndLocationID = end.ID, LocationMode = ConveyorLocationData.ModeEnum.CONVEYORSTARTLOCATION }, 500);
+            OnDrift(model, new ConveyorLocationData { Name = "conveyor start", EndLocationID = end.ID, LocationMode = ConveyorLocationData.ModeEnum.CONVEYORSTARTLOCATION }, 500);
             OnDrift(model, end, -500).SetTransferToLocationID(model.Layout, model.Layout.Locations.Single(l => l.Name == "dump").ID);
-            model.Layout.Locations.OfType<ProductionLocationData>().Single().LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID = start.ID;
+            Send(model.Layout.Locations.OfType<ProductionLocationData>().Single().LoadingAndTransportActivity, RockTypeEnum.Ore, "conveyor start", model);
             HauledOre(model);
-            Assert.True(model.Results.Layout.Locations.Single(l => l.Name == "dump").StatisticPeriodicRecievedKilos.Sum(a => a.Amount[(int)RockTypeEnum.Ore]) > 0);
+            Assert.True(Result(model, "dump").StatisticPeriodicRecievedKilos.Sum(a => a.Amount[(int)RockTypeEnum.Ore]) > 0);
         }
 
         // An enabled availability of area 0, where the vehicles work, as the Model options' Area availability page sets it
@@ -376,6 +388,92 @@ namespace MineSimulator.Tests
             C1.Win.C1FlexGrid.C1FlexGrid grid = (C1.Win.C1FlexGrid.C1FlexGrid)screen.Controls.Find("netFlexGridStatistics", true)[0];
             Assert.Equal(new[] { "Date", "drift 0 - 1", "drift 1 - 1" }, Enumerable.Range(0, grid.Cols.Count).Select(c => Convert.ToString(grid[0, c])));
             Assert.All(model.Results.Vehicles.Cast<MineVehicle>(), v => Assert.NotEmpty(v.StatisticsPeriodicWorkTimeAtLocations));
+        }
+
+        // The objects of the planning screen's list, each on a drift of its own beside the hauling model, with the settings
+        // their boxes offer; each run stopped at its start ("State error at location!!", "Cannot set state NotAvail when
+        // simulation is started!" or a NullReferenceException).
+        [Fact]
+        public void SiloTakesTheOreOnToTheDump()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            SiloLocationData silo = OnDrift(model, new SiloLocationData { Name = "silo" }, 500);
+            Send(silo.LoadingAndTransportActivity, RockTypeEnum.Ore, "dump", model);
+            Send(model.Layout.Locations.OfType<ProductionLocationData>().Single().LoadingAndTransportActivity, RockTypeEnum.Ore, "silo", model);
+            long toSilo = HauledOre(model);
+            Assert.True(toSilo > 0 && Result(model, "silo").StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore] == toSilo, toSilo + " kg to the silo");
+        }
+
+        [Fact]
+        public void ProductionPlanLocationFillsAndIsHauled()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            ProductionPlanLocationData plan = OnDrift(model, new ProductionPlanLocationData { Name = "plan", ProductionMode = ProductionPlanLocationData.ProductionModeEnum.FillLocationDirect }, 500);
+            plan.ProductionAmountSettings = new ProductionAmountSettings { AmountToProducePerTurnInKilos = 20000, TimeBetweenProduction = 3600, NumberOfProductionTurns = 4 };
+            Send(plan.LoadingAndTransportActivity, RockTypeEnum.Ore, "dump", model);
+            HauledOre(model);
+            Assert.True(Result(model, "plan").StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore] >= 60000);
+        }
+
+        // The workshop is the place a broken vehicle is sent to (the layout's nearest available workshop).
+        [Fact]
+        public void WorkshopIsOpenToTheVehicles()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            OnDrift(model, new WorkshopData { Name = "workshop" }, 500);
+            HauledOre(model);
+            Assert.Equal("workshop", Simulator.Instance.Layout.FindLocation(BaseLocation.LocationTypeEnum.WorkShop, null, true).Name);
+        }
+
+        // Paste fill by the plant itself (the recipient's Method page, Auto fill; the plant's Auto fill mode and speed); the
+        // recipient's start delay on, 0 h.
+        [Fact]
+        public void BackfillPlantFillsItsRecipient()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            OnDrift(model, new BackfillPlantLocationData { Name = "plant", AutoFillMode = BackfillPlantLocationData.AutoFillModeEnum.NoConcurrency, AutomaticPasteFillSpeed = 20000 }, 500);
+            OnDrift(model, new BackfillRecipientLocationData { Name = "stope", AmountToRecieve = 50000, UseStartDelay = true, BackfillMethods = new List<BackfillMethodInfo> { new BackfillMethodInfo(BackfillMethodEnum.PasteFill) { AutoFill = true } } }, -500);
+            HauledOre(model);
+            Assert.Equal(50000, Result(model, "stope").StatisticPeriodicRecievedKilos.Sum(a => a.Amount[(int)RockTypeEnum.Backfill]));
+        }
+
+        // Waste fill, the recipient's default method: the loading point's waste sent to it.
+        [Fact]
+        public void BackfillRecipientTakesWasteFill()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            OnDrift(model, new BackfillRecipientLocationData { Name = "stope", AmountToRecieve = 50000, UseStartDelay = true }, -500);
+            ProductionLocationData load = model.Layout.Locations.OfType<ProductionLocationData>().Single();
+            ModelDataHolder.DefinedRockProperties.FindProfile(load.RockToProduceGUID).Rocktype = RockTypeEnum.Waste;
+            Send(load.LoadingAndTransportActivity, RockTypeEnum.Waste, "stope", model);
+            HauledOre(model);
+            LocationData stope = Result(model, "stope");
+            Assert.True(stope.StatisticPeriodicRecievedKilos.Sum(a => a.Amount[(int)RockTypeEnum.Waste]) == 50000 && stope.FinishTime > 0);
+        }
+
+        [Fact]
+        public void CementStationIsOpenForFills()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            OnDrift(model, new CementStationData { Name = "cement" }, 500);
+            HauledOre(model);
+            Assert.True(((CementStation)Simulator.Instance.Layout.FindLocation(BaseLocation.LocationTypeEnum.CementStation, null, true)).Working);
+        }
+
+        // The loading point's waste sent to the top transfer pass, which drops it into its chute (the pass's box names the
+        // chute); the chute's Loading And Transport page sends it to the dump. A pass takes no ore (BTP.cs:224).
+        [Fact]
+        public void TopTransferPassFillsItsChute()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            BTPData chute = OnDrift(model, new BTPData { Name = "chute" }, -500);
+            Send(chute.LoadingAndTransportActivity, RockTypeEnum.Waste, "dump", model);
+            OnDrift(model, new TopTransferPassData { Name = "pass", EndLocationID = chute.ID }, 500);
+            ProductionLocationData load = model.Layout.Locations.OfType<ProductionLocationData>().Single();
+            ModelDataHolder.DefinedRockProperties.FindProfile(load.RockToProduceGUID).Rocktype = RockTypeEnum.Waste;
+            Send(load.LoadingAndTransportActivity, RockTypeEnum.Waste, "pass", model);
+            HauledOre(model);
+            Assert.True(Result(model, "chute").StatisticTotalHauledKilos[0, (int)RockTypeEnum.Waste] > 0);
         }
     }
 }

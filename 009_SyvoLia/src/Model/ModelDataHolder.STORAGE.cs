@@ -135,8 +135,11 @@ namespace SyvoLia.Baseclasses
                 case RecipientLocationData _: return new RecipientLocation(ld);
                 case ProductionLocationData _: return new ProductionLocation(ld);
                 case ProductionPlanLocationData pd: return new ProductionPlanLocation(pd);
-                case BackfillPlantLocationData bd: return new BackfillPlantLocation(bd);
-                case BackfillRecipientLocationData _: return new BackfillRecipientLocation(ld);
+                case BackfillPlantLocationData bd:
+                    // Its automatic paste fill as its box sets it: none, one fill at a time or any number at once.
+                    return new BackfillPlantLocation(bd) { AutomaticPasteFillSpeed = bd.AutomaticPasteFillSpeed, AutoFillFeature = bd.AutoFillMode == BackfillPlantLocationData.AutoFillModeEnum.None ? BackfillPlantLocation.AutoFillFeatureEnum.NoAutoFill : BackfillPlantLocation.AutoFillFeatureEnum.AutoFill,
+                        ConcurrentlyAutoFills = bd.AutoFillMode == BackfillPlantLocationData.AutoFillModeEnum.Concurrency ? -1 : 1 };
+                case BackfillRecipientLocationData brd: return new BackfillRecipientLocation(ld) { BackfillMethods = brd.BackfillMethods, TimeDelayWhenFinished = brd.UseTimeDelayWhenFinished ? brd.TimeDelayWhenFinished : null };
                 case ConveyorLocationData cd:
                     if (cd.EndLocationID != Guid.Empty)
                         return new ConveyorStartLocation(ld);
@@ -152,6 +155,14 @@ namespace SyvoLia.Baseclasses
                 case SlaveLocationData _: return new SlaveLocation(ld);
                 case SpecialPassLocationData _: return new SpecialPassLocation(ld);
                 case TentLocationData _: return new TentLocation(ld);
+                case CementStationData _: return new CementStation(ld);
+                case TopTransferPassData _: return new TopTransferPass(ld);
+                case BTPData btd:
+                    // Its top transfer passes, the lowest first, as it fills them; a pass of unlimited capacity holds -1.
+                    BTP btp = new BTP(ld) { LoadingAndTransportActivity = btd.LoadingAndTransportActivity };
+                    foreach (TopTransferPassData ttp in Layout.Locations.OfType<TopTransferPassData>().Where(t => t.EndLocationID == ld.ID).OrderBy(t => t.GetSpace().GetPosition()?.coord[2] ?? 0))
+                        btp.TransferPassConfiguration.Add(ttp.ID, new TransferPassInfo(ttp.ID, btp.TransferPassConfiguration.Count, ttp.UnlimitedCapacity ? -1 : ttp.MaximumCapacityKilo));
+                    return btp;
             }
             switch (ld.Type)
             {
