@@ -76,9 +76,9 @@ namespace SyvoLia.Baseclasses
         /// <param name="veh">The veh that this process controls and calculates for</param>
         public ConcreteVehicleProcess(bool createSimThread, MineVehicle veh) : base(createSimThread, veh)
         {
-            // The concrete vehicle works as a slave to a face drill master and never works on its
-            // own.
-            TheVehicle.MasterVehicle = ObjectTypeEnum.FaceDrill;
+            // The concrete vehicle works as a slave to a shotcrete vehicle master and never works
+            // on its own.
+            TheVehicle.MasterVehicle = ObjectTypeEnum.Slave;
             // Makes the base class call CheckSpecialWorkDemands, which requires a reachable
             // working cement station before concreting.
             hasSpecialWorkDemands = true;

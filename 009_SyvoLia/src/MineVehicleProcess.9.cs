@@ -596,7 +596,7 @@ namespace SyvoLia.Baseclasses
         {
           return false;
         }
-        if (WorkAssignedWhenIdle || state == ObjectStateEnum.ActiveState)
+        if (WorkAssignedWhenIdle || state == ObjectStateEnum.Work)
         {
           return true;
         }

@@ -118,7 +118,7 @@ namespace SyvoLia.Baseclasses
 
                         //<-------      dispenser    --------->
                         // Find any dispatched dispenser
-                        List<MineVehicleProcess> concreteVehicles = Simulator.Instance.Works.GetVehicleListWorkAtLocation(WorkLocation, ObjectTypeEnum.ConcreteVehicle);
+                        List<MineVehicleProcess> concreteVehicles = Simulator.Instance.Works.GetVehicleListWorkAtLocation(WorkLocation, ObjectTypeEnum.Slave);
 
                         if (concreteVehicles != null) //yes master is pre-assigned
                         {
@@ -187,10 +187,10 @@ namespace SyvoLia.Baseclasses
                             {
                                 if (HasStillWork() && ((DevelopmentLocation)WorkLocation.Loc).GetDrilledLengthNotWorkedAt(workLocation.Activity) > 0)
                                 {
-                                    // Either way the next sprayer in the queue, if it heads the
-                                    // queue, is released to continue.
+                                    // Either way the concrete vehicle parked in the queue, if it
+                                    // heads the queue, is released to continue.
                                     if (WorkLocation.Loc.WaitList.Current > 0 &&
-                                        ((MineVehicleProcess)WorkLocation.Loc.WaitList.First()).TheVehicle.Type == MineVehicle.VehicleTypeEnum.ShotCrete)
+                                        ((MineVehicleProcess)WorkLocation.Loc.WaitList.First()).TheVehicle.Type == MineVehicle.VehicleTypeEnum.Concrete)
                                     {
                                         WorkLocation.Loc.WaitList.Order(false);
                                     }
@@ -200,7 +200,7 @@ namespace SyvoLia.Baseclasses
                                 else //done shotcrete
                                 {
                                     if (WorkLocation.Loc.WaitList.Current > 0 &&
-                                        ((MineVehicleProcess)WorkLocation.Loc.WaitList.First()).TheVehicle.Type == MineVehicle.VehicleTypeEnum.ShotCrete)
+                                        ((MineVehicleProcess)WorkLocation.Loc.WaitList.First()).TheVehicle.Type == MineVehicle.VehicleTypeEnum.Concrete)
                                     {
                                         WorkLocation.Loc.WaitList.Order(false);
                                     }

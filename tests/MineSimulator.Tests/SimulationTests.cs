@@ -75,12 +75,50 @@ namespace MineSimulator.Tests
         /// </summary>
         internal static void AddTruck(ModelDataHolder model)
         {
+            AddVehicle(model, MineVehicle.VehicleTypeEnum.Truck, "Truck 2");
+        }
+
+        /// <summary>
+        /// Adds a vehicle of the type, made as the Vehicles screen's new-vehicle dialog makes it, to the fleet as the fleet
+        /// screen adds it (the model's work time distribution, the face profiles, an availability), on the idle place and
+        /// shift of the model's last vehicle.
+        /// </summary>
+        internal static MineVehicle AddVehicle(ModelDataHolder model, MineVehicle.VehicleTypeEnum type, string name)
+        {
             MineVehicle first = model.Vehicles.Cast<MineVehicle>().Last();
-            MineVehicle truck = DataStorage.CreateVehicle(MineVehicle.VehicleTypeEnum.Truck, "Truck 2", Guid.NewGuid());
-            truck.IdleLocationID = first.IdleLocationID;
-            truck.ShiftScheduleGUID = first.ShiftScheduleGUID;
-            truck.MechanicalAvailability = new Availability();
-            model.Vehicles.Add(truck);
+            MineVehicle vehicle = DataStorage.CreateVehicle(type, name, Guid.NewGuid());
+            vehicle.IdleLocationID = first.IdleLocationID;
+            vehicle.ShiftScheduleGUID = first.ShiftScheduleGUID;
+            vehicle.ActivityTimeType = (DistributionInfo.DistributionEnum)model.Settings.WorkTimeDistributionType;
+            vehicle.FaceProfileListChange(ModelDataHolder.DefinedFaceProfiles);
+            vehicle.ChangeActiveFaceProfiles(model.ActiveFaceProfiles ?? ModelDataHolder.DefinedFaceProfiles);
+            vehicle.MechanicalAvailability = new Availability();
+            model.Vehicles.Add(vehicle);
+            return vehicle;
+        }
+
+        /// <summary>
+        /// The hauling model with a 40 m drift from its midway point, of a face profile of its own, to develop through the
+        /// cycle (each activity as the Activity cycles screen adds it) and a vehicle of each type added by AddVehicle.
+        /// </summary>
+        private static ModelDataHolder DevelopmentModel(ActivityTypeEnum[] cycle, params MineVehicle.VehicleTypeEnum[] types)
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            FaceProfile face = new FaceProfile(Guid.NewGuid());
+            ModelDataHolder.DefinedFaceProfiles.Add(face);
+            LocationData end = new LocationData { Name = "face", Type = BaseLocation.LocationTypeEnum.HP };
+            end.GetSpace().SetPosition(new Vertex(500, 40, 0));
+            model.Layout.AddObject(end);
+            SectionData drift = Drifts.Add(model.Layout, model.Layout.Locations.Single(l => l.Name == "hp").GetSpace().GetPosition(), end.GetSpace().GetPosition());
+            drift.Name = "heading";
+            drift.DevelopmentSection = true;
+            drift.FaceProfileGuid = face.GUID;
+            drift.ActivityCycle = new ActivityCycle(Guid.Empty);
+            foreach (ActivityTypeEnum type in cycle)
+                drift.ActivityCycle.AddActivity(new Activity(type));
+            foreach (MineVehicle.VehicleTypeEnum type in types)
+                AddVehicle(model, type, type.ToString());
+            return model;
         }
 
         // Started as MainForm.StartSimulation starts it, with the output screens of CreateOutputForms;
@@ -182,6 +220,21 @@ namespace MineSimulator.Tests
             ModelDataHolder model = HaulingModel().ModelData;
             model.Layout.Locations.OfType<ProductionLocationData>().Single().LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportMethod = TransportMethodEnum.Loader;
             Assert.True(HauledOre(model) > 0);
+        }
+
+        // A heading whose cycle ends with Shotcreting, a drill rig, a charger, a shotcrete vehicle and a concrete vehicle:
+        // the sprayer takes each round's shotcreting with the concrete vehicle as its slave and the heading is driven to
+        // its end (it stood at round 1: the concrete vehicle was no slave, the sprayer found no dispenser, and the run ended
+        // in a NullReferenceException once the face was done).
+        [Fact]
+        public void ShotcreteFaceAdvancesWithItsConcreteVehicle()
+        {
+            ModelDataHolder model = DevelopmentModel(new[] { ActivityTypeEnum.Drilling, ActivityTypeEnum.LoadingBlast, ActivityTypeEnum.Blasting, ActivityTypeEnum.Shotcreting },
+                MineVehicle.VehicleTypeEnum.Drillrig, MineVehicle.VehicleTypeEnum.Loader4Blast, MineVehicle.VehicleTypeEnum.ShotCrete, MineVehicle.VehicleTypeEnum.Concrete);
+            HauledOre(model);
+            SectionData heading = model.Results.Layout.Sections.Single(s => s.Name == "heading");
+            Assert.True(heading.SectionDone && heading.TotalActivityCyclesDone > 1, heading.TotalActivityCyclesDone + " rounds");
+            Assert.Equal(heading.TotalActivityCyclesDone, model.Results.Vehicles.OfType<ConcreteVehicle>().Single().TotalFaces);
         }
 
         // The truck unticked in the fleet screen's Active column: the loader has no truck to fill.
