@@ -846,11 +846,11 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
-        /// Loading and transport may run while the miner cuts (Loading).
+        /// Loading and transport may run while the miner cuts (ContinuousMining).
         /// </summary>
         public override bool CanActivitiesRunInParalell(ActivityTypeEnum first, ActivityTypeEnum second)
         {
-            return first == ActivityTypeEnum.Loading && second == ActivityTypeEnum.LoadingTransport;
+            return first == ActivityTypeEnum.ContinuousMining && second == ActivityTypeEnum.LoadingTransport;
         }
 
         /// <summary>
@@ -870,6 +870,31 @@ namespace SyvoLia.Baseclasses
                     return times == null ? ShotcreteActivityTimes : (ShotcreteActivityTimes = times);
             }
             return base.DevelopmentActivityTimes(type, phase, times);
+        }
+
+        /// <summary>
+        /// Setting the type also creates the load speed (one list for all faces) and the bolt, mesh and shotcrete
+        /// times when missing, and retypes them.
+        /// </summary>
+        public override DistributionInfo.DistributionEnum ActivityTimeType
+        {
+            get { return base.ActivityTimeType; }
+            set
+            {
+                base.ActivityTimeType = value;
+                if (LoadActivitySpeed == null)
+                    LoadActivitySpeed = new DistributionInfoList(false);
+                if (BoltActivityTimes == null)
+                    BoltActivityTimes = new DistributionInfoList(true);
+                if (MeshActivityTimes == null)
+                    MeshActivityTimes = new DistributionInfoList(true);
+                if (ShotcreteActivityTimes == null)
+                    ShotcreteActivityTimes = new DistributionInfoList(true);
+                LoadActivitySpeed.SetDistributionType(value);
+                BoltActivityTimes.SetDistributionType(value);
+                MeshActivityTimes.SetDistributionType(value);
+                ShotcreteActivityTimes.SetDistributionType(value);
+            }
         }
 
         public override void reset()

@@ -222,7 +222,7 @@ namespace SyvoLia.Baseclasses
 
                 switch (actStat.TheActivity.Type)
                 {
-                    case ActivityTypeEnum.Loading://lastning
+                    case ActivityTypeEnum.ContinuousMining://lastning
                         done = true;
                         // With cutting and loading started in parallel, the main process does not
                         // cut itself. It waits instead, and aborts the parallel processes if a
@@ -658,7 +658,7 @@ namespace SyvoLia.Baseclasses
                                 Simulator.Instance.TruckManager.AssignTrucksToLoaderAndLocation(this, trucks, locInfo, trucks.Count);
                             }
                             break;
-                        case ActivityTypeEnum.Loading://Check paralell things
+                        case ActivityTypeEnum.ContinuousMining://Check paralell things
                             // The next activity wraps around to index 0 after the last one in the
                             // cycle.
                             int nextActIndex = locInfo.Loc.ActivityCycleStatus.CurrentActivityIndex + 1;
@@ -767,7 +767,7 @@ namespace SyvoLia.Baseclasses
         {
             switch (actStat.TheActivity.Type)
             {
-                case ActivityTypeEnum.Loading:
+                case ActivityTypeEnum.ContinuousMining:
                     PerformCutting(actStat, procInfo);
                     break;
                 case ActivityTypeEnum.LoadingTransport:
@@ -824,7 +824,7 @@ namespace SyvoLia.Baseclasses
                             }
                         }
                         break;
-                    case ActivityTypeEnum.Loading:
+                    case ActivityTypeEnum.ContinuousMining:
                         continue;
                 }
             }
@@ -1122,7 +1122,7 @@ namespace SyvoLia.Baseclasses
             {
                 wi.MetersLeftToDo = 0;
                 wi.TimeLeft = 0;
-                if (WorkLocation.Loc.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.Loading)
+                if (WorkLocation.Loc.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.ContinuousMining)
                 {
                     WorkLocation.Loc.ActivityCycleStatus.TimeLeft4CurrentActivity = 0;
                     WorkLocation.Loc.PerformActivity(procInfo == null ? this : procInfo.ParallelProcess, 0, -1, ID, true);
@@ -1204,7 +1204,7 @@ namespace SyvoLia.Baseclasses
                             {
                                 for (int i = 0; i < ParalellProcessesRunning.Count; ++i)
                                 {
-                                    if (ParalellProcessesRunning[i].ActivityToPerform.TheActivity.Type == ActivityTypeEnum.Loading)
+                                    if (ParalellProcessesRunning[i].ActivityToPerform.TheActivity.Type == ActivityTypeEnum.ContinuousMining)
                                     {
                                         ParalellProcessesRunning[i].Continue();
                                         break;
@@ -1513,7 +1513,7 @@ namespace SyvoLia.Baseclasses
 
             switch (locInfo.Activity.TheActivity.Type)
             {
-                case ActivityTypeEnum.Loading: //Lastning
+                case ActivityTypeEnum.ContinuousMining: //Lastning
 
                     FaceProfile profile = Simulator.Instance.FaceProfiles.FindProfile(((DevelopmentLocation)locInfo.Loc).FaceProfileID);
 
@@ -1790,7 +1790,7 @@ namespace SyvoLia.Baseclasses
                         workLocation.Activity.TimeStarted = Simulator.Instance.CurrentSimulationTime;
                     }
                     break;
-                case ActivityTypeEnum.Loading:
+                case ActivityTypeEnum.ContinuousMining:
                     WorkTimeInfo wti = null;
                     if (PrecalculatedWorkTimes != null)
                     {

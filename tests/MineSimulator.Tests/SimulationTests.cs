@@ -237,6 +237,19 @@ namespace MineSimulator.Tests
             Assert.Equal(heading.TotalActivityCyclesDone, model.Results.Vehicles.OfType<ConcreteVehicle>().Single().TotalFaces);
         }
 
+        // A heading of Continuous Mining and a continuous miner, its buffer of 20 t as its page sets it: the run ends and the
+        // miner cuts (the run ended at once in a NullReferenceException, the miner had no load speed list; given one, the
+        // miner cut nothing).
+        [Fact]
+        public void ContinuousMinerCutsItsHeading()
+        {
+            ModelDataHolder model = DevelopmentModel(new[] { ActivityTypeEnum.ContinuousMining }, MineVehicle.VehicleTypeEnum.ContinuousMiner);
+            model.Vehicles.OfType<ContinuousMinerVehicle>().Single().BufferCapacityInKilos = 20000;
+            HauledOre(model);
+            Assert.True(model.Results.Layout.Sections.Single(s => s.Name == "heading").SectionDone);
+            Assert.True(model.Results.Vehicles.OfType<ContinuousMinerVehicle>().Single().StatisticsMetersDeveloped > 0);
+        }
+
         // The truck unticked in the fleet screen's Active column: the loader has no truck to fill.
         [Fact]
         public void InactiveTruckHaulsNothing()

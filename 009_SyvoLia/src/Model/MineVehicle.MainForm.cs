@@ -36,7 +36,7 @@ namespace SyvoLia.Baseclasses
         /// The distribution type of the vehicle's activity times (Unknown for a vehicle without them); setting it retypes
         /// the production times too.
         /// </summary>
-        public DistributionInfo.DistributionEnum ActivityTimeType
+        public virtual DistributionInfo.DistributionEnum ActivityTimeType
         {
             get { return ActivityTimes == null ? DistributionInfo.DistributionEnum.Unknown : ActivityTimes.DistributionType; }
             set
