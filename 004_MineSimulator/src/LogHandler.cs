@@ -448,7 +448,7 @@ namespace MineSimulator
                                     // space position is preferred, and a plain vector is the
                                     // fallback. Values are converted from meters to the user's
                                     // small distance unit.
-                                    if (Pos[0].Event == SimEvent.SimEventEnum.GoingToPointFromLocation)
+                                    if (Pos[0].Event == SimEvent.SimEventEnum.StoppedAt3DLocation)
                                     {
                                         Vertex Pos1 = null;
 
@@ -479,7 +479,7 @@ namespace MineSimulator
                                             line += "0,0,0";
                                         }
                                     }
-                                    else if (Pos[0].Event == SimEvent.SimEventEnum.GoingFromLocToLoc)
+                                    else if (Pos[0].Event == SimEvent.SimEventEnum.MoveTo3DLocation)
                                     {
                                         try
                                         {

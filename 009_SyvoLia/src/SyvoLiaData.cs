@@ -253,8 +253,6 @@ namespace SyvoLia.Baseclasses
 			Visibility,
 			Signal,
 			Loading,
-			GoingToPointFromLocation,
-			GoingFromLocToLoc,
 			Update = VehicleMove,
 			PlaceMine3DObject = Destination,
 			Prepare = NewFace,

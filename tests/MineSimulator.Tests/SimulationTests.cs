@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -128,6 +129,32 @@ namespace MineSimulator.Tests
             Assert.True(done.WaitOne(TimeSpan.FromSeconds(60)), "the run did not end");
             Assert.Equal(SimulationFinishStateEnum.OK, result);
             return model.Results.Layout.Locations.Single(l => l.Name == "load").StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore];
+        }
+
+        // Vehicle logging with a Vehicle Pos field, started as MainForm.StartSimulation starts it: each minute the truck's line
+        // gives its coordinates, which follow it between the dump (x 0) and the loading point (x 1000).
+        [Fact]
+        public void VehicleLogFollowsTheTruck()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            LogSettings settings = new LogSettings { BasePath = Path.GetTempPath() };
+            LogConfiguration log = new LogConfiguration(Guid.Empty) { Filename = model.ModelID + ".log", TimeBetweenLogging = 60 };
+            log.LogFields.Add(new LogField(LogField.LogFieldTypeEnum.VehicleName));
+            log.LogFields.Add(new LogField(LogField.LogFieldTypeEnum.VehiclePos));
+            settings.Configurations.Add(log);
+            LogHandler logger = new LogHandler(model, settings);
+            string msg;
+            Assert.True(logger.StartLogging(out msg), msg);
+            HauledOre(model);
+            logger.StopLogging();
+            // As MainForm.StartSimulation leaves the next run without logging.
+            Simulator.Instance.SetLogging(null, null);
+            string file = Path.Combine(settings.BasePath, log.Filename);
+            double[] x = File.ReadAllLines(file).Where(l => l.StartsWith("Truck")).Select(l => double.Parse(l.Split('\t')[1])).ToArray();
+            File.Delete(file);
+            Assert.Contains(0.0, x);
+            Assert.Contains(1000.0, x);
+            Assert.Contains(x, v => v > 0 && v < 1000);
         }
 
         // An enabled availability of area 0, where the vehicles work, as the Model options' Area availability page sets it
