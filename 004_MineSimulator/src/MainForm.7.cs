@@ -124,7 +124,7 @@ namespace MineSimulator
     }
 
     /// <summary>
-    /// The end of a run: logging stops, the model is unlocked and a run that ended in error says why.
+    /// The end of a run: logging and recording stop, the model is unlocked and a run that ended in error says why.
     /// </summary>
     private void SimulationFinished(SimulationFinishStateEnum simState, Guid simulationID, bool runningOnClient, string error)
     {
@@ -137,6 +137,12 @@ namespace MineSimulator
       {
         Logger.StopLogging();
         Logger = null;
+      }
+      if (simRecorder != null)
+      {
+        simRecorder.SimFinished(false);
+        simRecorder.Dispose();
+        simRecorder = null;
       }
       ModelDataHolder modelData = SimulationModelManager.GetModelDataFromSimulationID(simulationID);
       SimulationModelInfo modelInfo = SimulationModelInfoList.Find(s => modelData != null && s.ModelData.ModelID.Equals(modelData.ModelID));

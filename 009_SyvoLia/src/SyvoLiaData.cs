@@ -215,6 +215,7 @@ namespace SyvoLia.Baseclasses
 		}
 	}
 
+	[Serializable()]
 	public class SimEvent
 	{
 		public enum SimEventEnum
@@ -268,7 +269,6 @@ namespace SyvoLia.Baseclasses
 			Generic,
 			update3DClient,
 			Update,
-			Transform,
 			Environment,
 			OneVehicle = Vehicle,
 			Truck = Vehicle,

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using System.Windows.Forms;
 using C1.Win.C1Ribbon;
@@ -397,6 +399,32 @@ namespace MineSimulator.Tests
                 WaitFor(() => model.InterfaceLocked == LockTypeEnum.None);
                 Answering(() => Click(form, "ribbonButtonSaveResults_Click"), On<FileDialog>(d => FillSaveDialog(d, "Results")));
                 Assert.True(DataStorage.Instance.GetHistory(false).Single().SavedOutput);
+            }
+        }
+
+        // Record simulation pressed, a run that ends by itself: once it has ended the recording thread has ended too, and the
+        // record file holds the header with the run's end date and the vehicles' events.
+        [Fact]
+        public void RecordedRunEndsWithTheVehiclesEventsInTheFile()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                SimulationModelInfo model = Haulage(form);
+                Ribbon3DCommandsTests.Press((RibbonToggleButton)MainWindow.Get(form, "ribbonButtonRecord"));
+                RunBehindTheLicenceCheck(form, model);
+                Extensions.SimRecorder recorder = (Extensions.SimRecorder)MainWindow.Get(form, "simRecorder");
+                WaitFor(() => model.InterfaceLocked == LockTypeEnum.None);
+                Assert.False(((Thread)MainWindow.Get(recorder, "recordThread")).IsAlive);
+                string file = (string)MainWindow.Get(recorder, "fn");
+                using (FileStream stream = File.OpenRead(file))
+                {
+                    BinaryFormatter bf = new BinaryFormatter();
+                    Extensions.SimRecHeader header = (Extensions.SimRecHeader)bf.Deserialize(stream);
+                    Assert.Equal(model.ModelData.Settings.SimEndDate, header.EndDate);
+                    Assert.True(header.EventCounter > 0);
+                    Assert.All((List<SimEvent>)bf.Deserialize(stream), e => Assert.Equal(SimEvent.EventTypeEnum.Vehicle, e.EventType));
+                }
+                File.Delete(file);
             }
         }
 

@@ -66,8 +66,8 @@ namespace Extensions
             for (int i = 0; i < events.Count; i++)
             {
                 SimEvent curEvt = (SimEvent)events[i];
-                // Only transform events are recorded. Every other event type is dropped.
-                if (curEvt.EventType == SimEvent.EventTypeEnum.Transform)
+                // Only vehicle events are recorded. Every other event type is dropped.
+                if (curEvt.EventType == SimEvent.EventTypeEnum.Vehicle)
                     eventList.Add(curEvt);
             }
             eventQueue.Set();
