@@ -215,6 +215,7 @@ namespace SyvoLia.Baseclasses
 		}
 	}
 
+	[Serializable()]
 	public class SimEvent
 	{
 		public enum SimEventEnum
@@ -253,8 +254,6 @@ namespace SyvoLia.Baseclasses
 			Visibility,
 			Signal,
 			Loading,
-			GoingToPointFromLocation,
-			GoingFromLocToLoc,
 			Update = VehicleMove,
 			PlaceMine3DObject = Destination,
 			Prepare = NewFace,
@@ -270,7 +269,6 @@ namespace SyvoLia.Baseclasses
 			Generic,
 			update3DClient,
 			Update,
-			Transform,
 			Environment,
 			OneVehicle = Vehicle,
 			Truck = Vehicle,
