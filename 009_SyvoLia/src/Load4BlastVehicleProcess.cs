@@ -32,7 +32,7 @@ namespace SyvoLia.Baseclasses
 
 			MobilizeEnum mobilizeState = 
 				this.PerformPreparation(workLocation.Activity, workLocation.Loc.ActivityCycleStatus);
-			if (mobilizeState != MobilizeEnum.activity_not_started)
+			if (mobilizeState != MobilizeEnum.Aborted)
 				if( HasStillWork() && PreparationTimeLeft == 0)
 				{
 					switch (WorkLocation.Loc.Cycle.ActivityListType)

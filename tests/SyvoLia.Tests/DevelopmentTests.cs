@@ -242,19 +242,21 @@ namespace SyvoLia.Tests
         /// <summary>
         /// The development model (drilling 2 h, charging 1 h, the vehicles at the junction) and the precheck
         /// configuration "Check60" (LoadingBlast 60 min ahead, as the Precheck configurations screen saves it) chosen for the
-        /// drift, run until the drilling ends at 2 h: the charger is sent to the face an hour ahead and waits there its last
-        /// hour (it stood at the junction).
+        /// drift, run until the drift is done: each round the charger is sent to the face an hour ahead and waits there the
+        /// drilling's last hour, then charges; the drift is done in its ten rounds.
         /// </summary>
         [Fact]
         public void PrecheckSendsTheChargerToTheFaceAnHourAhead()
         {
-            SmallMine mine = new SmallMine(2.0 / 24);
+            SmallMine mine = new SmallMine(10);
             ModelDataHolder model = DevelopmentModel(mine);
             ActivityPrecheckInfoList check = new ActivityPrecheckInfoList("Check60", Guid.Empty) { new ActivityPrecheckInfo(ActivityTypeEnum.LoadingBlast, Guid.Empty) { PrecheckAmount = 3600 } };
             ModelDataHolder.DefinedActivityPrecheckInfos.Add(check);
             model.Layout.Sections[0].ActivityPrecheckConfiguration = check.ID;
-            Run(mine, model, 2.0 / 24);
-            Assert.Equal(3600, model.Vehicles[1].StatisticsTimePerTimeTypePerPeriod[0].Times[(int)ObjectStateEnum.WaitForLocationPrecheck], 0);
+            DevelopmentSectionData dev = Run(mine, model, 10);
+            Assert.Equal(10, dev.TotalActivityCyclesDone);
+            Assert.Equal(40, dev.ProductionLengthDone, 3);
+            Assert.Equal(10 * 3600, model.Vehicles[1].StatisticsTimePerTimeTypePerPeriod[0].Times[(int)ObjectStateEnum.WaitForLocationPrecheck], 0);
         }
 
         /// <summary>
