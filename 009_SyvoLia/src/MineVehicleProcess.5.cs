@@ -48,7 +48,7 @@ namespace SyvoLia.Baseclasses
                 ReleaseLocationLock = true;
                 MineLocation workShop = null;
                 DestinationInfoList allRoutes = null;
-                FoundLocationInfo result = Simulator.Instance.Layout.FindClosestLocation(currentLocation, SyvoLia.Baseclasses.DestinationEnum.WorkShopRelated, null, null, 0, true, -1, null, ref allRoutes);
+                FoundLocationInfo result = Simulator.Instance.Layout.FindClosestLocation(currentLocation, SyvoLia.Baseclasses.DestinationEnum.NearestServiceLocation, null, null, 0, true, -1, null, ref allRoutes);
                 workShop = (MineLocation)result.FoundLocation;
                 double travelStartTime = Simulator.Instance.CurrentSimulationTime;
                 if (workShop != null)
@@ -61,8 +61,8 @@ namespace SyvoLia.Baseclasses
                     ws.AddTravelTime(Simulator.Instance.CurrentSimulationTime - travelStartTime);
                     SyvoLia.Baseclasses.ObjectStateEnum nextState = GetNextState();
                     // Travel may change what comes next; any state other than NotAvailable or
-                    // ReadyForWork has taken over and the repair is left to it.
-                    if (nextState != SyvoLia.Baseclasses.ObjectStateEnum.NotAvailable && nextState != SyvoLia.Baseclasses.ObjectStateEnum.ReadyForWork)
+                    // Undefined (nothing queued) has taken over and the repair is left to it.
+                    if (nextState != SyvoLia.Baseclasses.ObjectStateEnum.NotAvailable && nextState != SyvoLia.Baseclasses.ObjectStateEnum.Undefined)
                     {
                         return;
                     }

@@ -198,7 +198,6 @@ namespace SyvoLia.Baseclasses
 		ReRouteCostNotReachableFast = -29,
 		PrecedenceSectionWait = -30,
 		IdleLocation = -31,
-		WorkShopRelated = -32,
 		Ore = -33,
 		Empty = -34,
 		Waste = -35,

@@ -415,14 +415,20 @@ namespace MineSimulator.Tests
             Assert.True(Result(model, "plan").StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore] >= 60000);
         }
 
-        // The workshop is the place a broken vehicle is sent to (the layout's nearest available workshop).
+        // The workshop is the place a broken vehicle is sent to (the layout's nearest available workshop): the truck's
+        // availability on, five days run, the broken truck travels to the workshop and is repaired there.
         [Fact]
         public void WorkshopIsOpenToTheVehicles()
         {
             ModelDataHolder model = HaulingModel().ModelData;
             OnDrift(model, new WorkshopData { Name = "workshop" }, 500);
+            model.Settings.SimEndDate = model.Settings.SimStartDate.AddDays(5);
+            model.Vehicles.Cast<MineVehicle>().Single(v => v.Type == MineVehicle.VehicleTypeEnum.Truck).MechanicalAvailability.Enabled = true;
             HauledOre(model);
-            Assert.Equal("workshop", Simulator.Instance.Layout.FindLocation(BaseLocation.LocationTypeEnum.WorkShop, null, true).Name);
+            WorkshopLocation workshop = (WorkshopLocation)Simulator.Instance.Layout.FindLocation(BaseLocation.LocationTypeEnum.WorkShop, null, true);
+            double travel = workshop.StatisticsTravelTimeToLoc == null ? 0 : workshop.StatisticsTravelTimeToLoc.Sum(v => v.Value);
+            MineVehicle truck = model.Results.Vehicles.Cast<MineVehicle>().Single(v => v.Type == MineVehicle.VehicleTypeEnum.Truck);
+            Assert.True(travel > 0 && truck.StatisticsTimePerTimeTypePerPeriod.Sum(p => p.Times[(int)ObjectStateEnum.Broken]) > travel, travel + " s to the workshop");
         }
 
         // Paste fill by the plant itself (the recipient's Method page, Auto fill; the plant's Auto fill mode and speed); the
