@@ -59,6 +59,7 @@ namespace SyvoLia.Baseclasses
 
         public override void Body()
         {
+            availableToRecieveRock = false;
             InternalMode = InternalModeEnum.NotAvail;
             AvailableInLayout = Simulator.Instance.Layout.CanLocationBeAvailable(this);
             if (!AvailableInLayout)

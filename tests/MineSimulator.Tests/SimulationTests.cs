@@ -431,14 +431,13 @@ namespace MineSimulator.Tests
             Assert.True(travel > 0 && truck.StatisticsTimePerTimeTypePerPeriod.Sum(p => p.Times[(int)ObjectStateEnum.Broken]) > travel, travel + " s to the workshop");
         }
 
-        // Paste fill by the plant itself (the recipient's Method page, Auto fill; the plant's Auto fill mode and speed); the
-        // recipient's start delay on, 0 h.
+        // Paste fill by the plant itself (the recipient's Method page, Auto fill; the plant's Auto fill mode and speed).
         [Fact]
         public void BackfillPlantFillsItsRecipient()
         {
             ModelDataHolder model = HaulingModel().ModelData;
             OnDrift(model, new BackfillPlantLocationData { Name = "plant", AutoFillMode = BackfillPlantLocationData.AutoFillModeEnum.NoConcurrency, AutomaticPasteFillSpeed = 20000 }, 500);
-            OnDrift(model, new BackfillRecipientLocationData { Name = "stope", AmountToRecieve = 50000, UseStartDelay = true, BackfillMethods = new List<BackfillMethodInfo> { new BackfillMethodInfo(BackfillMethodEnum.PasteFill) { AutoFill = true } } }, -500);
+            OnDrift(model, new BackfillRecipientLocationData { Name = "stope", AmountToRecieve = 50000, BackfillMethods = new List<BackfillMethodInfo> { new BackfillMethodInfo(BackfillMethodEnum.PasteFill) { AutoFill = true } } }, -500);
             HauledOre(model);
             Assert.Equal(50000, Result(model, "stope").StatisticPeriodicRecievedKilos.Sum(a => a.Amount[(int)RockTypeEnum.Backfill]));
         }
@@ -448,7 +447,7 @@ namespace MineSimulator.Tests
         public void BackfillRecipientTakesWasteFill()
         {
             ModelDataHolder model = HaulingModel().ModelData;
-            OnDrift(model, new BackfillRecipientLocationData { Name = "stope", AmountToRecieve = 50000, UseStartDelay = true }, -500);
+            OnDrift(model, new BackfillRecipientLocationData { Name = "stope", AmountToRecieve = 50000 }, -500);
             ProductionLocationData load = model.Layout.Locations.OfType<ProductionLocationData>().Single();
             ModelDataHolder.DefinedRockProperties.FindProfile(load.RockToProduceGUID).Rocktype = RockTypeEnum.Waste;
             Send(load.LoadingAndTransportActivity, RockTypeEnum.Waste, "stope", model);
