@@ -508,24 +508,29 @@ namespace MineSimulator.Tests
             Assert.True(Result(model, "plan").StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore] >= 60000);
         }
 
-        // The workshop is the place a broken vehicle is sent to (the layout's nearest available workshop).
+        // The workshop is the place a broken vehicle is sent to (the layout's nearest available workshop): the truck's
+        // availability on, five days run, the broken truck travels to the workshop and is repaired there.
         [Fact]
         public void WorkshopIsOpenToTheVehicles()
         {
             ModelDataHolder model = HaulingModel().ModelData;
             OnDrift(model, new WorkshopData { Name = "workshop" }, 500);
+            model.Settings.SimEndDate = model.Settings.SimStartDate.AddDays(5);
+            model.Vehicles.Cast<MineVehicle>().Single(v => v.Type == MineVehicle.VehicleTypeEnum.Truck).MechanicalAvailability.Enabled = true;
             HauledOre(model);
-            Assert.Equal("workshop", Simulator.Instance.Layout.FindLocation(BaseLocation.LocationTypeEnum.WorkShop, null, true).Name);
+            WorkshopLocation workshop = (WorkshopLocation)Simulator.Instance.Layout.FindLocation(BaseLocation.LocationTypeEnum.WorkShop, null, true);
+            double travel = workshop.StatisticsTravelTimeToLoc == null ? 0 : workshop.StatisticsTravelTimeToLoc.Sum(v => v.Value);
+            MineVehicle truck = model.Results.Vehicles.Cast<MineVehicle>().Single(v => v.Type == MineVehicle.VehicleTypeEnum.Truck);
+            Assert.True(travel > 0 && truck.StatisticsTimePerTimeTypePerPeriod.Sum(p => p.Times[(int)ObjectStateEnum.Broken]) > travel, travel + " s to the workshop");
         }
 
-        // Paste fill by the plant itself (the recipient's Method page, Auto fill; the plant's Auto fill mode and speed); the
-        // recipient's start delay on, 0 h.
+        // Paste fill by the plant itself (the recipient's Method page, Auto fill; the plant's Auto fill mode and speed).
         [Fact]
         public void BackfillPlantFillsItsRecipient()
         {
             ModelDataHolder model = HaulingModel().ModelData;
             OnDrift(model, new BackfillPlantLocationData { Name = "plant", AutoFillMode = BackfillPlantLocationData.AutoFillModeEnum.NoConcurrency, AutomaticPasteFillSpeed = 20000 }, 500);
-            OnDrift(model, new BackfillRecipientLocationData { Name = "stope", AmountToRecieve = 50000, UseStartDelay = true, BackfillMethods = new List<BackfillMethodInfo> { new BackfillMethodInfo(BackfillMethodEnum.PasteFill) { AutoFill = true } } }, -500);
+            OnDrift(model, new BackfillRecipientLocationData { Name = "stope", AmountToRecieve = 50000, BackfillMethods = new List<BackfillMethodInfo> { new BackfillMethodInfo(BackfillMethodEnum.PasteFill) { AutoFill = true } } }, -500);
             HauledOre(model);
             Assert.Equal(50000, Result(model, "stope").StatisticPeriodicRecievedKilos.Sum(a => a.Amount[(int)RockTypeEnum.Backfill]));
         }
@@ -535,7 +540,7 @@ namespace MineSimulator.Tests
         public void BackfillRecipientTakesWasteFill()
         {
             ModelDataHolder model = HaulingModel().ModelData;
-            OnDrift(model, new BackfillRecipientLocationData { Name = "stope", AmountToRecieve = 50000, UseStartDelay = true }, -500);
+            OnDrift(model, new BackfillRecipientLocationData { Name = "stope", AmountToRecieve = 50000 }, -500);
             ProductionLocationData load = model.Layout.Locations.OfType<ProductionLocationData>().Single();
             ModelDataHolder.DefinedRockProperties.FindProfile(load.RockToProduceGUID).Rocktype = RockTypeEnum.Waste;
             Send(load.LoadingAndTransportActivity, RockTypeEnum.Waste, "stope", model);
