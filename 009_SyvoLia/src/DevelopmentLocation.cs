@@ -89,14 +89,14 @@ namespace SyvoLia.Baseclasses {
                 // The sum of Chans2Use over all cement entries is only built when the cycle
                 // contains a spray activity; it stays zero otherwise, and a zero sum turns off the
                 // random cement choice further down.
-                blastingActivity = ActivityCycleStatus.FindActivity(ActivityTypeEnum.Sprayshot);
+                blastingActivity = ActivityCycleStatus.FindActivity(ActivityTypeEnum.Shotcreting);
                 if (blastingActivity != null && mThisSection.CementData != null) {
                     for (int i = 0; i < mThisSection.CementData.Length; i++) {
                         mainSpotCement += mThisSection.CementData[i].Chans2Use;
                     }
                 }
                 switch (currentActivityStatus.TheActivity.Type) {
-                    case ActivityTypeEnum.Sprayshot:
+                    case ActivityTypeEnum.Shotcreting:
                         if (mainSpotCement > 0) {
                             // Draws a value in [0, mainSpotCement] and rounds it, so each cement
                             // type is picked roughly in proportion to its Chans2Use share of the
@@ -328,7 +328,7 @@ namespace SyvoLia.Baseclasses {
                             this.BlastOverride = null;
                         }
                         break;
-                    case ActivityTypeEnum.Sprayshot:
+                    case ActivityTypeEnum.Shotcreting:
                         //fanenv uses extratime
                         if(currentActivityStatus.CurrentPhase == 2 && currentActivityStatus.TheActivity.ExtraTime>0) {
                             InternalMode = InternalModeEnum.Work;
@@ -427,7 +427,7 @@ namespace SyvoLia.Baseclasses {
                     if (Simulator.SimulationDebugLevel != Simulator.SimulationDebugLevelEnum.None && Simulator.Instance.CurrentSimulationTime >= Simulator.SimulationDebugStartTime && (Simulator.SimulationDebugLevel & Simulator.SimulationDebugLevelEnum.DevelopmentActivities) > 0 && Simulator.DebugFilters.ShallDebugLocation(this))
                         Simulator._logger.InfoFormat("Time:{0}. loc {1} har slutf\u00F6rt act:{2}. Acc drill:{3}. Done at:{4}. N\u00E4sta act:{5}", Simulator.Instance.CurrentSimulationTime, this.Name, currentActivityStatus.TheActivity.Type, currentActivityStatus.AccumulatedDrillLength, currentActivityStatus.LastDoneAtAccumulatedLength, actCycleDone ? "KLAR" : blastingActivity.TheActivity.Type.ToString());
                     if (blastingActivity!=null) {
-                        if ((blastingActivity.TheActivity.Type == ActivityTypeEnum.Sprayshot) && mainSpotCement > 0) {
+                        if ((blastingActivity.TheActivity.Type == ActivityTypeEnum.Shotcreting) && mainSpotCement > 0) {
                             mainCementAmount = (int)Math.Round(Simulator.GlobalDistribution.Uniform(0, mainSpotCement));
                             cementl = 0;
                             for (; cementl < mThisSection.CementData.Length && mainCementAmount > mThisSection.CementData[cementl].Chans2Use; mainCementAmount -= mThisSection.CementData[cementl].Chans2Use, cementl++) {

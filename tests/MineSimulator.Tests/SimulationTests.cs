@@ -355,16 +355,24 @@ namespace MineSimulator.Tests
         // A heading whose cycle ends with Shotcreting, a drill rig, a charger, a shotcrete vehicle and a concrete vehicle:
         // the sprayer takes each round's shotcreting with the concrete vehicle as its slave and the heading is driven to
         // its end (it stood at round 1: the concrete vehicle was no slave, the sprayer found no dispenser, and the run ended
-        // in a NullReferenceException once the face was done).
+        // in a NullReferenceException once the face was done). The heading's Shotcrete page gives it a shotcrete type at
+        // 100 litres a metre and the sprayer's Times page an hour per 1000 litres: the sprayer works for the litres (no
+        // litres reached the face, the sprayer worked 0 h).
         [Fact]
         public void ShotcreteFaceAdvancesWithItsConcreteVehicle()
         {
             ModelDataHolder model = DevelopmentModel(new[] { ActivityTypeEnum.Drilling, ActivityTypeEnum.LoadingBlast, ActivityTypeEnum.Blasting, ActivityTypeEnum.Shotcreting },
                 MineVehicle.VehicleTypeEnum.Drillrig, MineVehicle.VehicleTypeEnum.Loader4Blast, MineVehicle.VehicleTypeEnum.ShotCrete, MineVehicle.VehicleTypeEnum.Concrete);
+            SectionData heading = model.Layout.Sections.Single(s => s.Name == "heading");
+            heading.CementData = new[] { new CementInfo(Guid.NewGuid(), 1d) { Chans2Use = 100, LitresPerMeter = 100 } };
+            DistributionInfo hour = new DistributionInfo(DistributionInfo.DistributionEnum.Constant);
+            hour.ValueList[0] = 3600;
+            model.Vehicles.OfType<ShotcreteVehicle>().Single().GetActivityTimes(ActivityCategoryEnum.Development, ActivityTypeEnum.Shotcreting, Guid.Empty).ActivityTimes[0].AddToList(heading.FaceProfileGuid, hour);
             HauledOre(model);
-            SectionData heading = model.Results.Layout.Sections.Single(s => s.Name == "heading");
+            heading = model.Results.Layout.Sections.Single(s => s.Name == "heading");
             Assert.True(heading.SectionDone && heading.TotalActivityCyclesDone > 1, heading.TotalActivityCyclesDone + " rounds");
             Assert.Equal(heading.TotalActivityCyclesDone, model.Results.Vehicles.OfType<ConcreteVehicle>().Single().TotalFaces);
+            Assert.True(model.Results.Vehicles.OfType<ShotcreteVehicle>().Single().StatisticTotalWorkTimeAtFaces > 0);
         }
 
         // A heading of Continuous Mining and a continuous miner, its buffer of 20 t as its page sets it: the run ends and the

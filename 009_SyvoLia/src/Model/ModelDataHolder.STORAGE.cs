@@ -84,6 +84,8 @@ namespace SyvoLia.Baseclasses
                 dev.Area = sd.Area;
                 dev.MaxDrillLength = sd.MaxDrillLength;
                 dev.StartDelay = sd.StartDelay;
+                // Its Shotcrete page: the cement types, their share of use and litres per metre.
+                dev.CementData = sd.CementData;
                 foreach (SectionData segment in sd.GetSegmentList().FindAll(s => s.MetersDoneAtStart > 0))
                 {
                     dev.ProductionLengthDone += segment.MetersDoneAtStart;
