@@ -271,7 +271,7 @@ namespace SyvoLia.Baseclasses
 
                     // A vehicle already heading to refill stays eligible; the refill itself makes
                     // it able to work.
-                    if (result == false && State == ObjectStateEnum.Refill)
+                    if (result == false && State == ObjectStateEnum.VehicleSpecific)
                     {
                         result = true;
                     }
@@ -300,7 +300,7 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         protected override bool CheckSpecialWorkDemands(WorkLocationInfo locInfo, ActivityTypeEnum actType)
         {
-            if (actType == ActivityTypeEnum.Concreting && UnlimitedCapacity == false)
+            if (actType == ActivityTypeEnum.Shotcreting && UnlimitedCapacity == false)
             {
                 //find closes cement station
                 if (ClosestFoundStation == null)
@@ -350,9 +350,9 @@ namespace SyvoLia.Baseclasses
                 if (MustCleanCement == true
                     || (((CurrentLitres < LiterNeeded && CurrentLitres != veh.TankVolumeInLitres) || !CementIDInTruck.Equals(WorkLocation.Loc.CurrentCementTypeGUID))))
                 {
-                    // Switching to Refill makes VehicleSpecificWork fill the tank before the work
-                    // is tried again.
-                    ChangeState(ObjectStateEnum.Refill, false);
+                    // Switching to VehicleSpecific makes VehicleSpecificWork fill the tank before the
+                    // work is tried again.
+                    ChangeState(ObjectStateEnum.VehicleSpecific, false);
                     return;
                 }
             }
@@ -493,7 +493,7 @@ namespace SyvoLia.Baseclasses
                                 if (currentLitres <= 0 && RedirectTo == ObjectStateEnum.None
                                     && !LastActivityDone.ActivityStatus.PhaseDone)
                                 {
-                                    ChangeState(ObjectStateEnum.Refill, false);
+                                    ChangeState(ObjectStateEnum.VehicleSpecific, false);
                                 }
                             }
 
@@ -622,7 +622,7 @@ namespace SyvoLia.Baseclasses
 
                         //we must take this opportunity to try to do the fill (if we we're not redirected for some reason)
                         if ( nextState == ObjectStateEnum.Running
-                            || nextState == ObjectStateEnum.Refill
+                            || nextState == ObjectStateEnum.VehicleSpecific
                             || nextState == ObjectStateEnum.None)
                         {
                             // A second try is made only if waiting did not send the vehicle to
@@ -839,7 +839,7 @@ namespace SyvoLia.Baseclasses
         protected override void PerformAfterWork()
         {
             base.PerformAfterWork();
-            if (GetNextState() == ObjectStateEnum.Refill)
+            if (GetNextState() == ObjectStateEnum.VehicleSpecific)
             {
                 HasLockedLocation = true;
                 // Holds the location while the vehicle goes to refill so that other vehicles are

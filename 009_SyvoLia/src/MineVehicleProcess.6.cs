@@ -791,6 +791,9 @@ namespace SyvoLia.Baseclasses
                             throw new Exception(string.Format("New vehicle state cannot be {0} when Current state is {1}", newState, currentState.ToString()));
                     }
                     break;
+                case ObjectStateEnum.VehicleSpecific:
+                    SetNextState(newState);
+                    break;
                 default:
                     break;
             }

@@ -460,7 +460,7 @@ namespace SyvoLia.Baseclasses
 
                             break;
 
-                        case ObjectStateEnum.LongPause:
+                        case ObjectStateEnum.VehicleSpecific:
 
                             this.PerformVehicleSpecificLogic();
 

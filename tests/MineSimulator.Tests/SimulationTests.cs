@@ -356,8 +356,10 @@ namespace MineSimulator.Tests
         // the sprayer takes each round's shotcreting with the concrete vehicle as its slave and the heading is driven to
         // its end (it stood at round 1: the concrete vehicle was no slave, the sprayer found no dispenser, and the run ended
         // in a NullReferenceException once the face was done). The heading's Shotcrete page gives it a shotcrete type at
-        // 100 litres a metre and the sprayer's Times page an hour per 1000 litres: the sprayer works for the litres (no
-        // litres reached the face, the sprayer worked 0 h).
+        // 100 litres a metre, the sprayer's Times page an hour per 1000 litres, the concrete vehicle's page a tank of limited
+        // capacity, filled at a cement station: the concrete vehicle fills and the sprayer works for the litres (no litres
+        // reached the face and the sprayer worked 0 h; given litres, the concrete vehicle's refill was never taken and the run
+        // did not end).
         [Fact]
         public void ShotcreteFaceAdvancesWithItsConcreteVehicle()
         {
@@ -368,11 +370,14 @@ namespace MineSimulator.Tests
             DistributionInfo hour = new DistributionInfo(DistributionInfo.DistributionEnum.Constant);
             hour.ValueList[0] = 3600;
             model.Vehicles.OfType<ShotcreteVehicle>().Single().GetActivityTimes(ActivityCategoryEnum.Development, ActivityTypeEnum.Shotcreting, Guid.Empty).ActivityTimes[0].AddToList(heading.FaceProfileGuid, hour);
+            model.Vehicles.OfType<ConcreteVehicle>().Single().UnlimitedCapacity = false;
+            OnDrift(model, new CementStationData { Name = "cement" }, -500);
             HauledOre(model);
             heading = model.Results.Layout.Sections.Single(s => s.Name == "heading");
             Assert.True(heading.SectionDone && heading.TotalActivityCyclesDone > 1, heading.TotalActivityCyclesDone + " rounds");
-            Assert.Equal(heading.TotalActivityCyclesDone, model.Results.Vehicles.OfType<ConcreteVehicle>().Single().TotalFaces);
-            Assert.True(model.Results.Vehicles.OfType<ShotcreteVehicle>().Single().StatisticTotalWorkTimeAtFaces > 0);
+            ConcreteVehicle concrete = model.Results.Vehicles.OfType<ConcreteVehicle>().Single();
+            Assert.Equal(heading.TotalActivityCyclesDone, concrete.TotalFaces);
+            Assert.True(model.Results.Vehicles.OfType<ShotcreteVehicle>().Single().StatisticTotalWorkTimeAtFaces > 0 && concrete.TimesFilled[0] > 0);
         }
 
         // A heading of Continuous Mining and a continuous miner, its buffer of 20 t as its page sets it: the run ends and the
