@@ -5,6 +5,7 @@ namespace SyvoLia.Baseclasses {
 	/// <summary>
 	/// Position to resume a simulation from. All-zero fields count as no start point.
 	/// </summary>
+	[System.Serializable]
 	public class StartState : IOwnedDataSerializable {
 		public int ActivityCycleIndex;
 		public int Round;

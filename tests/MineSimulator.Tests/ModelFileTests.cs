@@ -36,11 +36,24 @@ namespace MineSimulator.Tests
         }
 
         // Saved as SaveData/StoreModel save a new model, opened as LoadDialog opens it: the opened
-        // model has what was saved.
+        // model has what was saved, a development drift its cycle and the settings of its Development
+        // and Shotcrete pages too (they were lost).
         [Fact]
         public void SavedModelIsOpenedWithItsVehiclesAndLayout()
         {
             SimulationModelInfo modelInfo = SimulationTests.HaulingModel();
+            SectionData drift = modelInfo.ModelData.Layout.Sections.Single(s => s.Name == "drift 1");
+            drift.DevelopmentSection = true;
+            drift.ActivityCycle = new ActivityCycle(Guid.Empty);
+            drift.ActivityCycle.AddActivity(new Activity(ActivityTypeEnum.Drilling));
+            drift.Area = 2;
+            drift.MaxDrillLength = 2;
+            DistributionInfo delay = new DistributionInfo(DistributionInfo.DistributionEnum.Constant);
+            delay.ValueList[0] = 72 * 3600;
+            drift.StartDelay = new DistributionInfoList(false);
+            drift.StartDelay.AddToList(delay);
+            drift.ActivityPrecheckConfiguration = Guid.NewGuid();
+            drift.CementData = new[] { new CementInfo(Guid.NewGuid(), 1d) { Chans2Use = 100, LitresPerMeter = 100 } };
             History saveInfo = Choose(FileDialog.DialogEnum.Save, modelInfo.SaveInfo, d => d.Controls.Find("textBoxName", true)[0].Text = "Haulage")[0];
             Assert.Equal(-1, saveInfo.SaveID);
             object outArg;
@@ -56,6 +69,9 @@ namespace MineSimulator.Tests
             ProductionLocationData load = opened.ModelData.Layout.Locations.OfType<ProductionLocationData>().Single();
             Assert.Equal(20000, load.AmountPerTimeInKilos);
             Assert.Equal(modelInfo.ModelData.Settings.SimEndDate, opened.ModelData.Settings.SimEndDate);
+            SectionData kept = opened.ModelData.Layout.Sections.Single(s => s.Name == "drift 1");
+            Assert.Equal(new object[] { ActivityTypeEnum.Drilling, 2, 2d, 72 * 3600d, drift.ActivityPrecheckConfiguration, 100 }, new object[] { ((Activity)kept.ActivityCycle.Activities[0]).Type,
+                kept.Area, kept.MaxDrillLength, kept.StartDelay.GetDistribution(Guid.Empty).ValueList[0], kept.ActivityPrecheckConfiguration, kept.CementData[0].LitresPerMeter });
 
             // AddSimulationModel gives the opened model its screens (CreateFormsForSimulationModel); CloseModel disposes them.
             ModelDataHolder model = opened.ModelData;

@@ -79,6 +79,32 @@ namespace SyvoLia.Baseclasses
             foreach (SerializationEntry entry in info)
                 if (entry.Name == "sdMC")
                     materialCosts = (MaterialList)entry.Value;
+                else if (entry.Name == "sdUP")
+                    UserPrio = (int)entry.Value;
+                else if (entry.Name == "sdAr")
+                    Area = (int)entry.Value;
+                else if (entry.Name == "sdAC")
+                    ActivityCycle = (ActivityCycle)entry.Value;
+                else if (entry.Name == "sdLVD")
+                    LightVehicleDisturbanceConfiguration = (Guid)entry.Value;
+                else if (entry.Name == "sdAPC")
+                    ActivityPrecheckConfiguration = (Guid)entry.Value;
+                else if (entry.Name == "sdMA")
+                    MineralAmounts = (MineralAmountList)entry.Value;
+                else if (entry.Name == "sdSI")
+                    StartInfo = (StartState)entry.Value;
+                else if (entry.Name == "sdCD")
+                    CementData = (CementInfo[])entry.Value;
+                else if (entry.Name == "sdDel")
+                    StartDelay = (DistributionInfoList)entry.Value;
+                else if (entry.Name == "sdMDL")
+                    MaxDrillLength = (double)entry.Value;
+                else if (entry.Name == "sdLTL")
+                    LoadingToTruckIsDoneAtLocation = (bool)entry.Value;
+                else if (entry.Name == "sdPL")
+                    PrioritizedLocationForLTandCleaning = (bool)entry.Value;
+                else if (entry.Name == "sdDS")
+                    DependentSlaves = (DependentObjectList)entry.Value;
             ReadResults(info);
         }
 
@@ -103,6 +129,19 @@ namespace SyvoLia.Baseclasses
             info.AddValue("sdDM", DependentMasters);
             info.AddValue("sdG", GUID);
             info.AddValue("sdMC", materialCosts);
+            info.AddValue("sdUP", UserPrio);
+            info.AddValue("sdAr", Area);
+            info.AddValue("sdAC", ActivityCycle);
+            info.AddValue("sdLVD", LightVehicleDisturbanceConfiguration);
+            info.AddValue("sdAPC", ActivityPrecheckConfiguration);
+            info.AddValue("sdMA", MineralAmounts);
+            info.AddValue("sdSI", StartInfo);
+            info.AddValue("sdCD", CementData);
+            info.AddValue("sdDel", StartDelay);
+            info.AddValue("sdMDL", MaxDrillLength);
+            info.AddValue("sdLTL", LoadingToTruckIsDoneAtLocation);
+            info.AddValue("sdPL", PrioritizedLocationForLTandCleaning);
+            info.AddValue("sdDS", DependentSlaves);
             AddResults(info);
         }
 
