@@ -275,7 +275,7 @@ namespace SyvoLia.Baseclasses {
         public Activity LoadingAndTransportActivity {
             get { return loadingAndTransportActivity; }
             set {
-                // Only a normal activity may be assigned; null or any other type throws.
+                // Only a loading and transport activity may be assigned; null or any other type throws.
                 if (value != null && value.Type == ActivityTypeEnum.LoadingTransport)
                     loadingAndTransportActivity = value;
                 else

@@ -86,8 +86,8 @@ namespace SyvoLia.Baseclasses
                     BackfillMethods.Add(new BackfillMethodInfo(BackfillMethodEnum.WasteFill));
                 }
 
-                // A load activity with direct backfill transport to this location itself, so fill
-                // is counted as received here.
+                // A loading and transport activity with direct backfill transport to this location itself, so
+                // fill is counted as received here.
                 Activity a = new Activity(ActivityTypeEnum.LoadingTransport, Guid.Empty);
                 if (!a.LTInfo.DoesConfigExist(RockTypeEnum.Backfill, 0))
                 {

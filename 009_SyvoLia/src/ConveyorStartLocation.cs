@@ -305,7 +305,7 @@ namespace SyvoLia.Baseclasses
             {
                 if (((LocationData)this.LocationData).UnlimitedCapacity || (FreeAmount > 0))
                 {
-                    return TransportDestinationStatus.OK;
+                    return TransportDestinationStatus.AvailableForOperation;
                 }
                 else
                 {

@@ -668,7 +668,7 @@ ActivityCycleStatus.LoadingAndTransportActivity != null &&
 				// location is empty.
 				if (RockData.RockInfoList.Count == 0 || (RockData.RockInfoList[0].RockType == rock.RockType))
 				{
-					return TransportDestinationStatus.OK;
+					return TransportDestinationStatus.AvailableForRock;
 				}
 				return TransportDestinationStatus.WillBeAvailableForRock;
 			}

@@ -494,7 +494,7 @@ namespace SyvoLia.Baseclasses {
                             StopPeriodicStatisticsCounter(false);
                             if (!calculateOnly) {
                                 lastSection = currentSection;
-                                if (State == ObjectStateEnum.Traveling && TheVehicle.CollectSpentTimeStatisticsPerSection) { // if the vehicle is busy or travelling we want to add this time spent to current section
+                                if (State == ObjectStateEnum.Work && TheVehicle.CollectSpentTimeStatisticsPerSection) { // if the vehicle is busy or travelling we want to add this time spent to current section
                                     LastSectionTravelledOn.AddSpentTimeStatistics(this.ID, Simulator.Instance.CurrentSimulationTime - lastSpentTimeStatisticsTime);
                                     lastSpentTimeStatisticsTime = Simulator.Instance.CurrentSimulationTime;
                                 }

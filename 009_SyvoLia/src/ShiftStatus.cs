@@ -723,7 +723,6 @@ namespace SyvoLia.Baseclasses
             double timeToNextStart = 0;      // first we count the number of days since start. After that have been calculated, an adjustment is made, giving the correct day and the time until next SHIFT start.
             switch (TheShift.ShiftType)
             {
-                case ShiftTypeEnum.Valid:
                 case ShiftTypeEnum.Normal:
                     // The time to the next start is measured from the exception's end date and
                     // then made absolute from the simulation start.

@@ -306,10 +306,10 @@ namespace SyvoLia.Baseclasses
         NoSchedule,
         Adjusted,
         Invalid,
-        Valid,
         NotDefinedShift,
         Weekly,
-        EVENT_CONDITION
+        EVENT_CONDITION,
+        Valid = Normal
     }
 
 
