@@ -521,6 +521,20 @@ namespace MineSimulator.Tests
             Assert.True(Result(model, "plan").StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore] >= 60000);
         }
 
+        // A Prod.plan as the place list makes it, Production amounts of 20 t chosen on its box, its turns left as the box shows
+        // them: it fills once and is done (it showed -1 turns: one fill, and the location never finished).
+        [Fact]
+        public void ProductionPlanLocationOfTheBoxsTurnsIsDone()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            ProductionPlanLocationData plan = OnDrift(model, new ProductionPlanLocationData { Name = "plan", ProductionMode = ProductionPlanLocationData.ProductionModeEnum.FillLocationDirect }, 500);
+            plan.ProductionAmountSettings.AmountToProducePerTurnInKilos = 20000;
+            Send(plan.LoadingAndTransportActivity, RockTypeEnum.Ore, "dump", model);
+            HauledOre(model);
+            LocationData result = Result(model, "plan");
+            Assert.True(result.FinishTime > 0 && result.StatisticPeriodicRecievedKilos.Sum(a => a.Amount[(int)RockTypeEnum.Ore]) == 20000, result.FinishTime + " s");
+        }
+
         // The workshop is the place a broken vehicle is sent to (the layout's nearest available workshop): the truck's
         // availability on, five days run, the broken truck travels to the workshop and is repaired there.
         [Fact]

@@ -314,7 +314,7 @@ namespace SyvoLia.Baseclasses
     {
         public bool UseBlastSchedule;
         public double TimeBetweenProduction = 86400.0;
-        public int NumberOfProductionTurns = -1;
+        public int NumberOfProductionTurns = 1;
         public long AmountToProducePerTurnInKilos = 1000;
     }
 
