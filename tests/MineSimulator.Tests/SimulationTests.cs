@@ -522,11 +522,13 @@ namespace MineSimulator.Tests
         }
 
         // A Prod.plan as the place list makes it, Production amounts of 20 t chosen on its box, its turns left as the box shows
-        // them: it fills once and is done (it showed -1 turns: one fill, and the location never finished).
+        // them: it fills once and is done (it showed -1 turns: one fill, and the location never finished). Beside it one left as
+        // placed, on its empty production plan (it had none: the run stopped at its start).
         [Fact]
         public void ProductionPlanLocationOfTheBoxsTurnsIsDone()
         {
             ModelDataHolder model = HaulingModel().ModelData;
+            OnDrift(model, new ProductionPlanLocationData { Name = "placed" }, -500);
             ProductionPlanLocationData plan = OnDrift(model, new ProductionPlanLocationData { Name = "plan", ProductionMode = ProductionPlanLocationData.ProductionModeEnum.FillLocationDirect }, 500);
             plan.ProductionAmountSettings.AmountToProducePerTurnInKilos = 20000;
             Send(plan.LoadingAndTransportActivity, RockTypeEnum.Ore, "dump", model);

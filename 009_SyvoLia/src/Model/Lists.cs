@@ -451,7 +451,7 @@ namespace SyvoLia.Baseclasses
         public bool[] WeekdaysToUse = new bool[] { true, true, true, true, true, true, true };
         public ExceptionInfoList DateExceptions;
         public List<ProductionPeriod> ProduceOnlyThesePeriods;
-        public List<RockTypeInfo> RockTypesInProductionPlan;
+        public List<RockTypeInfo> RockTypesInProductionPlan = new List<RockTypeInfo>();
         public ActionAtEndOfPlanEnum ActionAtEndOfPlan;
         public PructionCreationEnum ProductionCreationMethod;
         public PeriodTypeEnum PeriodType;

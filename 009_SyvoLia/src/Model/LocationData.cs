@@ -324,7 +324,7 @@ namespace SyvoLia.Baseclasses
         public enum ProductionModeEnum { UseProductionPlan, FillLocationDirect }
 
         public ProductionModeEnum ProductionMode;
-        public ProductionPlanData ProdPlan;
+        public ProductionPlanData ProdPlan = new ProductionPlanData();
         public ProductionAmountSettings ProductionAmountSettings = new ProductionAmountSettings();
         public Activity LoadingAndTransportActivity = new Activity(ActivityTypeEnum.LoadingTransport, Guid.Empty);
 
