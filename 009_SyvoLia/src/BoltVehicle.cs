@@ -118,6 +118,10 @@ namespace SyvoLia.Baseclasses
                 default:
                     throw new Exception("Not supported version for bolt vehicle class!");
             }
+            // The Bolt page's feature; a bolter saved before it was written keeps the default.
+            foreach (SerializationEntry entry in info)
+                if (entry.Name == "bvBF")
+                    BoltFeatures = (SyvoLia.Baseclasses.ActivityFeaturesEnum)entry.Value;
         }
 
         /// <summary>
@@ -132,6 +136,7 @@ namespace SyvoLia.Baseclasses
             info.AddValue("ActivityFeatures", ActivityFeatures);
             info.AddValue("BoltActivityTimes", BoltActivityTimes);
             info.AddValue("bvWIR", MeshActivityTimes);
+            info.AddValue("bvBF", BoltFeatures);
         }
 
         protected override void Work()

@@ -120,6 +120,14 @@ namespace SyvoLia.Baseclasses
                 default:
                     throw new Exception("Not supported version for continuous miner vehicle class!");
             }
+            // The CM page's settings; a miner saved before they were written keeps the defaults.
+            foreach (SerializationEntry entry in info)
+                if (entry.Name == "cmBC")
+                    BufferCapacityInKilos = (int)entry.Value;
+                else if (entry.Name == "cmMCL")
+                    MaxCutLengthInMeters = (double)entry.Value;
+                else if (entry.Name == "cmWUC")
+                    WorkUntilCompleted = (bool)entry.Value;
 
 
         }
@@ -137,6 +145,9 @@ namespace SyvoLia.Baseclasses
 			info.AddValue("cmSAT", this.ShotcreteActivityTimes);
 			info.AddValue("cmUK", this.UseKilosPerTurn);
 			info.AddValue("cmKPT", this.kilosPerTurn);
+			info.AddValue("cmBC", BufferCapacityInKilos);
+			info.AddValue("cmMCL", MaxCutLengthInMeters);
+			info.AddValue("cmWUC", WorkUntilCompleted);
 		}
     
         #endregion

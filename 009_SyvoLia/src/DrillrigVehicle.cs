@@ -101,6 +101,10 @@ namespace SyvoLia.Baseclasses
                     // rather than leaving fields unset.
                     throw new Exception("Not supported version for drill rig vehicle class!");
             }
+            // The Drill page's advance length; a rig saved before it was written keeps the default.
+            foreach (SerializationEntry entry in info)
+                if (entry.Name == "drAL")
+                    AdvanceLength = (DistributionInfo)entry.Value;
         }
 
         /// <summary>
@@ -117,6 +121,7 @@ namespace SyvoLia.Baseclasses
             info.AddValue("BoomLength", m_BoomLength);
             info.AddValue("BoltActivityTimes", BoltActivityTimes);
             info.AddValue("drGAT", GroutingActivityTimes);
+            info.AddValue("drAL", AdvanceLength);
         }
 
         #region Mining specific methods

@@ -1508,7 +1508,8 @@ namespace SyvoLia.Baseclasses
 	[Serializable]
 	public class WorkAtLocationInfo
 	{
-		public enum WorkTypeEnum { OperationTime, Boulder, Production, LoadingAndHauling, LoadOrCrush, LOADING }
+		// The engine files a vehicle's work at a location or section as OperationTime; the screens ask for it as Production, LoadingAndHauling, LoadOrCrush and LOADING.
+		public enum WorkTypeEnum { OperationTime, Boulder, Production = OperationTime, LoadingAndHauling = OperationTime, LoadOrCrush = OperationTime, LOADING = OperationTime }
 		public Guid LocationID;
 		public int Area;
 		public WorkTypeEnum WorkType;

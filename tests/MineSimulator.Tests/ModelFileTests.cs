@@ -37,7 +37,7 @@ namespace MineSimulator.Tests
 
         // Saved as SaveData/StoreModel save a new model, opened as LoadDialog opens it: the opened
         // model has what was saved, a development drift its cycle and the settings of its Development
-        // and Shotcrete pages too (they were lost).
+        // and Shotcrete pages too (they were lost), a vehicle the consumables of its Special page (lost).
         [Fact]
         public void SavedModelIsOpenedWithItsVehiclesAndLayout()
         {
@@ -54,6 +54,8 @@ namespace MineSimulator.Tests
             drift.StartDelay.AddToList(delay);
             drift.ActivityPrecheckConfiguration = Guid.NewGuid();
             drift.CementData = new[] { new CementInfo(Guid.NewGuid(), 1d) { Chans2Use = 100, LitresPerMeter = 100 } };
+            MineVehicle loader = modelInfo.ModelData.Vehicles.Cast<MineVehicle>().First();
+            loader.Consumables = new ConsumablesValues { ElectricityConsumptionPerWorkHour = 10 };
             History saveInfo = Choose(FileDialog.DialogEnum.Save, modelInfo.SaveInfo, d => d.Controls.Find("textBoxName", true)[0].Text = "Haulage")[0];
             Assert.Equal(-1, saveInfo.SaveID);
             object outArg;
@@ -72,6 +74,7 @@ namespace MineSimulator.Tests
             SectionData kept = opened.ModelData.Layout.Sections.Single(s => s.Name == "drift 1");
             Assert.Equal(new object[] { ActivityTypeEnum.Drilling, 2, 2d, 72 * 3600d, drift.ActivityPrecheckConfiguration, 100 }, new object[] { ((Activity)kept.ActivityCycle.Activities[0]).Type,
                 kept.Area, kept.MaxDrillLength, kept.StartDelay.GetDistribution(Guid.Empty).ValueList[0], kept.ActivityPrecheckConfiguration, kept.CementData[0].LitresPerMeter });
+            Assert.Equal(10, opened.ModelData.Vehicles.Cast<MineVehicle>().Single(v => v.Name == loader.Name).Consumables.ElectricityConsumptionPerWorkHour);
 
             // AddSimulationModel gives the opened model its screens (CreateFormsForSimulationModel); CloseModel disposes them.
             ModelDataHolder model = opened.ModelData;

@@ -17,7 +17,8 @@ namespace MineSimulator.Tests
     /// <summary>
     /// The main window with one model (a loading point, a junction and a dump joined by two drifts, a production plan
     /// location, a loader and two trucks with an hour cost and an investment each, the dump's detailed amount statistics
-    /// on), run as MainForm.StartSimulation runs it; at its end the window has loaded the results into its output screens.
+    /// and the vehicles' work times per location on), run as MainForm.StartSimulation runs it; at its end the window has
+    /// loaded the results into its output screens.
     /// </summary>
     public class RunInMainWindow : IDisposable
     {
@@ -75,6 +76,8 @@ namespace MineSimulator.Tests
             model.LoadingTransportStatInfo = new LoadingTransportStatCollectorInfo { Enabled = true, RunAlways = true, TimeBetweenMeasure = 3600 };
             LTStatisticSettings dumpStatistics = model.Layout.Locations.Single(l => l.Name == "dump").LTSettings;
             dumpStatistics.Enable = dumpStatistics.ReceivedAmount = true;
+            // As ticked in Model options > Statistics: the vehicles' work times per location.
+            model.Vehicles.CollectLocationWorkStatistics = true;
             // A production plan location as the planning screen places it, with a plan of 40 t ore a day set in its box.
             DateTime day = model.Settings.SimStartDate.Date;
             ProductionPlanLocationData plan = new ProductionPlanLocationData { Name = "Prod.plan", ProdPlan = new ProductionPlanData { IntervalLength = ReportLengthEnum.OneDay, Startdate = day, Enddate = day } };
@@ -278,8 +281,9 @@ namespace MineSimulator.Tests
             Assert.Equal(run.Model.ModelData.Vehicles.Cast<MineVehicle>().Select(v => v.Name), captions.Skip(1).Distinct());
         }
 
-        // Loading and transport, as chosen in the screen's list: the cost statistics open with their columns (no vehicle
-        // kept work times per location in this run), the detailed statistics list the dump (whose amounts they collected)
+        // Loading and transport, as chosen in the screen's list: the cost statistics list the loading point with the hours the
+        // loader and the trucks worked there (no row before: the screen asked for the time under a name the run never filed,
+        // and its chart had no series to show a row in), the detailed statistics list the dump (whose amounts they collected)
         // with what it received.
         [Fact]
         public void LoadingTransportViewsListTheirLocations()
@@ -287,7 +291,9 @@ namespace MineSimulator.Tests
             OutputLoadingTransportStatisticsForm screen = run.Screen<OutputLoadingTransportStatisticsForm>();
             ComboBox choice = (ComboBox)screen.Controls.Find("comboBoxStatisticsType", true)[0];
             choice.SelectedIndex = choice.FindStringExact("Cost statistics");
-            Assert.Equal("Ton/h", Grid(screen, "netFlexGridLocationCosts")[0, 2]);
+            C1FlexGrid costs = Grid(screen, "netFlexGridLocationCosts");
+            Assert.Equal(new object[] { "Ton/h", "load" }, new[] { costs[0, 2], costs[1, 0] });
+            Assert.True(Convert.ToDouble(costs[1, 3]) > 0);
             choice.SelectedIndex = choice.FindStringExact("Detailed Loading & Transport statistics");
             C1FlexGrid detailed = (C1FlexGrid)((Control)MainWindow.Get(screen, "LoadingTransportDetailedStatistics")).Controls[0];
             double received = Column(Grid(run.Screen<OutputLocationStatisticsForm>(), "netFlexGridPeriodicStatistics"), "dump", "Rec.ore").Last();
@@ -436,10 +442,10 @@ namespace MineSimulator.Tests
     }
 
     /// <summary>
-    /// The development model in the main window: a 40 m drift from a junction, developed by the cycle Drilling,
-    /// LoadingBlast, Blasting, Bolting with a drill rig limited to drilling (4 m rounds in 2 h), a charger (1 h a round) and
-    /// a bolter (15 min a metre), each with the haulage model's costs, on the fleet's easy shifts, 10 days in daily report
-    /// periods.
+    /// The development model in the main window: a 40 m drift of ore (2 000 kg/m3, chosen on its box) from a junction,
+    /// developed by the cycle Drilling, LoadingBlast, Blasting, Bolting with a drill rig limited to drilling (4 m rounds in
+    /// 2 h), a charger (1 h a round) and a bolter (15 min a metre), each with the haulage model's costs and 10 kWh an hour of
+    /// electricity (its Special page), on the fleet's easy shifts, 10 days in daily report periods.
     /// </summary>
     public class DevelopmentRunInMainWindow : RunInMainWindow
     {
@@ -464,6 +470,9 @@ namespace MineSimulator.Tests
             drift.DevelopmentSection = true;
             drift.FaceProfileGuid = face.GUID;
             drift.ActivityCycle = new ActivityCycle(Guid.Empty);
+            RockProfile ore = new RockProfile(-1) { Rocktype = RockTypeEnum.Ore, Density = 2000 };
+            ModelDataHolder.DefinedRockProperties.Add(ore);
+            drift.RockPropertyGUID = ore.GUID;
             foreach (ActivityTypeEnum type in new[] { ActivityTypeEnum.Drilling, ActivityTypeEnum.LoadingBlast, ActivityTypeEnum.Blasting, ActivityTypeEnum.Bolting })
                 drift.ActivityCycle.AddActivity(new Activity(type, Guid.Empty));
             foreach (var work in new[] { Tuple.Create(MineVehicle.VehicleTypeEnum.Drillrig, ActivityTypeEnum.Drilling, 120.0),
@@ -476,6 +485,7 @@ namespace MineSimulator.Tests
                 minutes.ValueList[0] = work.Item3 * 60;
                 vehicle.GetActivityTimes(ActivityCategoryEnum.Development, work.Item2, Guid.Empty).ActivityTimes[0].AddToList(face.GUID, minutes);
                 vehicle.AllowedActivities = new List<ActivityTypeEnum> { work.Item2 };
+                vehicle.Consumables = new ConsumablesValues { ElectricityConsumptionPerWorkHour = 10 };
                 model.Vehicles.Add(vehicle);
             }
             AddCosts(model);
@@ -508,6 +518,27 @@ namespace MineSimulator.Tests
             Control overview = run.Screen<TotalCostOverviewForm>();
             Assert.Equal(304000.ToString("#,##0"), overview.Controls.Find("labelTotalCostValue", true)[0].Text);
             Assert.Equal(7600.ToString("#,##0"), overview.Controls.Find("labelTotalCostPerDistanceDoneAllCostsValue", true)[0].Text);
+        }
+
+        // The production statistics show 200 t of blasted ore a round (25 m2 x 4 m x 2 t/m3), 400 t a day, 2 000 t (0 t of ore
+        // and 440 t of waste a day before: the run's drift had no rock); the vehicle statistics the vehicles' 8 hours a day at
+        // the drift at 10 kWh an hour (nothing before); Output Sequence shares the operators' cost, none here, out by those
+        // hours over the 40 m ("NaN" before).
+        [Fact]
+        public void OutputScreensShowTheBlastedOreTheVehiclesConsumablesAndTheCostPerMetre()
+        {
+            OutputProductionStatisticsForm production = run.Screen<OutputProductionStatisticsForm>();
+            ComboBox choice = (ComboBox)production.Controls.Find("comboBoxStatisticsType", true)[0];
+            choice.SelectedIndex = choice.FindStringExact("Blasted amount");
+            C1FlexGrid grid = OutputScreensTests.Grid(production, "netFlexGridPeriodicStatistics");
+            Assert.Equal("Blasted Ore", grid[0, 1]);
+            Assert.Equal(new double[] { 400, 400, 400, 400, 400, 0, 0, 0, 0, 0, 2000 },
+                Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Select(r => Convert.ToDouble(grid[r, 1] ?? 0)));
+            grid = OutputScreensTests.Grid(run.Screen<OutputVehicleStatisticsForm>(), "netFlexGridPeriodicStatistics");
+            Assert.Equal("Electricity (kWh)", grid[0, 1]);
+            Assert.Equal(new double[] { 80, 80, 80, 80, 80, 0 }, Enumerable.Range(grid.Rows.Fixed, 6).Select(r => Math.Round(Convert.ToDouble(grid[r, 1]))));
+            Assert.Equal(400, Convert.ToDouble(grid[grid.Rows.Count - 1, 1]), 1);
+            Assert.Equal("0", OutputScreensTests.Grid(run.Screen<Output_forms.OutputSequenceForm>(), "netFlexGridSections")[1, "CostPerMeter"]);
         }
     }
 }

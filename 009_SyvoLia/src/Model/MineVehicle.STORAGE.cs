@@ -111,6 +111,11 @@ namespace SyvoLia.Baseclasses
             info.AddValue("stOutputCost", OutputCost);
             info.AddValue("stPools", ResourcePools);
             info.AddValue("stAutomation", AutomationSettings);
+            info.AddValue("stConsumables", Consumables);
+            info.AddValue("stMicro", MicroAvailability);
+            info.AddValue("stPM", PMscheduleData);
+            info.AddValue("stUserActs", UserDefinedActivities);
+            info.AddValue("stActs", ActivityInfoList);
         }
 
         void GetStorageValues(SerializationInfo info)
@@ -130,6 +135,18 @@ namespace SyvoLia.Baseclasses
             OutputCost = (VehicleOutputCostInfo)info.GetValue("stOutputCost", typeof(VehicleOutputCostInfo));
             ResourcePools = (ResourcePoolInformationList)info.GetValue("stPools", typeof(ResourcePoolInformationList));
             AutomationSettings = (AutomationInfo)info.GetValue("stAutomation", typeof(AutomationInfo));
+            // A vehicle saved before these were written has none of them.
+            foreach (SerializationEntry entry in info)
+                if (entry.Name == "stConsumables")
+                    Consumables = (ConsumablesValues)entry.Value;
+                else if (entry.Name == "stMicro")
+                    MicroAvailability = (Availability)entry.Value;
+                else if (entry.Name == "stPM")
+                    PMscheduleData = (PMScheduleMulti)entry.Value;
+                else if (entry.Name == "stUserActs")
+                    UserDefinedActivities = (System.Collections.Generic.List<ActivityInfoForUserActivity>)entry.Value;
+                else if (entry.Name == "stActs")
+                    ActivityInfoList = (ActivityInfoList)entry.Value;
         }
     }
 }

@@ -17,6 +17,7 @@ namespace SyvoLia.Baseclasses
             sim.Settings = Settings;
             sim.ResourcePools = ResourcePools;
             sim.FaceProfiles = DefinedFaceProfiles;
+            sim.RockProfiles = DefinedRockProperties;
             sim.WorkManagerPlugin = WorkManagerPlugin;
             if (sim.SimulationSettings == null)
                 sim.SimulationSettings = new SimulationSettings();
@@ -77,6 +78,7 @@ namespace SyvoLia.Baseclasses
                 dev.OriginalName = sd.Name;
                 dev.Cycle = sd.ActivityCycle;
                 dev.FaceID = sd.FaceProfileGuid;
+                dev.RockProfileID = sd.RockPropertyGUID;
                 dev.ProductionDistance = sd.ProductionDistance;
                 dev.SectionDone = false;
                 // The drift's Development page (area, max drill length, start delay) and its segments' rows in the planning

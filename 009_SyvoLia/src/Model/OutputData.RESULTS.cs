@@ -42,6 +42,16 @@ namespace SyvoLia.Baseclasses
             for (int i = results.Vehicles.Count - 1; i >= 0; i--)
                 if (!results.Vehicles[i].IsActive)
                     results.Vehicles.RemoveAt(i);
+            // The run works a drift as a whole, and the screens read a drift of one segment as that segment, which takes the
+            // drift's figures (SectionData.CopyStatisticsFromSimSection): the vehicles' times at the drift go to the segment.
+            foreach (MineVehicle veh in results.Vehicles)
+                foreach (WorkAtLocationStatisticsForPeriod period in veh.StatisticsPeriodicWorkTimeAtSections ?? new WorkAtLocationStatisticsList())
+                    foreach (WorkAtLocationInfo work in period.WorkAtLocationsStatistics)
+                    {
+                        SectionData drift = results.Layout.Sections.Find(s => s.GUID == work.LocationID);
+                        if (drift != null && drift.GetSegmentList().Count == 1)
+                            work.LocationID = drift.GetSegmentList()[0].GUID;
+                    }
             SimulationResultsInfo info = new SimulationResultsInfo(results.Settings.SimStartDate, results.Settings.SimEndDate,
                 results.Settings.UseEasyShiftScheduling, results.ReportLength, results.Vehicles.ShiftsPerWeek,
                 results.Vehicles.HoursPerShift, results.Vehicles.GeneralAvailability);
