@@ -707,7 +707,7 @@ namespace MineSimulator
 							pi[i].GetSubEntry(j).TotalCost += (operatorCost*(workLoc.WorkTime/totalWork))*ModelData.Settings.FactorCostPerMeterToCostPerDistance;
 					}
 
-					pi[i].TotalCost = wt*ModelData.Settings.FactorCostPerMeterToCostPerDistance;
+					pi[i].TotalCost += wt*ModelData.Settings.FactorCostPerMeterToCostPerDistance;
 				}
 			}
 		}

@@ -522,8 +522,8 @@ namespace MineSimulator.Tests
 
         // The production statistics show 200 t of blasted ore a round (25 m2 x 4 m x 2 t/m3), 400 t a day, 2 000 t (0 t of ore
         // and 440 t of waste a day before: the run's drift had no rock); the vehicle statistics the vehicles' 8 hours a day at
-        // the drift at 10 kWh an hour (nothing before); Output Sequence shares the operators' cost, none here, out by those
-        // hours over the 40 m ("NaN" before).
+        // the drift at 10 kWh an hour (nothing before); Output Sequence the vehicles' hour cost of those 40 hours over the 40 m,
+        // 100 a metre ("NaN" before, 0 with the hour costs dropped).
         [Fact]
         public void OutputScreensShowTheBlastedOreTheVehiclesConsumablesAndTheCostPerMetre()
         {
@@ -538,7 +538,7 @@ namespace MineSimulator.Tests
             Assert.Equal("Electricity (kWh)", grid[0, 1]);
             Assert.Equal(new double[] { 80, 80, 80, 80, 80, 0 }, Enumerable.Range(grid.Rows.Fixed, 6).Select(r => Math.Round(Convert.ToDouble(grid[r, 1]))));
             Assert.Equal(400, Convert.ToDouble(grid[grid.Rows.Count - 1, 1]), 1);
-            Assert.Equal("0", OutputScreensTests.Grid(run.Screen<Output_forms.OutputSequenceForm>(), "netFlexGridSections")[1, "CostPerMeter"]);
+            Assert.Equal("100", OutputScreensTests.Grid(run.Screen<Output_forms.OutputSequenceForm>(), "netFlexGridSections")[1, "CostPerMeter"]);
         }
     }
 }
