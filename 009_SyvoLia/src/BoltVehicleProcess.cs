@@ -50,7 +50,7 @@ namespace SyvoLia.Baseclasses
             #region prepare
 
             MobilizeEnum MobEvent = PerformPreparation(workLocation.Activity, workLocation.Loc.ActivityCycleStatus);
-            if (MobEvent != MobilizeEnum.Error && HasStillWork() && PreparationTimeLeft == 0)
+            if (MobEvent != MobilizeEnum.Aborted && HasStillWork() && PreparationTimeLeft == 0)
             {
                 #region Work at location
                 // -1 is passed on as is when the activity is already ongoing, so PerformActivity

@@ -34,7 +34,7 @@ namespace SyvoLia.Baseclasses
             #region prepare
 
             MobilizeEnum MobEvent = PerformPreparation(workLocation.Activity, workLocation.Loc.ActivityCycleStatus);            
-            if (MobEvent != MobilizeEnum.Error && HasStillWork() && PreparationTimeLeft == 0)
+            if (MobEvent != MobilizeEnum.Aborted && HasStillWork() && PreparationTimeLeft == 0)
             {
                 double WorkTimeToBePerformed = 0;
                 if (WorkLocation.Loc.CurrentActivityOngoing == false)

@@ -370,7 +370,7 @@ namespace SyvoLia.Baseclasses
                 {
                     //prepare
                     MobilizeEnum MobEvent = PerformPreparation(workLocation.Activity, workLocation.Loc.ActivityCycleStatus);
-                    if (MobEvent != MobilizeEnum.Error && WorkLocation.Loc.Invalid == false && HasStillWork() && PreparationTimeLeft == 0)
+                    if (MobEvent != MobilizeEnum.Aborted && WorkLocation.Loc.Invalid == false && HasStillWork() && PreparationTimeLeft == 0)
                     {
                         #region is first in queue?
                         // With nobody in the location wait list yet, the slave parks itself until

@@ -128,7 +128,7 @@ namespace SyvoLia.Baseclasses
 
             int currentActivitIndex = 0;
 
-            if (mobilize != MobilizeEnum.ActivityNotCanBePerformed && HasStillWork() == true && PreparationTimeLeft == 0)
+            if (mobilize != MobilizeEnum.Aborted && HasStillWork() == true && PreparationTimeLeft == 0)
             {
                 TimeCountStarted = Simulator.Instance.CurrentSimulationTime;
                 prepTime = 0;

@@ -36,7 +36,7 @@ namespace SyvoLia.Baseclasses
             TravelToWorkLocation();
             SyvoLia.Baseclasses.MobilizeEnum mobilizeState =
                 PerformPreparation(workLocation.Activity, workLocation.Loc.ActivityCycleStatus);
-            if (mobilizeState != MobilizeEnum.activity_not_started)
+            if (mobilizeState != MobilizeEnum.Aborted)
                 if( HasStillWork() &&  PreparationTimeLeft==0)
                 {
 					// Everything from here to the end of the block counts as electrical-system

@@ -221,7 +221,7 @@ namespace SyvoLia.Baseclasses
                         if (!locInfo.Loc.Invalid && !veh.ShallBreak(false))
                         {
                             MobilizeEnum mob = veh.PerformPreparation(locInfo.Activity, locInfo.Loc.ActivityCycleStatus);
-                            if (mob != MobilizeEnum.Paus && !locInfo.Loc.Invalid && veh.HasStillWork() && veh.PreparationTimeLeft == 0)
+                            if (mob != MobilizeEnum.Aborted && !locInfo.Loc.Invalid && veh.HasStillWork() && veh.PreparationTimeLeft == 0)
                             {
                                 if (locInfo.Loc.WaitList.Current == 0)
                                 {

@@ -92,7 +92,7 @@ namespace SyvoLia.Baseclasses
                             sc = PerformPreparation(workLocation.Activity, WorkLocation.Loc.ActivityCycleStatus);
                         }
 
-                        if (sc != MobilizeEnum.FailureToRehookHose && HasStillWork() && PreparationTimeLeft == 0)
+                        if (sc != MobilizeEnum.Aborted && HasStillWork() && PreparationTimeLeft == 0)
                         {
                             workTime = GetPrecalculatedWorkTime(WorkLocation).WorkTime;
 
@@ -125,7 +125,7 @@ namespace SyvoLia.Baseclasses
 
                         double toClean = ((DevelopmentLocation)WorkLocation.Loc).GetDrilledLengthNotWorkedAt(workLocation.Activity);
 
-                        if (sc != MobilizeEnum.FailureToRehookHose && HasStillWork() && PreparationTimeLeft == 0)
+                        if (sc != MobilizeEnum.Aborted && HasStillWork() && PreparationTimeLeft == 0)
                         {
 
                             workTime = GetPrecalculatedWorkTime(WorkLocation).WorkTime;
@@ -155,7 +155,7 @@ namespace SyvoLia.Baseclasses
                             sc = PerformPreparation(workLocation.Activity, WorkLocation.Loc.ActivityCycleStatus);
                         }
 
-                        if (sc != MobilizeEnum.FailureToRehookHose && HasStillWork() && PreparationTimeLeft == 0)
+                        if (sc != MobilizeEnum.Aborted && HasStillWork() && PreparationTimeLeft == 0)
                         {
 
 

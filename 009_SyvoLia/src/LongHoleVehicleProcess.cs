@@ -41,9 +41,9 @@ namespace SyvoLia.Baseclasses
             WorkLocation.Loc.BeginActivity(true, ID, null); 
 
             MobilizeEnum res = PerformPreparation(WorkLocation.Activity, WorkLocation.Loc.ActivityCycleStatus);
-            // Work at the face starts only when preparation has finished without breakdown and
+            // Work at the face starts only when preparation has finished without being aborted and
             // work remains; otherwise only the preparation is charged.
-            if (res != MobilizeEnum.Broken && HasStillWork() && PreparationTimeLeft == 0.0)
+            if (res != MobilizeEnum.Aborted && HasStillWork() && PreparationTimeLeft == 0.0)
             {
                 //Preparatorische Tätigkeiten beendet...
                 // Zeitstempel setzen

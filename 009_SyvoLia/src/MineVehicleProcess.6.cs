@@ -506,6 +506,11 @@ namespace SyvoLia.Baseclasses
                         case ObjectStateEnum.WaitAtWorkFace:
                             StopActivity(false, StopActivityMethodEnum.OnlyIfPossible);
                             break;
+                        case ObjectStateEnum.WaitForLocationPrecheck:
+                            // Let out of the location's precheck wait, the vehicle puts the precheck
+                            // back on the work list and takes it up again after the break.
+                            WorkLocation.Loc.EndWaitForPrecheckActivity(this);
+                            break;
                         case ObjectStateEnum.Broken:
                         case ObjectStateEnum.BrokenAwaitTending:
                             if (MechanicalAvailabilityProcess != null && MechanicalAvailabilityProcess.IsBroken && !MechanicalAvailabilityProcess.IsRepairDoneUsingOwnShiftSchedule)

@@ -519,9 +519,9 @@ namespace SyvoLia.Baseclasses
 
            
 
-            // Vehicles that were waiting for a shift, and broken vehicles that were interrupted,
-            // resume as Idle and let the idle logic work out the reason.
-            if (OldState == ObjectStateEnum.WaitForShift || State == ObjectStateEnum.WaitForShift && (OldState == ObjectStateEnum.DoProduction || OldState == ObjectStateEnum.WaitForBrokenDue2ShiftBreak))
+            // Vehicles that were waiting for a shift or for a precheck, and broken vehicles that were
+            // interrupted, resume as Idle and let the idle logic work out the reason.
+            if (OldState == ObjectStateEnum.WaitForShift || OldState == ObjectStateEnum.WaitForLocationPrecheck || State == ObjectStateEnum.WaitForShift && (OldState == ObjectStateEnum.DoProduction || OldState == ObjectStateEnum.WaitForBrokenDue2ShiftBreak))
             {
                 OldState = ObjectStateEnum.Idle;
             }

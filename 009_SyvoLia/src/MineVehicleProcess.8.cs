@@ -239,7 +239,7 @@ namespace SyvoLia.Baseclasses
 
         /// <summary>
         /// If the vehicle is mid-job it finishes the job first, and the EndDateReached flag is
-        /// checked later.
+        /// checked later. A vehicle waiting at the face for its precheck leaves the wait.
         /// </summary>
         private void EndDateReachedCallback(object temp)
         {
@@ -248,6 +248,10 @@ namespace SyvoLia.Baseclasses
             {
                 // If working we're already shall finish job. Otherwise, end shift.
                 IdleOL.Order();
+            }
+            else if (this.State == ObjectStateEnum.WaitForLocationPrecheck)
+            {
+                WorkLocation.Loc.EndWaitForPrecheckActivity(this);
             }
         }
 

@@ -19,9 +19,9 @@ namespace SyvoLia.Baseclasses
 			WorkLocation.Loc.BeginActivity(true,ID);
 			TravelToWorkLocation();
 			MobilizeEnum mobType = PerformPreparation(workLocation.Activity, workLocation.Loc.ActivityCycleStatus);
-			// A replacement vehicle takes over the work, so this process stops here without
-			// performing the activity.
-			if (mobType == MobilizeEnum.VehicleReplacement)
+			// An aborted preparation (a break, a breakdown, a precheck wait that ended without the
+			// work) stops this process here without performing the activity.
+			if (mobType == MobilizeEnum.Aborted)
 				return;
 			if (HasStillWork() && PreparationTimeLeft == 0)
 			{

@@ -24,8 +24,8 @@ namespace SyvoLia.Baseclasses
             WorkLocation.Loc.BeginActivity(true, ID, null);
             TravelToWorkLocation();
             MobilizeEnum mobilizeState = PerformPreparation(workLocation.Activity, workLocation.Loc.ActivityCycleStatus);
-            // If preparation ends waiting for a shift change, no work is done in this call.
-            if (mobilizeState != MobilizeEnum.WaitingShiftChange)
+            // If the preparation is aborted, no work is done in this call.
+            if (mobilizeState != MobilizeEnum.Aborted)
             {
                 if (HasStillWork())
                 {

@@ -87,7 +87,7 @@ namespace SyvoLia.Baseclasses
             {
                 MobilizeEnum mobilizeState =
                     PerformPreparation(workLocation.Activity, workLocation.Loc.ActivityCycleStatus);
-                if (mobilizeState != MobilizeEnum.activity_not_started && !WorkLocation.Loc.Invalid
+                if (mobilizeState != MobilizeEnum.Aborted && !WorkLocation.Loc.Invalid
                     && HasStillWork() && PreparationTimeLeft == 0)
                 {
                     // With nobody queued the sprayer waits for its concrete vehicle; otherwise it

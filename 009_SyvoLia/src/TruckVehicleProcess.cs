@@ -62,7 +62,7 @@ namespace SyvoLia.Baseclasses
 
             // Work goes on only if preparation succeeded, there is still work to do and no
             // preparation time is left.
-            if (mobilizeStatus != MobilizeEnum.Invalid && HasStillWork() && PreparationTimeLeft == 0)
+            if (mobilizeStatus != MobilizeEnum.Aborted && HasStillWork() && PreparationTimeLeft == 0)
             {
                 if (Simulator.SimulationDebugLevel != Simulator.SimulationDebugLevelEnum.None && (Simulator.SimulationDebugLevel & Simulator.SimulationDebugLevelEnum.LTSearchAndAssignWork) != 0 &&
                     Simulator.DebugFilters.ShallDebugLocation(workLocation.Loc) && Simulator.DebugFilters.ShallDebugVehicle(this))

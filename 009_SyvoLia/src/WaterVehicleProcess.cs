@@ -33,7 +33,7 @@ namespace SyvoLia.Baseclasses
             WorkLocation.Loc.BeginActivity(true,ID);
             TravelToWorkLocation();
             MobilizeEnum mobType = PerformPreparation(workLocation.Activity, workLocation.Loc.ActivityCycleStatus);
-            if (mobType == MobilizeEnum.VehicleReplacement)
+            if (mobType == MobilizeEnum.Aborted)
                 return;
             if (HasStillWork() && PreparationTimeLeft == 0)
             {

@@ -420,6 +420,42 @@ namespace MineSimulator.Tests
             Assert.True(model.Results.Vehicles.OfType<ContinuousMinerVehicle>().Single().StatisticsMetersDeveloped > 0);
         }
 
+        // The development model (drill rig 2 h and 4 m a round, its page allowing Drilling only; charger 1 h; bolter and
+        // blasting 15 and 30 min a metre) and a precheck configuration (each activity of the cycle an hour ahead, as the
+        // Precheck configurations screen saves it) chosen on the heading's box, run over ten days of 06:00-14:00 shifts: each
+        // vehicle waits at the face for its precheck, goes off at a shift end that comes in the wait and takes the wait up
+        // again the next shift; the heading is done in its ten rounds (the run stopped at the first shift end in "New vehicle
+        // state cannot be Off when Current state is WaitForLocationPrecheck").
+        [Fact]
+        public void PrecheckedHeadingIsDrivenOverTheShiftEnds()
+        {
+            ActivityTypeEnum[] work = { ActivityTypeEnum.Drilling, ActivityTypeEnum.LoadingBlast, ActivityTypeEnum.Bolting };
+            ModelDataHolder model = DevelopmentModel(new[] { work[0], work[1], ActivityTypeEnum.Blasting, work[2] },
+                MineVehicle.VehicleTypeEnum.Drillrig, MineVehicle.VehicleTypeEnum.Loader4Blast, MineVehicle.VehicleTypeEnum.BoltDriller);
+            model.Settings.SimEndDate = model.Settings.SimStartDate.AddDays(10);
+            SectionData heading = model.Layout.Sections.Single(s => s.Name == "heading");
+            Func<double, DistributionInfo> minutes = m => { DistributionInfo d = new DistributionInfo(DistributionInfo.DistributionEnum.Constant); d.ValueList[0] = m * 60; return d; };
+            MineVehicle[] fleet = model.Vehicles.Cast<MineVehicle>().Skip(2).ToArray();
+            double[] times = { 120, 60, 15 };
+            for (int i = 0; i < fleet.Length; i++)
+                fleet[i].GetActivityTimes(ActivityCategoryEnum.Development, work[i], Guid.Empty).ActivityTimes[0].AddToList(heading.FaceProfileGuid, minutes(times[i]));
+            ((DrillrigVehicle)fleet[0]).AdvanceLength.ValueList[0] = 4;
+            fleet[0].AllowedActivities = new List<ActivityTypeEnum> { ActivityTypeEnum.Drilling };
+            heading.ActivityCycle[2].UseActivityTime = true;
+            heading.ActivityCycle[2].ActivityTimes = new DistributionInfoList(false);
+            heading.ActivityCycle[2].ActivityTimes.AddToList(minutes(30));
+            ActivityPrecheckInfoList check = new ActivityPrecheckInfoList("Check60", Guid.NewGuid());
+            for (int i = 0; i < heading.ActivityCycle.Count; i++)
+                check.Add(new ActivityPrecheckInfo(heading.ActivityCycle[i].Type, Guid.Empty) { PrecheckAmount = 3600 });
+            ModelDataHolder.DefinedActivityPrecheckInfos.Add(check);
+            heading.ActivityPrecheckConfiguration = check.ID;
+            HauledOre(model);
+            heading = model.Results.Layout.Sections.Single(s => s.Name == "heading");
+            Assert.True(heading.SectionDone && heading.TotalActivityCyclesDone == 10, heading.TotalActivityCyclesDone + " rounds");
+            foreach (MineVehicle vehicle in model.Results.Vehicles.Cast<MineVehicle>().Skip(2))
+                Assert.True(vehicle.StatisticsTimePerTimeTypePerPeriod.Sum(p => p.Times[(int)ObjectStateEnum.WaitForLocationPrecheck]) > 0, vehicle.Name);
+        }
+
         // The truck unticked in the fleet screen's Active column stays out of the run and books no time; the loader, with no
         // truck in its area, carries the ore to the dump itself (Simulator.GetSlaveVehicleNeeds needs no truck without one).
         [Fact]
