@@ -541,6 +541,7 @@ namespace SyvoLia.Baseclasses
                             }
                             break;
                         case ObjectStateEnum.Dummy:
+                        case ObjectStateEnum.Terminated:
                             break;
                         default:
                             throw new Exception(string.Format("New vehicle state cannot be {0} when Current state is {1}", newState, currentState.ToString()));
@@ -576,6 +577,7 @@ namespace SyvoLia.Baseclasses
                             SetNextState(newState);
                             break;
                         case ObjectStateEnum.Dummy:
+                        case ObjectStateEnum.Terminated:
                         case ObjectStateEnum.Idle:
                         case ObjectStateEnum.Unavailable:
                         case ObjectStateEnum.BrokenAwaitTending:

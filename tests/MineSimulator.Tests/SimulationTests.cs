@@ -208,6 +208,20 @@ namespace MineSimulator.Tests
             Assert.True(HauledOre(model) > 0);
         }
 
+        // The truck's end date, as its page sets it, ends it in the first shift (the date counts whole: it stops at 10:00 the day
+        // after); the shift end and the next shift start pass it by (the run stopped at 14:00 with "New vehicle state cannot be Off
+        // when Current state is Terminated").
+        [Fact]
+        public void TruckEndsAtItsEndDate()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            model.Settings.SimEndDate = model.Settings.SimStartDate.AddDays(1.5);
+            MineVehicle truck = model.Vehicles.Cast<MineVehicle>().Single(v => v.Type == MineVehicle.VehicleTypeEnum.Truck);
+            truck.UseEndDate = true;
+            truck.EndDate = model.Settings.SimStartDate.AddHours(4).AddDays(-1);
+            Assert.Equal(80000, HauledOre(model));
+        }
+
         // The loading point's ore to a loading bay, whose loader fills the truck for the dump: the bay took no ore.
         [Fact]
         public void LoadingBayPassesTheOreOn()
