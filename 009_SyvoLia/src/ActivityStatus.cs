@@ -686,7 +686,7 @@ namespace SyvoLia.Baseclasses
                         loc = GetTransportLoc(rock, sourceLoc, alternative, onlyThisDest, lt, transportMustBePossible, out foundStatus, ref testedDestinations);
                         if (loc != null && loc.AvailableToRecieveRock)
                         {
-                            if (lt.TransportMethod == TransportMethodEnum.Truck && lt.TruckLoadingLocationType != DestinationEnum.Undefined)
+                            if (lt.TransportMethod == TransportMethodEnum.Truck && lt.TruckLoadingLocationType != DestinationEnum.None)
                             {
                                 BaseLocation loadLoc = GetTruckLoadLocation(lt, sourceLoc, alternative, rock);
                                 if (loadLoc == null)
@@ -1139,6 +1139,7 @@ namespace SyvoLia.Baseclasses
                 switch (TheActivity.Type)
                 {
                     case ActivityTypeEnum.Loading:
+                    case ActivityTypeEnum.LoadingTransport:
                         RockTypeEnum rType = RockTypeEnum.NotDefined;
                         if (LTStatus.CurrentTransportRock != null)
                         { rType = LTStatus.CurrentTransportRock.RockType; }
@@ -1149,6 +1150,7 @@ namespace SyvoLia.Baseclasses
                         {
                             case TransportMethodEnum.ConveyorBelt:
                                 return 0;
+                            case TransportMethodEnum.Loader2Truck:
                             case TransportMethodEnum.Truck:
                                 // A stored count of 0 is read as one slave in total.
                                 if (m_SlaveVehiclesNeeded[alternative, (int)rType] == 0)

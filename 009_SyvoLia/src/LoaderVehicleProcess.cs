@@ -451,7 +451,7 @@ namespace SyvoLia.Baseclasses
                             force = true;
                             break;
                         }
-                        if (locInfo.Loc.State != LocationStateEnum.Full)
+                        if (locInfo.Loc.State != LocationStateEnum.Empty)
                         {
                             MineLayout layout = Simulator.Instance.Layout;
 

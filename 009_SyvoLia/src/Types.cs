@@ -211,7 +211,6 @@ namespace SyvoLia.Baseclasses
 		stockpile = -45,
 		reject = -46,
 		Unknown = -47,
-		TruckSelectUndefined = -48,
 		TruckSelectNearestCrusher = -49,
 		TruckSelectNearestToCrusherRepair = -50,
 		Location_none = -51,

@@ -548,7 +548,8 @@ namespace MineSimulator.Tests
             Assert.Equal(50000, Result(model, "stope").StatisticPeriodicRecievedKilos.Sum(a => a.Amount[(int)RockTypeEnum.Backfill]));
         }
 
-        // Waste fill, the recipient's default method: the loading point's waste sent to it.
+        // Waste fill, the recipient's default method: the loading point's waste sent to it, loader to truck; the truck
+        // carries it (the loader carried it all itself, the truck stood idle).
         [Fact]
         public void BackfillRecipientTakesWasteFill()
         {
@@ -560,6 +561,28 @@ namespace MineSimulator.Tests
             HauledOre(model);
             LocationData stope = Result(model, "stope");
             Assert.True(stope.StatisticPeriodicRecievedKilos.Sum(a => a.Amount[(int)RockTypeEnum.Waste]) == 50000 && stope.FinishTime > 0);
+            MineVehicle truck = model.Results.Vehicles.Cast<MineVehicle>().Single(v => v.Type == MineVehicle.VehicleTypeEnum.Truck);
+            Assert.True(truck.StatisticsTimePerTimeTypePerPeriod.Sum(p => p.Times[(int)ObjectStateEnum.Work]) > 0);
+        }
+
+        // The Truck method, the third of the loading point's Loading And Transport page: the loader fills the truck at the
+        // loading point (no truck loading location, as the page leaves it), then at the dump chosen as the truck loading
+        // location; the truck hauls the ore (the run stopped at its start with "Not a valid truck load location type!"; with
+        // the dump the clock stood still once the loading point was emptied, its work taken again and again at one instant).
+        [Fact]
+        public void TruckMethodHaulsTheOre()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            LoadingTransportInfo lt = model.Layout.Locations.OfType<ProductionLocationData>().Single().LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore];
+            lt.TransportMethod = TransportMethodEnum.Truck;
+            for (int run = 0; run < 2; run++)
+            {
+                Assert.True(HauledOre(model) > 0);
+                MineVehicle truck = model.Results.Vehicles.Cast<MineVehicle>().Single(v => v.Type == MineVehicle.VehicleTypeEnum.Truck);
+                Assert.True(truck.StatisticsTimePerTimeTypePerPeriod.Sum(p => p.Times[(int)ObjectStateEnum.Work]) > 0);
+                lt.TruckLoadingLocationType = DestinationEnum.Location;
+                lt.TruckLoadingLocation = model.Layout.Locations.Single(l => l.Name == "dump").ID;
+            }
         }
 
         [Fact]

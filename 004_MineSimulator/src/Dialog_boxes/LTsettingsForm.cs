@@ -368,7 +368,7 @@ namespace MineSimulator.Dialog_boxes
             {
                 // This default entry is index 0. LoadData falls back to it when the stored truck
                 // loading location matches no listed entry.
-                comboBoxTruckLoadingLocation.Items.Add(new LocationInfo(DestinationEnum.TruckSelectUndefined, MineSim.General_DefaultWord));
+                comboBoxTruckLoadingLocation.Items.Add(new LocationInfo(DestinationEnum.None, MineSim.General_DefaultWord));
 
                 List<LocationData> searchLocations = ModelData.Layout.FindLocations(LocationEnum.Recipient);
 
