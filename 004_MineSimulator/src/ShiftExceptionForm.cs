@@ -23,8 +23,8 @@ namespace MineSimulator
             Item = item;
             comboBoxType = AddRow("Exception", new ComboBox(), 0);
             comboBoxType.DropDownStyle = ComboBoxStyle.DropDownList;
-            foreach (ShiftExceptionItem.ExceptionTypeEnum type in Enum.GetValues(typeof(ShiftExceptionItem.ExceptionTypeEnum)))
-                comboBoxType.Items.Add(type);
+            // The kinds the run takes (ShiftStatus.SetExceptionAttributes): a free period or another shift schedule.
+            comboBoxType.Items.AddRange(new object[] { ShiftExceptionItem.ExceptionTypeEnum.Free, ShiftExceptionItem.ExceptionTypeEnum.OtherSchedule });
             dateTimePickerStart = AddRow("Start", new DateTimePicker(), 1);
             dateTimePickerEnd = AddRow("End", new DateTimePicker(), 2);
             dateTimePickerStart.Format = dateTimePickerEnd.Format = DateTimePickerFormat.Custom;
@@ -36,7 +36,7 @@ namespace MineSimulator
                 foreach (Shift shift in shifts)
                     comboBoxShift.Items.Add(shift);
             comboBoxType.SelectedIndexChanged += (s, e) =>
-                comboBoxShift.Enabled = (ShiftExceptionItem.ExceptionTypeEnum)comboBoxType.SelectedItem == ShiftExceptionItem.ExceptionTypeEnum.OtherShiftSchedule;
+                comboBoxShift.Enabled = (ShiftExceptionItem.ExceptionTypeEnum)comboBoxType.SelectedItem == ShiftExceptionItem.ExceptionTypeEnum.OtherSchedule;
 
             ShiftExceptionItem shown = item ?? new ShiftExceptionItem();
             comboBoxType.SelectedItem = shown.Type;
@@ -51,7 +51,7 @@ namespace MineSimulator
         {
             ShiftExceptionItem.ExceptionTypeEnum type = (ShiftExceptionItem.ExceptionTypeEnum)comboBoxType.SelectedItem;
             Shift shift = comboBoxShift.SelectedItem as Shift;
-            if (type == ShiftExceptionItem.ExceptionTypeEnum.OtherShiftSchedule && shift == null)
+            if (type == ShiftExceptionItem.ExceptionTypeEnum.OtherSchedule && shift == null)
             {
                 MessageBox.Show(this, "Choose the shift schedule that applies.", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return false;
@@ -67,7 +67,7 @@ namespace MineSimulator
                 return false;
             }
             item.Type = type;
-            item.Shift = type == ShiftExceptionItem.ExceptionTypeEnum.OtherShiftSchedule ? shift : null;
+            item.Shift = type == ShiftExceptionItem.ExceptionTypeEnum.OtherSchedule ? shift : null;
             item.ShiftScheduleID = item.Shift == null ? -1 : shift.ID;
             Item = item;
             return true;

@@ -6,7 +6,7 @@ namespace MineSimulator
     public class ShiftExceptionItemInfo
     {
         /// <summary>
-        /// Shared by every instance; it must be set before an Irregular item is shown, because
+        /// Shared by every instance; it must be set before an OtherSchedule item is shown, because
         /// ToString looks up the schedule name here.
         /// </summary>
         public static SyvoLia.Baseclasses.ShiftList DefinedShifts;
@@ -27,11 +27,11 @@ namespace MineSimulator
                     // inclusive end date here
                     return String.Format("Free: {0} - {1}", Item.StartDate.ToShortDateString(), 
                                           Item.EndDate.AddDays(-1).ToShortDateString());
-                case SyvoLia.Baseclasses.ShiftExceptionItem.ExceptionTypeEnum.Irregular:
+                case SyvoLia.Baseclasses.ShiftExceptionItem.ExceptionTypeEnum.OtherSchedule:
                     // inclusive end date here
                     return String.Format("{0}-{1} Shift schedule {2}", Item.StartDate.ToShortDateString(),
                                          Item.EndDate.AddDays(-1).ToShortDateString(), DefinedShifts.FindShift(Item.ShiftScheduleID).Name);
-                // Any type other than Free or Irregular throws.
+                // Any type other than Free or OtherSchedule throws.
                 default:
                     throw new Exception(String.Format("The shift exception type {0} isn't implemented!", Item.Type));
             }

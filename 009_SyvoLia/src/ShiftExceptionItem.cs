@@ -5,7 +5,7 @@ namespace SyvoLia.Baseclasses
     [Serializable]
     public class ShiftExceptionItem
     {
-        public enum ExceptionTypeEnum {Free, OtherSchedule, OtherShiftSchedule, EvenTypeShift, Irregular, Shift, Holiday, Alternation, NoShift };
+        public enum ExceptionTypeEnum {Free, OtherSchedule, Holiday, Alternation, NoShift };
 
         public int ShiftScheduleID = -1;
         public ExceptionTypeEnum Type;

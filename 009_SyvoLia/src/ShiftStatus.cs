@@ -59,7 +59,7 @@ namespace SyvoLia.Baseclasses
             TheShift = shift;
             ShiftCallback = callback;
 
-            if (shift.ShiftType == ShiftTypeEnum.RollingShift)
+            if (shift.ShiftType == ShiftTypeEnum.Rolling)
             {
                 if (shift.ShiftScheduleIDs == null || shift.ShiftScheduleIDs.Count == 0)
                 {
@@ -82,7 +82,7 @@ namespace SyvoLia.Baseclasses
                         delegate(ShiftExceptions s) { return s.GUID.Equals(shift.ShiftExceptionGUID); });
                     if (se != null)
                         for (int i = 0; i < se.Count; i++)
-                            if (se[i].Type == ShiftExceptionItem.ExceptionTypeEnum.OtherShiftSchedule &&
+                            if (se[i].Type == ShiftExceptionItem.ExceptionTypeEnum.OtherSchedule &&
                                 se[i].Shift == null)
                                 se[i].Shift = Simulator.Instance.Shifts.FindShift(se[i].ShiftScheduleID);
 
@@ -259,7 +259,7 @@ namespace SyvoLia.Baseclasses
 
                 // if we are using a rolling shift the time in the rolling shift
                 // may be too long so we need to adjust that
-                if (!exceptionsHappened && TheShift.ShiftType == ShiftTypeEnum.RollingShift)
+                if (!exceptionsHappened && TheShift.ShiftType == ShiftTypeEnum.Rolling)
                 {
                     // GetNextTime crossed into a new week of the rolling roster. The crossing time
                     // is rebased to the Monday of the new week, and the week's own shift is
@@ -459,7 +459,7 @@ namespace SyvoLia.Baseclasses
             }
 
             CurrentActiveShift = shift;
-            if (shift.ShiftType == ShiftTypeEnum.RollingShift)
+            if (shift.ShiftType == ShiftTypeEnum.Rolling)
             {
                 if (RollingShifts == null || RollingShifts.Count == 0)
                 {
@@ -483,7 +483,7 @@ namespace SyvoLia.Baseclasses
 
             ShiftTimeInfo sti = null;
             // we are using a rolling shift and the shift is not in the first week
-            if (shift.ShiftType == ShiftTypeEnum.RollingShift && numberOfEntriesAtStart != 0)
+            if (shift.ShiftType == ShiftTypeEnum.Rolling && numberOfEntriesAtStart != 0)
             {
                 sti = CurrentActiveShift.GetTimeInfo(ShiftDay, Index);
                 startTimeOffSet -= sti.ShiftTimeInSeconds;
@@ -699,7 +699,7 @@ namespace SyvoLia.Baseclasses
                         CurrentActiveShift = null;
                     }
                     break;
-                case ShiftExceptionItem.ExceptionTypeEnum.OtherShiftSchedule:
+                case ShiftExceptionItem.ExceptionTypeEnum.OtherSchedule:
                     Shift sh = exception.TheException.Shift;
                     double startTimeOffSet = SetStartTime(sh, exception.TheException.StartDate, out ShiftDay, out Index);
                     sti = sh.GetTimeInfo(ShiftDay, Index);
@@ -731,7 +731,7 @@ namespace SyvoLia.Baseclasses
                     sti = TheShift.GetTimeInfo(d2, i2);
                     sevi = new ShiftEventInfo(TheShift, sti.TimeType, timeToNextStart, d2, i2);
                     break;
-                case ShiftTypeEnum.RollingShift:
+                case ShiftTypeEnum.Rolling:
                     d2 = (int)Simulator.Instance.SimulationStartDate.DayOfWeek;
                     i2 = 0;
 
@@ -981,7 +981,7 @@ namespace SyvoLia.Baseclasses
 
             int shiftRound = day / 7;
 
-            if (TheShift.ShiftType == ShiftTypeEnum.RollingShift)
+            if (TheShift.ShiftType == ShiftTypeEnum.Rolling)
             {
                 Shift shift = RollingShifts[(day / 7) % RollingShifts.Count];
                 CurrentActiveShift = shift;

@@ -302,7 +302,6 @@ namespace SyvoLia.Baseclasses
         Normal,
         Easy,
         Rolling,
-        RollingShift,
         NoSchedule,
         Adjusted,
         Invalid,

@@ -117,7 +117,7 @@ namespace MineSimulator.Tests
         /// Starts the model's run as StartSimulation does once its licence check has passed (the HASP stand-in finds no
         /// key, so the Start button stops at the check); SimulationFinished unlocks the model at the end.
         /// </summary>
-        private static void RunBehindTheLicenceCheck(MainForm form, SimulationModelInfo model)
+        internal static void RunBehindTheLicenceCheck(MainForm form, SimulationModelInfo model)
         {
             string msg;
             Guid id = SimulationModelManager.StartSimulation(model.ModelData,
@@ -556,6 +556,35 @@ namespace MineSimulator.Tests
                 Answering(() => Click(form, "ribbonButtonSave_Click"), On<FileDialog>(d => FillSaveDialog(d, "Controllers")));
                 Answering(() => Click(form, "ribbonButtonOpen_Click"), On<FileDialog>(d => d.OK.PerformClick()));
                 Assert.IsType<LoadAmountControlObject>(Current(form).ModelData.ControllerObjects.Cast<IControlObject>().Single(c => c.Name == "OreLimit"));
+            }
+        }
+
+        // A load amount controller of 40 t over the dump and a second dump, set on the panel the screen shows beside its list:
+        // the dump is closed after 40 t and the run hauls 40 t (no panel showed, and it hauled 160 t as without it).
+        [Fact]
+        public void LoadAmountControllerSetBesideTheListStopsTheHaulAtItsAmount()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                SimulationModelInfo model = Haulage(form);
+                SimulationTests.OnDrift(model.ModelData, new RecipientLocationData { Name = "dump 2", Type = BaseLocation.LocationTypeEnum.Recipient }, 40);
+                Click(form, "ribbonButtonControllerObjects_Click");
+                ControllerObjectsForm screen = model.SubScreensForSimulation.OfType<ControllerObjectsForm>().Single();
+                Answering(() => screen.Controls.OfType<Button>().Single(b => b.Text == "New load amount controller").PerformClick(),
+                    On<InputForm>(f => { f.Controls.Find("textBoxAnswer", true)[0].Text = "OreLimit"; ((Button)f.Controls.Find("buttonOK", true)[0]).PerformClick(); }));
+                ListBox existing = (ListBox)screen.Controls.Find("listBoxExistingLocations", true)[0];
+                foreach (string dump in new[] { "dump", "dump 2" })
+                {
+                    existing.SelectedIndex = existing.FindStringExact(dump);
+                    ((Button)screen.Controls.Find("buttonAdd", true)[0]).PerformClick();
+                }
+                Control amount = screen.Controls.Find("textBoxAmountWhenSwitch", true)[0];
+                amount.Text = "40";
+                MainWindow.Call(amount, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                MainWindow.Call(form, "SaveDirtyForms", model);
+                RunBehindTheLicenceCheck(form, model);
+                WaitFor(() => model.InterfaceLocked == LockTypeEnum.None && model.ModelData.Results != null);
+                Assert.Equal(40000, model.ModelData.Results.Layout.Locations.Single(l => l.Name == "load").StatisticTotalHauledKilos[0, (int)RockTypeEnum.Ore]);
             }
         }
 

@@ -30,6 +30,8 @@ namespace MineSimulator.Tests
         {
             window.Dispose();
             db.Dispose();
+            // The shift exceptions are shared by all models: an exception to a schedule of this test would be labelled in the next.
+            ModelDataHolder.DefinedShiftExceptions = new ShiftExceptionsList();
         }
 
         private SimulationModelInfo Model => (SimulationModelInfo)MainWindow.Get(window, "CurrentModel");
@@ -521,6 +523,92 @@ namespace MineSimulator.Tests
             list.SelectedIndex = list.FindStringExact("Night");
             Assert.Equal("07:45", Find<C1FlexGrid>(screen, "netFlexGridCosts")[2, "StartTime"]);
         }
+
+        // A rolling shift made on the shift screen of the haul model, a week of its Day shift (06-14) and a week of Short (06-08),
+        // given to the vehicles: over 14 days the dump receives 310-315 t a day in the first week, 75-80 t in the second (the
+        // run stopped at its start).
+        [Fact]
+        public void RollingShiftWorksItsWeeksInTurn()
+        {
+            ModelDataHolder model = Haulage();
+            ShiftScheduleForm screen = Open<ShiftScheduleForm>("ribbonButtonShiftSchedules");
+            Click<InputForm>(screen, "buttonNewRolling", d => { Find<Control>(d, "textBoxAnswer").Text = "Roll"; ((Button)d.AcceptButton).PerformClick(); });
+            ListBox available = Find<ListBox>(screen, "listBoxAvailableShifts");
+            foreach (string name in new[] { "Day", "Short" })
+            {
+                available.SelectedIndex = available.FindStringExact(name);
+                Find<Button>(screen, "buttonAddRollingShift").PerformClick();
+            }
+            Assert.Empty(SaveDirtyForms());
+            foreach (MineVehicle vehicle in model.Vehicles)
+                vehicle.ShiftScheduleGUID = ModelDataHolder.DefinedShiftSchedules.Single(s => s.Name == "Roll").GUID;
+            model.Settings.SimEndDate = model.Settings.SimStartDate.AddDays(14);
+            Assert.Empty(Run());
+            long[] days = DumpedPerDay(model);
+            Assert.All(days.Skip(1).Take(6), t => Assert.InRange(t, 310000, 315000));
+            Assert.All(days.Skip(7), t => Assert.InRange(t, 75000, 80000));
+        }
+
+        // The shift exception box offers the kinds the run takes, Free and OtherSchedule; day 2 of the haul model's Day shift
+        // under the Short schedule (an exception list chosen for the shift) is listed and worked as Short, over 72 h (the box
+        // offered nine kinds; adding one but Free threw "Cannot add shift exception...", and the day was worked as Day).
+        [Fact]
+        public void OtherScheduleExceptionIsListedAndWorked()
+        {
+            ModelDataHolder model = Haulage();
+            ShiftScheduleForm screen = Open<ShiftScheduleForm>("ribbonButtonShiftSchedules");
+            ListBox schedules = Find<ListBox>(screen, "listBoxShiftSchedules");
+            schedules.SelectedIndex = schedules.FindStringExact("Day");
+            Click<InputForm>(screen, "buttonNewDefinedException", d => { Find<Control>(d, "textBoxAnswer").Text = "Short day"; ((Button)d.AcceptButton).PerformClick(); });
+            object[] offered = null;
+            Assert.Empty(Messages(() => Click<ShiftExceptionForm>(screen, "buttonNewException", d =>
+            {
+                ComboBox types = (ComboBox)MainWindow.Get(d, "comboBoxType"), shifts = (ComboBox)MainWindow.Get(d, "comboBoxShift");
+                offered = types.Items.Cast<object>().ToArray();
+                types.SelectedItem = ShiftExceptionItem.ExceptionTypeEnum.OtherSchedule;
+                ((DateTimePicker)MainWindow.Get(d, "dateTimePickerStart")).Value = new DateTime(2024, 1, 2);
+                ((DateTimePicker)MainWindow.Get(d, "dateTimePickerEnd")).Value = new DateTime(2024, 1, 3);
+                shifts.SelectedItem = shifts.Items.Cast<Shift>().Single(s => s.Name == "Short");
+                ((Button)d.AcceptButton).PerformClick();
+            })));
+            Assert.Equal(new object[] { ShiftExceptionItem.ExceptionTypeEnum.Free, ShiftExceptionItem.ExceptionTypeEnum.OtherSchedule }, offered);
+            Assert.Single(Find<ListBox>(screen, "listBoxExceptions").Items);
+            ComboBox lists = Find<ComboBox>(screen, "comboBoxShiftException");
+            lists.SelectedIndex = lists.FindStringExact("Short day");
+            Assert.Empty(SaveDirtyForms());
+            model.Settings.SimEndDate = model.Settings.SimStartDate.AddHours(72);
+            Assert.Empty(Run());
+            Assert.InRange(DumpedPerDay(model)[1], 75000, 80000);
+        }
+
+        /// <summary>The haul model of SimulationTests as the current model, as New gives a model and the user draws it, reported
+        /// by the day; its Day shift schedule and a second, Short (06-08 each day), are the only ones defined.</summary>
+        private ModelDataHolder Haulage()
+        {
+            ModelDataHolder.DefinedShiftSchedules = new ShiftList();
+            Shift shortShift = new Shift(ShiftTypeEnum.Valid, Guid.Empty) { Name = "Short" };
+            for (int day = 0; day < 7; day++)
+            {
+                shortShift.SetTime(day, 0, new ShiftTimeInfo(6 * 3600, ShiftTimeTypeEnum.Start));
+                shortShift.SetTime(day, 1, new ShiftTimeInfo(8 * 3600, ShiftTimeTypeEnum.ShiftEnd));
+            }
+            ModelDataHolder.DefinedShiftSchedules.Add(shortShift);
+            MainWindow.Call(window, "AddSimulationModel", SimulationTests.HaulingModel());
+            Model.ModelData.Settings.ReportPeriod = ReportLengthEnum.OneDay;
+            return Model.ModelData;
+        }
+
+        /// <summary>Runs the current model behind the licence check until the window unlocks it; each message shown meanwhile
+        /// is closed and given back.</summary>
+        private string[] Run() => Messages(() =>
+        {
+            MainWindowJobsTests.RunBehindTheLicenceCheck(window, Model);
+            MainWindowJobsTests.WaitFor(() => Model.InterfaceLocked == LockTypeEnum.None);
+        });
+
+        /// <summary>The ore the dump received on each day of the run.</summary>
+        private static long[] DumpedPerDay(ModelDataHolder model) =>
+            model.Results.Layout.Locations.Single(l => l.Name == "dump").StatisticPeriodicRecievedKilos.Select(a => a.Amount[(int)RockTypeEnum.Ore]).ToArray();
 
         /// <summary>Clicks the current model's tab of the screen type and gives back the screen.</summary>
         private T Tab<T>() where T : SubScreenBase

@@ -174,7 +174,7 @@ namespace MineSimulator.Tests
         /// <summary>
         /// Puts the location on the layout at (500, y), on a drift of its own from the crossing "hp".
         /// </summary>
-        private static T OnDrift<T>(ModelDataHolder model, T location, double y) where T : LocationData
+        internal static T OnDrift<T>(ModelDataHolder model, T location, double y) where T : LocationData
         {
             Vertex at = new Vertex(500, y, 0);
             model.Layout.AddGraph(new[] { at });

@@ -1,12 +1,14 @@
 using System;
 using System.Windows.Forms;
+using MineSimulator.Dialog_boxes;
 using SyvoLia.Baseclasses;
 
 namespace MineSimulator.Forms
 {
 	/// <summary>
 	/// The model's controller objects (load amount and work queue controllers): listed, added, renamed and
-	/// removed in the model's own list, which is saved with the model.
+	/// removed in the model's own list, which is saved with the model; the selected load amount controller's properties
+	/// are edited beside the list.
 	/// </summary>
 	public class ControllerObjectsForm : SubScreenBase
 	{
@@ -15,6 +17,7 @@ namespace MineSimulator.Forms
 		private Button buttonNewWorkQueue;
 		private Button buttonRename;
 		private Button buttonRemove;
+		private LoadAmountProperties loadAmountProperties;
 
 		public ControllerObjectsForm(ModelDataHolder modelData) : base(FormTypeEnum.ControllerObjects)
 		{
@@ -30,6 +33,7 @@ namespace MineSimulator.Forms
 			buttonNewWorkQueue.Click += new EventHandler(buttonNew_Click);
 			buttonRename.Click += new EventHandler(buttonRename_Click);
 			buttonRemove.Click += new EventHandler(buttonRemove_Click);
+			listBoxControllers.SelectedIndexChanged += new EventHandler(listBoxControllers_SelectedIndexChanged);
 			Controls.Add(listBoxControllers);
 			LoadData(modelData);
 		}
@@ -53,6 +57,36 @@ namespace MineSimulator.Forms
 			}
 			dirty = false;
 			EnableEvents = true;
+		}
+
+		public override void SaveData()
+		{
+			string error;
+			if (loadAmountProperties != null)
+			{
+				loadAmountProperties.SaveData(out error);
+			}
+			base.SaveData();
+		}
+
+		/// <summary>
+		/// Saves the load amount controller shown beside the list and shows the selected one.
+		/// </summary>
+		private void listBoxControllers_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			string error;
+			if (loadAmountProperties != null)
+			{
+				loadAmountProperties.SaveData(out error);
+				Controls.Remove(loadAmountProperties);
+			}
+			LoadAmountControlObject controller = listBoxControllers.SelectedItem as LoadAmountControlObject;
+			loadAmountProperties = controller == null ? null : new LoadAmountProperties(controller, ModelData);
+			if (loadAmountProperties != null)
+			{
+				loadAmountProperties.Location = new System.Drawing.Point(444, 8);
+				Controls.Add(loadAmountProperties);
+			}
 		}
 
 		/// <summary>

@@ -23,8 +23,8 @@ namespace MineSimulator.Forms
                     // EndDate is exclusive, so the last day shown is the day before it; an
                     // exception ending at the start of the 8th is labelled as ending on the 7th.
                     return String.Format("Free: {0} - {1}", Item.StartDate.ToShortDateString(), Item.EndDate.AddDays(-1).ToShortDateString());
-                case ShiftExceptionItem.ExceptionTypeEnum.Shift:
-                    // DefinedShifts is static and must be set before any Shift item is labelled;
+                case ShiftExceptionItem.ExceptionTypeEnum.OtherSchedule:
+                    // DefinedShifts is static and must be set before any OtherSchedule item is labelled;
                     // FindShift's result is used directly for its Name.
                     return String.Format("{0}-{1} Shift schedule {2}",
                                 Item.StartDate.ToShortDateString(),

@@ -157,11 +157,11 @@ namespace SyvoLia.Baseclasses
             Shift shift = shifts.FindShift(veh.ShiftScheduleGUID);
             for (DateTime day = from.Date; opCost != null && shift != null && day < to; day = day.AddDays(1))
             {
-                Shift today = shift.ShiftType == ShiftTypeEnum.RollingShift && shift.ShiftScheduleIDs != null && shift.ShiftScheduleIDs.Count > 0
+                Shift today = shift.ShiftType == ShiftTypeEnum.Rolling && shift.ShiftScheduleIDs != null && shift.ShiftScheduleIDs.Count > 0
                     ? shifts.FindShift(shift.ShiftScheduleIDs[(int)(day - info.StartDate.Date).TotalDays / 7 % shift.ShiftScheduleIDs.Count]) : shift;
                 ShiftExceptionItem exception = exceptions.FindExceptions(shift.ShiftExceptionGUID)?.GetShiftException(day);
                 if (exception != null)
-                    today = exception.Type == ShiftExceptionItem.ExceptionTypeEnum.OtherShiftSchedule ? shifts.FindShift(exception.ShiftScheduleID) : null;
+                    today = exception.Type == ShiftExceptionItem.ExceptionTypeEnum.OtherSchedule ? shifts.FindShift(exception.ShiftScheduleID) : null;
                 // Monday is the schedule's day 0.
                 int weekday = ((int)day.DayOfWeek + 6) % 7, firstLine = Math.Max(0, weekday - 4) * 3;
                 for (int i = 0; today != null && i < today.GetTimesDuringDay(weekday); i++)
