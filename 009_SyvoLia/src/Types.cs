@@ -301,7 +301,6 @@ namespace SyvoLia.Baseclasses
         Normal,
         Easy,
         Rolling,
-        RollingShift,
         NoSchedule,
         Adjusted,
         Invalid,
