@@ -431,7 +431,7 @@ namespace MineSimulator
           return new ActivityForm(modelData, available, ModelDataHolder.UserDefinedActivities,
             (list, userDefined, updateLocal) => SaveGlobal(() => { ModelDataHolder.DefinedActivityCycles = list; ModelDataHolder.UserDefinedActivities = userDefined; }, GlobalsDataEnum.ActivityCycles));
         case SubScreenBase.FormTypeEnum.ShiftSchedules:
-          return new ShiftScheduleForm(modelData, list => SaveGlobal(() => ModelDataHolder.DefinedShiftSchedules = list, GlobalsDataEnum.ShiftSchedules),
+          return new ShiftScheduleForm(modelData, list => SaveGlobal(() => ModelDataHolder.DefinedShiftSchedules = ShiftExceptionItemInfo.DefinedShifts = list, GlobalsDataEnum.ShiftSchedules),
             list => SaveGlobal(() => ModelDataHolder.DefinedShiftExceptions = list, GlobalsDataEnum.ShiftExceptions));
         case SubScreenBase.FormTypeEnum.RockProfiles:
           return new RockProfileForm(modelData, (list, subTypes) => SaveGlobal(() => { ModelDataHolder.DefinedRockProperties = list; ModelDataHolder.DefinedRockSubTypes = subTypes; }, GlobalsDataEnum.RockProperties),

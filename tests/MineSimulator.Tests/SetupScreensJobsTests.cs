@@ -547,6 +547,18 @@ namespace MineSimulator.Tests
             long[] days = DumpedPerDay(model);
             Assert.All(days.Skip(1).Take(6), t => Assert.InRange(t, 310000, 315000));
             Assert.All(days.Skip(7), t => Assert.InRange(t, 75000, 80000));
+            // Saved, it is a schedule an exception can name (its label looked in the list the screen opened with: "Cannot add
+            // shift exception").
+            ListBox schedules = Find<ListBox>(screen, "listBoxShiftSchedules");
+            schedules.SelectedIndex = schedules.FindStringExact("Day");
+            Click<InputForm>(screen, "buttonNewDefinedException", d => { Find<Control>(d, "textBoxAnswer").Text = "Rolled"; ((Button)d.AcceptButton).PerformClick(); });
+            Assert.Empty(Messages(() => Click<ShiftExceptionForm>(screen, "buttonNewException", d =>
+            {
+                ((ComboBox)MainWindow.Get(d, "comboBoxType")).SelectedItem = ShiftExceptionItem.ExceptionTypeEnum.OtherSchedule;
+                ComboBox shifts = (ComboBox)MainWindow.Get(d, "comboBoxShift");
+                shifts.SelectedItem = shifts.Items.Cast<Shift>().Single(s => s.Name == "Roll");
+                ((Button)d.AcceptButton).PerformClick();
+            })));
         }
 
         // The shift exception box offers the kinds the run takes, Free and OtherSchedule; day 2 of the haul model's Day shift
