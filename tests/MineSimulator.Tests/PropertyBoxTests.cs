@@ -185,6 +185,43 @@ namespace MineSimulator.Tests
             Assert.Equal(TransportMethodEnum.Loader2Truck, load.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportMethod);
         }
 
+        // The Truck method chosen on the loading point's page, its row's '>' button opens "Destination properties" showing its
+        // one-truck work mode (a mode without a text, on which Mono's combo box threw: the box never opened), where the dump
+        // is chosen as the truck loading location; after OK the run hauls the ore. Mono hands a window's exceptions to
+        // Application.ThreadException; without a handler the windows went and the box's loop never ended.
+        [Fact]
+        public void TruckLoadingLocationIsChosenInTheDestinationBox()
+        {
+            SimulationModelInfo modelInfo = SimulationTests.HaulingModel();
+            MainWindow.Call(main, "AddSimulationModel", modelInfo);
+            ProductionLocationData load = modelInfo.ModelData.Layout.Locations.OfType<ProductionLocationData>().Single();
+            List<string> shown = new List<string>();
+            System.Threading.ThreadExceptionEventHandler thrown = (s, e) => shown.Add(e.Exception.Message);
+            Application.ThreadException += thrown;
+            Box(() => MainWindow.Call(modelInfo.SubScreensForSimulation.OfType<PlanningForm>().Single(), "ShowObjectProperties", new List<LocationData> { load }), box =>
+            {
+                Control row = Show(box, "activityLoadAndTransport").Controls.Find("buttonMoreOptions", true).Select(b => Ancestors(b).OfType<ActivityProperties.LoadingTransportAlternativeControl>().First()).OrderBy(a => a.Top).First();
+                ComboBox method = (ComboBox)row.Controls.Find("comboBoxMethod", true)[0];
+                Button more = (Button)row.Controls.Find("buttonMoreOptions", true)[0];
+                Steps(() => MainWindow.Click(method, method.ClientRectangle), () => MainWindow.Key("Down"), () => MainWindow.Key("Return"));
+                GuidesTests.Answering(() => Steps(() => MainWindow.Click(more, more.ClientRectangle)), f => f is Dialog_boxes.LTsettingsForm, dialog =>
+                {
+                    shown.Add(Find<ComboBox>(dialog, "comboBoxLoaderToTruckWorkMode").Text);
+                    ComboBox at = Find<ComboBox>(dialog, "comboBoxTruckLoadingLocation");
+                    at.SelectedIndex = at.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf("dump");
+                    Find<Button>(dialog, "buttonOK").PerformClick();
+                });
+            });
+            Application.ThreadException -= thrown;
+            Assert.Equal(new[] { "One loader per location and truck" }, shown);
+            LoadingTransportInfo lt = load.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore];
+            Assert.Equal(TransportMethodEnum.Truck, lt.TransportMethod);
+            Assert.Equal(DestinationEnum.Location, lt.TruckLoadingLocationType);
+            // The window closed first: its handlers of the run's state events wait for its thread, which waits for the run.
+            main.Dispose();
+            Assert.True(SimulationTests.HauledOre(modelInfo.ModelData) > 0);
+        }
+
         // The backfill recipient's box: "Use start delay" ticked shows its start delay, 3 h typed into it reaches the
         // location on OK and comes back with the model saved and opened again.
         [Fact]

@@ -159,7 +159,7 @@ namespace MineSimulator.Tests
         /// <summary>
         /// Runs the model as MainForm.StartSimulation starts it and gives the ore hauled from its loading point.
         /// </summary>
-        private static long HauledOre(ModelDataHolder model)
+        internal static long HauledOre(ModelDataHolder model)
         {
             ManualResetEvent done = new ManualResetEvent(false);
             SimulationFinishStateEnum result = SimulationFinishStateEnum.Error;

@@ -339,10 +339,14 @@ namespace SyvoLia.Baseclasses
     /// </summary>
     public delegate void AvailabilityCallbackDelegate(object objectData, bool available);
 
+    /// <summary>
+    /// How loaders and the trucks they fill work together. The engine's Normal mode, its default (Default), is the Destination
+    /// properties box's one-truck mode, "One loader per location and truck": those names are aliases of one value.
+    /// </summary>
     public enum LoaderToTruckWorkModeEnum
     {
-        Normal, UnlayedAmountMarginSwitch, LoaderMove2Next, Default, NoLoading, Impatient, eOneLoaderPerLocationAndTruck,
-        eAnyLoaderDumpingOnTruckLocationToTruck, eOneLoaderToLocationAndTruck, WorkWithOneTruck, WorkWithTwoTrucksFromDump, WorkWithThreeTrucksFromDump
+        Normal, UnlayedAmountMarginSwitch, LoaderMove2Next, Default = Normal, NoLoading = 4, Impatient, eOneLoaderPerLocationAndTruck = Normal,
+        eAnyLoaderDumpingOnTruckLocationToTruck = 7, eOneLoaderToLocationAndTruck, WorkWithOneTruck = Normal, WorkWithTwoTrucksFromDump = 10, WorkWithThreeTrucksFromDump
     }
 
     public enum HandlerEnum { TransportProcess, Autoflow }
