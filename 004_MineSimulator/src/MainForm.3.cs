@@ -496,14 +496,7 @@ namespace MineSimulator
                 Logger = null;
             }
             UnlockInterface( CurrentModel );
-
-            // The recorder is finished and released only while the record button is pressed.
-            if( ribbonButtonRecord.Pressed && simRecorder != null )
-            {
-                simRecorder.SimFinished( false );
-                simRecorder.Dispose();
-                simRecorder = null;
-            }
+            // The recorder is finished by SimulationFinished, once the stopped run has ended and its results are taken.
         }
 
         private void StartAll()

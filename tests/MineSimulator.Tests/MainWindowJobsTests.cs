@@ -428,6 +428,32 @@ namespace MineSimulator.Tests
             }
         }
 
+        // Record simulation pressed, a year's run with animation stopped under way: once the stopped run has ended, the record
+        // file's header holds the run's dates (the Stop click ended the recording thread in a NullReferenceException, reading
+        // the results the run did not have yet, and the header stayed unwritten).
+        [Fact]
+        public void StoppedRecordedRunHeadsItsFileWithItsDates()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                SimulationModelInfo model = Haulage(form);
+                model.ModelData.Settings.SimEndDate = model.ModelData.Settings.SimStartDate.AddYears(1);
+                Ribbon3DCommandsTests.Press((RibbonToggleButton)MainWindow.Get(form, "ribbonButtonRecord"));
+                RunUnderWay(form, model);
+                Extensions.SimRecorder recorder = (Extensions.SimRecorder)MainWindow.Get(form, "simRecorder");
+                Ribbon3DCommandsTests.Click((RibbonButton)MainWindow.Get(form, "ribbonButtonStopSimulation"));
+                WaitFor(() => MainWindow.Get(form, "simRecorder") == null);
+                string file = (string)MainWindow.Get(recorder, "fn");
+                using (FileStream stream = File.OpenRead(file))
+                {
+                    Extensions.SimRecHeader header = (Extensions.SimRecHeader)new BinaryFormatter().Deserialize(stream);
+                    Assert.Equal(model.ModelData.Settings.SimStartDate, header.StartDate);
+                    Assert.InRange(header.EndDate, header.StartDate.AddSeconds(1), model.ModelData.Settings.SimEndDate.AddSeconds(-1));
+                }
+                File.Delete(file);
+            }
+        }
+
         [Fact]
         public void StopEndsTheRunAndUnlocksTheModel()
         {

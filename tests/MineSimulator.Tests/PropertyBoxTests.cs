@@ -367,6 +367,64 @@ namespace MineSimulator.Tests
             Assert.True(drift.PrioritizedLocationForLTandCleaning);
         }
 
+        // A cycle made on the Activity cycles screen (New "Dev15", an activity, the screens saved as MainForm saves them) is
+        // listed on a development drift's Development page and, chosen there, is the drift's cycle after OK (the page
+        // listed only cycles of a list type no screen makes: the list was empty).
+        [Fact]
+        public void DevelopmentPageListsTheCyclesOfTheActivityCyclesScreen()
+        {
+            MainWindow.Call(main, "ribbonButtonActivityCycles_Click", null, EventArgs.Empty);
+            SimulationModelInfo modelInfo = (SimulationModelInfo)MainWindow.Get(main, "CurrentModel");
+            ActivityForm cycles = (ActivityForm)modelInfo.SubScreensForSimulation.Single(s => s is ActivityForm);
+            Application.DoEvents();
+            GuidesTests.Answering(() => ((Button)cycles.Controls.Find("buttonNew", true)[0]).PerformClick(), f => f is InputForm, f =>
+            {
+                f.Controls.Find("textBoxAnswer", true)[0].Text = "Dev15";
+                ((Button)f.AcceptButton).PerformClick();
+            });
+            ((ListBox)cycles.Controls.Find("listBoxAvailableActivities", true)[0]).SelectedIndex = 0;
+            ((Button)cycles.Controls.Find("buttonAdd2Cycle", true)[0]).PerformClick();
+            MainWindow.Call(main, "SaveDirtyForms", modelInfo);
+            SectionData drift = new SectionData(model.Settings) { Name = "drift", DevelopmentSection = true };
+            model.Layout.AddSection(drift);
+            string[] listed = null;
+            Box(() => MainWindow.Call(planning, "ShowSectionProperties", new List<SectionData> { drift }), box =>
+            {
+                Find<TabControl>(box, "tabControlMain").SelectedIndex = 1;
+                Application.DoEvents();
+                ComboBox cycle = Find<ComboBox>(box, "comboBoxActivityCycle");
+                listed = cycle.Items.Cast<object>().Select(Convert.ToString).ToArray();
+                cycle.SelectedIndex = Array.IndexOf(listed, "Dev15");
+            });
+            Assert.Contains("Dev15", listed);
+            Assert.Equal("Dev15", drift.ActivityCycle.Name);
+        }
+
+        // A development drift whose cycle holds Shotcreting, its box's Development page with the cycle shown: the Shotcrete
+        // grid's columns are captioned, and New, then 0.1 (m³ a metre) typed into the new row's amount and Return give the
+        // drift 100 litres a metre on OK (the grid had the stand-in's ten uncaptioned columns, the first fixed, and the
+        // amount stayed 0).
+        [Fact]
+        public void ShotcreteGridTakesTheTypedAmount()
+        {
+            SectionData drift = new SectionData(model.Settings) { Name = "drift", DevelopmentSection = true, ActivityCycle = new ActivityCycle(Guid.Empty) };
+            drift.ActivityCycle.AddActivity(new Activity(ActivityTypeEnum.Shotcreting));
+            model.Layout.AddSection(drift);
+            string[] captions = null;
+            Box(() => MainWindow.Call(planning, "ShowSectionProperties", new List<SectionData> { drift }), box =>
+            {
+                Find<TabControl>(box, "tabControlMain").SelectedIndex = 1;
+                Application.DoEvents();
+                Find<CheckBox>(box, "checkBoxShowActivityCycle").Checked = true;
+                C1FlexGrid grid = Find<C1FlexGrid>(box, "netFlexGridCement");
+                captions = grid.Cols.Cast<Column>().Select(c => c.Caption ?? "").ToArray();
+                Steps(() => Find<Button>(box, "buttonNew").PerformClick(), () => MainWindow.Click(grid, grid.GetCellRect(1, 2)), () => MainWindow.Key("0"),
+                    () => MainWindow.Key("period"), () => MainWindow.Key("1"), () => MainWindow.Key("Return"));
+            });
+            Assert.Equal(new[] { "Type", "Application (%)", "Amount", "" }, captions);
+            Assert.Equal(100, Assert.Single(drift.CementData).LitresPerMeter);
+        }
+
         // A drift drawn in the planning screen's editor, chosen with Select section and a click: the editor's
         // Properties button opens its box.
         [Fact]

@@ -24,9 +24,10 @@ namespace MineSimulator.Tests
         static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent) =>
             parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
 
-        // Two drill rigs added to the model's fleet; the Times page open, the first rig chosen, its
-        // drilling time typed into the face profile's row (150 min), the screen saved as MainForm
-        // saves it: the rig's process draws the drilling time from the rig's ActivityTimes.
+        // A face profile defined before the model was made, two drill rigs added to the model's fleet; the Times
+        // page open, the first rig chosen, its drilling time typed into the face profile's row (150 min), the screen
+        // saved as MainForm saves it: the rig's process draws the drilling time from the rig's ActivityTimes (a new
+        // model held no face profile active, and the page had no row for it).
         [Fact]
         public void DrillingTimeTypedOnTheFleetScreenIsTheOneTheDrillRigDraws()
         {
@@ -37,7 +38,6 @@ namespace MineSimulator.Tests
             try
             {
                 ModelDataHolder model = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model").ModelData;
-                model.ActiveFaceProfiles.Add(face);
                 FleetForm screen = new FleetForm(model, model.Settings.UseEasyShiftScheduling, model.Settings.UseEasyAvailability, name => { });
                 using (Form host = new Form { ClientSize = new System.Drawing.Size(1200, 800) })
                 {

@@ -717,7 +717,7 @@ namespace MineSimulator.Property_boxes
 					// The section's current cycle is listed twice. One entry is the section's own
 					// copy, which keeps its instance id. The other is the global definition with
 					// an empty instance id. Other cycles are listed only if they are
-					// SpecificSectionsList cycles.
+					// Development cycles.
 					if ((dummy.ActivityCycle != null) && ModelDataHolder.DefinedActivityCycles[i].GUID.Equals(dummy.ActivityCycle.GUID))
 					{
 						//2 of same kind, one for each section
@@ -726,7 +726,7 @@ namespace MineSimulator.Property_boxes
 						//This is the global one
 						comboBoxActivityCycle.Items.Add(new SimDataStorage.ActivityCycleInfo(ModelDataHolder.DefinedActivityCycles[i].Clone(Guid.Empty), ModelDataHolder.DefinedActivityCycles[i].Name + "-Global"));
 					}
-					else if (ModelDataHolder.DefinedActivityCycles[i].ActivityListType == ActivityCycle.ActivityListTypeEnum.SpecificSectionsList)
+					else if (ModelDataHolder.DefinedActivityCycles[i].ActivityListType == ActivityCycle.ActivityListTypeEnum.Development)
 					{
 						//This is the global one
 						comboBoxActivityCycle.Items.Add(new SimDataStorage.ActivityCycleInfo(ModelDataHolder.DefinedActivityCycles[i].Clone(Guid.Empty)));

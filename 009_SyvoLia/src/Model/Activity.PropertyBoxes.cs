@@ -24,12 +24,13 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
-        /// Marks the face profile entries of the activity times active or not as the given profiles are.
+        /// Marks the face profile entries of the activity times active or not as the given profiles are
+        /// (null: the model's, every defined profile active).
         /// </summary>
         public void SetActiveFaceProfiles(FaceProfileList activeFaceStates)
         {
             if (ActivityTimes != null)
-                foreach (FaceProfile profile in activeFaceStates)
+                foreach (FaceProfile profile in activeFaceStates ?? ModelDataHolder.DefinedFaceProfiles)
                     ActivityTimes.SetActiveState(profile.ID, profile.Active);
         }
     }

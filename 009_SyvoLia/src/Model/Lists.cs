@@ -651,7 +651,8 @@ namespace SyvoLia.Baseclasses
         public VehicleList Vehicles = new VehicleList();
         public ResourcePoolDataList ResourcePools = new ResourcePoolDataList();
         public AreaAvailabilityList AreaAvailabilities = new AreaAvailabilityList();
-        public FaceProfileList ActiveFaceProfiles = new FaceProfileList();
+        // Null while every defined face profile is active, as the face profile screen saves it.
+        public FaceProfileList ActiveFaceProfiles;
         public OutputData Results;
         public string SimulationComments = "";
         [NonSerialized]
