@@ -410,18 +410,8 @@ namespace MineSimulator.Tests
         [Fact]
         public void DevelopmentPageListsTheCyclesOfTheActivityCyclesScreen()
         {
-            MainWindow.Call(main, "ribbonButtonActivityCycles_Click", null, EventArgs.Empty);
-            SimulationModelInfo modelInfo = (SimulationModelInfo)MainWindow.Get(main, "CurrentModel");
-            ActivityForm cycles = (ActivityForm)modelInfo.SubScreensForSimulation.Single(s => s is ActivityForm);
-            Application.DoEvents();
-            GuidesTests.Answering(() => ((Button)cycles.Controls.Find("buttonNew", true)[0]).PerformClick(), f => f is InputForm, f =>
-            {
-                f.Controls.Find("textBoxAnswer", true)[0].Text = "Dev15";
-                ((Button)f.AcceptButton).PerformClick();
-            });
-            ((ListBox)cycles.Controls.Find("listBoxAvailableActivities", true)[0]).SelectedIndex = 0;
-            ((Button)cycles.Controls.Find("buttonAdd2Cycle", true)[0]).PerformClick();
-            MainWindow.Call(main, "SaveDirtyForms", modelInfo);
+            NewCycle("Dev15");
+            MainWindow.Call(main, "SaveDirtyForms", MainWindow.Get(main, "CurrentModel"));
             SectionData drift = new SectionData(model.Settings) { Name = "drift", DevelopmentSection = true };
             model.Layout.AddSection(drift);
             string[] listed = null;
@@ -508,10 +498,10 @@ namespace MineSimulator.Tests
             Assert.Single(plan.ProdPlan.DateExceptions);
         }
 
-        // The activity cycles screen (from its ribbon button) opens an activity's properties (Properties); the activity
-        // set to need no vehicle is so in the cycle after OK.
-        [Fact]
-        public void ActivityPropertiesTakeAnEdit()
+        /// <summary>
+        /// The activity cycles screen from its ribbon button, with a new cycle of the name holding the first activity offered.
+        /// </summary>
+        private ActivityForm NewCycle(string name)
         {
             MainWindow.Call(main, "ribbonButtonActivityCycles_Click", null, EventArgs.Empty);
             SimulationModelInfo modelInfo = (SimulationModelInfo)MainWindow.Get(main, "CurrentModel");
@@ -519,11 +509,20 @@ namespace MineSimulator.Tests
             Application.DoEvents();
             GuidesTests.Answering(() => ((Button)cycles.Controls.Find("buttonNew", true)[0]).PerformClick(), f => f is InputForm, f =>
             {
-                f.Controls.Find("textBoxAnswer", true)[0].Text = "T1";
+                f.Controls.Find("textBoxAnswer", true)[0].Text = name;
                 ((Button)f.AcceptButton).PerformClick();
             });
             ((ListBox)cycles.Controls.Find("listBoxAvailableActivities", true)[0]).SelectedIndex = 0;
             ((Button)cycles.Controls.Find("buttonAdd2Cycle", true)[0]).PerformClick();
+            return cycles;
+        }
+
+        // The activity cycles screen (from its ribbon button) opens an activity's properties (Properties); the activity
+        // set to need no vehicle is so in the cycle after OK.
+        [Fact]
+        public void ActivityPropertiesTakeAnEdit()
+        {
+            ActivityForm cycles = NewCycle("T1");
             ListView inCycle = (ListView)cycles.Controls.Find("listBoxActivitiesInCycle", true)[0];
             inCycle.Items[0].Selected = true;
             Application.DoEvents();
