@@ -56,8 +56,7 @@ namespace MineSimulator.Tests
                 new SimulationStartInfo(useProduction, false, Guid.Empty, true), out msg) == Guid.Empty)
                 throw new InvalidOperationException(msg);
             MainWindow.Call(Window, "CreateOutputForms", Model);
-            while (!done.WaitOne(50))
-                Application.DoEvents();
+            MainWindowJobsTests.WaitFor(() => done.WaitOne(0));
             // The end came from the simulator's thread: the window loads the results on its own.
             for (int i = 0; i < 20; i++)
                 Application.DoEvents();

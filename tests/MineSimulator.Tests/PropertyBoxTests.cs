@@ -61,6 +61,9 @@ namespace MineSimulator.Tests
                 ok.Focus();
                 Application.DoEvents();
                 ok.PerformClick();
+                // A box whose OK is refused is closed: the test fails on its values, it does not wait.
+                if (f.DialogResult == DialogResult.None)
+                    f.Close();
             });
             return string.Join("; ", new[] { shown }.Concat(messages));
         }
@@ -444,6 +447,8 @@ namespace MineSimulator.Tests
                 Application.DoEvents();
                 Find<CheckBox>(box, "checkBoxShowActivityCycle").Checked = true;
                 C1FlexGrid grid = Find<C1FlexGrid>(box, "netFlexGridCement");
+                // The box is moved to the screen's corner, as a user drags it, so that the grid's cells are on the screen.
+                box.Location = Point.Empty;
                 captions = grid.Cols.Cast<Column>().Select(c => c.Caption ?? "").ToArray();
                 Steps(() => Find<Button>(box, "buttonNew").PerformClick(), () => MainWindow.Click(grid, grid.GetCellRect(1, 2)), () => MainWindow.Key("0"),
                     () => MainWindow.Key("period"), () => MainWindow.Key("1"), () => MainWindow.Key("Return"));
