@@ -55,6 +55,9 @@ namespace MineSimulator.Tests
             {
                 Control[] name = f.Controls.Find("textBoxName", true);
                 shown = f.Text + (name.Length > 0 ? ": " + name[0].Text : "");
+                // The box is moved to the screen's corner, as a user drags it: a box as wide as the screen stands partly off it
+                // where the program places it, and a click through the X server off the screen is lost.
+                f.Location = Point.Empty;
                 edit(f);
                 // OK is clicked: the focus moves to it.
                 Button ok = (Button)f.Controls.Find("buttonOK", true)[0];
@@ -447,8 +450,6 @@ namespace MineSimulator.Tests
                 Application.DoEvents();
                 Find<CheckBox>(box, "checkBoxShowActivityCycle").Checked = true;
                 C1FlexGrid grid = Find<C1FlexGrid>(box, "netFlexGridCement");
-                // The box is moved to the screen's corner, as a user drags it, so that the grid's cells are on the screen.
-                box.Location = Point.Empty;
                 captions = grid.Cols.Cast<Column>().Select(c => c.Caption ?? "").ToArray();
                 Steps(() => Find<Button>(box, "buttonNew").PerformClick(), () => MainWindow.Click(grid, grid.GetCellRect(1, 2)), () => MainWindow.Key("0"),
                     () => MainWindow.Key("period"), () => MainWindow.Key("1"), () => MainWindow.Key("Return"));

@@ -463,7 +463,15 @@ namespace MineSimulator.Tests
                 check.Add(new ActivityPrecheckInfo(heading.ActivityCycle[i].Type, Guid.Empty) { PrecheckAmount = 3600 });
             ModelDataHolder.DefinedActivityPrecheckInfos.Add(check);
             heading.ActivityPrecheckConfiguration = check.ID;
-            HauledOre(model);
+            try
+            {
+                HauledOre(model);
+            }
+            finally
+            {
+                // The list is the program's one (the Precheck configurations screen's): the other tests find it as they left it.
+                ModelDataHolder.DefinedActivityPrecheckInfos.Remove(check);
+            }
             heading = model.Results.Layout.Sections.Single(s => s.Name == "heading");
             Assert.True(heading.SectionDone && heading.TotalActivityCyclesDone == 10, heading.TotalActivityCyclesDone + " rounds");
             foreach (MineVehicle vehicle in model.Results.Vehicles.Cast<MineVehicle>().Skip(2))
