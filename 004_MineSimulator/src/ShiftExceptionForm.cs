@@ -31,7 +31,8 @@ namespace MineSimulator
             dateTimePickerStart.CustomFormat = dateTimePickerEnd.CustomFormat = "yyyy-MM-dd HH:mm";
             comboBoxShift = AddRow("Shift schedule", new ComboBox(), 3);
             comboBoxShift.DropDownStyle = ComboBoxStyle.DropDownList;
-            comboBoxShift.Format += (s, e) => e.Value = "Shift schedule " + ((Shift)e.ListItem).ID;
+            comboBoxShift.FormattingEnabled = true;
+            comboBoxShift.Format += (s, e) => e.Value = "Shift schedule " + ((Shift)e.ListItem).Name;
             if (shifts != null)
                 foreach (Shift shift in shifts)
                     comboBoxShift.Items.Add(shift);

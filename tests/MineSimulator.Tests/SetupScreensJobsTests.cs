@@ -593,6 +593,22 @@ namespace MineSimulator.Tests
             Assert.InRange(DumpedPerDay(model)[1], 75000, 80000);
         }
 
+        // The shift exception box names each shift schedule it offers as the exception list does (it showed the type's name,
+        // "SyvoLia.Baseclasses.Shift", for each: its Format handler never ran).
+        [Fact]
+        public void ExceptionBoxNamesTheShiftSchedules()
+        {
+            Haulage();
+            string[] shown = null;
+            Click<ShiftExceptionForm>(Open<ShiftScheduleForm>("ribbonButtonShiftSchedules"), "buttonNewException", d =>
+            {
+                ComboBox shifts = (ComboBox)MainWindow.Get(d, "comboBoxShift");
+                shown = shifts.Items.Cast<object>().Select(shifts.GetItemText).ToArray();
+                d.Close();
+            });
+            Assert.Equal(new[] { "Shift schedule Short", "Shift schedule Day" }, shown);
+        }
+
         /// <summary>The haul model of SimulationTests as the current model, as New gives a model and the user draws it, reported
         /// by the day; its Day shift schedule and a second, Short (06-08 each day), are the only ones defined.</summary>
         private ModelDataHolder Haulage()
