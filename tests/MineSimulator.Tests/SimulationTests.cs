@@ -659,6 +659,20 @@ namespace MineSimulator.Tests
             }
         }
 
+        // The Truck method with a crusher placed after the loading point chosen as its truck loading location: the truck
+        // hauls the ore (nothing was hauled, loader and truck idle all the run: the loading point asked for the crusher before
+        // the crusher had set itself in the layout, and then waited for a meeting point to come).
+        [Fact]
+        public void TruckLoadingLocationPlacedAfterTheLoadingPointIsUsed()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            LoadingTransportInfo lt = model.Layout.Locations.OfType<ProductionLocationData>().Single().LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore];
+            lt.TransportMethod = TransportMethodEnum.Truck;
+            lt.TruckLoadingLocationType = DestinationEnum.Location;
+            lt.TruckLoadingLocation = OnDrift(model, new RecipientLocationData { Name = "crusher" }, 500).ID;
+            Assert.True(HauledOre(model) > 0);
+        }
+
         [Fact]
         public void CementStationIsOpenForFills()
         {

@@ -33,7 +33,9 @@ namespace SyvoLia.Baseclasses
             }
 
             Dictionary<Guid, MineLocation> locations = new Dictionary<Guid, MineLocation>();
-            foreach (LocationData ld in Layout.Locations)
+            // The loading points last, as the run starts the locations in this order: a loading point asks at 0 s whether its
+            // truck loading location is in the layout, which that location sets at 0 s when it starts.
+            foreach (LocationData ld in Layout.Locations.OrderBy(l => l is ProductionLocationData))
             {
                 if (!useProduction && ld is ProductionPlanLocationData)
                     continue;
