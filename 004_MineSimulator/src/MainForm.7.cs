@@ -425,7 +425,7 @@ namespace MineSimulator
           {
             if (type != ActivityTypeEnum.User)
             {
-              available.AddActivity(new Activity(type));
+              available.AddActivity(new Activity(type) { ActivityName = rm.GetString("Activity_" + type + "_Name") });
             }
           }
           return new ActivityForm(modelData, available, ModelDataHolder.UserDefinedActivities,

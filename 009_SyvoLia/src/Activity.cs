@@ -201,8 +201,9 @@ namespace SyvoLia.Baseclasses
       Delay,
       DeleteActivity,
       Development_Move,
-      ChargingAndBlasting,
-      Hauling,
+      ChargingAndBlasting = LoadingBlast,
+      // The number ChargingAndBlasting had of its own stays free: the members after it keep theirs, which streams store.
+      Hauling = Development_Move + 2,
       MaxSpeedMove,
       Shoveling,
       OperatorRunning,

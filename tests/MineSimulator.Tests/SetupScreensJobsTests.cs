@@ -132,6 +132,22 @@ namespace MineSimulator.Tests
             Assert.Equal(new[] { 1, 1 }, new[] { "Cycle A", "Cycle B" }.Select(n => ModelDataHolder.DefinedActivityCycles.Cast<ActivityCycle>().Single(c => c.Name == n).Count));
         }
 
+        // The Activity cycles screen offers each development activity under its type's name, and a cycle's row reads so (each
+        // of the 19 read "New activity").
+        [Fact]
+        public void AvailableActivitiesAreNamedByTheirTypes()
+        {
+            ActivityForm screen = Open<ActivityForm>("ribbonButtonActivityCycles");
+            ClickNew(screen, "Cycle A");
+            ListBox available = Find<ListBox>(screen, "listBoxAvailableActivities");
+            string[] offered = available.Items.Cast<object>().Select(Convert.ToString).ToArray();
+            available.SelectedIndex = Array.IndexOf(offered, "Loading Blast");
+            Find<Button>(screen, "buttonAdd2Cycle").PerformClick();
+            Assert.Equal(19, offered.Distinct().Count());
+            Assert.Contains("Drilling", offered);
+            Assert.Equal("Loading Blast", Find<ListView>(screen, "listBoxActivitiesInCycle").Items[0].Text);
+        }
+
         // New pressed over an item whose edit is still in the screen keeps the edit and selects the new item, whose edit is
         // kept too; the screens save without an error (face profiles, rock properties, shift schedules, operator costs).
         [Fact]

@@ -421,6 +421,25 @@ namespace MineSimulator.Tests
             Assert.True(model.Results.Vehicles.OfType<ShotcreteVehicle>().Single().StatisticTotalWorkTimeAtFaces > 0 && concrete.TimesFilled[0] > 0);
         }
 
+        // A cycle of Drilling, ChargingAndBlasting (the Activity cycles screen's charging entry), Blasting and Bolting, the
+        // charger an hour a round: the charger charges each round and the heading is driven (the run stopped at the first
+        // charge: "Activity type ChargingAndBlasting not implemented in Phases!").
+        [Fact]
+        public void ChargingAndBlastingIsDoneByTheCharger()
+        {
+            ModelDataHolder model = DevelopmentModel(new[] { ActivityTypeEnum.Drilling, ActivityTypeEnum.ChargingAndBlasting, ActivityTypeEnum.Blasting, ActivityTypeEnum.Bolting },
+                MineVehicle.VehicleTypeEnum.Drillrig, MineVehicle.VehicleTypeEnum.Loader4Blast, MineVehicle.VehicleTypeEnum.BoltDriller);
+            model.Settings.SimEndDate = model.Settings.SimStartDate.AddDays(10);
+            DistributionInfo hour = new DistributionInfo(DistributionInfo.DistributionEnum.Constant);
+            hour.ValueList[0] = 3600;
+            model.Vehicles.OfType<Load4BlastVehicle>().Single().GetActivityTimes(ActivityCategoryEnum.Development, ActivityTypeEnum.LoadingBlast, Guid.Empty).ActivityTimes[0]
+                .AddToList(model.Layout.Sections.Single(s => s.Name == "heading").FaceProfileGuid, hour);
+            HauledOre(model);
+            SectionData heading = model.Results.Layout.Sections.Single(s => s.Name == "heading");
+            Assert.True(heading.SectionDone, heading.TotalActivityCyclesDone + " rounds");
+            Assert.Equal(heading.TotalActivityCyclesDone * 3600, model.Results.Vehicles.OfType<Load4BlastVehicle>().Single().StatisticTotalWorkTimeAtFaces);
+        }
+
         // A heading of Continuous Mining and a continuous miner, its buffer of 20 t as its page sets it: the run ends and the
         // miner cuts (the run ended at once in a NullReferenceException, the miner had no load speed list; given one, the
         // miner cut nothing).
