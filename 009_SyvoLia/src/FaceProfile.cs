@@ -13,7 +13,7 @@ namespace SyvoLia.Baseclasses
   /// FaceProfile defines a class holding information of front related properties.
   /// </summary>
   [Serializable()]
-  public partial class FaceProfile
+  public partial class FaceProfile : IComparable
   {
     /// <summary>
     /// Profiles made with id -1 get a generated id, and any other id raises the global counter so
@@ -142,6 +142,11 @@ namespace SyvoLia.Baseclasses
           throw new Exception("The width of a face profile must be above 0!");
         width = value;
       }
+    }
+
+    public int CompareTo(object obj)
+    {
+      return Name.CompareTo(((FaceProfile)obj).Name);
     }
   }
 

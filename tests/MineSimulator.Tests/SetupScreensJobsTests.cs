@@ -234,6 +234,40 @@ namespace MineSimulator.Tests
             Assert.Equal("Truck (Hauler)", machines[machines.Rows.Fixed, "Type"]);
         }
 
+        // Two face profiles made on a new model (both active) and a drill rig added to the fleet: the rig's Times page has a row
+        // for each in its drilling time grid, and a time typed for F2 is the rig's when the screens are saved.
+        [Fact]
+        public void FleetTimesPageListsTwoActiveFaceProfiles()
+        {
+            FaceProfileList defined = ModelDataHolder.DefinedFaceProfiles;
+            try
+            {
+                ClickNew(Open<FaceProfileForm>("ribbonButtonFaceProfiles"), "F1");
+                ClickNew(Open<FaceProfileForm>("ribbonButtonFaceProfiles"), "F2");
+                DefineVehicle(Open<MachineForm>("ribbonButtonVehicles"), "Rig", "Face drill rig");
+                Assert.Empty(SaveDirtyForms());
+                Click<AddVehicles>(Tab<FleetForm>(), "buttonAdd", d =>
+                {
+                    d.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<DataGridView>()).Single().Rows[0].Cells[1].Value = 2;
+                    ((Button)d.AcceptButton).PerformClick();
+                });
+                C1FlexGrid machines = Find<C1FlexGrid>(Tab<FleetForm>(), "machineTable");
+                Control page = FleetVehiclePage("Times");
+                Assert.Empty(Messages(() => VehicleTimesTests.Choose(machines, 2)));
+                C1FlexGrid drilling = Find<C1FlexGrid>(page, "netFlexGridTimes");
+                Assert.Equal(new object[] { "F1", "F2" }, Enumerable.Range(drilling.Rows.Fixed, drilling.Rows.Count - drilling.Rows.Fixed).Select(r => drilling[r, 0]));
+                Type(drilling, drilling.Rows.Fixed + 1, 1, "150");
+                Assert.Empty(SaveDirtyForms());
+                Guid f2 = ModelDataHolder.DefinedFaceProfiles.Single(p => p.Name == "F2").GUID;
+                MineVehicle rig = Model.ModelData.Vehicles.Cast<MineVehicle>().Single(v => Equals(v.Name, machines[2, "VehicleName"]));
+                Assert.Equal(150 * 60, ((DrillrigVehicle)rig).ActivityTimes.GetDistribution(f2).ValueList[0]);
+            }
+            finally
+            {
+                ModelDataHolder.DefinedFaceProfiles = defined;
+            }
+        }
+
         // A loader and a truck added to the fleet from their defined vehicles, their investment and fuel costs typed on the
         // vehicle cost screen and saved from the ribbon: the screen of the model opened again shows them.
         [Fact]
