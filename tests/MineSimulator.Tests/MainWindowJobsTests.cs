@@ -454,6 +454,35 @@ namespace MineSimulator.Tests
             }
         }
 
+        // Record simulation pressed, a run of a model without results that ends in Error (a drift to develop without a cycle,
+        // at simulated time 0), the recorder handed one batch of vehicle events as the 3D update process hands them: the
+        // "Simulation" box tells the error and the record file's header is written again at the end, counting the batch (the
+        // recording thread died there in a NullReferenceException, reading the results a failed run does not give).
+        [Fact]
+        public void RecordedRunEndingInErrorEndsItsRecording()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                SimulationModelInfo model = Haulage(form);
+                model.ModelData.Layout.Sections[0].DevelopmentSection = true;
+                Ribbon3DCommandsTests.Press((RibbonToggleButton)MainWindow.Get(form, "ribbonButtonRecord"));
+                Extensions.SimRecorder recorder = null;
+                List<string> shown = Answering(() =>
+                {
+                    RunBehindTheLicenceCheck(form, model);
+                    recorder = (Extensions.SimRecorder)MainWindow.Get(form, "simRecorder");
+                    recorder.UpdateGraphics(new List<SimEvent> { new SimEvent(SimEvent.EventTypeEnum.Vehicle, SimEvent.SimEventEnum.Idle, Guid.NewGuid()) });
+                    SpinWait.SpinUntil(() => ((List<SimEvent>)MainWindow.Get(recorder, "eventList")).Count == 0);
+                    WaitFor(() => model.InterfaceLocked == LockTypeEnum.None);
+                }, On<MessageDialog>(d => Press(d, 0)));
+                Assert.Equal("MessageDialog: Object reference not set to an instance of an object", shown.Single());
+                string file = (string)MainWindow.Get(recorder, "fn");
+                using (FileStream stream = File.OpenRead(file))
+                    Assert.Equal(1, ((Extensions.SimRecHeader)new BinaryFormatter().Deserialize(stream)).EventCounter);
+                File.Delete(file);
+            }
+        }
+
         [Fact]
         public void StopEndsTheRunAndUnlocksTheModel()
         {

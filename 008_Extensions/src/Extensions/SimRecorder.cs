@@ -143,9 +143,12 @@ namespace Extensions
             //update header and write it to file again
             stream.Seek(0, SeekOrigin.Begin);
             // Start and end dates are only known when recording stops, which is why the header is
-            // written a second time.
-            hdr.StartDate = modelData.Results.Settings.SimStartDate;
-            hdr.EndDate = modelData.Results.Settings.SimEndDate;
+            // written a second time; a model without results (a run that ended in error gives none) leaves them unset.
+            if (modelData.Results != null)
+            {
+                hdr.StartDate = modelData.Results.Settings.SimStartDate;
+                hdr.EndDate = modelData.Results.Settings.SimEndDate;
+            }
             hdr.EventCounter = counter;
             bf.Serialize(stream, hdr);
            
