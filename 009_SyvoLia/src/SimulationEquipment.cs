@@ -118,10 +118,9 @@ namespace SyvoLia.Baseclasses
         public SubTypeEnum SubFunctions = SubTypeEnum.Both;
 
         /// <summary>
-        /// Indexed by casting MobilizeEnum values, so the enum values must stay below the length of
-        /// 4.
+        /// Indexed by casting MobilizeEnum values, so it holds an entry for every value.
         /// </summary>
-        public int[] MobilizationTimes = new int[4];
+        public int[] MobilizationTimes = new int[Enum.GetValues(typeof(MobilizeEnum)).Length];
 
         public Activity.ActivityTimeTypeEnum ActivityTimeType = Activity.ActivityTimeTypeEnum.PerMeter;
 

@@ -116,6 +116,23 @@ namespace MineSimulator.Tests
                 .Select(v => MineVehicle.GetTypeName(v.Type)).OrderBy(n => n));
         }
 
+        // A multi-functional vehicle's Functions... button on the Vehicles screen opens its dialog, Drilling ticked and OK'd is
+        // the function the saved vehicle keeps (the dialog threw a NullReferenceException on LoadingTransport, whose two
+        // sub-functions have no names).
+        [Fact]
+        public void MultiFunctionalVehicleKeepsTheFunctionTickedInItsDialog()
+        {
+            MachineForm screen = Open<MachineForm>("ribbonButtonVehicles");
+            DefineVehicle(screen, "MF", "Multi functional vehicle");
+            Click<Vehicle_Property_controls.FunctionsForm>(screen, "buttonFunctions", d =>
+            {
+                Find<Control>(d, "panelMain").Controls.OfType<CheckBox>().Single(b => b.Text == "Drilling").Checked = true;
+                Find<Button>(d, "buttonOK").PerformClick();
+            });
+            Assert.Empty(SaveDirtyForms());
+            Assert.Equal(ActivityTypeEnum.Drilling, ModelDataHolder.DefinedVehicles.OfType<MultiFunctionalVehicle>().Single().Functions.Single().FunctionType);
+        }
+
         // Two cycles, each with an activity, are saved to the database and come back when it is opened again.
         [Fact]
         public void TwoActivityCyclesAreSavedAndReadBack()

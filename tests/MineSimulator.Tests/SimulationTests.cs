@@ -478,6 +478,31 @@ namespace MineSimulator.Tests
                 Assert.True(vehicle.StatisticsTimePerTimeTypePerPeriod.Sum(p => p.Times[(int)ObjectStateEnum.WaitForLocationPrecheck]) > 0, vehicle.Name);
         }
 
+        // A heading of Drilling, LoadingBlast and Blasting, a multi-functional vehicle whose one function, Drilling (120 min),
+        // is set as its Functions dialog's OK and Times page set it, and a charger (1 h): the vehicle drills each round (the
+        // run stopped at 0 s: "Index was outside the bounds of the array.", MultiFunctionalVehicleProcess.Init).
+        [Fact]
+        public void MultiFunctionalVehicleDrillsTheHeading()
+        {
+            ModelDataHolder model = DevelopmentModel(new[] { ActivityTypeEnum.Drilling, ActivityTypeEnum.LoadingBlast, ActivityTypeEnum.Blasting },
+                MineVehicle.VehicleTypeEnum.MultiFunctional, MineVehicle.VehicleTypeEnum.Loader4Blast);
+            model.Settings.SimEndDate = model.Settings.SimStartDate.AddDays(10);
+            Guid face = model.Layout.Sections.Single(s => s.Name == "heading").FaceProfileGuid;
+            MultiFunctionalVehicle multi = model.Vehicles.OfType<MultiFunctionalVehicle>().Single();
+            FunctionInfo drilling = multi.Functions.CreateFunction(ActivityTypeEnum.Drilling, Guid.Empty, "Drilling", FunctionInfo.SubTypeEnum.LoadingAndHaulageUnit);
+            multi.Functions.Add(drilling);
+            multi.Functions.CreateDistributionList(ModelDataHolder.DefinedFaceProfiles);
+            multi.SetAllowedActivities(new List<SyvoLia.Baseclasses.ActivityInfo> { new SyvoLia.Baseclasses.ActivityInfo(ActivityCategoryEnum.Time, ActivityTypeEnum.Drilling, Guid.Empty, ObjectTypeEnum.Stochastic) });
+            drilling.ActivityTimes[0].GetDistribution(face).ValueList[0] = 120 * 60;
+            DistributionInfo hour = new DistributionInfo(DistributionInfo.DistributionEnum.Constant);
+            hour.ValueList[0] = 3600;
+            model.Vehicles.Cast<MineVehicle>().Last().GetActivityTimes(ActivityCategoryEnum.Development, ActivityTypeEnum.LoadingBlast, Guid.Empty).ActivityTimes[0].AddToList(face, hour);
+            HauledOre(model);
+            SectionData heading = model.Results.Layout.Sections.Single(s => s.Name == "heading");
+            Assert.True(heading.SectionDone, heading.TotalActivityCyclesDone + " rounds");
+            Assert.Equal(heading.TotalActivityCyclesDone * 2 * 3600, model.Results.Vehicles.OfType<MultiFunctionalVehicle>().Single().StatisticTotalWorkTimeAtFaces);
+        }
+
         // The truck unticked in the fleet screen's Active column stays out of the run and books no time; the loader, with no
         // truck in its area, carries the ore to the dump itself (Simulator.GetSlaveVehicleNeeds needs no truck without one).
         [Fact]

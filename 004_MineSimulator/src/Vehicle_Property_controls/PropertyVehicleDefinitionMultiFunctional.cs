@@ -130,7 +130,7 @@ namespace MineSimulator.Vehicle_Property_controls
 			{
 				// skip the very first alternative, since it should always be done after each cycle
 				// skip the loading activity and refuel activities
-				if( things[i] != ActivityTypeEnum.NotDefined && things[i] != ActivityTypeEnum.Refuel && things[i] != ActivityTypeEnum.Loading && things[i] != ActivityTypeEnum.Recharge )
+				if( things[i] != ActivityTypeEnum.NotDefined && things[i] != ActivityTypeEnum.Refuel && things[i] != ActivityTypeEnum.Loading && things[i] != ActivityTypeEnum.LoadingTransport && things[i] != ActivityTypeEnum.Recharge )
 				{
 					act = new Activity( things[i], Guid.Empty );
 					// Activity types with no name in the resources are left out of the dialog.
