@@ -116,9 +116,9 @@ namespace MineSimulator.Tests
                 .Select(v => MineVehicle.GetTypeName(v.Type)).OrderBy(n => n));
         }
 
-        // A multi-functional vehicle's Functions... button on the Vehicles screen opens its dialog, Drilling ticked and OK'd is
-        // the function the saved vehicle keeps (the dialog threw a NullReferenceException on LoadingTransport, whose two
-        // sub-functions have no names).
+        // A multi-functional vehicle's Functions... button on the Vehicles screen opens its dialog, Drilling and Loading Blast
+        // (listed once) ticked and OK'd are the functions the saved vehicle keeps (the dialog threw a NullReferenceException
+        // on LoadingTransport, whose two sub-functions have no names).
         [Fact]
         public void MultiFunctionalVehicleKeepsTheFunctionTickedInItsDialog()
         {
@@ -126,11 +126,13 @@ namespace MineSimulator.Tests
             DefineVehicle(screen, "MF", "Multi functional vehicle");
             Click<Vehicle_Property_controls.FunctionsForm>(screen, "buttonFunctions", d =>
             {
-                Find<Control>(d, "panelMain").Controls.OfType<CheckBox>().Single(b => b.Text == "Drilling").Checked = true;
+                foreach (string function in new[] { "Drilling", "Loading Blast" })
+                    Find<Control>(d, "panelMain").Controls.OfType<CheckBox>().Single(b => b.Text == function).Checked = true;
                 Find<Button>(d, "buttonOK").PerformClick();
             });
             Assert.Empty(SaveDirtyForms());
-            Assert.Equal(ActivityTypeEnum.Drilling, ModelDataHolder.DefinedVehicles.OfType<MultiFunctionalVehicle>().Single().Functions.Single().FunctionType);
+            Assert.Equal(new[] { ActivityTypeEnum.Drilling, ActivityTypeEnum.LoadingBlast },
+                ModelDataHolder.DefinedVehicles.OfType<MultiFunctionalVehicle>().Single().Functions.Cast<FunctionInfo>().Select(f => f.FunctionType).ToArray());
         }
 
         // Two cycles, each with an activity, are saved to the database and come back when it is opened again.

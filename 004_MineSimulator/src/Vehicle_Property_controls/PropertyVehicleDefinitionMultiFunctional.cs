@@ -123,7 +123,7 @@ namespace MineSimulator.Vehicle_Property_controls
 			ActivityCycle possibilities = new ActivityCycle( Guid.Empty );
 			Activity act = null;
 
-			ActivityTypeEnum[] things = (ActivityTypeEnum[])Enum.GetValues( typeof(ActivityTypeEnum) );
+			ActivityTypeEnum[] things = System.Linq.Enumerable.ToArray( System.Linq.Enumerable.Distinct( (ActivityTypeEnum[])Enum.GetValues( typeof(ActivityTypeEnum) ) ) );
 			string name = "";
 
 			for( int i = 0; i < things.Length; i ++ )
