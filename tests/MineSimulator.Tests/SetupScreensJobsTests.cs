@@ -117,19 +117,23 @@ namespace MineSimulator.Tests
         }
 
         // A multi-functional vehicle's Functions... button on the Vehicles screen opens its dialog, Drilling and Loading Blast
-        // (listed once) ticked and OK'd are the functions the saved vehicle keeps (the dialog threw a NullReferenceException
-        // on LoadingTransport, whose two sub-functions have no names).
+        // (listed once) ticked and OK (on the screen) pressed are the functions the saved vehicle keeps (the dialog threw a
+        // NullReferenceException on LoadingTransport, whose two sub-functions have no names; then it listed every type).
         [Fact]
         public void MultiFunctionalVehicleKeepsTheFunctionTickedInItsDialog()
         {
             MachineForm screen = Open<MachineForm>("ribbonButtonVehicles");
             DefineVehicle(screen, "MF", "Multi functional vehicle");
+            bool okOnScreen = false;
             Click<Vehicle_Property_controls.FunctionsForm>(screen, "buttonFunctions", d =>
             {
                 foreach (string function in new[] { "Drilling", "Loading Blast" })
                     Find<Control>(d, "panelMain").Controls.OfType<CheckBox>().Single(b => b.Text == function).Checked = true;
-                Find<Button>(d, "buttonOK").PerformClick();
+                Button ok = Find<Button>(d, "buttonOK");
+                okOnScreen = Screen.FromControl(d).Bounds.Contains(ok.RectangleToScreen(ok.ClientRectangle));
+                ok.PerformClick();
             });
+            Assert.True(okOnScreen);
             Assert.Empty(SaveDirtyForms());
             Assert.Equal(new[] { ActivityTypeEnum.Drilling, ActivityTypeEnum.LoadingBlast },
                 ModelDataHolder.DefinedVehicles.OfType<MultiFunctionalVehicle>().Single().Functions.Cast<FunctionInfo>().Select(f => f.FunctionType).ToArray());

@@ -133,8 +133,9 @@ namespace MineSimulator.Vehicle_Property_controls
 				if( things[i] != ActivityTypeEnum.NotDefined && things[i] != ActivityTypeEnum.Refuel && things[i] != ActivityTypeEnum.Loading && things[i] != ActivityTypeEnum.LoadingTransport && things[i] != ActivityTypeEnum.Recharge )
 				{
 					act = new Activity( things[i], Guid.Empty );
-					// Activity types with no name in the resources are left out of the dialog.
-					name = MainForm.rm.GetString( "Activity_" + things[i].ToString() + "_Name" );
+					// Activity types with no name in the resources are left out of the dialog (the activity names are
+					// DataStorage's, as the allowed-activities boxes read them).
+					name = SimDataStorage.DataStorage.LanguageResource.GetString( "Activity_" + things[i].ToString() + "_Name" );
 					if( name != null && name != "" )
 					{
 						act.ActivityName = name;
