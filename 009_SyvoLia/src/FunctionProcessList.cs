@@ -37,7 +37,7 @@ namespace SyvoLia.Baseclasses
                         break;
                     case ActivityTypeEnum.Drilling: this.Add(new FunctionInfoDrillingProcess(fl[i]));
                         break;
-                    case ActivityTypeEnum.Charging: this.Add(new FunctionInfoChargingProcess(fl[i]));
+                    case ActivityTypeEnum.LoadingBlast: this.Add(new FunctionInfoChargingProcess(fl[i]));
                         break;
                     case ActivityTypeEnum.Scaling: this.Add(new FunctionInfoScalingProcess(fl[i]));
                         break;

@@ -522,6 +522,28 @@ namespace MineSimulator.Tests
             Assert.Equal(heading.TotalActivityCyclesDone * 2 * 3600, model.Results.Vehicles.OfType<MultiFunctionalVehicle>().Single().StatisticTotalWorkTimeAtFaces);
         }
 
+        // A heading of Drilling, LoadingBlast and Blasting, a drill rig (3 m a round) and, with no charger, a multi-functional
+        // vehicle whose one function, Loading Blast (sub-function Charging, 1 h a metre), is set as its Functions dialog's OK
+        // and Times page set it: the vehicle charges each round as the charging function, its work at faces booked (it charged
+        // as a plain function, booking none: the charging process was made for the type Charging, which no function has).
+        [Fact]
+        public void MultiFunctionalVehicleChargesTheHeading()
+        {
+            ModelDataHolder model = DevelopmentModel(new[] { ActivityTypeEnum.Drilling, ActivityTypeEnum.LoadingBlast, ActivityTypeEnum.Blasting },
+                MineVehicle.VehicleTypeEnum.Drillrig, MineVehicle.VehicleTypeEnum.MultiFunctional);
+            model.Settings.SimEndDate = model.Settings.SimStartDate.AddDays(10);
+            MultiFunctionalVehicle multi = model.Vehicles.OfType<MultiFunctionalVehicle>().Single();
+            FunctionInfo charging = multi.Functions.CreateFunction(ActivityTypeEnum.LoadingBlast, Guid.Empty, "Loading Blast", FunctionInfo.SubTypeEnum.Master);
+            multi.Functions.Add(charging);
+            multi.Functions.CreateDistributionList(ModelDataHolder.DefinedFaceProfiles);
+            multi.SetAllowedActivities(new List<SyvoLia.Baseclasses.ActivityInfo> { new SyvoLia.Baseclasses.ActivityInfo(ActivityCategoryEnum.Time, ActivityTypeEnum.LoadingBlast, Guid.Empty, ObjectTypeEnum.Stochastic) });
+            charging.ActivityTimes[0].GetDistribution(model.Layout.Sections.Single(s => s.Name == "heading").FaceProfileGuid).ValueList[0] = 3600;
+            HauledOre(model);
+            SectionData heading = model.Results.Layout.Sections.Single(s => s.Name == "heading");
+            Assert.True(heading.SectionDone, heading.TotalActivityCyclesDone + " rounds");
+            Assert.Equal(heading.TotalActivityCyclesDone * 3 * 3600, model.Results.Vehicles.OfType<MultiFunctionalVehicle>().Single().StatisticTotalWorkTimeAtFaces);
+        }
+
         // The truck unticked in the fleet screen's Active column stays out of the run and books no time; the loader, with no
         // truck in its area, carries the ore to the dump itself (Simulator.GetSlaveVehicleNeeds needs no truck without one).
         [Fact]
