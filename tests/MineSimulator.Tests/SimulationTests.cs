@@ -507,12 +507,7 @@ namespace MineSimulator.Tests
                 MineVehicle.VehicleTypeEnum.MultiFunctional, MineVehicle.VehicleTypeEnum.Loader4Blast);
             model.Settings.SimEndDate = model.Settings.SimStartDate.AddDays(10);
             Guid face = model.Layout.Sections.Single(s => s.Name == "heading").FaceProfileGuid;
-            MultiFunctionalVehicle multi = model.Vehicles.OfType<MultiFunctionalVehicle>().Single();
-            FunctionInfo drilling = multi.Functions.CreateFunction(ActivityTypeEnum.Drilling, Guid.Empty, "Drilling", FunctionInfo.SubTypeEnum.LoadingAndHaulageUnit);
-            multi.Functions.Add(drilling);
-            multi.Functions.CreateDistributionList(ModelDataHolder.DefinedFaceProfiles);
-            multi.SetAllowedActivities(new List<SyvoLia.Baseclasses.ActivityInfo> { new SyvoLia.Baseclasses.ActivityInfo(ActivityCategoryEnum.Time, ActivityTypeEnum.Drilling, Guid.Empty, ObjectTypeEnum.Stochastic) });
-            drilling.ActivityTimes[0].GetDistribution(face).ValueList[0] = 120 * 60;
+            MultiFunctionalFunction(model, ActivityTypeEnum.Drilling, FunctionInfo.SubTypeEnum.LoadingAndHaulageUnit, 120 * 60);
             DistributionInfo hour = new DistributionInfo(DistributionInfo.DistributionEnum.Constant);
             hour.ValueList[0] = 3600;
             model.Vehicles.Cast<MineVehicle>().Last().GetActivityTimes(ActivityCategoryEnum.Development, ActivityTypeEnum.LoadingBlast, Guid.Empty).ActivityTimes[0].AddToList(face, hour);
@@ -532,16 +527,23 @@ namespace MineSimulator.Tests
             ModelDataHolder model = DevelopmentModel(new[] { ActivityTypeEnum.Drilling, ActivityTypeEnum.LoadingBlast, ActivityTypeEnum.Blasting },
                 MineVehicle.VehicleTypeEnum.Drillrig, MineVehicle.VehicleTypeEnum.MultiFunctional);
             model.Settings.SimEndDate = model.Settings.SimStartDate.AddDays(10);
-            MultiFunctionalVehicle multi = model.Vehicles.OfType<MultiFunctionalVehicle>().Single();
-            FunctionInfo charging = multi.Functions.CreateFunction(ActivityTypeEnum.LoadingBlast, Guid.Empty, "Loading Blast", FunctionInfo.SubTypeEnum.Master);
-            multi.Functions.Add(charging);
-            multi.Functions.CreateDistributionList(ModelDataHolder.DefinedFaceProfiles);
-            multi.SetAllowedActivities(new List<SyvoLia.Baseclasses.ActivityInfo> { new SyvoLia.Baseclasses.ActivityInfo(ActivityCategoryEnum.Time, ActivityTypeEnum.LoadingBlast, Guid.Empty, ObjectTypeEnum.Stochastic) });
-            charging.ActivityTimes[0].GetDistribution(model.Layout.Sections.Single(s => s.Name == "heading").FaceProfileGuid).ValueList[0] = 3600;
+            MultiFunctionalFunction(model, ActivityTypeEnum.LoadingBlast, FunctionInfo.SubTypeEnum.Master, 3600);
             HauledOre(model);
             SectionData heading = model.Results.Layout.Sections.Single(s => s.Name == "heading");
             Assert.True(heading.SectionDone, heading.TotalActivityCyclesDone + " rounds");
             Assert.Equal(heading.TotalActivityCyclesDone * 3 * 3600, model.Results.Vehicles.OfType<MultiFunctionalVehicle>().Single().StatisticTotalWorkTimeAtFaces);
+        }
+
+        /// <summary>Gives the model's multi-functional vehicle one function of the type, its time on the heading's face profile,
+        /// as the vehicle's Functions dialog's OK and its Times page set them.</summary>
+        private static void MultiFunctionalFunction(ModelDataHolder model, ActivityTypeEnum type, FunctionInfo.SubTypeEnum subType, double seconds)
+        {
+            MultiFunctionalVehicle multi = model.Vehicles.OfType<MultiFunctionalVehicle>().Single();
+            FunctionInfo function = multi.Functions.CreateFunction(type, Guid.Empty, type.ToString(), subType);
+            multi.Functions.Add(function);
+            multi.Functions.CreateDistributionList(ModelDataHolder.DefinedFaceProfiles);
+            multi.SetAllowedActivities(new List<SyvoLia.Baseclasses.ActivityInfo> { new SyvoLia.Baseclasses.ActivityInfo(ActivityCategoryEnum.Time, type, Guid.Empty, ObjectTypeEnum.Stochastic) });
+            function.ActivityTimes[0].GetDistribution(model.Layout.Sections.Single(s => s.Name == "heading").FaceProfileGuid).ValueList[0] = seconds;
         }
 
         // The truck unticked in the fleet screen's Active column stays out of the run and books no time; the loader, with no
