@@ -139,6 +139,26 @@ namespace MineSimulator.Tests
                 ModelDataHolder.DefinedVehicles.OfType<MultiFunctionalVehicle>().Single().Functions.Cast<FunctionInfo>().Select(f => f.FunctionType).ToArray());
         }
 
+        // A multi-functional vehicle saved, then given Drilling and Loading Blast in its Functions dialog while still selected
+        // and saved again, keeps them in the database (the screen counted as unchanged, so its box was not written: 0).
+        [Fact]
+        public void FunctionsTickedAfterTheVehicleWasSavedAreSaved()
+        {
+            MachineForm screen = Open<MachineForm>("ribbonButtonVehicles");
+            DefineVehicle(screen, "MF", "Multi functional vehicle");
+            Assert.Empty(SaveDirtyForms());
+            Click<Vehicle_Property_controls.FunctionsForm>(screen, "buttonFunctions", d =>
+            {
+                foreach (string function in new[] { "Drilling", "Loading Blast" })
+                    Find<Control>(d, "panelMain").Controls.OfType<CheckBox>().Single(b => b.Text == function).Checked = true;
+                Find<Button>(d, "buttonOK").PerformClick();
+            });
+            Assert.Empty(SaveDirtyForms());
+            Reopen();
+            Assert.Equal(new[] { ActivityTypeEnum.Drilling, ActivityTypeEnum.LoadingBlast },
+                ModelDataHolder.DefinedVehicles.OfType<MultiFunctionalVehicle>().Single().Functions.Cast<FunctionInfo>().Select(f => f.FunctionType).ToArray());
+        }
+
         // Two cycles, each with an activity, are saved to the database and come back when it is opened again.
         [Fact]
         public void TwoActivityCyclesAreSavedAndReadBack()

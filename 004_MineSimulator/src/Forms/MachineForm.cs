@@ -494,7 +494,7 @@ namespace MineSimulator.Forms
                     }
                 }
 
-                return retVal;
+                return true;
             }
             set
             {
