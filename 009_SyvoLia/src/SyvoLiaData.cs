@@ -946,12 +946,13 @@ namespace SyvoLia.Baseclasses
 		}
 
 		/// <summary>
-		/// Adds or replaces the distribution of the face profile with the GUID.
+		/// Adds or replaces the distribution of the face profile with the GUID, under the profile's ID in the simulator's
+		/// profiles or, before a run has set them or when they lack it, in the defined ones.
 		/// </summary>
 		public int AddToList(Guid faceProfileGuid, DistributionInfo dist)
 		{
 			FaceProfileList list = Simulator.Instance.FaceProfiles;
-			FaceProfile fp = list == null ? null : list.FindProfile(faceProfileGuid);
+			FaceProfile fp = (list == null ? null : list.FindProfile(faceProfileGuid)) ?? ModelDataHolder.DefinedFaceProfiles.FindProfile(faceProfileGuid);
 			return Add(fp == null ? -1 : fp.ID, faceProfileGuid, dist);
 		}
 

@@ -281,25 +281,35 @@ namespace MineSimulator.Tests
             FaceProfileList defined = ModelDataHolder.DefinedFaceProfiles;
             try
             {
-                ClickNew(Open<FaceProfileForm>("ribbonButtonFaceProfiles"), "F1");
-                ClickNew(Open<FaceProfileForm>("ribbonButtonFaceProfiles"), "F2");
-                DefineVehicle(Open<MachineForm>("ribbonButtonVehicles"), "Rig", "Face drill rig");
-                Assert.Empty(SaveDirtyForms());
-                Click<AddVehicles>(Tab<FleetForm>(), "buttonAdd", d =>
-                {
-                    d.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<DataGridView>()).Single().Rows[0].Cells[1].Value = 2;
-                    ((Button)d.AcceptButton).PerformClick();
-                });
-                C1FlexGrid machines = Find<C1FlexGrid>(Tab<FleetForm>(), "machineTable");
-                Control page = FleetVehiclePage("Times");
-                Assert.Empty(Messages(() => VehicleTimesTests.Choose(machines, 2)));
-                C1FlexGrid drilling = Find<C1FlexGrid>(page, "netFlexGridTimes");
+                C1FlexGrid drilling = RigDrillingTimes(out MineVehicle rig);
                 Assert.Equal(new object[] { "F1", "F2" }, Enumerable.Range(drilling.Rows.Fixed, drilling.Rows.Count - drilling.Rows.Fixed).Select(r => drilling[r, 0]));
                 Type(drilling, drilling.Rows.Fixed + 1, 1, "150");
                 Assert.Empty(SaveDirtyForms());
                 Guid f2 = ModelDataHolder.DefinedFaceProfiles.Single(p => p.Name == "F2").GUID;
-                MineVehicle rig = Model.ModelData.Vehicles.Cast<MineVehicle>().Single(v => Equals(v.Name, machines[2, "VehicleName"]));
                 Assert.Equal(150 * 60, ((DrillrigVehicle)rig).ActivityTimes.GetDistribution(f2).ValueList[0]);
+            }
+            finally
+            {
+                ModelDataHolder.DefinedFaceProfiles = defined;
+            }
+        }
+
+        // The rig's Times page of FleetTimesPageListsTwoActiveFaceProfiles, a time typed for each face profile (F1 120 min, F2
+        // 150 min): each is the rig's for its own profile when the screens are saved (before a run had set the simulator's face
+        // profiles both went in under ID -1, so F2's replaced F1's: one entry, under F1's GUID, of 150 min; a 40 m drift of F1,
+        // 4 m rounds, took the rig 25 h, one of F2 0 h).
+        [Fact]
+        public void FleetTimesPageKeepsATimeForEachFaceProfile()
+        {
+            FaceProfileList defined = ModelDataHolder.DefinedFaceProfiles;
+            try
+            {
+                C1FlexGrid drilling = RigDrillingTimes(out MineVehicle rig);
+                Type(drilling, drilling.Rows.Fixed, 1, "120");
+                Type(drilling, drilling.Rows.Fixed + 1, 1, "150");
+                Assert.Empty(SaveDirtyForms());
+                Assert.Equal(new double?[] { 120 * 60, 150 * 60 }, new[] { "F1", "F2" }
+                    .Select(n => rig.ActivityTimes.GetDistribution(ModelDataHolder.DefinedFaceProfiles.Single(p => p.Name == n).GUID)?.ValueList[0]));
             }
             finally
             {
@@ -733,6 +743,26 @@ namespace MineSimulator.Tests
             pages.SelectedIndex = pages.TabPages.Cast<TabPage>().ToList().FindIndex(p => p.Text == name);
             Application.DoEvents();
             return pages.SelectedTab;
+        }
+
+        /// <summary>Makes face profiles F1 and F2 and a face drill rig on their screens, saved, adds two of the rig to the fleet and
+        /// shows the second's Times page; gives back its drilling time grid and the vehicle.</summary>
+        private C1FlexGrid RigDrillingTimes(out MineVehicle rig)
+        {
+            ClickNew(Open<FaceProfileForm>("ribbonButtonFaceProfiles"), "F1");
+            ClickNew(Open<FaceProfileForm>("ribbonButtonFaceProfiles"), "F2");
+            DefineVehicle(Open<MachineForm>("ribbonButtonVehicles"), "Rig", "Face drill rig");
+            Assert.Empty(SaveDirtyForms());
+            Click<AddVehicles>(Tab<FleetForm>(), "buttonAdd", d =>
+            {
+                d.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<DataGridView>()).Single().Rows[0].Cells[1].Value = 2;
+                ((Button)d.AcceptButton).PerformClick();
+            });
+            C1FlexGrid machines = Find<C1FlexGrid>(Tab<FleetForm>(), "machineTable");
+            Control page = FleetVehiclePage("Times");
+            Assert.Empty(Messages(() => VehicleTimesTests.Choose(machines, 2)));
+            rig = Model.ModelData.Vehicles.Cast<MineVehicle>().Single(v => Equals(v.Name, machines[2, "VehicleName"]));
+            return Find<C1FlexGrid>(page, "netFlexGridTimes");
         }
 
         /// <summary>Shows the Model options dialog's page of that name, as a click on its tab does.</summary>
