@@ -222,25 +222,52 @@ namespace C1.Win.C1Command
     public delegate void SelectedIndexChangingEventHandler(object sender, SelectedIndexChangingEventArgs e);
 
     /// <summary>
-    /// The pages of a docking tab, typed as docking tab pages.
+    /// The pages of a docking tab, typed as docking tab pages. As in a tab control, the page shown stays selected when a page
+    /// is put before it, and the first page is selected when the page shown is taken out (Mono's TabControl keeps the selected
+    /// index, which then names a page it does not show).
     /// </summary>
     public class C1DockingTabPages : IEnumerable
     {
+        private readonly TabControl owner;
         private readonly TabControl.TabPageCollection pages;
 
-        internal C1DockingTabPages(TabControl.TabPageCollection pages)
+        internal C1DockingTabPages(TabControl owner)
         {
-            this.pages = pages;
+            this.owner = owner;
+            pages = owner.TabPages;
         }
 
         public C1DockingTabPage this[int index] => (C1DockingTabPage)pages[index];
         public int Count => pages.Count;
         public void Add(C1DockingTabPage page) => pages.Add(page);
-        public void Insert(int index, C1DockingTabPage page) => pages.Insert(index, page);
-        public void Remove(C1DockingTabPage page) => pages.Remove(page);
-        public void RemoveAt(int index) => pages.RemoveAt(index);
         public void Clear() => pages.Clear();
         public IEnumerator GetEnumerator() => pages.GetEnumerator();
+
+        public void Insert(int index, C1DockingTabPage page)
+        {
+            int selected = owner.SelectedIndex;
+            pages.Insert(index, page);
+            if (index <= selected)
+                owner.SelectedIndex = selected + 1;
+        }
+
+        public void Remove(C1DockingTabPage page)
+        {
+            Deselect(pages.IndexOf(page));
+            pages.Remove(page);
+        }
+
+        public void RemoveAt(int index)
+        {
+            Deselect(index);
+            pages.RemoveAt(index);
+        }
+
+        private void Deselect(int index)
+        {
+            if (index == owner.SelectedIndex && Count > 1)
+                owner.SelectedIndex = index == 0 ? 1 : 0;
+        }
     }
 
     /// <summary>
@@ -250,7 +277,7 @@ namespace C1.Win.C1Command
     {
         public C1DockingTab()
         {
-            TabPages = new C1DockingTabPages(base.TabPages);
+            TabPages = new C1DockingTabPages(this);
         }
 
         public event EventHandler SelectedTabChanged;

@@ -508,6 +508,30 @@ namespace MineSimulator.Tests
             }
         }
 
+        // A continuous miner and a truck added to the fleet; the miner's own page (CM) open, the truck chosen: its own page
+        // (Truck) is selected and shown, its Tramming Capacity box on it (the page stayed hidden, empty under its header).
+        [Fact]
+        public void FleetShowsTheOwnPageOfTheVehicleChosenNext()
+        {
+            foreach (string type in new[] { "Continuous miner", "Truck" })
+                DefineVehicle(Open<MachineForm>("ribbonButtonVehicles"), type == "Truck" ? "TRK-1" : "CM-1", type);
+            Assert.Empty(SaveDirtyForms());
+            Click<AddVehicles>(Tab<FleetForm>(), "buttonAdd", d =>
+            {
+                foreach (DataGridViewRow row in d.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<DataGridView>()).Single().Rows)
+                    row.Cells[1].Value = 1;
+                ((Button)d.AcceptButton).PerformClick();
+            });
+            Assert.Equal("CM", FleetVehiclePage("CM").Text);
+            C1FlexGrid machines = Find<C1FlexGrid>(Tab<FleetForm>(), "machineTable");
+            VehicleTimesTests.Choose(machines, Enumerable.Range(machines.Rows.Fixed, machines.Rows.Count - machines.Rows.Fixed).Single(r => Equals(machines[r, "VehicleName"], "TRK-1-1")));
+            TabPage page = Find<TabControl>(Tab<FleetForm>(), "c1DockingTab1").SelectedTab;
+            Control capacity = Find<Control>(page, "textBoxTrammingCapacity");
+            Assert.Equal("Truck", page.Text);
+            Assert.True(capacity.Visible, "the Truck page is not shown");
+            Assert.True(page.RectangleToScreen(page.ClientRectangle).Contains(capacity.RectangleToScreen(capacity.ClientRectangle)));
+        }
+
         // "abc" typed as a mineral's value is reported when the model's screens are saved; the screen opened after it is still saved.
         [Fact]
         public void BadMineralValueIsReported()
