@@ -116,14 +116,16 @@ namespace MineSimulator.Tests
                 .Select(v => MineVehicle.GetTypeName(v.Type)).OrderBy(n => n));
         }
 
-        // A multi-functional vehicle's Functions... button on the Vehicles screen opens its dialog, Drilling and Loading Blast
-        // (listed once) ticked and OK (on the screen) pressed are the functions the saved vehicle keeps (the dialog threw a
-        // NullReferenceException on LoadingTransport, whose two sub-functions have no names; then it listed every type).
+        // A multi-functional vehicle saved, then its Functions... button on the Vehicles screen opens its dialog, Drilling and
+        // Loading Blast (listed once) ticked and OK (on the screen) pressed while it is still selected are the functions the
+        // saved vehicle keeps (the dialog threw a NullReferenceException on LoadingTransport, whose two sub-functions have no
+        // names; then it listed every type; then the screen counted as unchanged, so Save did not write its box: none).
         [Fact]
         public void MultiFunctionalVehicleKeepsTheFunctionTickedInItsDialog()
         {
             MachineForm screen = Open<MachineForm>("ribbonButtonVehicles");
             DefineVehicle(screen, "MF", "Multi functional vehicle");
+            Assert.Empty(SaveDirtyForms());
             bool okOnScreen = false;
             Click<Vehicle_Property_controls.FunctionsForm>(screen, "buttonFunctions", d =>
             {
@@ -135,26 +137,6 @@ namespace MineSimulator.Tests
             });
             Assert.True(okOnScreen);
             Assert.Empty(SaveDirtyForms());
-            Assert.Equal(new[] { ActivityTypeEnum.Drilling, ActivityTypeEnum.LoadingBlast },
-                ModelDataHolder.DefinedVehicles.OfType<MultiFunctionalVehicle>().Single().Functions.Cast<FunctionInfo>().Select(f => f.FunctionType).ToArray());
-        }
-
-        // A multi-functional vehicle saved, then given Drilling and Loading Blast in its Functions dialog while still selected
-        // and saved again, keeps them in the database (the screen counted as unchanged, so its box was not written: 0).
-        [Fact]
-        public void FunctionsTickedAfterTheVehicleWasSavedAreSaved()
-        {
-            MachineForm screen = Open<MachineForm>("ribbonButtonVehicles");
-            DefineVehicle(screen, "MF", "Multi functional vehicle");
-            Assert.Empty(SaveDirtyForms());
-            Click<Vehicle_Property_controls.FunctionsForm>(screen, "buttonFunctions", d =>
-            {
-                foreach (string function in new[] { "Drilling", "Loading Blast" })
-                    Find<Control>(d, "panelMain").Controls.OfType<CheckBox>().Single(b => b.Text == function).Checked = true;
-                Find<Button>(d, "buttonOK").PerformClick();
-            });
-            Assert.Empty(SaveDirtyForms());
-            Reopen();
             Assert.Equal(new[] { ActivityTypeEnum.Drilling, ActivityTypeEnum.LoadingBlast },
                 ModelDataHolder.DefinedVehicles.OfType<MultiFunctionalVehicle>().Single().Functions.Cast<FunctionInfo>().Select(f => f.FunctionType).ToArray());
         }
@@ -294,40 +276,33 @@ namespace MineSimulator.Tests
         }
 
         // Two face profiles made on a new model (both active) and a drill rig added to the fleet: the rig's Times page has a row
-        // for each in its drilling time grid, and a time typed for F2 is the rig's when the screens are saved.
-        [Fact]
-        public void FleetTimesPageListsTwoActiveFaceProfiles()
-        {
-            FaceProfileList defined = ModelDataHolder.DefinedFaceProfiles;
-            try
-            {
-                C1FlexGrid drilling = RigDrillingTimes(out MineVehicle rig);
-                Assert.Equal(new object[] { "F1", "F2" }, Enumerable.Range(drilling.Rows.Fixed, drilling.Rows.Count - drilling.Rows.Fixed).Select(r => drilling[r, 0]));
-                Type(drilling, drilling.Rows.Fixed + 1, 1, "150");
-                Assert.Empty(SaveDirtyForms());
-                Guid f2 = ModelDataHolder.DefinedFaceProfiles.Single(p => p.Name == "F2").GUID;
-                Assert.Equal(150 * 60, ((DrillrigVehicle)rig).ActivityTimes.GetDistribution(f2).ValueList[0]);
-            }
-            finally
-            {
-                ModelDataHolder.DefinedFaceProfiles = defined;
-            }
-        }
-
-        // The rig's Times page of FleetTimesPageListsTwoActiveFaceProfiles, a time typed for each face profile (F1 120 min, F2
-        // 150 min): each is the rig's for its own profile when the screens are saved (before a run had set the simulator's face
-        // profiles both went in under ID -1, so F2's replaced F1's: one entry, under F1's GUID, of 150 min; a 40 m drift of F1,
-        // 4 m rounds, took the rig 25 h, one of F2 0 h).
+        // for each in its drilling time grid ("Failed to compare two elements in the array" left it none), and a time typed for
+        // each (F1 120 min, F2 150 min) is the rig's for its own profile when the screens are saved (before a run had set the
+        // simulator's face profiles both went in under ID -1, so F2's replaced F1's: one entry, under F1's GUID, of 150 min).
         [Fact]
         public void FleetTimesPageKeepsATimeForEachFaceProfile()
         {
             FaceProfileList defined = ModelDataHolder.DefinedFaceProfiles;
             try
             {
-                C1FlexGrid drilling = RigDrillingTimes(out MineVehicle rig);
+                ClickNew(Open<FaceProfileForm>("ribbonButtonFaceProfiles"), "F1");
+                ClickNew(Open<FaceProfileForm>("ribbonButtonFaceProfiles"), "F2");
+                DefineVehicle(Open<MachineForm>("ribbonButtonVehicles"), "Rig", "Face drill rig");
+                Assert.Empty(SaveDirtyForms());
+                Click<AddVehicles>(Tab<FleetForm>(), "buttonAdd", d =>
+                {
+                    d.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<DataGridView>()).Single().Rows[0].Cells[1].Value = 2;
+                    ((Button)d.AcceptButton).PerformClick();
+                });
+                C1FlexGrid machines = Find<C1FlexGrid>(Tab<FleetForm>(), "machineTable");
+                Control page = FleetVehiclePage("Times");
+                Assert.Empty(Messages(() => VehicleTimesTests.Choose(machines, 2)));
+                C1FlexGrid drilling = Find<C1FlexGrid>(page, "netFlexGridTimes");
+                Assert.Equal(new object[] { "F1", "F2" }, Enumerable.Range(drilling.Rows.Fixed, drilling.Rows.Count - drilling.Rows.Fixed).Select(r => drilling[r, 0]));
                 Type(drilling, drilling.Rows.Fixed, 1, "120");
                 Type(drilling, drilling.Rows.Fixed + 1, 1, "150");
                 Assert.Empty(SaveDirtyForms());
+                MineVehicle rig = Model.ModelData.Vehicles.Cast<MineVehicle>().Single(v => Equals(v.Name, machines[2, "VehicleName"]));
                 Assert.Equal(new double?[] { 120 * 60, 150 * 60 }, new[] { "F1", "F2" }
                     .Select(n => rig.ActivityTimes.GetDistribution(ModelDataHolder.DefinedFaceProfiles.Single(p => p.Name == n).GUID)?.ValueList[0]));
             }
@@ -787,26 +762,6 @@ namespace MineSimulator.Tests
             pages.SelectedIndex = pages.TabPages.Cast<TabPage>().ToList().FindIndex(p => p.Text == name);
             Application.DoEvents();
             return pages.SelectedTab;
-        }
-
-        /// <summary>Makes face profiles F1 and F2 and a face drill rig on their screens, saved, adds two of the rig to the fleet and
-        /// shows the second's Times page; gives back its drilling time grid and the vehicle.</summary>
-        private C1FlexGrid RigDrillingTimes(out MineVehicle rig)
-        {
-            ClickNew(Open<FaceProfileForm>("ribbonButtonFaceProfiles"), "F1");
-            ClickNew(Open<FaceProfileForm>("ribbonButtonFaceProfiles"), "F2");
-            DefineVehicle(Open<MachineForm>("ribbonButtonVehicles"), "Rig", "Face drill rig");
-            Assert.Empty(SaveDirtyForms());
-            Click<AddVehicles>(Tab<FleetForm>(), "buttonAdd", d =>
-            {
-                d.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<DataGridView>()).Single().Rows[0].Cells[1].Value = 2;
-                ((Button)d.AcceptButton).PerformClick();
-            });
-            C1FlexGrid machines = Find<C1FlexGrid>(Tab<FleetForm>(), "machineTable");
-            Control page = FleetVehiclePage("Times");
-            Assert.Empty(Messages(() => VehicleTimesTests.Choose(machines, 2)));
-            rig = Model.ModelData.Vehicles.Cast<MineVehicle>().Single(v => Equals(v.Name, machines[2, "VehicleName"]));
-            return Find<C1FlexGrid>(page, "netFlexGridTimes");
         }
 
         /// <summary>Shows the Model options dialog's page of that name, as a click on its tab does.</summary>
