@@ -483,10 +483,12 @@ namespace SimDataStorage
         public int SaveToDatabase(DbConnection dc, DataSet dataSet, DataRow dataRow, int saveID, int parentID, bool saveOutput)
         {
             int cycleID = 0;
+            DataRow addedRow = null;
             try
             {
                 dataRow = dataSet.Tables[DBTables.ActivityCycleTable].NewRow();
                 dataSet.Tables[DBTables.ActivityCycleTable].Rows.Add(dataRow);
+                addedRow = dataRow;
 
                 // The ID is read right after the row is added, so it is the temporary negative
                 // value from the auto-increment set in InitDataset, such as -1 then -2. Activities
@@ -510,9 +512,14 @@ namespace SimDataStorage
             }
             catch (Exception ex)
             {
-                // Failures are only logged, and the cycle ID gathered so far (0 if the row was
-                // never added) is still returned.
+                // Failures are logged, the partially filled cycle row and its dependent rows are
+                // removed, and the exception is passed on to the caller.
+                if (addedRow != null && addedRow.RowState != DataRowState.Detached)
+                {
+                    addedRow.Delete();
+                }
                 Console.WriteLine(ex.Message);
+                throw;
             }
 
             return cycleID;
