@@ -155,6 +155,10 @@ namespace SimDataStorage
       Booms = copyVeh.Booms;
       DrillSlack = copyVeh.DrillSlack;
       TimeVariationPercent = copyVeh.TimeVariationPercent;
+      BoomLength = copyVeh.BoomLength;
+      Operators = copyVeh.Operators;
+      AutomaticPositioning = copyVeh.AutomaticPositioning;
+      AutomaticRodHandling = copyVeh.AutomaticRodHandling;
     }
 
     /// <summary>
