@@ -51,7 +51,7 @@ namespace SimDataStorage
 			this.BackColor = DataStorage.Instance.BackgroundColor;
 			panelMain.BackColor = DataStorage.Instance.FrameBackgroundColor;
 
-			labelDistanceBeteenLocations.Text = string.Format(DataStorageResource.AutoplaceForm_Distance_Text, DataStorage.Instance.Settings.SmallDensityUnitString);
+			labelDistanceBeteenLocations.Text = string.Format(DataStorageResource.AutoplaceForm_Distance_Text, DataStorage.Instance.Settings.SmallDistanceUnitString);
 		}
 
 		private void LoadData(System.Collections.ArrayList possibleLocations)
