@@ -927,7 +927,7 @@ namespace SimDataStorage
 			if (dependentType == DependentTypeEnum.Both || dependentType == DependentTypeEnum.Masters)
 			{
 				dependentObjects = dependentMasters;
-				if (dependentObjects == null)
+				if (dependentObjects == null && dependentType == DependentTypeEnum.Both)
 				{
 					dependentObjects = dependentSlaves;
 					full = false;
@@ -962,7 +962,7 @@ namespace SimDataStorage
 					}
 				}
 				dependentObjects = null;
-				if (dependentType == DependentTypeEnum.Both)
+				if (dependentType == DependentTypeEnum.Both && full)
 				{
 					dependentObjects = dependentSlaves;
 				}
@@ -1429,11 +1429,11 @@ namespace SimDataStorage
                     if (dataSet.Tables[DBTables.TotalHauledForObjectsTable].Rows.Count > 0)
                     {
                         StatisticTotalHauledKilos = new long[2, 3];
+                        dataRow = dataSet.Tables[DBTables.TotalHauledForObjectsTable].Rows[0];
                         for (int i = 0; i < 2; i++)
                             for (int j = 0; j < 3; j++)
                             {
-                                // dataRow still points to the last start delay or earlier row, not
-                                // to the total hauled row that was just filled.
+                                // dataRow points to the total hauled row that was just filled.
                                 StatisticTotalHauledKilos[i, j] = Convert.ToInt64(dataRow[String.Format("Hauled{0}{1}", i, j)]);
                             }
                     }
@@ -1481,10 +1481,10 @@ namespace SimDataStorage
                             periodNumer = Convert.ToInt32(dataRow["Period"]);
                             // Periods that were not stored are filled with 0 so the list index
                             // stays equal to the period number. For example, stored periods 1 and
-                            // 3 give [1, 0, 3 values].
+                            // 3 give [0, 1 value, 0, 3 value].
                             if (periodNumer > skipPeriods)
                             {
-                                for (int j = skipPeriods + 1; j < periodNumer; j++)
+                                for (int j = skipPeriods; j < periodNumer; j++)
                                     lTStatistic.StatisticsFillGrade.Add(0);
                                 skipPeriods = periodNumer;
                             }
@@ -1607,22 +1607,25 @@ namespace SimDataStorage
             if (GraphicLayout.SaveOutputData)
             {
                 dataRow["OutputDataExist"] = GraphicLayout.SaveOutputData;
-                rowIndex = 0;
-                // Looks for a row holding a non-zero value. The break only leaves the inner loop,
-                // so rowIndex always reaches 2 and no total hauled row is written.
+                rowIndex = (StatisticTotalHauledKilos != null) ? 0 : 2;
+                // Looks for a row holding a non-zero value. rowIndex stops at the first such row
+                // and reaches 2 only when all values are zero.
                 for (; rowIndex < 2; rowIndex++)
                 {
-                    for (int j = 0; j < 3; j++)
+                    int j = 0;
+                    for (; j < 3; j++)
                     {
                         if (StatisticTotalHauledKilos[rowIndex, j] != 0)
                             break;
                     }
+                    if (j < 3)
+                        break;
                 }
                 if (rowIndex < 2)
                 {
                     statisticRow = dataSet.Tables[DBTables.TotalHauledForObjectsTable].NewRow();
                     dataSet.Tables[DBTables.TotalHauledForObjectsTable].Rows.Add(statisticRow);
-                    statisticRow["ObjectID"] = this.ID;
+                    statisticRow["ObjectID"] = objectID;
                     rowIndex = 0;
                     for (; rowIndex < 2; rowIndex++)
                     {
@@ -1631,7 +1634,7 @@ namespace SimDataStorage
                     }
                 }
 
-                for (rowIndex = 0; rowIndex < StatisticPeriodicRecievedKilos.Count; rowIndex++)
+                for (rowIndex = 0; StatisticPeriodicRecievedKilos != null && rowIndex < StatisticPeriodicRecievedKilos.Count; rowIndex++)
                 {
                     AmountInfo tempInfo = StatisticPeriodicRecievedKilos[rowIndex];
                     statisticRow = dataSet.Tables[DBTables.AmountPerPeriodTable].NewRow();
