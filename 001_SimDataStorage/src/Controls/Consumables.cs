@@ -98,8 +98,7 @@ namespace SimDataStorage.Controls
 			// the panel dirty.
 			EnableEvents = false;
 
-			// A vehicle with no consumables leaves the fields at their last values, which are 0 on
-			// a fresh control.
+			// A vehicle with no consumables shows 0 in every field.
 			if (veh.Consumables != null)
 			{
 				textBoxDust.Value = veh.Consumables.DustGenerationPerWorkHour;
@@ -109,6 +108,16 @@ namespace SimDataStorage.Controls
 				textBoxNoise.Value = veh.Consumables.NoiseGenerationPerWorkHour;
 				textBoxWater.Value = veh.Consumables.WaterConsumptionPerWorkHour;
 				textBoxVentilation.Value = veh.Consumables.VentilationConsumptionPerWorkHour;
+			}
+			else
+			{
+				textBoxDust.Value = 0;
+				textBoxElectricity.Value = 0;
+				textBoxFuel.Value = 0;
+				textBoxHeat.Value = 0;
+				textBoxNoise.Value = 0;
+				textBoxWater.Value = 0;
+				textBoxVentilation.Value = 0;
 			}
 
 			EnableEvents = true;
