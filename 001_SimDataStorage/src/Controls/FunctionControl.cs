@@ -314,8 +314,8 @@ namespace SimDataStorage.Controls
 
 
             
-            // CheckedChanged still runs here and writes TheFunction.ActivityTimeType and the
-            // label; only the dirty marking is suppressed.
+            // CheckedChanged does nothing here, so the stored ActivityTimeType is kept; the
+            // label is set below.
             if (function.ActivityTimeType == Activity.ActivityTimeTypeEnum.PerActivity)
             {
                 checkBoxTimePerDistance1.Checked = false;
@@ -450,6 +450,7 @@ namespace SimDataStorage.Controls
 
         private void checkBoxTimePerDistance1_CheckedChanged(object sender, System.EventArgs e)
         {
+            if (!EnableDirtyFlag) return;
             if (checkBoxTimePerDistance1.Checked == true)
             {
                 TheFunction.ActivityTimeType = Activity.ActivityTimeTypeEnum.TimePerDistance;
