@@ -121,6 +121,7 @@ namespace SimDataStorage.Controls
             this.textBoxMaxTimeUntilClean.TabIndex = 2;
             this.textBoxMaxTimeUntilClean.Tag = null;
             this.textBoxMaxTimeUntilClean.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.UpDown;
+            this.textBoxMaxTimeUntilClean.ValueChanged += new System.EventHandler(this.ShotcreteValuesChanged);
             // 
             // checkBoxUnlimitedCapacity
             // 
@@ -159,6 +160,7 @@ namespace SimDataStorage.Controls
             this.textBoxTankVolume.TabIndex = 1;
             this.textBoxTankVolume.Tag = null;
             this.textBoxTankVolume.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.UpDown;
+            this.textBoxTankVolume.ValueChanged += new System.EventHandler(this.ShotcreteValuesChanged);
             // 
             // FunctionControlShotcrete
             // 
