@@ -218,7 +218,7 @@ namespace SimDataStorage.Controls
             }
 
             // Row 0 is the header, so data index n is grid row n + 1.
-            return this.netFlexGridRockToProduce.Rows[index + 1].Caption;
+            return this.netFlexGridRockToProduce.GetDataDisplay(index + 1, 0);
 		}
         
 		
@@ -263,6 +263,12 @@ namespace SimDataStorage.Controls
                 netFlexGridRockToProduce.Width = this.Width;
                 netFlexGridRockToProduce.Cols[0].WidthDisplay = netFlexGridRockToProduce.Width - (netFlexGridRockToProduce.Cols[1].WidthDisplay + netFlexGridRockToProduce.Cols[2].WidthDisplay + 4);
             }
+
+            for (int r = 1; r < netFlexGridRockToProduce.Rows.Count; r++)
+            {
+                RemoveRowButton(netFlexGridRockToProduce.Rows[r]);
+            }
+            netFlexGridRockToProduce.Rows.Count = 1;
 
             if (this.TheSettings.RockAmounts != null)
 			{
@@ -346,6 +352,14 @@ namespace SimDataStorage.Controls
 			row[1] = rpi.RelativeAmount;
 			
 			row.UserData = new RockInfoForRow(rpi);
+		}
+
+		private void RemoveRowButton(Row row)
+		{
+			if (row.UserData is RockInfoForRow && ((RockInfoForRow)row.UserData).RemoveButton != null)
+			{
+				((RockInfoForRow)row.UserData).RemoveButton.Dispose();
+			}
 		}
 
 		#endregion
@@ -525,6 +539,7 @@ namespace SimDataStorage.Controls
 					button.Image = imageList1.Images[0];
 					
 					rifr.RemoveButton = button;
+					this.netFlexGridRockToProduce.Rows[e.Row].UserData = rifr;
 
 					((C1FlexGrid)sender).Controls.Add(button);
 					button.BackColor = SystemColors.Control;
@@ -554,6 +569,7 @@ namespace SimDataStorage.Controls
                 int cellheight = this.netFlexGridRockToProduce.Rows[p.Y].HeightDisplay;
                 // Grid row p.Y matches settings index p.Y - 1 because of the header row.
                 this.TheSettings.RockAmounts.RemoveAt(p.Y - 1);
+                RemoveRowButton(this.netFlexGridRockToProduce.Rows[p.Y]);
                 this.netFlexGridRockToProduce.Rows.Remove(p.Y);
                 // The control shrinks by the removed row's height so the layout stays tight.
                 this.Height -= cellheight;
