@@ -79,7 +79,7 @@ namespace SimDataStorage
 
         /// <summary>
         /// Deletes the Resources rows of one pool whose IDs are not in notThese. If the pool ends
-        /// up with no resources, every pool row of the whole save is deleted, not only this pool.
+        /// up with no resources, the row of this pool is deleted as well.
         /// </summary>
         private void RemoveResources(int saveID, int poolID, int[] notThese)
         {
@@ -135,11 +135,15 @@ namespace SimDataStorage
                 da.Fill(ds);
                 int remaining = Convert.ToInt32(ds.Tables[0].Rows[0]["Entries"]);
                 Cmd = this.dataConnection.CreateCommand();
-                // The delete is keyed on SaveID, not on poolID, so all pools of the save go.
+                // The delete is keyed on poolID, so only this pool goes.
                 if (remaining == 0)
                 {
-                    SQL = string.Format("DELETE FROM ResourcePools WHERE SaveID = {0}", saveID);
+                    SQL = "DELETE FROM ResourcePools WHERE ID = @PoolID";
                     Cmd.CommandText = SQL;
+                    DbParameter poolParam = Cmd.CreateParameter();
+                    poolParam.ParameterName = "@PoolID";
+                    poolParam.Value = poolID;
+                    Cmd.Parameters.Add(poolParam);
                     Cmd.ExecuteNonQuery();
                 }
                 CloseDatabaseConnection(locConn);
@@ -296,9 +300,9 @@ namespace SimDataStorage
         }
 
         /// <summary>
-        /// Only a backupID of 0 does any work. The target save is then taken from the first layout
-        /// row with SaveID below -1, and any other value passed in is replaced. Rows under -1 are
-        /// left alone, so the backup of save 1 is never picked up here.
+        /// A negative backupID restores that backup. With a backupID of 0 the target save is taken
+        /// from the first layout row with SaveID below -1, and any other value passed in is
+        /// replaced. Rows under -1 are then left alone, so the backup of save 1 is not picked up.
         /// </summary>
         private void RestoreBackupedLayout(int backupID, int saveID)
         {
@@ -312,10 +316,19 @@ namespace SimDataStorage
                 DataSet ds = new DataSet();
                 DbDataAdapter da = null;
 
-                if (backupID == 0)
+                if (backupID <= 0)
                 {
-                    SQL = string.Format("SELECT SaveID FROM Layout WHERE SaveID < -1");
+                    SQL = backupID < 0
+                        ? "SELECT SaveID FROM Layout WHERE SaveID = @BackupID"
+                        : string.Format("SELECT SaveID FROM Layout WHERE SaveID < -1");
                     da = DatabaseFactory.CreateDataAdapter(SQL, locConn);
+                    if (backupID < 0)
+                    {
+                        DbParameter backupParam = da.SelectCommand.CreateParameter();
+                        backupParam.ParameterName = "@BackupID";
+                        backupParam.Value = backupID;
+                        da.SelectCommand.Parameters.Add(backupParam);
+                    }
                     DatabaseFactory.CreateCommandBuilder(da);
                     da.Fill(ds);
                     if (ds.Tables[0].Rows.Count > 0)
