@@ -359,6 +359,12 @@ namespace SimDataStorage
 							reportProgress.ReportProgress(13, "Loading vehicle statistics");
 						}
 						mdh.Results.Vehicles = LoadVehicles(hist.SaveID, hist.SavedOutput, null, out err);
+						if (mdh.Results.Vehicles == null)
+						{
+							error += String.Format("Error when loading output vehicles: {0}\n", err);
+						}
+						else
+						{
 
 						// Inactive vehicles are removed from the results before statistics and
 						// costs are computed.
@@ -389,6 +395,7 @@ namespace SimDataStorage
 						                                          ModelDataHolder.DefinedShiftSchedules,
 						                                          ModelDataHolder.DefinedShiftExceptions);
 						mdh.Results.Vehicles.CalculateStatistics();
+						}
 						mdh.Results.LoadingTransportStatInfo = LoadStatCollector(hist.SaveID, 1);
 						mdh.Results.ResourceStatistics = (ResourcePoolDataList)Cloner.Clone(mdh.ResourcePools);
 					}
