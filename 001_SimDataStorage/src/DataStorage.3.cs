@@ -65,7 +65,7 @@ namespace SimDataStorage
 
                         GlobalsDataEnum[] savedEnumValues = ((GlobalsDataEnum[])Enum.GetValues(typeof(GlobalsDataEnum))).Distinct().ToArray();
                         var globalsToSkip = new List<GlobalsDataEnum>();
-                        Dictionary<GlobalsDataEnum, List<Guid>> simulationGuidsForGlobals = null;
+                        Dictionary<GlobalsDataEnum, List<Guid>> simulationGuidsForGlobals = new Dictionary<GlobalsDataEnum, List<Guid>>();
                         byte[] simulationDataForPassList = null;
                         // The skip list is only filled when simulations are saved. Each global
                         // kind the user did not select goes into it and is passed to
@@ -375,7 +375,7 @@ namespace SimDataStorage
                                             theApil = ModelDataHolder.DefinedActivityPrecheckInfos.Find(n => n.Guid == guid);
                                             if (theApil != null) apil.Add(theApil);
                                         }
-                                        bf.Serialize(fs, theApil);
+                                        bf.Serialize(fs, apil);
                                         break;
                                     case GlobalsDataEnum.DrillPatterns:
                                         DrillPatternList dpl = new DrillPatternList();
