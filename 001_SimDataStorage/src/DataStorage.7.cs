@@ -37,6 +37,7 @@ namespace SimDataStorage
                 for (globIdx = 0; globIdx < globalsSaved.Count; globIdx++)
                 {
                     nrGlobals = 0;
+                    objectRead = null;
                     usedGuids.Clear();
                     switch (globalsSaved[globIdx])
                     {
