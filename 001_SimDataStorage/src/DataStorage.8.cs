@@ -482,6 +482,7 @@ namespace SimDataStorage
                     catch (Exception e)
                     {
                         Console.WriteLine(e.Message);
+                        throw;
                     }
 
                     serializedString = ConvertToBinaryString(ms.GetBuffer(), 0L, ms.Length);
@@ -527,6 +528,7 @@ namespace SimDataStorage
                             catch (Exception e)
                             {
                                 Console.WriteLine(e.Message);
+                                throw;
                             }
 
                             serializedString = ConvertToBinaryString(ms2.GetBuffer(), 0L, ms2.Length);
