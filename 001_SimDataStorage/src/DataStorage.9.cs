@@ -580,6 +580,8 @@ namespace SimDataStorage
                         }
                         else
                         {
+                            g = Guid.NewGuid();
+                            row["GuidData"] = g;
                             foundBadGuids = true;
                         }
 
@@ -735,7 +737,7 @@ namespace SimDataStorage
                                 act = (Activity)activityObject;
                             }
                             act.DBID = Convert.ToInt32(row["ID"]);
-                            if (act.Type == ActivityTypeEnum.Break && act.Type == ActivityTypeEnum.Normal)
+                            if (act.Type == ActivityTypeEnum.Break || act.Type == ActivityTypeEnum.Normal)
                             {
                                 if (act.ActivityTimeBasis != Activity.ActivityTimeTypeEnum.SimulationTime)
                                 {
@@ -748,6 +750,7 @@ namespace SimDataStorage
                             if (mStream != null && mStream.CanRead)
                             { mStream.Close(); }
                             Console.WriteLine("Error at load activity:" + ex.Message);
+                            continue;
                         }
 
                         activities.Add(act);
