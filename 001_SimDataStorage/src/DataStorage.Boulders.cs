@@ -161,6 +161,12 @@ namespace SimDataStorage
 
                 adap.Fill(set);
 
+                for (int i = 0; i < set.Tables[0].Rows.Count; i++)
+                {
+                    if (Convert.ToInt32(set.Tables[0].Rows[i]["LocType"]) == (int)info.LocationType)
+                        set.Tables[0].Rows[i].Delete();
+                }
+
                 row = set.Tables[0].NewRow();
                 set.Tables[0].Rows.Add(row);
                 row["SaveID"] = saveID;

@@ -124,6 +124,21 @@ namespace SimDataStorage.Tests
         }
 
         [Fact]
+        public void BoulderDataIsStoredOnceWhenASimulationIsSavedAgain()
+        {
+            Guid sectionID;
+            ModelDataHolder model = NewModel(out sectionID);
+            Storage.GlobalBoulder = new GlobalBoulderData { Enabled = true };
+            Storage.GlobalBoulder.SetBoulderData(LocationEnum.Recipient, RockTypeEnum.Ore, new[] { 5, 30, 60 });
+            History hist = Save(model, "Boulders");
+            object outArg;
+            string error;
+            Assert.True(Storage.SaveData(new StepCounter(), new object[] { model, hist, false, false }, out outArg, out error), error);
+            Storage.GlobalBoulder = null;
+            Assert.Equal(2L, Convert.ToInt64(Db.Scalar(string.Format("SELECT COUNT(*) FROM GlobalBoulderData WHERE SaveID = {0}", hist.SaveID))));
+        }
+
+        [Fact]
         public void DatabaseSettingsAreSavedAndRead()
         {
             DataStorage.SaveDatabaseSettings(DataStorage.RegistryRoot, Db.Settings);
