@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.Common;
 using System.Data.OleDb;
+using System.Data.SqlClient;
 
 namespace SimDataStorage
 {
@@ -72,11 +73,18 @@ namespace SimDataStorage
             DC = dc;
             if (adapter is MySql.Data.MySqlClient.MySqlDataAdapter)
                 ((MySql.Data.MySqlClient.MySqlDataAdapter)adapter).RowUpdated += (sender, e) => EventProcess(sender, e, DC);
-            else
+            else if (adapter is OleDbDataAdapter)
                 ((OleDbDataAdapter)adapter).RowUpdated += new System.Data.OleDb.OleDbRowUpdatedEventHandler(OleDbRowUpdated);
+            else
+                ((SqlDataAdapter)adapter).RowUpdated += new SqlRowUpdatedEventHandler(SqlRowUpdated);
         }
 
         private static void OleDbRowUpdated(object sender, OleDbRowUpdatedEventArgs e)
+        {
+            EventProcess(sender, e, DC);
+        }
+
+        private static void SqlRowUpdated(object sender, SqlRowUpdatedEventArgs e)
         {
             EventProcess(sender, e, DC);
         }
