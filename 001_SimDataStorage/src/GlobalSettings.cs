@@ -121,9 +121,10 @@ namespace SimDataStorage
         protected GlobalSettings(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
-            // This assigns the field, not the Unit property. No unit events are raised while
-            // deserializing, and the label strings are not filled from this value here.
+            // This assigns the field first, so passing the same value through the Unit property
+            // fills the label strings without raising unit events while deserializing.
             this.m_Unit = (UnitEnum)info.GetValue("UnitSystem", typeof(UnitEnum));
+            this.Unit = this.m_Unit;
             this.m_Currency = info.GetString("Currency");
             this.DBID = info.GetInt32("glDBID");
             this.SimStartDate = info.GetDateTime("SimStartdate");
@@ -390,8 +391,8 @@ namespace SimDataStorage
         }
 
         /// <summary>
-        /// The same 0.4965 factor is used in both this method and the opposite-direction method
-        /// below. Applying one after the other therefore does not return the original value.
+        /// The opposite-direction method below divides by the same 0.4965 factor. Applying one
+        /// after the other therefore returns the original value up to rounding.
         /// </summary>
         public double Convert2KilosPerMeterFromSmallWeight(double Value2Convert)
         {
@@ -414,7 +415,7 @@ namespace SimDataStorage
             switch (this.Unit)
             {
                 case UnitEnum.Imperial:
-                    valueToReturn = Math.Round((Value2Convert * 0.4965), 2);
+                    valueToReturn = Math.Round((Value2Convert / 0.4965), 2);
                     break;
                 case UnitEnum.Metric:
                     valueToReturn = Math.Round(Value2Convert, 2);
@@ -618,8 +619,8 @@ namespace SimDataStorage
         }
 
         /// <summary>
-        /// Imperial input is troy ounces per short ton. For example, 1 oz/ton gives 31.1 / 1.1023 =
-        /// 28.22 after rounding. Metric input is divided by 1000 and not rounded: 5 gives 0.005.
+        /// Imperial input is troy ounces per short ton. For example, 1 oz/ton gives 31.1 × 1.1023 /
+        /// 1000 = 0.0343. Metric input is divided by 1000 and not rounded: 5 gives 0.005.
         /// </summary>
         public double Convert2MineralKilosPerTonFromMineralWeight(double Value2Convert)
         {
@@ -627,7 +628,7 @@ namespace SimDataStorage
             switch (this.Unit)
             {
                 case UnitEnum.Imperial: // Mineral content from ozt/US ton to kg/ton
-                    valueToReturn = Math.Round(Value2Convert * 31.1034768 / 1.1023, 2);
+                    valueToReturn = Value2Convert * 31.1034768 * 1.1023 / 1000;
                     break;
                 case UnitEnum.Metric:
                     valueToReturn = Value2Convert / 1000;
@@ -637,7 +638,7 @@ namespace SimDataStorage
         }
 
         /// <summary>
-        /// This inverts the method above. For example, 28.22 gives 1.0 oz/ton. Metric multiplies by
+        /// This inverts the method above. For example, 0.0343 gives 1.0 oz/ton. Metric multiplies by
         /// 1000 and is not rounded.
         /// </summary>
         public double Convert2MineralWeightFromMineralKilosPerTon(double Value2Convert)
@@ -646,7 +647,7 @@ namespace SimDataStorage
             switch (this.Unit)
             {
                 case UnitEnum.Imperial: // Mineral content from kg/ton to ozt/US ton
-                    valueToReturn = Math.Round(Value2Convert / 31.1034768 * 1.1023, 2);
+                    valueToReturn = Math.Round(Value2Convert * 1000 / 31.1034768 / 1.1023, 2);
                     break;
                 case UnitEnum.Metric:
                     valueToReturn = Value2Convert * 1000;

@@ -222,6 +222,15 @@ namespace SimDataStorage.Tests
         }
 
         [Fact]
+        public void ImperialMineralGradeIsStoredInKilosPerTon()
+        {
+            GlobalSettings settings = new GlobalSettings();
+            settings.Unit = GlobalSettings.UnitEnum.Imperial;
+            Assert.Equal(0.0343, settings.Convert2MineralKilosPerTonFromMineralWeight(1.0), 4);
+            Assert.Equal(1.0, settings.Convert2MineralWeightFromMineralKilosPerTon(settings.Convert2MineralKilosPerTonFromMineralWeight(1.0)), 2);
+        }
+
+        [Fact]
         public void ClonerBytesRoundTrip()
         {
             List<string> list = new List<string> { "a", "b" };
