@@ -334,11 +334,11 @@ namespace SimDataStorage
 					
 					if(value == false)
 					{ //Distribution
+						DistributionInfoList oldTimes = base.ActivityTimes;
 						base.ActivityTimes  = new DistributionInfoList(false);
-						// The new single distribution takes the current type. ActivityTimes still
-						// holds the old cleared list at this point, so the type is read before the
-						// replacement.
-						DistributionInfo distribution = new GraphicDistributionInfo(this.ActivityTimeType);
+						// The new single distribution takes the current type, read from the old
+						// cleared list when there was one.
+						DistributionInfo distribution = new GraphicDistributionInfo((oldTimes != null ? oldTimes : base.ActivityTimes).DistributionType);
 						base.ActivityTimes.Add(distribution);
 					}
 					else //Face times
