@@ -54,6 +54,13 @@ namespace SimDataStorage
 					break;
 				case 1:
 					DBID = info.GetInt32("gabDBID");
+					// find bolt guid
+					if(BoltID >= 0)
+					{
+						GraphicMaterialInfo mi = DataStorage.Instance.DefinedMaterials.FindMaterial(BoltID);
+						if(mi != null)
+							this.boltGuid = mi.GUID;
+					}
 					break;
 				// Data from an unknown version stops loading instead of being read wrongly.
 				default:
@@ -217,10 +224,10 @@ namespace SimDataStorage
 						this.ActivityTimes.Clear();
 					if(value == false)
 					{
-						// Takes the type from the new list, so the entry starts with that list's
-						// default type.
+						// Keeps the type of the previous list, if there was one.
+						DistributionInfoList oldTimes = this.ActivityTimes;
 						this.ActivityTimes = new DistributionInfoList(false);	// distribution type undefined, it is set below!
-						GraphicDistributionInfo info = new GraphicDistributionInfo(this.ActivityTimeType);
+						GraphicDistributionInfo info = new GraphicDistributionInfo(oldTimes != null ? oldTimes.DistributionType : this.ActivityTimeType);
 						this.ActivityTimes.Add(info);
 					}
 					else
