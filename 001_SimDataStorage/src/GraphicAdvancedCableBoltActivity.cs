@@ -117,7 +117,7 @@ namespace SimDataStorage
 			if(res)
 			{
 				//check if a drill pattern is defined
-				if(this.drillPatternID <= 0)
+				if(this.drillPatternID < 0)
 				{
 					Error = Error + String.Format("No drill pattern is assigned to the activity {0}!\n", this.ActivityName);
 				}
@@ -202,14 +202,18 @@ namespace SimDataStorage
 				// Switching mode discards all existing times.
 				if(value != this.TimePerFaceProfile)
 				{
+					bool hadTimes = this.ActivityTimes != null;
+					SyvoLia.Baseclasses.DistributionInfo.DistributionEnum oldType = hadTimes ? this.ActivityTimeType : default(SyvoLia.Baseclasses.DistributionInfo.DistributionEnum);
 					//empty the respective list
 					if(this.ActivityTimes != null)
 						this.ActivityTimes.Clear();
 					if(value == false)
 					{
-						// Takes the type from the new list, so the entry starts with that list's
-						// default type.
+						// Keeps the type of the previous list, so the entry starts with the
+						// configured type.
 						this.ActivityTimes = new DistributionInfoList(false);	// distribution type undefined, it is set below!
+						if(hadTimes)
+							this.ActivityTimeType = oldType;
 						GraphicDistributionInfo info = new GraphicDistributionInfo(this.ActivityTimeType);
 						this.ActivityTimes.Add(info);
 					}
