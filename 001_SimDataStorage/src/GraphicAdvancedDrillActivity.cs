@@ -172,15 +172,18 @@ namespace SimDataStorage
 				// again keeps the entries.
 				if(value != this.TimePerFaceProfile)
 				{
+					bool hadTimes = this.ActivityTimes != null;
+					SyvoLia.Baseclasses.DistributionInfo.DistributionEnum oldType = hadTimes ? this.ActivityTimeType : default(SyvoLia.Baseclasses.DistributionInfo.DistributionEnum);
 					//empty the respective list
 					if(this.ActivityTimes != null)
 						this.ActivityTimes.Clear();
 					if(value == false)
 					{
-						// Uses ActivityTimeType, which reads the type from the new list. The info
-						// is therefore created with that list's default type, not the previous
-						// one.
+						// Uses ActivityTimeType, which reads the type from the new list. The
+						// previous type is set on the new list first, so the info keeps it.
 						this.ActivityTimes = new DistributionInfoList(false);	// distribution type undefined, it is set below!
+						if(hadTimes)
+							this.ActivityTimeType = oldType;
 						GraphicDistributionInfo info = new GraphicDistributionInfo(this.ActivityTimeType);
 						this.ActivityTimes.Add(info);
 					}
