@@ -177,6 +177,7 @@ namespace SimDataStorage
                 // builds one entry per defined face profile.
                 if (value != TimePerFaceProfile)
                 {
+                    DistributionInfoList oldTimes = ActivityTimes;
                     if (ActivityTimes != null)
                     {
                         ActivityTimes.Clear();
@@ -184,6 +185,7 @@ namespace SimDataStorage
                     if (value == false)
                     {
                         ActivityTimes = new DistributionInfoList(false);
+                        if (oldTimes != null) ActivityTimeType = oldTimes.DistributionType;
                         GraphicDistributionInfo di = new GraphicDistributionInfo(ActivityTimeType);
                         ActivityTimes.Add(di);
                     }
