@@ -220,9 +220,13 @@ namespace SimDataStorage
 
             long amount = 0;
             int i = 0;
-            // Linear scan for loc; if loc is not assigned, i ends at Count and the indexing below
-            // goes past the end of the list.
+            // Linear scan for loc; if loc is not assigned, i ends at Count and no amount is
+            // available for it.
             for (; (i < this.TransferPassConfiguration.Count && this.TransferPassConfiguration[i].Location.ID != loc.ID); i++) ;
+            if (i >= this.TransferPassConfiguration.Count)
+            {
+                return 0;
+            }
 
             // A negative capacity means unlimited, so this pass gets -1. Otherwise capacities are
             // cumulative: with 20000 below and 50000 here, this pass alone holds 30000.
