@@ -108,13 +108,13 @@ namespace SimDataStorage
                 if (((ContinuousMinerVehicle)SimVehicle).ShotcreteActivityTimes == null)
                     ((ContinuousMinerVehicle)SimVehicle).ShotcreteActivityTimes = new DistributionInfoList();
 
-                // All three lists get the same distribution object instance for the new face,
+                // Each of the three lists gets its own distribution object for the new face,
                 // typed like the general activity times.
                 SyvoLia.Baseclasses.DistributionInfo.DistributionEnum DistributionType = SimVehicle.ActivityTimes.DistributionType;
                 GraphicDistributionInfo gdi = new GraphicDistributionInfo(DistributionType);
                 ((ContinuousMinerVehicle)SimVehicle).BoltActivityTimes.Add(gfp.ID, gfp.GUID, (DistributionInfo)gdi);
-                ((ContinuousMinerVehicle)SimVehicle).MeshActivityTimes.Add(gfp.ID, gfp.GUID, (DistributionInfo)gdi);
-                ((ContinuousMinerVehicle)SimVehicle).ShotcreteActivityTimes.Add(gfp.ID, gfp.GUID, (DistributionInfo)gdi);
+                ((ContinuousMinerVehicle)SimVehicle).MeshActivityTimes.Add(gfp.ID, gfp.GUID, (DistributionInfo)new GraphicDistributionInfo(DistributionType));
+                ((ContinuousMinerVehicle)SimVehicle).ShotcreteActivityTimes.Add(gfp.ID, gfp.GUID, (DistributionInfo)new GraphicDistributionInfo(DistributionType));
             }
             else
             {
