@@ -733,6 +733,7 @@ namespace SimDataStorage
 			catch(Exception ex)
 			{
 				System.Console.WriteLine(ex.Message);
+				throw;
 			}
 			return id;
 		}
