@@ -115,6 +115,17 @@ namespace SimDataStorage
                         faceInfos[i].ID = faceID;
                 }
             }
+            if (GroutingActivityTimes != null)
+            {
+                DistributionInfoList.FaceInfo[] faceInfos = GroutingActivityTimes.GetAllFaceProfileInfos();
+                for (int i = 0; i < faceInfos.Length; i++)
+                {
+                    if (updateGuid && faceInfos[i].ID == faceID)
+                        faceInfos[i].GUID = faceGuid;
+                    else if (updateGuid == false && faceInfos[i].GUID.Equals(faceGuid))
+                        faceInfos[i].ID = faceID;
+                }
+            }
         }
 
         public override bool CanVehiclePerformActivityAtSection(int area, IActivity act, ObjectTypeEnum master, int ActivityPhase, RockTypeEnum rockType, out int maxAllowedStep)
