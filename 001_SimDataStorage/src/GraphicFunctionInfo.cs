@@ -114,8 +114,9 @@ namespace SimDataStorage
             {
                 for (int i = 0; i < ActivityTimes.Length; i++)
                 {
-                    // There is no null check on individual entries here, unlike in
-                    // ChangeFaceProfiles, so an activity slot that is still null would throw.
+                    // Activity slots that are still null are skipped, as in ChangeFaceProfiles.
+                    if (ActivityTimes[i] == null)
+                        continue;
                     DistributionInfoList.FaceInfo[] fis = ActivityTimes[i].GetAllFaceProfileInfos();
 
                     for (int j = 0; j < fis.Length; j++)
@@ -242,7 +243,9 @@ namespace SimDataStorage
             {
                 for (int i = 0; i < ActivityTimes.Length; i++)
                 {
-                    // Every ActivityTimes slot must be non-null before this is called.
+                    // Activity slots that are still null are skipped.
+                    if (ActivityTimes[i] == null)
+                        continue;
                     DistributionInfoList.FaceInfo[] fis = ActivityTimes[i].GetAllFaceProfileInfos();
 
                     for (int j = 0; j < fis.Length; j++)
@@ -1130,7 +1133,9 @@ namespace SimDataStorage
             {
                 for (int i = 0; i < ActivityTimes.Length; i++)
                 {
-                    // Every ActivityTimes slot must be non-null before this is called.
+                    // Activity slots that are still null are skipped.
+                    if (ActivityTimes[i] == null)
+                        continue;
                     DistributionInfoList.FaceInfo[] fis = ActivityTimes[i].GetAllFaceProfileInfos();
 
                     for (int j = 0; j < fis.Length; j++)
