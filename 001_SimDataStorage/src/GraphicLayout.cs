@@ -340,7 +340,7 @@ namespace SimDataStorage
             List<double> amounts = null;
             double amount = 0;
 
-            for (int i = 0; i < secList.Count; i++)
+            for (int i = 0; secList != null && i < secList.Count; i++)
             {
                 if (mineArea == -1 || secList[i].Area == mineArea)
                 {
@@ -1575,7 +1575,7 @@ namespace SimDataStorage
                             // -3) but only 2 from a 2 m one.
                             if (((GraphicSection)test[j]).length + ((GraphicSection)test[j]).ProductionDistanceDiff < (max / 2))
                             {
-                                ((GraphicSection)test[j]).ProductionDistanceDiff = -(((GraphicSection)test[j]).length + ((GraphicSection)test[j]).ProductionDistanceDiff);
+                                ((GraphicSection)test[j]).ProductionDistanceDiff = -((GraphicSection)test[j]).length;
                             }
                             else
                             {
@@ -3466,7 +3466,7 @@ namespace SimDataStorage
                         o = dataRow["Layer"];
 
                         o = dataRow["SectionID"];
-                        if (o != null)
+                        if (o != null && o != DBNull.Value)
                         {
                             v.loadedSectionID = Convert.ToInt32(o);
                         }
@@ -3524,7 +3524,7 @@ namespace SimDataStorage
 
                         o = dataRow["Layer"];
                         o = dataRow["SectionID"];
-                        if (o != null)
+                        if (o != null && o != DBNull.Value)
                         {
                             l.loadedSectionID = Convert.ToInt32(o);
                         }
@@ -3755,7 +3755,7 @@ namespace SimDataStorage
                 DbCommand dcom = dc.CreateCommand();
                 dcom.CommandText = sql;
                 dcom.ExecuteNonQuery();
-                sql = string.Format("DELETE FROM {0} WHERE MasterID = {1} AND SaveID = {2}", DBTables.DateStatisticsTable, layoutID, saveID);
+                sql = string.Format("DELETE FROM {0} WHERE MasterID = {1} AND SaveID = {2}", DBTables.DateStatisticsTable, -1, saveID);
                 dcom = dc.CreateCommand();
                 dcom.CommandText = sql;
                 dcom.ExecuteNonQuery();
