@@ -693,8 +693,8 @@ namespace SimDataStorage
                         if (treeInfo == null || atIndex >= treeInfo.Count || treeInfo[atIndex].GUID == this.TypeGUID)
                         {
                             info = base.GetStructure(treeInfo, atIndex, reportType);
-                            // Labelled Double although TrammingCapacity is an int; SetValue casts
-                            // the value straight to int, so a boxed double would throw there.
+                            // Labelled Double although TrammingCapacity is an int; SetValue
+                            // converts the value to int.
                             child = new CommonInfo(InfoEnum.BasicDouble, "Capacity (kg)", new Guid(GraphicLoaderVehicle.GuidCapacity), SimBasics.DirectionEnum.InOut, null);
                             info.Add(child);
 
@@ -742,7 +742,7 @@ namespace SimDataStorage
             {
                 case GraphicLoaderVehicle.GuidCapacity:
                     {
-                        this.TrammingCapacity = (int)Value;
+                        this.TrammingCapacity = Convert.ToInt32(Value);
                         break;
                     }
                 default:
