@@ -15,7 +15,7 @@ namespace SimDataStorage
   {
     /// <summary>
     /// Rock mix requested by this bay, as profile id and percent pairs. Null until SetRockTypes is
-    /// called, and CreateSimLocation reads its Length without a null check.
+    /// called, and CreateSimLocation then adds no requested rock.
     /// </summary>
     private RockTypePart[] RockAtLocation;
     // Time for requirements 
@@ -120,7 +120,7 @@ namespace SimDataStorage
       // Find fillfactor id
       SyvoLia.Baseclasses.RockProfile rProfile=null;
       int id;
-      for (int i = 0; i < RockAtLocation.Length; i++)
+      for (int i = 0; RockAtLocation != null && i < RockAtLocation.Length; i++)
       {
         // FindProfile's result is used without a null check, so every part must refer to an
         // existing profile.
