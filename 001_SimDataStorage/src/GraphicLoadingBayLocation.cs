@@ -434,6 +434,7 @@ namespace SimDataStorage
       catch (Exception err)
       {
         Console.WriteLine(err.Message);
+        throw;
       }
       // Returns the parent object ID, not the loading bay row ID.
       return parentOK;
