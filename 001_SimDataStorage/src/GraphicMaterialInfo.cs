@@ -713,10 +713,14 @@ namespace SimDataStorage
             // Get distribution type from settings
             ActivityTimeType = (SyvoLia.Baseclasses.DistributionInfo.DistributionEnum)DataStorage.Instance.Settings.WorkTimeDistributionType;
 
-            // Only an empty GUID is replaced; otherwise the guid argument is not stored here.
+            // An empty GUID is replaced with a new one; otherwise the guid argument is stored.
             if (guid == Guid.Empty)
             {
                 this.guid = Guid.NewGuid();
+            }
+            else
+            {
+                this.guid = guid;
             }
         }
         #endregion // Constructor
@@ -764,10 +768,14 @@ namespace SimDataStorage
         public GraphicWorkQueueControlObject(Guid guid, int id, int capacity)
             : base(id, capacity)
         {
-            // As above, a non-empty guid argument is not stored.
+            // As above, a non-empty guid argument is stored.
             if (guid == Guid.Empty)
             {
                 this.guid = Guid.NewGuid();
+            }
+            else
+            {
+                this.guid = guid;
             }
         }
         #endregion // Constructor
