@@ -552,7 +552,7 @@ namespace SimDataStorage
             get { return m_Name; }
             set
             {
-                if (!CHelper.Instance.CheckString(Name))
+                if (!CHelper.Instance.CheckString(value))
                     throw new Exception("Material item name is invalid!");
 
                 m_Name = value;
