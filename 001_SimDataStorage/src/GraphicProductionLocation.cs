@@ -448,8 +448,9 @@ namespace SimDataStorage
       }
       catch (Exception err)
       {
-        // Save errors are only written to the console. The base id is still returned.
+        // Save errors are written to the console and passed on to the caller.
         Console.WriteLine(err.Message);
+        throw;
       }
       return id;
     }
