@@ -130,15 +130,14 @@ namespace SimDataStorage
 									}
 									else
 									{
-										// Profile rock types are appended on every pass of the
-										// interval loop. After the first interval the list can
-										// contain repeats, and later intervals are sized by the
-										// longer list.
+										// Profile rock types are appended only on the first pass
+										// of the interval loop, so every interval is sized by the
+										// same list.
 										for (int k = 0; k < settings.NumberOfRockTypes; k++)
 										{
 											rp = settings.RockAmounts[k];
 											prof = (GraphicRockProfile)((SyvoLia.Baseclasses.RockProfileList)DataStorage.Instance.DefinedRockProfiles).FindProfile(rp.ID);
-											if (prof != null)
+											if (prof != null && i == 0)
 											{
 												rt = new GraphicRockTypeInfo(prof.GUID);
 												RockTypesInProductionPlan.Add(rt);
@@ -207,9 +206,7 @@ namespace SimDataStorage
                     }
                     catch
                     { }
-                    // Versions 2 and 3 always enable the plan on load, whatever value gppEN
-                    // stored.
-                    Enabled = true;
+                    // Versions 2 and 3 keep the enabled flag that gppEN stored.
                     break;
 
 				case 3:
@@ -231,7 +228,6 @@ namespace SimDataStorage
 					// either is missing.
 					DoNotProduceAtLastDayInInterval = info.GetBoolean("gppDNPLD");
 					ProduceAllFirstDay = info.GetBoolean("gppPAFD");
-					Enabled = true;
 					break;
 			}
 		}
