@@ -325,8 +325,9 @@ namespace SimDataStorage
       }
       catch (Exception err)
       {
-        // Save errors are only written to the console.
+        // Save errors are written to the console and passed on to the caller.
         Console.WriteLine(err.Message);
+        throw;
       }
       return id;
     }
