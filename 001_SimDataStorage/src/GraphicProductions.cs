@@ -854,6 +854,7 @@ namespace SimDataStorage
 			catch (Exception dsException)
 			{
 				Console.WriteLine(dsException.Message);
+				throw;
 			}
 			
 			return objID;
@@ -1077,6 +1078,7 @@ namespace SimDataStorage
 			catch (Exception dsException)
 			{
 				Console.WriteLine(dsException.Message);
+				throw;
 			}
 			
 			return objID;
