@@ -429,8 +429,8 @@ namespace SimDataStorage
                 dataRow = dataSet.Tables[DBTables.CrusherTable].NewRow();
                 dataSet.Tables[DBTables.CrusherTable].Rows.Add(dataRow);
                 // Read after the row is added, so this is the negative temporary ID from the
-                // auto-increment seed. Child rows refer to it until the update assigns the real
-                // key.
+                // auto-increment seed. Child rows refer to the object ID instead, as the loader
+                // expects.
                 int crusherID = Convert.ToInt32(dataRow["ID"]);
                 dataRow["ObjectID"] = ret;
                 dataRow["EmptySpeed"] = this.mEmptyKiloSpeedPerHour;
@@ -447,7 +447,7 @@ namespace SimDataStorage
                         di = this.allowedAmountPerPeriod[i];
                         dataRow = dataSet.Tables[DBTables.ObjectTimesTable].NewRow();
                         dataSet.Tables[DBTables.ObjectTimesTable].Rows.Add(dataRow);
-                        dataRow["ObjectID"] = crusherID;
+                        dataRow["ObjectID"] = ret;
                         dataRow["Type"] = (int)Activity.ActivityTimeTypeEnum.ConstantTime;
                         dataRow["DistributionType"] = di.DistributionType;
                         for(int j = 0; j < di.ValueList.Length; j++)
