@@ -987,6 +987,7 @@ namespace SimDataStorage
 										else
 										{
 											sim.CementData = null;
+											break;
 										}
 									}
 									else
@@ -1570,7 +1571,7 @@ namespace SimDataStorage
 			if ( dependentType == DependentTypeEnum.Both || dependentType == DependentTypeEnum.Master )
 			{
 				list = dependentMasters;
-				if ( list == null )
+				if ( list == null && dependentType == DependentTypeEnum.Both )
 				{
 					list = dependentSlaves;
 					isMaster = false;
@@ -3328,7 +3329,7 @@ namespace SimDataStorage
 					// Segments are saved as rows of the same layout (parentID), not as children of
 					// this row.
 					ArrayList list = base.GetSegments();
-					for ( int i = 0; i < list.Count; i++ )
+					for ( int i = 0; list != null && i < list.Count; i++ )
 					{
 						((GraphicSection)list[i]).SaveToDatabase( dc, dataSet, null, saveID, parentID, saveOutput );
 					}
