@@ -104,7 +104,7 @@ namespace SimDataStorage
 		protected GraphicShift(SerializationInfo info, StreamingContext context):base (info,context)
 		{
 			name=info.GetString("ssN");
-			// Data without ssG or ssEWT gets a new guid, and extraWorkerTime stays 0 when ssEWT is
+			// Data without ssG gets a new guid, and extraWorkerTime stays 0 when ssEWT is
 			// missing.
 			try
 			{
@@ -117,7 +117,8 @@ namespace SimDataStorage
 			}
 			catch
 			{
-				guid=Guid.NewGuid();
+				if (guid==Guid.Empty)
+					guid=Guid.NewGuid();
 			}
 		}
 
