@@ -102,7 +102,8 @@ namespace SimDataStorage
 		{
 			DBID=info.GetInt32("gssDBID");
 			m_Name=info.GetString("gssName");
-			// Older data lacking gssGUID or gssExGUID falls into the catch and gets a new guid; an
+			// Older data lacking gssGUID falls into the catch and gets a new guid, while data lacking
+			// only gssExGUID keeps its stored guid; an
 			// empty stored guid is also replaced, so GUID is never empty.
 			try
 			{
@@ -115,7 +116,8 @@ namespace SimDataStorage
 			}
 			catch
 			{
-				guid=Guid.NewGuid();
+				if (guid==Guid.Empty)
+					guid=Guid.NewGuid();
 			}
 		}
 
