@@ -83,14 +83,14 @@ namespace SimDataStorage
             {
                 // Samples before the current bucket end are added to that bucket, which gives the
                 // Sum aggregation.
-                if (stats[j].SimulationTime < i)
+                if (stats[j].SimulationTime < i || dIntervalEnd >= simEndTime)
                     result += stats[j].Data;
                 else
                 {
                     // A sample past the bucket end closes the current bucket. The loop keeps
                     // adding a zero entry for each empty bucket until the sample falls inside one,
                     // so quiet periods still get an entry.
-                    while (stats[j].SimulationTime >= i)
+                    while (stats[j].SimulationTime >= i && dIntervalEnd < simEndTime)
                     {
                         val.Add(result);
                         result = 0;
