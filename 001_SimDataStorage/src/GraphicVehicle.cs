@@ -405,7 +405,7 @@ namespace SimDataStorage
                        this.shiftScheduleGUID = (Guid)info.GetValue("ShiftSchedule", typeof(Guid));
                        m_ShiftUtilization = info.GetInt32("ShiftUtilization");
                        this.operatorCostGUID = (Guid)info.GetValue("OperatorCost", typeof(Guid));
-                       this.operatorCostEasy = (double)info.GetInt32("OperatorCostEasy");
+                       this.operatorCostEasy = info.GetDouble("OperatorCostEasy");
                        this.MTBFEnabled = info.GetBoolean("MTBFEnabled");
                        typeGuid = (Guid)info.GetValue("guid", typeof(Guid));
                        this.ImportState = (ImportStates)info.GetValue("ImportState", typeof(ImportStates));
@@ -455,7 +455,7 @@ namespace SimDataStorage
             info.AddValue("ShiftSchedule", this.shiftScheduleGUID);
             info.AddValue("ShiftUtilization", m_ShiftUtilization);
             info.AddValue("OperatorCost", this.operatorCostGUID);
-            // Written as a double here but read back with GetInt32 in the constructor.
+            // Written as a double here; versions before 6 read it back with GetInt32 in the constructor.
             info.AddValue("OperatorCostEasy", this.operatorCostEasy);
             info.AddValue("MTBFEnabled", this.MTBFEnabled);
             info.AddValue("guid", this.typeGuid);
@@ -776,14 +776,19 @@ namespace SimDataStorage
                         case VehicleCost.CostTypeEnum.WearTear:
                             {
                                 _hourlyCost = (double)cost.GetHourCost(VehicleCost.CostGroupEnum.DieselHours, _track[k]);
-                                // Assigned rather than added, so after the loop hourlyCost holds
-                                // only the last diesel-group type times the period's work hours.
-                                hourlyCost = _hourlyCost * totalWorkHours;
+                                // Each diesel-group type adds its rate times the period's work
+                                // hours.
+                                hourlyCost += _hourlyCost * totalWorkHours;
                             }; break;
                         case VehicleCost.CostTypeEnum.Electric2:
                         case VehicleCost.CostTypeEnum.Water:
                         case VehicleCost.CostTypeEnum.OtherElectric:
-                            _hourlyCost = (double)(cost.GetHourCost(VehicleCost.CostGroupEnum.ElectricalHours, _track[k]) * electricHours); break;
+                            _hourlyCost = (double)(cost.GetHourCost(VehicleCost.CostGroupEnum.ElectricalHours, _track[k]) * electricHours);
+                            // electricHours cover the whole run, so each period takes its share
+                            // by its work hours.
+                            if (OutputCost.TotalWorkHours > 0)
+                                hourlyCost += _hourlyCost * totalWorkHours / OutputCost.TotalWorkHours;
+                            break;
                         default:
                             throw new Exception(string.Format("The cost type {0} isn't supported!", _track[k]));
                     }
@@ -1644,6 +1649,7 @@ namespace SimDataStorage
                                 if (firstFullDay > dayIndex)
                                 {
                                     dayIndex = firstFullDay;
+                                    newdnr = firstDayNumber;
                                 }
                                 else
                                 {
