@@ -294,10 +294,10 @@ namespace SimDataStorage
             for (int i = 0; i < this.Count; i++)
             {
                 this[i].CalculateOutputCosts(start, end, reportLength, m_ShiftsPerWeek, m_HoursPerShift);
-                // The per-period arrays are sized from the first vehicle's results. Every later
+                // The per-period arrays are sized from the first vehicle that has them. Every later
                 // vehicle is summed over that same length, so all vehicles are expected to produce
                 // arrays of equal size for the same period and report length.
-                if (i == 0)
+                if (outputCost.PeriodicTotalCost == null && this[i].OutputCost.PeriodicTotalCost != null)
                 {
                     outputCost.PeriodicTotalCost = new double[this[i].OutputCost.PeriodicTotalCost.Length];
                     outputCost.HourCostForWorkHours = new double[this[i].OutputCost.HourCostForWorkHours.Length];
@@ -500,10 +500,10 @@ namespace SimDataStorage
                                 if (!s.DevelopmentSection)
                                     continue;
                                 // When the run does not go until finished, a section that uses a
-                                // start date before the simulation end date is skipped.
+                                // start date after the simulation end date is skipped.
                                 if (!Simulator.Instance.SimulateUntilFinished)
                                 {
-                                    if (s.UseStartdate && s.StartDate < Simulator.Instance.SimulationEndDate)
+                                    if (s.UseStartdate && s.StartDate > Simulator.Instance.SimulationEndDate)
                                         continue;
                                 }
                                 actCycle = s.ActivityCycle;
@@ -822,8 +822,8 @@ namespace SimDataStorage
                                 }
                             }
 
-                            // Make sure we continue if not a single vehicle was found
-                            if (objectFound != (byte)1)
+                            // Stop searching the phases once a vehicle was found
+                            if (objectFound == (byte)1)
                                 phase = phaseCount;
                         }
                     }
@@ -962,7 +962,12 @@ namespace SimDataStorage
             int j = 0;
             while (j < this.Count && this[j].TypeGUID != g)
                 j++;
-            return this[j].GetValue(treeInfo, atIndex);
+            if (j < this.Count)
+                return this[j].GetValue(treeInfo, atIndex);
+            GraphicVehicle v = FindVehicleWithUniqueGuid(g);
+            if (v == null)
+                return null;
+            return v.GetValue(treeInfo, atIndex);
         }
         public CommonInfoList GetStructure(List<CommonInfo> treeInfo, int atIndex, ReportType reportType)
         {
