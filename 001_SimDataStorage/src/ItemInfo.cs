@@ -118,7 +118,7 @@ namespace SimDataStorage
 			m_ItemID = itemID;
 
 			// An empty itemID marks a group; any other guid makes a plain item. No object is
-			// stored, so StartMeter, EndMeter and Disabled on such an item throw.
+			// stored, so StartMeter, EndMeter and Disabled on such an item report 0 or false.
 			if (itemID == Guid.Empty)
 			{
 				ItemType = ItemTypeEnum.Group;
@@ -184,7 +184,7 @@ namespace SimDataStorage
 			get
 			{
 				// Groups and SubInfo items report 0 and never touch the wrapped object.
-				if (ItemType == ItemTypeEnum.Item)
+				if (ItemType == ItemTypeEnum.Item && TheObject != null)
 				{
 					//This always gives status data for Dispostion or Execution
 					ItemInfoStatusData status = ((IStatusDataObject)TheObject).GetStatusData<ItemInfoStatusData>();
@@ -201,7 +201,7 @@ namespace SimDataStorage
 		{
 			get
 			{
-				if (ItemType == ItemTypeEnum.Item)
+				if (ItemType == ItemTypeEnum.Item && TheObject != null)
 				{
 					ItemInfoStatusData status = ((IStatusDataObject)TheObject).GetStatusData<ItemInfoStatusData>();
 					return status.GantEnd;
@@ -218,7 +218,7 @@ namespace SimDataStorage
 			get
 			{
 				// A location also counts as disabled when its section is disabled.
-				if (ItemType == ItemTypeEnum.Item)
+				if (ItemType == ItemTypeEnum.Item && TheObject != null)
 				{
 					if(TheObject is SectionData)
 						return ((SectionData)TheObject).Disabled;
@@ -269,6 +269,10 @@ namespace SimDataStorage
 
 			// The planning lists' own sort fields (Type and those after it) keep the order items come in.
 			if (SortField >= FieldTypeEnum.Type)
+				return 0;
+
+			// Two groups carry no object; only their names can be compared.
+			if (ItemType == ItemTypeEnum.Group && ii2.ItemType == ItemTypeEnum.Group && SortField != FieldTypeEnum.Name)
 				return 0;
 
 			// The branch follows this item's object type; both items are assumed to wrap the same
@@ -515,9 +519,17 @@ namespace SimDataStorage
 								RockProfile rp1 = ModelDataHolder.DefinedRockProperties.FindProfile(sd1.RockPropertyGUID);
 								RockProfile rp2 = ModelDataHolder.DefinedRockProperties.FindProfile(sd2.RockPropertyGUID);
 
-								// Both rock guids are assumed to resolve; an unknown guid makes
-								// FindProfile's result null here.
-								int res = rp1.Name.CompareTo(rp2.Name);
+								// A guid that has no defined profile sorts before a named one.
+								if (rp1 == null && rp2 == null)
+									return 0;
+
+								int res = 0;
+								if (rp1 == null)
+									res = -1;
+								else if (rp2 == null)
+									res = 1;
+								else
+									res = rp1.Name.CompareTo(rp2.Name);
 
 								if (SortUp)
 									return res;
