@@ -109,7 +109,7 @@ namespace SimDataStorage
                         }
                         else
                         {
-                            return x + 1;
+                            return x + 1 + idx;
                         }
                     }
                     else
