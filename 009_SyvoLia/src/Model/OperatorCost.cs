@@ -146,7 +146,7 @@ namespace SyvoLia.Baseclasses
 		public string Name {
 			get {return m_Name;}
 			set {
-				if (!(CHelper.Instance.CheckString(Name)))
+				if (!(CHelper.Instance.CheckString(value)))
 					throw new Exception("Operator cost name is invalid!");
 
 				m_Name = value;
