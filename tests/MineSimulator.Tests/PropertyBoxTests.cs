@@ -543,6 +543,41 @@ namespace MineSimulator.Tests
             Assert.False(cycle[0].AreVehiclesNeeded);
         }
 
+        // The same edit, closed with Cancel and kept by answering Yes to the save prompt (each prompt is answered Yes), is
+        // in the cycle as after OK.
+        [Fact]
+        public void ActivityPropertiesKeepAnEditSavedAtCancel()
+        {
+            ActivityForm cycles = NewCycle("T1");
+            ListView inCycle = (ListView)cycles.Controls.Find("listBoxActivitiesInCycle", true)[0];
+            inCycle.Items[0].Selected = true;
+            Application.DoEvents();
+            System.Type messageBox = typeof(MessageBox).GetNestedType("MessageBoxForm", System.Reflection.BindingFlags.NonPublic);
+            bool edited = false;
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Form f = Application.OpenForms.Cast<Form>().LastOrDefault(o => o.Visible && (messageBox.IsInstanceOfType(o) || (!edited && o is ActivityProperties.ActivityPropertiesForm)));
+                    if (f == null)
+                        return;
+                    if (messageBox.IsInstanceOfType(f))
+                    {
+                        f.BeginInvoke((Action)(() => f.Controls.OfType<Button>().Single(b => b.Text == "Yes").PerformClick()));
+                        return;
+                    }
+                    edited = true;
+                    Find<RadioButton>(f, "radioButtonDontNeedVehicle").Checked = true;
+                    f.BeginInvoke((Action)(() => Find<Button>(f, "buttonCancel").PerformClick()));
+                };
+                timer.Start();
+                ((Button)cycles.Controls.Find("buttonProperties", true)[0]).PerformClick();
+            }
+            ActivityCycle cycle = (ActivityCycle)MainWindow.Get(cycles, "CurrentCycle");
+            Assert.True(edited);
+            Assert.False(cycle[0].AreVehiclesNeeded);
+        }
+
         // The fleet screen shows the property control of the vehicle selected in its table, for each vehicle type the
         // new-vehicle dialog makes; a preparation time typed on its General page reaches the vehicle when the screen
         // is saved.

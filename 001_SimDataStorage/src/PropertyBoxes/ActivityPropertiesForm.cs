@@ -215,10 +215,14 @@ namespace SimDataStorage.PropertyBoxes
                         if (!activityControl1.SaveData(TheActivity, out errorMessage))
                         {
                             MessageBox.Show(errorMessage, "Activity error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                            // A failed save on "Yes" also keeps the dialog open. Because
-                            // ModifiedActivity is not set on this path, a later successful close
-                            // through Cancel does not hand the clone back.
+                            // A failed save on "Yes" also keeps the dialog open.
+                            // ModifiedActivity is only set once a save succeeds.
                             DialogResult = DialogResult.None;
+                        }
+                        else
+                        {
+                            ModifiedActivity = TheActivity;
+                            DialogResult = DialogResult.OK;
                         }
 
                         break;
