@@ -214,7 +214,7 @@ namespace SimDataStorage.PropertyBoxes {
         #endregion
 
         private void checkBoxExportAllDefinedItems_CheckedChanged(object sender, System.EventArgs e) {
-            bool en = checkBoxExportAllDefinedItems.Checked;
+            bool en = !checkBoxExportAllDefinedItems.Checked;
             checkBoxDefinedActivityCycles.Enabled = en;
             checkBoxDefinedFaceProfiles.Enabled = en;
             checkBoxDefinedRockProperties.Enabled = en;
