@@ -83,9 +83,9 @@ namespace SimDataStorage.PropertyBoxes
 			if(error != "")
 				return false;
 
-			// Convert.ToInt32 rounds the hour value before scaling, so 1.5 h becomes 2 h and is
-			// stored as 7200 seconds; fractional hours are never kept.
-			TheObject.PeriodLengthInSeconds = Convert.ToInt32(textBoxPeriodLength.Value)*3600;
+			// The hour value is scaled before rounding, so 1.5 h is stored as 5400 seconds;
+			// fractional hours are kept.
+			TheObject.PeriodLengthInSeconds = Convert.ToInt32(Convert.ToDouble(textBoxPeriodLength.Value)*3600);
 			DataStorage.Instance.SaveActivityTable(netFlexGridActivityTimes,ActivityTimeTypeEnum.TimeOnly,1000,null);
 			return true;
 		}
