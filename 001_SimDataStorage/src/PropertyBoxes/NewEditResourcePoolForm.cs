@@ -82,7 +82,10 @@ namespace SimDataStorage.PropertyBoxes
 			}
 			// Starts on the first offered pool. When editing, that is not necessarily the row's
 			// current pool.
-			comboBoxResourcePool.SelectedIndex = 0;
+			if (comboBoxResourcePool.Items.Count > 0)
+				comboBoxResourcePool.SelectedIndex = 0;
+			else
+				buttonOK.Enabled = false;
 		}
 		private void buttonOK_Click(object sender, System.EventArgs e)
 		{
