@@ -368,7 +368,10 @@ namespace SimDataStorage.PropertyBoxes
 					// Reset to original value
 					EnableEvents = false;
 					int i = Convert.ToInt32(netFlexGridMachineTimeData.Rows[e.Row].UserData);
-					netFlexGridMachineTimeData[e.Row,e.Col] = ThisVehicle.TimeData[i];
+					if(i < ThisVehicle.TimeData.Length)
+						netFlexGridMachineTimeData[e.Row,e.Col] = ThisVehicle.TimeData[i];
+					else
+						netFlexGridMachineTimeData[e.Row,e.Col] = "See table";
 					EnableEvents = true;
 				}
 			}
