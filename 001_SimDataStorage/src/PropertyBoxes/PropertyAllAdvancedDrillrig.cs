@@ -235,8 +235,10 @@ namespace SimDataStorage.PropertyBoxes
         /// </summary>
         private void ControlValueChanged(object sender, EventArgs e)
         {
-            // Only a non-empty make is passed on as the new name, though any change still marks
-            // the vehicle dirty.
+            // Only a non-empty make is passed on as the new name, though any user change still
+            // marks the vehicle dirty. Changes made while loading are ignored.
+            if (!EnableEvents)
+                return;
             if (sender == textBoxMake && textBoxMake.Text.Length > 0)
                 NameChangeCallback(null, textBoxMake.Text);
             DirtyCallback();
@@ -264,7 +266,10 @@ namespace SimDataStorage.PropertyBoxes
                     int type = Convert.ToInt32(netFlexGridMachineTimeData.Rows[e.Row].UserData);
                     // The restored value comes from the vehicle, so a rejected edit reverts to the
                     // last saved value, not the last typed one.
-                    netFlexGridMachineTimeData[e.Row, e.Col] = ThisVehicle.TimeData[type];
+                    if (type < ThisVehicle.TimeData.Length)
+                        netFlexGridMachineTimeData[e.Row, e.Col] = ThisVehicle.TimeData[type];
+                    else
+                        netFlexGridMachineTimeData[e.Row, e.Col] = "See table";
                     EnableEvents = true;
                 }
             }
