@@ -395,7 +395,14 @@ namespace SimDataStorage.PropertyBoxes
                     // The row's UserData index gives the stored value to restore after a rejected
                     // entry.
                     int index = Convert.ToInt32(this.netFlexGridMachineTimeData.Rows[e.Row].UserData);
-                    this.netFlexGridMachineTimeData[e.Row, e.Col] = this.ThisVehicle.TimeData[index];
+                    if (index < this.ThisVehicle.TimeData.Length)
+                    {
+                        this.netFlexGridMachineTimeData[e.Row, e.Col] = this.ThisVehicle.TimeData[index];
+                    }
+                    else
+                    {
+                        this.netFlexGridMachineTimeData[e.Row, e.Col] = "See table";
+                    }
                     this.EnableEvents = true;
                 }
             }
