@@ -133,11 +133,10 @@ namespace SimDataStorage.PropertyBoxes
 
             textBoxAcceleration.Value = DataStorage.Instance.Settings.Convert2DistancePerSecond2FromMeterPerSecond2(veh.Acceleration);
             textBoxDeceleration.Value = DataStorage.Instance.Settings.Convert2DistancePerSecond2FromMeterPerSecond2(veh.Deceleration);
-            // Speeds are shown rounded to whole units, so opening and saving without editing can
-            // change the stored value. For example, 4.9 m/s is about 17.64 km/h, shown as 18 and
-            // stored back as 5 m/s.
-            textBoxSpeedUp.Value = Math.Round(DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp), 0);
-            textBoxSpeedFlatAndDown.Value = Math.Round(DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedFlatAndDown), 0);
+            // Speeds are shown unrounded in the user's units, so opening and saving without
+            // editing keeps the stored value.
+            textBoxSpeedUp.Value = DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp);
+            textBoxSpeedFlatAndDown.Value = DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedFlatAndDown);
         }
 
         #endregion
