@@ -125,8 +125,8 @@ namespace SimDataStorage.PropertyBoxes
             textBoxMake.Text = veh.Name;
             labelVehicleType.Text = SyvoLia.Baseclasses.MineVehicle.GetTypeName(veh.Type);
             textBoxBoomLength.Value = DataStorage.Instance.Settings.Convert2SmallDistanceFromMeters(veh.BoomLength);
-            textBoxAcceleration.Value = veh.Acceleration;
-            textBoxDeceleration.Value = veh.Deceleration;
+            textBoxAcceleration.Value = DataStorage.Instance.Settings.Convert2DistancePerSecond2FromMeterPerSecond2(veh.Acceleration);
+            textBoxDeceleration.Value = DataStorage.Instance.Settings.Convert2DistancePerSecond2FromMeterPerSecond2(veh.Deceleration);
             // Speeds are rounded to whole display units. For example, 3 m/s in km/h is 10.8, which
             // shows as 11, and SaveData then stores 11 km/h.
             textBoxSpeedUp.Value = Math.Round(DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp), 0);
