@@ -134,7 +134,7 @@ namespace SimDataStorage.PropertyBoxes{
 				}
 
 				ActivityCycle cycle;
-				if(last != null && last.ActivityCycle.ID != act.ActivityCycle.ID)
+				if(last != null && (last.ActivityCycle == null ? act.ActivityCycle != null : (act.ActivityCycle == null || last.ActivityCycle.ID != act.ActivityCycle.ID)))
 					comboBoxActivityCycle.BackColor = ColorDifferent;
 				else{
 					cycle = act.ActivityCycle;
@@ -230,7 +230,7 @@ namespace SimDataStorage.PropertyBoxes{
 					// section's edited copy or the global one. Only the first section's cycle gets
 					// this pair.
 					if(section.ActivityCycle != null && DataStorage.Instance.DefinedActivityCycles[i].ID == section.ActivityCycle.ID){
-						comboBoxActivityCycle.Items.Add(new ActivityCycleInfo(section.ActivityCycle, null));
+						comboBoxActivityCycle.Items.Add(new ActivityCycleInfo(section.ActivityCycle.Clone(-1), null));
 						// Clone(-1) gives the list its own copies so edits in the activity list do
 						// not alter the defined cycles.
 						comboBoxActivityCycle.Items.Add(new ActivityCycleInfo(DataStorage.Instance.DefinedActivityCycles[i].Clone(-1), string.Format("{0}-Global",(DataStorage.Instance.DefinedActivityCycles[i].Name))));
