@@ -333,7 +333,8 @@ namespace SimDataStorage.PropertyBoxes
         private bool SaveData(out string error)
         {
             error = "";
-            AdvancedGraphicSection[] sections = (AdvancedGraphicSection[])this.SectionList.Clone();
+            AdvancedGraphicSection[] sections = new AdvancedGraphicSection[this.SectionList.Length];
+            this.SectionList.CopyTo(sections, 0);
             AdvancedGraphicSection section = (AdvancedGraphicSection)this.SectionList[0].Clone();
             RockProfileInfo rockProfile = null;
             ActivityCycleInfo activity = null;
