@@ -164,13 +164,17 @@ namespace SimDataStorage.PropertyBoxes
                 /// Verify input data
                 string msg;
                 
-                // Both tables are checked before anything is written. A failed check leaves the
+                // All three tables are checked before anything is written. A failed check leaves the
                 // vehicle unchanged, and all messages are returned together, one per line.
                 if (!DataStorage.Instance.VerifyActivityTable(netFlexGridActivityTimes, true, out msg))
                 {
                     error += msg + "\n";
                 }
                 if (!DataStorage.Instance.VerifyActivityTable(netFlexGridBoltingTimes, true, out msg))
+                {
+                    error += msg + "\n";
+                }
+                if (!DataStorage.Instance.VerifyActivityTable(netFlexGridWiringActivityTimes, true, out msg))
                 {
                     error += msg + "\n";
                 }
@@ -699,6 +703,7 @@ namespace SimDataStorage.PropertyBoxes
                     // The pool list is replaced only when the dialog is confirmed and something
                     // changed.
                     ThisVehicle.ResourcePools = form.ConfiguredList;
+                    DirtyCallback();
 
                     SetResourcePoolInfo();
                 }
