@@ -789,9 +789,9 @@ namespace SimDataStorage.PropertyBoxes
             ResourcePoolsForm f = new ResourcePoolsForm(DataStorage.Instance.GraphicModel, this.ThisVehicle.ResourcePools);
             if (f.ShowDialog() == DialogResult.OK)
             {
-                // The pools are written to the vehicle at once, not in SaveData, and no dirty
-                // callback is raised here.
-                if (f.Dirty) { ThisVehicle.ResourcePools = f.ConfiguredList; SetResourcePoolInfo(); }
+                // The pools are written to the vehicle at once, not in SaveData, and the panel is
+                // flagged dirty.
+                if (f.Dirty) { ThisVehicle.ResourcePools = f.ConfiguredList; this.DirtyCallback(); SetResourcePoolInfo(); }
             }
         }
 
