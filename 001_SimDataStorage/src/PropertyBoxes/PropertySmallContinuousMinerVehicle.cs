@@ -168,10 +168,13 @@ namespace SimDataStorage.PropertyBoxes
                 if (!DataStorage.Instance.VerifyActivityTable(netFlexGridBoltingTimes, true, out err))
                     error += err + "\n";
 
+                if (!DataStorage.Instance.VerifyActivityTable(netFlexGridWiringActivityTimes, true, out err))
+                    error += err + "\n";
+
                 if (!DataStorage.Instance.VerifyActivityTable(netFlexGridShotcreteActivityTimes, true, out err))
                     error += err + "\n";
 
-                // All three tables are checked before anything is written, so a failed save leaves
+                // All four tables are checked before anything is written, so a failed save leaves
                 // the vehicle unchanged and returns every table's message joined by newlines.
                 if (error != "")
                     return false;
