@@ -604,8 +604,9 @@ namespace SimDataStorage.PropertyBoxes
             {
                 if (frm.Dirty)
                 {
-                    // Only the pool list is replaced here, and DirtyCallback is not called.
+                    // The pool list is replaced here, and the vehicle is reported as modified.
                     ThisVehicle.ResourcePools = frm.ConfiguredList;
+                    DirtyCallback();
                     SetResourcePoolInfo();
                 }
             }
