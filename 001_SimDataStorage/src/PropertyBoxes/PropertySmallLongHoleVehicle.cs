@@ -532,6 +532,7 @@ namespace SimDataStorage.PropertyBoxes
 				// a cancelled dialog leaves the old list in place.
 				this.ThisVehicle.ResourcePools = form.ConfiguredList;
 				SetResourcePoolInfo();
+				DirtyCallback();
 			}
 		}
 
