@@ -411,6 +411,7 @@ namespace SimDataStorage.PropertyBoxes
                 // cancelled dialog leaves the vehicle's pools as they were.
                 ThisVehicle.ResourcePools = rpf.ConfiguredList;
                 SetResourcePoolInfo();
+                DirtyCallback();
             }
         }
 
