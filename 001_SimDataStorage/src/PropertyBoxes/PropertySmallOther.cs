@@ -427,6 +427,7 @@ namespace SimDataStorage.PropertyBoxes
 					// The configured list replaces the vehicle's pools straight away, not at
 					// SaveData.
 					ThisVehicle.ResourcePools = Pools.ConfiguredList;
+					this.DirtyCallback(); 
 					this.SetResourcePoolInfo(); 
 				}
 			}
