@@ -444,9 +444,10 @@ namespace SimDataStorage.PropertyBoxes
 			{
 				if (rpf.Dirty)
 				{
-					// The pool list is replaced on the vehicle at once, before SaveData, and no
+					// The pool list is replaced on the vehicle at once, before SaveData, and the
 					// dirty callback is raised here.
 					ThisVehicle.ResourcePools = rpf.ConfiguredList;
+					this.DirtyCallback();
 					SetResourcePoolInfo();
 				}
 			}
