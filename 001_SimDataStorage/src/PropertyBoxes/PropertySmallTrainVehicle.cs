@@ -160,8 +160,11 @@ namespace SimDataStorage.PropertyBoxes
 				// Item 0 is the placeholder entry with no location added by LoadData. This cast
 				// relies on every item being a LocationInfo, and SelectedIndex would be -1 if
 				// nothing was ever selected.
-				LocationInfo li=(LocationInfo)comboBoxIdleLocation.Items[comboBoxIdleLocation.SelectedIndex];
-				ThisVehicle.IdleLocationID=li.LocID;
+				if ( comboBoxIdleLocation.SelectedIndex >= 0 )
+				{
+					LocationInfo li=(LocationInfo)comboBoxIdleLocation.Items[comboBoxIdleLocation.SelectedIndex];
+					ThisVehicle.IdleLocationID=li.LocID;
+				}
 
 				// The box is in hours and the vehicle stores whole seconds. For example, 1.5 h
 				// becomes 5400 s, and any fraction of a second is truncated by the int cast.
@@ -182,8 +185,11 @@ namespace SimDataStorage.PropertyBoxes
 				// Item 0 is the empty ControlObjectInfo, which stands for no work queue. When the
 				// stored GUID matches no listed queue, nothing is selected and SelectedIndex is
 				// -1.
-				ControlObjectInfo coi=(ControlObjectInfo)comboBoxControlObject.Items[comboBoxControlObject.SelectedIndex];
-				ThisVehicle.WorkQueueGUID=coi.GUID;
+				if ( comboBoxControlObject.SelectedIndex >= 0 )
+				{
+					ControlObjectInfo coi=(ControlObjectInfo)comboBoxControlObject.Items[comboBoxControlObject.SelectedIndex];
+					ThisVehicle.WorkQueueGUID=coi.GUID;
+				}
 
 				ThisVehicle.UseStartDate=checkBoxUseStartDate.Checked;
 				ThisVehicle.StartDate=dateTimePickerStartDate.Value;
@@ -980,6 +986,7 @@ namespace SimDataStorage.PropertyBoxes
 			this.buttonResourcePools.Size = new System.Drawing.Size(64, 23);
 			this.buttonResourcePools.TabIndex = 0;
 			this.buttonResourcePools.Text = "Edit...";
+			this.buttonResourcePools.Click += new System.EventHandler(this.buttonResourcePools_Click);
 			// 
 			// labelResourcePool
 			// 
