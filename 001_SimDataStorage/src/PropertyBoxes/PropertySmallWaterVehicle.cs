@@ -397,6 +397,7 @@ namespace SimDataStorage.PropertyBoxes
                     // The configured list replaces the vehicle's pools only when the dialog
                     // reports a change.
                     ThisVehicle.ResourcePools = rpf.ConfiguredList;
+                    DirtyCallback();
                     SetResourcePoolInfo();
                 }
             }
