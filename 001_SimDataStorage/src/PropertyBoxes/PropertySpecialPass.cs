@@ -251,7 +251,13 @@ namespace SimDataStorage.PropertyBoxes
 			timeScheduleControl1.LoadData(TheLocation.AutomaticEmptyTimeSchedule);
 			// Chans and time are shown from the first period only; SaveAutomaticAmounts writes the
 			// same two values into every period.
-			aeo = (AutomaticEmptyObject)TheLocation.AutomaticEmptyList[0];
+			if (TheLocation.AutomaticEmptyList.Count > 0)
+				aeo = (AutomaticEmptyObject)TheLocation.AutomaticEmptyList[0];
+			else
+			{
+				aeo = new AutomaticEmptyObject(6.0 * 3600.0, 1000.0);
+				aeo.ChansToAutomaticEmpty = 100;
+			}
 			checkBoxCompleteAutomaticEmpty.Checked = loc.MustCompleteAutomaticEmpty;
 			textBoxAutomaticChans.Value = aeo.ChansToAutomaticEmpty;
 			textBoxAutomaticTime.Value = aeo.TimeBetweenAutomaticEmpty / 3600.0;
