@@ -388,6 +388,7 @@ namespace SimDataStorage.PropertyBoxes
             this.IDCancel.Name = "IDCancel";
             this.IDCancel.TabIndex = 2;
             this.IDCancel.Text = "Cancel";
+            this.IDCancel.Click += new System.EventHandler(this.IDCancel_Click);
             // 
             // labelName
             // 
@@ -593,6 +594,7 @@ namespace SimDataStorage.PropertyBoxes
             this.textBoxMaxCapacity.Tag = null;
             this.textBoxMaxCapacity.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.textBoxMaxCapacity.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.UpDown;
+            this.textBoxMaxCapacity.ValueChanged += new System.EventHandler(this.ControlValueChanged);
             // 
             // label2
             // 
