@@ -272,6 +272,11 @@ namespace SimDataStorage.PropertyBoxes
 				// by GUID.
 				ResourcePools.RemoveAt(i);
 
+				if (ri.EditButton != null)
+					ri.EditButton.Dispose();
+				if (ri.RemoveButton != null)
+					ri.RemoveButton.Dispose();
+
 				for (i = 1; i < netFlexGridResourcePools.Rows.Count; i++)
 					if (((RowInfo)netFlexGridResourcePools.Rows[i].UserData).PoolInfo.ResourcePoolGuid == 
 						ri.PoolInfo.ResourcePoolGuid)
