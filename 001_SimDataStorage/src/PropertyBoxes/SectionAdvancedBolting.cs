@@ -873,7 +873,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void comboBoxRockProfile_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if (SectionList != null)
+			if (SectionList != null && EnableEvents)
 			{
 				// Index 0 is NONE, whose GUID is written to the sections like any other profile's
 				// GUID.
@@ -896,7 +896,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void comboBoxActivityCycle_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if (SectionList != null)
+			if (SectionList != null && EnableEvents)
 			{
 				ActivityCycleInfo ActivityInfo = null;
 				if (this.comboBoxActivityCycle.SelectedIndex>=0)
@@ -939,7 +939,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void comboBoxDrillBit_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if (SectionList != null)
+			if (SectionList != null && EnableEvents)
 			{
 				// -1 is used as the "no drill bit" ID because 0 is a valid ID.
 				int ID = -1;	// As 0 is also valid index
@@ -1001,7 +1001,7 @@ namespace SimDataStorage.PropertyBoxes
 				try
 				{
 					AdvancedGraphicSection Section = null;
-					int Length = System.Convert.ToInt32(this.textBoxBoltLength.Value);
+					double Length = System.Convert.ToDouble(this.textBoxBoltLength.Value);
 
 					for (int i = 0; i < SectionList.Length; i++)
 					{
@@ -1034,7 +1034,8 @@ namespace SimDataStorage.PropertyBoxes
 				for (int i = 0; i < SectionList.Length; i++)
 				{
 					Section = (AdvancedGraphicSection)SectionList[i];
-					Section.BoltProperties.BoltID = ID;
+					if (EnableEvents)
+						Section.BoltProperties.BoltID = ID;
 				}
 
 				// Show information box for combines bolt/cement materials
@@ -1094,6 +1095,8 @@ namespace SimDataStorage.PropertyBoxes
 					for (int i = 0; i < SectionList.Length; i++)
 					{
 						Section = (AdvancedGraphicSection)SectionList[i];
+						if (Section.ActivityCycle == null)
+							continue;
 
 						for (int a = 0; a < ActivityDirtyFlags.Length; a++)
 						{
@@ -1147,7 +1150,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void textBoxMineArea_ValueChanged(object sender, System.EventArgs e)
 		{
-			if (SectionList != null)
+			if (SectionList != null && EnableEvents)
 			{
 				try
 				{
@@ -1171,7 +1174,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void textBoxRoundLength_ValueChanged(object sender, System.EventArgs e)
 		{
-			if (SectionList != null)
+			if (SectionList != null && EnableEvents)
 			{
 				try
 				{
@@ -1220,7 +1223,8 @@ namespace SimDataStorage.PropertyBoxes
 				for (int i = 0; i < SectionList.Length; i++)
 				{
 					Section = (AdvancedGraphicSection)SectionList[i];
-					Section.BoltProperties.CementID = ID;
+					if (EnableEvents)
+						Section.BoltProperties.CementID = ID;
 
 					// Get default value
 					if (curCement != null)
@@ -1243,7 +1247,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void textBoxLength_ValueChanged(object sender, System.EventArgs e)
 		{
-			if (SectionList != null)
+			if (SectionList != null && EnableEvents)
 			{
 				try
 				{
@@ -1269,7 +1273,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void textBoxCementWC_ValueChanged(object sender, System.EventArgs e)
 		{
-			if (SectionList != null)
+			if (SectionList != null && EnableEvents)
 			{
 				try
 				{
@@ -1292,7 +1296,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void textBoxCementAmountPerMeter_ValueChanged(object sender, System.EventArgs e)
 		{
-			if (SectionList != null)
+			if (SectionList != null && EnableEvents)
 			{
 				try
 				{
