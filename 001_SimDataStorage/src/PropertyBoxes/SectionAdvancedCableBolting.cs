@@ -31,6 +31,7 @@ namespace SimDataStorage.PropertyBoxes
 		private GraphicSection[] SectionList;
 		private bool initialized = false;
 		private bool TextDirty = false;
+		private bool RepeatPatternDirty = false;
 		private System.Drawing.Color SectionColor;
 		DirtyDelegate DirtyCallback;
 		bool[] ActivityDirtyFlags;
@@ -130,8 +131,8 @@ namespace SimDataStorage.PropertyBoxes
 		/// </summary>
 		public override void LoadData(GraphicSection[] sections, bool makeComparingRun)
 		{
-			// Only textBoxName_TextChanged checks this flag. The ValueChanged and
-			// SelectedIndexChanged handlers still run while values are assigned below.
+			// The TextChanged, SelectedIndexChanged, length and area handlers check this flag.
+			// The other ValueChanged handlers still run while values are assigned below.
 			EnableEvents = false;
 			// Drops the per-section "-Local" entry added on the previous load, so it is not
 			// duplicated when a new set of sections is shown.
@@ -306,11 +307,9 @@ namespace SimDataStorage.PropertyBoxes
 					}
 					else
 					{
-						textBoxRepeatPattern.Value = ((GraphicAdvancedCableBoltActivity)editSection.CableBoltProperties).RepeatPatternDistance;
+						// Shown in small distance units.
+						textBoxRepeatPattern.Value = DataStorage.Instance.Settings.Convert2SmallDistanceFromMeters(((GraphicAdvancedCableBoltActivity)editSection.CableBoltProperties).RepeatPatternDistance);
 					}
-					// Runs for every section regardless of the check above and replaces the
-					// unconverted value with the value in small distance units.
-					textBoxRepeatPattern.Value = DataStorage.Instance.Settings.Convert2SmallDistanceFromMeters(((GraphicAdvancedCableBoltActivity)editSection.CableBoltProperties).RepeatPatternDistance);
 
 					// Check drilling pattern ID
 					if (currentSection != null && ((GraphicAdvancedCableBoltActivity)currentSection.CableBoltProperties).DrillPatternID != ((GraphicAdvancedCableBoltActivity)editSection.CableBoltProperties).DrillPatternID )
@@ -376,8 +375,8 @@ namespace SimDataStorage.PropertyBoxes
 								if (material.ID == id)
 								{
 									// Setting SelectedIndex to its current value raises no event,
-									// so the handler is called directly to refresh the cement W/C
-									// value and the enabled state of the cement fields.
+									// so the handler is called directly to refresh the enabled
+									// state of the cement fields.
 									if ( comboBoxCement.SelectedIndex == j )
 									{
 										comboBoxCement_SelectedIndexChanged(null, null);
@@ -440,6 +439,7 @@ namespace SimDataStorage.PropertyBoxes
 			// Clears any name edit flagged while the boxes were being filled, so leaving the name
 			// box does not rename the sections.
 			TextDirty = false;
+			RepeatPatternDirty = false;
 			EnableEvents = true;
 		}
 
@@ -804,7 +804,7 @@ namespace SimDataStorage.PropertyBoxes
 		/// </summary>
 		private void comboBoxRockProfile_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			if (SectionList != null)
+			if (SectionList != null && EnableEvents)
 			{
 				RockProfileInfo rock = (RockProfileInfo)comboBoxRockProfile.Items[comboBoxRockProfile.SelectedIndex];
 				Guid guid = Guid.Empty;
@@ -831,7 +831,7 @@ namespace SimDataStorage.PropertyBoxes
 		/// </summary>
 		private void comboBoxActivityCycle_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			if (SectionList != null)
+			if (SectionList != null && EnableEvents)
 			{
 				// Get selected item
 				ActivityCycleInfo info = null;
@@ -878,7 +878,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void comboBoxDrillBit_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			if (SectionList != null)
+			if (SectionList != null && EnableEvents)
 			{
 				// Get selected item
 				int id = -1;
@@ -968,7 +968,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void comboBoxDrillPattern_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			if (SectionList != null)
+			if (SectionList != null && EnableEvents)
 			{
 				int id = -1;
 				DrillPatternInfo info = (DrillPatternInfo)comboBoxDrillPattern.Items[comboBoxDrillPattern.SelectedIndex];
@@ -993,7 +993,7 @@ namespace SimDataStorage.PropertyBoxes
 		/// </summary>
 		private void textBoxRepeatPattern_Leave(object sender, EventArgs e)
 		{
-			if (SectionList != null)
+			if (SectionList != null && RepeatPatternDirty)
 			{
 				try
 				{
@@ -1023,6 +1023,14 @@ namespace SimDataStorage.PropertyBoxes
 			}
 		}
 
+		private void textBoxRepeatPattern_TextChanged(object sender, EventArgs e)
+		{
+			if (EnableEvents)
+			{
+				RepeatPatternDirty = true;
+			}
+		}
+
 		private void textBoxMineArea_ValueChanged(object sender, EventArgs e)
 		{
 			if (SectionList != null)
@@ -1032,6 +1040,10 @@ namespace SimDataStorage.PropertyBoxes
 					AdvancedGraphicSection editSection = null;
 					// Area is stored as an integer. The box's validation requires at least 1.
 					int i = Convert.ToInt32(textBoxMineArea.Value);
+					if (!EnableEvents)
+					{
+						return;
+					}
 					for (int j = 0; j < SectionList.Length; j++)
 					{
 						editSection = (AdvancedGraphicSection)SectionList[j];
@@ -1090,6 +1102,10 @@ namespace SimDataStorage.PropertyBoxes
 				}
 
 				textBoxCementAmountPerMeter.Enabled = textBoxCementWC.Enabled = !(mat == null || mat.ID < 0);
+				if (!EnableEvents)
+				{
+					return;
+				}
 
 				// Loop through sections
 				AdvancedGraphicSection editSection = null;
@@ -1125,6 +1141,10 @@ namespace SimDataStorage.PropertyBoxes
 				{
 					AdvancedGraphicSection editSection = null;					
 					double length = Convert.ToDouble(textBoxLength.Value);
+					if (!EnableEvents)
+					{
+						return;
+					}
 					// Convert to default units
 					length = DataStorage.Instance.Settings.Convert2MetersFromSmallDistance(length);
 					
@@ -1420,6 +1440,7 @@ namespace SimDataStorage.PropertyBoxes
 			this.textBoxRepeatPattern.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			this.textBoxRepeatPattern.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.UpDown;
 			this.textBoxRepeatPattern.Leave += new System.EventHandler(this.textBoxRepeatPattern_Leave);
+			this.textBoxRepeatPattern.TextChanged += new System.EventHandler(this.textBoxRepeatPattern_TextChanged);
 			// 
 			// labelRingSpacing
 			// 
