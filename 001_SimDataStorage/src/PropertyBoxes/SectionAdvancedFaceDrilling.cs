@@ -115,8 +115,8 @@ namespace SimDataStorage.PropertyBoxes
 
 		public override void LoadData(GraphicSection[] sections,bool makeComparingRun)
 		{
-			// In the shown code this flag only gates TextDirty. The other change handlers still
-			// run while values are loaded, and they see the new SectionList from the line below.
+			// This flag gates TextDirty and the change handlers while values are loaded, so
+			// loading does not write the shown values back into the sections.
 			EnableEvents = false;
 			// This must run before the new sections are read, so the "-Local" item from the
 			// previous selection does not stay in the list next to the new one.
@@ -750,7 +750,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void comboBoxRockProfile_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if(SectionList!=null) {
+			if(SectionList!=null && EnableEvents) {
 				RockProfileInfo rInfo = (RockProfileInfo)comboBoxRockProfile.Items[comboBoxRockProfile.SelectedIndex];
 				System.Guid rProfile = System.Guid.Empty;
 				if(rInfo!=null) {
@@ -769,7 +769,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void comboBoxActivityCycle_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if(SectionList!=null) {
+			if(SectionList!=null && EnableEvents) {
 				ActivityCycleInfo acInfo = null;
 				if(comboBoxActivityCycle.SelectedIndex>=0) {
 					acInfo = (ActivityCycleInfo)comboBoxActivityCycle.Items[this.comboBoxActivityCycle.SelectedIndex];
@@ -831,7 +831,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void comboBoxDrillBit_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if(SectionList!=null) {
+			if(SectionList!=null && EnableEvents) {
 				int drillBit = -1;
 				MaterialInformation drillBitType = ((MaterialInformation)comboBoxSmallDrillBit.Items[comboBoxSmallDrillBit.SelectedIndex]);
 				if(drillBitType!=null) {
@@ -919,7 +919,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void comboBoxBigDrillBit_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if(SectionList!=null) {
+			if(SectionList!=null && EnableEvents) {
 				int drillBit = -1;
 				MaterialInformation drillBitType = ((MaterialInformation)comboBoxBigDrillBit.Items[comboBoxBigDrillBit.SelectedIndex]);
 				if(drillBitType!=null) {
@@ -951,7 +951,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void textBoxMineArea_ValueChanged(object sender, System.EventArgs e)
 		{
-			if(SectionList!=null) {
+			if(SectionList!=null && EnableEvents) {
 				try{
 					AdvancedGraphicSection curSection = null;
 					int area = Convert.ToInt32(this.textBoxMineArea.Value);
@@ -966,7 +966,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void textBoxLength_ValueChanged(object sender, System.EventArgs e)
 		{
-			if(SectionList!=null) {
+			if(SectionList!=null && EnableEvents) {
 				try{
 					AdvancedGraphicSection curSection = null;
 					// The length is displayed in local units
