@@ -121,7 +121,7 @@ namespace SimDataStorage.PropertyBoxes
 			// exists.
 			RemoveSectionActivityCycle();
 
-			SectionList = sections;
+			SectionList = null;
 
 			// Every section is compared with the first one, not with its neighbour, because
 			// prevSection is set only after index 0.
@@ -325,6 +325,7 @@ namespace SimDataStorage.PropertyBoxes
 				}
 			}
 			// Events are turned back on only after every control has been filled.
+			SectionList = sections;
 			TextDirty = false;
 			EnableEvents = true;
 		}
