@@ -694,7 +694,7 @@ namespace SimDataStorage.PropertyBoxes
 		#region Development
 		private void comboBoxRockProfile_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if (SectionList != null)
+			if (SectionList != null && EnableEvents)
 			{
 				// The handler writes to all selected sections at once; index 0 ("none") gives a
 				// profile whose GUID is written as is.
@@ -716,7 +716,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void comboBoxActivityCycle_SelectedIndexChanged(object sender, System.EventArgs e)
 		{			
-			if (SectionList != null)
+			if (SectionList != null && EnableEvents)
 			{
 				ActivityCycleInfo info = null;
 				if (this.comboBoxActivityCycle.SelectedIndex >= 0)
@@ -759,7 +759,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void comboBoxDrillBit_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if (this.SectionList != null)
+			if (this.SectionList != null && EnableEvents)
 			{
 				int bit = -1;
 				MaterialInformation info = (MaterialInformation)this.comboBoxDrillBit.Items[this.comboBoxDrillBit.SelectedIndex];
@@ -866,7 +866,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void comboBoxDrillPattern_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if (this.SectionList != null)
+			if (this.SectionList != null && EnableEvents)
 			{
 				int pattern = -1;
 				DrillPatternInfo info = (DrillPatternInfo)this.comboBoxDrillPattern.Items[this.comboBoxDrillPattern.SelectedIndex];
@@ -887,7 +887,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void comboBoxRod_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if (this.SectionList != null)
+			if (this.SectionList != null && EnableEvents)
 			{
 				int bit = -1;
 				MaterialInformation info = (MaterialInformation)this.comboBoxRod.Items[this.comboBoxRod.SelectedIndex];
@@ -925,7 +925,7 @@ namespace SimDataStorage.PropertyBoxes
 		/// </summary>
 		private void textBoxMineArea_ValueChanged(object sender, System.EventArgs e)
 		{
-			if (SectionList != null)
+			if (SectionList != null && EnableEvents)
 			{
 				try
 				{
@@ -948,11 +948,11 @@ namespace SimDataStorage.PropertyBoxes
 
 		/// <summary>
 		/// Unlike burden, which is written when the box is left, this is written on every value
-		/// change, including the changes LoadData makes; the same holds for length and area.
+		/// change made outside LoadData; the same holds for length and area.
 		/// </summary>
 		private void textBoxMaxLengthPerDrillsite_ValueChanged(object sender, System.EventArgs e)
 		{		
-			if (SectionList != null)
+			if (SectionList != null && EnableEvents)
 			{
 				try
 				{
@@ -974,7 +974,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void textBoxLength_ValueChanged(object sender, System.EventArgs e)
 		{		
-			if (SectionList != null)
+			if (SectionList != null && EnableEvents)
 			{
 				try
 				{
