@@ -128,6 +128,8 @@ namespace SimDataStorage.PropertyBoxes
 					error+= "Dates for performance must come in order!\n";
 				}
 				minDate= dt;
+				if (DataType == DataTypeEnum.MultiIntegers)
+					continue;
 				value= Convert.ToInt32(netFlexGridTimes[i, 1]);
 				if (value < 1 || value > 100)	
 				{
