@@ -596,13 +596,12 @@ namespace SimDataStorage.PropertyBoxes
          set
          {
             valueCaption = value;
-            // The caption is only written when the value column exists, but the column is
-            // autosized either way.
+            // The caption is only written, and the column autosized, when the value column exists.
             if(netFlexGridPeriods.Cols.Count == 4)
             {
                netFlexGridPeriods.Cols[3].Caption = ValueCaption;
+               netFlexGridPeriods.AutoSizeCol(3);
             }
-            netFlexGridPeriods.AutoSizeCol(3);
             netFlexGridPeriods.OnRowColChanged();
          }
          get
@@ -624,7 +623,7 @@ namespace SimDataStorage.PropertyBoxes
                valueFactor = value;
             // Loop all rows
             TimeSchedulePeriod period = null;
-            for(int i = 1; i < netFlexGridPeriods.Rows.Count; i++)
+            for(int i = 1; i < netFlexGridPeriods.Rows.Count && netFlexGridPeriods.Cols.Count == 4; i++)
             {
                // Get the users data
                period = (TimeSchedulePeriod)netFlexGridPeriods.Rows[i].UserData;
@@ -663,7 +662,8 @@ namespace SimDataStorage.PropertyBoxes
                else
                {
                   // Save current data
-                  SaveMethod2Data(Schedule[0]);
+                  if(EnableEvents)
+                     SaveMethod2Data(Schedule[0]);
                }
                CurrentPeriod = period;
             }
@@ -735,7 +735,10 @@ namespace SimDataStorage.PropertyBoxes
          int srcTop = netFlexGridMethod2Data.Rows[netFlexGridMethod2Data.Rows.Count-1].Bottom;
          // Add a row
          Row row = netFlexGridMethod2Data.Rows.Add();
+         EnableEvents = false;
          PrintMethod2(null, row);
+         EnableEvents = true;
+         SaveMethod2Data(checkBoxDataPerPeriod.Checked ? CurrentPeriod : Schedule[0]);
          int dstTop = netFlexGridMethod2Data.Rows[netFlexGridMethod2Data.Rows.Count-1].Bottom;
          int heightDif = dstTop - srcTop;
          netFlexGridMethod2Data.SetMaximumSize(new Size(netFlexGridMethod2Data.Width, dstTop + 10));
@@ -756,6 +759,7 @@ namespace SimDataStorage.PropertyBoxes
 
             // Remove a row
             netFlexGridMethod2Data.Rows.Remove(netFlexGridMethod2Data.Row);
+            SaveMethod2Data(checkBoxDataPerPeriod.Checked ? CurrentPeriod : Schedule[0]);
 
             int dstTop = netFlexGridMethod2Data.Rows[netFlexGridMethod2Data.Rows.Count-1].Bottom;
             int heightDif = dstTop - srcTop;
@@ -864,16 +868,16 @@ namespace SimDataStorage.PropertyBoxes
             switch(e.Col)
             {
                case 1:
-                  velocities[e.Row-1][0] = Convert.ToDouble(netFlexGridMethod2Data[e.Row, e.Col]);
+                  velocities[e.Row-1][0] = Convert.ToDouble(netFlexGridMethod2Data[e.Row, e.Col])*3600.0;
                   break;
                case 2:
-                  velocities[e.Row-1][1] = Convert.ToDouble(netFlexGridMethod2Data[e.Row, e.Col]);
+                  velocities[e.Row-1][1] = Convert.ToDouble(netFlexGridMethod2Data[e.Row, e.Col])*3600.0;
                   break;
                case 3:
-                  velocities[e.Row-1][2] = Convert.ToDouble(netFlexGridMethod2Data[e.Row, e.Col]);
+                  velocities[e.Row-1][2] = Convert.ToDouble(netFlexGridMethod2Data[e.Row, e.Col])*3600.0;
                   break;
                case 4:
-                  velocities[e.Row-1][3] = Convert.ToDouble(netFlexGridMethod2Data[e.Row, e.Col]);
+                  velocities[e.Row-1][3] = Convert.ToDouble(netFlexGridMethod2Data[e.Row, e.Col])*3600.0;
                   break;
             }
             Dirty = true;
