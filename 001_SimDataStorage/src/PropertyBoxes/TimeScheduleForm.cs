@@ -433,6 +433,7 @@ namespace SimDataStorage.PropertyBoxes
 					}
 					else
 						PrintMethod2Values(period);
+					PrintTimes(period);
 					CurrentPeriod=period;
 				}
 			}
