@@ -137,7 +137,9 @@ namespace SimDataStorage
 								comboBoxRockProfile.SelectedIndex=0;
 						}
 					}
-					if(firstSect!=null && firstSect.ActivityCycle.ID!=thisSect.ActivityCycle.ID)
+					if(firstSect!=null && (firstSect.ActivityCycle==null || thisSect.ActivityCycle==null
+						? firstSect.ActivityCycle!=thisSect.ActivityCycle
+						: firstSect.ActivityCycle.ID!=thisSect.ActivityCycle.ID))
 							this.comboBoxActivityCycle.BackColor=ColorDifferent;
 					else
 					{
@@ -248,11 +250,11 @@ namespace SimDataStorage
 					for(i=0;(lists!=null)  && i<DataStorage.Instance.DefinedActivityCycles.Count;i++)
 					{
 						// When a global cycle matches the first section's cycle, two entries are
-						// added. The first is the section's own instance, and the second is a
+						// added. The first is a copy of the section's own cycle, and the second is a
 						// fresh global clone labelled "<name>-Global".
 						if(gs.ActivityCycle!=null && DataStorage.Instance.DefinedActivityCycles[i].ID==gs.ActivityCycle.ID)
 						{
-							comboBoxActivityCycle.Items.Add(new ActivityCycleInfo(gs.ActivityCycle, null));
+							comboBoxActivityCycle.Items.Add(new ActivityCycleInfo(gs.ActivityCycle.Clone(-1), null));
 							comboBoxActivityCycle.Items.Add(new ActivityCycleInfo(
 								DataStorage.Instance.DefinedActivityCycles[i].Clone(-1), 
 								String.Format("{0}-Global", DataStorage.Instance.DefinedActivityCycles[i].Name)));
