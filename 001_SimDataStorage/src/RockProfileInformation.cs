@@ -56,9 +56,11 @@ namespace SimDataStorage
             }
             set 
             {
-                // Writes through to the wrapped profile too, so setting Name on an instance built
-                // from a name only throws on the null Rock.
-                RockName = Rock.Name = value;
+                // Writes through to the wrapped profile too, when one is present; an instance built
+                // from a name only just keeps the name.
+                if (Rock != null)
+                    Rock.Name = value;
+                RockName = value;
             }
         }
 
