@@ -92,6 +92,7 @@ namespace SimDataStorage
         {
             ClientDataThread = new Thread(ClientDataProcess);
             ClientDataThread.Start();
+            ClientPollThreadShouldStop = false;
             ClientPollThread = new Thread(ClientPoll);
             ClientPollThread.Start();
         }
@@ -109,6 +110,8 @@ namespace SimDataStorage
         public void StatusChanged(Guid simulationID, ClientStatusEnum status, string message, DateTime currentSimulationTime)
         {
 
+            lock (SimulationClientList)
+            {
             switch (status)
             {
                 case ClientStatusEnum.ClientStarted:
@@ -130,6 +133,7 @@ namespace SimDataStorage
                         SimulationClientList.Remove(ciToRemove);
                     }
                     break;
+            }
             }
 
             lock (LockObject)
@@ -280,9 +284,14 @@ namespace SimDataStorage
             {
                 if (SimulationClientList != null && SimulationClientList.Count > 0)
                 {
-                    for (int i = 0; i < SimulationClientList.Count; i++)
+                    List<SimulationClientInfo> clients;
+                    lock (SimulationClientList)
                     {
-                        ci = SimulationClientList[i]; 
+                        clients = new List<SimulationClientInfo>(SimulationClientList);
+                    }
+                    for (int i = 0; i < clients.Count; i++)
+                    {
+                        ci = clients[i]; 
                         try
                         {
                             if (SimulationModelManager.IsSimulationRunningRemotely(ci.SimulationID))
