@@ -1,4 +1,7 @@
 using System;
+using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using Framework.Serialization;
 using SyvoLia.Baseclasses;
 using Xunit;
@@ -31,6 +34,38 @@ namespace SyvoLia.Tests
             Assert.Equal(new double[] { 10, 20, 40 }, back.GetDistribution(face1).ValueList);
             Assert.Equal(new double[] { 5, 6, 7 }, back.GetDistribution(face2).ValueList);
             Assert.Equal(DistributionInfo.DistributionEnum.Triangular, back.GetDistribution(face2).DistributionType);
+        }
+
+        /// <summary>
+        /// A vehicle cost as version 1 wrote it: 8 diesel hour costs with the maintenance cost as a ninth.
+        /// </summary>
+        [Serializable]
+        private class VehicleCostVersion1 : ISerializable
+        {
+            public void GetObjectData(SerializationInfo info, StreamingContext context)
+            {
+                info.SetType(typeof(VehicleCost));
+                info.AddValue("vcVersion", 1);
+                info.AddValue("vcID", 7);
+                info.AddValue("vcName", "Hauler");
+                info.AddValue("vcInvestment", 500000L);
+                info.AddValue("vcWriteOff", 5);
+                info.AddValue("vcAnnualWriteOff", 100000L);
+                info.AddValue("vcHourCosts", new double[] { 1, 2, 3, 4, 5, 6, 7, 8, 40 });
+            }
+        }
+
+        [Fact]
+        public void VehicleCostOfVersion1IsRead()
+        {
+            BinaryFormatter formatter = new BinaryFormatter();
+            MemoryStream ms = new MemoryStream();
+            formatter.Serialize(ms, new VehicleCostVersion1());
+            ms.Position = 0;
+            VehicleCost cost = (VehicleCost)formatter.Deserialize(ms);
+
+            Assert.Equal(40, cost.MaintenanceCost);
+            Assert.Equal(8, cost.GetHourCost(VehicleCost.CostGroupEnum.DieselHours, VehicleCost.CostTypeEnum.WearTear));
         }
     }
 }

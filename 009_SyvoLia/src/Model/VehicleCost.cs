@@ -152,7 +152,7 @@ namespace SyvoLia.Baseclasses
                         if (DieselHourCosts.Length != VehicleCost.DieselHourCostCount)
                         {
                             double[] hc = new double[VehicleCost.DieselHourCostCount];
-                            Array.Copy(DieselHourCosts, 0, hc, 0, DieselHourCosts.Length);
+                            Array.Copy(DieselHourCosts, 0, hc, 0, Math.Min(DieselHourCosts.Length, VehicleCost.DieselHourCostCount));
 
                             DieselHourCosts = hc;
                         }
