@@ -131,8 +131,6 @@ namespace DriveDevelopment
 					}
 					this.development = info.GetBoolean("devsecDevelopment");
 					this.available = info.GetBoolean("devsecAvailable");
-					this.directed = info.GetBoolean("devsecDirected");
-					this.reversed = info.GetBoolean("devsecReversed");
 					break;						
 				case 2:
 					planned = (Section)info.GetValue("devsecSection", typeof(Section));
