@@ -163,6 +163,9 @@ namespace IMOService
                         {
                             if (inputProcessingServiceChannel.Connect(Uid))
                             {
+                                OptimizerWcfServiceCallback.ScheduleComplete = false;
+                                OptimizerWcfServiceCallback.LastStatus = null;
+                                maxTimeout = timeout;
                                 inputProcessingServiceChannel.RunIndipendentSchedulingCycle();
                                 while (maxTimeout > 0 && !OptimizerWcfServiceCallback.ScheduleComplete)
                                 {
