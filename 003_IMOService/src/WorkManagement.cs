@@ -127,6 +127,8 @@ namespace IMOService
 
         private DateTime InitialStartTime = DateTime.MinValue;
 
+        private int savedEventIndex = 0;
+
         protected static readonly int VehicleLinksEmpty = BitVector32.CreateMask();
 
         private StatusInfo status = new StatusInfo();
@@ -770,6 +772,7 @@ namespace IMOService
             LocationIDs.Clear();
             pendingDispatches.Clear();
             checkRequestsCalled = false;
+            savedEventIndex = 0;
 
             for (int i = 0; i < ModelData.Vehicles.Count; i++)
             {
@@ -949,10 +952,13 @@ namespace IMOService
                         Logger.WarnFormat("Vehicle {0} is becoming available, but hasn't any ongoing non-availability set!", link.ImoName);
                     e = VehicleStatus[vehID].OngoingNonAvailablability;
 
-                    var urlSet = string.Format("{0}/{1}", DeleteVehicleAvailableUrl, e.Id);
-                    var result = CallUrl(urlSet, null, null, WebRequestMethodEnum.Delete, true, out error);
-                    if (result == null && LogActivity)
-                            Logger.ErrorFormat("Call to delete vehicle available failed: {0}", error == null ? "no error code" : error);
+                    if (e != null)
+                    {
+                        var urlSet = string.Format("{0}/{1}", DeleteVehicleAvailableUrl, e.Id);
+                        var result = CallUrl(urlSet, null, null, WebRequestMethodEnum.Delete, true, out error);
+                        if (result == null && LogActivity)
+                                Logger.ErrorFormat("Call to delete vehicle available failed: {0}", error == null ? "no error code" : error);
+                    }
                     VehicleStatus[vehID].OngoingNonAvailablability = null;
                 }
                 else
@@ -1307,6 +1313,9 @@ namespace IMOService
                             if (ActivityCallback != null)
                                 ActivityCallback(null);
 
+                            if (settings.SchedulerEventsMode == UserSettings.SchedulerEventModeEnum.Recorded && !saveEvent)
+                                SaveEventInfo(null);
+
                             return info;
                         }
 
@@ -1338,6 +1347,9 @@ namespace IMOService
             try
             {
                 sr = new StreamReader(settings.EventFile);
+                for (int i = 0; i < savedEventIndex; i++)
+                    sr.ReadLine();
+                savedEventIndex++;
                 string s = sr.ReadLine();
                 if (s == null)
                     return null;
@@ -1457,7 +1469,7 @@ namespace IMOService
                                     LinkInfo li = GetVehicleLink(vehID);
                                     string[] reasons = { "Flat tyre", "Engine malfunction", "Hydraulic failure", "Power failure" };
                                     int index = rnd.Next(0, reasons.Length);
-                                    PauseTask(vehID, loc, null, (int)duration, "-" + li.ImoName, reasons[index]);
+                                    PauseTask(vehID, loc, null, (int)duration, li == null ? null : "-" + li.ImoName, reasons[index]);
                                     UpdateProgress(vehID, VehicleStatus[vehID].NextAssignedTask, duration, AdditionalTimeTypeEnum.ReportAdditionalBreakTime, av);
                                 }
                                 break;
@@ -1655,7 +1667,7 @@ namespace IMOService
 
                         wt = LocationStatus[loc.ID].CurrentNonVehicleTask;
 
-                        LogMessage(string.Format("Activity {0} finishes at location {1}", wt.Name, loc == null ? "None" : loc.LocationName));
+                        LogMessage(string.Format("Activity {0} finishes at location {1}", wt == null ? "None" : wt.Name, loc == null ? "None" : loc.LocationName));
                         if (ActivityCallback != null)
                             ActivityCallback(string.Format("Finish task at {0}", loc.LocationName));
 
@@ -1760,7 +1772,7 @@ namespace IMOService
                 Thread.Sleep(settings.DelayAfterEachStartOrFinishTaskCall);
 
             // check for deviation in planned/actual time end
-            DateTime dtPlanned = DateTime.MinValue == wt.EstimatedEnd ? wt.PlannedEnd : wt.EstimatedEnd;
+            DateTime dtPlanned = wt == null ? TheSimulator.CurrentSimulationDate : (DateTime.MinValue == wt.EstimatedEnd ? wt.PlannedEnd : wt.EstimatedEnd);
 
             double delay = (dtPlanned - TheSimulator.CurrentSimulationDate).TotalSeconds;
 
@@ -2244,6 +2256,11 @@ namespace IMOService
                         {
                             if (requestMethod == WebRequestMethodEnum.Delete)
                                 req.Method = "DELETE";
+                            else if (requestMethod == WebRequestMethodEnum.Put)
+                            {
+                                req.Method = "PUT";
+                                req.ContentLength = 0;
+                            }
                         }
 
                         resp = (HttpWebResponse)req.GetResponse();
@@ -2387,7 +2404,14 @@ namespace IMOService
                 {
                     ImoStatus.CommunicationState = CommunicationStateEnum.Failure;
                     ImoStatus.CommunicationFailureState = error;
-                    Thread.Sleep(ImoStatus.RetryInterval);
+                    try
+                    {
+                        Thread.Sleep(ImoStatus.RetryInterval);
+                    }
+                    catch (ThreadInterruptedException)
+                    {
+                        break;
+                    }
                     continue;
                 }
                 ImoStatus.CommunicationState = CommunicationStateEnum.Connected;
@@ -2719,6 +2743,8 @@ namespace IMOService
             {
                 if (sr != null)
                     sr.Close();
+                if (resp != null)
+                    resp.Close();
             }
             return true;
         }

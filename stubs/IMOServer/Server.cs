@@ -175,7 +175,7 @@ namespace IMOServer
         }
 
         /// <summary>
-        /// Answers one call; null means no such route or object. PUT/POST without a body arrive as
+        /// Answers one call; null means no such route or object. A POST without a body arrives as
         /// GET from the plug-in, so routes do not depend on the method except where a body is read.
         /// </summary>
         private string Handle(HttpListenerRequest request, string body)

@@ -221,6 +221,20 @@ namespace IMOService.Tests
         }
 
         [Fact]
+        public void TaskOfAVehicleWithoutALinkStartsAndFinishes()
+        {
+            WorkManagement wm = Start();
+            TestSimulator sim = new TestSimulator();
+            TestLocation face = new TestLocation { LocationName = "Face1" };
+            sim.Locations.Add(face);
+
+            Assert.True(wm.SetSimulationModel(sim, sim.Now));
+            wm.InitializeLocation(face, null);
+            wm.StartTask(drill.ID, face);
+            Assert.False(wm.FinishTask(drill.ID, face));
+        }
+
+        [Fact]
         public void OptimizerSchedulingCycleCompletes()
         {
             Call("http://127.0.0.1/imo/api/TestOrchestrator/CreateRequest/Face2/Bolting/1", null);
