@@ -258,7 +258,8 @@ namespace MineSimulator.ActivityProperties
 
                         TheActivity.AreVehiclesNeeded = areVehiclesNeeded;
 
-                        if (TheActivity.Type == ActivityTypeEnum.ScalingWork)
+                        if (TheActivity.Type == ActivityTypeEnum.ScalingWork ||
+                            TheActivity.Type == ActivityTypeEnum.Compacting)
                         {
                             if (TheActivity.Type == ActivityTypeEnum.Compacting)
                             {
