@@ -16,7 +16,7 @@ namespace MineSimulator.ActivityProperties
 	{
 		#region Public fields
 		/// <summary>
-		/// Set only by the OK handler and null otherwise. It refers to the edited clone, not to the
+		/// Set by the OK handler or by a save from the close prompt, and null otherwise. It refers to the edited clone, not to the
 		/// activity passed in.
 		/// </summary>
 		public Activity ModifiedActivity;
@@ -28,6 +28,7 @@ namespace MineSimulator.ActivityProperties
 
         private Activity TheActivity;
         private ActivityCycle TheActivityCycle;
+        private LocationData TheLocation;
         protected ModelDataHolder ModelData;
 
         private IWin32Window WndHandle;
@@ -178,6 +179,7 @@ namespace MineSimulator.ActivityProperties
             // Assigning them after Init is therefore enough.
             GlobalEdit = globalEdit;
             TheActivityCycle = al;
+            TheLocation = loc;
 		}
 
         private void Init()
@@ -322,6 +324,11 @@ namespace MineSimulator.ActivityProperties
                             MessageBox.Show(errmsg, "Activity error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             DialogResult = DialogResult.None;
                         }
+                        else
+                        {
+                            ModifiedActivity = TheActivity;
+                            DialogResult = DialogResult.OK;
+                        }
                         break;
                     case DialogResult.No:
                         CancelClicked = true;
@@ -343,7 +350,7 @@ namespace MineSimulator.ActivityProperties
             // Caps the control so the whole window fits the screen holding its top-left corner. A
             // working area of 1040 with 30 of borders gives 1040 - 43 - 30 = 967.
             this.activityControl1.MaximumHeight = wHeight - bottomMargins;
-            this.LoadData(null);
+            this.LoadData(TheLocation);
         }
 
         /// <summary>
