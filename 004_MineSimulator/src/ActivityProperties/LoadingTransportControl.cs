@@ -145,11 +145,11 @@ namespace MineSimulator.ActivityProperties
         }
 
         /// <summary>
-        /// Takes the height of whichever child raised the event, not the total of all children.
+        /// Takes the total height of all stacked children, whichever one raised the event.
         /// </summary>
         void ltrt_SizeChanged(object sender, EventArgs e)
         {
-            Height = ((Control) sender).Height;
+            Height = Controls.Cast<Control>().Sum(c => c.Height);
         }
 
 
