@@ -156,7 +156,9 @@ namespace MineSimulator {
         public void UpdateUIStateForModel(Guid modelID, SimulationStateEnum state) {
             // Buttons follow only the model in the selected tab. Updates for other models are
             // dropped and picked up on tab change. A tab page whose Tag is null changes nothing.
-            AnimationModelInfo animModelInfo = (AnimationModelInfo)c1DockingTabMain.SelectedTab.Tag;
+            AnimationModelInfo animModelInfo = ShowMultipleSimulations
+                ? (c1DockingTabMain.SelectedTab != null ? (AnimationModelInfo)c1DockingTabMain.SelectedTab.Tag : null)
+                : (this.AnimationModels.Count > 0 ? this.AnimationModels[0] : null);
 
             if(animModelInfo != null) {
                 if(animModelInfo.ModelInfo.ModelData.ModelID.Equals(modelID)) {
@@ -350,11 +352,16 @@ namespace MineSimulator {
                         }
                     }
                     catch { }
+                    animModelInfo.AnimationControl.Animator.Stop();
+                    C1DockingTabPage page = c1DockingTabMain.TabPages[i];
                     c1DockingTabMain.TabPages.RemoveAt(i);
                     this.AnimationModels.Remove(animModelInfo);
 
                     animModelInfo.AnimationControl.SectionSelected -=
                     new DeveloperGUI.NotifyDelegate(DeveloperGUI_sectionSelected);
+                    animModelInfo.AnimationControl.VehicleSelected -=
+                    new DeveloperGUI.NotifyDelegate(animationControl_VehicleSelected);
+                    page.Dispose();
 
                     break;
                 }
