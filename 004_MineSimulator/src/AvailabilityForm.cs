@@ -325,9 +325,9 @@ namespace MineSimulator
                 
                 ShiftScheduleInfo shiftSchedule = (ShiftScheduleInfo) comboBoxShift.SelectedItem;
 
-                // SelectedItem is null only when nothing is selected. The none entry is an item
-                // and passes this check.
-                if (shiftSchedule == null)
+                // SelectedItem is null only when nothing is selected. The none entry at index 0
+                // counts as no schedule only while repair shifts are in use.
+                if (shiftSchedule == null || (comboBoxShift.SelectedIndex == 0 && checkBoxUseRepairShiftForm.Checked))
                 {
                     if (checkBoxUseRepairShiftForm.Checked)
                     {
@@ -377,7 +377,7 @@ namespace MineSimulator
 				// The flag is off so clearing the row is not handled as a user edit.
 				EnableDirtyFlag = false;
 				availabilityTable.Rows[availabilityTable.Rows.Fixed+index].Clear(ClearFlags.Style);
-				availabilityTable.Rows[availabilityTable.Rows.Fixed+index].Clear(ClearFlags.UserData);
+				availabilityTable.Rows[availabilityTable.Rows.Fixed+index].Clear(ClearFlags.UserData | ClearFlags.Content);
 				EnableDirtyFlag = true;
 			}
 			else
