@@ -137,6 +137,12 @@ namespace MineSimulator
                 locData.SpecificAllowedRockTypeToRecieveGuid = loc.SpecificAllowedRockTypeToRecieveGuid;
                 locData.AmountToRecieve = loc.AmountToRecieve;
                 locData.UseStartDelay = loc.UseStartDelay;
+                locData.BackfillMethods = loc.BackfillMethods;
+                for (int i = netFlexGridBackfillMethod.Rows.Count - 1; i >= netFlexGridBackfillMethod.Rows.Fixed; i--)
+                {
+                    if (!netFlexGridBackfillMethod.Rows[i].IsNew)
+                        RemoveMethodRow(i);
+                }
                 List<BackfillRecipientLocationData> locs = new List<BackfillRecipientLocationData>();
                 locs.Add(locData);
                 // LoadData clears every control Tag at its end, so the grid Tag must be set
@@ -173,7 +179,7 @@ namespace MineSimulator
                             netFlexGridBackfillMethod.BackColor = ColorDifferent;
                         }
                     }
-                    else
+                    else if (initLoc == null)
                     {
                         FillMethodTable(loc.BackfillMethods);
                     }
@@ -347,22 +353,35 @@ namespace MineSimulator
                 {
                     if (!netFlexGridBackfillMethod.Rows[i].IsNew && netFlexGridBackfillMethod.Rows[i].UserData == userData)
                     {
-                        netFlexGridBackfillMethod.Rows.Remove(i);
-                        ControlValueChanged(sender, e);
+                        RemoveMethodRow(i);
+                        ControlValueChanged(netFlexGridBackfillMethod, e);
                         break;
                     }
                 }
+            }
+
+            private void RemoveMethodRow(int i)
+            {
+                RowInfo userData = netFlexGridBackfillMethod.Rows[i].UserData as RowInfo;
+                if (userData != null && userData.RemoveButton != null)
+                {
+                    netFlexGridBackfillMethod.Controls.Remove(userData.RemoveButton);
+                    userData.RemoveButton.Dispose();
+                }
+                netFlexGridBackfillMethod.Rows.Remove(i);
             }
 
 
             private void buttonMoveUp_Click(object sender, EventArgs e)
             {
                 netFlexGridBackfillMethod.Rows.Move(netFlexGridBackfillMethod.Row, netFlexGridBackfillMethod.Row - 1);
+                ControlValueChanged(netFlexGridBackfillMethod, e);
             }
 
             private void buttonMoveDown_Click(object sender, EventArgs e)
             {
                 netFlexGridBackfillMethod.Rows.Move(netFlexGridBackfillMethod.Row, netFlexGridBackfillMethod.Row + 1);
+                ControlValueChanged(netFlexGridBackfillMethod, e);
             }
             #endregion
 
