@@ -35,6 +35,8 @@ namespace MineSimulator
 			panelControls.BackColor = DataStorage.Instance.FrameBackgroundColor;
 			
 			LoadData(blastTimes);
+			// Closing the dialog in any way other than OK counts as cancel.
+			this.FormClosed += delegate { if (this.DialogResult != DialogResult.OK) this.BlastTimes = null; };
 
 			
 			tooltip1.SetToolTip(checkBoxProhibitWorkDuringBlast, MineSim.BlastForm_BlockAreaWhileBlast_Tooltip);
