@@ -28,6 +28,11 @@ namespace MineSimulator
             if (masterStatusData.GantEnd > slaveStatusData.GantStart)
             {
                 slaveStatusData.GantStart = masterStatusData.GantEnd;
+
+                if (slave is IDependentMasterData)
+                {
+                    UpdateGantData(layout, (IDependentMasterData)slave);
+                }
             }
 
             //update all the gant data for slaves of the master
