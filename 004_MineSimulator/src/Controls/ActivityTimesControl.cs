@@ -214,9 +214,9 @@ namespace MineSimulator.Controls
                 // Save both
                 case ModeEnum.Full:
                     actInfo.Function.MobilizationTimes[0] = Convert.ToInt32(textBoxPrepareTime.Value) * 60;// Minutes to seconds
-                    // The per-meter choice is saved only when the activity itself is Drilling,
-                    // whereas PrintData in Full mode loads it when the Function type is Drilling.
-                    if (actInfo.ActivityType == ActivityTypeEnum.Drilling && actInfo.Function.FunctionType != ActivityTypeEnum.YMovesVeh)
+                    // The per-meter choice is saved when the Function type is Drilling, the same
+                    // condition PrintData in Full mode uses to load it.
+                    if (actInfo.Function.FunctionType == ActivityTypeEnum.Drilling && actInfo.Function.FunctionType != ActivityTypeEnum.YMovesVeh)
                     {
                         if (checkBoxActivityTimePerMeter.Checked)
                             actInfo.Function.ActivityTimeType = Activity.ActivityTimeTypeEnum.TimePerDistance;
