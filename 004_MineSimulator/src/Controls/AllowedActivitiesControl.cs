@@ -347,7 +347,7 @@ namespace MineSimulator.Controls
 
         /// <summary>
         /// Null means All is checked, that is, every standard activity is allowed. The loop starts
-        /// at 1 to skip checkBoxAll at index 0. User-defined boxes are left out because they are
+        /// at 1 when checkBoxAll is shown, to skip it at index 0. User-defined boxes are left out because they are
         /// reported through their own list.
         /// </summary>
         public List<ActivityTypeEnum> AllowedActivities
@@ -362,7 +362,7 @@ namespace MineSimulator.Controls
                     }
                     List<ActivityTypeEnum> types = new List<ActivityTypeEnum>();
                     ActivityTypeInfo activityTypeInfo;
-                    for (int i = 1; i < CheckBoxes.Count; i++)
+                    for (int i = showAllCheckbox ? 1 : 0; i < CheckBoxes.Count; i++)
                     {
                         if (CheckBoxes[i].Checked)
                         {
@@ -460,6 +460,7 @@ namespace MineSimulator.Controls
                     }
                     frm = new MineSimulator.ActivityProperties.UserDefinedActivitiesForm(lst); 
                     break;
+                case ActivityCategoryEnum.Undefined:
                 case ActivityCategoryEnum.Operation:
                     frm = new MineSimulator.ActivityProperties.UserDefinedActivitiesForm(configuredUserDefinedActivities);
                     break;
@@ -504,12 +505,13 @@ namespace MineSimulator.Controls
                             EnableEvents = true;
                         }
                         break;
+                    case ActivityCategoryEnum.Undefined:
                     case ActivityCategoryEnum.Operation:
                         if (configuredUserDefinedActivities != null)
                         {
                             // A null list from the dialog removes everything. Cmp1 matches entries
                             // by TypeID only, so Allowed does not affect the difference.
-                            List<ActivityInfoForUserActivity> ActivitiesToRemove = (frm.ConfiguredUserDefinedActivities != null) ? configuredUserDefinedActivities.Except(frm.ConfiguredUserDefinedActivities, new Cmp1()).ToList() : configuredUserDefinedActivities;
+                            List<ActivityInfoForUserActivity> ActivitiesToRemove = (frm.ConfiguredUserDefinedActivities != null) ? configuredUserDefinedActivities.Except(frm.ConfiguredUserDefinedActivities, new Cmp1()).ToList() : new List<ActivityInfoForUserActivity>(configuredUserDefinedActivities);
                             if (ActivitiesToRemove.Count > 0)
                             {
                                 Dirty = true;
@@ -561,6 +563,7 @@ namespace MineSimulator.Controls
                                 EnableEvents = true;
                             }
                             break;
+                        case ActivityCategoryEnum.Undefined:
                         case ActivityCategoryEnum.Operation:
                             if (configuredUserDefinedActivities == null)
                             {
