@@ -128,6 +128,7 @@ namespace MineSimulator.Controls
             }
 
             // get the mtbf distributions
+            isNew = false;
             dt = info.Mtbf.GetDistribution(Guid.Empty);
             if (dt == null)
             {
@@ -154,6 +155,7 @@ namespace MineSimulator.Controls
             }
 
             // get the mttr distributions
+            isNew = false;
             dt2 = info.Mttr.GetDistribution(Guid.Empty);
             if (dt2 == null)
             {
