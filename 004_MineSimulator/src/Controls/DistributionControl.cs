@@ -61,6 +61,8 @@ namespace MineSimulator.Controls
 			InitializeComponent();
 
 			EditorService = editorService;
+			ModelData = modelData;
+			theDistribution = di;
 			FillDistributionTypes();
 		}
 
@@ -241,7 +243,9 @@ namespace MineSimulator.Controls
 				}
 				else if (theDistribution != null)
 				{
-					if (theDistribution.DistributionType != dfp.DistributionType)
+					if ((theDistribution.DistributionType != dfp.DistributionType) ||
+						((dfp.DistributionType == DistributionInfo.DistributionEnum.UserDefined) &&
+						 (!dfp.DistributionID.Equals(theDistribution.UserDefinedDistributionID))))
 					{
 						Dirty = true;
 						// For a user-defined entry only its ID is assigned.
