@@ -41,7 +41,8 @@ namespace MineSimulator.Controls
             }
             else if (RowHeight != height)
             {
-                AdjustSize(-1, -1);  // Adjust just for height
+                AdjustSize(OriginalSize.Width == 0 ? -1 : OriginalSize.Width,
+                           OriginalSize.Width == 0 ? -1 : OriginalSize.Height);  // Adjust just for height
             }
 
             RowHeight = height;
