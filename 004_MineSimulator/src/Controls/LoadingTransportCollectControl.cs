@@ -115,10 +115,22 @@ namespace MineSimulator.Controls
                 int y = 0;
                 CheckBox cb;
 
-                // Rows appear in this fixed order: current amount, fill grade, received amount.
+                // Rows appear in this fixed order: current amount, dump amount, hauled amount, fill grade, received amount.
                 if (this.allowCurrentAmount)
                 {
                     cb = CreateCheckBox(LTStatisticSettings.StatTypeEnum.CurrentAmount);
+                    cb.Location = new Point(checkBoxEnable.Left + 4, y);
+                    y += height;
+                }
+                if (this.allowDumpedAmount)
+                {
+                    cb = CreateCheckBox(LTStatisticSettings.StatTypeEnum.DumpAmount);
+                    cb.Location = new Point(checkBoxEnable.Left + 4, y);
+                    y += height;
+                }
+                if (this.allowHauledAmount)
+                {
+                    cb = CreateCheckBox(LTStatisticSettings.StatTypeEnum.HauledAmount);
                     cb.Location = new Point(checkBoxEnable.Left + 4, y);
                     y += height;
                 }
