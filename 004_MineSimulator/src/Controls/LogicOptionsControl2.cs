@@ -49,7 +49,7 @@ namespace MineSimulator.Controls
 			error="";		
 			if(this.Dirty)
 			{
-				if(this.timeControl1.Dirty)
+				if(this.timeControl1.Dirty || (this.checkBoxEnableActivitySwitchTime.Checked && ModelData.Settings.ActivitySwitchTimeForVehicles==null))
 				if(this.timeControl1.Verify(true,out error))
 				if(this.timeControl1.SaveData(out error))
 				{
