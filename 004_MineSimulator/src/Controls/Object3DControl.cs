@@ -541,7 +541,8 @@ namespace MineSimulator.Controls
 			/*
 			 * set first state as selected
 			 */
-			cObjectState.CommandLinks[0].Command.Checked = true;
+			if (cObjectState.CommandLinks.Count > 0)
+				cObjectState.CommandLinks[0].Command.Checked = true;
 		}
 
 		/// <summary>
