@@ -20,6 +20,7 @@ namespace MineSimulator.Controls
 
         private bool EnableEvents;
         private bool loaded;
+        private bool allowEmptyConfiguration;
         private ModelDataHolder ModelData;
 
         public ReceiveConfigurationListControl()
@@ -43,6 +44,7 @@ namespace MineSimulator.Controls
             Init(modelData);
 
             this.TheList = list;
+            this.allowEmptyConfiguration = list.AllowEmptyConfiguration;
             for (int i = 0; i < list.Count; i++)
             {
                 if (list[i].ActiveTime != null)
@@ -66,7 +68,7 @@ namespace MineSimulator.Controls
 
             ReceiveConfiguration rc = null;
             ReceiveConfigurationList list = new ReceiveConfigurationList();
-            list.AllowEmptyConfiguration = TheList.AllowEmptyConfiguration;
+            list.AllowEmptyConfiguration = allowEmptyConfiguration;
 
             DistributionInfo timeDist = null;
             for (int a = netFlexGridConfigurations.Rows.Fixed; a < netFlexGridConfigurations.Rows.Count; a++)
@@ -191,7 +193,7 @@ namespace MineSimulator.Controls
                     // Without AllowEmptyConfiguration, row 1 cannot be deleted, so at least one
                     // configuration stays. OwnerDrawCell uses the same test, so the button appears
                     // only where a click deletes.
-                    if (TheList.AllowEmptyConfiguration == true || (TheList.AllowEmptyConfiguration == false && row != 1))
+                    if (allowEmptyConfiguration == true || (allowEmptyConfiguration == false && row != 1))
                     {
                         RowInfo info = (RowInfo)netFlexGridConfigurations.Rows[netFlexGridConfigurations.MouseRow].UserData;
                         ReceiveConfiguration rc = (ReceiveConfiguration)info.TheObject;
@@ -236,7 +238,7 @@ namespace MineSimulator.Controls
             {
                 if (e.Col == 5 && e.Row >= 1) //Delete button
                 {
-                    if (TheList.AllowEmptyConfiguration == true || (TheList.AllowEmptyConfiguration == false && e.Row != 1))
+                    if (allowEmptyConfiguration == true || (allowEmptyConfiguration == false && e.Row != 1))
                     {
                         RowInfo info = (RowInfo)netFlexGridConfigurations.Rows[e.Row].UserData;
 
