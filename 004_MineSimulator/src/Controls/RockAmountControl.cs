@@ -115,10 +115,11 @@ namespace MineSimulator.Controls {
             int HeigthBefore = netFlexGridRockToProduce.Height;
 
             // The column count tells the layout apart: 2 columns is the easy layout and 3 is the
-            // detailed one. Coming from the easy layout, the grid drops back to the header row,
-            // unfixes column 0 so rock names become editable, and adds the Edit column again.
+            // detailed one. The grid always drops back to the header row before the rows are
+            // written. Coming from the easy layout, it also unfixes column 0 so rock names become
+            // editable, and adds the Edit column again.
+            netFlexGridRockToProduce.Rows.Count = 1;
             if (netFlexGridRockToProduce.Cols.Count == 2) {
-                netFlexGridRockToProduce.Rows.Count = 1;
                 netFlexGridRockToProduce.Cols.Fixed = 0;
                 buttonAddRock.Visible = true;
 
@@ -383,6 +384,7 @@ namespace MineSimulator.Controls {
                 // the same order.
                 TheSettings.RockAmounts.RemoveAt(position.Y - 1);
                 netFlexGridRockToProduce.Rows.Remove(position.Y);
+                ((Button)sender).Dispose();
 
                 Height -= rowheight;
             }
