@@ -44,9 +44,14 @@ namespace MineSimulator.Controls {
         public bool SaveData(out string error) {
             error = "";
             SavedData.Enable = checkBoxEnable.Checked;
-            // Convert.ToByte throws on text that is not a whole number from 0 to 255. The editor
+            // Text that is not a whole number from 0 to 255 is reported through error. The editor
             // validates 0 to 100.
-            SavedData.OversizeAmountPercentage = Convert.ToByte(textBoxOversizePercentage.Text);
+            byte oversize;
+            if (byte.TryParse(textBoxOversizePercentage.Text, out oversize)) {
+                SavedData.OversizeAmountPercentage = oversize;
+            } else {
+                error = "Oversize percentage must be a whole number.";
+            }
             // An unchanged availability keeps the value it was loaded with.
             if (availability.Dirty) {
                 string str;
