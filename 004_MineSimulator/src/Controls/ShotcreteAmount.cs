@@ -219,6 +219,8 @@ namespace MineSimulator.Controls
             SimDataStorage.CementFillInfo cement = ((SimDataStorage.RowInfo)(this.netFlexGridCement.Rows[r].UserData)).CementInfo;
             int oldHeight = netFlexGridCement.Height;
             netFlexGridCement.Rows.Remove(r);
+            this.netFlexGridCement.Controls.Remove((Button)sender);
+            ((Button)sender).Dispose();
             // Rows after the removed one move up by one, so their button tags are reset to their
             // new indexes.
             for (int i = r; i < netFlexGridCement.Rows.Count; ++i)
