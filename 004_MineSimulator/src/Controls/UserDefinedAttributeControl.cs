@@ -93,6 +93,7 @@ namespace MineSimulator.Controls
             if (cd.ShowDialog(this) == DialogResult.OK)
             {
                 netFlexGridColours.Rows[e.Row].StyleNew.BackColor = cd.Color;
+                this.Dirty = true;
             }
         }
 
