@@ -172,7 +172,7 @@ namespace MineSimulator.Dialog_boxes
 
         private void ControlValueChanged(object sender, System.EventArgs e)
         {
-            if (EnableDirtyFlag) dirty = true;
+            if (EnableDirtyFlag) Dirty = true;
         }
 
 
@@ -187,7 +187,7 @@ namespace MineSimulator.Dialog_boxes
             }
 
             //--- Enable/disable add
-            buttonAdd.Enabled = ((loc_name == null) || (loc_name.LocID != Guid.Empty));
+            buttonAdd.Enabled = ((loc_name != null) && (loc_name.LocID != Guid.Empty));
         }
 
         private void listBoxAddedLocations_SelectedIndexChanged(object sender, System.EventArgs e)
