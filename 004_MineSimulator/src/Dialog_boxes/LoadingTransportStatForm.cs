@@ -74,6 +74,7 @@ namespace MineSimulator.Dialog_boxes
 			if (StatInfo.TimeBetweenMeasure < 3600)
 			{
 				textBoxStatisticInterval.Value = 1;
+				Dirty = false;
 				return;
 			}
 			// Integer division drops part hours, so 5400 s shows as 1 h.
