@@ -114,8 +114,8 @@ namespace MineSimulator.Dialog_boxes
 				Rectangle r = new Rectangle(e.X-2, e.Y-2, 5, 5);
 				if(r.Contains(mouseClick) && e.X <= 12 && this.SelectedIndex >= 0)
 				{
-					IListItem o = (IListItem) Items[this.SelectedIndex];
-					if(showCheckboxes)
+					IListItem o = Items[this.SelectedIndex] as IListItem;
+					if(showCheckboxes && o != null)
 						o.Active = !o.Active;
 					this.Refresh();
 					// Raised even when checkboxes are hidden and Active did not change.
