@@ -512,7 +512,7 @@ namespace MineSimulator.Dialog_boxes
 				{
 					IDictionaryEnumerator ide = map.GetEnumerator();
 					ide.MoveNext();
-					object o = ide.Current;
+					object o = ide.Value;
 					col.Caption = (string)o;
 					col[0] = o;
 				}
@@ -671,9 +671,12 @@ namespace MineSimulator.Dialog_boxes
 					}
 					catch
 					{
-						// Puts the last stored amount back when the entry cannot be converted to a
-						// number.
-						netFlexGridProduction[e.Row, e.Col] = ModelData.Settings.Convert2TonneFromKilos(rti.ProductionData[netFlexGridPeriodsCurrentRow]);
+						// Puts the last stored amount back, or 0 when none is stored, when the entry
+						// cannot be converted to a number.
+						if(rti.ProductionData != null && netFlexGridPeriodsCurrentRow < rti.ProductionData.Count)
+							netFlexGridProduction[e.Row, e.Col] = ModelData.Settings.Convert2TonneFromKilos(rti.ProductionData[netFlexGridPeriodsCurrentRow]);
+						else
+							netFlexGridProduction[e.Row, e.Col] = 0;
 					}
 				}
 				else
@@ -1163,6 +1166,7 @@ namespace MineSimulator.Dialog_boxes
 
 					ProductionPeriod period = (ProductionPeriod)ri.TheObject;
 					ThePlan.ProduceOnlyThesePeriods.Remove(period);
+					netFlexGridPeriods.Controls.Remove(ri.RemoveButton);
 					netFlexGridPeriods.Rows.Remove(p.Y);
 					Dirty = true;
         }
@@ -1174,6 +1178,7 @@ namespace MineSimulator.Dialog_boxes
 
 					ExceptionInfo exception = (ExceptionInfo)ri.TheObject;
 					ThePlan.DateExceptions.Remove(exception);
+					netFlexGridDateExceptions.Controls.Remove(ri.RemoveButton);
 					netFlexGridDateExceptions.Rows.Remove(p.Y);
 					Dirty = true;
 		}
