@@ -557,7 +557,7 @@ namespace MineSimulator.Dialog_boxes
 					}
 					if (textBoxMTTR.Tag != null)
 					{
-						loc.MTTR = Convert.ToInt32(textBoxMTTR.Value) * 3600;
+						loc.MTTR = Convert.ToInt32(Convert.ToDouble(textBoxMTTR.Value) * 3600);
 					}
 					if (netFlexGridFillTimes.Tag != null)
 					{
@@ -670,6 +670,7 @@ namespace MineSimulator.Dialog_boxes
 			this.IDCancel.Size = new System.Drawing.Size(75, 23);
 			this.IDCancel.TabIndex = 1;
 			this.IDCancel.Text = "Cancel";
+			this.IDCancel.Click += new System.EventHandler(this.IDCancel_Click);
 			// 
 			// labelName
 			// 
