@@ -504,6 +504,33 @@ namespace MineSimulator.Tests
             Assert.Single(plan.ProdPlan.DateExceptions);
         }
 
+        // A processing site that sends its ore and its waste to the dump: its box lists the dump as each destination, and
+        // OK with an area typed keeps them (the box showed none and OK wrote empty destinations before).
+        [Fact]
+        public void ProcessSitesDestinationsAreKeptByItsBox()
+        {
+            RecipientLocationData dump = new RecipientLocationData { Name = "dump" };
+            // Its kind as a stored model holds it.
+            ProcessLocationData process = new ProcessLocationData { Name = "crusher", LocationSpecificType = LocationEnum.ProcessLocation, OutputLocationIDs = new[] { dump.ID, dump.ID } };
+            foreach (LocationData location in new LocationData[] { dump, process })
+            {
+                Vertex at = new Vertex(100 * model.Layout.Locations.Count, 0, 0);
+                model.Layout.AddGraph(new[] { at });
+                location.GetSpace().SetPosition(at);
+                model.Layout.AddObject(location);
+            }
+            string[] listed = null;
+            Box(() => MainWindow.Call(planning, "ShowObjectProperties", new List<LocationData> { process }), f => f is Dialog_boxes.PropertyProcessLocation, box =>
+            {
+                C1FlexGrid destinations = Find<C1FlexGrid>(box, "netFlexGridOutputLocations");
+                listed = Enumerable.Range(1, destinations.Rows.Count - 1).Select(r => Convert.ToString(destinations[r, 1])).ToArray();
+                Type(Find<Control>(box, "textBoxMineArea"), "7");
+            });
+            Assert.Equal(7, process.Area);
+            Assert.Equal(new[] { dump.ID, dump.ID }, process.OutputLocationIDs);
+            Assert.Equal(2, listed.Count(d => d.StartsWith("dump")));
+        }
+
         /// <summary>
         /// The activity cycles screen from its ribbon button, with a new cycle of the name holding the first activity offered.
         /// </summary>

@@ -178,6 +178,9 @@ namespace MineSimulator.Dialog_boxes
                     rockAmountInput.LoadData(loc.InputRock);
                     MaximumInputCapacitySettings = rockAmountInput.TheSettings;
 
+                    if (loc.OutputLocationIDs != null)
+                        OutputLocationIDs = (Guid[])loc.OutputLocationIDs.Clone();
+
                     rockAmountOutput.LoadData(loc.OutputRock);
                 }
 
@@ -247,7 +250,7 @@ namespace MineSimulator.Dialog_boxes
 
 
                     // The rock controls track their own changes instead of using Tags.
-                    if (rockAmountInput.Dirty)
+                    if (rockAmountInput.Dirty || netFlexGridInputMaximumCapacities.Tag != null)
                         loc.InputRock = (RockAmountSettings)Cloner.Clone(rockAmountInput.TheSettings);
 
                     if (rockAmountOutput.Dirty)
@@ -540,6 +543,7 @@ namespace MineSimulator.Dialog_boxes
                     }
                     
 
+                    netFlexGridInputMaximumCapacities.Tag = 1;
                     dirty = true;
                 }
                 catch
