@@ -543,12 +543,12 @@ namespace MineSimulator.Dialog_boxes
                         
                        
                         // The period length is written only in the EasyRequest branch, that is,
-                        // when that radio is tagged and checked.
+                        // when that radio is checked and it, the period or the table is tagged.
                         if (this.radioButtonAllowUnlimitedAmount.Tag != null && this.radioButtonAllowUnlimitedAmount.Checked)
                         {
                             loc.AllowAmountMode = RecipientLocationData.AllowEnum.UnlimitedAmount;
                         }
-                        else if (this.radioButtonUseEasyRequest.Tag != null && this.radioButtonUseEasyRequest.Checked)
+                        else if (this.radioButtonUseEasyRequest.Checked && (this.radioButtonUseEasyRequest.Tag != null || this.textBoxAllowAmountPeriod.Tag != null || this.netFlexGridAmountPerPeriod.Tag != null))
                         {
                             loc.AllowAmountMode = RecipientLocationData.AllowEnum.EasyRequest;
                             loc.AllowedAmountTimePeriod = (int)(Convert.ToDouble(this.textBoxAllowAmountPeriod.Value) * 3600);
@@ -843,6 +843,7 @@ namespace MineSimulator.Dialog_boxes
             this.IDCancel.Size = new System.Drawing.Size(75, 23);
             this.IDCancel.TabIndex = 1;
             this.IDCancel.Text = "Cancel";
+            this.IDCancel.Click += new System.EventHandler(this.IDCancel_Click);
             // 
             // labelName
             // 
@@ -1244,6 +1245,7 @@ namespace MineSimulator.Dialog_boxes
 
         private void textBoxDumpSpots_Leave(object sender, EventArgs e)
         {
+            bool edited = this.textBoxDumpSpots.Modified;
             int val = -1;
             // Non-numbers and negative numbers are both shown as the unlimited word, which
             // SaveData stores as -1.
@@ -1258,8 +1260,11 @@ namespace MineSimulator.Dialog_boxes
                     textBoxDumpSpots.Text = MineSim.General_UnlimitedWord_Text;
                 }
             }
-            // This runs on every leave, so just passing through the box marks it as edited.
-            ControlValueChanged(sender, e);
+            // The box is marked as edited only when the user changed its text.
+            if (edited)
+            {
+                ControlValueChanged(sender, e);
+            }
         }
     }
 }
