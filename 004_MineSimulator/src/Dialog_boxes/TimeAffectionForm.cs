@@ -409,12 +409,16 @@ public class TimeAffectionForm : System.Windows.Forms.Form
 							}
 							// A number in the last row turns it into a limited row and adds a new
 							// unlimited row, only while data has room.
-							if( e.Row == this.netFlexGridAdvancedValues.Rows.Count - 1 && e.Row < data.GetLength(0) )
+							else if( e.Row == this.netFlexGridAdvancedValues.Rows.Count - 1 && e.Row < data.GetLength(0) )
 							{
 								data[ e.Row - 1, e.Col ] = val * 3600;
 								data[ e.Row, e.Col ] = -1;
 								this.netFlexGridAdvancedValues.Rows.Count ++;
 								FillRow( e.Row + 1, data );
+							}
+							else if( e.Row < this.netFlexGridAdvancedValues.Rows.Count - 1 )
+							{
+								data[ e.Row - 1, e.Col ] = val * 3600;
 							}
 						}
 					}
