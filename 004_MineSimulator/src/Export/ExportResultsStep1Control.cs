@@ -88,6 +88,17 @@ namespace MineSimulator.Export
                         cb = checkBoxes.Find(c => (FormTypeEnum)c.Tag == dte.DataToExport.TabsToExport[i]);
                         cb.Checked = true;
                     }
+                    if (dte.DataTypesToExport != null)
+                    {
+                        foreach (DataInfoToExport d in dte.DataTypesToExport)
+                        {
+                            cb = checkBoxes.Find(c => c.Tag is DataInfoToExport.DataEnum && (DataInfoToExport.DataEnum)c.Tag == d.DataType);
+                            if (cb != null)
+                            {
+                                cb.Checked = true;
+                            }
+                        }
+                    }
                 }
 
                 EnableEvents = true;
