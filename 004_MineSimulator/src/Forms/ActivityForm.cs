@@ -77,11 +77,11 @@ namespace MineSimulator.Forms
 
             // Any change to the defined cycle list reloads the form, replacing edits that have not
             // been saved with a fresh copy.
-            ModelDataHolder.ActivityCycleListChangedEvent +=new ModelDataHolder.DefinedActivityCyclesChangedDelegate(DataStorage_ActivityCycleListChangedEvent);
-
             // SaveData calls the callback with no null check, so it is required here.
             if (callback == null)
                 throw new Exception("The save callback for the activity form cannot be null!");
+
+            ModelDataHolder.ActivityCycleListChangedEvent +=new ModelDataHolder.DefinedActivityCyclesChangedDelegate(DataStorage_ActivityCycleListChangedEvent);
 
             this.AvailableActivities = activities;
             this.SaveActivityCyclesCallback = callback;
@@ -101,6 +101,7 @@ namespace MineSimulator.Forms
 		{
 			if( disposing )
 			{
+				ModelDataHolder.ActivityCycleListChangedEvent -= new ModelDataHolder.DefinedActivityCyclesChangedDelegate(DataStorage_ActivityCycleListChangedEvent);
 				if(components != null)
 				{
 					components.Dispose();
@@ -164,7 +165,7 @@ namespace MineSimulator.Forms
                 listBoxActivityCycles.Items.Clear();
             }
 
-            FillAvailableActivities(true);
+            FillAvailableActivities(DevelopmentMode);
 
             // Selecting the first cycle fills the activity list and the cycle controls.
             if (listBoxActivityCycles.Items.Count > 0)
@@ -192,7 +193,7 @@ namespace MineSimulator.Forms
         public override bool Verify(out string Error)
         {
             Error = "";
-            for (int i = 0; i < ActivityCycles.Count; i++)
+            for (int i = 0; (ActivityCycles != null) && (i < ActivityCycles.Count); i++)
             {
                 if (ActivityCycles[i].ActivityListType == ActivityCycle.ActivityListTypeEnum.Development)
                 {
