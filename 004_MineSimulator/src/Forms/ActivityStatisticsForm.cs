@@ -178,7 +178,8 @@ namespace MineSimulator.Forms
         /// and number of activities, each by area and then by activity. Each block is made by
         /// rendering the grid, copying its body to the clipboard and pasting it into the sheet.
         /// After the first clipboard failure the remaining blocks are skipped. The return value
-        /// follows only the collected error text, so false means a clipboard failure. Other export
+        /// follows only the collected error text, so false means a clipboard failure or another
+        /// error during the export. Other export
         /// types write nothing and return true.
         /// </summary>
         public override bool ExportData( ExportToExcelInfo exportInfo, string fileName, object fileObject, out string error )
@@ -517,8 +518,10 @@ namespace MineSimulator.Forms
                         // Column widths are fitted up to the right edge of the last pasted block.
                         AutoSizeColumns(sheet, 0, cellStart.X);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        error += String.Format("Export error:{0}\n", ex.Message);
+                        bResult = false;
                     }
                     finally
                     {
