@@ -229,7 +229,7 @@ namespace MineSimulator.Forms
 					PrintAttributeProperties(la);
 				}
 			}
-			else
+			else if(listBoxAttributes.SelectedIndex < 0)
 			{
 				// -1 Or similar
 				if(CurrentAttributeControl != null)
@@ -323,6 +323,8 @@ namespace MineSimulator.Forms
 				}
 
 				la.Name = f.Answer;
+				listBoxAttributes.Items.RemoveAt(listBoxAttributes.SelectedIndex);
+				listBoxAttributes.SelectedIndex = listBoxAttributes.Items.Add(la);
 				listBoxAttributes.Refresh();
 				PrintAttributeProperties(la);
 				dirty = true;
