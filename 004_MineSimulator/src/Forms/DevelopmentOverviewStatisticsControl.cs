@@ -21,7 +21,7 @@ namespace MineSimulator.Forms
 		private System.Collections.Generic.List<SectionData> DevelopmentSections = null;
 		List<StatisticsData4DevAndProd> PeriodicStatisticForDevelopment = new List<StatisticsData4DevAndProd>();
 		private Size maxSize = System.Drawing.Size.Empty;
-		private List<MineVehicle> TonkmVehicles = new List<MineVehicle>();
+		private List<MineVehicle> TonkmVehicles = null;
 
 		private bool SummaryRowAddedForDevelopmentStatistics = false;
 		private System.ComponentModel.IContainer components;
@@ -135,7 +135,7 @@ namespace MineSimulator.Forms
 					// Grid rows start right after the fixed rows. Statistic i goes to row
 					// Rows.Fixed + i.
 					PrintPeriodicStatistics(this.PeriodicStatisticForDevelopment, 0, this.netFlexGridPeriodicStatistics.Rows.Fixed);
-					PrintChartForDevelopment(this.PeriodicStatisticForDevelopment, startPeriod);
+					PrintChartForDevelopment(this.PeriodicStatisticForDevelopment, 0);
 
 					PrintSummaryRow(this.netFlexGridPeriodicStatistics, false); 
 
@@ -491,7 +491,8 @@ namespace MineSimulator.Forms
                     if (BaseForm.ModelData.Results.Layout.StatisticsBlastsPerPeriod != null)
                     {
                         // Blast counts are looked up by period number, not by list position.
-                        blastCountInfo = BaseForm.ModelData.Results.Layout.StatisticsBlastsPerPeriod.Find(v => v.Period == period);
+                        int reportPeriod = (int)aRow.UserData;
+                        blastCountInfo = BaseForm.ModelData.Results.Layout.StatisticsBlastsPerPeriod.Find(v => v.Period == reportPeriod);
                         if (blastCountInfo != null)
                         {
                             aRow["Blasts"] = blastCountInfo.Value;
@@ -561,7 +562,8 @@ namespace MineSimulator.Forms
 					for (int areaIx = 0; areaIx < periodicStatistic[i].AmountPerArea.Count; areaIx++)
 					{
 						// add value if user consider total for this type of info...
-						if(developmentDistanceConsidered[periodicStatistic[i].AmountPerArea[areaIx].Area] == true)
+						bool considered;
+						if(developmentDistanceConsidered.TryGetValue(periodicStatistic[i].AmountPerArea[areaIx].Area, out considered) && considered)
 						{
 							chartDevelopedDistanceForDevelopment[i - startPeriod] += periodicStatistic[i].AmountPerArea[areaIx].Val;
 						}
@@ -762,7 +764,7 @@ namespace MineSimulator.Forms
 			double tonKm = 0;
 			// Only haul trucks carry ton-kilometre statistics. A truck whose per-period list is
 			// too short adds 0.
-			for (int i = 0; i < this.TonkmVehicles.Count; i++)
+			for (int i = 0; this.TonkmVehicles != null && i < this.TonkmVehicles.Count; i++)
 			{
 				if (this.TonkmVehicles[i].Type == MineVehicle.VehicleTypeEnum.Truck 
 					&& ((TruckVehicle)this.TonkmVehicles[i]).StatisticTonKmPerPeriod.Count > period)
@@ -868,10 +870,10 @@ namespace MineSimulator.Forms
                     && mouseRow >= this.netFlexGridPeriodicStatistics.Rows.Fixed
                     && mouseRow < this.netFlexGridPeriodicStatistics.Rows.Count)
                 {
-                    // Row UserData holds the period number. It is used as an index into
-                    // PeriodicStatisticForDevelopment.
+                    // Row UserData holds the period number. The row position after the fixed
+                    // rows is the index into PeriodicStatisticForDevelopment.
                     int period = (int)this.netFlexGridPeriodicStatistics.Rows[mouseRow].UserData;
-                    StatisticsData4DevAndProd stats = this.PeriodicStatisticForDevelopment[period];
+                    StatisticsData4DevAndProd stats = this.PeriodicStatisticForDevelopment[mouseRow - this.netFlexGridPeriodicStatistics.Rows.Fixed];
 
                     List<SectionData> sections = new List<SectionData>();
                     if (stats.ActiveFaceIDsAtEndOfPeriod != null)
