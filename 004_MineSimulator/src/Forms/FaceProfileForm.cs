@@ -210,6 +210,11 @@ namespace MineSimulator.Forms
     public override void SaveData()
     {
       base.SaveData();
+      // Without any defined profiles there is nothing to pass on.
+      if (this.FaceProfiles == null)
+      {
+        return;
+      }
       // Passes the full working list plus its active subset. For example, with 2 of 3 profiles
       // active the callback gets 3 and 2 profiles. With all 3 active it gets 3 and null. An empty
       // list also yields null.
@@ -466,6 +471,8 @@ namespace MineSimulator.Forms
         FaceProfileList.EventsEnabled = false;
         FaceProfiles.Remove(Face.Face);
         FaceProfileList.EventsEnabled = true;
+        // Pending edits belonged to the removed profile.
+        this.CurrentFaceDirty = false;
         // Remove the profile from the list, and also the checkbox.
         this.listBoxFaceProfiles.Items.RemoveAt(this.listBoxFaceProfiles.SelectedIndex);
         // The item's checkbox is a child control of the list box and must be removed separately.
@@ -538,6 +545,7 @@ namespace MineSimulator.Forms
         listBoxFaceProfiles.SetSelected(i, false);
       }
       // Restoring the same index does not reprint or save, because it equals SelectedFaceIndex.
+      this.SelectedFaceIndex = Current;
       listBoxFaceProfiles.SelectedIndex = Current;
 
       this.listBoxFaceProfiles.Invalidate();
