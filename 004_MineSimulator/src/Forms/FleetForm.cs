@@ -433,6 +433,7 @@ namespace MineSimulator.Forms
         /// </summary>
         private void AddVehicle(MineVehicle veh, bool cloneVehicle)
         {
+            bool eventsWereEnabled = EnableEvents;
             base.EnableEvents = false;
 
             int i;
@@ -511,7 +512,7 @@ namespace MineSimulator.Forms
                 veh.MechanicalAvailability = new Availability();
             }
 
-            if (EnableEvents)
+            if (eventsWereEnabled)
             {
                 veh.GeneralAvailability = Vehicles.GeneralAvailability;
             }
@@ -809,6 +810,15 @@ namespace MineSimulator.Forms
             // matched.
             if (n != 0)
             {
+                UserDataInfo removedUdi = (UserDataInfo)machineTable.Rows[n].UserData;
+                if (removedUdi.AvailableButton != null)
+                {
+                    machineTable.Controls.Remove(removedUdi.AvailableButton);
+                }
+                if (removedUdi.MicroAvailableButton != null)
+                {
+                    machineTable.Controls.Remove(removedUdi.MicroAvailableButton);
+                }
                 machineTable.Rows.Remove(n);
             }
             Vehicles.Remove(veh);
@@ -860,6 +870,10 @@ namespace MineSimulator.Forms
                 if (udi.AvailableButton != null)
                 {
                     machineTable.Controls.Remove(udi.AvailableButton);
+                }
+                if (udi.MicroAvailableButton != null)
+                {
+                    machineTable.Controls.Remove(udi.MicroAvailableButton);
                 }
             }
 
