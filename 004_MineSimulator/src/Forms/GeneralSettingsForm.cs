@@ -1130,6 +1130,7 @@ namespace MineSimulator.Forms
 		{
 			ModelData.GlobalSettingsChangedEvent += new SyvoLia.Baseclasses.ModelDataHolder.ModelDataContentChangedDelegate(DataStorage_GlobalSettingsChangedEvent);
 			SyvoLia.Baseclasses.ModelDataHolder.ShiftScheduleListChangedEvent += new SyvoLia.Baseclasses.ModelDataHolder.ShiftScheduleListChangedDelegate(this.ShiftScheduleListChangedEvent);
+			SyvoLia.Baseclasses.ModelDataHolder.LightVehicleDisturbanceChangedEvent += new SyvoLia.Baseclasses.ModelDataHolder.LightVehicleDisturbanceChangedDelegate(DataStorage_LightVehicleDisturbanceChangedEvent);
 		}
 
 		private void UnSubscribeEvents()
@@ -1137,6 +1138,7 @@ namespace MineSimulator.Forms
 			// A new delegate over the same target and method compares equal, so this removes the
 			// one added in SubscribeEvents.
 			SyvoLia.Baseclasses.ModelDataHolder.ShiftScheduleListChangedEvent -= new SyvoLia.Baseclasses.ModelDataHolder.ShiftScheduleListChangedDelegate(this.ShiftScheduleListChangedEvent);
+			SyvoLia.Baseclasses.ModelDataHolder.LightVehicleDisturbanceChangedEvent -= new SyvoLia.Baseclasses.ModelDataHolder.LightVehicleDisturbanceChangedDelegate(DataStorage_LightVehicleDisturbanceChangedEvent);
 			ModelData.GlobalSettingsChangedEvent -= new SyvoLia.Baseclasses.ModelDataHolder.ModelDataContentChangedDelegate(DataStorage_GlobalSettingsChangedEvent);
 		}
 
