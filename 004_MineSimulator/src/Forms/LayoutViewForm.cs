@@ -243,12 +243,17 @@ namespace MineSimulator.Forms
             Create3DControl();
 
             // Create a thread to handle the process of loading and handling a 3D model
-            LayoutHandlingProcessHandle = new Thread(new ThreadStart(this.LoadLayoutThread));
-            LayoutHandlingProcessHandle.Start();
+            if (this.DesignControl != null)
+            {
+                LayoutHandlingProcessHandle = new Thread(new ThreadStart(this.LoadLayoutThread));
+                LayoutHandlingProcessHandle.Start();
+            }
         }
 
         private void LayoutViewForm_FormClosing(object sender, FormClosingEventArgs e)
         {
+            // Store window position and size
+            SaveFormSettings();
             // Terminate the background process (if it is still running)
             if (this.LayoutHandlingProcessHandle != null && this.LayoutHandlingProcessHandle.ThreadState != System.Threading.ThreadState.Aborted)
             {
