@@ -869,6 +869,7 @@ namespace MineSimulator.Forms
                         this.netFlexGridResourceData[firstRow + i, "Offshift"] = dta[(int)LocationStatInfo.StatisticsTypeEnum.MajorBreakTime][i];
                         this.netFlexGridResourceData[firstRow + i, "Downtime"] = dta[(int)LocationStatInfo.StatisticsTypeEnum.MinorBreakTime][i];
                         this.netFlexGridResourceData[firstRow + i, "LoadingHalted"] = dta[(int)LocationStatInfo.StatisticsTypeEnum.WaitTimeForMechanic][i];
+                        this.netFlexGridResourceData[firstRow + i, "BrokenSecondaryEquipment"] = dta[(int)LocationStatInfo.StatisticsTypeEnum.BrokenDuringAutonomousWork][i];
                     continue;
                     case GroupByEnum.LocationType:
                     // j walks list and writes one row for the first location of each group not yet
@@ -886,6 +887,7 @@ namespace MineSimulator.Forms
                             this.netFlexGridResourceData[firstRow + i, "Offshift"] = dta[(int)LocationStatInfo.StatisticsTypeEnum.MajorBreakTime][locTypeLocationMapping[j]];
                             this.netFlexGridResourceData[firstRow + i, "Downtime"] = dta[(int)LocationStatInfo.StatisticsTypeEnum.MinorBreakTime][locTypeLocationMapping[j]];
                             this.netFlexGridResourceData[firstRow + i, "LoadingHalted"] = dta[(int)LocationStatInfo.StatisticsTypeEnum.WaitTimeForMechanic][locTypeLocationMapping[j]];
+                            this.netFlexGridResourceData[firstRow + i, "BrokenSecondaryEquipment"] = dta[(int)LocationStatInfo.StatisticsTypeEnum.BrokenDuringAutonomousWork][locTypeLocationMapping[j]];
                             
                             j++;
                             break;
@@ -1398,7 +1400,8 @@ namespace MineSimulator.Forms
                     {
                         case LocationModeToShowEnum.All:
                             this.SelectedLocations.Clear();
-                            this.SelectedLocations.AddRange(LocationList);
+                            if (LocationList != null)
+                                this.SelectedLocations.AddRange(LocationList);
                             this.netChartLocationResource.Footer.Visible = false;
                             this.netChartLocationResource.ChartArea.AxisX.AnnoMethod = AnnotationMethodEnum.ValueLabels;
                             this.netChartLocationResource.ChartArea.AxisX.AnnotationRotation = 45;
