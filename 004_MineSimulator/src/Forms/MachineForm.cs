@@ -277,8 +277,8 @@ namespace MineSimulator.Forms
             
             try
             {
-                // A type group node has no vehicle behind it, so there is nothing to save.
-                if (!(this.treeViewVehicles.SelectedNode.Tag is VehicleInfo))
+                // No selection, or a type group node, has no vehicle behind it, so there is nothing to save.
+                if (this.treeViewVehicles.SelectedNode == null || !(this.treeViewVehicles.SelectedNode.Tag is VehicleInfo))
                 {
                     return true;
                 }
@@ -851,7 +851,11 @@ namespace MineSimulator.Forms
                 if ((this.PropertyBox != null && this.PropertyBox.Dirty) || (this.ObjectControl != null && this.ObjectControl.ModelControl.Dirty))
                 {
                     string Error = "";
+                    // BeforeSelect has already handled the previous vehicle, and the selection now
+                    // points at the new one, so nothing is written here.
+                    this.SaveVehicle = false;
                     saveAllowed = SaveVehicleInfo(out Error);
+                    this.SaveVehicle = true;
                 }
             }
             catch
