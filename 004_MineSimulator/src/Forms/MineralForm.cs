@@ -325,7 +325,12 @@ namespace MineSimulator.Forms
 
             if (result == DialogResult.Yes)
             {
+                object removedData = netFlexGridMinerals.Rows[row].UserData;
                 netFlexGridMinerals.Rows.Remove(row);
+                if (removedData != null && ((RowInfo)removedData).RemoveButton != null)
+                {
+                    netFlexGridMinerals.Controls.Remove(((RowInfo)removedData).RemoveButton);
+                }
 
                 // Rows below the removed one move up by one, so their button tags are re-indexed.
                 // For example, removing row 2 of 5 makes old row 3 index 2.
@@ -334,6 +339,8 @@ namespace MineSimulator.Forms
                     if (netFlexGridMinerals.Rows[r].UserData != null)
                     {
                         ((RowInfo)netFlexGridMinerals.Rows[r].UserData).RemoveButton.Tag = new Point(3, r);
+                        Rectangle rec = netFlexGridMinerals.GetCellRect(r, 3, false);
+                        ((RowInfo)netFlexGridMinerals.Rows[r].UserData).RemoveButton.Location = new Point(rec.Left, rec.Top);
                     }
                 }
 
