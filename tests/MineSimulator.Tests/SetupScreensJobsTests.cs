@@ -626,6 +626,40 @@ namespace MineSimulator.Tests
             Assert.Equal("07:45", Find<C1FlexGrid>(screen, "netFlexGridCosts")[2, "StartTime"]);
         }
 
+        // Two operator costs made on the screen, a period time typed for the second and that cost then removed: the first is
+        // chosen and saved without a message, the removed one gone (before: the removed cost's edit stayed pending, the choice
+        // snapped back and the save failed).
+        [Fact]
+        public void OperatorCostRemovedWithAnEditLeavesTheOtherSaved()
+        {
+            OperatorCostForm screen = Open<OperatorCostForm>("ribbonButtonOperatorCosts");
+            ClickNew(screen, "Kept");
+            ClickNew(screen, "Gone");
+            ListBox list = Find<ListBox>(screen, "listBoxOperatorCosts");
+            list.SelectedIndex = list.FindStringExact("Gone");
+            Type(Find<C1FlexGrid>(screen, "netFlexGridCosts"), 2, 1, "7:45");
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                // The removal's question is answered Yes.
+                timer.Tick += (s, e) =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+                    if (box != null)
+                    {
+                        timer.Stop();
+                        box.DialogResult = DialogResult.Yes;
+                    }
+                };
+                timer.Start();
+                Find<Button>(screen, "buttonRemove").PerformClick();
+            }
+            list.SelectedIndex = list.FindStringExact("Kept");
+            Assert.Equal(list.FindStringExact("Kept"), list.SelectedIndex);
+            Assert.Empty(SaveDirtyForms());
+            Assert.Contains(ModelDataHolder.DefinedOperatorCosts.Cast<OperatorCost>(), c => c.Name == "Kept");
+            Assert.DoesNotContain(ModelDataHolder.DefinedOperatorCosts.Cast<OperatorCost>(), c => c.Name == "Gone");
+        }
+
         // A rolling shift made on the shift screen of the haul model, a week of its Day shift (06-14) and a week of Short (06-08),
         // given to the vehicles: over 14 days the dump receives 310-315 t a day in the first week, 75-80 t in the second (the
         // run stopped at its start).

@@ -458,12 +458,12 @@ namespace MineSimulator.Forms
 				}
 				int num = 0;
 				// The match is exact and case-sensitive, against the names in
-				// ModelDataHolder.DefinedOperatorCosts.
-				while (num < ModelDataHolder.DefinedOperatorCosts.Count && !(ModelDataHolder.DefinedOperatorCosts[num].Name == inputForm.Answer))
+				// the working list.
+				while (num < this.OperatorCosts.Count && !(this.OperatorCosts[num].Name == inputForm.Answer))
 				{
 					num++;
 				}
-				if (num < ModelDataHolder.DefinedOperatorCosts.Count)
+				if (num < this.OperatorCosts.Count)
 				{
 					MessageBox.Show("The operator cost name isn't unique!\nThe old name will be preserved!", "Operator cost name", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 					return;
@@ -486,6 +486,7 @@ namespace MineSimulator.Forms
 				// stay in step.
 				this.OperatorCosts.Remove(operatorCostInfo.Cost);
 				this.listBoxOperatorCosts.Items.RemoveAt(this.listBoxOperatorCosts.SelectedIndex);
+				this.CurrentCostDirty = false;
 				base.dirty = true;
 			}
 		}
@@ -561,6 +562,10 @@ namespace MineSimulator.Forms
 									{
 										num2 = int.Parse(str.Substring(num5 + 1));
 									}
+								}
+								else
+								{
+									num2 = -1;
 								}
 							}
 							catch
