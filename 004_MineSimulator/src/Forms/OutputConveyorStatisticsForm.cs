@@ -168,6 +168,9 @@ namespace MineSimulator.Forms {
                 // location list is fetched again.
                 if(start <= 0) LocList = GetLocationsForType(locationTypeToShowStatisticsFor);
 
+                // Removes the Total row so new period rows follow the existing periods.
+                netFlexGridPeriodicStatistics.Subtotal(AggregateEnum.Clear);
+
                 int firstIndex = -1;
                 for(int period = start ; period <= last ; period++) {
                     int index = AddPeriod(period);
@@ -178,6 +181,7 @@ namespace MineSimulator.Forms {
                 // Columns are rebuilt in full over the extended row set, not only for the newly
                 // added periods.
                 PrintPeriodicStatistics();
+                AddTotalRow();
                 panelMain_Resize(null, null);
             } catch(Exception ex) { }
 
@@ -219,6 +223,16 @@ namespace MineSimulator.Forms {
         #endregion
 
         #region Private methods
+
+        private void AddTotalRow() {
+            if(netFlexGridPeriodicStatistics.Rows.Count > 2) {
+                for(int i = 1 ; i < netFlexGridPeriodicStatistics.Cols.Count ; i++) {
+                    netFlexGridPeriodicStatistics.Subtotal(AggregateEnum.Sum, -1, -1, i, "Total");
+                }
+                this.netFlexGridPeriodicStatistics.Rows.Move(2, netFlexGridPeriodicStatistics.Rows.Count - 1);
+                this.netFlexGridPeriodicStatistics.Rows[netFlexGridPeriodicStatistics.Rows.Count - 1].Caption = "Total";
+            }
+        }
 
         private void PrintPeriodicStatistics() {
             try {
@@ -445,6 +459,7 @@ namespace MineSimulator.Forms {
                     this.locationTypeToShowStatisticsFor = value;
                     // Clears all location columns before the new type's columns are printed.
                     netFlexGridPeriodicStatistics.Cols.Count = netFlexGridPeriodicStatistics.Cols.Fixed;
+                    netFlexGridPeriodicStatistics.Subtotal(AggregateEnum.Clear);
 
                     LocList = GetLocationsForType(locationTypeToShowStatisticsFor);
                     if(LocList != null) {
@@ -456,6 +471,7 @@ namespace MineSimulator.Forms {
                             LocList.Sort();
 
                             PrintPeriodicStatistics();
+                            AddTotalRow();
                         }
                     }
                 }
@@ -507,6 +523,7 @@ namespace MineSimulator.Forms {
         private void panelBottom_Resize(object sender, EventArgs e) {
         }
         private void netFlexGridPeriodicStatistics_AfterDragColumn(object sender, DragRowColEventArgs e) {
+            if(netFlexGridPeriodicStatistics.Cols.Count < 4) return;
             string str = string.Format("{0}, {1}, {2}", netFlexGridPeriodicStatistics.Cols[1].Name, netFlexGridPeriodicStatistics.Cols[2].Name, netFlexGridPeriodicStatistics.Cols[3].Name);
         }
         private void comboBoxLocationType_SelectedIndexChanged(object sender, EventArgs e) {
