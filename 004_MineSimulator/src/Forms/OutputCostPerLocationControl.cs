@@ -358,6 +358,10 @@ namespace MineSimulator.Forms
                     }
                 }
 
+                System.Array.Resize(ref indexData, key);
+                System.Array.Resize(ref resultData, key);
+                System.Array.Resize(ref resultData2, key);
+
                 // Group0 holds cost per tonne and Group1 tonnes per hour, both plotted against the
                 // same location positions.
                 netChartStatistics.ChartGroups.Group0.ChartData.SeriesList[0].X.CopyDataIn(indexData);
@@ -380,9 +384,10 @@ namespace MineSimulator.Forms
         {
             System.Drawing.Size size = ClientSize;
 
-            // The grid keeps the height left below its top edge, less a margin of 8; the chart
+            // The grid keeps half the height left below its top edge, less a margin of 8; the chart
             // panel is placed right under that space and given the same height.
             size.Height -= netFlexGridLocationCosts.Top + 8;
+            size.Height /= 2;
             size.Width -= 16;
 
             netFlexGridLocationCosts.SetMaximumSize(size);
