@@ -161,6 +161,8 @@ namespace MineSimulator.Forms
 			this.BackColor = DataStorage.Instance.BackgroundColor;
 			this.panelMain2.BackColor = DataStorage.Instance.FrameBackgroundColor;
 			
+			if (comboBoxStatisticsType.Items.Count == 0)
+			{
 			comboBoxStatisticsType.Items.Add( new StatisticsTypeInfo( StatisticsTypeEnum.VehicleAmounts ) );
             comboBoxStatisticsType.Items.Add(new StatisticsTypeInfo(StatisticsTypeEnum.DetailedLTStatistics));
 			comboBoxStatisticsType.Items.Add( new StatisticsTypeInfo( StatisticsTypeEnum.Cost ) );
@@ -169,6 +171,7 @@ namespace MineSimulator.Forms
 			// None, this counts as a change, so the vehicle amounts view is created here during
 			// construction.
 			comboBoxStatisticsType.SelectedIndex = 0;
+			}
 		}		// End of method	Init
 
 		/// <summary>
