@@ -627,8 +627,8 @@ namespace MineSimulator.Forms
         /// at that index. Example, with Fixed = 1 and columns [Loc, A ore, A waste, C ore]: a new B
         /// stops at C, so i = 3 and B goes before C. A's backfill passes both A columns, then stops
         /// at C, so it also goes in at 3, right after A's block. If the scan reaches the end, the
-        /// columns are appended. Returns the first inserted column, or null when no column type
-        /// applies.
+        /// columns are appended. Returns the inserted column of the requested type, else the first
+        /// inserted column, or null when no column type applies.
         /// </summary>
         private Column FindOrInsertColumnForLocation(LocationData loc, LocationColumnInfo.InfoTypeEnum infoType)
         {
@@ -749,7 +749,7 @@ namespace MineSimulator.Forms
                             default:
                                 break;
                         }
-                        if (k == 0)
+                        if (k == 0 || infos[k] == infoType)
                             lCol = lTempCol;
 
                         if (infos[k] == LocationColumnInfo.InfoTypeEnum.ProducedOre || infos[k] == LocationColumnInfo.InfoTypeEnum.ProducedWaste)
