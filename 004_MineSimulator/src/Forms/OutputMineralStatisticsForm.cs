@@ -417,8 +417,7 @@ namespace MineSimulator.Forms
                                             c[i + 2] = sequrenceList[0][i];
                                             break;
                                         case MineralInfo.MeasurementTypeEnum.Volume:
-                                            c[i + 2] = ModelData.Settings.Convert2SmallWeightFromKilos(
-                                                sequrenceList[0][i]);
+                                            c[i + 2] = sequrenceList[0][i];
                                             break;
                                     }
 
@@ -556,11 +555,11 @@ namespace MineSimulator.Forms
             Row r = null;
             for (j = 0; j < ModelData.Results.ReportPeriods; j++)
             {
+                valueDate = ModelData.Results.PeriodStartDates[j];
+                valueDescr = DateUtil.GetPeriodCaption(ModelData.Results.ReportLength, valueDate,
+                                                       MainForm.culture);
                 if (j % PrintEachNDate == 0)
                 {
-                    valueDate = ModelData.Results.PeriodStartDates[j];
-                    valueDescr = DateUtil.GetPeriodCaption(ModelData.Results.ReportLength, valueDate,
-                                                           MainForm.culture);
                     netChartMineralsHauled.ChartArea.AxisX.ValueLabels.Add(j + 1, valueDescr);
                 }
                 r = netFlexGridMineralsHauled.Rows.Add();
