@@ -103,6 +103,8 @@ namespace MineSimulator.Forms
                     HideAll();
                     return;
                 }
+				panelProduction.Visible = panelProductionSummary.Visible	= true;
+				labelNoData.Visible	= false;
 
 				// Each array has one slot per report period; with zero periods every series is
 				// empty.
