@@ -350,10 +350,8 @@ namespace MineSimulator.Forms
                                         if (ai.Amount[0] != 0 || ai.Amount[1] != 0)
                                         {
                                             amountLong = ai.Amount[0];
-                                            // The passed rowNr is replaced by the row that matches
-                                            // the entry's own period. For example, period 3 with
-                                            // two fixed rows lands on row 5.
-                                            rowNr = ai.Period + this.netFlexGridPeriodicStatistics.Rows.Fixed;
+                                            // Values are written to the passed rowNr, the grid row
+                                            // that the caller holds for this period.
                                             // long.MaxValue is a sentinel, and it is shown as -1
                                             // tonnes rather than converted.
                                             if (amountLong == long.MaxValue)
@@ -372,7 +370,6 @@ namespace MineSimulator.Forms
                                         {
                                             colOre = FindOrInsertColumnForLocation(locData, LocationColumnInfo.InfoTypeEnum.ReceivedBackfill);
                                             amountLong = ai.Amount[2];
-                                            rowNr = ai.Period + this.netFlexGridPeriodicStatistics.Rows.Fixed;
                                             colOre[rowNr] = ModelData.Settings.Convert2TonneFromKilos((double)amountLong);
                                         }
                                     }
@@ -387,7 +384,6 @@ namespace MineSimulator.Forms
                                         colOre = FindOrInsertColumnForLocation(locData, LocationColumnInfo.InfoTypeEnum.HauledOre);
                                         colWaste = FindOrInsertColumnForLocation(locData, LocationColumnInfo.InfoTypeEnum.HauledWaste);
                                         amountLong = ai.Amount[0];
-                                        rowNr = ai.Period + this.netFlexGridPeriodicStatistics.Rows.Fixed;                                        
                                         if (amountLong == long.MaxValue)
                                         {
                                             colOre[rowNr] = -1;
@@ -445,7 +441,7 @@ namespace MineSimulator.Forms
                 {
                     if (locList[i].StatisticPeriodicRecievedKilos != null)
                     {
-                        for (j = startPeriod; j < endPeriod; j++)
+                        for (j = startPeriod; j <= endPeriod; j++)
                         {
                             ai = locList[i].StatisticPeriodicRecievedKilos.Find(delegate(AmountInfo a)
                                                                         {
@@ -461,7 +457,7 @@ namespace MineSimulator.Forms
                     }
                     if (locList[i].StatisticPeriodicDrilledMeters != null)
                     {
-                        for (j = startPeriod; j < endPeriod; j++)
+                        for (j = startPeriod; j <= endPeriod; j++)
                         {
                             ai = locList[i].StatisticPeriodicDrilledMeters.Find(delegate(AmountInfo a)
                                                                         {
