@@ -307,6 +307,7 @@ namespace MineSimulator.Forms
 						else
 						{
 							// One row for each resource
+							this.tableResourceData[d + row, 0] = String.Format("{0}-{1}", list[i].Name, j + 1);
 							this.tableResourceData[d + row, "Work"]		= resourceData[0][row];
 							this.tableResourceData[d + row, "Idle"]		= resourceData[1][row];
 							this.tableResourceData[d + row, "Mealbreak"]	= resourceData[2][row];
@@ -614,7 +615,7 @@ namespace MineSimulator.Forms
 						{
 							if (((ResourcePoolInfo)this.listBoxResourcePools.Items[x]).GUID.Equals(listInfo.PoolGuid))
 							{
-								poolIndex = x;
+								poolIndex = pools.IndexOf(((ResourcePoolInfo)this.listBoxResourcePools.Items[x]).Pool);
 								break;
 							}
 						}
@@ -640,16 +641,17 @@ namespace MineSimulator.Forms
 								this.tableResourceData[i + d, 0] = Period;
 								// Per-period shares divide by that period's counted time. For
 								// example, 1800 s of work out of 3600 s counted gives 0.5.
-								this.tableResourceData[i + d, "Work"] = ResourceStatistics[poolIndex, resourceNumber, i, 4] / TotalTimes[poolIndex, resourceNumber, i, 0];
-								this.tableResourceData[i + d, "Idle"]		= ResourceStatistics[poolIndex, resourceNumber, i, 1] / TotalTimes[poolIndex, resourceNumber, i, 0];
-								this.tableResourceData[i + d, "Mealbreak"]	= ResourceStatistics[poolIndex, resourceNumber, i, (int)ResourceActivity.Mealbreak] / TotalTimes[poolIndex, resourceNumber, i, 0];
-								this.tableResourceData[i + d, "Downtime"]	= ResourceStatistics[poolIndex, resourceNumber, i, (int)ResourceActivity.Downtime] / TotalTimes[poolIndex, resourceNumber, i, 0];
+								double periodTotal = TotalTimes[poolIndex, resourceNumber, i, 0] == 0 ? 1 : TotalTimes[poolIndex, resourceNumber, i, 0];
+								this.tableResourceData[i + d, "Work"] = ResourceStatistics[poolIndex, resourceNumber, i, 4] / periodTotal;
+								this.tableResourceData[i + d, "Idle"]		= ResourceStatistics[poolIndex, resourceNumber, i, 1] / periodTotal;
+								this.tableResourceData[i + d, "Mealbreak"]	= ResourceStatistics[poolIndex, resourceNumber, i, (int)ResourceActivity.Mealbreak] / periodTotal;
+								this.tableResourceData[i + d, "Downtime"]	= ResourceStatistics[poolIndex, resourceNumber, i, (int)ResourceActivity.Downtime] / periodTotal;
 						
 								periodNumbers[i] = i + 1;
 
 								for (j = 0; j < index.Length; j++)
 								{
-									resourceData[j][i] = ResourceStatistics[poolIndex, resourceNumber, i, index[j]] / TotalTimes[poolIndex, resourceNumber, i, 0];
+									resourceData[j][i] = ResourceStatistics[poolIndex, resourceNumber, i, index[j]] / periodTotal;
 								}
 							}
 							this.tableResourceData.AutoSizeCol(0);
