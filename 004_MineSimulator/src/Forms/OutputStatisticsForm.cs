@@ -95,9 +95,12 @@ namespace MineSimulator.Forms
 			this.BackColor = DataStorage.Instance.BackgroundColor;
 			this.panelMain2.BackColor = DataStorage.Instance.FrameBackgroundColor; 
 
-			this.comboBoxStatisticsType.Items.Add(new StatisticsTypeInfo(StatisticsTypeEnum.DevelopmentLength));
-			this.comboBoxStatisticsType.Items.Add(new StatisticsTypeInfo(StatisticsTypeEnum.DevelopmentPerSectionPerPeriod));
-			this.comboBoxStatisticsType.Items.Add(new StatisticsTypeInfo(StatisticsTypeEnum.DevelopmentHaulageDistancesPerSectionPerPeriod));
+			if (this.comboBoxStatisticsType.Items.Count == 0)
+			{
+				this.comboBoxStatisticsType.Items.Add(new StatisticsTypeInfo(StatisticsTypeEnum.DevelopmentLength));
+				this.comboBoxStatisticsType.Items.Add(new StatisticsTypeInfo(StatisticsTypeEnum.DevelopmentPerSectionPerPeriod));
+				this.comboBoxStatisticsType.Items.Add(new StatisticsTypeInfo(StatisticsTypeEnum.DevelopmentHaulageDistancesPerSectionPerPeriod));
+			}
 
 			// This fires SelectedIndexChanged, which creates the overview view, so the LoadData
 			// call in the constructor resets it.
