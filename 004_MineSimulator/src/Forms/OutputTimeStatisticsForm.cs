@@ -132,7 +132,14 @@ namespace MineSimulator.Forms
 					radioButtonListAllPossibleCycleTimes.Checked = true;
 				}
 			
-				PrintCycleStatistics();
+				if (StatisticsType == StatisticsTypeEnum.AverageActivityTimeStatistics)
+				{
+					PrintAverageActivityTimeStatistics();
+				}
+				else
+				{
+					PrintCycleStatistics();
+				}
 
 				EnableEvents = true;
 			}
