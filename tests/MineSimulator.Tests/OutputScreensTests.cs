@@ -539,5 +539,18 @@ namespace MineSimulator.Tests
             Assert.Equal(400, Convert.ToDouble(grid[grid.Rows.Count - 1, 1]), 1);
             Assert.Equal("100", OutputScreensTests.Grid(run.Screen<Output_forms.OutputSequenceForm>(), "netFlexGridSections")[1, "CostPerMeter"]);
         }
+
+        // The vehicle statistics: one row a day under the two header rows (row 1 names each column's area, no period's
+        // figure), then the Total row (before: the days twice over, the first day's figures in the header row).
+        [Fact]
+        public void VehicleStatisticsShowOneRowADayUnderTheAreaHeaders()
+        {
+            C1FlexGrid grid = OutputScreensTests.Grid(run.Screen<OutputVehicleStatisticsForm>(), "netFlexGridPeriodicStatistics");
+            Assert.True(grid.Cols.Count > 1);
+            for (int c = 1; c < grid.Cols.Count; c++)
+                Assert.StartsWith("Area", Convert.ToString(grid[1, c]));
+            Assert.Equal(grid.Rows.Fixed + 10 + 1, grid.Rows.Count);
+            Assert.Equal("Total", grid.Rows[grid.Rows.Count - 1].Caption);
+        }
     }
 }

@@ -370,13 +370,16 @@ namespace MineSimulator.Forms
             {
                 VehicleList vehicles = ModelData.Results.Vehicles;
 
+                netFlexGridPeriodicStatistics.Rows.Count = netFlexGridPeriodicStatistics.Rows.Fixed;
+                this.netChartStatistics.ChartArea.AxisX.ValueLabels.Clear();
+
                 for (int period = 0; period < ModelData.Results.ReportPeriods; period++)
                 {
                     AddPeriod(period);
                     CalculateResultForPeriod(period);
                 }
 
-                PrintPeriodicStatistics(VehicleStatistics, 0, 1);
+                PrintPeriodicStatistics(VehicleStatistics, 0, netFlexGridPeriodicStatistics.Rows.Fixed);
 
                 if (this.netFlexGridPeriodicStatistics.Cols.Count == 1)
                     this.netFlexGridPeriodicStatistics.Visible = false;
