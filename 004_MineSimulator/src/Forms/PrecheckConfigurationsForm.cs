@@ -324,10 +324,10 @@ namespace MineSimulator.Forms
             if (masterApi != null)
             {
                 // The base amount is in seconds, so the Value column shows the derived time in
-                // whole minutes using integer arithmetic: a base of 600 and a stored amount of 1
-                // gives 600 * 2 / 60 = 20.
-                rowTemp["Value"] = (int)masterApi.PrecheckAmount * (1 + api.PrecheckAmount) / 60;
-                rowTemp["Precheck"] = api.PrecheckAmount;
+                // whole minutes: a base of 600 and a stored amount of 1000 (10 percent) gives
+                // 600 * 1.1 / 60 = 11. The percentage is stored times 100.
+                rowTemp["Value"] = (int)(masterApi.PrecheckAmount * (1 + api.PrecheckAmount / 10000.0) / 60);
+                rowTemp["Precheck"] = api.PrecheckAmount / 100.0;
             }
             else
             {
@@ -460,8 +460,8 @@ namespace MineSimulator.Forms
             ActivityPrecheckInfo tempApi = basedOn.Find((ActivityPrecheckInfo a) => { return a.ActivityType == api.ActivityType && a.ActivityTypeID == api.ActivityTypeID; });
             if (tempApi != null)
             {
-                // This writes the base amount times (1 + stored amount) with no scaling.
-                this.netFlexGridActivities[row, "Value"] = tempApi.PrecheckAmount * (1 + api.PrecheckAmount);
+                // This writes the base amount raised by the stored percentage, in whole minutes.
+                this.netFlexGridActivities[row, "Value"] = (int)(tempApi.PrecheckAmount * (1 + api.PrecheckAmount / 10000.0) / 60);
             }
         }
 
@@ -702,6 +702,13 @@ namespace MineSimulator.Forms
                     this.netFlexGridActivities.Cols["Precheck"].DataType = typeof(int);
                     this.netFlexGridActivities.Cols["Precheck"].Caption = "Precheck (min)";
                     this.netFlexGridActivities.Cols["Value"].Visible = false;
+                }
+                else if (!boi.PrecheckInfo.BasedOnID.Equals(Guid.Empty))
+                {
+                    MessageBox.Show("The selected configuration is itself based on another configuration. Please choose a configuration that is not based on any other.", "Reference error",
+                        MessageBoxButtons.OK, MessageBoxIcon.Error);
+
+                    this.comboBoxBasedOnConfiguration.SelectedIndex = 0;
                 }
                 else
                 {
