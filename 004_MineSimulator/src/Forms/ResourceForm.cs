@@ -193,6 +193,8 @@ namespace MineSimulator.Forms
 			// style of the cells.
 			CellStyle style = this.netFlexGridResources.Styles.Add("FixedVerticalText", this.netFlexGridResources.Styles.Fixed);
 			style.TextDirection = TextDirectionEnum.Down;
+			// Style marking activity cells that cannot be edited in a row allowing all tasks.
+			this.netFlexGridResources.Styles.Add("Blocked", this.netFlexGridResources.Styles.Normal);
 
 			// Set output mode according to if easy or defined shifts should be used.
 			ChangeShiftMode(UseEasyShifts);
@@ -347,7 +349,7 @@ namespace MineSimulator.Forms
 				// their values are read.
 				buttonNew.Focus();
 				
-				if (!Verify(out error))
+				if (!Verify(LastSelectedResourcePool, out error))
 				{
 					MessageBox.Show(error, "Resource pool properties", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Stop);
 					this.dirty = true;
@@ -444,7 +446,7 @@ namespace MineSimulator.Forms
 			pool.EasyShiftsPerWeek = shiftsPerWeek;
 			pool.EasyHoursPerShift = hoursPerShift;			
 			pool.EasyShiftUtilization = Convert.ToInt32(this.textBoxShiftUtilization.Value);
-			pool.EasyCost = Convert.ToInt32(this.textBoxEasyCost.Text);
+			pool.EasyCost = Convert.ToInt32(this.textBoxEasyCost.Value);
 
 			// No selection saves Guid.Empty, the same value the None entry gives.
 			if (this.comboBoxShifts.SelectedIndex < 0)
@@ -586,16 +588,15 @@ namespace MineSimulator.Forms
 		}
 
 		/// <summary>
-		/// Starts at column 4, the first column after AllowedTasks. AllowEditing is set on whole
-		/// columns, so the setting applies to every row of the grid.
+		/// Starts at column 4, the first column after AllowedTasks. The Blocked style is set on
+		/// the cells of the given row only, and BeforeEdit cancels edits on those cells.
 		/// </summary>
 		private void SetColumnBlock(Row row, bool setBlock)
 		{
 			int r = row.SafeIndex;
 			// Disable the rest of the colums under availability
 			CellRange range = this.netFlexGridResources.GetCellRange(r, 4, r, netFlexGridResources.Cols.Count-1);
-			for(int c = range.c1 ; c < range.c2; c++)
-				this.netFlexGridResources.Cols[c].AllowEditing = !setBlock;
+			range.Style = setBlock ? this.netFlexGridResources.Styles["Blocked"] : null;
 		}
 		
 		/// <summary>
@@ -1077,13 +1078,13 @@ namespace MineSimulator.Forms
 					{
 						string error = "";
 
-						if (!Verify(out error))
+						if (!Verify(this.LastSelectedResourcePool, out error))
 						{
 							MessageBox.Show(error, "Resource pool properties", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Stop);
 							// On a failed check the handler returns without changing
 							// LastSelectedResourcePool, so the pool's unsaved values stay in the
 							// controls.
-							listBoxResourcePools.SelectedIndex = listBoxResourcePools.Items.IndexOf(LastSelectedResourcePool);
+							listBoxResourcePools.SelectedIndex = listBoxResourcePools.FindStringExact(LastSelectedResourcePool.Name);
 							return;
 						}
 
@@ -1104,8 +1105,8 @@ namespace MineSimulator.Forms
 		{
 			// Disable editing in the fixed cells
 			CellStyle cs = this.netFlexGridResources.GetCellStyle(e.Row, e.Col);
-			// Edits are cancelled on cells whose style is the grid's Fixed style.
-			if(cs!=null && cs.Equals(this.netFlexGridResources.Styles.Fixed))
+			// Edits are cancelled on cells whose style is the grid's Fixed or Blocked style.
+			if(cs!=null && (cs.Equals(this.netFlexGridResources.Styles.Fixed) || cs.Equals(this.netFlexGridResources.Styles["Blocked"])))
 			{
 				e.Cancel=true;
 			}
