@@ -34,12 +34,12 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public double Convert2MineralKilosPerTonFromMineralWeight(double value)
         {
-            return Unit == UnitEnum.Imperial ? Math.Round(value * 31.1034768 / 1.1023, 2) : value / 1000;
+            return Unit == UnitEnum.Imperial ? value * 31.1034768 * 1.1023 / 1000 : value / 1000;
         }
 
         public double Convert2MineralWeightFromMineralKilosPerTon(double value)
         {
-            return Unit == UnitEnum.Imperial ? Math.Round(value / 31.1034768 * 1.1023, 2) : value * 1000;
+            return Unit == UnitEnum.Imperial ? Math.Round(value * 1000 / 31.1034768 / 1.1023, 2) : value * 1000;
         }
 
         /// <summary>
