@@ -370,7 +370,9 @@ namespace SimDataStorage
             {
                 for (int i = 0; i < ActivityTimes.Length; i++)
                 {
-                    // Every ActivityTimes slot must be non-null before this is called.
+                    // Activity slots that are still null are skipped.
+                    if (ActivityTimes[i] == null)
+                        continue;
                     DistributionInfoList.FaceInfo[] fis = ActivityTimes[i].GetAllFaceProfileInfos();
 
                     for (int j = 0; j < fis.Length; j++)
@@ -494,7 +496,9 @@ namespace SimDataStorage
             {
                 for (int i = 0; i < ActivityTimes.Length; i++)
                 {
-                    // Every ActivityTimes slot must be non-null before this is called.
+                    // Activity slots that are still null are skipped.
+                    if (ActivityTimes[i] == null)
+                        continue;
                     DistributionInfoList.FaceInfo[] fis = ActivityTimes[i].GetAllFaceProfileInfos();
 
                     for (int j = 0; j < fis.Length; j++)
@@ -618,7 +622,9 @@ namespace SimDataStorage
             {
                 for (int i = 0; i < ActivityTimes.Length; i++)
                 {
-                    // Every ActivityTimes slot must be non-null before this is called.
+                    // Activity slots that are still null are skipped.
+                    if (ActivityTimes[i] == null)
+                        continue;
                     DistributionInfoList.FaceInfo[] fis = ActivityTimes[i].GetAllFaceProfileInfos();
 
                     for (int j = 0; j < fis.Length; j++)
@@ -742,7 +748,9 @@ namespace SimDataStorage
             {
                 for (int i = 0; i < ActivityTimes.Length; i++)
                 {
-                    // Every ActivityTimes slot must be non-null before this is called.
+                    // Activity slots that are still null are skipped.
+                    if (ActivityTimes[i] == null)
+                        continue;
                     DistributionInfoList.FaceInfo[] fis = ActivityTimes[i].GetAllFaceProfileInfos();
 
                     for (int j = 0; j < fis.Length; j++)
@@ -867,7 +875,9 @@ namespace SimDataStorage
             {
                 for (int i = 0; i < ActivityTimes.Length; i++)
                 {
-                    // Every ActivityTimes slot must be non-null before this is called.
+                    // Activity slots that are still null are skipped.
+                    if (ActivityTimes[i] == null)
+                        continue;
                     DistributionInfoList.FaceInfo[] fis = ActivityTimes[i].GetAllFaceProfileInfos();
 
                     for (int j = 0; j < fis.Length; j++)
@@ -991,7 +1001,9 @@ namespace SimDataStorage
             {
                 for (int i = 0; i < ActivityTimes.Length; i++)
                 {
-                    // Every ActivityTimes slot must be non-null before this is called.
+                    // Activity slots that are still null are skipped.
+                    if (ActivityTimes[i] == null)
+                        continue;
                     DistributionInfoList.FaceInfo[] fis = ActivityTimes[i].GetAllFaceProfileInfos();
 
                     for (int j = 0; j < fis.Length; j++)
