@@ -145,7 +145,7 @@ namespace SimDataStorage
             
             if (result)
             {
-                if (this.drillPatternID <= 0)
+                if (this.drillPatternID < 0)
                     Error += string.Format("No drill pattern is assigned to the activity {0}!\n", this.ActivityName);
 
                 // A drill site length of 0 skips this check, so the comparison with burden is made
@@ -239,6 +239,7 @@ namespace SimDataStorage
             {
                 if (value != TimePerFaceProfile)
                 {
+                    DistributionInfoList oldTimes = ActivityTimes;
                     if (ActivityTimes != null)
                     {
                         ActivityTimes.Clear();
@@ -246,8 +247,8 @@ namespace SimDataStorage
                     if (value == false)
                     {
                         ActivityTimes = new DistributionInfoList(false);
-                        // ActivityTimeType is read from the new list here, so the single entry
-                        // takes the type that list starts with.
+                        // The new list takes the type of the previous list, if there was one.
+                        if (oldTimes != null) ActivityTimeType = oldTimes.DistributionType;
                         GraphicDistributionInfo di = new GraphicDistributionInfo(ActivityTimeType);
                         ActivityTimes.Add(di);
                     }
