@@ -148,8 +148,8 @@ namespace SimDataStorage
         {
             base.UpdateFaceProfileInfo(faceID, faceGuid, updateGuid);
 
-            // The same ID/GUID rewrite rule as the water vehicle is applied to bolt and mesh lists
-            // only.
+            // The same ID/GUID rewrite rule as the water vehicle is applied to the bolt, mesh and
+            // shotcrete lists.
             if (BoltActivityTimes != null)
             {
                 DistributionInfoList.FaceInfo[] faceInfos = BoltActivityTimes.GetAllFaceProfileInfos();
@@ -162,6 +162,15 @@ namespace SimDataStorage
             if (MeshActivityTimes != null)
             {
                 DistributionInfoList.FaceInfo[] faceInfos = MeshActivityTimes.GetAllFaceProfileInfos();
+                for (int index = 0; index < faceInfos.Length; index++)
+                    if (updateGuid && faceInfos[index].ID == faceID)
+                        faceInfos[index].GUID = faceGuid;
+                    else if (!updateGuid && faceInfos[index].GUID.Equals(faceGuid))
+                        faceInfos[index].ID = faceID;
+            }
+            if (ShotcreteActivityTimes != null)
+            {
+                DistributionInfoList.FaceInfo[] faceInfos = ShotcreteActivityTimes.GetAllFaceProfileInfos();
                 for (int index = 0; index < faceInfos.Length; index++)
                     if (updateGuid && faceInfos[index].ID == faceID)
                         faceInfos[index].GUID = faceGuid;
