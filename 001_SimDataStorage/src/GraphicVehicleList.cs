@@ -845,8 +845,8 @@ namespace SimDataStorage
                                     break;
                                 }
                             }
-                            // Make sure we continue if not a single vehicle was found
-                            if (objectFound != (byte)2)
+                            // Stop searching the phases once a vehicle was found
+                            if (objectFound == (byte)2)
                                 phase = phaseCount;
                         }
                     }
