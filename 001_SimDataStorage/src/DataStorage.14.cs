@@ -226,9 +226,8 @@ namespace SimDataStorage
         public string Name
         {
             get { return RockName; }
-            // Renaming also renames the linked rock profile; with the name-only constructor Rock
-            // is null and this setter throws.
-            set { RockName = Rock.Name = value; }
+            // Renaming also renames the linked rock profile, when there is one.
+            set { if (Rock != null) Rock.Name = value; RockName = value; }
         }
 
         public Guid GUID
