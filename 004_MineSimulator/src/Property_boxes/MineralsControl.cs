@@ -387,6 +387,8 @@ namespace MineSimulator.Property_boxes
                 // index. Example: removing row 2 makes the old row 3 into row 2, and its Tag
                 // becomes (RemoveButton, 2).
                 netFlexGridMinerals.Rows.Remove(row);
+                netFlexGridMinerals.Controls.Remove((Button)sender);
+                ((Button)sender).Dispose();
 
                 // also update buton tags if deleted not last row.
                 for (int i = row; i < netFlexGridMinerals.Rows.Count; i++)
