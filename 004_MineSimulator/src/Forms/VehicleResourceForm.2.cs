@@ -21,7 +21,7 @@ namespace MineSimulator.Forms
         /// Exports three blocks to one sheet named after the form: work data as percentages, the
         /// same data as absolute values, then the breakdown data. Each block is copied from the
         /// grid through the clipboard and pasted below the previous one. Returns true only when no
-        /// clipboard error text was collected.
+        /// clipboard or export error text was collected.
         /// </summary>
         public override bool ExportData(ExportToExcelInfo exportInfo, string fileName, object fileObject, out string error)
         {
@@ -200,7 +200,10 @@ namespace MineSimulator.Forms
                             AutoSizeColumns(sheet, 0, lastColumn);
                         }
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        error += string.Format("Export error:{0}\n", ex.Message);
+                    }
                     finally
                     {
                         // Always restores the user's view settings and redraws, even if the export
