@@ -207,6 +207,8 @@ namespace MineSimulator.Forms
                     locList.Sort(SortLocations);
                 }                
                 Row row = null;
+                // Removes the Total row so new period rows follow the existing periods.
+                this.netFlexGridPeriodicStatistics.Subtotal(AggregateEnum.Clear);
                 // Both ends are included, so each period from the first unprocessed one to the
                 // last received one gets a new row.
                 for (period = firstPeriod; period <= lastPeriod; period++)
