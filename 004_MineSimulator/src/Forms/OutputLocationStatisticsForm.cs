@@ -98,12 +98,15 @@ namespace MineSimulator.Forms
             this.panelMain2.BackColor = DataStorage.Instance.FrameBackgroundColor;
             StatisticsTypeInfo lStsInfo;
 
-            lStsInfo = new StatisticsTypeInfo(StatisticsTypeInfo.StatisticsTypeEnum.ReceivedProduced);
-            this.comboBoxStatisticsType.Items.Add(lStsInfo);
-            lStsInfo = new StatisticsTypeInfo(StatisticsTypeInfo.StatisticsTypeEnum.TimeFull);
-            this.comboBoxStatisticsType.Items.Add(lStsInfo);
-            lStsInfo = new StatisticsTypeInfo(StatisticsTypeInfo.StatisticsTypeEnum.VehiclePassages);
-            this.comboBoxStatisticsType.Items.Add(lStsInfo);
+            if (this.comboBoxStatisticsType.Items.Count == 0)
+            {
+                lStsInfo = new StatisticsTypeInfo(StatisticsTypeInfo.StatisticsTypeEnum.ReceivedProduced);
+                this.comboBoxStatisticsType.Items.Add(lStsInfo);
+                lStsInfo = new StatisticsTypeInfo(StatisticsTypeInfo.StatisticsTypeEnum.TimeFull);
+                this.comboBoxStatisticsType.Items.Add(lStsInfo);
+                lStsInfo = new StatisticsTypeInfo(StatisticsTypeInfo.StatisticsTypeEnum.VehiclePassages);
+                this.comboBoxStatisticsType.Items.Add(lStsInfo);
+            }
 
 
             comboBoxStatisticsType.SelectedIndex = 0;
