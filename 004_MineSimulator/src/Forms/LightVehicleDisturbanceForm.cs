@@ -694,6 +694,7 @@ namespace MineSimulator.Forms
 				// The row leaves only the grid. The configuration drops the info on the next
 				// SaveConfiguration, because that rebuilds it from the grid.
 				netFlexGridDisturbanceData.Rows.Remove(row);
+				netFlexGridDisturbanceData.Controls.Remove((System.Windows.Forms.Button) sender);
 
 				// Removing a row shifts every later row up by one, so their buttons' Tag must be
 				// rewritten with the new index. cellButton_Click reads only Y to find its row.
@@ -701,6 +702,8 @@ namespace MineSimulator.Forms
 				{
 					RowInfo info = (RowInfo) netFlexGridDisturbanceData.Rows[r].UserData;
 					info.RemoveButton.Tag = new Point(3, r);
+					Rectangle cellRect = this.netFlexGridDisturbanceData.GetCellRect(r, 5, false);
+					info.RemoveButton.Location = new System.Drawing.Point(cellRect.Left, cellRect.Top);
 				}
 				this.ControlValueChanged(this.netFlexGridDisturbanceData, e);
 				this.netFlexGridDisturbanceData.OnRowColChanged(0);
