@@ -506,11 +506,14 @@ namespace MineSimulator.Property_boxes
                 // Removing a row shifts the later rows up by one. Their buttons' Tags are updated
                 // so each still points at its own row.
                 netFlexGridFillTimes.Rows.Remove(row);
+                netFlexGridFillTimes.Controls.Remove(button);
 
                 for (int i = row; i < netFlexGridFillTimes.Rows.Count; i++)
                 {
                     cFI = (CementFillInfo)netFlexGridFillTimes.Rows[i].UserData;
                     ((Button)cFI.RemoveButton).Tag = new Point(2, i);
+                    Rectangle r = netFlexGridFillTimes.GetCellRect(i, 2, false);
+                    ((Button)cFI.RemoveButton).Location = new Point(r.Left, r.Top);
                 }
 
                 ControlValueChanged(netFlexGridFillTimes, e);
