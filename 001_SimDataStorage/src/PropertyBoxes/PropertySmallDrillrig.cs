@@ -507,6 +507,7 @@ namespace SimDataStorage.PropertyBoxes {
 					// The edited list replaces the vehicle's pools only when the dialog reports a
 					// change.
 					ThisVehicle.ResourcePools = frm.ConfiguredList;
+					DirtyCallback();
 					SetResourcePoolInfo();
 				}
 			}
