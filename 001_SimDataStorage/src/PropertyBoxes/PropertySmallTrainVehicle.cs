@@ -491,8 +491,9 @@ namespace SimDataStorage.PropertyBoxes
 			if ( res == DialogResult.OK && frm.Dirty ) 
 			{
 				// The configured list replaces the vehicle's pools immediately, without waiting
-				// for SaveData, and no dirty callback is raised here.
+				// for SaveData, and the dirty callback is raised here.
 				ThisVehicle.ResourcePools=frm.ConfiguredList;
+				DirtyCallback();
 				SetResourcePoolInfo();
 			}
 		}
