@@ -705,6 +705,7 @@ namespace SimDataStorage.PropertyBoxes
                 if(form.Dirty)
                 {
                     ThisVehicle.ResourcePools = form.ConfiguredList;
+                    DirtyCallback();
                     SetResourcePoolInfo();
                 }
             }
