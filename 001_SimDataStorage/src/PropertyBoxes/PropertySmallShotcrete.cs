@@ -386,11 +386,12 @@ namespace SimDataStorage.PropertyBoxes
         private void buttonResourcePools_Click(object sender, EventArgs e)
         {
             // Resource pool edits are applied to the vehicle right away, not in SaveData. The
-            // dirty callback is not called here.
+            // dirty callback is called here.
             ResourcePoolsForm form = new ResourcePoolsForm(DataStorage.Instance.GraphicModel, ThisVehicle.ResourcePools);
             if(form.ShowDialog() == DialogResult.OK && form.Dirty)
             {
                 ThisVehicle.ResourcePools = form.ConfiguredList;
+                DirtyCallback();
                 SetResourcePoolInfo();
             }
         }
