@@ -447,6 +447,7 @@ namespace SimDataStorage.PropertyBoxes
                 if (frm.Dirty)
                 {
                     ThisVehicle.ResourcePools = frm.ConfiguredList;
+                    DirtyCallback();
                     SetResourcePoolInfo();
                 }
             }
