@@ -516,12 +516,13 @@ namespace SimDataStorage.PropertyBoxes
 		/// <param name="e"></param>
 		private void buttonResourcePools_Click(object sender, EventArgs e)
 		{
-			// Pools are stored only when the dialog returns OK and reports a change. No dirty
+			// Pools are stored only when the dialog returns OK and reports a change. The dirty
 			// callback is made here.
 			ResourcePoolsForm form = new ResourcePoolsForm(DataStorage.Instance.GraphicModel, ThisVehicle.ResourcePools);
 			if (form.ShowDialog() == DialogResult.OK && form.Dirty)
 			{
 				ThisVehicle.ResourcePools = form.ConfiguredList;
+				DirtyCallback();
 				SetResourcePoolInfo();
 			}
 		}
