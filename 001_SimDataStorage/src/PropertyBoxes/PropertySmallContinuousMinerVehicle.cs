@@ -250,6 +250,8 @@ namespace SimDataStorage.PropertyBoxes
             if (veh.BoltActivityTimes == null)
             {
                 MessageBox.Show("Bolt activity times is null!. Update the program!");
+                DataLoaded = false;
+                EnableDirtyFlag = true;
                 return;
             }
 
