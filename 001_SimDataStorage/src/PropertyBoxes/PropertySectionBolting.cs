@@ -273,7 +273,8 @@ namespace SimDataStorage.PropertyBoxes{
 			error = "";
 			// Only the array length is used from this copy; the loop below reads SectionList
 			// directly.
-			AdvancedGraphicSection[] sectionArray = (AdvancedGraphicSection[])this.SectionList.Clone();
+			AdvancedGraphicSection[] sectionArray = new AdvancedGraphicSection[this.SectionList.Length];
+			this.SectionList.CopyTo(sectionArray, 0);
 			AdvancedGraphicSection section = (AdvancedGraphicSection)this.SectionList[0].Clone();
 			RockProfileInfo rockInfoProfile = null;
 			ActivityCycleInfo actInfo = null;
