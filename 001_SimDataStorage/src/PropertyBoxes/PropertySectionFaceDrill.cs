@@ -328,7 +328,8 @@ namespace SimDataStorage.PropertyBoxes
 			error = "";
 			// The clone is a shallow array copy used only for its length. The writes below go to
 			// the sections themselves.
-			AdvancedGraphicSection[] sections		= (AdvancedGraphicSection[])SectionList.Clone();
+			AdvancedGraphicSection[] sections		= new AdvancedGraphicSection[SectionList.Length];
+			SectionList.CopyTo(sections, 0);
 			AdvancedGraphicSection sect		= (AdvancedGraphicSection)SectionList[0].Clone();
 			RockProfileInfo rinfo = null;
 			ActivityCycleInfo cinfo = null;
