@@ -131,8 +131,8 @@ namespace SimDataStorage.PropertyBoxes
 		/// </summary>
 		public override void LoadData(GraphicSection[] sections, bool makeComparingRun)
 		{
-			// The TextChanged, SelectedIndexChanged, length and area handlers check this flag.
-			// The other ValueChanged handlers still run while values are assigned below.
+			// The TextChanged, SelectedIndexChanged and ValueChanged handlers check this flag, so
+			// the values assigned below are not written back to the sections.
 			EnableEvents = false;
 			// Drops the per-section "-Local" entry added on the previous load, so it is not
 			// duplicated when a new set of sections is shown.
@@ -1058,7 +1058,7 @@ namespace SimDataStorage.PropertyBoxes
 		}	
 		private void textBoxMaxLengthPerDrillsite_ValueChanged(object sender, EventArgs e)
 		{
-			if (SectionList != null)
+			if (SectionList != null && EnableEvents)
 			{
 				try
 				{
@@ -1164,7 +1164,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void textBoxCementAmountPerMeter_ValueChanged(object sender, EventArgs e)
 		{
-			if (SectionList != null)
+			if (SectionList != null && EnableEvents)
 			{
 				try
 				{
@@ -1191,7 +1191,7 @@ namespace SimDataStorage.PropertyBoxes
 
 		private void textBoxCementWC_ValueChanged(object sender, EventArgs e)
 		{
-			if (SectionList != null)
+			if (SectionList != null && EnableEvents)
 			{
 				try
 				{
