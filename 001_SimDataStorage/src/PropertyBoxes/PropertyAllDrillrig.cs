@@ -127,10 +127,8 @@ namespace SimDataStorage.PropertyBoxes
             textBoxBoomLength.Value = DataStorage.Instance.Settings.Convert2SmallDistanceFromMeters(veh.BoomLength);
             textBoxAcceleration.Value = DataStorage.Instance.Settings.Convert2DistancePerSecond2FromMeterPerSecond2(veh.Acceleration);
             textBoxDeceleration.Value = DataStorage.Instance.Settings.Convert2DistancePerSecond2FromMeterPerSecond2(veh.Deceleration);
-            // Speeds are rounded to whole display units. For example, 3 m/s in km/h is 10.8, which
-            // shows as 11, and SaveData then stores 11 km/h.
-            textBoxSpeedUp.Value = Math.Round(DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp), 0);
-            textBoxSpeedFlatAndDown.Value = Math.Round(DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedFlatAndDown), 0);
+            textBoxSpeedUp.Value = DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp);
+            textBoxSpeedFlatAndDown.Value = DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedFlatAndDown);
         }
 
         /// <summary>
