@@ -120,11 +120,8 @@ namespace SimDataStorage.PropertyBoxes {
             textBoxAcceleration.Value = DataStorage.Instance.Settings.Convert2DistancePerSecond2FromMeterPerSecond2(veh.Acceleration);
             textBoxDeceleration.Value = DataStorage.Instance.Settings.Convert2DistancePerSecond2FromMeterPerSecond2(veh.Deceleration);
 
-            // Speeds are rounded to whole units for display, so saving unchanged values can still
-            // alter the stored speed, e.g. 2.5 m/s shows as 9 km/h and saves back as 2.5 m/s only
-            // if the conversion is exact.
-            textBoxSpeedUp.Value = Math.Round(DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp), 0);
-            textBoxSpeedFlatAndDown.Value = Math.Round(DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedFlatAndDown), 0);
+            textBoxSpeedUp.Value = DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp);
+            textBoxSpeedFlatAndDown.Value = DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedFlatAndDown);
         }
         /// <summary>
         /// Called frome every changed event of the controls. If the source control is the vehiclename the event method
