@@ -108,10 +108,8 @@ namespace SimDataStorage.PropertyBoxes
             labelVehicleType.Text = MineVehicle.GetTypeName(veh.Type);
             textBoxAcceleration.Value = DataStorage.Instance.Settings.Convert2DistancePerSecond2FromMeterPerSecond2(veh.Acceleration);
             textBoxDeceleration.Value = DataStorage.Instance.Settings.Convert2DistancePerSecond2FromMeterPerSecond2(veh.Deceleration);
-            // Speeds are rounded to whole display units, so a stored 3.6 km/h shows as 4 and is
-            // saved back as 4.
-            textBoxSpeedUp.Value = Math.Round(DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp));
-            textBoxSpeedFlatAndDown.Value = Math.Round(DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedFlatAndDown));
+            textBoxSpeedUp.Value = DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp);
+            textBoxSpeedFlatAndDown.Value = DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedFlatAndDown);
         }
 
         private void ControlValueChanged(object sender, EventArgs e)
