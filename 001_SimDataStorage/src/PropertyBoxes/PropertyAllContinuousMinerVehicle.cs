@@ -117,8 +117,8 @@ namespace SimDataStorage.PropertyBoxes
             textBoxLengthPerTurn.Value = DataStorage.Instance.Settings.Convert2SmallDistanceFromMeters(veh.LengthPerTurn);
             textBoxAcceleration.Value = DataStorage.Instance.Settings.Convert2DistancePerSecond2FromMeterPerSecond2(veh.Acceleration);
             textBoxDeceleration.Value = DataStorage.Instance.Settings.Convert2DistancePerSecond2FromMeterPerSecond2(veh.Deceleration);
-            textBoxSpeedUp.Value = Math.Round(DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp),0);
-            textBoxSpeedFlatAndDown.Value = Math.Round(DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedFlatAndDown), 0);
+            textBoxSpeedUp.Value = DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp);
+            textBoxSpeedFlatAndDown.Value = DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedFlatAndDown);
         }
 
         #endregion
