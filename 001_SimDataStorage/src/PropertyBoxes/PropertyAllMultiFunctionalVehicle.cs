@@ -147,11 +147,8 @@ namespace SimDataStorage.PropertyBoxes
 			this.labelVehicleType.Text = SyvoLia.Baseclasses.MineVehicle.GetTypeName(veh.Type);
 			this.textBoxAcceleration.Value = DataStorage.Instance.Settings.Convert2DistancePerSecond2FromMeterPerSecond2(veh.Acceleration);
 			this.textBoxDeceleration.Value = DataStorage.Instance.Settings.Convert2DistancePerSecond2FromMeterPerSecond2(veh.Deceleration);
-			// Speeds are shown rounded to whole units while accelerations are not. A converted
-			// 19.6 shows as 20, and SaveData stores 20 converted back, so saving an untouched
-			// panel can still change a stored speed.
-			this.textBoxSpeedUp.Value		= Math.Round(DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp), 0);
-			this.textBoxSpeedFlatAndDown.Value = Math.Round(DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedFlatAndDown), 0);
+			this.textBoxSpeedUp.Value		= DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp);
+			this.textBoxSpeedFlatAndDown.Value = DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedFlatAndDown);
 		}
 
 		#region Event handling
