@@ -149,9 +149,7 @@ namespace SimDataStorage.PropertyBoxes
 
             textBoxMake.Text = veh.Name;
             labelVehicleType.Text = MineVehicle.GetTypeName(veh.Type);
-            // The speed is loaded from SpeedUp and rounded to whole units, so saving again can
-            // change a fractional stored speed.
-            textBoxSpeed.Value = Math.Round(DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp), 0);
+            textBoxSpeed.Value = DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp);
 
             textBoxMaximumRodLength.Value = DataStorage.Instance.Settings.Convert2SmallDistanceFromMeters(veh.MaximumRodLength);
             textBoxDeadLength.Value = DataStorage.Instance.Settings.Convert2SmallDistanceFromMeters(veh.DrillSlack);
