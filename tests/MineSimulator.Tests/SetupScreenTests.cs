@@ -45,6 +45,27 @@ namespace MineSimulator.Tests
             Assert.Equal(type, MineVehicle.GetTypeName(saved.Cast<MineVehicle>().Last().Type));
         }
 
+        // A speed typed with a fraction is kept when the vehicle is shown again and another of
+        // its values is edited.
+        [Fact]
+        public void VehiclesScreenKeepsAFractionalSpeed()
+        {
+            VehicleList saved = null;
+            Run(new MachineForm(Model, list => saved = list), screen =>
+            {
+                ((C1.Win.C1Input.C1NumericEdit)screen.Controls.Find("textBoxSpeedUp", true)[0]).Value = 17.5;
+                TreeView tree = (TreeView)screen.Controls.Find("treeViewVehicles", true)[0];
+                TreeNode node = tree.SelectedNode;
+                tree.SelectedNode = node.Parent;
+                tree.SelectedNode = node;
+                Application.DoEvents();
+                // Another value is edited on the vehicle shown again.
+                ((C1.Win.C1Input.C1NumericEdit)screen.Controls.Find("textBoxDeceleration", true)[0]).Value = 1.5;
+            }, "Charger");
+            MineVehicle veh = saved.Cast<MineVehicle>().Last(v => v.Name == "Charger");
+            Assert.Equal(17.5, Model.Settings.ConvertFromMetersPerSecond(veh.SpeedUp), 6);
+        }
+
         [Fact]
         public void FaceProfilesScreenAddsAProfile()
         {

@@ -89,10 +89,8 @@ namespace MineSimulator.Vehicle_Property_controls
                 labelVehicleType.Text = MineVehicle.GetTypeName(TheVehicle.Type);
                 textBoxAcceleration.Value = ModelData.Settings.Convert2DistancePerSecond2FromMeterPerSecond2(TheVehicle.Acceleration);
                 textBoxDeceleration.Value = ModelData.Settings.Convert2DistancePerSecond2FromMeterPerSecond2(TheVehicle.Deceleration);
-                // Speeds are shown rounded to whole user units, so saving without editing writes
-                // the rounded value back; for example 12.4 shows and saves as 12.
-                textBoxSpeedUp.Value = Math.Round(ModelData.Settings.ConvertFromMetersPerSecond(TheVehicle.SpeedUp), 0);
-                textBoxSpeedFlatAndDown.Value = Math.Round(ModelData.Settings.ConvertFromMetersPerSecond(TheVehicle.SpeedFlatAndDown), 0);
+                textBoxSpeedUp.Value = ModelData.Settings.ConvertFromMetersPerSecond(TheVehicle.SpeedUp);
+                textBoxSpeedFlatAndDown.Value = ModelData.Settings.ConvertFromMetersPerSecond(TheVehicle.SpeedFlatAndDown);
                 
             }
         }
