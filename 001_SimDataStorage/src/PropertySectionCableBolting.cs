@@ -307,7 +307,8 @@ namespace SimDataStorage
 			{
 				// The sections array must not be empty, because index 0 is read without a check
 				// here and in LoadData and LoadLists.
-				AdvancedGraphicSection[] thisSect=(AdvancedGraphicSection[])this.SectionList.Clone();
+				AdvancedGraphicSection[] thisSect=new AdvancedGraphicSection[this.SectionList.Length];
+				this.SectionList.CopyTo(thisSect,0);
 				AdvancedGraphicSection firstSection=(AdvancedGraphicSection)SectionList[0].Clone();
 
 				error = "";
