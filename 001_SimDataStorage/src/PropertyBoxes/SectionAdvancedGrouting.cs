@@ -510,7 +510,8 @@ namespace SimDataStorage.PropertyBoxes
 
 			// We make some backups here so we see if something is stupidly wrong so we can cancel the operation
 			
-			AdvancedGraphicSection[] backupsectionList = (AdvancedGraphicSection[])SectionList.Clone();
+			AdvancedGraphicSection[] backupsectionList = new AdvancedGraphicSection[SectionList.Length];
+			SectionList.CopyTo(backupsectionList, 0);
 			// The first section is first written as a clone. A thrown exception then leaves it
 			// unchanged, and the second pass writes the real section.
 			AdvancedGraphicSection clonedSection = (AdvancedGraphicSection)SectionList[0].Clone();
