@@ -513,7 +513,8 @@ namespace SimDataStorage.PropertyBoxes
 			// Two passes are made per section. For the first section, pass 0 writes to a
 			// throw-away clone and pass 1 writes to the original. Every later section is written
 			// directly, twice, with the same values.
-			AdvancedGraphicSection[] sections = (AdvancedGraphicSection[])this.SectionList.Clone();
+			AdvancedGraphicSection[] sections = new AdvancedGraphicSection[this.SectionList.Length];
+			this.SectionList.CopyTo(sections, 0);
 
 			AdvancedGraphicSection clone = (AdvancedGraphicSection)SectionList[0].Clone();
 
