@@ -205,9 +205,7 @@ namespace SimDataStorage.PropertyBoxes
 
 			textBoxMake.Text					= veh.Name;
 			labelVehicleType.Text				= SyvoLia.Baseclasses.MineVehicle.GetTypeName(veh.Type);
-			// The speed is rounded to whole display units, so saving without an edit can change
-			// the stored speed slightly.
-			textBoxSpeed.Value					= Math.Round(DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp),0);
+			textBoxSpeed.Value					= DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp);
 			textBoxWorkSpan.Value				= DataStorage.Instance.Settings.Convert2SmallDistanceFromMeters(veh.WorkSpanLength);
 			textBoxTimeVariation.Value			= veh.TimeVariationPercent;
 			textBoxBoltsInCarousel.Value		= veh.MaxBoltsInCarousel;
