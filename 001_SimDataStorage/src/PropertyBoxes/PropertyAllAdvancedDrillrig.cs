@@ -167,9 +167,7 @@ namespace SimDataStorage.PropertyBoxes
             textBoxNumberOfBooms.Value = veh.Booms;
             textBoxBoomLength.Value = DataStorage.Instance.Settings.Convert2SmallDistanceFromMeters(veh.BoomLength);
             textBoxDeadLength.Value = DataStorage.Instance.Settings.Convert2SmallDistanceFromMeters(veh.DrillSlack);
-            // Speed is shown rounded to whole display units, so saving without editing can round
-            // the stored speed.
-            textBoxSpeed.Value = Math.Round(DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp), 0);
+            textBoxSpeed.Value = DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp);
             checkBoxAutomaticPositioning.Checked = veh.AutomaticPositioning;
             checkBoxAutomaticRodHandling.Checked = veh.AutomaticRodHandling;
             textBoxTimeVariation.Value = veh.TimeVariationPercent;
