@@ -218,9 +218,7 @@ namespace SimDataStorage.PropertyBoxes
                 this.comboBoxMaximumRodLength.SelectedIndex = 2;
             }
             this.textBoxDeadLength.Value = DataStorage.Instance.Settings.Convert2SmallDistanceFromMeters(veh.DrillSlack);
-            // Speed is read from SpeedUp and rounded to whole units, so a fractional speed changes
-            // when it is saved back.
-            this.textBoxSpeed.Value = Math.Round(DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp),0);
+            this.textBoxSpeed.Value = DataStorage.Instance.Settings.ConvertFromMetersPerSecond(veh.SpeedUp);
             this.textBoxWorkSpan.Value = DataStorage.Instance.Settings.Convert2SmallDistanceFromMeters(veh.WorkSpanLength);
             this.textBoxTimeVariation.Value = veh.TimeVariationPercent;
 
