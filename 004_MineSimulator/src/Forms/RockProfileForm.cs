@@ -773,7 +773,7 @@ namespace MineSimulator.Forms
                         }
                     }
                 }
-                for (j = 0; j < ModelDataHolder.UserDefinedActivities.Count; j++)
+                for (j = 0; null != ModelDataHolder.UserDefinedActivities && j < ModelDataHolder.UserDefinedActivities.Count; j++)
                 {
                     // User-defined activities share one ActivityType, so they are matched by
                     // ActivityTypeID as well.
@@ -965,10 +965,20 @@ namespace MineSimulator.Forms
                     RockProfile rockToPrint = ((RockProfileInfo)this.listBoxRockProfiles.Items[this.listBoxRockProfiles.SelectedIndex]).Rock;
 
                     // If the overbreak control is still dirty after saving, the newly selected
-                    // profile is not printed.
+                    // profile is not printed and the selection goes back to the unsaved profile.
                     if (!this.CurrentRockDirty)
                     {
                         this.PrintRockProperties(rockToPrint);
+                    }
+                    else
+                    {
+                        this.ShallSaveRockProfile = false;
+
+                        listBoxRockProfiles.SelectedIndex = this.SelectedRockIndex;
+
+                        this.ShallSaveRockProfile = true;
+
+                        return;
                     }
                 }
             }
@@ -1069,6 +1079,8 @@ namespace MineSimulator.Forms
             if (MessageBox.Show(Error, "Remove rock property", MessageBoxButtons.YesNo, MessageBoxIcon.Hand) == DialogResult.Yes)
             {
                 this.RockProfiles.Remove(info.Rock);
+                this.CurrentRockDirty = false;
+                this.overBreakControl.Dirty = false;
                 this.listBoxRockProfiles.Items.RemoveAt(this.listBoxRockProfiles.SelectedIndex);
                 // The selection stays at the same position, or moves up one when the last item was
                 // removed. Removing index 2 of 3 selects index 1. Removing the only profile sets
@@ -1150,7 +1162,7 @@ namespace MineSimulator.Forms
             double affectionValue = 0;
             affectionValue = Convert.ToDouble(netFlexGridAffection[e.Row, e.Col]);
 
-            if (affectionValue < -1.0)
+            if (affectionValue < 0.0)
             {
                 MessageBox.Show("Affection value must be -100% or above!");
                 e.Cancel = true;
