@@ -309,7 +309,10 @@ namespace MineSimulator.Forms
             if (ModelData.Results != null && ModelData.Results.Settings != null)
             {
                 if (chart != null)
+                {
                     chart.ChartArea.AxisX.ValueLabels.Clear();
+                    labelXAxis.Clear();
+                }
                 
                 for (int i=0;i<ReportPeriodsAvailable;i++)
                 {
@@ -464,7 +467,7 @@ namespace MineSimulator.Forms
 			{
 				col = startCol;
 				cols = rows[i].Split(new char[]{'\t'});
-				if (rows[i].TrimEnd(new char[]{'\t'}).Length==0)
+				if (rows[i].TrimEnd(new char[]{'\t','\n'}).Length==0)
 					continue;
 
 				for (int j=0;j<cols.Length;j++)
@@ -573,9 +576,9 @@ namespace MineSimulator.Forms
 
 		protected void ClearFormulas(XLSheet sheet, XLCellRange range)
 		{
-			for (int i=range.RowFrom;i<range.RowTo;i++)
+			for (int i=range.RowFrom;i<=range.RowTo;i++)
 			{
-				for (int j=range.ColumnFrom;j<range.ColumnTo;j++)
+				for (int j=range.ColumnFrom;j<=range.ColumnTo;j++)
 				{
 					sheet[i, j].Formula = "";
 				}
