@@ -799,6 +799,7 @@ namespace MineSimulator.Forms
 			// totals without recalculating them.
 			Init();
 			PrintData();
+			SetCostCaptions();
 		}
 
 		/// <summary>
