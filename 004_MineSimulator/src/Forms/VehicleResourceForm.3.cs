@@ -251,11 +251,14 @@ namespace MineSimulator.Forms
                     if (radioButtonGroupVehicleType.Checked && ShowResultsAsPercentage)
                     {   // Compute average (will be a smaller sum, but size should be displayed relative to 100% after aggregated)
                         nLast = 0;
-                        for (i = 0; i < groupCount.Length; i++)
+                        checkIfDone = new int[nVehicles];
+                        for (i = 0; i < list.Count; i++)
                         {
-                            if (groupCount[i] > 0)
+                            if (checkIfDone[vehicleToGroupIndex[i]] == 0)
                             {
-                                overheadTime[j][nLast++] /= groupCount[i];
+                                checkIfDone[vehicleToGroupIndex[i]] = 1;
+                                overheadTime[j][vehicleToGroupIndex[i]] /= groupCount[(int)list[i].Type];
+                                nLast++;
                             }
                         }
                     }
