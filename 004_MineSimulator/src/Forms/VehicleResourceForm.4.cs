@@ -92,11 +92,29 @@ namespace MineSimulator.Forms
 
             netFlexGridResourceData.BeginUpdate();
             // The table is cut back to its header row and header column. Data columns are then
-            // added as vehicles or types are found.
+            // added, one per vehicle or type slot, in slot order.
             netFlexGridResourceData.Rows.Count = 1;
             netFlexGridResourceData.Cols.Count = 1;
             C1.Win.C1FlexGrid.Column col = null;
             C1.Win.C1FlexGrid.Row row = null;
+            // Every series slot gets its column up front, so slot j always maps to column j + 1.
+            for (int i = 0; i < list.Count; i++)
+            {
+                if (GroupBy == GroupByEnum.EachVehicle)
+                {
+                    col = netFlexGridResourceData.Cols.Add();
+                    col.UserData = list[i].ID;
+                    col[0] = list[i].Name;
+                    col.Format = "N1";
+                }
+                else if (GroupBy == GroupByEnum.VehicleType && vehicleID != null && vehicleID[i] == netFlexGridResourceData.Cols.Count - 1)
+                {
+                    col = netFlexGridResourceData.Cols.Add();
+                    col.UserData = (int)list[i].Type;
+                    col[0] = MineVehicle.GetTypeName(list[i].Type);
+                    col.Format = "N1";
+                }
+            }
 
             List<String> legendList = new List<String>();
             int currAreaIndex;
