@@ -206,6 +206,8 @@ namespace MineSimulator.Forms
 							// Reads SelectedIndex without a check, so a vehicle must already be
 							// selected in the combo box before Single mode is entered.
 							SimDataStorage.VehicleInfo vehInfo = (SimDataStorage.VehicleInfo) comboBoxVehicles.Items[comboBoxVehicles.SelectedIndex];
+							SelectedVehicles.Clear();
+							SelectedVehicles.Add(vehInfo.theVehicle);
 							netChartVehicleResource.Footer.Visible = true;
 							netChartVehicleResource.Footer.Text = string.Format("Period (for {0})", vehInfo.Name);
 							comboBoxVehicles.Enabled = true;
