@@ -61,6 +61,8 @@ namespace MineSimulator
         {
             error = "";
 
+            TimeInfo.Clear();
+
             QuitLogging = false;
             bool foundEnabled = false;
             StreamWriter sw = null;
