@@ -120,7 +120,7 @@ namespace MineSimulator
                                 break;
                         }
                     }
-                    totalStats[4] += totalStats[2] + totalStats[3];
+                    totalStats[4] = totalStats[2] + totalStats[3];
                 }
             }
             return totalStats;
@@ -690,7 +690,7 @@ namespace MineSimulator
                     modelInfo.SubScreensForSimulation.Add(new MaterialCostForm(modelInfo.ModelData));
                     if(CodeUtil.HasFeature(21))
                     {
-                        modelInfo.SubScreensForSimulation.Add(new SimStatForm(CurrentModel.ModelData));
+                        modelInfo.SubScreensForSimulation.Add(new SimStatForm(modelInfo.ModelData));
                         ((SimStatForm)modelInfo.SubScreensForSimulation[modelInfo.SubScreensForSimulation.Count - 1]).SimStatStatusChangedEvent +=
                             new SimStatForm.SimStatStatusChangedDelegate(this.MainForm_SimStatStatusChangedEvent);
                     }
