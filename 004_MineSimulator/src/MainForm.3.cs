@@ -261,8 +261,9 @@ namespace MineSimulator
         /// <returns>Set to either 1 (Save), 0 (No save needed) or -1 (Process aborted)</returns>
         private short CheckIfDirtyAndSave( SimulationModelInfo simInfo, bool askToSave )
         {
-            // With askToSave false, a dirty model returns 1 without asking or saving. Cancel
-            // returns -1. Yes and No return 0, and No also clears the model's Dirty flag.
+            // With askToSave false, a dirty model returns 1 without asking or saving. Cancel, or
+            // Yes with a failed save, returns -1. Otherwise Yes and No return 0, and No also
+            // clears the model's Dirty flag.
             short returnValue = 0;
             if( simInfo.SubScreensForSimulation != null )
             {
@@ -293,6 +294,7 @@ namespace MineSimulator
                             if( !SaveData( simInfo, false ) )
                             {
                                 MessageBox.Show( "Data couldn't be saved!. Check data and retry!" );
+                                returnValue = -1;
                             }
                             break;
 
@@ -330,7 +332,7 @@ namespace MineSimulator
                             System.Threading.Thread.Sleep( 100 );
                         }
                         retryCount--;
-                    } while( retryCount > 0 && CurrentModel.ModelData.WorkManagerPlugin.CommunicationState != CommunicationStateEnum.NotInitialized );
+                    } while( retryCount > 0 && CurrentModel.ModelData.WorkManagerPlugin.CommunicationState == CommunicationStateEnum.NotInitialized );
                 }
                 // The start goes on only in CommunicationPossible. Every other state shows the
                 // plugin's status text and returns.
@@ -535,8 +537,8 @@ namespace MineSimulator
                             {
                                 state = SimulationModelManager.GetSimulationState( SimulationModelInfoList[ i ].ModelData.ModelID );
                                 // Only stopped, finished or initialized models are saved,
-                                // validated and queued. Running and paused ones are left out of
-                                // modelsToRun.
+                                // validated and queued. Paused ones are queued as they are, and
+                                // running ones are left out of modelsToRun.
                                 if( state == SimulationStateEnum.Stopped || state == SimulationStateEnum.Finished || state == SimulationStateEnum.Initialized )
                                 {
                                     SaveDirtyForms( SimulationModelInfoList[ i ] );
@@ -548,6 +550,10 @@ namespace MineSimulator
                                     {
                                         modelsToRun.Add( SimulationModelInfoList[ i ] );
                                     }
+                                }
+                                else if( state == SimulationStateEnum.Paused )
+                                {
+                                    modelsToRun.Add( SimulationModelInfoList[ i ] );
                                 }
                             }
                             // dr stays No when no model passed validation, and also when the user
