@@ -562,9 +562,12 @@ namespace MineSimulator
       private void ProgressThread() {
         Application.DoEvents();
         // The thread exits when the dialog has been cleared or has reached its Maximum.
-        while (this.ProgressDialog != null && this.ProgressDialog.CurrentValue < this.ProgressDialog.Maximum) {
-          this.mre.Reset();
+        while (true) {
+          ProgressForm dialog = this.ProgressDialog;
+          if (dialog == null || dialog.CurrentValue >= dialog.Maximum)
+            break;
           this.mre.WaitOne();
+          this.mre.Reset();
         }
       }
 
@@ -572,6 +575,8 @@ namespace MineSimulator
         if (this.ProgressDialog == null)
           return;
         this.ProgressDialog.Close();
+        this.ProgressDialog = (ProgressForm) null;
+        this.mre.Set();
       }
     }
 
