@@ -80,13 +80,15 @@ namespace MineSimulator
             md.labelText.Size = s2;
 
             // Above MaxWidth the label wraps at a fixed width. Example: with the icon shown, the
-            // form becomes 700 + 56 + 20 = 776 wide, and its height is the label height + 32 + 20.
+            // form becomes 700 + 56 + 20 = 776 wide, and its height is the wrapped label height + 32
+            // + 20 plus the title bar and borders.
             if (md.labelText.Width > md.MaxWidth)
             {
                 md.Width = md.MaxWidth + md.panelLeft.Width + 20;
                 md.labelText.AutoSize = false;
                 md.labelText.Width = md.MaxWidth;
-                md.Height = md.labelText.Height + md.panelButtons.Height + 20;
+                md.labelText.Height = gr.MeasureString(text, md.labelText.Font, md.MaxWidth).ToSize().Height + (int)md.labelText.Font.GetHeight() + 5;
+                md.Height = md.labelText.Height + md.panelButtons.Height + 20 + (md.Height - md.ClientSize.Height);
             }
             else
             {
