@@ -13,7 +13,7 @@ namespace MineSimulator
 	internal class OutlookMail
 	{
 		/// <summary>
-		/// Returns true only if no exception was raised. error then holds the exception message.
+		/// Returns true only if Outlook was found and no exception was raised. Otherwise error holds the reason.
 		/// </summary>
 		public static bool SendMail(string toValue, string subjectValue, string bodyValue, string attachment, bool compressAttachment, out string error)
 		{
@@ -64,6 +64,10 @@ namespace MineSimulator
 				    if (attachment != null && File.Exists(attachment)){
 					    File.Delete(attachment);
 				    }
+                }
+                else
+                {
+                    error = "Outlook is not installed.";
                 }
             }
             catch(Exception ex)
