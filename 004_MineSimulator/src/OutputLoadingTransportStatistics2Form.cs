@@ -63,6 +63,11 @@ namespace MineSimulator
                 {
                     components.Dispose();
                 }
+                if (ModelData != null)
+                {
+                    ModelData.AfterUnitSystemChangedEvent -= GlobalSettings_AfterUnitSystemChangedEvent;
+                    ModelData.CurrencyChangedEvent -= GlobalSettings_CurrencyChangedEvent;
+                }
           
             }
             base.Dispose(disposing);
@@ -429,6 +434,9 @@ namespace MineSimulator
                         }
                     }
                 }
+                Array.Resize(ref xVal, counter);
+                Array.Resize(ref yVal1, counter);
+                Array.Resize(ref yVal2, counter);
                 netChartStatistics.ChartGroups.Group0.ChartData.SeriesList[0].X.CopyDataIn(xVal);
                 netChartStatistics.ChartGroups.Group0.ChartData.SeriesList[0].Y.CopyDataIn(yVal1);
 
