@@ -696,16 +696,19 @@ namespace MineSimulator
                 netFlexGridVehicles[startRowIndex + j - startPeriod, colIndex + 4] = truck.StatisticsRunTurns[j][1];
               }
 
-              // Offsets 5 and 6 exist only when the backfill columns were inserted, and the same
-              // test decides that: some period has a non-zero backfill load. This scan starts at
-              // period 0, not startPeriod, so it matches that test.
+              // Offsets 5 and 6 exist only when the backfill columns were inserted, which needed
+              // some period with a non-zero backfill load when the group was created, so the
+              // columns must also belong to this truck. This scan starts at period 0, not
+              // startPeriod, so it matches that test.
               for ( j = 0; j < truck.StatisticsLoadedAmount.Count; j++ )
               {
                 if ( truck.StatisticsLoadedAmount[j][2] != 0 )
                   break;
               }
 
-              if ( j < truck.StatisticsLoadedAmount.Count )
+              if ( j < truck.StatisticsLoadedAmount.Count &&
+                   colIndex + 6 < netFlexGridVehicles.Cols.Count &&
+                   ( ( ColumnInfo ) netFlexGridVehicles.Cols[colIndex + 6].UserData ).ID == truck.ID )
               {
                 for ( j = startPeriod; j < truck.StatisticsLoadedAmount.Count; j++ )
                 {
