@@ -77,6 +77,7 @@ namespace MineSimulator
                 List<LocationData> crushers = ModelData.Results.Layout.FindLocations(LocationEnum.Crusher);
                 List<LocationData> locs = ModelData.Results.Layout.FindLocations(LocationEnum.MineRockFace);
                 long totalOutput = 0;
+                TotalHauled = 0;
                 long totalOutputOre = 0;
                 long totalOutputWaste = 0;
                 long[] Periods = new long[ModelData.Results.ReportPeriods];
@@ -141,6 +142,7 @@ namespace MineSimulator
 
                     for (i = 0; i < crushers.Count; ++i)
                     {
+                        end = ModelData.Results.GetDateForReportPeriod(j + 1);
                         ProductionPlanLocationData crushData = (ProductionPlanLocationData)crushers[i];
                         IntervalInfo prod = crushData.ProdPlan.GetProductionDataForPeriod(start);
                         if (prod != null)
@@ -149,18 +151,17 @@ namespace MineSimulator
                             {
                                 long reqamount = prod.Production[l];
 
-                                // This narrows end to the plan interval's end. The narrowed value
-                                // stays in place for the crushers handled after this one in the
-                                // same period.
+                                // This narrows end to the plan interval's end. end is reset to the
+                                // period end for each crusher in the same period.
                                 if (end > prod.Enddate) end = prod.Enddate;
 
                                 //calculate a correct value for the output ore/waste if not the total period
                                 if ((start > prod.Startdate) || (end < prod.Enddate))
                                 {
-                                    deductDays += (start - prod.Startdate).TotalDays;
+                                    deductDays = (start - prod.Startdate).TotalDays;
                                     if (prod.Enddate != end)
                                     {
-                                        deductDays = (prod.Enddate - end).TotalDays;
+                                        deductDays += (prod.Enddate - end).TotalDays;
                                     }
                                     else if (crushData.ProdPlan.DoNotProduceAtLastDayInInterval)
                                     {
@@ -193,6 +194,7 @@ namespace MineSimulator
                     // TotalHauled is kept in kilos here and converted to tonnes only once, after
                     // the loop.
                     TotalHauled += totalOutputOre + totalOutputWaste;
+                    totalOutput += totalPlannedOre + totalPlannedWaste;
 
                     // After these conversions, CrusherOre and CrusherWaste hold the hauled tonnes
                     // for the period, and OutputOre and OutputWaste hold the planned tonnes. Chart
@@ -303,6 +305,8 @@ namespace MineSimulator
                               labelSummary.Location.Y - 2,
                               labelSummaryValue.Location.X + labelSummaryValue.Size.Width,
                               labelSummary.Location.Y - 2);
+            graph.Dispose();
+            pen.Dispose();
         }
 
         private void radioButton_CheckedChanged(object sender, EventArgs e)
