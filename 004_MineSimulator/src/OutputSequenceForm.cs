@@ -346,8 +346,8 @@ namespace MineSimulator
                         top2 = labelLegendAndFilterCaption.Height + labelLegendAndFilterCaption.Location.Y + rightMargin;
                         top = top2;
                         bool createNewFilter = false;
-                        // The filter array is rebuilt only on first use or when the number of
-                        // unique activity types changes. With an equal count the existing array is
+                        // The filter array is rebuilt only on first use or when the unique
+                        // activity types change. With the same types the existing array is
                         // kept, so the user's Show choices survive a reload.
                         if (UniqueTypes == null || ShowActivityType == null)
                         {
@@ -356,6 +356,17 @@ namespace MineSimulator
                         else if (InfoTypes.Length != UniqueTypes.Length)
                         {
                             createNewFilter = true;
+                        }
+                        else
+                        {
+                            for (i = 0; i < InfoTypes.Length; i++)
+                            {
+                                if (InfoTypes[i].ActivityType != UniqueTypes[i].ActivityType ||
+                                    InfoTypes[i].ActivityName != UniqueTypes[i].ActivityName)
+                                {
+                                    createNewFilter = true;
+                                }
+                            }
                         }
                         if (createNewFilter == true && InfoTypes.Length > 0)
                         {
@@ -694,7 +705,7 @@ namespace MineSimulator
 					vehicleInfo = new VehicleInfo(null, null);
 					comboBoxSingleVehicle.Items.Add(vehicleInfo);
 
-					if(ModelData.Results.Vehicles != null)
+					if(ModelData.Results != null && ModelData.Results.Vehicles != null)
 					{
 						for(int i = 0;	i < ModelData.Results.Vehicles.Count;	i ++)
 						{
