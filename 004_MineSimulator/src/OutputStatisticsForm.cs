@@ -77,7 +77,7 @@ namespace MineSimulator {
             this.netFlexGridPeriodicStatistics.Cols[1].Caption = string.Format(MineSim.OutputPeriodicStatisticsForm_DevDistance_Text, ModelData.Settings.SmallDistanceUnitString);
             this.netFlexGridPeriodicStatistics.Cols["TonKm"].Caption = string.Format("T{0}", ModelData.Settings.BigDistanceUnitString);
             // The Blasts column is added here in code, in addition to the designer's columns.
-            Column c = this.netFlexGridPeriodicStatistics.Cols.Add();
+            Column c = this.netFlexGridPeriodicStatistics.Cols.Contains("Blasts") ? this.netFlexGridPeriodicStatistics.Cols["Blasts"] : this.netFlexGridPeriodicStatistics.Cols.Add();
             c.Name = "Blasts";
             c.Caption = "Blasts";
             this.netChartStatistics.ChartArea.AxisY.Text = string.Format(MineSim.OutputPeriodicStatisticsForm_DevDistance_Text, ModelData.Settings.SmallDistanceUnitString);
@@ -560,6 +560,7 @@ namespace MineSimulator {
             this.netFlexGridPeriodicStatistics.Rows.Count = 2;
             if ((this.ModelData.Results != null) && (this.ModelData.Results.Settings != null)) {
                 this.netChartStatistics.ChartArea.AxisX.ValueLabels.Clear();
+                this.labelXAxis.Clear();
                 for (int period = 0; period < this.ReportPeriodsAvailable; period++) {
                     this.AddPeriod(period);
                 }
@@ -585,8 +586,9 @@ namespace MineSimulator {
 
                 ColumnInfo ci = null;
                 // These map area to the column's checkbox state, one map per info type. Add throws
-                // if two columns of the same type share an area. The lookups below throw if a
-                // period holds an area that has no column of that type.
+                // if two columns of the same type share an area. A developed area with no column
+                // counts as unchecked. The headings lookup below throws if a period holds an area
+                // that has no column of that type.
                 Dictionary<int, bool> doDev = new Dictionary<int, bool>();
                 Dictionary<int, bool> doActive = new Dictionary<int, bool>();
                 for (i = 1; i < this.netFlexGridPeriodicStatistics.Cols.Count; i++) {
@@ -606,7 +608,8 @@ namespace MineSimulator {
 
                 for (i = startPeriod; i < periodicStatistic.Count; i++) {
                     for (j = 0; j < periodicStatistic[i].AmountPerArea.Count; j++) {
-                        if (doDev[periodicStatistic[i].AmountPerArea[j].Area]) {
+                        bool devOn;
+                        if (doDev.TryGetValue(periodicStatistic[i].AmountPerArea[j].Area, out devOn) && devOn) {
                             HeadingsDeveloped[i - startPeriod] += periodicStatistic[i].AmountPerArea[j].Val;
                         }
                     }
