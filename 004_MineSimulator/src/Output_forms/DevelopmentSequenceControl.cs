@@ -305,8 +305,8 @@ namespace MineSimulator.Output_forms
 						boxLeft = this.labelLegendAndFilterCaption.Left;
 
                         bool newAssign = false;
-                        // The show/hide state is rebuilt only when the number of activity types
-                        // changes. Otherwise the user's checkbox choices survive a reload.
+                        // The show/hide state is rebuilt only when the number or order of activity
+                        // types changes. Otherwise the user's checkbox choices survive a reload.
                         if (this.UniqueTypes == null || this.ShowActivityType == null)
                         {
                             newAssign = true;
@@ -314,6 +314,16 @@ namespace MineSimulator.Output_forms
                         else if (layoutActivityTypes.Length != this.UniqueTypes.Length)
                         {
                             newAssign = true;
+                        }
+                        else
+                        {
+                            for (int k = 0; k < layoutActivityTypes.Length; k++)
+                            {
+                                if (layoutActivityTypes[k].ActivityType != this.UniqueTypes[k].ActivityType)
+                                {
+                                    newAssign = true;
+                                }
+                            }
                         }
 
                         if (newAssign && layoutActivityTypes.Length > 0)
