@@ -382,7 +382,7 @@ namespace MineSimulator.Output_forms
 						col = netFlexGridVehicleAmounts.Cols.Insert(column + index);
 						col.UserData = new ColumnInfo(veh.ID, veh.Name);
 						col.Caption = veh.Name;
-                        col.DataType = typeof(Int32);
+                        col.DataType = (cols[index] == ColumnTypeEnum.AmountPerTurn || cols[index] == ColumnTypeEnum.AmountPerTurnOre || cols[index] == ColumnTypeEnum.AmountPerTurnWaste || cols[index] == ColumnTypeEnum.AmountPerTurnBackfill) ? typeof(Double) : typeof(Int32);
 						// Set correct header
 						switch (cols[index])
 						{
