@@ -158,12 +158,12 @@ namespace MineSimulator.Output_forms
         private void buttonDecTimeScale_Click(object sender, EventArgs e)
         {
             // Zooms out from FromDate, so a 24 h window becomes 48 h, but never past SimEndDate.
-            // ModelData.Results must be loaded, since it is read here.
+            // The SimEndDate limit applies only once ModelData.Results is loaded.
             TimeSpan duration = ganttChart2.ToDate - ganttChart2.FromDate;
             double durationInSeconds = duration.TotalSeconds * 2;
 
             DateTime newEndDate = ganttChart2.FromDate.AddSeconds(durationInSeconds);
-            if (newEndDate > ModelData.Results.Settings.SimEndDate)
+            if (ModelData.Results != null && newEndDate > ModelData.Results.Settings.SimEndDate)
             {
                 newEndDate = ModelData.Results.Settings.SimEndDate;
             }
