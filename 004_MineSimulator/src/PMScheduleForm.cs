@@ -492,6 +492,7 @@ namespace MineSimulator
 			for (int i = 0; i < pmTable.Rows.Count-1; i++) {
 				SetNone(i + 1);
                 pmTable[1 + i, "Basis"] = NoneWord;
+                pmTable.Rows[1 + i].UserData = null;
 			}
 		}
 		#endregion
@@ -731,6 +732,15 @@ namespace MineSimulator
                 DialogResult result = MessageBox.Show(string.Format("The PM schedule data isn't saved yet. Do you want to save it?"), "PM Schedule", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                 switch (result) {
                     case DialogResult.Yes:
+                        try {
+                            SavePMSchedule(CurrentPMScheduleIndex);
+                        } catch (Exception ex) {
+                            MessageBox.Show(ex.Message);
+                            this.DialogResult = DialogResult.None;
+                            break;
+                        }
+                        // As with OK, the caller takes the saved schedule.
+                        this.DialogResult = DialogResult.OK;
                         string errors = "";
                         // Same choices as in OK_Click. No sets PMSchedule to null and Cancel keeps
                         // the dialog open.
