@@ -107,10 +107,10 @@ namespace MineSimulator
                 {
                     // Another caller is already sorting this entry, so this one registers the
                     // callback and blocks on mreWait until SortingDone sets it.
+                    mreWait.Reset();
                     pii.SortingDoneCallback = new PlanningItemInfo.SortingDoneDelegate(SortingDone);
                     if (pii.CurrentlySorting)
                     {
-                        mreWait.Reset();
                         mreWait.WaitOne();
                     }
                     pii.SortingDoneCallback = null;
@@ -177,10 +177,12 @@ namespace MineSimulator
         }
         public void ReleaseSortedList(FieldTypeEnum sortField)
         {
-            // Only the entry for item type -1 is unlocked here, while mreLocked is set whatever
-            // item type was locked.
-            PlanningItemInfo pii = FindInfo(sortField, -1);
-            pii.Locked = false;
+            // Every entry under the field is unlocked here, and mreLocked is set whatever item
+            // type was locked.
+            List<PlanningItemInfo> piiList = (List<PlanningItemInfo>)this[sortField];
+            if (piiList != null)
+                foreach (PlanningItemInfo pii in piiList)
+                    pii.Locked = false;
             mreLocked.Set();
         }
         /// <summary>
@@ -235,10 +237,11 @@ namespace MineSimulator
         public int ObjectAdded(ItemInfoNode iiNode, int itemType)
         {
             PlanningItemInfo pii = GetAndLockSortedList(CurrentSortField, itemType);
-            pii.VisibleItems.InsertSorted(iiNode, CurrentSortField);
+            if (pii != null)
+                pii.VisibleItems.InsertSorted(iiNode, CurrentSortField);
             CreateCurrentVisibleList(CurrentSortField, itemType, CurrentSortOrder);
             ItemInfoNode visibleNode = (ItemInfoNode)FlattenedVisibleItems[itemType];
-            int i1 = visibleNode.GetVisibleIndexOf(iiNode);
+            int i1 = visibleNode != null ? visibleNode.GetVisibleIndexOf(iiNode) : -1;
             FieldTypeEnum sortField = FieldTypeEnum.Total;
             IDictionaryEnumerator ie = GetEnumerator();
             while (ie.MoveNext())
@@ -269,8 +272,8 @@ namespace MineSimulator
             while (ie.MoveNext())
             {
                 sortField = (FieldTypeEnum)ie.Key;
-                pii = FindInfo(sortField, -1);
-                if (sortField != CurrentSortField)
+                pii = FindInfo(sortField, itemType);
+                if (pii != null && sortField != CurrentSortField)
                 {
                     i = pii.VisibleItems.Children.IndexOf(iiNode);
                     if (i >= 0)
@@ -286,12 +289,12 @@ namespace MineSimulator
         {
             lock (WorkProcessItems)
             {
-                // If a sort request is already queued, it is moved to the end of the queue and the
-                // method returns without touching SortFields or any Sorted flag. Example: [Sort,
-                // Expand] becomes [Expand, Sort].
+                // If a sort request for this list and item type is already queued, it is moved to
+                // the end of the queue and the method returns without touching SortFields or any
+                // Sorted flag. Example: [Sort, Expand] becomes [Expand, Sort].
                 for (int i = 0; i < WorkProcessItems.Count; i++)
                 {
-                    if (WorkProcessItems[i].RequestType == RequestInfo.RequestTypeEnum.Sort)
+                    if (WorkProcessItems[i].RequestType == RequestInfo.RequestTypeEnum.Sort && WorkProcessItems[i].ItemList == this && WorkProcessItems[i].ItemType == itemType)
                     {
                         WorkProcessItems.Add(WorkProcessItems[i]);
                         WorkProcessItems.RemoveAt(i);
@@ -305,7 +308,8 @@ namespace MineSimulator
             // SortFields is static, so the latest call decides which fields the worker sorts for
             // every instance.
             SortFields = sortFields;
-            WorkProcessItems.Add(new RequestInfo(this, FieldTypeEnum.CURRENT_SORT, itemType));
+            lock (WorkProcessItems)
+                WorkProcessItems.Add(new RequestInfo(this, FieldTypeEnum.CURRENT_SORT, itemType));
             for (int i = 0; i < sortFields.Length; i++)
             {
                 pii = FindInfo(sortFields[i], itemType);
@@ -317,12 +321,14 @@ namespace MineSimulator
         }
         public void RequestExpand(ItemInfoNode iiNode, bool expand, FieldTypeEnum notThis)
         {
-            WorkProcessItems.Add(new RequestInfo(this, notThis, iiNode, expand));
+            lock (WorkProcessItems)
+                WorkProcessItems.Add(new RequestInfo(this, notThis, iiNode, expand));
             mre.Set();
         }
         public void RequestUpdate(ItemInfoNode iiNode, int oldCount, FieldTypeEnum notThis)
         {
-            WorkProcessItems.Add(new RequestInfo(this, notThis, iiNode, oldCount));
+            lock (WorkProcessItems)
+                WorkProcessItems.Add(new RequestInfo(this, notThis, iiNode, oldCount));
             mre.Set();
         }
         public override void Clear()
@@ -485,17 +491,21 @@ namespace MineSimulator
                     mre.WaitOne();
                     while (WorkProcessItems.Count > 0)
                     {
-                        RequestInfo ri = WorkProcessItems[0];
+                        RequestInfo ri;
+                        lock (WorkProcessItems)
+                            ri = WorkProcessItems[0];
+                        try
+                        {
                         switch (ri.RequestType)
                         {
                             case RequestInfo.RequestTypeEnum.Sort:
                                 for (int i = 0; i < SortFields.Length; i++)
                                 {
-                                    // Every field in SortFields must have a list in this
-                                    // hashtable. A missing key gives a null list, and the
-                                    // NullReferenceException ends the loop through the outer
-                                    // catch.
+                                    // A field in SortFields that has no list in this hashtable
+                                    // is skipped.
                                     piiList = (List<PlanningItemInfo>)ri.ItemList[SortFields[i]];
+                                    if (piiList == null)
+                                        continue;
                                     int j = 0;
                                     while (j < piiList.Count && piiList[j].ItemType != ri.ItemType)
                                         j++;
@@ -538,6 +548,11 @@ namespace MineSimulator
                                     }
                                 }
                                 break;
+                        }
+                        }
+                        catch (Exception ex)
+                        {
+                            Console.WriteLine(ex.Message);
                         }
                         lock (WorkProcessItems)
                         {
