@@ -471,9 +471,9 @@ namespace MineSimulator {
 
 
 		/// <summary>
-		/// Removes the item's row and the rows after it, up to the next row at the same level or
-		/// the end of the grid. Row 4 at level 1, with children at 5 and 6 and a sibling at 7,
-		/// removes rows 4 to 6.
+		/// Removes the item's row and the rows after it, up to the next row at the same or a
+		/// shallower level or the end of the grid. Row 4 at level 1, with children at 5 and 6
+		/// and a sibling at 7, removes rows 4 to 6.
 		/// </summary>
 		public void ObjectRemoved( ItemInfoNode removedItem, int atIndex ) {
 			ItemInfoNode tmpII = null;
@@ -484,7 +484,7 @@ namespace MineSimulator {
 					int j = i + 1;
 					for (;
 						j < this.netFlexGridSections.Rows.Count &&
-						this.netFlexGridSections.Rows[j].Node.Level != con;
+						this.netFlexGridSections.Rows[j].Node.Level > con;
 						++j) ;
 					this.netFlexGridSections.Rows.RemoveRange( i, j - i );
 					return;
@@ -2234,7 +2234,7 @@ namespace MineSimulator {
 			SortField = fi.FieldType;
 			PlanningItemInfo planList = visibleItemsLists.GetAndLockSortedList( SortField, -1 );
 			bool ascending = false;
-			if (e.Order != SortFlags.Ascending) {
+			if (e.Order == SortFlags.Ascending) {
 				ascending = true;
 			}
 			if (planList == null || !planList.Sorted) {
@@ -2505,6 +2505,7 @@ namespace MineSimulator {
 			String clip = null;
 			try {
 				ClipboardCopyModeEnum tmp = netFlexGridSections.ClipboardCopyMode;
+				SelectionModeEnum tmpMode = netFlexGridSections.SelectionMode;
 
 				netFlexGridSections.ClipboardCopyMode = ClipboardCopyModeEnum.IncludeHeadersNoTree;
 				netFlexGridSections.SelectionMode = SelectionModeEnum.ListBox;
@@ -2526,7 +2527,7 @@ namespace MineSimulator {
 
 				Clipboard.SetText( clip );
 				netFlexGridSections.ClipboardCopyMode = tmp;
-				netFlexGridSections.SelectionMode = SelectionModeEnum.Default;
+				netFlexGridSections.SelectionMode = tmpMode;
 			} catch ( Exception e ) {
 				error = String.Format( "Copy error:{0}.\nText size:{1}", e.Message, ( ( clip == null ) ? 0 : clip.Length ) );
 			}
