@@ -131,9 +131,10 @@ namespace MineSimulator
 		public PlanningPartObjects(ModelDataHolder modelData, DirtyDelegate dirtyCallback, ShowObjectPropertiesDelegate showProperties)
 		{
 			InitializeComponent();
+			netFlexGridObjects.AllowEditing = lockType != LockTypeEnum.NoChanges;
 			ModelData = modelData;
-			ReadSettings();
 			Init();
+			ReadSettings();
 			ShowObjectPropertiesCallback = showProperties;
 			DirtyCallback = dirtyCallback;
 		}
@@ -342,9 +343,9 @@ namespace MineSimulator
 		public void SelectAll()
 		{
 			SelectedItems.Clear();
-			// Start at 1 because we don't want to select the main object
+			// Start at 2 because we don't want to select the main object
 			ItemInfoNode iiNode = null;
-			for (int i = 1; i < netFlexGridObjects.Rows.Count; i++)
+			for (int i = 2; i < netFlexGridObjects.Rows.Count; i++)
 			{
 				if (netFlexGridObjects.Rows[i].UserData != null)
 				{
@@ -383,7 +384,7 @@ namespace MineSimulator
 						// selection change.
 						EnableSelectEvent = false;
 						// First remove all subnodes
-						for (int level = netFlexGridObjects.Rows[i].Node.Level, j = i + 1; j < netFlexGridObjects.Rows.Count && netFlexGridObjects.Rows[j].Node.Level != level; j++)
+						for (int level = netFlexGridObjects.Rows[i].Node.Level, j = i + 1; j < netFlexGridObjects.Rows.Count && netFlexGridObjects.Rows[j].Node.Level > level; j++)
 							netFlexGridObjects.Rows.Remove(j--);
 						// Now remove itemInfo node
 						netFlexGridObjects.Rows.Remove(i);
@@ -797,7 +798,7 @@ namespace MineSimulator
 				// written.
 				fieldBuilder = fieldBuilder.Substring(0, fieldBuilder.Length - 1);
 			}
-            SettingsRepository.Write("PlanningPart", "VisibleFields", fieldBuilder);
+            SettingsRepository.Write("PlanningObjects", "VisibleFields", fieldBuilder);
 			// Clearing the reference lets the field selector command open a new window.
 			this.fieldSelectorWindow = null;
 		}
