@@ -375,6 +375,8 @@ namespace MineSimulator
 						case FieldTypeEnum.Area:
 							atRow[n]				= loc.Area;
 							break;
+						case FieldTypeEnum.CurrentCycle:
+							break;
 						default:
 							throw new Exception(string.Format("The column {0} doesn't exist! Obtain a new version!", n));
 					}
@@ -724,7 +726,7 @@ namespace MineSimulator
 			get {return this.currentLocationType;}
 			set
 			{
-				if(this.currentLocationType != value)
+				if(this.currentLocationType != value || (AllFields.Count == 0 && ModelData != null))
 				{
 					EnableEvents						= false;
 
@@ -954,10 +956,9 @@ namespace MineSimulator
             {
                 this.Redraw(true);
             }
-            catch
+            catch (System.Exception excep)
             {
-                for(int n=0; n<sections.Count; n++)
-                    AddObject(sections[n], false);
+                System.Console.WriteLine(excep.Message);
             }
             
 			netFlexGridObjects.ResumeLayout();
@@ -1064,7 +1065,8 @@ namespace MineSimulator
 				if(netFlexGridObjects.Rows[n].UserData is SimDataStorage.ItemInfoNode)
 				{
 					ii									= (SimDataStorage.ItemInfoNode)netFlexGridObjects.Rows[n].UserData;
-					SelectRecursively(ii, n, true);
+					if(ii.Data.ItemType != ItemInfo.ItemTypeEnum.SubItem)
+						SelectRecursively(ii, n, true);
 				}
 			}
 			
@@ -1264,18 +1266,18 @@ namespace MineSimulator
 				if(row >= 0)
 				{
 					PrintItemWithChildren(this.netFlexGridObjects.Rows[row], iiNode, false);
-					this.EnableResizeEvent					= true;
-					this.EnableEvents						= true;
-					this.EnableSelectEvent					= true;
 					// The range anchor becomes the last row, for the next Shift click.
 					this.LastRow							= FirstClickedRow;
                 }
             }
+			this.EnableResizeEvent					= true;
+			this.EnableEvents						= true;
+			this.EnableSelectEvent					= true;
 		}
 
 		public void SaveData()
 		{
-			if(netFlexGridObjects.Rows.Count > 1 && netFlexGridObjects.Row > 1 && netFlexGridObjects.Col > 0)
+			if(netFlexGridObjects.Rows.Count > 1 && netFlexGridObjects.Row >= netFlexGridObjects.Rows.Fixed && netFlexGridObjects.Col > 0)
 			{
 				// Moving the cursor off a data column ends any open cell edit.
 				netFlexGridObjects.Col					= 0;
@@ -2191,9 +2193,9 @@ namespace MineSimulator
 
                         if (currentCycle != null)
                         {
-                            // A negative start activity means the first activity of the cycle, as
-                            // in PrintSubItem.
-                            if (masterLocationData.StartActivityInStartCycle < 0)
+                            // A negative or out-of-range start activity means the first activity of
+                            // the cycle, as in PrintSubItem.
+                            if (masterLocationData.StartActivityInStartCycle < 0 || masterLocationData.StartActivityInStartCycle >= currentCycle.Count)
                             {
                                 act                                     = currentCycle[0];
                             }
