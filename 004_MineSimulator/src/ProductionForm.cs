@@ -410,7 +410,7 @@ namespace MineSimulator
             }
             else
             {
-                index = row.SafeIndex;
+                index = start == prodPlan.Startdate ? row.SafeIndex : row.SafeIndex + 1;
             }
 
             // Each AddPeriodRowIfMissing call moves start on by one period, so this adds one row
@@ -648,7 +648,7 @@ namespace MineSimulator
                                 haulTable.Subtotal(C1.Win.C1FlexGrid.AggregateEnum.Sum, -1, -1, e.Col, sumTotalText);
 
                                 // Keeps the totals row read-only after the subtotal refresh.
-                                haulTable.Rows[haulTable.BottomRow].AllowEditing = false;
+                                haulTable.Rows[haulTable.Rows.Count - 1].AllowEditing = false;
 
                                 dirty = true;
                             }
@@ -921,7 +921,7 @@ namespace MineSimulator
                                 Sumarize(netFlexGridReceivePlans, e.Row);
                                 netFlexGridReceivePlans.Subtotal(C1.Win.C1FlexGrid.AggregateEnum.Sum, -1, -1, e.Col, sumTotalText);      // Vertical sum
 
-                                netFlexGridReceivePlans.Rows[netFlexGridReceivePlans.BottomRow].AllowEditing = false;
+                                netFlexGridReceivePlans.Rows[netFlexGridReceivePlans.Rows.Count - 1].AllowEditing = false;
 
                                 dirty = true;
                             }
