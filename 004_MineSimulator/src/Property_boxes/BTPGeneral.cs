@@ -164,6 +164,7 @@ namespace MineSimulator.Property_boxes
             // statistics settings are written on the next save.
             this.availabilityForLocationControl1.Dirty = true;
             this.loadingTransportCollectControl1.Dirty = true;
+            this.comboBoxShiftSchedule.Tag = 1;
 
             this.dirty = true;
         }
