@@ -170,6 +170,7 @@ namespace MineSimulator.Property_boxes
 			loc.Area = copiedLoc.Area;
 			loc.Availability = copiedLoc.Availability;
 			loc.LoadingSpots = copiedLoc.LoadingSpots;
+			loc.LocationLoadingParameters = copiedLoc.LocationLoadingParameters;
 			loc.BackfillToProduceGUID = copiedLoc.BackfillToProduceGUID;
 			loc.UnlimitedProduction = copiedLoc.UnlimitedProduction;
 			loc.AmountPerTimeInKilos = copiedLoc.AmountPerTimeInKilos;
