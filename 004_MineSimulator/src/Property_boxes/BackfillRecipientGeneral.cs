@@ -76,6 +76,7 @@ namespace MineSimulator.Property_boxes
 				if (!GridUtil.VerifyActivityTable(this.netFlexGridStartDelay, false, out msg))
 				{
 					error += string.Format("Start delay table has some invalid value:\n{0}\n", msg);
+					return false;
 				}
 				else
 				{					
