@@ -105,7 +105,7 @@ namespace MineSimulator.Property_boxes
                 // The availability controls save before the loop because the loop copies their
                 // SavedData. An error text left here stops the save through the throw below.
                 if(availabilityForLocationControl1.Dirty) availabilityForLocationControl1.SaveData(out error);
-                if(availabilityForLocationTime.Dirty) availabilityForLocationTime.SaveData(out error);
+                if(availabilityForLocationTime.Dirty && String.IsNullOrEmpty(error)) availabilityForLocationTime.SaveData(out error);
 
                 if (String.IsNullOrEmpty(error))
                 {
@@ -273,6 +273,8 @@ namespace MineSimulator.Property_boxes
             newLoc.CapacityInKilosMethod1 = LocationToPaste.CapacityInKilosMethod1;
             newLoc.UnlimitedCapacityMethod1 = LocationToPaste.UnlimitedCapacityMethod1;
             newLoc.UnlimitedCapacityMethod2 = LocationToPaste.UnlimitedCapacityMethod2;
+            newLoc.UnlimitedCapacity = LocationToPaste.UnlimitedCapacity;
+            newLoc.MaximumCapacityKilo = LocationToPaste.MaximumCapacityKilo;
             newLoc.Visible = LocationToPaste.Visible;
             newLoc.VisibleByUser = LocationToPaste.VisibleByUser;
 
@@ -292,6 +294,7 @@ namespace MineSimulator.Property_boxes
             availabilityForLocationControl1.Dirty = true;
             availabilityForLocationTime.Dirty = true;
             checkBoxUnlimitedCapacityMethod1.Tag  = 1;
+            checkBoxUnlimitedCapacityMethod2.Tag  = 1;
             textBoxCapacityMethod1.Tag  = 1;
             textBoxCapacityTonPerHour.Tag  = 1;
             radioButtonCapacityMethod1.Tag  = 1;
