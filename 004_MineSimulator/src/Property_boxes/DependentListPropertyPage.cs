@@ -178,6 +178,12 @@ namespace MineSimulator.Property_boxes {
                     row.UserData = new RowInfo(depObj);
                     PrintOneRow(row);
                 }
+                if (netFlexGridDependsOn.Rows[netFlexGridDependsOn.Rows.Count - 1].UserData != null) {
+                    row = netFlexGridDependsOn.Rows.Add();
+                    if (row.SafeIndex % 2 == 0) {
+                        row.Style = EvenRowStyle;
+                    }
+                }
             }
         }
         private void PrintOneRow(Row row) {
@@ -388,8 +394,9 @@ namespace MineSimulator.Property_boxes {
                 }
             }
 
+            int removedTop = netFlexGridDependsOn.GetCellRect(index, 0).Top;
             foreach (Control cs in netFlexGridDependsOn.Controls) {
-                if (cs is Button) {
+                if (cs is Button && cs.Top > removedTop) {
                     ((Button)cs).Location = new Point(cs.Left, cs.Top - rowHeight);
                 }
             }
