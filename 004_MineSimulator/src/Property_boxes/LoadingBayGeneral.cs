@@ -141,6 +141,7 @@ namespace MineSimulator.Property_boxes
             // Start from a copy of the first location and take over the pasted values.
             LoadingBayLocationData loc = (LoadingBayLocationData)LocationList[0].Clone();
             loc.Name = data.Name;
+            loc.UnlimitedCapacity = data.UnlimitedCapacity;
             loc.MaximumCapacityKilo = data.MaximumCapacityKilo;
             loc.Area = data.Area;
             loc.LTSettings = (LTStatisticSettings)Cloner.Clone(data.LTSettings);
@@ -305,9 +306,9 @@ namespace MineSimulator.Property_boxes
         {
             if (EnableEvents)
             {
-                double amount = Convert.ToDouble(textBoxAmountAtStart.Value);
+                double amount = textBoxAmountAtStart.Value == System.DBNull.Value ? 0 : Convert.ToDouble(textBoxAmountAtStart.Value);
 
-                if (amount !=0)
+                if (amount !=0 && textBoxCapacity.Value != System.DBNull.Value)
                 {
                     int capacity = Convert.ToInt32(textBoxCapacity.Value);
 
