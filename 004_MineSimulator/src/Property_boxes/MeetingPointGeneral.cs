@@ -87,7 +87,7 @@ namespace MineSimulator.Property_boxes
 				for (int i = 0; i < locListToBeSaved.Count;i++)
 				{
 					loc = locListToBeSaved[i];
-					// Area is written only when Tag is set, but nothing shown here sets
+					// Area is written only when Tag is set; an edit or Paste sets
 					// textBoxMineArea.Tag.
 					if (textBoxMineArea.Tag != null)
 					{
@@ -128,6 +128,7 @@ namespace MineSimulator.Property_boxes
 			List<MeetingLocationData> list = new List<MeetingLocationData>();
 			list.Add(loc);
 			LoadData(list, true);
+			textBoxMineArea.Tag = 1;
 			// The tab is set dirty after LoadData, because LoadData itself sets dirty to false.
 			this.dirty = true;
 		}
