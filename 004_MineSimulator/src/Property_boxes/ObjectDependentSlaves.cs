@@ -462,6 +462,7 @@ namespace MineSimulator.Property_boxes
                             // cutting the name's length leaves the ID, with a leading '-' for a
                             // location.
                             string objectName = (string)this.netFlexGridDependsOn.Cols[e.Col].DataMap[key];
+                            if (objectName == null) break;
                             key = key.Substring(objectName.Length);
                             int dependId = Convert.ToInt32(key);
                             bool dependIsSec = true;
@@ -573,7 +574,7 @@ namespace MineSimulator.Property_boxes
 
                 foreach (Control ctrl in netFlexGridDependsOn.Controls)
                 {
-                    if (ctrl is Button)
+                    if (ctrl is Button && ctrl.Top > ((Button)sender).Top)
                     {
                         ctrl.Location = new Point((int)ctrl.Left, ctrl.Top - height);
                     }
