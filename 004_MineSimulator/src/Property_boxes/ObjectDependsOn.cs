@@ -498,7 +498,7 @@ namespace MineSimulator.Property_boxes
                 // hand.
                 foreach (Control ctr in this.netFlexGridDependsOn.Controls)
                 {
-                    if (ctr is Button)
+                    if (ctr is Button && ctr.Top > ((Button)sender).Top)
                     {
                         ((Button)ctr).Location = new Point(ctr.Left, ctr.Top - rowHeigth);
                         
