@@ -525,6 +525,7 @@ namespace MineSimulator.Property_boxes
 					{
 						thisId																	= (Guid)netFlexGridActivityCycles[e.Row, e.Col];
 						act																		= ModelDataHolder.DefinedActivityCycles.FindCycle(thisId);
+						act																		= act.Clone(Guid.Empty);
 						ActivityCycleInformation aci											= (ActivityCycleInformation)ri.TheObject;
 
 						ActivityDirtyFlagsList[e.Row-netFlexGridActivityCycles.Rows.Fixed]		= new bool[act.Count];
