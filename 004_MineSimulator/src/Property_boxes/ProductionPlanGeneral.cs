@@ -197,6 +197,7 @@ namespace MineSimulator.Property_boxes
 			locInGui.LoadingToTruckIsDoneAtLocation = prodLoc.LoadingToTruckIsDoneAtLocation;
 			locInGui.SeveralLHDCanBeUsed = prodLoc.SeveralLHDCanBeUsed;
 			locInGui.ProdPlan = (ProductionPlanData)Baseclasses.Cloner.Clone(prodLoc.ProdPlan);
+			ThePlan = locInGui.ProdPlan;
 
 			//Clear selection
 			List<ProductionPlanLocationData> tempList = new List<ProductionPlanLocationData>();
