@@ -208,7 +208,10 @@ namespace MineSimulator.Property_boxes
                         if (list[i].Type == ActivityTypeEnum.Shotcreting)
                         {
                             ShotcreteActivityIndex = i;
-                            this.shotcreteAmount1.LoadData(ModelData,SectionList[0].CementData);
+                            if (SectionList != null)
+                            {
+                                this.shotcreteAmount1.LoadData(ModelData,SectionList[0].CementData);
+                            }
                         }
                 }
             }
