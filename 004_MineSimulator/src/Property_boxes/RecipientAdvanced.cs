@@ -66,6 +66,7 @@ namespace MineSimulator.Property_boxes
       {
         string boulderError;
         boulderControl1.SaveData(out boulderError);
+        error = boulderError;
       }
       
       try
