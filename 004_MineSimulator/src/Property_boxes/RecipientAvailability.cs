@@ -54,14 +54,20 @@ namespace MineSimulator.Property_boxes
 
             try
             {
-                // Each control is asked to save only when dirty, and each one writes to the same
-                // error string, so only the last control's message is kept.
+                // Each control is asked to save only when dirty, and the first control that
+                // reports an error stops the save.
                 if (availabilityForTonnage.Dirty)
                     availabilityForTonnage.SaveData(out error);
+                if (!string.IsNullOrEmpty(error))
+                    return false;
                 if (availabilityForTimeBetweenFailure.Dirty)
                     availabilityForTimeBetweenFailure.SaveData(out error);
+                if (!string.IsNullOrEmpty(error))
+                    return false;
                 if (screenPropertiesControl1.Dirty)
                     screenPropertiesControl1.SaveData(out error);
+                if (!string.IsNullOrEmpty(error))
+                    return false;
 
                 // Each location gets its own clone of SavedData, so no two locations share one
                 // settings object.
