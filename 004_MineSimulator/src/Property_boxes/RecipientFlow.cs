@@ -127,7 +127,7 @@ namespace MineSimulator.Property_boxes
 
                     if (textBoxOutgoingBufferEmptySpeed.Tag != null)
                     {
-                        data.OutputBufferEmptySpeedPerHoud = (int)ModelData.Settings.Convert2KilosFromTonnes(Convert.ToInt32(textBoxOutgoingBufferEmptySpeed.Value));
+                        data.OutputBufferEmptySpeedPerHoud = (int)ModelData.Settings.Convert2KilosFromTonnes(Convert.ToDouble(textBoxOutgoingBufferEmptySpeed.Value));
                     }
 
                     if (comboBoxNextLocation.Tag != null)
