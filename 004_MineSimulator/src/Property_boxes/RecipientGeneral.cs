@@ -120,6 +120,8 @@ namespace MineSimulator.Property_boxes
             dest.DumpLocations = src.DumpLocations;
             dest.AllowedRockTypeToRecieve = src.AllowedRockTypeToRecieve;
             dest.ShiftScheduleGUID = src.ShiftScheduleGUID;
+            dest.UnlimitedCapacity = src.UnlimitedCapacity;
+            dest.MaximumCapacityKilo = src.MaximumCapacityKilo;
             dest.UnlimitedCrusherSpeed = src.UnlimitedCrusherSpeed;
             dest.CrusherSpeedPerHour = src.CrusherSpeedPerHour;
             dest.Visible = src.Visible;
