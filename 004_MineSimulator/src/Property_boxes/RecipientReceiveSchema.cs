@@ -14,6 +14,8 @@ namespace MineSimulator.Property_boxes
 
 		private ProductionPlanData ThePlan = null;
 
+		private DistributionInfoList AmountPerPeriodTable = null;
+
         private ReceiveConfigurationList ReceiveConfigurationList;
 
 		private System.Drawing.Color ColorDifferent = DataStorage.ColorDifferent;
@@ -82,10 +84,10 @@ namespace MineSimulator.Property_boxes
 					// value of 1 / FactorKilos2Tonnes. With a factor of 0.001 that gives 1000, so
 					// 5 t entered in the grid becomes 5000 in the model.
 					GridUtil.SaveActivityTable(ModelData.Settings, this.netFlexGridAmountPerPeriod, Activity.ActivityTimeTypeEnum.Hour, (int)(1 / ModelData.Settings.FactorKilos2Tonnes), null);
-					// This is read after the grid is saved, from the first location whose table
-					// the grid was built from. Each location then gets its own clone below, so no
-					// two locations share one list.
-					di = LocationList[0].AllowedAmountPerPeriod;
+					// This is read after the grid is saved, from the table the grid was built
+					// from. Each location then gets its own clone below, so no two locations
+					// share one list.
+					di = AmountPerPeriodTable;
 				}
 
 				for (int n = 0; n < locs.Count; n++)
@@ -121,9 +123,9 @@ namespace MineSimulator.Property_boxes
 						if (netFlexGridAmountPerPeriod.Tag != null)						
 						{
 							loc.AllowedAmountPerPeriod = (DistributionInfoList)Cloner.Clone(di);
-
-							loc.ReceiveSettings.ReceiveMode = ReceiveModeEnum.EasyRequest;
 						}
+
+						loc.ReceiveSettings.ReceiveMode = ReceiveModeEnum.EasyRequest;
 					}
 					else if (radioButtonUseRequestSchedule.Tag != null && radioButtonUseRequestSchedule.Checked)
 					{
@@ -147,7 +149,7 @@ namespace MineSimulator.Property_boxes
                     {
                         // An empty configuration list is stored as null rather than as an empty
                         // list.
-                        if (ReceiveConfigurationList.IsEmpty)
+                        if (ReceiveConfigurationList == null || ReceiveConfigurationList.IsEmpty)
                         {
                             loc.ReceiveSettings.ReceiveConfigurations = null;
                         }
@@ -184,6 +186,8 @@ namespace MineSimulator.Property_boxes
 
 			List<RecipientLocationData> locList = new List<RecipientLocationData>();
 			locList.Add(locTarget);
+
+			this.ReceiveConfigurationList = loc.ReceiveSettings != null ? loc.ReceiveSettings.ReceiveConfigurations : null;
 
 			// LoadData clears all Tags, so they are set afterwards.
 			LoadData(locList, true);
@@ -263,6 +267,8 @@ namespace MineSimulator.Property_boxes
 					// The grid grows to fit its rows. h becomes the extra height, which pushes the
 					// controls below it down and enlarges the tab by the same amount.
 					int h = netFlexGridAmountPerPeriod.Height;
+
+					AmountPerPeriodTable = loc.AllowedAmountPerPeriod;
 
 					GridUtil.CreateActivityTimeTable(ModelData,
 						this.netFlexGridAmountPerPeriod,
