@@ -86,10 +86,10 @@ namespace MineSimulator.Property_boxes
 
           int i = 0;          
           // On the first pass a main section is visited up to twice; the second visit goes to the
-          // real item only when it sits at index 0.
+          // real item.
           while (section.IsSubSection == false && i < (firstLoop == true ? 2 : 1))
           {
-            if (i == 1 && index == 0)
+            if (i == 1)
             {
               section = SectionList[index];
             }
@@ -177,14 +177,13 @@ namespace MineSimulator.Property_boxes
               //
               // Section specific
               //
-              if (firstSection != null && firstSection.Attributes != section.Attributes)
+              if (firstSection != null && !AttributesEqual(firstSection.Attributes, section.Attributes))
                 netFlexGridColours.BackColor = ColorDifferent;
               else
                 FillAttributes(section.Attributes);
 
-              // The reference section is set only when index 0 is a main section; if the list
-              // starts with sub-sections, no mismatch is flagged.
-              if (sectionIndex == 0)
+              // The reference section is the first main section in the list.
+              if (firstSection == null)
               {
                 firstSection = section;
               }
@@ -218,8 +217,25 @@ namespace MineSimulator.Property_boxes
       }
     }
 
+    private static bool AttributesEqual(Dictionary<Guid, string> a, Dictionary<Guid, string> b)
+    {
+      if (a == b)
+        return true;
+      if (a == null || b == null || a.Count != b.Count)
+        return false;
+      foreach (var kvp in a)
+      {
+        string value;
+        if (!b.TryGetValue(kvp.Key, out value) || value != kvp.Value)
+          return false;
+      }
+      return true;
+    }
+
     private void FillAttributes(Dictionary<Guid, string> list)
     {
+      this.netFlexGridColours.Rows.Count = this.netFlexGridColours.Rows.Fixed;
+
       if (list != null)
       {
         C1.Win.C1FlexGrid.Row row = null;
