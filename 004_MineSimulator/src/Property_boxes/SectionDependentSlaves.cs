@@ -108,11 +108,11 @@ namespace MineSimulator.Property_boxes
 					while (!Nsec.IsSubSection && count < (isFirstsection ? 2 : 1))
 					{
 						// If it is the last change made to the section, then apply it to the original SectionData Object
-						if (count == 1 && index == 0)
+						if (count == 1 && isFirstsection)
 							Nsec = SectionList[index];
 						// When want to save the second clone, then we need to copy al changed data from the 
 						// original sectiondata.						
-						if (count != 0 || index != 0)
+						if (count != 0 || !isFirstsection)
 						{
 							// The grid's Tag is set only by an edit or a remove. Without one, the
 							// dependencies already on the section stay as they are.
@@ -178,7 +178,7 @@ namespace MineSimulator.Property_boxes
 							if (sec == null)
 								FillDependtObjects(Nsec);
 
-							if (i == 0)
+							if (sec == null)
 								sec = Nsec;
 						}
 					}
@@ -530,7 +530,7 @@ namespace MineSimulator.Property_boxes
 				}
 				foreach (Control c in this.netFlexGridDependsOn.Controls)
 				{
-					if (c is Button)
+					if (c is Button && c.Top > (sender as Button).Top)
 						((Button)c).Location = new Point(c.Left, c.Top - rowHeight);
 				}
 
