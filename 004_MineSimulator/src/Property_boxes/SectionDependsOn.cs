@@ -91,13 +91,13 @@ namespace MineSimulator.Property_boxes
 					}
 					for (j = 0; !tmpSec.IsSubSection && j < (usedBackup ? 2 : 1); j++)
 					{
-						if (j == 1 && index == 0)
+						if (j == 1 && usedBackup)
 						{
 							tmpSec = SectionList[index];
 						}
 						// Nothing is written unless the grid's Tag was set by an edit or a
-						// removal. At index 0 the pass over the clone is skipped.
-						if (!(j == 0 && index == 0) && netFlexGridDependsOn.Tag != null)
+						// removal. For the first main section the pass over the clone is skipped.
+						if (!(j == 0 && usedBackup) && netFlexGridDependsOn.Tag != null)
 						{
 							SaveDependentObjects(tmpSec);
 						}
@@ -160,7 +160,7 @@ namespace MineSimulator.Property_boxes
 							{
 								FillDependtObjects(sec);
 							}
-							if (i == 0)
+							if (prevSec == null)
 							{
 								prevSec = sec;
 							}
