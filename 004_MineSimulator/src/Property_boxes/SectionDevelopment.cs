@@ -176,9 +176,9 @@ namespace MineSimulator.Property_boxes
 					while (!section.IsSubSection && counter < (dosubs ? 2 : 1)) 
 					{
 						// The first pass writes into a clone, so a missing face profile or cycle
-						// throws before any stored section changes. When section 0 is the first
-						// main section, the second pass switches to the stored section.
-						if (counter == 1 && localCounter == 0)
+						// throws before any stored section changes. For the first main section,
+						// the second pass switches to the stored section.
+						if (counter == 1 && dosubs)
 						{
 							section = SectionList[localCounter];
 						}
@@ -394,7 +394,7 @@ namespace MineSimulator.Property_boxes
 				//first non subsection is scene bar non-subsection
 				if (!other.IsSubSection)
 				{
-					// Only the section at index 0 becomes the reference. A later section whose
+					// Only the first main section becomes the reference. A later section whose
 					// value differs colours the control instead of overwriting it.
 					for (int n = 0; n < sections.Count; n++)
 					{
@@ -652,7 +652,7 @@ namespace MineSimulator.Property_boxes
 								}//else of compability
 							}
 
-							if (n == 0)
+							if (first == null)
 								first = other;
 						}
 					}//move thru all selected
