@@ -230,6 +230,7 @@ namespace MineSimulator.Property_boxes
             // current values and the edited location itself is not changed here.
             SiloLocationData loc = (SiloLocationData)LocationList[0].Clone();
             loc.Name = pasteData.Name;
+            loc.UnlimitedCapacity = pasteData.UnlimitedCapacity;
             loc.MaximumCapacityKilo = pasteData.MaximumCapacityKilo;
             loc.Area = pasteData.Area;
             loc.LTSettings = (LTStatisticSettings)Cloner.Clone(pasteData.LTSettings);
