@@ -113,11 +113,12 @@ namespace MineSimulator.Property_boxes
 		{
 			TopTransferPassData data = (TopTransferPassData)dataObject;
             
-			// Only the four pasted fields are taken from the source; everything else, including
-			// the unlimited capacity flag, comes from the first selected location.
+			// Only the five pasted fields are taken from the source; everything else
+			// comes from the first selected location.
 			TopTransferPassData loc = (TopTransferPassData)LocationList[0].Clone();
 
 			loc.TimeUntilOperational = data.TimeUntilOperational;
+			loc.UnlimitedCapacity = data.UnlimitedCapacity;
 			loc.MaximumCapacityKilo = data.MaximumCapacityKilo;
 			loc.EndLocationID = data.EndLocationID;
 			loc.Area = data.Area;
