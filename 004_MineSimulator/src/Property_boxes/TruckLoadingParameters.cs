@@ -93,8 +93,8 @@ namespace MineSimulator.Property_boxes
 				string errorMessage;
 				
 				// The distributions are saved into their controls before the loop so every
-				// location below gets the same TheDistribution; a failure only adds to error and
-				// the method still returns true.
+				// location below gets the same TheDistribution; a failure adds to error and
+				// the method returns false before any location is changed.
 				if (distributionControlLoadSpeed.Dirty)
 				{
 					if (!distributionControlLoadSpeed.SaveData(out errorMessage))
@@ -119,6 +119,11 @@ namespace MineSimulator.Property_boxes
 					{
 						distributionControlExtraLoadTime.Tag = 1;
 					}
+				}
+
+				if (error.Length > 0)
+				{
+					return false;
 				}
 
 				for (int i = 0; i < locListToBeSaved.Count;i++)
@@ -175,7 +180,7 @@ namespace MineSimulator.Property_boxes
 			}
 			catch(Exception ex)
 			{
-				// The error from the distribution controls is replaced by the exception message,
+				// The error is set to the exception message,
 				// and locations earlier in the loop stay changed.
 				error = ex.Message;
 				return false;
