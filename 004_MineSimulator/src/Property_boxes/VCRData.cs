@@ -349,7 +349,8 @@ namespace MineSimulator.Property_boxes
             this.netFlexGridAmountPerTurn.Controls.Remove(rinfo.RemoveButton);
             // Re-adds an empty entry row if the total drops below 100.
             RecalculateAmountPerTurn();
-            // Marks the cycle grid, not this grid, as changed.
+            // Marks both grids as changed.
+            ControlValueChanged(netFlexGridAmountPerTurn, null);
             ControlValueChanged(netFlexGridActivityCycles, null);
         }
 
@@ -483,6 +484,18 @@ namespace MineSimulator.Property_boxes
             }
         }
         #endregion
+
+        private ActivityCycle FindCycleInGrid(Guid id)
+        {
+            SimDataStorage.RowInfo ri = null;
+            for (int i = this.netFlexGridActivityCycles.Rows.Fixed; i < this.netFlexGridActivityCycles.Rows.Count; i++)
+            {
+                ri = (SimDataStorage.RowInfo)this.netFlexGridActivityCycles.Rows[i].UserData;
+                if (ri != null && ((ActivityCycleInformation)ri.TheObject).Cycle.GUID.Equals(id))
+                    return ((ActivityCycleInformation)ri.TheObject).Cycle;
+            }
+            return null;
+        }
 
         private bool SaveCycleInformation(ActivityCycleInformation aci, bool setDirty)
         {
@@ -621,8 +634,7 @@ namespace MineSimulator.Property_boxes
                                 // own values.
                                 if (module.Cycles[i].Cycle.GUID.Equals(aci.Cycle.GUID))
                                 {
-                                    refAct = (Activity)module.Cycles[i].Cycle.Activities[q];
-                                    if (module.Cycles[i].Cycle.Activities.Count > q && refAct.Type == aci.Cycle[q].Type && refAct.ActivityTypeID == aci.Cycle[q].ActivityTypeID)
+                                    if (module.Cycles[i].Cycle.Activities.Count > q && (refAct = (Activity)module.Cycles[i].Cycle.Activities[q]).Type == aci.Cycle[q].Type && refAct.ActivityTypeID == aci.Cycle[q].ActivityTypeID)
                                     {
                                         if (refAct.ID.Equals(Guid.Empty) || refAct.ID.Equals(aci.Cycle[q].ID))
                                             module.Cycles[i].Cycle.Activities[q] = (Activity)Cloner.Clone(aci.Cycle[q]);
@@ -886,6 +898,13 @@ namespace MineSimulator.Property_boxes
                         {
                             actID = (Guid)this.netFlexGridActivityCycles[e.Row, e.Col];
                             al = ModelDataHolder.DefinedActivityCycles.FindCycle(actID);
+                            if (al == null)
+                                al = FindCycleInGrid(actID);
+                            if (al == null)
+                            {
+                                this.netFlexGridActivityCycles[e.Row, e.Col] = null;
+                                break;
+                            }
                             al = al.Clone(Guid.Empty);
                             aci = new ActivityCycleInformation(al);
                             ri = new SimDataStorage.RowInfo(aci);
@@ -909,7 +928,15 @@ namespace MineSimulator.Property_boxes
                         {
                             actID = (Guid)this.netFlexGridActivityCycles[e.Row, e.Col];
                             al = ModelDataHolder.DefinedActivityCycles.FindCycle(actID);
+                            if (al == null)
+                                al = FindCycleInGrid(actID);
                             aci = (ActivityCycleInformation)ri.TheObject;
+                            if (al == null)
+                            {
+                                this.netFlexGridActivityCycles[e.Row, e.Col] = aci.Cycle.GUID;
+                                break;
+                            }
+                            al = al.Clone(Guid.Empty);
                             // Replacing a cycle resets its activity flags to the new activity
                             // count and keeps the previous amount per turn.
                             this.ActivityDirtyFlagsList[e.Row - this.netFlexGridActivityCycles.Rows.Fixed] = new bool[al.Count];
@@ -1016,15 +1043,15 @@ namespace MineSimulator.Property_boxes
         private void buttonMoveDown_Click(object sender, EventArgs e)
         {
             // The last data row (Count - 2) cannot move down.
-            if (netFlexGridActivityCycles.Row > 0 && netFlexGridActivityCycles.Row != netFlexGridActivityCycles.Rows.Count - 2)
+            if (netFlexGridActivityCycles.Row > 0 && netFlexGridActivityCycles.Row < netFlexGridActivityCycles.Rows.Count - 2)
             {
                 int realIndex = netFlexGridActivityCycles.Row - netFlexGridActivityCycles.Rows.Fixed;
                 netFlexGridActivityCycles.Rows.Move(
                     realIndex + netFlexGridActivityCycles.Rows.Fixed,
                     realIndex + 1 + netFlexGridActivityCycles.Rows.Fixed);
-                this.ActivityCycleDirtyList.Insert(realIndex + 1, this.ActivityCycleDirtyList[realIndex]);
+                this.ActivityCycleDirtyList.Insert(realIndex + 2, this.ActivityCycleDirtyList[realIndex]);
                 this.ActivityCycleDirtyList.RemoveAt(realIndex);
-                this.ActivityDirtyFlagsList.Insert(realIndex + 1, this.ActivityDirtyFlagsList[realIndex]);
+                this.ActivityDirtyFlagsList.Insert(realIndex + 2, this.ActivityDirtyFlagsList[realIndex]);
                 this.ActivityDirtyFlagsList.RemoveAt(realIndex);
                 ControlValueChanged(sender, e);
             }
