@@ -1044,7 +1044,7 @@ namespace MineSimulator
 				ISequenceStatistics tmpSeqStat = this.Items[tmp];
 				if(tmpSeqStat != null && tmpSeqStat.StatisticsSequence != null)
 				{
-					SequenceObject tmp2 = tmpSeqStat.StatisticsSequence.FindSequenceAtDate(StartDate.AddSeconds(dims),ModelData.Results.Settings.SimStartDate,true);
+					SequenceObject tmp2 = tmpSeqStat.StatisticsSequence.FindSequenceAtDate(ModelData.Results.Settings.SimStartDate.AddSeconds(dims),ModelData.Results.Settings.SimStartDate,true);
 					// An activity hidden by the filters gives no tooltip.
 					if(tmp2 != null && !FilterActive(tmp2)) return tmp2;
 				}
