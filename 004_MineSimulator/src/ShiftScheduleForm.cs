@@ -682,9 +682,9 @@ namespace MineSimulator
                                         // but this could be some sort of help...
                                         timeInfo = new ShiftTimeInfo(tmp, (c2 + col) % 2 == 0 ? ShiftTimeTypeEnum.MealBreak : ShiftTimeTypeEnum.Time);
                                     }
-                                    else if (DateTime.TryParseExact(timeTypeAndTime[0], "hh:mm", ci, DateTimeStyles.AssumeLocal, out dtTmp))
+                                    else if (DateTime.TryParseExact(timeTypeAndTime[0], "HH:mm", ci, DateTimeStyles.AssumeLocal, out dtTmp))
                                     {
-                                        tmp = dtTmp.Hour + dtTmp.Minute / 60;
+                                        tmp = dtTmp.Hour * 3600 + dtTmp.Minute * 60;
                                         timeInfo = new ShiftTimeInfo(tmp, col % 2 == 0 ? ShiftTimeTypeEnum.MealBreak : ShiftTimeTypeEnum.Time);
                                     }
                                     else
@@ -1045,6 +1045,7 @@ namespace MineSimulator
                     int index = this.listBoxShiftSchedules.Items.Add(info);
                     // Rolling shifts are not added to listBoxAvailableShifts, so a rolling shift
                     // is never offered as part of another one.
+                    this.SelectedShiftListIndex = -1;
                     this.listBoxShiftSchedules.SelectedIndex = index;
                     this.dirty = true;
                 }
@@ -1076,9 +1077,10 @@ namespace MineSimulator
                     for (int i = 0; i < this.ShiftSchedules.Count; i++)
                     {
                         if (this.ShiftSchedules[i].ShiftType == ShiftTypeEnum.Rolling
+                            && this.ShiftSchedules[i].ShiftScheduleIDs != null
                             && this.ShiftSchedules[i].ShiftScheduleIDs.Contains(info.Shift.ID))
                         {
-                            this.ShiftSchedules[i].ShiftScheduleIDs.Remove(info.Shift.ID);
+                            this.ShiftSchedules[i].ShiftScheduleIDs.RemoveAll(id => id == info.Shift.ID);
                             if (this.ShiftSchedules[i].ShiftScheduleIDs.Count == 0)
                             {
                                 index = RemoveShift(this.ShiftSchedules[i].ID);
@@ -1593,7 +1595,10 @@ namespace MineSimulator
                     info.List.Name = dlg.Answer;
                     this.listBoxDefinedExceptionList.Refresh();
                     this.groupBoxExceptionProperty.Text = String.Format("{0} properties", info.List.Name);
-                    this.PrintShiftProperties(this.SelectedShift);
+                    if (this.SelectedShift != null)
+                    {
+                        this.PrintShiftProperties(this.SelectedShift);
+                    }
                     this.dirty = true;
                 }
             }
