@@ -123,13 +123,18 @@ namespace MineSimulator
                         // time limit.
                         while(!mre.WaitOne()) {}
                     }
+                    else
+                    {
+                        Logger.ErrorFormat("Simulation {0} could not be started. Error:{1}", SimulationID, error);
+                        LastSimulationMessage = error;
+                    }
                     // After a communication failure the server cannot be reached, so no Finished
                     // status is sent.
                     if (!CommunicationFailed)
                     {
                         Logger.InfoFormat("Simulation process {0} finished! Simulation state:{1}", SimulationID, SimulationModelManager.GetSimulationState(ModelData.ModelID));
-                        // LastSimulationMessage is empty unless the run was aborted, in which case
-                        // it carries the abort error.
+                        // LastSimulationMessage is empty unless the run was aborted or could not
+                        // start, in which case it carries the error.
                         SimulationModelManager.SendClientStatusToServer(SimulationID, ClientStatusEnum.Finished, LastSimulationMessage);
                     }
                 }
