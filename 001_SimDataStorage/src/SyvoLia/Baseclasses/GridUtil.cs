@@ -375,7 +375,7 @@ namespace SyvoLia.Baseclasses
                                     Error = Error + "The exponential value must be 0 or above!\n";
                                 }
                             }
-                            if (values[1] < 0)
+                            if (values.Length > 1 && values[1] < 0)
                             {
                                 if (useFaceProfile == true)
                                 {
@@ -795,8 +795,11 @@ namespace SyvoLia.Baseclasses
                 }
             }
 
-            // Column 2 is sized to its content.
-            nfg.AutoSizeCol(2);
+            // Column 2, when present, is sized to its content.
+            if (nfg.Cols.Count > 2)
+            {
+                nfg.AutoSizeCol(2);
+            }
         }
 
         /// <summary>
