@@ -62,10 +62,10 @@ public class PropertyVehicleDefinitionContinuousMiner : MineSimulator.Vehicle_Pr
         }
         // The labels take the model's unit strings only when settings exist. Otherwise the
         // designer text stays.
-        if (ModelData.Settings != null)
+        if (ModelData != null && ModelData.Settings != null)
         {
-            this.labelMaxCutLength.Text = string.Format(MineSim.MaxAmountPerTurn, ModelData.Settings.SmallWeightString);
-            this.labelBufferCapacity.Text = string.Format(MineSim.MaxLengthPerTurn, ModelData.Settings.SmallDistanceUnitString);
+            this.labelMaxCutLength.Text = string.Format(MineSim.MaxLengthPerTurn, ModelData.Settings.SmallDistanceUnitString);
+            this.labelBufferCapacity.Text = string.Format(MineSim.MaxAmountPerTurn, ModelData.Settings.SmallWeightString);
         }
     }
 
