@@ -41,6 +41,10 @@ public class PropertyVehicleDefinitionDrillrig : MineSimulator.Vehicle_Property_
         // The distribution is saved through the control that loaded it in PrintData, not through
         // the vehicle argument.
         advanceLengthControl.SaveData(out error);
+        if (!string.IsNullOrEmpty(error))
+        {
+            MessageBox.Show(this, error, "Advance length", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
     }
 
     protected override void Init()
