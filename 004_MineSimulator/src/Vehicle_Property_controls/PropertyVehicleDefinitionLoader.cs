@@ -482,7 +482,7 @@ namespace MineSimulator.Vehicle_Property_controls {
             // 
             // textBoxDecelerationLoader
             // 
-            this.textBoxDecelerationLoader.FormatType = C1.Win.C1Input.FormatTypeEnum.Percent;
+            this.textBoxDecelerationLoader.FormatType = C1.Win.C1Input.FormatTypeEnum.GeneralNumber;
             this.textBoxDecelerationLoader.Location = new System.Drawing.Point(3, 30);
             this.textBoxDecelerationLoader.Name = "textBoxDecelerationLoader";
             this.textBoxDecelerationLoader.PostValidation.Intervals.AddRange(new C1.Win.C1Input.ValueInterval[] {
@@ -500,7 +500,7 @@ namespace MineSimulator.Vehicle_Property_controls {
             // 
             // textBoxAccelerationLoader
             // 
-            this.textBoxAccelerationLoader.FormatType = C1.Win.C1Input.FormatTypeEnum.Percent;
+            this.textBoxAccelerationLoader.FormatType = C1.Win.C1Input.FormatTypeEnum.GeneralNumber;
             this.textBoxAccelerationLoader.Location = new System.Drawing.Point(3, 4);
             this.textBoxAccelerationLoader.Name = "textBoxAccelerationLoader";
             this.textBoxAccelerationLoader.PostValidation.Intervals.AddRange(new C1.Win.C1Input.ValueInterval[] {
