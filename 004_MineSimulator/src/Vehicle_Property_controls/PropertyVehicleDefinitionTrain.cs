@@ -54,8 +54,8 @@ namespace MineSimulator.Vehicle_Property_controls
         {
             base.SaveData(veh);
             TrainVehicle train = (TrainVehicle)veh;
-            TheVehicle.Acceleration = ModelData.Settings.Convert2MeterPerSecond2FromDistancePerSecond2(Convert.ToDouble(textBoxAccelerationTrain.Value));
-            TheVehicle.Deceleration = ModelData.Settings.Convert2MeterPerSecond2FromDistancePerSecond2(Convert.ToDouble(textBoxDecelerationTrain.Value));
+            train.Acceleration = ModelData.Settings.Convert2MeterPerSecond2FromDistancePerSecond2(Convert.ToDouble(textBoxAccelerationTrain.Value));
+            train.Deceleration = ModelData.Settings.Convert2MeterPerSecond2FromDistancePerSecond2(Convert.ToDouble(textBoxDecelerationTrain.Value));
             // Convert.ToInt32 rounds halves to the nearest even number, so 2.5 wagons becomes 2
             // and 3.5 becomes 4.
             train.Wagons = Convert.ToInt32(textBoxWagons.Value);
