@@ -158,8 +158,8 @@ namespace MineSimulator.Vehicle_Property_controls
                 if (prev == null)
                 {
                     // The picker shows the day before the stored end date. A stored end of 10
-                    // March appears as 9 March. Line 240 writes the picker value back as it
-                    // stands.
+                    // March appears as 9 March. SaveData adds the day back when it writes the
+                    // picker value.
                     dateTimePickerEndDate.Value = next.EndDate.AddDays(-1);
                 }
 
@@ -256,7 +256,7 @@ namespace MineSimulator.Vehicle_Property_controls
                     }
                     if (dateTimePickerEndDate.Tag != null)
                     {
-                        next.EndDate = dateTimePickerEndDate.Value;
+                        next.EndDate = dateTimePickerEndDate.Value.AddDays(1);
                     }
                     // Automation
                     if (ai != null)
