@@ -731,9 +731,9 @@ namespace MineSimulator.Vehicle_Property_controls
                     Activity activity = null;
                     for (int i = 0; i < configuredUserDefinedActivities.Count; i++)
                     {
+                        activity = ModelDataHolder.UserDefinedActivities.FindActivity(ActivityTypeEnum.User, configuredUserDefinedActivities[i].TypeID);
                         if (configuredUserDefinedActivities[i].Allowed)
                         {
-                            activity = ModelDataHolder.UserDefinedActivities.FindActivity(ActivityTypeEnum.User, configuredUserDefinedActivities[i].TypeID);
                             if (activity != null)
                             {
                                 // Only activities found in the model are added as allowed. Every
