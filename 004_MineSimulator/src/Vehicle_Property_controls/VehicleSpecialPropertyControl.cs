@@ -69,6 +69,7 @@ namespace MineSimulator.Vehicle_Property_controls
           timePerformanceData = (ChangeList)Cloner.Clone(veh.TimePerformanceData);
         else
           timePerformanceData = null;
+        this.PrintTimePerformanceStatus(timePerformanceData);
         
         // Time Affection data
         if(veh.TimeAffectionInfo != null)
@@ -103,6 +104,7 @@ namespace MineSimulator.Vehicle_Property_controls
       if (LoadComplete)
       {
         string error = null;
+        bool consumablesSaved = true;
         MineVehicle veh = null;
 
         for(int i = 0; i < HostControl.Vehicles.Count; i++)
@@ -121,12 +123,18 @@ namespace MineSimulator.Vehicle_Property_controls
             // When several vehicles are selected, only the error text from the last vehicle is
             // kept in this variable.
             this.consumables1.SaveData(veh, out error);
+            if (!string.IsNullOrEmpty(error))
+            {
+              consumablesSaved = false;
+              MessageBox.Show(error);
+            }
           }
         }
 
         // The consumables flag is cleared after the loop, so every vehicle is saved while it is
         // still set.
-        this.consumables1.Dirty = false;
+        if (consumablesSaved)
+          this.consumables1.Dirty = false;
       }
     }
 
