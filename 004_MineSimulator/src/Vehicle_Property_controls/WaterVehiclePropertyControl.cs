@@ -60,7 +60,7 @@ namespace MineSimulator.Vehicle_Property_controls
 					{
 						// Shown in minutes while stored in seconds; SaveData multiplies back by
 						// 60.
-						textBoxFillTime.Value = vehicle.FillTimeInSeconds / 60;
+						textBoxFillTime.Value = vehicle.FillTimeInSeconds / 60d;
 					}
 					else if (firstVehicle.FillTimeInSeconds != vehicle.FillTimeInSeconds)
 					{
@@ -102,9 +102,9 @@ namespace MineSimulator.Vehicle_Property_controls
 
 						if (textBoxFillTime.Tag != null)
 						{
-							// Convert.ToInt32 rounds to the nearest whole minute, halves to even:
-							// 2.5 becomes 2 and is stored as 120 seconds.
-							vehicle.FillTimeInSeconds = Convert.ToInt32(textBoxFillTime.Value) * 60;
+							// Minutes are converted to seconds first, then rounded to whole seconds:
+							// 2.5 is stored as 150 seconds.
+							vehicle.FillTimeInSeconds = Convert.ToInt32(Convert.ToDouble(textBoxFillTime.Value) * 60);
 						}
 					}
 				}
