@@ -124,12 +124,9 @@ namespace MineSimulator
             for (int i = 0; i < daysCheckboxes.Length; i++)
             {
                 daysCheckboxes[i].Text = names[i];
-                // A null or empty list checks all seven days. Boxes are only ever checked here,
-                // never cleared, so a box checked earlier stays checked.
-                if (weekdays == null || weekdays.Count == 0 || weekdays.Contains(daysals[i]))
-                {
-                    daysCheckboxes[i].Checked = true;
-                }
+                // A null or empty list checks all seven days. Every box is set here, checked
+                // or cleared, so the boxes always match the current list.
+                daysCheckboxes[i].Checked = weekdays == null || weekdays.Count == 0 || weekdays.Contains(daysals[i]);
             }
         } 
         #endregion
