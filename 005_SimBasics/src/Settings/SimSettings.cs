@@ -177,9 +177,9 @@ namespace SimBasics.Settings
             // open the key
             RegistryKey key;
             // The key is opened for writing, because SetValue on a read-only key throws.
-            key = baseKey.OpenSubKey(sAppKey,RegistryKeyPermissionCheck.ReadWriteSubTree);
             try
             {
+                key = baseKey.OpenSubKey(sAppKey,RegistryKeyPermissionCheck.ReadWriteSubTree);
                 if (key == null)
                     key = baseKey.CreateSubKey(sAppKey);
                 key.SetValue(valueName, value);
