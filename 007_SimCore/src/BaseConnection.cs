@@ -143,6 +143,11 @@ namespace SimCore
 				CBaseStation station=null;
 				CConnectionInfo ci=null;
 				// check that we have station at both ends.
+				if(ConnectedStations.Count<2)
+				{
+					Error+=string.Format("The connection {0}:ID {1} isn't connected at both ends!\n",m_Name,m_ID);
+					return false;
+				}
 				ci=(CConnectionInfo)ConnectedStations[0];
 				station=bl.FindStation(ci.StationID);
 				if(station==null)
