@@ -99,8 +99,8 @@ namespace SimCore
 				info.AddValue(String.Format("{0}{1}","Layout",i),bl);
 				i++;
 			}
-			// Throws if there is no current layout, so saving an empty collection fails here.
-			info.AddValue(String.Format("{0}{1}","CurrentLayoutID",0),m_CurrentLayout.ID);
+			// With no current layout -1 is stored, so loading it restores no current layout.
+			info.AddValue(String.Format("{0}{1}","CurrentLayoutID",0),m_CurrentLayout!=null ? m_CurrentLayout.ID : -1);
 		}
 
 		/// <summary>
@@ -226,8 +226,6 @@ namespace SimCore
 					if(LayoutDeletedListeners!=null)
 						LayoutDeletedListeners(OldLayouts[i]);
 				}
-				// The loop stops after the first entry, so at most one deleted event is raised.
-				break;
 			}
 		}
 		/// <summary>
