@@ -123,8 +123,8 @@ namespace SimCore
             : base(info, context)
         {
             mtbfSeconds = info.GetInt32("mtbf");
-            mttrSeconds = info.GetInt32("mttr");
-            mttrDeviation = info.GetInt32("mttrdev");
+            MTTRSeconds = info.GetInt32("mttr");
+            MTTRdev = info.GetInt32("mttrdev");
             // The value is written as a double and read back with GetInt32, so fractional limits
             // do not round-trip.
             maximumLimitSeconds = info.GetInt32("maximum");
