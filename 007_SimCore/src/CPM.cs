@@ -80,8 +80,8 @@ namespace SimCore
         {
             if (Index < 0 || Index > 3)
                 throw new Exception("Getting a preventive maintenances must be on index 0 to 3!");
-            // A missing slot is always filled with a new CPMBase, whatever CreateIfNotExist says.
-            if (PMList[Index] == null)
+            // A missing slot is filled with a new CPMBase only when CreateIfNotExist is set.
+            if (PMList[Index] == null && CreateIfNotExist)
                 PMList[Index] = new CPMBase();
             return PMList[Index];
         }
