@@ -151,7 +151,7 @@ namespace SimCore
 			if( seconds != CProcess.Never )
 			{
 				seconds -= Scheduler.scheduler().CurrentTime();
-				currentDate.AddSeconds(-seconds);
+				CurrentDate = CurrentDate.AddSeconds(-seconds);
 				this.RestartFlag = true;
 				ReActivate();
 			}
