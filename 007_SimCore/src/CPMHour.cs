@@ -92,7 +92,9 @@ namespace SimCore
         {
             RestartFlag = true;
             this.PMSchedules = PMs;
+            Array.Resize(ref LastTimeDone, PMs.Length);
             m_CurrentOpSeconds = operatingSeconds;
+            m_MaxUpperLimitSeconds = MaxLimit;
             // The process is woken whether it is sleeping on PMwait or holding on the resource;
             // RestartFlag makes Body skip the callback.
             if (PMwait.Current != 0)
