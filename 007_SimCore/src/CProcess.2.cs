@@ -129,11 +129,11 @@ namespace SimCore
         /// <param name="data"></param>
         private static void TimerCallback(object data)
         {
-            // The zero timeout makes AcquireWriterLock throw ApplicationException when the lock is
-            // held; that tick is then skipped silently.
+            // The tick waits for the writer lock when it is held, so the timer is always re-armed or
+            // the process resumed by UpdateTime.
             try
             {
-                rwl.AcquireWriterLock(0);
+                rwl.AcquireWriterLock(Timeout.Infinite);
                 try
                 {
 
@@ -209,9 +209,9 @@ namespace SimCore
         /// <returns>Time to wait in seconds.</returns>
         public double GetTimerWaitingTime()
         {
-            // Advances the periodic update point by one interval once simulated time has reached
-            // it.
-            if (NextSimTimeInterval == CGlobal.SimulatedTime)
+            // Advances the periodic update point by whole intervals until it lies beyond simulated
+            // time.
+            while (NextSimTimeInterval <= CGlobal.SimulatedTime)
                 NextSimTimeInterval += SchedulerUpdateInterval;
             NextSimTime2Update = NextSimTimeInterval;
             // The nearer of the next interval point, the synchronizing process's wake time and the
