@@ -63,8 +63,8 @@ namespace SimCore
         public bool InsertBefore(CProcess toInsert, CProcess beforeProcess)
         {
             int index = IndexOf(beforeProcess);
-            // IndexOf returns -1 when the process is absent, which this check does not catch.
-            if (index >= Count)
+            // IndexOf returns -1 when the process is absent.
+            if (index < 0)
                 return false;
             Insert(index, toInsert);
             return true;
@@ -79,8 +79,8 @@ namespace SimCore
         public bool InsertAfter(CProcess toInsert, CProcess afterProcess)
         {
             int index = IndexOf(afterProcess);
-            // Insertion after the last element is refused with false.
-            if (index + 1 == Count)
+            // An absent anchor process is refused with false.
+            if (index < 0)
                 return false;
             Insert(index + 1, toInsert);
             return true;
