@@ -211,6 +211,7 @@ namespace SimCore
                   // A thread woken only to die removes itself from 'list' here, through the self
                   // branch of terminateThread.
                   this.terminateThread(false);
+                  _data.thrHandle.Abort();
                }
 
             }
@@ -468,6 +469,10 @@ namespace SimCore
                // unhandled exception there terminates the process.
                throw;
             }
+         }
+         finally
+         {
+            Remove(this);
          }
       }
 
