@@ -561,6 +561,14 @@ namespace SimCore
         /// </summary>
         public virtual void NewStatisticsPeriod()
         {
+            double current = Scheduler.scheduler().CurrentTime();
+            double stat = current - LastStatisticsTime;
+            Statistics[(int)m_State] += stat;
+            LastStatisticsTime = current;
+            if (m_State == ObjectStateEnum.Work)
+            {
+                CurrentOperatingSeconds += stat;
+            }
             // The period's arrays are cloned into the lists, because the originals are zeroed and
             // reused right after.
             StatisticResourceList.Add(Statistics.Clone());
@@ -570,8 +578,8 @@ namespace SimCore
                 Statistics[i] = 0;
             }
             // Re-entering the current substate books the time spent in it so far into
-            // SubStatistics, so the snapshot includes it. State time is not flushed this way, so
-            // Statistics holds only time booked at state changes.
+            // SubStatistics, so the snapshot includes it. State time was booked the same way
+            // before the Statistics snapshot above.
             ChangeSubState(SubState);
             StatisticSubResourceList.Add(SubStatistics.Clone());
             //clearing statistics
@@ -763,13 +771,18 @@ namespace SimCore
             {
                 case TravelInfo.PhaseEnum.Acc:
                     // The fraction of the phase elapsed, used for linear interpolation of the
-                    // speed. When the Acceleration flag is false, the speed stays at 0 in this
-                    // case.
+                    // speed. When the Acceleration flag is false, the speed falls from StartSpeed
+                    // toward EndSpeed in this case.
                     percent = timePassed / TravelDistanceInfo.tPhase1;
                     if (TravelDistanceInfo.Acceleration)
                     {
                         speed = (TravelDistanceInfo.EndSpeed - TravelDistanceInfo.StartSpeed) * percent +
                         TravelDistanceInfo.StartSpeed;
+                    }
+                    else
+                    {
+                        speed = TravelDistanceInfo.StartSpeed -
+                            (TravelDistanceInfo.StartSpeed - TravelDistanceInfo.EndSpeed) * percent;
                     }
                     ret = timePassed * (speed + TravelDistanceInfo.StartSpeed) / 2;
                     break;
@@ -928,7 +941,7 @@ namespace SimCore
                     if (phase1Acceleration == true)
                         maxSpeed = Math.Sqrt(2 * Acceleration * TravelDistanceInfo.dPhase1 + m_CurrentSpeed * m_CurrentSpeed);
                     else
-                        maxSpeed = Math.Sqrt(m_CurrentSpeed * m_CurrentSpeed - 2 * Acceleration * TravelDistanceInfo.dPhase1);
+                        maxSpeed = Math.Sqrt(m_CurrentSpeed * m_CurrentSpeed - 2 * Deceleration * TravelDistanceInfo.dPhase1);
                     // Here Continue is always false, because the else-branch was taken only when
                     // dPhase3 is non-zero. The assignment still follows the flag.
                     if (Continue == true)
