@@ -63,6 +63,7 @@ namespace SimCore
             // While DecreaseTimeOnce is at least Time, whole periods are subtracted from it until
             // it is less than Time. Example: Time 10 and decrease 25 leave 5, so the next wait is
             // 5. The toDelay computed in the loop is overwritten below.
+            if (DecreaseTimeOnce > 0 && Time <= 0) DecreaseTimeOnce = 0;
             if (DecreaseTimeOnce > 0)
             {
                toDelay = Time;
