@@ -129,6 +129,7 @@ namespace SimCore
             if (!Terminated)
             {
                 Done = true;
+                Restart = true;
                 ReActivate();
                 OLwait.Clear();
             }
