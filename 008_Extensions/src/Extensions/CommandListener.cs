@@ -1972,7 +1972,13 @@ namespace Extensions
                     }
                     break;
                 case CommandsAndStates.RotatePending:
-                    state = CommandsAndStates.RotateHorizontal;
+                    if (e.Button == MouseButtons.Middle)
+                    {
+                        state = restoredState;
+                        display.ShowCommand(restoredState);
+                    }
+                    else
+                        state = CommandsAndStates.RotateHorizontal;
                     break;
                 case CommandsAndStates.RotatingPlane:
                     switch (e.Button)
