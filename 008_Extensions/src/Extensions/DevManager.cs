@@ -2621,6 +2621,7 @@ namespace Extensions
 			current.Weight = 0;
 			current.Predecessor = null;
 			v.Add( current );
+			t.Add( current );
 			while( v.Count > 0)
 			{
 				current = v[0];
@@ -2673,6 +2674,7 @@ namespace Extensions
 								destination.Weight = newWeight;
 								destination.Predecessor = current;
 								v.Add( destination );
+								t.Add( destination );
 							}
 						}	
 					}
@@ -2690,9 +2692,9 @@ namespace Extensions
 		public void SaveDefaults()
 		{
 			ViewGraphics[] vf = ViewArea.ViewFeatureSet;
-			// The check only runs when the set has exactly seven entries. Index 3 is then the
+			// The check only runs when the set has at least seven entries. Index 3 is then the
 			// heading indicator.
-			if( vf.Length == 7 )
+			if( vf.Length >= 7 )
 			{
 				DirVisible = vf[ 3 ].IsVisible();
 			}
@@ -2704,7 +2706,7 @@ namespace Extensions
 		public void RestoreDefaults()
 		{
 			ViewGraphics[] vf = ViewArea.ViewFeatureSet;
-			if( vf.Length == 7 )
+			if( vf.Length >= 7 )
 			{
 				// Both heading indicators, normal and selected, follow the saved visibility.
 				vf[ 3 ].SetVisible( DirVisible );
