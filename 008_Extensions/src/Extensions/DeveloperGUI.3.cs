@@ -220,6 +220,8 @@ namespace Extensions {
 						// Stream is closed before any view is touched, so a read failure leaves
 						// panels and features unchanged.
 						Cloning.CloseStream();
+
+						SetDisplayMode((DisplayLayoutMode)totalModeModification);
 						
 						for (int pan = 0; pan < panels.Length; pan++) {
 							panels[pan].SetView(configs[pan]);
