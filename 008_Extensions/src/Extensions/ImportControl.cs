@@ -45,8 +45,8 @@ namespace Extensions
         }
         
         /// <summary>
-        /// When all layers is checked, the entries are returned as they are. Otherwise each entry's
-        /// Enabled is overwritten with its item's check state. With nothing checked, the result is
+        /// When all layers is checked, or any layer is checked, each entry's Enabled is overwritten
+        /// with its item's check state. With nothing checked, the result is
         /// an empty array.
         /// </summary>
         private ImportOption[] selectedLayers
@@ -59,7 +59,10 @@ namespace Extensions
 	        		ImportOption[] layers = new ImportOption[count];
 	        		
 	        		for(int i = 0; i < count; i++)
+	        		{
 	        			layers[i] = (ImportOption) listViewLayers.Items[i].Tag;
+	        			layers[i].Enabled = listViewLayers.Items[i].Checked;
+	        		}
 	        		return layers;
 	        	}
 	        	
