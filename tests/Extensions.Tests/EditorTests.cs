@@ -296,8 +296,9 @@ namespace Extensions.Tests
 			sim.addSection(b, c, 25);
 			Assert.Equal(3, layout.GetAllStations().Count);
 			Assert.Equal(-3, sim.getLocationAt(c).Zelevation);
-			// A section is only joined to routes already stored at its ends, never stored itself.
-			Assert.Empty(sim.getRoutesAt(c));
+			// Each section is stored at its ends and joined to the routes already there: c holds a-b-c and b-c.
+			Assert.Equal(2, sim.getRoutesAt(c).Count);
+			Assert.Equal(65, ((SimSection)sim.getRoutesAt(c)[0]).distance);
 		}
 	}
 }

@@ -42,7 +42,7 @@ namespace Extensions
 			int entries1 = routes1.Count;
 			ArrayList routes2 = loc2.getRoutes();
 			int entries2 = routes2.Count;
-			// The new section is combined with every route stored at either end, but it is not
+			// The new section is combined with every route stored at either end, and is then
 			// stored itself.
 			SimSection sec = new SimSection(loc1, loc2);
 			sec.distance = length;
@@ -56,6 +56,9 @@ namespace Extensions
 			{
 				setSectionAt(routes1, (SimSection)routes2[j], sec);
 			}
+			routes1.Add(sec);
+			routes2.Add(sec);
+			this.sec_list.Add(sec);
 		}
 
 		public ArrayList getSections()
