@@ -167,9 +167,9 @@ namespace Extensions
 					switch ( evnt.Event )
 					{
 						case SimEvent.SimEventEnum.Prepare:
-							// data1 must be a SimVertexInfo, because the cast here throws
-							// otherwise.
-							if ( dev.Plan( ((SimVertexInfo)data1).TheVertex ) )
+							// data1 must be a SimVertexInfo; otherwise the section is not
+							// prepared.
+							if ( data1 is SimVertexInfo && dev.Plan( ((SimVertexInfo)data1).TheVertex ) )
 								handler.OpenDevelopment( dev );
 							else
 								Console.WriteLine( "Unable to prepare section (ID:" + evnt.ID + ") for development." );
