@@ -18,7 +18,7 @@ namespace Extensions
         protected Thread recordThread;
         protected StreamWriter sw;
 
-        protected bool recordIsOn;
+        protected volatile bool recordIsOn;
         protected List<SimEvent> eventList;
         protected AutoResetEvent eventQueue;
 
@@ -95,10 +95,10 @@ namespace Extensions
 
         public void SimFinished(bool bSave)
         {
-            // Ends the recording loop after its current pass, then waits for the thread to leave
-            // the Running state.
+            // Ends the recording loop once the pending events are written, then waits for the
+            // thread to finish.
             recordIsOn = false;
-            while (recordThread.ThreadState == ThreadState.Running) ;
+            recordThread.Join();
         }
 
 
@@ -118,7 +118,7 @@ namespace Extensions
             BinaryFormatter bf = new BinaryFormatter();
             bf.Serialize(stream, hdr);
 
-            while (recordIsOn)
+            while (recordIsOn || eventList.Count > 0)
             {
                 if (eventList.Count > 0) // if there are new events store them in the binary file
                 {
