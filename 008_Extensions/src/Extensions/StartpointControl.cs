@@ -287,9 +287,10 @@ namespace Extensions
 			if(listViewCustom.Items.Count > 0)
 				listViewCustom.Clear();
 
-			// This throws if the control was built with the designer constructor or has already
+			// Nothing is sent if the control was built with the designer constructor or has already
 			// been closed, because eventManager is then null.
-			eventManager.ActionPerformed(PelviNor.CommandsAndStates.RESETPOINT, point);
+			if(eventManager != null)
+				eventManager.ActionPerformed(PelviNor.CommandsAndStates.RESETPOINT, point);
 		}
 		
 		/// <summary>
@@ -373,7 +374,8 @@ namespace Extensions
 
 			// The activate flag is sent as the RESETPOINT argument, so the listener receives a
 			// bool here, while SelectPoint sends an int.
-			eventManager.ActionPerformed(PelviNor.CommandsAndStates.RESETPOINT, activate);
+			if(eventManager != null)
+				eventManager.ActionPerformed(PelviNor.CommandsAndStates.RESETPOINT, activate);
 		}
 
 		#region Helpers
