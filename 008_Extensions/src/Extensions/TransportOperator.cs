@@ -40,6 +40,7 @@ namespace Extensions
 			// Only MovingObject entries are wrapped. Each is aligned once here and not again on
 			// later ticks.
 			ArrayList obs = sceneGraph.GetObjects();
+			Movables.Clear();
 			
 			for (int i=0; i<obs.Count; i++)
 			{
@@ -89,8 +90,8 @@ namespace Extensions
 				Stop();
 			else
 			{
-				// Open runs lazily on the first start. Calling Open again after Close appends
-				// duplicate Movables, because the list is never cleared.
+				// Open runs lazily on the first start. Calling Open again after Close rebuilds
+				// the Movables list from the scene graph.
 				if (!initialised)
 					Open();
 
