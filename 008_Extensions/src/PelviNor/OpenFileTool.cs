@@ -359,6 +359,8 @@ namespace PelviNor
         {
             bool proceed = true;
             string path = null;
+            readSections = null;
+            readLayers = null;
 
             if (formatReaderPlugin == null)
             {
@@ -498,8 +500,7 @@ namespace PelviNor
                 {
                     // These fields hand the result of step 1 to the later step that calls
                     // ApplyToDrawingModel. They are only set on this path, so a failed or rejected
-                    // read leaves readLayers as it was before. The caller's null check then
-                    // depends on that earlier state.
+                    // read leaves readLayers null, as OpenFile cleared it.
                     readSections = sections;
                     readLayers = arrayLayers;
                 }
@@ -610,16 +611,21 @@ namespace PelviNor
                         if (xlCell.Text.Equals("Z")) iColZ = i;
                     }
 
+                    if (iColX < 0 || iColY < 0 || iColZ < 0)
+                        continue;
+
                     for (int i = 1; i < sheet.Rows.Count; i++)
                     {
                         // Row 0 holds the headers, so points start at row 1. The fixed offsets are
                         // subtracted from X and Y only, Z is kept as read. For example, a row with
                         // X 589125.5 and Y 7036040 gives a point at x 125.5, y 40. If a sheet has
-                        // no "X", "Y" or "Z" header, the column index stays -1 and that cell
-                        // lookup is made with -1.
-                        double x = Convert.ToDouble(sheet[i, iColX].Text) - 589000;
-                        double y = Convert.ToDouble(sheet[i, iColY].Text) - 7036000;
-                        double z = Convert.ToDouble(sheet[i, iColZ].Text);
+                        // no "X", "Y" or "Z" header, that sheet is skipped. Rows whose cells do
+                        // not parse as numbers are skipped.
+                        double x, y, z;
+                        if (!double.TryParse(sheet[i, iColX].Text, out x) || !double.TryParse(sheet[i, iColY].Text, out y) || !double.TryParse(sheet[i, iColZ].Text, out z))
+                            continue;
+                        x -= 589000;
+                        y -= 7036000;
                         var graph = new GraphList();
                         graph.Add(new Vertex(x, y, z));
 
