@@ -96,6 +96,9 @@ namespace PelviNor
                 }catch(System.IO.FileNotFoundException)
                 { checkBoxDrawUsingTexture.Enabled = false;
                   labelNoFileSelected.Visible = true;
+                }catch(OutOfMemoryException)
+                { checkBoxDrawUsingTexture.Enabled = false;
+                  labelNoFileSelected.Visible = true;
                 }
             }
           }
