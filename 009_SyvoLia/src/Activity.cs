@@ -1820,12 +1820,15 @@ namespace SyvoLia.Baseclasses
           obj.activityTypeID == this.activityTypeID &&
           obj.activityTimePerDistance == this.activityTimePerDistance)
         {
-          // The argument's ActivityTimes is used as the receiver, so it must not be null there.
-          if (!obj.ActivityTimes.EqualsTo(this.m_ActivityTimes))
+          // Activity times match when both are missing or when both exist and compare equal.
+          if (obj.m_ActivityTimes == null || this.m_ActivityTimes == null ?
+              obj.m_ActivityTimes != this.m_ActivityTimes :
+              !obj.ActivityTimes.EqualsTo(this.m_ActivityTimes))
             return false;
           // Performer lists are compared position by position, so the same ids in a different
           // order count as different.
           if (this.allowedPerformerIDs == null && obj.allowedPerformerIDs == null ||
+              this.allowedPerformerIDs != null && obj.allowedPerformerIDs != null &&
               this.allowedPerformerIDs.Count == obj.allowedPerformerIDs.Count)
           {
             if (this.allowedPerformerIDs != null)
@@ -1837,6 +1840,8 @@ namespace SyvoLia.Baseclasses
               }
             }
           }
+          else
+            return false;
 
           // Only the listed settings take part. The name, lTInfo, production times and the
           // PerformAtMaster and CanRunInParallel flags are not compared.
