@@ -311,6 +311,7 @@ namespace SyvoLia.Baseclasses {
 					}
 					break;
 			}
+			CUniqueID.Instance.SetMinID(this.m_ID);
 		}
 		#endregion
 	}
