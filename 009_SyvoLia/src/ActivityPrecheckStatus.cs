@@ -159,6 +159,7 @@ namespace SyvoLia.Baseclasses
                 if (timeUntilCompleted > 0)
                 {
                     pci = precheckInfo.Find(a => (a.ActivityType == actCycle[ti.PrecheckActivityIndex].TheActivity.Type && a.ActivityTypeID == actCycle[ti.PrecheckActivityIndex].TheActivity.ActivityTypeID));
+                    if (pci == null) return 0;
                     // A remaining time of at most the precheck amount fires at once. Otherwise the
                     // wait is for the difference: 1000 left with an amount of 300 fires in 700.
                     double diff = timeUntilCompleted - pci.PrecheckAmount;
@@ -166,9 +167,9 @@ namespace SyvoLia.Baseclasses
                     {
                         int index = actCycle.IndexOf(pci.ActivityType, pci.ActivityTypeID);
                         triggered = true;
-                        // If the trigger index is behind the current index, the cycle has wrapped,
+                        // If the precheck index is not after the current index, the cycle has wrapped,
                         // so the precheck activity belongs to the next round.
-                        Callback(ti.PrecheckActivityIndex, ((actCycle.CurrentActivityIndex < ti.TriggerActivityIndex) ? round : round+1));
+                        Callback(ti.PrecheckActivityIndex, ((actCycle.CurrentActivityIndex < index) ? round : round+1));
                     }
                     else
                     {
