@@ -47,6 +47,10 @@ namespace SyvoLia.Baseclasses
         /// it counts down as work is finished.
         /// </summary>
         private int totalBolts;
+        /// <summary>
+        /// Bolts finished so far; together with the started holes it gives the next hole number.
+        /// </summary>
+        private int boltsDone;
 
 
         private double defaultAdvanceDistance;
@@ -128,9 +132,8 @@ namespace SyvoLia.Baseclasses
                 hole = HolesStarted.FindDrillHole(holeNumber);
             }
 
-            // Only a negative count throws, so a hole can still be reserved when exactly none are
-            // left.
-            if (BoltsNotStarted < 0)
+            // A new hole can only be reserved while unstarted bolts remain.
+            if (hole == null && BoltsNotStarted <= 0)
             {
                 throw new Exception("There doen't exist any holes to reserve for bolting!");
             }
@@ -167,6 +170,7 @@ namespace SyvoLia.Baseclasses
                     // Finishing a bolt lowers the planned total, and the list count drops with it,
                     // so BoltsNotStarted stays the same.
                     totalBolts--;
+                    boltsDone++;
                     HolesStarted.RemoveAt(index);
                     break;
                 }
@@ -201,9 +205,8 @@ namespace SyvoLia.Baseclasses
             {
                 return -1;
             }
-            // totalBolts counts down as bolts finish, so the number handed out here depends on how
-            // many are done, not on a fixed sequence.
-            return totalBolts - BoltsNotStarted;
+            // Done bolts plus started holes gives a number not yet handed out.
+            return boltsDone + totalBolts - BoltsNotStarted;
         }
 	   
 
