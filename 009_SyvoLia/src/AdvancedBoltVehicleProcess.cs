@@ -124,7 +124,10 @@ namespace SyvoLia.Baseclasses
                     // Drilling, and i is used as the index right after it.
                     for ( i = 0; ((i < Adloc.RockProperty.DrillAffection.Count) &&
                                   (Adloc.RockProperty.DrillAffection[i].ActivityType != (ActivityTypeEnum)ActivityTypeEnum.Drilling)); i++ ) ;
-                    RockHardnessAffection = Adloc.RockProperty.DrillAffection[i].AffectionValue;
+                    if ( i < Adloc.RockProperty.DrillAffection.Count )
+                    {
+                        RockHardnessAffection = Adloc.RockProperty.DrillAffection[i].AffectionValue;
+                    }
                 }
                 // The activity is read again, because preparation may have changed the current
                 // activity.
