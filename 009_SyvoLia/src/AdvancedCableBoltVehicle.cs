@@ -65,20 +65,25 @@ namespace SyvoLia.Baseclasses
 			timeData = (double[])info.GetValue("acbTimeData", typeof(double[]));
 			maximumRodLength = info.GetDouble("acbMaximumRodLength");
 			penetrationRates = (PenetrationRateInfoList) info.GetValue("acbRates", typeof(PenetrationRateInfoList));
+			// Pads timeData to 9 entries so the indexes up to 8 stay valid after loading a
+			// shorter array.
+			if(this.timeData.Length < 9)
+			{
+				double[] temp = new double[9];
+				System.Array.Copy(this.timeData, 0, temp, 0, this.timeData.Length);
+				this.timeData = temp;
+			}
 			// Each Get throws when its key is absent from the stored data. The catch keeps the
-			// constructor working, but every key after the first missing one is skipped and keeps
-			// its field default.
+			// constructor working, but every key in the same block after the first missing one is
+			// skipped and keeps its field default.
 			try
 			{
 				this.drillSlack = info.GetDouble("DrillSlack");
-				// Pads timeData to 9 entries so the indexes up to 8 stay valid after loading a
-				// shorter array.
-				if(this.timeData.Length < 9)
-				{
-					double[] temp = new double[9];
-					System.Array.Copy(this.timeData, 0, temp, 0, this.timeData.Length);
-					this.timeData = temp;
-				}
+			} catch
+			{
+			}
+			try
+			{
 				this.numberOfBooms = info.GetInt32("acbBooms");
 				this.energyLossPerJoint = info.GetDouble("acbEnLoss");
 				this.workSpanLength = info.GetDouble("acbSpan");
@@ -591,12 +596,16 @@ namespace SyvoLia.Baseclasses
 				cemLen += act.DrillPattern.GetHoleLength(i, false);
 			}
 			holesLeft -= act.HolesLeftInCurrentPattern;
-			// This adds the length of whole patterns while more than one pattern's worth of holes
-			// remains.
-			while(holesLeft > act.HolesInCurrentPattern)
+			// This adds the length of whole patterns while at least one pattern's worth of holes
+			// remains, and then the holes of the partial remainder.
+			while(holesLeft >= act.HolesInCurrentPattern)
 			{
 				cemLen += act.DrillPattern.GetTotalHoleLength();
 				holesLeft -= act.DrillPattern.Holes;
+			}
+			for(int i = 0;i < holesLeft;i++)
+			{
+				cemLen += act.DrillPattern.GetHoleLength(i, false);
 			}
 			cemLen *= this.CementLitresPerMeter;
 			// The fill fraction is capped at a full tank. Example: 40 m at 2 L/m needs 80 L, and
