@@ -161,6 +161,7 @@ namespace SyvoLia.Baseclasses
                 workStart = Simulator.Instance.CurrentSimulationTime - workStart;
 				this.TheVehicle.ElectricalTime += workStart;
 				this.CurrentWorkTimeAtSections.AddTime(sec.ID, sec.Area, SyvoLia.Baseclasses.WorkAtSectionInfo.WorkTypeEnum.Production, workStart);
+				this.CurrentDrillsiteLength += sec.ProductionLengthDone - spansDone;
 			}
 
 			if (this.ReleaseLocationLock)
@@ -312,9 +313,12 @@ namespace SyvoLia.Baseclasses
 				this.StopReason = -1;
 			}
 
-			for (int i = 0; i < this.BoomProcess.Length; i++)
+			if (this.BoomProcess != null)
 			{
-				this.BoomProcess[i].Halt(stopType);
+				for (int i = 0; i < this.BoomProcess.Length; i++)
+				{
+					this.BoomProcess[i].Halt(stopType);
+				}
 			}
 			base.StopActivity(releaseLocationLock, stopType);
 		}
@@ -421,6 +425,11 @@ namespace SyvoLia.Baseclasses
 			{
 				cementLitres += act.DrillPattern.GetTotalHoleLength();
 				holesLeft -= act.DrillPattern.Holes;
+			}
+			// The holes that remain after that are added one by one.
+			for (int i = 0; i < holesLeft; i++)
+			{
+				cementLitres += act.DrillPattern.GetHoleLength(i, false);
 			}
 
 			cementLitres *= this.CementLitresPerMeter;
