@@ -36,8 +36,8 @@ namespace SyvoLia.Baseclasses
 
     private List<double> statisticDRMPerPeriod = new List<double>();
     /// <summary>
-    /// Internal so the location can increment it once for each finished hole. It is cleared neither
-    /// by reset nor by NewStatisticsPeriod, so it counts holes over the section's whole lifetime.
+    /// Internal so the location can increment it once for each finished hole. It is cleared by reset
+    /// but not by NewStatisticsPeriod, so it counts holes over a whole simulation round.
     /// </summary>
     internal int statisticTotalHolesDone = 0;
     /// <summary>
@@ -175,6 +175,7 @@ namespace SyvoLia.Baseclasses
       this.StatisticCurrentDRM = 0.0;
       this.StatisticMaterial.Clear();
       this.StatisticTotalPatternsDone = 0;
+      statisticTotalHolesDone = 0;
       this.statisticBoltsPerPeriod.Clear();
       // This must restart together with the bolt list. Otherwise the first period after a reset
       // would subtract bolts counted in the previous run.
