@@ -249,6 +249,7 @@ namespace SyvoLia.Baseclasses
                 }
                 if (hole != null)
                 {
+                    gotBigHole = hole.HoleNumber < bigHoles;
                     phase = hole.Phase;
                     return hole.HoleNumber;
                 }
