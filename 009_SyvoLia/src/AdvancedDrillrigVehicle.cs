@@ -108,6 +108,7 @@ namespace SyvoLia.Baseclasses {
 				this.energyLossPerJoint = info.GetDouble("adEnLoss");
 				this.automaticPositioning = info.GetBoolean("adAuto");
 				this.operators = info.GetInt32("adOperators");
+				this.OperatorCounter.Capacity = this.operators;
 				this.automaticRodHandling = info.GetBoolean("adAutoRod");
 				this.timeVariationPercent = info.GetDouble("adTimeVar");
 			} catch {
@@ -309,7 +310,7 @@ namespace SyvoLia.Baseclasses {
 
 		public override void StopActivity(bool releaseLocationLock) {
 			DrillrigBoomProcess.StopEnum stopEnum = DrillrigBoomProcess.StopEnum.Pause;
-			if(this.ReleaseLocationLock) {
+			if(releaseLocationLock || this.ReleaseLocationLock) {
 				stopEnum = DrillrigBoomProcess.StopEnum.Abort;
 			}
 
