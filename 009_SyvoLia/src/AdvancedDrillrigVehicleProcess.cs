@@ -195,7 +195,7 @@ namespace SyvoLia.Baseclasses
 		{
 			DrillrigBoomProcess.StopEnum pause = DrillrigBoomProcess.StopEnum.Pause;
 			// When the location lock is to be released the booms abort instead of pausing.
-			if (ReleaseLocationLock)
+			if (releaseLocationLock)
 				pause = DrillrigBoomProcess.StopEnum.Abort;
 
 			// A boom waiting for a bit change is resumed first and counted again, so all booms can
