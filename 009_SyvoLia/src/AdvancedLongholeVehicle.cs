@@ -28,11 +28,11 @@ namespace SyvoLia.Baseclasses
 			ChansToRepairInWorkShop = 0;
 			maximumRodLength = info.GetDouble("maximumRodLength");
 			timeData = (double[]) info.GetValue("alhTimeData", typeof(double[]));
-			// Older saves hold only 5 time entries; a zeroed 6-entry array is used so every index
-			// up to RODUNCOUPLING stays valid.
+			// Older saves hold only 5 time entries; the array is widened to 6 entries, the new one
+			// zeroed, so every index up to RODUNCOUPLING stays valid.
 			if (timeData.Length == 5)
 			{
-				timeData=new double[6];
+				Array.Resize(ref timeData, 6);
 			}
 			penetrationRates = (PenetrationRateInfoList) info.GetValue("alhRates", typeof(PenetrationRateInfoList));
 			// These values are absent from older saves; missing ones keep their field defaults.
@@ -156,7 +156,10 @@ namespace SyvoLia.Baseclasses
 					// Finds the long-hole entry of the rock profile; its value scales the
 					// penetration rate below.
 					for (rockprofilenr=0; rockprofilenr<rockProfile.DrillAffection.Length && rockProfile.DrillAffection[rockprofilenr].ActivityType != ActivityTypeEnum.LongHoleDrilling; rockprofilenr++);
-					affection=rockProfile.DrillAffection[rockprofilenr].AffectionValue;
+					if (rockprofilenr < rockProfile.DrillAffection.Length)
+					{
+						affection=rockProfile.DrillAffection[rockprofilenr].AffectionValue;
+					}
 				}			
 				
 				
@@ -626,7 +629,7 @@ namespace SyvoLia.Baseclasses
 			}
 			set
 			{
-				if (value>=0)
+				if ((value>=0) || (value==-1))
 				{
 					workSpanLength = value;
 				}
