@@ -105,9 +105,8 @@ namespace SyvoLia.Baseclasses
             AreaAvailabilityInfo aai = AreaAvailabilities[(Int32)obj];
             double time = DistributionStatus.GetNextValue(aai.Mtbf, Guid.Empty);
 
-            // The areas are released only when a positive next-failure time is drawn; otherwise
-            // they stay blocked.
-            if (time > 0.0)
+            // The areas are always released; a next-failure time of zero or less ends the failure
+            // cycle for this group.
             {
                 List<int> areas2Release = null;
                 if (aai.Areas == null)
@@ -124,7 +123,10 @@ namespace SyvoLia.Baseclasses
                     Simulator.Instance.Layout.ReleaseArea(areas2Release[s]);
                 }
 
-                Simulator.Instance.GlobalWaitProcess.AddWaitObject(aai.Id, 0u, AreaUnavailable, obj, time);
+                if (time > 0.0)
+                {
+                    Simulator.Instance.GlobalWaitProcess.AddWaitObject(aai.Id, 0u, AreaUnavailable, obj, time);
+                }
             }
         }
     }
