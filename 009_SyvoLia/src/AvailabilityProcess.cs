@@ -222,6 +222,17 @@ namespace SyvoLia.Baseclasses
 				if (AvailabilityInfo.UseEasyAvailability)
                 {
 					CurrentMtbfStatus = new MtbfStatus(AvailabilityInfo.MtbfSecondsForEasyAvailability, AvailabilityInfo.EasyAvailability);
+
+                    if (AvailabilityInfo.UseShiftForRepair)
+                    {
+                        Shift shift = Simulator.Instance.Shifts.FindShift(AvailabilityInfo.ShiftGuid);
+                        Simulator.Instance.ShiftProcess.AddShift(shift, new ShiftCallbackDelegate(ShiftScheduleCallback), Guid.Empty);
+
+                        if (WaitForRepairList == null)
+                        {
+                            WaitForRepairList = new COrderList();
+                        }
+                    }
 				}
                 else
                 {
@@ -330,7 +341,7 @@ namespace SyvoLia.Baseclasses
                     {
                         IsRepairShiftWorking = true;
 
-                        if (FailureOccurred && Time4Repair > 0)
+                        if (FailureOccurred && StartedToRepair && Time4Repair > 0)
                         {
                             StartOrContinueRepairWaitTime();
                         }
@@ -339,7 +350,7 @@ namespace SyvoLia.Baseclasses
                 case ShiftTimeTypeEnum.ScheduleStop:
                 case ShiftTimeTypeEnum.Unscheduled:
                     {
-                        if (FailureOccurred && Time4Repair > 0)
+                        if (FailureOccurred && IsRepairTimeObjectAdded && Time4Repair > 0)
                         {
                             // Off-shift pauses a running repair timer, and the next Productive
                             // state resumes it.
