@@ -350,9 +350,10 @@ namespace SyvoLia.Baseclasses
                 {
                     bpl = Simulator.Instance.Layout.AvailableBackfillProducers[i];
 
-                    // The first producer in list order with a free slot wins. It returns null when
-                    // none has one.
-                    if (bpl.FreeNumberOfManualRecipients > 0)
+                    // The first producer in list order with a free slot, and auto-fill when the
+                    // current method needs it, wins. It returns null when none qualifies.
+                    if (bpl.FreeNumberOfManualRecipients > 0 &&
+                        (!CurrentMethod.AutoFill || bpl.AutoFillFeature == BackfillPlantLocation.AutoFillFeatureEnum.AutoFill))
                     {
                         return bpl;
                     }
