@@ -739,8 +739,10 @@ namespace SyvoLia.Baseclasses
                                     else
                                     {
                                         // The property is used here, not the field, so the
-                                        // Depleted case runs and raises LocationDoneEvent.
+                                        // Depleted case runs and raises LocationDoneEvent. The
+                                        // nested set also raises the state-changed event once.
                                         State = LocationStateEnum.Depleted;
+                                        return;
                                     }
                                 }
                                 break;
@@ -796,7 +798,7 @@ namespace SyvoLia.Baseclasses
                     }
                 }
                 // oldState is compared with the final state, so the event fires only on a real
-                // change. That includes a change made by the nested Depleted set.
+                // change.
                 if (oldState != state && cx != null)
                 {
                     //Or else the logics can not register this event
