@@ -54,8 +54,9 @@ namespace SyvoLia.Baseclasses
 				// until Restart or StartPM orders it.
 				if (!HaltPM && currentSeconds != double.MaxValue)
 				{
+					double holdStart = Scheduler.scheduler().CurrentTime();
 					Hold(currentSeconds);//Holds until corresponding time..
-					CurrentDate = CurrentDate.AddSeconds(currentSeconds);
+					CurrentDate = CurrentDate.AddSeconds(Scheduler.scheduler().CurrentTime() - holdStart);
 
 					// Restart sets RestartFlag and reactivates this process, cutting the hold
 					// short; the elapsed time is then not a due PM, so no callback fires.
