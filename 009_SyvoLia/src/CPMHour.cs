@@ -128,6 +128,7 @@ namespace SyvoLia.Baseclasses
 			RestartFlag = true;
 			PMDataList = PMs;
 			m_CurrentOpSeconds = operatingSeconds;
+			m_MaxUpperLimitSeconds = MaxLimit;
 
 			// Wakes the process wherever it is waiting: parked in PMwait or inside PMResource.Use.
 			if (PMwait.Current != 0)
@@ -146,6 +147,8 @@ namespace SyvoLia.Baseclasses
 			// operating seconds.
 			double retVal = Double.MaxValue;
 			double period = 0;
+			if (CurrentIndex >= PMDataList.Count)
+				CurrentIndex = -1;
 			int refIndex = CurrentIndex;
 			int returnIndex = -1;
 
