@@ -139,9 +139,9 @@ namespace SyvoLia.Baseclasses
                                 // find time diff between startime and endtime
                                 // Endtime was in the past move it to next day
 
-                                if (LocationDataForCementStation.EndTime < TodayAtLocale)
+                                if (LocationDataForCementStation.EndTime <= TodayAtLocale)
                                 {
-                                    // An end already passed today moves to tomorrow. For example,
+                                    // An end already reached today moves to tomorrow. For example,
                                     // an end at 21600 at 79200 s gives 28800 s to wait.
                                     TimeUntilScheduleEvent = LocationDataForCementStation.EndTime + 86400 - TodayAtLocale;
                                 }
