@@ -442,7 +442,7 @@ namespace SyvoLia.Baseclasses
 							if ( UnlimitedCapacity == false )
 							{
 								if ( WorkLocation.ActivityCycleStatus.TimeLeft4CurrentActivity > 0 )
-									_loaded -= ( _time - WorkLocation.ActivityCycleStatus.TimeLeft4CurrentActivity ) / _time * _loaded;
+									_loaded -= WorkLocation.ActivityCycleStatus.TimeLeft4CurrentActivity / _time * ( _loaded - workDone );
 								// Litres used are the metres sprayed in this round, minus those
 								// already counted, times the litres per metre.
 								currentLitres -= (int)Math.Round( ( _loaded - workDone ) * ( (DevelopmentLocation)WorkLocation ).ThisSection.CementAmountPerMeterForCurrentCement, 0 );
@@ -605,7 +605,7 @@ namespace SyvoLia.Baseclasses
 						ClosestFoundStation.WaitList.Order();
 					}
 
-					if (TimeLeft == 0)
+					if (ret == true && TimeLeft == 0)
 					{
 						// Only a finished fill fills the tank and starts the timer for how long
 						// the cement may stay.
