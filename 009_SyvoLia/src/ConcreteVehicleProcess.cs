@@ -701,8 +701,9 @@ namespace SyvoLia.Baseclasses
                             // next time the vehicle fills up, when first filling up a count will be added to index one above the last +- reported
                             // This only affects the reporting of how may time certain cement is filled and not the station as such
                             // and was never realized when opened in the GUI before, 
-                            if (ClosestFoundStation.CementFillInfo == null ||
+                            if ((ClosestFoundStation.CementFillInfo == null ||
                                 (index < ClosestFoundStation.CementFillInfo.Length))
+                                && index < veh.TotalTimes4Fill.Length)
                             {
                                 veh.TotalTimes4Fill[index] += TimeLeftTemp;
                                 veh.TimesFilled[index]++;
@@ -717,7 +718,7 @@ namespace SyvoLia.Baseclasses
 
                     // An interrupted fill leaves the tank unchanged, so a refill will be needed
                     // again.
-                    if (TimeLeft == 0)
+                    if (filling && TimeLeft == 0)
                     {
                         currentLitres = veh.TankVolumeInLitres;
                         CementIDInTruck = CementID2Fill;
