@@ -1057,7 +1057,7 @@ namespace SyvoLia.Baseclasses
                                 switch (tail.LoadCalculationType)
                                 {
                                     case LoadTimeCalculationEnum.CuttingFasterThanLoading://Cutting is faster than loading
-                                        if (tail.TimeUntilFullBuffer <= 0)
+                                        if (tail.TimeUntilFullBuffer > 0)
                                         {
                                             AmountAlreadyFilledOntoTruck = 0;
                                         }
