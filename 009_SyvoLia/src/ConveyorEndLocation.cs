@@ -123,7 +123,8 @@ namespace SyvoLia.Baseclasses
             {
                 if (!AvailableToRecieveRock)
                 {
-                    CurrentStopTime += Simulator.Instance.CurrentSimulationTime - LastStopTime;
+                    if (LastStopTime != 0 || Simulator.Instance.CurrentPeriod == 0)
+                        CurrentStopTime += Simulator.Instance.CurrentSimulationTime - LastStopTime;
                     LastStopTime = Simulator.Instance.CurrentSimulationTime; // to continue
                 }
                 if (StatisticsStopTime == null)
