@@ -186,6 +186,7 @@ namespace SyvoLia.Baseclasses
                     dOld.Destination = di.Destination;
                     dOld.DestinationInfoType = di.DestinationInfoType;
                 }
+                dOld.SetState(rockType, alternative, di.GetState(rockType, alternative));
 
                 // A changed distance means the entry may now sit in the wrong place, so it is
                 // taken out and inserted again through this method to restore the sort order.
@@ -201,10 +202,15 @@ namespace SyvoLia.Baseclasses
             }
             else
             {
-                // A destination with a known distance takes the new distance and state without
-                // being moved in the list.
-                dOld.Distance = di.Distance;
+                // A destination with a known distance takes the new distance and state, and is
+                // moved in the list when its distance changes to keep the sort order.
                 dOld.SetState(rockType, alternative, di.GetState(rockType, alternative));
+                if (dOld.Distance != di.Distance)
+                {
+                    dOld.Distance = di.Distance;
+                    this.Remove(dOld);
+                    this.Insert(dOld, rockType, alternative);
+                }
             }
         }
 
