@@ -547,11 +547,11 @@ namespace SyvoLia.Baseclasses {
                             case ActivityTypeEnum.SnubberDrill:
                                 if (currentActivityStatus.GetVehiclesNeededAsNumber(currentActivityStatus.CurrentPhase) == 0) {
                                     if (currentActivityStatus.CurrentDrillLengthWithoutVehicle > 0) {
-                                        if (currentActivityStatus.CurrentDrillLengthWithoutVehicle + ThisSection.ProductionLengthDone > ThisSection.ProductionDistance) {
+                                        if (currentActivityStatus.CurrentDrillLengthWithoutVehicle + ThisSection.ProductionLengthDone > ThisSection.ProductionDistance && !mThisSection.DoesMoreDevelopmentSectionsExistAfterThis()) {
                                             currentActivityStatus.CurrentDrillLengthWithoutVehicle = ThisSection.ProductionDistance - ThisSection.ProductionLengthDone;
                                         }
                                     }
-                                    else if (ActivityCycleStatus.DefaultAdvanceLength + ThisSection.ProductionLengthDone > ThisSection.ProductionDistance) {
+                                    else if (ActivityCycleStatus.DefaultAdvanceLength + ThisSection.ProductionLengthDone > ThisSection.ProductionDistance && !mThisSection.DoesMoreDevelopmentSectionsExistAfterThis()) {
                                             currentActivityStatus.CurrentDrillLengthWithoutVehicle = ThisSection.ProductionDistance - ThisSection.ProductionLengthDone;
                                     }
                                 }
@@ -802,7 +802,7 @@ namespace SyvoLia.Baseclasses {
             // Uses the current activity's Information and the drill activity's own Information.
             // The result is rounded to centimetres.
             ret -= currentActivityStatus.Information;
-            if (!actStat.IsActivityDrillActivity && ActivityCycleStatus.DrillActivity != null)
+            if (actStat != null && !actStat.IsActivityDrillActivity && ActivityCycleStatus.DrillActivity != null)
             {
                 ret += ActivityCycleStatus.DrillActivity.Information;
             }
