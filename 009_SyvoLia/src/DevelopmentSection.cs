@@ -104,6 +104,7 @@ namespace SyvoLia.Baseclasses
             info.AddValue("UseStartDate", UseStartDate); //Version 1, v3
             info.AddValue("StartDate", m_StartDate);
             info.AddValue("Direction", m_Direction);
+            info.AddValue("SectionDone", m_SectionDone);
             info.AddValue("StartDevelopmentID", m_StartDevelopmentID);
             info.AddValue("CurrentFaceID", CurrentFaceID);
             info.AddValue("LengthDone", lengthDone);
