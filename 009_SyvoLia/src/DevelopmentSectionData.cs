@@ -401,6 +401,8 @@ namespace SyvoLia.Baseclasses
             this.TotalLengthDone += lengthDone;
 
             double lengthZDiff = this.EndLoc.Zelevation - this.StartLoc.Zelevation;
+            if (this.StartDevelopmentLoc == this.EndLoc)
+                lengthZDiff = -lengthZDiff;
             // The face elevation is interpolated linearly along the section. Example: a start at
             // -100, an end at -110, distance 50 and 20 done give -100 + 20/50 * -10 = -104.
             this.CurrentFace.Zelevation =
@@ -833,7 +835,7 @@ namespace SyvoLia.Baseclasses
                         endLocSections = this.EndLoc.Sections;
                         break;
                     case DirectionEnum.Both:
-                        endLocSections = this.EndLoc.Sections;
+                        endLocSections = this.StartLoc.Sections;
                         break;
                 }
                 bool firstLoop = true;
@@ -878,8 +880,8 @@ namespace SyvoLia.Baseclasses
                                 break;
                         }
                     }
-                    // With direction Both the loop runs a second time, but it reads
-                    // EndLoc.Sections on both passes.
+                    // With direction Both the loop runs a second time, reading
+                    // EndLoc.Sections on the second pass.
                     if (firstLoop == true && this.Available == false && this.AllowedDevelopmentDirection == DirectionEnum.Both)
                         endLocSections = this.EndLoc.Sections;
                     else
@@ -2252,7 +2254,7 @@ namespace SyvoLia.Baseclasses
 
         public ActivityInfoForPlugin GetCurrentActivityInfo()
         {
-            if (this.ActivityCycleStatus != null)
+            if (this.ActivityCycleStatus != null && this.CurrentFace != null)
                 return new ActivityInfoForPlugin(this.id, this.ActivityCycleStatus.CurrentActivityIndex, this.CurrentFace.CurrentWorkCyclesDone);
             return null;
         }
