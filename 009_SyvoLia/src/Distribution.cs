@@ -269,7 +269,7 @@ namespace SyvoLia.Baseclasses
                 }
                 while (fac >= 1);
 
-                fac = Math.Sqrt(-2 * Math.Log10(fac) / fac);
+                fac = Math.Sqrt(-2 * Math.Log(fac) / fac);
 
                 v1 = v2 * fac;
                 z = r * fac;
