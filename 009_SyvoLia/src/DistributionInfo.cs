@@ -287,10 +287,10 @@ namespace SyvoLia.Baseclasses
             if (logNormalValues == null)
                 this.logNormalValues = new double[2];
 
-            this.logNormalValues[1] = ValueList[1];
+            this.logNormalValues[1] = Math.Sqrt(Math.Log(1 + (ValueList[1] * ValueList[1]) / (ValueList[0] * ValueList[0])));
             // Takes ValueList[0] as the mean m and ValueList[1] as s, and sets mu = ln(m² /
             // sqrt(m² + s²)). For m = 3 and s = 4 this gives ln(9/5) ≈ 0.588. The second cached
-            // value is s copied unchanged.
+            // value is sigma = sqrt(ln(1 + s²/m²)).
             this.logNormalValues[0] = Math.Log((ValueList[0] * ValueList[0]) / (Math.Sqrt(ValueList[0] * ValueList[0] + ValueList[1] * ValueList[1])), Math.E);
 
         }
