@@ -99,6 +99,16 @@ namespace SyvoLia.Baseclasses
       info.AddValue("fpName", m_Name);
       info.AddValue("fpWidth", width);
     }
+
+    /// <summary>
+    /// Raises the unique id counter with the loaded id so new profiles do not reuse it.
+    /// </summary>
+    /// <param name="context">Serialization context</param>
+    [OnDeserialized]
+    private void OnDeserializedRaiseID(StreamingContext context)
+    {
+      CUniqueID.Instance.SetMinID(m_ID);
+    }
 #endregion
     // public properties
     public int ID
