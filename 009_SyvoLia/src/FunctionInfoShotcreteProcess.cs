@@ -18,7 +18,7 @@ namespace SyvoLia.Baseclasses
         public int TotalFacesConcrete;
         /// <summary>
         /// Accumulated fill time per entry of the station's CementFillInfo, indexed the same way.
-        /// It is sized from the first station used and stays null until a fill starts.
+        /// It grows to the largest station used and stays null until a fill starts.
         /// </summary>
         public double[] TotalTimes4Fill = null;
         #region private member variables...
@@ -599,10 +599,10 @@ namespace SyvoLia.Baseclasses
                             if (started)
                             {
                                 int idx = 0;
-                                if (TotalTimes4Fill == null)
+                                if (TotalTimes4Fill == null || TotalTimes4Fill.Length < ClosestFoundStation.CementFillInfo.Length)
                                 {
                                     idx = ClosestFoundStation.CementFillInfo.Length;
-                                    TotalTimes4Fill = new double[idx];
+                                    Array.Resize(ref TotalTimes4Fill, idx);
                                 }
                                 idx = 0;
                                 // Finds the statistics slot for the cement being filled. If there
@@ -645,7 +645,7 @@ namespace SyvoLia.Baseclasses
                             }
                             // A partly finished fill leaves the tank empty, so the next pass
                             // starts the whole fill again.
-                            if (TimeLeft == 0)
+                            if (started && TimeLeft == 0)
                             {
                                 this.currentLitres = fiShotCrete.TankVolumeInLitres;
                                 this.CementIDInTruck = this.CementID2Fill(curentLoc);
