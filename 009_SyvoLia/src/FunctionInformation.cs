@@ -172,7 +172,7 @@ namespace SyvoLia.Baseclasses
                                 // holdTime and holds again until the full delay has passed.
                                 // Example: holdTime 30 starting at time 100, interrupted at 112,
                                 // leaves 18 to hold on the next pass, ending at 130.
-                                for (double startTime = Simulator.Instance.CurrentSimulationTime; Simulator.Instance.CurrentSimulationTime < startTime + holdTime; holdTime -= Simulator.Instance.CurrentSimulationTime - startTime)
+                                for (double startTime = Simulator.Instance.CurrentSimulationTime; Simulator.Instance.CurrentSimulationTime < startTime + holdTime; holdTime -= Simulator.Instance.CurrentSimulationTime - startTime, startTime = Simulator.Instance.CurrentSimulationTime)
                                 {
                                     loc.Hold(holdTime);
                                 }
