@@ -92,10 +92,12 @@ namespace SyvoLia.Baseclasses
                 List<IAutofillLocation> sorted = (from o in sourceLocations orderby o.Priority select o).Reverse().ToList<IAutofillLocation>();
 
                 // If no feeder has rock of the requested type, nothing lowers the remaining amount
-                // and this loop keeps repeating.
+                // and the loop stops after that pass.
+                bool anyFeederStarted = false;
                 while (FreeAmount > 0)
                 {
-                    for (int i = 0; i < sorted.Count; i++)
+                    bool feederStarted = false;
+                    for (int i = 0; (i < sorted.Count) && (FreeAmount > 0); i++)
                     {
                         if ((sorted[i].TotalAmountAvailable > 0) && (sorted[i].AvailableRockType == rockType))
                         {
@@ -107,12 +109,21 @@ namespace SyvoLia.Baseclasses
                             // is then drained into this location.
                             olLogic.Wait(this.ConnectedLocation);
                             
-                            // Takes everything currently held, so the returned rock is the one
-                            // from the last feeder visited.
-                            returnRock = this.FetchAmount((Int64)TotalAmount, -1, 0,  rockType);
+                            feederStarted = true;
+                            anyFeederStarted = true;
 
                         }                        
                     }
+                    if (!feederStarted)
+                    {
+                        break;
+                    }
+                }
+                if (anyFeederStarted)
+                {
+                    // Takes everything currently held, so the returned rock holds what all
+                    // feeders delivered for this request.
+                    returnRock = this.FetchAmount((Int64)TotalAmount, -1, 0,  rockType);
                 }
             }
                        
