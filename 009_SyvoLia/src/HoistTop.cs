@@ -18,7 +18,7 @@ namespace SyvoLia.Baseclasses
         COrderList olHoist = new COrderList();
 
         HoistLocationData LocationDataForHoistTopLocation;
-        List<HoistLoadPoint> LoadPoints;
+        List<HoistLoadPoint> LoadPoints = new List<HoistLoadPoint>();
         List<Guid> LoadPointIdList; //used when reading layout from file.
         RockInfo RockSecondary;
 
@@ -94,6 +94,7 @@ namespace SyvoLia.Baseclasses
                         RockInfo rockToAdd=loc.LoadRock(rockType,LocationDataForHoistTopLocation.HoistTopConfig.HoistBasketCapacity);
                         Hold(lastHoistTime);
                         AddRock(rockToAdd,1);
+                        ChangeState(LocationStateEnum2.Available);
                         break;
                     default:
                         break;
@@ -124,10 +125,7 @@ namespace SyvoLia.Baseclasses
             
             if (method == TransportMethodEnum.PipeTransport)
             {
-                do
-                {
-                    TransferRockDirectlyToDestination(RockSecondary, TransportDestinationPerRockType[rock.RockType].TransportDestination);
-                } while (RockSecondary == null || TransportDestinationPerRockType[rock.RockType] != null);
+                TransferRockDirectlyToDestination(rock, TransportDestinationPerRockType[rock.RockType].TransportDestination);
             }
             else
                 SetNextControllerState();
@@ -138,7 +136,7 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public override RockInfo FetchAmount(long amount, int spot, int transportAlternative, RockTypeEnum rockType)
         {
-            if (rockType != RockTypeEnum.AllRocks && rockType != LocationDataForHoistTopLocation.MainRockType)
+            if (RockSecondary != null && rockType != RockTypeEnum.AllRocks && rockType != LocationDataForHoistTopLocation.MainRockType)
             {
                 RockInfo values = RockSecondary.Clone();
 
