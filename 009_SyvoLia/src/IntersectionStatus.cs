@@ -84,7 +84,7 @@ namespace SyvoLia.Baseclasses
             for (int i = 0; i < this.ActiveFaces.Count; i++)
             {
                 // Compares by reference, unlike the ID comparisons elsewhere in this class.
-                if (this.ActiveFaces[i].Loc != notThis && this.ActiveFaces[i].Locked == false && this.ActiveFaces[i].Loc.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.Loading && this.ActiveFaces[i].Loc.CurrentActivityStatus.VehiclesWorking == 0)
+                if (this.ActiveFaces[i].Loc != notThis && this.ActiveFaces[i].Locked == false && this.ActiveFaces[i].Loc.CurrentActivityStatus != null && this.ActiveFaces[i].Loc.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.Loading && this.ActiveFaces[i].Loc.CurrentActivityStatus.VehiclesWorking == 0)
                 {
                     this.ActiveFaces[i].Loc.LockList.AddLock(null, this.ActiveFaces[i].Loc, LockInfo.LockTypeEnum.LockAndRemoved, LockInfo.LockSubTypeEnum.LoadingAndTransportInIntersection);
                     this.ActiveFaces[i].Locked = true;
@@ -173,10 +173,9 @@ namespace SyvoLia.Baseclasses
                                         priorityIsNotEquals = true;
                                     }
 
-                                    // This branch tests UserPriority but stores Priority, so
-                                    // smallestPriority ends up as the Priority of the last face
-                                    // that passed the test.
-                                    if (this.ActiveFaces[i].Loc.UserPriority > smallestPriority || smallestPriority == double.MaxValue)
+                                    // Other work modes rank by Priority and keep the highest
+                                    // value seen, as high priority goes first there.
+                                    if (this.ActiveFaces[i].Loc.Priority > smallestPriority || smallestPriority == double.MaxValue)
                                     {
                                         smallestPriority = this.ActiveFaces[i].Loc.Priority;
                                     }
@@ -273,10 +272,9 @@ namespace SyvoLia.Baseclasses
                                 {
                                     if (smallestManualPriority != Int32.MaxValue)
                                     {
-                                        // Outside work mode 2 faces with a manual number below the
-                                        // smallest are blocked, which is the reverse of the mode 2
-                                        // comparison.
-                                        if (locInfos[i].Loc.ManualOverridePriority == 0 || locInfos[i].Loc.ManualOverridePriority < smallestManualPriority)
+                                        // Outside work mode 2 faces with a manual number above the
+                                        // smallest are blocked, as in the mode 2 comparison.
+                                        if (locInfos[i].Loc.ManualOverridePriority == 0 || locInfos[i].Loc.ManualOverridePriority > smallestManualPriority)
                                         {
                                             blockedLocs.Add(locInfos[i].Loc);
                                         }
@@ -393,7 +391,7 @@ namespace SyvoLia.Baseclasses
                     {
                         if (bi.BlockedLocations.Contains(oldBi.NonBlockedLocations[i]))
                         {
-                            oldBi.BlockedLocations[i].LockList.RemoveLock(oldBi.BlockedLocations[i], LockInfo.LockTypeEnum.LockAndRemoved, LockInfo.LockSubTypeEnum.Priority, true);
+                            oldBi.NonBlockedLocations[i].LockList.RemoveLock(oldBi.NonBlockedLocations[i], LockInfo.LockTypeEnum.LockAndRemoved, LockInfo.LockSubTypeEnum.Priority, true);
                             wasRemoved = true;
                         }
                         oldBi.NonBlockedLocations[i].BlockInfoInInsection = oldBi;
@@ -476,12 +474,12 @@ namespace SyvoLia.Baseclasses
                 vehicleAsNumber = actSt.GetVehiclesNeededAsNumber(face.CurrentActivityStatus.CurrentPhase);
             }
             int i;
-            // This starts at MinValue, so the less-than test below never succeeds.
-            double timeUntilWorkCanStartAtFaceMachine = Double.MinValue;
+            // Holds the soonest operator availability for activities needing more than one vehicle.
+            double timeUntilWorkCanStartAtFaceMachine = Double.MaxValue;
             ObjectTypeEnum oType = ObjectTypeEnum.Operator;
             bool changedToAny = false;
             // For activities needing more than one vehicle, the first pass scans operators and a
-            // second pass scans machines. Only the machine minimum goes into the result.
+            // second pass scans machines. The later of the two minimums goes into the result.
             while (!changedToAny)
             {
                 changedToAny = true;
@@ -526,6 +524,10 @@ namespace SyvoLia.Baseclasses
             }
             // If no vehicle qualifies, the sum is near Double.MaxValue, which callers treat as a
             // valid non-negative estimate.
+            if (vehicleAsNumber > 1 && timeUntilWorkCanStartAtFaceMachine > timeUntilWorkCanStartAtFace)
+            {
+                timeUntilWorkCanStartAtFace = timeUntilWorkCanStartAtFaceMachine;
+            }
             return finishedTime + timeUntilWorkCanStartAtFace;
         }
 
