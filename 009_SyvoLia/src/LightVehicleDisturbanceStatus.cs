@@ -175,7 +175,10 @@ namespace SyvoLia.Baseclasses
             StartTimeProcessStarted = false;
             if (CurrentlyInUse)
             {
-                StartNextDisturbance();
+                if (!StartNextDisturbance())
+                {
+                    FindAndWaitForNextDisturbance();
+                }
             }
         }
 
