@@ -1333,7 +1333,10 @@ namespace SyvoLia.Baseclasses
                                 if (retVal == null)
                                     return 0;
 
-                                tonnes = ((TruckVehicle)this.LockedVehicle).GetLoadAmountLeft(retVal.GetFillFactor(false));
+                                if (this.LockedVehicle.Type == VehicleTypeEnum.Train)
+                                    tonnes = ((TrainVehicle)this.LockedVehicle).GetTotalLoadAmountLeft(retVal.GetFillFactor(false));
+                                else
+                                    tonnes = ((TruckVehicle)this.LockedVehicle).GetLoadAmountLeft(retVal.GetFillFactor(false));
                                 if (tonnes > retVal.Amount)
                                     tonnes = retVal.Amount;
                                 long tmp = GetLoadAmountLeft(retVal.GetFillFactor(true));
@@ -1829,9 +1832,13 @@ namespace SyvoLia.Baseclasses
             {
                 // The finish flag is cleared when no truck waits, the first waiting truck is
                 // empty, or the after-work state is pending. Otherwise a long pause is not
-                // allowed. The first entry is assumed to be a truck.
+                // allowed. The first entry is checked for emptiness only if it is a truck or a
+                // train.
                 if (this.WorkLocation.WaitList.Current == 0
-                    || ((TruckVehicle)this.WorkLocation.WaitList.First()).CurrentLoad.Amount == 0
+                    || (this.WorkLocation.WaitList.First() is TruckVehicle
+                        && ((TruckVehicle)this.WorkLocation.WaitList.First()).CurrentLoad.Amount == 0)
+                    || (this.WorkLocation.WaitList.First() is TrainVehicle
+                        && ((TrainVehicle)this.WorkLocation.WaitList.First()).CurrentLoad.Amount == 0)
                     || this.NextState.Contains(ObjectStateEnum.AfterWork))
                 {
                     this.FinishCurrentWork = false;
