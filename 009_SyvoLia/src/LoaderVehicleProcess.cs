@@ -528,6 +528,7 @@ namespace SyvoLia.Baseclasses
                                                     slaveVehiclesAssigned = ti == null ? 0 : ti.Count;
                                                     if (slaveVehiclesAssigned > 0)
                                                     {
+                                                        slaveTruck = ti[0].Truck;
                                                         ret = 0;
                                                     }
                                                 }
@@ -2178,7 +2179,7 @@ namespace SyvoLia.Baseclasses
                 // Finishing is complete when no truck waits, the first waiting truck is empty, or
                 // the loader is breaking down or ending. At the end date the work location is
                 // cleared as well.
-                if(WorkLocation.Loc.WaitList.Current == 0 || ((TruckVehicleProcess)WorkLocation.Loc.WaitList.First()).CurrentLoad.Amount == 0 
+                if(WorkLocation.Loc.WaitList.Current == 0 || !(WorkLocation.Loc.WaitList.First() is ITruckVehicle) || ((ITruckVehicle)WorkLocation.Loc.WaitList.First()).CurrentAmount == 0 
                     || NextState.Contains(ObjectStateEnum.Broken) || NextState.Contains(ObjectStateEnum.TheEndCleanup))
                 {
                     FinishCurrentWork = false;  // Set it back to false so that we can get some work done, even if we did not finish all work earlier
