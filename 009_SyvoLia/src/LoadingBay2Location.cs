@@ -233,9 +233,9 @@ namespace SyvoLia.Baseclasses
             base.AddRock(rock, updateStatistics);
 
             int rockCounter = 0;
-            // Rock is matched by subtype only, unlike CanRecieveRock which also compares the main
-            // type; the first match takes the whole amount.
-            while ((rockCounter < RequestedRock.Length) && (RequestedRock[rockCounter].Rock.RockSubType != rock.RockSubType))
+            // Rock is matched by main type and subtype, like CanRecieveRock; the first match takes
+            // the whole amount.
+            while ((rockCounter < RequestedRock.Length) && ((RequestedRock[rockCounter].Rock.RockType != rock.RockType) || (RequestedRock[rockCounter].Rock.RockSubType != rock.RockSubType)))
             {
                 rockCounter++;
             }
