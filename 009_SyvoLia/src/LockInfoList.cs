@@ -643,7 +643,7 @@ namespace SyvoLia.Baseclasses
 
             if (checkCorrespondingObject)
             {
-                removeFromCorrespondingObject = ShallAddToCorrespondingObject(li.LockType, LockInfo.LockSubTypeEnum.Any);
+                removeFromCorrespondingObject = ShallAddToCorrespondingObject(li.LockType, li.LockSubType);
             }
             // These are locations (they can have many locks) There can be n vehicles and though n loading locks 
             // if a lock0 to own location n exists
