@@ -168,12 +168,12 @@ namespace SyvoLia.Baseclasses
                             if (this.WorkLocation.ActivityCycleStatus.TimeLeft4CurrentActivity != 0)
                             {
                                 // Share of the hole left undone.
-                                TimeToWork = this.WorkLocation.ActivityCycleStatus.TimeLeft4CurrentActivity / TimeToWork;
+                                double ShareLeft = this.WorkLocation.ActivityCycleStatus.TimeLeft4CurrentActivity / TimeToWork;
                                 // In case interrupted inbetween, only the done part of the hole is counted as drilled.
-                                this.WorkLocation.CurrentActivityStatus.Information = this.WorkLocation.CurrentActivityStatus.Information - ActualHoleLength * TimeToWork;
+                                this.WorkLocation.CurrentActivityStatus.Information = this.WorkLocation.CurrentActivityStatus.Information - ActualHoleLength * ShareLeft;
                                 // Scaled by the share left; e.g. 40 of 100 seconds left on a
                                 // 100-meter hole leaves 60 meters counted as drilled.
-                                ActualHoleLength = ActualHoleLength - ActualHoleLength * TimeToWork; // Set meters
+                                ActualHoleLength = ActualHoleLength - ActualHoleLength * ShareLeft; // Set meters
                                 FirstTime = false;
                             }
 
