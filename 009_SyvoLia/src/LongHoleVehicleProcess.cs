@@ -67,6 +67,7 @@ namespace SyvoLia.Baseclasses
                     // Schleife in die wieder hineingefallen wird, wenn Meterzahl um 5 überschritten wird und noch
                     // Meterzahl zum Bohren übrig ist und noch ...
                     bool repeatIndicator = true;
+                    double workTimeAtFace = 0;
                     // Exact equality works as the stop condition only because lengthToDrill is
                     // rounded to two decimals after each subtraction; a residue such as 1e-14
                     // would otherwise keep the loop going.
@@ -84,6 +85,7 @@ namespace SyvoLia.Baseclasses
                         // The last argument is true only when this portion covers all the
                         // remaining metres.
                         WorkLocation.Loc.PerformActivity(this, t, information, ID, lengthToDrill == drilledLength);
+                        workTimeAtFace += t;
                         // Splitting applies only when PerformActivity stopped partway on this same
                         // activity status with time left over; then t becomes the completed
                         // fraction of the planned time. For example, 30 remaining of 120 planned
@@ -91,6 +93,7 @@ namespace SyvoLia.Baseclasses
                         if (lastActivityDone.ActivityStatus == WorkLocation.Loc.CurrentActivityStatus && WorkLocation.Loc.ActivityCycleStatus.TimeLeft4CurrentActivity != 0)
                         {
                             //Der Längenausbau wird nur gemacht, wenn die vorhin errechnete Information für die Aktivität auch ausgeführt wurde
+                            workTimeAtFace -= WorkLocation.Loc.ActivityCycleStatus.TimeLeft4CurrentActivity;
                             t= WorkLocation.Loc.ActivityCycleStatus.TimeLeft4CurrentActivity / t;
                             // Takes back the share of the portion assigned to Information before
                             // PerformActivity was called, scaled by the fraction t, and rounds to
@@ -123,6 +126,7 @@ namespace SyvoLia.Baseclasses
                             WorkLocation.Loc.CurrentActivityStatus.LastDoneAtAccumulatedLength = WorkLocation.Loc.CurrentActivityStatus.Information;
                         }
                     }
+                    t = workTimeAtFace;
                 }
                 else if (WorkLocation.Loc.CurrentActivityStatus.TheActivity.Type == ActivityTypeEnum.LengthExpansion)
                 {
@@ -140,8 +144,8 @@ namespace SyvoLia.Baseclasses
                     // time passed as the Information.
                     WorkLocation.Loc.PerformActivity(this, t, t, ID, true);
                 }
-                // For drilling, t holds whatever the last loop pass left there, which after a
-                // split is the fraction rather than a time.
+                // For drilling, t holds the work time summed over all portions, counting only
+                // the completed part of an interrupted portion.
                 TheVehicle.StatisticTotalWorkTimeAtFaces += t;
         
                 ++TheVehicle.StatisticTotalSetups;
