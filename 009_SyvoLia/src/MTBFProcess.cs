@@ -362,6 +362,7 @@ namespace SyvoLia.Baseclasses
             // Restart suppresses the failure branch for the period that is interrupted, so a reset
             // does not count as a breakdown.
             m_Time2Repair = 0;
+            Broken = false;
             if (MtbfStatusData.MtbfDistributionData.MainValue == 0)
 			{
                 Restart = true;
