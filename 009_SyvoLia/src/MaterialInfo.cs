@@ -257,10 +257,10 @@ namespace SyvoLia.Baseclasses
 		/// <returns>0 for ok, 1 for bad condition, 2 for grind interval</returns>
 		public int CheckStatus (double drillLength)
 		{
-			// A CurrentDRM of exactly 0, meaning a fresh bit, also reports bad condition. For
+			// A CurrentDRM of exactly 0, meaning a fresh bit, is checked like any other value. For
 			// example, life 100, current 90 and a drill length of 20 gives 110, which is over 100,
 			// so the result is 1.
-			if(this.CurrentDRM == 0 || this.CurrentDRM + drillLength > this.lifeLengthDRM)
+			if(this.CurrentDRM + drillLength > this.lifeLengthDRM)
 			{
 				return 1;
 			}
