@@ -258,7 +258,7 @@ namespace SyvoLia.Baseclasses
 
                         // A timeout of -1 keeps the vehicle waiting with no time limit. The loop
                         // also ends once the vehicle may start, or once it must stop working.
-                        while (vehicleContinueToWork && !ldsStatus.CanCommenceNow && (timeout == -1 || localTimeOut < Simulator.Instance.CurrentSimulationTime))
+                        while (vehicleContinueToWork && !ldsStatus.CanCommenceNow && (timeout == -1 || localTimeOut > Simulator.Instance.CurrentSimulationTime))
                         {
                             // Each wake-up re-checks whether this vehicle is now allowed to load
                             // at the reserved spot.
@@ -582,7 +582,8 @@ namespace SyvoLia.Baseclasses
 
                         // The amount is reserved so other vehicles arriving during the dump hold
                         // see less free space. It is released once the rock has been added.
-                        DumpAmountReserved += ri.Amount;
+                        if (!onlyCalculation)
+                            DumpAmountReserved += ri.Amount;
 
                         double totalDumpTime = 0.0;
                         if (!onlyCalculation)
@@ -613,8 +614,8 @@ namespace SyvoLia.Baseclasses
                                 DumpSpotFullResource.Use(veh, totalDumpTime - dumpTime);
                                 veh.ChangeSubState(VehicleSubStateEnum.OperationsRelated);
                             }
-                            // ldsStatus is cleared after release so that the loop ends and the
-                            // release after the loop does not run a second time.
+                            // ldsStatus is cleared after release so that the release after the
+                            // loop does not run a second time.
                             ReleaseDumpSpot(ldsStatus.LoadSpot, null);
                             ldsStatus = null;
                             dumpCompleted = true;
@@ -650,7 +651,7 @@ namespace SyvoLia.Baseclasses
                         // second pass that still cannot start falls out of the loop.
                         timeout = 0;
                     }
-                } while (ldsStatus != null || firstRun);
+                } while (firstRun);
 
                 // Any reservation still held here belongs to a vehicle that did not dump, so it is
                 // released with the vehicle passed in.
