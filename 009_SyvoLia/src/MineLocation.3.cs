@@ -570,7 +570,7 @@ namespace SyvoLia.Baseclasses
                                     if (currentSequence.MetaData == null)
                                         currentSequence.MetaData = String.Format(";{0}", currentMetaData);
                                     else
-                                        currentSequence.MetaData = String.Format("{0};{1}", currentSequence.MetaData.Substring(0, currentSequence.MetaData.IndexOf(';')), currentMetaData);
+                                        currentSequence.MetaData = String.Format("{0};{1}", currentSequence.MetaData.Substring(0, Math.Max(0, currentSequence.MetaData.IndexOf(';'))), currentMetaData);
 
 
                                 }
