@@ -848,6 +848,7 @@ namespace SyvoLia.Baseclasses
 				if (blastOverride.ReentryTime > currentClock)
 				{
 					Hold(blastOverride.ReentryTime - currentClock);
+					currentClock = Simulator.Instance.SimulationStartDate.TimeOfDay.TotalSeconds + Simulator.Instance.CurrentSimulationTime;
 				}
 
 				if (blastOverride.BlastShallHappen)
@@ -950,7 +951,7 @@ namespace SyvoLia.Baseclasses
 			if (LocationData != null && LocationData.AllowUntouchedRockToBeCleared)
 			{
 				// The counter is increased on every call, and the wait is refreshed once it
-				// reaches the limit. It is always reset to 0 afterwards.
+				// reaches the limit. It is reset to 0 when the limit is reached.
 				if (TimesSinceLastCheckForAllowingHalfLoads++ >= LocationData.NumberOfFetchesBetweenCheckToAllowHalfLoads)
 				{
 					if (LocationData.TimeBetweenCheckToClearRock != 0)
@@ -960,10 +961,10 @@ namespace SyvoLia.Baseclasses
 							(uint)WaitIdent.WAITIDENT_CHECKFORHALFLOADS, AllowHalfLoadCallback, 0,
 							LocationData.TimeBetweenCheckToClearRock);
 					}
+
+					TimesSinceLastCheckForAllowingHalfLoads = 0;
 				}
 			}
-
-			TimesSinceLastCheckForAllowingHalfLoads = 0;
 		}
 
 		protected void RemoveFromCheckForHalfLoads()
