@@ -28,8 +28,8 @@ namespace SyvoLia.Baseclasses
 					MineLayout layout = Simulator.Instance.Layout;
 					System.Collections.Generic.List<BaseLocation> backfillPlants = layout.FindLocations(LocationTypeEnum.BackFillPlant);
 					// This loop only exits once a free plant accepts the fill request. Until then
-					// the process blocks in olLogic.Wait, and it is woken again only when the
-					// count of dependent masters changes.
+					// the process blocks in olLogic.Wait, and while it has dependent masters it is
+					// woken again only when their count changes.
 					while (!foundBackfillSource)
 					{
 						// If we have some backfill plants on our site
@@ -95,6 +95,11 @@ namespace SyvoLia.Baseclasses
 									this.InternalMode = InternalModeEnum.WaitingForOtherLocation;
 									olLogic.Wait(this);
 								}
+							}
+							else
+							{
+								this.InternalMode = InternalModeEnum.WaitingForOtherLocation;
+								olLogic.Wait(this);
 							}
 						}
 						else
