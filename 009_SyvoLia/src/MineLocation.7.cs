@@ -464,6 +464,7 @@ namespace SyvoLia.Baseclasses
                 {
                     // Incoming rock is added with type CurrentIncomingRockType at a percentage of
                     // 100.
+                    CurrentIncomingRockType = IncomingRockType;
                     RockInfo ri = new RockInfo(this.CurrentIncomingRockType, 100);
                     ri.Amount = transferred[0];
                     OwnerLocation.AddRock(ri, (byte)HandlerEnum.TransportProcess);
