@@ -767,7 +767,7 @@ ActivityCycleStatus.LoadingAndTransportActivity != null &&
 				case LinkActionTypeEnum.Work:
 				{
 					// Check if all masters are done. Only then can we start work
-					if (DependentMasterObjects.IsAllDoneForType(LinkActionTypeEnum.Work))
+					if (DependentMasterObjects == null || DependentMasterObjects.IsAllDoneForType(LinkActionTypeEnum.Work))
 					{
 						this.olLogic.Order();
 					}
