@@ -855,14 +855,15 @@ namespace SyvoLia.Baseclasses
 						SectionIDsInRoute.Add(availSecs[0].ID);
 						locNow = (availSecs[0].StartLoc.ID == locNow.ID) ? availSecs[0].EndLoc : availSecs[0].StartLoc;
 					}
+					// The last leg is from the last route step to EndLoc.
+					availSecs = locNow.Sections[this.EndLoc.ID];
+					SectionIDsInRoute.Add(availSecs[0].ID);
 				}
 				catch (Exception)
 				{
+					SectionIDsInRoute = null;
 					return null;
 				}
-				// The last leg is from the last route step to EndLoc.
-				availSecs = locNow.Sections[this.EndLoc.ID];
-				SectionIDsInRoute.Add(availSecs[0].ID);
 			}
 
 			return new List<Guid>(SectionIDsInRoute);
