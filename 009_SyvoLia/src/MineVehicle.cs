@@ -2392,7 +2392,8 @@ namespace SyvoLia.Baseclasses
 							this.ReleaseLocationLock = false;
 							// Operating seconds are passed to the failure process so the next
 							// breakdown is drawn from the current vehicle hours.
-							m_MTBFCollection.CurrentOpSeconds = this.CurrentOperatingSeconds;
+							if (m_MTBFCollection != null)
+								m_MTBFCollection.CurrentOpSeconds = this.CurrentOperatingSeconds;
 							m_LastActivityDone = null;
 							break;
 							#endregion
@@ -3908,12 +3909,13 @@ namespace SyvoLia.Baseclasses
 						if (this.m_MTBFCollection != null)
 							m_MTBFCollection.terminate();
 					}
-					// Setting null to a different value sets the name of a null object and throws;
-					// the same happens at the end when value is null.
+					// A new availability model gets a process name after the vehicle.
 					this.m_MTBFCollection = value;
-					this.m_MTBFCollection.NameProcess = String.Format("MTBF-{0}", Name);
+					if (this.m_MTBFCollection != null)
+						this.m_MTBFCollection.NameProcess = String.Format("MTBF-{0}", Name);
 				}
-				value.FailureCallback = new CMTBF.MTBFDelegate(MTBFHandling);
+				if (value != null)
+					value.FailureCallback = new CMTBF.MTBFDelegate(MTBFHandling);
 			}
 		}
 
@@ -5610,16 +5612,17 @@ namespace SyvoLia.Baseclasses
 		private DateTime[] GetNextNonAvailablePeriod(DateTime now)
 		{
 			DateTime val = DateTime.MaxValue;
+			DateTime[] result = null;
 			for (int i = 0; i < this.PlannedPeriodsNotAvailable.Count; ++i)
 			{
-				// The first period that starts at or after now in list order is returned, so the
-				// list must be sorted by start time to get the earliest.
+				// The period with the earliest start at or after now is returned.
 				if (this.PlannedPeriodsNotAvailable[i][0] < val && this.PlannedPeriodsNotAvailable[i][0] >= now)
 				{
-					return this.PlannedPeriodsNotAvailable[i];
+					val = this.PlannedPeriodsNotAvailable[i][0];
+					result = this.PlannedPeriodsNotAvailable[i];
 				}
 			}
-			return null;
+			return result;
 		}
 
 		/// <summary>
