@@ -425,6 +425,7 @@ namespace SyvoLia.Baseclasses {
                                     //set "port" to use
                                     if (currentSection.MeetingModeForVehicles == MeetingModeEnum.WaitJust) {
                                         travelTowards = nextLocation;
+                                        sectionIDThatContainsObject = currentSection.ID;
                                     } else {
                                         // For the other meeting modes, the reservation runs ahead
                                         // to the next meeting spot. The reservation is then kept
