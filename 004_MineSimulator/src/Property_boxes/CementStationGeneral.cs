@@ -177,9 +177,9 @@ namespace MineSimulator.Property_boxes
             LoadData(cement, true);
 
             // Every pasted field is marked as edited, so SaveData writes all of them to each
-            // selected station. The date picker is not included, so the pasted AvailableDate shows
-            // on screen but is not saved unless the user changes it.
+            // selected station.
             availabilityForLocationControl1.Dirty = true;
+            dateTimePickerAvailableAtDate.Tag = 1;
             textBoxEndTime.Tag = 1;
             textBoxStartTime.Tag = 1;
             checkBoxAlwaysWorking.Tag = 1;
@@ -265,6 +265,7 @@ namespace MineSimulator.Property_boxes
                 }
                 else if (firstLoc == null)
                 {
+                    ClearCementTable();
                     FillCementTable(loc);
                 }
 
@@ -280,15 +281,17 @@ namespace MineSimulator.Property_boxes
         }
 
         /// <summary>
-        /// Only leaf controls are cleared. Containers keep their own Tag, which SaveData never
-        /// reads.
+        /// Only leaf controls and the fill-speed grid are cleared. Other containers keep their own
+        /// Tag, which SaveData never reads, and the grid's remove buttons keep their row Tags.
         /// </summary>
         private void ResetTAG(Control.ControlCollection ctr)
         {
             // Controls isn't a IEnumerable, but an ICollection
             foreach (Control ctrl in ctr)
             {
-                if (ctrl.Controls.Count > 0)
+                if (ctrl == netFlexGridFillTimes)
+                    ctrl.Tag = null;
+                else if (ctrl.Controls.Count > 0)
                     ResetTAG(ctrl.Controls);
                 else
                     ctrl.Tag = null;
@@ -303,6 +306,16 @@ namespace MineSimulator.Property_boxes
             // This is a direct cast, so every item passed to the constructor must really be a
             // CementStationData, or an InvalidCastException is thrown.
             return (CementStationData)loc;
+        }
+
+        private void ClearCementTable()
+        {
+            for (int i = netFlexGridFillTimes.Rows.Count - 1; i > 0; i--)
+            {
+                CementFillInfo cFI = (CementFillInfo)netFlexGridFillTimes.Rows[i].UserData;
+                netFlexGridFillTimes.Controls.Remove((Button)cFI.RemoveButton);
+            }
+            netFlexGridFillTimes.Rows.Count = 1;
         }
 
         private void FillCementTable(CementStationData loc)
