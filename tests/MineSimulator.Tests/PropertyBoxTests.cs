@@ -157,6 +157,21 @@ namespace MineSimulator.Tests
             Assert.Contains("Loading And Transport", siloPages);
         }
 
+        // A cement station with a fill-speed row: the row's remove button on its box asks before it removes the row
+        // (loading the box cleared the button's row and the click threw before).
+        [Fact]
+        public void CementStationsFillSpeedRowAsksBeforeItIsRemoved()
+        {
+            CementStationData cement = new CementStationData { Name = "cement station", UseUnlimitedFillSpeed = false, CementInfo = new[] { new CementInfo(Guid.Empty, 1.0) } };
+            Vertex at = new Vertex(0, 0, 0);
+            model.Layout.AddGraph(new[] { at });
+            cement.GetSpace().SetPosition(at);
+            model.Layout.AddObject(cement);
+            string shown = Box(() => MainWindow.Call(planning, "ShowObjectProperties", new List<LocationData> { cement }),
+                box => Find<C1FlexGrid>(box, "netFlexGridFillTimes").Controls.OfType<Button>().Single().PerformClick());
+            Assert.Contains("remove the info at row 1?", shown);
+        }
+
         // A new loading point's Loading And Transport page shows each rock's transport method and destination lists; the
         // method (Loader2Truck, the second of the list: the list offered Loader and Truck) and the dump chosen in the ore row's
         // first alternative are the loading point's for ore after OK.
