@@ -1343,7 +1343,7 @@ namespace MineSimulator
             // All columns of a vehicle share this caption in header row 0, where fixed-row merging
             // joins them into one heading. Row 1 holds each column's own label.
             newCol.Caption = veh.Name;
-            newCol.DataType = typeof ( int );
+            newCol.DataType = ( columnsToAdd[i] == ColumnTypeEnum.AmountPerTurn || columnsToAdd[i] == ColumnTypeEnum.AmountPerTurnOre || columnsToAdd[i] == ColumnTypeEnum.AmountPerTurnWaste || columnsToAdd[i] == ColumnTypeEnum.AmountPerTurnBackfill ) ? typeof ( double ) : typeof ( int );
 
             switch ( columnsToAdd[i] )
             {
