@@ -660,6 +660,40 @@ namespace MineSimulator.Tests
             Assert.DoesNotContain(ModelDataHolder.DefinedOperatorCosts.Cast<OperatorCost>(), c => c.Name == "Gone");
         }
 
+        // As above on the rock properties screen: a profile removed with an edit in the screen, the other one is then chosen and
+        // saved without a message, the removed one gone (before: the removed profile's edit stayed pending, the choice snapped
+        // back and the save failed).
+        [Fact]
+        public void RockProfileRemovedWithAnEditLeavesTheOtherSaved()
+        {
+            RockProfileForm screen = Open<RockProfileForm>("ribbonButtonRockProperties");
+            ClickNew(screen, "Kept");
+            ClickNew(screen, "Gone");
+            ListBox list = Find<ListBox>(screen, "listBoxRockProfiles");
+            list.SelectedIndex = list.FindStringExact("Gone");
+            TypeInto(Find<C1.Win.C1Input.C1TextBox>(screen, "textBoxFillFactorBucket"), "66");
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                // The removal's question is answered Yes.
+                timer.Tick += (s, e) =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+                    if (box != null)
+                    {
+                        timer.Stop();
+                        box.DialogResult = DialogResult.Yes;
+                    }
+                };
+                timer.Start();
+                Find<Button>(screen, "buttonRemove").PerformClick();
+            }
+            list.SelectedIndex = list.FindStringExact("Kept");
+            Assert.Equal(list.FindStringExact("Kept"), list.SelectedIndex);
+            Assert.Empty(SaveDirtyForms());
+            Assert.Contains(ModelDataHolder.DefinedRockProperties.Cast<RockProfile>(), r => r.Name == "Kept");
+            Assert.DoesNotContain(ModelDataHolder.DefinedRockProperties.Cast<RockProfile>(), r => r.Name == "Gone");
+        }
+
         // A rolling shift made on the shift screen of the haul model, a week of its Day shift (06-14) and a week of Short (06-08),
         // given to the vehicles: over 14 days the dump receives 310-315 t a day in the first week, 75-80 t in the second (the
         // run stopped at its start).
