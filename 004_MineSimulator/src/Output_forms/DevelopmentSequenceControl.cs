@@ -637,7 +637,7 @@ namespace MineSimulator.Output_forms
                     info = new VehicleInfo(null, null);
                     this.comboBoxSingleVehicle.Items.Add(info);
 
-                    if (this.ModelData.Results.Vehicles != null)
+                    if (this.ModelData.Results != null && this.ModelData.Results.Vehicles != null)
                     {
                         for (int i = 0; i < this.ModelData.Results.Vehicles.Count; i++)
                         {
