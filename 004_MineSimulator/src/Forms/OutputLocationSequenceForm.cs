@@ -309,7 +309,7 @@ namespace MineSimulator.Forms
 
                                     y = origY;
 									// Colours and show flags are rebuilt only when there are none
-									// yet or the type count changed. Otherwise the old
+									// yet or the types changed. Otherwise the old
 									// ShowActivityType array is kept, so checkbox states survive a
 									// reload.
 									bool createNewUserColors = false;
@@ -319,6 +319,9 @@ namespace MineSimulator.Forms
 									{
 										if (unqTypes.Length != UniqueTypes.Length)
 											createNewUserColors = true;
+										for (int i=0;!createNewUserColors && i<unqTypes.Length;i++)
+											if (unqTypes[i].ActivityType != UniqueTypes[i].ActivityType)
+												createNewUserColors = true;
 									}
                     
 									if (createNewUserColors && unqTypes.Length > 0)
