@@ -64,10 +64,8 @@ namespace MineSimulator.Vehicle_Property_controls {
             double[,] speeds = GetSpeeds();
             loader.SetSpeeds(speeds);
 
-            // TheVehicle is written here while the other values go to veh and loader, so this
-            // relies on them being the same vehicle.
-            TheVehicle.Acceleration = ModelData.Settings.Convert2MeterPerSecond2FromDistancePerSecond2(Convert.ToDouble(textBoxAccelerationLoader.Value));
-            TheVehicle.Deceleration = ModelData.Settings.Convert2MeterPerSecond2FromDistancePerSecond2(Convert.ToDouble(textBoxDecelerationLoader.Value));
+            loader.Acceleration = ModelData.Settings.Convert2MeterPerSecond2FromDistancePerSecond2(Convert.ToDouble(textBoxAccelerationLoader.Value));
+            loader.Deceleration = ModelData.Settings.Convert2MeterPerSecond2FromDistancePerSecond2(Convert.ToDouble(textBoxDecelerationLoader.Value));
             // The converted weight is truncated toward zero by the int cast, so a fractional kilo
             // value is dropped rather than rounded.
             loader.TrammingCapacity = (int)ModelData.Settings.Convert2KilosFromSmallWeight(Convert.ToDouble(textBoxBucketSize.Value));
