@@ -34,8 +34,8 @@ namespace MineSimulator.Vehicle_Property_controls {
             // state, so switching modes never loses the other set.
             double[,] speeds = GetSpeeds();
             theTruck.SetSpeeds(speeds);
-            TheVehicle.Acceleration = ModelData.Settings.Convert2MeterPerSecond2FromDistancePerSecond2(Convert.ToDouble(textBoxAccelerationTruck.Value));
-            TheVehicle.Deceleration = ModelData.Settings.Convert2MeterPerSecond2FromDistancePerSecond2(Convert.ToDouble(textBoxDecelerationTruck.Value));
+            theTruck.Acceleration = ModelData.Settings.Convert2MeterPerSecond2FromDistancePerSecond2(Convert.ToDouble(textBoxAccelerationTruck.Value));
+            theTruck.Deceleration = ModelData.Settings.Convert2MeterPerSecond2FromDistancePerSecond2(Convert.ToDouble(textBoxDecelerationTruck.Value));
             // The cast to int drops any fractional kilos after conversion from the display weight
             // unit.
             theTruck.TrammingCapacity = (int)ModelData.Settings.Convert2KilosFromSmallWeight(Convert.ToDouble(textBoxSize.Value));
