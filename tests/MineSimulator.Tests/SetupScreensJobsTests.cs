@@ -779,6 +779,22 @@ namespace MineSimulator.Tests
             Assert.Equal(new[] { "Shift schedule Short", "Shift schedule Day" }, shown);
         }
 
+        // A time of day pasted into the shift grid as hours and minutes is kept in seconds: 14:30 on Monday's shift end of the
+        // Day schedule is 52200 s (an afternoon time was skipped by the 12-hour pattern, 06:30 kept as 6 s).
+        [Fact]
+        public void PastedClockTimeIsKeptInSeconds()
+        {
+            Haulage();
+            ShiftScheduleForm screen = Open<ShiftScheduleForm>("ribbonButtonShiftSchedules");
+            ListBox schedules = Find<ListBox>(screen, "listBoxShiftSchedules");
+            schedules.SelectedIndex = schedules.FindStringExact("Day");
+            C1FlexGrid grid = Find<C1FlexGrid>(screen, "netFlexGridShiftData");
+            grid.Select(grid.Rows.Fixed, grid.Cols.Fixed + 1);
+            Clipboard.SetText("14:30");
+            MainWindow.Call(screen, "Paste");
+            Assert.Equal(14.5 * 3600, ((Shift)MainWindow.Get(screen, "SelectedShift")).GetTimeInfo(0, 1).ShiftTimeInSeconds);
+        }
+
         /// <summary>The haul model of SimulationTests as the current model, as New gives a model and the user draws it, reported
         /// by the day; its Day shift schedule and a second, Short (06-08 each day), are the only ones defined.</summary>
         private ModelDataHolder Haulage()
