@@ -425,6 +425,22 @@ namespace MineSimulator.Tests
             Assert.True(drift.PrioritizedLocationForLTandCleaning);
         }
 
+        // A drift's Development page opened on it and its segment, the segment listed first: a choice there reaches the drift
+        // when the page saves (it went only to a copy of the drift).
+        [Fact]
+        public void DevelopmentPageEditReachesTheDriftListedAfterItsSegment()
+        {
+            SectionData drift = Drifts.Add(model.Layout, new Vertex(0, 0, 0), new Vertex(100, 0, 0));
+            drift.DevelopmentSection = true;
+            SectionData segment = drift.GetSegmentList().Single();
+            SectionDevelopment page = new SectionDevelopment(new List<SectionData> { segment, drift }, model);
+            MainWindow.Call(page, "SectionDevelopment_Load", null, EventArgs.Empty);
+            ((CheckBox)page.Controls.Find("checkBoxPrioritizedFace", true)[0]).Checked ^= true;
+            string error;
+            Assert.True(page.SaveData(out error), error);
+            Assert.True(drift.PrioritizedLocationForLTandCleaning);
+        }
+
         // A cycle made on the Activity cycles screen (New "Dev15", an activity, the screens saved as MainForm saves them) is
         // listed on a development drift's Development page and, chosen there, is the drift's cycle after OK (the page
         // listed only cycles of a list type no screen makes: the list was empty).
