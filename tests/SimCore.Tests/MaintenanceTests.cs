@@ -34,6 +34,21 @@ namespace SimCore.Tests
         }
 
         [Fact]
+        public void CalendarPMKeepsItsDayWhenRestartedDuringItsWait()
+        {
+            SimulationRun run = SimulationRun.Execute(r =>
+            {
+                CPM pm = NewPM(r, 0, CPMBase.PMTypeEnum.Weekly, 1);
+                pm.StartPMScheduling(new DateTime(2024, 1, 1, 8, 0, 0), 0);
+                r.Hold(2 * 24 * 3600);
+                pm.Restart(0, -1);
+                r.Hold(2 * Week);
+            });
+
+            Assert.Equal(new[] { "Weekly@0", "Weekly@" + Week, "Weekly@" + 2 * Week }, run.Log);
+        }
+
+        [Fact]
         public void HourPMCountsOnlyOperatingTime()
         {
             SimulationRun run = SimulationRun.Execute(r =>
