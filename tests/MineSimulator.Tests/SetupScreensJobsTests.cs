@@ -433,6 +433,26 @@ namespace MineSimulator.Tests
             SimCore.CDistribution.LCGSeed = 0;
         }
 
+        // An exponential activity switch time (its one value, 5 minutes) typed on the options' Sim. logic2 page is taken on OK.
+        [Fact]
+        public void ExponentialActivitySwitchTimeIsTakenOnOK()
+        {
+            string[] refused = null;
+            Click<Dialog_boxes.OptionDialog>(Tab<GeneralSettingsForm>(), "buttonEditModelOptions", d =>
+            {
+                Control page = OptionsPage(d, "Sim. logic2");
+                Find<CheckBox>(page, "checkBoxEnableActivitySwitchTime").Checked = true;
+                ComboBox types = Find<ComboBox>(page, "comboBoxDistributionType");
+                types.SelectedIndex = types.FindStringExact("Exponential");
+                Type(Find<C1FlexGrid>(page, "netFlexGridTime"), 1, 1, "5");
+                refused = Messages(() => ((Button)d.AcceptButton).PerformClick());
+                if (d.DialogResult != DialogResult.OK)
+                    d.DialogResult = DialogResult.Cancel;
+            });
+            Assert.Empty(refused);
+            Assert.Equal(new[] { 300.0 }, Model.ModelData.Settings.ActivitySwitchTimeForVehicles.FindDistribution(DistributionInfo.DistributionEnum.Exponential).ValueList);
+        }
+
         // The general settings' Report period list names each report period once.
         [Fact]
         public void ReportPeriodListShowsEachPeriodOnce()
