@@ -64,6 +64,20 @@ namespace Extensions.Tests
 			form.Close();
 		}
 
+		// A middle click without dragging, as while drawing: Draw line stays the command and the next clicks draw.
+		[Fact]
+		public void MiddleClickKeepsTheDrawingCommand()
+		{
+			Form form;
+			DeveloperGUI gui = EditorTests.Open(out form);
+			Press(gui, "Draw line");
+			Click(gui, MouseButtons.Middle, 200, 200);
+			Click(gui, MouseButtons.Left, 100, 300);
+			Click(gui, MouseButtons.Left, 300, 300);
+			Assert.Equal(1, gui.ModelContent.SectionCount);
+			form.Close();
+		}
+
 		// View layout, Draw line, Section profile and 3D properties (the commands their buttons send)
 		// open their window again after it was closed with its close box.
 		[Fact]
