@@ -117,6 +117,27 @@ namespace Extensions.Tests
 			form.Close();
 		}
 
+		// After an import, a second one whose file choice is cancelled reads nothing: its first step fails
+		// instead of handing on the earlier import's layers.
+		[Fact]
+		public void CancelledImportAfterAnImportReadsNothing()
+		{
+			Form form;
+			DeveloperGUI gui = Open(out form);
+			Draw(gui);
+			string file = System.IO.Path.GetTempFileName() + ".dxf";
+			RunWizard(gui.ManageTool(ManageToolInfo.DefinedTools.ExportDesign, ManageToolInfo.Action.SupportedFormatInfo).ExportFormats[0], file);
+			form.Close();
+			gui = Open(out form);
+			ImportExportFormat dxf = gui.ManageTool(ManageToolInfo.DefinedTools.DXFDrawingImport, ManageToolInfo.Action.SupportedFormatInfo).ImportFormats[0];
+			RunWizard(dxf, file);
+			ImportExportDataHolder holder = new ImportExportDataHolder();
+			holder.UserData = new ImportData(ImportData.Format.AutoCADdxf, false) { StepCount = 1 };
+			string error;
+			Assert.False(dxf.PerformStep(holder, dxf, 0, out error));
+			form.Close();
+		}
+
 		[Fact]
 		public void DrawingSavedAndOpenedBack()
 		{
