@@ -393,7 +393,7 @@ namespace SyvoLia.Baseclasses
 				this.BoomsRunning++;
 			}
 
-			for(int i = 0;i < this.BoomProcess.Length;i++)
+			for(int i = 0;this.BoomProcess != null && i < this.BoomProcess.Length;i++)
 			{
 				this.BoomProcess[i].Halt(ps);
 			}
