@@ -323,7 +323,7 @@ namespace SyvoLia.Baseclasses {
 				this.StopReason = -1;
 			}
 
-			for(int i = 0; i < this.BoomProcess.Length; i++) {
+			for(int i = 0; this.BoomProcess != null && i < this.BoomProcess.Length; i++) {
 				this.BoomProcess[i].Halt(stopEnum);
 			}
 
