@@ -95,10 +95,10 @@ namespace SyvoLia.Baseclasses {
 			this.timeData = (double[])info.GetValue("adTimeData", typeof(double[]));
 			// By default, both advanced drilling and grouting activities can be performed
 			this.PossibleActivities = new ActivityTypeEnum[] { ActivityTypeEnum.Drilling, ActivityTypeEnum.Grouting };
-			// A stored three-entry time array is replaced by a fresh four-entry array of zeros, so
-			// its stored values are dropped and index 3 always exists.
+			// A stored three-entry time array is widened to four entries, the new one zeroed, so
+			// index 3 always exists.
 			if(this.timeData.Length == 3) {
-				this.timeData = new double[4];
+				Array.Resize(ref this.timeData, 4);
 			}
 			// These entries are read in the same order they are written. Data saved without them
 			// makes GetValue throw. Fields read before the throw keep their loaded values, and the
