@@ -199,11 +199,11 @@ namespace SyvoLia.Baseclasses
                 int i;
                 if (theProfile != null)
                 {
-                    // Searches for the Bolting entry. The index is used right after the loop, so
-                    // the profile is expected to contain one.
+                    // Searches for the Bolting entry; with none, the affection stays 1.
                     for (i = 0; i < theProfile.DrillAffection.Length &&
 						theProfile.DrillAffection[i].ActivityType != ActivityTypeEnum.Bolting; i++);
-					timeAffection = theProfile.DrillAffection[i].AffectionValue;
+					if (i < theProfile.DrillAffection.Length)
+						timeAffection = theProfile.DrillAffection[i].AffectionValue;
                 }
                 theBolt = (AdvancedBoltActivity)WorkLocation.CurrentActivityStatus.TheActivity;
                 // This vehicle's callback is registered on the activity for each work round.
