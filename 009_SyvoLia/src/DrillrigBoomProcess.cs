@@ -62,8 +62,7 @@ namespace SyvoLia.Baseclasses
             double rockAffection = 1;
             bool operatorBusy = false;
 
-            // The affection lookup expects a matching entry to exist; if none matches, the index
-            // runs past the end of the array.
+            // The affection lookup takes the first matching entry; with none, the affection stays 1.
             RockProfile rp = Simulator.Instance.RockProfiles.FindProfile(loc.RockProfileID);
             if (rp != null)
             {
@@ -75,7 +74,8 @@ namespace SyvoLia.Baseclasses
                 int index = 0;
                 while (index < rp.DrillAffection.Length && rp.DrillAffection[index].ActivityType != affectionType)
                     index++;
-                rockAffection = rp.DrillAffection[index].AffectionValue;
+                if (index < rp.DrillAffection.Length)
+                    rockAffection = rp.DrillAffection[index].AffectionValue;
             }
 
             while (!Terminated)
@@ -328,7 +328,7 @@ namespace SyvoLia.Baseclasses
                         // activities.
                         while (index < rp.DrillAffection.Length && rp.DrillAffection[index].ActivityType != ActivityTypeEnum.Drilling)
                             index++;
-                        rockAffection = rp.DrillAffection[index].AffectionValue;
+                        rockAffection = index < rp.DrillAffection.Length ? rp.DrillAffection[index].AffectionValue : 1;
                     }
                     else
                         rockAffection = 1;
