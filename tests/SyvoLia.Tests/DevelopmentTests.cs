@@ -119,6 +119,22 @@ namespace SyvoLia.Tests
         }
 
         /// <summary>
+        /// An advanced bolter's round of 4 bolts on 1.5 m: three holes started, the first one bolted; the next hole
+        /// handed out is a new one, not the third still in progress.
+        /// </summary>
+        [Fact]
+        public void AdvancedBoltRoundHandsOutNoHoleStillInProgress()
+        {
+            AdvancedBoltActivity bolt = new AdvancedBoltActivity();
+            bolt.TotalLength = 1.5;
+            int phase;
+            for (int i = 0; i < 3; i++)
+                bolt.ReserveHole(bolt.GetNextHoleNumber(out phase), 0);
+            bolt.HoleDone(0);
+            Assert.Equal(3, bolt.GetNextHoleNumber(out phase));
+        }
+
+        /// <summary>
         /// A max drill length of 2 m on the drift's Development page: the 4 m drill rig drills 2 m rounds, twenty of them.
         /// </summary>
         [Fact]
