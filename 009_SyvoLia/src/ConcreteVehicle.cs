@@ -595,7 +595,7 @@ namespace SyvoLia.Baseclasses
 						TimeLeft = Math.Round( TimeLeft, 2 );
 						if ( TimeLeft == 0 )
 						{
-							if (ClosestFoundStation.CementFillInfo == null || timeFilled < ClosestFoundStation.CementFillInfo.Length)
+							if ((ClosestFoundStation.CementFillInfo == null || timeFilled < ClosestFoundStation.CementFillInfo.Length) && timeFilled < TotalTimes4Fill.Length)
 							{
 								TotalTimes4Fill[ timeFilled ] += diff;
 								TimesFilled[ timeFilled ]++;
