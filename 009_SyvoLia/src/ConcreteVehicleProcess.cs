@@ -473,7 +473,7 @@ namespace SyvoLia.Baseclasses
                                 if (WorkLocation.Loc.ActivityCycleStatus.TimeLeft4CurrentActivity > 0)
                                 {
                                     //means that we did not complete the work, report back how much we did do
-                                    preInformation = preInformation - ((preTimePlanned - WorkLocation.Loc.ActivityCycleStatus.TimeLeft4CurrentActivity) / preTimePlanned * preInformation);
+                                    preInformation = preInformation - (WorkLocation.Loc.ActivityCycleStatus.TimeLeft4CurrentActivity / preTimePlanned * (preInformation - InfoBeforeActivity));
                                 }
 
                                 //now we now how much we did, now calculate the cement it required and post it to the statistics                    
