@@ -269,10 +269,9 @@ namespace SyvoLia.Baseclasses
                                         //ajust time according to this cement...
                                         if (locInfo.Loc.ActivityCycleStatus.TimeLeft4CurrentActivity > 0)
                                         {
-                                            // Scales the credited information by the elapsed share
-                                            // of time, in the same way as the length scaling
-                                            // above.
-                                            infoSave -= ((tLeft - locInfo.Loc.ActivityCycleStatus.TimeLeft4CurrentActivity) / tLeft) * infoSave;
+                                            // Takes off the unsprayed share of what this round
+                                            // credited, so only the sprayed part is charged.
+                                            infoSave -= (locInfo.Loc.ActivityCycleStatus.TimeLeft4CurrentActivity / tLeft) * (infoSave - startLimitInformation);
                                         }
                                         //subtract after this one to see if next could be mine
                                         this.currentLitres -= (int)Math.Round((infoSave - startLimitInformation) * ((DevelopmentLocation)locInfo.Loc).ThisSection.CementAmountPerMeterForCurrentCement, 0);
