@@ -411,9 +411,9 @@ namespace SyvoLia.Baseclasses
                                 {
                                     if (loc.ActivityCycleStatus.TimeLeft4CurrentActivity > 0)
                                     {
-                                        // Same pro-rata correction as the master, based on the
-                                        // time still left on the activity.
-                                        lengthDone -= ((timeBefore - loc.ActivityCycleStatus.TimeLeft4CurrentActivity) / timeBefore) * lengthDone;
+                                        // The unsprayed share of what this round booked, by the
+                                        // time still left on the activity, is taken off.
+                                        lengthDone -= (loc.ActivityCycleStatus.TimeLeft4CurrentActivity / timeBefore) * (lengthDone - infoBefore);
                                     }
                                     // Litres used equal the length sprayed since the start times
                                     // litres per metre, rounded to whole litres.
@@ -768,11 +768,10 @@ namespace SyvoLia.Baseclasses
                     double orgTiemLeft = 0.0;
                     if (started)
                     {
-                        if (this.TotalTimes4Fill == null)
+                        if (this.TotalTimes4Fill == null || this.TotalTimes4Fill.Length < this.ClosestFoundStation.CementFillInfo.Length)
                         {
-                            // Sized from the first station used, so stations with more cement
-                            // types would index past the end.
-                            this.TotalTimes4Fill = new double[this.ClosestFoundStation.CementFillInfo.Length];
+                            // Grows to the largest station used.
+                            Array.Resize(ref this.TotalTimes4Fill, this.ClosestFoundStation.CementFillInfo.Length);
                         }
 
                         int cementIndex = 0;
@@ -825,7 +824,7 @@ namespace SyvoLia.Baseclasses
                         this.ClosestFoundStation.WaitList.Order();
                     }
 
-                    if (this.TimeLeft == 0)
+                    if (started && this.TimeLeft == 0)
                     {
                         // all cement has been transported into machine
                         this.currentLitres = this.tankVolumeInLitres;
