@@ -65,7 +65,8 @@ namespace SyvoLia.Baseclasses
             {
                 if (!availableToRecieveRock)
                 {
-                    CurrentStopTime += Simulator.Instance.CurrentSimulationTime - LastStopTime;
+                    if (LastStopTime != 0 || Simulator.Instance.CurrentPeriod == 0)
+                        CurrentStopTime += Simulator.Instance.CurrentSimulationTime - LastStopTime;
                     LastStopTime = Simulator.Instance.CurrentSimulationTime;
                 }
                 // Wait statistics are only recorded for periods where some vehicle waited more
