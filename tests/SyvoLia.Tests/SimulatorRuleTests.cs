@@ -22,5 +22,16 @@ namespace SyvoLia.Tests
             sim.SimulationEndDate = new DateTime(2024, 1, 12);
             Assert.Equal(new DateTime(2024, 1, 12), sim.SimulationEndDate);
         }
+
+        [Fact]
+        public void LognormalTimesKeepTheirGivenMean()
+        {
+            DistributionInfo times = new DistributionInfo(DistributionInfo.DistributionEnum.LogNormal);
+            times.ValueList = new double[] { 3, 4 };
+            double sum = 0;
+            for (int i = 0; i < 20000; i++)
+                sum += times.GetNextValue();
+            Assert.InRange(sum / 20000, 2.5, 3.5);
+        }
     }
 }
