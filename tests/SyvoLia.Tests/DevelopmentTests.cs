@@ -135,6 +135,19 @@ namespace SyvoLia.Tests
         }
 
         /// <summary>
+        /// The drift done, a plugin asking for its current activity gets none.
+        /// </summary>
+        [Fact]
+        public void DoneDriftGivesThePluginNoCurrentActivity()
+        {
+            SmallMine mine = new SmallMine(20);
+            ModelDataHolder model = DevelopmentModel(mine);
+            DevelopmentSectionData dev = Run(mine, model, 20);
+            Assert.True(dev.SectionDone);
+            Assert.Null(dev.GetCurrentActivityInfo());
+        }
+
+        /// <summary>
         /// A max drill length of 2 m on the drift's Development page: the 4 m drill rig drills 2 m rounds, twenty of them.
         /// </summary>
         [Fact]
