@@ -1319,9 +1319,8 @@ namespace SyvoLia.Baseclasses
         {
             // since drill issuing works only with DRM, the pattern drilllength does not matter here
             MaterialDrillInfo dmi = (MaterialDrillInfo)TheMaterial;
-            // A fresh drill (CurrentDRM 0) always reports that a change is needed. For example,
-            // with a life of 1000 m, 950 m drilled and 60 m to drill, it returns 1.
-            if (CurrentDRM == 0 || CurrentDRM + drillLength > dmi.LifeLengthDRM)
+            // For example, with a life of 1000 m, 950 m drilled and 60 m to drill, it returns 1.
+            if (CurrentDRM + drillLength > dmi.LifeLengthDRM)
                 return 1;
             else if (CurrentDRM + drillLength - LastGrindingInterval > dmi.GrindingInterval)
                 return 2;
@@ -1342,8 +1341,6 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public void Change()
         {
-            // CheckStatus keeps returning 1 until CurrentDRM is raised from zero by code
-            // elsewhere.
             CurrentDRM = 0;
             LastGrindingInterval = 0;
         }
