@@ -224,6 +224,16 @@ namespace SyvoLia.Tests
         }
 
         /// <summary>
+        /// A new drill bit (500 m life, ground every 100 m) is in good condition for a 20 m hole: no change, no grinding.
+        /// </summary>
+        [Fact]
+        public void NewDrillBitIsGoodForItsFirstHole()
+        {
+            MaterialDrillInfo bit = new MaterialDrillInfo(1, MaterialInfo.MaterialType.Drill) { LifeLengthDRM = 500, GrindingInterval = 100 };
+            Assert.Equal(0, bit.CheckStatus(20));
+        }
+
+        /// <summary>
         /// The development model of the first test: its drift is the layout's section, its vehicles the drill rig,
         /// charger, bolter and blaster in that order, on the small mine's shift.
         /// </summary>
