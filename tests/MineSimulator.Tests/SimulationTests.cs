@@ -248,6 +248,22 @@ namespace MineSimulator.Tests
             Assert.True(Result(model, "dump").StatisticPeriodicRecievedKilos.Sum(a => a.Amount[(int)RockTypeEnum.Ore]) > 0);
         }
 
+        // The conveyor run of the test above with a second truck, each truck taking 30 min to dump: a truck that finds the
+        // conveyor's one dump spot taken does not hang the run (it spun at the spot for good).
+        [Fact]
+        public void SecondTruckAtTheTakenConveyorDumpSpotDoesNotHangTheRun()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            AddTruck(model);
+            ConveyorLocationData end = new ConveyorLocationData { Name = "conveyor end" };
+            OnDrift(model, new ConveyorLocationData { Name = "conveyor start", EndLocationID = end.ID, LocationMode = ConveyorLocationData.ModeEnum.CONVEYORSTARTLOCATION }, 500);
+            OnDrift(model, end, -500).SetTransferToLocationID(model.Layout, model.Layout.Locations.Single(l => l.Name == "dump").ID);
+            Send(model.Layout.Locations.OfType<ProductionLocationData>().Single().LoadingAndTransportActivity, RockTypeEnum.Ore, "conveyor start", model);
+            foreach (TruckVehicle truck in model.Vehicles.OfType<TruckVehicle>())
+                truck.DumpTimes.Add(new DistributionInfo(DistributionInfo.DistributionEnum.Constant) { ValueList = new double[] { 1800 } });
+            Assert.True(HauledOre(model) > 0);
+        }
+
         // Vehicle logging with a Vehicle Pos field, started as MainForm.StartSimulation starts it: each minute the truck's line
         // gives its coordinates, which follow it between the dump (x 0) and the loading point (x 1000).
         [Fact]
