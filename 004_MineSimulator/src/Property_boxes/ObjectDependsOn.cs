@@ -398,6 +398,7 @@ namespace MineSimulator.Property_boxes
 
                         string t = Convert.ToString(this.netFlexGridDependsOn[e.Row, e.Col]);
                         string tLocName = (string)this.netFlexGridDependsOn.Cols[e.Col].DataMap[t];
+                        if (tLocName == null) break;
 
                         // Removing the name leaves the ID part. "Drift12" gives 12, a section.
                         // "Pump-7" gives -7, which marks a location with ID 7.
