@@ -39,6 +39,25 @@ namespace MineSimulator.Tests
             form.Close();
         }
 
+        // The planning screen's Objects tab lists the layout's objects with the default columns, priority and area,
+        // beside the tree column.
+        [Fact]
+        public void ObjectsTabShowsTheDefaultColumns()
+        {
+            SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
+            PlanningForm planning = new PlanningForm(modelInfo.ModelData, modelInfo.VisibleItemsLists) { Dock = DockStyle.Fill };
+            Form form = new Form { ClientSize = new System.Drawing.Size(800, 600) };
+            form.Controls.Add(planning);
+            form.Show();
+            Application.DoEvents();
+            ((TabControl)planning.Controls.Find("tabControlDesignMode", true)[0]).SelectedIndex = 2;
+            Application.DoEvents();
+            C1.Win.C1FlexGrid.C1FlexGrid grid = (C1.Win.C1FlexGrid.C1FlexGrid)planning.Controls.Find("netFlexGridObjects", true)
+                .Single(g => g.Parent is PlanningPartObjects);
+            Assert.Equal("Priority, Area", string.Join(", ", Enumerable.Range(1, grid.Cols.Count - 1).Select(i => ((FieldInfo)grid.Cols[i].UserData).FieldType)));
+            form.Close();
+        }
+
         // A drift drawn on the planning screen, Segments chosen in the editor's Select list and the
         // drift clicked: its segment is selected.
         [Fact]
