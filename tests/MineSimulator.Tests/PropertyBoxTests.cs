@@ -172,6 +172,27 @@ namespace MineSimulator.Tests
             Assert.Contains("remove the info at row 1?", shown);
         }
 
+        // A dump copied on its box (Copy) and pasted on the box of two other dumps (Paste): after OK both dumps have the
+        // copied dump's limited buffer capacity.
+        [Fact]
+        public void PastedDumpCapacityReachesEverySelectedDump()
+        {
+            RecipientLocationData copied = new RecipientLocationData { Name = "copied", UnlimitedCapacity = false, MaximumCapacityKilo = 5000000 };
+            RecipientLocationData first = new RecipientLocationData { Name = "first", UnlimitedCapacity = true, MaximumCapacityKilo = 10000000 };
+            RecipientLocationData second = new RecipientLocationData { Name = "second", UnlimitedCapacity = true, MaximumCapacityKilo = 10000000 };
+            foreach (LocationData location in new LocationData[] { copied, first, second })
+            {
+                Vertex at = new Vertex(100 * model.Layout.Locations.Count, 0, 0);
+                model.Layout.AddGraph(new[] { at });
+                location.GetSpace().SetPosition(at);
+                model.Layout.AddObject(location);
+            }
+            Box(() => MainWindow.Call(planning, "ShowObjectProperties", new List<LocationData> { copied }), box => Find<Button>(box, "buttonCopy").PerformClick());
+            Box(() => MainWindow.Call(planning, "ShowObjectProperties", new List<LocationData> { first, second }), box => Find<Button>(box, "buttonPaste").PerformClick());
+            foreach (RecipientLocationData dump in new[] { first, second })
+                Assert.True(!dump.UnlimitedCapacity && dump.MaximumCapacityKilo == 5000000, dump.Name + ": " + dump.MaximumCapacityKilo);
+        }
+
         // A new loading point's Loading And Transport page shows each rock's transport method and destination lists; the
         // method (Loader2Truck, the second of the list: the list offered Loader and Truck) and the dump chosen in the ore row's
         // first alternative are the loading point's for ore after OK.
