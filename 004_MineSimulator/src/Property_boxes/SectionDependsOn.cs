@@ -389,6 +389,7 @@ namespace MineSimulator.Property_boxes
 						case "DependObject":
 							string sectionName		= Convert.ToString(netFlexGridDependsOn[e.Row, e.Col]);
 							string prefix			= (string)netFlexGridDependsOn.Cols[e.Col].DataMap[sectionName];
+							if (prefix == null) break;
 							// Cutting the name off leaves the ID text. "Drift12" with prefix
 							// "Drift" gives 12, a section; "Bin-7" with prefix "Bin" gives -7,
 							// read as location 7.
