@@ -413,6 +413,7 @@ namespace MineSimulator.Property_boxes
 						string name = Convert.ToString(this.netFlexGridDependsOn[e.Row, e.Col]);
 						// Retrieve the key based on the stored datamap.
 						string key = (string)this.netFlexGridDependsOn.Cols[e.Col].DataMap[name];
+						if (key == null) break;
 						// Strip the name of the section to have only the ID as a potential -/+ sign (section or storage location)
 						name = name.Substring(key.Length);
 						// Convert it to a number and find out if it is positive or negative
