@@ -75,9 +75,7 @@ namespace MineSimulator.Property_boxes
         if (GridUtil.VerifyActivityTable(netFlexGridStartDelay, false, out invalid) == false)
         {
           error += String.Format("Start delay table has some invalid value:\n{0}\n", invalid);
-          // Invalid grid input is reported through error, yet true is returned, so the caller has
-          // to check error as well as the result.
-          return true;
+          return false;
         }
 
         // The grid's Tag is set only by an edit or a paste, so an untouched grid keeps each
