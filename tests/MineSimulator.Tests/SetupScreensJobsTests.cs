@@ -100,6 +100,25 @@ namespace MineSimulator.Tests
             return messages.ToArray();
         }
 
+        /// <summary>Clicks the screen's Remove button; the removal's question is answered Yes.</summary>
+        private static void RemoveAnsweringYes(Control screen)
+        {
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+                    if (box != null)
+                    {
+                        timer.Stop();
+                        box.DialogResult = DialogResult.Yes;
+                    }
+                };
+                timer.Start();
+                Find<Button>(screen, "buttonRemove").PerformClick();
+            }
+        }
+
         private static void ClickNew(Control screen, string name) =>
             Click<InputForm>(screen, "buttonNew", d => { Find<Control>(d, "textBoxAnswer").Text = name; ((Button)d.AcceptButton).PerformClick(); });
 
@@ -658,21 +677,7 @@ namespace MineSimulator.Tests
             ListBox list = Find<ListBox>(screen, "listBoxOperatorCosts");
             list.SelectedIndex = list.FindStringExact("Gone");
             Type(Find<C1FlexGrid>(screen, "netFlexGridCosts"), 2, 1, "7:45");
-            using (Timer timer = new Timer { Interval = 50 })
-            {
-                // The removal's question is answered Yes.
-                timer.Tick += (s, e) =>
-                {
-                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
-                    if (box != null)
-                    {
-                        timer.Stop();
-                        box.DialogResult = DialogResult.Yes;
-                    }
-                };
-                timer.Start();
-                Find<Button>(screen, "buttonRemove").PerformClick();
-            }
+            RemoveAnsweringYes(screen);
             list.SelectedIndex = list.FindStringExact("Kept");
             Assert.Equal(list.FindStringExact("Kept"), list.SelectedIndex);
             Assert.Empty(SaveDirtyForms());
@@ -692,21 +697,7 @@ namespace MineSimulator.Tests
             ListBox list = Find<ListBox>(screen, "listBoxRockProfiles");
             list.SelectedIndex = list.FindStringExact("Gone");
             TypeInto(Find<C1.Win.C1Input.C1TextBox>(screen, "textBoxFillFactorBucket"), "66");
-            using (Timer timer = new Timer { Interval = 50 })
-            {
-                // The removal's question is answered Yes.
-                timer.Tick += (s, e) =>
-                {
-                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
-                    if (box != null)
-                    {
-                        timer.Stop();
-                        box.DialogResult = DialogResult.Yes;
-                    }
-                };
-                timer.Start();
-                Find<Button>(screen, "buttonRemove").PerformClick();
-            }
+            RemoveAnsweringYes(screen);
             list.SelectedIndex = list.FindStringExact("Kept");
             Assert.Equal(list.FindStringExact("Kept"), list.SelectedIndex);
             Assert.Empty(SaveDirtyForms());
