@@ -841,7 +841,7 @@ namespace SyvoLia.Baseclasses
             {
                 if (ShiftSchedule != null)
                 {
-                    Simulator.Instance.ShiftProcess.RemoveShift(shift);
+                    Simulator.Instance.ShiftProcess.RemoveShift(ShiftSchedule);
                 }
                 this.ShiftSchedule = null;
             }
