@@ -666,7 +666,7 @@ namespace SyvoLia.Baseclasses
                     // The uniform draw is over 0 to 100, so ChansToRepairInWorkShop works as a
                     // percentage. Example: with 30, a draw above 30, about 70 % of failures, is
                     // repaired at the work location.
-                    if (TheVehicle.ChansToRepairInWorkShop < MaximumProductionDrillLengthPerWorkTurn)
+                    if (TheVehicle.ChansToRepairInWorkShop < 100.0)
                     {
                         double repair = Simulator.GlobalDistribution.Uniform(0.0, 100.0);
                         if (repair > TheVehicle.ChansToRepairInWorkShop)
