@@ -454,8 +454,8 @@ namespace SyvoLia.Baseclasses
 
                         case ObjectStateEnum.NotAvailable:
 
-                            // PerformNotAvailable returning true ends the loop unless the end-date
-                            // check below keeps it running.
+                            // PerformNotAvailable returns true when the vehicle goes on at once and false
+                            // only after the end date; the loop goes on until the end-date checks stop it.
                             initWentOk = !this.PerformNotAvailable();
 
                             break;
@@ -578,7 +578,7 @@ namespace SyvoLia.Baseclasses
             }
 
             // if vehicle is already working at the location there is no need to check
-            if (this.workLocation != null && workLocation.Activity != null && workLocation.Activity.ActivityPerformer != null && locInfo.Activity.ActivityPerformer == this)
+            if (this.workLocation != null && workLocation.Activity != null && workLocation.Activity.ActivityPerformer != null && workLocation.Activity.ActivityPerformer == this)
             {
                 return -1;
             }
