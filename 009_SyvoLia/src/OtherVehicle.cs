@@ -232,9 +232,9 @@ namespace SyvoLia.Baseclasses
                     if (!loc.CurrentActivityOngoing)
                     {
                         MetersLeft = ((IProductionLocation)loc).DrilledLengthNotWorkedAt; // Meters not worked yet from current drilling round.
-                        // Reads the time tables from this.WorkLocation, not from loc, so the
-                        // result depends on the vehicle's current work location as well as on loc.
-                        BlastingTime = this.CalculateWorkTimeAtProduction(loc, this.WorkLocation.CurrentActivityStatus.TheActivity.ActivityTimesForProduction,
+                        // Reads the time tables from loc, so the result depends only on the
+                        // given location.
+                        BlastingTime = this.CalculateWorkTimeAtProduction(loc, loc.CurrentActivityStatus.TheActivity.ActivityTimesForProduction,
                             MetersLeft, false, loc.CurrentActivityStatus.TheActivity.ActivityTimePerDistance);
                     }
 
