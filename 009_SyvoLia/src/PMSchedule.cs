@@ -229,7 +229,7 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public void Start2DoPM(CProcess Entity2Repair)
         {
-            if (this.CurrentlyProcessedPM < 0 || PMSchedules[CurrentlyProcessedPM].IsDisabled)
+            if (this.CurrentlyProcessedPM < 0 || this.CurrentlyProcessedPM >= this.PMSchedules.Length || PMSchedules[CurrentlyProcessedPM].IsDisabled)
             {
                 this.CurrentlyProcessedPM = 0;
                 while (this.CurrentlyProcessedPM < this.PMSchedules.Length)
@@ -337,7 +337,8 @@ namespace SyvoLia.Baseclasses
                 {
                     double diff = Hour - this.PMUpperLimitSeconds[pmIndex];
                     for (int i = pmIndex + 1; i < this.PMSchedules.Length && this.PMUpperLimitSeconds[i] >= 0; i++)
-                        this.PMUpperLimitSeconds[i] += diff;
+                        if (this.PMUpperLimitSeconds[i] > 0)
+                            this.PMUpperLimitSeconds[i] += diff;
                 }
             }
             this.PMUpperLimitSeconds[pmIndex] = Hour;
@@ -348,12 +349,12 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public void Halt()
         {
-            if (this.CurrentPMSchedule >= 0 && this.CurrentPMSchedule < this.PMSchedules.Length)
+            if (this.CurrentPMSchedule >= 0 && this.CurrentPMSchedule < this.PMSchedules.Length && this.PMSchedules[this.CurrentPMSchedule] != null)
                 this.PMSchedules[this.CurrentPMSchedule].Halt();
         }
         public void Continue()
         {
-            if (this.CurrentPMSchedule >= 0 && this.CurrentPMSchedule < this.PMSchedules.Length)
+            if (this.CurrentPMSchedule >= 0 && this.CurrentPMSchedule < this.PMSchedules.Length && this.PMSchedules[this.CurrentPMSchedule] != null)
                 this.PMSchedules[this.CurrentPMSchedule].Continue();
         }
         public void CheckPMList(double start, double end)
@@ -375,9 +376,9 @@ namespace SyvoLia.Baseclasses
             this.CurrentPMSchedule++;
             if (EnableDifferentPMs)
             {
-                // Stops here if there is no next slot or the next slot is unused.
+                // Stops here if there is no next slot or the next slot is unused or empty.
                 // CurrentPMSchedule is still advanced, so Time4PM returns 0 after this.
-                if (this.CurrentPMSchedule >= this.PMUpperLimitSeconds.Length || PMUpperLimitSeconds[this.CurrentPMSchedule] == 0)
+                if (this.CurrentPMSchedule >= this.PMUpperLimitSeconds.Length || PMUpperLimitSeconds[this.CurrentPMSchedule] == 0 || this.PMSchedules[this.CurrentPMSchedule] == null)
                     return;// No more PMs
                 DateTime now = Scheduler.StartSimulationDate.AddSeconds(Scheduler.scheduler().CurrentTime());
                 double CurrentEngineSeconds = PMUpperLimitSeconds[CurrentPMSchedule - 1];
