@@ -53,7 +53,7 @@ namespace SyvoLia.Baseclasses
         public double Time4LastPM()
         {
             // PMS has not been initialized (NO PMS active OR all processed) -> take 1st, one of these or nothing
-            if (CurrentlyProcessedPM < 0 || (!PMSchedules[CurrentlyProcessedPM].IsEnabled))
+            if (CurrentlyProcessedPM < 0 || CurrentlyProcessedPM >= PMSchedules.Count || (!PMSchedules[CurrentlyProcessedPM].IsEnabled))
             {  // try to find the first of those PMS which are still active
                 // This loop doubles as the search. If no enabled schedule has queued work, the
                 // index ends at PMSchedules.Count and the method returns 0.
@@ -159,7 +159,7 @@ namespace SyvoLia.Baseclasses
         public void Start2DoPM(CProcess entity2Repair)
         {
             // Start any of the processes to do their pm -> any rescheduled pm from a process with number <currentProcess will be executed, too!
-            if (CurrentlyProcessedPM < 0 || (!PMSchedules[CurrentlyProcessedPM].IsEnabled))
+            if (CurrentlyProcessedPM < 0 || CurrentlyProcessedPM >= PMSchedules.Count || (!PMSchedules[CurrentlyProcessedPM].IsEnabled))
             {
                 // The search starts at 0, so queued jobs left in an earlier schedule are repaired
                 // before those of the current one.
