@@ -56,8 +56,9 @@ namespace SyvoLia.Baseclasses
                     if (PauseList.Count == 0)
                     {
                         // Blocks until AddAndSortPauseInfo or Enabled orders it; the list is
-                        // expected to be non-empty when it resumes.
+                        // checked again when it resumes.
                         olWait.Wait(this);
+                        continue;
                     }
                     pi = PauseList[0];
                     PauseList.RemoveAt(0);
@@ -68,7 +69,7 @@ namespace SyvoLia.Baseclasses
                         Hold(pi.Time - Simulator.Instance.CurrentSimulationTime);
                     }
                     // -1 marks an immediate pause; it sorts before every timed entry.
-                    if (pi.Time == -1 || pi.Time == Simulator.Instance.CurrentSimulationTime)
+                    if (pi.Time == -1 || pi.Time <= Simulator.Instance.CurrentSimulationTime)
                     {
                         pi.PausedCallback(Simulator.Instance.CurrentSimulationTime,false);
                     }
