@@ -197,9 +197,13 @@ namespace SyvoLia.Baseclasses
 				else
 				{
 					for (i = 0; i < LocationDataForProcessLocation.InputRock.NumberOfRockTypes &&
-						LocationDataForProcessLocation.InputRock.RockAmounts[i].Equals(rock); i++)
+						!(LocationDataForProcessLocation.InputRock.RockAmounts[i].Rock.Rocktype == rock.RockType &&
+						LocationDataForProcessLocation.InputRock.RockAmounts[i].Rock.SubType == rock.RockSubType); i++)
 					{
 					}
+					// A rock that no input slot takes has no capacity of its own to check.
+					if (i >= LocationDataForProcessLocation.InputRock.NumberOfRockTypes)
+						return result;
 				}
 				// The limit counts both rock already held and amounts reserved for rock on its
 				// way. Reaching more than the maximum gives NotEnough.
@@ -223,7 +227,7 @@ namespace SyvoLia.Baseclasses
 			double maxcap = 0.0;
 
 			double[] FreeOutputAmount = new double[OutputLocations.Length];
-			// Receivers with unlimited capacity keep a free amount of 0 in this array.
+			// Receivers with unlimited capacity get the largest free amount in this array.
 			for (i = 0; i < OutputLocations.Length; i++)
 			{
 				if (OutputLocations[i] != null && 
@@ -234,6 +238,10 @@ namespace SyvoLia.Baseclasses
 					{
 						break;
 					}
+				}
+				else
+				{
+					FreeOutputAmount[i] = double.MaxValue;
 				}
 			}
 			// If any limited receiver has no room, nothing is processed and the input stays as it
