@@ -67,6 +67,10 @@ namespace SyvoLia.Baseclasses
 		protected ProductionPlan(SerializationInfo info, StreamingContext context) : base(info, context)
 		{
 			int Version = info.GetInt32("ppVersion");
+			for(int i = 0; i < WeekdaysToUse.Length; i++)
+			{
+				WeekdaysToUse[i] = true;
+			}
 
 			switch(Version)
 			{
@@ -320,9 +324,8 @@ namespace SyvoLia.Baseclasses
 								RockTypesInProductionPlan[m].Unlimited = true;
 								unlimited.Add(-1);//Sep2008
 
-								// The first entry's Rock is passed for every rock type, while
-								// RockType varies with m.
-								Callback(SignalType.UnlimitedAmount, -1, RockTypesInProductionPlan[0].Rock, RockTypesInProductionPlan[m].RockType); //new amount for us->we shall know all info?!
+								// Each entry's own Rock and RockType are passed.
+								Callback(SignalType.UnlimitedAmount, -1, RockTypesInProductionPlan[m].Rock, RockTypesInProductionPlan[m].RockType); //new amount for us->we shall know all info?!
 							}
 							IntervalAlways = new IntervalInfo(dtcurrent, DateTime.MaxValue, unlimited);//Sep2008
 							break;
@@ -994,7 +997,7 @@ namespace SyvoLia.Baseclasses
 			//Calculate working days and the rest that cannot be divided without reminder!
 			for(i = 0; i < totalAmount.Length; i++)
 			{
-				if(totalAmount[i] > 0)
+				if(totalAmount[i] > 0 && exceptionIndex > startDayIndex)
 				{
 					// Whole units are split evenly over the working days and the remainder goes
 					// one unit per day to the earliest days. Example: 100 over 7 days gives 14
