@@ -524,9 +524,12 @@ namespace SyvoLia.Baseclasses
 					{
 						for (j = 0; j < PlanData.RockTypesInProductionPlan.Count; j++)
 						{
-							// Reads ProductionData with no bounds or null check, unlike the other
-							// paths.
-							prodDays[0, j] = PlanData.RockTypesInProductionPlan[j].ProductionData[_productionInterval];
+							// Entries with no data for this index keep 0.
+							if (PlanData.RockTypesInProductionPlan[j].ProductionData != null &&
+								PlanData.RockTypesInProductionPlan[j].ProductionData.Count > _productionInterval)
+							{
+								prodDays[0, j] = PlanData.RockTypesInProductionPlan[j].ProductionData[_productionInterval];
+							}
 						}
 					}
 				}
@@ -550,7 +553,7 @@ namespace SyvoLia.Baseclasses
 					i = (int)(theEndDate - currentPeriod.StartDate).TotalDays;
 				}
 
-				while (theEndDate < currentPeriod.EndDate && theEndDate < latestDate)
+				while (theEndDate < currentPeriod.EndDate && theEndDate < latestDate && i < prodDays.GetLength(0))
 				{
 					// has probability for cancelling turn been set
 					if (PlanData.ChansToCancelTurn > 0)
@@ -591,7 +594,7 @@ namespace SyvoLia.Baseclasses
 					if (hasFraction)
 					{
 						// we have to try to synchronize with the truck speeds
-						double countDown = 86400 - currentPeriod.StartDate.TimeOfDay.TotalSeconds;
+						double countDown = 86400 - theEndDate.TimeOfDay.TotalSeconds;
 						do
 						{
 							Hold(countDown);
@@ -662,7 +665,7 @@ namespace SyvoLia.Baseclasses
 				// determine the basevalue for production
 				for (j = 0; j < PlanData.RockTypesInProductionPlan.Count; j++)
 				{
-					if (PlanData.RockTypesInProductionPlan[j].ProductionData != null &&
+					if (days > 0 && PlanData.RockTypesInProductionPlan[j].ProductionData != null &&
 						PlanData.RockTypesInProductionPlan[j].ProductionData.Count > _productionInterval
 						&& PlanData.RockTypesInProductionPlan[j].ProductionData[_productionInterval] > 0)
 					{
