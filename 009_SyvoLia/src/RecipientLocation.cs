@@ -337,7 +337,7 @@ namespace SyvoLia.Baseclasses
                         ri.Amount = oversizeAmountLeft;
                         AddRockToOutputBuffer(ri, true);
 
-                        statisticsCurrentOversizeAmount[(int)ri.RockType] += amountLeft;
+                        statisticsCurrentOversizeAmount[(int)ri.RockType] += oversizeAmountLeft;
                     }
                 }
             }
