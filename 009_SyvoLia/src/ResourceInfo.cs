@@ -231,6 +231,8 @@ namespace SyvoLia.Baseclasses
         {
             // Goes through the property so the repair-time parameters are rebuilt on load.
             Availability = info.GetInt32("resAvail");
+            // The id is not stored, so a loaded resource gets a new unique one.
+            id = CUniqueID.Instance.GetID();
             PossibleActivities = (ActivityInfo[])info.GetValue("resTasks", typeof(ActivityInfo[]));
             Name = info.GetString("resName");
             bool OutData = false;
