@@ -160,9 +160,8 @@ namespace SyvoLia.Baseclasses {
 			if (AttachedUsers != null) {
 				List<IResourceUser> usersToSend = AttachedUsers.FindAll(delegate(IResourceUser r) { return r.IsWaitingForResource; });
 				if (usersToSend.Count > 0) {
-					// Sorting changes AttachedUsers, but usersToSend keeps the order it had when
-					// it was built.
-					AttachedUsers.Sort(delegate(IResourceUser r1, IResourceUser r2) {
+					// The waiting users are sorted by priority before they are checked.
+					usersToSend.Sort(delegate(IResourceUser r1, IResourceUser r2) {
 						return r1.ResourcePriority.CompareTo(r2.ResourcePriority);
 					});
 					for (int i = 0; i < usersToSend.Count; i++) {
