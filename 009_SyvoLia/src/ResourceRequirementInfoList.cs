@@ -90,14 +90,13 @@ namespace SyvoLia.Baseclasses {
 			int index;
 			bool restarted = false;
 			for (index = 0; index < Count; index += 1) {
-				// Only the first pool that restarts may release reserved-only. After that,
-				// releases are full.
-				if (this[index].ResourcePoolProc.PoolStatus.ReleaseResource(resourceUser, useLater, releaseReservedOnly && !restarted)) {
+				// Every pool releases with the reserved-only setting as given.
+				if (this[index].ResourcePoolProc.PoolStatus.ReleaseResource(resourceUser, useLater, releaseReservedOnly)) {
 					restarted = true;
 					this[index].ResourcePoolProc.ReActivate();
 				}
 				if (this[index].ResourcePoolProc.ExtraPoolStatus != null) {
-					if (this[index].ResourcePoolProc.ExtraPoolStatus.ReleaseResource(resourceUser, useLater, releaseReservedOnly && !restarted)) {
+					if (this[index].ResourcePoolProc.ExtraPoolStatus.ReleaseResource(resourceUser, useLater, releaseReservedOnly)) {
 						restarted = true;
 						this[index].ResourcePoolProc.ExtraPoolProcess.ReActivate();
 					}
