@@ -58,9 +58,9 @@ namespace SyvoLia.Baseclasses
                     ri = UnprocessedRock[0].Clone();
                     if (checkRate > 0)
                     {
-                        if (ri.Amount > checkRate)
+                        if (ri.Amount > rem)
                         {
-                            ri.Amount = (long)checkRate;
+                            ri.Amount = rem;
                         }
                     }
 
