@@ -108,11 +108,12 @@ namespace SyvoLia.Baseclasses
                     }
 				
                     // Each break entry marks only its start; the next Start entry is placed
-                    // straight after the break with no time gap.
+                    // after the break duration.
                     if ((breaks > 0) && (i != (EasyShiftDivider-1)))	// If there are break
                     {
                         sti = new ShiftTimeInfo(time, ShiftTimeTypeEnum.MealBreak);
                         this.ShiftTimes[day].Add(sti);
+                        time += breaks;
                     }
                     else
                     {
