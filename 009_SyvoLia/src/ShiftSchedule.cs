@@ -192,15 +192,21 @@ namespace SyvoLia.Baseclasses
                         {
                             double timeToRemove = ss.GetTimeInSeconds(ShiftDay, ShiftIndex, ref type);
                             currentShiftTime -= timeToRemove;
+                            currentShiftTime -= ((ShiftDay % 7) * 86400);
 
                             ss = RollingShiftSchedules[(ShiftDay / 7) % RollingShiftSchedules.Count];
 
                             while (ShiftDay % 7 != 0)
                                 ShiftDay--;
 
+                            int weekOfs = ShiftDay;
+                            DateTime weekStart = now.Date.AddDays(ShiftDay);
+                            while (weekStart.DayOfWeek != DayOfWeek.Monday)
+                                weekStart = weekStart.AddDays(-1);
                             ShiftIndex = 0;
-                            timeToRemove = ss.GetFirstValidTime(now.AddDays(ShiftDay), ref ShiftDay, ref ShiftIndex);
+                            timeToRemove = ss.GetFirstValidTime(weekStart, ref ShiftDay, ref ShiftIndex);
                             currentShiftTime += timeToRemove;
+                            ShiftDay += weekOfs;
                         }
                         // Only the type of the upcoming time is needed here, to decide the
                         // starting state.
@@ -336,7 +342,7 @@ namespace SyvoLia.Baseclasses
 
                                         currentShiftTime -= ((ShiftDay % 7) * 86400);
                                         ShiftIndex = 0;
-                                        ss = RollingShiftSchedules[(ShiftDay / 7) % RollingShiftSchedules.Count];
+                                        ss = RollingShiftSchedules[(ofs / 7) % RollingShiftSchedules.Count];
                                         DateTime tempDate = exception.EndDate;
                                         while(tempDate.DayOfWeek != DayOfWeek.Monday)
                                             tempDate = tempDate.AddDays(-1);
@@ -577,7 +583,7 @@ namespace SyvoLia.Baseclasses
 					timeToHold += 86400.0; //60*60*24
 					checkStartTime = false;
 				}
-			}while(initiatedIndex != index || initiatedDay != (day % 7));
+			}while(day <= initiatedDay + 7);
 			timeToHold += (newTime - startTime);
 			
 			result = timeToHold;
@@ -898,8 +904,8 @@ namespace SyvoLia.Baseclasses
 				else if (day > 6)
 					day = 0;
 
-			}while(initiatedDay != day &&
-				(initiatedIndex != index) &&
+			}while((initiatedDay != day ||
+				initiatedIndex != index) &&
 				(TimeTypes[day, index] != ShiftTimeTypeEnum.ShiftEnd));
 			if (TimeTypes[day, index] == ShiftTimeTypeEnum.ShiftEnd)
 			{
@@ -943,6 +949,10 @@ namespace SyvoLia.Baseclasses
 				ms.Position = 0;
 				newSS = (ShiftSchedule)bf.Deserialize(ms);
 				ms.Close();
+				// The Easy mode lengths are not serialized, so they are copied here.
+				newSS.ShiftLength = ShiftLength;
+				newSS.BreakLength = BreakLength;
+				newSS.NotScheduledTime = NotScheduledTime;
 			}
 			catch (Exception ee)
 			{
