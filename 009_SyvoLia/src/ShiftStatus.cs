@@ -600,6 +600,7 @@ namespace SyvoLia.Baseclasses
                     index = 0;
                     // increment the no of days we have looked at
                     day++;
+                    noOfTimesDuringTheDay = shift.GetTimesDuringDay(day % 7);
                     // no of seconds with shift events, add a full day of seconds (only executed when we are no longer in the first day of the starting of the shifts)
                     wantedDay += 24 * 3600;
                     firstDay = false;
@@ -1051,8 +1052,8 @@ namespace SyvoLia.Baseclasses
                 // need to find more break times
                 int index = ShiftEvents.Count - 1;
                 // A return value of -2 means no break was found inside the week horizon, measured
-                // in absolute time.
-                if ((LastEvent != null) && (ShiftEvents[index].EventTime + ShiftEvents[index].AdjustTime >= MAXTIMETOCHECK))
+                // from LastEvent.
+                if ((LastEvent != null) && (ShiftEvents[index].EventTime + ShiftEvents[index].AdjustTime - LastEvent.EventTime >= MAXTIMETOCHECK))
                 {
                     return -2;
                 }
@@ -1069,7 +1070,7 @@ namespace SyvoLia.Baseclasses
                         tempse.EventType == ShiftTimeTypeEnum.ShiftEnd)
                     {
                         if ( (LastEvent != null) &&
-                             ( tempse.EventTime + tempse.AdjustTime >= MAXTIMETOCHECK)
+                             ( tempse.EventTime + tempse.AdjustTime - LastEvent.EventTime >= MAXTIMETOCHECK)
                            )
                         {
                             return -2;
