@@ -222,6 +222,7 @@ namespace SyvoLia.Baseclasses
 								else
 									Console.WriteLine( "Inget att frisläppa!" );
 								WorkLocation.ActivityDone( this, true, ID, LastActivityDone, true );
+								UnlockVehicle();
 								return;
 							}
 							else
