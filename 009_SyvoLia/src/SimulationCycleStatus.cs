@@ -557,7 +557,7 @@
 
                 // The time already spent in the current segment. It is used both for interpolation
                 // and for the time remaining.
-                CurrentSimulationTime = (realCurrentDateAndTime - lastRealDateTime).TotalSeconds;
+                CurrentSimulationTime = Math.Min((realCurrentDateAndTime - lastRealDateTime).TotalSeconds, NextTime);
 
                 // Leaves only the remaining part of the current segment to wait for.
                 lastRealTime -= CurrentSimulationTime;
@@ -634,7 +634,8 @@
                                 CurrentSimulationTime += lastRealTime;
                                 lastRealTime = 0;
                             }
-                            Callback((int)((NextAvailability - LastAvailability) * CurrentAvailabilityPercent(0, NextTime, CurrentSimulationTime) + LastAvailability));
+                            if (Callback != null)
+                                Callback((int)((NextAvailability - LastAvailability) * CurrentAvailabilityPercent(0, NextTime, CurrentSimulationTime) + LastAvailability));
                         }
                     }
 
@@ -644,7 +645,8 @@
                 // Marks the schedule as finished so that GetCurrentGeneralAvailability returns the
                 // final level.
                 NextTime = -1;
-                Callback(LastAvailability);
+                if (Callback != null)
+                    Callback(LastAvailability);
             }
             Cancel();
         }
