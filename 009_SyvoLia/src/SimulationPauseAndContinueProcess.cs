@@ -75,10 +75,14 @@ namespace SyvoLia.Baseclasses
                     if (PauseList.Count == 0)
                     {
                         olWait.Wait(this);
+                        if (PauseList.Count == 0)
+                        {
+                            continue;
+                        }
                     }
 
-                    // Assumes the list is not empty here once the wait returns. If the wait
-                    // returns while the list is still empty, this index throws.
+                    // The list is not empty here; a wake-up with an empty list goes back round
+                    // the loop.
                     pi = PauseList[0];
                     PauseList.RemoveAt(0);
 
@@ -90,7 +94,7 @@ namespace SyvoLia.Baseclasses
                     }
 
                     // pause now or the pause time is late
-                    if ((pi.Time == -1) || (pi.Time == Simulator.Instance.CurrentSimulationTime))
+                    if ((pi.Time == -1) || (pi.Time <= Simulator.Instance.CurrentSimulationTime))
                     {
                         double simTime = pi.PausedCallback(Simulator.Instance.CurrentSimulationTime, false);
                         if (simTime >= 0)
