@@ -73,7 +73,8 @@ namespace SyvoLia.Baseclasses
 				}
 				if (!Terminated)
 				{
-					Callback(li.Identifier);
+					if (m_Enabled)
+						Callback(li.Identifier);
 					// Times move on by fixed steps from the schedule, not from the actual time, so
 					// there is no drift.
 					li.NextTime += li.Interval;
@@ -104,8 +105,8 @@ namespace SyvoLia.Baseclasses
 			{
 				if (value)
 				{
-					// Waiting processes are released before the flag is set; m_Enabled is not read
-					// anywhere in this class.
+					// Waiting processes are released before the flag is set; m_Enabled is read
+					// by Body before each callback.
 					olWait.Order();
 				}
 				m_Enabled = value;
