@@ -103,10 +103,10 @@ namespace SyvoLia.Baseclasses
                 date = Simulator.Instance.CurrentSimulationDate;
                 if (!IsWithinStartAndEndDates(date, LocationdataForSilo.ProduceDates[0], LocationdataForSilo.ProduceDates[1]))
                 {
-                    // If today is on or past the window's end month/day, the next start is next
+                    // If today is on or past the window's start month/day, the next start is next
                     // year; otherwise it is later this year. Example: window Apr 1 to Oct 1, today
                     // Nov 5, so the fill waits until Apr 1 next year.
-                    if ((date.Month > LocationdataForSilo.ProduceDates[1].Month || (date.Month == LocationdataForSilo.ProduceDates[1].Month && date.Day >= LocationdataForSilo.ProduceDates[1].Day)))
+                    if ((date.Month > LocationdataForSilo.ProduceDates[0].Month || (date.Month == LocationdataForSilo.ProduceDates[0].Month && date.Day >= LocationdataForSilo.ProduceDates[0].Day)))
                         NextEndDate = new DateTime(date.Year + 1, LocationdataForSilo.ProduceDates[0].Month, LocationdataForSilo.ProduceDates[0].Day);
                     else
                         NextEndDate = new DateTime(date.Year, LocationdataForSilo.ProduceDates[0].Month, LocationdataForSilo.ProduceDates[0].Day);
@@ -267,7 +267,7 @@ namespace SyvoLia.Baseclasses
                     date = Simulator.Instance.CurrentSimulationDate;
                     if (!IsWithinStartAndEndDates(date, LocationdataForSilo.TransportDates[0], LocationdataForSilo.TransportDates[1]))
                     {
-                        if (date.Month > LocationdataForSilo.TransportDates[1].Month || (date.Month == LocationdataForSilo.TransportDates[1].Month && date.Day >= LocationdataForSilo.TransportDates[1].Day))
+                        if (date.Month > LocationdataForSilo.TransportDates[0].Month || (date.Month == LocationdataForSilo.TransportDates[0].Month && date.Day >= LocationdataForSilo.TransportDates[0].Day))
                             NextEndDate = new DateTime(date.Year + 1, LocationdataForSilo.TransportDates[0].Month, LocationdataForSilo.TransportDates[0].Day);
                         else
                             NextEndDate = new DateTime(date.Year, LocationdataForSilo.TransportDates[0].Month, LocationdataForSilo.TransportDates[0].Day);
@@ -493,13 +493,13 @@ namespace SyvoLia.Baseclasses
                 {
                     dependency = dependencies[i];
                     j = i + 1;
-                    // This throws when a later entry repeats an earlier value, or equals the index
-                    // of an earlier entry.
-                    while (j < dependencies.Count && dependencies[j] != i && dependencies[j] != dependency)
+                    // This throws when a later entry repeats an earlier value, or an entry is the
+                    // pass itself.
+                    while (j < dependencies.Count && dependencies[j] != dependency)
                     {
                         j++;
                     }
-                    if (j < dependencies.Count)
+                    if (j < dependencies.Count || dependency == passNr)
                     {
                         throw new Exception("The dependency must point to unique pass numbers and not to itself!");
                     }
@@ -584,15 +584,14 @@ namespace SyvoLia.Baseclasses
             if (ChangedRockType)
             {
                 int i;
-                for (i = 0; i < LocationdataForSilo.NumberOfPasses && (CurrentAmount == null || CurrentAmount[i].Amount == 0); i++)
+                for (i = 0; i < LocationdataForSilo.NumberOfPasses && (CurrentAmount[i] == null || CurrentAmount[i].Amount == 0); i++)
                     ;
                 if (i >= LocationdataForSilo.NumberOfPasses)
                 {
                     State = LocationStateEnum.Empty;
+                    // The empty timer starts once every pass is drained.
+                    StartTimeEmpty = Simulator.Instance.CurrentSimulationTime;
                 }
-                // The empty timer is restarted whenever a pass is drained, even if other passes
-                // still hold rock.
-                StartTimeEmpty = Simulator.Instance.CurrentSimulationTime;
                 // When the last rock is gone and the location sits free, the waiting process is
                 // woken so Body can end the cycle.
                 if (State == LocationStateEnum.Empty && InternalMode == InternalModeEnum.Free && CurrentActivityStatus.CanLoadingAndTransportFinishNow(true))
@@ -937,13 +936,13 @@ namespace SyvoLia.Baseclasses
                         {
                             if (AutoAmountLeft > (double)amount)
                             {
-                                FetchAmount((long)amount, Empty, -1, (RockTypeEnum)(-1));
+                                FetchAutoAmount((long)amount, Empty);
                                 AutoAmountLeft = AutoAmountLeft - amount;
                                 CurrentAutoAmount += (long)amount;
                             }
                             else
                             {
-                                FetchAmount((long)AutoAmountLeft, Empty, -1, (RockTypeEnum)(-1));
+                                FetchAutoAmount((long)AutoAmountLeft, Empty);
                                 CurrentAutoAmount += (long)AutoAmountLeft;
                                 AutoAmountLeft = 0;
                             }
@@ -1008,7 +1007,7 @@ namespace SyvoLia.Baseclasses
                             // This uses the same next-start rule as in Body. When the window
                             // reopens less than a second from now, the normal production interval
                             // is used instead, so the timer never gets a zero or negative wait.
-                            if ((date.Month > LocationdataForSilo.ProduceDates[1].Month || (date.Month == LocationdataForSilo.ProduceDates[1].Month && date.Day >= LocationdataForSilo.ProduceDates[1].Day)))
+                            if ((date.Month > LocationdataForSilo.ProduceDates[0].Month || (date.Month == LocationdataForSilo.ProduceDates[0].Month && date.Day >= LocationdataForSilo.ProduceDates[0].Day)))
                                 NextEndDate = new DateTime(date.Year + 1, LocationdataForSilo.ProduceDates[0].Month, LocationdataForSilo.ProduceDates[0].Day);
                             else
                                 NextEndDate = new DateTime(date.Year, LocationdataForSilo.ProduceDates[0].Month, LocationdataForSilo.ProduceDates[0].Day);
@@ -1052,6 +1051,14 @@ namespace SyvoLia.Baseclasses
                     Wait4Fill.DoAgain();
                 }
             }
+        }
+
+        private void FetchAutoAmount(long amount, int spot)
+        {
+            var prevAlternative = CurrentActivityStatus.LTStatus.TransportAlternative;
+            var fetched = FetchAmount(amount, spot, -1, (RockTypeEnum)(-1));
+            if (prevAlternative >= 0)
+                StatisticTotalHauledKilos[prevAlternative, (int)fetched.RockType] -= amount;
         }
 
         private bool IsWithinStartAndEndDates(DateTime date, DateTime start, DateTime end)
