@@ -494,7 +494,8 @@ namespace SyvoLia.Baseclasses
 					Initialized = false; //start new availabilty sequence
 					// After a repair finishes, the next Start moves to the following stepped
 					// segment; once CurrentIndex reaches MAX, Start does nothing.
-					CurrentIndex++; //repaired so goto next mtbf segment
+					if (!UseEasyAvailability)
+						CurrentIndex++; //repaired so goto next mtbf segment
 					//fixed deadlock!
 					CMTBF OldMtbf = Mtbf;
 					Mtbf = null;
@@ -595,8 +596,8 @@ namespace SyvoLia.Baseclasses
 		{
 			set 
 			{
-				// Indexing with CurrentIndex throws once all steps are used up and it equals MAX.
-				if (LimitSeconds[CurrentIndex] > 0) 
+				// Once all steps are used up CurrentIndex equals MAX and no limit is applied.
+				if (CurrentIndex < MAX && LimitSeconds[CurrentIndex] > 0) 
 				{
 					if (Mtbf != null) 
 					{
@@ -918,8 +919,10 @@ namespace SyvoLia.Baseclasses
 		/// <returns>Reference to the first SequenceObject on success. Null otherwise.</returns>
 		public SequenceObject GetFirst()
 		{
+			// An empty list gives null.
+			if (Sequence.Count == 0)
+				return null;
 			LastFoundIndex = 0;
-			// Throws ArgumentOutOfRangeException on an empty list.
 			return (SequenceObject)Sequence[LastFoundIndex];
 		}
 		
