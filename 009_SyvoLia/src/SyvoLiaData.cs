@@ -370,9 +370,9 @@ namespace SyvoLia.Baseclasses
 				}
 				if (found)
 				{
-					// Time is scaled by 3600 here, so it is read as hours, while SetBlastTimes
-					// checks it against 0 to 86400.
-					temp = this[n].Time * 3600;
+					// Time is in seconds of the day, matching the 0 to 86400 check in
+					// SetBlastTimes.
+					temp = this[n].Time;
 					// A blast exactly at the current second fits neither branch and is skipped.
 					if (temp > cur && temp < minTime)
 						minTime = temp;
@@ -1077,7 +1077,7 @@ namespace SyvoLia.Baseclasses
 			for (int n = 0; n < Count; n++)
 			{
 				DistributionInfo di = (DistributionInfo)base[n];
-				if (Simulator.Instance.FaceProfiles.FindProfile(FaceProfileInfos[n].ID, out index) == null)
+				if (m_UseFaceProfiles && Simulator.Instance.FaceProfiles.FindProfile(FaceProfileInfos[n].ID, out index) == null)
 					Error += String.Format("Activity time at index {0} hasn't any corresponding face!", n);
 			}
 
@@ -1339,10 +1339,10 @@ namespace SyvoLia.Baseclasses
 					int[] idsThis, idsOther;
 					obj.GetAllDistributions(false, out idsOther);
 					diThis = this.GetAllDistributions(false, out idsThis);
-					for (int n = 0; n < diThis.Length; n++)
+					for (int n = 0; diThis != null && n < diThis.Length; n++)
 					{
 						diOther = obj.GetDistribution(idsThis[n]);
-						if (!diThis[n].EqualsTo(diOther))
+						if (diOther == null || !diThis[n].EqualsTo(diOther))
 							return false;
 					}
 				}
@@ -1351,7 +1351,12 @@ namespace SyvoLia.Baseclasses
 					DistributionInfo diThis = null, diOther = null;
 					diThis = this.GetDistribution(-1);
 					diOther = obj.GetDistribution(-1);
-					if (!diThis.EqualsTo(diOther))
+					if (diThis == null || diOther == null)
+					{
+						if (diThis != diOther)
+							return false;
+					}
+					else if (!diThis.EqualsTo(diOther))
 						return false;
 				}
 
