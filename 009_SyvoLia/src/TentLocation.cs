@@ -145,12 +145,12 @@ namespace SyvoLia.Baseclasses
 						double holdTime = 0;
 						DateTime nextStart;
 
-						// On or after the end day the next start is in the following year;
+						// On or after the start day the next start is in the following year;
 						// otherwise it is in this year. Example: window from May 1 to Oct 1 with
 						// today Nov 5 gives May 1 of next year.
-						if (now.Month > LocationDataForTent.TransportDates[1].Month ||
-							(now.Month == LocationDataForTent.TransportDates[1].Month && 
-							now.Day >= LocationDataForTent.TransportDates[1].Day))
+						if (now.Month > LocationDataForTent.TransportDates[0].Month ||
+							(now.Month == LocationDataForTent.TransportDates[0].Month && 
+							now.Day >= LocationDataForTent.TransportDates[0].Day))
 						{
 							nextStart = new DateTime(now.Year+1, LocationDataForTent.TransportDates[0].Month, LocationDataForTent.TransportDates[0].Day);
 						}
@@ -302,7 +302,7 @@ namespace SyvoLia.Baseclasses
 			if (this.TransportDestination == loc)
 			{
 				//Check if we must go on
-				if (this.RockData.RockInfoList!= null && this.RockData.RockInfoList.Count>0 && 
+				if (this.RockData.RockInfoList!= null && this.RockData.RockInfoList.Count>0 && loc is LoadingBay2Location &&
 					((LoadingBay2Location)loc).CanRecieveRock(this.RockData.RockInfoList[0], -1, Guid.Empty, WorkAreaType) != TransportDestinationStatus.OK)
 				{
 					this.TransportDestination = null;
