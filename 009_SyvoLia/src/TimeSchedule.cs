@@ -33,7 +33,7 @@ namespace SyvoLia.Baseclasses
 		private double		chansToCancelTurn = 0;
 		/// <summary>
 		/// Shared by every schedule, so reset() and each draw act on one common random stream; it
-		/// is only created once some schedule has a positive cancel chance.
+		/// is only created once some schedule has a positive cancel chance or uses method 2.
 		/// </summary>
 		private static		CDistribution Distr = null;
 		private short		method = 1;
@@ -179,9 +179,9 @@ namespace SyvoLia.Baseclasses
 		{
 			// do case 1 - periodic times (8 AM monday for precicely 3 hours etc..)
 			if(Periods.Count > 0) {
-				// Distr is created here on demand because Method1 and Method2 only draw from it
-				// when the cancel chance is above zero.
-				if(chansToCancelTurn > 0 && Distr == null) {
+				// Distr is created here on demand because Method1 only draws from it when the
+				// cancel chance is above zero, while Method2 always draws its intervals from it.
+				if((chansToCancelTurn > 0 || method == 2) && Distr == null) {
 					Distr = new CDistribution(CDistribution.MGSeed,CDistribution.LCGSeed);
 				}
 				// get current date&time
@@ -231,9 +231,9 @@ namespace SyvoLia.Baseclasses
 						}
 						currentPeriod = firstPeriod;
 						this.Hold(firstPeriodStartsIn*86400);
-						// This rebases now on the period's stored StartDate at midnight, year
-						// included, not on the clock after the hold.
-						now = firstPeriod.StartDate.Add(-firstPeriod.StartDate.TimeOfDay);
+						// This rebases now on the simulation clock after the hold.
+						now = Simulator.Instance.SimulationStartDate.AddSeconds(
+							Simulator.Instance.CurrentSimulationTime);
 					}
 					// here, currentPeriod != null and current time is within "periodic time records"
 					currentPeriod.EndDate = new DateTime(now.Year,currentPeriod.EndDate.Month,currentPeriod.EndDate.Day);
@@ -257,9 +257,11 @@ namespace SyvoLia.Baseclasses
 							break;
 						case 3:
 							allowedToPerformTask = true;
-							// now is before EndDate here, so this difference is negative.
-							double timeToHold = (now - currentPeriod.EndDate).TotalSeconds;
+							// now is not after EndDate here, so this difference is positive. The
+							// end date counts as a whole day, as in Method1 and Method2.
+							double timeToHold = (currentPeriod.EndDate.AddDays(1) - now).TotalSeconds;
 							this.Hold(timeToHold);
+							now = currentPeriod.EndDate.AddDays(1);
 							allowedToPerformTask = false;
 							break;
 					}
@@ -337,10 +339,9 @@ namespace SyvoLia.Baseclasses
 			bool somethingToDo = true;
 			allTimes = currentPeriod.GetAllTimes();
 			for(i = 0; i < allTimes.Length; i++) {
-				// This finds the first weekly slot at or after the present day and time. Note that
-				// TimeOfDay is compared in seconds, while the hold sums below scale TimeInDay by
-				// 3600.
-				if(now.DayOfWeek <= allTimes[i].Day && now.TimeOfDay.TotalSeconds <= allTimes[i].TimeInDay) {
+				// This finds the first weekly slot at or after the present day and time. TimeInDay
+				// is in hours, so it is scaled by 3600 as in the hold sums below.
+				if(now.DayOfWeek < allTimes[i].Day || (now.DayOfWeek == allTimes[i].Day && now.TimeOfDay.TotalSeconds <= allTimes[i].TimeInDay*3600)) {
 					break;
 				}
 			}
