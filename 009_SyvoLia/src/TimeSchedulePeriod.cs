@@ -24,6 +24,7 @@ namespace SyvoLia.Baseclasses
 		public DateTime EndDate = DateTime.Now;
 		public double	Value = 0;
 		public TimeSchedulePeriod(bool method1) {
+			Method1IntervalData = new ArrayList(2);
 			SetMethod2Use(method1);
 		}
 		#region serialization
@@ -109,11 +110,11 @@ namespace SyvoLia.Baseclasses
 			// The end is then moved forward a year if it falls before the start, so a period from
 			// 1 Nov to 31 Jan covers the year-end. The comparison includes the end date at
 			// midnight only.
-			DateTime min = new DateTime(date.Year,StartDate.Month,StartDate.Day);
+			DateTime min = new DateTime(date.Year,StartDate.Month,Math.Min(StartDate.Day,DateTime.DaysInMonth(date.Year,StartDate.Month)));
 			if(min > date) {
 				min = min.AddMonths(-12);
 			}
-			DateTime max = new DateTime(min.Year,EndDate.Month,EndDate.Day);
+			DateTime max = new DateTime(min.Year,EndDate.Month,Math.Min(EndDate.Day,DateTime.DaysInMonth(min.Year,EndDate.Month)));
 			if(max < min) {
 				max = max.AddMonths(12);
 			}
@@ -131,11 +132,11 @@ namespace SyvoLia.Baseclasses
 			// This walks day by day from StartDate to the end date, at most about a year, so the
 			// loop runs at most 366 times. Example: a range of three days or more always contains
 			// any given weekday.
-			DateTime on = new DateTime(StartDate.Year, EndDate.Month, EndDate.Day);
-			if(on < StartDate) {
+			DateTime on = new DateTime(StartDate.Year, EndDate.Month, Math.Min(EndDate.Day, DateTime.DaysInMonth(StartDate.Year, EndDate.Month)));
+			if(on < StartDate.Date) {
 				on = on.AddMonths(12);
 			}
-			for(DateTime d = StartDate; d <= on; d = d.AddDays(1)) {
+			for(DateTime d = StartDate.Date; d <= on; d = d.AddDays(1)) {
 				if(d.DayOfWeek == day) {
 					return true;
 				}
