@@ -114,9 +114,8 @@ namespace SyvoLia.Baseclasses
                         currentPeriod = nextPeriod;
                         // Converts days to seconds. Example: 1.5 days gives 129600 seconds.
                         Hold(nearestPeriod * 3600 * 24);
-                        // Resets now to midnight of the stored start date, which keeps that date's
-                        // year rather than the year computed above.
-                        now = nextPeriod.StartDate.Add(-nextPeriod.StartDate.TimeOfDay);
+                        // Advances now to midnight of the next start computed above.
+                        now = now.AddDays(nearestPeriod);
                     }
 
                     // The end date is rewritten in place to the current year, or the next one if
@@ -148,10 +147,11 @@ namespace SyvoLia.Baseclasses
                         case 3:		// Method 3
                             // Become active immediatiatly and remain active until the period ends.
                             allowedToPerformTask = true;
-                            // Method 3 keeps work allowed for the whole remaining period. Now is
-                            // not advanced here.
-                            double timeTillEnd = (currentPeriod.EndDate - now).TotalSeconds;
+                            // Method 3 keeps work allowed for the whole remaining period, the end
+                            // date counting as a whole day.
+                            double timeTillEnd = (currentPeriod.EndDate.AddDays(1) - now).TotalSeconds;
                             Hold(timeTillEnd);
+                            now = currentPeriod.EndDate.AddDays(1);
                             allowedToPerformTask = false;
                             break;
 
@@ -185,7 +185,7 @@ namespace SyvoLia.Baseclasses
                 // time in seconds.
                 if (now.DayOfWeek <= times[current].Day)
                 {
-                    if (now.TimeOfDay.TotalSeconds <= times[current].TimeInDay) break;
+                    if (now.TimeOfDay.TotalSeconds <= times[current].TimeInDay * 3600) break;
                 }
             }
 
@@ -206,8 +206,8 @@ namespace SyvoLia.Baseclasses
                 {
                     current = 0;
                     // Wraps to the first entry of the next week by adding 604800 seconds, which is
-                    // 7 days. TimeInDay is multiplied by 3600, treating it as hours, while the
-                    // search above compared it to seconds.
+                    // 7 days. TimeInDay is multiplied by 3600, treating it as hours, as in the
+                    // search above.
                     timeDuration = ((int)times[0].Day - (int)now.DayOfWeek) * 86400 + 604800 + (times[0].TimeInDay * 3600 - now.TimeOfDay.TotalSeconds);
                 }
                 else
