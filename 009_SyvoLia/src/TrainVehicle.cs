@@ -176,6 +176,10 @@ namespace SyvoLia.Baseclasses
 			destLoc = LastActivityDone.GetTransportLoc(this.CurrentLocation);
 			bool topLayer;
 			reservedRockType = WorkLocation.GetRockAtLoc(false, -1, out topLayer);
+			if(reservedRockType == null)
+			{
+				reservedRockType = new RockInfo(LastActivityDone.TransportRock.RockType, 100);
+			}
 			int transportAlternative = LastActivityDone.GetTransportAlternative(reservedRockType.RockType);
 			// Room for a full train is reserved at the destination before loading starts. Every
 			// exit path below must give back whatever part of reservedAmountAtDest remains, which
@@ -218,6 +222,11 @@ namespace SyvoLia.Baseclasses
 						}
 						if(loadRock == null)
 						{
+							WorkLocation.ActivityDone(this, false, ID, LastActivityDone,true);
+							if(reservedAmountAtDest > 0)
+							{
+								reservedAmountAtDest -= destLoc.DecreaseReserved2Recieve(this.reservedRockType, reservedAmountAtDest);
+							}
 							return;
 						}
 					}
@@ -242,8 +251,9 @@ namespace SyvoLia.Baseclasses
 						// the same.
 						if(loadRock.RockType != reservedRockType.RockType || loadRock.RockSubType != reservedRockType.RockSubType)
 						{
+							long amountToMove = reservedAmountAtDest;
 							reservedAmountAtDest -= destLoc.DecreaseReserved2Recieve(reservedRockType, reservedAmountAtDest);
-							reservedAmountAtDest += destLoc.Reserve2RecieveAmount(loadRock, reservedAmountAtDest);
+							reservedAmountAtDest += destLoc.Reserve2RecieveAmount(loadRock, amountToMove);
 							reservedRockType = loadRock;
 						}
 
@@ -701,8 +711,8 @@ namespace SyvoLia.Baseclasses
 
 			if (UseFillFactor)
 				LeftAmount = LeftAmount * FillFactor / 100;
-			if (CurrentLoad.Amount > 0)
-				LeftAmount -= CurrentLoad.Amount % trammingCapacityPerWagon;
+			if (CurrentLoad.Amount > 0 && LeftAmount > 0)
+				LeftAmount -= CurrentLoad.Amount % LeftAmount;
 				
 			if(LeftAmount < 0)
 				LeftAmount = 0;
@@ -1296,6 +1306,8 @@ namespace SyvoLia.Baseclasses
 		public void NewLoadingTransportStatisticPeriod()
 		{
 			// Needs lTStatistic, which Init creates only when a settings option is active.
+			if(lTStatistic == null)
+				return;
 			lTStatistic.NewStatisticsPeriod(LTStatisticSettings.StatTypeEnum.DumpAmount, 0);
 			lTStatistic.NewStatisticsPeriod(LTStatisticSettings.StatTypeEnum.HauledAmount, 0);
 		}
