@@ -111,8 +111,8 @@ namespace SyvoLia.Baseclasses
                     RockInfo tempCurrentLoad = null;
                     // In state Loading2 the rock comes from a loader, not from the location: only
                     // a waiting loader with rock aboard and no locks counts. If there is none,
-                    // Work returns here, before ActivityDone and before the destination
-                    // reservation is released.
+                    // Work ends the activity, releases the destination reservation and returns
+                    // here.
                     if (WorkLocation.Loc.State == LocationStateEnum.Loading2)
                     {
                         //Search a loader at the location which waits with load and has no locks
@@ -135,6 +135,11 @@ namespace SyvoLia.Baseclasses
                         if (tempCurrentLoad == null)
                         {
                             //If we found no loader waiting and not locks ->there is no load
+                            WorkLocation.Loc.ActivityDone(this, false, ID, LastActivityDone.ActivityStatus);
+                            if (ReservedAmountAtDest > 0)
+                            {
+                                ReservedAmountAtDest -= this.LoadingTransportStatus.DestinationLocationForLoadingAndTransport.DecreaseReserved2Recieve(ReservedRockType, ReservedAmountAtDest);
+                            }
                             return;
                         }
                     }
@@ -164,11 +169,13 @@ namespace SyvoLia.Baseclasses
                         // reserved, the reservation is moved to the new rock. The amount is
                         // released first and then re-reserved, so the total booked at the
                         // destination never counts both rock types at once.
-                        if (tempCurrentLoad.RockType != ReservedRockType.RockType
+                        if (ReservedRockType == null
+                         || tempCurrentLoad.RockType != ReservedRockType.RockType
                          || tempCurrentLoad.RockSubType != ReservedRockType.RockSubType)
                         {
+                            long tmpReservedAmount = ReservedAmountAtDest;
                             ReservedAmountAtDest -= this.LoadingTransportStatus.DestinationLocationForLoadingAndTransport.DecreaseReserved2Recieve(ReservedRockType, ReservedAmountAtDest);
-                            ReservedAmountAtDest += this.LoadingTransportStatus.DestinationLocationForLoadingAndTransport.Reserve2RecieveAmount(tempCurrentLoad, ReservedAmountAtDest);
+                            ReservedAmountAtDest += this.LoadingTransportStatus.DestinationLocationForLoadingAndTransport.Reserve2RecieveAmount(tempCurrentLoad, tmpReservedAmount);
                             ReservedRockType = tempCurrentLoad;
                         }
                         if (WorkLocation.Loc.CurrentActivityStatus.MasterVehiclesNeeded > 0)
@@ -336,7 +343,7 @@ namespace SyvoLia.Baseclasses
                     }
                 }
             }
-            // ActivityDone always runs, except on the early returns above. The leftover
+            // ActivityDone always runs, except on the first early return above. The leftover
             // reservation is released afterwards, covering turns on which nothing was dumped.
             WorkLocation.Loc.ActivityDone(this, false, ID, LastActivityDone.ActivityStatus);            
             if (ReservedAmountAtDest > 0)
@@ -457,8 +464,8 @@ namespace SyvoLia.Baseclasses
             if (TheVehicle.UseFillFactor)
                 result = result * fillFactor / 100;
 
-            if (CurrentLoad.Amount > 0)
-                result -= CurrentLoad.Amount % trainTheVeh.TrammingCapacityPerWagon;
+            if (CurrentLoad.Amount > 0 && result > 0)
+                result -= CurrentLoad.Amount % result;
 
             if (result < 0)
                 result = 0;
