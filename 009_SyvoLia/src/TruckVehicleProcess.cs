@@ -562,6 +562,8 @@ namespace SyvoLia.Baseclasses
                 this.currentLocation = fromLoc;  // Set the current location to the shovel location so that dump time is calculated correctly
 
                 // Add a dummy amount on the truck to make the "To time" calculations correct when calculating production
+                RockTypeEnum savedRockType = CurrentLoad.RockType;
+                long savedAmount = CurrentLoad.Amount;
                 CurrentLoad.AddAmount( 1000 );
                 CurrentLoad.RockType = RockTypeEnum.Overburden;
                 // The third argument true asks Travel for an estimate only, so the vehicle is not
@@ -577,6 +579,8 @@ namespace SyvoLia.Baseclasses
                 CurrentLoad.FetchAmount( CurrentLoad.Amount );
                 this.currentLocation = toLoc;  // Set the current location to the dump location for the way back
                 travelTime += Travel(fromLoc, null, true).TravelTime;
+                CurrentLoad.AddAmount( savedAmount );
+                CurrentLoad.RockType = savedRockType;
                 this.currentLocation = oldLoc;  // Set the location back again so that actual times are still executed seriously
 
                 // One turnaround at the loading end and one at the dump end.
@@ -1109,7 +1113,7 @@ namespace SyvoLia.Baseclasses
                 {
                     // The truck is tied to the loader last seen at the new location, but only
                     // while a loader is working there.
-                    if (value != null && value.Activity.MasterVehiclesWorking > 0 && value.Loc.LastMasterVehicleWorkingAtLoc != null )
+                    if (value != null && activity.MasterVehiclesWorking > 0 && value.Loc.LastMasterVehicleWorkingAtLoc != null )
                     {
                         AssignedToLoaderID = value.Loc.LastMasterVehicleWorkingAtLoc.ID;
                     }
