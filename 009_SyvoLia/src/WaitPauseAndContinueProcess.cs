@@ -101,13 +101,13 @@ namespace SyvoLia.Baseclasses
                 if (!(terminated = Terminated))
                 {
                     // nothing in, wait
-                    if (ObjectList.Count == 0)
+                    if ((ObjectList.Count == 0) || !m_Enabled)
                     {
                         olWait.Wait(this);
                     }
 
                     // may happen when wait is activated after new entry into the list
-                    if (ObjectList.Count != 0)
+                    if ((ObjectList.Count != 0) && m_Enabled)
                     {
                         ProcessObject = true;
                         oi = ObjectList[0];
@@ -119,7 +119,7 @@ namespace SyvoLia.Baseclasses
                             Hold(oi.SimulationEventTime - Simulator.Instance.CurrentSimulationTime);
                         }
 
-                        if (ProcessObject)
+                        if (ProcessObject && m_Enabled)
                         {
                             // remove from top of list
                             ObjectList.RemoveAt(0);
@@ -253,6 +253,7 @@ namespace SyvoLia.Baseclasses
             PausedObjectList.Clear();
             InactiveObjectList.Clear();
             olWait.Clear();
+            ProcessObject = false;
         }
 
         /// <summary>
