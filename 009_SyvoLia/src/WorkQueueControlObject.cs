@@ -82,7 +82,7 @@ namespace SyvoLia.Baseclasses
     /// </summary>
     public bool AddObject(IControlledObject obj)
     {
-      if (ControlledObjects.Count == maximumCapacity)
+      if (ControlledObjects.Count >= maximumCapacity)
         return false;
       ControlledObjects.Add(obj);
       return true;
