@@ -215,8 +215,25 @@ namespace SimStat
 
 		private void bnOK_Click(object sender, System.EventArgs e)
 		{
+			double w;
+			try
+			{
+				w = Convert.ToDouble(textWeight.Text);
+			}
+			catch (FormatException)
+			{
+				this.DialogResult = DialogResult.None;
+				textWeight.Focus();
+				return;
+			}
+			catch (OverflowException)
+			{
+				this.DialogResult = DialogResult.None;
+				textWeight.Focus();
+				return;
+			}
 			Param.sign = rbnPositive.Checked;
-			Param.weight = Convert.ToDouble(textWeight.Text);
+			Param.weight = w;
 			Param.rev = cbReverse.Checked;
 		}
 	}
