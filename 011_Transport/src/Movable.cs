@@ -164,7 +164,7 @@ namespace Transport {
             }
 
             this.SetPosition(direction, distination, 0.0);
-            return this.Travel(distance - stay);
+            return this.Wander(distance - stay);
         }
 
         public void ReachDestination() {
@@ -179,7 +179,7 @@ namespace Transport {
 
         public void ReachDestination(Vertex origin, Vertex destination) {
             if(this.RouteChanged(origin, destination)) this.Init(origin, destination);
-            this.ReachDestination();
+            if(route != null) this.ReachDestination();
         }
 
         public void SetPosition(Vertex basePos, Vertex direction, double distance) {
