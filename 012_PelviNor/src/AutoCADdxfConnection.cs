@@ -35,7 +35,7 @@ namespace PelviNor
 
                 if (Path.GetExtension(fileName).ToLower() != FileFormatSuffix)
                 {
-                    return sectionList;
+                    continue;
                 }
 
                 SectionData section = handler.CreateSection() as SectionData;
