@@ -196,9 +196,9 @@ namespace PelviNor {
 			Section parse = new Section(null, null);
 			parse.SetGraph(edges);
 			double[][] mark = parse.GetBounds();
-			// Unlike display, this has no guard for a graph with no bounds.
-			double[] anchor = mark[0];
-			double[] apex = mark[1];
+			// An empty graph yields a padded box around the origin, as in display.
+			double[] anchor = (mark == null) ? new double[]{0, 0, 0} : mark[0];
+			double[] apex = (mark == null) ? new double[]{0, 0, 0} : mark[1];
 			// Slightly outside the bounds so not on 3D view clipping plane
 			for (int a = 0; a < 3; a++) {
 				anchor[a] -= padding;
