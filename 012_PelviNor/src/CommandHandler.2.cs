@@ -352,6 +352,11 @@ namespace PelviNor
             sceneGraph.GetSelection().GetSections().Add(section);
             Graph[] newGraph =
                 sceneGraph.GetGraphElements(sceneGraph.GetSelection().GetSections());
+            if (newGraph.Length == 0)
+            {
+                sceneGraph.GetSelection().GetSections().Remove(section);
+                return;
+            }
             Section target = sceneGraph.GetSectionAt(newGraph);
             section = CreateSection(target);
             // newGraph must not be empty. Its first element starts the section and AppendSection
