@@ -429,7 +429,7 @@ namespace PelviNor
 				// This loop leaves overrideLayerFilter true only when every layer is enabled, or
 				// when there are no layers. For example, [true, false, true] gives false after the
 				// second entry. Filtering is applied only in that false case.
-				for (int j = 0; j < layers.Length && overrideLayerFilter != false; overrideLayerFilter = layers[j].Enabled, j++) { }
+				for (int j = 0; layers != null && j < layers.Length && overrideLayerFilter != false; overrideLayerFilter = layers[j].Enabled, j++) { }
 				if (!overrideLayerFilter)
 				{
 					for (int j = 0; j < layers.Length; j++)
@@ -448,7 +448,7 @@ namespace PelviNor
 				// With an unfiltered import, every listed layer becomes a section.
 				if (layersAsSections)
 				{
-					if (overrideLayerFilter)
+					if (overrideLayerFilter && layers != null)
 					{
 						for (int i = 0; i < layers.Length; i++)
 						{
