@@ -217,8 +217,8 @@ namespace PelviNor
         {
             switch (profileType)
             {
-                case SectionProfileTypeEnum.Animation: SceneGraph.SectionDevelopedAnimation.ProfileID = (int)graphics; break;
-                case SectionProfileTypeEnum.PostAnimation: SceneGraph.SectionUndevelopedAnimation.ProfileID = (int)graphics; break;
+                case SectionProfileTypeEnum.Animation: SceneGraph.SectionUndevelopedAnimation.ProfileID = (int)graphics; break;
+                case SectionProfileTypeEnum.PostAnimation: SceneGraph.SectionDevelopedAnimation.ProfileID = (int)graphics; break;
                 case SectionProfileTypeEnum.Design: SceneGraph.SectionUndevelopedDesign.ProfileID = (int)graphics; break;
                 case SectionProfileTypeEnum.PostDesign: SceneGraph.SectionDevelopedDesign.ProfileID = (int)graphics; break;
             }
@@ -389,8 +389,11 @@ namespace PelviNor
                 // Zoom factor is view height over frame height, e.g. a 150-pixel frame in a
                 // 600-pixel view zooms by 4. Since the frame already matches the view aspect,
                 // height alone sets the scale.
-                double ratio = Math.Abs(currentView.ClientSize.Height / (double)mouseTracker.Height);
-                currentView.ZoomBy(ratio);
+                if (mouseTracker.Height != 0)
+                {
+                    double ratio = Math.Abs(currentView.ClientSize.Height / (double)mouseTracker.Height);
+                    currentView.ZoomBy(ratio);
+                }
 			}
 			Area area = (Area)currentView.GetGraphics(ViewFeatures.Area);
 			area.SetVisible(false);
