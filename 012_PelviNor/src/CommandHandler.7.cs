@@ -224,8 +224,9 @@ namespace PelviNor
                 {
                     System.Console.WriteLine("end path at: " + vertex.Handle);
                     Vertex target = (Vertex)this.vertices[0];
-                    // The start vertex is never removed from vertices here, so every later click
-                    // routes again from the same start.
+                    // The start vertex is removed from vertices here, so the next click begins a
+                    // new path.
+                    this.vertices.Clear();
                     Route route = Route.ShortestPath(target, vertex);
                     if (route != null)
                     {
@@ -802,12 +803,12 @@ namespace PelviNor
                     }
                 }
 
-                // Every scene section with the same ID is flagged, not only this instance.
+                // Every scene section with the same ID is flagged or unflagged, not only this instance.
                 for (int i = 0; i < this.sceneGraph.GetSections().Count; i++)
                 {
                     if (this.sceneGraph.GetSection(i).ID == selected.ID)
                     {
-                        this.sceneGraph.GetSection(i).Selected = true;
+                        this.sceneGraph.GetSection(i).Selected = !multipleSelect || existing < 0;
                     }
                 }
             }
