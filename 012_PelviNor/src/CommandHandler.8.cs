@@ -516,7 +516,7 @@ namespace PelviNor
       // Next, reroute vertices closer to the fork from the second Edge to the first
       int count = gaps.Count;
       for ( int i = index + 1; i < count; i++ ) {
-        Edge e = (Edge)vertices[i];
+        Edge e = (Edge)gaps[i];
         if ( e.IsVisible() ) {
           Vertex t = e.Begin;
           // Only vertices with no section that still hang off the first edge are rerouted. Their
