@@ -771,6 +771,12 @@ namespace PelviNor
                                 || subclass.Equals(tag_3D_polyline_subclass) || subclass.Equals(tag_polyface_mesh_subclass))
                             {
                                 ArrayList entity = new ArrayList();
+                                int flags;
+                                if (int.TryParse(kind, out flags) && !kind.Equals(tag_polygon_mesh) && !kind.Equals(tag_closed_polygon_mesh))
+                                {
+                                    if ((flags & 64) != 0) kind = "64";
+                                    else if ((flags & 16) == 0) kind = (flags & 9).ToString();
+                                }
                                 // Flags 1 and 9 both include the closed bit, so the last vertex is
                                 // linked back to the first.
                                 bool isClosed = (kind.Equals("1") || kind.Equals("9"));
@@ -907,10 +913,11 @@ namespace PelviNor
                                 }
                                 else
                                 {
-                                    // An unknown flag falls through to break and the label scan
-                                    // goes on, so this entity can end up taking a later entity's
-                                    // data.
+                                    // An unknown flag skips the vertex sequence and gives an
+                                    // empty list.
                                     Console.WriteLine("Unhandled polyline flag: " + kind);
+                                    while (ReadVertex() != null) { }
+                                    return entity;
                                 }
                             }
                             break;
