@@ -139,8 +139,8 @@ namespace PelviNor
         private class DCADFile
         {
             public string path = null;
-            public List<DCADPolyline> PolylineList;
-            public List<DCADPolyface> PolyfaceList;
+            public List<DCADPolyline> PolylineList = new List<DCADPolyline>();
+            public List<DCADPolyface> PolyfaceList = new List<DCADPolyface>();
         }
 
         private class DCADPolyface
@@ -466,8 +466,7 @@ namespace PelviNor
             reader.Close();
 
             outputFile.path = file;
-            // An empty file leaves PolylineList or PolyfaceList null, and callers that read them
-            // straight away will fail.
+            // An empty file leaves PolylineList or PolyfaceList as empty lists.
             if (centrelineList.Count > 0)
                 outputFile.PolylineList = centrelineList;
             if (faceList.Count > 0)
@@ -1172,11 +1171,13 @@ namespace PelviNor
 
 
         /// <summary>
-        /// Moves onto the element's text node; an empty element returns "" and leaves the reader
-        /// one node further on.
+        /// Moves onto the element's text node; a self-closing element returns "" and leaves the
+        /// reader where it is.
         /// </summary>
         private string ReadString(XmlTextReader reader)
         {
+            if (reader.IsEmptyElement)
+                return "";
             reader.Read();
             string str;
             if (reader.NodeType == XmlNodeType.Text)
