@@ -189,10 +189,14 @@ namespace PelviNor
 			this.auto_size == other.auto_size &&
 			this.absolute_size == other.absolute_size
 			);
-			// grid_centre and visible_grid must be non-null, and the other grid's arrays at least
-			// as long as this grid's; otherwise this loop throws.
-			for (int i=0; i < this.grid_centre.Length; i++) {
-				result = result && this.grid_centre[i] == other.grid_centre[i];
+			// A null grid_centre only matches another null one. visible_grid must be non-null,
+			// and the other grid's arrays at least as long as this grid's; otherwise a loop throws.
+			if (this.grid_centre == null || other.grid_centre == null) {
+				result = result && this.grid_centre == other.grid_centre;
+			} else {
+				for (int i=0; i < this.grid_centre.Length; i++) {
+					result = result && this.grid_centre[i] == other.grid_centre[i];
+				}
 			}
 			for (int i=0; i < this.visible_grid.Length; i++) {
 				result = result && this.visible_grid[i] == other.visible_grid[i];
