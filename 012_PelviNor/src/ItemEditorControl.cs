@@ -101,6 +101,12 @@ namespace PelviNor
             // With the designer sizes, 712 - 232 leaves a 480-wide view.
             viewPanel.Size = new System.Drawing.Size(Width - itemPropertyControl.Width, Height);
             itemPropertyControl.Location = new System.Drawing.Point(viewPanel.Right, 0);
+            if (itemPropertyControl.Parent is Form)
+            {
+              Form separateForm = itemPropertyControl.Parent as Form;
+              separateForm.Controls.Remove(itemPropertyControl);
+              separateForm.Close();
+            }
             if (!Controls.Contains(itemPropertyControl))
             {
               Controls.Add(itemPropertyControl);
@@ -123,6 +129,7 @@ namespace PelviNor
             itemPropertyControl.Dock = DockStyle.Fill;
             // A new window is made on every switch to Separate, even when already separate.
             Form form = CreateForm("Item properties", itemPropertyControl);
+            form.FormClosed += delegate { form.Controls.Remove(itemPropertyControl); };
             form.Show();
             break;
         }
