@@ -420,6 +420,13 @@ namespace PelviNor
 					currLink = linkList[i];
                          fxsString2 = null;
                          fxsString = null;
+
+                         // An end segment that cannot be placed drops the link in the same way.
+                         if (currLink.Point2Obj.Segment[0] != 'D' && currLink.Point2Obj.Segment[0] != 'F' && currLink.Point2Obj.Segment[0] != 'S')
+                         {
+                              linkList.RemoveAt(i--);
+                              continue;
+                         }
                          
                          // Search for the string object with the specified string ID
                          if(currLink.Point1Obj.Segment[0] == 'D')
@@ -460,6 +467,16 @@ namespace PelviNor
                          // Store references to the points in the connected objects
                          currLink.Point1Obj = fxsPt;
                          currLink.Point2Obj = fxsPt2;
+				}
+
+				// An end point inside a string is represented by the point after it, which stays
+				// with the piece that starts at the break once the string is split.
+				for (int i = 0; i < linkList.Count; i++)
+				{
+					M24DPoint endPt = linkList[i].Point2Obj;
+					int k = endPt.StringObj.Points.IndexOf(endPt);
+					if (k > 0 && k < endPt.StringObj.Points.Count - 1)
+						linkList[i].Point2Obj = endPt.StringObj.Points[k + 1];
 				}
 			}
 			catch(Exception e)
