@@ -102,8 +102,8 @@ namespace PelviNor
 				PolyGraphics pg = (PolyGraphics)profile;
 				// Two instances are equal only when the edge layers match and the vertex layers
 				// match.
-				return pg.layer1.equals(layer1)
-					   && pg.layer2.equals(layer2);
+				return (pg.layer1 == null ? layer1 == null : layer1 != null && pg.layer1.equals(layer1))
+					   && (pg.layer2 == null ? layer2 == null : layer2 != null && pg.layer2.equals(layer2));
 			} else
 				return false;
 		}
