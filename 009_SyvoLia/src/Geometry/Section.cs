@@ -843,7 +843,7 @@ namespace SyvoLia.Baseclasses
 			{
 				Edge e = (Edge) starting_point.connections[i];
 				if(ordered.Contains(e))
-					ordered.Add(starting_point);
+					continue;
 				else if(graph.Contains(e))
 				{
 					iter.Open(e);
@@ -1164,7 +1164,6 @@ namespace SyvoLia.Baseclasses
 				}
 
 				writer.Write(-1.0);
-				writer.Write(false);
 			}
 			else
 			{
