@@ -209,7 +209,7 @@ namespace PelviNor {
 
 		public ArrayList GetSegments(bool update) {
 			ArrayList s = GetSegments();
-			if (update)
+			if (update && IsSegmented())
 				updateSegments();
 			return s;
 		}
