@@ -43,8 +43,8 @@ namespace SyvoLia.Baseclasses
 		public void SetMinID(int ID) 
 		{
 			// Only ever raises NextID, so IDs read from a file are not handed out again. Loading
-			// ID 7 makes the next ID 8. Zero, negative or lower IDs change nothing.
-			if (ID > 0 && ID >= NextID)
+			// ID 7 makes the next ID 8. Negative or lower IDs change nothing.
+			if (ID >= 0 && ID >= NextID)
 				NextID = ID+1;
 		}
 
