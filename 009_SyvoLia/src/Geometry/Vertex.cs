@@ -407,9 +407,9 @@ namespace SyvoLia.Baseclasses
 			}
 			catch
 			{
-				// A read failure is only logged, leaving coord and connectionIDs partly set and
+				// A read failure is passed on, since coord and connectionIDs may be partly set and
 				// the stream position unknown.
-				System.Console.WriteLine("jh");
+				throw;
 			}
 		}
 
