@@ -26,7 +26,7 @@ namespace PelviNor
 
         public override void MouseMoved(object sender, MouseEventArgs e)
         {
-            // currentView is set only by MouseLeftPressed, so a move or wheel event before the
+            // currentView is set only by MouseLeftPressed, so a move event before the
             // first left press has no view to work on.
             int[] pos = currentView.GetWinPosition(e.X, e.Y);
             switch (state)
@@ -147,6 +147,7 @@ namespace PelviNor
 
         public override void MouseWheelMoved(object sender, MouseEventArgs e)
         {
+            ViewPanel currentView = (ViewPanel)sender;
             int[] pos = currentView.GetWinPosition(e.X, e.Y);
 
             // One wheel notch reports a Delta of 120. Integer division drops partial notches, so a
