@@ -1254,7 +1254,7 @@ namespace SyvoLia.Baseclasses
             if (shift == null)
             {
                 if (ShiftSchedule != null)
-                    Simulator.Instance.ShiftProcess.RemoveShift(shift);
+                    Simulator.Instance.ShiftProcess.RemoveShift(ShiftSchedule);
 
                 ShiftSchedule = null;
             }
