@@ -48,7 +48,8 @@ namespace SyvoLia.Baseclasses
                 {
                     double diff = hour - PMUpperLimitSeconds[pmIndex];
                     for (int p = pmIndex + 1; p < schedules.Length && PMUpperLimitSeconds[p] >= 0; p++)
-                        PMUpperLimitSeconds[p] += diff;
+                        if (PMUpperLimitSeconds[p] > 0)
+                            PMUpperLimitSeconds[p] += diff;
                 }
             }
             PMUpperLimitSeconds[pmIndex] = hour;
