@@ -215,7 +215,8 @@ namespace SyvoLia.Baseclasses
                     double hourDif = hour - PMUpperLimitSeconds[pmIndex];  // diff to value before setting
                     // Increase all other active max values by the diff below the next active index
                     for (int p = pmIndex + 1; p < PMSchedules.Count && PMUpperLimitSeconds[p] >= 0; p++)
-                        PMUpperLimitSeconds[p] += hourDif;
+                        if (PMUpperLimitSeconds[p] > 0)
+                            PMUpperLimitSeconds[p] += hourDif;
                 }
             }
             PMUpperLimitSeconds[pmIndex] = hour;
