@@ -33,5 +33,16 @@ namespace SyvoLia.Tests
                 sum += times.GetNextValue();
             Assert.InRange(sum / 20000, 2.5, 3.5);
         }
+
+        // With no PM queued the vehicle's PM schedules answer 0 and start nothing, each time they are asked.
+        [Fact]
+        public void PMSchedulesWithNothingQueuedCanBeAskedAgain()
+        {
+            PMScheduleMultiProcess schedules = new PMScheduleMultiProcess(new PMScheduleMulti());
+            Assert.Equal(0, schedules.Time4LastPM());
+            Assert.Equal(0, schedules.Time4LastPM());
+            schedules.Start2DoPM(null);
+            schedules.Start2DoPM(null);
+        }
     }
 }
