@@ -605,7 +605,7 @@ namespace SyvoLia.Baseclasses
                     wantedDay += 24 * 3600;
                     firstDay = false;
                 }
-            } while (lastIndex != index || lastDayNo != day % 7);
+            } while (day <= lastDayNo + 7);
 
             // as 
             // 1) excess contains the time in the day, eg turn 3 at around 16.32
