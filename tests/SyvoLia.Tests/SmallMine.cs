@@ -187,6 +187,37 @@ namespace SyvoLia.Tests
             Assert.True(mine.Hauled > hauled);
         }
 
+        /// <summary>
+        /// A weekly production plan of 700 kg a week, taken up by a run that starts at 06:00 (a plan from midnight, or
+        /// a flexible plan whose weeks start then): 100 kg go out on each day, at the start and at each later midnight.
+        /// </summary>
+        [Theory]
+        [InlineData(PeriodTypeEnum.Repeating)]
+        [InlineData(PeriodTypeEnum.Flexible)]
+        public void WeeklyProductionPlanFromSixSendsADaysAmountEachDay(PeriodTypeEnum periodType)
+        {
+            SmallMine mine = new SmallMine(8);
+            mine.Sim.RockProfiles = new RockProfileList();
+            ProductionPlanData plan = new ProductionPlanData { Startdate = mine.StartDate.Date, Enddate = mine.StartDate.Date.AddDays(13), IntervalLength = ReportLengthEnum.OneWeek, PeriodType = periodType };
+            plan.RockTypesInProductionPlan.Add(new RockTypeInfo(RockTypeEnum.Ore) { ProductionData = new List<long> { 700, 700 } });
+            List<string> sent = new List<string>();
+            ProductionPlanProcess process = new ProductionPlanProcess(plan);
+            process.Callback = (type, amount, rp, rock) => { if (type == ProductionPlanProcess.SignalType.NewAmount) sent.Add("day " + (mine.Sim.CurrentSimulationDate - mine.StartDate.Date).Days + ": " + amount); };
+            Simulator.SimulationStateChangedDelegate arm = null;
+            arm = (s, id, msg) =>
+            {
+                if (s != SimulationStateEnum.Running)
+                    return;
+                Simulator.SimulationStateChangedEvent -= arm;
+                process.UnTerminate();
+                process.Activate();
+            };
+            Simulator.SimulationStateChangedEvent += arm;
+            mine.Run(8);
+            mine.WaitForEnd();
+            Assert.Equal(Enumerable.Range(0, 9).Select(day => "day " + day + ": 100"), sent);
+        }
+
         [Fact]
         public void FailingProcessEndsTheRunWithError()
         {
