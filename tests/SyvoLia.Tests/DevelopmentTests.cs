@@ -162,6 +162,27 @@ namespace SyvoLia.Tests
         }
 
         /// <summary>
+        /// A blast time of 12:00 on the general settings' blast times page, which stores it in seconds after midnight: each
+        /// round is blasted at noon, so a run of two days from 06:00 does two rounds.
+        /// </summary>
+        [Fact]
+        public void FaceIsBlastedAtTheBlastTimeOfTheDay()
+        {
+            SmallMine mine = new SmallMine(2);
+            ModelDataHolder model = DevelopmentModel(mine);
+            GeneralSettings.BlastTimes.SetBlastTimes(new[] { new BlastInfo("12:00", null) });
+            try
+            {
+                DevelopmentSectionData dev = Run(mine, model, 2);
+                Assert.Equal(2, dev.TotalActivityCyclesDone);
+            }
+            finally
+            {
+                GeneralSettings.BlastTimes.SetBlastTimes(null);
+            }
+        }
+
+        /// <summary>
         /// A start delay of 72 h (constant, in seconds) on the drift's Development page: drilling starts 72 h into the run.
         /// </summary>
         [Fact]
