@@ -92,7 +92,7 @@ namespace SyvoLia.Baseclasses
                             currentPeriod = (TimeSchedulePeriod)TheSchedule.Periods[i];
                             // Only month and day of the start are used, so periods repeat every
                             // year. A start already passed this year is moved to next year.
-                            DateTime nextPeriodStart = new DateTime(now.Year, currentPeriod.StartDate.Month, currentPeriod.StartDate.Day);
+                            DateTime nextPeriodStart = new DateTime(now.Year, currentPeriod.StartDate.Month, Math.Min(currentPeriod.StartDate.Day, DateTime.DaysInMonth(now.Year, currentPeriod.StartDate.Month)));
                             if (nextPeriodStart < now)
                             {
                                 nextPeriodStart=nextPeriodStart.AddMonths(12);
@@ -120,7 +120,7 @@ namespace SyvoLia.Baseclasses
 
                     // The end date is rewritten in place to the current year, or the next one if
                     // it has already passed, which changes the shared period object.
-                    currentPeriod.EndDate = new DateTime(now.Year, currentPeriod.EndDate.Month, currentPeriod.EndDate.Day);
+                    currentPeriod.EndDate = new DateTime(now.Year, currentPeriod.EndDate.Month, Math.Min(currentPeriod.EndDate.Day, DateTime.DaysInMonth(now.Year, currentPeriod.EndDate.Month)));
                     if (currentPeriod.EndDate < now)
                     {
                         currentPeriod.EndDate = currentPeriod.EndDate.AddMonths(12);
@@ -192,7 +192,7 @@ namespace SyvoLia.Baseclasses
             // Skips the entire period when the next allowed day is not part of it.
             if (!currentPeriod.AlwaysRun && current < times.Count && !currentPeriod.ContainsDay(times[current].Day))
             {
-                DateTime nextSchedule = new DateTime(now.Year, currentPeriod.EndDate.Month, currentPeriod.EndDate.Day);
+                DateTime nextSchedule = new DateTime(now.Year, currentPeriod.EndDate.Month, Math.Min(currentPeriod.EndDate.Day, DateTime.DaysInMonth(now.Year, currentPeriod.EndDate.Month)));
                 if (nextSchedule < now) nextSchedule = nextSchedule.AddMonths(12);
                 timeDuration = (nextSchedule - now).TotalSeconds;
                 Hold(timeDuration);
