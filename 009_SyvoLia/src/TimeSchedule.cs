@@ -214,7 +214,7 @@ namespace SyvoLia.Baseclasses
 							// pushes it to next year once it has passed. Example: with now on 10
 							// Nov and a start of 1 Mar, it waits for 1 Mar next year, about 111
 							// days.
-							DateTime max = new DateTime(now.Year, currentPeriod.StartDate.Month,currentPeriod.StartDate.Day);
+							DateTime max = new DateTime(now.Year, currentPeriod.StartDate.Month,Math.Min(currentPeriod.StartDate.Day,DateTime.DaysInMonth(now.Year,currentPeriod.StartDate.Month)));
 							if(max < now) {
 								max = max.AddMonths(12);
 							}
@@ -236,7 +236,7 @@ namespace SyvoLia.Baseclasses
 							Simulator.Instance.CurrentSimulationTime);
 					}
 					// here, currentPeriod != null and current time is within "periodic time records"
-					currentPeriod.EndDate = new DateTime(now.Year,currentPeriod.EndDate.Month,currentPeriod.EndDate.Day);
+					currentPeriod.EndDate = new DateTime(now.Year,currentPeriod.EndDate.Month,Math.Min(currentPeriod.EndDate.Day,DateTime.DaysInMonth(now.Year,currentPeriod.EndDate.Month)));
 					if(currentPeriod.EndDate < now) {
 						currentPeriod.EndDate = currentPeriod.EndDate.AddMonths(12);
 					}
@@ -348,7 +348,7 @@ namespace SyvoLia.Baseclasses
 			// If the next slot's weekday never falls within the period's dates, it waits until the
 			// end date and returns without signalling.
 			if(!currentPeriod.AlwaysRun && i<allTimes.Length && !currentPeriod.ContainsDay(allTimes[i].Day)) {
-				max = new DateTime(now.Year, currentPeriod.EndDate.Month,currentPeriod.EndDate.Day);
+				max = new DateTime(now.Year, currentPeriod.EndDate.Month,Math.Min(currentPeriod.EndDate.Day,DateTime.DaysInMonth(now.Year,currentPeriod.EndDate.Month)));
 				if(max < now) {
 					max = max.AddMonths(12);
 				}
