@@ -181,12 +181,10 @@ namespace SyvoLia.Baseclasses
 
             for (current = 0; current < times.Count; current++)
             {
-                // Finds the first allowed time at or after now, comparing by weekday and then by
-                // time in seconds.
-                if (now.DayOfWeek <= times[current].Day)
-                {
-                    if (now.TimeOfDay.TotalSeconds <= times[current].TimeInDay * 3600) break;
-                }
+                // Finds the first allowed time at or after now: a later weekday, or the same
+                // weekday at a later or equal time of day.
+                if (now.DayOfWeek < times[current].Day
+                 || (now.DayOfWeek == times[current].Day && now.TimeOfDay.TotalSeconds <= times[current].TimeInDay * 3600)) break;
             }
 
             // Skips the entire period when the next allowed day is not part of it.
