@@ -930,6 +930,8 @@ namespace SyvoLia.Baseclasses
                 currentLocation = fromLoc;
                 // A 1000 load is placed in the bucket temporarily so the outbound trip is timed at
                 // loaded speeds. It is removed before the empty return trip is timed.
+                RockTypeEnum savedRockType = CurrentLoad.RockType;
+                long savedAmount = CurrentLoad.Amount;
                 CurrentLoad.AddAmount(1000L);
                 CurrentLoad.RockType = RockTypeEnum.Ore;
 
@@ -945,6 +947,8 @@ namespace SyvoLia.Baseclasses
                 currentLocation = toLoc;
 
                 ret += this.Travel(fromLoc, null, true).TravelTime;
+                CurrentLoad.AddAmount(savedAmount);
+                CurrentLoad.RockType = savedRockType;
 
                 // The saved current location is restored, and nextLocation is set to it as well,
                 // so the trial trips leave no trace.
