@@ -44,5 +44,16 @@ namespace SyvoLia.Tests
             schedules.Start2DoPM(null);
             schedules.Start2DoPM(null);
         }
+
+        [Fact]
+        public void PeriodFrom29FebruaryIsActiveInALaterNonLeapYear()
+        {
+            TimeSchedulePeriod period = new TimeSchedulePeriod(true);
+            period.AlwaysRun = false;
+            period.StartDate = new DateTime(2024, 2, 29);
+            period.EndDate = new DateTime(2024, 3, 10);
+            Assert.True(period.IsActive(new DateTime(2025, 3, 5)));
+            Assert.False(period.IsActive(new DateTime(2025, 3, 11)));
+        }
     }
 }
