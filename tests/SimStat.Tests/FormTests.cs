@@ -49,5 +49,20 @@ namespace SimStat.Tests
 			Assert.Equal(2.5, output.weight);
 			Assert.True(output.rev);
 		}
+
+		[Fact]
+		public void NonNumericWeightKeepsSetOutFormOpenAndTheOutputUnchanged()
+		{
+			OutDataItem output = new OutDataItem("tons", 1);
+			SetOutForm form = new SetOutForm(output, "");
+			form.Show();
+			Application.DoEvents();
+			Field<RadioButton>(form, "rbnNegative").Checked = true;
+			Field<TextBox>(form, "textWeight").Text = "two";
+			Field<Button>(form, "bnOK").PerformClick();
+			Assert.Equal(DialogResult.None, form.DialogResult);
+			Assert.True(output.sign);
+			Assert.Equal(1.0, output.weight);
+		}
 	}
 }
