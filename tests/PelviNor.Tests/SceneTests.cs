@@ -130,6 +130,35 @@ namespace PelviNor.Tests
 			}
 		}
 
+		// A two-vertex POLYLINE with the given flag 70, then a LINE from (0,5) to (10,5).
+		private static string PolylineThenLineDxf(string flag)
+		{
+			return string.Join("\n", "0", "SECTION", "2", "ENTITIES",
+				"0", "POLYLINE", "8", "0", "66", "1", "10", "0", "20", "0", "30", "0", "70", flag,
+				"0", "VERTEX", "8", "0", "10", "0", "20", "0", "30", "0",
+				"0", "VERTEX", "8", "0", "10", "10", "20", "0", "30", "0",
+				"0", "SEQEND",
+				"0", "LINE", "8", "0", "10", "0", "20", "5", "30", "0", "11", "10", "21", "5", "31", "0",
+				"0", "ENDSEC", "0", "EOF") + "\n";
+		}
+
+		[Fact]
+		public void PolylineWithLinetypeFlagLeavesTheNextLineAlone()
+		{
+			DXFReader reader = new DXFReader();
+			Assert.True(reader.Open(new StringReader(PolylineThenLineDxf("128")), null));
+			int colour;
+			System.Collections.Generic.List<Edge> edges = new System.Collections.Generic.List<Edge>();
+			System.Collections.ArrayList read;
+			while ((read = reader.ReadGraphicalObject(out colour)) != null)
+				foreach (object g in read)
+					if (g is Edge) edges.Add((Edge)g);
+			reader.Close();
+			Assert.Equal(2, edges.Count);
+			Assert.Equal(0, edges[0].Begin.Coord[1], 6);
+			Assert.Equal(5, edges[1].Begin.Coord[1], 6);
+		}
+
 		[Fact]
 		public void SceneSavedAndLoadedBack()
 		{
