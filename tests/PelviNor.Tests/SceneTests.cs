@@ -160,6 +160,28 @@ namespace PelviNor.Tests
 		}
 
 		[Fact]
+		public void ImportReadsTheDxfFileAfterAFileOfAnotherFormat()
+		{
+			SectionData template = new SectionData();
+			template.SetDrawingGraphics(new SectionGraphics(new Line()));
+			SceneGraph.SectionUndevelopedDesign = template;
+			string path = Path.Combine(Path.GetTempPath(), "import-" + System.Guid.NewGuid() + ".dxf");
+			try
+			{
+				File.WriteAllText(path, PolylineThenLineDxf("0"));
+				ImportData import = new ImportData(ImportData.Format.AutoCADdxf, true) { FileNames = new[] { "notes.txt", path } };
+				System.Collections.Generic.List<SectionData> sections = new AutoCADdxfConnection().OpenData(
+					import, new System.Collections.Generic.Dictionary<string, System.Guid>(), new CommandHandler(new SceneGraph()), null);
+				Assert.Single(sections);
+				Assert.Equal(Path.GetFileNameWithoutExtension(path), sections[0].Name);
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
+
+		[Fact]
 		public void SceneSavedAndLoadedBack()
 		{
 			SceneGraph scene = new SceneGraph();
