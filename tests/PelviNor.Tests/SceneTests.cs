@@ -250,6 +250,22 @@ namespace PelviNor.Tests
 		}
 
 		[Fact]
+		public void SetAsSectionWithNoVisibleLineSelectedAddsNoSection()
+		{
+			SceneGraph scene = new SceneGraph();
+			Section section = DrawPolyline(scene, new CommandHandler(scene));
+			foreach (Graph g in section.GetGraph())
+				if (g is Edge)
+				{
+					((Edge)g).SetVisible(false);
+					scene.GetSelection().AddGraph(g);
+				}
+			new CommandHandler(scene).SetAsSection();
+			Assert.Equal(1, scene.SectionCount);
+			Assert.Equal(0, scene.GetSelection().SectionCount);
+		}
+
+		[Fact]
 		public void DriveStartsAtTheEndNearestTheOrigin()
 		{
 			Network();
