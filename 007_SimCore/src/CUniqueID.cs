@@ -22,9 +22,9 @@ namespace SimCore
 
         public void SetMinID(int ID)
         {
-            // Zero or negative values and values below the counter are ignored, so the counter
-            // only moves upward here.
-            if (ID > 0 && ID >= NextID)
+            // Negative values and values below the counter are ignored, so the counter only
+            // moves upward here.
+            if (ID >= 0 && ID >= NextID)
             {
                 // Next ID handed out is one past the given value, e.g. SetMinID(41) makes GetID
                 // return 42.
