@@ -200,6 +200,16 @@ namespace PelviNor.Tests
 			Assert.Equal(8, loaded.GetGraph().Count);
 		}
 
+		[Fact]
+		public void ClosedLoopSectionAligns()
+		{
+			GraphList graph = Network();
+			Section loop = new Section("loop");
+			loop.SetGraph(graph);
+			Assert.True(loop.Align(a));
+			Assert.Equal(8, loop.GetGraph().Count);
+		}
+
 		// Draws (0,0)-(10,0)-(10,10) on a 200 x 100 plan view through the handler, as the
 		// listener does: press, move, click, move, click, click again on the same pixel.
 		private static Section DrawPolyline(SceneGraph scene, CommandHandler handler)
