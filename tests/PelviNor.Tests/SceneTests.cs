@@ -210,6 +210,14 @@ namespace PelviNor.Tests
 			Assert.Equal(8, loop.GetGraph().Count);
 		}
 
+		[Fact]
+		public void SectionCopyKeepsItsType()
+		{
+			Section shaft = new Section("shaft");
+			shaft.Type = SectionType.Shaft;
+			Assert.Equal(SectionType.Shaft, ((Section)shaft.InstanceOf()).Type);
+		}
+
 		// Draws (0,0)-(10,0)-(10,10) on a 200 x 100 plan view through the handler, as the
 		// listener does: press, move, click, move, click, click again on the same pixel.
 		private static Section DrawPolyline(SceneGraph scene, CommandHandler handler)
