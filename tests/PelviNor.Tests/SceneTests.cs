@@ -218,6 +218,23 @@ namespace PelviNor.Tests
 			Assert.Equal(SectionType.Shaft, ((Section)shaft.InstanceOf()).Type);
 		}
 
+		[Fact]
+		public void DeswikFileWithoutPolyfacesGivesNoBlocks()
+		{
+			string path = Path.Combine(Path.GetTempPath(), "scene3-" + System.Guid.NewGuid() + ".xml");
+			try
+			{
+				File.WriteAllText(path, "<?xml version=\"1.0\"?><Document/>");
+				ImportData import = new ImportData(ImportData.Format.DeswikCADxml, true);
+				import.FileNames = new[] { path };
+				Assert.Empty(new DeswikCADxmlConnection().OpenBlockData(import, null));
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
+
 		// Draws (0,0)-(10,0)-(10,10) on a 200 x 100 plan view through the handler, as the
 		// listener does: press, move, click, move, click, click again on the same pixel.
 		private static Section DrawPolyline(SceneGraph scene, CommandHandler handler)
