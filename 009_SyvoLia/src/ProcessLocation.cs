@@ -40,7 +40,7 @@ namespace SyvoLia.Baseclasses
 			while (DependentMasterObjects!=null&&!DependentMasterObjects.IsAllDoneForType(LinkActionTypeEnum.SignalActivate))
 				olLogic.Wait(this);
 
-			State = LocationStateEnum.Done;
+			State = LocationStateEnum.Idle;
 			// Input and output arrays are sized and filled only here. AddRock, ProcessRock and
 			// FreeAmount all index them, so they rely on Body having run first.
 			CurrentInAmount = new RockInfo[LocationDataForProcessLocation.InputRock.NumberOfRockTypes];
