@@ -136,6 +136,20 @@ namespace SyvoLia.Tests
             Assert.Equal(new[] { "Run@0", "Running@0", "ReadyForRestart@172800" }, states);
         }
 
+        // A process site in the layout sets itself up at the start, and the run goes on to its end.
+        [Fact]
+        public void ProcessSiteInTheLayoutLeavesTheRunGoing()
+        {
+            SmallMine mine = new SmallMine(0.25);
+            ProcessLocation crusher = new ProcessLocation(new ProcessLocationData { Name = "crusher", OutputLocationIDs = new Guid[0] });
+            mine.Sim.Layout.AddLocation(crusher);
+            mine.Sim.Layout.CreateDevSection(new SectionData(mine.Sim.Settings), crusher, mine.DumpPoint, DirectionEnum.OneWay, 100, Guid.Empty).SectionDone = true;
+            mine.Run(0.25);
+            mine.WaitForEnd();
+            Assert.Equal(SimulationFinishStateEnum.Ok, mine.Result);
+            Assert.True(mine.Received > 0);
+        }
+
         [Fact]
         public void LoaderFillsTheTruckThatHaulsToTheDumpPoint()
         {
