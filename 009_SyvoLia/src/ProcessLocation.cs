@@ -62,6 +62,9 @@ namespace SyvoLia.Baseclasses
 					OutputDestinationsAvailable[i] = true;
 				}
 			}
+			// With every output available the station is announced, as NewDestinationHasBecomeAvailable does.
+			if (Array.IndexOf(OutputDestinationsAvailable, false) < 0)
+				Simulator.Instance.Layout.DestLocationGotAvailable(this);
 
 			Cancel();
 		}
