@@ -136,18 +136,24 @@ namespace SyvoLia.Tests
             Assert.Equal(new[] { "Run@0", "Running@0", "ReadyForRestart@172800" }, states);
         }
 
-        // A process site in the layout sets itself up at the start, and the run goes on to its end.
+        // A process site (a crusher) takes the loading point's ore and passes it on to the dump point.
         [Fact]
-        public void ProcessSiteInTheLayoutLeavesTheRunGoing()
+        public void ProcessSiteTakesTheHaulAndPassesItOn()
         {
             SmallMine mine = new SmallMine(0.25);
-            ProcessLocation crusher = new ProcessLocation(new ProcessLocationData { Name = "crusher", OutputLocationIDs = new Guid[0] });
+            ProcessLocationData data = new ProcessLocationData { Name = "crusher", OutputLocationIDs = new[] { mine.DumpPoint.ID, mine.DumpPoint.ID } };
+            data.InputRock.RockEasyAmounts[0, 0] = 100;
+            data.OutputRock.RockEasyAmounts[0, 0] = 100;
+            ProcessLocation crusher = new ProcessLocation(data) { AllowedRockTypeToRecieve = new[] { true, true, false } };
             mine.Sim.Layout.AddLocation(crusher);
-            mine.Sim.Layout.CreateDevSection(new SectionData(mine.Sim.Settings), crusher, mine.DumpPoint, DirectionEnum.OneWay, 100, Guid.Empty).SectionDone = true;
+            mine.Sim.Layout.CreateDevSection(new SectionData(mine.Sim.Settings), mine.DumpPoint, crusher, DirectionEnum.OneWay, 100, Guid.Empty).SectionDone = true;
+            mine.LoadingPoint.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID = crusher.ID;
             mine.Run(0.25);
             mine.WaitForEnd();
             Assert.Equal(SimulationFinishStateEnum.Ok, mine.Result);
-            Assert.True(mine.Received > 0);
+            long crushed = crusher.StatisticTotalRecievedKilos[(int)RockTypeEnum.Ore];
+            Assert.InRange(crushed, 1, mine.Hauled);
+            Assert.Equal(crushed, mine.Received);
         }
 
         [Fact]
