@@ -102,8 +102,8 @@ namespace Extensions.Tests
 			}
 		}
 
-		[Fact]
-		public void DxfExportedAndImportedBack()
+		// The two lines of Draw, exported by the design export to a .dxf file; the editor they were drawn in is closed.
+		private static string ExportedDrawing()
 		{
 			Form form;
 			DeveloperGUI gui = Open(out form);
@@ -111,7 +111,15 @@ namespace Extensions.Tests
 			string file = System.IO.Path.GetTempFileName() + ".dxf";
 			RunWizard(gui.ManageTool(ManageToolInfo.DefinedTools.ExportDesign, ManageToolInfo.Action.SupportedFormatInfo).ExportFormats[0], file);
 			form.Close();
-			gui = Open(out form);
+			return file;
+		}
+
+		[Fact]
+		public void DxfExportedAndImportedBack()
+		{
+			string file = ExportedDrawing();
+			Form form;
+			DeveloperGUI gui = Open(out form);
 			RunWizard(gui.ManageTool(ManageToolInfo.DefinedTools.DXFDrawingImport, ManageToolInfo.Action.SupportedFormatInfo).ImportFormats[0], file);
 			Assert.Equal(2, gui.ModelContent.GetGraph().Count(g => g.Value is Edge));
 			form.Close();
@@ -122,13 +130,9 @@ namespace Extensions.Tests
 		[Fact]
 		public void CancelledImportAfterAnImportReadsNothing()
 		{
+			string file = ExportedDrawing();
 			Form form;
 			DeveloperGUI gui = Open(out form);
-			Draw(gui);
-			string file = System.IO.Path.GetTempFileName() + ".dxf";
-			RunWizard(gui.ManageTool(ManageToolInfo.DefinedTools.ExportDesign, ManageToolInfo.Action.SupportedFormatInfo).ExportFormats[0], file);
-			form.Close();
-			gui = Open(out form);
 			ImportExportFormat dxf = gui.ManageTool(ManageToolInfo.DefinedTools.DXFDrawingImport, ManageToolInfo.Action.SupportedFormatInfo).ImportFormats[0];
 			RunWizard(dxf, file);
 			ImportExportDataHolder holder = new ImportExportDataHolder();

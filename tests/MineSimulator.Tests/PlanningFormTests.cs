@@ -19,11 +19,8 @@ namespace MineSimulator.Tests
         public void LayoutEditorEditsTheModelsLayout()
         {
             SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
-            PlanningForm planning = new PlanningForm(modelInfo.ModelData, modelInfo.VisibleItemsLists) { Dock = DockStyle.Fill };
-            Form form = new Form { ClientSize = new System.Drawing.Size(800, 600) };
-            form.Controls.Add(planning);
-            form.Show();
-            Application.DoEvents();
+            Form form;
+            PlanningForm planning = Ribbon3DCommandsTests.Open(modelInfo, out form);
             DeveloperGUI gui = FindGui(planning);
             Assert.Same(modelInfo.ModelData.Layout, gui.ModelContent);
             ViewPanel view = gui.ModelView.GetViews()[0];
@@ -45,11 +42,8 @@ namespace MineSimulator.Tests
         public void ObjectsTabShowsTheDefaultColumns()
         {
             SimulationModelInfo modelInfo = new SimulationModelInfo(SimulationModelManager.CreateNewModel(Guid.Empty), "New model");
-            PlanningForm planning = new PlanningForm(modelInfo.ModelData, modelInfo.VisibleItemsLists) { Dock = DockStyle.Fill };
-            Form form = new Form { ClientSize = new System.Drawing.Size(800, 600) };
-            form.Controls.Add(planning);
-            form.Show();
-            Application.DoEvents();
+            Form form;
+            PlanningForm planning = Ribbon3DCommandsTests.Open(modelInfo, out form);
             ((TabControl)planning.Controls.Find("tabControlDesignMode", true)[0]).SelectedIndex = 2;
             Application.DoEvents();
             C1.Win.C1FlexGrid.C1FlexGrid grid = (C1.Win.C1FlexGrid.C1FlexGrid)planning.Controls.Find("netFlexGridObjects", true)
