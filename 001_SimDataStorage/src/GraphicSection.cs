@@ -441,9 +441,9 @@ namespace SimDataStorage
 					// SubSection is set by the base deserialization constructor, which runs first.
 					// A subsection whose meters-done value cannot be read falls back to reading
 					// the full set of section fields.
-					bool flag = this.SubSection;
+					bool readAsSubSection = this.SubSection;
 
-					if ( flag )
+					if ( readAsSubSection )
 					{
 						try
 						{
@@ -451,12 +451,12 @@ namespace SimDataStorage
 						}
 						catch
 						{
-							flag = false;
+							readAsSubSection = false;
 						}
 					}
 					try
 					{
-						if ( flag )
+						if ( readAsSubSection )
 						{
 							this.m_MetersDone = info.GetDouble( "gsecMetersDone" );
 							index = info.GetInt32( "gsecAct" );
@@ -547,9 +547,9 @@ namespace SimDataStorage
 					{
 					}
 
-					flag = this.SubSection;
+					readAsSubSection = this.SubSection;
 
-					if ( flag )
+					if ( readAsSubSection )
 					{
 						try
 						{
@@ -557,12 +557,12 @@ namespace SimDataStorage
 						}
 						catch
 						{
-							flag = false;
+							readAsSubSection = false;
 						}
 					}
 					try
 					{
-						if ( flag )
+						if ( readAsSubSection )
 						{
 							this.m_MetersDone = info.GetDouble( "gsecMetersDone" );
 							index = info.GetInt32( "gsecAct" );
@@ -653,9 +653,9 @@ namespace SimDataStorage
                     {
                     }
 
-                    flag = this.SubSection;
+                    readAsSubSection = this.SubSection;
 
-                    if (flag)
+                    if (readAsSubSection)
                     {
                         try
                         {
@@ -663,12 +663,12 @@ namespace SimDataStorage
                         }
                         catch
                         {
-                            flag = false;
+                            readAsSubSection = false;
                         }
                     }
                     try
                     {
-                        if (flag)
+                        if (readAsSubSection)
                         {
                             try
                             {

@@ -249,10 +249,10 @@ namespace SimDataStorage.PropertyBoxes
             {
                 try
                 {
-                    double num = Convert.ToDouble(netFlexGridMachineTimeData[e.Row, e.Col]);
+                    double time = Convert.ToDouble(netFlexGridMachineTimeData[e.Row, e.Col]);
                     // A negative or non-numeric entry goes to the catch, which puts back the
                     // stored value.
-                    if (num < 0)
+                    if (time < 0)
                         throw new Exception("Cannot be below 0!");
                     ControlValueChanged(sender, null);
                 }
@@ -279,11 +279,11 @@ namespace SimDataStorage.PropertyBoxes
             PenetrationRateInfo info = (PenetrationRateInfo)netFlexGridPenetrationRate.Rows[e.Row].UserData;
             try
             {
-                double num = Convert.ToDouble(netFlexGridPenetrationRate[e.Row, e.Col]);
-                if (num < 0)
+                double rate = Convert.ToDouble(netFlexGridPenetrationRate[e.Row, e.Col]);
+                if (rate < 0)
                     throw new Exception("Cannot be below 0!");
                 // Penetration edits are applied to the vehicle at once, before SaveData runs.
-                info.DrillRate = num / 60;
+                info.DrillRate = rate / 60;
                 ControlValueChanged(sender, null);
             }
             catch
@@ -300,15 +300,15 @@ namespace SimDataStorage.PropertyBoxes
                 try
                 {
                     // The column is typed Int32, so mobilization times are whole minutes.
-                    int num = Convert.ToInt32(netFlexGridMobilization[e.Row, e.Col]);
-                    if (num < 0)
+                    int minutes = Convert.ToInt32(netFlexGridMobilization[e.Row, e.Col]);
+                    if (minutes < 0)
                         throw new Exception("Cannot be below 0!");
                     // Row 1 is mobilization (index 0) and any other data row is demobilization
                     // (index 3).
                     if (e.Row == 1)
-                        ThisVehicle.MobilizationTimes[0] = num * 60;
+                        ThisVehicle.MobilizationTimes[0] = minutes * 60;
                     else
-                        ThisVehicle.MobilizationTimes[3] = num * 60;
+                        ThisVehicle.MobilizationTimes[3] = minutes * 60;
                     ControlValueChanged(sender, null);
                 }
                 catch
