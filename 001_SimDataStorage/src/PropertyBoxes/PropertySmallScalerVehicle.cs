@@ -158,7 +158,7 @@ namespace SimDataStorage.PropertyBoxes
 				ThisVehicle.VehicleColor = this.VehicleColor;
 				// The field is edited in minutes and stored in seconds, so 5 min is saved as 300;
 				// only index 0 of MobilizationTimes is edited here.
-				ThisVehicle.MobilizationTimes[0] = (int)Convert.ToInt32(textBoxPrepareTime.Value) * 60;
+				ThisVehicle.MobilizationTimes[0] = Convert.ToInt32(textBoxPrepareTime.Value) * 60;
 
 				// The grids were built with the same scale factor 60 in LoadData; the factor must
 				// match on both sides or the table values shift by that ratio.

@@ -144,7 +144,7 @@ namespace SimDataStorage.PropertyBoxes
 						{
 							try 
 							{
-								int newValue = (int)Convert.ToInt32(netFlexGridResourcePools[e.Row, e.Col]);
+								int newValue = Convert.ToInt32(netFlexGridResourcePools[e.Row, e.Col]);
 								RowInfo ri = (RowInfo)netFlexGridResourcePools.Rows[e.Row].UserData;
 								ri.PoolInfo.Count = newValue;
 								Dirty = true;
@@ -158,7 +158,7 @@ namespace SimDataStorage.PropertyBoxes
 						{
 							try 
 							{
-								int newValue = (int)Convert.ToInt32(netFlexGridResourcePools[e.Row, e.Col]);
+								int newValue = Convert.ToInt32(netFlexGridResourcePools[e.Row, e.Col]);
 								RowInfo ri = (RowInfo)netFlexGridResourcePools.Rows[e.Row].UserData;
 								ri.PoolInfo.Desired = newValue;
 								Dirty = true;
