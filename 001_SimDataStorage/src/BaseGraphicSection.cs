@@ -75,8 +75,7 @@ namespace SimDataStorage
 			// Assumes the current layout is a MineLayout; any other layout type throws an
 			// InvalidCastException.
 			MineLayout minelayout = (MineLayout)CBaseLayoutCollection.Instance.CurrentLayout;
-			MineSection s = minelayout.CreateSection(this as SectionData, loc1, loc2, length, Guid.Empty);
-			return s;
+			return minelayout.CreateSection(this as SectionData, loc1, loc2, length, Guid.Empty);
         }
 
 		public virtual void Initialize() { }

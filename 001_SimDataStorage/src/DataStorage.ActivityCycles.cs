@@ -357,8 +357,7 @@ namespace SimDataStorage
             DistributionInfoList diList = LoadDistributions(saveID, masterID, identifier);
             if (diList != null)
             {
-                DistributionInfo di = diList.GetDistribution(Guid.Empty);
-                return di;
+                return diList.GetDistribution(Guid.Empty);
             }
             return null;
         }

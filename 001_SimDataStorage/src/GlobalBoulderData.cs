@@ -19,8 +19,7 @@ namespace SimDataStorage
         {
             // Deep copy through the shared cloner, which relies on the Serializable attribute on
             // this class.
-            GlobalBoulderData clone = (GlobalBoulderData)SyvoLia.Baseclasses.Cloner.Clone(this);
-            return clone;
+            return (GlobalBoulderData)SyvoLia.Baseclasses.Cloner.Clone(this);
         }
 
         /// <summary>

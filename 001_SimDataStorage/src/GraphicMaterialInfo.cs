@@ -96,8 +96,7 @@ namespace SimDataStorage
             System.Windows.Forms.ToolTip toolTip)
         {
 
-            PropertyBoxes.PropertyRodMaterial propCtrl = new PropertyBoxes.PropertyRodMaterial(this, dirtyCallback, toolTip);
-            return propCtrl;
+            return new PropertyBoxes.PropertyRodMaterial(this, dirtyCallback, toolTip);
         }
 
         #region Other rod values
@@ -227,8 +226,7 @@ namespace SimDataStorage
             System.Windows.Forms.ToolTip toolTip)
         {
 
-            PropertyBoxes.PropertyBoltMaterialControl propCtrl = new PropertyBoxes.PropertyBoltMaterialControl(this, dirtyCallback, toolTip);
-            return propCtrl;
+            return new PropertyBoxes.PropertyBoltMaterialControl(this, dirtyCallback, toolTip);
         }
 
         #region Other bolt values
@@ -340,8 +338,7 @@ namespace SimDataStorage
             System.Windows.Forms.ToolTip toolTip)
         {
 
-            PropertyBoxes.PropertyCementMaterialControl propCtrl = new PropertyBoxes.PropertyCementMaterialControl(this, dirtyCallback, toolTip);
-            return propCtrl;
+            return new PropertyBoxes.PropertyCementMaterialControl(this, dirtyCallback, toolTip);
         }
 
         #region Other cement values

@@ -91,8 +91,7 @@ namespace SimDataStorage
 
         public override Form GetPropertyWindow(DirtyDelegate dirtyCallback)
         {
-            PropertyBoxes.PropertyProcessLocation form = new PropertyBoxes.PropertyProcessLocation(this, dirtyCallback);
-            return form;
+            return new PropertyBoxes.PropertyProcessLocation(this, dirtyCallback);
         }
 
         #region Public overrides

@@ -45,8 +45,7 @@ namespace SimDataStorage
 		}
 		public override int Add(object value)
 		{
-			int ret=base.Add(value);
-			return ret;
+			return base.Add(value);
 		}
 
 		/// <summary>

@@ -431,8 +431,7 @@ namespace SimDataStorage
 
         public override Form GetPropertyWindow(DirtyDelegate dirtyCallback)
         {
-            PropertyBoxes.PropertySpecialPass form = new PropertyBoxes.PropertySpecialPass(this, dirtyCallback);
-            return form;
+            return new PropertyBoxes.PropertySpecialPass(this, dirtyCallback);
         }
 
         #region Public methods
