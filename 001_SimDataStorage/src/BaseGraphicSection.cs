@@ -135,7 +135,7 @@ namespace SimDataStorage
 		{
 			// Reads the short written by Serialize so the reader stays aligned with the writer;
 			// the value itself is not used.
-			short num = reader.ReadOptimizedInt16();
+			short version = reader.ReadOptimizedInt16();
 		}
 	}
 }
