@@ -446,27 +446,27 @@ namespace SimDataStorage
             }
             try
             {
-                string[] s1 = areas.Split(new Char[] { ',' });
-                if (s1.Length == 0)
+                string[] parts = areas.Split(new Char[] { ',' });
+                if (parts.Length == 0)
                 {
                     return null;
                 }
 
-                int[] temp = new int[s1.Length];
+                int[] ids = new int[parts.Length];
 
                 int n;
-                for (n = 0; n < s1.Length; n++)
+                for (n = 0; n < parts.Length; n++)
                 {
-                    if (s1[n].ToLower() == "all")
+                    if (parts[n].ToLower() == "all")
                     {
                         return null;
                     }
-                    temp[n] = int.Parse(s1[n], System.Globalization.NumberStyles.AllowLeadingWhite | System.Globalization.NumberStyles.AllowTrailingWhite);
+                    ids[n] = int.Parse(parts[n], System.Globalization.NumberStyles.AllowLeadingWhite | System.Globalization.NumberStyles.AllowTrailingWhite);
                 }
 
-                if (n >= s1.Length)
+                if (n >= parts.Length)
                 {
-                    return temp;
+                    return ids;
                 }
 
             }
