@@ -378,7 +378,7 @@ namespace SimDataStorage.PropertyBoxes
 		private void FillPassData()
 		{
 			int deltaHeight = (int)netFlexGridPassData.Height;  // for adjust height in the form
-			int previousNumberOfRows = (int)netFlexGridPassData.Rows.Count;
+			int previousNumberOfRows = netFlexGridPassData.Rows.Count;
 			netFlexGridPassData.Rows.Count = TheLocation.NumberOfPasses + 1;
 			// Create fill order
 			int[] fillOrder = TheLocation.GetFillOrder();
