@@ -250,8 +250,8 @@ namespace MineSimulator.Forms
 
 		private void listBoxOperatorCosts_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			bool flag = this.listBoxOperatorCosts.SelectedIndex >= 0;
-			this.ShowPropertyControls(flag);
+			bool hasSelection = this.listBoxOperatorCosts.SelectedIndex >= 0;
+			this.ShowPropertyControls(hasSelection);
 			if (this.listBoxOperatorCosts.SelectedIndex >= 0 && this.listBoxOperatorCosts.SelectedIndex != this.SelectedOperatorCostIndex)
 			{
 				try
@@ -281,7 +281,7 @@ namespace MineSimulator.Forms
 			// SaveOperatorCost reads the item at this index, so it must track the profile whose
 			// values are in the grid.
 			this.SelectedOperatorCostIndex = this.listBoxOperatorCosts.SelectedIndex;
-			this.buttonRemove.Enabled = (this.buttonRename.Enabled = flag);
+			this.buttonRemove.Enabled = (this.buttonRename.Enabled = hasSelection);
 		}
 
 		public override void LoadData(ModelDataHolder modelData)
@@ -392,21 +392,21 @@ namespace MineSimulator.Forms
 		private void buttonNew_Click(object sender, System.EventArgs e)
 		{
 			OperatorCost operatorCost = new OperatorCost(Guid.Empty);
-			bool flag = true;
+			bool nameAccepted = true;
 			DialogResult dialogResult = DialogResult.Cancel;
 			InputForm inputForm = new InputForm(operatorCost.Name, "Enter a new name for the operator cost.", "Operator cost name", InputForm.InputModeEnum.Normal);
 			// The dialog is shown again until the name passes CheckString or the user cancels.
 			do
 			{
-				flag = true;
+				nameAccepted = true;
 				dialogResult = inputForm.ShowDialog(this);
 				if (dialogResult == DialogResult.OK && !SimCore.CHelper.Instance.CheckString(inputForm.Answer))
 				{
 					MessageBox.Show(string.Format("The name {0} isn't a valid operator cost name!", inputForm.Answer), "Name error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-					flag = false;
+					nameAccepted = false;
 				}
 			}
-			while (!flag);
+			while (!nameAccepted);
 			if (dialogResult == DialogResult.OK)
 			{
 				int selectedIndex = this.listBoxOperatorCosts.SelectedIndex;
@@ -423,17 +423,17 @@ namespace MineSimulator.Forms
 				{
 					this.SaveOperatorCost();
 				}
-				int num = this.listBoxOperatorCosts.Items.Add(operatorCostInfo);
+				int newIndex = this.listBoxOperatorCosts.Items.Add(operatorCostInfo);
 				// The list is sorted, so the new item may land on the index that is already
 				// selected. Setting the same index raises no SelectedIndexChanged, so the
 				// properties are printed directly.
-				if (selectedIndex != num)
+				if (selectedIndex != newIndex)
 				{
-					this.listBoxOperatorCosts.SelectedIndex = num;
+					this.listBoxOperatorCosts.SelectedIndex = newIndex;
 				}
 				else
 				{
-					this.listBoxOperatorCosts.SelectedIndex = num;
+					this.listBoxOperatorCosts.SelectedIndex = newIndex;
 					this.PrintOperatorCostProperties(operatorCost);
 				}
 				base.dirty = true;
@@ -456,14 +456,14 @@ namespace MineSimulator.Forms
 					MessageBox.Show(string.Format("The name {0} isn't a valid operator cost name!", inputForm.Answer), "Name error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					return;
 				}
-				int num = 0;
+				int index = 0;
 				// The match is exact and case-sensitive, against the names in
 				// the working list.
-				while (num < this.OperatorCosts.Count && !(this.OperatorCosts[num].Name == inputForm.Answer))
+				while (index < this.OperatorCosts.Count && !(this.OperatorCosts[index].Name == inputForm.Answer))
 				{
-					num++;
+					index++;
 				}
-				if (num < this.OperatorCosts.Count)
+				if (index < this.OperatorCosts.Count)
 				{
 					MessageBox.Show("The operator cost name isn't unique!\nThe old name will be preserved!", "Operator cost name", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 					return;
@@ -532,52 +532,52 @@ namespace MineSimulator.Forms
 				case 1:
 				case 2:
 				{
-					string str = (string) this.netFlexGridCosts[e.Row, e.Col];
-					int num = 0;
-					int num2 = 0;
+					string cellText = (string) this.netFlexGridCosts[e.Row, e.Col];
+					int hours = 0;
+					int minutes = 0;
 					try
 					{
 						// Input is tried as whole hours ("7" gives 7:00), then as decimal hours
 						// ("7.5" gives 7:30), then as "h:mm" ("7:45").
-						int num3 = int.Parse(str, System.Globalization.NumberStyles.Any);
-						num = num3;
+						int wholeHours = int.Parse(cellText, System.Globalization.NumberStyles.Any);
+						hours = wholeHours;
 					}
 					catch (Exception)
 					{
 						try
 						{
-							double num4 = double.Parse(str, System.Globalization.NumberStyles.Any);
-							num = (int) num4;
-							num2 = (int) (num4 % 1.0 * 60.0);
+							double decimalHours = double.Parse(cellText, System.Globalization.NumberStyles.Any);
+							hours = (int) decimalHours;
+							minutes = (int) (decimalHours % 1.0 * 60.0);
 						}
 						catch
 						{
 							try
 							{
-								int num5 = str.IndexOf(":");
-								if (num5 > 0)
+								int colonIndex = cellText.IndexOf(":");
+								if (colonIndex > 0)
 								{
-									num = int.Parse(str.Substring(0, num5), System.Globalization.NumberStyles.Any);
-									if (num5 < str.Length - 1)
+									hours = int.Parse(cellText.Substring(0, colonIndex), System.Globalization.NumberStyles.Any);
+									if (colonIndex < cellText.Length - 1)
 									{
-										num2 = int.Parse(str.Substring(num5 + 1));
+										minutes = int.Parse(cellText.Substring(colonIndex + 1));
 									}
 								}
 								else
 								{
-									num2 = -1;
+									minutes = -1;
 								}
 							}
 							catch
 							{
-								num2 = -1;
+								minutes = -1;
 							}
 						}
 					}
 					// Hours must be 0 to 23 and minutes 0 to 59, with 24:00 as the one exception
 					// so a day can end at midnight. When all three parse attempts fail, minutes
 					// are set to -1, so the entry is rejected here.
-					if ((num2 < 0 || num2 >= 60 || num < 0 || num >= 24) && (num2 != 0 || num != 24))
+					if ((minutes < 0 || minutes >= 60 || hours < 0 || hours >= 24) && (minutes != 0 || hours != 24))
 					{
 						// A rejected entry only replaces the cell text with a marker; CostData
 						// keeps its old value.
@@ -587,8 +587,8 @@ namespace MineSimulator.Forms
 					{
 						this.CurrentCostDirty = true;
 						// Times are stored as decimal hours, e.g. 7:45 becomes 7 + 45/60 = 7.75.
-						double num6 = (double) num + (double) num2 / 60.0;
-						this.netFlexGridCosts[e.Row, e.Col] = string.Format("{0}:{1:00}", num, num2);
+						double timeInHours = (double) hours + (double) minutes / 60.0;
+						this.netFlexGridCosts[e.Row, e.Col] = string.Format("{0}:{1:00}", hours, minutes);
 						if (e.Col == 1)
 						{
 							// Each day type has three linked periods, so the start of period 2 or
@@ -599,18 +599,18 @@ namespace MineSimulator.Forms
 							{
 								if (e.Row == this.netFlexGridCosts.Rows.Fixed)
 								{
-									this.netFlexGridCosts[this.netFlexGridCosts.Rows.Count - 1, "EndTime"] = string.Format("{0}:{1:00}", num, num2);
-									cost.CostData[cost.CostData.GetLength(0) - 1, 1] = num6;
+									this.netFlexGridCosts[this.netFlexGridCosts.Rows.Count - 1, "EndTime"] = string.Format("{0}:{1:00}", hours, minutes);
+									cost.CostData[cost.CostData.GetLength(0) - 1, 1] = timeInHours;
 								}
 								else
 								{
-									this.netFlexGridCosts[e.Row - 1, "EndTime"] = string.Format("{0}:{1:00}", num, num2);
-									cost.CostData[e.Row - this.netFlexGridCosts.Rows.Fixed - 1, 1] = num6;
+									this.netFlexGridCosts[e.Row - 1, "EndTime"] = string.Format("{0}:{1:00}", hours, minutes);
+									cost.CostData[e.Row - this.netFlexGridCosts.Rows.Fixed - 1, 1] = timeInHours;
 								}
 								// CostData columns are 0 = start, 1 = end, 2 = cost. Subtracting
 								// Cols.Fixed maps grid column 1 to index 0, which relies on
 								// exactly one fixed column.
-								cost.CostData[e.Row - this.netFlexGridCosts.Rows.Fixed, e.Col - this.netFlexGridCosts.Cols.Fixed] = num6;
+								cost.CostData[e.Row - this.netFlexGridCosts.Rows.Fixed, e.Col - this.netFlexGridCosts.Cols.Fixed] = timeInHours;
 							}
 							else
 							{
@@ -635,15 +635,15 @@ namespace MineSimulator.Forms
 								{
 									if (e.Row == this.netFlexGridCosts.Rows.Count - 1)
 									{
-										this.netFlexGridCosts[this.netFlexGridCosts.Rows.Fixed, "StartTime"] = string.Format("{0}:{1:00}", num, num2);
-										cost.CostData[0, 0] = num6;
+										this.netFlexGridCosts[this.netFlexGridCosts.Rows.Fixed, "StartTime"] = string.Format("{0}:{1:00}", hours, minutes);
+										cost.CostData[0, 0] = timeInHours;
 									}
 									else
 									{
-										this.netFlexGridCosts[e.Row + 1, "StartTime"] = string.Format("{0}:{1:00}", num, num2);
-										cost.CostData[e.Row - this.netFlexGridCosts.Rows.Fixed + 1, 0] = num6;
+										this.netFlexGridCosts[e.Row + 1, "StartTime"] = string.Format("{0}:{1:00}", hours, minutes);
+										cost.CostData[e.Row - this.netFlexGridCosts.Rows.Fixed + 1, 0] = timeInHours;
 									}
-									cost.CostData[e.Row - this.netFlexGridCosts.Rows.Fixed, e.Col - this.netFlexGridCosts.Cols.Fixed] = num6;
+									cost.CostData[e.Row - this.netFlexGridCosts.Rows.Fixed, e.Col - this.netFlexGridCosts.Cols.Fixed] = timeInHours;
 								}
 								else
 								{
@@ -659,13 +659,13 @@ namespace MineSimulator.Forms
 					{
 						// Costs are whole numbers only. A parse failure or a negative value lands
 						// in the catch, which puts the stored value back into the cell.
-						int num7 = int.Parse((string) this.netFlexGridCosts[e.Row, e.Col], System.Globalization.NumberStyles.Integer);
+						int enteredCost = int.Parse((string) this.netFlexGridCosts[e.Row, e.Col], System.Globalization.NumberStyles.Integer);
 						this.CurrentCostDirty = true;
-						if (num7 < 0)
+						if (enteredCost < 0)
 						{
 							throw new Exception(MineSim.OCostForm_CostError_Text);
 						}
-						cost.CostData[e.Row - this.netFlexGridCosts.Rows.Fixed, e.Col - this.netFlexGridCosts.Cols.Fixed] = (double) num7;
+						cost.CostData[e.Row - this.netFlexGridCosts.Rows.Fixed, e.Col - this.netFlexGridCosts.Cols.Fixed] = (double) enteredCost;
 					}
 					catch
 					{
