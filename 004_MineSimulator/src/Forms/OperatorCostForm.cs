@@ -539,8 +539,7 @@ namespace MineSimulator.Forms
 					{
 						// Input is tried as whole hours ("7" gives 7:00), then as decimal hours
 						// ("7.5" gives 7:30), then as "h:mm" ("7:45").
-						int wholeHours = int.Parse(cellText, System.Globalization.NumberStyles.Any);
-						hours = wholeHours;
+						hours = int.Parse(cellText, System.Globalization.NumberStyles.Any);
 					}
 					catch (Exception)
 					{
