@@ -39,8 +39,8 @@ namespace MineSimulator
     public static C1.Win.C1Command.VisualStyle VisualStyleToUse = C1.Win.C1Command.VisualStyle.VS2010;
     public static C1.Win.C1Ribbon.VisualStyle VisualStyleRibbon = C1.Win.C1Ribbon.VisualStyle.VS2010;
     public static ILog _logger = LogManager.GetLogger(typeof (MainForm));
-    public static Form ToolWindow = (Form) null;
-    internal static List<IWorkManager> WorkManagerPlugins = (List<IWorkManager>) null;
+    public static Form ToolWindow = null;
+    internal static List<IWorkManager> WorkManagerPlugins = null;
     /// <summary>
     /// There are 16 entries, so valid indices are 0 to 15. Entry 0 is Color.Empty, and several
     /// later entries repeat the same colour.
@@ -131,7 +131,7 @@ namespace MineSimulator
       // serialization below fails.
       this.LogSetting = logSettingsForm.LogConfigurations;
       BinaryFormatter binaryFormatter = new BinaryFormatter();
-      MemoryStream memoryStream = (MemoryStream) null;
+      MemoryStream memoryStream = null;
       try
       {
         memoryStream = new MemoryStream();
@@ -419,7 +419,7 @@ namespace MineSimulator
       }
 
       private void ProcessThread() {
-        MainForm.ReportDataProcessor.DataInfo dataInfo = (MainForm.ReportDataProcessor.DataInfo) null;
+        MainForm.ReportDataProcessor.DataInfo dataInfo = null;
         while (!this.Quit) {
           // ManualResetEvent stays signalled until it is reset, so without the Reset, WaitOne
           // would return immediately on every pass.
@@ -451,7 +451,7 @@ namespace MineSimulator
       public void Close() {
         if (this.th != null)
           this.th.Abort();
-        this.th = (Thread) null;
+        this.th = null;
       }
 
       private class DataInfo {
@@ -550,7 +550,7 @@ namespace MineSimulator
             // call then does nothing.
             if (this.ProgressDialog.CurrentValue >= this.ProgressDialog.Maximum) {
               this.ProgressDialog.Close();
-              this.ProgressDialog = (ProgressForm) null;
+              this.ProgressDialog = null;
             }
           }
         }
@@ -575,7 +575,7 @@ namespace MineSimulator
         if (this.ProgressDialog == null)
           return;
         this.ProgressDialog.Close();
-        this.ProgressDialog = (ProgressForm) null;
+        this.ProgressDialog = null;
         this.mre.Set();
       }
     }
@@ -598,8 +598,8 @@ namespace MineSimulator
         // fresh form and container.
         this.threadContainer.AllJobsDoneEvent -= new ThreadContainer.AllJobsDoneDelegate(this.threadContainer_AllJobsDoneEvent);
         this.form.Close();
-        this.form = (Form) null;
-        this.threadContainer = (ThreadContainer) null;
+        this.form = null;
+        this.threadContainer = null;
       }
 
       private void CreateForm()
