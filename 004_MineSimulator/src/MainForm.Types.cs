@@ -193,7 +193,7 @@ namespace MineSimulator
         // Outlook communication error.
         if (!OutlookMail.IsOutlookInstalled())
         {
-          int num = (int) MessageBox.Show("No outlook is installed. This function requires that outlook 2003 or later is installed!", "Outlook mail", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+          MessageBox.Show("No outlook is installed. This function requires that outlook 2003 or later is installed!", "Outlook mail", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
         }
         else
         {
@@ -299,7 +299,7 @@ namespace MineSimulator
       RibbonToggleButton ribbonToggleButton = (RibbonToggleButton) sender;
       if (ribbonToggleButton == (RibbonItem) this.ribbonButtonDisplayOptionActiveHeadings)
       {
-        int num = (int) MessageBox.Show("Feature not implemented yet!");
+        MessageBox.Show("Feature not implemented yet!");
       }
       else
       {
