@@ -177,7 +177,7 @@ namespace MineSimulator
                                             // Time is in seconds. Days are whole and hours keep
                                             // their fraction. Example: 95400 gives "1 days 2.5
                                             // hours (95400)". Each entry starts on a new line.
-                                            extraInfo += string.Format("\n{0}; Time activated:{1} days {2} hours ({3})", workingStatus[i].Info, (int)(workingStatus[i].Time / 86400.0), (workingStatus[i].Time % 86400.0) / 3600.0, workingStatus[i].Time);
+                                            extraInfo += string.Format("\n{0}; Time activated:{1} days {2} hours ({3})", workingStatus[i].Info, (int)(workingStatus[i].Time / Simulator.SecondsPerDay), (workingStatus[i].Time % Simulator.SecondsPerDay) / 3600.0, workingStatus[i].Time);
                                         }
                                     }
                                 }
