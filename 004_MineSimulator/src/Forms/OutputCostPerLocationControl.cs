@@ -341,7 +341,7 @@ namespace MineSimulator.Forms
                             double totalTimeBusy = ((locList[c].FinishTime>=0) ? locList[c].FinishTime : totalSimulTimeInSecs) - locList[c].StartedTime;
                             // For example 172800 seconds divided by 86400 gives 2 days, so 500 t
                             // is shown as 250 t/day.
-                            totalTimeBusy = totalTimeBusy / (60.0d * 60 * 24);// to get it in days
+                            totalTimeBusy = totalTimeBusy / Simulator.SecondsPerDay;// to get it in days
                             r[4] = System.Math.Round(ModelData.Settings.Convert2TonneFromKilos(totHaulKilos) / totalTimeBusy, 0);
 
                             // key counts only the locations charted, so chart positions 1, 2, 3…
