@@ -719,7 +719,7 @@ namespace MineSimulator
             string folderPath = Path.GetDirectoryName(asm.Location);
             folderPath = folderPath + "\\ColourCodes.txt";
             List<int[]> colourTable = new List<int[]>();
-            StreamReader str = null;
+            StreamReader reader = null;
             try
             {
                 // A missing file gives an empty list, while a row that fails to convert gives null
@@ -730,10 +730,10 @@ namespace MineSimulator
                     string[] tokens = null;
                     char[] split = { '\t' };
                     int i, j, k;
-                    str = new StreamReader(folderPath);
-                    while (!str.EndOfStream)
+                    reader = new StreamReader(folderPath);
+                    while (!reader.EndOfStream)
                     {
-                        inRow = str.ReadLine();
+                        inRow = reader.ReadLine();
                         tokens = inRow.Split(split);
                         if (tokens.Length == 3)
                         {
@@ -743,14 +743,14 @@ namespace MineSimulator
                             colourTable.Add(new int[3] { i, j, k });
                         }
                     }
-                    str.Close();
+                    reader.Close();
                 }
             }
             catch (Exception)
             {
-                if (str != null)
+                if (reader != null)
                 {
-                    str.Close();
+                    reader.Close();
                 }
                 return null;
             }
