@@ -112,8 +112,7 @@ namespace MineSimulator
                 try
                 {
                     ms = new MemoryStream( b );
-                    Object obj = bf.Deserialize( ms );
-                    LogSetting = ( LogSettings )obj;
+                    LogSetting = ( LogSettings )bf.Deserialize( ms );
                     ms.Close();
                 }
                 catch( Exception )
