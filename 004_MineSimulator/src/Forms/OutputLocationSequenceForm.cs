@@ -450,7 +450,7 @@ namespace MineSimulator.Forms
 		private void SetObjects()
 		{
 			ObjectInfoList objects = new ObjectInfoList();
-			EntryInfo obj = null;
+			EntryInfo entry = null;
 			LocationInfo vehicleItem;
 
 			vehicleItem = new LocationInfo(DestinationEnum.Empty, null);
@@ -477,10 +477,10 @@ namespace MineSimulator.Forms
 								vehicleItem = new LocationInfo(locData);
 								this.comboBoxLocations.Items.Add(vehicleItem);
 
-								obj = new EntryInfo(Guid.Empty, locData.ID, locData);
-								obj.LevelOverride = 0;
+								entry = new EntryInfo(Guid.Empty, locData.ID, locData);
+								entry.LevelOverride = 0;
 
-								objects.Add(obj);
+								objects.Add(entry);
 							}
 						}
 					}
