@@ -2300,11 +2300,11 @@ namespace MineSimulator.Forms
 				List<SimDataStorage.ItemInfoNode> sectionVisibility = new List<SimDataStorage.ItemInfoNode>();
 
 				LocationData loc = null;
-				object obj = action.Subject;
+				object subject = action.Subject;
 				// Only objects that are both a MovingObject and a LocationData are handled.
-				if (obj is MovingObject && obj is LocationData)
+				if (subject is MovingObject && subject is LocationData)
 				{
-					loc = (LocationData)obj;
+					loc = (LocationData)subject;
 
 					if ((SelectionInfoToShow & 1) != 0)
 					{
@@ -2353,13 +2353,13 @@ namespace MineSimulator.Forms
 					}
 
 					if (this.PlanningObjects != null)
-						this.PlanningObjects.SelectObject((LocationData)obj);
+						this.PlanningObjects.SelectObject((LocationData)subject);
 
 					if (this.PlanningObjectsList != null)
 					{
 						var ppo = PlanningObjectsList.Find((PlanningPartObjects2 pp) => pp.CurrentLocationType == LocationEnum.Master);
 						if (ppo != null)
-							ppo.SelectObject((LocationData)obj);
+							ppo.SelectObject((LocationData)subject);
 					}
 				}
 			}
@@ -2497,24 +2497,24 @@ namespace MineSimulator.Forms
 			MeSendingEvent = true;
 
 			DesignControl.ClearSelection();
-			object obj = null;
+			object graphicObject = null;
 			if (item != null)
-				obj = item.Data.GetGraphicObject();
+				graphicObject = item.Data.GetGraphicObject();
 
 			// Select new
-			if (obj != null)
+			if (graphicObject != null)
 			{
-				if (obj is SectionData)
+				if (graphicObject is SectionData)
 				{
-					DesignControl.Select((SyvoLia.Baseclasses.Section)(SectionData)obj);
-					this.planningPart2.SelectObject((SectionData)obj);
+					DesignControl.Select((SyvoLia.Baseclasses.Section)(SectionData)graphicObject);
+					this.planningPart2.SelectObject((SectionData)graphicObject);
 				}
 				else
 				{
-					this.DesignControl.Select((MovingObject)(LocationData)obj);
+					this.DesignControl.Select((MovingObject)(LocationData)graphicObject);
 					if (this.PlanningObjectsList != null)
 						for (int i = 0; i < this.PlanningObjectsList.Count; i++)
-							this.PlanningObjectsList[i].SelectObject(obj);
+							this.PlanningObjectsList[i].SelectObject(graphicObject);
 				}
 			}
 			MeSendingEvent = false;
@@ -2649,12 +2649,12 @@ namespace MineSimulator.Forms
 		private void DesignControl_LayoutImportedFromExternalSourceEvent()
 		{
 			// IMPORT TABLES - they contain the line segment geometry for each and every section!
-			string str1;
+			string error;
 			// The three import tables are written to global storage with no data. The output
 			// string is not used.
-			DataStorage.Instance.SaveGlobal(GlobalsDataEnum.Layout2014Vertex, out str1, null);
-			DataStorage.Instance.SaveGlobal(GlobalsDataEnum.Layout2014Edges, out str1, null);
-            DataStorage.Instance.SaveGlobal(GlobalsDataEnum.Layout2014EdgesAndVertices, out str1, null);
+			DataStorage.Instance.SaveGlobal(GlobalsDataEnum.Layout2014Vertex, out error, null);
+			DataStorage.Instance.SaveGlobal(GlobalsDataEnum.Layout2014Edges, out error, null);
+            DataStorage.Instance.SaveGlobal(GlobalsDataEnum.Layout2014EdgesAndVertices, out error, null);
 
 			// Copy the section attributes to the segments
 			List<SectionData> sList = ModelData.Layout.GetSectionList();
