@@ -140,7 +140,7 @@ namespace MineSimulator.Forms
 		{
 			// Remember whether the form was clean, because swapping in a new property control
 			// marks it dirty; only a form that was already dirty stays dirty afterwards.
-			bool tmp = dirty;
+			bool wasDirty = dirty;
 			if(CurrentAttributeControl != null)
 			{
 				groupBoxProperties.Controls.Remove(CurrentAttributeControl);
@@ -155,7 +155,7 @@ namespace MineSimulator.Forms
 				CurrentAttributeControl.Enabled = false;
 
 			groupBoxProperties.Controls.Add(CurrentAttributeControl);
-			if(tmp == false)dirty = false; // Everything you do in code will set it to dirty...
+			if(wasDirty == false)dirty = false; // Everything you do in code will set it to dirty...
 		}
 
 		void FillDefinedAttributes(AttributeList list)
