@@ -142,8 +142,8 @@ namespace MineSimulator.Forms
                     {
                         try
                         {
-                            string tmp = (string)grid.Rows[i].UserData;
-                            if (tmp == "Total")
+                            string rowLabel = (string)grid.Rows[i].UserData;
+                            if (rowLabel == "Total")
                             {
                                 grid.Rows.Remove(i);
                                 break;
