@@ -1032,8 +1032,8 @@ namespace MineSimulator.Forms
                         {
                             // UserData of another type makes the cast throw, and the empty catch
                             // skips that row.
-                            string str = (string)netFlexGridPeriodicStatistics.Rows[i].UserData;
-                            if( str == "Total" )
+                            string rowLabel = (string)netFlexGridPeriodicStatistics.Rows[i].UserData;
+                            if( rowLabel == "Total" )
                             {
                                 netFlexGridPeriodicStatistics.Rows.Remove(i);
                                 break;
@@ -1113,10 +1113,10 @@ namespace MineSimulator.Forms
             {
                 e.DrawCell();
 
-                object obj = this.netFlexGridPeriodicStatistics.Cols[e.Col].UserData;
-                if( obj != null )
+                object userData = this.netFlexGridPeriodicStatistics.Cols[e.Col].UserData;
+                if( userData != null )
                 {
-                    ColumnInfo info = (ColumnInfo)obj;
+                    ColumnInfo info = (ColumnInfo)userData;
 
                     Rectangle r = ((C1FlexGrid)sender).GetCellRect(e.Row, e.Col, false);
                     int left = r.Left;
