@@ -130,7 +130,7 @@ namespace MineSimulator.Forms
             for (int i = 0; i < VehStatList.Count; i++)
                 VehStatList[i].Reset();
             bool addedMoreMineAreasThisRun = true;
-            double tmp = 0;
+            double areaWorkTime = 0;
             double maxValue = 0;
             int nextArea = -1;
             // Each pass picks one new area from the first vehicle that still has an unused one. It
@@ -167,7 +167,7 @@ namespace MineSimulator.Forms
 
                         if (currAreaIndex >= 0)
                         {
-                            tmp = vI.WorkTimePerAreaAndPeriodStatistics.GetTotalWorkTimeForArea(currAreaIndex);
+                            areaWorkTime = vI.WorkTimePerAreaAndPeriodStatistics.GetTotalWorkTimeForArea(currAreaIndex);
 
                             // A value is added only when a new area was found in this pass. This
                             // guard stops a pass that found nothing from adding again to the last
@@ -183,12 +183,12 @@ namespace MineSimulator.Forms
                                     case GroupByEnum.EachVehicle:
                                         // Statistics are kept in seconds and are shown in hours.
                                         // For example, 7200 s gives 2.0 h.
-                                        valueSerie[i] += tmp / 3600;
+                                        valueSerie[i] += areaWorkTime / 3600;
                                         break;
                                     case GroupByEnum.VehicleType:
                                         // In type mode, vehicles of the same type add into one
                                         // shared slot.
-                                        valueSerie[vehicleID[i]] += tmp / 3600;
+                                        valueSerie[vehicleID[i]] += areaWorkTime / 3600;
                                         break;
                                 }
                             }
