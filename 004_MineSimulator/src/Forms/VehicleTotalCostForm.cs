@@ -546,10 +546,10 @@ namespace MineSimulator.Forms
         {
             Size sz = panelVehicleCosts.ClientSize;
             
-            Size tmp = sz;
-            tmp.Height -= tableTotalCost.Location.Y + tableTotalCost.Location.X;
-            tmp.Width -= tableTotalCost.Location.X * 2;
-            tableTotalCost.SetMaximumSize(tmp);
+            Size maxSize = sz;
+            maxSize.Height -= tableTotalCost.Location.Y + tableTotalCost.Location.X;
+            maxSize.Width -= tableTotalCost.Location.X * 2;
+            tableTotalCost.SetMaximumSize(maxSize);
             tableTotalCost.OnRowColChanged(0);
         }
 
