@@ -822,10 +822,10 @@ namespace MineSimulator.Forms
 			if (e.Row == 1)
 			{
 				e.DrawCell();
-				object o = this.netFlexGridPeriodicStatistics.Cols[e.Col].UserData;
-				if (o != null)
+				object userData = this.netFlexGridPeriodicStatistics.Cols[e.Col].UserData;
+				if (userData != null)
 				{
-					ColumnInfo ci = (ColumnInfo)o;
+					ColumnInfo ci = (ColumnInfo)userData;
                     Rectangle rc = ((C1FlexGrid)sender).GetCellRect(e.Row, e.Col, false);
 					int left = rc.Left;
                     // try: always align center
@@ -847,10 +847,10 @@ namespace MineSimulator.Forms
 			// rebuilt from period 0.
 			if (this.netFlexGridPeriodicStatistics.MouseRow == 1)
 			{
-				object o = this.netFlexGridPeriodicStatistics.Cols[this.netFlexGridPeriodicStatistics.MouseCol].UserData;
-				if (o != null)
+				object userData = this.netFlexGridPeriodicStatistics.Cols[this.netFlexGridPeriodicStatistics.MouseCol].UserData;
+				if (userData != null)
 				{
-					ColumnInfo ci = (ColumnInfo)o;
+					ColumnInfo ci = (ColumnInfo)userData;
 					ci.Active = !ci.Active;
 					this.netFlexGridPeriodicStatistics.Refresh();
 
