@@ -204,10 +204,10 @@ namespace MineSimulator.Forms
             if (e.Row == 1)
             {
                 e.DrawCell();
-                object obj = this.netFlexGridActivities.Cols[e.Col].UserData;
-                if (obj != null)
+                object userData = this.netFlexGridActivities.Cols[e.Col].UserData;
+                if (userData != null)
                 {
-                    ColumnInfo info = (ColumnInfo)obj;
+                    ColumnInfo info = (ColumnInfo)userData;
                     Rectangle cellRect = ((C1FlexGrid)sender).GetCellRect(e.Row, e.Col, false);
                     int x = cellRect.Left;
                     if (cellRect.Width > 12)
@@ -226,10 +226,10 @@ namespace MineSimulator.Forms
             // match.
             if (this.netFlexGridActivities.MouseRow == 1)
             {
-                object obj = this.netFlexGridActivities.Cols[this.netFlexGridActivities.MouseCol].UserData;
-                if (obj != null)
+                object userData = this.netFlexGridActivities.Cols[this.netFlexGridActivities.MouseCol].UserData;
+                if (userData != null)
                 {
-                    ColumnInfo info = (ColumnInfo)obj;
+                    ColumnInfo info = (ColumnInfo)userData;
                     info.Active = !info.Active;
                     this.netFlexGridActivities.Refresh();
                 }
