@@ -281,16 +281,16 @@ namespace MineSimulator.Forms
 			{
 				LightVehicleDisturbanceConfiguration currentConfiguration	= (LightVehicleDisturbanceConfiguration) listBoxConfigurations.Items[SelectedIndex];
 				LightVehicleDisturbanceInfo currentLvd = null;
-				object o = null;
+				object rowObject = null;
 
 				// The grid is the source of truth: the configuration is emptied and refilled from
 				// every data row. Row 0 is the header, so the loop starts at 1.
 				currentConfiguration.Clear();
 				for(int row = 1; row < netFlexGridDisturbanceData.Rows.Count; row++ )
 				{
-					o = ((RowInfo) netFlexGridDisturbanceData.Rows[row].UserData).TheObject;
-					if (o != null)
-						currentLvd = (LightVehicleDisturbanceInfo) o;
+					rowObject = ((RowInfo) netFlexGridDisturbanceData.Rows[row].UserData).TheObject;
+					if (rowObject != null)
+						currentLvd = (LightVehicleDisturbanceInfo) rowObject;
 					else
 						currentLvd = new LightVehicleDisturbanceInfo(Guid.Empty);
 
