@@ -1569,11 +1569,11 @@ namespace MineSimulator.Forms
         private void DataStorage_NewOutputEvent()
         {
             object[] param = new object[1];
-            LoadDelegate temp = new LoadDelegate(this.LoadData);
+            LoadDelegate loadDelegate = new LoadDelegate(this.LoadData);
             try
             {
                 // Invoke runs LoadData on the UI thread; anything it throws is ignored.
-                this.Invoke(temp, param);
+                this.Invoke(loadDelegate, param);
             }
             catch { }
         }
