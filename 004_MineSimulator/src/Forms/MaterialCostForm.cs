@@ -418,7 +418,7 @@ namespace MineSimulator.Forms
 					double val = Convert.ToDouble(netFlexGridCosts[e.Row, e.Col]);
 
 					//convert back to costperMeter
-					val *= (double) ModelData.Settings.FactorCostPerDistanceToCostPerMeter;
+					val *= ModelData.Settings.FactorCostPerDistanceToCostPerMeter;
 					mat.Cost.SetCost(null, val);
 				}
 				catch
@@ -427,7 +427,7 @@ namespace MineSimulator.Forms
 					{
 						double val = Convert.ToDouble(mat.Cost.FindCost(null, true));
 						netFlexGridCosts[e.Row, e.Col] =
-							val*(double) ModelData.Settings.FactorCostPerMeterToCostPerDistance;
+							val*ModelData.Settings.FactorCostPerMeterToCostPerDistance;
 					}
 				}
 
