@@ -522,14 +522,14 @@ namespace MineSimulator.Forms
                                 {
                                     for (int j = 0; j < statesToView.Count; j++)
                                     {
-                                        vehicleTimeYData[j][i] = ((double)vI.Statistics[i][statesToView[j]] / 3600);
+                                        vehicleTimeYData[j][i] = (vI.Statistics[i][statesToView[j]] / 3600);
                                     }
                                     for (int j = 0; j < MineVehicle.NumberOfSubTimeStatisticTypes; j++)
                                     {
                                         // In hours mode the sub-state slots are read by offset
                                         // from the stored statistics row, and yMaxVal is not
                                         // updated.
-                                        vehicleTimeSubStateYData[j][i] = ((double)vI.Statistics[i][nrSubStates + j] / 3600);
+                                        vehicleTimeSubStateYData[j][i] = (vI.Statistics[i][nrSubStates + j] / 3600);
                                     }
                                 }
                             }
