@@ -811,10 +811,10 @@ namespace MineSimulator.Forms
                                 switch (this.GroupBy)
                                 {
                                     case GroupByEnum.EachLocation:
-                                        dta[j][i] = vSt.TotalSumForEachTimeType[(int)this.series2Take[j]] / 3600;
+                                        dta[j][i] = vSt.TotalSumForEachTimeType[this.series2Take[j]] / 3600;
                                         break;
                                     case GroupByEnum.LocationType:
-                                        dta[j][locTypeLocationMapping[i]] += vSt.TotalSumForEachTimeType[(int)this.series2Take[j]] / 3600;
+                                        dta[j][locTypeLocationMapping[i]] += vSt.TotalSumForEachTimeType[this.series2Take[j]] / 3600;
                                         break;
                                 }
                             }
