@@ -1407,16 +1407,16 @@ namespace MineSimulator.Forms
         {
             try
             {
-                double ti = Convert.ToDouble(textBoxHoursPerShift.Text);
-                this.Vehicles.HoursPerShift = ti;
+                double hoursPerShift = Convert.ToDouble(textBoxHoursPerShift.Text);
+                this.Vehicles.HoursPerShift = hoursPerShift;
             }
             catch
             {
             }
             try
             {
-                int ti = Convert.ToInt32(textBoxShiftsPerWeek.Text);
-                this.Vehicles.ShiftsPerWeek = ti;
+                int shiftsPerWeek = Convert.ToInt32(textBoxShiftsPerWeek.Text);
+                this.Vehicles.ShiftsPerWeek = shiftsPerWeek;
 
             }
             catch
@@ -1813,10 +1813,10 @@ namespace MineSimulator.Forms
                 // Convert.ToInt32 rounds the double to the nearest whole number, with halves going
                 // to the even neighbour: 72.5 becomes 72 and 73.5 becomes 74. The box itself is
                 // limited to 1 to 100 by its post validation.
-                double ti = Convert.ToInt32(textBoxGeneralAvailability.Value);
+                double availability = Convert.ToInt32(textBoxGeneralAvailability.Value);
                 // EnableEvents is false while LoadData fills the box, so loading never prompts; an
                 // unchanged value does not prompt either.
-                if (ModelDataHolder.DefinedVehicles!=null && EnableEvents && (ti != this.Vehicles.GeneralAvailability))
+                if (ModelDataHolder.DefinedVehicles!=null && EnableEvents && (availability != this.Vehicles.GeneralAvailability))
                 {
                     if (MessageBox.Show("This will change the general availability for all vehicles! Do you want to continue?",
                         "General availability", MessageBoxButtons.YesNo, MessageBoxIcon.Information, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
