@@ -39,31 +39,31 @@ namespace MineSimulator.ActivityProperties
 
         private void buttonOK_Click(object sender, EventArgs e)
         {
-            // flag stays true only while every row is checked; flag2 holds the current row's check
-            // state.
-            bool flag = true;
-            bool flag2 = false;
-            System.Collections.Generic.List<Guid> list = new System.Collections.Generic.List<Guid>();
+            // allChecked stays true only while every row is checked; isChecked holds the current
+            // row's check state.
+            bool allChecked = true;
+            bool isChecked = false;
+            System.Collections.Generic.List<Guid> checkedIDs = new System.Collections.Generic.List<Guid>();
             // Starts past the fixed header rows, so only vehicle rows are read.
             for (int i = this.netFlexGridAllowedVehicles.Rows.Fixed;
                 i < this.netFlexGridAllowedVehicles.Rows.Count;
                 i++)
             {
-                flag2 = (bool) this.netFlexGridAllowedVehicles[i, "Active"];
-                if (flag2)
+                isChecked = (bool) this.netFlexGridAllowedVehicles[i, "Active"];
+                if (isChecked)
                 {
                     // Each row's UserData holds the MineVehicle set in LoadData.
-                    list.Add(((MineVehicle)
+                    checkedIDs.Add(((MineVehicle)
                         this.netFlexGridAllowedVehicles.Rows[i].UserData).ID);
                 }
                 else
                 {
-                    flag = false;
+                    allChecked = false;
                 }
             }
             // When every vehicle is checked the list is stored as null, the same state LoadData
             // reads as all allowed. With no rows at all, null is stored too.
-            if (flag)
+            if (allChecked)
             {
                 this.TheActivity.AllowedPerformerIDs = null;
             }
@@ -71,7 +71,7 @@ namespace MineSimulator.ActivityProperties
             {
                 // Otherwise only the checked IDs are stored; an empty list means no vehicle is
                 // allowed.
-                this.TheActivity.AllowedPerformerIDs = list;
+                this.TheActivity.AllowedPerformerIDs = checkedIDs;
             }
         }
 
