@@ -227,13 +227,13 @@ namespace MineSimulator.ActivityProperties
 
                         if (info3.DestinationMineAreaSearchOption == DestinationAreaLoadingSearchOptionEnum.SearchSpecificMineAreas)
                         {
-                            string text1 = textBoxMineAreas.Text;
-                            if (!String.IsNullOrEmpty(text1))
+                            string mineAreasText = textBoxMineAreas.Text;
+                            if (!String.IsNullOrEmpty(mineAreasText))
                             {
                                 // When the text cannot be turned into areas, the limit is cleared
                                 // and the box shows the "all" word. Setting Text raises
                                 // TextChanged, which marks the control dirty again.
-                                int[] areas = DataStorage.BuildAreaArray(text1);
+                                int[] areas = DataStorage.BuildAreaArray(mineAreasText);
                                 if (areas == null)
                                 {
                                     textBoxMineAreas.Text = MineSim.General_AllWord_Text;
