@@ -128,13 +128,13 @@ namespace MineSimulator
             {
                 try
                 {
-                    StreamWriter text2 = new StreamWriter("c:\\fel.txt", false);
-                    text2.WriteLine(e.Source);
-                    text2.WriteLine(e.InnerException != null ? e.InnerException.Message : string.Empty);
-                    text2.WriteLine(e.Message);
-                    text2.WriteLine(e.TargetSite);
-                    text2.WriteLine(e.StackTrace);
-                    text2.Close();
+                    StreamWriter errorFile = new StreamWriter("c:\\fel.txt", false);
+                    errorFile.WriteLine(e.Source);
+                    errorFile.WriteLine(e.InnerException != null ? e.InnerException.Message : string.Empty);
+                    errorFile.WriteLine(e.Message);
+                    errorFile.WriteLine(e.TargetSite);
+                    errorFile.WriteLine(e.StackTrace);
+                    errorFile.Close();
                 }
                 catch {}
             }
