@@ -451,21 +451,21 @@ namespace MineSimulator
             // Stored seconds are shown as whole minutes, for example 300 becomes 5.
             this.textBoxShiftBreakVariation.Value = shift.MealBreakVariation/60;
             this.textBoxShiftEndVariation.Value = shift.ShiftEndVariation/60;
-            ShiftExceptionListInfo item2 = null;
-            int index2 = 0;
+            ShiftExceptionListInfo exceptionInfo = null;
+            int exceptionIndex = 0;
             // The combo entry whose GUID matches the shift is selected. When nothing matches,
             // index 0 is used, which is the entry built from null that FillShiftExceptions4Shift
             // always adds first.
-            for (index2 = 0; index2 < this.comboBoxShiftException.Items.Count; index2++)
+            for (exceptionIndex = 0; exceptionIndex < this.comboBoxShiftException.Items.Count; exceptionIndex++)
             {
-                item2 = (ShiftExceptionListInfo)this.comboBoxShiftException.Items[index2];
-                if (item2.GUID == shift.ShiftExceptionGUID)
+                exceptionInfo = (ShiftExceptionListInfo)this.comboBoxShiftException.Items[exceptionIndex];
+                if (exceptionInfo.GUID == shift.ShiftExceptionGUID)
                 {
-                    this.comboBoxShiftException.SelectedIndex = index2;
+                    this.comboBoxShiftException.SelectedIndex = exceptionIndex;
                     break;
                 }
             }
-            if (index2 >= this.comboBoxShiftException.Items.Count)
+            if (exceptionIndex >= this.comboBoxShiftException.Items.Count)
             {
                 this.comboBoxShiftException.SelectedIndex = 0;
             }
