@@ -2205,7 +2205,7 @@ namespace MineSimulator
                             }
 
 
-                            int num = 0;
+                            int roundCount = 0;
 
 						    // The number of rounds comes from the activity's per-turn array, else
 						    // the cycle's, else 1. For example, if the activity has none and the
@@ -2214,18 +2214,18 @@ namespace MineSimulator
 						    {
 							    if(currentCycle.AmountPerTurnInPercent == null)
 							    {
-								    num								= 1;
+								    roundCount								= 1;
 							    }
 							    else
 							    {
-								    num								= currentCycle.AmountPerTurnInPercent.Length;
+								    roundCount								= currentCycle.AmountPerTurnInPercent.Length;
 							    }
 						    }
 						    else
 						    {
-							    num									= act.AmountPerTurnInPercent.Length;
+							    roundCount									= act.AmountPerTurnInPercent.Length;
 						    }
-						    for(int n=0; n<num; n++)
+						    for(int n=0; n<roundCount; n++)
 						    {
 							    comboEditor.Items.Add(string.Format("{0}", n+1));
 						    }
