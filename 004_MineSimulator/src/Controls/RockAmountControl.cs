@@ -147,14 +147,14 @@ namespace MineSimulator.Controls {
             netFlexGridRockToProduce.SetMaximumSize(new Size(Width, netFlexGridRockToProduce.Rows[netFlexGridRockToProduce.Rows.Count - 1].Bottom + 4));
             netFlexGridRockToProduce.OnRowColChanged(0);
 
-            int tmp1 = netFlexGridRockToProduce.Height - HeigthBefore;
-            if (tmp1 != 0 && RockTypeCountChangedEvent != null) {
+            int heightChange = netFlexGridRockToProduce.Height - HeigthBefore;
+            if (heightChange != 0 && RockTypeCountChangedEvent != null) {
                 RockTypeCountChangedEvent(TheSettings.RockAmounts.Count);
             }
 
             // The control grows or shrinks by the same amount as the grid, so controls placed
             // below it follow.
-            Height += tmp1;
+            Height += heightChange;
         }
 
         private void PrintEasyRockInfo() {
@@ -184,11 +184,11 @@ namespace MineSimulator.Controls {
             netFlexGridRockToProduce.OnRowColChanged(0);
 
 
-            int tmp1 = netFlexGridRockToProduce.Height - HeigthBefore;
-            if (tmp1 != 0 && RockTypeCountChangedEvent != null) {
+            int heightChange = netFlexGridRockToProduce.Height - HeigthBefore;
+            if (heightChange != 0 && RockTypeCountChangedEvent != null) {
                 RockTypeCountChangedEvent(2);
             }
-            Height += tmp1;
+            Height += heightChange;
         }
 
         /// <summary>
@@ -253,8 +253,8 @@ namespace MineSimulator.Controls {
             netFlexGridRockToProduce.SetMaximumSize(new Size(netFlexGridRockToProduce.Width, netFlexGridRockToProduce.Rows[netFlexGridRockToProduce.Rows.Count - 1].Bottom + 4));
             netFlexGridRockToProduce.OnRowColChanged(0);
 
-            int tmp1 = netFlexGridRockToProduce.Height - HeigthBefore;
-            Height += tmp1;
+            int heightChange = netFlexGridRockToProduce.Height - HeigthBefore;
+            Height += heightChange;
 
             EnableDirtyFlag = true;
             dirty = true;
