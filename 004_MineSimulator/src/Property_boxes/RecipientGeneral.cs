@@ -69,12 +69,12 @@ namespace MineSimulator.Property_boxes
                         loc.AvailableDate = Convert.ToDateTime(dateTimePickerAvailableAtDate.Value);
                     if (textBoxDumpSpots.Tag != null)
                     {
-                        int i2 = -1;
+                        int dumpSpots = -1;
                         // Text that is not a number, such as the "unlimited" word, is stored as
                         // -1. LoadData shows any negative value as that word.
-                        if (Int32.TryParse(textBoxDumpSpots.Text, out i2))
+                        if (Int32.TryParse(textBoxDumpSpots.Text, out dumpSpots))
                         {
-                            loc.DumpLocations = i2;
+                            loc.DumpLocations = dumpSpots;
                         }
                         else
                         {
