@@ -241,7 +241,7 @@ namespace MineSimulator
                 pii.VisibleItems.InsertSorted(iiNode, CurrentSortField);
             CreateCurrentVisibleList(CurrentSortField, itemType, CurrentSortOrder);
             ItemInfoNode visibleNode = (ItemInfoNode)FlattenedVisibleItems[itemType];
-            int i1 = visibleNode != null ? visibleNode.GetVisibleIndexOf(iiNode) : -1;
+            int visibleIndex = visibleNode != null ? visibleNode.GetVisibleIndexOf(iiNode) : -1;
             FieldTypeEnum sortField = FieldTypeEnum.Total;
             IDictionaryEnumerator ie = GetEnumerator();
             while (ie.MoveNext())
@@ -254,7 +254,7 @@ namespace MineSimulator
                 }
             }
             ReleaseSortedList(CurrentSortField);
-            return i1;
+            return visibleIndex;
 
         }
         public int ObjectRemoved(ItemInfoNode iiNode, int itemType)
