@@ -358,9 +358,9 @@ namespace MineSimulator.Property_boxes
             {
                 // Filled rows are always contiguous from the first data row, which BeforeEdit and
                 // bt_Click keep true, so the first empty row ends the list.
-                if (((Row)this.netFlexGridDependsOn.Rows[i]).UserData == null) break;
+                if (this.netFlexGridDependsOn.Rows[i].UserData == null) break;
 
-                dependObject = (DependentObject)((RowInfo)((Row)this.netFlexGridDependsOn.Rows[i]).UserData).TheObject;
+                dependObject = (DependentObject)((RowInfo)this.netFlexGridDependsOn.Rows[i].UserData).TheObject;
                 dependObjectStatus = loc.GetDependencyStatus(ModelData.Layout, dependObject);
 
 
@@ -426,7 +426,7 @@ namespace MineSimulator.Property_boxes
         private void netFlexGridDependsOn_BeforeEdit(object sender, RowColEventArgs e)
         {
             // Cancel if row is empty
-            if (((Row)this.netFlexGridDependsOn.Rows[(int)e.Row]).UserData == null)
+            if (this.netFlexGridDependsOn.Rows[e.Row].UserData == null)
             {
                 // Edit object row
                 if (e.Col != 1)
@@ -436,7 +436,7 @@ namespace MineSimulator.Property_boxes
                 }
 
                 // Cancel if the previous row is empty
-                if (e.Row != this.netFlexGridDependsOn.Rows.Fixed && ((Row)this.netFlexGridDependsOn.Rows[e.Row - 1]).UserData == null)
+                if (e.Row != this.netFlexGridDependsOn.Rows.Fixed && this.netFlexGridDependsOn.Rows[e.Row - 1].UserData == null)
                 {
                     e.Cancel = true;
                     return;
@@ -450,9 +450,9 @@ namespace MineSimulator.Property_boxes
             {
                 DependentObject depObj = null;
 
-                if (((Row)this.netFlexGridDependsOn.Rows[(int)e.Row]).UserData != null)
+                if (this.netFlexGridDependsOn.Rows[e.Row].UserData != null)
                 {
-                    depObj = (DependentObject)((RowInfo)((Row)this.netFlexGridDependsOn.Rows[(int)e.Row]).UserData).TheObject;
+                    depObj = (DependentObject)((RowInfo)this.netFlexGridDependsOn.Rows[e.Row].UserData).TheObject;
 
                     switch (this.netFlexGridDependsOn.Cols[e.Col].Name)
                     {
@@ -503,9 +503,9 @@ namespace MineSimulator.Property_boxes
                     // A new dependency starts as End to start with zero delay.
                     depObj = new DependentObject(dependId, dependIsSec, LinkActionTypeEnum.DoNotDoAnything, DependentObject.LinkTypeEnum.EndToStart, 0);
 
-                    ((Row)this.netFlexGridDependsOn.Rows[(int)e.Row]).UserData = new RowInfo(depObj);
+                    this.netFlexGridDependsOn.Rows[e.Row].UserData = new RowInfo(depObj);
 
-                    PrintOneRow(this.netFlexGridDependsOn.Rows[(int)e.Row]);
+                    PrintOneRow(this.netFlexGridDependsOn.Rows[e.Row]);
 
                     // Add a row to traial empty row
                     if (e.Row == this.netFlexGridDependsOn.Rows.Count - 1)
@@ -539,12 +539,12 @@ namespace MineSimulator.Property_boxes
                 int i = this.netFlexGridDependsOn.Rows.Fixed;
                 for (; i < this.netFlexGridDependsOn.Rows.Count; i++)
                 {
-                    if (((Row)this.netFlexGridDependsOn.Rows[i]).UserData == ((Button)sender).Tag) break;
+                    if (this.netFlexGridDependsOn.Rows[i].UserData == ((Button)sender).Tag) break;
                 }
-                netFlexGridDependsOn.Controls.Remove(((RowInfo)((Row)this.netFlexGridDependsOn.Rows[i]).UserData).RemoveButton);
+                netFlexGridDependsOn.Controls.Remove(((RowInfo)this.netFlexGridDependsOn.Rows[i].UserData).RemoveButton);
 
-                ((Row)this.netFlexGridDependsOn.Rows[i]).Clear(ClearFlags.Content);
-                ((Row)this.netFlexGridDependsOn.Rows[i]).UserData = null;
+                this.netFlexGridDependsOn.Rows[i].Clear(ClearFlags.Content);
+                this.netFlexGridDependsOn.Rows[i].UserData = null;
 
                 // If a row between rows in the table then move rows below one step up
                 if (i < this.netFlexGridDependsOn.Rows.Count - 1)
