@@ -2083,7 +2083,7 @@ namespace MineSimulator
 
 		private void netFlexGridObjects_SetupEditor(object sender, RowColEventArgs e)
 		{
-            ItemInfoNode node = (ItemInfoNode)((Row)this.netFlexGridObjects.Rows[e.Row]).UserData;
+            ItemInfoNode node = (ItemInfoNode)this.netFlexGridObjects.Rows[e.Row].UserData;
             if (node.Data.ItemType == ItemInfo.ItemTypeEnum.SubItem)
             {
                 ComboBox comboEditor;
@@ -2239,7 +2239,7 @@ namespace MineSimulator
 		{			
 			if(EnableEvents)
 			{
-                Node<ItemInfo> node = (Node<ItemInfo>)((Row)this.netFlexGridObjects.Rows[e.Row]).UserData;
+                Node<ItemInfo> node = (Node<ItemInfo>)this.netFlexGridObjects.Rows[e.Row].UserData;
                 if (node != null && node.Data.ItemType == ItemInfo.ItemTypeEnum.SubItem)
 				{
                     ItemInfo.SubItemTypeEnum sType = node.Data.SubItemType;
