@@ -34,7 +34,7 @@ namespace MineSimulator.Controls
 
             DistributionEditor distEditor = new DistributionEditor(ModelData);
             Column column = null;
-            column = (Column)netFlexGridConfigurations.Cols["TimeSettings"];
+            column = netFlexGridConfigurations.Cols["TimeSettings"];
             column.DataType = typeof(DistributionInfo);
             column.Editor = new UITypeEditorControl(distEditor, false);
         }
