@@ -613,9 +613,8 @@ namespace MineSimulator.Controls
             public int GetHashCode(ActivityInfoForUserActivity obj)
             {
                 int y = obj.TypeID.GetHashCode();
-                // An int's hash code is the int itself, so x equals y.
-                int x = y.GetHashCode();
-                return x;
+                // An int's hash code is the int itself, so this returns y.
+                return y.GetHashCode();
             }
         }
 
@@ -727,8 +726,7 @@ namespace MineSimulator.Controls
                     //Get Allowed user defined activities
                     if (configuredUserDefinedActivities != null)
                     {
-                        var tmp = configuredUserDefinedActivities.Where(act => act.Allowed);
-                        userDefinedActivities = tmp.ToList();
+                        userDefinedActivities = configuredUserDefinedActivities.Where(act => act.Allowed).ToList();
                     }
                     AllowedActivitiesChangedEvent(AllowedActivities, userDefinedActivities, activtiesCategory);
                 }
