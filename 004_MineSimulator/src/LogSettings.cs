@@ -77,8 +77,7 @@ namespace MineSimulator
         {
             // The display name comes from the resource "LogField_<FieldType>_Name", so every enum
             // member needs a matching resource entry.
-            string resource = MainForm.rm.GetString(String.Format("LogField_{0}_Name", FieldType));
-            return resource;
+            return MainForm.rm.GetString(String.Format("LogField_{0}_Name", FieldType));
         }
     }
 }
