@@ -428,8 +428,7 @@ namespace MineSimulator
 			// Check time
 			if ((min >= 0 && min < 60 && hour >= 0 && hour < 24)
 				|| (min == 0 && hour == 24)) { 
-				double time = (double)hour + (double)min / 60;
-				return time;
+				return (double)hour + (double)min / 60;
 			}
 
 			return -1;
