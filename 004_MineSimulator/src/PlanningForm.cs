@@ -538,8 +538,7 @@ namespace MineSimulator
 
 		public byte[] GetViewSettings()
 		{
-			byte[] ret = DesignControl.GetViewSettings();
-			return ret;
+			return DesignControl.GetViewSettings();
 		}
 
 		public void SetViewSettings(byte[] data)
