@@ -44,13 +44,13 @@ namespace MineSimulator.Controls
         private void Init()
         {
             // Initialize this with the values in the enum
-            var tmp = Enum.GetNames(typeof(MeetingModeEnum));
+            var modeNames = Enum.GetNames(typeof(MeetingModeEnum));
             // Items are added in enum name order, so each combo index equals the MeetingModeEnum
             // value; LoadData and SaveData cast between the two on that basis.
-            for (int i = 0; i < tmp.Length; i++)
+            for (int i = 0; i < modeNames.Length; i++)
             {
                 this.comboBoxMeetingModeForVehicles.Items.Add(
-                    MainForm.rm.GetString(string.Format("MeetingModeForVehicles_{0}", tmp[i])));
+                    MainForm.rm.GetString(string.Format("MeetingModeForVehicles_{0}", modeNames[i])));
             }
         }
 
