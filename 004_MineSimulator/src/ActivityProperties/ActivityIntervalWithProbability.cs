@@ -183,8 +183,7 @@ namespace MineSimulator.ActivityProperties
         {
             try 
             {
-                int tmp = Convert.ToInt32(textBoxChans.Value);
-                TheActivity.Chans2PerformActivity = tmp;
+                TheActivity.Chans2PerformActivity = Convert.ToInt32(textBoxChans.Value);
                 DirtyCallback();
             }
             catch
@@ -200,8 +199,7 @@ namespace MineSimulator.ActivityProperties
         {
             try 
             {
-                int tmp = Convert.ToInt32(textBoxInterval.Value);
-                TheActivity.Interval = tmp;
+                TheActivity.Interval = Convert.ToInt32(textBoxInterval.Value);
                 DirtyCallback();
             }
             catch

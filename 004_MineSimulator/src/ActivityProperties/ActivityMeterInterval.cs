@@ -133,8 +133,7 @@ namespace MineSimulator.ActivityProperties
         {
             try 
             {
-                int tmp = Convert.ToInt32(textBoxInterval.Value);
-                TheActivity.Interval = tmp;
+                TheActivity.Interval = Convert.ToInt32(textBoxInterval.Value);
                 DirtyCallback();
             }
             catch

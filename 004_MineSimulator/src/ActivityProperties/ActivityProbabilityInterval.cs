@@ -140,8 +140,7 @@ namespace MineSimulator.ActivityProperties
         {
             try 
             {
-                int tmp = Convert.ToInt32(textBoxChans.Value);
-                TheActivity.Chans2PerformActivity = tmp;
+                TheActivity.Chans2PerformActivity = Convert.ToInt32(textBoxChans.Value);
                 DirtyCallback();
             }
             catch
