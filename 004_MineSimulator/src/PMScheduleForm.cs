@@ -231,7 +231,7 @@ namespace MineSimulator
 
                             // DayOfWeek counts Sunday as 0, but WeekDayNames starts on Monday.
                             // Sunday (0) maps to index 6 and Tuesday (2) to index 1.
-                            if ((int)pm.StartDay == (int)0) {
+                            if ((int)pm.StartDay == 0) {
                                 pmTable[fix + i, "StartDay"] = WeekDayNames[6];
                             }
                             else {
