@@ -1691,12 +1691,12 @@ namespace MineSimulator
 				propTabList.Add(sds);
 
 				PropertyForm propForm = new PropertyForm(ModelData, "Section properties", secList, propTabList, false, new DirtyDelegate(SetDirty));
-				propForm.CurrentSelectedTab = LastSelectedTab[(int) PROP_SECTION];
+				propForm.CurrentSelectedTab = LastSelectedTab[PROP_SECTION];
 				if(propForm.ShowDialog(this) == DialogResult.OK)
 				{
 					// For sections, the last used tab is remembered only when the dialog closes
 					// with OK.
-					LastSelectedTab[(int) PROP_SECTION] = propForm.CurrentSelectedTab;
+					LastSelectedTab[PROP_SECTION] = propForm.CurrentSelectedTab;
 					if(propForm.DirtyTabs > 0)
 					{
 						for(int i = 0; i < secList.Count; i++)
