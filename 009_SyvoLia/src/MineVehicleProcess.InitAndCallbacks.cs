@@ -41,21 +41,21 @@ namespace SyvoLia.Baseclasses
                 }
             }
             
-            object obj;
+            object startWorkAt;
             MineLocation tempFace;
 
             //Allocate the start location for the vehicle
             if (TheVehicle.StartSettings != null && TheVehicle.StartSettings.StartToWorkAt != Guid.Empty)
             {
                
-               obj =  Simulator.Instance.Layout.FindSectionOrLocation(TheVehicle.StartSettings.StartToWorkAt);
+               startWorkAt =  Simulator.Instance.Layout.FindSectionOrLocation(TheVehicle.StartSettings.StartToWorkAt);
                tempFace = null;
 
                // A development section resolves to its current face. Any other section type leaves
                // no face to lock.
-               if (obj is MineSection)
+               if (startWorkAt is MineSection)
                {
-                   MineSection tempSec = obj as MineSection;
+                   MineSection tempSec = startWorkAt as MineSection;
                    if (tempSec != null)
                    {
                        if (tempSec.Type == MineSection.SectionTypeEnum.Development)
@@ -66,7 +66,7 @@ namespace SyvoLia.Baseclasses
                }
                else
                {
-                   tempFace = obj as MineLocation;
+                   tempFace = startWorkAt as MineLocation;
                }
 
                if (tempFace != null)
@@ -130,7 +130,7 @@ namespace SyvoLia.Baseclasses
             }
 
             MineLocation currentLocationTemp;
-            object obj2;
+            object startPosition;
             MineSection tempSection;
           
             MineLayout mineLayout = Simulator.Instance.Layout; 
@@ -144,11 +144,11 @@ namespace SyvoLia.Baseclasses
             BaseLocation loc =null;
             if (TheVehicle.StartSettings != null && TheVehicle.StartSettings.StartPositionID != Guid.Empty)
             {
-                obj2= mineLayout.FindSectionOrLocation(TheVehicle.StartSettings.StartPositionID);
+                startPosition= mineLayout.FindSectionOrLocation(TheVehicle.StartSettings.StartPositionID);
 
-                if (obj2 is MineSection)
+                if (startPosition is MineSection)
                 {
-                    tempSection = obj2 as MineSection;
+                    tempSection = startPosition as MineSection;
                     if (tempSection != null)
                     {
                         // For a section start position, the start end is preferred, then the end
@@ -162,7 +162,7 @@ namespace SyvoLia.Baseclasses
                 }
                 else
                 {
-                    loc = obj2 as MineLocation;
+                    loc = startPosition as MineLocation;
                 }
             }
 
