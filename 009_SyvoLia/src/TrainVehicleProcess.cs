@@ -65,7 +65,7 @@ namespace SyvoLia.Baseclasses
                                                                     WorkLocation.Activity.CurrentTransportMethod, WorkLocation.Activity.LTStatus.LoaderCheckpoint);
             }
 
-            //Opt #513: Reserve the full train capacity at the destination
+            //Reserve the full train capacity at the destination
             ReservedRockType = WorkLocation.Loc.GetRockAtLoc(-1);
             // The whole train capacity (wagons x capacity per wagon) is reserved at the
             // destination before travelling, so other vehicles see less free amount there. Every
@@ -327,7 +327,7 @@ namespace SyvoLia.Baseclasses
                     // continue.
                     if (CurrentLoad.Amount == 0)
                     {
-                        //Opt #513: For some jobs the Loc.ActivityDoneHandling does not end the loop
+                        //For some jobs the Loc.ActivityDoneHandling does not end the loop
                         for (int i = 0; i < WorkLocation.Loc.WaitList.Current; i++)
                         {
                             if (((MineVehicleProcess)WorkLocation.Loc.WaitList[i]).TheVehicle.Type == this.TheVehicle.Type
@@ -633,7 +633,7 @@ namespace SyvoLia.Baseclasses
              && LastActivityDone.ActivityStatus.LTStatus.CurrentTransportRock.RockType
                 == CurrentLoad.RockType)
             {
-                //Opt 100051: To drive back to the loc, source and desti must be switched.
+                //To drive back to the loc, source and desti must be switched.
                 MineLocation WorkLocationToUse = LastActivityDone.ActivityStatus.GetTransportLoc();
                 if (WorkLocationToUse != null 
                  && WorkLocationToUse != this.LoadingTransportStatus.DestinationLocationForLoadingAndTransport
@@ -676,7 +676,7 @@ namespace SyvoLia.Baseclasses
             ReservedAmountAtDest -= this.LoadingTransportStatus.DestinationLocationForLoadingAndTransport
                 .ReportRecieve(this.ReservedRockType, TempDestAddAmount);
 
-            //Opt #513: Release what is still reserved at the destination
+            //Release what is still reserved at the destination
             if (ReservedAmountAtDest > 0)
             {
                 ReservedAmountAtDest -= this.LoadingTransportStatus.DestinationLocationForLoadingAndTransport.
@@ -718,7 +718,7 @@ namespace SyvoLia.Baseclasses
         }
         #endregion
 
-        /* Issue #181
+        /*
          * Counts whether the train found work (full) or not (empty)
          */
         private void SetStatisticsFullEmpty()
@@ -754,7 +754,6 @@ namespace SyvoLia.Baseclasses
                                 }
                                 if (location.Type == BaseLocation.LocationTypeEnum.BTP)
                                 {
-                                    //opt for issue 463
                                     if (location.TransportDestination == null ||
                                         (!tempVehicle.DriveWhenFreeAmountExist &&
                                         location.TransportDestination.FreeAmount < tempVehicle.TrammingCapacityPerWagon *
@@ -763,7 +762,6 @@ namespace SyvoLia.Baseclasses
                                         isFull = false;
                                         continue;
                                     }
-                                    //issue 463: opt end
                                 }
                                 if (
                                     tempVehicle.MinimumFillGrade == 0
@@ -839,9 +837,8 @@ namespace SyvoLia.Baseclasses
             switch (type)
             {
                 case TimeScheduleProcess.SignalType.PerformTask:
-                    //Opt #100052: Nothing to count if moving or working, not locked and no search is forced
+                    //Nothing to count if moving or working, not locked and no search is forced
                     if ((State != ObjectStateEnum.Moving && State != ObjectStateEnum.Working)
-                     //Opt #513
                      || VehicleLocked || WorkTimeScheduleProcess.ForceAllowSearch > 0)
                     {
                         // With no forced search and no wait time configured, a due turn that finds
