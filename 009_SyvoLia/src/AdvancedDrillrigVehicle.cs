@@ -30,7 +30,7 @@ namespace SyvoLia.Baseclasses {
 		private double drillSlack;
 		/// <since>1.7</since>
 		private int booms = 1;
-		/// <since>1.10#105</since>
+		/// <since>1.10</since>
 		private double[] timeData = new double[4];
 
 		// Problem: In case of parallel work, drill the other booms will not realize that
@@ -43,7 +43,7 @@ namespace SyvoLia.Baseclasses {
 		/// <since>1.7</since>
 		private DrillrigWorkInfo WorkInfo;
 
-		/// <since>1.7#102</since>
+		/// <since>1.7</since>
 		private COrderList olWait = new COrderList();
 		/// <since>1.7</since>
 		private MaterialInfo[][] CurrentMaterials;
@@ -51,7 +51,7 @@ namespace SyvoLia.Baseclasses {
 		/// <since>1.7</since>
 		private int StopReason;
 
-		// New variables for version 2 (#109)
+		// New variables for version 2
 		/// <since>1.9</since>
 		private PenetrationRateInfoList penetrationRates = new PenetrationRateInfoList();
 
@@ -63,9 +63,9 @@ namespace SyvoLia.Baseclasses {
 		int operators = 1;
 		/// <since>1.9</since>
 		internal CCounter OperatorCounter = new CCounter(1);
-		/// <since>1.10#104</since>
+		/// <since>1.10</since>
 		private bool automaticRodHandling;
-		/// <since>1.10#105</since>
+		/// <since>1.10</since>
 		private double timeVariationPercent;
 
 
@@ -343,7 +343,7 @@ namespace SyvoLia.Baseclasses {
 		}
 
 
-		/// <since>1.10#103</since>
+		/// <since>1.10</since>
 		public override bool CanVehiclePerformActivity(int area, Activity act,
 			ObjectTypeEnum master, int ActivityPhase, bool production) {
 			bool retVal = base.CanVehiclePerformActivity(area, act,master,ActivityPhase, production);
@@ -587,7 +587,7 @@ namespace SyvoLia.Baseclasses {
 			}
 		}
 
-		/// <since>1.10#104</since>
+		/// <since>1.10</since>
 		public bool AutomaticRodHandling {
 			get {
 				return this.automaticRodHandling;
@@ -597,7 +597,7 @@ namespace SyvoLia.Baseclasses {
 			}
 		}
 
-		/// <since>1.10#105</since>
+		/// <since>1.10</since>
 		public double TimeVariationPercent {
 			get {
 				return this.timeVariationPercent;
