@@ -728,11 +728,10 @@ namespace SyvoLia.Baseclasses
             if (lyt.ProcessLocations != null)
             {
                 MineLocation location = null;
-                bool isFull = true;
+                bool noWorkFound = true;
                 // The scan stops as soon as one usable location is found. TimesEmpty is counted
-                // when no location offers work and TimesFull when one does, so the variable name
-                // works inversely to these counters.
-                for (int i = 0; isFull && i < lyt.ProcessLocations.Count; i++)
+                // when no location offers work and TimesFull when one does.
+                for (int i = 0; noWorkFound && i < lyt.ProcessLocations.Count; i++)
                 {
                     location = lyt.ProcessLocations[i];
                     //Check the location type
@@ -759,7 +758,7 @@ namespace SyvoLia.Baseclasses
                                         location.TransportDestination.FreeAmount < tempVehicle.TrammingCapacityPerWagon *
                                         tempVehicle.Wagons * 0.9))
                                     {
-                                        isFull = false;
+                                        noWorkFound = false;
                                         continue;
                                     }
                                 }
@@ -786,12 +785,12 @@ namespace SyvoLia.Baseclasses
                                                 {
                                                     if (rockInLoc.Amount >= ((SpecialPassLocation)location).MinimumAllowedAmountToLoad)
                                                     {
-                                                        isFull = false;
+                                                        noWorkFound = false;
                                                     }
                                                 }
                                                 else
                                                 {
-                                                    isFull = false;
+                                                    noWorkFound = false;
                                                 }
                                             }
                                         }
@@ -801,7 +800,7 @@ namespace SyvoLia.Baseclasses
                         }
                     }
                 }
-                if (isFull)
+                if (noWorkFound)
                 {
                     tempVehicle.TimesEmpty++;
                 }
