@@ -332,7 +332,7 @@ namespace SyvoLia.Baseclasses
                 // 8 bolts and 1.0 left over for the next set.
                 NotUsedLength = lengthToDo % roundLength;
                 // Whole rounds only; the leftover from the previous line is carried over.
-                int sections = (int)((double)lengthToDo / (double)roundLength) ;
+                int sections = (int)(lengthToDo / roundLength) ;
                 sections *= boltsPerRound;
                 totalBolts += sections;
                 totalLength = value;
