@@ -614,7 +614,7 @@ namespace SyvoLia.Baseclasses
 			double perc = cemLen / this.cementData[1] * 1.0;
 			if(perc > 1.0) perc = 1.0;
 			this.CurrentCementLitres = perc * this.cementData[1];
-			this.TimeWhenCementIsDone = (double)perc * this.cementData[0] + Simulator.Instance.CurrentSimulationTime;
+			this.TimeWhenCementIsDone = perc * this.cementData[0] + Simulator.Instance.CurrentSimulationTime;
 		}
 
 		protected override void PerformAfterWork()
