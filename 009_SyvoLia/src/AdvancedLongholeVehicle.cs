@@ -204,7 +204,7 @@ namespace SyvoLia.Baseclasses
 								if ((this.CurrentDrillBitID != drillID) || (drillbitstatus != 0))
 								{	
 									this.CurrentProcess = ProcessType.BitChange;
-									tid = timeData[(int) BITCHANGE];
+									tid = timeData[BITCHANGE];
 									// Status 1, or a bit with no metres yet, takes a new bit and
 									// books it as used material; status 2 only regrinds the
 									// current bit.
@@ -226,11 +226,11 @@ namespace SyvoLia.Baseclasses
 								break;
 
 							case ProcessType.AlingDrill:
-								tid=timeData[(int) ALIGNDRILL];
+								tid=timeData[ALIGNDRILL];
 								break;
 							
 							case ProcessType.Collaring:
-								tid=timeData[(int) COLLARING];
+								tid=timeData[COLLARING];
 								break;
 
 							case ProcessType.Drilling:
@@ -260,13 +260,13 @@ namespace SyvoLia.Baseclasses
 								break;
 
 							case ProcessType.RodCoupling:
-								tid=this.TimeData[(int) RODCOUPLING];
+								tid=this.TimeData[RODCOUPLING];
 								break;
 
 							case ProcessType.RodUncoupling:
 								if (this.Joints>0)
 								{
-									tid=this.TimeData[(int) RODUNCOUPLING];
+									tid=this.TimeData[RODUNCOUPLING];
 								}
 								else
 								{
@@ -275,7 +275,7 @@ namespace SyvoLia.Baseclasses
 								break;
 
 							case ProcessType.SetCasing:
-								tid=timeData[(int) SETCASING];
+								tid=timeData[SETCASING];
 								break;
 						}
 
