@@ -39,7 +39,7 @@ namespace SyvoLia.Baseclasses
                 return LastAvailability;
 
             double _NextTime = NextTime;
-            _NextTime = CurrentSimulationTime / (double)_NextTime;
+            _NextTime = CurrentSimulationTime / _NextTime;
             return (int)(_NextTime * (NextAvailability - LastAvailability) + LastAvailability);
         }
 
