@@ -908,7 +908,7 @@ namespace SyvoLia.Baseclasses
                     else
                     {
                         ChangeSubState(VehicleSubStateEnum.TryingToReArriveBehind);
-                        ((RecipientLocation)dumpCrusher).WaitList.Wait(this);
+                        dumpCrusher.WaitList.Wait(this);
                         ChangeSubState(VehicleSubStateEnum.Vanilla);
                         ObjectStateEnum nextState = GetNextState(false);
 
