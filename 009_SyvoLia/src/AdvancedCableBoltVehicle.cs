@@ -329,8 +329,7 @@ namespace SyvoLia.Baseclasses
 		}
 		public override bool CheckWork(MineLocation loc, ActivityTypeEnum actType, bool force)
 		{
-			bool ret = base.CheckWork (loc, actType, force);
-			return ret;
+			return base.CheckWork (loc, actType, force);
 		}
 		public override void reset()
 		{

@@ -372,8 +372,7 @@ namespace SyvoLia.Baseclasses
         {
             get
             {
-                int holes = smallHoles - SmallHolesDone;
-                return holes;
+                return smallHoles - SmallHolesDone;
             }
         }
 
@@ -384,8 +383,7 @@ namespace SyvoLia.Baseclasses
         {
             get
             {
-                int holes = bigHoles - BigHolesDone;
-                return holes;
+                return bigHoles - BigHolesDone;
             }
         }
 

@@ -134,8 +134,7 @@ namespace SyvoLia.Baseclasses
         protected override double CalculateWorkTime(MineLocation loc)
         {
             double metersDrilled = ((DevelopmentLocation)loc).DrilledLengthNotWorkedAt;
-            double workTime = CalculateWorkTimeAtFace(loc, this.ActivityTimes, metersDrilled, false, loc.CurrentActivityStatus.TheActivity.ActivityTimePerDistance);
-            return workTime;
+            return CalculateWorkTimeAtFace(loc, this.ActivityTimes, metersDrilled, false, loc.CurrentActivityStatus.TheActivity.ActivityTimePerDistance);
         }
     }
 }

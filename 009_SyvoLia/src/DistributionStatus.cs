@@ -23,8 +23,7 @@ namespace SyvoLia.Baseclasses
                 DistributionInfo di = distributionList.GetDistribution(distributionList.UseFaceProfiles ? faceProfileID : Guid.Empty);
                 if (di != null)
                 {
-                    double val = GetNextValue(di);
-                    return val;
+                    return GetNextValue(di);
                 }
             }
 

@@ -83,8 +83,7 @@ namespace SyvoLia.Baseclasses
         /// <returns>True if it is ok for vehicle to work or false if work does not exists.</returns>
         public override bool CheckWork(MultiFunctionalVehicle veh, MineLocation loc, bool force)
         {
-            bool res = base.CheckWork(veh, loc, force);
-            return res;
+            return base.CheckWork(veh, loc, force);
         }
         #endregion methods
     }

@@ -37,8 +37,7 @@ namespace SyvoLia.Baseclasses
         }
         public override bool CheckWork(MultiFunctionalVehicleProcess veh, WorkLocationInfo locInfo, bool force)
         {
-            bool workFree = base.CheckWork(veh, locInfo, force);
-            return workFree;
+            return base.CheckWork(veh, locInfo, force);
         }
         #endregion
     }

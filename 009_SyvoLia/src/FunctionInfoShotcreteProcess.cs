@@ -702,8 +702,7 @@ namespace SyvoLia.Baseclasses
             extraInfo = null;
             double cementAmount = ((DevelopmentLocation)locInfo.Loc).GetDrilledLengthNotWorkedAt(locInfo.Activity);
             cementAmount = ((DevelopmentLocation)locInfo.Loc).ThisSection.CementAmountPerMeterForCurrentCement * cementAmount;
-            double time = veh.CalculateWorkTimeAtFace(locInfo, TheFunction.ActivityTimes[0], cementAmount / 1000, false, locInfo.Activity.TheActivity.ActivityTimeBasis);
-            return time;
+            return veh.CalculateWorkTimeAtFace(locInfo, TheFunction.ActivityTimes[0], cementAmount / 1000, false, locInfo.Activity.TheActivity.ActivityTimeBasis);
         }
         /// <summary>
         /// Walks all cement stations and returns a working one that is at currentLoc, or else the

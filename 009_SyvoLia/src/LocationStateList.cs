@@ -29,8 +29,7 @@ namespace SyvoLia.Baseclasses
             }
             else
             {
-                LocationStateEnum2 res = this[Count - 1];
-                return res;
+                return this[Count - 1];
             }
         }
     }

@@ -640,8 +640,7 @@ namespace SyvoLia.Baseclasses
 					s.Reserve(vehicle);
 					// The dump spot reuses CanVehicleCommenceLoading to decide whether the vehicle
 					// may start dumping now.
-					var result = new LoadDumpSpotReservationStatus(this.DumpSpotStatusInfo.IndexOf(s), s.CanVehicleCommenceLoading(vehicle));
-					return result;
+					return new LoadDumpSpotReservationStatus(this.DumpSpotStatusInfo.IndexOf(s), s.CanVehicleCommenceLoading(vehicle));
 				}
 			}
 			return null;

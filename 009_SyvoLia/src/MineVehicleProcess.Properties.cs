@@ -994,8 +994,7 @@ namespace SyvoLia.Baseclasses
       {
         return ObjectStateEnum.None;
       }
-      ObjectStateEnum ovs = this[Count - 1];
-      return ovs;
+      return this[Count - 1];
     }
   }
   public class WorkInfo

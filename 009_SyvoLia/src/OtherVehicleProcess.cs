@@ -56,8 +56,7 @@ namespace SyvoLia.Baseclasses
 		 }
 		public override double CheckWork(WorkLocationInfo locInfo,ActivityTypeEnum actType,  bool force,bool checkIfVehicleCanWorkAlreadyDone, out WorkPossibilityEnum workPossibility)
 		{
-			double neededTime = base.CheckWork(locInfo, actType, force, checkIfVehicleCanWorkAlreadyDone, out workPossibility);
-			return neededTime;
+			return base.CheckWork(locInfo, actType, force, checkIfVehicleCanWorkAlreadyDone, out workPossibility);
 		}
 
 		protected override double CalculateWorkTime(WorkLocationInfo locInfo, out object extraInfo)

@@ -238,8 +238,7 @@ namespace SyvoLia.Baseclasses
             {
                 throw new Exception("Total shift time must be between 0 and 168!");
             }
-            Shift tempShiftSchedule = new Shift(utilization, hoursPerShift, shiftPerWeek);
-            return tempShiftSchedule;
+            return new Shift(utilization, hoursPerShift, shiftPerWeek);
         }
         /// <summary>
         /// Encapsulate logic used to sort entire list and add a new shift to it

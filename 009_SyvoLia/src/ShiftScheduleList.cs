@@ -51,8 +51,7 @@ namespace SyvoLia.Baseclasses
         {
             if (value is ShiftSchedule)
             {
-                int index = base.Add(value);
-                return index;
+                return base.Add(value);
             }
             else
             {

@@ -258,8 +258,7 @@ namespace SyvoLia.Baseclasses
 			double _drillLengthAtFace = ((DevelopmentLocation)loc).DrilledLengthNotWorkedAt;
 			double _amountCement2Use = ((DevelopmentLocation)loc).ThisSection.CementAmountPerMeterForCurrentCement * _drillLengthAtFace;
 			// The amount is given to CalculateWorkTimeAtFace in thousands of litres.
-			double _time = CalculateWorkTimeAtFace( loc, ActivityTimes, _amountCement2Use / 1000, false, loc.CurrentActivityStatus.TheActivity.ActivityTimePerDistance );
-			return _time;
+			return CalculateWorkTimeAtFace( loc, ActivityTimes, _amountCement2Use / 1000, false, loc.CurrentActivityStatus.TheActivity.ActivityTimePerDistance );
 		}
 		#endregion ************************************************
 	}
