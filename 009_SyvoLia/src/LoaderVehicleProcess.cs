@@ -461,19 +461,16 @@ namespace SyvoLia.Baseclasses
 
                             if (locInfo.Activity.MasterVehiclesNeeded > 0)
                             {
-                                // These two values come from the opposite counters: slvWorking
-                                // holds the masters working and mstWorking holds the slaves
-                                // working.
-                                int slvWorking = locInfo.Activity.MasterVehiclesWorking;
-                                int mstWorking = locInfo.Activity.SlaveVehiclesWorking;
+                                int mastersWorking = locInfo.Activity.MasterVehiclesWorking;
+                                int slavesWorking = locInfo.Activity.SlaveVehiclesWorking;
 
-                                if (slvWorking == 0)
+                                if (mastersWorking == 0)
                                 {
                                     // We have to have some rockinfo to be able to work at this location
                                     if (locInfo.Activity.SlaveVehiclesNeeded > 0)
                                     {
                                         // This activity needs a slave to work with it.
-                                        if (mstWorking == 0)
+                                        if (slavesWorking == 0)
                                         {
                                             int nSlaves2 = locInfo.Activity.SlaveVehiclesNeeded;
 
@@ -577,7 +574,7 @@ namespace SyvoLia.Baseclasses
                                 }
                                 else if (locInfo.Loc.SeveralLHDCanBeUsed)
                                 {
-                                    if (slvWorking < mstWorking || locInfo.Activity.SlaveVehiclesNeeded == 0)
+                                    if (mastersWorking < slavesWorking || locInfo.Activity.SlaveVehiclesNeeded == 0)
                                     {
                                         if (locInfo.Activity.SlaveVehiclesNeeded > 0)
                                         {
