@@ -124,9 +124,9 @@ namespace SyvoLia.Baseclasses {
 		/// <summary>
 		/// Compares only the mode and the rock list count. Amounts and capacities are not compared.
 		/// </summary>
-		public bool IsEqual(RockAmountSettings obj2) {
-			if ((this.UseEasyRock == obj2.UseEasyRock)) {
-				if ((this.RockAmounts == null && obj2.RockAmounts == null) || (this.RockAmounts != null && obj2.RockAmounts != null && this.RockAmounts.Count == obj2.RockAmounts.Count)) {
+		public bool IsEqual(RockAmountSettings other) {
+			if ((this.UseEasyRock == other.UseEasyRock)) {
+				if ((this.RockAmounts == null && other.RockAmounts == null) || (this.RockAmounts != null && other.RockAmounts != null && this.RockAmounts.Count == other.RockAmounts.Count)) {
 					//Capacity and peripheral use is not important if not counted for
 					return true;
 				}

@@ -319,25 +319,25 @@
         /// <summary>
         /// Find out if the two lists are equal or not
         /// </summary>
-        /// <param name="obj2"></param>
+        /// <param name="other"></param>
         /// <returns></returns>
-        public bool IsEqual(ChangeList obj2)
+        public bool IsEqual(ChangeList other)
         {
-            if ((object)obj2 == null || Count != obj2.Count)
+            if ((object)other == null || Count != other.Count)
                 return false;
             else
             {
                 // object.Equals compares the boxed values including their type, so an int 50 and a
                 // double 50 are not equal.
-                if (!object.Equals(StartValue, obj2.StartValue) || Enable != obj2.Enable)
+                if (!object.Equals(StartValue, other.StartValue) || Enable != other.Enable)
                     return false;
 
                 for (int i = 0; i < Count; i++)
                 {
                     // Items are compared by position, so the same changes in a different order
                     // make the lists unequal.
-                    if (this[i].DateChange != obj2[i].DateChange ||
-                        !object.Equals(this[i].NewValue, obj2[i].NewValue))
+                    if (this[i].DateChange != other[i].DateChange ||
+                        !object.Equals(this[i].NewValue, other[i].NewValue))
                     {
                         return false;
                     }
@@ -775,26 +775,26 @@
         /// <summary>
         /// Find out if the two lists are equal or not
         /// </summary>
-        /// <param name="obj2"></param>
+        /// <param name="other"></param>
         /// <returns></returns>
-        public bool IsEqual(GeneralAvailabilityChanger obj2)
+        public bool IsEqual(GeneralAvailabilityChanger other)
         {
-            if ((object)obj2 == null || Count != obj2.Count)
+            if ((object)other == null || Count != other.Count)
                 return false;
             else
             {
-                if (StartGeneralAvailability != obj2.StartGeneralAvailability ||
-                    Enable != obj2.Enable ||
-                    PeriodLength != obj2.PeriodLength ||
-                    StartDate != obj2.StartDate)
+                if (StartGeneralAvailability != other.StartGeneralAvailability ||
+                    Enable != other.Enable ||
+                    PeriodLength != other.PeriodLength ||
+                    StartDate != other.StartDate)
                 {
                     return false;
                 }
 
                 for (int i = 0; i < Count; i++)
                 {
-                    if (this[i].NewGeneralAvailability != obj2[i].NewGeneralAvailability ||
-                        this[i].PeriodsUntilChange != obj2[i].PeriodsUntilChange)
+                    if (this[i].NewGeneralAvailability != other[i].NewGeneralAvailability ||
+                        this[i].PeriodsUntilChange != other[i].PeriodsUntilChange)
                     {
                         return false;
                     }
