@@ -4961,11 +4961,11 @@ namespace SyvoLia.Baseclasses
 				throw new Exception("Preparation Time Left is below zero!!");
 			}
 
-			MobilizeEnum temp2 = NextMobilizeEvent;
+			MobilizeEnum performedEvent = NextMobilizeEvent;
 			if (PreparationTimeLeft == 0)
 				NextMobilizeEvent = MobilizeEnum.None;
 			PreparationOngoing = false;
-			return temp2;
+			return performedEvent;
 		}
 
 		/// <summary>
