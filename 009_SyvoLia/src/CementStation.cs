@@ -62,17 +62,17 @@ namespace SyvoLia.Baseclasses
             {
                 // Simulation seconds are shifted by the start time of day. For example, a start at
                 // 06:00 plus 7200 s gives 28800, which is 08:00.
-                double temp = Simulator.Instance.CurrentSimulationTime;
-                temp += Simulator.Instance.SimulationStartDate.TimeOfDay.TotalSeconds;
+                double timeOfDay = Simulator.Instance.CurrentSimulationTime;
+                timeOfDay += Simulator.Instance.SimulationStartDate.TimeOfDay.TotalSeconds;
 
                 // Locale Time Of Day ( How seconds since start of day)
-                temp = temp % 86400;
+                timeOfDay = timeOfDay % 86400;
 
                 //CurrentTime >= StartTime && CurrentTime <= EndTime
                 if (LocationDataForCementStation.StartTime < LocationDataForCementStation.EndTime)
                 {
                     // With start before end, the window is the same day and the end is excluded.
-                    if (temp >= LocationDataForCementStation.StartTime && temp < LocationDataForCementStation.EndTime)
+                    if (timeOfDay >= LocationDataForCementStation.StartTime && timeOfDay < LocationDataForCementStation.EndTime)
                     {
                         working = true;
                     }
@@ -86,7 +86,7 @@ namespace SyvoLia.Baseclasses
                 {
                     // With start after end, the window crosses midnight. For example, a start at
                     // 79200 and an end at 21600 mean working from 22:00 to 06:00.
-                    if (temp >= LocationDataForCementStation.StartTime || temp < LocationDataForCementStation.EndTime)
+                    if (timeOfDay >= LocationDataForCementStation.StartTime || timeOfDay < LocationDataForCementStation.EndTime)
                     {
                         working = true;
                     }
