@@ -167,8 +167,8 @@ namespace SyvoLia.Baseclasses
 		/// </summary>
 		/// <param name="list">An arraylist of objects.</param>
 		public virtual void DrawList(ArrayList list) {
-			int num = list.Count;
-			for(int i=0; i<num; i++) {
+			int count = list.Count;
+			for(int i=0; i<count; i++) {
 				// Every entry must be a Graph or the cast throws; entries that are neither an Edge
 				// nor a Face are skipped.
 				Graph g = (Graph)list[i];
@@ -189,8 +189,8 @@ namespace SyvoLia.Baseclasses
 		/// </summary>
 		/// <param name="vertices">The vertices.</param>
 		private void loopVertices(double[][] vertices) {
-			int num = vertices.Length;
-			for(int i=0; i<num; i++)  {
+			int count = vertices.Length;
+			for(int i=0; i<count; i++)  {
 				GL.glVertex3dv(vertices[i]);
 			}
 		}
