@@ -451,9 +451,9 @@ namespace SyvoLia.Baseclasses
 				Vertex vertex = (Vertex)u;
 				// Connections that are not Edge objects are ignored.
 				for(int n = vertex.connections.Count, i = 0; i < n; i++) {
-					object obj = vertex.connections[i];
-					if(obj is Edge) {
-						Edge edge = (Edge)obj;
+					object connection = vertex.connections[i];
+					if(connection is Edge) {
+						Edge edge = (Edge)connection;
 						if(edge.Open())
 							q.Enqueue(edge);
 					}
