@@ -260,17 +260,17 @@ namespace PelviNor {
 					Edge conn = (Edge) first.connections[i];
 					if (base.Contains(conn) && conn.Open()) {
 						dfs.Open(conn);
-						ArrayList hort = new ArrayList();
-						hort.Add(first);
+						ArrayList walk = new ArrayList();
+						walk.Add(first);
 						Graph last = null;
 						while (dfs.HasNext()) {
 							last = dfs.Next();
-							hort.Add(last);
+							walk.Add(last);
 						}
 						if (last is Edge) {
 							Edge lastEdge = (Edge) last;
-							Vertex otherEnd = lastEdge.Opposite((Vertex)hort[hort.Count-2]);
-							hort.Add(otherEnd);
+							Vertex otherEnd = lastEdge.Opposite((Vertex)walk[walk.Count-2]);
+							walk.Add(otherEnd);
 							int index = vertices.IndexOf(otherEnd);
 							if (index < 0)
 								vertices.Insert(0, otherEnd);
@@ -286,9 +286,9 @@ namespace PelviNor {
 							vertices.Remove(last);
 						}
 						if (light)
-							segments.Add(hort);
+							segments.Add(walk);
 						else {
-							Section section = CreateSegment(hort);
+							Section section = CreateSegment(walk);
 							segments.Add(section);
 						}
 					}
@@ -304,25 +304,25 @@ namespace PelviNor {
 				if (GetElementAt(i) is Edge && GetElementAt(i).Open()) {
 					Edge edge = (Edge)GetElementAt(i);
 					Vertex begin = edge.begin;
-					ArrayList hort = new ArrayList();
+					ArrayList walk = new ArrayList();
 					begin.Open();
-					hort.Add(begin);
+					walk.Add(begin);
 					dfs.Open(edge);
 					Graph last = null;
 					while (dfs.HasNext()) {
 						last = dfs.Next();
-						hort.Add(last);
+						walk.Add(last);
 					}							
 					if (last != null) {
 						if (last is Edge) {
 							Edge lastEdge = (Edge) last;
-							Vertex otherEnd = lastEdge.Opposite((Vertex)hort[hort.Count-2]);
-							hort.Add(otherEnd);
+							Vertex otherEnd = lastEdge.Opposite((Vertex)walk[walk.Count-2]);
+							walk.Add(otherEnd);
 						}
 						if (light)
-							segments.Add(hort);
+							segments.Add(walk);
 						else {
-							Section section = CreateSegment(hort);
+							Section section = CreateSegment(walk);
 							segments.Add(section);
 						}
 					}
