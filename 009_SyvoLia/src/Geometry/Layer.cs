@@ -111,7 +111,7 @@ namespace SyvoLia.Baseclasses
 				Graph g;
 				for (int i=0; i < count; ++i) 
 				{
-					g = (Graph) list.FindElement((int) elementIDs[i]);
+					g = (Graph) list.FindElement(elementIDs[i]);
 					if (g != null) 
 					{
 						g.SetLayer(this);
