@@ -208,7 +208,7 @@ namespace SyvoLia.Baseclasses
         {
             // Always writes version 1: the fields are packed into a byte array by the custom
             // writer and read back in the case 1 branch.
-            info.AddValue("doVer", (int)1);        // Latest serialization version
+            info.AddValue("doVer", 1);        // Latest serialization version
             // Serialize the object
             Framework.Serialization.SerializationWriter rw = new Framework.Serialization.SerializationWriter();
             this.Serialize(rw, null);
