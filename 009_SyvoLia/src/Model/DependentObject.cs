@@ -35,24 +35,24 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
-        /// Order-independent comparison. A match in list2 is not used up, so duplicates can make
-        /// lists with different contents compare as equal. A null list2 throws.
+        /// Order-independent comparison. A match in the other list is not used up, so duplicates can make
+        /// lists with different contents compare as equal. A null other list throws.
         /// </summary>
-        public bool IsEqual(DependentObjectList list2)
+        public bool IsEqual(DependentObjectList other)
         {
-            if (this.Count == list2.Count)
+            if (this.Count == other.Count)
             {
                 for (int i = 0; i < this.Count; i++)
                 {
                     int k;
-                    for (k = 0; k < list2.Count; k++)
+                    for (k = 0; k < other.Count; k++)
                     {
-                        if (this[i].IsEqual(list2[k]))
+                        if (this[i].IsEqual(other[k]))
                         {
                             break;
                         }
                     }
-                    if (k == list2.Count)
+                    if (k == other.Count)
                     {
                         return false;
                     }
@@ -219,11 +219,11 @@ namespace SyvoLia.Baseclasses
         #endregion
 
         #region IDependentObject Members
-        public bool IsEqual(DependentObject obj2)
+        public bool IsEqual(DependentObject other)
         {
-            if (this.DependentID == obj2.DependentID && this.DependentType == obj2.DependentType
-                && this.TriggerOn == obj2.TriggerOn && this.TimeFromEvent == obj2.TimeFromEvent
-                && this.LinkType == obj2.LinkType)
+            if (this.DependentID == other.DependentID && this.DependentType == other.DependentType
+                && this.TriggerOn == other.TriggerOn && this.TimeFromEvent == other.TimeFromEvent
+                && this.LinkType == other.LinkType)
             {
                 return true;
             }
