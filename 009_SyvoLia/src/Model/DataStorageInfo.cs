@@ -84,9 +84,9 @@ namespace SyvoLia.Baseclasses
             return list;
         }
 
-        public bool IsEqual(ResourcePoolInformationList obj2)
+        public bool IsEqual(ResourcePoolInformationList other)
         {
-            if (obj2 == null || this.Count != obj2.Count)
+            if (other == null || this.Count != other.Count)
             {
                 return false;
             }
@@ -97,15 +97,15 @@ namespace SyvoLia.Baseclasses
                 for (int i = 0; i < this.Count; i++)
                 {
                     int k = 0;
-                    while (k < obj2.Count && !obj2[k].ResourcePoolGuid.Equals(this[i].ResourcePoolGuid))
+                    while (k < other.Count && !other[k].ResourcePoolGuid.Equals(this[i].ResourcePoolGuid))
                     {
                         k++;
                     }
-                    if (k >= obj2.Count)
+                    if (k >= other.Count)
                     {
                         return false;
                     }
-                    else if (!this[i].IsEqual(obj2[k]))
+                    else if (!this[i].IsEqual(other[k]))
                     {
                         return false;
                     }
@@ -131,12 +131,12 @@ namespace SyvoLia.Baseclasses
             ID = id;
         }
 
-        public bool IsEqual(ResourcePoolInformation obj2)
+        public bool IsEqual(ResourcePoolInformation other)
         {
             // All four fields must match, including Desired, which the constructor never sets and
             // which therefore starts at 0.
-            if (this.Count == obj2.Count && this.Desired == obj2.Desired && this.ID == obj2.ID &&
-                this.ResourcePoolGuid.Equals(obj2.ResourcePoolGuid))
+            if (this.Count == other.Count && this.Desired == other.Desired && this.ID == other.ID &&
+                this.ResourcePoolGuid.Equals(other.ResourcePoolGuid))
             {
                 return true;
             }
