@@ -113,11 +113,11 @@ namespace SyvoLia.Baseclasses
         /// <summary>
         /// Will check if the two list are equal. 
         /// </summary>
-        /// <param name="list2"></param>
+        /// <param name="other"></param>
         /// <returns>Always false, the comparison is not supported.</returns>
-        public bool IsEqual(MineralAmountList list2)
+        public bool IsEqual(MineralAmountList other)
         {
-            // This ignores list2 and returns false even for the same list, so callers cannot rely
+            // This ignores the other list and returns false even for the same list, so callers cannot rely
             // on it to detect equality.
             return false;
         }
