@@ -50,8 +50,7 @@ namespace SyvoLia.Baseclasses
 
         #region Serializing/Deserializing
         protected OperatorCost(SerializationInfo info, StreamingContext context) {
-            object obj = info.GetValue("CostData", typeof(object));
-            CostData = (double[,])obj;
+            CostData = (double[,])info.GetValue("CostData", typeof(object));
             m_Name = info.GetString("ocName");
             m_ID = info.GetInt32("ocID");
             guid = (Guid)info.GetValue("ocGUID", typeof(Guid));
