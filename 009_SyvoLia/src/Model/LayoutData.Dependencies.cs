@@ -25,8 +25,8 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public int FindDependentID(Guid id)
         {
-            SceneElement obj = (SceneElement)FindSection(id) ?? FindLocation(id);
-            return obj == null ? -1 : obj.ID;
+            SceneElement element = (SceneElement)FindSection(id) ?? FindLocation(id);
+            return element == null ? -1 : element.ID;
         }
 
         /// <summary>
@@ -34,8 +34,8 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public ObjectDependencyStatus GetDependencyStatus(DependentObject dependent)
         {
-            object obj = dependent.ObjectTypeIsSection ? (object)FindSection(dependent.DependentID) : FindLocation(dependent.DependentID);
-            return new ObjectDependencyStatus { TheMaster = obj as IDependentMasterData, TheSlave = obj as IDependentSlaveData };
+            object target = dependent.ObjectTypeIsSection ? (object)FindSection(dependent.DependentID) : FindLocation(dependent.DependentID);
+            return new ObjectDependencyStatus { TheMaster = target as IDependentMasterData, TheSlave = target as IDependentSlaveData };
         }
 
         /// <summary>
