@@ -1541,12 +1541,12 @@ namespace PelviNor
         {
             info.AddValue("sgVersion", 8);
 
-			if(temp) {
+			if(SerializeContents) {
 		        info.AddValue("scene", scene);
 			}
 			
             info.AddValue("SI", SaveType);
-			if(temp) {
+			if(SerializeContents) {
 		        if (SaveType == SaveInfo.SaveTypeEnum.All)
 				{
 		            info.AddValue("sections", sections);
@@ -1563,7 +1563,7 @@ namespace PelviNor
 	        
             info.AddValue("modified", modified);
 
-			if(temp) {
+			if(SerializeContents) {
 	            info.AddValue("images", image_objects);
                 info.AddValue("layers", layers);
                 info.AddValue("vehicles", vehicles);
@@ -1734,7 +1734,7 @@ namespace PelviNor
             return data;
         }
 	    
-		public static bool temp = true;
+		public static bool SerializeContents = true;
         public static SaveInfo SerializeInfo = null;
 	    
         public virtual void SerializeOwnedData(SerializationWriter writer, object context)
