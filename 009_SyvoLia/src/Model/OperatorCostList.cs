@@ -73,8 +73,7 @@ namespace SyvoLia.Baseclasses {
                 throw new Exception("Only operator cost classes can be added to this collection!");
             }
 
-            int id = base.Add(value);
-            return id;
+            return base.Add(value);
         }
         /// <summary>
         /// Removes an object from the collection given an index.
@@ -88,7 +87,6 @@ namespace SyvoLia.Baseclasses {
 
         public override void Remove(object obj)
         {
-            _ = Count;
             base.Remove(obj);
         }
 
