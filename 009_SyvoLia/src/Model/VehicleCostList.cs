@@ -71,9 +71,7 @@ namespace SyvoLia.Baseclasses
             if (!(value is VehicleCost))
                 throw new Exception("Only vehicle cost classes can be added to this collection!");
 
-            int i = base.Add(value);
-
-            return i;
+            return base.Add(value);
         }
 
         public override void RemoveAt(int index)
@@ -85,8 +83,6 @@ namespace SyvoLia.Baseclasses
 
         public override void Remove(Object obj)
         {
-                int index = Count;
-
             base.Remove(obj);
         }
 
