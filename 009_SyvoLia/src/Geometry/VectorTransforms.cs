@@ -288,8 +288,7 @@ namespace SyvoLia.Baseclasses
 			// b is the fraction along the segment, between 0 and 1. Example: p2 = (0,0,0), p3 =
 			// (10,0,0) and p1 = (4,5,0) give b = 0.4 and the point (4,0,0).
 			double b = c1 / c2;
-			double[] Pb = this.Add(p2, this.Mul(u, b));
-			return Pb;
+			return this.Add(p2, this.Mul(u, b));
 		}
 
 		/// <summary>
