@@ -1166,8 +1166,7 @@ namespace PelviNor
         private double DistanceBetweenPointAndPoint(double[] p1, double[] p2) {
             VectorTransforms space = VectorSpace.LinearAlgebra();
             double[] difference = space.Sub(p2, p1);
-            double distance = space.Abs(difference);
-            return distance;
+            return space.Abs(difference);
         }
 
         public SceneElement GetNearestSceneElement(double[] coord, double radius) {
