@@ -109,9 +109,9 @@ namespace PelviNor
 		 */
 		private Vertex Dequeue() 
 		{
-			Vertex temp = (Vertex)queue[0];
+			Vertex head = (Vertex)queue[0];
 			queue.RemoveAt(0);
-			return temp;
+			return head;
 		}
 
 		/**
