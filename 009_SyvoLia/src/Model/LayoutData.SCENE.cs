@@ -95,7 +95,7 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         private static double GetMaximumWidth(ArrayList sections, out ArrayList foundSections)
         {
-            double retVal = 0;
+            double widest = 0;
             double last = double.MaxValue;
             foundSections = new ArrayList();
             while (true)
@@ -105,25 +105,25 @@ namespace SyvoLia.Baseclasses
                 {
                     FaceProfile profile = ModelDataHolder.DefinedFaceProfiles.FindProfile((sec.Parent as SectionData ?? sec).FaceProfileGuid);
                     double width = profile == null ? 5.5 : profile.Width;
-                    if (width > retVal)
+                    if (width > widest)
                     {
                         if (width < last)
                         {
-                            retVal = width;
+                            widest = width;
                             foundSections.Clear();
                             foundSections.Add(sec);
                         }
                     }
-                    else if (width == retVal)
+                    else if (width == widest)
                         foundSections.Add(sec);
                 }
                 if (foundSections.Count == 0)
                     return -1;
                 // A width found only once is left out on the next pass; found again, it is the answer.
-                if (foundSections.Count > 1 || last == retVal)
-                    return retVal;
-                last = retVal;
-                retVal = 0;
+                if (foundSections.Count > 1 || last == widest)
+                    return widest;
+                last = widest;
+                widest = 0;
             }
         }
     }
