@@ -59,20 +59,20 @@ namespace SyvoLia.Baseclasses
             }
             foreach (Vertex v in crossings)
             {
-                ArrayList test = new ArrayList(GetSegmentsAt(v).OfType<SectionData>().ToList());
+                ArrayList crossingSegments = new ArrayList(GetSegmentsAt(v).OfType<SectionData>().ToList());
                 ArrayList sections;
-                double max = GetMaximumWidth(test, out sections);
+                double max = GetMaximumWidth(crossingSegments, out sections);
                 if (max == -1)
                 {
-                    sections = (ArrayList)test.Clone();
+                    sections = (ArrayList)crossingSegments.Clone();
                     max = 5;
                 }
-                ArrayList th = GetThoroughfare(v, sections);
-                if (th.Count == 0)
+                ArrayList thoroughfare = GetThoroughfare(v, sections);
+                if (thoroughfare.Count == 0)
                     continue;
-                foreach (SectionData sec in test)
+                foreach (SectionData sec in crossingSegments)
                 {
-                    if (sec == ((Section[])th[0])[0] || sec == ((Section[])th[0])[1])
+                    if (sec == ((Section[])thoroughfare[0])[0] || sec == ((Section[])thoroughfare[0])[1])
                         continue;
                     if (sec.Length + sec.ProductionDistanceDiff < max / 2)
                         sec.ProductionDistanceDiff = -(sec.Length + sec.ProductionDistanceDiff);
