@@ -1136,11 +1136,11 @@ namespace PelviNor
             {
                 if (scene[i] is Vertex)
                 {
-                    Vertex xz = (Vertex)scene[i];
-                    double d = space.Diff(position.coord, xz.coord);
+                    Vertex vertex = (Vertex)scene[i];
+                    double d = space.Diff(position.coord, vertex.coord);
                     if (d < diff || diff < 0)
                     {
-                        section = xz.section;
+                        section = vertex.section;
                         diff = d;
                     }
                 }
