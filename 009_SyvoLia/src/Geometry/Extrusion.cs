@@ -436,13 +436,13 @@ namespace SyvoLia.Baseclasses{
 		protected void DrawIntermediate(double[][] area1, double[][] area2) {
 			int vcount = area1.Length;
 			if (polygon) {
-				// peng trails n by one and starts at the last vertex, so the final quad closes the
+				// prev trails n by one and starts at the last vertex, so the final quad closes the
 				// loop back to the first vertex.
-				int peng = vcount - 1;
+				int prev = vcount - 1;
 				for (int n = 0; n < vcount; n++) {
 					DrawFace(new double[][]{
-						area1[peng], area1[n], area2[n], area2[peng]});
-					peng = n;
+						area1[prev], area1[n], area2[n], area2[prev]});
+					prev = n;
 				}
 				// Save the colour at the moment, shade edges slightly lighter
 				float[] save = GetCurrentColour();
