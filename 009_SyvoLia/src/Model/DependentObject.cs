@@ -91,12 +91,12 @@ namespace SyvoLia.Baseclasses
             short ver = reader.ReadOptimizedInt16();
             int count = reader.ReadOptimizedInt32();
 
-            DependentObject tempDO = null;
+            DependentObject dependent = null;
             for (int i = 0; i < count; i++)
             {
-                tempDO = new DependentObject();
-                tempDO.DeserializeOwnedData(reader, context);
-                this.Add(tempDO);
+                dependent = new DependentObject();
+                dependent.DeserializeOwnedData(reader, context);
+                this.Add(dependent);
             }
         }
 
