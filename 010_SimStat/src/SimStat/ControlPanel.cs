@@ -331,7 +331,7 @@ namespace SimStat
 			MemoryStream mStream = new MemoryStream();
 			int result = 0;
 			int version = 0;
-			int num = 0;
+			int index = 0;
 			string s;
 			
 			BinaryFormatter bf1 = new BinaryFormatter();
@@ -348,7 +348,7 @@ namespace SimStat
 					return -1;
 				};
 				int nStepsNumber = 1;
-				int i1 = 0;
+				int count = 0;
 				InDataList steps = null;
 				SimStatConfiguration model = new SimStatConfiguration();
 				model.AutoCombine = version > 1 ? !(bool)bf1.Deserialize(str) : true;
@@ -379,8 +379,8 @@ namespace SimStat
 						steps = new InDataList();
 						model.Steps.Add(steps);
 					};
-					i1 = (int)bf1.Deserialize(str);
-					for (num = 0; num < i1; num++)
+					count = (int)bf1.Deserialize(str);
+					for (index = 0; index < count; index++)
 					{
 						param = (InDataItem)bf1.Deserialize(str);
 						if (param.IsArray() || param.InfoType == InfoEnum.CombiArray)
@@ -412,8 +412,8 @@ namespace SimStat
 
 					PrintNode(model, model.resultNode, NodeType.Results, true);
 				};
-				i1 = (int)bf1.Deserialize(str);
-				for (num = 0; num < i1; num++)
+				count = (int)bf1.Deserialize(str);
+				for (index = 0; index < count; index++)
 				{
 					res = (OutDataItem)bf1.Deserialize(str);
 					model.ResultList.Add(res);
@@ -443,7 +443,7 @@ namespace SimStat
 			if (SimID < 0)
 				return false;
 
-			int num;
+			int index;
 			InDataItem dataItem;
 			OutDataItem outDataItem;
 			BinaryFormatter bf1 = new BinaryFormatter();
@@ -469,12 +469,12 @@ namespace SimStat
 				if (model.Steps != null && model.Steps.Count > 0)
 				{
 					bf1.Serialize(str, model.Steps.Count);
-					for (num = 0; num < model.Steps.Count; num++)
+					for (index = 0; index < model.Steps.Count; index++)
 					{
-						bf1.Serialize(str, model.Steps[num].Count);
-						for (int i = 0; i < model.Steps[num].Count; i++)
+						bf1.Serialize(str, model.Steps[index].Count);
+						for (int i = 0; i < model.Steps[index].Count; i++)
 						{
-							dataItem = model.Steps[num][i];
+							dataItem = model.Steps[index][i];
 							if (dataItem.IsArray() || dataItem.InfoType == InfoEnum.CombiArray)
 							{
 								if (!model.AutoCombine)
@@ -498,16 +498,16 @@ namespace SimStat
 				else
 				{
 					bf1.Serialize(str, model.ParamList.Count);
-					for (num = 0; num < model.ParamList.Count; num++)
+					for (index = 0; index < model.ParamList.Count; index++)
 					{
-						dataItem = model.ParamList[num];
+						dataItem = model.ParamList[index];
 						bf1.Serialize(str, dataItem);
 					};
 				};
 				bf1.Serialize(str, model.ResultList.Count);
-				for (num = 0; num < model.ResultList.Count; num++)
+				for (index = 0; index < model.ResultList.Count; index++)
 				{
-					outDataItem = model.ResultList[num];
+					outDataItem = model.ResultList[index];
 					bf1.Serialize(str, outDataItem);
 				};
 				bf1.Serialize(str, model.ErrorList);
@@ -1110,7 +1110,7 @@ namespace SimStat
 
 		private void IncPos(int index, InDataList parList)
 		{
-			int num = 0;
+			int count = 0;
 			if (pos == null) return;
 			pos[index]++;
 			InDataItem param;
@@ -1118,8 +1118,8 @@ namespace SimStat
 				param = (InDataItem)SelectedConfiguration.ParamList[index];
 			else
 				param = parList[index];
-			num = param.GetCount();
-			if (pos[index] >= num)
+			count = param.GetCount();
+			if (pos[index] >= count)
 			{
 				pos[index] = 0;
 				if (parList == null)
@@ -1444,21 +1444,21 @@ namespace SimStat
 		}
 		private int GetTotalNumberOfSteps(SimStatConfiguration model)
 		{
-			int num = 0;
+			int total = 0;
 			if (model.AutoCombine)
 			{
 				for (int i = 0; i < model.ParamList.Count; i++)
 				{
-					if (i == 0) num = 1;
-					num *= model.ParamList[i].GetCount();
+					if (i == 0) total = 1;
+					total *= model.ParamList[i].GetCount();
 				};
 			}
 			else
 			{
 				if (model.Steps != null)
-					num = model.Steps.Count;
+					total = model.Steps.Count;
 			}
-			return num;
+			return total;
 		}
 		TreeNode PrintNode(SimStatConfiguration model, TreeNode node, NodeType nodeType, bool create)
 		{
