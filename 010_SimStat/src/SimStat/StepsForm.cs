@@ -547,23 +547,23 @@ namespace SimStat
 		{
 			for( int j=0;j<count;j++ ) 
 			{
-				int flag = 0;
+				int outcome = 0;
 				int k;
 				for( k=0;k<errors.Count;k++ )
 				{
 					if( j==errors[k] )
 					{
-						flag = 1;	// ERROR
+						outcome = 1;	// ERROR
 					}
 					if( -j==errors[k] )
 					{
-						flag = -1;	// TIMEOUT
+						outcome = -1;	// TIMEOUT
 					}
 				}
-				if( flag==1 )
+				if( outcome==1 )
 				{
 					dtSteps[j+1,0] = String.Format("ERROR");
-				} else if( flag==-1 )
+				} else if( outcome==-1 )
 				{
 					dtSteps[j+1,0] = String.Format("TIMEOUT");
 				} else
