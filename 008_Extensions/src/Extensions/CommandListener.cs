@@ -2481,8 +2481,8 @@ namespace Extensions
                     {
                         Filter = "Textdokument (*.txt)|*.txt"
                     };
-                    bool flag = saveFileDialog.ShowDialog() == DialogResult.OK;
-                    if (!flag)
+                    bool confirmed = saveFileDialog.ShowDialog() == DialogResult.OK;
+                    if (!confirmed)
                         break;
                     try
                     {
@@ -2492,7 +2492,7 @@ namespace Extensions
                         if (!MineAreaTimes.WriteFile(saveFileDialog.FileName))
                         {
                             string fileName = System.IO.Path.GetFileName(saveFileDialog.FileName);
-                            flag = MessageBox.Show(((DevManager)display).GetFrame(),
+                            confirmed = MessageBox.Show(((DevManager)display).GetFrame(),
                                        "The file cannot be completed, some parts may have been written.",
                                        fileName, MessageBoxButtons.OK,
                                        MessageBoxIcon.Exclamation,
@@ -2505,7 +2505,7 @@ namespace Extensions
                         string message = "The file cannot be written.";
                         Console.WriteLine(message);
                         Console.WriteLine("(" + ex.Message + ")");
-                        flag = MessageBox.Show(((DevManager)display).GetFrame(), message, fileName,
+                        confirmed = MessageBox.Show(((DevManager)display).GetFrame(), message, fileName,
                                    MessageBoxButtons.OK, MessageBoxIcon.Exclamation,
                                    MessageBoxDefaultButton.Button1) ==
                                DialogResult.OK;
