@@ -39,7 +39,7 @@ namespace PelviNor
         return;
       // Storing the data in UserData lets this step and others read it back when ImportDataInfo is
       // null.
-      info.UserData = (object) this.ImportDataInfo;
+      info.UserData = this.ImportDataInfo;
     }
 
     public void LoadData()
@@ -82,7 +82,7 @@ namespace PelviNor
       if (importData.RockTypeOptions == null)
         return;
       foreach (KeyValuePair<string, List<string>> rockTypeOption in importData.RockTypeOptions)
-        this.listBoxRockAttributes.Items.Add((object) rockTypeOption.Key);
+        this.listBoxRockAttributes.Items.Add(rockTypeOption.Key);
     }
 
     private void FillDensityAttributesList()
@@ -93,7 +93,7 @@ namespace PelviNor
       if (importData.RockTypeOptions == null)
         return;
       foreach (KeyValuePair<string, List<string>> rockTypeOption in importData.RockTypeOptions)
-        this.listBoxDensityAttributesList.Items.Add((object) rockTypeOption.Key);
+        this.listBoxDensityAttributesList.Items.Add(rockTypeOption.Key);
     }
 
     private void FillOreValuesList(string oreAttribute)
@@ -106,7 +106,7 @@ namespace PelviNor
       // fails if RockTypeOptions changed since then.
       List<string> rockTypeOption = importData.RockTypeOptions[oreAttribute];
       for (int index = 0; index < rockTypeOption.Count; ++index)
-        this.listBoxOreValues.Items.Add((object) rockTypeOption[index]);
+        this.listBoxOreValues.Items.Add(rockTypeOption[index]);
       if (this.listBoxOreValues.Items.Count <= 0)
         return;
       // Preselecting the first value means SaveData records index 0 unless the user picks another
@@ -122,7 +122,7 @@ namespace PelviNor
         return;
       List<string> rockTypeOption = importData.RockTypeOptions[wasteAttribute];
       for (int index = 0; index < rockTypeOption.Count; ++index)
-        this.listBoxWasteValuesList.Items.Add((object) rockTypeOption[index]);
+        this.listBoxWasteValuesList.Items.Add(rockTypeOption[index]);
       if (this.listBoxWasteValuesList.Items.Count <= 0)
         return;
       this.listBoxWasteValuesList.SelectedIndex = 0;
@@ -133,7 +133,7 @@ namespace PelviNor
       // Ore and waste values only make sense once a rock attribute is chosen, so both lists stay
       // disabled until one is selected.
       this.listBoxOreValues.Enabled = this.listBoxWasteValuesList.Enabled = this.listBoxRockAttributes.SelectedIndex >= 0;
-      string oreAttribute = (string) null;
+      string oreAttribute = null;
       if (this.listBoxRockAttributes.SelectedIndex >= 0)
         oreAttribute = (string) this.listBoxRockAttributes.SelectedItem;
       this.FillOreValuesList(oreAttribute);
