@@ -1331,11 +1331,11 @@ namespace IMOService
                     if (VehicleStatus[vehID].NextAssignedTask != null)
                         return VehicleStatus[vehID].NextAssignedTask;
 
-                    object obj = GetNextSavedEvent();
-                    if (obj == null)
+                    object savedEvent = GetNextSavedEvent();
+                    if (savedEvent == null)
                         return null;
 
-                    return (AssignedWorkInformation)obj;
+                    return (AssignedWorkInformation)savedEvent;
             }
             return null;
         }
@@ -1343,7 +1343,7 @@ namespace IMOService
         private object GetNextSavedEvent()
         {
             StreamReader sr = null;
-            object obj = null;
+            object savedEvent = null;
             try
             {
                 sr = new StreamReader(settings.EventFile);
@@ -1358,7 +1358,7 @@ namespace IMOService
                 var bytes = Convert.FromBase64String(s);
                 MemoryStream ms = new MemoryStream(bytes);
 
-                obj = serializer.Deserialize(ms);
+                savedEvent = serializer.Deserialize(ms);
                 sr.Close();
             }
             catch
@@ -1366,17 +1366,17 @@ namespace IMOService
                 if (sr != null && sr.BaseStream.CanRead)
                     sr.Close();
             }
-            return obj;
+            return savedEvent;
         }
 
-        private void SaveEventInfo(object obj)
+        private void SaveEventInfo(object eventInfo)
         {
             StreamWriter sw = null;
 
             try
             {
                 sw = new StreamWriter(settings.EventFile, true);
-                if (obj == null)
+                if (eventInfo == null)
                 {
                     sw.WriteLine("null");
                 }
@@ -1384,7 +1384,7 @@ namespace IMOService
                 {
                     BinaryFormatter serializer = new BinaryFormatter();
                     System.IO.MemoryStream ms = new System.IO.MemoryStream();
-                    serializer.Serialize(ms, obj);
+                    serializer.Serialize(ms, eventInfo);
                     byte[] bytes = ms.ToArray();
                     ms.Close();
                     string ser = Convert.ToBase64String(bytes);
