@@ -243,29 +243,29 @@ namespace Extensions
 			double tolerance = 1;
 			int exp = 2;
         
-			object obj;
+			object storedValue;
         
-			obj = Settings.SettingsRepository.Read( 
+			storedValue = Settings.SettingsRepository.Read( 
 				SettingseyNames.GraphicSettings, "tolerance",  null);
-			if (obj != null)
+			if (storedValue != null)
 			{
 				// An exponent of 3 gives an import tolerance of 0.001. Zero or a negative value
 				// leaves the tolerance at 1, because the loop never runs.
-				exp = System.Convert.ToInt32(obj);
+				exp = System.Convert.ToInt32(storedValue);
 			}
 
-			obj = Settings.SettingsRepository.Read( 
+			storedValue = Settings.SettingsRepository.Read( 
 				SettingseyNames.GraphicSettings, "graph_settings",  null);
-			if( obj != null)
+			if( storedValue != null)
 			{
-				gui.EngineType3D = (GraphicsLibrary)System.Convert.ToInt32(obj);
+				gui.EngineType3D = (GraphicsLibrary)System.Convert.ToInt32(storedValue);
 			}
 
-				obj = Settings.SettingsRepository.Read( 
+				storedValue = Settings.SettingsRepository.Read( 
 				SettingseyNames.GraphicSettings, "selected_linewidth",  null);
-			if(obj != null)
+			if(storedValue != null)
 			{
-				ViewPanel.SelectedLineWidth = System.Convert.ToInt32(obj);
+				ViewPanel.SelectedLineWidth = System.Convert.ToInt32(storedValue);
 				// Widths of 0 and widths above 10 fall back to 1, so a selected line stays visible
 				// without swamping the view.
 				if(ViewPanel.SelectedLineWidth == 0 || 
@@ -593,8 +593,8 @@ namespace Extensions
 			graphSet = sceneGraph.GetDefaults().GetDefaults().GetObjects();
 
 			// Add subsection profiles here
-			Line obj = new Line();
-			obj.Colour = Colour.Red.RGBa;
+			Line line = new Line();
+			line.Colour = Colour.Red.RGBa;
 			MovingObject spot2 = new MovingObject( "Default location" );
 			// The sample station is positioned 20.0 from the base before it is stored as the
 			// template for new objects.
@@ -606,12 +606,12 @@ namespace Extensions
 			for( ObjectPosition p = ObjectPosition.Movable; p <= ObjectPosition.Equal; p++ )
 			{
 				MovingObject template = new MovingObject( "Default " + p );
-				template.Colour = obj.Colour;
+				template.Colour = line.Colour;
 				handler.LoadSampleStation( template, p, 20.0 );
 				graphSet.Add( template );
 			}
 
-			ObjectGraphics lg = new ObjectGraphics( obj );
+			ObjectGraphics lg = new ObjectGraphics( line );
 			GraphicProfile spot = new GraphicProfile( lg, 
 				"Default location", 0 );
 			// Add end profiles here
@@ -2991,45 +2991,45 @@ namespace Extensions
 			// is read.
 			if ( SceneGraph.SectionUndevelopedDesign != null)
 			{
-				object obj;
-				obj = Settings.SettingsRepository.Read( 
+				object storedValue;
+				storedValue = Settings.SettingsRepository.Read( 
 					SettingseyNames.GraphicSettings, 
 					"SecDesign",  
 					0);
-				if (obj != null)
+				if (storedValue != null)
 				{
 					SceneGraph.SectionUndevelopedDesign.ProfileID = 
-						Convert.ToInt32(obj);
+						Convert.ToInt32(storedValue);
 				}
 
-				obj = Settings.SettingsRepository.Read( 
+				storedValue = Settings.SettingsRepository.Read( 
 					SettingseyNames.GraphicSettings, 
 					"SecDevel",  
 					3);
-				if (obj != null)
+				if (storedValue != null)
 				{
 					SceneGraph.SectionDevelopedAnimation.ProfileID = 
-						Convert.ToInt32(obj);
+						Convert.ToInt32(storedValue);
 				}
 
-				obj = Settings.SettingsRepository.Read( 
+				storedValue = Settings.SettingsRepository.Read( 
 					SettingseyNames.GraphicSettings, 
 					"SecUndev",  
 					0);
-				if (obj != null)
+				if (storedValue != null)
 				{
 					SceneGraph.SectionUndevelopedAnimation.ProfileID = 
-						Convert.ToInt32(obj);
+						Convert.ToInt32(storedValue);
 				}
 
-				obj = Settings.SettingsRepository.Read( 
+				storedValue = Settings.SettingsRepository.Read( 
 					SettingseyNames.GraphicSettings, 
 					"SecDevDesign",  
 					3);
-				if (obj != null)
+				if (storedValue != null)
 				{
 					SceneGraph.SectionDevelopedDesign.ProfileID = 
-						Convert.ToInt32(obj);
+						Convert.ToInt32(storedValue);
 				}
 
 			}
@@ -3050,7 +3050,7 @@ namespace Extensions
 				this.registryRoot = value;
 				if( this.registryRoot != null )
 				{
-					object obj = null;
+					object storedValue = null;
 
 					// Applying the settings needs ViewArea with its heading and grid features, so
 					// this setter must not run before construction is complete.
@@ -3063,20 +3063,20 @@ namespace Extensions
 						ViewFeatures.WEATHER_VANE);
 					// Without a stored DirSize the size stays 0, which DirRelative then applies.
 					double size=0;
-					obj=Settings.SettingsRepository.Read( 
+					storedValue=Settings.SettingsRepository.Read( 
 						SettingseyNames.GraphicSettings, 
 						"DirSize",  null);
-					if(obj != null)
+					if(storedValue != null)
 					{
-						size=Convert.ToDouble(obj);
+						size=Convert.ToDouble(storedValue);
 					}
 
-					obj=Settings.SettingsRepository.Read(
+					storedValue=Settings.SettingsRepository.Read(
 						SettingseyNames.GraphicSettings, 
 						"DirRelative",  null);
-					if(obj != null)
+					if(storedValue != null)
 					{
-						if( Convert.ToBoolean(obj) )
+						if( Convert.ToBoolean(storedValue) )
 						{
 							weather.SetRelativeSize(size);
 						}
@@ -3086,31 +3086,31 @@ namespace Extensions
 						}
 					}
 
-					obj=Settings.SettingsRepository.Read(
+					storedValue=Settings.SettingsRepository.Read(
 						SettingseyNames.GraphicSettings, 
 						"DirDispSub",  null);
-					if( obj != null )
+					if( storedValue != null )
 					{
 						weather.DisplayOnSubsections( 
-							Convert.ToBoolean(obj) );
+							Convert.ToBoolean(storedValue) );
 					}
 
-					obj=Settings.SettingsRepository.Read( 
+					storedValue=Settings.SettingsRepository.Read( 
 						SettingseyNames.GraphicSettings, 
 						"DirColor",  null);
-					if(obj != null)
+					if(storedValue != null)
 					{
 						weather.SetColour(
-							ConvertByteToFloatArray((byte[])obj) );
+							ConvertByteToFloatArray((byte[])storedValue) );
 					}
 
-					obj=Settings.SettingsRepository.Read(
+					storedValue=Settings.SettingsRepository.Read(
 						SettingseyNames.GraphicSettings, 
 						"ShowDirection",  null);
-					if(obj != null)
+					if(storedValue != null)
 					{
 						devHandler.ShowDirection(ViewArea.GetViews()[0],
-							Convert.ToBoolean(obj));
+							Convert.ToBoolean(storedValue));
 						gui.ShowCommand(
 							CommandsAndStates.EDITUI_EDIT_DIRECTION);
 					}
@@ -3137,12 +3137,12 @@ namespace Extensions
 					Grid grid = (Grid)ViewArea.ViewFeature(
 						ViewFeatures.GRID);
 
-					obj=Settings.SettingsRepository.Read(
+					storedValue=Settings.SettingsRepository.Read(
 						SettingseyNames.GraphicSettings, 
 						"GridAuto",  null);
-					if(obj != null)
+					if(storedValue != null)
 					{
-						autoSize=Convert.ToBoolean(obj);
+						autoSize=Convert.ToBoolean(storedValue);
 
 						grid.SetSize(autoSize);
 						// A grid without automatic size is centred on the current view origin.
@@ -3152,20 +3152,20 @@ namespace Extensions
 						}
 					}
 					
-					obj=Settings.SettingsRepository.Read( 
+					storedValue=Settings.SettingsRepository.Read( 
 						SettingseyNames.GraphicSettings, 
 						"GridSize",  null);
-					if(obj != null)
+					if(storedValue != null)
 					{
-						gsz=Convert.ToInt32(obj);
+						gsz=Convert.ToInt32(storedValue);
 					}
 
-					obj=Settings.SettingsRepository.Read( 
+					storedValue=Settings.SettingsRepository.Read( 
 						SettingseyNames.GraphicSettings, 
 						"GridInterval",  null);
-					if(obj != null)
+					if(storedValue != null)
 					{
-						gvl=Convert.ToInt32(obj);
+						gvl=Convert.ToInt32(storedValue);
 					}
 
 					// The grid size is applied only when both the size and the interval are stored
@@ -3175,61 +3175,61 @@ namespace Extensions
 						grid.SetSize( gsz, gvl);
 					}
 					
-					obj=Settings.SettingsRepository.Read(
+					storedValue=Settings.SettingsRepository.Read(
 						SettingseyNames.GraphicSettings, 
 						"GridGround",  null);
-					if(obj != null)
+					if(storedValue != null)
 					{
-						grid.SetGround(Convert.ToDouble(obj));
+						grid.SetGround(Convert.ToDouble(storedValue));
 					}
 
-					obj=Settings.SettingsRepository.Read(
+					storedValue=Settings.SettingsRepository.Read(
 						SettingseyNames.GraphicSettings, 
 						"ShowGrid",  null);
-					if(obj != null)
+					if(storedValue != null)
 					{
 						handler.ShowGrid(ViewArea.GetViews()[0],
-							Convert.ToBoolean(obj));
+							Convert.ToBoolean(storedValue));
 						gui.ShowCommand(
 							CommandsAndStates.EDITUI_EDIT_GRID);
 					}
 
-					obj=Settings.SettingsRepository.Read( 
+					storedValue=Settings.SettingsRepository.Read( 
 						SettingseyNames.GraphicSettings, 
 						"ShowBack",  null);
 					// A missing setting hides the grid on that projection, which overrides the
 					// back-view default set in InitGraphics.
 					grid.SetVisible( Projection.ORTHO_BACK, 
-						obj != null && Convert.ToBoolean(obj) );
+						storedValue != null && Convert.ToBoolean(storedValue) );
 
-					obj=Settings.SettingsRepository.Read( 
+					storedValue=Settings.SettingsRepository.Read( 
 						SettingseyNames.GraphicSettings, 
 						"ShowBottom",  null);
 					grid.SetVisible( Projection.ORTHO_BOTTOM, 
-						obj != null && Convert.ToBoolean(obj) );
+						storedValue != null && Convert.ToBoolean(storedValue) );
 
-					obj=Settings.SettingsRepository.Read( 
+					storedValue=Settings.SettingsRepository.Read( 
 						SettingseyNames.GraphicSettings, 
 						"ShowLeft",  null);
 					grid.SetVisible( Projection.ORTHO_LEFT, 
-						obj != null &&Convert.ToBoolean(obj) );
+						storedValue != null &&Convert.ToBoolean(storedValue) );
 					
-					obj=Settings.SettingsRepository.Read( 
+					storedValue=Settings.SettingsRepository.Read( 
 						SettingseyNames.GraphicSettings, 
 						"GridColor",  null);
-					if(obj != null)
+					if(storedValue != null)
 					{
-						grid.SetColour(ConvertByteToFloatArray((byte[])obj) );
+						grid.SetColour(ConvertByteToFloatArray((byte[])storedValue) );
 					}
 
-					obj=Settings.SettingsRepository.Read( 
+					storedValue=Settings.SettingsRepository.Read( 
 						SettingseyNames.GraphicSettings, 
 						"Background",  null);
-					if(obj != null)
+					if(storedValue != null)
 					{
 						ViewArea.GetListener().ActionPerformed(
 							CommandsAndStates.EDITUI_VIEW_COLOUR,
-							Convert.ToBoolean(obj));
+							Convert.ToBoolean(storedValue));
 						
 						gui.ShowCommand(
 							CommandsAndStates.EDITUI_VIEW_COLOUR);
@@ -3239,26 +3239,26 @@ namespace Extensions
 					float pijs = 20;
 					int pistyp = 1;	//metres as default
 					int pivtyp = 0;	//default tranverse plane
-					obj=Settings.SettingsRepository.Read( 
+					storedValue=Settings.SettingsRepository.Read( 
 						SettingseyNames.GraphicSettings, 
 						"PointIndicator_SizeType",  null);
-					if(obj != null)
+					if(storedValue != null)
 					{
-						pistyp=Convert.ToInt32(obj);
+						pistyp=Convert.ToInt32(storedValue);
 					}
-					obj=Settings.SettingsRepository.Read( 
+					storedValue=Settings.SettingsRepository.Read( 
 						SettingseyNames.GraphicSettings, 
 						"PointIndicator_ViewType",  null);
-					if(obj != null)
+					if(storedValue != null)
 					{
-						pivtyp=Convert.ToInt32(obj);
+						pivtyp=Convert.ToInt32(storedValue);
 					}
-					obj=Settings.SettingsRepository.Read( 
+					storedValue=Settings.SettingsRepository.Read( 
 						SettingseyNames.GraphicSettings, 
 						"PointIndicator_Size",  null);
-					if( obj != null )
+					if( storedValue != null )
 					{
-						pijs = (float)Convert.ToDouble(obj);
+						pijs = (float)Convert.ToDouble(storedValue);
 						SetPointIndicator( pijs, pistyp, pivtyp );
 					}
 				}//if registrykey changed
