@@ -295,17 +295,17 @@ namespace Extensions
 				{
 					// For environment events, the target is a boxed SimVertexInfo, and only its
 					// location is used.
-					MovingObject obj = ((SimVertexInfo)target).TheLocation;
+					MovingObject location = ((SimVertexInfo)target).TheLocation;
 					switch ( evnt.Event )
 					{
 						case SimEvent.SimEventEnum.Signal:
 							// A nonzero Data2 means the signal is free and is shown green. Zero is
 							// shown red.
 							bool free = evnt.Data2 == 0 ? false : true;
-							obj.WinColour = (free) ? Color.LightGreen : Color.Red;
+							location.WinColour = (free) ? Color.LightGreen : Color.Red;
 							break;
 						case SimEvent.SimEventEnum.Loading:
-							obj.Progress = evnt.Data;
+							location.Progress = evnt.Data;
 							break;
 						default:
 							Console.WriteLine( "Warning: SimEvent " + evnt.ID + " with invalid SimEventEnum." );
