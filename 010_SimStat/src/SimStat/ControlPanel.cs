@@ -1041,8 +1041,7 @@ namespace SimStat
 
 		private SimBasics.History GetHistoryByID(int id)
 		{
-			History result = null;
-			return result;
+			return null;
 		}
 
 		private void IncPosGroup(int p, int len, int number)
