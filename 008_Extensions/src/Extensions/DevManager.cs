@@ -911,44 +911,44 @@ namespace Extensions
 			    // Only the first Length - 6 profiles are offered in the combo boxes. With the
 			    // thirteen profiles built in InitGraphics that is 7 names, ids 0 to 6. The
 			    // trailing highlight profiles stay hidden.
-			    int magic = pgraph.Length - 6;
+			    int shownCount = pgraph.Length - 6;
 					
-				string[] s = new string[ magic ];
+				string[] names = new string[ shownCount ];
 				 int i;
 					
-				for( i = 0; i < magic; i++ )
+				for( i = 0; i < shownCount; i++ )
 				{
-					 s[i] = pgraph[i].name;
+					 names[i] = pgraph[i].name;
 				}
 						
 				// Each slot keeps 0 when no profile matches its ProfileID, so the first entry is
 				// then selected.
-				int[] j = new int[ 4 ];
+				int[] profileIndices = new int[ 4 ];
 				for( i = 0; i < pgraph.Length; i++ )
 				{
 					if( pgraph[i].id == 
 						SceneGraph.SectionUndevelopedDesign.ProfileID)
 					{
-						j[0] = i;
+						profileIndices[0] = i;
 					}
 					if( pgraph[i].id == 
 						SceneGraph.SectionDevelopedAnimation.ProfileID)
 					{
-						j[1] = i;
+						profileIndices[1] = i;
 					}
 					if( pgraph[i].id == 
 						SceneGraph.SectionUndevelopedAnimation.ProfileID)
 					{
-						j[2] = i;
+						profileIndices[2] = i;
 					}
 					if( pgraph[i].id == 
 						SceneGraph.SectionDevelopedDesign.ProfileID)
 					{
-						j[3] = i;
+						profileIndices[3] = i;
 					}
 				}
-				graphicsGUI.FillComboBoxes( s );
-				graphicsGUI.SelectAll( j[0], j[1], j[2], j[3] );
+				graphicsGUI.FillComboBoxes( names );
+				graphicsGUI.SelectAll( profileIndices[0], profileIndices[1], profileIndices[2], profileIndices[3] );
 			}
 			if(layoutGUI != null)
 			{
