@@ -3131,8 +3131,8 @@ namespace Extensions
 					}
 
 					//Grid settings
-					int gsz=0;
-					int gvl=0;
+					int gridSize=0;
+					int gridInterval=0;
 					bool autoSize;
 					Grid grid = (Grid)ViewArea.ViewFeature(
 						ViewFeatures.GRID);
@@ -3157,7 +3157,7 @@ namespace Extensions
 						"GridSize",  null);
 					if(storedValue != null)
 					{
-						gsz=Convert.ToInt32(storedValue);
+						gridSize=Convert.ToInt32(storedValue);
 					}
 
 					storedValue=Settings.SettingsRepository.Read( 
@@ -3165,14 +3165,14 @@ namespace Extensions
 						"GridInterval",  null);
 					if(storedValue != null)
 					{
-						gvl=Convert.ToInt32(storedValue);
+						gridInterval=Convert.ToInt32(storedValue);
 					}
 
 					// The grid size is applied only when both the size and the interval are stored
 					// and nonzero.
-					if( gsz != 0 && gvl != 0)
+					if( gridSize != 0 && gridInterval != 0)
 					{
-						grid.SetSize( gsz, gvl);
+						grid.SetSize( gridSize, gridInterval);
 					}
 					
 					storedValue=Settings.SettingsRepository.Read(
@@ -3236,30 +3236,30 @@ namespace Extensions
 					}
 
 					//point indicator position and size
-					float pijs = 20;
-					int pistyp = 1;	//metres as default
-					int pivtyp = 0;	//default tranverse plane
+					float indicatorSize = 20;
+					int indicatorSizeType = 1;	//metres as default
+					int indicatorViewType = 0;	//default tranverse plane
 					storedValue=Settings.SettingsRepository.Read( 
 						SettingseyNames.GraphicSettings, 
 						"PointIndicator_SizeType",  null);
 					if(storedValue != null)
 					{
-						pistyp=Convert.ToInt32(storedValue);
+						indicatorSizeType=Convert.ToInt32(storedValue);
 					}
 					storedValue=Settings.SettingsRepository.Read( 
 						SettingseyNames.GraphicSettings, 
 						"PointIndicator_ViewType",  null);
 					if(storedValue != null)
 					{
-						pivtyp=Convert.ToInt32(storedValue);
+						indicatorViewType=Convert.ToInt32(storedValue);
 					}
 					storedValue=Settings.SettingsRepository.Read( 
 						SettingseyNames.GraphicSettings, 
 						"PointIndicator_Size",  null);
 					if( storedValue != null )
 					{
-						pijs = (float)Convert.ToDouble(storedValue);
-						SetPointIndicator( pijs, pistyp, pivtyp );
+						indicatorSize = (float)Convert.ToDouble(storedValue);
+						SetPointIndicator( indicatorSize, indicatorSizeType, indicatorViewType );
 					}
 				}//if registrykey changed
 			}
