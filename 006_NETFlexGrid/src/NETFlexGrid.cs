@@ -402,9 +402,9 @@ namespace NETFlexGrid
         {
             try
             {
-                // 0x115 is WM_VSCROLL; horizontal scroll messages pass straight to the base grid
-                // without raising Scrolled.
-                if (msg.Msg == 0x115)
+                // Horizontal scroll messages pass straight to the base grid without raising
+                // Scrolled.
+                if (msg.Msg == WM_VSCROLL)
                 {
                     if (Scrolled != null)
                     {
