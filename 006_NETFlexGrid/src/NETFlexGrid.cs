@@ -502,7 +502,7 @@ namespace NETFlexGrid
                 { c2 = this.Col + 1; c1 = this.ColSel; }
 
                 C1.Win.C1FlexGrid.ValidateEditEventArgs arg = null;
-                object bas = null;
+                object oldValue = null;
                 for (int r = r1; r < r2; r++)
                 {
                     for (int c = c1; c < c2; c++)
@@ -514,13 +514,13 @@ namespace NETFlexGrid
                             if (this.Cols[c].AllowEditing && this.Rows[r].AllowEditing)
                             {
                                 arg = new ValidateEditEventArgs(r, c, CheckEnum.None);
-                                bas = this[r, c];
+                                oldValue = this[r, c];
                                 // The old value is kept so that a handler that cancels
                                 // ValidateEdit restores the cell.
                                 this[r, c] = null;
                                 this.OnValidateEdit(arg);
                                 if (arg.Cancel)
-                                { this[r, c] = bas; }
+                                { this[r, c] = oldValue; }
                             }
                         }
                     }
