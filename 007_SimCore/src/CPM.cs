@@ -161,11 +161,11 @@ namespace SimCore
             // The hold can be cut short by Stop2DoPM; the time actually held is measured so that
             // only that part is deducted.
             RepairProcess.Hold(Time4PM);
-            double b = Scheduler.scheduler().CurrentTime();
+            double timeAfterHold = Scheduler.scheduler().CurrentTime();
 
             // What is left is the requested time minus the time actually held. For example, 600
             // requested with a stop after 250 leaves 350.
-            m_Time4PM = m_Time4PM - (b - CurrentTime);
+            m_Time4PM = m_Time4PM - (timeAfterHold - CurrentTime);
              
           // Rounding to two decimals lets a finished PM come out at exactly 0 despite
           // floating-point error.
@@ -182,7 +182,7 @@ namespace SimCore
                 // the part of pm left must stay in to-do-list. and change nr of 2 serve
                 toDoItem.RepairTime = Time4PM;
                 // The remaining work is treated as reported at the moment of the stop.
-                toDoItem.TimeReported = b;
+                toDoItem.TimeReported = timeAfterHold;
             }
         }
 
