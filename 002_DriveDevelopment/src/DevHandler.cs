@@ -132,7 +132,7 @@ namespace DriveDevelopment
 
                 // Invisible routes stay blocked only for the shortest-path searches below, and the
                 // previous value is restored afterwards.
-                bool tmp = Route.InvisibleBlocked;
+                bool wasInvisibleBlocked = Route.InvisibleBlocked;
                 Route.InvisibleBlocked = true;
 
                 if (allowAnyPoint)
@@ -198,7 +198,7 @@ namespace DriveDevelopment
                     }
                 }
 
-                Route.InvisibleBlocked = tmp;
+                Route.InvisibleBlocked = wasInvisibleBlocked;
             }
             else
             {
