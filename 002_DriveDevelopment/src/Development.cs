@@ -336,10 +336,10 @@ namespace DriveDevelopment
         /// </summary>
         private Edge PopLast(GraphList mine)
         {
-            int count = mine.Count - 1;
-            mine.RemoveAt(count);
-            Edge result = (Edge) mine[count - 1];
-            mine.RemoveAt(count - 1);
+            int lastIndex = mine.Count - 1;
+            mine.RemoveAt(lastIndex);
+            Edge result = (Edge) mine[lastIndex - 1];
+            mine.RemoveAt(lastIndex - 1);
             return result;
         }
     }
