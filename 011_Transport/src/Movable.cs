@@ -37,7 +37,7 @@ namespace Transport {
         public void Init(Vertex origin, Vertex destination) {
             route = Route.ShortestPath(origin, destination);
             if(route == null) {
-                Console.WriteLine("Unable to find a path leading from " + ((Graph)origin).Handle + " to " + ((Graph)destination).Handle + ".");
+                Console.WriteLine("Unable to find a path leading from " + origin.Handle + " to " + destination.Handle + ".");
                 this.ReachDestination(origin);
             } else {
                 // A path shorter than three entries has no vertex-edge-vertex step, so the vehicle
@@ -50,7 +50,7 @@ namespace Transport {
                     // Guards against NextVertexOnRoute running past the end; index 2 is the first
                     // vertex after the origin.
                     if(directionIndex > route.Path.Length) directionIndex = 2;
-                    this.SetPosition(origin, (Vertex)(object)route.Path[directionIndex], 0.0);
+                    this.SetPosition(origin, (Vertex)route.Path[directionIndex], 0.0);
                     coveredDistance = 0.0;
                 }
             }
@@ -62,7 +62,7 @@ namespace Transport {
 
         public void Init(Vertex origin, Section restricted) {
             GraphList path = restricted.GetGraph();
-            int count = ((System.Collections.Generic.List<Graph>)path).Count;
+            int count = path.Count;
             // Too short to form a route, so only the heading is fixed: 0 for vertical sections, 90
             // for horizontal.
             if(count < 3) {
@@ -78,12 +78,12 @@ namespace Transport {
                 Graph[] sectionPath = new Graph[count];
                 // The section graph may be listed from either end; it is reversed when needed so
                 // index 0 is always the origin.
-                if((object)((System.Collections.Generic.List<Graph>)path)[0] == (object)origin) {
+                if((object)path[0] == (object)origin) {
                     for(int i = 0; i < count; i++)
-                        sectionPath[i] = ((System.Collections.Generic.List<Graph>)path)[i];
+                        sectionPath[i] = path[i];
                 } else {
                     for(int i = 0; i < count; i++)
-                        sectionPath[i] = ((System.Collections.Generic.List<Graph>)path)[count - 1 - i];
+                        sectionPath[i] = path[count - 1 - i];
                 }
 
                 // An existing route with the same length and end points is reused rather than
@@ -93,7 +93,7 @@ namespace Transport {
                     route = new Route(sectionPath);
                 directionIndex = this.NextVertexOnRoute(0);
                 if(directionIndex > route.Path.Length) directionIndex = 2;
-                this.SetPosition(origin, (Vertex)(object)route.Path[directionIndex], 0.0);
+                this.SetPosition(origin, (Vertex)route.Path[directionIndex], 0.0);
                 coveredDistance = 0.0;
             }
         }
@@ -168,7 +168,7 @@ namespace Transport {
         }
 
         public void ReachDestination() {
-            this.ReachDestination((Vertex)(object)route.Path[route.Path.Length - 1]);
+            this.ReachDestination((Vertex)route.Path[route.Path.Length - 1]);
         }
 
         public void ReachDestination(Vertex destination) {
@@ -221,9 +221,9 @@ namespace Transport {
             // Past the last vertex the route has ended; setting stay to distance makes the
             // recursive call receive zero, which stops at the start of the final segment.
             if(next < route.Path.Length) {
-                distination = (Vertex)(object)route.Path[next];
+                distination = (Vertex)route.Path[next];
             } else {
-                distination = (Vertex)(object)route.Path[route.Path.Length - 1];
+                distination = (Vertex)route.Path[route.Path.Length - 1];
                 stay = distance;
             }
 
