@@ -13,7 +13,7 @@ namespace SimBasics
         Out,
         InOut,
         /// <summary>
-        /// A value the optimisation should decrease, as 001's older bolt vehicle reports its bolting times.
+        /// A value the optimisation should decrease, as the older bolt vehicle in SimDataStorage reports its bolting times.
         /// </summary>
         Decrease
     }

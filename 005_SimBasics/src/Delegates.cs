@@ -5,12 +5,12 @@ namespace SimBasics
         CompleteOptimization,
         CurrentOptimization,
         /// <summary>
-        /// The structure of an object type (Baby) and of one object (Mom), which 001's older vehicles report.
+        /// The structure of an object type (Baby) and of one object (Mom), which the older vehicles in SimDataStorage report.
         /// </summary>
         Baby,
         Mom,
         /// <summary>
-        /// The structure below an object (Descendant) and a plain list (List), which 001's older bolt vehicle reports.
+        /// The structure below an object (Descendant) and a plain list (List), which the older bolt vehicle in SimDataStorage reports.
         /// </summary>
         Descendant,
         List

@@ -13,7 +13,7 @@ namespace SimBasics
         CombiArray,
         BasicEnum,
         /// <summary>
-        /// Kinds 001's older vehicles report: a list of values (List), the times of a face profile
+        /// Kinds the older vehicles in SimDataStorage report: a list of values (List), the times of a face profile
         /// (FaceTime), a floating-point value (Floating_point, the BasicDouble of this version).
         /// </summary>
         List,
