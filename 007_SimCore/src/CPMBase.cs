@@ -37,7 +37,7 @@ namespace SimCore
 		{
 			int version = 0;
 			// Data with no version field is read as version 0.
-			try{version = (int)info.GetInt32("PMVersion");}catch{};
+			try{version = info.GetInt32("PMVersion");}catch{};
 			switch( version )
 			{
                 case 0:
