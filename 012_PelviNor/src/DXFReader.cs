@@ -503,7 +503,7 @@ namespace PelviNor
                 Vertex first = (Vertex)mesh[index - 1];
                 Vertex next = first;
                 vertices[0] = next;
-                bool hidee = hide;
+                bool hideEdge = hide;
 
                 if (Seek("72", "0"))
                 {
@@ -511,7 +511,7 @@ namespace PelviNor
                     hide = (index < 0);
                     if (hide) index = -index;
                     Vertex nextx = (Vertex)mesh[index - 1];
-                    if (!hidee)
+                    if (!hideEdge)
                     {
                         Edge e = new Edge(next, nextx);
                         e.Handle = handle;
@@ -521,7 +521,7 @@ namespace PelviNor
                     }
                     next = nextx;
                     vertices[1] = next;
-                    hidee = hide;
+                    hideEdge = hide;
 
                     if (Seek(tag_mesh_vertex_3, "0"))
                     {
@@ -529,7 +529,7 @@ namespace PelviNor
                         hide = (index < 0);
                         if (hide) index = -index;
                         nextx = (Vertex)mesh[index - 1];
-                        if (!hidee)
+                        if (!hideEdge)
                         {
                             Edge e = new Edge(next, nextx);
                             e.Handle = handle;
@@ -539,7 +539,7 @@ namespace PelviNor
                         }
                         next = nextx;
                         vertices[2] = next;
-                        hidee = hide;
+                        hideEdge = hide;
 
                         if (Seek(tag_mesh_vertex_4, "0"))
                         {
@@ -547,7 +547,7 @@ namespace PelviNor
                             hide = (index < 0);
                             if (hide) index = -index;
                             nextx = (Vertex)mesh[index - 1];
-                            if (!hidee)
+                            if (!hideEdge)
                             {
                                 Edge e = new Edge(next, nextx);
                                 e.Handle = handle;
@@ -557,7 +557,7 @@ namespace PelviNor
                             }
                             next = nextx;
                             vertices[3] = next;
-                            hidee = hide;
+                            hideEdge = hide;
                         }
 
                         nextx = first;
@@ -567,7 +567,7 @@ namespace PelviNor
                         {
                             return new Face(new Vertex[] { vertices[0], vertices[1], vertices[2] });
                         }
-                        if (!hidee)
+                        if (!hideEdge)
                         {
                             Edge e = new Edge(next, nextx);
                             e.Handle = handle;
