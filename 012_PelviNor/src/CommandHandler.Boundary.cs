@@ -295,7 +295,7 @@ namespace PelviNor
         /// </summary>
         public void DisjointLines()
         {
-            int lgoc = 0;
+            int disjointCount = 0;
             ElementList total = sceneGraph.GetGraph();
             int tmax = total.Count;
             GraphIterator traverser = GraphIterator.DepthFirstSearch();
@@ -307,14 +307,14 @@ namespace PelviNor
                 // again.
                 if (wire.Open())
                 {
-                    lgoc++;
+                    disjointCount++;
                     traverser.Open(wire);
                     traverser.RunQuiet();
                 }
             }
 
             traverser.Close();
-            Console.WriteLine("number of disjoint lines: " + lgoc);
+            Console.WriteLine("number of disjoint lines: " + disjointCount);
         }
 
         public void ResetScene()
