@@ -448,9 +448,9 @@ namespace PelviNor
 				double x = v.Coord[0];
 				double y = v.Coord[1];
 				double z = v.Coord[2];
-                int[] oWorkxy = currentView.Project(x, y, z);
-				xMouse = oWorkxy[0];
-                yMouse = oWorkxy[1];
+                int[] windowPos = currentView.Project(x, y, z);
+				xMouse = windowPos[0];
+                yMouse = windowPos[1];
 
                 snap.SetColour(Colour.Green.RGBa);
 			}
