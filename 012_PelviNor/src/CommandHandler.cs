@@ -964,9 +964,9 @@ namespace PelviNor
 										// instead. count is not increased on this path.
 										if (tempEdge.Replace(tempVertex, movementVertex))
 										{
-											Graph gra;
-											gra = tempEdge.Opposite(movementVertex);
-											gra.Section.AddGraphElement(tempEdge);
+											Graph opposite;
+											opposite = tempEdge.Opposite(movementVertex);
+											opposite.Section.AddGraphElement(tempEdge);
 										}
 										else
 										{
