@@ -808,19 +808,19 @@ namespace PelviNor
                         Edge connection = (Edge)vertex.Connections[j];
                         if (!connection.IsVisible())
                         {
-                            Vertex linkMsng = connection.Opposite(vertex);
-                            if (linkMsng.IsIntersection())
+                            Vertex linkedVertex = connection.Opposite(vertex);
+                            if (linkedVertex.IsIntersection())
                             {
-                                for (int k = linkMsng.Connections.Count - 1; k >= 0; k--)
+                                for (int k = linkedVertex.Connections.Count - 1; k >= 0; k--)
                                 {
-                                    Edge linkage = (Edge)linkMsng.Connections[k];
+                                    Edge linkage = (Edge)linkedVertex.Connections[k];
                                     if (!ReferenceEquals(linkage, connection) && linkage.Section != null)
                                     {
                                         Section section = linkage.Section;
                                         section.RemoveGraphElement(linkage);
                                         // If Replace fails, the edge is dropped from the scene
                                         // graph rather than put back into its section.
-                                        if (linkage.Replace(linkMsng, vertex))
+                                        if (linkage.Replace(linkedVertex, vertex))
                                         {
                                             section.AddGraphElement(linkage);
                                         }
@@ -835,7 +835,7 @@ namespace PelviNor
                                     connection.Section.RemoveGraphElement(connection);
                                 }
                                 sceneGraph.RemoveGraph(connection);
-                                linkMsng.Open();
+                                linkedVertex.Open();
 
                                 added++;
                             }
