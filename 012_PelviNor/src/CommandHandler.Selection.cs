@@ -113,10 +113,10 @@ namespace PelviNor
     /// <param name="handle">ID of element to select</param>
     public void SelectByID(string handle) {
       ArrayList results = new ArrayList();
-      ElementList farray = sceneGraph.GetGraph();
-      int elementCount = farray.Count;
+      ElementList elements = sceneGraph.GetGraph();
+      int elementCount = elements.Count;
       for ( int i = 0; i < elementCount; i++ ) {
-        Graph g = farray[i];
+        Graph g = elements[i];
         // Elements with no handle are skipped. Several elements may share a handle, and all of
         // them are selected together.
         if ( g.Handle != null && g.Handle.Equals( handle ) ) {
