@@ -61,16 +61,16 @@ namespace SimCore
         #region Public Methods
         public CPMBase Clone()
         {
-            CPMBase cop = new CPMBase();
+            CPMBase copy = new CPMBase();
 
-            cop.m_PeriodLength=m_PeriodLength ;
-            cop.m_StartTime=m_StartTime;
-            cop.m_Time2ServeSeconds=m_Time2ServeSeconds;
-            cop.StartDay=StartDay;
-            cop.Type=Type;
-            cop.startWeek=startWeek;
+            copy.m_PeriodLength=m_PeriodLength ;
+            copy.m_StartTime=m_StartTime;
+            copy.m_Time2ServeSeconds=m_Time2ServeSeconds;
+            copy.StartDay=StartDay;
+            copy.Type=Type;
+            copy.startWeek=startWeek;
 
-            return cop;
+            return copy;
 
         }
         #endregion //Public Methods
