@@ -604,9 +604,9 @@ namespace PelviNor
 			/* Convert any of these found to vertices
 			 */
 			Graph[] vs = GetVertices(found);
-			int sumV = vs.Length;
+			int vertexCount = vs.Length;
 
-			if (sumV > 0)
+			if (vertexCount > 0)
 			{
 				/* Add the top selected vertex if it isn't already there,
 				 * or reposition it in the list
@@ -614,7 +614,7 @@ namespace PelviNor
 				Vertex selected = null;
 				int found2 = -1;
 				// The loop stops at the first hit that is already in the list.
-				for (int i = 0; i < sumV && found2 < 0; i++)
+				for (int i = 0; i < vertexCount && found2 < 0; i++)
 					found2 = vertices.IndexOf(vs[i]);
 
 				if (found2 < 0)
