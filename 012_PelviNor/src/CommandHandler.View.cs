@@ -169,9 +169,9 @@ namespace PelviNor
             // new state comes from that profile and is then applied to every section's profile.
             if (drawing is Extrusion)
 			{
-                Extrusion csg = (Extrusion)drawing;
-                bool show = !csg.ShowingNormals();
-                csg.ShowNormals(show);
+                Extrusion extrusion = (Extrusion)drawing;
+                bool show = !extrusion.ShowingNormals();
+                extrusion.ShowNormals(show);
 
                 int drawingCount = sceneGraph.SectionCount;
                 for (int i = 0; i < drawingCount; i++)
@@ -179,8 +179,8 @@ namespace PelviNor
 					se = sceneGraph.GetSection(i);
                     // Each section profile is cast to Extrusion without a check, so every section
                     // profile must be an Extrusion at this point.
-                    csg = (Extrusion)ViewPanel.GetGraphicsByIdFromProfiles(se.ProfileID);
-					csg.ShowNormals(show);
+                    extrusion = (Extrusion)ViewPanel.GetGraphicsByIdFromProfiles(se.ProfileID);
+					extrusion.ShowNormals(show);
 				}
 			}
 		}
