@@ -690,24 +690,24 @@ namespace PelviNor
 					SyvoLia.Baseclasses.SectionData secondInst = FindSection(pointLink.Point2Obj.StringObj.Description, secList);
                          
 					// Connect point logic of attributes
-					SyvoLia.Baseclasses.LinkActionTypeEnum link22Method = SyvoLia.Baseclasses.LinkActionTypeEnum.PULLDATA;
-					SyvoLia.Baseclasses.TriggerOnEnum trigger22Type = SyvoLia.Baseclasses.TriggerOnEnum.ON_SCHEDULE;
-					int trigger22Time = 0;
-					SyvoLia.Baseclasses.ModifyDependentEnum modifyDependent22Flag = SyvoLia.Baseclasses.ModifyDependentEnum.HARD;
+					SyvoLia.Baseclasses.LinkActionTypeEnum linkMethod = SyvoLia.Baseclasses.LinkActionTypeEnum.PULLDATA;
+					SyvoLia.Baseclasses.TriggerOnEnum triggerType = SyvoLia.Baseclasses.TriggerOnEnum.ON_SCHEDULE;
+					int triggerTime = 0;
+					SyvoLia.Baseclasses.ModifyDependentEnum modifyDependentFlag = SyvoLia.Baseclasses.ModifyDependentEnum.HARD;
 
 					if(pointLink.LinkType == LinkType.FS)
 					{
 						// Now have a master-dependent link.
 						secondInst.AddDependentMaster(
 							null,  // instance,
-							firstInst, link22Method, trigger22Type, SyvoLia.Baseclasses.DependentObject.LinkTypeEnum.FROM_BEGINNING, trigger22Time, modifyDependent22Flag);
+							firstInst, linkMethod, triggerType, SyvoLia.Baseclasses.DependentObject.LinkTypeEnum.FROM_BEGINNING, triggerTime, modifyDependentFlag);
 					}
 					else if(pointLink.LinkType == LinkType.SS)
 					{
 						// Now have a master-dependent link.
 						secondInst.AddDependentMaster(
 							null,  // instance,
-							firstInst, link22Method, trigger22Type, SyvoLia.Baseclasses.DependentObject.LinkTypeEnum.FROM_ANCHOR, trigger22Time, modifyDependent22Flag);
+							firstInst, linkMethod, triggerType, SyvoLia.Baseclasses.DependentObject.LinkTypeEnum.FROM_ANCHOR, triggerTime, modifyDependentFlag);
 					}
 				}
          }
