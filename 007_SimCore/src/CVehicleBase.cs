@@ -165,8 +165,8 @@ namespace SimCore
                 return;
             }
             // The key names here must match the ones written in GetObjectData.
-            bool mtfbexist = info.GetBoolean("MTBFp");
-            if (mtfbexist)
+            bool mtbfExists = info.GetBoolean("MTBFp");
+            if (mtbfExists)
             {
                 MTBF = (CMTBF)info.GetValue("MTBF", typeof(CMTBF));
                 // The callback is attached again because the restored CMTBF has no link to this
