@@ -22,7 +22,7 @@ namespace SimCore
 		private StateEnum state;
 		private double TimeUp;
 		private double TimeAccumulated;
-		public double ttt = -1.0;
+		public double lastUseTime = -1.0;
 
 		/// <summary>
 		/// Pairs a process with its hold time. While the resource is down, TimeUntilActive keeps
@@ -50,7 +50,7 @@ namespace SimCore
 		/// For instance, call Use(10); Use(20); results in a Use(30).</param>
 		public void Use(CProcess p, double time)
 		{
-			this.ttt = Scheduler.scheduler().CurrentTime();
+			this.lastUseTime = Scheduler.scheduler().CurrentTime();
 
 			ResourceStructure rs = new ResourceStructure();
 			rs.p = p;
