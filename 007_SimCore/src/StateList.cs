@@ -29,8 +29,7 @@ namespace SimCore
 			// An empty list reports None instead of throwing.
 			if( Count == 0 )
 				return ObjectStateEnum.None;
-			ObjectStateEnum os = (ObjectStateEnum)this[Count-1];
-			return os;
+			return this[Count-1];
 		}
 	}
 }
