@@ -108,8 +108,7 @@ namespace SimCore
 
 		public CBaseStation FindStation(int ID)
 		{
-			CBaseStation t=(CBaseStation)StationIDList[ID];
-			return t;
+			return (CBaseStation)StationIDList[ID];
 		}
 
 		/// <summary>
