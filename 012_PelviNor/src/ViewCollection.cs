@@ -372,8 +372,7 @@ namespace PelviNor
             if (views != null && views.Length > 0)
             {
                 // The first view serves as the reference for every feature query.
-                ViewGraphics g = views[0].GetGraphics(itemID);
-                return g;
+                return views[0].GetGraphics(itemID);
             }
 
             return null;
