@@ -98,7 +98,7 @@ namespace PelviNor
 		public override void Display(SceneElement element) {
 			// The element must be a MovingObject, and its positions must be Vertex objects;
 			// otherwise the casts throw.
-			ArrayList points = ((MovingObject) ((SceneElement) element)).GetPosition();
+			ArrayList points = ((MovingObject) element).GetPosition();
 			DrawingGraphics graph = this.GetGraphics();
 			// Initialise the graphics.
 			graph.Init();
