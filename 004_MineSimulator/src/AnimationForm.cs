@@ -66,13 +66,13 @@ namespace MineSimulator {
             this.CallbackButton = callback;
             this.PropertyWindowLayout = new FormPropertiesLayout(Point.Empty, Size.Empty);
             object responseValue = SettingsRepository.Read(
-                SettingseyNames.AnimationSettings, "PropertyFormLocation", null);
+                SettingsKeyNames.AnimationSettings, "PropertyFormLocation", null);
             if(responseValue != null) {
                 this.PropertyWindowLayout.Location = Helper.Parse<Point>(
                     responseValue.ToString());
             }
             responseValue = SettingsRepository.Read(
-                SettingseyNames.AnimationSettings, "PropertyFormSize", null);
+                SettingsKeyNames.AnimationSettings, "PropertyFormSize", null);
             if(responseValue != null) {
                 this.PropertyWindowLayout.FormSize = Helper.Parse<Size>(
                     responseValue.ToString());
@@ -487,8 +487,8 @@ namespace MineSimulator {
             // saved.
             if(layout.IsEqual(this.PropertyWindowLayout) == false) {
                 this.PropertyWindowLayout = layout;
-                SettingsRepository.Write(SettingseyNames.AnimationSettings, "PropertyFormLocation", this.PropertyWindowLayout.Location);
-                SettingsRepository.Write(SettingseyNames.AnimationSettings, "PropertyFormSize", this.PropertyWindowLayout.FormSize);
+                SettingsRepository.Write(SettingsKeyNames.AnimationSettings, "PropertyFormLocation", this.PropertyWindowLayout.Location);
+                SettingsRepository.Write(SettingsKeyNames.AnimationSettings, "PropertyFormSize", this.PropertyWindowLayout.FormSize);
             }
             this.PropertyWindow = null;
         }

@@ -926,7 +926,7 @@ namespace Extensions
                     developer.ShowDirection(currentView, accept);
                     display.RepaintAll();
                     // Stored as a bool. The background flag below is stored as its string form.
-                    SettingsRepository.Write(SettingseyNames.GraphicSettings, "ShowDirection", accept);
+                    SettingsRepository.Write(SettingsKeyNames.GraphicSettings, "ShowDirection", accept);
                     break;
                 case CommandsAndStates.ShowAxisBorder:
                 case CommandsAndStates.ShowAxis:
@@ -945,7 +945,7 @@ namespace Extensions
                     else
                         display.SetDisplayMode(
                             DevManager.Display.BlackBackground);
-                    SettingsRepository.Write(SettingseyNames.GraphicSettings, "Background", accept.ToString());
+                    SettingsRepository.Write(SettingsKeyNames.GraphicSettings, "Background", accept.ToString());
                     break;
                 case CommandsAndStates.UsingAlternatePathList:
                     handler.SetAlternatePathList(accept);

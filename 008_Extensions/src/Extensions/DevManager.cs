@@ -246,7 +246,7 @@ namespace Extensions
 			object storedValue;
         
 			storedValue = Settings.SettingsRepository.Read( 
-				SettingseyNames.GraphicSettings, "tolerance",  null);
+				SettingsKeyNames.GraphicSettings, "tolerance",  null);
 			if (storedValue != null)
 			{
 				// An exponent of 3 gives an import tolerance of 0.001. Zero or a negative value
@@ -255,14 +255,14 @@ namespace Extensions
 			}
 
 			storedValue = Settings.SettingsRepository.Read( 
-				SettingseyNames.GraphicSettings, "graph_settings",  null);
+				SettingsKeyNames.GraphicSettings, "graph_settings",  null);
 			if( storedValue != null)
 			{
 				gui.EngineType3D = (GraphicsLibrary)System.Convert.ToInt32(storedValue);
 			}
 
 				storedValue = Settings.SettingsRepository.Read( 
-				SettingseyNames.GraphicSettings, "selected_linewidth",  null);
+				SettingsKeyNames.GraphicSettings, "selected_linewidth",  null);
 			if(storedValue != null)
 			{
 				ViewPanel.SelectedLineWidth = System.Convert.ToInt32(storedValue);
@@ -2993,7 +2993,7 @@ namespace Extensions
 			{
 				object storedValue;
 				storedValue = Settings.SettingsRepository.Read( 
-					SettingseyNames.GraphicSettings, 
+					SettingsKeyNames.GraphicSettings, 
 					"SecDesign",  
 					0);
 				if (storedValue != null)
@@ -3003,7 +3003,7 @@ namespace Extensions
 				}
 
 				storedValue = Settings.SettingsRepository.Read( 
-					SettingseyNames.GraphicSettings, 
+					SettingsKeyNames.GraphicSettings, 
 					"SecDevel",  
 					3);
 				if (storedValue != null)
@@ -3013,7 +3013,7 @@ namespace Extensions
 				}
 
 				storedValue = Settings.SettingsRepository.Read( 
-					SettingseyNames.GraphicSettings, 
+					SettingsKeyNames.GraphicSettings, 
 					"SecUndev",  
 					0);
 				if (storedValue != null)
@@ -3023,7 +3023,7 @@ namespace Extensions
 				}
 
 				storedValue = Settings.SettingsRepository.Read( 
-					SettingseyNames.GraphicSettings, 
+					SettingsKeyNames.GraphicSettings, 
 					"SecDevDesign",  
 					3);
 				if (storedValue != null)
@@ -3064,7 +3064,7 @@ namespace Extensions
 					// Without a stored DirSize the size stays 0, which DirRelative then applies.
 					double size=0;
 					storedValue=Settings.SettingsRepository.Read( 
-						SettingseyNames.GraphicSettings, 
+						SettingsKeyNames.GraphicSettings, 
 						"DirSize",  null);
 					if(storedValue != null)
 					{
@@ -3072,7 +3072,7 @@ namespace Extensions
 					}
 
 					storedValue=Settings.SettingsRepository.Read(
-						SettingseyNames.GraphicSettings, 
+						SettingsKeyNames.GraphicSettings, 
 						"DirRelative",  null);
 					if(storedValue != null)
 					{
@@ -3087,7 +3087,7 @@ namespace Extensions
 					}
 
 					storedValue=Settings.SettingsRepository.Read(
-						SettingseyNames.GraphicSettings, 
+						SettingsKeyNames.GraphicSettings, 
 						"DirDispSub",  null);
 					if( storedValue != null )
 					{
@@ -3096,7 +3096,7 @@ namespace Extensions
 					}
 
 					storedValue=Settings.SettingsRepository.Read( 
-						SettingseyNames.GraphicSettings, 
+						SettingsKeyNames.GraphicSettings, 
 						"DirColor",  null);
 					if(storedValue != null)
 					{
@@ -3105,7 +3105,7 @@ namespace Extensions
 					}
 
 					storedValue=Settings.SettingsRepository.Read(
-						SettingseyNames.GraphicSettings, 
+						SettingsKeyNames.GraphicSettings, 
 						"ShowDirection",  null);
 					if(storedValue != null)
 					{
@@ -3138,7 +3138,7 @@ namespace Extensions
 						ViewFeatures.GRID);
 
 					storedValue=Settings.SettingsRepository.Read(
-						SettingseyNames.GraphicSettings, 
+						SettingsKeyNames.GraphicSettings, 
 						"GridAuto",  null);
 					if(storedValue != null)
 					{
@@ -3153,7 +3153,7 @@ namespace Extensions
 					}
 					
 					storedValue=Settings.SettingsRepository.Read( 
-						SettingseyNames.GraphicSettings, 
+						SettingsKeyNames.GraphicSettings, 
 						"GridSize",  null);
 					if(storedValue != null)
 					{
@@ -3161,7 +3161,7 @@ namespace Extensions
 					}
 
 					storedValue=Settings.SettingsRepository.Read( 
-						SettingseyNames.GraphicSettings, 
+						SettingsKeyNames.GraphicSettings, 
 						"GridInterval",  null);
 					if(storedValue != null)
 					{
@@ -3176,7 +3176,7 @@ namespace Extensions
 					}
 					
 					storedValue=Settings.SettingsRepository.Read(
-						SettingseyNames.GraphicSettings, 
+						SettingsKeyNames.GraphicSettings, 
 						"GridGround",  null);
 					if(storedValue != null)
 					{
@@ -3184,7 +3184,7 @@ namespace Extensions
 					}
 
 					storedValue=Settings.SettingsRepository.Read(
-						SettingseyNames.GraphicSettings, 
+						SettingsKeyNames.GraphicSettings, 
 						"ShowGrid",  null);
 					if(storedValue != null)
 					{
@@ -3195,7 +3195,7 @@ namespace Extensions
 					}
 
 					storedValue=Settings.SettingsRepository.Read( 
-						SettingseyNames.GraphicSettings, 
+						SettingsKeyNames.GraphicSettings, 
 						"ShowBack",  null);
 					// A missing setting hides the grid on that projection, which overrides the
 					// back-view default set in InitGraphics.
@@ -3203,19 +3203,19 @@ namespace Extensions
 						storedValue != null && Convert.ToBoolean(storedValue) );
 
 					storedValue=Settings.SettingsRepository.Read( 
-						SettingseyNames.GraphicSettings, 
+						SettingsKeyNames.GraphicSettings, 
 						"ShowBottom",  null);
 					grid.SetVisible( Projection.ORTHO_BOTTOM, 
 						storedValue != null && Convert.ToBoolean(storedValue) );
 
 					storedValue=Settings.SettingsRepository.Read( 
-						SettingseyNames.GraphicSettings, 
+						SettingsKeyNames.GraphicSettings, 
 						"ShowLeft",  null);
 					grid.SetVisible( Projection.ORTHO_LEFT, 
 						storedValue != null &&Convert.ToBoolean(storedValue) );
 					
 					storedValue=Settings.SettingsRepository.Read( 
-						SettingseyNames.GraphicSettings, 
+						SettingsKeyNames.GraphicSettings, 
 						"GridColor",  null);
 					if(storedValue != null)
 					{
@@ -3223,7 +3223,7 @@ namespace Extensions
 					}
 
 					storedValue=Settings.SettingsRepository.Read( 
-						SettingseyNames.GraphicSettings, 
+						SettingsKeyNames.GraphicSettings, 
 						"Background",  null);
 					if(storedValue != null)
 					{
@@ -3240,21 +3240,21 @@ namespace Extensions
 					int indicatorSizeType = 1;	//metres as default
 					int indicatorViewType = 0;	//default tranverse plane
 					storedValue=Settings.SettingsRepository.Read( 
-						SettingseyNames.GraphicSettings, 
+						SettingsKeyNames.GraphicSettings, 
 						"PointIndicator_SizeType",  null);
 					if(storedValue != null)
 					{
 						indicatorSizeType=Convert.ToInt32(storedValue);
 					}
 					storedValue=Settings.SettingsRepository.Read( 
-						SettingseyNames.GraphicSettings, 
+						SettingsKeyNames.GraphicSettings, 
 						"PointIndicator_ViewType",  null);
 					if(storedValue != null)
 					{
 						indicatorViewType=Convert.ToInt32(storedValue);
 					}
 					storedValue=Settings.SettingsRepository.Read( 
-						SettingseyNames.GraphicSettings, 
+						SettingsKeyNames.GraphicSettings, 
 						"PointIndicator_Size",  null);
 					if( storedValue != null )
 					{

@@ -507,7 +507,7 @@ namespace Extensions
         /// </summary>
         private void ReadSettingsRepository() 
         {
-            object texApply = SettingsRepository.Read(SettingseyNames.GraphicSettings,
+            object texApply = SettingsRepository.Read(SettingsKeyNames.GraphicSettings,
                 "TextureApplied", null);
             // A missing setting leaves the current texture state unchanged.
             if (texApply != null) 
@@ -515,7 +515,7 @@ namespace Extensions
                 DrawUsingTexture = Convert.ToBoolean(texApply);
             }
             
-            object texFile = SettingsRepository.Read(SettingseyNames.GraphicSettings, "TextureFile", null);
+            object texFile = SettingsRepository.Read(SettingsKeyNames.GraphicSettings, "TextureFile", null);
             if (texFile != null) 
             {
                 // Setting a new file flags a reload so the texture is loaded before its next use.

@@ -227,10 +227,10 @@ namespace Extensions
         {
             // Each combo box is saved under its own key. The stored value is the list index, so
             // the order of the names given to FillComboBoxes has to stay stable between sessions.
-            SyvoLia.Core.Settings.SettingsRepository.Write(PelviNor.SettingseyNames.GraphicSettings, "SecDesign", comboBoxDesignModeUndeveloped.SelectedIndex);
-            SyvoLia.Core.Settings.SettingsRepository.Write(PelviNor.SettingseyNames.GraphicSettings, "SecDevDesign", comboBoxDesignModeDeveloped.SelectedIndex);
-            SyvoLia.Core.Settings.SettingsRepository.Write(PelviNor.SettingseyNames.GraphicSettings, "SecDevel", comboBoxAnimationModeDeveloped.SelectedIndex);
-            SyvoLia.Core.Settings.SettingsRepository.Write(PelviNor.SettingseyNames.GraphicSettings, "SecUndev", comboBoxAnimationModeUndeveloped.SelectedIndex);
+            SyvoLia.Core.Settings.SettingsRepository.Write(PelviNor.SettingsKeyNames.GraphicSettings, "SecDesign", comboBoxDesignModeUndeveloped.SelectedIndex);
+            SyvoLia.Core.Settings.SettingsRepository.Write(PelviNor.SettingsKeyNames.GraphicSettings, "SecDevDesign", comboBoxDesignModeDeveloped.SelectedIndex);
+            SyvoLia.Core.Settings.SettingsRepository.Write(PelviNor.SettingsKeyNames.GraphicSettings, "SecDevel", comboBoxAnimationModeDeveloped.SelectedIndex);
+            SyvoLia.Core.Settings.SettingsRepository.Write(PelviNor.SettingsKeyNames.GraphicSettings, "SecUndev", comboBoxAnimationModeUndeveloped.SelectedIndex);
         }
 
         public override void Cancel()

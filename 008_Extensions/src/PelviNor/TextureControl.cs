@@ -52,8 +52,8 @@ namespace PelviNor
         {
             // Both values are read from the live model rather than from the dialog, so they hold
             // whatever TEXTURE and TEXTUREFILE last applied.
-            SettingsRepository.Write(SettingseyNames.GraphicSettings, "TextureApplied", modelControl.DrawUsingTexture);
-            SettingsRepository.Write(SettingseyNames.GraphicSettings, "TextureFile", NeHeTexture.TexFile);
+            SettingsRepository.Write(SettingsKeyNames.GraphicSettings, "TextureApplied", modelControl.DrawUsingTexture);
+            SettingsRepository.Write(SettingsKeyNames.GraphicSettings, "TextureFile", NeHeTexture.TexFile);
         }
 
         public override void Cancel()

@@ -3,7 +3,7 @@ namespace PelviNor
     /// <summary>
     /// Key names used to store each settings group.
     /// </summary>
-    public static class SettingseyNames
+    public static class SettingsKeyNames
     {
 
         public static string GraphicSettings = "3DEngine";
