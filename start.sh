@@ -5,5 +5,5 @@ set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 mysqladmin --protocol=socket status >/dev/null 2>&1 || service mariadb start
-dotnet build 004_MineSimulator/MineSimulator.csproj
-mono 004_MineSimulator/bin/Debug/MineSimulator.exe "$@"
+dotnet build MineSimulator/MineSimulator.csproj
+mono MineSimulator/bin/Debug/MineSimulator.exe "$@"
