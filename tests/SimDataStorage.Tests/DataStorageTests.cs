@@ -231,6 +231,14 @@ namespace SimDataStorage.Tests
         }
 
         [Fact]
+        public void OldMaterialInfosAreReadAsTheirOwnKinds()
+        {
+            Assert.Equal(typeof(MaterialBoltInfo), DataStorage.Instance.BindToTypeVersion1To2("SimDataStorage", "SimDataStorage.GraphicBoltMaterialInfo"));
+            Assert.Equal(typeof(MaterialCementInfo), DataStorage.Instance.BindToTypeVersion1To2("SimDataStorage", "SimDataStorage.GraphicCementMaterialInfo"));
+            Assert.Equal(typeof(MaterialRodInfo), DataStorage.Instance.BindToTypeVersion1To2("SimDataStorage", "SimDataStorage.GraphicMaterialRodInfo"));
+        }
+
+        [Fact]
         public void ClonerBytesRoundTrip()
         {
             List<string> list = new List<string> { "a", "b" };
