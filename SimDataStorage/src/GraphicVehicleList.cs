@@ -1069,21 +1069,12 @@ namespace SimDataStorage
         }
         public void SetValue(List<CommonInfo> treeInfo, int atIndex, object Value)
         {
-            // First calculate the index of the vehicle that owns the var
-            int objIndex = Convert.ToInt32(treeInfo[atIndex]), j = -1, i = 0;
-            // Since some vehicles might exist that we ignore, we must pass
-            // these two
-            while (i < this.Count && j != objIndex)
-            {
-                if (this[i].Active)
-                    j++;
-                i++;
-            }
-            // i moved one past the match, so it is moved back to point at the matched vehicle.
-            i--;
+            // First find the vehicle that owns the var, by the GUID of its entry as in GetValue
+            Guid g = treeInfo[atIndex].GUID;
+            GraphicVehicle v = FindVehicleWithTypeGuid(g) ?? FindVehicleWithUniqueGuid(g);
             if (treeInfo.Count == 0)
                 throw new Exception("No values can be set in this class!");
-            this[i].SetValue(treeInfo, atIndex, Value);
+            v.SetValue(treeInfo, atIndex, Value);
         }
 
         /// <summary>
