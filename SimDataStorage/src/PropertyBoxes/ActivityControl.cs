@@ -583,16 +583,17 @@ namespace SimDataStorage.PropertyBoxes
                                         if (TheActivity.LTInfo[0, ltIndex].TransportDestinationID > 0)
                                         {
                                             for (locIndex = 0; locIndex < loadingBayList.Count && loadingBayList[locIndex].LocID != TheActivity.LTInfo[0, ltIndex].TransportDestinationID; locIndex++);
-                                            // If no bay matches, locIndex equals the bay count,
-                                            // which points at the item after the last bay (or past
-                                            // the list when nothing follows).
-                                            locations1[0].SelectedIndex = locIndex + 1;
+                                            // If no bay matches, locIndex equals the bay count and
+                                            // the box is left empty.
+                                            if (locIndex < loadingBayList.Count)
+                                                locations1[0].SelectedIndex = locIndex + 1;
                                         }
                                         locations1[1].Items.AddRange(loadingBayList.ToArray());
                                         if (TheActivity.LTInfo[1, ltIndex].TransportDestinationID > 0)
                                         {
                                             for (locIndex = 0; locIndex < loadingBayList.Count && loadingBayList[locIndex].LocID != TheActivity.LTInfo[1, ltIndex].TransportDestinationID; locIndex++);
-                                            locations1[1].SelectedIndex = locIndex + 1;
+                                            if (locIndex < loadingBayList.Count)
+                                                locations1[1].SelectedIndex = locIndex + 1;
                                         }
 
                                         if (loadingBays)
