@@ -7,8 +7,8 @@ using SimBasics;
 namespace SyvoLia.Baseclasses
 {
     /// <summary>
-    /// The backfill module. BackfillMethod and TotalAmountInKilos are not serialized, so after
-    /// loading they take their defaults: Continuous and 0.
+    /// The backfill module. Streams of version 1 hold no BackfillMethod or TotalAmountInKilos, so
+    /// after loading such a stream they take their defaults: Continuous and 0.
     /// </summary>
     [Serializable]
     public class ProductionBackfill : IProduction, ISerializable
@@ -22,12 +22,15 @@ namespace SyvoLia.Baseclasses
         protected ProductionBackfill(SerializationInfo info, StreamingContext context)
         {
             int version = 0;
-            // Uses the same keys as ProductionVCR, so a stream stores either module in the same
-            // form.
+            // Uses the same keys as ProductionVCR; version 2 adds the backfill settings.
             try { version = info.GetInt32("pvcrVer"); }
             catch { }
             switch (version)
             {
+                case 2:
+                    BackfillMethod = (BackfillMethodEnum)info.GetValue("pbfM", typeof(BackfillMethodEnum));
+                    TotalAmountInKilos = info.GetDouble("pbfA");
+                    goto case 1;
                 case 1:
                     cycles = (List<ActivityCycleInformation>)info.GetValue("pvcrC", typeof(List<ActivityCycleInformation>));
                     break;
@@ -39,8 +42,10 @@ namespace SyvoLia.Baseclasses
         //Function for serialization
         public void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            info.AddValue("pvcrVer", 1);
+            info.AddValue("pvcrVer", 2);
             info.AddValue("pvcrC", cycles);
+            info.AddValue("pbfM", BackfillMethod);
+            info.AddValue("pbfA", TotalAmountInKilos);
         }
         public ProductionBackfill() { }
 

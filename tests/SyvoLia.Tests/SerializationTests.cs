@@ -67,5 +67,18 @@ namespace SyvoLia.Tests
             Assert.Equal(40, cost.MaintenanceCost);
             Assert.Equal(8, cost.GetHourCost(VehicleCost.CostGroupEnum.DieselHours, VehicleCost.CostTypeEnum.WearTear));
         }
+
+        [Fact]
+        public void BackfillModuleKeepsItsMethodAndAmount()
+        {
+            BinaryFormatter formatter = new BinaryFormatter();
+            MemoryStream ms = new MemoryStream();
+            formatter.Serialize(ms, new ProductionBackfill { BackfillMethod = BackfillMethodEnum.PasteFill, TotalAmountInKilos = 5000 });
+            ms.Position = 0;
+            ProductionBackfill back = (ProductionBackfill)formatter.Deserialize(ms);
+
+            Assert.Equal(BackfillMethodEnum.PasteFill, back.BackfillMethod);
+            Assert.Equal(5000, back.TotalAmountInKilos);
+        }
     }
 }
