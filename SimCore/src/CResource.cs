@@ -171,9 +171,9 @@ namespace SimCore
             int total = m_Waiting4Resource.Count; 
             int i = 0;
             // Waiters are admitted in FIFO order, starting at index 0, until the capacity is full
-            // or every waiter present at entry has been tried; a negative Capacity admits all of
+            // or every waiter present at entry has been tried; a Capacity of 0 or -1 admits all of
             // them.
-            while  ((Capacity < 0 || m_UsingResource.Count < this.m_Capacity )  &&  total > 0)
+            while  ((Capacity <= 0 || m_UsingResource.Count < this.m_Capacity )  &&  total > 0)
             {
                 // Activation only schedules the waiter; it removes its own entry from
                 // m_Waiting4Resource when it resumes in HoldEntity, so an admitted one is skipped.

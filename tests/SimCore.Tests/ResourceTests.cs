@@ -39,7 +39,23 @@ namespace SimCore.Tests
             CResource res = new CResource();
             Assert.Equal(new[] { "a@26", "b@31" }, SeizeWithBreakdown(res.Use, res.TakeDown, res.BringUp));
         }
-    
+
+        [Fact]
+        public void CResourceOfCapacity0AdmitsItsWaitersWhenBroughtUp()
+        {
+            CResource res = new CResource { Capacity = 0 };
+            string[] log = SimulationRun.Execute(r =>
+            {
+                res.TakeDown();
+                new Step(p => { res.Use(p, 10); r.Record("a"); }).Activate();
+                new Step(p => { res.Use(p, 5); r.Record("b"); }).Activate();
+                r.Hold(20);
+                res.BringUp();
+                r.Hold(100);
+            }).Log.ToArray();
+            Assert.Equal(new[] { "b@25", "a@30" }, log);
+        }
+
 
         [Fact]
         public void ReleasesAtTheSameTimeAdmitEachWaiterOnce()
