@@ -789,9 +789,9 @@ namespace SyvoLia.Baseclasses
             {
                 lengthDone = DefaultAdvanceLength;
             }
-            // Starting from index 0 always asks for a chance row; if that round already has the
-            // last row, it is reused rather than redrawn.
-            if (fromIndex == 0)
+            // Starting from index 0, or with no row yet for the round, asks for a chance row; if
+            // that round already has the last row, it is reused rather than redrawn.
+            if (fromIndex == 0 || chanceInfo == null)
             {
                 chanceInfo = CreateChanceNumbers(round);
             }

@@ -135,6 +135,22 @@ namespace SyvoLia.Tests
         }
 
         /// <summary>
+        /// Looking ahead from the middle of a fresh cycle finds the activity that is always done by chance.
+        /// </summary>
+        [Fact]
+        public void LookAheadFromTheMiddleFindsTheActivityDoneByChance()
+        {
+            ActivityCycleStatus.ResetChanceStream(11, 13);
+            ActivityCycle cycle = new ActivityCycle(Guid.Empty);
+            cycle.AddActivity(new Activity(ActivityTypeEnum.Drilling, Guid.Empty));
+            cycle.AddActivity(new Activity(ActivityTypeEnum.LoadingBlast, Guid.Empty));
+            cycle.AddActivity(new Activity(ActivityTypeEnum.Shotcreting, Guid.Empty) { IntervalType = Activity.IntervalTypeEnum.Probability, Chans2PerformActivity = 100 });
+            ActivityCycleStatus status = new ActivityCycleStatus(cycle, 0);
+            bool wrapped;
+            Assert.Same(status[2], status.NextActivityFromIndex(1, 0, out wrapped));
+        }
+
+        /// <summary>
         /// The drift done, a plugin asking for its current activity gets none.
         /// </summary>
         [Fact]
