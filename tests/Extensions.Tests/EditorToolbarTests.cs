@@ -96,6 +96,18 @@ namespace Extensions.Tests
 			form.Close();
 		}
 
+		// With the drawing tools open, Manual attachment opens the gaps window.
+		[Fact]
+		public void AttachOpensWhileDrawingToolsAreOpen()
+		{
+			Form form;
+			DeveloperGUI gui = EditorTests.Open(out form);
+			gui.TriggerEvent(CommandsAndStates.OpenDrawingTools);
+			gui.TriggerEvent(CommandsAndStates.OpenManualAttachment);
+			Assert.Single(form.OwnedForms, f => f.Controls.OfType<AttachControl>().Any());
+			form.Close();
+		}
+
 		// Insert point, a click on a drift and the right button: the drift gets a point there.
 		[Fact]
 		public void InsertPointSplitsTheDrift()

@@ -1629,9 +1629,6 @@ namespace Extensions
 							CommandsAndStates.KEYMAP_MULTI_TOOLS );
 						settingsGUI.Init( al, "Drawing tools", this);
 
-						// attachGUI is created here but not added as a tab and not initialised.
-						attachGUI = new AttachControl();
-						
 						layoutGUI = new ViewLayoutControl();
 						layoutGUI.Init(ViewArea.GetListener(),
 							"View layout", this);
@@ -1663,8 +1660,7 @@ namespace Extensions
 					if( settingsGUI != null )
 					{
 						Form frm = (Form)settingsGUI.Parent;
-						// Only the fields this window filled are cleared. attachGUI keeps its
-						// reference.
+						// Only the fields this window filled are cleared.
 						settingsGUI = null;
 						layoutGUI = null;
 						graphicsGUI = null;
