@@ -84,6 +84,17 @@ namespace Extensions.Tests
 			form.Close();
 		}
 
+		// The alternate path panel's OK after its Cancel sends nothing more.
+		[Fact]
+		public void SectionPanelOkAfterCancelIsIgnored()
+		{
+			Form form;
+			SectionGUI panel = new SectionGUI(Open(out form).ModelView.GetListener());
+			panel.close();
+			panel.create(0);
+			form.Close();
+		}
+
 		// Runs a format's steps as 004's import/export wizard does, the file given in the first.
 		internal static void RunWizard(ImportExportFormat format, string file)
 		{

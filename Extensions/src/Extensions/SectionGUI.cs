@@ -65,11 +65,14 @@ namespace Extensions
 		
 		public void create(int check)
 		{
-			ActionListener tmp = manager;
-			manager = null;
-			// True marks OK and false marks cancel. The listener is dropped here as well, so this
-			// panel sends nothing more until a new listener is supplied.
-			tmp.ActionPerformed(CommandsAndStates.SELECT_SECTION, true);
+			if (manager != null)
+			{
+				ActionListener tmp = manager;
+				manager = null;
+				// True marks OK and false marks cancel. The listener is dropped here as well, so this
+				// panel sends nothing more until a new listener is supplied.
+				tmp.ActionPerformed(CommandsAndStates.SELECT_SECTION, true);
+			}
 		}
 
 		private ListView getSectionArea() { return listViewAlternatePath; }
