@@ -296,6 +296,18 @@ namespace Extensions.Tests
 			form.Close();
 		}
 
+		// The Deswik import's attribute step, its choices left as offered, reports the step done.
+		[Fact]
+		public void DeswikAttributeStepReportsDone()
+		{
+			ImportDeswikStep2 step = new ImportDeswikStep2();
+			step.Initialize(new ImportData(ImportData.Format.DeswikCADxml, true));
+			step.InitializeData(new ImportExportDataHolder());
+			step.LoadData();
+			string error;
+			Assert.Equal(1, step.VerifyData(out error));
+		}
+
 		private static string Polyline(double x1, double y1, double x2, double y2)
 		{
 			return "<Polyline><VertexList><VertexCount>2</VertexCount>"

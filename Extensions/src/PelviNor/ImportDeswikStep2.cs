@@ -72,7 +72,7 @@ namespace PelviNor
       string str = (string) this.listBoxRockAttributes.SelectedItem;
       if (!string.IsNullOrEmpty(error))
         return -1;
-      return 2;
+      return 1;
     }
 
     private void FillRockAttributesList()
