@@ -172,6 +172,28 @@ namespace MineSimulator.Tests
             Assert.Contains("remove the info at row 1?", shown);
         }
 
+        // A minerals grid of three rows, the first row's remove button answered Yes: the buttons of the rows left move up
+        // with their rows (they stayed where they were, each over the row below its own).
+        [Fact]
+        public void MineralRowsButtonsMoveUpWithTheirRows()
+        {
+            MineralsControl minerals = new MineralsControl();
+            minerals.LoadData(model.Settings, new MineralAmountList { new MineralAmount(Guid.Empty, 0), new MineralAmount(Guid.Empty, 0), new MineralAmount(Guid.Empty, 0) }, false);
+            C1FlexGrid grid = (C1FlexGrid)minerals.Controls.Find("netFlexGridMinerals", true)[0];
+            Button first = grid.Controls.OfType<Button>().Single(b => ((Point)b.Tag).Y == grid.Rows.Fixed);
+            System.Type messageBox = typeof(MessageBox).GetNestedType("MessageBoxForm", System.Reflection.BindingFlags.NonPublic);
+            using (Timer yes = new Timer { Interval = 100 })
+            {
+                yes.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(messageBox.IsInstanceOfType).ToList()
+                    .ForEach(f => f.Controls.OfType<Button>().Single(b => b.Text == "Yes").PerformClick());
+                yes.Start();
+                MainWindow.Call(minerals, "cellButton_Click", first, EventArgs.Empty);
+            }
+            Assert.Equal(2, grid.Controls.OfType<Button>().Count());
+            foreach (Button button in grid.Controls.OfType<Button>())
+                Assert.Equal(grid.GetCellRect(((Point)button.Tag).Y, 3, false).Location, button.Location);
+        }
+
         // A dump copied on its box (Copy) and pasted on the box of two other dumps (Paste): after OK both dumps have the
         // copied dump's limited buffer capacity.
         [Fact]

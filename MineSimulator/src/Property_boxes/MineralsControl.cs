@@ -384,7 +384,7 @@ namespace MineSimulator.Property_boxes
             if (MessageBox.Show(String.Format("Are you sure you want to remove the info at row {0}?", row), "Remove mineral info", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
             {
                 // Rows below shift up by one, so their button Tags are renumbered from the removed
-                // index. Example: removing row 2 makes the old row 3 into row 2, and its Tag
+                // index and the buttons moved with their rows. Example: removing row 2 makes the old row 3 into row 2, and its Tag
                 // becomes (RemoveButton, 2).
                 netFlexGridMinerals.Rows.Remove(row);
                 netFlexGridMinerals.Controls.Remove((Button)sender);
@@ -396,6 +396,8 @@ namespace MineSimulator.Property_boxes
                     if (netFlexGridMinerals.Rows[i].UserData != null)
                     {
                         ((RowInfo)netFlexGridMinerals.Rows[i].UserData).RemoveButton.Tag = new Point((int)RowIndexEnum.RemoveButton, i);
+                        Rectangle rect = netFlexGridMinerals.GetCellRect(i, (int)RowIndexEnum.RemoveButton, false);
+                        ((RowInfo)netFlexGridMinerals.Rows[i].UserData).RemoveButton.Location = new Point(rect.Left, rect.Top);
                     }
                 }
                 Dirty = true;
