@@ -194,6 +194,28 @@ namespace MineSimulator.Tests
                 Assert.Equal(grid.GetCellRect(((Point)button.Tag).Y, 3, false).Location, button.Location);
         }
 
+        // Two production main locations, each with its own secondary location, saved on one box: each secondary takes its
+        // own main's name (the secondary chosen in the box's list took each main's name in turn, the other kept its own).
+        [Fact]
+        public void EachMainsSecondaryTakesItsMainsName()
+        {
+            SlaveLocationData[] secondaries = { new SlaveLocationData { Name = "s1", LocationSpecificType = LocationEnum.Slave }, new SlaveLocationData { Name = "s2", LocationSpecificType = LocationEnum.Slave } };
+            MasterLocationData[] mains = { new MasterLocationData { Name = "m1", LocationSpecificType = LocationEnum.Master, SlaveLocationID = secondaries[0].ID },
+                new MasterLocationData { Name = "m2", LocationSpecificType = LocationEnum.Master, SlaveLocationID = secondaries[1].ID } };
+            foreach (LocationData location in secondaries.Concat<LocationData>(mains))
+            {
+                Vertex at = new Vertex(100 * model.Layout.Locations.Count, 0, 0);
+                model.Layout.AddGraph(new[] { at });
+                location.GetSpace().SetPosition(at);
+                model.Layout.AddObject(location);
+            }
+            VCRGeneral page = new VCRGeneral(mains.ToList<LocationData>(), model);
+            string error;
+            Assert.True(page.SaveData(out error), error);
+            Assert.StartsWith("m1 ", secondaries[0].Name);
+            Assert.StartsWith("m2 ", secondaries[1].Name);
+        }
+
         // A dump copied on its box (Copy) and pasted on the box of two other dumps (Paste): after OK both dumps have the
         // copied dump's limited buffer capacity.
         [Fact]

@@ -160,9 +160,9 @@ namespace MineSimulator.Property_boxes
                     if (loc.SlaveLocationID != Guid.Empty)
                     {
                         //Update slave location name and area as well
-                        LocationInfo inf = (LocationInfo)this.comboBoxSlaveLocation.Items[this.comboBoxSlaveLocation.SelectedIndex];
-                        inf.TheLocation.Name = (loc.Name + " " + MineSim.General_SecondaryWord);
-                        inf.TheLocation.Area = loc.Area;
+                        LocationData slave = ModelData.Layout.FindLocation(loc.SlaveLocationID);
+                        slave.Name = (loc.Name + " " + MineSim.General_SecondaryWord);
+                        slave.Area = loc.Area;
                     }
 
                     if (vcr)
