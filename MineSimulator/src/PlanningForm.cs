@@ -190,13 +190,14 @@ namespace MineSimulator
 			// Create the 3D control
 			try
 			{
-				// If Direct3D cannot start, the user is only told to restart. Init continues
-				// afterwards.
+				// If Direct3D cannot start, the user is told to restart and the form is not
+				// built: the exception goes on to the caller.
 				DesignControl = new Extensions.DeveloperGUI();
 			}
 			catch(Exception ee)
 			{
 				MessageBox.Show("Unable to initialise Direct3D renderer: (" + ee.Message + "). Please restart your application.");
+				throw;
 			}
 
 			// Attach events
