@@ -305,6 +305,7 @@ namespace MineSimulator.Forms
             {
                 System.Windows.Forms.MessageBox.Show("Unable to initialise Direct3D renderer: (" 
 													 + e.Message + "). Please restart your application.");
+                throw;
             }
 
             DesignControl.LayoutImportedFromExternalSourceEvent += new DeveloperGUI.LayoutImportedFromExternalSourceDelegate(DesignControl_LayoutImportedFromExternalSourceEvent);
