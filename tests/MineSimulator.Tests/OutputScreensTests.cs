@@ -552,5 +552,33 @@ namespace MineSimulator.Tests
             Assert.Equal(grid.Rows.Fixed + 10 + 1, grid.Rows.Count);
             Assert.Equal("Total", grid.Rows[grid.Rows.Count - 1].Caption);
         }
+
+        // Haulage distances per section, loaded from the third of five days after a Clear: each day's distance of the
+        // drift's segment stands under that day's column (before: from the third column on, the last days past the grid).
+        [Fact]
+        public void HaulageDistancesFromALaterPeriodStandUnderTheirDays()
+        {
+            ModelDataHolder model = SimulationModelManager.CreateNewModel(Guid.Empty);
+            SectionData drift = Drifts.Add(model.Layout, new Vertex(0, 0, 0), new Vertex(40, 0, 0));
+            drift.Name = "drift";
+            SectionData segment = (SectionData)drift.ResetSegments()[0];
+            segment.Name = "segment";
+            segment.DevelopmentSection = true;
+            segment.StatisticsPeriodicHaulDistancesForLoaders = Enumerable.Range(0, 5).Select(p => new ValueInfo(p, 100 * (p + 1))).ToList();
+            model.Layout.AddSection(segment);
+            model.Results = new OutputData { Settings = model.Settings, Layout = model.Layout, ReportLength = ReportLengthEnum.OneDay, ReportPeriods = 5,
+                PeriodStartDates = Enumerable.Range(0, 5).Select(d => new DateTime(2024, 1, 1).AddDays(d)).ToList() };
+            using (OutputStatisticsForm screen = new OutputStatisticsForm(model))
+            using (DevelopmentHaulageDistancesPerSectionStatisticsControl view = new DevelopmentHaulageDistancesPerSectionStatisticsControl())
+            {
+                view.Initialize(screen);
+                view.Clear();
+                view.LoadData(2, 4);
+                C1FlexGrid grid = OutputScreensTests.Grid(view, "netFlexGridHaulageDistancesPerSection");
+                Row row = grid.Rows.Cast<Row>().Single(r => Convert.ToString(r[0]) == "segment");
+                Assert.Equal(new[] { 300.0, 400, 500 }.Select(model.Settings.Convert2SmallDistanceFromMeters),
+                    Enumerable.Range(grid.Cols.Fixed, 3).Select(c => Convert.ToDouble(row[c])));
+            }
+        }
     }
 }

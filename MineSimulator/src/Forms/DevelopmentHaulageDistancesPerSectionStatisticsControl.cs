@@ -107,10 +107,9 @@ namespace MineSimulator.Forms
                     }
                     SetSizes();
 
-                    // Period columns are expected to start right after the fixed columns, offset
-                    // by startPeriod. For example, with one fixed column and startPeriod 2, the
-                    // first value goes to column 3.
-                    PrintPeriodicStatistics(startPeriod, endPeriod, netFlexGridHaulageDistancesPerSection.Cols.Fixed + startPeriod);
+                    // The values go to the period columns just added, starting right after the
+                    // column kept in col.
+                    PrintPeriodicStatistics(startPeriod, endPeriod, col.SafeIndex + 1);
                     PrintChartForDevelopment(PeriodicStatisticForDevelopment, startPeriod);
 
                     BaseForm.AdjustChartAxisLabels(netChartHaulageDistancesPerSection);
