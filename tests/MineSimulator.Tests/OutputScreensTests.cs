@@ -554,7 +554,7 @@ namespace MineSimulator.Tests
         }
 
         // Haulage distances per section, loaded from the third of five days after a Clear: each day's distance of the
-        // drift's segment stands under that day's column (before: from the third column on, the last days past the grid).
+        // drift's segment stands under that day's column, and a day with no distance stays empty.
         [Fact]
         public void HaulageDistancesFromALaterPeriodStandUnderTheirDays()
         {
@@ -564,7 +564,7 @@ namespace MineSimulator.Tests
             SectionData segment = (SectionData)drift.ResetSegments()[0];
             segment.Name = "segment";
             segment.DevelopmentSection = true;
-            segment.StatisticsPeriodicHaulDistancesForLoaders = Enumerable.Range(0, 5).Select(p => new ValueInfo(p, 100 * (p + 1))).ToList();
+            segment.StatisticsPeriodicHaulDistancesForLoaders = Enumerable.Range(0, 5).Where(p => p != 3).Select(p => new ValueInfo(p, 100 * (p + 1))).ToList();
             model.Layout.AddSection(segment);
             model.Results = new OutputData { Settings = model.Settings, Layout = model.Layout, ReportLength = ReportLengthEnum.OneDay, ReportPeriods = 5,
                 PeriodStartDates = Enumerable.Range(0, 5).Select(d => new DateTime(2024, 1, 1).AddDays(d)).ToList() };
@@ -576,7 +576,7 @@ namespace MineSimulator.Tests
                 view.LoadData(2, 4);
                 C1FlexGrid grid = OutputScreensTests.Grid(view, "netFlexGridHaulageDistancesPerSection");
                 Row row = grid.Rows.Cast<Row>().Single(r => Convert.ToString(r[0]) == "segment");
-                Assert.Equal(new[] { 300.0, 400, 500 }.Select(model.Settings.Convert2SmallDistanceFromMeters),
+                Assert.Equal(new[] { 300.0, 0, 500 }.Select(model.Settings.Convert2SmallDistanceFromMeters),
                     Enumerable.Range(grid.Cols.Fixed, 3).Select(c => Convert.ToDouble(row[c])));
             }
         }

@@ -306,9 +306,9 @@ namespace MineSimulator.Forms
                     {
                         // Values are stored in meters and shown in the user's small distance unit.
                         row[colIndex] = BaseForm.ModelData.Settings.Convert2SmallDistanceFromMeters(valInf.Value);
-                        colIndex++;
                     }
                 }
+                colIndex++;
             }
         }
 
