@@ -252,7 +252,7 @@ namespace MineSimulator.Tests
 
         // Two disturbance configurations, each with a window, are listed by their names, saved and read back; the days picked
         // in a window's Weekdays drop-down, which shows every day and closes on a click outside it, show in its cell and are
-        // read back.
+        // read back. A third, removed with its new window unsaved, leaves the other two as they were.
         [Fact]
         public void TwoDisturbanceConfigurationsAreSavedAndReadBack()
         {
@@ -266,6 +266,9 @@ namespace MineSimulator.Tests
             }
             PickDays(windows, 1, DayOfWeek.Monday, DayOfWeek.Wednesday);
             Assert.Equal("Mon,Wed", windows.GetDataDisplay(1, windows.Cols["Weekdays"].SafeIndex));
+            ClickNew(screen, "Config C");
+            Find<Button>(screen, "buttonAddNewTime").PerformClick();
+            RemoveAnsweringYes(screen);
             ListBox list = Find<ListBox>(screen, "listBoxConfigurations");
             Assert.Equal(new[] { "Config A", "Config B" }, list.Items.Cast<object>().Select(list.GetItemText));
             Assert.Empty(SaveDirtyForms());

@@ -635,6 +635,8 @@ namespace MineSimulator.Forms
 				// Removed from both the model copy and the list box, which hold the same object.
 				Configurations.Remove(configuration);
 				listBoxConfigurations.Items.RemoveAt(listBoxConfigurations.SelectedIndex);
+				// The grid's unsaved edits belonged to the removed configuration.
+				this.CurrentConfigurationDirty		= false;
 				this.dirty							= true;
 			}
 		}	
