@@ -1,16 +1,17 @@
 using System;
-using System.Runtime.Serialization;
 
 namespace SimDataStorage
 {
     /// <summary>
-    /// Reads models saved by older versions: maps their type names to the current types (DataStorage.BindToTypeVersion1To2).
+    /// Reads models saved by older versions: maps their type names to the current types (DataStorage.BindToTypeVersion1To2),
+    /// admitting, as its base, only the program's own types and plain data types.
     /// </summary>
-    public class ConvertDeserializationBinderVersion1To2 : SerializationBinder
+    public class ConvertDeserializationBinderVersion1To2 : SimBasics.OwnTypesDeserializationBinder
     {
         public override Type BindToType(string assemblyName, string typeName)
         {
-            return DataStorage.Instance.BindToTypeVersion1To2(assemblyName, typeName);
+            Type type = DataStorage.Instance.BindToTypeVersion1To2(assemblyName, typeName);
+            return type != null && IsAdmitted(type) ? type : base.BindToType(assemblyName, typeName);
         }
     }
 

@@ -255,6 +255,7 @@ namespace SimDataStorage
                             Convert.ToByte(dr["Version"]);
 
                             BinaryFormatter bf = new BinaryFormatter();
+                            bf.Binder = new OwnTypesDeserializationBinder();
                             o = bf.Deserialize(ms);
                             ms.Close();
 
@@ -573,7 +574,8 @@ namespace SimDataStorage
             }
             else
             {
-                Framework.Serialization.Binder.SetBinders(null, null);
+                bf.Binder = new OwnTypesDeserializationBinder();
+                Framework.Serialization.Binder.SetBinders(null, bf.Binder);
             }
 
             return bf;

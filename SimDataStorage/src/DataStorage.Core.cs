@@ -238,7 +238,7 @@ namespace SimDataStorage
                         string str = (string)set.Tables[0].Rows[0]["Data"];
                         byte[] data = new byte[str.Length];
                         ConvertToMemoryStream(str, 0, str.Length, data);
-                        result = new BinaryFormatter().Deserialize(new MemoryStream(data));
+                        result = new BinaryFormatter { Binder = new SimBasics.OwnTypesDeserializationBinder() }.Deserialize(new MemoryStream(data));
                     }
                 }
                 catch (Exception ex)

@@ -167,6 +167,7 @@ namespace SimDataStorage
                             stream = new MemoryStream(buffer);
                             buffer = null;
                             BinaryFormatter formatter = new BinaryFormatter();
+                            formatter.Binder = new SimBasics.OwnTypesDeserializationBinder();
                             obj = formatter.Deserialize(stream);
                             stream.Close();
 

@@ -33,6 +33,7 @@ namespace SimDataStorage
             try
             {
                 BinaryFormatter binForm = new BinaryFormatter();
+                binForm.Binder = new SimBasics.OwnTypesDeserializationBinder();
                 ImportGlobalDataInfo gdi = null;
                 for (globIdx = 0; globIdx < globalsSaved.Count; globIdx++)
                 {
@@ -202,6 +203,7 @@ namespace SimDataStorage
             try
             {
                 binForm=new BinaryFormatter();
+                binForm.Binder = new SimBasics.OwnTypesDeserializationBinder();
                 useData=false;
                 LayoutData.SaveOutputData = false;
                 SceneGraph.SerializeInfo = null;

@@ -30,7 +30,9 @@ namespace SimDataStorage
 
             ImportSimulationAndGlobalsInfo result = new ImportSimulationAndGlobalsInfo(0);
             BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new OwnTypesDeserializationBinder();
             FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
+            Framework.Serialization.Binder.SetBinders(null, formatter.Binder);
 
             try
             {
@@ -174,6 +176,7 @@ namespace SimDataStorage
                 }
 
             }
+            Framework.Serialization.Binder.RestorePreviousBinder();
 
             return (error == "") ? result : null;
         }

@@ -865,6 +865,7 @@ namespace SimDataStorage
                     buf = null;
                     object o = null;
                     BinaryFormatter f = new BinaryFormatter();
+                    f.Binder = new SimBasics.OwnTypesDeserializationBinder();
                     o = f.Deserialize(ms);
                     ms.Close();
                     newVehModel = (VehicleModel)o;

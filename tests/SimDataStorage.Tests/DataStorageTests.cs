@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using SimBasics;
 using SimDataStorage;
 using SyvoLia.Baseclasses;
@@ -121,6 +123,44 @@ namespace SimDataStorage.Tests
             Assert.True(Storage.ImportData(import, out error), error);
             Assert.Equal(before + 1, Storage.GetHistory(false).Count);
             File.Delete(file);
+        }
+
+        [Serializable]
+        class Foreign
+        {
+            public static bool Created;
+            [OnDeserialized] void Read(StreamingContext context) { Created = true; }
+        }
+
+        // An object of a type from outside the program, in an export file in place of the materials or in a saved
+        // simulation's control objects, is refused: the import reports an error and neither read creates the object.
+        [Fact]
+        public void ForeignTypeInAnImportFileOrASaveIsNotCreated()
+        {
+            string file = Path.GetTempFileName();
+            using (FileStream fs = File.Create(file))
+                foreach (object part in new object[] { "SyvoLia", 75, "3", 1, GlobalsDataEnum.Materials, new Foreign() })
+                    new BinaryFormatter().Serialize(fs, part);
+            string error;
+            Assert.Null(Storage.ReadImportInformation(file, out error));
+            Assert.NotEqual("", error);
+            File.Delete(file);
+
+            Guid sectionID;
+            History hist = Save(NewModel(out sectionID), "Foreign control object");
+            MemoryStream ms = new MemoryStream();
+            new BinaryFormatter().Serialize(ms, new Foreign());
+            using (MySql.Data.MySqlClient.MySqlConnection conn = Db.Open(true))
+            {
+                MySql.Data.MySqlClient.MySqlCommand cmd = new MySql.Data.MySqlClient.MySqlCommand(
+                    "INSERT INTO ControlObjects (SaveID, ControllerData, Version) VALUES (@id, @data, 1)", conn);
+                cmd.Parameters.AddWithValue("@id", hist.SaveID);
+                cmd.Parameters.AddWithValue("@data", new string(ms.ToArray().Select(b => (char)b).ToArray()));
+                cmd.ExecuteNonQuery();
+            }
+            object outArg;
+            Assert.True(Storage.OpenData(new StepCounter(), new object[] { hist }, out outArg, out error), error);
+            Assert.False(Foreign.Created);
         }
 
         [Fact]

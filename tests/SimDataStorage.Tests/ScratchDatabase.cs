@@ -40,7 +40,7 @@ namespace SimDataStorage.Tests
                 new MySqlCommand(sql, conn).ExecuteNonQuery();
         }
 
-        MySqlConnection Open(bool inDatabase)
+        public MySqlConnection Open(bool inDatabase)
         {
             MySqlConnection conn = new MySqlConnection(string.Format("Server={0};Uid={1};Pwd={2};{3}",
                 Server, User, Password, inDatabase ? "Database=" + Name + ";" : ""));

@@ -62,7 +62,7 @@ namespace SyvoLia.Baseclasses
 		public static object Deserialize(byte[] data)
 		{
 			using (MemoryStream stream = new MemoryStream(data))
-				return new BinaryFormatter().Deserialize(stream);
+				return new BinaryFormatter { Binder = new SimBasics.OwnTypesDeserializationBinder() }.Deserialize(stream);
 		}
 	}
 }
