@@ -240,8 +240,17 @@ namespace PelviNor
             if (memArrayIn != null)
             {
                 BinaryFormatter formater = new BinaryFormatter();
+                formater.Binder = new SimBasics.OwnTypesDeserializationBinder();
+                Framework.Serialization.Binder.SetBinders(null, formater.Binder);
                 ms = new MemoryStream(memArrayIn);
-                clipData = (ClipboardSection)formater.Deserialize(ms);
+                try
+                {
+                    clipData = (ClipboardSection)formater.Deserialize(ms);
+                }
+                finally
+                {
+                    Framework.Serialization.Binder.RestorePreviousBinder();
+                }
             }
             return clipData;
         }

@@ -169,6 +169,20 @@ namespace Extensions.Tests
 			form.Close();
 		}
 
+		// An object of a type from outside the program put on the clipboard under the sections' format is refused
+		// by both pastes, and nothing is pasted.
+		[Fact]
+		public void ForeignClipboardDataIsNotPasted()
+		{
+			SceneGraph scene = new SceneGraph();
+			System.IO.MemoryStream ms = new System.IO.MemoryStream();
+			new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(ms, new System.Text.StringBuilder("text"));
+			Clipboard.SetDataObject(new DataObject(CopyPasteTool.SMFormat.Name, ms.ToArray()));
+			Assert.Throws<System.Runtime.Serialization.SerializationException>(() => CopyPasteTool.PasteFromClipboard(scene));
+			Assert.Throws<System.Runtime.Serialization.SerializationException>(() => ClipboardSection.PasteFromClipboard(scene));
+			Assert.Equal(0, scene.SectionCount);
+		}
+
 		// As 004 feeds the animation: the drawn layout in a new editor, a vehicle as a Movable and
 		// the ends as SimVertexInfo in the animator's work list, then a batch of vehicle moves.
 		[Fact]

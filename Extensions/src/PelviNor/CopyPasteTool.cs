@@ -268,8 +268,17 @@ namespace PelviNor
             if (bytes != null)
             {
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new SimBasics.OwnTypesDeserializationBinder();
+                Framework.Serialization.Binder.SetBinders(null, bf.Binder);
                 ms = new System.IO.MemoryStream(bytes);
-                copyOfSelection = (SceneGraph)bf.Deserialize(ms);
+                try
+                {
+                    copyOfSelection = (SceneGraph)bf.Deserialize(ms);
+                }
+                finally
+                {
+                    Framework.Serialization.Binder.RestorePreviousBinder();
+                }
             }
 
             return copyOfSelection;

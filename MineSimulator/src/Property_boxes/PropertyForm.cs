@@ -610,6 +610,8 @@ namespace MineSimulator.Property_boxes
                     Object obj = null;
                     MemoryStream ms = null;
                     BinaryFormatter bf = new BinaryFormatter();
+                    bf.Binder = new SimBasics.OwnTypesDeserializationBinder();
+                    Framework.Serialization.Binder.SetBinders(null, bf.Binder);
                     try
                     {
                         ms = new MemoryStream(arr);
@@ -621,6 +623,7 @@ namespace MineSimulator.Property_boxes
                         if (ms != null && ms.CanRead)
                             ms.Close();
                     }
+                    Framework.Serialization.Binder.RestorePreviousBinder();
 
                     bf = null;
                     Paste(obj);
