@@ -100,5 +100,16 @@ namespace SimStat.Tests
 			File.Delete(file);
 			form.Close();
 		}
+
+		// A model file holding an object of a type from outside the program is refused.
+		[Fact]
+		public void ForeignTypeInAModelFileIsRefused()
+		{
+			string file = Path.Combine(Path.GetTempPath(), "simstat-foreign.smf");
+			using (FileStream str = new FileStream(file, FileMode.Create))
+				new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(str, new System.Text.StringBuilder("ASTAT v.04"));
+			Assert.Throws<System.Runtime.Serialization.SerializationException>(() => new ControlPanel().LoadFromFile(file));
+			File.Delete(file);
+		}
 	}
 }

@@ -335,6 +335,7 @@ namespace SimStat
 			string s;
 			
 			BinaryFormatter bf1 = new BinaryFormatter();
+			bf1.Binder = new SimBasics.OwnTypesDeserializationBinder();
 			s = (string)bf1.Deserialize(str);
 			TreeNode node = null;
 			if (s.Substring(0, 8) == "ASTAT v.")
@@ -434,7 +435,15 @@ namespace SimStat
 		{
 			int result;
 			FileStream str = new FileStream(name, FileMode.Open, FileAccess.Read);
-			result = LoadFromStream(name, str);
+			Framework.Serialization.Binder.SetBinders(null, new SimBasics.OwnTypesDeserializationBinder());
+			try
+			{
+				result = LoadFromStream(name, str);
+			}
+			finally
+			{
+				Framework.Serialization.Binder.RestorePreviousBinder();
+			}
 			str.Close();
 			return result;
 		}
