@@ -33,6 +33,30 @@ namespace SimStat.Tests
 			Assert.Equal(3, input.GetCount());
 		}
 
+		// While another item than the basic one is shown, deleting one of its values or opening the form
+		// leaves the step count at the basic item's.
+		[Fact]
+		public void StepCountStaysTheBasicItemsWhileAnotherItemIsShown()
+		{
+			InDataItem input = new InDataItem();
+			input.InfoType = InfoEnum.ArrayInt;
+			input.Type = false;
+			input.list.Add(new ArrayList { 1, 2, 3 });
+			input.list.Add(new ArrayList { 4, 5, 6 });
+			SetInForm form = new SetInForm(input);
+			form.Show();
+			Application.DoEvents();
+			Field<NumericUpDown>(form, "numericUpDownItemIndex").Value = 2;
+			Field<ListBox>(form, "listBoxValues").SelectedIndex = 0;
+			Field<Button>(form, "bnDel").PerformClick();
+			Assert.Equal(3, form.total);
+
+			input.BasicItem = 1;
+			((ArrayList)input.list[0]).RemoveRange(1, 2);
+			form = new SetInForm(input);
+			Assert.Equal(3, form.total);
+		}
+
 		[Fact]
 		public void OutputGetsSignAndWeightThroughSetOutForm()
 		{

@@ -492,7 +492,8 @@ namespace SimStat
                 listBoxValues.Enabled = true;
                 bnAdd.Enabled = true;
                 bnDel.Enabled = true;
-                total = listBoxValues.Items.Count;
+                if (BasicItem == (int)numericUpDownItemIndex.Value - 1)
+                    total = listBoxValues.Items.Count;
                 statusBar1.Panels[0].Text = string.Format("Total Steps: {0}", total);
             }
         }
@@ -535,7 +536,9 @@ namespace SimStat
                     listBoxValues.SelectedIndex = i;
                 else if (i > 0)
                     listBoxValues.SelectedIndex = i - 1;
-                total--;
+                // As in bnAdd_Click, only the basic item's values make the step count.
+                if ((int)numericUpDownItemIndex.Value - 1 == BasicItem)
+                    total--;
                 statusBar1.Panels[0].Text = string.Format("Total Steps: {0}", total);
             }
         }
