@@ -2717,6 +2717,7 @@ namespace SimStat
 			IntPtr pTvi = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(tvi));
 			System.Runtime.InteropServices.Marshal.StructureToPtr(tvi, pTvi, false);
 			SendMessage(treeSelClasses.Handle, TVM_SETITEM, IntPtr.Zero, pTvi);
+			System.Runtime.InteropServices.Marshal.FreeHGlobal(pTvi);
 
 		}
 		private void treeSelClasses_AfterSelect(object sender, TreeViewEventArgs e)
