@@ -406,8 +406,12 @@ namespace SimDataStorage
                     DataSet ds = new DataSet();
                     DataRow dr = null;
                     DbDataAdapter da = DatabaseFactory.CreateDataAdapter(
-                        string.Format("SELECT * FROM StatCollector WHERE SaveID = {0}",
+                        string.Format("SELECT * FROM StatCollector WHERE SaveID = {0} AND OrderID = @OrderID",
                         saveID), dbc);
+                    DbParameter orderParam = da.SelectCommand.CreateParameter();
+                    orderParam.ParameterName = "@OrderID";
+                    orderParam.Value = orderID;
+                    da.SelectCommand.Parameters.Add(orderParam);
                     DbCommandBuilder dummy = DatabaseFactory.CreateCommandBuilder(da);
                     DatabaseFactory.AttachEvent(da, new DatabaseFactory.RowUpdatedDelegate(DataStorage.RowUpdated), dbc);
                     da.Fill(ds);

@@ -178,6 +178,23 @@ namespace SimDataStorage.Tests
             Assert.Equal(2L, Convert.ToInt64(Db.Scalar(string.Format("SELECT COUNT(*) FROM GlobalBoulderData WHERE SaveID = {0}", hist.SaveID))));
         }
 
+        // Saving the model's collector keeps the results' collector stored under the same save.
+        [Fact]
+        public void StatCollectorsOfModelAndResultsAreKeptApart()
+        {
+            Guid sectionID;
+            ModelDataHolder model = NewModel(out sectionID);
+            model.LoadingTransportStatInfo = null;
+            History hist = Save(model, "Collectors");
+            Db.Execute(string.Format("INSERT INTO StatCollector (SaveID, OrderID, TimeInterval) VALUES ({0}, 1, 900)", hist.SaveID), true);
+            model.LoadingTransportStatInfo = new LoadingTransportStatCollectorInfo { TimeBetweenMeasure = 600 };
+            object outArg;
+            string error;
+            Assert.True(Storage.SaveData(new StepCounter(), new object[] { model, hist, false, false }, out outArg, out error), error);
+            string sql = "SELECT TimeInterval FROM StatCollector WHERE SaveID = " + hist.SaveID + " AND OrderID = ";
+            Assert.Equal(new[] { 600, 900 }, new[] { Convert.ToInt32(Db.Scalar(sql + 0)), Convert.ToInt32(Db.Scalar(sql + 1)) });
+        }
+
         [Fact]
         public void DatabaseSettingsAreSavedAndRead()
         {
