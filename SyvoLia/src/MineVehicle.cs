@@ -2068,11 +2068,11 @@ namespace SyvoLia.Baseclasses
 											Travel(WorkLocation, false);
 										WorkLocation.ActivityCycleStatus.CanAbortAtThisTime = -1;
 									}
+									StatisticStartWorkTimeAtLocation = Scheduler.scheduler().CurrentTime();
 									// Work is skipped when a break, end of shift, breakdown or
 									// repair is already queued.
 									if (HasStillWork())
 									{
-										StatisticStartWorkTimeAtLocation = Scheduler.scheduler().CurrentTime();
 										WorkTimeStarted = Simulator.Instance.CurrentSimulationTime;
 
 										Work();

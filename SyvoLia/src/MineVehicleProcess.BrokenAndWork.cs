@@ -337,9 +337,9 @@ namespace SyvoLia.Baseclasses
                     }
 
                     WorkPhase = WorkPhaseEnum.TowardsWorkLoc;
+                    StatisticStartWorkTimeAtLocation = SimCore.Scheduler.scheduler().CurrentTime();
                     if (HasStillWork())
                     {
-                        StatisticStartWorkTimeAtLocation = SimCore.Scheduler.scheduler().CurrentTime();
                         WorkTimeStarted = Simulator.Instance.CurrentSimulationTime;
                         Work();
                         // WorkTimeStarted is set to -1 after the work so an unfinished interval
