@@ -713,14 +713,13 @@ namespace PelviNor
                                 added++;
 
                                 // The connector joins the section of the candidate's first edge,
-                                // if it has one. Only then is it added to the scene graph at this
-                                // point.
+                                // if it has one, and is always added to the scene graph.
                                 if (connection.Connections != null && connection.Connections.Count > 0 &&
                                     ((Edge)connection.Connections[0]).Section != null)
                                 {
                                     ((Edge)connection.Connections[0]).Section.AddGraphElement(line);
-                                    sceneGraph.AddGraph(line);
                                 }
+                                sceneGraph.AddGraph(line);
                                 connection.Open();
                             }
                         }
