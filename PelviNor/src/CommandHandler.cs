@@ -124,9 +124,9 @@ namespace PelviNor
 				{
 					Vertex tempVertex;
 					tempVertex = (Vertex)selElems[i];
-					// The loop walks Connections while edges are removed. If RemoveGraph also
-					// shrinks this list, the element after each removed edge is skipped.
-					for(int j = 0; j < tempVertex.Connections.Count; j++)
+					// The loop runs backwards because RemoveGraph can remove edges from this
+					// Connections list while it is walked.
+					for(int j = tempVertex.Connections.Count - 1; j >= 0; j--)
 					{
 						Edge tempEdge;
 						tempEdge = (Edge)tempVertex.Connections[j];

@@ -201,6 +201,25 @@ namespace PelviNor.Tests
 		}
 
 		[Fact]
+		public void AttachedConnectorIsInTheSceneAndDetachRemovesEveryHiddenEdge()
+		{
+			SceneGraph scene = new SceneGraph();
+			Vertex p = new Vertex(0, 0, 0), q = new Vertex(10, 0, 0), r = new Vertex(10.005, 0, 0), s = new Vertex(20, 0, 0), t = new Vertex(10, -30, 0);
+			scene.AddGraph(new Graph[] { p, q, r, s, t, Connect(p, q), Connect(r, s) });
+			new CommandHandler(scene).Attach();
+			Edge attached = q.ConnectionTo(r);
+			Assert.True(scene.GetGraph().Contains(attached));
+
+			Edge hidden = Connect(q, t);
+			hidden.SetVisible(false);
+			scene.AddGraph(hidden);
+			scene.GetSelection().AddGraph(q);
+			new CommandHandler(scene).DetachSelected();
+			Assert.Equal(1, q.Connections.Count);
+			Assert.False(scene.GetGraph().Contains(hidden));
+		}
+
+		[Fact]
 		public void ClosedLoopSectionAligns()
 		{
 			GraphList graph = Network();
