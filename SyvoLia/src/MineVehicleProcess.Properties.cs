@@ -803,18 +803,18 @@ namespace SyvoLia.Baseclasses
           this.SetNextBreakTimesFromLastEvent();
         }
         double currTime;
-        if (TimeUntilNextEarlyBreakFromLastEvent == 0)
+        if (TimeWhenNextEarlyShiftEndFromLastEvent == 0)
         {
           // Already on break
           return 0;
         }
-        else if (TimeUntilNextEarlyBreakFromLastEvent == -2)
+        else if (TimeWhenNextEarlyShiftEndFromLastEvent == -2)
         {
           // No more breaks today
           return double.MaxValue;
         }
         currTime = Simulator.Instance.CurrentSimulationTime - this.CurrentShiftStatus.LastEvent.EventTime;
-        return TimeUntilNextEarlyBreakFromLastEvent - currTime;
+        return TimeWhenNextEarlyShiftEndFromLastEvent - currTime;
       }
     }
     public ObjectStateEnum State

@@ -84,13 +84,21 @@ namespace SyvoLia.Tests
         /// </summary>
         public void CollectStatisticsAt(double seconds)
         {
+            At(seconds, () => { CollectedAt = Sim.CurrentSimulationTime; ReceivedAtCollect = Received; foreach (MineVehicleProcess vp in Sim.Vehicles) vp.CollectStatistics(); });
+        }
+
+        /// <summary>
+        /// Does the action in the run at the given simulated second.
+        /// </summary>
+        public void At(double seconds, Action action)
+        {
             Simulator.SimulationStateChangedDelegate arm = null;
             arm = (s, id, msg) =>
             {
                 if (s != SimulationStateEnum.Running)
                     return;
                 Simulator.SimulationStateChangedEvent -= arm;
-                Sim.AddTimeEvent(Guid.NewGuid(), 1, null, u => { CollectedAt = Sim.CurrentSimulationTime; ReceivedAtCollect = Received; foreach (MineVehicleProcess vp in Sim.Vehicles) vp.CollectStatistics(); }, seconds);
+                Sim.AddTimeEvent(Guid.NewGuid(), 1, null, u => action(), seconds);
             };
             Simulator.SimulationStateChangedEvent += arm;
         }
@@ -236,6 +244,27 @@ namespace SyvoLia.Tests
             mine.Run(8);
             mine.WaitForEnd();
             Assert.Equal(Enumerable.Range(0, 9).Select(day => "day " + day + ": 100"), sent);
+        }
+
+        /// <summary>
+        /// A shift from 06:00 to 14:00 with a meal break from 10:00 to 10:30: at 07:00 the early shift end is 6.5 working
+        /// hours away, the early break 3 hours.
+        /// </summary>
+        [Fact]
+        public void TimeUntilTheEarlyShiftEndCountsToTheShiftEndNotToTheBreak()
+        {
+            SmallMine mine = new SmallMine(0.25);
+            Shift shift = new Shift(ShiftTypeEnum.Adjusted, Guid.Empty);
+            for (int day = 0; day < 7; day++)
+                for (int i = 0; i < 4; i++)
+                    shift.SetTime(day, i, new ShiftTimeInfo(new[] { 6, 10, 10.5, 14 }[i] * 3600, new[] { ShiftTimeTypeEnum.Start, ShiftTimeTypeEnum.MealBreak, ShiftTimeTypeEnum.Start, ShiftTimeTypeEnum.ShiftEnd }[i]));
+            mine.Truck.AssignShiftSchedule(shift);
+            double toEnd = -1, toBreak = -1;
+            mine.At(3600, () => { toEnd = mine.Truck.TimeUntilNextEarlyShiftEnd; toBreak = mine.Truck.TimeUntilNextEarlyBreak; });
+            mine.Run(0.25);
+            mine.WaitForEnd();
+            Assert.Equal(3 * 3600, toBreak);
+            Assert.Equal(6.5 * 3600, toEnd);
         }
 
         [Fact]
