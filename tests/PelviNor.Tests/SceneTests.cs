@@ -43,6 +43,16 @@ namespace PelviNor.Tests
 		}
 
 		[Fact]
+		public void IteratorFromThePlainConstructorWalksTheWholeNetwork()
+		{
+			Network();
+			GraphIterator iterator = new GraphIterator();
+			Assert.True(iterator.Open(a));
+			Assert.Equal(8, iterator.Run().Count);
+			iterator.Close();
+		}
+
+		[Fact]
 		public void VehicleMovesAlongTheRoute()
 		{
 			Network();

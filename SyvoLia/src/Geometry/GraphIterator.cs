@@ -240,8 +240,7 @@ namespace SyvoLia.Baseclasses
 		/// <summary>
         /// Creates new instance of GraphIterator class.
         /// </summary>
-		public GraphIterator() {
-			// Empty constructor
+		public GraphIterator(): this(DEPTH_FIRST_SEARCH) {
 		}
         /// <summary>
         /// Creates new instance of graph iterator and search method.
@@ -258,8 +257,6 @@ namespace SyvoLia.Baseclasses
 					q = new BFS();
 					break;
 			}
-			// visited and q are created only here, so iterators should come from depthFirstSearch
-			// or breadthFirstSearch.
 			visited = new ArrayList();
 		}
         /// <summary>
