@@ -24,6 +24,10 @@ namespace SyvoLia.Baseclasses {
         private SimCore.COrderList PMwait = new SimCore.COrderList();
 
         private bool HaltPM;
+        /// <summary>
+        /// Scheduler time at which the process parked in PMwait, or -1 when it is not parked.
+        /// </summary>
+        private double WaitStart = -1;
 
         public PreventiveMaintenanceCalendar(List<PreventiveMaintenanceBase> PMs, PreventiveMaintenanceScheduleProcess.PMCallbackDelegate callback, DateTime currentdate) {
             PMDataList = PMs;
@@ -52,8 +56,8 @@ namespace SyvoLia.Baseclasses {
                 // or Init orders the wait list.
                 if (!HaltPM && timeToWait != double.MaxValue) {
                     Hold(timeToWait);
-                    // CurrentDate only advances by simulated time held here, so it stays in step
-                    // with the scheduler clock.
+                    // CurrentDate advances by simulated time held here, and by the time parked in
+                    // PMwait in StartPM, so it stays in step with the scheduler clock.
                     CurrentDate = CurrentDate.AddSeconds(timeToWait);
                     // RestartFlag is set by Init when it reactivates the process early, so the due
                     // PM has not actually been reached yet.
@@ -69,6 +73,7 @@ namespace SyvoLia.Baseclasses {
                         }
                     }
                 } else {
+                    WaitStart = SimCore.Scheduler.scheduler().CurrentTime();
                     PMwait.Wait(this);  // Wait for new PM Schedule
                     PMIndex = -1;
                     continue;
@@ -87,6 +92,10 @@ namespace SyvoLia.Baseclasses {
         /// </summary>
         public void StartPM(List<PreventiveMaintenanceBase> PMs) {
             HaltPM = false;
+            // The time spent parked in PMwait has passed on the calendar as well.
+            if (WaitStart >= 0)
+                CurrentDate = CurrentDate.AddSeconds(SimCore.Scheduler.scheduler().CurrentTime() - WaitStart);
+            WaitStart = -1;
 
             DateTime theDate = DateTime.MinValue;
             DateTime newDate = DateTime.MinValue;

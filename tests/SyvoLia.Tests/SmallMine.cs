@@ -267,6 +267,25 @@ namespace SyvoLia.Tests
             Assert.Equal(6.5 * 3600, toEnd);
         }
 
+        /// <summary>
+        /// A calendar PM due on Mondays at 08:00 (the run starts Monday 06:00), halted on the first Tuesday and started
+        /// again on the second Thursday: the Monday it missed is passed over and it falls due on the next Monday at 08:00.
+        /// </summary>
+        [Fact]
+        public void CalendarPMStartedAgainAfterAHaltFallsDueOnItsDay()
+        {
+            SmallMine mine = new SmallMine(15);
+            List<PreventiveMaintenanceBase> pms = new List<PreventiveMaintenanceBase> { new PreventiveMaintenanceBase { Type = PreventiveMaintenanceBase.PMTypeEnum.Calendar, StartTime = 8 } };
+            List<double> due = new List<double>();
+            PreventiveMaintenanceCalendar calendar = null;
+            mine.At(3600, () => { calendar = new PreventiveMaintenanceCalendar(pms, (i, limit) => due.Add(mine.Sim.CurrentSimulationTime), mine.StartDate.AddHours(1)); calendar.Activate(); });
+            mine.At(86400, () => calendar.Halt());
+            mine.At(10 * 86400, () => calendar.StartPM(pms));
+            mine.Run(15);
+            mine.WaitForEnd();
+            Assert.Equal(new[] { 2 * 3600.0, 14 * 86400 + 2 * 3600.0 }, due);
+        }
+
         [Fact]
         public void FailingProcessEndsTheRunWithError()
         {
