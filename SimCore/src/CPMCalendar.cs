@@ -12,6 +12,8 @@ namespace SimCore
 		bool RestartFlag = false;
 		DateTime CurrentDate;
 		bool HaltPM = false;
+		// Scheduler time at which the process parked in PMwait, or -1 when it is not parked.
+		double waitStart = -1;
 
 		DateTime [] NextPMDate = new DateTime[4];
 
@@ -55,6 +57,7 @@ namespace SimCore
 				}
 				else
 				{
+					waitStart = Scheduler.scheduler().CurrentTime();
 					// Sleeps until Restart or StartPM releases PMwait, either when halted or when
 					// no weekly PM exists.
 					PMwait.Wait(this);
@@ -66,6 +69,10 @@ namespace SimCore
 		public void Restart( CPMBase [] PMs )
 		{
 			HaltPM = false;
+			// The time spent parked in PMwait has passed on the calendar as well.
+			if( waitStart >= 0 )
+				CurrentDate = CurrentDate.AddSeconds(Scheduler.scheduler().CurrentTime() - waitStart);
+			waitStart = -1;
 			DateTime currentDate = DateTime.MinValue;
 			DateTime newDate = DateTime.MinValue;
 
@@ -259,6 +266,10 @@ namespace SimCore
 		{
 			int i;
 			HaltPM = false;
+			// The time spent parked in PMwait has passed on the calendar as well.
+			if( waitStart >= 0 )
+				CurrentDate = CurrentDate.AddSeconds(Scheduler.scheduler().CurrentTime() - waitStart);
+			waitStart = -1;
 			DateTime currentDate = DateTime.MinValue;
 			DateTime newDate = DateTime.MinValue;
 

@@ -26,6 +26,10 @@ namespace SyvoLia.Baseclasses
 		private bool RestartFlag;
 		private DateTime CurrentDate;
 		private bool HaltPM;
+		/// <summary>
+		/// Scheduler time at which the process parked in PMwait, or -1 when it is not parked.
+		/// </summary>
+		private double WaitStart = -1;
 
 		public CPMCalendar(List<PreventiveMaintenanceBase> PMs, PreventiveMaintenanceScheduleProcess.PMCallbackDelegate callback, DateTime currentdate)
 		{
@@ -72,6 +76,7 @@ namespace SyvoLia.Baseclasses
 				}
 				else
 				{
+					WaitStart = Scheduler.scheduler().CurrentTime();
 					// Resetting the index makes the next search start over from the first PM.
 					PMwait.Wait(this);// If no PMs ir restartflag wait in OrderList..
 					pmIndex = -1;
@@ -87,6 +92,10 @@ namespace SyvoLia.Baseclasses
 		public void Restart(List<PreventiveMaintenanceBase> PMs)
 		{
 			HaltPM = false;
+			// The time spent parked in PMwait has passed on the calendar as well.
+			if (WaitStart >= 0)
+				CurrentDate = CurrentDate.AddSeconds(Scheduler.scheduler().CurrentTime() - WaitStart);
+			WaitStart = -1;
 			DateTime today = DateTime.MinValue, PMDate = DateTime.MinValue;
 			for (int i = 0; i < PMDataList.Count; i++)
 			{
@@ -291,6 +300,10 @@ namespace SyvoLia.Baseclasses
 		public void StartPM(List<PreventiveMaintenanceBase> PMs)
 		{
 			HaltPM = false;
+			// The time spent parked in PMwait has passed on the calendar as well.
+			if (WaitStart >= 0)
+				CurrentDate = CurrentDate.AddSeconds(Scheduler.scheduler().CurrentTime() - WaitStart);
+			WaitStart = -1;
 			DateTime today = DateTime.MinValue, PMDate = DateTime.MinValue;
 
 			for (int i = 0; i < PMDataList.Count; i++)

@@ -48,6 +48,24 @@ namespace SimCore.Tests
             Assert.Equal(new[] { "Weekly@0", "Weekly@" + Week, "Weekly@" + 2 * Week }, run.Log);
         }
 
+        // Stopped on the first Tuesday and started again on the second Thursday: the Monday missed is passed over.
+        [Fact]
+        public void CalendarPMStartedAgainAfterAStopFallsDueOnItsDay()
+        {
+            SimulationRun run = SimulationRun.Execute(r =>
+            {
+                CPM pm = NewPM(r, 0, CPMBase.PMTypeEnum.Weekly, 1);
+                pm.StartPMScheduling(new DateTime(2024, 1, 1, 8, 0, 0), 0);
+                r.Hold(24 * 3600);
+                pm.StopPM();
+                r.Hold(9 * 24 * 3600);
+                pm.StartPM();
+                r.Hold(5 * 24 * 3600);
+            });
+
+            Assert.Equal(new[] { "Weekly@0", "Weekly@" + 2 * Week }, run.Log);
+        }
+
         [Fact]
         public void HourPMCountsOnlyOperatingTime()
         {
