@@ -133,8 +133,9 @@ namespace SyvoLia.Baseclasses
 
 
             long chunk;
-            // Chunk size in kilos is the emptying rate times the chunk period, e.g. 7200 kg/h *
-            // 300 s / 3600 = 600 kg. Rounded to whole kilos.
+            // Chunk size in kilos is the emptying rate times the chunk period of the general
+            // settings, e.g. 7200 kg/h * 300 s / 3600 = 600 kg. Rounded to whole kilos.
+            timeBetweenChunks = Simulator.Instance.Settings.timeBetweenEmpty;
             chunk = (long)Math.Round((LocationDataForConveyor.EmptySpeedInKilosPerHour * timeBetweenChunks) / 3600, 0);
             if (!LocationData.UnlimitedCapacity)
             {
@@ -152,10 +153,6 @@ namespace SyvoLia.Baseclasses
                     timeBetweenChunks = (chunk / LocationDataForConveyor.EmptySpeedInKilosPerHour) * 3600;
                 }
             }
-            // Any chunk period set by the clamps above is replaced here by the global setting, so
-            // the Hold between chunks always uses Settings.timeBetweenEmpty; only the chunk size
-            // keeps the clamping.
-            timeBetweenChunks = Simulator.Instance.Settings.timeBetweenEmpty;
             while (!Terminated)
             {
                 // Sleeps until there is rock and the end location can take it; AddRock and

@@ -107,20 +107,45 @@ namespace SyvoLia.Tests
         }
 
         /// <summary>
-        /// A crusher, a junction 500 m from it and the stopes (each at its point, reached from the junction, hauled
-        /// from by loader to truck to the crusher), the vehicles on the small mine's shift, held as the program holds
-        /// them and set up through SetupSimulator.
+        /// An unlimited stope's ore hauled to a conveyor of 10 t that empties 3.6 t an hour onto its end, which passes it on to
+        /// the crusher: in the 8 h shift the crusher gets no more than 3.6 t an hour (it got near five times that: chunks cut for
+        /// 300 s went out each 60 s, the general settings' period).
         /// </summary>
-        private static RecipientLocationData SetUp(SmallMine mine, ProductionLocationData[] stopes, Vertex[] stopeAt, params MineVehicle[] vehicles)
+        [Fact]
+        public void ConveyorPassesTheOreOnAtItsEmptySpeed()
+        {
+            SmallMine mine = new SmallMine(1.0 / 3);
+            ConveyorLocationData end = new ConveyorLocationData { Name = "conveyor end" };
+            ConveyorLocationData start = new ConveyorLocationData { Name = "conveyor start", EndLocationID = end.ID, LocationMode = ConveyorLocationData.ModeEnum.CONVEYORSTARTLOCATION,
+                UnlimitedCapacity = false, MaximumCapacityKilo = 10000, EmptySpeedInKilosPerHour = 3600 };
+            ProductionLocationData stopeData = new ProductionLocationData { Name = "stope", RockToProduceGUID = ModelDataHolder.DefinedRockProperties[0].GUID, UnlimitedProduction = true };
+            stopeData.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID = start.ID;
+            RecipientLocationData crusherData = SetUp(mine, new LocationData[] { stopeData, start, end }, new[] { new Vertex(1000, 0, 0), new Vertex(500, 500, 0), new Vertex(500, -500, 0) },
+                mine.Loader.TheVehicle, mine.Truck.TheVehicle);
+            end.SetTransferToLocationID(null, crusherData.ID);
+            mine.Run(1.0 / 3);
+            mine.WaitForEnd();
+
+            Assert.Equal(SimulationFinishStateEnum.Ok, mine.Result);
+            Assert.InRange(((RecipientLocation)mine.Sim.Layout.FindLocation(crusherData.ID)).StatisticTotalRecievedKilos[(int)RockTypeEnum.Ore], 20000, 8 * 3600);
+        }
+
+        /// <summary>
+        /// A crusher, a junction 500 m from it and the stopes and other places (each at its point, reached from the
+        /// junction; a stope hauled from by loader to truck to the crusher unless sent elsewhere), the vehicles on the
+        /// small mine's shift, held as the program holds them and set up through SetupSimulator.
+        /// </summary>
+        private static RecipientLocationData SetUp(SmallMine mine, LocationData[] stopes, Vertex[] stopeAt, params MineVehicle[] vehicles)
         {
             ModelDataHolder model = new ModelDataHolder();
             RecipientLocationData crusherData = new RecipientLocationData { Name = "crusher", AllowAmountMode = RecipientLocationData.AllowEnum.Consumer, AllowedRockTypeToRecieve = new[] { true, true, false } };
             LocationData[] at = new LocationData[] { crusherData, new LocationData { Name = "junction", Type = BaseLocation.LocationTypeEnum.HP } }.Concat(stopes).ToArray();
             Vertex[] vertices = new[] { new Vertex(0, 0, 0), new Vertex(500, 0, 0) }.Concat(stopeAt).ToArray();
-            foreach (ProductionLocationData stopeData in stopes)
+            foreach (ProductionLocationData stopeData in stopes.OfType<ProductionLocationData>())
             {
                 stopeData.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportMethod = TransportMethodEnum.Loader2Truck;
-                stopeData.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID = crusherData.ID;
+                if (stopeData.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID == Guid.Empty)
+                    stopeData.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID = crusherData.ID;
             }
             for (int i = 0; i < at.Length; i++)
             {
