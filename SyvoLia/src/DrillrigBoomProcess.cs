@@ -181,7 +181,7 @@ namespace SyvoLia.Baseclasses
                                 // After the first rod, each added joint drills at most one boom
                                 // length. The first rod loses the drill slack. Example: boom 5,
                                 // slack 0.5, hole 12 gives 4.5 m on the first rod.
-                                if (length > (Joints + 1) * WorkInfo.Vehicle.BoomLength - WorkInfo.Vehicle.DrillSlack)
+                                if (length > WorkInfo.Vehicle.BoomLength)
                                     length = WorkInfo.Vehicle.BoomLength;
                                 if (Joints == 0)
                                     length -= WorkInfo.Vehicle.DrillSlack;
