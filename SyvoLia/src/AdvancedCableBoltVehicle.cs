@@ -176,6 +176,7 @@ namespace SyvoLia.Baseclasses
 			if (this.HasStillWork() && this.PreparationTimeLeft == 0.0)
 			{
 				double fromSim = Simulator.Instance.CurrentSimulationTime;
+				double lengthAtStart = theSection.ProductionLengthDone;
 				CableBolterWorkInfo WorkInfo = new CableBolterWorkInfo(act.HolesLeftInCurrentPattern, holesInSpan, this, WorkLocation, act, new CableBolterWorkInfo.HasWorkDelegate(this.HasStillWork));
 				if(this.BoomProcess == null)
 				{
@@ -221,6 +222,7 @@ namespace SyvoLia.Baseclasses
 				fromSim = Simulator.Instance.CurrentSimulationTime - fromSim;
 				this.ElectricalTime += fromSim;
 				this.WorkTimeAtSections.AddTime(theSection.ID, WorkAtSectionInfo.WorkTypeEnum.Percussion, fromSim);
+				this.CurrentDrillsiteLength += theSection.ProductionLengthDone - lengthAtStart;
 			} 
 			if(this.ReleaseLocationLock == true) 
 			{

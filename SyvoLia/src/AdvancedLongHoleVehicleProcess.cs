@@ -333,6 +333,7 @@ namespace SyvoLia.Baseclasses
                 Duration = Simulator.Instance.CurrentSimulationTime - StartTime;
                 this.TheVehicle.ElectricalTime += Duration;
                 CurrentWorkTimeAtSections.AddTime(Section.ID, Section.Area, WorkAtSectionInfo.WorkTypeEnum.WaitForProceeding, Duration);
+                CurrentDrillsiteLength += Section.ProductionLengthDone - MetersToProduce;
             }
             if (ReleaseLocationLock)
             {

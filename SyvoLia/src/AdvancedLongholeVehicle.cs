@@ -146,6 +146,7 @@ namespace SyvoLia.Baseclasses
 			if (HasStillWork() && (PreparationTimeLeft == 0))
 			{
 				startTime = Simulator.Instance.CurrentSimulationTime;
+				double lengthAtStart = section.ProductionLengthDone;
 				tid=-1;
 				affection=1;
 
@@ -410,6 +411,7 @@ namespace SyvoLia.Baseclasses
 				ElectricalTime += startTime;
 
 				WorkTimeAtSections.AddTime(section.ID, WorkAtSectionInfo.WorkTypeEnum.Percussion, startTime);					
+				CurrentDrillsiteLength += section.ProductionLengthDone - lengthAtStart;
 			}
 
 			if (ReleaseLocationLock)
