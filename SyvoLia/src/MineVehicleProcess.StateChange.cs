@@ -260,13 +260,14 @@ namespace SyvoLia.Baseclasses
                 this.NotAvailableDependency = null;
             }
 
-            // After the end date the process should not activate again at once.
+            // After the end date the process shall activate again at once, so the caller's
+            // end-date check can end it.
             if (EndDateReached)
             {
-                return false;
+                return true;
             }
 
-            return true;
+            return false;
 
         }
 

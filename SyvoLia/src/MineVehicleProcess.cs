@@ -454,8 +454,8 @@ namespace SyvoLia.Baseclasses
 
                         case ObjectStateEnum.NotAvailable:
 
-                            // PerformNotAvailable returns true when the vehicle goes on at once and false
-                            // only after the end date; the loop goes on until the end-date checks stop it.
+                            // PerformNotAvailable returns true after the end date, so that the end-date
+                            // check below ends the loop.
                             initWentOk = !this.PerformNotAvailable();
 
                             break;
