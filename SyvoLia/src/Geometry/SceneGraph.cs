@@ -1770,7 +1770,7 @@ namespace PelviNor
             writer.Write(image_objects);
             writer.Write(layers);
             writer.Write<MovingObject>(vehicles);
-            writer.Write(LayerInfoFromFileList == null);
+            writer.Write(LayerInfoFromFileList != null);
             if (LayerInfoFromFileList != null)
             {
                 writer.Write<LayerInfo>(LayerInfoFromFileList);
