@@ -81,9 +81,9 @@ namespace SyvoLia.Baseclasses
 
             //What can be done?
             Int32[] exclusionArray = null;
-            // The exclusion list passed to hole selection. A drilling-only boom excludes the
-            // cabling steps and a cabling-only boom excludes the drilling steps. When both flags
-            // are false the cabling-only list wins, because it is assigned last.
+            // The phases hole selection may hand this boom (null: any). A boom that cannot drill
+            // takes only cabling steps and one that cannot cable only drilling steps. When both
+            // flags are false the drilling list wins, because it is assigned last.
             if (!this.CanPerformDrilling)
             {
                 exclusionArray = new Int32[] { (Int32)ProcessType.FeedInCementHose, (Int32)ProcessType.CementPumping,
