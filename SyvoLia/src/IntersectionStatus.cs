@@ -364,15 +364,15 @@ namespace SyvoLia.Baseclasses
                 MineLocation firstLoc = bi.BlockedLocations[0];
 
                 BlockInfo oldBi = null;
-                // This branch is always taken: firstLoc was cleared just above, so its
-                // BlockInfoInInsection is null here and the else branch is not reached.
+                // firstLoc was cleared just above, so the else branch is always taken: oldBi
+                // gets the fresh decision, and bi stays the block it replaces.
                 if (firstLoc.BlockInfoInInsection != null)
                 {
                     oldBi = firstLoc.BlockInfoInInsection; 
                 }
                 else
                 {
-                    bi = GetBlockInfoForPriorityFaces(performBlock);
+                    oldBi = GetBlockInfoForPriorityFaces(performBlock);
                 }
 
                 bool wasRemoved = false;
@@ -411,8 +411,8 @@ namespace SyvoLia.Baseclasses
                     }
                     else
                     {
-                        // Nothing changed, so the old BlockInfo takes the new ID and its recheck
-                        // timer is moved only if the due time differs.
+                        // Nothing changed, so the fresh BlockInfo takes the ID of the one it
+                        // replaces, and the recheck timer is moved only if the due time differs.
                         oldBi.ID = bi.ID;
 
                         if (oldBi.TimeToWaitUntilRecheck > 0.0d && (bi.BlockTime + bi.TimeToWaitUntilRecheck) != (oldBi.BlockTime + oldBi.TimeToWaitUntilRecheck))
