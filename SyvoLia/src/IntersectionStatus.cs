@@ -360,13 +360,13 @@ namespace SyvoLia.Baseclasses
                 {
                     bi.NonBlockedLocations[i].BlockInfoInInsection = null;
                 }
-                // Requires bi to have at least one blocked location.
-                MineLocation firstLoc = bi.BlockedLocations[0];
+                // bi holds no blocked location when every face was ongoing.
+                MineLocation firstLoc = bi.BlockedLocations.FirstOrDefault();
 
                 BlockInfo oldBi = null;
                 // firstLoc was cleared just above, so the else branch is always taken: oldBi
                 // gets the fresh decision, and bi stays the block it replaces.
-                if (firstLoc.BlockInfoInInsection != null)
+                if (firstLoc != null && firstLoc.BlockInfoInInsection != null)
                 {
                     oldBi = firstLoc.BlockInfoInInsection; 
                 }

@@ -61,7 +61,7 @@ namespace SyvoLia.Tests
                 ModelDataHolder.DefinedFaceProfiles.Clear();
                 FaceProfile face = new FaceProfile(Guid.Empty);
                 ModelDataHolder.DefinedFaceProfiles.Add(face);
-                LocationData junction = Drift(model, face, 4, ActivityTypeEnum.Drilling);
+                LocationData junction = Drift(model, face, null, 4, ActivityTypeEnum.Drilling);
                 DrillrigVehicle drill = new DrillrigVehicle(false, Guid.Empty) { Name = "drill", Type = MineVehicle.VehicleTypeEnum.Drillrig, IdleLocationID = junction.ID };
                 SetMinutes(drill, ActivityTypeEnum.Drilling, face, 180);
                 drill.AdvanceLength.ValueList[0] = 4;
@@ -271,31 +271,52 @@ namespace SyvoLia.Tests
         }
 
         /// <summary>
-        /// The development model of the first test: its drift is the layout's section, its vehicles the drill rig,
-        /// charger, bolter and blaster in that order, on the small mine's shift.
+        /// Low-priority faces blocked at intersections (a feature a plugin sets) and two drifts from the junction, each
+        /// with a crew of its own: with both faces under way the junction holds back neither, and both drifts are done.
         /// </summary>
-        private static ModelDataHolder DevelopmentModel(SmallMine mine)
+        [Fact]
+        public void TwoDriftsFromOneJunctionAreDoneWithLowPriorityFacesBlockedAtIntersections()
+        {
+            SmallMine mine = new SmallMine(10);
+            mine.Sim.SimulationSettings.Features.BlockLowPriorityFacesAtIntersections = true;
+            DevelopmentModel(mine, 2).SetupSimulator(mine.Sim, false);
+            mine.Run(10);
+            mine.WaitForEnd();
+            Assert.Equal(SimulationFinishStateEnum.Ok, mine.Result);
+            Assert.Equal(new[] { 10, 10 }, mine.Sim.Layout.FindSections(MineSection.SectionTypeEnum.Development).Cast<DevelopmentSectionData>().Select(dev => dev.TotalActivityCyclesDone));
+        }
+
+        /// <summary>
+        /// The development model of the first test: its drift is the layout's section, its vehicles the drill rig,
+        /// charger, bolter and blaster in that order, on the small mine's shift; with more drifts, each from the same
+        /// junction with a crew of its own.
+        /// </summary>
+        private static ModelDataHolder DevelopmentModel(SmallMine mine, int drifts = 1)
         {
             ModelDataHolder model = new ModelDataHolder();
             ModelDataHolder.DefinedFaceProfiles.Clear();
             FaceProfile face = new FaceProfile(Guid.Empty);
             ModelDataHolder.DefinedFaceProfiles.Add(face);
-            LocationData junction = Drift(model, face, 40, ActivityTypeEnum.Drilling, ActivityTypeEnum.LoadingBlast, ActivityTypeEnum.Blasting, ActivityTypeEnum.Bolting);
-            DrillrigVehicle drill = new DrillrigVehicle(false, Guid.Empty) { Name = "drill", Type = MineVehicle.VehicleTypeEnum.Drillrig };
-            SetMinutes(drill, ActivityTypeEnum.Drilling, face, 120);
-            drill.AdvanceLength.ValueList[0] = 4;
-            drill.AllowedActivities = new List<ActivityTypeEnum> { ActivityTypeEnum.Drilling };
-            MineVehicle charger = new Load4BlastVehicle(false, Guid.Empty) { Name = "charger", Type = MineVehicle.VehicleTypeEnum.Loader4Blast };
-            SetMinutes(charger, ActivityTypeEnum.LoadingBlast, face, 60);
-            MineVehicle bolter = new BoltVehicle(false, Guid.Empty) { Name = "bolter", Type = MineVehicle.VehicleTypeEnum.BoltDriller };
-            SetMinutes(bolter, ActivityTypeEnum.Bolting, face, 15);
-            MineVehicle blaster = new OtherVehicle(false, Guid.Empty) { Name = "blaster", Type = MineVehicle.VehicleTypeEnum.Other };
-            SetMinutes(blaster, ActivityTypeEnum.Blasting, face, 10);
-            foreach (MineVehicle v in new[] { drill, charger, bolter, blaster })
+            LocationData junction = null;
+            for (int crew = 0; crew < drifts; crew++)
             {
-                v.IdleLocationID = junction.ID;
-                v.ShiftScheduleGUID = mine.Loader.ShiftSchedule.GUID;
-                model.Vehicles.Add(v);
+                junction = Drift(model, face, junction, 40, ActivityTypeEnum.Drilling, ActivityTypeEnum.LoadingBlast, ActivityTypeEnum.Blasting, ActivityTypeEnum.Bolting);
+                DrillrigVehicle drill = new DrillrigVehicle(false, Guid.Empty) { Name = "drill", Type = MineVehicle.VehicleTypeEnum.Drillrig };
+                SetMinutes(drill, ActivityTypeEnum.Drilling, face, 120);
+                drill.AdvanceLength.ValueList[0] = 4;
+                drill.AllowedActivities = new List<ActivityTypeEnum> { ActivityTypeEnum.Drilling };
+                MineVehicle charger = new Load4BlastVehicle(false, Guid.Empty) { Name = "charger", Type = MineVehicle.VehicleTypeEnum.Loader4Blast };
+                SetMinutes(charger, ActivityTypeEnum.LoadingBlast, face, 60);
+                MineVehicle bolter = new BoltVehicle(false, Guid.Empty) { Name = "bolter", Type = MineVehicle.VehicleTypeEnum.BoltDriller };
+                SetMinutes(bolter, ActivityTypeEnum.Bolting, face, 15);
+                MineVehicle blaster = new OtherVehicle(false, Guid.Empty) { Name = "blaster", Type = MineVehicle.VehicleTypeEnum.Other };
+                SetMinutes(blaster, ActivityTypeEnum.Blasting, face, 10);
+                foreach (MineVehicle v in new[] { drill, charger, bolter, blaster })
+                {
+                    v.IdleLocationID = junction.ID;
+                    v.ShiftScheduleGUID = mine.Loader.ShiftSchedule.GUID;
+                    model.Vehicles.Add(v);
+                }
             }
             model.Settings = mine.Sim.Settings;
             return model;
@@ -337,16 +358,20 @@ namespace SyvoLia.Tests
 
         /// <summary>
         /// A drift of the length from a junction to its end, in the face profile, to be developed through a cycle of the
-        /// activities, each needing a vehicle, laid into the model; gives back the junction.
+        /// activities, each needing a vehicle, laid into the model; gives back the junction. A new junction's drift runs
+        /// east, a drift from the junction given north.
         /// </summary>
-        private static LocationData Drift(ModelDataHolder model, FaceProfile face, double length, params ActivityTypeEnum[] cycle)
+        private static LocationData Drift(ModelDataHolder model, FaceProfile face, LocationData junction, double length, params ActivityTypeEnum[] cycle)
         {
-            LocationData junction = new LocationData { Name = "junction", Type = BaseLocation.LocationTypeEnum.HP };
             LocationData end = new LocationData { Name = "end", Type = BaseLocation.LocationTypeEnum.HP };
-            Vertex a = new Vertex(0, 0, 0), b = new Vertex(length, 0, 0);
-            junction.GetSpace().SetPosition(a);
+            Vertex a = junction == null ? new Vertex(0, 0, 0) : junction.GetSpace().GetPosition(), b = junction == null ? new Vertex(length, 0, 0) : new Vertex(0, length, 0);
+            if (junction == null)
+            {
+                junction = new LocationData { Name = "junction", Type = BaseLocation.LocationTypeEnum.HP };
+                junction.GetSpace().SetPosition(a);
+                model.Layout.AddObject(junction);
+            }
             end.GetSpace().SetPosition(b);
-            model.Layout.AddObject(junction);
             model.Layout.AddObject(end);
             SectionData drift = new SectionData { Name = "drift", DevelopmentSection = true, FaceProfileGuid = face.GUID };
             Edge edge = new Edge(a, b);
