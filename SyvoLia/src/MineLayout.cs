@@ -520,9 +520,9 @@ namespace SyvoLia.Baseclasses
 		/// </returns>
 		public bool IsMemberOfAnyRoute(MineSection sec)
 		{
-			// For every route section this checks whether the route passes a location whose
-			// neighbour in the route (or the route's own end when at the edge) is one of the route
-			// section's own endpoints.
+			// For every route section this checks whether the route passes an endpoint of sec whose
+			// neighbour in the route (or the route's own end when at the edge) is sec's other
+			// endpoint.
 			for (int i = 0; i < ConnectionList.Count; i++)
 			{
 				MineSection tmpSec = ConnectionList[i];
@@ -533,12 +533,12 @@ namespace SyvoLia.Baseclasses
 					for (int locIndex = 0; locIndex < routeLocIDs.Count; locIndex++)
 					{
 						Guid follSec;
-						// follSec is the other endpoint of tmpSec when the route step is one of
+						// follSec is the other endpoint of sec when the route step is one of
 						// its endpoints, otherwise Guid.Empty.
-						if (routeLocIDs[locIndex] == tmpSec.ConnectedStations[0])
-							follSec = tmpSec.ConnectedStations[1];
-						else if (routeLocIDs[locIndex] == tmpSec.ConnectedStations[1])
-							follSec = tmpSec.ConnectedStations[0];
+						if (routeLocIDs[locIndex] == sec.ConnectedStations[0])
+							follSec = sec.ConnectedStations[1];
+						else if (routeLocIDs[locIndex] == sec.ConnectedStations[1])
+							follSec = sec.ConnectedStations[0];
 						else
 							follSec = Guid.Empty;
 						if (follSec != Guid.Empty)

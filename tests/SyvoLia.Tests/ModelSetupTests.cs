@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using SimCore;
 using SyvoLia.Baseclasses;
@@ -96,6 +98,22 @@ namespace SyvoLia.Tests
                 Assert.Equal((easy ? 14 : 16) * 3600, times[(int)ObjectStateEnum.OffShift], 3);
                 Assert.Equal(easy || night, times[(int)ObjectStateEnum.MealBreak] == 0);
             }
+        }
+
+        /// <summary>
+        /// The small mine's route from the dump point through the junction to the loading point runs over its two drifts,
+        /// not over a drift on from the loading point.
+        /// </summary>
+        [Fact]
+        public void RouteRunsOverTheDriftsItPasses()
+        {
+            SmallMine mine = new SmallMine(1);
+            List<MineSection> drifts = mine.Sim.Layout.FindSections(MineSection.SectionTypeEnum.Development);
+            MineLocation beyond = new MineLocation(BaseLocation.LocationTypeEnum.HP, null, false);
+            mine.Sim.Layout.AddLocation(beyond);
+            MineSection onward = mine.Sim.Layout.CreateDevSection(new SectionData(mine.Sim.Settings), mine.LoadingPoint, beyond, DirectionEnum.OneWay, 500, Guid.Empty);
+            Assert.NotNull(mine.Sim.Layout.FindWithCreateRouteBetween(mine.DumpPoint, mine.LoadingPoint, false).Route);
+            Assert.Equal(new[] { true, true, false }, drifts.Concat(new[] { onward }).Select(mine.Sim.Layout.IsMemberOfAnyRoute));
         }
 
         [Fact]
