@@ -137,11 +137,11 @@ namespace SyvoLia.Baseclasses
                         // end now is the order list reordered.
                         if (currentActivityStatus.CanLoadingAndTransportFinishNow(false))
                             olLogic.Order();
-                        // An emptied bay that was full before the fetch has room again, so it is
-                        // reported available to the layout.
-                        if (!LocationData.UnlimitedCapacity && oldFreeAmount <= 0)
-                            Simulator.Instance.Layout.DestLocationGotAvailable(this);
                     }
+                    // An emptied bay that was full before the fetch has room again, so it is
+                    // reported available to the layout.
+                    if (!LocationData.UnlimitedCapacity && oldFreeAmount <= 0)
+                        Simulator.Instance.Layout.DestLocationGotAvailable(this);
                 }
                 else if (!LocationData.UnlimitedCapacity && oldFreeAmount <= 0 && FreeAmount > 0)
                     Simulator.Instance.Layout.DestLocationGotAvailable(this);

@@ -164,6 +164,24 @@ namespace SyvoLia.Tests
             Assert.Equal(crushed, mine.Received);
         }
 
+        // A loading bay that holds one truck load and moves its rock on to the dump point without vehicles takes the
+        // loading point's haul load after load: each load fills it, and each move empties it for the next.
+        [Fact]
+        public void LoadingBayOfOneTruckLoadTakesLoadAfterLoad()
+        {
+            SmallMine mine = new SmallMine(0.25);
+            LoadingBayLocationData data = new LoadingBayLocationData { Name = "bay", UnlimitedCapacity = false, MaximumCapacityKilo = mine.Truck.TrammingCapacity };
+            data.LoadingAndTransportActivity.VehicleNeeded = false;
+            data.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID = mine.DumpPoint.ID;
+            LoadingBayLocation bay = new LoadingBayLocation(data) { AllowedRockTypeToRecieve = new[] { true, true, false } };
+            mine.Sim.Layout.AddLocation(bay);
+            mine.Sim.Layout.CreateDevSection(new SectionData(mine.Sim.Settings), mine.DumpPoint, bay, DirectionEnum.OneWay, 100, Guid.Empty).SectionDone = true;
+            mine.LoadingPoint.LoadingAndTransportActivity.LTInfo[0, RockTypeEnum.Ore].TransportDestinationID = bay.ID;
+            mine.Run(0.25);
+            mine.WaitForEnd();
+            Assert.True(mine.Received >= 20 * mine.Truck.TrammingCapacity, "received " + mine.Received);
+        }
+
         [Fact]
         public void LoaderFillsTheTruckThatHaulsToTheDumpPoint()
         {
