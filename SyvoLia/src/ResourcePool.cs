@@ -140,14 +140,15 @@ namespace SyvoLia.Baseclasses
             for (int i = 0; i < Resources.Length; i++)
             {
                 // Any unit this user already holds or has reserved is released first, so a
-                // repeated call recounts from scratch instead of adding to earlier holdings.
-                if (Resources[i].UsedByID == resourceUser.ID || Resources[i].ReservedForID == resourceUser.ID)
+                // repeated call recounts from scratch instead of adding to earlier holdings. A
+                // check only counts the units it holds as free and keeps them.
+                if (!checkOnly && (Resources[i].UsedByID == resourceUser.ID || Resources[i].ReservedForID == resourceUser.ID))
                     Resources[i].ReleaseResource(false);
             }
 
             for (int i = 0; i < Resources.Length && Required > 0; i++)
             {
-                if (Resources[i].Available && Resources[i].UsedByID == Guid.Empty)
+                if (Resources[i].Available && (Resources[i].UsedByID == Guid.Empty || (checkOnly && Resources[i].UsedByID == resourceUser.ID)))
                 {
                     if (Resources[i].ReservedForID == Guid.Empty || Resources[i].ReservedForID == resourceUser.ID)//bara att ta ett resurs som är reserverat till mig själv eller inget resurs alls
                     {
@@ -181,7 +182,8 @@ namespace SyvoLia.Baseclasses
             }
 
             // Needs at least one unit and all required units; desired ones are optional. On
-            // failure nothing is reserved, but the units released above stay released.
+            // failure nothing is reserved, but the units released above (not on a check) stay
+            // released.
             if (Avail.Count > 0 && Required <= desiredResources)
             {
                 if (!checkOnly)

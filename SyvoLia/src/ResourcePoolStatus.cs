@@ -63,7 +63,7 @@ namespace SyvoLia.Baseclasses
         }
 
         /// <summary>
-        /// Finds available resources that are in use by someone and not reserved for another user.
+        /// Finds available resources that are not in use and not reserved for another user.
         /// It returns how many of required plus desired are still missing. Reservation only happens
         /// when all required resources were found and checkOnly is false.
         /// </summary>
@@ -71,11 +71,12 @@ namespace SyvoLia.Baseclasses
             List<int> listOfResourceIndices = new List<int>();
             int resourcesLeft = requiredResources + desiredResources;
 
-            //Release other resources
-            ReleaseResourcesUsedBy(resourceUser.ID);
+            //Release other resources; a check only counts the ones the user holds as free and keeps them
+            if (!checkOnly)
+                ReleaseResourcesUsedBy(resourceUser.ID);
 
             for (int i = 0; i < Count && resourcesLeft > 0; ++i) {
-                if (this[i].Available && this[i].UsedByID != Guid.Empty) {
+                if (this[i].Available && (this[i].UsedByID == Guid.Empty || (checkOnly && this[i].UsedByID == resourceUser.ID))) {
                     if (this[i].ReservedForID == Guid.Empty || this[i].ReservedForID == resourceUser.ID) {
                         // Move activities, a null act, or a resource with no activity list match
                         // any resource. Otherwise some entry must match the type and, when the

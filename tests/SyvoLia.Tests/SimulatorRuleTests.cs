@@ -55,5 +55,33 @@ namespace SyvoLia.Tests
             Assert.True(period.IsActive(new DateTime(2025, 3, 5)));
             Assert.False(period.IsActive(new DateTime(2025, 3, 11)));
         }
+
+        private class Crew : ResourcePool
+        {
+            public Crew(ResourceInfo unit) : base(-1) { Resources = new[] { unit }; }
+        }
+
+        private class CrewUser : IResourceUser
+        {
+            public Guid ID { get; } = Guid.NewGuid();
+            public bool IsWaitingForResource => false;
+            public double ResourcePriority => 0;
+            public void CheckResource() { }
+            public double LastCheckedTime { get; set; }
+        }
+
+        // A user holding the pool's one unit checks whether the pool can serve it: the check counts the unit and the user
+        // keeps it (the check released it).
+        [Fact]
+        public void CheckingAPoolKeepsTheUnitHeld()
+        {
+            ResourceInfo unit = new ResourceInfo(-1) { ShiftMode = ResourceInfo.ShiftModeEnum.RunAlways };
+            unit.AvailabilityChanged(true);
+            CrewUser user = new CrewUser();
+            unit.UsedByID = user.ID;
+            Assert.Equal(0, new Crew(unit).ReserveResource(null, user, 1, 0, true, true));
+            Assert.Equal(user.ID, unit.UsedByID);
+        }
+
     }
 }
