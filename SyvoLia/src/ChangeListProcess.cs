@@ -53,9 +53,9 @@ namespace SyvoLia.Baseclasses
         /// </summary>
         public override void Body()
         {
-            // Throws for InstantChange only when a callback is set, and ChangeCallback has no
-            // setter here, so it stays null.
-            if ((ChangeType == ChangeTypeEnum.InstantChange) && (ChangeCallback != null))
+            // Throws for InstantChange without a callback; ChangeCallback has no setter here,
+            // so it stays null.
+            if ((ChangeType == ChangeTypeEnum.InstantChange) && (ChangeCallback == null))
             {
                 throw new Exception("A callback must exist when the change mode is set to Instant change");
             }

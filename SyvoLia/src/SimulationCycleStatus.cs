@@ -107,7 +107,7 @@
         /// </summary>
         public override void Body()
         {
-            if (ChangeType == ChangeTypeEnum.InstantChange && ChangeCallback != null)
+            if (ChangeType == ChangeTypeEnum.InstantChange && ChangeCallback == null)
             {
                 throw new Exception("A callback must exist when the change mode is set to Instant change");
             }

@@ -83,5 +83,13 @@ namespace SyvoLia.Tests
             Assert.Equal(user.ID, unit.UsedByID);
         }
 
+        // A change list in instant change mode has no callback to hand its changes to: it is refused as it starts (it ran,
+        // and its performance factor of 0 made the work take no time).
+        [Fact]
+        public void InstantChangeListWithoutCallbackIsRefused()
+        {
+            ChangeList list = new ChangeList { ChangeType = ChangeList.ChangeTypeEnum.InstantChange };
+            Assert.Equal("A callback must exist when the change mode is set to Instant change", Assert.Throws<Exception>(() => list.Body()).Message);
+        }
     }
 }
