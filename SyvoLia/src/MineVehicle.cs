@@ -766,9 +766,8 @@ namespace SyvoLia.Baseclasses
 		/// <param name="context">The context.</param>
 		protected MineVehicle(SerializationInfo info, StreamingContext context): base(info, context)
 		{
-			// The outer catch swallows every read failure, including the throw for an unknown
-			// version, so a bad stream leaves the vehicle half initialised with constructor
-			// defaults instead of failing the load.
+			// The outer catch prints every read failure, including the throw for an unknown
+			// version, and passes it on, so a bad stream fails the load.
 			try
 			{
 				int version = 0;
@@ -1157,6 +1156,7 @@ namespace SyvoLia.Baseclasses
 			catch (Exception ex)
 			{
 				Console.WriteLine("Fel i MineVehicle:" + Name + " " + ex.Message);
+				throw;
 			}
 		}
 

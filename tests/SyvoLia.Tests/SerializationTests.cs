@@ -80,5 +80,32 @@ namespace SyvoLia.Tests
             Assert.Equal(BackfillMethodEnum.PasteFill, back.BackfillMethod);
             Assert.Equal(5000, back.TotalAmountInKilos);
         }
+
+        /// <summary>
+        /// A loader as a later version would write it: its vehicle part of a version this program does not know.
+        /// </summary>
+        [Serializable]
+        private class LoaderOfALaterVersion : ISerializable
+        {
+            public void GetObjectData(SerializationInfo info, StreamingContext context)
+            {
+                SerializationInfo loader = new SerializationInfo(typeof(LoaderVehicle), new FormatterConverter());
+                new LoaderVehicle(false, Guid.Empty).GetObjectData(loader, context);
+                info.SetType(typeof(LoaderVehicle));
+                foreach (SerializationEntry entry in loader)
+                    info.AddValue(entry.Name, entry.Name == "mvVer" ? 6 : entry.Value);
+            }
+        }
+
+        // The load fails (the loader came back with its defaults and the load went on).
+        [Fact]
+        public void LoaderOfALaterVersionIsRefused()
+        {
+            BinaryFormatter formatter = new BinaryFormatter();
+            MemoryStream ms = new MemoryStream();
+            formatter.Serialize(ms, new LoaderOfALaterVersion());
+            ms.Position = 0;
+            Assert.ThrowsAny<Exception>(() => formatter.Deserialize(ms));
+        }
     }
 }
