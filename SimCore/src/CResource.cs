@@ -358,6 +358,7 @@ namespace SimCore
                         // away; lowering it evicts no current user.
                         if (m_Capacity < value && m_State == StateEnum.Up)
                         {
+                            m_Capacity = value;
                             for (int i = value; i > m_UsingResource.Count; i--)
                                 FreeResource(null);
                         }

@@ -343,9 +343,10 @@ namespace SimCore
 				}
 
 				// Only a raise from a nonzero capacity while Up wakes waiters, and this happens
-				// before the new value is stored.
+				// after the new value is stored.
 				if( this.capacity != 0 && this.capacity < value && this.state == StateEnum.Up)
 				{
+					this.capacity = value;
 					//Then let's information other processes may be using the resources and waiting.
 					for(int i = value; i > this.usingResource.Count; i--)
 					{

@@ -71,5 +71,29 @@ namespace SimCore.Tests
             }).Log.ToArray();
             Assert.Equal(new[] { "a@10", "b@10", "c@20", "d@20" }, log);
         }
+
+        /// <summary>
+        /// a uses the resource for 10 from time 0, b waits for 5; at 2 the capacity is raised.
+        /// </summary>
+        private static string[] RaiseWhileFull(Action<CProcess, double> use, Action raise)
+        {
+            return SimulationRun.Execute(r =>
+            {
+                new Step(p => { use(p, 10); r.Record("a"); }).Activate();
+                new Step(p => { use(p, 5); r.Record("b"); }).Activate();
+                r.Hold(2);
+                raise();
+                r.Hold(100);
+            }).Log.ToArray();
+        }
+
+        [Fact]
+        public void RaisingTheCapacityAdmitsAWaiterAtOnce()
+        {
+            Resource res = new Resource(1);
+            CResource cres = new CResource();
+            Assert.Equal(new[] { "b@7", "a@10" }, RaiseWhileFull(res.Use, () => res.Capacity = 2));
+            Assert.Equal(new[] { "b@7", "a@10" }, RaiseWhileFull(cres.Use, () => cres.Capacity = 2));
+        }
     }
 }
