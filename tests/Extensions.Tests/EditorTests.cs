@@ -84,14 +84,18 @@ namespace Extensions.Tests
 			form.Close();
 		}
 
-		// The alternate path panel's OK after its Cancel sends nothing more.
+		// The alternate path panel's OK after its Cancel sends nothing more, nor does a route
+		// or a check box ticked then.
 		[Fact]
 		public void SectionPanelOkAfterCancelIsIgnored()
 		{
 			Form form;
 			SectionGUI panel = new SectionGUI(Open(out form).ModelView.GetListener());
+			panel.setRoute(2);
 			panel.close();
 			panel.create(0);
+			((ListView)panel.Controls.Find("listViewAlternatePath", true)[0]).Items[0].Checked = false;
+			((CheckBox)panel.Controls.Find("checkBoxAllPath", true)[0]).Checked = true;
 			form.Close();
 		}
 

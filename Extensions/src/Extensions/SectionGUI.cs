@@ -98,14 +98,16 @@ namespace Extensions
 			// the endpoints.
 			if (all_path)
 				this.checkBoxEndpoints.Checked = false;
-			manager.ActionPerformed(CommandsAndStates.ALL_ALTERNATE_PATH, all_path);
+			if (manager != null)
+				manager.ActionPerformed(CommandsAndStates.ALL_ALTERNATE_PATH, all_path);
 		}
 
 		private void setFillEndpoint(bool end_of_line)
 		{
 			if (end_of_line)
 				this.checkBoxAllPath.Checked = false;
-			manager.ActionPerformed(CommandsAndStates.FILL_CONCAVE_EDGES, end_of_line);
+			if (manager != null)
+				manager.ActionPerformed(CommandsAndStates.FILL_CONCAVE_EDGES, end_of_line);
 		}
 		
 		public void setRoute(int routes)
@@ -316,7 +318,7 @@ namespace Extensions
 		{
 			// NewValue is the state the item is about to take, because ItemCheck fires before
 			// Checked changes.
-			if (e.Index >= 0)
+			if (e.Index >= 0 && manager != null)
 				selectRoute(e.Index, e.NewValue == CheckState.Checked);
 		}
 		
