@@ -99,6 +99,17 @@ namespace Extensions.Tests
 			form.Close();
 		}
 
+		// The view property panel's OK after its Cancel sends nothing more.
+		[Fact]
+		public void ViewPanelOkAfterCancelIsIgnored()
+		{
+			Form form;
+			ViewPropertyGUI panel = new ViewPropertyGUI((CommandListener)Open(out form).ModelView.GetListener());
+			panel.close();
+			panel.accept();
+			form.Close();
+		}
+
 		// Runs a format's steps as 004's import/export wizard does, the file given in the first.
 		internal static void RunWizard(ImportExportFormat format, string file)
 		{

@@ -53,8 +53,13 @@ namespace Extensions
 
     public void accept()
     {
-      // Leaves the listener set, so a later close still reports CANCELLED after COMPLETED.
-      manager.ActionPerformed(PelviNor.CommandsAndStates.COMPLETED);
+      // The listener is cleared before it is notified, as in close, so a later close or accept
+      // reports nothing.
+      if(manager != null) {
+        CommandListener to_be_notified = manager;
+        manager = null;
+        to_be_notified.ActionPerformed(PelviNor.CommandsAndStates.COMPLETED);
+      }
     }
 
     /// <summary> 
