@@ -90,7 +90,6 @@ namespace SyvoLia.Baseclasses
 			try
 			{
 
-				possibleWorkDistance = info.GetDouble("abWorkDist");
 				//Justert i samsvar med variabelstørrelsen
 				if (timeData.Length < 4)
 				{
@@ -100,6 +99,7 @@ namespace SyvoLia.Baseclasses
 					Array.Copy(timeData, 0, timeDataTemp, 0, 3);
 					timeData = timeDataTemp;
 				}
+				possibleWorkDistance = info.GetDouble("abWorkDist");
 				drillSlack = info.GetDouble("abDrillSlack");
 				workSpanLength = info.GetDouble("abSpan");
 				maxBoltsInCarousel = info.GetInt32("abBolts");

@@ -107,5 +107,34 @@ namespace SyvoLia.Tests
             ms.Position = 0;
             Assert.ThrowsAny<Exception>(() => formatter.Deserialize(ms));
         }
+
+        /// <summary>
+        /// An advanced bolter as an older version wrote it: three entries of time data and no work distance.
+        /// </summary>
+        [Serializable]
+        private class OlderAdvancedBolter : ISerializable
+        {
+            public void GetObjectData(SerializationInfo info, StreamingContext context)
+            {
+                SerializationInfo bolter = new SerializationInfo(typeof(AdvancedBoltVehicle), new FormatterConverter());
+                new AdvancedBoltVehicle(false, Guid.Empty).GetObjectData(bolter, context);
+                info.SetType(typeof(AdvancedBoltVehicle));
+                foreach (SerializationEntry entry in bolter)
+                    if (entry.Name != "abWorkDist")
+                        info.AddValue(entry.Name, entry.Name == "abTimeData" ? new double[] { 1, 2, 3 } : entry.Value);
+            }
+        }
+
+        [Fact]
+        public void OlderAdvancedBolterGetsItsCarouselRefillTime()
+        {
+            BinaryFormatter formatter = new BinaryFormatter();
+            MemoryStream ms = new MemoryStream();
+            formatter.Serialize(ms, new OlderAdvancedBolter());
+            ms.Position = 0;
+            AdvancedBoltVehicle back = (AdvancedBoltVehicle)formatter.Deserialize(ms);
+
+            Assert.Equal(new double[] { 1, 2, 3, 0 }, back.TimeData);
+        }
     }
 }
