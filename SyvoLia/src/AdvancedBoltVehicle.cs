@@ -559,6 +559,7 @@ namespace SyvoLia.Baseclasses
             MaxBoltsUntilRepositioning = -1;
             CurrentHolesOnCurrentSetup = 0;
             CurrentDrillBitID = -1;
+            CurrentHole = -1;
             ShallClean = false;
         }
 

@@ -506,6 +506,7 @@ namespace SyvoLia.Baseclasses
             this.CurrentHolesOnCurrentSetup = 0;
             // -1 matches no bit, so the first hole after a reset always costs a bit change.
             CurrentDrillBitID = -1;
+            CurrentHole = -1;
             ShallClean = false;
         }
 

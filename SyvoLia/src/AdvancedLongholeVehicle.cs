@@ -498,6 +498,8 @@ namespace SyvoLia.Baseclasses
 			this.CurrentProcess=ProcessType.None;
 			this.CurrentMaterials=null;
 			this.CurrentDrillBitID=-1;
+			this.CurrentHole=-1;
+			this.Joints=0;
 			base.reset ();
 			this.CurrentDrillsiteLength=0;
 		}
