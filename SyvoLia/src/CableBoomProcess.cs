@@ -480,6 +480,7 @@ namespace SyvoLia.Baseclasses
                 if (incOperatorDone)
                 {
                     WorkInfo.Vehicle.OperatorCounter.Dec(this);
+                    incOperatorDone = false;
                 }
 
                 // Only an abort gives up the reserved hole. A pause keeps it so work resumes
