@@ -2022,9 +2022,10 @@ namespace SyvoLia.Baseclasses
 					(sec.ConnectedStations[0] == loc2ID && sec.ConnectedStations[1] == loc1ID))
 				{
 					// Only sections passable from loc1 to loc2 are matched: OneWay in both
-					// directions, AToB only from ConnectedStations[0].
+					// directions, AToB only from ConnectedStations[0], BToA only from ConnectedStations[1].
 					if (sec.TransportDirection == DirectionEnum.OneWay ||
-						((sec.ConnectedStations[0] == loc1ID && sec.TransportDirection == DirectionEnum.AToB)))
+						((sec.ConnectedStations[0] == loc1ID && sec.TransportDirection == DirectionEnum.AToB)) ||
+						((sec.ConnectedStations[1] == loc1ID && sec.TransportDirection == DirectionEnum.BToA)))
 					{
 						if (sec.Route == null) // exclude routes from this find - might be a bit narrow in the feature...
 						{

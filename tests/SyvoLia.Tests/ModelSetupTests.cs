@@ -116,6 +116,20 @@ namespace SyvoLia.Tests
             Assert.Equal(new[] { true, true, false }, drifts.Concat(new[] { onward }).Select(mine.Sim.Layout.IsMemberOfAnyRoute));
         }
 
+        /// <summary>
+        /// With a section out, a path over a drift carrying from its end to its start is found from its end, not from its start.
+        /// </summary>
+        [Fact]
+        public void PathRunsOverASectionCarryingFromItsEndToItsStart()
+        {
+            SmallMine mine = new SmallMine(1);
+            MineSection drift = mine.Sim.Layout.FindSections(MineSection.SectionTypeEnum.Development)[1];
+            drift.TransportDirection = DirectionEnum.BToA;
+            mine.Sim.Layout.NumberOfNonAvailableSection = 1;
+            Assert.True(mine.Sim.Layout.DoesPathExistBetweenLocations(drift.EndLoc, drift.StartLoc));
+            Assert.False(mine.Sim.Layout.DoesPathExistBetweenLocations(drift.StartLoc, drift.EndLoc));
+        }
+
         [Fact]
         public void LoadersAndChargersGetTheirOwnProcesses()
         {
