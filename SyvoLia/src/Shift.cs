@@ -180,6 +180,7 @@ namespace SyvoLia.Baseclasses
                 ShiftScheduleIDs= (List<int>)info.GetValue("ssRSIDs", typeof(List<int>));
                 foreach (System.Runtime.Serialization.SerializationEntry e in info) if (e.Name == "ssG") GUID = (Guid)e.Value;
                 foreach (System.Runtime.Serialization.SerializationEntry e in info) if (e.Name == "ssN") Name = (string)e.Value; else if (e.Name == "ssEWT") ExtraWorkerTime = (int)e.Value;
+                foreach (System.Runtime.Serialization.SerializationEntry e in info) if (e.Name == "ssMBV") MealBreakVariation = (int)e.Value; else if (e.Name == "ssSEV") ShiftEndVariation = (int)e.Value;
                 CUniqueID.Instance.SetMinID(ID);
             }
             catch
@@ -193,7 +194,7 @@ namespace SyvoLia.Baseclasses
         {
             info.AddValue("sSM", this.ShiftType);
             // The whole array is stored as one value, and the loading constructor reads it back as
-            // one value. The variation fields are not saved.
+            // one value.
             info.AddValue("sST", this.ShiftTimes);
             info.AddValue("ssID", this.ID);
             info.AddValue("ssGD", this.ShiftExceptionGUID);
@@ -201,6 +202,8 @@ namespace SyvoLia.Baseclasses
             info.AddValue("ssG", this.GUID);
             info.AddValue("ssN", this.Name);
             info.AddValue("ssEWT", this.ExtraWorkerTime);
+            info.AddValue("ssMBV", this.MealBreakVariation);
+            info.AddValue("ssSEV", this.ShiftEndVariation);
         }
 
         #endregion

@@ -136,5 +136,18 @@ namespace SyvoLia.Tests
 
             Assert.Equal(new double[] { 1, 2, 3, 0 }, back.TimeData);
         }
+
+        [Fact]
+        public void ShiftKeepsItsBreakAndEndVariation()
+        {
+            BinaryFormatter formatter = new BinaryFormatter();
+            MemoryStream ms = new MemoryStream();
+            formatter.Serialize(ms, new Shift(ShiftTypeEnum.Normal, Guid.Empty) { MealBreakVariation = 300, ShiftEndVariation = 600 });
+            ms.Position = 0;
+            Shift back = (Shift)formatter.Deserialize(ms);
+
+            Assert.Equal(300, back.MealBreakVariation);
+            Assert.Equal(600, back.ShiftEndVariation);
+        }
     }
 }
