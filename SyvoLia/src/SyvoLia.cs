@@ -1458,9 +1458,7 @@ namespace SyvoLia.Baseclasses
 			WorkAtSectionInfo.WorkTypeEnum workType)
 		{
 			int i=0;
-			// With Any, the condition stays true for every element, so the loop runs to the end
-			// and null is returned; AddTime with Any therefore always appends a new entry.
-			while(i < base.Count && (workType == WorkAtSectionInfo.WorkTypeEnum.Any || 
+			while(i < base.Count && (
 				(((WorkAtSectionInfo)base[i]).WorkType != workType || ((WorkAtSectionInfo)base[i]).SectionID != sectionID)) )
 				i++;
 			if(i < base.Count)
@@ -1471,8 +1469,8 @@ namespace SyvoLia.Baseclasses
 		public void AddTime(Guid sectionID, WorkAtSectionInfo.WorkTypeEnum workType,
 			double time)
 		{
-			// Entries are unique per section and work type for any type except Any, and repeated
-			// calls add up time in the same entry.
+			// Entries are unique per section and work type, Any included, and repeated calls add
+			// up time in the same entry.
 			WorkAtSectionInfo wsi = Find(sectionID,workType);
 			if(wsi == null)
 			{

@@ -39,5 +39,17 @@ namespace SyvoLia.Tests
             Assert.Equal("loader", results.Vehicles[0].Name);
             Assert.NotSame(mine.Loader.TheVehicle, results.Vehicles[0]);
         }
+
+        [Fact]
+        public void WholeWorkTimeAtASectionAddsUpInOneEntry()
+        {
+            WorkAtSectionList list = new WorkAtSectionList();
+            Guid section = Guid.NewGuid();
+            list.AddTime(section, WorkAtSectionInfo.WorkTypeEnum.Any, 10);
+            list.AddTime(section, WorkAtSectionInfo.WorkTypeEnum.Any, 5);
+
+            Assert.Equal(1, list.Count);
+            Assert.Equal(15, list.Find(section, WorkAtSectionInfo.WorkTypeEnum.Any).WorkTime);
+        }
     }
 }
