@@ -662,7 +662,7 @@ namespace SyvoLia.Baseclasses
                     }
                   }                  
                   
-                  if(this.BackfillLoading && ri.RockType != RockTypeEnum.BackFill)
+                  if(this.BackfillLoading && ri != null && ri.RockType != RockTypeEnum.BackFill)
                   {
                     // This may happen if we only are backfilling with what we just dumped from the loader clean-up job, which is done by trucks...
                     this.BackfillLoading = false;
