@@ -663,7 +663,7 @@ namespace MineSimulator
         {
           layout = SimulationModelManager.CreateAnimationLayout(modelData);
         }
-        simRecorder = new Extensions.SimRecorder(layout, CurrentModel.ModelData, CurrentModel.ModelName);
+        simRecorder = new Extensions.SimRecorder(layout, modelData, SimulationModelInfoList.Find(si => si.ModelData.ModelID.Equals(modelData.ModelID)).ModelName);
         Simulator.Instance.Set3DEngine(simRecorder as I3DEngine);
         Simulator.Instance.Set3DEngineUpdates(10000, true);
       }

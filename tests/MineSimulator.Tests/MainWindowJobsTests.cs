@@ -428,6 +428,31 @@ namespace MineSimulator.Tests
             }
         }
 
+        // Record simulation pressed, a run of a model other than the current one (New made another model current): the record
+        // file's header holds the run model's name and dates, not those of the current model.
+        [Fact]
+        public void RecordedRunOfAnotherModelRecordsThatModel()
+        {
+            using (MainForm form = MainWindow.Create())
+            {
+                SimulationModelInfo model = Haulage(form);
+                model.ModelName = "Haul A";
+                Click(form, "ribbonButtonNew_Click");
+                Ribbon3DCommandsTests.Press((RibbonToggleButton)MainWindow.Get(form, "ribbonButtonRecord"));
+                RunBehindTheLicenceCheck(form, model);
+                Extensions.SimRecorder recorder = (Extensions.SimRecorder)MainWindow.Get(form, "simRecorder");
+                WaitFor(() => model.InterfaceLocked == LockTypeEnum.None);
+                string file = (string)MainWindow.Get(recorder, "fn");
+                using (FileStream stream = File.OpenRead(file))
+                {
+                    Extensions.SimRecHeader header = (Extensions.SimRecHeader)new BinaryFormatter().Deserialize(stream);
+                    Assert.Equal("Haul A", header.Comment);
+                    Assert.Equal(model.ModelData.Settings.SimEndDate, header.EndDate);
+                }
+                File.Delete(file);
+            }
+        }
+
         // Record simulation pressed, a year's run with animation stopped under way: once the stopped run has ended, the record
         // file's header holds the run's dates (the Stop click ended the recording thread in a NullReferenceException, reading
         // the results the run did not have yet, and the header stayed unwritten).
