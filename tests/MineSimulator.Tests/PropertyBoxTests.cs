@@ -194,6 +194,32 @@ namespace MineSimulator.Tests
                 Assert.Equal(grid.GetCellRect(((Point)button.Tag).Y, 3, false).Location, button.Location);
         }
 
+        // A minerals grid, an amount typed on the new row before its mineral is picked, then the mineral picked: the row shows
+        // the mineral's unit (the amount's lookup of the unpicked mineral threw a NullReferenceException and left the grid's
+        // events off).
+        [Fact]
+        public void AmountTypedBeforeTheMineralLeavesTheGridWorking()
+        {
+            MineralInfo zinc = new MineralInfo(-1) { Name = "Zn", MeasurementType = MineralInfo.MeasurementTypeEnum.Percent };
+            ModelDataHolder.DefinedMinerals.Add(zinc);
+            try
+            {
+                MineralsControl minerals = new MineralsControl();
+                minerals.LoadData(model.Settings, null, false);
+                C1FlexGrid grid = (C1FlexGrid)minerals.Controls.Find("netFlexGridMinerals", true)[0];
+                grid.Select(1, 1);
+                typeof(Control).GetMethod("OnKeyPress", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { new KeyPressEventArgs('2') });
+                grid.Editor.Text = "2";
+                grid.FinishEditing();
+                grid[1, 0] = zinc.GUID;
+                Assert.Equal("%", grid[1, 2]);
+            }
+            finally
+            {
+                ModelDataHolder.DefinedMinerals.Remove(zinc);
+            }
+        }
+
         // Two production main locations, each with its own secondary location, saved on one box: each secondary takes its
         // own main's name (the secondary chosen in the box's list took each main's name in turn, the other kept its own).
         [Fact]

@@ -342,21 +342,24 @@ namespace MineSimulator.Property_boxes
                             }
                         case RowIndexEnum.Amount:
                             {
-                                // Requires the row's mineral to be in DefinedMinerals. For
+                                // Taken only once the row's mineral is in DefinedMinerals. For
                                 // weights, the entered value is converted back to kilos per ton.
                                 MineralInfo mi = ModelDataHolder.DefinedMinerals.Find(ma.MineralID);
-                                switch (mi.MeasurementType)
+                                if (mi != null)
                                 {
-                                    case MineralInfo.MeasurementTypeEnum.Percent:
-                                        {
-                                            ma.Amount = (double)netFlexGridMinerals[e.Row, e.Col];
-                                            break;
-                                        }
-                                    case MineralInfo.MeasurementTypeEnum.WeightPerTon:
-                                        {
-                                            ma.Amount = Settings.Convert2MineralKilosPerTonFromMineralWeight((double)netFlexGridMinerals[e.Row, e.Col]);
-                                            break;
-                                        }
+                                    switch (mi.MeasurementType)
+                                    {
+                                        case MineralInfo.MeasurementTypeEnum.Percent:
+                                            {
+                                                ma.Amount = (double)netFlexGridMinerals[e.Row, e.Col];
+                                                break;
+                                            }
+                                        case MineralInfo.MeasurementTypeEnum.WeightPerTon:
+                                            {
+                                                ma.Amount = Settings.Convert2MineralKilosPerTonFromMineralWeight((double)netFlexGridMinerals[e.Row, e.Col]);
+                                                break;
+                                            }
+                                    }
                                 }
                                 break;
                             }
