@@ -1203,6 +1203,8 @@ namespace MineSimulator
 
 					//Meters left
 					int c = netFlexGridSections.Cols["MetersLeft"].SafeIndex;
+					// The group's old total is cleared first, as its row lies in the summed range.
+					row[c] = null;
 					util = netFlexGridSections.Aggregate(AggregateEnum.Sum, parentindex, c, childindex, c );
 					if(util == 0)
 						row[c] = null;
@@ -1211,6 +1213,7 @@ namespace MineSimulator
 					
 					//Done
 					c = netFlexGridSections.Cols["Done"].SafeIndex;
+					row[c] = null;
 					util = netFlexGridSections.Aggregate(AggregateEnum.Sum, parentindex, c, childindex, c );
 					if(util == 0)
 						row[c] = null;

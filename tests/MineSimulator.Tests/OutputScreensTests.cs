@@ -540,6 +540,36 @@ namespace MineSimulator.Tests
             Assert.Equal("100", OutputScreensTests.Grid(run.Screen<Output_forms.OutputSequenceForm>(), "netFlexGridSections")[1, "CostPerMeter"]);
         }
 
+        // The sequence grid with a drift's row over its segment's (20 m done, no dates), as a drift of segments is shown, after
+        // the unit system is changed on the general settings screen: the drift's Done is its segments' sum, 66 ft (86 before:
+        // the drift's old total in metres was summed in with them).
+        [Fact]
+        public void DriftsDoneAfterAUnitChangeIsItsSegmentsSum()
+        {
+            ModelDataHolder model = run.Model.ModelData;
+            SectionData segment = new SectionData(model.Settings) { ProductionLengthDone = 20, StatisticsSequence = new SequenceStatistic() };
+            segment.StatisticsSequence.Add(new SequenceObject());
+            EntryInfo drift = new EntryInfo(Guid.Empty, Guid.NewGuid(), new SectionData(model.Settings));
+            drift.Add(new EntryInfo(segment.ID, drift.BigID, segment));
+            using (SequenceControlFrame frame = new SequenceControlFrame())
+            {
+                frame.SetObjects2Print(model, new ObjectInfoList { drift }, true);
+                model.Settings.Unit = GeneralSettings.UnitEnum.Imperial;
+                model.TriggerAfterUnitChangedEvent();
+                try
+                {
+                    Assert.Equal("66", OutputScreensTests.Grid(frame, "netFlexGridSections")[1, "Done"]);
+                }
+                finally
+                {
+                    model.Settings.Unit = GeneralSettings.UnitEnum.Metric;
+                    model.AfterUnitSystemChangedEvent -= (ModelDataHolder.UnitSystemDelegate)
+                        Delegate.CreateDelegate(typeof(ModelDataHolder.UnitSystemDelegate), frame, "GlobalSettings_AfterUnitSystemChangedEvent");
+                    model.TriggerAfterUnitChangedEvent();
+                }
+            }
+        }
+
         // The vehicle statistics: one row a day under the two header rows (row 1 names each column's area, no period's
         // figure), then the Total row (before: the days twice over, the first day's figures in the header row).
         [Fact]
