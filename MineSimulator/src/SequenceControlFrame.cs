@@ -1054,13 +1054,13 @@ namespace MineSimulator
 						startdateObject = netFlexGridSections[i, "Start date"];
 						enddateObject = netFlexGridSections[i, "End date"];
 						
-						if(startdateObject!=null && (DateTime)startdateObject < startdate)
+						if(startdateObject!=null && Convert.ToDateTime(startdateObject) < startdate)
 							startdate = Convert.ToDateTime(startdateObject);
 
 						if(enddateObject!=null && GotEndDates != false)
 						{
-							if((DateTime)enddateObject > enddate)
-								enddate = (DateTime)enddateObject;
+							if(Convert.ToDateTime(enddateObject) > enddate)
+								enddate = Convert.ToDateTime(enddateObject);
 						}
 						else
 						{

@@ -540,20 +540,22 @@ namespace MineSimulator.Tests
             Assert.Equal("100", OutputScreensTests.Grid(run.Screen<Output_forms.OutputSequenceForm>(), "netFlexGridSections")[1, "CostPerMeter"]);
         }
 
-        // The sequence grid with a drift's row over its segment's (20 m done, no dates), as a drift of segments is shown, after
-        // the unit system is changed on the general settings screen: the drift's Done is its segments' sum, 66 ft (86 before:
-        // the drift's old total in metres was summed in with them).
+        // The sequence grid with a drift's row over its segment's (20 m done, started at the run's start), as a drift of
+        // segments is shown: the drift starts on its segment's day (before: the segment's date as shown could not be read, and
+        // the grid threw). After the unit system is changed on the general settings screen, the drift's Done is its segments'
+        // sum, 66 ft (86 before: the drift's old total in metres was summed in with them).
         [Fact]
         public void DriftsDoneAfterAUnitChangeIsItsSegmentsSum()
         {
             ModelDataHolder model = run.Model.ModelData;
-            SectionData segment = new SectionData(model.Settings) { ProductionLengthDone = 20, StatisticsSequence = new SequenceStatistic() };
+            SectionData segment = new SectionData(model.Settings) { ProductionLengthDone = 20, StartedTime = 0, StatisticsSequence = new SequenceStatistic() };
             segment.StatisticsSequence.Add(new SequenceObject());
             EntryInfo drift = new EntryInfo(Guid.Empty, Guid.NewGuid(), new SectionData(model.Settings));
             drift.Add(new EntryInfo(segment.ID, drift.BigID, segment));
             using (SequenceControlFrame frame = new SequenceControlFrame())
             {
                 frame.SetObjects2Print(model, new ObjectInfoList { drift }, true);
+                Assert.Equal(model.Results.Settings.SimStartDate.Date, OutputScreensTests.Grid(frame, "netFlexGridSections")[1, "Start date"]);
                 model.Settings.Unit = GeneralSettings.UnitEnum.Imperial;
                 model.TriggerAfterUnitChangedEvent();
                 try
