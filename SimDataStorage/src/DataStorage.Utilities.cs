@@ -738,7 +738,7 @@ namespace SimDataStorage
                 dbActivetran.Commit();
 
             }
-            if (conCentralDB.State == ConnectionState.Open)
+            if (conCentralDB != null && conCentralDB.State == ConnectionState.Open)
             {
                 conCentralDB.Close();
             }

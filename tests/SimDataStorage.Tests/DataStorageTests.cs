@@ -222,6 +222,16 @@ namespace SimDataStorage.Tests
             Assert.True(Storage.TestDatabaseConnection(Db.Settings, out error), error);
         }
 
+        [Fact]
+        public void UpdateFromAnUnreachableCentralDatabaseReportsIt()
+        {
+            DataStorage.DatabaseSettings central = Db.Settings;
+            central.Server = "no-such-host.invalid";
+            string error;
+            Assert.False(Storage.UpdateFromCentralDB(GlobalsDataEnum.Vehicles, central, 0, out error));
+            Assert.Contains("Could not connect to central database", error);
+        }
+
         IEnumerable<string> TablesWithSaveID()
         {
             List<string> tables = new List<string>();
