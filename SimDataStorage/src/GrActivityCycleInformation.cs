@@ -19,8 +19,8 @@ namespace SimDataStorage
 
         public double Burden;
         /// <summary>
-        /// Only read from version 0 streams and never written, so it is null after a version 1 load
-        /// and IsEqual then returns false.
+        /// Only read from version 0 streams and never written, so it is null after a version 1 load;
+        /// IsEqual counts two null lists as equal.
         /// </summary>
         public int[] TempAmountPerTurnInPercent;
 
@@ -89,10 +89,13 @@ namespace SimDataStorage
                 this.TotalProductionKilos == aci2.TotalProductionKilos &&
                 this.TotalProductionLength == aci2.TotalProductionLength &&
                 this.Burden == aci2.Burden &&
+                (this.TempAmountPerTurnInPercent == aci2.TempAmountPerTurnInPercent ||
                 this.TempAmountPerTurnInPercent != null &&
                 aci2.TempAmountPerTurnInPercent != null &&
-                this.TempAmountPerTurnInPercent.Length == aci2.TempAmountPerTurnInPercent.Length)
+                this.TempAmountPerTurnInPercent.Length == aci2.TempAmountPerTurnInPercent.Length))
             {
+                    if (this.TempAmountPerTurnInPercent == null)
+                        return true;
                     int i = 0;
                     for (; i<this.TempAmountPerTurnInPercent.Length && this.TempAmountPerTurnInPercent[i] == aci2.TempAmountPerTurnInPercent[i]; i++);
                     if( i < this.TempAmountPerTurnInPercent.Length )

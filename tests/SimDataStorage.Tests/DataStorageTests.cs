@@ -311,5 +311,13 @@ namespace SimDataStorage.Tests
             List<string> list = new List<string> { "a", "b" };
             Assert.Equal(list, (List<string>)Cloner.Deserialize(Cloner.Serialize(list)));
         }
+
+        [Fact]
+        public void CycleFiguresWithoutOldSharesEqualThemselves()
+        {
+            GrActivityCycleInformation aci = new GrActivityCycleInformation(null) { TotalProductionKilos = 1000 };
+            Assert.True(aci.IsEqual(aci));
+            Assert.True(aci.IsEqual(new GrActivityCycleInformation(null) { TotalProductionKilos = 1000 }));
+        }
     }
 }
