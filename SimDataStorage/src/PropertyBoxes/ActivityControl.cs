@@ -1475,9 +1475,9 @@ namespace SimDataStorage.PropertyBoxes
                 }
                 else
                 {
-                    // For types other than Drill, Bolter and Hoist, choosing a vehicle turns off
-                    // "activity decides time", so the vehicle decides the duration.
-                    if ((TheActivity.Type != ActivityTypeEnum.Bolter && TheActivity.Type != ActivityTypeEnum.Drill && TheActivity.Type != ActivityTypeEnum.Hoist))
+                    // For types other than Drill, Bolter and Hoist, the user choosing a vehicle turns off
+                    // "activity decides time", so the vehicle decides the duration. LoadData keeps the loaded flag.
+                    if (EnableEvents && (TheActivity.Type != ActivityTypeEnum.Bolter && TheActivity.Type != ActivityTypeEnum.Drill && TheActivity.Type != ActivityTypeEnum.Hoist))
                         checkBoxActivityDecidesTime.Checked = TheActivity.UseActivityTime = false;
                     EnableVehicleControls();
                 }
