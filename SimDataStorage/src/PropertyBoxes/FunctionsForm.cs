@@ -13,7 +13,7 @@ namespace SimDataStorage.PropertyBoxes {
         private List<ComboBox> ComboBoxes = new List<ComboBox>();
         /// <summary>
         /// Stays null until OK is pressed with changes; a new list is built rather than editing the
-        /// vehicle's own.
+        /// one passed in.
         /// </summary>
         public GraphicFunctionList Functions;
         private DirtyDelegate Callback;
@@ -23,11 +23,11 @@ namespace SimDataStorage.PropertyBoxes {
         /// </summary>
         private bool EnableDirtyFlag = true;
 
-        public FunctionsForm(GraphicMultiFunctionalVehicle veh, ActivityList activities, DirtyDelegate callback) {
+        public FunctionsForm(GraphicFunctionList functions, ActivityList activities, DirtyDelegate callback) {
             InitializeComponent();
             Callback = callback;
             Init();
-            LoadData(veh, activities);
+            LoadData(functions, activities);
         }
 
         public void Init() {
@@ -35,7 +35,7 @@ namespace SimDataStorage.PropertyBoxes {
             panelMain.BackColor = DataStorage.Instance.FrameBackgroundColor;
         }
 
-        private void LoadData(GraphicMultiFunctionalVehicle veh, ActivityList activities) {
+        private void LoadData(GraphicFunctionList functions, ActivityList activities) {
 
             EnableDirtyFlag = false;
             // Rows are stacked below the caption, each one text height plus 6 pixels lower than
@@ -94,10 +94,10 @@ namespace SimDataStorage.PropertyBoxes {
                 CheckBoxes.Add(cb);
                 ypos += textSize.Height + 6;
 
-                if (veh.Functions.CanPerformActivity(activities[i].Type, activities[i].ActivityTypeID)) {
+                if (functions.CanPerformActivity(activities[i].Type, activities[i].ActivityTypeID)) {
                     cb.Checked = true;
 
-                    SyvoLia.Baseclasses.FunctionInfo fct = veh.Functions.GetFunction(activities[i].Type, activities[i].ActivityTypeID);
+                    SyvoLia.Baseclasses.FunctionInfo fct = functions.GetFunction(activities[i].Type, activities[i].ActivityTypeID);
                     // count, not i, indexes the lists because skipped activities add no entry.
                     if (ComboBoxes[count] != null)
                         ComboBoxes[count].SelectedIndex = (int)fct.SubFunctions;

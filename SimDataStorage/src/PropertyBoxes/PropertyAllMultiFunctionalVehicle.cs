@@ -469,14 +469,13 @@ namespace SimDataStorage.PropertyBoxes
 				}			
 			}
 
-			FunctionsForm Functionss = new FunctionsForm(TheVehicle, actLT, DirtyCallback);
+			FunctionsForm Functionss = new FunctionsForm(this.Functions, actLT, DirtyCallback);
 			// The dialog result is applied only when it is confirmed and reports a change. The
 			// distribution list is built before the list is stored.
 			if(Functionss.ShowDialog() == DialogResult.OK && Functionss.Dirty)
 			{
 				Functionss.Functions.CreateDistributionList();
 				this.Functions = Functionss.Functions;
-				this.TheVehicle.Functions = this.Functions;
 				DirtyCallback();
 			}
 		}
