@@ -74,6 +74,8 @@ namespace SimDataStorage.PropertyBoxes
             labelTrammingCapacityPerWagon.Text = string.Format(DataStorageResource.Label_TrammingCapacityPerWagon_Text, DataStorage.Instance.Settings.SmallWeightString);
             labelAcc.Text = string.Format(DataStorageResource.Label_Acceleration_Text, DataStorage.Instance.Settings.AccelerationString);
             labelDeceleration.Text = string.Format(DataStorageResource.Label_Deceleration_Text, DataStorage.Instance.Settings.AccelerationString);
+            labelSpeedUp.Text = string.Format(DataStorageResource.Label_SpeedUp_Text, DataStorage.Instance.Settings.SpeedUnitString);
+            labelSpeedFlatAndDown.Text = string.Format(DataStorageResource.Label_SpeedFlatAndDown_Text, DataStorage.Instance.Settings.SpeedUnitString);
         }
 
         public void SaveData()
