@@ -993,6 +993,13 @@ namespace SyvoLia.Baseclasses
                         }
                     }
                 }
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.Message);
+            }
+            finally
+            {
                 // The next fill is not scheduled while the MTBF reports a breakdown. Failure
                 // reschedules it after repair.
                 if (mtbf == null || !mtbf.Broken)
@@ -1028,10 +1035,6 @@ namespace SyvoLia.Baseclasses
                     }
                 }
 
-            }
-            catch (Exception e)
-            {
-                Console.WriteLine(e.Message);
             }
 
         }
