@@ -492,10 +492,12 @@ namespace SyvoLia.Baseclasses
                 }
                 this.DoneOrPausedCallback(this.CurrentHolesOnCurrentSetup);
                 olPause.Wait(this);
-                // The vehicle moved to a new location, so the drilling affection is reloaded. If
-                // the new location has no matching profile entry, the old value is kept.
+                // The vehicle moved to a new location, so its activity and the drilling affection
+                // are reloaded. If the new location has no matching profile entry, the old
+                // affection is kept.
                 if (actl.ID != WorkInfo.WorkLocation.ID)
                 { //VI ÄR PÅ NY HÅLA
+                    actv = (AdvancedCableBoltActivity)WorkInfo.WorkLocation.CurrentActivityStatus.TheActivity;
                     actl = (AdvancedDevelopmentLocation)WorkInfo.WorkLocation;
                     //Get rock profile affection
                     rProf = Simulator.Instance.RockProfiles.FindProfile(actl.RockProfileID);
