@@ -145,8 +145,10 @@ namespace PelviNor
         /// <param name="element">The element to fill with a copy of this element.</param>
         /// <returns>The element after copying is completed.</returns>
         public override SceneElement CopyTo(SceneElement element) {
-            // Only the base class state is copied; load and capacity are not copied here.
             base.CopyTo(element);
+            LoadingObject copy = (LoadingObject)element;
+            copy.load = this.load;
+            copy.capacity = this.capacity;
             return element;
         }
 
@@ -157,7 +159,7 @@ namespace PelviNor
         /// <returns>A new object configured the same as this loading object.</returns>
         public override SceneElement InstanceOf() {
             // Which path runs depends on CopySaveLoad(); otherwise a fresh instance is made
-            // through the protected constructor, with load 0 and capacity 100.
+            // through the protected constructor and given this load and capacity by CopyTo.
             if (this.CopySaveLoad()) {
                 return base.InstanceOf();
             } else {

@@ -343,5 +343,15 @@ namespace PelviNor.Tests
 			new DevHandler(scene).SetStartpoint(true, false);
 			Assert.Same(a, drive.GetStartpoint());
 		}
+
+		[Fact]
+		public void LoadingObjectCopiedKeepsItsLoad()
+		{
+			LoadingObject bin = new LoadingObject(null, "bin");
+			bin.SetGraph(new GraphList { new Vertex(0, 0, 0) });
+			bin.Add(30);
+			LoadingObject copy = (LoadingObject)bin.CopyTo(new LoadingObject(null, "copy"));
+			Assert.Equal(30, copy.GetLoad());
+		}
 	}
 }
