@@ -966,7 +966,10 @@ namespace PelviNor
 										{
 											Graph opposite;
 											opposite = tempEdge.Opposite(movementVertex);
-											opposite.Section.AddGraphElement(tempEdge);
+											if (opposite.Section != null)
+											{
+												opposite.Section.AddGraphElement(tempEdge);
+											}
 										}
 										else
 										{

@@ -353,5 +353,20 @@ namespace PelviNor.Tests
 			LoadingObject copy = (LoadingObject)bin.CopyTo(new LoadingObject(null, "copy"));
 			Assert.Equal(30, copy.GetLoad());
 		}
+
+		// A vertex left with only two hidden joins, to vertices of no section, as Attach makes them.
+		[Fact]
+		public void CleaningAVertexWithOnlyHiddenJoinsReportsItsRepairs()
+		{
+			SceneGraph scene = new SceneGraph();
+			Vertex p = new Vertex(0, 0, 0), q = new Vertex(10, 0, 0), r = new Vertex(0, 10, 0);
+			Edge pq = Connect(p, q), pr = Connect(p, r);
+			pq.SetVisible(false);
+			pr.SetVisible(false);
+			scene.AddGraph(new Graph[] { p, q, r, pq, pr });
+			int repairs = new CommandHandler(scene).ValidateConnections(new System.Collections.Generic.List<Vertex> { p, q, r });
+			Assert.True(repairs > 0);
+			Assert.Empty(scene.GetGraph());
+		}
 	}
 }
