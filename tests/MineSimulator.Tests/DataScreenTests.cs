@@ -225,5 +225,24 @@ namespace MineSimulator.Tests
                 ModelDataHolder.DefinedVehicles = defined;
             }
         }
+
+        // A disturbance time whose start cell holds text that is no time: the screen refuses to verify, and does so again
+        // at the next verify (the first refusal cleared its edit mark, so the second passed and saved the half-read time).
+        [Fact]
+        public void DisturbancesScreenKeepsRefusingAnUnreadableStart()
+        {
+            LightVehicleDisturbanceForm screen = new LightVehicleDisturbanceForm(NewModel().ModelData, ModelDataHolder.DefinedLightVehicleDisturbances, list => { });
+            using (Host(screen))
+            {
+                ClickNew(screen, "Ramp traffic");
+                Find<Button>(screen, "buttonAddNewTime").PerformClick();
+                C1FlexGrid times = Find<C1FlexGrid>(screen, "netFlexGridDisturbanceData");
+                times[1, "Frequency"] = 600;
+                times[1, 0] = "soon";
+                string error;
+                Assert.False(screen.Verify(out error));
+                Assert.False(screen.Verify(out error));
+            }
+        }
     }
 }

@@ -331,8 +331,9 @@ namespace MineSimulator.Forms
 				}
 
 				// The form stays dirty after the grid is copied into the configuration, because
-				// the list still has to reach the model through SaveData.
-				CurrentConfigurationDirty	= false;
+				// the list still has to reach the model through SaveData. A time that could not be
+				// read keeps the configuration dirty, so the grid is read again on the next try.
+				CurrentConfigurationDirty	= error != "";
 				dirty						= true;
 			}
 
