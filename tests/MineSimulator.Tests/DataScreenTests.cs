@@ -244,5 +244,24 @@ namespace MineSimulator.Tests
                 Assert.False(screen.Verify(out error));
             }
         }
+
+        // A drift added to the layout while the material costs screen is open gets a column, and loses it when removed
+        // (the screen never heard of the layout's drifts after it opened).
+        [Fact]
+        public void MaterialCostsScreenFollowsTheLayoutsDrifts()
+        {
+            ModelDataHolder model = NewModel().ModelData;
+            MaterialCostForm screen = new MaterialCostForm(model);
+            using (Host(screen))
+            {
+                C1FlexGrid grid = Find<C1FlexGrid>(screen, "netFlexGridCosts");
+                int columns = grid.Cols.Count;
+                SectionData drift = Drifts.Add(model.Layout, new Vertex(0, 0, 0), new Vertex(100, 0, 0));
+                Assert.Equal(columns + 1, grid.Cols.Count);
+                Assert.Same(drift, grid.Cols[columns].UserData);
+                model.Layout.RemoveSection(drift);
+                Assert.Equal(columns, grid.Cols.Count);
+            }
+        }
     }
 }

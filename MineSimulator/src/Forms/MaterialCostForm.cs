@@ -145,6 +145,12 @@ namespace MineSimulator.Forms
 				DataStorage_MaterialListChangedEvent;
 			ModelData.AfterUnitSystemChangedEvent += GlobalSettings_AfterUnitSystemChangedEvent;
 			ModelData.CurrencyChangedEvent += GlobalSettings_CurrencyChangedEvent;
+			if (ModelData.Layout != null)
+			{
+				ModelData.Layout.sectionAdded += Layout_sectionAdded;
+				ModelData.Layout.sectionRemoved += Layout_sectionRemoved;
+				ModelData.Layout.sectionModified += layout_sectionModified;
+			}
 		}
 
 		private void UnSubscribeEvents()
@@ -153,6 +159,12 @@ namespace MineSimulator.Forms
 				DataStorage_MaterialListChangedEvent;
 			ModelData.AfterUnitSystemChangedEvent -= GlobalSettings_AfterUnitSystemChangedEvent;
 			ModelData.CurrencyChangedEvent -= GlobalSettings_CurrencyChangedEvent;
+			if (ModelData.Layout != null)
+			{
+				ModelData.Layout.sectionAdded -= Layout_sectionAdded;
+				ModelData.Layout.sectionRemoved -= Layout_sectionRemoved;
+				ModelData.Layout.sectionModified -= layout_sectionModified;
+			}
 		}
 
 
