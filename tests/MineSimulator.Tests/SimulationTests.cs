@@ -781,5 +781,26 @@ namespace MineSimulator.Tests
             HauledOre(model);
             Assert.True(Result(model, "chute").StatisticTotalHauledKilos[0, (int)RockTypeEnum.Waste] > 0);
         }
+
+        // The loading point's rock of the backfill type: the production screen's area of it, which produced no ore and no
+        // waste and so has no column, is left out of the chart and the Total row is built (the chart's look-up of the area's
+        // column threw KeyNotFoundException and the screen stopped before its Total row).
+        [Fact]
+        public void ProductionScreenTotalsARunOfBackfillOnly()
+        {
+            ModelDataHolder model = HaulingModel().ModelData;
+            ProductionLocationData load = model.Layout.Locations.OfType<ProductionLocationData>().Single();
+            ModelDataHolder.DefinedRockProperties.FindProfile(load.RockToProduceGUID).Rocktype = RockTypeEnum.BackFill;
+            HauledOre(model);
+            OutputProductionStatisticsForm production = new OutputProductionStatisticsForm(model);
+            using (Form host = new Form())
+            {
+                host.Controls.Add(production);
+                host.Show();
+                production.LoadData(model);
+                C1.Win.C1FlexGrid.C1FlexGrid grid = (C1.Win.C1FlexGrid.C1FlexGrid)production.Controls.Find("netFlexGridPeriodicStatistics", true)[0];
+                Assert.Equal("Total", grid.Rows[grid.Rows.Count - 1].Caption);
+            }
+        }
     }
 }

@@ -911,14 +911,16 @@ namespace MineSimulator.Forms
                             for( col = 0; col < periodicStatistic[i].AmountPerArea.Count; col++ )
                             {
                                 // The production chart sums only the checked area columns, so it
-                                // can differ from the total column in the grid.
-                                if( productionAreasToAdd[periodicStatistic[i].AmountPerArea[col].Area] )
+                                // can differ from the total column in the grid. An area without a
+                                // column yet (no amount, or a period not printed yet) counts as
+                                // checked, as its new column will be.
+                                if( !productionAreasToAdd.ContainsKey(periodicStatistic[i].AmountPerArea[col].Area) || productionAreasToAdd[periodicStatistic[i].AmountPerArea[col].Area] )
                                     resultsMainY[i] += this.ModelData.Results.Settings.Convert2TonneFromKilos(periodicStatistic[i].AmountPerArea[col].Val);
                             }
 
                             for( col = 0; col < periodicStatistic[i].AverageHeadings.Count; col++ )
                             {
-                                if( averageAreasToAdd[periodicStatistic[i].AverageHeadings[col].Area] )
+                                if( !averageAreasToAdd.ContainsKey(periodicStatistic[i].AverageHeadings[col].Area) || averageAreasToAdd[periodicStatistic[i].AverageHeadings[col].Area] )
                                     resultsSecondY[i] += periodicStatistic[i].AverageHeadings[col].Val;
                             }
                         }
