@@ -784,5 +784,40 @@ namespace MineSimulator.Tests
                     yield return d;
             }
         }
+
+        // A minerals grid of Zn and Pb whose Zn row is removed (Yes), nothing else edited: saving gives Pb (the save read the
+        // rows only after a cell edit, so it gave none and the location lost all its minerals).
+        [Fact]
+        public void MineralRowRemovedWithoutAnEditLeavesTheOtherSaved()
+        {
+            MineralInfo zinc = new MineralInfo(-1) { Name = "Zn", MeasurementType = MineralInfo.MeasurementTypeEnum.Percent };
+            MineralInfo lead = new MineralInfo(-1) { Name = "Pb", MeasurementType = MineralInfo.MeasurementTypeEnum.Percent };
+            ModelDataHolder.DefinedMinerals.Add(zinc);
+            ModelDataHolder.DefinedMinerals.Add(lead);
+            try
+            {
+                MineralsControl minerals = new MineralsControl();
+                minerals.LoadData(model.Settings, new MineralAmountList { new MineralAmount(zinc.GUID, 2), new MineralAmount(lead.GUID, 3) }, false);
+                C1FlexGrid grid = (C1FlexGrid)minerals.Controls.Find("netFlexGridMinerals", true)[0];
+                Button first = grid.Controls.OfType<Button>().Single(b => ((Point)b.Tag).Y == grid.Rows.Fixed);
+                System.Type messageBox = typeof(MessageBox).GetNestedType("MessageBoxForm", System.Reflection.BindingFlags.NonPublic);
+                using (Timer yes = new Timer { Interval = 100 })
+                {
+                    yes.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(messageBox.IsInstanceOfType).ToList()
+                        .ForEach(f => f.Controls.OfType<Button>().Single(b => b.Text == "Yes").PerformClick());
+                    yes.Start();
+                    MainWindow.Call(minerals, "cellButton_Click", first, EventArgs.Empty);
+                }
+                string error;
+                MineralAmountList saved = minerals.SaveData(out error);
+                Assert.NotNull(saved);
+                Assert.Equal(lead.GUID, Assert.Single(saved).MineralID);
+            }
+            finally
+            {
+                ModelDataHolder.DefinedMinerals.Remove(zinc);
+                ModelDataHolder.DefinedMinerals.Remove(lead);
+            }
+        }
     }
 }

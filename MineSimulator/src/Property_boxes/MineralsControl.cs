@@ -83,7 +83,8 @@ namespace MineSimulator.Property_boxes
         }
         /// <summary>
         /// Returns null both on failure, with error set, and when no rows were saved. Rows are read
-        /// only when the grid Tag is set, which ControlValueChanged does after a cell edit.
+        /// only when the grid Tag is set, which ControlValueChanged does after a cell edit and a
+        /// removed row does too.
         /// Otherwise the result is null.
         /// </summary>
         public MineralAmountList SaveData(out string error)
@@ -403,6 +404,7 @@ namespace MineSimulator.Property_boxes
                         ((RowInfo)netFlexGridMinerals.Rows[i].UserData).RemoveButton.Location = new Point(rect.Left, rect.Top);
                     }
                 }
+                netFlexGridMinerals.Tag = 1;
                 Dirty = true;
             }
         }
