@@ -819,5 +819,26 @@ namespace MineSimulator.Tests
                 ModelDataHolder.DefinedMinerals.Remove(lead);
             }
         }
+
+        // Two production main locations, the first with backfill on, the second without; VCR checked on their box and saved:
+        // both take VCR and each keeps its own backfill (the second took the first's backfill too).
+        [Fact]
+        public void VcrCheckedKeepsEachMainsBackfill()
+        {
+            MasterLocationData[] mains = { new MasterLocationData { Name = "m1", LocationSpecificType = LocationEnum.Master, ActiveProductionModules = (int)ProductionTypeEnum.Backfill },
+                new MasterLocationData { Name = "m2", LocationSpecificType = LocationEnum.Master } };
+            foreach (LocationData location in mains)
+            {
+                Vertex at = new Vertex(100 * model.Layout.Locations.Count, 0, 0);
+                model.Layout.AddGraph(new[] { at });
+                location.GetSpace().SetPosition(at);
+                model.Layout.AddObject(location);
+            }
+            VCRGeneral page = new VCRGeneral(mains.ToList<LocationData>(), model);
+            ((CheckBox)page.Controls.Find("checkBoxVCR", true)[0]).Checked = true;
+            string error;
+            Assert.True(page.SaveData(out error), error);
+            Assert.Equal(new[] { (int)ProductionTypeEnum.VCR | (int)ProductionTypeEnum.Backfill, (int)ProductionTypeEnum.VCR }, mains.Select(m => m.ActiveProductionModules));
+        }
     }
 }

@@ -143,11 +143,18 @@ namespace MineSimulator.Property_boxes
                     }
 
 
-                    // When either checkbox has been changed, the flags are rebuilt from both
-                    // checkboxes below. Any other bit in ActiveProductionModules is cleared.
+                    // When a checkbox has been changed, its flag is rebuilt from it below. The
+                    // other bits in ActiveProductionModules keep each location's own value.
                     if (vcr)
                     {
-                        loc.ActiveProductionModules = 0;
+                        if (this.checkBoxVCR.Tag != null)
+                        {
+                            loc.ActiveProductionModules = (loc.ActiveProductionModules & ~(int)ProductionTypeEnum.VCR);
+                        }
+                        if (this.checkBoxBackfill.Tag != null)
+                        {
+                            loc.ActiveProductionModules = (loc.ActiveProductionModules & ~(int)ProductionTypeEnum.Backfill);
+                        }
                     }
 
                     if (this.textBoxMineArea.Tag != null)
@@ -167,11 +174,11 @@ namespace MineSimulator.Property_boxes
 
                     if (vcr)
                     {
-                        if (this.checkBoxVCR.Checked)
+                        if (this.checkBoxVCR.Tag != null && this.checkBoxVCR.Checked)
                         {
                             loc.ActiveProductionModules = (loc.ActiveProductionModules | (int)ProductionTypeEnum.VCR);
                         }
-                        if (this.checkBoxBackfill.Checked)
+                        if (this.checkBoxBackfill.Tag != null && this.checkBoxBackfill.Checked)
                         {
                             loc.ActiveProductionModules = (loc.ActiveProductionModules | (int)ProductionTypeEnum.Backfill);
                         }
