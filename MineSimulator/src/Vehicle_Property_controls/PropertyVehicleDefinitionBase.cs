@@ -119,7 +119,10 @@ namespace MineSimulator.Vehicle_Property_controls
             loadComplete = true;
             Init();          
 
-            PrintData();
+            // Without a vehicle (the designer's constructor) there is nothing to print, and the
+            // vehicle types' PrintData would read the missing vehicle.
+            if (TheVehicle != null)
+                PrintData();
 
             // Set only after PrintData, so filling the boxes from the vehicle neither marks the
             // panel dirty nor reports a rename.
