@@ -582,7 +582,7 @@ namespace SimDataStorage
             if (!Initialized)
             {
                 error += "DataStorage not initialized. Initialize datastorage first, and try again!";
-                ok = false;
+                return false;
             }
 
             DbConnection conCentralDB = null;

@@ -232,6 +232,25 @@ namespace SimDataStorage.Tests
             Assert.Contains("Could not connect to central database", error);
         }
 
+        // Before the storage is initialized, an update from a central database refuses and merges no vehicle.
+        [Fact]
+        public void UpdateFromACentralDatabaseBeforeInitializationChangesNothing()
+        {
+            MineVehicle truck = DataStorage.CreateVehicle(MineVehicle.VehicleTypeEnum.Truck, "Central truck", Guid.NewGuid());
+            truck.VehicleCategory = 1;
+            truck.ModifiedNotSaved = true;
+            ModelDataHolder.DefinedVehicles.Add(truck);
+            string error;
+            Assert.True(Storage.SaveGlobal(GlobalsDataEnum.Vehicles, out error, null), error);
+            ModelDataHolder.DefinedVehicles.Remove(truck);
+            int before = ModelDataHolder.DefinedVehicles.Count;
+
+            Storage.UnloadDatabase();
+            Assert.False(Storage.UpdateFromCentralDB(GlobalsDataEnum.Vehicles, Db.Settings, 0, out error));
+            Assert.Contains("not initialized", error);
+            Assert.Equal(before, ModelDataHolder.DefinedVehicles.Count);
+        }
+
         IEnumerable<string> TablesWithSaveID()
         {
             List<string> tables = new List<string>();
