@@ -405,10 +405,11 @@ namespace SimDataStorage
                 // the first caller opens the connection, and only the last close shuts it.
                 lock (dbLock)
                 {
-                    // The count is raised before Open runs, so an Open that throws still leaves
-                    // the count raised.
-                    if (ConnectionCount++ == 0)
+                    // The count is raised only once Open has run, so an Open that throws leaves
+                    // the count as it was and the next caller opens again.
+                    if (ConnectionCount == 0)
                        dc.Open();
+                    ConnectionCount++;
                 }
             }
             catch (Exception ex)

@@ -251,6 +251,20 @@ namespace SimDataStorage.Tests
             Assert.Equal(before, ModelDataHolder.DefinedVehicles.Count);
         }
 
+        // A first open that fails leaves the storage able to open its connection for the next job.
+        [Fact]
+        public void AFailedOpenLeavesTheConnectionUsable()
+        {
+            System.Reflection.MethodInfo open = typeof(DataStorage).GetMethod("OpenDatabaseConnection",
+                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            MySql.Data.MySqlClient.MySqlConnection refused = new MySql.Data.MySqlClient.MySqlConnection(
+                string.Format("Server={0};Port=1;Uid={1};Pwd={2}", ScratchDatabase.Server, ScratchDatabase.User, ScratchDatabase.Password));
+            Assert.False((bool)open.Invoke(Storage, new object[] { refused }));
+
+            Guid sectionID;
+            Save(NewModel(out sectionID), "After a failed open");
+        }
+
         IEnumerable<string> TablesWithSaveID()
         {
             List<string> tables = new List<string>();
