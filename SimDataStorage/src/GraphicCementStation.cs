@@ -217,6 +217,11 @@ namespace SimDataStorage {
                                                      out bool error) {
             error = false;
             base.LoadFromDatabase(dc, dataSet, dataRow, saveID, parentID, out error);
+            // The MTTR is kept in the object row's MeanTimeToRepair column; a row saved without it
+            // holds 0 there, and the station keeps the one-hour default.
+            if (MeanTimeToRepair > 0) {
+                mttr = MeanTimeToRepair;
+            }
             if (dataRow != null) {
                 int id = Convert.ToInt32(dataRow["ID"]);
                 if (dataSet.Tables.Contains(DBTables.CementStationTable)) {
@@ -261,6 +266,9 @@ namespace SimDataStorage {
                                                   int parentID,
                                                   bool saveOutput) {
             // The base save returns the object ID. The station row links to it through ObjectID.
+            // The MTTR goes in the object row's MeanTimeToRepair column, as other locations keep
+            // theirs.
+            MeanTimeToRepair = mttr;
             int returnValue = base.SaveToDatabase(dc, dataSet, dgRow, saveID, parentID, saveOutput);
 
             try {
