@@ -536,15 +536,15 @@ namespace SimDataStorage
 		public int SaveToDatabase(DbConnection dc, DataSet dataSet, DataRow dataRow, int saveID, int parentID, bool saveOutput)
 		{
             int i, id = 0;
+            DataRow addedRow = null;
             try
             {
                 
                 dataRow = dataSet.Tables[DBTables.ActivitiesTable].NewRow();
                 dataSet.Tables[DBTables.ActivitiesTable].Rows.Add(dataRow);
+                addedRow = dataRow;
                 // The ID is read after the row is added to the table, so the table supplies the
                 // value; it becomes the ActivityID for all child rows below and the return value.
-                // If anything throws, the method still returns the id reached so far, or 0 if it
-                // failed before the row was added.
                 id = Convert.ToInt32(dataRow["ID"]);
                 dataRow["CycleID"] = parentID;
 
@@ -635,7 +635,14 @@ namespace SimDataStorage
             }
             catch (Exception ex)
             {
+                // As in ActivityList, the partially filled activity row and its dependent rows are
+                // removed, and the exception is passed on to the caller.
+                if (addedRow != null && addedRow.RowState != DataRowState.Detached)
+                {
+                    addedRow.Delete();
+                }
                 Console.WriteLine(ex.Message);
+                throw;
             }
             return id;
 		}

@@ -352,5 +352,20 @@ namespace SimDataStorage.Tests
             Assert.True(aci.IsEqual(aci));
             Assert.True(aci.IsEqual(new GrActivityCycleInformation(null) { TotalProductionKilos = 1000 }));
         }
+
+        // An activity whose rows cannot be filled reports the failed save and leaves no row behind.
+        [Fact]
+        public void AFailedActivitySaveIsReportedAndLeavesNoRow()
+        {
+            System.Data.DataSet dataSet = new System.Data.DataSet();
+            System.Data.DataTable activities = dataSet.Tables.Add("Activities");
+            System.Data.DataColumn id = activities.Columns.Add("ID", typeof(int));
+            id.AutoIncrement = true;
+            id.AutoIncrementSeed = -1;
+            id.AutoIncrementStep = -1;
+            activities.Columns.Add("CycleID", typeof(int));
+            Assert.ThrowsAny<Exception>(() => new GraphicActivity().SaveToDatabase(null, dataSet, null, -1, -1, false));
+            Assert.Equal(0, activities.Rows.Count);
+        }
     }
 }
