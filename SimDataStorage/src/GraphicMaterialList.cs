@@ -254,27 +254,28 @@ namespace SimDataStorage
         {
             // Writes the version, then the count, then each element. Deserialize reads them back
             // in this order.
-            writer.WriteOptimized((short)1);         // Version
+            writer.WriteOptimized((short)2);         // Version
             writer.WriteOptimized(this.Count);       // Elements
             for (int i = 0; i < this.Count; i++)
             {
+                writer.Write(this[i] is GraphicDrillMaterialInfo);
                 this[i].SerializeOwnedData(writer, context);
             }
         }
 
         private void Deserialize(SerializationReader reader, object context)
         {
-            // The version is read only to advance the reader. A format change needs a check here.
-            reader.ReadOptimizedInt16();                                                // Version
+            // Version 2 writes before each element whether it is a drill material.
+            short version = reader.ReadOptimizedInt16();                                // Version
             int cnt = reader.ReadOptimizedInt32();                                      // Elements
 
             GraphicMaterialInfo gmi = null;
             // Items are appended to whatever the list already holds. Each item is rebuilt as a
-            // plain GraphicMaterialInfo, so a derived type such as GraphicDrillMaterialInfo does
-            // not come back as itself on this path.
+            // GraphicDrillMaterialInfo when so marked, else as a plain GraphicMaterialInfo; a
+            // version 1 stream has no marks, so its drill items come back plain.
             for (int i = 0; i < cnt; i++)
             {
-                gmi = new GraphicMaterialInfo();
+                gmi = (version >= 2 && reader.ReadBoolean()) ? new GraphicDrillMaterialInfo() : new GraphicMaterialInfo();
                 gmi.DeserializeOwnedData(reader, context);
                 this.Add(gmi);
             }
@@ -681,6 +682,13 @@ namespace SimDataStorage
     public class GraphicDrillMaterialInfo : GraphicMaterialInfo, ISerializable 
     {
 		#region Constuctors
+		/// <summary>
+		/// Default constructor creating an empty drill material, used when deserializing.
+		/// </summary>
+		internal GraphicDrillMaterialInfo()
+		{
+		}
+
 		public GraphicDrillMaterialInfo(int id, Guid guid, MaterialType type) : base(id, guid, type)
         {
             // Replaces the MaterialInfo made by the base constructor, because the drill properties

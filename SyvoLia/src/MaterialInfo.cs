@@ -219,6 +219,11 @@ namespace SyvoLia.Baseclasses
 		//stores the last grinding interval information for calculations
 		private double LastGrindingInterval= 0;
 
+		// Used when the material is recreated from owned data.
+		private MaterialDrillInfo()
+		{
+		}
+
 		public MaterialDrillInfo(int id, MaterialInfo.MaterialType type) : base(id, type)
 		{
 		}
@@ -248,6 +253,23 @@ namespace SyvoLia.Baseclasses
 			info.AddValue("mdiLifeLengthDRM", lifeLengthDRM);
 			info.AddValue("mdiDiameter", diameter);
 			info.AddValue("mdiGrinding", grindingInterval);
+		}
+
+		// The drill values follow the base's owned data, as GetObjectData adds them after the base keys.
+		public override void SerializeOwnedData(SerializationWriter writer, object context)
+		{
+			base.SerializeOwnedData(writer, context);
+			writer.Write(lifeLengthDRM);
+			writer.Write(diameter);
+			writer.Write(grindingInterval);
+		}
+
+		public override void DeserializeOwnedData(SerializationReader reader, object context)
+		{
+			base.DeserializeOwnedData(reader, context);
+			lifeLengthDRM = reader.ReadInt32();
+			diameter = reader.ReadInt32();
+			grindingInterval = reader.ReadInt32();
 		}
 
 		/// <summary>

@@ -367,5 +367,20 @@ namespace SimDataStorage.Tests
             Assert.ThrowsAny<Exception>(() => new GraphicActivity().SaveToDatabase(null, dataSet, null, -1, -1, false));
             Assert.Equal(0, activities.Rows.Count);
         }
+
+        // A material list written and read as owned data gives its drill materials back as drill materials.
+        [Fact]
+        public void DrillMaterialsInAMaterialListComeBackAsDrillMaterials()
+        {
+            GraphicMaterialList list = new GraphicMaterialList();
+            list.Add(new GraphicDrillMaterialInfo(0, Guid.NewGuid(), GraphicMaterialInfo.MaterialType.Bit) { Diameter = 45 });
+            list.Add(new GraphicMaterialInfo(0, Guid.NewGuid(), GraphicMaterialInfo.MaterialType.Bolt));
+            Framework.Serialization.SerializationWriter writer = new Framework.Serialization.SerializationWriter();
+            list.SerializeOwnedData(writer, null);
+            GraphicMaterialList read = new GraphicMaterialList();
+            read.DeserializeOwnedData(new Framework.Serialization.SerializationReader(writer.ToArray()), null);
+            Assert.Equal(45, Assert.IsType<GraphicDrillMaterialInfo>(read[0]).Diameter);
+            Assert.IsType<GraphicMaterialInfo>(read[1]);
+        }
     }
 }
