@@ -644,6 +644,8 @@ namespace SimDataStorage.PropertyBoxes
       #region Event handlers
       private void netFlexGridPeriods_AfterRowColChange(object sender, C1.Win.C1FlexGrid.RangeEventArgs e)
       {
+         // Delete is allowed only while a period row, not the header, is selected.
+         buttonDeletePeriod.Enabled = netFlexGridPeriods.Row >= netFlexGridPeriods.Rows.Fixed;
          if(netFlexGridPeriods.Row >= netFlexGridPeriods.Rows.Fixed)
          {
             TimeSchedulePeriod period = (TimeSchedulePeriod)netFlexGridPeriods.Rows[netFlexGridPeriods.Row].UserData;
@@ -808,6 +810,8 @@ namespace SimDataStorage.PropertyBoxes
             // swallowed.
             int index = netFlexGridPeriods.Row - 1;           
             Schedule.RemoveAt(index);
+            PrintPeriods(Schedule.GetAllPeriods());
+            Dirty = true;
          }
          catch
          {;}
