@@ -291,8 +291,8 @@ namespace SimCore
                 rs = m_Waiting4Resource[i];
                 if (rs.p == p)
                 {
-                    // A waiting process has not started its hold, so it gets no new time here.
-                    rs.TimeUntilActive = 0;
+                    // A waiting process has not started its hold, so it holds the new time once admitted.
+                    rs.TimeUntilActive = newTime;
                     return;
                 }
             }

@@ -274,8 +274,8 @@ namespace SimCore
 				rs = this.waiting4Resource[i];
 				if (rs.p == p)
 				{
-					// A queued process keeps its place in the queue, and its hold time is cleared.
-					rs.TimeUntilActive = 0;
+					// A queued process keeps its place in the queue and holds the new time once admitted.
+					rs.TimeUntilActive = newTime;
 					return;
 				}
 			}

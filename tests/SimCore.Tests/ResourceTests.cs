@@ -95,5 +95,30 @@ namespace SimCore.Tests
             Assert.Equal(new[] { "b@7", "a@10" }, RaiseWhileFull(res.Use, () => res.Capacity = 2));
             Assert.Equal(new[] { "b@7", "a@10" }, RaiseWhileFull(cres.Use, () => cres.Capacity = 2));
         }
+
+        /// <summary>
+        /// a uses the resource for 10 from time 0, b waits for 5; at 2 b's time is set to 8.
+        /// </summary>
+        private static string[] NewTimeWhileQueued(Action<CProcess, double> use, Action<CProcess, double> setNewTime)
+        {
+            return SimulationRun.Execute(r =>
+            {
+                new Step(p => { use(p, 10); r.Record("a"); }).Activate();
+                Step b = new Step(p => { use(p, 5); r.Record("b"); });
+                b.Activate();
+                r.Hold(2);
+                setNewTime(b, 8);
+                r.Hold(100);
+            }).Log.ToArray();
+        }
+
+        [Fact]
+        public void ANewTimeForAQueuedProcessIsHeldOnceAdmitted()
+        {
+            Resource res = new Resource(1);
+            CResource cres = new CResource();
+            Assert.Equal(new[] { "a@10", "b@18" }, NewTimeWhileQueued(res.Use, res.SetNewTime));
+            Assert.Equal(new[] { "a@10", "b@18" }, NewTimeWhileQueued(cres.Use, cres.SetNewTime));
+        }
     }
 }
