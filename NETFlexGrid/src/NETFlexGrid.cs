@@ -628,9 +628,9 @@ namespace NETFlexGrid
             if ((e.GridChangedType == GridChangedTypeEnum.RowsAdded) || (e.GridChangedType == GridChangedTypeEnum.RowsRemoved) ||
                 (e.GridChangedType == GridChangedTypeEnum.ColumnsAdded) || (e.GridChangedType == GridChangedTypeEnum.ColumnsRemoved))
             {
-                // With no columns there is no last column to measure, so sizing is skipped and the
-                // position resets to zero.
-                if (Cols.Count > 0)
+                // With no rows or no columns there is no last row or column to measure, so sizing is
+                // skipped and the position resets to zero.
+                if (Cols.Count > 0 && Rows.Count > 0)
                 {
                     // Resize first, so the scroll info read next reflects the new size.
                     OnRowColChanged();

@@ -119,5 +119,14 @@ namespace NETFlexGrid.Tests
             grid.Cols.Add();
             Assert.Equal(60, grid.VscrollPos);
         }
+
+        [Fact]
+        public void RemovingAllRowsOfAGridWithoutFixedRowsLeavesItUsable()
+        {
+            TestGrid grid = new TestGrid(3, 3);
+            grid.Rows.Fixed = 0;
+            grid.Rows.Count = 0;
+            Assert.Equal(0, grid.VscrollPos);
+        }
     }
 }
