@@ -111,5 +111,21 @@ namespace SimStat.Tests
 			Assert.Throws<System.Runtime.Serialization.SerializationException>(() => new ControlPanel().LoadFromFile(file));
 			File.Delete(file);
 		}
+
+		// A study loaded from a file can be saved again, as the loading keeps the model.
+		[Fact]
+		public void StudyLoadedFromAFileSavesAgain()
+		{
+			Form form;
+			ControlPanel panel = Open(new ModelDataHolder(), out form);
+			Study(panel, 1, 2);
+			panel.SimID = 7;
+			MemoryStream saved = new MemoryStream();
+			Assert.True(panel.SaveToStream(saved, 0));
+			saved.Position = 0;
+			Assert.Equal(0, panel.LoadFromStream("study.smf", saved));
+			Assert.True(panel.SaveToStream(new MemoryStream(), 1));
+			form.Close();
+		}
 	}
 }

@@ -428,7 +428,7 @@ namespace SimStat
 			{
 				result = -2;
 			};
-			LoadData(null);
+			LoadData(ModelData);
 			return result;
 		}
 		public int LoadFromFile(string name)
