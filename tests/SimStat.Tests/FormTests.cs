@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Linq;
 using System.Windows.Forms;
 using SimBasics;
 using SimStat;
@@ -87,6 +88,30 @@ namespace SimStat.Tests
 			Assert.Equal(DialogResult.None, form.DialogResult);
 			Assert.True(output.sign);
 			Assert.Equal(1.0, output.weight);
+		}
+
+		// A range past the input's limit is refused; cancelling then leaves the input's values as they were.
+		[Fact]
+		public void RefusedRangeLeavesTheInputsValuesWhenCancelled()
+		{
+			InDataItem input = new InDataItem();
+			input.InfoType = InfoEnum.BasicInt;
+			input.Type = true;
+			input.UseMax = true;
+			input.MaxLimit = 10;
+			input.list.AddRange(new[] { 2, 4, 6 });
+			SetInForm form = new SetInForm(input);
+			form.Show();
+			Application.DoEvents();
+			Field<TextBox>(form, "textLast").Text = "20";
+			using (Timer closer = new Timer { Interval = 50 })
+			{
+				closer.Tick += (s, e) => { foreach (Form box in Application.OpenForms.OfType<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList()) box.Close(); };
+				closer.Start();
+				Field<Button>(form, "bnOK").PerformClick();
+			}
+			Field<Button>(form, "bnCancel").PerformClick();
+			Assert.Equal(new ArrayList { 2, 4, 6 }, input.list);
 		}
 	}
 }

@@ -216,22 +216,22 @@ namespace SimStat
 
             if (n < 0) return true;
 
-            ArrayList arr;
+            ArrayList arr = new ArrayList();
+            ArrayList dest;
             if (!Param.IsArray())
             {
                 if(Param.InfoType == InfoEnum.CombiArray)
-                    arr = (ArrayList)Param.list[0];
+                    dest = (ArrayList)Param.list[0];
                 else
-                    arr = Param.list;
+                    dest = Param.list;
             }
             else
             {
-                arr = tempArray[n];
+                dest = tempArray[n];
             }
             
-            // The list is emptied before validation. On a false return a range item is left empty,
-            // while a typed list already holds all its values.
-            arr.Clear();
+            // The values are gathered in a new list and replace the stored ones only after
+            // validation, so on a false return the stored list is left as it was.
             if (rbnRange.Checked)
             {
                 if (Param.IsInt())
@@ -380,6 +380,8 @@ namespace SimStat
                 }
 			}
 
+			dest.Clear();
+			dest.AddRange(arr);
 			return true;
 		}
 
