@@ -127,5 +127,24 @@ namespace SimStat.Tests
 			Assert.True(panel.SaveToStream(new MemoryStream(), 1));
 			form.Close();
 		}
+
+		// Each new step adds one step node and one step of inputs.
+		[Fact]
+		public void NewStepAddsOneStepToTheTreeAndTheStudy()
+		{
+			Form form;
+			ControlPanel panel = Open(new ModelDataHolder(), out form);
+			SimStatConfiguration config = new SimStatConfiguration { Name = "steps", AutoCombine = false, Steps = new List<InDataList>() };
+			panel.ConfigurationList.Add(config);
+			TreeView tree = (TreeView)panel.Controls.Find("treeSelClasses", true)[0];
+			config.CreateTreeItem(config, tree);
+			tree.SelectedNode = config.instepNode;
+			MethodInfo newStep = typeof(ControlPanel).GetMethod("newStepToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+			newStep.Invoke(panel, new object[] { null, EventArgs.Empty });
+			newStep.Invoke(panel, new object[] { null, EventArgs.Empty });
+			Assert.Equal(2, config.Steps.Count);
+			Assert.Equal(2, config.instepNode.Nodes.Count);
+			form.Close();
+		}
 	}
 }

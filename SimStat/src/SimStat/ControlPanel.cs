@@ -2515,14 +2515,14 @@ namespace SimStat
 			};
 			if (tn1 == null)
 			{
-				PrintNode(SelectedConfiguration, SelectedConfiguration.instepNode, NodeType.InputStep, true);
+				PrintNode(SelectedConfiguration, SelectedConfiguration.instepNode, NodeType.InputSteps, false);
 				SelectedConfiguration.resultNode.Text = "Results {1}";
 				SelectedConfiguration.inNode.Nodes.Add(SelectedConfiguration.instepNode);
 				SelectedConfiguration.Steps = new List<InDataList>();
 			}
 			else
 			{
-				PrintNode(SelectedConfiguration, SelectedConfiguration.instepNode, NodeType.InputStep, true);
+				PrintNode(SelectedConfiguration, SelectedConfiguration.instepNode, NodeType.InputSteps, false);
 				SelectedConfiguration.resultNode.Text = string.Format("Results {{{0}}}", (j + 1));
 			};
 			TreeNode tn = PrintNode(SelectedConfiguration, null, NodeType.InputStep, true);
