@@ -149,5 +149,28 @@ namespace SyvoLia.Tests
             Assert.Equal(300, back.MealBreakVariation);
             Assert.Equal(600, back.ShiftEndVariation);
         }
+
+        [Fact]
+        public void SceneWithASectionComesBackThroughTheFastSerializer()
+        {
+            Vertex a = new Vertex(0, 0, 0), b = new Vertex(10, 0, 0);
+            Edge e = new Edge(a, b);
+            a.Connections.Add(e);
+            b.Connections.Add(e);
+            PelviNor.SceneGraph scene = new PelviNor.SceneGraph();
+            scene.AddGraph(new Graph[] { a, b, e });
+            Section section = new Section("drift");
+            section.SetGraph(new GraphList { a, e, b });
+            scene.AddSection(section);
+
+            SerializationWriter writer = new SerializationWriter();
+            writer.Write((IOwnedDataSerializable)scene, null);
+            PelviNor.SceneGraph back = (PelviNor.SceneGraph)new SerializationReader(writer.ToArray()).ReadObject();
+            back.SetReferences(false);
+
+            Assert.Equal(3, back.GetGraph().Count);
+            Assert.Equal(1, back.SectionCount);
+            Assert.Equal("drift", back.GetSection(0).Name);
+        }
     }
 }

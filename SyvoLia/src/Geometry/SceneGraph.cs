@@ -1790,8 +1790,8 @@ namespace PelviNor
                     SaveType = (SaveInfo.SaveTypeEnum)reader.ReadOptimizedInt32();
                     if (SaveType == SaveInfo.SaveTypeEnum.All)
                     {
-                        sections = (ArrayList)reader.ReadObject();
-                        stations = (ArrayList)reader.ReadObject();
+                        sections = reader.ReadArrayList();
+                        stations = reader.ReadArrayList();
                     }
                     temp = reader.ReadBoolean();
                     if (temp)
@@ -1800,9 +1800,9 @@ namespace PelviNor
                     }
 
                     modified = reader.ReadBoolean();
-                    image_objects = (ArrayList)reader.ReadObject();
-                    layers = (ArrayList)reader.ReadObject();
-                    vehicles = (List<MovingObject>)reader.ReadObject();
+                    image_objects = reader.ReadArrayList();
+                    layers = reader.ReadArrayList();
+                    vehicles = reader.ReadList<MovingObject>();
                     break;
                 }
                 case 2:
@@ -1814,8 +1814,8 @@ namespace PelviNor
                     SaveType = (SaveInfo.SaveTypeEnum)reader.ReadOptimizedInt32();
                     if (SaveType == SaveInfo.SaveTypeEnum.All)
                     {
-                        sections = (ArrayList)reader.ReadObject();
-                        stations = (ArrayList)reader.ReadObject();
+                        sections = reader.ReadArrayList();
+                        stations = reader.ReadArrayList();
                     }
                     temp = reader.ReadBoolean();
                     if (temp)
@@ -1825,9 +1825,9 @@ namespace PelviNor
 
                         
                     modified = reader.ReadBoolean();
-                    image_objects = (ArrayList)reader.ReadObject();
-                    layers = (ArrayList)reader.ReadObject();
-                    vehicles = (List<MovingObject>)reader.ReadObject();
+                    image_objects = reader.ReadArrayList();
+                    layers = reader.ReadArrayList();
+                    vehicles = reader.ReadList<MovingObject>();
 						
                     temp = reader.ReadBoolean();
                     if (temp)
