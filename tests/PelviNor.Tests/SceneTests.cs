@@ -368,5 +368,14 @@ namespace PelviNor.Tests
 			Assert.True(repairs > 0);
 			Assert.Empty(scene.GetGraph());
 		}
+
+		[Fact]
+		public void NextVertexAroundARingOfHiddenLinesComesBackToItsStart()
+		{
+			Vertex p = new Vertex(0, 0, 0), q = new Vertex(10, 0, 0), r = new Vertex(10, 10, 0);
+			Edge pq = Connect(p, q), qr = Connect(q, r), rp = Connect(r, p);
+			pq.SetVisible(false); qr.SetVisible(false); rp.SetVisible(false);
+			Assert.Same(p, new GraphIterator().NextVertex(p, pq));
+		}
 	}
 }

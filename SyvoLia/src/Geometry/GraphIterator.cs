@@ -370,14 +370,14 @@ namespace SyvoLia.Baseclasses
 		/// <param name="position">background graph element</param>
 		/// <param name="direction">graph element</param>
 		/// <returns>Vertex next to direction</returns>
-		public Vertex NextVertex(Edge position, Vertex direction) {
+		public Vertex NextVertex(Edge position, Vertex direction, Edge start = null) {
 			Vertex element = null;
 			int n = direction.connections.Count;
 			
 			// With one connection the vertex is a dead end, and with three or more it is a fork;
 			// in both cases the walk stops at direction. With two connections the walk continues
 			// only through an edge whose section type matches the current one, or where either
-			// section is null.
+			// section is null, and never again through start, the edge the walk began on.
 			switch(n) {
 				case 1:		// force move
 					element = direction;
@@ -387,11 +387,11 @@ namespace SyvoLia.Baseclasses
 					Edge nextEdge = (Edge)direction.connections[0];
 					if( nextEdge == position )
 						nextEdge = (Edge)direction.connections[1];
-					if(nextEdge.section == null
+					if(nextEdge != (start ?? position) && (nextEdge.section == null
 					    || position.section == null
-						|| nextEdge.section.Type == position.section.Type
+						|| nextEdge.section.Type == position.section.Type)
 					) {
-						element = NextVertex(direction, nextEdge);
+						element = NextVertex(direction, nextEdge, start ?? position);
 					} else {
 						element = direction;
 					}
@@ -411,14 +411,14 @@ namespace SyvoLia.Baseclasses
 		/// <param name="position">vertex</param>
 		/// <param name="direction">edge of vertex</param>
 		/// <returns>vertex</returns>
-		public Vertex NextVertex(Vertex position, Edge direction) {
+		public Vertex NextVertex(Vertex position, Edge direction, Edge start = null) {
 			Vertex oppositeVertex = direction.Opposite(position);
 			// A visible edge leads straight to its opposite vertex.
 			if(direction.IsVisible())		// Directon Enabled
 				return oppositeVertex;
 
 			// Direction diabled
-			Vertex adjacentVertex = NextVertex(direction, oppositeVertex);	// Direction next to end
+			Vertex adjacentVertex = NextVertex(direction, oppositeVertex, start);	// Direction next to end
 			if(adjacentVertex == oppositeVertex)
 				return position;		// no direction left
 			else
