@@ -172,5 +172,24 @@ namespace SyvoLia.Tests
             Assert.Equal(1, back.SectionCount);
             Assert.Equal("drift", back.GetSection(0).Name);
         }
+
+        [Fact]
+        public void LayerClearedAfterLoadingStaysEmptyWhenSavedAgain()
+        {
+            Vertex a = new Vertex(0, 0, 0);
+            PelviNor.SceneGraph scene = new PelviNor.SceneGraph();
+            scene.AddGraph(a);
+            Layer layer = new Layer();
+            scene.AddLayer(layer);
+            a.SetLayer(layer);
+            long length;
+            PelviNor.SceneGraph loaded = (PelviNor.SceneGraph)new BinaryFormatter().Deserialize(new MemoryStream(scene.Save(new PelviNor.SaveInfo(), out length)));
+            loaded.SetReferences(false);
+            loaded.GetGraph()[0].SetLayer(null);
+
+            PelviNor.SceneGraph again = (PelviNor.SceneGraph)new BinaryFormatter().Deserialize(new MemoryStream(loaded.Save(new PelviNor.SaveInfo(), out length)));
+            again.SetReferences(false);
+            Assert.Null(again.GetGraph()[0].GetLayer());
+        }
     }
 }

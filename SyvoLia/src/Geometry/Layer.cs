@@ -100,7 +100,8 @@ namespace SyvoLia.Baseclasses
 
 		/// <summary>
 		/// Resolves stored IDs against the list after loading and skips IDs that are not found. The
-		/// list must be sorted by ID.
+		/// list must be sorted by ID. The IDs are dropped then, so a later save writes the elements
+		/// the layer has by then.
 		/// </summary>
 		public virtual void SetReferences(ElementList list) 
 		{
@@ -117,6 +118,7 @@ namespace SyvoLia.Baseclasses
 						g.SetLayer(this);
 					}
 				}
+				elementIDs = null;
 			}
 		}
 
