@@ -144,6 +144,12 @@ namespace SimStat.Tests
 			newStep.Invoke(panel, new object[] { null, EventArgs.Empty });
 			Assert.Equal(2, config.Steps.Count);
 			Assert.Equal(2, config.instepNode.Nodes.Count);
+			// Deleting one renumbers the steps node, not the inputs node above it.
+			string inputs = config.inNode.Text;
+			tree.SelectedNode = config.instepNode.Nodes[0];
+			typeof(ControlPanel).GetMethod("deleteStepToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, new object[] { null, EventArgs.Empty });
+			Assert.Equal(inputs, config.inNode.Text);
+			Assert.Equal("Steps {1}", config.instepNode.Text);
 			form.Close();
 		}
 	}

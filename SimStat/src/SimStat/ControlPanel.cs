@@ -2666,7 +2666,7 @@ namespace SimStat
 						node2.Nodes[i1].Text = "Step " + j.ToString();
 					}
 				}
-				PrintNode(SelectedConfiguration, SelectedConfiguration.inNode, NodeType.InputSteps, false);
+				PrintNode(SelectedConfiguration, SelectedConfiguration.instepNode, NodeType.InputSteps, false);
 				SelectedConfiguration.resultNode.Text = string.Format("Results {{{0}}}", j);
 			};
 			if (SelectedConfiguration.Steps != null && SelectedConfiguration.Steps.Count == 0)
