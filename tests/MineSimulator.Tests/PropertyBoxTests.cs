@@ -179,6 +179,17 @@ namespace MineSimulator.Tests
         {
             MineralsControl minerals = new MineralsControl();
             minerals.LoadData(model.Settings, new MineralAmountList { new MineralAmount(Guid.Empty, 0), new MineralAmount(Guid.Empty, 0), new MineralAmount(Guid.Empty, 0) }, false);
+            C1FlexGrid grid = RemoveFirstMineralRow(minerals);
+            Assert.Equal(2, grid.Controls.OfType<Button>().Count());
+            foreach (Button button in grid.Controls.OfType<Button>())
+                Assert.Equal(grid.GetCellRect(((Point)button.Tag).Y, 3, false).Location, button.Location);
+        }
+
+        /// <summary>
+        /// Clicks the remove button of the minerals grid's first row and answers Yes; returns the grid.
+        /// </summary>
+        private static C1FlexGrid RemoveFirstMineralRow(MineralsControl minerals)
+        {
             C1FlexGrid grid = (C1FlexGrid)minerals.Controls.Find("netFlexGridMinerals", true)[0];
             Button first = grid.Controls.OfType<Button>().Single(b => ((Point)b.Tag).Y == grid.Rows.Fixed);
             System.Type messageBox = typeof(MessageBox).GetNestedType("MessageBoxForm", System.Reflection.BindingFlags.NonPublic);
@@ -189,9 +200,7 @@ namespace MineSimulator.Tests
                 yes.Start();
                 MainWindow.Call(minerals, "cellButton_Click", first, EventArgs.Empty);
             }
-            Assert.Equal(2, grid.Controls.OfType<Button>().Count());
-            foreach (Button button in grid.Controls.OfType<Button>())
-                Assert.Equal(grid.GetCellRect(((Point)button.Tag).Y, 3, false).Location, button.Location);
+            return grid;
         }
 
         // A minerals grid, an amount typed on the new row before its mineral is picked, then the mineral picked: the row shows
@@ -798,16 +807,7 @@ namespace MineSimulator.Tests
             {
                 MineralsControl minerals = new MineralsControl();
                 minerals.LoadData(model.Settings, new MineralAmountList { new MineralAmount(zinc.GUID, 2), new MineralAmount(lead.GUID, 3) }, false);
-                C1FlexGrid grid = (C1FlexGrid)minerals.Controls.Find("netFlexGridMinerals", true)[0];
-                Button first = grid.Controls.OfType<Button>().Single(b => ((Point)b.Tag).Y == grid.Rows.Fixed);
-                System.Type messageBox = typeof(MessageBox).GetNestedType("MessageBoxForm", System.Reflection.BindingFlags.NonPublic);
-                using (Timer yes = new Timer { Interval = 100 })
-                {
-                    yes.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(messageBox.IsInstanceOfType).ToList()
-                        .ForEach(f => f.Controls.OfType<Button>().Single(b => b.Text == "Yes").PerformClick());
-                    yes.Start();
-                    MainWindow.Call(minerals, "cellButton_Click", first, EventArgs.Empty);
-                }
+                RemoveFirstMineralRow(minerals);
                 string error;
                 MineralAmountList saved = minerals.SaveData(out error);
                 Assert.NotNull(saved);
